@@ -1,0 +1,51 @@
+using Quavito.Hematology.Libcommport;
+
+namespace Quavito.Hematology.CommonTypes
+{
+    public static class ReviseTestItemsResultHelper
+    {
+        /// <summary>
+        /// Unloaded, which TubeVoid maps to, counts as success alongside Accepted.
+        /// </summary>
+        public static bool IsSuccess(ReviseTestItemsResult ret)
+        {
+            return ret == ReviseTestItemsResult.Accepted ||
+                   ReviseTestItemsResult.Unloaded == ret;
+        }
+
+        public static bool IsSuccess(AutoExamChannelNativeMethods.OperateError ret)
+        {
+            var resu = ToReviseTestItemsResult(ret);
+            return IsSuccess(resu);
+        }
+
+        /// <summary>
+        /// Only four errors have a mapping. Every other value becomes Unknown and therefore never
+        /// counts as success.
+        /// </summary>
+        public static ReviseTestItemsResult ToReviseTestItemsResult(AutoExamChannelNativeMethods.OperateError error)
+        {
+            switch (error)
+            {
+                case AutoExamChannelNativeMethods.OperateError.Normal:
+                    return ReviseTestItemsResult.Accepted;
+                case AutoExamChannelNativeMethods.OperateError.TubeVoid:
+                    return ReviseTestItemsResult.Unloaded;
+                case AutoExamChannelNativeMethods.OperateError.AnalyzeMode:
+                    return ReviseTestItemsResult.ModeLimit;
+                case AutoExamChannelNativeMethods.OperateError.InstrumentBusy:
+                    return ReviseTestItemsResult.AutoSysBusy;
+                default:
+                    return ReviseTestItemsResult.Unknown;
+            }
+        }
+
+        /// <summary>
+        /// A null error counts as failure.
+        /// </summary>
+        public static bool IsSuccess(this AutoExamChannelNativeMethods.OperateError? error)
+        {
+            return error != null && IsSuccess(error.Value);
+        }
+    }
+}

@@ -1,0 +1,205 @@
+namespace Quavito.Hematology.LabXpertServices {
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://analyzer-services.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.DictionaryService")]
+    public interface DictionaryService {
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionEncodings", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionEncodingsResponse")]
+        Quavito.Hematology.LabXpertServices.CellaVisionConfigEncodingEntry[] GetCellaVisionEncodings();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetAnalyzeModeWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetAnalyzeModeWordsResponse")]
+        Quavito.Hematology.LabXpertServices.AnalyzeModeWordsProvider GetAnalyzeModeWords();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetSampleEmergencyWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetSampleEmergencyWordsResponse")]
+        Quavito.Hematology.LabXpertServices.SampleEmergencyWordsProvider GetSampleEmergencyWords();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetParamNameWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetParamNameWordsResponse")]
+        Quavito.Hematology.LabXpertServices.ParaNameWordsProvider GetParamNameWords();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetUnitConvertInfos", ReplyAction="http://analyzer-services.example/DictionaryService/GetUnitConvertInfosResponse")]
+        Quavito.Hematology.LabXpertServices.UnitConvertInfoCollection GetUnitConvertInfos();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetNoCanEditParamCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetNoCanEditParamCollectionResponse")]
+        Quavito.Hematology.LabXpertServices.NoCanEditParamCollection GetNoCanEditParamCollection();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCrpParamCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetCrpParamCollectionResponse")]
+        Quavito.Hematology.LabXpertServices.CrpParamCollection GetCrpParamCollection();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetSaaParamCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetSaaParamCollectionResponse")]
+        Quavito.Hematology.LabXpertServices.SaaParamCollection GetSaaParamCollection();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionExpandParamCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionExpandParamCollectionResponse")]
+        Quavito.Hematology.LabXpertServices.CellaVisionExpandParamCollection GetCellaVisionExpandParamCollection();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionCellCategoryOrderCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionCellCategoryOrderCollectionResponse")]
+        Quavito.Hematology.LabXpertServices.CellaVisionCellCategoryOrderCollection GetCellaVisionCellCategoryOrderCollection();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionMophologyTypesOrderCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionMophologyTypesOrderCollectionResponse")]
+        Quavito.Hematology.LabXpertServices.CellaVisionMophologyTypesOrderCollection GetCellaVisionMophologyTypesOrderCollection();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetKeyboardKeyWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetKeyboardKeyWordsResponse")]
+        Quavito.Hematology.LabXpertServices.KeyboardKeyWordsProvider GetKeyboardKeyWords();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetMicroCheckParaNameWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetMicroCheckParaNameWordsResponse")]
+        Quavito.Hematology.LabXpertServices.MicroCheckParaNameWordsProvider GetMicroCheckParaNameWords();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetAbnormalAlertMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetAbnormalAlertMapResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.AbnormalAlert, string> GetAbnormalAlertMap();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReagentTypeMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetReagentTypeMapResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReagentType, string> GetReagentTypeMap();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReagentUnitMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetReagentUnitMapResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReagentType, string> GetReagentUnitMap();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetMicroCheckIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetMicroCheckIdsMapResponse")]
+        System.Collections.Generic.Dictionary<string, string> GetMicroCheckIdsMap();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetMicroCheckMajorParamList", ReplyAction="http://analyzer-services.example/DictionaryService/GetMicroCheckMajorParamListResponse")]
+        string[] GetMicroCheckMajorParamList();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetMicroAbbreviations", ReplyAction="http://analyzer-services.example/DictionaryService/GetMicroAbbreviationsResponse")]
+        System.Collections.Generic.Dictionary<string, string> GetMicroAbbreviations();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetParamIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetParamIdsMapResponse")]
+        System.Collections.Generic.Dictionary<string, string> GetParamIdsMap();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetA1cParamContainUnitIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetA1cParamContainUnitIdsMapResponse")]
+        System.Collections.Generic.Dictionary<string, string> GetA1cParamContainUnitIdsMap();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetDefaultSampleTabSpecification", ReplyAction="http://analyzer-services.example/DictionaryService/GetDefaultSampleTabSpecificationResponse")]
+        Quavito.Hematology.LabXpertServices.SampleTabSpecification[] GetDefaultSampleTabSpecification();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetAllRefGroupIds", ReplyAction="http://analyzer-services.example/DictionaryService/GetAllRefGroupIdsResponse")]
+        string[] GetAllRefGroupIds();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetParamConstValues", ReplyAction="http://analyzer-services.example/DictionaryService/GetParamConstValuesResponse")]
+        Quavito.Hematology.LabXpertServices.ParamConstValues GetParamConstValues();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetRecheckInstructions", ReplyAction="http://analyzer-services.example/DictionaryService/GetRecheckInstructionsResponse")]
+        string[] GetRecheckInstructions();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetRecheckInstructionIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetRecheckInstructionIdsMapResponse")]
+        System.Collections.Generic.Dictionary<string, string> GetRecheckInstructionIdsMap();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetSaaDiluentRecheckInstruction", ReplyAction="http://analyzer-services.example/DictionaryService/GetSaaDiluentRecheckInstructionResponse")]
+        string GetSaaDiluentRecheckInstruction();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetTabAllowCustomizedInfos", ReplyAction="http://analyzer-services.example/DictionaryService/GetTabAllowCustomizedInfosResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.SampleTabType, Quavito.Hematology.LabXpertServices.SampleTabAllowCustomizedLevel> GetTabAllowCustomizedInfos();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetTabSampleStateReportTypeInfo", ReplyAction="http://analyzer-services.example/DictionaryService/GetTabSampleStateReportTypeInfoResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.SampleTabSampleState, Quavito.Hematology.LabXpertServices.ReportType[]> GetTabSampleStateReportTypeInfo();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetTabReexamStateInfo", ReplyAction="http://analyzer-services.example/DictionaryService/GetTabReexamStateInfoResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReexamState, Quavito.Hematology.LabXpertServices.ReportType[]> GetTabReexamStateInfo();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetInstrumentsChannelTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetInstrumentsChannelTypesResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.InstrumentType, Quavito.Hematology.LabXpertServices.CountChannelType[]> GetInstrumentsChannelTypes();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypeEnumToIdsDict", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypeEnumToIdsDictResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReportType, string> GetReportTypeEnumToIdsDict();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetHbA1cInstrumentTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetHbA1cInstrumentTypesResponse")]
+        Quavito.Hematology.LabXpertServices.InstrumentType[] GetHbA1cInstrumentTypes();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypeTests", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypeTestsResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReportType, Quavito.Hematology.LabXpertServices.TestType[]> GetReportTypeTests();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetAnalyzeModeToGroupDict", ReplyAction="http://analyzer-services.example/DictionaryService/GetAnalyzeModeToGroupDictResponse")]
+        System.Collections.Generic.Dictionary<string, Quavito.Hematology.LabXpertServices.AnalyzeModeGroup> GetAnalyzeModeToGroupDict();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetBloodModeToSupportReportTypesDict", ReplyAction="http://analyzer-services.example/DictionaryService/GetBloodModeToSupportReportTypesDictResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.BloodMode, Quavito.Hematology.LabXpertServices.ReportType[]> GetBloodModeToSupportReportTypesDict();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypeAnalyzeModeGroupses", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypeAnalyzeModeGroupsesResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReportType, Quavito.Hematology.LabXpertServices.AnalyzeModeGroup[]> GetReportTypeAnalyzeModeGroupses();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetSampleModeReportTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetSampleModeReportTypesResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.SampleMode, Quavito.Hematology.LabXpertServices.ReportType[]> GetSampleModeReportTypes();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypesConcernDanger", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypesConcernDangerResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReportType, bool> GetReportTypesConcernDanger();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetScanParamIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetScanParamIdsMapResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.InstrumentType, Quavito.Hematology.LabXpertServices.ThirdPartyScanningCellCategoryParamMap> GetScanParamIdsMap();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetScanMophologyParamIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetScanMophologyParamIdsMapResponse")]
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.InstrumentType, Quavito.Hematology.LabXpertServices.ThirdPartyScanningMophologyParamMap> GetScanMophologyParamIdsMap();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCSSerialInstrumentTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetCSSerialInstrumentTypesResponse")]
+        Quavito.Hematology.LabXpertServices.InstrumentType[] GetCSSerialInstrumentTypes();
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCountChannelsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetCountChannelsMapResponse")]
+        System.Collections.Generic.Dictionary<string, Quavito.Hematology.LabXpertServices.CountChannelType[]> GetCountChannelsMap();
+    }
+    
+    [System.Runtime.Serialization.DataContractAttribute(Name="DimensionType", Namespace="http://analyzer-services.example/")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    public enum DimensionType : int {
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Invalid = -1,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Fsc = 0,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Fl = 1,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Ssc = 2,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        FscLog = 3,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        FlExt = 4,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CellType = 5,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        FsPlto = 6,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        FlExtPlto = 7,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Vol = 8,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Hc = 9,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        FsGrid = 10,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SsGrid = 11,
+    }
+    
+    [System.Runtime.Serialization.DataContractAttribute(Name="DiskForDBFreeSpaceResult", Namespace="http://analyzer-services.example/")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    public enum DiskForDBFreeSpaceResult : int {
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Enouph = 0,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Invalid = 1,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotEnouph = 2,
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="DryRunResult", Namespace="http://analyzer-services.example/")]
+    public enum DryRunResult : int {
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InvalidOperation = 0,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Success = 1,
+    }
+}

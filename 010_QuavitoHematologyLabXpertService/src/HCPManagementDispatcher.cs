@@ -1,0 +1,14 @@
+namespace Quavito.Hematology.LabXpertServices {
+    using System;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://analyzer-services.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.HCPManagementDispatcher")]
+    public interface HCPManagementDispatcher {
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/HCPManagementDispatcher/LoadHCP", ReplyAction="http://analyzer-services.example/HCPManagementDispatcher/LoadHCPResponse")]
+        Quavito.Hematology.LabXpertServices.HCPModel LoadHCP(string clientid);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/HCPManagementDispatcher/EditHCP", ReplyAction="http://analyzer-services.example/HCPManagementDispatcher/EditHCPResponse")]
+        bool EditHCP(string clientid, Quavito.Hematology.LabXpertServices.HCPModel hcp);
+    }
+}

@@ -1,0 +1,13 @@
+namespace Quavito.Hematology.LabXpertServices {
+    using System;
+    using System.ServiceModel;
+    using System.CodeDom.Compiler;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://analyzer-services.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.HistoryAnalyzeDispatchService")]
+    public interface HistoryAnalyzeDispatchService {
+        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/HistoryAnalyzeDispatchService/SampleRouteTrace", ReplyAction="http://analyzer-services.example/HistoryAnalyzeDispatchService/SampleRouteTraceResponse")]
+        Quavito.Hematology.LabXpertServices.RouteDataModel SampleRouteTrace(string id, string samplekey);
+    }
+}

@@ -1,0 +1,14 @@
+namespace Quavito.Hematology.CoreDomains
+{
+    /// <summary>
+    /// 对象根接口 所有子实体对象都应实现该接口。
+    /// </summary>
+    /// <typeparam name="T">对象标识类型。</typeparam>
+    public interface IEntityObject<T>
+    {
+        /// <summary>
+        /// 对象标识。
+        /// </summary>
+        T Identifier { get; }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Quavito.Hematology.LabXpertServices;
+
+namespace LabXpertDmuClient
+{
+    public class A1cResultControl : ParamResultControl
+    {
+        /// <summary>
+        /// A1c views keep only the status, name, flag, result and unit columns, and show A1c and
+        /// combined HbA1c parameters.
+        /// </summary>
+        protected override void LoadTestParam()
+        {
+            this.AdjustColumns(new List<string>() { ColStatus, ColParamName, ColFlag, ColResult, ColUnit });
+            this.displyParamTypes = new List<ParamUseType>() { ParamUseType.A1c, ParamUseType.HbA1cInCombine };
+        }
+    }
+}

@@ -1,0 +1,62 @@
+namespace LabXpertDmuClient
+{
+	using System;
+
+
+
+
+
+
+	using System.Windows.Forms;
+
+
+
+	using LabXpert.Common.TransmitConst;
+
+	using LabXpert.Instruments.Hematology.Entities;
+
+	using LabXpert.Instruments.Hematology.Enums;
+
+	using LabxLogger;
+
+	using LabXpertDmuClient.Properties;
+
+	using LabXpertServices;
+
+
+
+	using Quavito.Hematology.ClientCommonTypes;
+
+
+
+	using System.Net.Sockets;
+
+	using Quavito.Hematology.Utility;
+
+
+
+	using Quavito.Hematology.CommonComponents;
+
+	using Quavito.Hematology.LabXpertServices;
+
+	using WokList.Entities;
+
+
+	/// <summary>
+	/// Event data for a sample state change; TargetState is set only by the constructor.
+	/// </summary>
+	public  class ShiftStateArgs : EventArgs
+	{
+		public ShiftStateArgs(SampleState targetState)
+
+		{
+
+			TargetState = targetState;
+
+		}
+
+
+		public SampleState TargetState { get; private set; }
+	}
+
+}

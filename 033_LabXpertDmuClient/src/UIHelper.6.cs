@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Quavito.Hematology.ClientCommonTypes;
+using Quavito.Hematology.CommonComponents;
+using Quavito.Hematology.CustomControls;
+using System.Threading;
+using Quavito.Hematology.Utility;
+using Quavito.Hematology.LabXpertServices;
+using LabXpertDmuClient.Properties;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+
+namespace LabXpertDmuClient
+{
+    public static partial class UIHelper
+    {
+        private static double invalidValue = -100000.0;
+        private static string strPrefix = "- ";
+        private static string strSpace = "-";
+
+        #region Sample List View Related
+
+        /// <summary>
+        /// One value for each mix of the danger and parameter-audit marks: neither, either one
+        /// alone, or both.
+        /// </summary>
+        private enum ParamImageCombinatin
+        {
+            None,
+            OnlyDanger,
+            OnlyParamAudit,
+            Both,
+        }
+
+        /// <summary>
+        /// Bit groups: 0x1 danger, 0x100 TAT, 0x1000-0x2000 urgency, 0x10000-0x200000 audit,
+        /// 0x1000000-0x2000000 transmission, 0x100000000 upward printing. Flags from different
+        /// groups are OR-ed into one key, e.g. Danger | STAT | AutoAudited = 0x11001.
+        /// </summary>
+        [Flags]
+        private enum SampleStateImageCombination : long
+        {
+            None = 0,
+            Danger = 0x1,
+            TATAlarm = 0x100,
+            STAT = 0x1000,
+            ASAP = 0x2000,
+            AutoAudited = 0x10000,
+            ManualAudited = 0x20000,
+            MicroCheckAudited = 0x40000,
+            HalfAutoAudited = 0x80000,
+            HalfManualAudited = 0x100000,
+            HalfMicroCheckAudited = 0x200000,
+            Transmited = 0x01000000,
+            HalfTransmited = 0x02000000,
+            /// <summary>
+            /// Values from here up need more than 32 bits, so the enum's base type must stay long.
+            /// </summary>
+            SamplePrinted = 0x100000000,
+            HalfSamplePrinted = 0x200000000,
+        }
+
+        /// <summary>
+        /// Static initializers run in textual order within this file, so these bitmaps are assigned
+        /// before InitParamStateImages runs. Any field declared below is still null while it runs.
+        /// </summary>
+        private static Bitmap DangerImage = Resources.ListStatus_PanicValue;
+        private static Bitmap ParamAuditImage = Resources.ListStatus_Validate;
+        private static Bitmap EmptyImage = Resources.Empty;
+        private static Dictionary<ParamImageCombinatin, Bitmap> paramStateImages = InitParamStateImages();
+        /// <summary>
+        /// Both view tables start empty and are created before InitSampleStateResourceImages runs.
+        /// </summary>
+        private static Dictionary<SampleStateImageCombination, Bitmap> sampleStateTableViewImages = new Dictionary<SampleStateImageCombination, Bitmap>();
+        private static Dictionary<SampleStateImageCombination, Bitmap> sampleStateDetailViewImages = new Dictionary<SampleStateImageCombination, Bitmap>();
+        private static Dictionary<SampleStateImageCombination, Bitmap> sampleStateResourceImages = InitSampleStateResourceImages();
+        #endregion
+
+        #region Chromatograph Related
+
+        /// <summary>
+        /// One entry per peak kind, same name on both sides. A kind left out here throws
+        /// KeyNotFoundException when looked up with the indexer, so each new ChromatoPeakType needs
+        /// a line.
+        /// </summary>
+        private static Dictionary<ChromatoPeakType, ChromatoGraphPeakType> PeakTypeMap = new Dictionary<ChromatoPeakType, ChromatoGraphPeakType>()
+        {
+            { ChromatoPeakType.AFTER_ELUTION_VARIANT, ChromatoGraphPeakType.AfterElutionVariant },
+            { ChromatoPeakType.BEFORE_ELUTION_VARIANT, ChromatoGraphPeakType.BeforeElutionVariant },
+            { ChromatoPeakType.HhNa2O, ChromatoGraphPeakType.HhNa2O },
+            { ChromatoPeakType.HhNaOH, ChromatoGraphPeakType.HhNaOH },
+            { ChromatoPeakType.LA1c, ChromatoGraphPeakType.LA1c },
+            { ChromatoPeakType.LA1c_x, ChromatoGraphPeakType.LA1c_x },
+            { ChromatoPeakType.LF, ChromatoGraphPeakType.LF },
+            { ChromatoPeakType.A1a, ChromatoGraphPeakType.A1a },
+            { ChromatoPeakType.A1b, ChromatoGraphPeakType.A1b },
+            { ChromatoPeakType.A2, ChromatoGraphPeakType.A2 },
+            { ChromatoPeakType.F, ChromatoGraphPeakType.F },
+            { ChromatoPeakType.A3, ChromatoGraphPeakType.A3 },
+            { ChromatoPeakType.A4, ChromatoGraphPeakType.A4 },
+            { ChromatoPeakType.A5, ChromatoGraphPeakType.A5 },
+            { ChromatoPeakType.Hn, ChromatoGraphPeakType.Hn },
+            { ChromatoPeakType.QuestinalPeak, ChromatoGraphPeakType.QuestinalPeak },
+            { ChromatoPeakType.Hp, ChromatoGraphPeakType.Hp },
+            { ChromatoPeakType.A1c, ChromatoGraphPeakType.A1c },
+            { ChromatoPeakType.A1c_x, ChromatoGraphPeakType.A1c_x },
+            { ChromatoPeakType.P3, ChromatoGraphPeakType.P3 },
+            { ChromatoPeakType.P4, ChromatoGraphPeakType.P4 },
+            { ChromatoPeakType.P5, ChromatoGraphPeakType.P5 },
+            { ChromatoPeakType.P6, ChromatoGraphPeakType.P6 },
+            { ChromatoPeakType.D1, ChromatoGraphPeakType.D1 },
+            { ChromatoPeakType.D2, ChromatoGraphPeakType.D2 },
+            { ChromatoPeakType.D3, ChromatoGraphPeakType.D3 },
+            { ChromatoPeakType.D5, ChromatoGraphPeakType.D5 },
+        };
+
+        #endregion
+
+        #region Control Related
+
+        /// <summary>
+        /// SUCCESS maps to an empty key. OPERATE_FAIL and FAIL_TO_LOCK_SAMPLE_FOR_EDIT share the
+        /// start-fail message. Every other listed failure falls back to the generic IDS_FAIL.
+        /// </summary>
+        private static Dictionary<OperateResult, string> SampleEditStatusTipMap = new Dictionary<OperateResult, string>()
+        {
+            { OperateResult.SUCCESS, string.Empty },
+            { OperateResult.SAMPLE_ID_NOT_EXIST, "IDS_NOTE_SAMPLE_WAS_DELETED" },
+            { OperateResult.OPERATE_FAIL, "IDS_SAMPLE_EDIT_START_FAIL" },
+            { OperateResult.FAIL_TO_LOCK_SAMPLE_FOR_EDIT, "IDS_SAMPLE_EDIT_START_FAIL" },
+            { OperateResult.VALIDATION_INVALID, "IDS_ERROR_NOT_NEW_NOTE" },
+            { OperateResult.SAMPLE_ALREADY_AUDITED, "IDS_FAIL" },
+            { OperateResult.COMM_FAIL, "IDS_FAIL" },
+            { OperateResult.AUTO_COMM_FAIL, "IDS_FAIL" },
+            { OperateResult.BATCH_VALIDATE_NOT_FINISHED, "IDS_FAIL" },
+            { OperateResult.SAMPLE_VALIDATING, "IDS_FAIL" },
+            { OperateResult.SAMPLE_TRANSMITTING, "IDS_FAIL" },
+            { OperateResult.INVALID_NOT_SUPPORT_MANUAL_AUDIT, "IDS_FAIL" },
+            { OperateResult.LOCK_SAMPLE_EXCEED_MAX_COUNT, "IDS_FAIL" },
+            { OperateResult.SAMPLE_ALREADY_TRANSMITTED, "IDS_FAIL" },
+        };
+
+        /// <summary>
+        /// Holds only COMM_FAIL and OPERATE_FAIL. Any other result is absent and must not be read
+        /// with the indexer.
+        /// </summary>
+        private static Dictionary<OperateResult, string> UnAuditOperateResultTipDiffMap = new Dictionary<OperateResult, string>()
+        {
+            { OperateResult.COMM_FAIL, "IDS_NOTE_CANCEL_VALIDATION_FAIL" },
+            { OperateResult.OPERATE_FAIL, "IDS_NOTE_UNDO_VALIDATION_FAIL" },
+        };
+
+        /// <summary>
+        /// OPERATE_FAIL maps to an empty key, unlike COMM_FAIL.
+        /// </summary>
+        private static Dictionary<OperateResult, string> SingleAuditOperateResultTipMap = new Dictionary<OperateResult, string>()
+        {
+            { OperateResult.COMM_FAIL, "IDS_FAIL" },
+            { OperateResult.OPERATE_FAIL, string.Empty },
+        };
+
+        /// <summary>
+        /// Has no COMM_FAIL or OPERATE_FAIL entry. Those two are listed only in the un-audit and
+        /// single-audit tables above.
+        /// </summary>
+        private static Dictionary<OperateResult, string> CommonAuditOperateResultTipMap = new Dictionary<OperateResult, string>()
+        {
+            { OperateResult.SAMPLE_ID_NOT_EXIST, "IDS_NOTE_SAMPLE_WAS_DELETED" },
+            { OperateResult.FAIL_TO_LOCK_SAMPLE_FOR_EDIT, "IDS_NOTE_SAMPLE_EDITTING" },
+            { OperateResult.INVALID_NOT_SUPPORT_MANUAL_AUDIT, "IDS_INVALID_NOT_SUPPORT_MANUAL_AUDIT" },
+            { OperateResult.VALIDATION_INVALID, "IDS_ERROR_NOT_NEW_NOTE" },
+            { OperateResult.AUTO_COMM_FAIL, "IDS_NOTE_AUTO_COMM_FAIL" },
+            { OperateResult.SAMPLE_ALREADY_AUDITED, "IDS_NOTE_SAMPLE_VALIDATED" },
+        };
+
+        /// <summary>
+        /// SAMPLE_ID_NOT_EXIST is the only result that asks for a data refresh after the tip.
+        /// SUCCESS, already-audited and already-transmitted show nothing (TipShowType.None) and
+        /// just clear.
+        /// </summary>
+        private static Dictionary<OperateResult, TipInfo> BatchAuditOperateResultTipMap = new Dictionary<OperateResult, TipInfo>()
+        {
+            { OperateResult.SAMPLE_ID_NOT_EXIST, new TipInfo("IDS_NOTE_SAMPLE_WAS_DELETED", TipShowType.Err, ActionAfterTipShow.RefreshData) },
+            { OperateResult.FAIL_TO_LOCK_SAMPLE_FOR_EDIT, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
+            { OperateResult.INVALID_NOT_SUPPORT_MANUAL_AUDIT, new TipInfo("IDS_INVALID_NOT_SUPPORT_MANUAL_AUDIT", TipShowType.Info, ActionAfterTipShow.Clear) },
+            { OperateResult.VALIDATION_INVALID, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
+            { OperateResult.COMM_FAIL, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
+            { OperateResult.AUTO_COMM_FAIL, new TipInfo("IDS_NOTE_AUTO_COMM_FAIL_PARTLY", TipShowType.Warn, ActionAfterTipShow.Clear) },
+            { OperateResult.BATCH_VALIDATE_NOT_FINISHED, new TipInfo("IDS_NOTE_BATCH_VALIDATE_NOT_FINISHED", TipShowType.Warn, ActionAfterTipShow.Clear) },
+            { OperateResult.OPERATE_FAIL, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
+            { OperateResult.SUCCESS, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
+            { OperateResult.SAMPLE_ALREADY_AUDITED, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
+            { OperateResult.SAMPLE_ALREADY_TRANSMITTED, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
+        };
+
+        /// <summary>
+        /// Arguments alternate key, value. The Null state has its own entry with an empty key
+        /// rather than being left out.
+        /// </summary>
+        private static Dictionary<SampleTabDangerState, string> dangerStateIdsMap = CollectionAdditory.CreateDictionary<SampleTabDangerState, string>
+            (SampleTabDangerState.Null, "",
+            SampleTabDangerState.Dange, "IDS_ALERT_SAMPLE_PANIC_STATE_PANIC",
+            SampleTabDangerState.Normal, "IDS_ALERT_SAMPLE_PANIC_STATE_NORMAL");
+
+        private static Dictionary<SampleTabTATState, string> tatStateIdsMap = CollectionAdditory.CreateDictionary<SampleTabTATState, string>
+            (SampleTabTATState.Null, "",
+            SampleTabTATState.Timeout, "IDS_ALERT_SAMPLE_TAT_TIMEOUT",
+            SampleTabTATState.Warning, "IDS_ALERT_SAMPLE_TAT_WARNING");
+
+        private static Dictionary<SampleTabEmergencyState, string> emergencyStateIdsMap = CollectionAdditory.CreateDictionary<SampleTabEmergencyState, string>
+            (SampleTabEmergencyState.Null, "",
+            SampleTabEmergencyState.STAT, "IDS_ALERT_SAMPLE_URGENT_STATE_STAT",
+            SampleTabEmergencyState.ASAP, "IDS_ALERT_SAMPLE_URGENT_STATE_ASAP",
+            SampleTabEmergencyState.Routine, "IDS_ALERT_SAMPLE_URGENT_STATE_ROUTINE");
+
+        #endregion
+
+        /// <summary>
+        /// Only Warning and OutOfControl are listed. Every other QCPointControlStatus is absent
+        /// from this table.
+        /// </summary>
+        private static Dictionary<QCPointControlStatus, string> OutOfControlStutusShowStrMap = CollectionAdditory.CreateDictionary<QCPointControlStatus, string>
+            (QCPointControlStatus.Warning, "IDS_OUTOF_CONTROL_STATUS_WARNING",
+            QCPointControlStatus.OutOfControl, "IDS_OUTOF_CONTROL_STATUS_LOST_CONTROL");
+    }
+}

@@ -1,0 +1,10 @@
+namespace Quavito.Hematology.Applications
+{
+    class IosClientServiceProviderContext : ClientServiceProviderContextBase
+    {
+        public IosClientServiceProviderContext(string srcClientId)
+            : base(srcClientId, 960000)
+        {
+        }
+    }
+}

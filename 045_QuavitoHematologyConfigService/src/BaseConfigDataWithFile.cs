@@ -1,0 +1,50 @@
+namespace Quavito.Hematology.ConfigService
+{
+    using System;
+
+    /// <summary>
+    /// Settings object stored in its own file. A non-empty file name is required, and only
+    /// subclasses can change it afterwards.
+    /// </summary>
+    public class BaseConfigDataWithFile : BaseConfigData,IConfigDataWithFile
+	{
+		#region Constructor
+
+		public BaseConfigDataWithFile(string configName, string saveFileName)
+			: base(configName)
+		{
+			if (string.IsNullOrEmpty(saveFileName))
+			{
+				throw new ArgumentNullException("saveFileName");
+			}
+
+			this.ConfigFileType = ConfigType.UserSetWithFileConfig;
+			this.FileName = saveFileName;
+		}
+
+		#endregion Constructor
+
+		#region Properties
+
+		public string FileName
+		{
+			get
+			{
+				return this.fileName;
+			}
+
+			protected set
+			{
+				this.fileName = value;
+			}
+		}
+
+		#endregion Properties
+
+		#region Fields
+
+		private string fileName;
+
+		#endregion Fields
+    }
+}

@@ -11,7 +11,6 @@ using System.ServiceProcess;
 using System.Diagnostics;
 using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.XpertOperation;
 
 namespace DiagToolKit
 {

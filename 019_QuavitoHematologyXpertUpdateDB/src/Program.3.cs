@@ -8,12 +8,9 @@ namespace Quavito.Hematology.Xpert.UpdateDB
     using System.Data.SQLite;
     using System.Linq;
     using Quavito.Hematology.CommonTypes;
-    using Quavito.Hematology.CommonTypes.ConstSetting;
-    using Quavito.Hematology.CommonTypes.DefinedTypes;
     using Quavito.Hematology.ConfigService;
     using Quavito.Hematology.DataBaseService;
     using Quavito.Hematology.Logger;
-    using Quavito.Hematology.SRService;
     using Quavito.Hematology.Utility;
     using System.Data;
     #endregion

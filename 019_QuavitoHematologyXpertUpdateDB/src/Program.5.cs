@@ -1,6 +1,4 @@
-using Logger;
 using Quavito.Hematology.Applications;
-using Quavito.Hematology.Applications.Upgrade;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Xpert.UpdateDB;

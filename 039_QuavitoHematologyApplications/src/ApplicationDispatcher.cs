@@ -1,7 +1,6 @@
 using Quavito.Hematology.CommonTypes;
 using System.ServiceModel;
 using Quavito.Hematology.CoreDomains;
-using Quavito.Hematology.Utilities;
 using Quavito.Hematology.Logger;
 
 namespace Quavito.Hematology.Applications

@@ -7,7 +7,6 @@ using Quavito.Hematology.Logger;
 using Quavito.Hematology.ConfigService;
 using System.IO;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.XpertOperation;
 
 namespace Quavito.Hematology.Applications
 {

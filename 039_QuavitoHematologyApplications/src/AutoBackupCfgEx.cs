@@ -3,7 +3,6 @@ using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.XpertOperation;
 using System.IO;
 
 namespace Quavito.Hematology.Applications

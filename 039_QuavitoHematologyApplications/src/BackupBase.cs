@@ -4,7 +4,6 @@ using System.IO;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.XpertOperation;
 
 namespace Quavito.Hematology.Applications
 {

@@ -1,6 +1,5 @@
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.XpertOperation;
 
 namespace Quavito.Hematology.Applications
 {

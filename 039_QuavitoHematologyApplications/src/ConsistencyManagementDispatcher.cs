@@ -5,7 +5,6 @@ using System.ServiceModel;
 
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.Utilities;
 
 namespace Quavito.Hematology.Applications
 {

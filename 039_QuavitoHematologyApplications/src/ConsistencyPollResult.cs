@@ -1,6 +1,5 @@
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.Utilities;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.ServiceModel;

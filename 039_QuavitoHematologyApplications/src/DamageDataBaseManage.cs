@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.XpertOperation;
 using MyDbService = Quavito.Hematology.DataBaseService;
 using System.IO;
 using System;

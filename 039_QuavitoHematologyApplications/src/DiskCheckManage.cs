@@ -1,5 +1,4 @@
 using Quavito.Hematology.DiskManagement;
-using Quavito.Hematology.XpertOperation;
 
 namespace Quavito.Hematology.Applications
 {

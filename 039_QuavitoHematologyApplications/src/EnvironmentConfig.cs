@@ -23,7 +23,7 @@ namespace Quavito.Hematology.Applications
 
         public EnvironmentConfig() : base("EnvironmentConfig")
         {
-          ConfigFileType = ConfigService.ConfigType.EnvConfig;
+          ConfigFileType = ConfigService.ConfigType.EnvironmentConfig;
         }
 
         /// <summary>

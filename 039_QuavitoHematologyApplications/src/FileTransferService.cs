@@ -3,12 +3,9 @@ using System.IO;
 using System.Security.Cryptography;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.CominucationService;
-using Quavito.Hematology.ServerDomain;
 using Quavito.Hematology.Repositories;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.XpertOperation;
 namespace Quavito.Hematology.Applications
 {
     /// <summary>

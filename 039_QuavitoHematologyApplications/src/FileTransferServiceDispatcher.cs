@@ -1,8 +1,6 @@
 using System.ServiceModel;
 using System.IO;
-using Quavito.Hematology.DataAcquisition;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.CominucationService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CommonTypes;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using EQCTransferHandle.EQCChannelDataDefine;
-using Quavito.Hematology.ApplicationServices;
+using static EQCTransferHandle.EQCChannelDataDefine;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Logger;

@@ -3,8 +3,6 @@ using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Repositories;
 using Quavito.Hematology.ServiceObservation;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.Implements;
-using Quavito.Hematology.Infrastructure;
 
 namespace Quavito.Hematology.Applications
 {

@@ -1,13 +1,6 @@
 using System.Collections.Generic;
 using System.ServiceModel;
-using Quavito.Hematology.Applications.ApplicationAccessService.EntityHelper;
-using Quavito.Hematology.XpertDB.Entity;
-using Quavito.Hematology.XpertDB.Entity.Adjunct.Entity;
-using Quavito.Hematology.XpertDB.DAL.Adjunct.DAL;
-using Quavito.Hematology.Configuration;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.Log;
-using Quavito.Hematology.XpertDB;
 
 
 namespace Quavito.Hematology.Applications

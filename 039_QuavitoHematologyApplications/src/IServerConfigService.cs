@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.XpertDB.Entity;
 using System.Xml.Serialization;
 
 namespace Quavito.Hematology.Applications

@@ -1,17 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
-using Quavito.Hematology.XpertDB.Entity;
-using Quavito.Hematology.XpertDB.Entity.Adjunct.Entity;
-using Quavito.Hematology.XpertDB.DAL.Adjunct.DAL;
-using Quavito.Hematology.Configuration;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.Log;
-using Quavito.Hematology.XpertDB;
-using Quavito.Hematology.CsharpMqiMciWrapper.Interface;
-using Quavito.Hematology.Logic.BLL.Adjunct;
-using Quavito.Hematology.Logic.BLL.Adjunct.Operation;
-using Quavito.Hematology.Logic.BLL.Repository;
 
 namespace Quavito.Hematology.Applications
 {

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.LisServicePlatform;
-using Quavito.Hematology.XpertOperation;
 
 namespace Quavito.Hematology.Applications
 {

@@ -2,7 +2,6 @@ using System.Globalization;
 using System.Linq;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.CoreDomains;
-using Quavito.Hematology.LocalSettings;
 
 namespace Quavito.Hematology.Applications
 {

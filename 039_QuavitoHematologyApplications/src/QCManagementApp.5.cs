@@ -8,12 +8,10 @@ using Quavito.Hematology.ConfigService;
 using MdlDateTime = Quavito.Hematology.CommonTypes.DateTime;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.UserLogService;
-using Quavito.Hematology.CommonTypes.CrossCuttingConcerns;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Repository;
 using CsharpMqiMciParser;
 using System.IO;
-using BloodRoutine.CoreDomains;
 
 namespace Quavito.Hematology.Applications
 {

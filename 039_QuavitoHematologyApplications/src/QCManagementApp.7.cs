@@ -8,7 +8,6 @@ using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.PLF;
 
 namespace Quavito.Hematology.Applications
 {

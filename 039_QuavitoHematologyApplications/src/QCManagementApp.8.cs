@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Quavito.Hematology.Applications.QCManagemnet.Command;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Logger;

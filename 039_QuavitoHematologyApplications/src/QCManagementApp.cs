@@ -7,7 +7,6 @@ using Quavito.Hematology.DiskManagement;
 using Quavito.Hematology.Repositories;
 using Quavito.Hematology.Utility;
 using System.IO;
-using Quavito.Hematology.CoreDomains.CommonRecordTypes;
 
 namespace Quavito.Hematology.Applications
 {

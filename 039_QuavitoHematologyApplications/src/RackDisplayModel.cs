@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.Infrastructure;
 
 namespace Quavito.Hematology.Applications
 {

@@ -3,19 +3,12 @@ using System.Xml.Serialization;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.CoreDomains;
-using Quavito.Hematology.DBPacket;
 using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Libcommport;
-using Quavito.Hematology.LocalSettings;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.RawData;
 using Quavito.Hematology.ServiceObservation;
-using Quavito.Hematology.Universal;
-using Quavito.Hematology.Universal.ForetellParse;
 using Quavito.Hematology.UserLogService;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.Utility.Common;
-using Quavito.Hematology.XpertOperation;
 
 namespace Quavito.Hematology.Applications
 {

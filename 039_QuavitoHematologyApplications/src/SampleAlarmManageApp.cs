@@ -3,7 +3,6 @@ using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.RawData;
 using Quavito.Hematology.ServiceObservation;
 using Quavito.Hematology.Utility;
 

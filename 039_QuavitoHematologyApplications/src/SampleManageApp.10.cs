@@ -10,7 +10,6 @@ using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.PlatformFramework;
 using Quavito.Hematology.UserLogService;
 using Quavito.Hematology.Utility;
 

@@ -10,11 +10,8 @@ namespace Quavito.Hematology.Applications
     using System.Collections.Generic;
     using System.Linq;
 
-    internal class SampleManageApp : SampleFilterAppBase, ISampleManageApp
+    internal partial class SampleManageApp : SampleFilterAppBase, ISampleManageApp
     {
-        private ISampleRepository repository;
-        private ClientServiceProviderContextBase context;
-
         private ReportOperateResult PostAudit(List<IReport> reports,
             ISampleHistory history, Action<IReport, Dictionary<ReportType, OperateResult>> recordLogFunc,
             Dictionary<ReportType, SampleState> reportStatePreAudit,

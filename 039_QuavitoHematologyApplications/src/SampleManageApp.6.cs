@@ -8,7 +8,6 @@ using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.UserLogService;
-using Quavito.Hematology.XpertOperation;
 using Quavito.Hematology.DiskManagement;
 using Quavito.Hematology.ServiceObservation;
 using Quavito.Hematology.ConfigService;

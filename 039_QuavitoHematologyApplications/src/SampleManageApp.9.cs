@@ -10,12 +10,6 @@ using Quavito.Hematology.ConfigService;
 
 namespace Quavito.Hematology.Applications {
     internal partial class SampleManageApp : SampleFilterAppBase, ISampleManageApp {
-        #region Field
-
-        private ClientServiceProviderContextBase context; // 客户端服务供应器上下文
-
-        #endregion
-
         #region Param Filter
         // 查找测试项
         private static List<string> GetAllReportParam(InstrumentType instrumentType)

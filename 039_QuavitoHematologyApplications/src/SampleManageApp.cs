@@ -2,10 +2,8 @@ namespace Quavito.Hematology.Applications
 {
     using Quavito.Hematology.CommonTypes;
     using Quavito.Hematology.CoreDomains;
-    using Quavito.Hematology.CoreDomains.StagingDomains;
     using Quavito.Hematology.Logger;
     using Quavito.Hematology.Utility;
-    using Quavito.Hematology.XpertOperation;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;

@@ -5,7 +5,6 @@ using System.Threading;
 using System.ServiceModel;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.Requestor;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Utility;

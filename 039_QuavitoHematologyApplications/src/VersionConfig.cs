@@ -23,7 +23,7 @@ namespace Quavito.Hematology.Applications
         public VersionConfig()
             :base("Versions")
         {
-            ConfigFileType = ConfigType.PersistToStationPC;
+            ConfigFileType = ConfigType.VersionManage;
             if (!ConfigKeeper.GetConfigData(ConfigFileType, this))
             {
                 throw new InvalidOperationException("Read version config fail.");

@@ -21,6 +21,24 @@ namespace Quavito.Hematology.CoreDomains
         string type = string.Empty;
         string serialNo = string.Empty;
         List<string> ivdSerialnos = new List<string>();
+        EventHandler ss;
+        EventHandler<AnalyzerRelateSampleToTubeEventArgs> st;
+        EventHandler<AnalyzerRelateSampleToTubeEventArgs> su;
+        EventHandler<AnalyzerIvdDirectOrderEventArgs> sv;
+        EventHandler<AnalyzerResultEventArgs> sx;
+        EventHandler<AnalyzerResultsEventArgs> sy;
+        EventHandler<DataCenterHandleBloodQcSingleSetArrivedEventArgs> sz;
+        EventHandler<TubeOrderChangedEventArgs> ta;
+        EventHandler<AnalyzerQCResultEventArgs> tb;
+        EventHandler<AnalyzerAutoOptEventArgs> tc;
+        EventHandler<CRPResultEventArgs> td;
+        EventHandler<QueryParamResultEventArgs> te;
+        EventHandler<SmearResultEventArgs> tf;
+        EventHandler<CarrierUnmountEventArgs> tg;
+        EventHandler<AnalyzerDispatchTubeEventArgs> th;
+        EventHandler<TubeOrderEventArgs> ti;
+        EventHandler<InstrumentTypeChangedEventArgs> tj;
+        EventHandler tk;
 
         #endregion
 

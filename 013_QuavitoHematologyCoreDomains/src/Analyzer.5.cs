@@ -7,14 +7,13 @@ using System.Linq;
 using System.Threading;
 
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.CommonTypes.Rt;
 using Quavito.Hematology.Libcommport;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 
 namespace Quavito.Hematology.CoreDomains
 {
-    internal partial class Analyzer : EntityObjectRoot<string>, Quavito.Hematology.CommonTypes.Rt.IAnalyzer, IDisposable
+    internal partial class Analyzer : EntityObjectRoot<string>, IAnalyzer, IDisposable
     {
         #region 内部方法
 

@@ -10,7 +10,6 @@ using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Libcommport;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
-using LSPlf.LSFramework;
 using Quavito.Hematology.Authorization;
 using Newtonsoft.Json;
 
@@ -43,25 +42,16 @@ namespace Quavito.Hematology.CoreDomains
         public event EventHandler StateChanged;
         public event EventHandler<AnalyzerRelateSampleToTubeEventArgs> SampleRelatingToTube;
         public event EventHandler<AnalyzerRelateSampleToTubeEventArgs> SampleRelatedToTube;
-        public event EventHandler<AnalyzerIvdDirectOrderEventArgs> IvdDirectOrder;
-        public event EventHandler<AnalyzerResultEventArgs> ResultArrived;
-        public event EventHandler<AnalyzerResultsEventArgs> ResultsArrived;
         public event EventHandler<DataCenterHandleBloodQcSingleSetArrivedEventArgs> BloodQcSingleSetArrived;
         public event EventHandler<TubeOrderChangedEventArgs> TubeOrderChanged;
-        public event EventHandler<AnalyzerQCResultEventArgs> QCResultArrived;
         public event EventHandler<AnalyzerAutoOptEventArgs> AutoOptArrived;
         public event EventHandler<CRPResultEventArgs> CRPResultArrived;
         public event EventHandler<QueryParamResultEventArgs> QueryParamResultArrived;
-        public event EventHandler<SmearResultEventArgs> SmearResultArrived;
-        public event EventHandler<CarrierUnmountEventArgs> CarrierUnmounted;
-        public event EventHandler<AnalyzerDispatchTubeEventArgs> TubeDispatched;
         public event EventHandler<TubeOrderEventArgs> TubeOrderUnuse;
-        public event EventHandler<InstrumentTypeChangedEventArgs> InstrumentTypeChanged;
         public event EventHandler IvdsChanged;
         public event EventHandler<AnalyzerTubeEventArgs> TubeChanged;
         public event EventHandler<NetStateEventArgs> NetStateChanged;
         public event EventHandler ConnectionChanged;
-        public event EventHandler<DataCenterHandleA1cIvdCapabilityArrivedEventArgs> A1cIvdCapabilityArrived;
         public event EventHandler<AnalyzerThirdPartyScanningQueryEventArgs> ThirdPartyScanningQuery;
 
         #endregion
@@ -148,7 +138,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // The handler is copied to a local, so an unsubscribe between the null check and
                 // the call cannot cause a NullReferenceException.
-                var handle = this.TubeOrderUnuse;
+                var handle = this.ti;
                 if (handle == null)
                 {
                     // With no subscribers isSuccess stays false, so this case is also logged as a

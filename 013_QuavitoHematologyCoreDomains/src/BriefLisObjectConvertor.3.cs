@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
-using Quavito.Hematology.CoreDomains.Properties;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.LisServicePlatform;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.Domain.LIS;
 using Newtonsoft.Json;
 
 namespace Quavito.Hematology.CoreDomains

@@ -5,8 +5,6 @@ namespace Quavito.Hematology.CoreDomains
     using System.Linq;
     using CommonTypes = Quavito.Hematology.CommonTypes;
     using Quavito.Hematology.CommonTypes;
-    using Quavito.Hematology.CoreDomains.ExtensionMethods;
-    using Quavito.Hematology.CoreDomains.ServiceInterface;
     using Quavito.Hematology.Utility;
     using Logger = Quavito.Hematology.Logger;
     using Quavito.Hematology.Libcommport;

@@ -8,7 +8,7 @@ namespace Quavito.Hematology.CoreDomains
     using Quavito.Hematology.CommonTypes;
     using Quavito.Hematology.ConfigService;
     using Quavito.Hematology.Libcommport;
-    using Quavito.Hematology.Libcommport.DataTransNativeMethods;
+    using static Quavito.Hematology.Libcommport.DataTransNativeMethods;
     using Quavito.Hematology.Logger;
     using Quavito.Hematology.Utility;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.Libcommport;
-using Quavito.Hematology.Libcommport.DataTransNativeMethods;
+using static Quavito.Hematology.Libcommport.DataTransNativeMethods;
 
 namespace Quavito.Hematology.CoreDomains
 {

@@ -1,10 +1,3 @@
-using Quavito.Hematology.Authority.Cert;
-using Quavito.Hematology.Authority.Reader;
-using Quavito.Hematology.Authority;
-using Quavito.Hematology.Authority.Identity;
-using Quavito.Hematology.Authority.WorkMode;
-using Quavito.Hematology.Authority.Error;
-using Quavito.Hematology.Authority.Common;
 
 namespace Quavito.Hematology.CoreDomains
 {

@@ -1,4 +1,4 @@
-using EQCTransferHandle.EQCChannelDataDefine;
+using static EQCTransferHandle.EQCChannelDataDefine;
 using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.CoreDomains

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quavito.Hematology.CommonTypes;
-using DataBaseService;
+using Quavito.Hematology.DataBaseService;
 
 namespace Quavito.Hematology.CoreDomains
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Quavito.Hematology.CoreDomains.ServiceInterface;
 using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.CoreDomains

@@ -1,29 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.CommonTypes.Results;
-using Quavito.Hematology.CommonTypes.Results.BodyResult;
-using Quavito.Hematology.CoreDomains.BasicInfo;
-using Quavito.Hematology.CoreDomains.BasicInfo.Equipment;
-using Quavito.Hematology.CoreDomains.BasicInfo.Project.Param;
-using Quavito.Hematology.CoreDomains.Project;
-using Quavito.Hematology.CoreDomains.RawData;
-using Quavito.Hematology.CoreDomains.RawData.QC;
-using Quavito.Hematology.CoreDomains.Result;
-using Quavito.Hematology.CoreDomains.QueryResult;
-using Quavito.Hematology.CoreDomains.SpecialResult;
-using Quavito.Hematology.CoreDomains.Tiger;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.EQCTransferHandle;
 using Quavito.Hematology.LisServicePlatform;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.Authorization.Domain;
-using LisPlatform.Common;
-using LisPlatform.CommonDevice.Domain;
-using LisPlatform.CommonDevice.InstrumentChannel;
-using LisPlatform.DataBaseProxy;
-using LisPlatform.EquipmentConfig;
 
 namespace Quavito.Hematology.CoreDomains
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.LisDataService;
 using Quavito.Hematology.LisServicePlatform;
 using Quavito.Hematology.CustomControls;
 using Newtonsoft.Json;

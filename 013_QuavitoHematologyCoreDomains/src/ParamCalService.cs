@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.Libcommport.Services;
-using Quavito.Hematology.Libcommport.DataConst;
-using Quavito.Hematology.Provider;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 

@@ -8,7 +8,6 @@ using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.ConfigService;
 using System.Xml.Serialization;
 using System.Reflection;
-using Quavito.Hematology.EQCTransferHandle;
 
 namespace Quavito.Hematology.CoreDomains
 {

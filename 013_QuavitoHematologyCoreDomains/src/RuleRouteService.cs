@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using System.Collections.Generic;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.ConfigService.ConfigServiceProvider;
 
 
 namespace Quavito.Hematology.CoreDomains

@@ -2,14 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using LSPlf;
-using Quavito.Hematology.Authorization.AccessControl;
-using Quavito.Hematology.DatabaseService.Implement;
-using Quavito.Hematology.QmInterFace.QmSample;
-using Quavito.Hematology.QmInterFace.QmStatistic;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.Configuration.ConfigYields;
 using Quavito.Hematology.Logger;
 
 namespace Quavito.Hematology.CoreDomains

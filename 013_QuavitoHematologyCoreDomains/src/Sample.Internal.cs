@@ -6,7 +6,6 @@ namespace Quavito.Hematology.CoreDomains
     using Quavito.Hematology.CommonTypes;
     using Quavito.Hematology.Logger;
     using Quavito.Hematology.Utility;
-    using Quavito.Hematology.UtilityHelper.Extension;
 
     internal partial class Sample : ARWithSnapShot<string, DataSetSnapshot>, ISample, IEntityObjectRoot<string>, IRuleProcessAdapter, IRuleProcessDataAccessor, IAnalyzeSample, ITubeBasicAccess
     {

@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
-using Quavito.Hematology.Abstraction;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.Data;
-using Quavito.Hematology.LightServices.AnalysisService;
 using Quavito.Hematology.Utility;
 
 namespace Quavito.Hematology.CoreDomains

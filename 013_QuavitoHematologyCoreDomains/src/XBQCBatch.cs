@@ -3,7 +3,6 @@ namespace Quavito.Hematology.CoreDomains
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using ComponentFoundation.EntityObject;
     using Quavito.Hematology.CommonTypes;
     using Quavito.Hematology.Logger;
     using Quavito.Hematology.Utility;

@@ -12,10 +12,8 @@ using System.Globalization;
 using System.IO;
 using dbParam = System.Data.Common.DbParameter;
 using Quavito.Hematology.Authorization;
-using Quavito.Hematology.CommonTypes.Authorization;
 using System.Web.Script.Serialization;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.CommonTypes.CustomControl;
 
 
 namespace Quavito.Hematology.Repositories

@@ -11,11 +11,9 @@ using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CommonTypes;
-using Quavito.Hematology.CommonTypes.History;
 using Quavito.Hematology.OrmMaping;
 using Quavito.Hematology.CommonTypes.SampleManagement;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.CommonTypes.DataAccess;
 using System.Drawing.Imaging;
 using Quavito.Hematology.ConfigService;
 

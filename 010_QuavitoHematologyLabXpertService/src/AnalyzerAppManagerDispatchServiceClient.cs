@@ -39,11 +39,11 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.GetsDefaultAnalyzerProtocol(clientid);
         }
         
-        public LabXpertServices.AnalyzerInfo[] GetAnalyzers(string clientid) {
+        public CommonTypes.AnalyzerInfo[] GetAnalyzers(string clientid) {
             return base.Channel.GetAnalyzers(clientid);
         }
         
-        public bool SetAnalyzers(string clientid, LabXpertServices.AnalyzerInfo[] list, bool isActivelyChanged) {
+        public bool SetAnalyzers(string clientid, CommonTypes.AnalyzerInfo[] list, bool isActivelyChanged) {
             return base.Channel.SetAnalyzers(clientid, list, isActivelyChanged);
         }
         
@@ -55,35 +55,35 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.GetCellaVisionCommucationDefaultPort(clientid);
         }
         
-        public LabXpertServices.AnalyzerInfo[] SearchAnalyzers(string clientid) {
+        public CommonTypes.AnalyzerInfo[] SearchAnalyzers(string clientid) {
             return base.Channel.SearchAnalyzers(clientid);
         }
         
-        public LabXpertServices.RackOrder[] GetRackOrders(string clientid, string analyzerID) {
+        public CommonTypes.RackOrder[] GetRackOrders(string clientid, string analyzerID) {
             return base.Channel.GetRackOrders(clientid, analyzerID);
         }
         
-        public bool UpdateRackOrders(string clientid, string flowLineID, LabXpertServices.RackOrder[] list) {
+        public bool UpdateRackOrders(string clientid, string flowLineID, CommonTypes.RackOrder[] list) {
             return base.Channel.UpdateRackOrders(clientid, flowLineID, list);
         }
         
-        public LabXpertServices.TubeOrderData[] GetTubeOrders(string clientid, string analyzerID) {
+        public CommonTypes.TubeOrderData[] GetTubeOrders(string clientid, string analyzerID) {
             return base.Channel.GetTubeOrders(clientid, analyzerID);
         }
         
-        public LabXpertServices.TubeOrderData AddTubeOrder(string clientid, string analyzerID, LabXpertServices.TubeOrderData order) {
+        public CommonTypes.TubeOrderData AddTubeOrder(string clientid, string analyzerID, CommonTypes.TubeOrderData order) {
             return base.Channel.AddTubeOrder(clientid, analyzerID, order);
         }
         
-        public bool AddTubeOrders(string clientid, string analyzerID, LabXpertServices.TubeOrderData[] orders) {
+        public bool AddTubeOrders(string clientid, string analyzerID, CommonTypes.TubeOrderData[] orders) {
             return base.Channel.AddTubeOrders(clientid, analyzerID, orders);
         }
         
-        public LabXpertServices.TubeOrderData UpdateTubeOrder(string clientid, string analyzerID, LabXpertServices.TubeOrderData order) {
+        public CommonTypes.TubeOrderData UpdateTubeOrder(string clientid, string analyzerID, CommonTypes.TubeOrderData order) {
             return base.Channel.UpdateTubeOrder(clientid, analyzerID, order);
         }
         
-        public LabXpertServices.TubeOrderData RedoTubeOrder(string clientid, string analyzerID, LabXpertServices.TubeOrderData order) {
+        public CommonTypes.TubeOrderData RedoTubeOrder(string clientid, string analyzerID, CommonTypes.TubeOrderData order) {
             return base.Channel.RedoTubeOrder(clientid, analyzerID, order);
         }
         
@@ -95,7 +95,7 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.AutoCreateTubeOrdersSmpleIDs(clientid, startSampleId, sampleCount);
         }
         
-        public LabXpertServices.TubePosition[] AutoCreateTubeOrdersTubePos(string clientid, System.Nullable<int> rackNo, System.Nullable<int> tubeNo, int sampleCount) {
+        public CommonTypes.TubePosition[] AutoCreateTubeOrdersTubePos(string clientid, System.Nullable<int> rackNo, System.Nullable<int> tubeNo, int sampleCount) {
             return base.Channel.AutoCreateTubeOrdersTubePos(clientid, rackNo, tubeNo, sampleCount);
         }
         
@@ -103,7 +103,7 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.GetSupportRBModes(clientid, analyzerID);
         }
         
-        public string[] GetSupportModes(string clientid, LabXpertServices.InstrumentType instrumentType) {
+        public string[] GetSupportModes(string clientid, CommonTypes.InstrumentType instrumentType) {
             return base.Channel.GetSupportModes(clientid, instrumentType);
         }
         
@@ -115,7 +115,7 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.PollAnalyzerSummary(clientid, version);
         }
         
-        public LabXpertServices.AnalyzerSummaryModel GetAnalyzerSummaryModel(string clientid) {
+        public Applications.AnalyzerSummaryModel GetAnalyzerSummaryModel(string clientid) {
             return base.Channel.GetAnalyzerSummaryModel(clientid);
         }
         
@@ -127,11 +127,11 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.DetectAndAuthorize(clientid);
         }
         
-        public LabXpertServices.InstrumentType[] GetInstrumentTypesBySerialAlias(string clientid, LabXpertServices.InstrumentSerialAlias alias) {
+        public CommonTypes.InstrumentType[] GetInstrumentTypesBySerialAlias(string clientid, LabXpertServices.InstrumentSerialAlias alias) {
             return base.Channel.GetInstrumentTypesBySerialAlias(clientid, alias);
         }
         
-        public bool IsMulInstrumentQCChannel(string clientid, LabXpertServices.InstrumentType instrumentType) {
+        public bool IsMulInstrumentQCChannel(string clientid, CommonTypes.InstrumentType instrumentType) {
             return base.Channel.IsMulInstrumentQCChannel(clientid, instrumentType);
         }
         
@@ -147,11 +147,11 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.GetFlowLineNameByAnalyzerID(clientid, analyzerID);
         }
         
-        public System.Collections.Generic.Dictionary<string, int> GetAnimalSpeciesByInstrumentType(string clientid, LabXpertServices.InstrumentType instrumentType) {
+        public System.Collections.Generic.Dictionary<string, int> GetAnimalSpeciesByInstrumentType(string clientid, CommonTypes.InstrumentType instrumentType) {
             return base.Channel.GetAnimalSpeciesByInstrumentType(clientid, instrumentType);
         }
         
-        public LabXpertServices.ProtocolVersionDismatchRecord GetVersionDismatchInfo(string clientid) {
+        public CoreDomains.ProtocolVersionDismatchRecord GetVersionDismatchInfo(string clientid) {
             return base.Channel.GetVersionDismatchInfo(clientid);
         }
     }

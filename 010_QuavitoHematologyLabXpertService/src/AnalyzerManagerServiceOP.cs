@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.CoreDomains;
 
 namespace Quavito.Hematology.LabXpertServices
 {

@@ -3,6 +3,8 @@ namespace Quavito.Hematology.LabXpertServices
     using System.CodeDom.Compiler;
     using System.Runtime.Serialization;
     using System.ServiceModel;
+    using Quavito.Hematology.Applications;
+    using Quavito.Hematology.CommonTypes;
     
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

@@ -34,11 +34,11 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.CompareClientVersion(clientVersion);
         }
         
-        public LabXpertServices.AddClientResult AddClient(string clientVersion) {
+        public Applications.AddClientResult AddClient(string clientVersion) {
             return base.Channel.AddClient(clientVersion);
         }
         
-        public LabXpertServices.AddClientResult AddIosClient(string clientVersion) {
+        public Applications.AddClientResult AddIosClient(string clientVersion) {
             return base.Channel.AddIosClient(clientVersion);
         }
         
@@ -54,7 +54,7 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.CheckDiskSpace(clientId);
         }
         
-        public LabXpertServices.AnalyzerProtocolCfgInfo QueryAnalyzerProtocolCfgInfo(string clientId) {
+        public Applications.AnalyzerProtocolCfgInfo QueryAnalyzerProtocolCfgInfo(string clientId) {
             return base.Channel.QueryAnalyzerProtocolCfgInfo(clientId);
         }
     }

@@ -9,6 +9,8 @@ using Quavito.Hematology.Contract.HostService;
 using Quavito.Hematology.Domain;
 using Quavito.Hematology.Utility;
 using System.ServiceModel.Channels;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices
 {

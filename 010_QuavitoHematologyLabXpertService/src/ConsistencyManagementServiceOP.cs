@@ -3,6 +3,8 @@ namespace Quavito.Hematology.LabXpertServices
     using System;
     using System.ServiceModel;
     using Quavito.Hematology.ConfigService;
+    using Quavito.Hematology.Applications;
+    using Quavito.Hematology.CommonTypes;
 
     /// <summary>
     /// This is a thin client for the consistency dispatcher service. Every method makes one remote

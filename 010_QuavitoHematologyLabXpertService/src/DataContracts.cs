@@ -5,6 +5,8 @@ namespace Quavito.Hematology.LabXpertServices {
     using System;
     using System.Linq;
     using Quavito.Hematology.Utility;
+    using Quavito.Hematology.Applications;
+    using Quavito.Hematology.CommonTypes;
     
     
     /// <summary>

@@ -5,10 +5,10 @@ namespace Quavito.Hematology.LabXpertServices {
     [System.ServiceModel.ServiceContractAttribute(Namespace="http://analyzer-services.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.DictionaryService")]
     public interface DictionaryService {
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionEncodings", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionEncodingsResponse")]
-        Quavito.Hematology.LabXpertServices.CellaVisionConfigEncodingEntry[] GetCellaVisionEncodings();
+        Quavito.Hematology.CommonTypes.CellaVisionConfigEncodingEntry[] GetCellaVisionEncodings();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetAnalyzeModeWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetAnalyzeModeWordsResponse")]
-        Quavito.Hematology.LabXpertServices.AnalyzeModeWordsProvider GetAnalyzeModeWords();
+        Quavito.Hematology.CommonTypes.AnalyzeModeWordsProvider GetAnalyzeModeWords();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetSampleEmergencyWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetSampleEmergencyWordsResponse")]
         Quavito.Hematology.LabXpertServices.SampleEmergencyWordsProvider GetSampleEmergencyWords();
@@ -26,31 +26,31 @@ namespace Quavito.Hematology.LabXpertServices {
         Quavito.Hematology.LabXpertServices.CrpParamCollection GetCrpParamCollection();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetSaaParamCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetSaaParamCollectionResponse")]
-        Quavito.Hematology.LabXpertServices.SaaParamCollection GetSaaParamCollection();
+        Quavito.Hematology.CommonTypes.SaaParamCollection GetSaaParamCollection();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionExpandParamCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionExpandParamCollectionResponse")]
-        Quavito.Hematology.LabXpertServices.CellaVisionExpandParamCollection GetCellaVisionExpandParamCollection();
+        Quavito.Hematology.CommonTypes.CellaVisionExpandParamCollection GetCellaVisionExpandParamCollection();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionCellCategoryOrderCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionCellCategoryOrderCollectionResponse")]
-        Quavito.Hematology.LabXpertServices.CellaVisionCellCategoryOrderCollection GetCellaVisionCellCategoryOrderCollection();
+        Quavito.Hematology.CommonTypes.CellaVisionCellCategoryOrderCollection GetCellaVisionCellCategoryOrderCollection();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionMophologyTypesOrderCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionMophologyTypesOrderCollectionResponse")]
-        Quavito.Hematology.LabXpertServices.CellaVisionMophologyTypesOrderCollection GetCellaVisionMophologyTypesOrderCollection();
+        Quavito.Hematology.CommonTypes.CellaVisionMophologyTypesOrderCollection GetCellaVisionMophologyTypesOrderCollection();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetKeyboardKeyWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetKeyboardKeyWordsResponse")]
-        Quavito.Hematology.LabXpertServices.KeyboardKeyWordsProvider GetKeyboardKeyWords();
+        Quavito.Hematology.CommonTypes.KeyboardKeyWordsProvider GetKeyboardKeyWords();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetMicroCheckParaNameWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetMicroCheckParaNameWordsResponse")]
-        Quavito.Hematology.LabXpertServices.MicroCheckParaNameWordsProvider GetMicroCheckParaNameWords();
+        Quavito.Hematology.CommonTypes.MicroCheckParaNameWordsProvider GetMicroCheckParaNameWords();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetAbnormalAlertMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetAbnormalAlertMapResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.AbnormalAlert, string> GetAbnormalAlertMap();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReagentTypeMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetReagentTypeMapResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReagentType, string> GetReagentTypeMap();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReagentType, string> GetReagentTypeMap();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReagentUnitMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetReagentUnitMapResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReagentType, string> GetReagentUnitMap();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReagentType, string> GetReagentUnitMap();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetMicroCheckIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetMicroCheckIdsMapResponse")]
         System.Collections.Generic.Dictionary<string, string> GetMicroCheckIdsMap();
@@ -74,7 +74,7 @@ namespace Quavito.Hematology.LabXpertServices {
         string[] GetAllRefGroupIds();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetParamConstValues", ReplyAction="http://analyzer-services.example/DictionaryService/GetParamConstValuesResponse")]
-        Quavito.Hematology.LabXpertServices.ParamConstValues GetParamConstValues();
+        Quavito.Hematology.CommonTypes.ParamConstValues GetParamConstValues();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetRecheckInstructions", ReplyAction="http://analyzer-services.example/DictionaryService/GetRecheckInstructionsResponse")]
         string[] GetRecheckInstructions();
@@ -86,49 +86,49 @@ namespace Quavito.Hematology.LabXpertServices {
         string GetSaaDiluentRecheckInstruction();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetTabAllowCustomizedInfos", ReplyAction="http://analyzer-services.example/DictionaryService/GetTabAllowCustomizedInfosResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.SampleTabType, Quavito.Hematology.LabXpertServices.SampleTabAllowCustomizedLevel> GetTabAllowCustomizedInfos();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.SampleTabType, Quavito.Hematology.CommonTypes.SampleTabAllowCustomizedLevel> GetTabAllowCustomizedInfos();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetTabSampleStateReportTypeInfo", ReplyAction="http://analyzer-services.example/DictionaryService/GetTabSampleStateReportTypeInfoResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.SampleTabSampleState, Quavito.Hematology.LabXpertServices.ReportType[]> GetTabSampleStateReportTypeInfo();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.SampleTabSampleState, Quavito.Hematology.CommonTypes.ReportType[]> GetTabSampleStateReportTypeInfo();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetTabReexamStateInfo", ReplyAction="http://analyzer-services.example/DictionaryService/GetTabReexamStateInfoResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReexamState, Quavito.Hematology.LabXpertServices.ReportType[]> GetTabReexamStateInfo();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReexamState, Quavito.Hematology.CommonTypes.ReportType[]> GetTabReexamStateInfo();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetInstrumentsChannelTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetInstrumentsChannelTypesResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.InstrumentType, Quavito.Hematology.LabXpertServices.CountChannelType[]> GetInstrumentsChannelTypes();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.InstrumentType, Quavito.Hematology.LabXpertServices.CountChannelType[]> GetInstrumentsChannelTypes();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypeEnumToIdsDict", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypeEnumToIdsDictResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReportType, string> GetReportTypeEnumToIdsDict();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReportType, string> GetReportTypeEnumToIdsDict();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetHbA1cInstrumentTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetHbA1cInstrumentTypesResponse")]
-        Quavito.Hematology.LabXpertServices.InstrumentType[] GetHbA1cInstrumentTypes();
+        Quavito.Hematology.CommonTypes.InstrumentType[] GetHbA1cInstrumentTypes();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypeTests", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypeTestsResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReportType, Quavito.Hematology.LabXpertServices.TestType[]> GetReportTypeTests();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReportType, Quavito.Hematology.LabXpertServices.TestType[]> GetReportTypeTests();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetAnalyzeModeToGroupDict", ReplyAction="http://analyzer-services.example/DictionaryService/GetAnalyzeModeToGroupDictResponse")]
         System.Collections.Generic.Dictionary<string, Quavito.Hematology.LabXpertServices.AnalyzeModeGroup> GetAnalyzeModeToGroupDict();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetBloodModeToSupportReportTypesDict", ReplyAction="http://analyzer-services.example/DictionaryService/GetBloodModeToSupportReportTypesDictResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.BloodMode, Quavito.Hematology.LabXpertServices.ReportType[]> GetBloodModeToSupportReportTypesDict();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.BloodMode, Quavito.Hematology.CommonTypes.ReportType[]> GetBloodModeToSupportReportTypesDict();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypeAnalyzeModeGroupses", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypeAnalyzeModeGroupsesResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReportType, Quavito.Hematology.LabXpertServices.AnalyzeModeGroup[]> GetReportTypeAnalyzeModeGroupses();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReportType, Quavito.Hematology.LabXpertServices.AnalyzeModeGroup[]> GetReportTypeAnalyzeModeGroupses();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetSampleModeReportTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetSampleModeReportTypesResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.SampleMode, Quavito.Hematology.LabXpertServices.ReportType[]> GetSampleModeReportTypes();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.SampleMode, Quavito.Hematology.CommonTypes.ReportType[]> GetSampleModeReportTypes();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypesConcernDanger", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypesConcernDangerResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.ReportType, bool> GetReportTypesConcernDanger();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReportType, bool> GetReportTypesConcernDanger();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetScanParamIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetScanParamIdsMapResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.InstrumentType, Quavito.Hematology.LabXpertServices.ThirdPartyScanningCellCategoryParamMap> GetScanParamIdsMap();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.InstrumentType, Quavito.Hematology.CommonTypes.ThirdPartyScanningCellCategoryParamMap> GetScanParamIdsMap();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetScanMophologyParamIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetScanMophologyParamIdsMapResponse")]
-        System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.InstrumentType, Quavito.Hematology.LabXpertServices.ThirdPartyScanningMophologyParamMap> GetScanMophologyParamIdsMap();
+        System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.InstrumentType, Quavito.Hematology.CommonTypes.ThirdPartyScanningMophologyParamMap> GetScanMophologyParamIdsMap();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCSSerialInstrumentTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetCSSerialInstrumentTypesResponse")]
-        Quavito.Hematology.LabXpertServices.InstrumentType[] GetCSSerialInstrumentTypes();
+        Quavito.Hematology.CommonTypes.InstrumentType[] GetCSSerialInstrumentTypes();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCountChannelsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetCountChannelsMapResponse")]
         System.Collections.Generic.Dictionary<string, Quavito.Hematology.LabXpertServices.CountChannelType[]> GetCountChannelsMap();

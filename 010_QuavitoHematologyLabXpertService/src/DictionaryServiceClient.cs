@@ -1,6 +1,7 @@
 namespace Quavito.Hematology.LabXpertServices
 {
     using System.Collections.Generic;
+    using Quavito.Hematology.CommonTypes;
 
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

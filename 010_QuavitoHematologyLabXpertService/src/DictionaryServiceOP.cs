@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.ServiceModel;
 using Quavito.Hematology.ConfigService;
+using Quavito.Hematology.CommonTypes;
 
 #endregion
 

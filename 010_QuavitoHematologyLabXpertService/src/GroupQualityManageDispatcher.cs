@@ -9,16 +9,16 @@ namespace Quavito.Hematology.LabXpertServices {
         bool SetCurrentInstrument(string clientid, string serial);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/GroupQualityManageDispatcher/GetLabGroups", ReplyAction="http://analyzer-services.example/GroupQualityManageDispatcher/GetLabGroupsResponse")]
-        Quavito.Hematology.LabXpertServices.GroupInfo[] GetLabGroups(string clientid);
+        Quavito.Hematology.CommonTypes.GroupInfo[] GetLabGroups(string clientid);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/GroupQualityManageDispatcher/GetGroupSdiStat", ReplyAction="http://analyzer-services.example/GroupQualityManageDispatcher/GetGroupSdiStatResponse")]
-        Quavito.Hematology.LabXpertServices.GroupSdiStatModel GetGroupSdiStat(string clientid, string lotNo, string groupId);
+        Quavito.Hematology.Applications.GroupSdiStatModel GetGroupSdiStat(string clientid, string lotNo, string groupId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/GroupQualityManageDispatcher/PollGroupSdiStat", ReplyAction="http://analyzer-services.example/GroupQualityManageDispatcher/PollGroupSdiStatResponse")]
         bool PollGroupSdiStat(string clientid, string lotNo, string groupId, string oldVer);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/GroupQualityManageDispatcher/GetGroupPreciseStat", ReplyAction="http://analyzer-services.example/GroupQualityManageDispatcher/GetGroupPreciseStatResponse")]
-        Quavito.Hematology.LabXpertServices.GroupPiStatModel GetGroupPreciseStat(string clientid, Quavito.Hematology.LabXpertServices.QCMaterialLevel level, string groupId);
+        Quavito.Hematology.Applications.GroupPiStatModel GetGroupPreciseStat(string clientid, Quavito.Hematology.LabXpertServices.QCMaterialLevel level, string groupId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/GroupQualityManageDispatcher/PollGroupPiStat", ReplyAction="http://analyzer-services.example/GroupQualityManageDispatcher/PollGroupPiStatResponse")]
         bool PollGroupPiStat(string clientid, Quavito.Hematology.LabXpertServices.QCMaterialLevel level, string groupId, string oldVer);

@@ -1,6 +1,8 @@
 namespace Quavito.Hematology.LabXpertServices
 {
     using System;
+    using Quavito.Hematology.Applications;
+    using Quavito.Hematology.CommonTypes;
 
     /// <summary>
     /// Proxy for the group quality dispatch service. Every call goes through the owner's

@@ -6,9 +6,9 @@ namespace Quavito.Hematology.LabXpertServices {
     [System.ServiceModel.ServiceContractAttribute(Namespace="http://analyzer-services.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.HCPManagementDispatcher")]
     public interface HCPManagementDispatcher {
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/HCPManagementDispatcher/LoadHCP", ReplyAction="http://analyzer-services.example/HCPManagementDispatcher/LoadHCPResponse")]
-        Quavito.Hematology.LabXpertServices.HCPModel LoadHCP(string clientid);
+        Quavito.Hematology.CommonTypes.HCPModel LoadHCP(string clientid);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/HCPManagementDispatcher/EditHCP", ReplyAction="http://analyzer-services.example/HCPManagementDispatcher/EditHCPResponse")]
-        bool EditHCP(string clientid, Quavito.Hematology.LabXpertServices.HCPModel hcp);
+        bool EditHCP(string clientid, Quavito.Hematology.CommonTypes.HCPModel hcp);
     }
 }

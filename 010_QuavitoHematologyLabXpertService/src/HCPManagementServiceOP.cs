@@ -1,6 +1,7 @@
 namespace Quavito.Hematology.LabXpertServices
 {
     using System;
+    using Quavito.Hematology.CommonTypes;
 
     /// <summary>
     /// Like the other per-owner proxies, every call here uses the owner's ConnectionInternal.

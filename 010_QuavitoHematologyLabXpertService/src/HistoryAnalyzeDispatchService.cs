@@ -8,6 +8,6 @@ namespace Quavito.Hematology.LabXpertServices {
     [System.ServiceModel.ServiceContractAttribute(Namespace="http://analyzer-services.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.HistoryAnalyzeDispatchService")]
     public interface HistoryAnalyzeDispatchService {
         [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/HistoryAnalyzeDispatchService/SampleRouteTrace", ReplyAction="http://analyzer-services.example/HistoryAnalyzeDispatchService/SampleRouteTraceResponse")]
-        Quavito.Hematology.LabXpertServices.RouteDataModel SampleRouteTrace(string id, string samplekey);
+        Quavito.Hematology.Applications.RouteDataModel SampleRouteTrace(string id, string samplekey);
     }
 }

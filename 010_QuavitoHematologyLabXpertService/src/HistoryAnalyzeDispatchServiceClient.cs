@@ -3,6 +3,7 @@ namespace Quavito.Hematology.LabXpertServices
 	using System.Diagnostics;
 	using System.ServiceModel;
 	using System.ServiceModel.Channels;
+	using Quavito.Hematology.Applications;
 	
 	[System.Diagnostics.DebuggerStepThroughAttribute()]
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

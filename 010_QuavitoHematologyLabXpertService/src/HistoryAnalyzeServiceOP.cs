@@ -1,4 +1,5 @@
 using System;
+using Quavito.Hematology.Applications;
 
 namespace Quavito.Hematology.LabXpertServices
 {

@@ -17,6 +17,6 @@ namespace Quavito.Hematology.LabXpertServices {
         
         string InstrumentName { get; }
         
-        Quavito.Hematology.LabXpertServices.ParamModel[] Parameters { get; }
+        Quavito.Hematology.Applications.ParamModel[] Parameters { get; }
     }
 }

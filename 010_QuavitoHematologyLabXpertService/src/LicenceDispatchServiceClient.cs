@@ -5,7 +5,7 @@ namespace Quavito.Hematology.LabXpertServices {
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public class LicenceDispatchServiceClient : System.ServiceModel.ClientBase<Quavito.Hematology.LabXpertServices.LicenceDispatchService>, Quavito.Hematology.LabXpertServices.LicenceDispatchService {
+    public class LicenceDispatchServiceClient : System.ServiceModel.ClientBase<Quavito.Hematology.Applications.ILicenceDispatchService>, Quavito.Hematology.Applications.ILicenceDispatchService {
         
         public LicenceDispatchServiceClient() {
         }
@@ -30,7 +30,7 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.UpdateLicence(licencePath);
         }
         
-        public LabXpertServices.Licence GetLicence() {
+        public Applications.Licence GetLicence() {
             return base.Channel.GetLicence();
         }
         

@@ -1,3 +1,5 @@
+using Quavito.Hematology.Applications;
+
 namespace Quavito.Hematology.LabXpertServices
 {
     /// <summary>

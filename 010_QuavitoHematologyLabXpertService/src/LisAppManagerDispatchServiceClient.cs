@@ -1,3 +1,6 @@
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
+
 namespace Quavito.Hematology.LabXpertServices
 {
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Collections.Generic;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.ConfigService;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices
 {

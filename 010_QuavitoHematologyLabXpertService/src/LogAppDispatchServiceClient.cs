@@ -6,7 +6,7 @@ namespace Quavito.Hematology.LabXpertServices {
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public class LogAppDispatchServiceClient : System.ServiceModel.ClientBase<Quavito.Hematology.LabXpertServices.LogAppDispatchService>, Quavito.Hematology.LabXpertServices.LogAppDispatchService {
+    public class LogAppDispatchServiceClient : System.ServiceModel.ClientBase<Quavito.Hematology.Applications.ILogAppDispatchService>, Quavito.Hematology.Applications.ILogAppDispatchService {
         
         public LogAppDispatchServiceClient() {
         }
@@ -31,7 +31,7 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.QueryIndex(clientId, start, end);
         }
         
-        public LabXpertServices.UserLogInfo QueryData(string clientId, long id) {
+        public CommonTypes.UserLogInfo QueryData(string clientId, long id) {
             return base.Channel.QueryData(clientId, id);
         }
         

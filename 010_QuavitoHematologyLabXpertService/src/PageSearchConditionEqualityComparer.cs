@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices
 {

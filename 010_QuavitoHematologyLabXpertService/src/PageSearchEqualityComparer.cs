@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Quavito.Hematology.CommonTypes.SampleManagement;
 
 namespace Quavito.Hematology.LabXpertServices
 {

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.ServiceModel;
+using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices
 {

@@ -27,7 +27,7 @@ namespace Quavito.Hematology.LabXpertServices {
                 base(binding, remoteAddress) {
         }
         
-        public LabXpertServices.InstrumentQCControlStautsSummary[] GetInstumentQCOutOfControlStatus(string clientid) {
+        public CommonTypes.InstrumentQCControlStautsSummary[] GetInstumentQCOutOfControlStatus(string clientid) {
             return base.Channel.GetInstumentQCOutOfControlStatus(clientid);
         }
         
@@ -35,15 +35,15 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.GetQcSetToken(clientid, instrumentSerialNo);
         }
         
-        public LabXpertServices.QCBatchSummary[] QueryLJBatchSummaries(string clientid) {
+        public CommonTypes.QCBatchSummary[] QueryLJBatchSummaries(string clientid) {
             return base.Channel.QueryLJBatchSummaries(clientid);
         }
         
-        public LabXpertServices.QCSetSummary[] QueryLJSetSummaries(string clientid) {
+        public CommonTypes.QCSetSummary[] QueryLJSetSummaries(string clientid) {
             return base.Channel.QueryLJSetSummaries(clientid);
         }
         
-        public LabXpertServices.SyncQCSetSummary[] QuerySyncLJSetSummaries(string clientid) {
+        public CommonTypes.SyncQCSetSummary[] QuerySyncLJSetSummaries(string clientid) {
             return base.Channel.QuerySyncLJSetSummaries(clientid);
         }
         
@@ -55,23 +55,23 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.IVDDiffQCChannelHasSameSampleId(clientid, sampleId, qcChannelType, excludeBatchIdentifier);
         }
         
-        public LabXpertServices.ReasonResult SyncSingleLJSetToInstrument(string clientid, LabXpertServices.SyncQCSetSummary summary) {
+        public CommonTypes.ReasonResult SyncSingleLJSetToInstrument(string clientid, CommonTypes.SyncQCSetSummary summary) {
             return base.Channel.SyncSingleLJSetToInstrument(clientid, summary);
         }
         
-        public LabXpertServices.ReasonResult UpdateLJSet(string clientid, LabXpertServices.QCLJSetModel model) {
+        public CommonTypes.ReasonResult UpdateLJSet(string clientid, Applications.QCLJSetModel model) {
             return base.Channel.UpdateLJSet(clientid, model);
         }
         
-        public LabXpertServices.QCChannelInfo GetMonthChannelInfo(string clientid, string batchId, LabXpertServices.CountChannelType channelType, string paraName) {
+        public CommonTypes.QCChannelInfo GetMonthChannelInfo(string clientid, string batchId, LabXpertServices.CountChannelType channelType, string paraName) {
             return base.Channel.GetMonthChannelInfo(clientid, batchId, channelType, paraName);
         }
         
-        public bool SetCurrentIVD(string clientid, string serialNo, LabXpertServices.InstrumentQCChannelType qcChannelType, LabXpertServices.InstrumentType instrumentType) {
+        public bool SetCurrentIVD(string clientid, string serialNo, LabXpertServices.InstrumentQCChannelType qcChannelType, CommonTypes.InstrumentType instrumentType) {
             return base.Channel.SetCurrentIVD(clientid, serialNo, qcChannelType, instrumentType);
         }
         
-        public bool SetCurrentQCType(string clientid, LabXpertServices.QCType type) {
+        public bool SetCurrentQCType(string clientid, CommonTypes.QCType type) {
             return base.Channel.SetCurrentQCType(clientid, type);
         }
         
@@ -103,15 +103,15 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.Is75CRPSeries(clientid);
         }
         
-        public LabXpertServices.LJQCBatchModel GetLJSingleGraphModel(string clientid, LabXpertServices.QCPointSelectCondition selectCondition) {
+        public Applications.LJQCBatchModel GetLJSingleGraphModel(string clientid, CommonTypes.QCPointSelectCondition selectCondition) {
             return base.Channel.GetLJSingleGraphModel(clientid, selectCondition);
         }
         
-        public bool SetLJSingleGraphModelParamMeanSd(string clientid, LabXpertServices.QCParamVariableRange range, LabXpertServices.CountChannelType channelType) {
+        public bool SetLJSingleGraphModelParamMeanSd(string clientid, CommonTypes.QCParamVariableRange range, LabXpertServices.CountChannelType channelType) {
             return base.Channel.SetLJSingleGraphModelParamMeanSd(clientid, range, channelType);
         }
         
-        public bool SetLJSingleGraphModelParamConclusion(string clientid, LabXpertServices.QCParamOutOfControlConclusion conclusion, LabXpertServices.CountChannelType channelType) {
+        public bool SetLJSingleGraphModelParamConclusion(string clientid, CommonTypes.QCParamOutOfControlConclusion conclusion, LabXpertServices.CountChannelType channelType) {
             return base.Channel.SetLJSingleGraphModelParamConclusion(clientid, conclusion, channelType);
         }
         
@@ -123,7 +123,7 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.SetLJMultiQCNewBottle(clientid, id, newBottle);
         }
         
-        public LabXpertServices.QCLJSetModel GetLJQCSetModel(string clientid) {
+        public Applications.QCLJSetModel GetLJQCSetModel(string clientid) {
             return base.Channel.GetLJQCSetModel(clientid);
         }
         
@@ -131,7 +131,7 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.SetLJPointsForQC(clientid, points);
         }
         
-        public LabXpertServices.LJQCBatchModel GetLJMultiQCModel(string clientid) {
+        public Applications.LJQCBatchModel GetLJMultiQCModel(string clientid) {
             return base.Channel.GetLJMultiQCModel(clientid);
         }
         
@@ -143,7 +143,7 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.PollLJSingleGraphQCModel(clientid, oldVer);
         }
         
-        public bool SetLJSingleGraphModelPointSelectCondition(string clientid, LabXpertServices.QCPointSelectCondition condition) {
+        public bool SetLJSingleGraphModelPointSelectCondition(string clientid, CommonTypes.QCPointSelectCondition condition) {
             return base.Channel.SetLJSingleGraphModelPointSelectCondition(clientid, condition);
         }
         
@@ -163,19 +163,19 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.SelectLastAnalyzeTime(clientid, paraName, channelType);
         }
         
-        public LabXpertServices.QCStatisticCalResult GetLJParamStatisticCalResult(string clientid, LabXpertServices.QCComputeTargetValueCondition conditon) {
+        public CommonTypes.QCStatisticCalResult GetLJParamStatisticCalResult(string clientid, CommonTypes.QCComputeTargetValueCondition conditon) {
             return base.Channel.GetLJParamStatisticCalResult(clientid, conditon);
         }
         
-        public LabXpertServices.QCParamVariableRange GetLJParamVariableRange(string clientid, LabXpertServices.QCComputeTargetValueCondition conditon) {
+        public CommonTypes.QCParamVariableRange GetLJParamVariableRange(string clientid, CommonTypes.QCComputeTargetValueCondition conditon) {
             return base.Channel.GetLJParamVariableRange(clientid, conditon);
         }
         
-        public LabXpertServices.QCChannelInfo GetLJSingleGraphModelChannelInfo(string clientid, LabXpertServices.CountChannelType channelType, LabXpertServices.QCParamVariableRange range, LabXpertServices.QCPointSelectCondition condition) {
+        public CommonTypes.QCChannelInfo GetLJSingleGraphModelChannelInfo(string clientid, LabXpertServices.CountChannelType channelType, CommonTypes.QCParamVariableRange range, CommonTypes.QCPointSelectCondition condition) {
             return base.Channel.GetLJSingleGraphModelChannelInfo(clientid, channelType, range, condition);
         }
         
-        public LabXpertServices.QCLJMonthlyGraphicModel GetQCLJMonthlyGraphicModel(string clientid, LabXpertServices.QCPointSelectCondition selectCondition, LabXpertServices.QCMonthDisplayInfo displayInfo, LabXpertServices.InstrumentQCChannelType qcChannelType) {
+        public LabXpertServices.QCLJMonthlyGraphicModel GetQCLJMonthlyGraphicModel(string clientid, CommonTypes.QCPointSelectCondition selectCondition, CommonTypes.QCMonthDisplayInfo displayInfo, LabXpertServices.InstrumentQCChannelType qcChannelType) {
             return base.Channel.GetQCLJMonthlyGraphicModel(clientid, selectCondition, displayInfo, qcChannelType);
         }
         
@@ -183,15 +183,15 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.PollQCLJMonthlyGraphicModel(clientid, oldVer);
         }
         
-        public bool SetQCLJMonthlyGraphicModelCondition(string clientid, LabXpertServices.QCPointSelectCondition condition, LabXpertServices.QCMonthDisplayInfo displayInfov, LabXpertServices.InstrumentQCChannelType qcChannelType) {
+        public bool SetQCLJMonthlyGraphicModelCondition(string clientid, CommonTypes.QCPointSelectCondition condition, CommonTypes.QCMonthDisplayInfo displayInfov, LabXpertServices.InstrumentQCChannelType qcChannelType) {
             return base.Channel.SetQCLJMonthlyGraphicModelCondition(clientid, condition, displayInfov, qcChannelType);
         }
         
-        public bool SetQCLJMonthlyGraphicModelParamMeanSd(string clientid, LabXpertServices.QCMonthlyGraphiclParamRangeInfo info) {
+        public bool SetQCLJMonthlyGraphicModelParamMeanSd(string clientid, CommonTypes.QCMonthlyGraphiclParamRangeInfo info) {
             return base.Channel.SetQCLJMonthlyGraphicModelParamMeanSd(clientid, info);
         }
         
-        public LabXpertServices.QCChannelInfo GetQCLJMonthlyGraphicModelChannelInfo(string clientid, LabXpertServices.QCMonthlyGraphiclParamRangeInfo info) {
+        public CommonTypes.QCChannelInfo GetQCLJMonthlyGraphicModelChannelInfo(string clientid, CommonTypes.QCMonthlyGraphiclParamRangeInfo info) {
             return base.Channel.GetQCLJMonthlyGraphicModelChannelInfo(clientid, info);
         }
         
@@ -207,23 +207,23 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.Communicate(clientid, channelType, pointIdenty);
         }
         
-        public LabXpertServices.ReadMqiFileResultInfo ReadMqiFile(string clientid, byte[] bytes, LabXpertServices.InstrumentType type, LabXpertServices.InstrumentQCChannelType instrumentQCChannelType) {
+        public Applications.ReadMqiFileResultInfo ReadMqiFile(string clientid, byte[] bytes, CommonTypes.InstrumentType type, LabXpertServices.InstrumentQCChannelType instrumentQCChannelType) {
             return base.Channel.ReadMqiFile(clientid, bytes, type, instrumentQCChannelType);
         }
         
-        public LabXpertServices.QCLotNoParserResultInfo ParserQCLotNo(string clientid, string strLotNo) {
+        public CommonTypes.QCLotNoParserResultInfo ParserQCLotNo(string clientid, string strLotNo) {
             return base.Channel.ParserQCLotNo(clientid, strLotNo);
         }
         
-        public string[] CopySet(string clientid, LabXpertServices.QCLJSetModel model, LabXpertServices.QCDetailInstrumentInfo[] list) {
+        public string[] CopySet(string clientid, Applications.QCLJSetModel model, CommonTypes.QCDetailInstrumentInfo[] list) {
             return base.Channel.CopySet(clientid, model, list);
         }
         
-        public bool SetPredefineValue(string clientid, System.Collections.Generic.Dictionary<LabXpertServices.CountChannelType, LabXpertServices.QCParamVariableRange[]> predefineValues) {
+        public bool SetPredefineValue(string clientid, System.Collections.Generic.Dictionary<LabXpertServices.CountChannelType, CommonTypes.QCParamVariableRange[]> predefineValues) {
             return base.Channel.SetPredefineValue(clientid, predefineValues);
         }
         
-        public System.Collections.Generic.Dictionary<LabXpertServices.CountChannelType, LabXpertServices.QCParamVariableRange[]> GetPredefineValue(string clientid, LabXpertServices.QCLimitMagnify limitMagnify) {
+        public System.Collections.Generic.Dictionary<LabXpertServices.CountChannelType, CommonTypes.QCParamVariableRange[]> GetPredefineValue(string clientid, LabXpertServices.QCLimitMagnify limitMagnify) {
             return base.Channel.GetPredefineValue(clientid, limitMagnify);
         }
         
@@ -235,35 +235,35 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.SetQCLimitMagnify(clientid, limitMagnify);
         }
         
-        public LabXpertServices.QCXBSetModel QueryXBDefaultSet(string clientid) {
+        public Applications.QCXBSetModel QueryXBDefaultSet(string clientid) {
             return base.Channel.QueryXBDefaultSet(clientid);
         }
         
-        public LabXpertServices.QCXBSetModel QueryXBSet(string clientid) {
+        public Applications.QCXBSetModel QueryXBSet(string clientid) {
             return base.Channel.QueryXBSet(clientid);
         }
         
-        public bool UpdateXBSet(string clientid, LabXpertServices.QCXBSetModel model) {
+        public bool UpdateXBSet(string clientid, Applications.QCXBSetModel model) {
             return base.Channel.UpdateXBSet(clientid, model);
         }
         
-        public LabXpertServices.XBQCBatchModel GetXBQCBatchModel(string clientid) {
+        public Applications.XBQCBatchModel GetXBQCBatchModel(string clientid) {
             return base.Channel.GetXBQCBatchModel(clientid);
         }
         
-        public LabXpertServices.QCMqiModel OnLineDownloadMqiFile(string clientid, string fileNo, LabXpertServices.InstrumentQCChannelType qcChannelType) {
+        public Applications.QCMqiModel OnLineDownloadMqiFile(string clientid, string fileNo, LabXpertServices.InstrumentQCChannelType qcChannelType) {
             return base.Channel.OnLineDownloadMqiFile(clientid, fileNo, qcChannelType);
         }
         
-        public string[] GetLJQcAnalyseModes(string clientid, LabXpertServices.InstrumentType instrumentType, LabXpertServices.InstrumentQCChannelType instrumentQCChannelType) {
+        public string[] GetLJQcAnalyseModes(string clientid, CommonTypes.InstrumentType instrumentType, LabXpertServices.InstrumentQCChannelType instrumentQCChannelType) {
             return base.Channel.GetLJQcAnalyseModes(clientid, instrumentType, instrumentQCChannelType);
         }
         
-        public System.Collections.Generic.Dictionary<LabXpertServices.SampleMode, LabXpertServices.BloodMode[]> GetLJQcCountModes(string clientid, LabXpertServices.InstrumentType instrumentType, LabXpertServices.InstrumentQCChannelType instrumentQCChannelType) {
+        public System.Collections.Generic.Dictionary<CommonTypes.SampleMode, LabXpertServices.BloodMode[]> GetLJQcCountModes(string clientid, CommonTypes.InstrumentType instrumentType, LabXpertServices.InstrumentQCChannelType instrumentQCChannelType) {
             return base.Channel.GetLJQcCountModes(clientid, instrumentType, instrumentQCChannelType);
         }
         
-        public LabXpertServices.QCDetailInstrumentInfo[] GetLJQcCompatibleIVDs(string clientid, LabXpertServices.InstrumentQCChannelType instrumentQCChannelType, string currentAnalyseMode) {
+        public CommonTypes.QCDetailInstrumentInfo[] GetLJQcCompatibleIVDs(string clientid, LabXpertServices.InstrumentQCChannelType instrumentQCChannelType, string currentAnalyseMode) {
             return base.Channel.GetLJQcCompatibleIVDs(clientid, instrumentQCChannelType, currentAnalyseMode);
         }
         
@@ -275,19 +275,19 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.Export(clientid, identifer, srcStart, srcEnd);
         }
         
-        public LabXpertServices.QCMonthGraphDisplayInfo GetQCMonthGraphDisplayInfo(string clientid) {
+        public CommonTypes.QCMonthGraphDisplayInfo GetQCMonthGraphDisplayInfo(string clientid) {
             return base.Channel.GetQCMonthGraphDisplayInfo(clientid);
         }
         
-        public bool SetQCMonthGraphDisplayInfo(string clientid, LabXpertServices.QCMonthGraphDisplayInfo displayInfo) {
+        public bool SetQCMonthGraphDisplayInfo(string clientid, CommonTypes.QCMonthGraphDisplayInfo displayInfo) {
             return base.Channel.SetQCMonthGraphDisplayInfo(clientid, displayInfo);
         }
         
-        public LabXpertServices.QCDetailInstrumentInfo[] GetQCSupportIvdInfo(string clientid) {
+        public CommonTypes.QCDetailInstrumentInfo[] GetQCSupportIvdInfo(string clientid) {
             return base.Channel.GetQCSupportIvdInfo(clientid);
         }
         
-        public LabXpertServices.QCDetailInstrumentInfo GetLatestQCInstrumentInfo(string clientid, string serialNo, LabXpertServices.InstrumentQCChannelType qcChannelType) {
+        public CommonTypes.QCDetailInstrumentInfo GetLatestQCInstrumentInfo(string clientid, string serialNo, LabXpertServices.InstrumentQCChannelType qcChannelType) {
             return base.Channel.GetLatestQCInstrumentInfo(clientid, serialNo, qcChannelType);
         }
         
@@ -303,7 +303,7 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.SetQCDisplayParamsInfo(clientid, info);
         }
         
-        public LabXpertServices.QCBatchModelBase GetMultiQCModelOnlyReadToQueryControlStatus(string clientid, string batchIdentifer, LabXpertServices.QCType qcType, string[] qcParams) {
+        public Applications.QCBatchModelBase GetMultiQCModelOnlyReadToQueryControlStatus(string clientid, string batchIdentifer, CommonTypes.QCType qcType, string[] qcParams) {
             return base.Channel.GetMultiQCModelOnlyReadToQueryControlStatus(clientid, batchIdentifer, qcType, qcParams);
         }
     }

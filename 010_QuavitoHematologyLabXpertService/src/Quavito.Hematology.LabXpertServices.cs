@@ -8,6 +8,9 @@
 // </auto-generated>
 // ------------------------------------------------------------------------------
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
+
 namespace Quavito.Hematology.LabXpertServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="QCLimitMagnify", Namespace="http://quavito.labxpert.com/")]

@@ -5,6 +5,7 @@ namespace Quavito.Hematology.LabXpertServices
     using Quavito.Hematology;
     using Quavito.Hematology.ConfigService;
     using Quavito.Hematology.LabXpertServices;
+    using Quavito.Hematology.CommonTypes;
 
     public class RefRangeManagerServiceOP
     {

@@ -431,7 +431,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <returns>获取的仪器或者阅片器的集合信息</returns>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnalyzers", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnalyzersResponse" +
             "")]
-        Quavito.Hematology.LabXpertServices.AnalyzerInfo[] GetAnalyzers(string clientid);
+        Quavito.Hematology.CommonTypes.AnalyzerInfo[] GetAnalyzers(string clientid);
         
         /// <summary>
         /// 修改 联动的仪器或者阅片器设置信息
@@ -442,7 +442,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <returns>true 调用成功 false调用失败</returns>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/SetAnalyzers", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/SetAnalyzersResponse" +
             "")]
-        bool SetAnalyzers(string clientid, Quavito.Hematology.LabXpertServices.AnalyzerInfo[] list, bool isActivelyChanged);
+        bool SetAnalyzers(string clientid, Quavito.Hematology.CommonTypes.AnalyzerInfo[] list, bool isActivelyChanged);
         
         /// <summary>
         /// 获取 已经被占用的TCP端口
@@ -471,7 +471,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <returns>获取的仪器和和阅片器集合信息</returns>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/SearchAnalyzers", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/SearchAnalyzersRespons" +
             "e")]
-        Quavito.Hematology.LabXpertServices.AnalyzerInfo[] SearchAnalyzers(string clientid);
+        Quavito.Hematology.CommonTypes.AnalyzerInfo[] SearchAnalyzers(string clientid);
         
         /// <summary>
         /// 查找
@@ -481,28 +481,28 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <returns>测试架排序</returns>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetRackOrders", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetRackOrdersResponse" +
             "")]
-        Quavito.Hematology.LabXpertServices.RackOrder[] GetRackOrders(string clientid, string analyzerID);
+        Quavito.Hematology.CommonTypes.RackOrder[] GetRackOrders(string clientid, string analyzerID);
         
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>操作是否成功</returns>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/UpdateRackOrders", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/UpdateRackOrdersRespo" +
             "nse")]
-        bool UpdateRackOrders(string clientid, string flowLineID, Quavito.Hematology.LabXpertServices.RackOrder[] list);
+        bool UpdateRackOrders(string clientid, string flowLineID, Quavito.Hematology.CommonTypes.RackOrder[] list);
         
         /// <param name="clientid">调用客户端唯一标识</param>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetTubeOrders", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetTubeOrdersRespons" +
             "e")]
-        Quavito.Hematology.LabXpertServices.TubeOrderData[] GetTubeOrders(string clientid, string analyzerID);
+        Quavito.Hematology.CommonTypes.TubeOrderData[] GetTubeOrders(string clientid, string analyzerID);
         
         /// <param name="clientid">调用客户端唯一标识</param>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AddTubeOrder", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AddTubeOrderRespon" +
             "se")]
-        Quavito.Hematology.LabXpertServices.TubeOrderData AddTubeOrder(string clientid, string analyzerID, Quavito.Hematology.LabXpertServices.TubeOrderData order);
+        Quavito.Hematology.CommonTypes.TubeOrderData AddTubeOrder(string clientid, string analyzerID, Quavito.Hematology.CommonTypes.TubeOrderData order);
         
         /// <param name="clientid">调用客户端唯一标识</param>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AddTubeOrders", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AddTubeOrdersResp" +
             "onse")]
-        bool AddTubeOrders(string clientid, string analyzerID, Quavito.Hematology.LabXpertServices.TubeOrderData[] orders);
+        bool AddTubeOrders(string clientid, string analyzerID, Quavito.Hematology.CommonTypes.TubeOrderData[] orders);
         
         /// <summary>
         /// 修改
@@ -510,7 +510,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="clientid">调用客户端唯一标识</param>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/UpdateTubeOrder", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/UpdateTubeOrderRes" +
             "ponse")]
-        Quavito.Hematology.LabXpertServices.TubeOrderData UpdateTubeOrder(string clientid, string analyzerID, Quavito.Hematology.LabXpertServices.TubeOrderData order);
+        Quavito.Hematology.CommonTypes.TubeOrderData UpdateTubeOrder(string clientid, string analyzerID, Quavito.Hematology.CommonTypes.TubeOrderData order);
         
         /// <summary>
         /// 重做
@@ -518,7 +518,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="clientid">调用客户端唯一标识</param>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/RedoTubeOrder", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/RedoTubeOrderRespo" +
             "nse")]
-        Quavito.Hematology.LabXpertServices.TubeOrderData RedoTubeOrder(string clientid, string analyzerID, Quavito.Hematology.LabXpertServices.TubeOrderData order);
+        Quavito.Hematology.CommonTypes.TubeOrderData RedoTubeOrder(string clientid, string analyzerID, Quavito.Hematology.CommonTypes.TubeOrderData order);
         
         /// <summary>
         /// 删除
@@ -545,7 +545,7 @@ namespace Quavito.Hematology.LabXpertServices {
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AutoCreateTubeOrdersT" +
             "ubePos", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AutoCreateTubeOrdersT" +
             "ubePosResponse")]
-        Quavito.Hematology.LabXpertServices.TubePosition[] AutoCreateTubeOrdersTubePos(string clientid, System.Nullable<int> rackNo, System.Nullable<int> tubeNo, int sampleCount);
+        Quavito.Hematology.CommonTypes.TubePosition[] AutoCreateTubeOrdersTubePos(string clientid, System.Nullable<int> rackNo, System.Nullable<int> tubeNo, int sampleCount);
         
         /// <summary>
         /// 获得类型
@@ -563,7 +563,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <returns>支持的模式数组</returns>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetSupportModes", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetSupportModesRespon" +
             "se")]
-        string[] GetSupportModes(string clientid, Quavito.Hematology.LabXpertServices.InstrumentType instrumentType);
+        string[] GetSupportModes(string clientid, Quavito.Hematology.CommonTypes.InstrumentType instrumentType);
         
         /// <summary>
         /// 获得 模式
@@ -594,7 +594,7 @@ namespace Quavito.Hematology.LabXpertServices {
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnalyzerSummaryMode" +
             "l", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnalyzerSummaryMode" +
             "lResponse")]
-        Quavito.Hematology.LabXpertServices.AnalyzerSummaryModel GetAnalyzerSummaryModel(string clientid);
+        Quavito.Hematology.Applications.AnalyzerSummaryModel GetAnalyzerSummaryModel(string clientid);
         
         /// <summary>
         /// 查询未知的IVD项目
@@ -623,7 +623,7 @@ namespace Quavito.Hematology.LabXpertServices {
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetInstrumentTypesBy" +
             "SerialAlias", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetInstrumentTypesBy" +
             "SerialAliasResponse")]
-        Quavito.Hematology.LabXpertServices.InstrumentType[] GetInstrumentTypesBySerialAlias(string clientid, Quavito.Hematology.LabXpertServices.InstrumentSerialAlias alias);
+        Quavito.Hematology.CommonTypes.InstrumentType[] GetInstrumentTypesBySerialAlias(string clientid, Quavito.Hematology.LabXpertServices.InstrumentSerialAlias alias);
         
         /// <summary>
         /// 是否为多仪器质控通道
@@ -634,7 +634,7 @@ namespace Quavito.Hematology.LabXpertServices {
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/IsMulInstrumentQCCha" +
             "nnel", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/IsMulInstrumentQCCha" +
             "nnelResponse")]
-        bool IsMulInstrumentQCChannel(string clientid, Quavito.Hematology.LabXpertServices.InstrumentType instrumentType);
+        bool IsMulInstrumentQCChannel(string clientid, Quavito.Hematology.CommonTypes.InstrumentType instrumentType);
         
         /// <summary>
         /// 获取数据通道默认端口
@@ -677,7 +677,7 @@ namespace Quavito.Hematology.LabXpertServices {
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnimalSpeciesByIn" +
             "strumentType", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnimalSpeciesByIn" +
             "strumentTypeResponse")]
-        System.Collections.Generic.Dictionary<string, int> GetAnimalSpeciesByInstrumentType(string clientid, Quavito.Hematology.LabXpertServices.InstrumentType instrumentType);
+        System.Collections.Generic.Dictionary<string, int> GetAnimalSpeciesByInstrumentType(string clientid, Quavito.Hematology.CommonTypes.InstrumentType instrumentType);
         
         /// <summary>
         /// 获取版本不一致以后的消息
@@ -687,7 +687,7 @@ namespace Quavito.Hematology.LabXpertServices {
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetVersionDismatchInfo" +
             "", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetVersionDismatchInfo" +
             "Response")]
-        Quavito.Hematology.LabXpertServices.ProtocolVersionDismatchRecord GetVersionDismatchInfo(string clientid);
+        Quavito.Hematology.CoreDomains.ProtocolVersionDismatchRecord GetVersionDismatchInfo(string clientid);
     }
     
     /// <summary>
@@ -752,7 +752,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <returns>RAID1 状态</returns>
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/ApplicationDispatchService/GetRAID1Status", ReplyAction="http://quavito.labxpert.com/ApplicationDispatchService/GetRAID1StatusResponse")]
-        Quavito.Hematology.LabXpertServices.RAID1Status GetRAID1Status();
+        Quavito.Hematology.Applications.RAID1Status GetRAID1Status();
     }
     
     /// <summary>

@@ -5,6 +5,8 @@ namespace Quavito.Hematology.LabXpertServices
     using Quavito.Hematology;
     using Quavito.Hematology.ConfigService;
     using Quavito.Hematology.LabXpertServices;
+    using Quavito.Hematology.Applications;
+    using Quavito.Hematology.CommonTypes;
 
     public class ReportExplainManagementServiceOP
     {

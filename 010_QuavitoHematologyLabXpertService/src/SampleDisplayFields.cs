@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices
 {

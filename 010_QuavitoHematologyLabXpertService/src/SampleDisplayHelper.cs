@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices
 {

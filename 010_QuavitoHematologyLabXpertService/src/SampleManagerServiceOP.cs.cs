@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.IO;
 using Quavito.Hematology.ConfigService;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace Quavito.Hematology.LabXpertServices
 {
     /// <summary>

@@ -2,6 +2,8 @@ namespace Quavito.Hematology.LabXpertServices
 {
     using System.CodeDom.Compiler;
     using System;
+    using Quavito.Hematology.Applications;
+    using Quavito.Hematology.CommonTypes;
 
 
     /// <summary>

@@ -2,6 +2,8 @@ namespace Quavito.Hematology.LabXpertServices
 {
     using System;
     using System.Collections.Generic;
+    using Quavito.Hematology.Applications;
+    using Quavito.Hematology.CommonTypes;
 
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

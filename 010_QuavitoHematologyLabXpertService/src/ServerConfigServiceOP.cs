@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ConfigServiceResource;
 using Quavito.Hematology.ConfigService;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices
 {

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.CommonTypes.SampleManagement;
 
 namespace Quavito.Hematology.LabXpertServices
 {

@@ -10,10 +10,10 @@ namespace Quavito.Hematology.LabXpertServices
     {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/QuerySpecialistHint", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/QuerySpecialistHintResponse")]
-        Quavito.Hematology.LabXpertServices.SpecialistHintsModel QuerySpecialistHint(string clientid);
+        Quavito.Hematology.Applications.SpecialistHintsModel QuerySpecialistHint(string clientid);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/UpdateSpecialistHint", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/UpdateSpecialistHintResponse")]
-        bool UpdateSpecialistHint(string clientid, Quavito.Hematology.LabXpertServices.SpecialistHintsModel list);
+        bool UpdateSpecialistHint(string clientid, Quavito.Hematology.Applications.SpecialistHintsModel list);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/CanEditRule", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/CanEditRuleResponse")]
         bool CanEditRule(string clientid);
@@ -23,7 +23,7 @@ namespace Quavito.Hematology.LabXpertServices
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/GetFlagExpressionReportTypes", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/GetFlagExpressionReportTypesR" +
             "esponse")]
-        Quavito.Hematology.LabXpertServices.ReportType[] GetFlagExpressionReportTypes(string clientid, string flagExpression);
+        Quavito.Hematology.CommonTypes.ReportType[] GetFlagExpressionReportTypes(string clientid, string flagExpression);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/IsSampleIdRangeValid", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/IsSampleIdRangeValidResponse")]
         bool IsSampleIdRangeValid(string clientid, string sampleIdLower, string sampleIdUpper);
@@ -39,7 +39,7 @@ namespace Quavito.Hematology.LabXpertServices
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/DryRunReturnFormattedSample", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/DryRunReturnFormattedSampleRespo" +
             "nse")]
-        Quavito.Hematology.LabXpertServices.SpecialistDryRunResult DryRunReturnFormattedSample(string clientid, int index);
+        Quavito.Hematology.CommonTypes.SpecialistDryRunResult DryRunReturnFormattedSample(string clientid, int index);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/GetDryRunFormattedSampleHeader", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/GetDryRunFormattedSampleHeaderR" +
             "esponse")]
@@ -62,7 +62,7 @@ namespace Quavito.Hematology.LabXpertServices
         bool LeaveDryRunMode(string clientid);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/GetDryRunSpecialist", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/GetDryRunSpecialistResponse")]
-        Quavito.Hematology.LabXpertServices.AutoAuditRulesModel GetDryRunSpecialist(string clientid);
+        Quavito.Hematology.Applications.AutoAuditRulesModel GetDryRunSpecialist(string clientid);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/ExportRule", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/ExportRuleResponse")]
         bool ExportRule(string clientid, string fileName);
@@ -87,14 +87,14 @@ namespace Quavito.Hematology.LabXpertServices
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/GetActiveAutoAuditSpecialist" +
             "", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/GetActiveAutoAuditSpecialist" +
             "Response")]
-        Quavito.Hematology.LabXpertServices.AutoAuditRulesModel GetActiveAutoAuditSpecialist(string clientid);
+        Quavito.Hematology.Applications.AutoAuditRulesModel GetActiveAutoAuditSpecialist(string clientid);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/UpdateAutoAuditSpecialist", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/UpdateAutoAuditSpecialistResponse")]
-        bool UpdateAutoAuditSpecialist(string clientid, Quavito.Hematology.LabXpertServices.AutoAuditRulesModel rules);
+        bool UpdateAutoAuditSpecialist(string clientid, Quavito.Hematology.Applications.AutoAuditRulesModel rules);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/CopyAutoAuditSpecialist", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/CopyAutoAuditSpecialistRespon" +
             "se")]
-        bool CopyAutoAuditSpecialist(string clientid, Quavito.Hematology.LabXpertServices.AutoAuditRulesModel srcRules, Quavito.Hematology.LabXpertServices.SpecialistUsage destUsage);
+        bool CopyAutoAuditSpecialist(string clientid, Quavito.Hematology.Applications.AutoAuditRulesModel srcRules, Quavito.Hematology.LabXpertServices.SpecialistUsage destUsage);
     }
 
     #region Data Model

@@ -4,6 +4,8 @@ namespace Quavito.Hematology.LabXpertServices
     using System.Diagnostics;
     using System.ServiceModel;
     using System.ServiceModel.Channels;
+    using Quavito.Hematology.Applications;
+    using Quavito.Hematology.CommonTypes;
     
     
     /// <summary>

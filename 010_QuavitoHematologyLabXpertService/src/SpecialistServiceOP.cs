@@ -7,6 +7,8 @@ using Quavito.Hematology.MessageNotify;
 using Quavito.Hematology.SerialManager;
 using Quavito.Hematology.TaskService;
 using Quavito.Hematology.ConfigService.Configuration;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices
 {

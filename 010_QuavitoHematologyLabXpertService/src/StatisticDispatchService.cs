@@ -10,15 +10,15 @@ namespace Quavito.Hematology.LabXpertServices
         bool TATStatistic(string clientid, int index);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/StatisticDispatchService/EndTATStatistic", ReplyAction="http://quavito.labxpert.com/StatisticDispatchService/EndTATStatisticResponse")]
-        Quavito.Hematology.LabXpertServices.TATStatisticInfo[] EndTATStatistic(string clientid);
+        Quavito.Hematology.CommonTypes.TATStatisticInfo[] EndTATStatistic(string clientid);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/StatisticDispatchService/GetWorkDayHistoryStatistics", ReplyAction="http://quavito.labxpert.com/StatisticDispatchService/GetWorkDayHistoryStatistics" +
             "Response")]
-        Quavito.Hematology.LabXpertServices.WorkDayHistoryStatistic GetWorkDayHistoryStatistics(string clientid, System.DateTime startTime, System.DateTime endTime, Quavito.Hematology.LabXpertServices.StatisticType type);
+        Quavito.Hematology.CommonTypes.WorkDayHistoryStatistic GetWorkDayHistoryStatistics(string clientid, System.DateTime startTime, System.DateTime endTime, Quavito.Hematology.LabXpertServices.StatisticType type);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/StatisticDispatchService/BeginDailySampleStatitic", ReplyAction="http://quavito.labxpert.com/StatisticDispatchService/BeginDailySampleStatitic" +
             "Response")]
-        bool BeginDailySampleStatitic(string client, Quavito.Hematology.LabXpertServices.SampleStatisticOption statisticOption);
+        bool BeginDailySampleStatitic(string client, Quavito.Hematology.CommonTypes.SampleStatisticOption statisticOption);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/StatisticDispatchService/IsDailySampleStatiticCompleted", ReplyAction="http://quavito.labxpert.com/StatisticDispatchService/IsDailySampleStatiticC" +
             "ompletedResponse")]
@@ -26,17 +26,17 @@ namespace Quavito.Hematology.LabXpertServices
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/StatisticDispatchService/EndDailySampleStatitic", ReplyAction="http://quavito.labxpert.com/StatisticDispatchService/EndDailySampleStatitic" +
             "Response")]
-        Quavito.Hematology.LabXpertServices.DailySampleStatisticsDto EndDailySampleStatitic(string client);
+        Quavito.Hematology.CommonTypes.DailySampleStatisticsDto EndDailySampleStatitic(string client);
         
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/StatisticDispatchService/IsSupportBackGroundStatisticInstrum" +
             "entType", ReplyAction="http://quavito.labxpert.com/StatisticDispatchService/IsSupportBackGroundStatistic" +
             "InstrumentTypeResponse")]
-        bool IsSupportBackGroundStatisticInstrumentType(string client, Quavito.Hematology.LabXpertServices.InstrumentType type);
+        bool IsSupportBackGroundStatisticInstrumentType(string client, Quavito.Hematology.CommonTypes.InstrumentType type);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/StatisticDispatchService/GetSupportStatisticIvds", ReplyAction="http://quavito.labxpert.com/StatisticDispatchService/GetSupportStatisticIvdsRespo" +
             "nse")]
-        Quavito.Hematology.LabXpertServices.IVDInfo[] GetSupportStatisticIvds(string client);
+        Quavito.Hematology.CommonTypes.IVDInfo[] GetSupportStatisticIvds(string client);
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name="StatisticType", Namespace="http://quavito.labxpert.com/")]

@@ -35,15 +35,15 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.TATStatistic(clientid, index);
         }
         
-        public LabXpertServices.TATStatisticInfo[] EndTATStatistic(string clientid) {
+        public CommonTypes.TATStatisticInfo[] EndTATStatistic(string clientid) {
             return base.Channel.EndTATStatistic(clientid);
         }
         
-        public LabXpertServices.WorkDayHistoryStatistic GetWorkDayHistoryStatistics(string clientid, System.DateTime startTime, System.DateTime endTime, LabXpertServices.StatisticType type) {
+        public CommonTypes.WorkDayHistoryStatistic GetWorkDayHistoryStatistics(string clientid, System.DateTime startTime, System.DateTime endTime, LabXpertServices.StatisticType type) {
             return base.Channel.GetWorkDayHistoryStatistics(clientid, startTime, endTime, type);
         }
         
-        public bool BeginDailySampleStatitic(string client, LabXpertServices.SampleStatisticOption statisticOption) {
+        public bool BeginDailySampleStatitic(string client, CommonTypes.SampleStatisticOption statisticOption) {
             return base.Channel.BeginDailySampleStatitic(client, statisticOption);
         }
         
@@ -51,15 +51,15 @@ namespace Quavito.Hematology.LabXpertServices {
             return base.Channel.IsDailySampleStatiticCompleted(client);
         }
         
-        public LabXpertServices.DailySampleStatisticsDto EndDailySampleStatitic(string client) {
+        public CommonTypes.DailySampleStatisticsDto EndDailySampleStatitic(string client) {
             return base.Channel.EndDailySampleStatitic(client);
         }
         
-        public bool IsSupportBackGroundStatisticInstrumentType(string client, LabXpertServices.InstrumentType type) {
+        public bool IsSupportBackGroundStatisticInstrumentType(string client, CommonTypes.InstrumentType type) {
             return base.Channel.IsSupportBackGroundStatisticInstrumentType(client, type);
         }
         
-        public LabXpertServices.IVDInfo[] GetSupportStatisticIvds(string client) {
+        public CommonTypes.IVDInfo[] GetSupportStatisticIvds(string client) {
             return base.Channel.GetSupportStatisticIvds(client);
         }
     }

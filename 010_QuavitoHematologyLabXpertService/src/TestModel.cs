@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.Serialization;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace Quavito.Hematology.LabXpertServices {
     
     

@@ -4,6 +4,7 @@ namespace Quavito.Hematology.LabXpertServices
     using System.Runtime.Serialization;
     using System;
     using System.ServiceModel;
+    using Quavito.Hematology.CommonTypes;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="UserReturnType", Namespace="http://quavito.labxpert.com/")]

@@ -5,6 +5,7 @@ namespace Quavito.Hematology.LabXpertServices
     using System.Runtime.Serialization;
     using System;
     using System.ServiceModel;
+    using Quavito.Hematology.CommonTypes;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="UserStatus", Namespace="http://quavito.labxpert.com/")]

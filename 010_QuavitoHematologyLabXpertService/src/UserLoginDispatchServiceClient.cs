@@ -3,6 +3,7 @@ namespace Quavito.Hematology.LabXpertServices
     using System.Diagnostics;
     using System.ServiceModel;
     using System.CodeDom.Compiler;
+    using Quavito.Hematology.CommonTypes;
     
     [DebuggerStepThroughAttribute()]
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

@@ -1,5 +1,6 @@
 using System;
 using Quavito.Hematology.ConfigService;
+using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices
 {

@@ -17,7 +17,7 @@ namespace Quavito.Hematology.Applications
         // configure file name
         public const string ConfigFileName = @"AnalyzerProtocolCfg.xml";
         // configure file type
-        public const ConfigType ConfigFileType = ConfigType.AnalyzerProtocol;
+        public const ConfigType ConfigFileType = ConfigType.UserSetWithFileConfig;
         #endregion
 
         #region Member

@@ -55,7 +55,7 @@ namespace Quavito.Hematology.Applications
         private void TryAutoBackupDataBase(object state)
         {
             // 强制移除配置文件，强制重新读配置文件
-            ConfigKeeper.CleanMemoryCache(ConfigType.Local);
+            ConfigKeeper.CleanMemoryCache(ConfigType.UserSetConfig);
             AutoBackupCfgEx cfg = new AutoBackupCfgEx();
             // 注意如果配置文件不存在，初始化后也会创建
             cfg.UpdateConfig(true);

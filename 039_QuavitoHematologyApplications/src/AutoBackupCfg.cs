@@ -18,7 +18,7 @@ namespace Quavito.Hematology.Applications
         public AutoBackupCfg()
             : base("AutoBackupCfg")
         {
-            ConfigFileType = ConfigType.Local;
+            ConfigFileType = ConfigType.UserSetConfig;
             // Defaults to today. Since the scheduler needs at least one elapsed day, a fresh
             // config does no backup today.
             InstallDate = DateTimeHelper.Now.Date; // 安装日期，到当天为止，如果没有安装日期，按第一次服闷机的安装日期计算

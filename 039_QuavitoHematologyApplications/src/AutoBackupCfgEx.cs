@@ -32,7 +32,7 @@ namespace Quavito.Hematology.Applications
         public AutoBackupCfgEx()
             : base("AutoBackupCfgEx")
         {
-            this.ConfigFileType = ConfigType.SystemSetting;
+            this.ConfigFileType = ConfigType.UserSetConfig;
             this.InstallDate = DateTimeHelper.Now.Date;
             this.Enable = false;
             this.RunTime = new DateTime(2014, 1, 1, 1, 5, 0);

@@ -383,7 +383,7 @@ namespace Quavito.Hematology.Applications
             if (analyzerProtocolCfg.analyzer.Count == 0)
             {
                 analyzerProtocolCfg = AnalyzerProtocolCfg.DefaultAnalyzerProtocolCfg;
-                ConfigKeeper.UpdateConfigData(ConfigType.AnalyserProtocolCfg, analyzerProtocolCfg);
+                ConfigKeeper.UpdateConfigData(ConfigType.UserSetWithFileConfig, analyzerProtocolCfg);
             }
             var analyzerProtocolCfgInfo = new AnalyzerProtocolCfgInfo();
 

@@ -18,7 +18,7 @@ namespace Quavito.Hematology.Applications
         /// Rerun and smear together. GetRouteResult tests this exact combination before the
         /// single-flag tests. Otherwise the combination would be labelled as smear only.
         /// </summary>
-        const RouteResult RerunAndMicroAudit = RouteResult.RecheckA | RouteResult.Smear;
+        const RouteResult RerunAndMicroAudit = RouteResult.Rerun | RouteResult.MicroAudit;
         private List<string> reportParameterHeaderIds;
         private List<string> reportParameterHeaders;
         private List<string> researchParameterHeaderIds;
@@ -392,13 +392,13 @@ namespace Quavito.Hematology.Applications
         private static string GetSampleConclusion(RouteResult result)
         {
             // Auto and Manual are compared exactly, so a combined value falls through to the flag
-            // tests. Any value holding RecheckA or Smear is positive. Anything else gives an empty
+            // tests. Any value holding Rerun or MicroAudit is positive. Anything else gives an empty
             // field.
-            if (result == RouteResult.Auto || result == RouteResult.Manual)
+            if (result == RouteResult.AutoAudit || result == RouteResult.ManualAudit)
             {
                 return ResManager.GetStrOrId("IDS_EXPORT_NEGATIVE");
             }
-            else if (result == RerunAndMicroAudit || ((result & RouteResult.RecheckA) == RouteResult.RecheckA) || ((result & RouteResult.Smear) == RouteResult.Smear))
+            else if (result == RerunAndMicroAudit || ((result & RouteResult.Rerun) == RouteResult.Rerun) || ((result & RouteResult.MicroAudit) == RouteResult.MicroAudit))
             {
                 return ResManager.GetStrOrId("IDS_EXPORT_POSITIVE");
             }
@@ -413,11 +413,11 @@ namespace Quavito.Hematology.Applications
         /// <returns></returns>
         private static string GetRouteResult(RouteResult result)
         {
-            if (result == RouteResult.Auto)
+            if (result == RouteResult.AutoAudit)
             {
                 return ResManager.GetStrOrId("IDS_SET_AUTO_AUDIT");
             }
-            else if (result == RouteResult.Manual)
+            else if (result == RouteResult.ManualAudit)
             {
                 return ResManager.GetStrOrId("IDS_SAMPLE_FLOW_MANUAL_VALIDATE");
             }
@@ -425,11 +425,11 @@ namespace Quavito.Hematology.Applications
             {
                 return ResManager.GetStrOrId("IDS_SAMPLE_STATUS_REANALYSIS") + "+" + ResManager.GetStrOrId("IDS_STATE_SMEARING");
             }
-            else if ((result & RouteResult.Smear) == RouteResult.Smear)
+            else if ((result & RouteResult.MicroAudit) == RouteResult.MicroAudit)
             {
                 return ResManager.GetStrOrId("IDS_STATE_SMEARING");
             }
-            else if ((result & RouteResult.RecheckA) == RouteResult.RecheckA)
+            else if ((result & RouteResult.Rerun) == RouteResult.Rerun)
             {
                 return ResManager.GetStrOrId("IDS_SAMPLE_STATUS_REANALYSIS");
             }

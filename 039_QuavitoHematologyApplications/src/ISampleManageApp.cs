@@ -111,8 +111,6 @@ namespace Quavito.Hematology.Applications
 
         #region 样本筛选历史记录查询
 
-        bool UpdateSampleTabSpecification(SampleTabType tabType, SampleTabSpecification sampleTabSpecification, bool isInital);
-
         #endregion
 
         #region 复检、审核相关状态

@@ -9,7 +9,7 @@ using Quavito.Hematology.Utility;
 
 namespace Quavito.Hematology.Applications
 {
-    public class PromptManageApp : IPromptManageApp
+    public class PromptManageApp
     {
         public PromptManageApp() { }
 

@@ -5,7 +5,6 @@ using System.Text;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.ConfigService;
-using MdlDateTime = Quavito.Hematology.CommonTypes.DateTime;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.UserLogService;
 using Quavito.Hematology.Logger;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
-using Quavito.Hematology.Communication.Transport.Bc;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using Quavito.Utilities;
 using System.Linq;
-using Quavito.InstrumentCommProxies.Protocol;
 
 namespace Quavito.Hematology.Libcommport
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
-using Quavito.Instrument.Generic.Hardware.Command.Serial;
-using Common = Quavito.Instrument.Generic.Hardware.Command.Serial.CommunicationCommon;
-using InstrumentProxy = Quavito.Instrument.Generic.Hardware.Command.Serial.InstrumentProxy;
 
 namespace Quavito.Hematology.Libcommport
 {

@@ -5,6 +5,9 @@ namespace Quavito.Hematology.Libcommport
 {
     public class GenericNativeDefine
     {
+        public const int StringBytesLength32 = 32;
+        public const int StringBytesLength64 = 64;
+        public const int StringBytesLength128 = 128;
 
         protected GenericNativeDefine()
         {

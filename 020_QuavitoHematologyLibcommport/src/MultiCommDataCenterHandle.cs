@@ -1,6 +1,6 @@
 using Quavito.Hematology.Libcommport.DataTrans;
 using Quavito.Hematology.Utility;
-using Quavito.MidCommLib.MidCommLib_Common;
+using static Quavito.MidCommLib.MidCommLib_Common;
 using System;
 using System.Runtime.InteropServices;
 using InstrumentCommProxy;

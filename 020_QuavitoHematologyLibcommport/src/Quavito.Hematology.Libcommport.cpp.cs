@@ -723,19 +723,19 @@ namespace Quavito.Hematology.Libcommport
         public partial struct PatientInfo : IEquatable<PatientInfo>
         {
             /// <summary>
-            /// These fields use MainNativeDefine.StringBytesLength128 by full name, not the 32 and
+            /// These fields use GenericNativeDefine.StringBytesLength128 by full name, not the 32 and
             /// 64 byte constants the other records use. Each setter below must pass the same
             /// constant.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] patientType;             /* 患者类型,是成人、新生儿 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] patientSeriousNo;        /* 患者ID */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] patinetName;             /* 患者姓 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] patientLastName;         /* 患者名 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] sexType;                    /* 性别类型,有男女未知性 */
             /// <summary>
             /// NativeDateTime fields are marshalled inline. Birthday, draw time, send time and
@@ -750,13 +750,13 @@ namespace Quavito.Hematology.Libcommport
             private float age;                          /* 年龄 */
             [MarshalAs(UnmanagedType.I4)]
             private AgeUnit ageType;                /* 年龄单位,小时，天，月，年 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] referenceGropup;         /* 所属参考组,成人的，金黄色葡萄球菌 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] chargeType;              /* 费用类型,如医保 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] department;                  /* 科室 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] bedNo;                       /* 床位号,相当于标签上的第二个字段信息 */
             /// <summary>
             /// Here the record's sampleType field uses the same SampleItemType enum that the
@@ -766,13 +766,13 @@ namespace Quavito.Hematology.Libcommport
             private SampleItemType sampleType;         /* 样本类型,全血还是预稀释 */
             private NativeDateTime drawTime;        /* 取样时间 */
             private NativeDateTime sendTime;        /* 送检时间 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] sender;                      /* 送检人 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] ownerName;               /* 主人 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] animalType;              /* 动物类型 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] animalSpecies;           /* 动物种属 */
             /// <summary>
             /// The species index is stored alongside the species text. Empty sets it to 0, the same
@@ -780,7 +780,7 @@ namespace Quavito.Hematology.Libcommport
             /// </summary>
             [MarshalAs(UnmanagedType.I4)]
             private int animalSpeciesIndex;		    /* 动物种属索引 */
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MainNativeDefine.StringBytesLength128)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = GenericNativeDefine.StringBytesLength128)]
             private byte[] genderIDSName;           /* 动物性别 */
             private NativeDateTime createTime;      /*样本创建时间*/
 
@@ -827,27 +827,27 @@ namespace Quavito.Hematology.Libcommport
             /// Each string property reads and writes its own backing field with the 128 byte
             /// length. PatientName maps to the patinetName field.
             /// </summary>
-            public string PatientType { get { return GetString(patientType); } set { patientType = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
-            public string PatientSeriousNo { get { return GetString(patientSeriousNo); } set { patientSeriousNo = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
-            public string PatientName { get { return GetString(patinetName); } set { patinetName = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
-            public string PatientLastName { get { return GetString(patientLastName); } set { patientLastName = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
-            public string SexType { get { return GetString(sexType); } set { sexType = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
+            public string PatientType { get { return GetString(patientType); } set { patientType = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
+            public string PatientSeriousNo { get { return GetString(patientSeriousNo); } set { patientSeriousNo = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
+            public string PatientName { get { return GetString(patinetName); } set { patinetName = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
+            public string PatientLastName { get { return GetString(patientLastName); } set { patientLastName = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
+            public string SexType { get { return GetString(sexType); } set { sexType = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
             public NativeDateTime Birthday { get { return birthday; } set { birthday = value; } }
             public float Age { get { return age; } set { age = value; } }
             public AgeUnit AgeType { get { return ageType; } set { ageType = value; } }
-            public string ReferenceGropup { get { return GetString(referenceGropup); } set { referenceGropup = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
-            public string ChargeType { get { return GetString(chargeType); } set { chargeType = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
-            public string Department { get { return GetString(department); } set { department = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
-            public string BedNo { get { return GetString(bedNo); } set { bedNo = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
+            public string ReferenceGropup { get { return GetString(referenceGropup); } set { referenceGropup = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
+            public string ChargeType { get { return GetString(chargeType); } set { chargeType = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
+            public string Department { get { return GetString(department); } set { department = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
+            public string BedNo { get { return GetString(bedNo); } set { bedNo = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
             public SampleItemType SampleType { get { return sampleType; } set { sampleType = value; } }
             public NativeDateTime DrawTime { get { return drawTime; } set { drawTime = value; } }
             public NativeDateTime SendTime { get { return sendTime; } set { sendTime = value; } }
-            public string Sender { get { return GetString(sender); } set { sender = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
-            public string OwnerName { get { return GetString(ownerName); } set { ownerName = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
-            public string AnimalType { get { return GetString(animalType); } set { animalType = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
-            public string AnimalSpecies { get { return GetString(animalSpecies); } set { animalSpecies = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
+            public string Sender { get { return GetString(sender); } set { sender = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
+            public string OwnerName { get { return GetString(ownerName); } set { ownerName = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
+            public string AnimalType { get { return GetString(animalType); } set { animalType = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
+            public string AnimalSpecies { get { return GetString(animalSpecies); } set { animalSpecies = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
             public int AnimalSpeciesIndex { get { return animalSpeciesIndex; } set { animalSpeciesIndex = value; } }
-            public string GenderIDSName { get { return GetString(genderIDSName); } set { genderIDSName = GetBytes(value, MainNativeDefine.StringBytesLength128); } }
+            public string GenderIDSName { get { return GetString(genderIDSName); } set { genderIDSName = GetBytes(value, GenericNativeDefine.StringBytesLength128); } }
             public NativeDateTime CreateTime { get { return createTime; } set { createTime = value; } }
 
             /// <summary>

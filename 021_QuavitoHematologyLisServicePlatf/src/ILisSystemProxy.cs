@@ -1,5 +1,4 @@
 using System;
-using Quavito.Hematology.CoreApi;
 
 namespace Quavito.Hematology.LisServicePlatform
 {

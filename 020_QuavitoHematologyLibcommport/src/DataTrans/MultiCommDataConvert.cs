@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 using MidCommLib_Common = Quavito.MidCommLib.MidCommLib_Common;
 
-using static Quavito.Hematology.Libcommport.DataTrans.DataTransNativeMethods;
+using static Quavito.Hematology.Libcommport.DataTransNativeMethods;
 using Quavito.Hematology.Utility;
 
 namespace Quavito.Hematology.Libcommport.DataTrans

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
-using Quavito.MidCommLib.MidCommLib_Common;
+using static Quavito.MidCommLib.MidCommLib_Common;
 namespace InstrumentCommProxy
 {
     /// <summary>

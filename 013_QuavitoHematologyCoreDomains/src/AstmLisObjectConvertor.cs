@@ -10,6 +10,7 @@ namespace Quavito.Hematology.CoreDomains
     using Quavito.Hematology.CustomControls;
     using Quavito.Hematology.LisServicePlatform;
     using Quavito.Hematology.Utility;
+    using DimensionType = Quavito.Hematology.CommonTypes.DimensionType;
 
     public class AstmLisObjectConvertor :　LisObjectConvertorBase
     {

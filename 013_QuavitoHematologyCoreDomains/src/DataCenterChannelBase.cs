@@ -9,6 +9,7 @@ namespace Quavito.Hematology.CoreDomains
     using Quavito.Hematology.ConfigService;
     using Quavito.Hematology.Libcommport;
     using static Quavito.Hematology.Libcommport.DataTransNativeMethods;
+    using InstrumentType = Quavito.Hematology.CommonTypes.InstrumentType;
     using Quavito.Hematology.Logger;
     using Quavito.Hematology.Utility;
 

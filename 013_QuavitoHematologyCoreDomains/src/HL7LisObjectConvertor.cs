@@ -13,6 +13,7 @@ namespace Quavito.Hematology.CoreDomains
     using Quavito.Hematology.Libcommport;
     using Quavito.Hematology.LisServicePlatform;
     using Quavito.Hematology.Utility;
+    using DimensionType = Quavito.Hematology.CommonTypes.DimensionType;
 
 	/// <summary>
     /// Declares <see cref="HL7LisObjectConvertor"/> class. This class represents a HL7 obejct convertor.

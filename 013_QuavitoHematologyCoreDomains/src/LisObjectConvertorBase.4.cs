@@ -7,6 +7,7 @@ using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.LisServicePlatform;
 using Quavito.Hematology.Utility;
+using DimensionType = Quavito.Hematology.CommonTypes.DimensionType;
 
 namespace Quavito.Hematology.CoreDomains
 {

@@ -12,6 +12,20 @@ namespace Quavito.Hematology.Repositories
     class PicDataOpt
     {
         /// <summary>
+        /// Version numbers of the stored graph data layout; the number leads each stream.
+        /// </summary>
+        internal static class PicHisDataStream
+        {
+            public const int V1 = 1;
+            public const int V2 = 2;
+            public const int V3 = 3;
+            public const int V4 = 4;
+            public const int V5 = 5;
+            public const int V6 = 6;
+            public const int V7 = 7;
+        }
+
+        /// <summary>
         /// int 类型转换为byte数组
         /// </summary>
         /// <param name="data">数据</param>

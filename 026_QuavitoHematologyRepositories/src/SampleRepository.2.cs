@@ -266,15 +266,6 @@ namespace Quavito.Hematology.Repositories
         #endregion
 
         #region ReportSchema
-        private class ReportSchema
-        {
-            public string ColumnState { get; set; }
-            public string ColumnAuditState { get; set; }
-            public string ColumnAuditer { get; set; }
-            public string ColumnAuditTime { get; set; }
-            public string ColumnTatState { get; set; }
-            public string ColumnRemark { get; set; }
-        }
         /// <summary>
         /// Maps each report type to its own set of column names, so the same code can read and
         /// write either the hematology or the A1c report state in the sample row.

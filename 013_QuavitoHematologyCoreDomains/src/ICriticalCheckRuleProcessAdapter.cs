@@ -1,0 +1,9 @@
+namespace Quavito.Hematology.CoreDomains
+{
+    /// <summary>
+    /// Data a critical value check runs on.
+    /// </summary>
+    public interface ICriticalCheckRuleProcessAdapter : IRuleProcessDataAccessor
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Quavito.Hematology.CoreDomains
+{
+    /// <summary>
+    /// Storage of Levey-Jennings QC batches.
+    /// </summary>
+    public interface ILJQCBatchRepository : IQCBatchRepositoryBase<ILJQCBatch>
+    {
+    }
+}

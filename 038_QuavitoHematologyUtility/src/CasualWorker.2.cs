@@ -2,7 +2,7 @@ using System;
 
 namespace Quavito.Hematology.Utility
 {
-    public class CasualWorker : ICasualWorker
+    public class CasualWorker : DisposableObjectBase, ICasualWorker
     {
         /// <summary>
         /// Five seconds, in milliseconds.

@@ -404,8 +404,8 @@ namespace Quavito.Hematology.Utility
                 return false;
             }
 
-            Kernel32NativeMethods.Overlapped overlapped
-                = (Kernel32NativeMethods.Overlapped)Marshal.PtrToStructure(overlappedPtr, typeof(Kernel32NativeMethods.Overlapped));
+            WinNtNativeMethods.Overlapped overlapped
+                = (WinNtNativeMethods.Overlapped)Marshal.PtrToStructure(overlappedPtr, typeof(WinNtNativeMethods.Overlapped));
             // A zero timeout tests the event without waiting. 0 is WAIT_OBJECT_0, the signalled
             // state; a timeout or a failed wait both count as pending.
             uint stamp = Kernel32NativeMethods.WaitForSingleObject(overlapped.EventHandle, 0);

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Quavito.Hematology.Utility.NativeMethods;
 
 namespace Quavito.Hematology.Utility
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-namespace Quavito.Jalnera.Utility
+namespace Quavito.Hematology.Utility
 {
     /// <summary>
     /// Represents a physical disk device.

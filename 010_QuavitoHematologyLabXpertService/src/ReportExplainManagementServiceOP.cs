@@ -7,6 +7,7 @@ namespace Quavito.Hematology.LabXpertServices
     using Quavito.Hematology.LabXpertServices;
     using Quavito.Hematology.Applications;
     using Quavito.Hematology.CommonTypes;
+    using ReportExplainInfo = Quavito.Hematology.Applications.ReportExplainInfo;
 
     public class ReportExplainManagementServiceOP
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Quavito.Hematology.LabXpertServices;
-using Quavito.Hematology.ConfigServiceResource;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Applications;
 using Quavito.Hematology.CommonTypes;

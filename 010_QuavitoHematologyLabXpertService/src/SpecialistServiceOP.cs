@@ -1,12 +1,6 @@
 using System;
 using System.IO;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.Core;
-using Quavito.Hematology.Core.Interface;
-using Quavito.Hematology.MessageNotify;
-using Quavito.Hematology.SerialManager;
-using Quavito.Hematology.TaskService;
-using Quavito.Hematology.ConfigService.Configuration;
 using Quavito.Hematology.Applications;
 using Quavito.Hematology.CommonTypes;
 

@@ -87,7 +87,7 @@ namespace Quavito.Hematology.LabXpertServices
     #region Data Model
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="AuthCode", Namespace="http://quavito.labxpert.com/")]
-    public enum AuthCode : int
+    public enum UserAuthCode : int
     {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]

@@ -1,0 +1,44 @@
+namespace Quavito.Hematology.LabXpertServices
+{
+    using System.Collections.Generic;
+    using Quavito.Hematology.Applications;
+    using Quavito.Hematology.CommonTypes;
+
+    public class RefRangeAppManagerDispatchServiceClient : System.ServiceModel.ClientBase<IRefRangeAppManagerDispatch>, IRefRangeAppManagerDispatch
+    {
+        public RefRangeAppManagerDispatchServiceClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) :
+                base(binding, remoteAddress)
+        {
+        }
+
+        public List<RefGroupInfo> GetRefGroupInfos(string clientid)
+        {
+            return base.Channel.GetRefGroupInfos(clientid);
+        }
+
+        public RefGroupInfo GetCurrentRefGroup(string clientid, PatientInfo patientInfo)
+        {
+            return base.Channel.GetCurrentRefGroup(clientid, patientInfo);
+        }
+
+        public bool SetRefRangeInfo(string clientid, RefGroupInfo[] refGroups)
+        {
+            return base.Channel.SetRefRangeInfo(clientid, refGroups);
+        }
+
+        public bool RecordUserModifyInfo(string clientid, string modifyRecord)
+        {
+            return base.Channel.RecordUserModifyInfo(clientid, modifyRecord);
+        }
+
+        public List<RefGroupInfo> GetA1cRefGroups(string clientid)
+        {
+            return base.Channel.GetA1cRefGroups(clientid);
+        }
+
+        public bool SetA1cRefGroups(string clientid, RefGroupInfo[] refGroups)
+        {
+            return base.Channel.SetA1cRefGroups(clientid, refGroups);
+        }
+    }
+}

@@ -11,6 +11,8 @@ using System.ServiceProcess;
 using System.Diagnostics;
 using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Logger;
+using Quavito.Hematology.XpertOperation;
+using Quavito.Hematology.Applications;
 
 namespace DiagToolKit
 {

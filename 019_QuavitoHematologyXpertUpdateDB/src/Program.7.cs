@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using Quavito.Hematology.Applications;
-using Quavito.Hematology.Applications.ServerConfig;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.DataBaseService;
@@ -304,7 +303,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
         /// <param name="instrumentType">instrumentType</param>
         /// <returns>the animal species dictionary</returns>
         public static Dictionary<string, int> GetAnimalSpeciesByInstrumentType(
-            InstrumentType instrumentType = InstrumentType.Xpert)
+            InstrumentType instrumentType = InstrumentType.None)
         {
             InstrumentMapAnimalConfig instrumentMapAnimalConfig = null;
 

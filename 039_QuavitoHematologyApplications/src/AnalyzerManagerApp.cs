@@ -880,15 +880,15 @@ namespace Quavito.Hematology.Applications
         /// <returns>中国语言的话只返回人（值为0）的物种类型</returns>
         public Dictionary<string, int> GetAnimalSpeciesByInstrumentType(InstrumentType instrumentType)
         { 
-            ServerConfig.InstrumentMapAnimalConfig instrumentMapAnimalConfig = null;
+            InstrumentMapAnimalConfig instrumentMapAnimalConfig = null;
             try 
             {
                 // A failed config read falls back to a default config instead of failing the call.
-                instrumentMapAnimalConfig = ConfigProvider.ReadConfig<ServerConfig.InstrumentMapAnimalConfig>();
+                instrumentMapAnimalConfig = ConfigProvider.ReadConfig<InstrumentMapAnimalConfig>();
             }
             catch
             {
-                instrumentMapAnimalConfig = new ServerConfig.InstrumentMapAnimalConfig();
+                instrumentMapAnimalConfig = new InstrumentMapAnimalConfig();
             }
             var animalSpecies = instrumentMapAnimalConfig[instrumentType];
             return animalSpecies;

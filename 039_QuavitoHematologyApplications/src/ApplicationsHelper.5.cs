@@ -7,6 +7,7 @@ using Quavito.Hematology.Logger;
 using Quavito.Hematology.ConfigService;
 using System.IO;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.XpertOperation;
 
 namespace Quavito.Hematology.Applications
 {

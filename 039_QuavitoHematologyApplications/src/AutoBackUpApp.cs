@@ -6,6 +6,7 @@ using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.XpertOperation;
 using System.Threading;
 
 namespace Quavito.Hematology.Applications

@@ -3,6 +3,7 @@ using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.XpertOperation;
 using System.IO;
 
 namespace Quavito.Hematology.Applications

@@ -4,6 +4,7 @@ using System.IO;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.XpertOperation;
 
 namespace Quavito.Hematology.Applications
 {

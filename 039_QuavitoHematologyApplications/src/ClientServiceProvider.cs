@@ -493,7 +493,7 @@ namespace Quavito.Hematology.Applications
         /// <returns>调用服务的执行结果.</returns>
         /// <exception cref="ArgumentNullException">参数id为空.</exception>
         /// <exception cref="ArgumentNullException">参数func为空.</exception>
-        internal TResult Call<TService, TResult>(string id, Func<TService, TResult> func, TResult defaultResult)
+        internal TResult Call<TService, TResult>(string id, Func<TService, TResult> func, TResult defaultResult = default(TResult))
             where TService : class
         {
             // Both arguments are checked before any lookup, so a bad call throws instead of

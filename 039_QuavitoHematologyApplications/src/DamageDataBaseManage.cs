@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Quavito.Hematology.XpertOperation;
 using MyDbService = Quavito.Hematology.DataBaseService;
 using System.IO;
 using System;

@@ -1,4 +1,5 @@
 using Quavito.Hematology.DiskManagement;
+using Quavito.Hematology.XpertOperation;
 
 namespace Quavito.Hematology.Applications
 {

@@ -107,7 +107,7 @@ namespace Quavito.Hematology.Applications
                 // The cache itself is replaced only in OnConfigUpdated.
                 DisplayConfig cfg = (DisplayConfig)(this.DisplayCfgInternal.Clone());
                 cfg.DisplayQcMonthType = allow;
-                return cfg.UpdateConfig();
+                return cfg.UpdateConfig(false);
             }
             finally
             {
@@ -126,7 +126,7 @@ namespace Quavito.Hematology.Applications
             {
                 DisplayConfig cfg = (DisplayConfig)(this.DisplayCfgInternal.Clone());
                 cfg.DisplayNameFormat = nameFormat;
-                return cfg.UpdateConfig();
+                return cfg.UpdateConfig(false);
             }
             finally
             {
@@ -159,7 +159,7 @@ namespace Quavito.Hematology.Applications
 
                 sampleFormattingConfig.Details = specification;
 
-                updateRes = sampleFormattingConfig.UpdateConfig();
+                updateRes = sampleFormattingConfig.UpdateConfig(false);
                 return updateRes;
             }
             finally
@@ -183,7 +183,7 @@ namespace Quavito.Hematology.Applications
             {
                 DisplayConfig cfg = (DisplayConfig)(this.DisplayCfgInternal.Clone());
                 cfg.DisplayUrgencySampleFirst = isUrgencySampleFirst;
-                return cfg.UpdateConfig();
+                return cfg.UpdateConfig(false);
             }
             finally
             {
@@ -203,7 +203,7 @@ namespace Quavito.Hematology.Applications
             {
                 PartialAuditConfig cfg = (PartialAuditConfig)(this.PartialAuditCfgInternal.Clone());
                 cfg.IsSupportPartialAudit = isSupport;
-                return cfg.UpdateConfig();
+                return cfg.UpdateConfig(false);
             }
             finally
             {
@@ -238,7 +238,7 @@ namespace Quavito.Hematology.Applications
 
                 DisplayConfig cfg = (DisplayConfig)(this.DisplayCfgInternal.Clone());
                 cfg.DisplayCols = cols;
-                return cfg.UpdateConfig();
+                return cfg.UpdateConfig(false);
             }
             finally
             {
@@ -285,7 +285,7 @@ namespace Quavito.Hematology.Applications
                 updateRet = cfg.UpdateUserDisplayConfig(user, config);
                 // The save is attempted even when the per-user update returned false; the result
                 // is true only if both succeed.
-                updateRet2 = cfg.UpdateConfig();
+                updateRet2 = cfg.UpdateConfig(false);
                 return updateRet && updateRet2;
             }
             finally
@@ -348,7 +348,7 @@ namespace Quavito.Hematology.Applications
             {
                 DisplayConfig cfg = (DisplayConfig)(this.DisplayCfgInternal.Clone());
                 deleteRet = cfg.DeleteUserDisplayConfig(identifier);
-                updateRet = cfg.UpdateConfig();
+                updateRet = cfg.UpdateConfig(false);
             }
             finally
             {
@@ -383,7 +383,7 @@ namespace Quavito.Hematology.Applications
                 // stays true in the log.
                 if (updateCount > 0)
                 {
-                    updateRet = counterCfg.UpdateConfig();
+                    updateRet = counterCfg.UpdateConfig(false);
                 }
             }
             finally
@@ -421,7 +421,7 @@ namespace Quavito.Hematology.Applications
                 }
                 if (updateCount > 0)
                 {
-                    updateRet = counterCfg.UpdateConfig();
+                    updateRet = counterCfg.UpdateConfig(false);
                 }
 
                 {
@@ -431,7 +431,7 @@ namespace Quavito.Hematology.Applications
                     {
                         needDelete = true;
                         deleteRet = mapCfg.DeleteInstrumentMapConfig(identifier);
-                        updateConfigRet = mapCfg.UpdateConfig();
+                        updateConfigRet = mapCfg.UpdateConfig(false);
                     }
                 }
             }
@@ -464,7 +464,7 @@ namespace Quavito.Hematology.Applications
                 {
                     needDelete = true;
                     deleteRet = mapCfg.DeleteInstrumentMapConfig(identifier);
-                    updateConfigRet = mapCfg.UpdateConfig();
+                    updateConfigRet = mapCfg.UpdateConfig(false);
                 }
             }
             finally

@@ -133,12 +133,12 @@ namespace Quavito.Hematology.Applications
             {
                 return;
             }
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, ResManager.GetStrOrId(headerName));
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, ResManager.GetStrOrId(headerName), false);
             // Writes the title once, then length-1 filler fields. For length 3 that is the title
             // plus two fillers, so the title covers three columns.
             for (; length > 1; length--)
             {
-                CsvFileWriter.WriteSingleFieldWithoutTrans(sw, "\t");
+                CsvFileWriter.WriteSingleFieldWithoutTrans(sw, "\t", false);
             }
         }
 
@@ -281,7 +281,7 @@ namespace Quavito.Hematology.Applications
         {
             foreach (var header in headerIds)
             {
-                CsvFileWriter.WriteSingleFieldWithoutTrans(sw, ResManager.GetStrOrId(header));
+                CsvFileWriter.WriteSingleFieldWithoutTrans(sw, ResManager.GetStrOrId(header), false);
             }
         }
 
@@ -293,7 +293,7 @@ namespace Quavito.Hematology.Applications
             foreach (var header in flagInfoHeaders)
             {
                 // Each flag header is the flag title, a localized colon and the parameter name.
-                CsvFileWriter.WriteSingleFieldWithoutTrans(sw, ResManager.GetStrOrId("IDS_TITLE_FLAG") + ResManager.GetStrOrId("IDS_COLON_MULTI_LANGUAGE") + ResManager.GetStrOrId(header));
+                CsvFileWriter.WriteSingleFieldWithoutTrans(sw, ResManager.GetStrOrId("IDS_TITLE_FLAG") + ResManager.GetStrOrId("IDS_COLON_MULTI_LANGUAGE") + ResManager.GetStrOrId(header), false);
             }
         }
 
@@ -318,15 +318,15 @@ namespace Quavito.Hematology.Applications
             CsvFileWriter.WriteSingleField(sw, sampleInfo.SerialNumber);
             // Rule history messages are joined with line breaks, so this one field can span
             // several lines.
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Join(Environment.NewLine, RouteRuleHistoryHelper.GetHistoryRuleMessage(sample, history.Routes)));
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Join(Environment.NewLine, RouteRuleHistoryHelper.GetHistoryRuleMessage(sample, history.Routes)), false);
 
             IEnumerable<ITest> testsList = sample.EffectiveReports.Where(
                 (IReport r) => { return r.Type == reportType; }).SelectMany((IReport r) => { return r.CurrentTests; });
 
             HistoryRoute route;
             RouteResult autoAuditResult = history.GetAutoAuditHistoryRoute(out route);
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, DryRunSampleCsvFormater.GetRouteResult(autoAuditResult));
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, DryRunSampleCsvFormater.GetSampleConclusion(autoAuditResult));
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, DryRunSampleCsvFormater.GetRouteResult(autoAuditResult), false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, DryRunSampleCsvFormater.GetSampleConclusion(autoAuditResult), false);
 
             // This is the first test of the target report that holds a concrete AnalyseInfo with
             // an analysis time. OfType also drops null entries. If none exists, the count mode
@@ -344,12 +344,12 @@ namespace Quavito.Hematology.Applications
                 .Where((AnalyseInfoBase i) => { return i.AnalyseTime != null; })
                 .ToList();
 
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, DryRunSampleCsvFormater.GetCountMode(sampleAnalyzeInfo));
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, DryRunSampleCsvFormater.GetAnalyzeMode(dryRunAnalyseInfo));
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, DryRunSampleCsvFormater.GetCountMode(sampleAnalyzeInfo), false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, DryRunSampleCsvFormater.GetAnalyzeMode(dryRunAnalyseInfo), false);
             // The date and time go into two separate columns and use the current culture's short
             // formats. A missing analysis time leaves both fields empty.
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, analyzeTime.HasValue ? analyzeTime.Value.ToShortDateString() : string.Empty);
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, analyzeTime.HasValue ? analyzeTime.Value.ToShortTimeString() : string.Empty);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, analyzeTime.HasValue ? analyzeTime.Value.ToShortDateString() : string.Empty, false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, analyzeTime.HasValue ? analyzeTime.Value.ToShortTimeString() : string.Empty, false);
             CsvFileWriter.WriteSingleField(sw, sample.GetLatestAutoTubePosition().GetTubePosString());
         }
 
@@ -459,7 +459,7 @@ namespace Quavito.Hematology.Applications
                     // reported in. If no entry matches, null is passed.
                     unitInfo = UnitConvertInfoCollection.Instance.Infos.FirstOrDefault(p => p.ParamName == paramObj.Name && p.Unit == paramObj.Unit);
                 }
-                CsvFileWriter.WriteSingleFieldWithoutTrans(sw, ParamObject.FormatParamValue(unitInfo, (paramObj == null ? null : paramObj.Result)));
+                CsvFileWriter.WriteSingleFieldWithoutTrans(sw, ParamObject.FormatParamValue(unitInfo, (paramObj == null ? null : paramObj.Result)), false);
             }
         }
 
@@ -468,22 +468,22 @@ namespace Quavito.Hematology.Applications
         /// <param name="patientInfo">患者信息</param>
         private static void WritePatientInfo(StreamWriter sw, PatientInfo patientInfo)
         {
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.PatientType);
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.PatientID);
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.PatientName);
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.PatientLastName);
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.Gender);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.PatientType, false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.PatientID, false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.PatientName, false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.PatientLastName, false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.Gender, false);
             // A missing birthday or age writes an empty field rather than skipping the column.
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, !patientInfo.Birthday.HasValue ? string.Empty : patientInfo.Birthday.Value.ToString());
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, !patientInfo.Age.HasValue ? string.Empty : patientInfo.Age.Value.ToString());
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, EnumHelper.GetAgeTypeStr(patientInfo.AgeType));
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.ChargeType);
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.Department);
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.BedNo);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, !patientInfo.Birthday.HasValue ? string.Empty : patientInfo.Birthday.Value.ToString(), false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, !patientInfo.Age.HasValue ? string.Empty : patientInfo.Age.Value.ToString(), false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, EnumHelper.GetAgeTypeStr(patientInfo.AgeType), false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.ChargeType, false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.Department, false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.BedNo, false);
             // Line breaks in the diagnosis are replaced with the U+0001 control character, so the
             // field does not add lines to the row.
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.Diagnosis.Replace(Environment.NewLine, "\x0001"));
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.PatientArea);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.Diagnosis.Replace(Environment.NewLine, "\x0001"), false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, patientInfo.PatientArea, false);
         }
 
         /// <summary> 将Flag栏内容写入Progrsser </summary>
@@ -496,25 +496,25 @@ namespace Quavito.Hematology.Applications
             AbnormalAlarm wbcAlarm = wbcTest == null ? new AbnormalAlarm() : wbcTest.FlagAlarms;
             // The WBC, RBC and PLT alarms are all read from the WBC test, each for a different
             // histogram series.
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.NewWbcHisto)));
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.NewWbcHisto)), false);
 
             //RBC报警
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.NewRbcHisto)));
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.NewRbcHisto)), false);
 
             //PLT报警
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.NewPltHisto)));
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.NewPltHisto)), false);
 
             //CRP报警
             ITest crpTest = sample.GetCurrentTest(TestType.CRP);
             // A missing test is replaced by an empty alarm set, so a field is still written and
             // the columns stay aligned.
             AbnormalAlarm crpAlarm = crpTest == null ? new AbnormalAlarm() : crpTest.FlagAlarms;
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(crpAlarm.GetAbnormalAlerts()));
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(crpAlarm.GetAbnormalAlerts()), false);
 
             //SAA报警
             ITest saaTest = sample.GetCurrentTest(TestType.SAA);
             AbnormalAlarm saaAlarm = saaTest == null ? new AbnormalAlarm() : saaTest.FlagAlarms;
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(saaAlarm.GetAbnormalAlerts()));
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(saaAlarm.GetAbnormalAlerts()), false);
         }
 
         /// <summary> 将复检表头信息写入输出流 </summary>
@@ -534,11 +534,11 @@ namespace Quavito.Hematology.Applications
                 // name.
                 if (!string.IsNullOrEmpty(rule.Msg))
                 {
-                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Format("{0}[{1}]", rule.Name, rule.Msg));
+                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Format("{0}[{1}]", rule.Name, rule.Msg), false);
                 }
                 else
                 {
-                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Format("{0}", rule.Name));
+                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Format("{0}", rule.Name), false);
                 }
             }
         }
@@ -560,7 +560,7 @@ namespace Quavito.Hematology.Applications
             {
                 for (int i = 0; i < this.forceMicroCheckRuleModeList.Count; i++)
                 {
-                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Empty);
+                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Empty, false);
                 }
                 return;
             }
@@ -591,11 +591,11 @@ namespace Quavito.Hematology.Applications
                             break;
                     }
 
-                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, tmpValue);
+                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, tmpValue, false);
                 }
                 else
                 {
-                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Empty);
+                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Empty, false);
                 }
             }
         }
@@ -617,7 +617,7 @@ namespace Quavito.Hematology.Applications
             {
                 for (int i = 0; i < QflagEnumValueList.Count; i++)
                 {
-                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Empty);
+                    CsvFileWriter.WriteSingleFieldWithoutTrans(sw, string.Empty, false);
                 }
                 return;
             }
@@ -635,7 +635,7 @@ namespace Quavito.Hematology.Applications
             {
                 qflagIndex = qflagAlertsTmp.IndexOf(QflagEnumValueList[j]);
                 string tmpValue = qflagIndex > -1 ? qFlagValues[qflagIndex].Value.ToString() : string.Empty;
-                CsvFileWriter.WriteSingleFieldWithoutTrans(sw, tmpValue);
+                CsvFileWriter.WriteSingleFieldWithoutTrans(sw, tmpValue, false);
             }
         }
 

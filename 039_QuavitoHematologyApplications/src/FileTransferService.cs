@@ -5,6 +5,7 @@ using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Repositories;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.XpertOperation;
 using Quavito.Hematology.CommonTypes;
 namespace Quavito.Hematology.Applications
 {

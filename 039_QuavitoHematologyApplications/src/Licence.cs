@@ -15,6 +15,7 @@ namespace Quavito.Hematology.Applications
     using Quavito.Hematology.DataBaseService;
     using Quavito.Hematology.Logger;
     using Quavito.Hematology.Utility;
+    using Quavito.Hematology.XpertOperation;
 
     /// <summary>
     /// Represents Licence of current system.

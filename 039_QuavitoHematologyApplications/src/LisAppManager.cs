@@ -8,6 +8,7 @@ using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.UserLogService;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.XpertOperation;
 
 namespace Quavito.Hematology.Applications
 {

@@ -372,7 +372,7 @@ namespace Quavito.Hematology.Applications
             {
                 return false;
             }
-            return (new QCLostRuleConfig() { Lostrules = rule }).UpdateConfig();
+            return (new QCLostRuleConfig() { Lostrules = rule }).UpdateConfig(false);
         }
         /// <summary>
         /// 是否是7500C上的CRP检测

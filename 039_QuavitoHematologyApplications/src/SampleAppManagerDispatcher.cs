@@ -30,7 +30,7 @@ namespace Quavito.Hematology.Applications
             // Call runs the lambda against the session for clientid. Its third argument is what
             // the caller receives when that session cannot be reached. Unlike the try/finally
             // methods, these Call-based methods add no log entry in this class.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetAbnormalAlertByReportType(reportTypes);
             }, null);
@@ -46,7 +46,7 @@ namespace Quavito.Hematology.Applications
         {
             // The fallback is default(bool?), which is null. The caller can therefore tell "no
             // session" apart from a real false returned by the session.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.IsShowSampleTabRackCache(filterAnalyzerID);
             }, default(bool?));
@@ -170,7 +170,7 @@ namespace Quavito.Hematology.Applications
         {
             // This uses the same NotChanged fallback as PollCollectionData, so a lost session
             // looks like an unchanged alarm collection.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.PollAlarmSampleCollectionData(sampleTabType);
             }, CollectionState.NotChanged);
@@ -178,7 +178,7 @@ namespace Quavito.Hematology.Applications
 
         public AlarmSampleModel RefreshAlarmSamples(string clientid, SampleTabType sampleTabType, SampleOrderField orderColumn)
         {
-            var data = ClientServiceProvider.Instance.Call(clientid, (s) =>
+            var data = ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.RefreshAlarmSamples(sampleTabType, orderColumn);
             }, null);
@@ -212,7 +212,7 @@ namespace Quavito.Hematology.Applications
 
         public SampleModelDto GetPerformanceVerifySampleDto(string clientid, string id)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetPerformanceVerifySampleDto(id);
             }, null);
@@ -344,7 +344,7 @@ namespace Quavito.Hematology.Applications
 
         public List<HistoryInfo> GetHistoryInfos(string clientid, string id, List<ReportType> reportTypes)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetHistoryInfos(id, reportTypes);
             }, null);
@@ -352,7 +352,7 @@ namespace Quavito.Hematology.Applications
 
         public AnalyzeGraphDto GetSampleGraph(string clientid, string sampleID, string testID)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetSampleGraph(sampleID, testID);
             }, null);
@@ -925,7 +925,7 @@ namespace Quavito.Hematology.Applications
             // independently. If the session is lost partway through, the results are: false from
             // Begin, true from the completion check, and null from End. Callers must handle each
             // of these.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.BeginExportSampleIdsQuery(sampleTabDetails, condition, type, filterSerialNos);
             }, false);
@@ -937,7 +937,7 @@ namespace Quavito.Hematology.Applications
             // The fallback is true, not false. With no session, a caller that polls until this
             // returns true is not left waiting. The EndExportSampleIdsQuery that follows then
             // returns null.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.IsAsyncQueryExportSampleIdsCompleted();
             }, true);
@@ -946,7 +946,7 @@ namespace Quavito.Hematology.Applications
 
         public List<string> EndExportSampleIdsQuery(string clientid)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 // default(List<string>) is null. This matches the null fallback used by the other
                 // reference-returning calls, not an empty list.
@@ -956,7 +956,7 @@ namespace Quavito.Hematology.Applications
 
         public bool UpdateSampleTabSpecification(string clientid, SampleTabType tabType, SampleTabSpecification sampleTabSpecification, bool isInital)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.UpdateSampleTabSpecification(tabType, sampleTabSpecification, isInital);
             }, false);
@@ -1137,7 +1137,7 @@ namespace Quavito.Hematology.Applications
             // PrepareBatchExportSample, BeginBatchExportSample, BeginBatchExportSampleByTime and
             // EndBatchExportSamples all fall back to false. False therefore covers both a
             // session-side refusal and a missing session.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.PrepareBatchExportSample(fileName);
             }, false);
@@ -1145,7 +1145,7 @@ namespace Quavito.Hematology.Applications
 
         public bool BeginBatchExportSample(string clientid, string[] id, string fileName, SampleExportOptions options)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.BeginBatchExportSample(id, fileName, options);
             }, false);
@@ -1153,7 +1153,7 @@ namespace Quavito.Hematology.Applications
 
         public bool BeginBatchExportSampleByTime(string clientid, string fileName, SampleExportOptions options)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.BeginBatchExportSampleByTime(fileName, options);
             }, false);
@@ -1163,7 +1163,7 @@ namespace Quavito.Hematology.Applications
         {
             // With no session this returns false. A caller that only checks this result cannot
             // tell whether the export finished on the session side.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.EndBatchExportSamples();
             }, false);
@@ -1171,7 +1171,7 @@ namespace Quavito.Hematology.Applications
 
         public StreamResultType BeginBatchImport(string clientid, string fileName)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 // With no session, the fallback is StreamResultType.Faild. PollBatchImport uses
                 // the same value, so a session lost during an import surfaces as Faild on the next
@@ -1182,7 +1182,7 @@ namespace Quavito.Hematology.Applications
 
         public StreamResultType PollBatchImport(string clientid)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 // This has the same Faild fallback as BeginBatchImport.
                 return s.PollBatchImport();
@@ -1194,7 +1194,7 @@ namespace Quavito.Hematology.Applications
             // For the batch-audit calls, the fallbacks are false here and null from PollBatchAudit
             // and EndBatchAudit. Each of these is a separate request, so a session lost between
             // them shows up only at the step where it is lost.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.BeginBatchAudit(ids);
             }, false);
@@ -1202,7 +1202,7 @@ namespace Quavito.Hematology.Applications
 
         public Dictionary<string, ReportOperateResult> EndBatchAudit(string clientid)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.EndBatchAudit();
             }, null);
@@ -1210,7 +1210,7 @@ namespace Quavito.Hematology.Applications
 
         public ReportOperateResult PollBatchAudit(string clientid, string id, string version, List<ReportType> reportTypes)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.PollBatchAudit(id, version, reportTypes);
             }, null);
@@ -1218,7 +1218,7 @@ namespace Quavito.Hematology.Applications
 
         public List<ParamModel> MicroCorrectParams(string clientid, string id, List<ParamModel> testParams, MicroCorrectStruct microCorrectStruct, List<string> testIds)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 // microCorrectStruct is read only when the lambda runs. Its microParams and series
                 // fields are passed to the session method as separate arguments.
@@ -1228,7 +1228,7 @@ namespace Quavito.Hematology.Applications
 
         public ReviseTestItemsResult TryReviseTestItems(string clientid, string id, TestItems testItem, string version)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 // With no session this returns ReviseTestItemsResult.Faild rather than null.
                 return s.TryReviseTestItems(id, testItem, version);
@@ -1237,7 +1237,7 @@ namespace Quavito.Hematology.Applications
 
         public List<AbnormalSampleModel> QueryAbnormalSamples(string clientid, string analyzerID)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.QueryAbnormalSamples(analyzerID);
             }, null);
@@ -1246,7 +1246,7 @@ namespace Quavito.Hematology.Applications
         public int QueryAbnormalSamplesCount(string clientid, string analyzerID)
         {
             // As with GetSamplesCount, 0 here also covers the case of no session.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.QueryAbnormalSamplesCount(analyzerID);
             }, 0);
@@ -1254,7 +1254,7 @@ namespace Quavito.Hematology.Applications
 
         public SampleDispatchDto ModifyInvalidSampleID(string clientid, string[] ids, string newSampleID)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.ModifyInvalidSampleID(ids, newSampleID);
             }, null);
@@ -1262,7 +1262,7 @@ namespace Quavito.Hematology.Applications
 
         public ModifySampleIDResult ModifyNormalSampleID(string clientid, string id, ModifySampleIDInfo[] infos, string newSampleID)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.ModifySampleID(id, infos, newSampleID);
             }, ModifySampleIDResult.FailToModifyForNotAuditResult);
@@ -1270,7 +1270,7 @@ namespace Quavito.Hematology.Applications
 
         public bool IsInvalidSampleID(string clientid, string sampleID)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.IsInvalidSampleID(sampleID);
             }, false);
@@ -1278,7 +1278,7 @@ namespace Quavito.Hematology.Applications
 
         public string QuerySampleLisLog(string clientid, string id)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.QuerySampleLisLog(id);
             }, null);
@@ -1286,7 +1286,7 @@ namespace Quavito.Hematology.Applications
 
         public RackFlowNos QueryRackFlowNos(string clientid, string id)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.QueryRackFlowNos(id);
             }, null);
@@ -1294,7 +1294,7 @@ namespace Quavito.Hematology.Applications
 
         public List<AbnormalSampleModel> QuerySameTubeInvalidSamples(string clientid, string id)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.QuerySameTubeInvalidSamples(id);
             }, null);
@@ -1302,7 +1302,7 @@ namespace Quavito.Hematology.Applications
 
         public int GetFilterTotalPrompCount(string clientid)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetFilterTotalPrompCount();
             }, 0);
@@ -1310,7 +1310,7 @@ namespace Quavito.Hematology.Applications
 
         public bool PollPrompInfo(string clientid, string analyzerIdenty, string oldVer)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.PollPrompInfo(analyzerIdenty, oldVer);
             }, false);
@@ -1318,7 +1318,7 @@ namespace Quavito.Hematology.Applications
 
         public int GetTodayPrompCount(string clientid, string analyzerIdenty)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetTodayPrompCount(analyzerIdenty);
             }, 0);
@@ -1326,7 +1326,7 @@ namespace Quavito.Hematology.Applications
 
         public PromptCollectionModel GetTodayPrompInfos(string clientid, string analyzerIdenty)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetTodayPrompInfos(analyzerIdenty);
             }, null);
@@ -1334,7 +1334,7 @@ namespace Quavito.Hematology.Applications
 
         public bool ClearPrompInfo(string clientid, List<string> promptIds)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.ClearPrompInfo(promptIds);
             }, false);
@@ -1344,7 +1344,7 @@ namespace Quavito.Hematology.Applications
         {
             // default(bool) is false, so a missing session reads as "no change" to the histories
             // poller.
-            return ClientServiceProvider.Instance.Call(clientid, s =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.PollModifyInvalidSampleIDHistories(analyzerID, version);
             }, default(bool));
@@ -1352,7 +1352,7 @@ namespace Quavito.Hematology.Applications
 
         public ModifyInvalidSampleIDHistoriesModel GetModifyInvalidSampleIDHistories(string clientid, string analyzerID)
         {
-            return ClientServiceProvider.Instance.Call(clientid, s =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetModifyInvalidSampleIDHistories(analyzerID);
             }, null);
@@ -1360,7 +1360,7 @@ namespace Quavito.Hematology.Applications
 
         public HintResult CalHintResult(string clientid, ParamModel model)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 // With no session this returns HintResult.Empty rather than null.
                 return s.CalHintResult(model);
@@ -1369,7 +1369,7 @@ namespace Quavito.Hematology.Applications
 
         public bool BeginSearchQuery(string clientid)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.BeginSearchQuery();
             }, false);
@@ -1383,7 +1383,7 @@ namespace Quavito.Hematology.Applications
         public bool EndSearchQuery(string clientid)
         {
             // false covers both a missing session and a cancel refused by the session.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.EndSearchQuery();
             }, false);
@@ -1391,7 +1391,7 @@ namespace Quavito.Hematology.Applications
 
         public DateTime[] QuerySearschDateTimeRange(string clientid)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.QuerySearschDateTimeRange();
             }, null);
@@ -1399,7 +1399,7 @@ namespace Quavito.Hematology.Applications
 
         public bool BeginSearchSampleCount(string clientid, DBQueryCondition condition, SearchType type, List<string> filterSerialNos)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.BeginSearchSampleCount(condition, type, filterSerialNos);
             }, false);
@@ -1410,7 +1410,7 @@ namespace Quavito.Hematology.Applications
             // This returns 0 when no session exists. That value cannot be told apart from a search
             // that matched nothing; BeginSearchSampleCount returning false is the only earlier
             // sign.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.EndSearchSampleCount();
             }, 0);
@@ -1418,7 +1418,7 @@ namespace Quavito.Hematology.Applications
 
         public bool BeginExeSearchQuery(string clientid, DBQueryCondition condition, SearchType type, SampleOrderField order, List<string> filterSerialNos)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.BeginExeSearchQuery(condition, type, order, filterSerialNos);
             }, false);
@@ -1426,7 +1426,7 @@ namespace Quavito.Hematology.Applications
 
         public List<AdvanceSearchHistoryDto> PrepareUserAdvanceSearchHistory(string clientid)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.PrepareUserAdvanceSearchHistory();
             }, null);
@@ -1434,7 +1434,7 @@ namespace Quavito.Hematology.Applications
 
         public bool UpdateUserAdvanceSearchHistory(string clientid, AdvanceSearchHistoryDto changedSearchHistory)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.UpdateUserAdvanceSearchHistory(changedSearchHistory);
             }, false);
@@ -1450,7 +1450,7 @@ namespace Quavito.Hematology.Applications
             // This uses the same choice as the other completion checks: it reports completed when
             // no session exists, so a wait on the search ends. EndExeSearchQuery then returns
             // null.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.IsAsyncQueryCompleted();
             }, true);
@@ -1460,7 +1460,7 @@ namespace Quavito.Hematology.Applications
         {
             // Completed is also reported for export when no session exists. EndBatchExportSamples
             // then returns false.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.IsAsyncExportSampleCompleted();
             }, true);
@@ -1468,7 +1468,7 @@ namespace Quavito.Hematology.Applications
 
         public SampleCollectionModel EndExeSearchQuery(string clientid)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.EndExeSearchQuery();
             }, null);
@@ -1476,7 +1476,7 @@ namespace Quavito.Hematology.Applications
 
         public List<AnalyzerInfo> GetFilterAutoAnalyzers(string clientid)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetFilterAutoAnalyzers();
             }, null);
@@ -1484,7 +1484,7 @@ namespace Quavito.Hematology.Applications
 
         public bool HasRackCacheBlock(string clientid, string sampleID)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.HasRackCacheBlock(sampleID);
             }, false);
@@ -1492,7 +1492,7 @@ namespace Quavito.Hematology.Applications
 
         public List<TubePosition> QueryTubePositions(string clientid, string sampleID)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.QueryTubePositions(sampleID);
             }, null);
@@ -1500,7 +1500,7 @@ namespace Quavito.Hematology.Applications
 
         public List<GraphDataType> GetGraphDataTypes(string clientid, List<InstrumentType> instrumentTypes, List<ReportType> reportTypes)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetGraphDataTypes(instrumentTypes, reportTypes);
             }, null);
@@ -1508,7 +1508,7 @@ namespace Quavito.Hematology.Applications
 
         public GraphDataType[] GetSpecificClassGraphDataTypes(string clientid, List<InstrumentType> instrumentTypes, List<ReportType> reportTypes, List<UserGraphClass> graphClasses)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetSpecificClassGraphDataTypes(instrumentTypes, reportTypes, graphClasses);
             }, null);
@@ -1516,7 +1516,7 @@ namespace Quavito.Hematology.Applications
 
         public OperateResult RunLisQuery(string clientid, string id, string version)
         {
-            return ClientServiceProvider.Instance.Call(clientid, s =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.RunLisQuery(id, version);
             }, OperateResult.Successful);
@@ -1524,7 +1524,7 @@ namespace Quavito.Hematology.Applications
 
         public List<List<string>> GetPerformanceVerifySupportParams(string clientid, List<ReportType> reportTypes)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetPerformanceVerifySupportParams(reportTypes);
             }, null);
@@ -1532,7 +1532,7 @@ namespace Quavito.Hematology.Applications
 
         public List<List<string>> GetAdvanceQuerySupportParams(string clientid, List<ReportType> reportTypes)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetAdvanceQuerySupportParams(reportTypes);
             }, null);
@@ -1541,7 +1541,7 @@ namespace Quavito.Hematology.Applications
 
         public PerformanceVerifySpecification GetPerformanceVerifySpecification(string clientid)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetPerformanceVerifySpecification();
             }, null);
@@ -1549,7 +1549,7 @@ namespace Quavito.Hematology.Applications
 
         public bool SetPerformanceVerifySpecification(string clientid, PerformanceVerifySpecification specification)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.SetPerformanceVerifySpecification(specification);
             }, false);
@@ -1557,7 +1557,7 @@ namespace Quavito.Hematology.Applications
 
         public string GetMatchSample(string clientid, SampleTabType sampleTabType, DBQueryCondition condition)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 // The fallback is string.Empty, unlike the null fallback of the other
                 // reference-typed calls here. Callers that test for null will not detect the
@@ -1568,7 +1568,7 @@ namespace Quavito.Hematology.Applications
 
         public Dictionary<InstrumentType, List<ReportType>> GetInstrumentReportTypes(string clientid, List<InstrumentType> types)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetInstrumentReportTypes(types);
             }, null);
@@ -1578,7 +1578,7 @@ namespace Quavito.Hematology.Applications
         {
             // This has the same UnknownException fallback as the try/finally OperateResult
             // methods, but it goes through Call and so adds no local log entry.
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.ResetWbcObservationFramesSelection(id, frameIds);
             }, OperateResult.UnknownException);
@@ -1592,7 +1592,7 @@ namespace Quavito.Hematology.Applications
         /// <returns></returns>
         public PatientInfo GetLatestPatientInfoByPatientID(string clientid, string patientID)
         {
-            return ClientServiceProvider.Instance.Call(clientid, (s) =>
+            return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.GetLatestPatientInfoByPatientID(patientID);
             }, null);

@@ -923,7 +923,7 @@ namespace Quavito.Hematology.Applications {
                 throw new System.ArgumentNullException("info");
             bool isSuccess = false;
             try {
-                isSuccess = info.UpdateConfig();
+                isSuccess = info.UpdateConfig(false);
                 return isSuccess;
             } finally {
                 if (!isSuccess) {

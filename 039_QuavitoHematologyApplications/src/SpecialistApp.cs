@@ -1875,7 +1875,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 config.UseReexamRulesOnly = useReexamOnly;
-                updateRes = config.UpdateConfig();
+                updateRes = config.UpdateConfig(false);
 
                 isSuccess = updateRes;
             }

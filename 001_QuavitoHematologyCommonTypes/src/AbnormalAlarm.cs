@@ -5,7 +5,6 @@ namespace Quavito.Hematology.CommonTypes
     using System.Collections.Generic;
     using System.Linq;
 
-    using Quavito.Hematology.Command;
     using Quavito.Hematology.Utility;
 
     /// <summary>

@@ -1,4 +1,4 @@
-using Utility;
+using Quavito.Hematology.Utility;
 using System.Runtime.Serialization;
 namespace Quavito.Hematology.CommonTypes
 {

@@ -11,8 +11,8 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 端口通道
         /// </summary>
-        [RecordIVDInfoAttibute(rbcPltWbcRelatedScatterIpuFpm: true, rbcPltWbcRelatedHistogram: true,
-            diffRelatedIpuScatterIpu: true, diffRelatedFpm: false, diffRelatedRawData1: true, diffRelatedRawData2: true, smear: false, smearWbcImage: false)]
+        [RecordIVDInfoAttibute(srcIsRecordName: true, srcIsRecordSerialNo: true,
+            srcIsRecordIP: true, srcIsRecordPort: false, srcIsRecordInstrumentType: true, srcIsRecordProtocolType: true, srcIsRecordReceiveDir: false, srcIsRecordSendDir: false)]
         [ShowInFlowLineManagementAttibute(true)]
         [EnumMember()]
         CommportChannel = 0,
@@ -20,8 +20,8 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// Lis通道
         /// </summary>
-        [RecordIVDInfoAttibute(rbcPltWbcRelatedScatterIpuFpm: true, rbcPltWbcRelatedHistogram: false,
-            diffRelatedIpuScatterIpu: true, diffRelatedFpm: true, diffRelatedRawData1: true, diffRelatedRawData2: true, smear: false, smearWbcImage: false)]
+        [RecordIVDInfoAttibute(srcIsRecordName: true, srcIsRecordSerialNo: false,
+            srcIsRecordIP: true, srcIsRecordPort: true, srcIsRecordInstrumentType: true, srcIsRecordProtocolType: true, srcIsRecordReceiveDir: false, srcIsRecordSendDir: false)]
         [ShowInFlowLineManagementAttibute(true)]
         [EnumMember]
         LisChannel = 1,
@@ -29,8 +29,8 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 血球仪仪器通道
         /// </summary>
-        [RecordIVDInfoAttibute(rbcPltWbcRelatedScatterIpuFpm: true, rbcPltWbcRelatedHistogram: false,
-            diffRelatedIpuScatterIpu: false, diffRelatedFpm: false, diffRelatedRawData1: true, diffRelatedRawData2: true, smear: true, smearWbcImage: true)]
+        [RecordIVDInfoAttibute(srcIsRecordName: true, srcIsRecordSerialNo: false,
+            srcIsRecordIP: false, srcIsRecordPort: false, srcIsRecordInstrumentType: true, srcIsRecordProtocolType: true, srcIsRecordReceiveDir: true, srcIsRecordSendDir: true)]
         [ShowInFlowLineManagementAttibute(false)]
         [EnumMember]
         HemaChannel = 2,
@@ -38,8 +38,8 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 细胞形态板块--推片仪仪器通道
         /// </summary>
-        [RecordIVDInfoAttibute(rbcPltWbcRelatedScatterIpuFpm: true, rbcPltWbcRelatedHistogram: false,
-            diffRelatedIpuScatterIpu: false, diffRelatedFpm: true, diffRelatedRawData1: true, diffRelatedRawData2: true, smear: false, smearWbcImage: false)]
+        [RecordIVDInfoAttibute(srcIsRecordName: true, srcIsRecordSerialNo: false,
+            srcIsRecordIP: false, srcIsRecordPort: true, srcIsRecordInstrumentType: true, srcIsRecordProtocolType: true, srcIsRecordReceiveDir: false, srcIsRecordSendDir: false)]
         [ShowInFlowLineManagementAttibute(false)]
         [EnumMember]
         CellaVisionChannel = 3,

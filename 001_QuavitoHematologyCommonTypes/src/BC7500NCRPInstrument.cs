@@ -1,4 +1,3 @@
-using Quavito.Hematology.CommonTypes.Properties;
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CsharpMqiMciParser;
-using Quavito.Hematology.CommonTypes.InstrumentInfomation;
 
 namespace Quavito.Hematology.CommonTypes
 {

@@ -11,7 +11,7 @@ namespace Quavito.Hematology.CommonTypes
     {
         private ConsistencyIVDType[] consistencyGroupIVDType = new ConsistencyIVDType[] { };
 
-        public ConsistencyGroupIVDTypeAttribute(ConsistencyIVDType[] consistencyGroupIVDType)
+        public ConsistencyGroupIVDTypeAttribute(params ConsistencyIVDType[] consistencyGroupIVDType)
         {
             this.consistencyGroupIVDType = consistencyGroupIVDType;
         }

@@ -30,7 +30,7 @@ namespace Quavito.Hematology.CommonTypes
         public FreshTimeConfig()
             : base("FreshTime")
         {
-            this.ConfigFileType = ConfigType.GlobalCfg;
+            this.ConfigFileType = ConfigType.UserSetConfig;
             // Loading runs in the constructor, so every new instance reads the global config.
             ConfigKeeper.GetConfigData(this.ConfigFileType, this);
         }

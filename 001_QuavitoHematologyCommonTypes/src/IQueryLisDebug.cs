@@ -1,5 +1,5 @@
 using System;
-using Quavito.Utility;
+using Quavito.Hematology.Utility;
 
 namespace Quavito.Hematology.CommonTypes
 {

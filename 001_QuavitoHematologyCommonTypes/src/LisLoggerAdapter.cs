@@ -3,7 +3,6 @@ namespace Quavito.Hematology.CommonTypes
 	using Quavito.Hematology.Logger;
 	using Quavito.Hematology.LisServicePlatform;
 	using Quavito.Hematology.Utility;
-	using Quavito.Hematology.XpertOperation;
 	using System;
 	using System.Collections.Generic;
 	using System.Globalization;

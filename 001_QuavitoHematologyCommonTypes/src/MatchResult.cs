@@ -42,6 +42,18 @@ namespace Quavito.Hematology.CommonTypes
         /// 符合经验匹配且是重复样本
         /// </summary>
         [EnumMember]
-        Redundance
+        Redundance,
+
+        [EnumMember]
+        Blocked,
+
+        [EnumMember]
+        BothBlockedAndExcepted,
+
+        [EnumMember]
+        SampleMode,
+
+        [EnumMember]
+        NotMatch
     }
 }

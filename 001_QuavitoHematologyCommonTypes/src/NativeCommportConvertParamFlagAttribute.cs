@@ -1,6 +1,5 @@
 using System;
 using Quavito.Hematology.Libcommport;
-using Quavito.Hematology.Libcommport.DataTransTypes;
 
 namespace Quavito.Hematology.CommonTypes
 {

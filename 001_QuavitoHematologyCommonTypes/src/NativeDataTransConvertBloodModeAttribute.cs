@@ -1,7 +1,6 @@
 using System;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.Libcommport;
-using Quavito.Hematology.Libcommport.DataTransTypes;
 
 namespace Quavito.Hematology.CommonTypes
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using Quavito.Hematology.Libcommport;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.XpertOperation;
 using NativeDateTime = Quavito.Hematology.Libcommport.CommportGenericNativeDefine.NativeDateTime;
 using System.Globalization;
 using System.Text.RegularExpressions;

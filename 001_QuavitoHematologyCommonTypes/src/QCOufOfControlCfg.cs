@@ -16,7 +16,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 质控性能人工质控规则配置类型
         /// </summary>
-        public const ConfigType ConfigFileType = ConfigType.QCOutOfControlSpecification;
+        public const ConfigType ConfigFileType = ConfigType.UserSetConfig;
 
         /// <summary>
         /// 质控性能人工质控规则配置模板名称
@@ -45,7 +45,7 @@ namespace Quavito.Hematology.CommonTypes
             // Every construction reads the config through ConfigKeeper. The DataContract
             // serializer does not run this constructor, so deserialized instances get neither the
             // defaults nor this load.
-            ConfigKeeper.GetConfigData(ConfigType.QCOutOfControlSpecification, this);
+            ConfigKeeper.GetConfigData(ConfigType.UserSetConfig, this);
         }
 
         /// <summary>

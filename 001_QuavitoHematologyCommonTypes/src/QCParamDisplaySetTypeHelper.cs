@@ -44,7 +44,7 @@ namespace Quavito.Hematology.CommonTypes
         //
         private InstrumentQCChannelType[] channelTypes;
 
-        public QCParamDisplaySetSupportQCChannelAttribute(InstrumentQCChannelType[] channelTypes)
+        public QCParamDisplaySetSupportQCChannelAttribute(params InstrumentQCChannelType[] channelTypes)
         {
             this.channelTypes = channelTypes;
         }

@@ -17,7 +17,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Initializes a new instance of the ReexamStateAttribute class.
         /// </summary>
         /// <param name="reportypes">indicate the report type needed to display sample state.</param>
-        public ReexamStateAttribute(ReportType[] reportypes)
+        public ReexamStateAttribute(params ReportType[] reportypes)
         {
             // The array is kept as given, without a copy and without a null check.
             this.reportypes = reportypes;

@@ -17,7 +17,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Initializes a new instance of the SampleTabSampleStateAttribute class
         /// </summary>
         /// <param name="reportypes">indicate the report type needed to display sample state</param>
-        public SampleTabSampleStateAttribute(ReportType[] reportypes)
+        public SampleTabSampleStateAttribute(params ReportType[] reportypes)
         {
             // The array is stored as passed, without a copy, and a null array is accepted.
             this.reportypes = reportypes;

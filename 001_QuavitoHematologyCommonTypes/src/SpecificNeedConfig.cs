@@ -18,7 +18,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             // ConfigFileType must be set before GetConfigData, which receives it. The stored value
             // is loaded straight away, so a new instance already holds the value from the file.
-            this.ConfigFileType = ConfigType.SystemConfig;
+            this.ConfigFileType = ConfigType.UserSetConfig;
             if (!ConfigKeeper.GetConfigData(ConfigFileType, this))
             {
                 // A failed read throws, so the constructor never returns an instance whose load

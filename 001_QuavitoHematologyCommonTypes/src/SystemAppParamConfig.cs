@@ -18,7 +18,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             // The file type is set first because GetConfigData reads it. The instance is filled
             // from SystemAppConfig.xml before the constructor returns.
-            this.ConfigFileType = ConfigType.SystemConfig;
+            this.ConfigFileType = ConfigType.UserSetConfig;
             if (!ConfigKeeper.GetConfigData(ConfigFileType, this))
             {
                 // If the load reports failure, the constructor throws instead of leaving a default

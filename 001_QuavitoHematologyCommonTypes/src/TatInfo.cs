@@ -53,7 +53,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Config type.
         /// </summary>
         private const Quavito.Hematology.ConfigService.ConfigType ConfigFileType =
-            Quavito.Hematology.ConfigService.ConfigType.TATInfo;
+            Quavito.Hematology.ConfigService.ConfigType.UserSetConfig;
 
         /// <summary>
         /// Initializes a new instance of the TATInfo class.

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
 using Quavito.Hematology.Utility;
 
 namespace Quavito.Hematology.CommonTypes
@@ -13,17 +17,6 @@ namespace Quavito.Hematology.CommonTypes
         StartTest_NoSuitableTube        
     }
 
-    public enum MatchResult : int
-    {
-        Matched,
-        Blocked,
-        BothBlockedAndExcepted,
-        SampleMode,
-        Repeat,
-        ExpMatched,
-        NotMatch
-    }
-
     public static class MatchResultHelper
     {
         /// <summary>
@@ -32,6 +25,86 @@ namespace Quavito.Hematology.CommonTypes
         public static bool IsOK(this MatchResult result)
         {
             return result == MatchResult.Matched || result == MatchResult.ExpMatched || result == MatchResult.Repeat;
+        }
+    }
+
+    /// <summary>
+    /// The analyze modes still to run on a sample or tube, with how they are to be run.
+    /// </summary>
+    [DataContract(Namespace = Namespaces.DEFAULT)]
+    public class TestItems : ICloneable
+    {
+        private List<string> remainTestItems = new List<string>();
+
+        private TestItemsExtra extra = new TestItemsExtra();
+
+        [DataMember]
+        public List<string> RemainTestItems
+        {
+            get { return this.remainTestItems; }
+            set { this.remainTestItems = value; }
+        }
+
+        /// <summary>
+        /// The remaining modes joined into one mode string ("C+CRP"); empty when there are none.
+        /// </summary>
+        public string RemainTestItemsString
+        {
+            get { return this.remainTestItems == null ? string.Empty : AnalyzeModeWords.JoinMode(this.remainTestItems.ToArray()); }
+        }
+
+        [DataMember]
+        public RerunDevicePolicy DevicePolicy { get; set; }
+
+        [DataMember]
+        public bool Dilute { get; set; }
+
+        [DataMember]
+        public bool MultiQuantity { get; set; }
+
+        [DataMember]
+        public TestItemsExtra Extra
+        {
+            get { return this.extra; }
+            set { this.extra = value; }
+        }
+
+        public object Clone()
+        {
+            var ret = (TestItems)this.MemberwiseClone();
+            ret.remainTestItems = this.remainTestItems == null ? null : new List<string>(this.remainTestItems);
+            ret.extra = this.extra == null ? null : new TestItemsExtra(this.extra.SmearSource);
+            return ret;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("TestItems(RemainTestItems={0}, DevicePolicy={1}, Dilute={2}, MultiQuantity={3}, Extra={4})",
+                this.RemainTestItemsString, this.DevicePolicy, this.Dilute, this.MultiQuantity, this.extra);
+        }
+    }
+
+    /// <summary>
+    /// Extra information of the test items: where the smear item came from.
+    /// </summary>
+    [DataContract(Namespace = Namespaces.DEFAULT)]
+    public class TestItemsExtra
+    {
+        public TestItemsExtra()
+        {
+        }
+
+        public TestItemsExtra(ItemSource smearSource)
+        {
+            this.SmearSource = smearSource;
+        }
+
+        [DataMember]
+        public ItemSource SmearSource { get; set; }
+
+        public override string ToString()
+        {
+            return string.Format("TestItemsExtra(SmearSource={0})", this.SmearSource);
         }
     }
 }

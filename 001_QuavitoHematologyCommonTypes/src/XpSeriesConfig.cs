@@ -20,7 +20,7 @@ namespace Quavito.Hematology.CommonTypes
 			: base("LisProtocolConfig", "LisProtocolConfig.xml")
 		{
 			// Set before the read because GetConfigData is passed ConfigFileType.
-			ConfigFileType = ConfigType.Common;
+			ConfigFileType = ConfigType.UserSetConfig;
 			if (!ConfigKeeper.GetConfigData(ConfigFileType, this))
 			{
 				throw new InvalidOperationException("Read LisProtocol config fail.");

@@ -106,7 +106,7 @@ namespace Quavito.Hematology.Utility
             bool isPushSuccess = syncResultQueue.TryPushAsyncResult(rb);
 
             //2.开始执行
-            syncResultQueue.TryPopAsyncResultAndHandle();
+            syncResultQueue.TryPopAsyncResultAndHandle(0);
 
             // The handle step is invoked even when the push failed, so an earlier queued action
             // can still start here.

@@ -85,9 +85,9 @@ namespace Quavito.Hematology.Utility
         /// <returns>中文时直接返回FirstName，其他语言按姓名格式拼接FirstName和LastName</returns>
         public static string FormatPersonName(MRLanguageType currentLanguage,string firstName, string lastName, PersonNameFormat nameFormat)
         {
-            if (currentLanguage==MRLanguageType.CHS)
+            if (currentLanguage==MRLanguageType.Chinese)
             {
-                // For CHS only firstName is returned, and lastName and nameFormat are ignored.
+                // For Chinese only firstName is returned, and lastName and nameFormat are ignored.
                 return firstName;
             }
 
@@ -126,13 +126,13 @@ namespace Quavito.Hematology.Utility
         public static PersonNameFormat GetDefaultNameFormat(MRLanguageType languageType, CultureInfo currentCultureInfo)
         {
             // This is an exact, case-sensitive match on "fr-FR", checked before the language.
-            // "fr-CA" falls through to FamilyNameLast unless the language is CHS.
+            // "fr-CA" falls through to FamilyNameLast unless the language is Chinese.
             if (currentCultureInfo != null && string.Equals(currentCultureInfo.Name, "fr-FR"))
             {
                 return PersonNameFormat.FamilyNameFirst;
             }
 
-            if (languageType == MRLanguageType.CHS)
+            if (languageType == MRLanguageType.Chinese)
             {
                 return PersonNameFormat.FamilyNameFirst;
             }

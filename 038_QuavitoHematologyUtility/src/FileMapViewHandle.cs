@@ -30,7 +30,7 @@ namespace Quavito.Hematology.Utility
             // Offsets 0 and 0 map from the start of the mapping. The length is widened to UIntPtr
             // for the native call.
             IntPtr tHandleValue = Kernel32NativeMethods.MapViewOrFile(fileMapping, (uint)access, 0, 0, (UIntPtr)length);
-            int tLastError = Kernel32NativeMethods.GetLastError();
+            int tLastError = (int)Kernel32NativeMethods.GetLastError();
             // A zero address means failure. Null is returned and no wrapper is created.
             tIsSuccess = (tHandleValue != IntPtr.Zero);
             if (!tIsSuccess)

@@ -214,7 +214,7 @@ namespace Quavito.Hematology.Utility
                     // when the delay countdown reaches zero.
                     this.startWaitHandle = new ManualResetEvent(false);
                 }
-                if (this.Style == ProgressType.Moveable)
+                if (this.Style == ProgressType.Dialog)
                 {
                     // On the UI thread the delay is dropped so the box starts at once. Other
                     // styles keep any DelayStartTime already set.

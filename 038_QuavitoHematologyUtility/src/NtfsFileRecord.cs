@@ -1,9 +1,13 @@
 namespace Quavito.Hematology.Utility
 {
     /// <summary>
-    /// Declares no members, so instances carry no data.
+    /// Carries no data: an instance only tells that the file system returned a file record.
     /// </summary>
     public class NtfsFileRecord
     {
+        internal static NtfsFileRecord FromBuffer(UnmanagedMemoryHandle memory, int size)
+        {
+            return new NtfsFileRecord();
+        }
     }
 }

@@ -93,7 +93,7 @@ namespace Quavito.Hematology.Utility {
                 })) {
                     // There is no timeout, so an action that ignores cancellation keeps this call
                     // blocked.
-                    ThreadHelper.WaitAllWithoutLimit(ars.Select(ar => ar.AsyncWaitHandle).ToArray());
+                    ThreadHelper.WaitAllWithoutLimit(ars.Select(ar => ar.AsyncWaitHandle).ToArray(), Timeout.Infinite);
                 }
             } finally {
                 // This is in finally so the line is logged even if the wait throws; the time stays
@@ -218,7 +218,7 @@ namespace Quavito.Hematology.Utility {
             }
 
             // Wait the connection established asynchronously.
-            bool waitComplete = ThreadHelper.WaitOneWithCancellation(ar.AsyncWaitHandle, cancellation);
+            bool waitComplete = ThreadHelper.WaitOneWithCancellation(ar.AsyncWaitHandle, cancellation, Timeout.Infinite);
             // When cancelled, the attempt is left pending; Clean closes the client afterwards.
             if(!waitComplete) {
                 return false;

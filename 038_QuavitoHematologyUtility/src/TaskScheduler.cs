@@ -136,7 +136,7 @@ namespace Quavito.Hematology.Utility
                     Name = name,
                     Tag = tag,
                     Action = action,
-                    Deadline = DeadLine.Create(timePoint, repeat),
+                    Deadline = DeadLine.Create(timePoint, false, repeat),
                 };
 
                 lock (this)

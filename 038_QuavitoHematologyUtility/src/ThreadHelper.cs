@@ -120,7 +120,7 @@ namespace Quavito.Hematology.Utility
             if (actions.Count > 0)
             {
                 //计算分批个数
-               List<IList<Action>> actionsList = actions.Split(MaxWaitHandleCount);
+               List<IList<Action>> actionsList = CollectionAdditory.Split(actions, MaxWaitHandleCount);
 
                 // A batch starts only after every action of the previous batch has finished. No
                 // timeout applies.
@@ -143,6 +143,14 @@ namespace Quavito.Hematology.Utility
             }
         }
 
+
+        /// <summary>
+        /// 并发销毁一批对象，跳过null
+        /// </summary>
+        public static void ConcurrentDisposeMultipleObject(IList<IDisposable> objects)
+        {
+            ConcurrentExecuteMultiActions((from o in objects where o != null select new Action(o.Dispose)).ToList());
+        }
 
         /// <summary>
         /// 处理等待句柄个数超过上限和单线程单元的情况
@@ -476,7 +484,7 @@ namespace Quavito.Hematology.Utility
                 return false;
             }
 
-            List<IList<WaitHandle>> handlesList = handles.Split(MaxWaitHandleCount);
+            List<IList<WaitHandle>> handlesList = CollectionAdditory.Split(handles, MaxWaitHandleCount);
             bool finished = true;
             foreach (IList<WaitHandle> handlesItem in handlesList)
             {

@@ -55,7 +55,8 @@ namespace Quavito.Hematology.Utility
                 handle,
                 WinNtNativeMethods.TokenInformationClass.TokenPrivileges, 1,
                     /* fromRaw */(raw, length) => TokenPrevilege.FromRawMemory(raw, length),
-                    /* retry */(errCode) => Advapi32NativeMethod.RetryWhenInsufficientBuffer(errCode));
+                    /* retry */(errCode) => Advapi32NativeMethod.RetryWhenInsufficientBuffer(errCode),
+                    null);
         }
 
         protected static bool IsInvalidHandleInternal(IntPtr handle)

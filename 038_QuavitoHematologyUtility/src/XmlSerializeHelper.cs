@@ -91,7 +91,7 @@ namespace Quavito.Hematology.Utility
 
             // Returns false when CreateFile fails. Exceptions from opening the FileStream are not
             // caught.
-            if (!FileSystemOperator.CreateFile(path))
+            if (!FileSystemOperator.CreateFile(path, true))
             {
                 return false;
             }

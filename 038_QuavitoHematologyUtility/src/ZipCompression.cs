@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 using Quavito.Hematology.Logger;
@@ -356,7 +357,7 @@ namespace Quavito.Hematology.Utility
                             crc.Reset();
                             // GetBuffer can be longer than the data, so only ms.Length bytes are
                             // hashed.
-                            crc.Update(ms.GetBuffer(), 0, (int)ms.Length);
+                            crc.Update(new ArraySegment<byte>(ms.GetBuffer(), 0, (int)ms.Length));
                             if (crc.Value != theEntry.Crc)
                             {
                                 LastErrorMsg = "CRC Check failed!";
@@ -459,7 +460,7 @@ namespace Quavito.Hematology.Utility
                         {
                             Crc32 crc = new Crc32();
                             crc.Reset();
-                            crc.Update(outbuffer, 0, (int)ms.Length);
+                            crc.Update(new ArraySegment<byte>(outbuffer, 0, (int)ms.Length));
                             if (crc.Value != theEntry.Crc)
                             {
                                 LastErrorMsg = "CRC Check failed!";
@@ -611,7 +612,7 @@ namespace Quavito.Hematology.Utility
                         {
                             Crc32 crc = new Crc32();
                             crc.Reset();
-                            crc.Update(outms.GetBuffer(), 0, (int)outms.Length);
+                            crc.Update(new ArraySegment<byte>(outms.GetBuffer(), 0, (int)outms.Length));
                             if (crc.Value != theEntry.Crc)
                             {
                                 return null;

@@ -183,7 +183,7 @@ namespace Quavito.Hematology.LisServicePlatform
             {
                 // A negative read means a full buffer when no free capacity is left, and a stream
                 // error otherwise.
-                LastErrorCode = ((ReceiveCache.FreeCapacity > 0) ? LisErrorCode.StreamReadError : LisErrorCode.BufferOverflow);
+                LastErrorCode = ((ReceiveCache.FreeCapacity > 0) ? LisErrorCode.StreamAbort : LisErrorCode.NotEnoughCache);
                 ((ILisDebug)internalLogger).Append(String.Format("{0}{1} Begin Receive Data", Environment.NewLine, BeforeTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
                 ((ILisDebug)internalLogger).Append(String.Format("Receive Data Error is {0}", LastErrorCode.ToString()));
                 ((ILisDebug)internalLogger).Append(String.Format("{0} Finish Receive Data", AfterTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));

@@ -214,7 +214,7 @@ namespace Quavito.Hematology.LisServicePlatform
                 // Ping uses the plain stream and never notifies the profiler.
                 using (TcpStream stream = new TcpStream(this.logger, client))
                 {
-                    LisErrorCode sentEnq = stream.WriteByteWithLog(CharacterConstant.ENQ);
+                    LisErrorCode sentEnq = stream.WriteByteWithLog(AstmKeyWord.CtrllEnq);
                     if (sentEnq != LisErrorCode.Success)
                     {
                         error = sentEnq;
@@ -233,7 +233,7 @@ namespace Quavito.Hematology.LisServicePlatform
 
                     // EOT is sent once ENQ went out, whatever the read result, and a read error
                     // takes precedence over an EOT write error.
-                    LisErrorCode sentEot = stream.WriteByteWithLog(CharacterConstant.EOT);
+                    LisErrorCode sentEot = stream.WriteByteWithLog(AstmKeyWord.CtrllEot);
                     error = readOpError != LisErrorCode.Success ? readOpError : sentEot;
                 }
             }
@@ -335,7 +335,7 @@ namespace Quavito.Hematology.LisServicePlatform
                     // EOT is written here only when no reply object arrived, including when the
                     // wait returned Success with a null object. When an object came back, nothing
                     // more is written.
-                    LisErrorCode eot = gotObject ? LisErrorCode.Success : stream.WriteByteWithLog(CharacterConstant.EOT);
+                    LisErrorCode eot = gotObject ? LisErrorCode.Success : stream.WriteByteWithLog(AstmKeyWord.CtrllEot);
                     // A wait error takes precedence over an EOT write error.
                     error = result != LisErrorCode.Success ? result : eot;
                 }
@@ -526,7 +526,7 @@ namespace Quavito.Hematology.LisServicePlatform
                         bool gotObject = resultObject != null;
                         // Same rule as in Query: EOT only when no object came back, and a wait
                         // error takes precedence.
-                        LisErrorCode eot = gotObject ? LisErrorCode.Success : stream.WriteByteWithLog(CharacterConstant.EOT);
+                        LisErrorCode eot = gotObject ? LisErrorCode.Success : stream.WriteByteWithLog(AstmKeyWord.CtrllEot);
                         error = result != LisErrorCode.Success ? result : eot;
                     }
                 }
@@ -720,8 +720,8 @@ namespace Quavito.Hematology.LisServicePlatform
             }
 
             byte[] expectedControlCharacters = new byte[2];
-            expectedControlCharacters[0] = CharacterConstant.ACK;
-            expectedControlCharacters[1] = CharacterConstant.NAK;
+            expectedControlCharacters[0] = AstmKeyWord.CtrllAck;
+            expectedControlCharacters[1] = AstmKeyWord.CtrllNak;
             int retryTime = 0;
             // There is no retry limit. The loop ends only on ACK, a failed ENQ write, a failed
             // read, an empty reply, or a cancel during the back-off sleep.
@@ -730,7 +730,7 @@ namespace Quavito.Hematology.LisServicePlatform
                 // Stale bytes from an earlier attempt are dropped so the next reply is judged on
                 // its own.
                 buffer.Discard();
-                LisErrorCode senENQ = stream.WriteByteWithLog(CharacterConstant.ENQ);
+                LisErrorCode senENQ = stream.WriteByteWithLog(AstmKeyWord.CtrllEnq);
                 LisRecorder.RecordInfo(this.logger, "CDMS({0}.send ENQ({1}) with result {2}.", GetLogIdentifier(stream.Client), retryTime, senENQ);
                 if (senENQ != LisErrorCode.Success)
                 {
@@ -753,14 +753,14 @@ namespace Quavito.Hematology.LisServicePlatform
                 if (readCount <= 0)
                 {
                     LisRecorder.RecordInfo(this.logger, "CDMS({0}) no ENQ({1}) replay got.", GetLogIdentifier(stream.Client), retryTime);
-                    stream.WriteByteWithLog(CharacterConstant.EOT);
+                    stream.WriteByteWithLog(AstmKeyWord.CtrllEot);
                     return LisErrorCode.TimeOutError;
                 }
 
                 // Only ACK and NAK are looked for. Any other result is handled below like a
                 // missing control character.
                 byte expectedControlCharacter = controller.ReadControlCharacter(buffer, readCount, expectedControlCharacters);
-                if (expectedControlCharacter == CharacterConstant.ACK)
+                if (expectedControlCharacter == AstmKeyWord.CtrllAck)
                 {
                     LisRecorder.RecordInfo(this.logger, "CDMS({0}) read ACK({1}), establish success", GetLogIdentifier(stream.Client), retryTime);
                     return LisErrorCode.Success;
@@ -772,7 +772,7 @@ namespace Quavito.Hematology.LisServicePlatform
                     cancellation,
                     stream,
                     retryTime,
-                    expectedControlCharacter == CharacterConstant.NAK);
+                    expectedControlCharacter == AstmKeyWord.CtrllNak);
                 if (sleepResult != LisErrorCode.Success)
                 {
                     return sleepResult;
@@ -807,7 +807,7 @@ namespace Quavito.Hematology.LisServicePlatform
             // Frame numbering starts at 1 and advances once per frame, not per attempt, so a
             // resent frame keeps its number.
             int frameIndex = 1;
-            byte[] controlCharacters = new byte[2] { CharacterConstant.ACK, CharacterConstant.EOT };
+            byte[] controlCharacters = new byte[2] { AstmKeyWord.CtrllAck, AstmKeyWord.CtrllEot };
             string logIdentifier = GetLogIdentifier(stream.Client);
             foreach (AstmSendFrameRecord record in frames)
             {
@@ -847,14 +847,14 @@ namespace Quavito.Hematology.LisServicePlatform
                     if (readCount <= 0)
                     {
                         LisRecorder.RecordInfo(this.logger, "CDMS({0}) no Frame ({1}) replay got.", logIdentifier, retryTime);
-                        stream.WriteByteWithLog(CharacterConstant.EOT);
+                        stream.WriteByteWithLog(AstmKeyWord.CtrllEot);
                         return LisErrorCode.TimeOutError;
                     }
 
                     // ACK moves on to the next frame. EOT waits 150 seconds and then resends the
                     // same frame. Anything else, a NAK included, resends at once.
                     byte expectedControlCharacter = controller.ReadControlCharacter(buffer, readCount, controlCharacters);
-                    if (expectedControlCharacter == CharacterConstant.ACK)
+                    if (expectedControlCharacter == AstmKeyWord.CtrllAck)
                     {
                         sent = true;
                         break;
@@ -863,7 +863,7 @@ namespace Quavito.Hematology.LisServicePlatform
                     LisErrorCode sleepResult = this.SleepWhenSendFrameUnexpected(
                         cancellation,
                         stream,
-                        expectedControlCharacter == CharacterConstant.EOT);
+                        expectedControlCharacter == AstmKeyWord.CtrllEot);
                     if (sleepResult != LisErrorCode.Success)
                     {
                         return sleepResult;
@@ -876,13 +876,13 @@ namespace Quavito.Hematology.LisServicePlatform
                 if (!sent)
                 {
                     LisRecorder.RecordInfo(this.logger, "CDMS({0}) Frame ({1}) send fail.", logIdentifier, retryTime);
-                    stream.WriteByteWithLog(CharacterConstant.EOT);
+                    stream.WriteByteWithLog(AstmKeyWord.CtrllEot);
                     return LisErrorCode.MoreNak;
                 }
             }
 
             // EOT.
-            LisErrorCode eot = stream.WriteByteWithLog(CharacterConstant.EOT);
+            LisErrorCode eot = stream.WriteByteWithLog(AstmKeyWord.CtrllEot);
             if (eot != LisErrorCode.Success)
             {
                 LisRecorder.RecordInfo(this.logger, "CDMS({0}) eot fail.", logIdentifier);
@@ -1006,7 +1006,7 @@ namespace Quavito.Hematology.LisServicePlatform
                     "CDMS({0}) {1} interrupted by user cancel",
                     GetLogIdentifier(stream.Client),
                     reason);
-                stream.WriteByteWithLog(CharacterConstant.EOT);
+                stream.WriteByteWithLog(AstmKeyWord.CtrllEot);
                 return LisErrorCode.UserAborted;
             }
 

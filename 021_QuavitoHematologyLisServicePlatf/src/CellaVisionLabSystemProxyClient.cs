@@ -225,7 +225,7 @@ namespace Quavito.Hematology.LisServicePlatform
 				return;
 			}
 
-			LisErrorCode error = stream.WriteByteWithLog(CharCode.Eot);
+			LisErrorCode error = stream.WriteByteWithLog(AstmKeyWord.CtrllEot);
 			LisRecorder.RecordInfoIf(error != LisErrorCode.Success, logger, "{0} fail to write eot.",
 				GetLogObjectName(context));
 		}

@@ -102,8 +102,8 @@ namespace Quavito.Hematology.LisServicePlatform
             byte[] record = frameRecord.RecordPart;
             // ETB tells the receiver that the record continues in the next frame; ETX closes it.
             byte endFrameCtrlChar = frameRecord.IsLastFrame
-                ? CommunicationControlCharacters.ETX
-                : CommunicationControlCharacters.ETB;
+                ? AstmKeyWord.FrmCtrlEtx
+                : AstmKeyWord.FrmCtrlEtb;
             var checkSum = CalcCheckSum(fn, record, 0, record.Length, endFrameCtrlChar);
 
             if (checkSum == null)
@@ -116,11 +116,11 @@ namespace Quavito.Hematology.LisServicePlatform
             // part and a 2-byte checksum this is 1+1+240+1+2+2 = 247 bytes.
             var result = new List<byte[]>
             {
-                new []{ CommunicationControlCharacters.STX, fn },
+                new []{ AstmKeyWord.FrmCtrlStx, fn },
                 record,
                 new []{endFrameCtrlChar },
                 checkSum,
-                new []{ CommunicationControlCharacters.CR, CommunicationControlCharacters.LF }
+                new []{ AstmKeyWord.FrmCtrlCR, AstmKeyWord.FrmCtrlLF }
             };
             return result;
         }
@@ -281,7 +281,7 @@ namespace Quavito.Hematology.LisServicePlatform
             string logIdentifier = GetLogIdentifier(stream.Client);
             // Send enquiry
             buffer.Discard();
-            var result = stream.WriteByteWithLog(CommunicationControlCharacters.ENQ);
+            var result = stream.WriteByteWithLog(AstmKeyWord.CtrllEnq);
             LisRecorder.RecordInfo(internalLogger, "Controller({0}).send ENQ with result {1}.", logIdentifier, result);
             if (result != LisErrorCode.Success)
             {
@@ -301,7 +301,7 @@ namespace Quavito.Hematology.LisServicePlatform
             }
 
             var logIdentifier = GetLogIdentifier(stream.Client);
-            byte[] waitCtrlBytes = new byte[] { CommunicationControlCharacters.ACK }; 
+            byte[] waitCtrlBytes = new byte[] { AstmKeyWord.CtrllAck }; 
             byte controlByte = 0;
             bool hasAck = false;
             var readDataResult = ReadStreamUntilProcessFinish(reason, buffer, stream, timeout, b =>
@@ -309,7 +309,7 @@ namespace Quavito.Hematology.LisServicePlatform
                 // Passing b.Count scans everything buffered so far, so a later pass only sees
                 // bytes that arrived after this one.
                 controlByte = ReadControlCharacter(b, b.Count, waitCtrlBytes);
-                hasAck = controlByte == CommunicationControlCharacters.ACK;
+                hasAck = controlByte == AstmKeyWord.CtrllAck;
                 return hasAck;
             });
 
@@ -320,8 +320,8 @@ namespace Quavito.Hematology.LisServicePlatform
             }
 
             // The read loop returns Success on timeout, so hasAck decides the result: no ACK
-            // within the timeout gives UnknownConnectResponse.
-            LisErrorCode result = (hasAck) ? LisErrorCode.Success : LisErrorCode.UnknownConnectResponse;
+            // within the timeout gives TimeOutError.
+            LisErrorCode result = (hasAck) ? LisErrorCode.Success : LisErrorCode.TimeOutError;
             LisRecorder.RecordInfoIf(result != LisErrorCode.Success, internalLogger, $"{logIdentifier} no ack, error is {result}.");
             return result;
         }
@@ -421,12 +421,12 @@ namespace Quavito.Hematology.LisServicePlatform
                 {
                     break;
                 }
-                else if (data == CommunicationControlCharacters.ETB ||
-                         data == CommunicationControlCharacters.ETX)
+                else if (data == AstmKeyWord.FrmCtrlEtb ||
+                         data == AstmKeyWord.FrmCtrlEtx)
                 {
                     record.Add(data);
                     char recordType = GetLastRecordType();
-                    this.parseState = recordType == "L".ElementAtOrDefault(0) ? AstmParseState.WaitLfFromEndFrame : AstmParseState.WaitCrFromEndFrame;
+                    this.parseState = recordType == "L".ElementAtOrDefault(0) ? AstmParseState.FrmTcr : AstmParseState.FrmC2;
                     break;
                 }
                 else if (record.Count <= 64000)
@@ -516,11 +516,11 @@ namespace Quavito.Hematology.LisServicePlatform
             for (int i = Math.Max(0, len - 3), j = len - 1; j >= i; j--)
             {
                 var ch = frame[j];
-                if (ch == CommunicationControlCharacters.ETB)
+                if (ch == AstmKeyWord.FrmCtrlEtb)
                 {
                     return true;
                 }
-                if (ch == CommunicationControlCharacters.ETX)
+                if (ch == AstmKeyWord.FrmCtrlEtx)
                 {
                     return false;
                 }

@@ -39,35 +39,35 @@ namespace Quavito.Hematology.LisServicePlatform
         /// of every language at once, so a text is read back whatever language built it.
         /// </summary>
         public static Dictionary<string, string> ReceivedCommentPrefixes =
-            CollectionAdditory.CreateDictionary(
+            CollectionAdditory.CreateDictionary<string, string>(
                 LangEnglish, "Received comment",
                 LangFrench, "Remarque reçue",
                 LangGerman, "Eingegangene Anmerkung",
                 LangItalian, "Commento ricevuto");
 
         public static Dictionary<string, string> SlideCommentPrefixes =
-            CollectionAdditory.CreateDictionary(
+            CollectionAdditory.CreateDictionary<string, string>(
                 LangEnglish, "Slide comments",
                 LangFrench, "Remarques sur la lame",
                 LangGerman, "Objektträgeranmerkungen",
                 LangItalian, "Commenti vetrino");
 
         public static Dictionary<string, string> UserCommentPrefixes =
-            CollectionAdditory.CreateDictionary(
+            CollectionAdditory.CreateDictionary<string, string>(
                 LangEnglish, "User comments",
                 LangFrench, "Remarques de l'utilisateur",
                 LangGerman, "Benutzeranmerkungen",
                 LangItalian, "Commenti utente");
 
         public static Dictionary<string, string> WbcCommentPrefixes =
-            CollectionAdditory.CreateDictionary(
+            CollectionAdditory.CreateDictionary<string, string>(
                 LangEnglish, "WBC",
                 LangFrench, "Leucocytes",
                 LangGerman, "Leukozyten",
                 LangItalian, "Leucocita");
 
         public static Dictionary<string, string> RbcCommentPrefixes =
-            CollectionAdditory.CreateDictionary(
+            CollectionAdditory.CreateDictionary<string, string>(
                 LangEnglish, "RBC",
                 LangFrench, "Erythrocytes",
                 LangGerman, "Erythrozyten",
@@ -78,14 +78,14 @@ namespace Quavito.Hematology.LisServicePlatform
         /// only asks whether any language matches.
         /// </summary>
         public static Dictionary<string, string> PltCommentPrefixes =
-            CollectionAdditory.CreateDictionary(
+            CollectionAdditory.CreateDictionary<string, string>(
                 LangEnglish, "PLT",
                 LangFrench, "Plaquettes",
                 LangGerman, "PLT",
                 LangItalian, "Piastrina");
 
         public static Dictionary<string, string> BfCommentPrefixes =
-            CollectionAdditory.CreateDictionary(
+            CollectionAdditory.CreateDictionary<string, string>(
                 LangEnglish, "BF",
                 LangFrench, "LO",
                 LangGerman, "KF",

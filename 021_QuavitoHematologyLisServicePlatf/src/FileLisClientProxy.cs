@@ -993,13 +993,13 @@ namespace Quavito.Hematology.LisServicePlatform
             IProtocolController controller = ProtocolController.New(this.Environment, this.stream);
             foreach (var item in currentOrder)
             {
-                if (item.State == OrderFileState.None)
+                if (item.State == OrderFileState.Parsing)
                 {
                     LisMessage msg = controller.Read(item.Path);
                     if (controller.LastErrorCode == LisErrorCode.Success)
                     {
                         item.Data = this.Environment.Convertor.ToObject(msg, null);
-                        item.State = item.Data != null ? OrderFileState.Parsed : OrderFileState.None;
+                        item.State = item.Data != null ? OrderFileState.Parsed : OrderFileState.Parsing;
                         continue;
                     }
 

@@ -404,9 +404,9 @@ namespace Quavito.Hematology.LisServicePlatform
             DateTime endReceiveTime = DateTimeHelper.Now;
             if(count < 0)
             {
-                // A negative count with no free cache capacity means the cache is full, and that
-                // is treated as fatal. Otherwise the failure is reported as a timeout.
-                this.LastErrorCode = this.ReceiveCache.FreeCapacity > 0 ? LisErrorCode.TimeOutError : LisErrorCode.FatalError;
+                // A negative count with no free cache capacity means the cache is full.
+                // Otherwise the failure is reported as a timeout.
+                this.LastErrorCode = this.ReceiveCache.FreeCapacity > 0 ? LisErrorCode.TimeOutError : LisErrorCode.NotEnoughCache;
                 internalLogger.Append(string.Format("{0}{1} Begin Receive Data", Environment.NewLine, beginReceiveTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
                 internalLogger.Append(string.Format("Receive Data Error is {0}", this.LastErrorCode.ToString()));
                 internalLogger.Append(string.Format("{0} Finish Receive Data", endReceiveTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));

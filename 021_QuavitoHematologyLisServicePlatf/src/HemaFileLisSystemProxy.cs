@@ -96,7 +96,7 @@ namespace Quavito.Hematology.LisServicePlatform
                 try
                 {
                     Monitor.Enter(this.Syncobject, ref lockTaken);
-                    return this.isCreateShareDirSuccess ? LisStreamState.Connected : LisStreamState.BreakConnected;
+                    return this.isCreateShareDirSuccess ? LisStreamState.Work : LisStreamState.Fault;
                 }
                 finally
                 {
@@ -881,7 +881,7 @@ namespace Quavito.Hematology.LisServicePlatform
                 string reponseFile = this.CreateReponseFileNameByTime();
                 tcontroller.Write(reponse, reponseFile);
 
-                if (tcontroller.LastErrorCode == ProtocolControllerErrorCode.NoError)
+                if (tcontroller.LastErrorCode == LisErrorCode.Success)
                 {
                     this.BackupXpertToHemaMsgFile(reponseFile);
                     LisRecorder.RecordInfo(this.internalLogger, "send response is success!");

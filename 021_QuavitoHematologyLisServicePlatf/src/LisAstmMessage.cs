@@ -516,28 +516,28 @@ namespace Quavito.Hematology.LisServicePlatform
             System.Globalization.DateTimeStyles styles = System.Globalization.DateTimeStyles.None;
             System.Globalization.DateTimeFormatInfo formatInfo = this.DateTimeFormatInfo;
             if (DateTimeHelper.TryParseExact(time, "yyyyMMdd",
-                formatInfo, styles, ref temp) == true)
+                formatInfo, styles, out temp) == true)
             {
                 timevalue = new DateTime(temp.Year, temp.Month, temp.Day, 0, 0, 0);
                 return true;
             }
 
             if (DateTimeHelper.TryParseExact(time, "yyyyMMddHH",
-                formatInfo, styles, ref temp) == true)
+                formatInfo, styles, out temp) == true)
             {
                 timevalue = new DateTime(temp.Year, temp.Month, temp.Day, temp.Hour, 0, 0);
                 return true;
             }
 
             if (DateTimeHelper.TryParseExact(time, "yyyyMMddHHmm",
-                formatInfo, styles, ref temp) == true)
+                formatInfo, styles, out temp) == true)
             {
                 timevalue = new DateTime(temp.Year, temp.Month, temp.Day, temp.Hour, temp.Minute, 0);
                 return true;
             }
 
             if (DateTimeHelper.TryParseExact(time, "yyyyMMddHHmmss",
-                formatInfo, styles, ref temp) == true)
+                formatInfo, styles, out temp) == true)
             {
                 timevalue = temp;
                 return true;

@@ -267,7 +267,7 @@ namespace Quavito.Hematology.LisServicePlatform
 							// A timeout only means nothing arrived. Other errors end this
 							// connection only when the stream is no longer alive; otherwise
 							// reading goes on.
-							if (protocolController.LastErrorCode!= LisErrorCode.TimeOutError && LisErrorCode.NoError!= protocolController.LastErrorCode)
+							if (protocolController.LastErrorCode!= LisErrorCode.TimeOutError && LisErrorCode.Success!= protocolController.LastErrorCode)
 							{
 								LisRecorder.RecordInfo(internalLogger, "exit wait message because of the error {0}", protocolController.LastErrorCode);
 								if (!protocolController.Stream.IsAlive)
@@ -455,7 +455,7 @@ namespace Quavito.Hematology.LisServicePlatform
 					return;
 				}
 				tcontroller.Send(response);
-				if (tcontroller.LastErrorCode== LisErrorCode.NoError)
+				if (tcontroller.LastErrorCode== LisErrorCode.Success)
 				{
 					LisRecorder.RecordInfo(internalLogger, "send response is success!");
 				}

@@ -362,7 +362,7 @@ namespace Quavito.Hematology.LisServicePlatform
 
             if (len < 0)
             {
-                this.LastErrorCode = this.ReceiveCache.FreeCapacity <= 0 ? LisErrorCode.CacheFull : LisErrorCode.ReadTimeout;
+                this.LastErrorCode = this.ReceiveCache.FreeCapacity <= 0 ? LisErrorCode.NotEnoughCache : LisErrorCode.TimeOutError;
                 LisRecorder.Append(this.internalLogger, string.Format("{0}{1} Begin Receive Data", Environment.NewLine, ReceiveMessage_BeginTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
                 LisRecorder.Append(this.internalLogger, string.Format("Receive Data Error is {0}", this.LastErrorCode.ToString()));
                 LisRecorder.Append(this.internalLogger, string.Format("{0} Finish Receive Data", ReceiveMessage_FinishTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));

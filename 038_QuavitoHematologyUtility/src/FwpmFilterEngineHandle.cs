@@ -12,14 +12,6 @@ namespace Quavito.Hematology.Utility
     public class FwpmFilterEngineHandle : MRSimpleSafeHandle
     {
         /// <summary>
-        /// Win32 error codes.
-        /// </summary>
-        private static class Constants
-        {
-            public const uint ERROR_SUCCESS = 0;
-        }
-
-        /// <summary>
         /// Initializes a new instance of the FwpmFilterEngineHandle class.
         /// </summary>
         protected FwpmFilterEngineHandle(IntPtr srcHandle)

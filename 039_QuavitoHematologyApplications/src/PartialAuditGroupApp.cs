@@ -62,13 +62,13 @@ namespace Quavito.Hematology.Applications
                             currentItem.Params.Add(item);
                             // A group counts as audited only if every parameter in it carries the
                             // Audited flag.
-                            currentItem.IsAudited = currentItem.IsAudited && ((paramItem.Status & ParamStatus.Audited) == ParamStatus.Audited) ;
+                            currentItem.IsAudited = currentItem.IsAudited && ((paramItem.Status & ParamObjectStatus.Audited) == ParamObjectStatus.Audited) ;
                         }
                         else
                         {
                             SeriesGroupParam newItem = new SeriesGroupParam(seriesName, groupName);
                             newItem.Params = new List<string> { item };
-                            newItem.IsAudited = ((paramItem.Status & ParamStatus.Audited) == ParamStatus.Audited);
+                            newItem.IsAudited = ((paramItem.Status & ParamObjectStatus.Audited) == ParamObjectStatus.Audited);
                             listSeriesGroupName.Add(newItem);
                         }
                     }

@@ -241,17 +241,17 @@ namespace Quavito.Hematology.Applications
             bool isNeedExportOperator = NeedExportOperator(batch);
             // The reference and limit rows get an empty placeholder in the operator column only
             // when operators are exported. Otherwise that column is omitted from those rows.
-            ExportAction exportOperatorAction = isNeedExportOperator ? this.ExportEmpty : this.ExportNone;
+            ExportAction exportOperatorAction = isNeedExportOperator ? (ExportAction)ExportEmpty : ExportNone;
             // Each row holds the four leading columns for one kind of line, by index: 0 header, 1
             // reference, 2 limits, 3 one line per point, 4 mean, 5 SD, 6 CV.
             ExportAction[][] firstLineActions = new ExportAction[][]{
-                            new ExportAction[] { this.ExportEmpty, this.ExportDateHeader, this.ExportTimeHeader, this.ExportOpreatorHeader },
-                            new ExportAction[] { this.ExportReferenceHeader, this.ExportEmpty, this.ExportEmpty, exportOperatorAction },
-                            new ExportAction[] { this.ExportLimitHeader, this.ExportEmpty, this.ExportEmpty, exportOperatorAction },
-                            new ExportAction[] { this.ExportSN, this.ExportTestDate, this.ExportTestTime, this.ExportOperator },
-                            new ExportAction[] { this.ExportMeanHeader, this.ExportEmpty, this.ExportEmpty, this.ExportEmpty },
-                            new ExportAction[] { this.ExportSDHeader, this.ExportEmpty, this.ExportEmpty, this.ExportEmpty },
-                            new ExportAction[] { this.ExportCVHeader, this.ExportEmpty, this.ExportEmpty, this.ExportEmpty }
+                            new ExportAction[] { ExportEmpty, ExportDateHeader, ExportTimeHeader, ExportOpreatorHeader },
+                            new ExportAction[] { ExportReferenceHeader, ExportEmpty, ExportEmpty, exportOperatorAction },
+                            new ExportAction[] { ExportLimitHeader, ExportEmpty, ExportEmpty, exportOperatorAction },
+                            new ExportAction[] { ExportSN, ExportTestDate, ExportTestTime, ExportOperator },
+                            new ExportAction[] { ExportMeanHeader, ExportEmpty, ExportEmpty, ExportEmpty },
+                            new ExportAction[] { ExportSDHeader, ExportEmpty, ExportEmpty, ExportEmpty },
+                            new ExportAction[] { ExportCVHeader, ExportEmpty, ExportEmpty, ExportEmpty }
                         };
 
             var channels = batch.AnalyzingChannels;
@@ -262,8 +262,8 @@ namespace Quavito.Hematology.Applications
                 // disposed. The writer is flushed before its text is read back.
                 using (StreamWriter headerWriter = new StreamWriter(tempMemStream, exportEncoding, ExportBufferSize, true))
                 {
-                    firstLineActions[0].ToList().ForEach(action => action(headerWriter, null, 0));
-                    parameters.ForEach(p => WriteSingleFieldWithoutTrans(headerWriter, p));
+                    firstLineActions[0].ToList().ForEach(action => action(headerWriter, batch, 0, null));
+                    parameters.ForEach(p => ExportParameterHeader(headerWriter, p, paramUnitDic));
                     CsvFileWriter.WriteLineEnd(headerWriter);
                     headerWriter.Flush();
                     resultTexts.Add(ReadText(tempMemStream));
@@ -274,9 +274,9 @@ namespace Quavito.Hematology.Applications
                         // A parameter with no reference limit gets a default limit, so there is
                         // still one column per parameter. For example, 3 parameters always give 3
                         // limit fields.
-                        var limits = parameters.Select(p => refLimits.FirstOrDefault(x => x.Name == p) ?? new QCParamRefLimit()).ToList();
+                        var limits = parameters.Select(p => refLimits.FirstOrDefault(x => x.ParamName == p) ?? new QCParamRefLimit()).ToList();
                         // ToDictionary throws if parameters contains the same name twice.
-                        var refLimitDictionary = parameters.ToDictionary(p => p, p => refLimits.FirstOrDefault(x => x.Name == p) ?? new QCParamRefLimit());
+                        var refLimitDictionary = parameters.ToDictionary(p => p, p => refLimits.FirstOrDefault(x => x.ParamName == p) ?? new QCParamRefLimit());
                         var points = channel.SelectPoints();
                         // The time window is half-open: a point at exactly srcEnd is excluded.
                         points = points.Where(pt => pt.Time >= srcStart && pt.Time < srcEnd).ToList();
@@ -289,14 +289,14 @@ namespace Quavito.Hematology.Applications
                             using (StreamWriter limitWriter = new StreamWriter(limitStream, exportEncoding, ExportBufferSize, true))
                             using (StreamWriter resultsWriter = new StreamWriter(resultsStream, exportEncoding, ExportBufferSize, true))
                             {
-                                firstLineActions[1].ToList().ForEach(action => action(refWriter, null, 0));
-                                limits.ForEach(limit => this.WriteSingleFieldWithoutTrans(refWriter, GetExportFmtRefLimit(limit.Mean, limit.Unit)));
+                                firstLineActions[1].ToList().ForEach(action => action(refWriter, batch, 0, null));
+                                limits.ForEach(limit => ExportReference(refWriter, limit));
                                 CsvFileWriter.WriteLineEnd(refWriter);
                                 refWriter.Flush();
                                 resultTexts.Add(ReadText(refStream));
 
-                                firstLineActions[2].ToList().ForEach(action => action(limitWriter, null, 0));
-                                limits.ForEach(limit => this.WriteSingleFieldWithoutTrans(limitWriter, GetExportFmtRefLimit(limit.TargetLow, limit.TargetHigh, limit.Unit)));
+                                firstLineActions[2].ToList().ForEach(action => action(limitWriter, batch, 0, null));
+                                limits.ForEach(limit => ExportLimit(limitWriter, limit));
                                 CsvFileWriter.WriteLineEnd(limitWriter);
                                 limitWriter.Flush();
                                 resultTexts.Add(ReadText(limitStream));
@@ -306,28 +306,15 @@ namespace Quavito.Hematology.Applications
                                 foreach (IQCPoint pt in points)
                                 {
                                     no++;
-                                    firstLineActions[3].ToList().ForEach(action => action(resultsWriter, pt, no));
-                                    // Each parameter writes two fields per point, the out-of-limit
-                                    // text and then the control flag. The mean, SD and CV rows pad
-                                    // with an empty field to keep the same columns.
-                                    parameters.ForEach(p =>
-                                    {
-                                        // 1、如果当前点的结果值是异常值，应该能正常导出，根据失控显示方式来导出失控还是具体数值
-                                        // 2、如果当前点的结果值是正常值，应该按照失控显示方式去导出。
-                                        DrawMode currentDrawMode = pt.IsResultValueNormal(p, refLimitDictionary[p]) ? pt.DrawingInfo.DrawingMode : channel.DrawingInfo.DrawingMode;
-                                        ExportOutOfLimitMark outOfLimitMark = QCStatisticsService.Instance.GetOutOfLimitMark(pt, p, refLimitDictionary[p], currentDrawMode);
-                                        string outOfLimitText = QCHelper.GetExportFmtOutOfLimitFlag(outOfLimitMark);
-                                        this.WriteSingleFieldWithoutTrans(resultsWriter, outOfLimitText);
-
-                                        var firstStatisticalStandard = QCHelper.GetQCStatisticalStandardByLevel(channel.RefLimitsInCurrentUnit, channel.ChannelQCConfig.StatisticalStandards, (int)channel.ChannelQCConfig.FirstStatisticalStandard);
-                                        ExportControlFlag controlFlag = QCStatisticsService.Instance.GetControlFlag(pt, p, refLimitDictionary[p], firstStatisticalStandard, channel.DrawingInfo.DrawingMode);
-                                        string exportControlFlag = QCHelper.GetExportFmtControlFlag(controlFlag);
-                                        this.WriteSingleFieldWithoutTrans(resultsWriter, exportControlFlag);
-                                    });
+                                    firstLineActions[3].ToList().ForEach(action => action(resultsWriter, batch, no, pt));
+                                    // Each parameter writes two fields per point, the result
+                                    // and its high/low flag. The mean, SD and CV rows pad with an
+                                    // empty field to keep the same columns.
+                                    parameters.ForEach(p => ExportResult(resultsWriter, pt, p, refLimitDictionary));
                                     CsvFileWriter.WriteLineEnd(resultsWriter);
                                 }
 
-                                firstLineActions[4].ToList().ForEach(action => action(resultsWriter, null, 0));
+                                firstLineActions[4].ToList().ForEach(action => action(resultsWriter, batch, 0, null));
                                 // The ranges are kept in parameter order so the SD and CV rows
                                 // reuse them and stay aligned with the mean row.
                                 var variableRanges = new List<QCParamVariableRange>();
@@ -343,7 +330,7 @@ namespace Quavito.Hematology.Applications
                                 }
                                 CsvFileWriter.WriteLineEnd(resultsWriter);
 
-                                firstLineActions[5].ToList().ForEach(action => action(resultsWriter, null, 0));
+                                firstLineActions[5].ToList().ForEach(action => action(resultsWriter, batch, 0, null));
                                 foreach(var r in variableRanges)
                                 {
                                     CsvFileWriter.WriteSingleFieldWithoutTrans(resultsWriter, GetExportFmtResult(r.Name, r.SD, r.Unit), false);
@@ -351,7 +338,7 @@ namespace Quavito.Hematology.Applications
                                 }
                                 CsvFileWriter.WriteLineEnd(resultsWriter);
 
-                                firstLineActions[6].ToList().ForEach(action => action(resultsWriter, null, 0));
+                                firstLineActions[6].ToList().ForEach(action => action(resultsWriter, batch, 0, null));
                                 foreach(var r in variableRanges)
                                 {
                                     CsvFileWriter.WriteSingleFieldWithoutTrans(resultsWriter, GetExportCVFmtResult(r.CV), false);

@@ -2303,6 +2303,21 @@ namespace Quavito.Hematology.Applications
             return model;
         }
 
+        /// <summary>
+        /// Samples matching a search on results (parameters or flags): one container per order
+        /// list, each holding the ids in the order the repository's results search returns them.
+        /// </summary>
+        private List<ARContainer<ISample>> QuerySamplesByResultsConditon(DBQueryCondition condition, List<List<SampleOrderField>> orders)
+        {
+            List<string> ids = repository.FuzzyQuerySimilarSamplesByResults(condition);
+            if (ids == null)
+            {
+                return null;
+            }
+
+            return orders.Select(o => new ARContainer<ISample>(ids, id => repository.Query(id))).ToList();
+        }
+
         private bool IsExistSampleResultsRelatedCondition(DBQueryCondition condition)
         {
             if (null == condition)

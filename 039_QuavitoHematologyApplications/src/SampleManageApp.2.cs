@@ -94,7 +94,7 @@ namespace Quavito.Hematology.Applications {
             ReportType filter = ReportType.WBC;
             // History is limited to WBC reports in LastestWithoutClosed mode. It is null, not
             // empty, when no patient is found.
-            List<ISample> sampleHistories = patient == null ? null : patient.GetHistorySamples(sample, filter, ReportEditMode.LastestWithoutClosed);
+            List<ISample> sampleHistories = patient == null ? null : patient.GetHistorySamples(sample, filter, 1);
             List<IAnalyzer> analyzers = AnalyzerActivateService.Instance.Analyzers;
             // Pass autoPrintReportType None or autoPrintTestIds null to suppress all
             // auto-printing. AllReport or an empty list allows every format or every test.
@@ -157,7 +157,7 @@ namespace Quavito.Hematology.Applications {
                 if (sample != null) {
                     IPatient patient = ApplicationsHelper.QueryPatient(sample);
                     ReportType filter = ReportType.WBC;
-                    List<ISample> sampleHistories = patient == null ? null : patient.GetHistorySamples(sample, filter, ReportEditMode.LastestWithoutClosed);
+                    List<ISample> sampleHistories = patient == null ? null : patient.GetHistorySamples(sample, filter, 1);
                     // The read mark is taken before the model is built, so the sample counts as
                     // locked while it is open on this tab.
                     sample.BeginRead(user.UserInfo);// 在手动签收界面打开的样本也应该被认为是锁住的，以防删除之类的问题。

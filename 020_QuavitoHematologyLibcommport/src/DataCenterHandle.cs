@@ -1068,20 +1068,20 @@ namespace Quavito.Hematology.Libcommport
             // handler. An event type missing from this map is logged and released in HandleNotify
             // without further action.
             var handlers = CollectionAdditory.CreateDictionary<DataTransNativeMethods.ProxyEvtType, HandleProxyNotifyAction>(
-                DataTransNativeMethods.ProxyEvtType.EVT_NETSTATE_CHANGED, this.OnNetStateChanged, 
-                DataTransNativeMethods.ProxyEvtType.EVT_QUERY_WORKSHEETLIST_REQUEST, this.OnQueryWorkSheetListRequest,
-                DataTransNativeMethods.ProxyEvtType.EVT_QUERY_ASYNCWORKSHEETLIST_REQUEST, this.OnQueryAyncWorkSheetListRequest,
-                DataTransNativeMethods.ProxyEvtType.EVT_QUERY_ASYNCWORKSHEETLIST_RESULT, this.OnQueryAyncWorkSheetListRequest, 
-                DataTransNativeMethods.ProxyEvtType.EVT_QUERY_PARAMRESULT_REQUEST, this.OnQueryParamResultRequest, 
-                DataTransNativeMethods.ProxyEvtType.EVT_ASMEAR_RESULT_ARRIVED, this.OnEvtSmearResultArrived, 
-                DataTransNativeMethods.ProxyEvtType.EVT_SAMPLE_STARTCOUNTING_NOTIFY_ARRIVED, this.OnEvtNotifyStartCounting, 
-                DataTransNativeMethods.ProxyEvtType.EVT_CURRENTUNITINFOS_NOTIFY_ARRIVED, this.OnCurrentParamUnitArrived, 
-                DataTransNativeMethods.ProxyEvtType.EVT_COMMON_SAMPLE_STARTCOUNTING_NOTIFY_ARRIVED, this.OnNotifyCommonStartCounting, 
-                DataTransNativeMethods.ProxyEvtType.EVT_COMMON_QUERY_WORKSHEETLIST_REQUEST, this.OnCommonQueryWorkSheetListRequest, 
-                DataTransNativeMethods.ProxyEvtType.EVT_A1C_IVD_CAPABILITY, this.OnA1cCapabilityArrived, 
-                DataTransNativeMethods.ProxyEvtType.EVT_COMMON_UPDATEQCSET_NOTIFY_ARRIVED, this.OnUpdateQCSingleSetArrived, 
-                DataTransNativeMethods.ProxyEvtType.EVT_WORKLIST_STATE_CHANGED, this.OnNotifyWorkSheetStateRequest,
-                DataTransNativeMethods.ProxyEvtType.EVT_COMMON_QUERY_WORKSHEETLIST_MULTI_REQUEST, OnCommonQueryWorkSheetListMultiRequest);
+                DataTransNativeMethods.ProxyEvtType.EVT_NETSTATE_CHANGED, new HandleProxyNotifyAction(this.OnNetStateChanged), 
+                DataTransNativeMethods.ProxyEvtType.EVT_QUERY_WORKSHEETLIST_REQUEST, new HandleProxyNotifyAction(this.OnQueryWorkSheetListRequest),
+                DataTransNativeMethods.ProxyEvtType.EVT_QUERY_ASYNCWORKSHEETLIST_REQUEST, new HandleProxyNotifyAction(this.OnQueryAyncWorkSheetListRequest),
+                DataTransNativeMethods.ProxyEvtType.EVT_QUERY_ASYNCWORKSHEETLIST_RESULT, new HandleProxyNotifyAction(this.OnQueryAyncWorkSheetListRequest), 
+                DataTransNativeMethods.ProxyEvtType.EVT_QUERY_PARAMRESULT_REQUEST, new HandleProxyNotifyAction(this.OnQueryParamResultRequest), 
+                DataTransNativeMethods.ProxyEvtType.EVT_ASMEAR_RESULT_ARRIVED, new HandleProxyNotifyAction(this.OnEvtSmearResultArrived), 
+                DataTransNativeMethods.ProxyEvtType.EVT_SAMPLE_STARTCOUNTING_NOTIFY_ARRIVED, new HandleProxyNotifyAction(this.OnEvtNotifyStartCounting), 
+                DataTransNativeMethods.ProxyEvtType.EVT_CURRENTUNITINFOS_NOTIFY_ARRIVED, new HandleProxyNotifyAction(this.OnCurrentParamUnitArrived), 
+                DataTransNativeMethods.ProxyEvtType.EVT_COMMON_SAMPLE_STARTCOUNTING_NOTIFY_ARRIVED, new HandleProxyNotifyAction(this.OnNotifyCommonStartCounting), 
+                DataTransNativeMethods.ProxyEvtType.EVT_COMMON_QUERY_WORKSHEETLIST_REQUEST, new HandleProxyNotifyAction(this.OnCommonQueryWorkSheetListRequest), 
+                DataTransNativeMethods.ProxyEvtType.EVT_A1C_IVD_CAPABILITY, new HandleProxyNotifyAction(this.OnA1cCapabilityArrived), 
+                DataTransNativeMethods.ProxyEvtType.EVT_COMMON_UPDATEQCSET_NOTIFY_ARRIVED, new HandleProxyNotifyAction(this.OnUpdateQCSingleSetArrived), 
+                DataTransNativeMethods.ProxyEvtType.EVT_WORKLIST_STATE_CHANGED, new HandleProxyNotifyAction(this.OnNotifyWorkSheetStateRequest),
+                DataTransNativeMethods.ProxyEvtType.EVT_COMMON_QUERY_WORKSHEETLIST_MULTI_REQUEST, new HandleProxyNotifyAction(OnCommonQueryWorkSheetListMultiRequest));
            
             // WaitOne(0) only polls the signal and never blocks. The blocking wait is inside
             // DataCenterGetIVDNotify, which is why OnClosing has to wake it.

@@ -16,6 +16,47 @@ namespace Quavito.Hematology.Libcommport
         public const int CRP_FLAG_COUNT = 32;
 
         /// <summary>
+        /// Length of the CRP alarm vector and of the short analyze mode buffers.
+        /// </summary>
+        public const int MAX_ALARM_VECTOR_LENGTH = 16;
+
+        /// <summary>
+        /// Separator of the extra values a worklist query carries in one text field.
+        /// </summary>
+        public const string QUERY_WORKSHEET_EXTRA_SEPERATOR = "+";
+
+        /// <summary>
+        /// Extra value of a worklist query asked by tube position, when the tube has no readable
+        /// barcode.
+        /// </summary>
+        public const string QUERY_WORKSHEET_BY_TUBEPOSITION = "TUBEPOS";
+
+        public static AckCommon CreateAckOk(CtrlName ctrlName, string serialNo)
+        {
+            return new AckCommon { CtrlName = (int)ctrlName, St = CommonValue.COMMONVALUE_OK, SerialNo = serialNo };
+        }
+
+        public static AckCommon CreateAckFail(CtrlName ctrlName, string serialNo)
+        {
+            return new AckCommon { CtrlName = (int)ctrlName, St = CommonValue.COMMONVALUE_FAIL, SerialNo = serialNo };
+        }
+
+        public static bool IsQueryWorkSheetByTubePosition(string[] extra1)
+        {
+            return extra1 != null && extra1.Contains(QUERY_WORKSHEET_BY_TUBEPOSITION);
+        }
+
+        public static string[] SplitQueryWorkSheetExtra(string extra)
+        {
+            return string.IsNullOrEmpty(extra) ? new string[0] : extra.Split(new[] { QUERY_WORKSHEET_EXTRA_SEPERATOR }, StringSplitOptions.None);
+        }
+
+        public static string JoinQueryWorkSheetExtra(params string[] extra)
+        {
+            return string.Join(QUERY_WORKSHEET_EXTRA_SEPERATOR, extra);
+        }
+
+        /// <summary>
         /// One result parameter: value, limits, unit, flag text ('R', '&amp;', '@') and hide flag.
         /// </summary>
         [StructLayout(LayoutKind.Sequential)]

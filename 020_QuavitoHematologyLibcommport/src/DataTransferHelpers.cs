@@ -22,7 +22,7 @@ namespace Quavito.Hematology.Libcommport
         private CommportGenericNativeDefine.TubePosition position =
             CommportGenericNativeDefine.TubePosition.Empty;
 
-        private CommportGenericNativeDefine.SampleItemType sampleItemType = CommportGenericNativeDefine.SampleItemType.Undefined;
+        private CommportGenericNativeDefine.SampleItemType sampleItemType = CommportGenericNativeDefine.SampleItemType.SAMPLE_ITEM_TYPE_NONE;
         
         private string[] extra1 = new string[0];
 

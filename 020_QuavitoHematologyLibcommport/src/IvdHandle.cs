@@ -290,7 +290,7 @@ namespace Quavito.Hematology.Libcommport
                     // answer to its request. For example, a request with SerialNo 17 is answered
                     // with SerialNo 17 and St Ok or Error.
                     ack.SerialNo = cmd.SerialNo;
-                    ack.St = isOK ? CommportGenericNativeDefine.CommonValue.Ok : CommportGenericNativeDefine.CommonValue.Error;
+                    ack.St = isOK ? CommportGenericNativeDefine.CommonValue.COMMONVALUE_OK : CommportGenericNativeDefine.CommonValue.COMMONVALUE_FAIL;
                     res = IvdReplyUpdateQCSingleSetRequest(handleAccessor.Handle, ref ack);
                     isSuccess = res == 1;
                     return isSuccess;

@@ -122,8 +122,8 @@ namespace Quavito.Hematology.Libcommport
                     RemoteChannelNativeMethods.CmdQueryTarget command = RemoteChannelNativeMethods.CmdQueryTarget.Empty;
                     command.LotNo = lotNo;
                     // The flag is sent as a CommonValue rather than a bool: true becomes
-                    // COMMONVALUE_OK and false becomes COMMONVALUE_BELOW_NORMAL.
-                    command.IsAbroad = (isAbroad ? CommportGenericNativeDefine.CommonValue.COMMONVALUE_OK : CommportGenericNativeDefine.CommonValue.COMMONVALUE_BELOW_NORMAL);
+                    // COMMONVALUE_OK and false becomes COMMONVALUE_NO.
+                    command.IsAbroad = (isAbroad ? CommportGenericNativeDefine.CommonValue.COMMONVALUE_OK : CommportGenericNativeDefine.CommonValue.COMMONVALUE_NO);
 
                     CommportGenericNativeDefine.AckCommon ackRes = CommportGenericNativeDefine.AckCommon.Empty;
                     res = (CommportGenericNativeDefine.ExitValue)(RemoteChannelNativeMethods.IvdQueryTarget(currenetHandler, ref command, ref ackRes));

@@ -38,6 +38,17 @@ namespace Quavito.MidCommLib
 
 		}
 
+		/// <summary>
+		/// Analyse mode carried as decimal text in SampleInfo.AnalyseMode.
+		/// </summary>
+		public enum AnalyseMode
+		{
+			AM_WHOLEBLOOD = 0,
+			AM_CAP = 1,
+			AM_SAMPLERACK = 2,
+			AM_OTHER = 3
+		}
+
         /// <summary>
         /// Header returned by MrExtractDataBuf: three 4-byte ints, 12 bytes, in this order.
         /// </summary>
@@ -1362,7 +1373,7 @@ namespace Quavito.MidCommLib
             for (int i = 0; i < stu.QcrValue.Length; i++)
             {
                 string name = MidCommLib_15ID.ByteArrayToEncode(stu.QcrValue[i]._Name, en);
-                qcr.QcrValue[i].Name = MidCommLibConst.ConvertMclParaNameToLdmsParaName(name);
+                qcr.QcrValue[i].Name = Quavito.Hematology.Libcommport.DataTrans.MultiCommDataConvert.ConvertParam(name);
                 qcr.QcrValue[i].Value = MidCommLib_15ID.ByteArrayToEncode(stu.QcrValue[i]._Value, en);
                 qcr.QcrValue[i].Unit = MidCommLib_15ID.ByteArrayToEncode(stu.QcrValue[i]._Unit, en);
                 qcr.QcrValue[i].High = MidCommLib_15ID.ByteArrayToEncode(stu.QcrValue[i]._High, en);

@@ -86,7 +86,7 @@ namespace Quavito.Hematology.CoreDomains
         /// <param name="srcHistGraph">直方图通讯数据</param>
         /// <param name="srcScatterGraph">散点图通讯数据</param>
         /// <param name="srcChromaGraph">色谱图通讯数据</param>
-        public BriefLisObjectConvertor(string srcProtocolVersion, CommunicationGraphData srcHistGraph, CommunicationGraphData srcScatterGraph, CommunicationGraphData srcChromaGraph = CommunicationGraphData.Absent)
+        public BriefLisObjectConvertor(string srcProtocolVersion, CommunicationGraphData srcHistGraph, CommunicationGraphData srcScatterGraph, CommunicationGraphData srcChromaGraph = CommunicationGraphData.None)
             : base(srcProtocolVersion, true, srcHistGraph, srcScatterGraph, srcChromaGraph)
         {
         }

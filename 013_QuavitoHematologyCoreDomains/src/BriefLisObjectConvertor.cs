@@ -1095,7 +1095,7 @@ namespace Quavito.Hematology.CoreDomains
         private const string FieldParameterFlagSAACRP = "SAA/CRP_Flags";
 
         //alert
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WBC_NORM, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WbcScatterAbnormal, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertWbcScatterAbnormal = "WBC Scattergram Abn.";
 
         /// <summary>
@@ -1103,206 +1103,206 @@ namespace Quavito.Hematology.CoreDomains
         /// exactly as written, including spaces, question marks and trailing periods, so "Left
         /// Shift?" and "Left Shift" are different keys.
         /// </summary>
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WBC_HIGH, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WbcfLeukocytosis, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertWbcfLeukocytosis = "Leucocytosis";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WBC_LOW, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WbcLeukocypenia, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertWbcLeukocypenia = "Leucopenia";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.NEUT_HIGH, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Neutrophilia, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertNeutrophilia = "Neutrophilia";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.NEUT_LOW, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Neutropenia, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertNeutropenia = "Neutropenia";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.LYMPH_HIGH, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Lymphocytosis, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertLymphocytosis = "Lymphocytosis";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.LYMPH_LOW, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Lymphopenia, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertLymphopenia = "Lymphopenia";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.MONO_HIGH, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Monocytosis, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertMonocytosis = "Monocytosis";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.EOS_HIGH, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Eosinophilia, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertEosinophilia = "Eosinophilia";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.BASO_HIGH, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Basophilia, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertBasophilia = "Basophilia";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.LEFT_SHIFT, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.LeftShift, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertLeftShift = "Left Shift?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.IG, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ImmatureGran, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertImmatureGran = "Immature Gran?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ATYPICAL_LY, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.AtypicalLym, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertAtypicalLym = "Atypical Lymph?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ELY, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.RbcLyseResist, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertRbcLyseResist = "RBC Lyse Resistance?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.RBC_HIGH, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Erythrocytosis, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertErythrocytosis = "Erythrocytosis";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ANISO, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Anisocytosis, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertAnisocytosis = "Anisocytosis";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.MACROCYTOSIS, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Macrocytosis, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertMacrocytosis = "Macrocytosis";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.MICROCYTOSIS, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Microcytosis, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertMicrocytosis = "Microcytosis";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.DIMORPH, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Dimorphologic, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertDimorphologic = "Dimorphic Population";
 
         //sc
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ANEMIA, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Anemia, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertAnemia = "Anemia";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.HYPOCHROMIA, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Hypochromia, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertHypochromia = "Hypochromia";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.HGB_INTERFERE, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.HgbInterfere, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertHgbInterfere = "Turbidity/HGB Interference?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PLT_HIGH, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Thrombocytosis, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertThrombocytosis = "Thrombocytosis";
 
         /// <summary>
         /// The key "Thrombopenia" does not match the constant name. The AbnormalAlert value PLT_LOW
         /// is what ties it to the alert.
         /// </summary>
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PLT_LOW, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Thrombocytopenia, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertThrombocytopenia = "Thrombopenia";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PLT_CLUMP, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PltClump, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertPltClump = "PLT Clump?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ERROR_DIFF, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.DiffChannelError, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertDiffChannelError = "DIFF Analysis Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PATHO_BLASTS, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Blasts, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertBlasts = "Blasts?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.RBC_AGGLU, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.RbcAgglutination, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertRbcAgglutination = "RBC Agglutination?";
 
         /// <summary>
         /// The enum name IR_EXCEED and the key text share no words. Only this attribute pairs them.
         /// </summary>
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.IR_EXCEED, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.IronDeficiency, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertIronDeficiency = "Iron Deficiency?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ERROR_PLT, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PltChannelError, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertPltChannelError = "PLT Analysis Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ERROR_BASO, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.BasoChannelError, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertBasoChannelError = "BASO Analysis Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ERROR_RET, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.RetChannelError, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertRetChannelError = "RET Analysis Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.RET_NORM, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.RetScatterAbnormal, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertRetScatterAbnormal = "RET Scattergram Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.RET_HIGH, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Reticulocytosis, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertReticulocytosis = "Reticulocytosis";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ERROR_NRBC, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.NrbcChannelError, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertNrbcChannelError = "NRBC Analysis Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.NRBC_NORM, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.NrbcScatterAbnormal, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertNrbcScatterAbnormal = "NRBC Scattergram Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.NRBC_HIGH, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.NrbcPresent, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertNrbcPresent = "NRBC Present";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ABN_LYMBLAST, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.LymphoBlasts, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertLymphoBlasts = "Abn. Lymph/blast?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ABN_NRBC, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.AbnNrbc, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertAbnNrbc = "NRBC?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.LIPEMIA, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.LipidParticles, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertLipidParticles = "Lipid Particles?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.INFECT, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.InfectedRbc, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertInfectedRbc = "Infected RBC?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.CLOG, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Clog, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertClog = "Clog";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ERROR_RBC, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.RbcCHError, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertRbcCHError = "RBC Analysis Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ERROR_HGB, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.HgbCHError, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertHgbCHError = "HGB Analysis Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.FRAG, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Fragments, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertFragments = "Fragments?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.RBC_NORM, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.RbcHist, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertRbcHist = "RBC Histogram Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ERROR_PLTO, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PltoCHError, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertPltoCHError = "PLT-O Analysis Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PLT_NORM, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PltHist, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertPltHist = "PLT Histogram Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PLT_O_NORM, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PltScatter, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertPltScatter = "PLT Scattergram Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PLT_MICRO, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PltMicro, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertPltMicro = "Small Platelet";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PLT_MEGA, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PltLarge, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertPltLarge = "Large Platelet";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PLT_GIANT, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PltGiant, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertPltGiant = "Giant Platelet";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.SYSTEM, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.SystError, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertSystError = "System Error";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.STATUS_ABN, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.StatusAbn, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertStatusAbn = "Status Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PANCYTOPENIA, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.Pancytopenia, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertPancytopenia = "Pancytopenia";
 
         /// <summary>
         /// This constant has no FieldAlert prefix, but BriefFieldGroup.Alert still makes it an
         /// alert field like the rest.
         /// </summary>
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.BAND_NEU, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.BandNeuSuspected, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldBandNeuSuspected = "Band neutrophils suspected";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.LACK_OF_ASPIRATION, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.AspirationLack, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertAspirationLack = "Insufficient aspiration";
 
         /// <summary>
         /// This key contains a slash. It also starts with the same words as "Insufficient
         /// aspiration" (LACK_OF_ASPIRATION), so a prefix match on the text would hit both.
         /// </summary>
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.LACK_OF_ASPIRATION_AND_ABN, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.AspirationError, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertAspirationError = "Insufficient aspiration/Sample abnormal";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.CRP_LACK_OF_ASPIRATION, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.CrpAspirationLack, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertCrpAspirationLack = "CRP sample aspiration abnormal";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.CRP_ERROR, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.CrpCHError, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertCrpCHError = "CRP sample analysis abnormal";
 
         /// <summary>
         /// As with IR_EXCEED, only this attribute pairs CRP_HCT_INPUT with the text "BCV abnormal".
         /// </summary>
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.CRP_HCT_INPUT, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.CrpHctInput, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertCrpHctInput = "BCV abnormal";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.CRP_NEED_CALI, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.CrpNeedCali, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertCrpNeedCali = "New latex, no calibrate";
 
         /// <summary>
@@ -1310,74 +1310,74 @@ namespace Quavito.Hematology.CoreDomains
         /// different order ("WNB Abn Scattergram" vs "WBC Scattergram Abn."). These keys must be
         /// written exactly as they appear here.
         /// </summary>
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WNB_ERROR, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WnbAnalysisAbn, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertWnbAnalysisAbn = "WNB Analysis Abn";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WNB_NORM, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WnbScatterAbnormal, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertWnbScatterAbnormal = "WNB Abn Scattergram";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WBC_FRAG, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.WbcFragments, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertWbcFragments = "WBC Fragments?";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.SAMPLE_ASPIRATION_ERROR, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.AspirationAbnormal, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertAspirationAbnormal = "Sample aspiration is abnormal";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.HIGH_AREA, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cChroHighArea, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertHighArea = "High Area";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.LOW_AREA, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cChroLowArea, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertLowArea = "Low Area";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.S_A1C_PEAK, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cSa1cPeak, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertSA1cPeak = "SA1c Peak not properly separated";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.HBA0_PEAK, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cHba0Peak, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertHbA0Peak = "HbA0 Peak Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.PEAK_NUM, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cPeakNum, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertPeakNum = "Peak Num Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.CHRO_ABN, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cChroAbn, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertChroAbn = "Chro. Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.S_A1C_EARLY, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cSa1cEarly, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertSA1cEarly = "Early SA1c RTime.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.S_A1C_LATE, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cSa1cLate, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertSA1cLate = "Late SA1c RTime.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.HBA0_EARLY, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cHba0Early, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertHbA0Early = "Early HbA0 RTime.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.HBA0_LATE, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cHba0Late, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertHbA0Late = "Late HbA0 RTime.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ANALYSIS_ABN, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cAnalysisAbn, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertAnalysisAbn = "Analysis not completed"; // CHRO_ABN/SIGNAL_ABN/PEAK_NUM/HBA0_PEAK¡£
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.SIGNAL_ABN, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cSignalAbn, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertSignalAbn = "Signal Abn.";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.E, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cHbeSuspected, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertHbeSuspected = "Suspected HbE";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.D, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cHbdSuspected, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertHbdSuspected = "Suspected HbD";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.HBS, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cHbsDetected, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertHbsDetected = "HbS detected";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.HBC, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cHbcDetected, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertHbcDetected = "HbC detected";
 
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.VARIANT, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.A1cHbVarSuspected, ProtocolVersions = new string[] { "LabXpertBriefV1" })]
         private const string FieldAlertVariantSuspected = "Suspected Hb Variant";
 
         /// <summary>
         /// Tagged LabXpertBriefV5 like the SAA parameters, while every other alert field here is
         /// V1.
         /// </summary>
-        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.ERROR_SAA, ProtocolVersions = new string[] { "LabXpertBriefV5" })]
+        [BriefField(BriefFieldGroup.Alert, Alert = AbnormalAlert.SaaCHError, ProtocolVersions = new string[] { "LabXpertBriefV5" })]
         private const string FieldAlertAnalysisError = "SAA analysis error";
         #endregion
 
@@ -1475,27 +1475,27 @@ namespace Quavito.Hematology.CoreDomains
         /// ProtocolChromaPeak attribute ties the field to that peak; the text does not.
         /// </summary>
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.LabileA1c, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.La1c, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaL_A1c_RTime = "L_A1c_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.LabileA1c, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.La1c, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaL_A1c_Area = "L_A1c_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.LabileA1c, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.La1c, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaL_A1c_Area_PER = "L_A1c_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.S_A1c, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.Sa1c, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaS_A1c_RTime = "S_A1c_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.S_A1c, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.Sa1c, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaS_A1c_Area = "S_A1c_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.S_A1c, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.Sa1c, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaS_A1c_Area_PER = "S_A1c_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
@@ -1523,236 +1523,236 @@ namespace Quavito.Hematology.CoreDomains
         /// for the attribute to name.
         /// </summary>
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_00, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P00, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP00_RTime = "P_00_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_00, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P00, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP00_Area = "P_00_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_00, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P00, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP00_Area_PER = "P_00_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_01, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P01, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP01_RTime = "P_01_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_01, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P01, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP01_Area = "P_01_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_01, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P01, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP01_Area_PER = "P_01_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_02, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P02, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP02_RTime = "P_02_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_02, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P02, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP02_Area = "P_02_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_02, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P02, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP02_Area_PER = "P_02_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_03, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P03, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP03_RTime = "P_03_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_03, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P03, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP03_Area = "P_03_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_03, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P03, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP03_Area_PER = "P_03_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_04, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P04, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP04_RTime = "P_04_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_04, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P04, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP04_Area = "P_04_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_04, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P04, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP04_Area_PER = "P_04_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_05, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P05, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP05_RTime = "P_05_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_05, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P05, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP05_Area = "P_05_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_05, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P05, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP05_Area_PER = "P_05_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_06, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P06, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP06_RTime = "P_06_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_06, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P06, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP06_Area = "P_06_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_06, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P06, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP06_Area_PER = "P_06_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_07, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P07, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP07_RTime = "P_07_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_07, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P07, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP07_Area = "P_07_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_07, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P07, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP07_Area_PER = "P_07_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_08, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P08, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP08_RTime = "P_08_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_08, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P08, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP08_Area = "P_08_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_08, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P08, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP08_Area_PER = "P_08_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_09, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P09, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP09_RTime = "P_09_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_09, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P09, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP09_Area = "P_09_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_09, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P09, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP09_Area_PER = "P_09_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_10, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P10, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP10_RTime = "P_10_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_10, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P10, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP10_Area = "P_10_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_10, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P10, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP10_Area_PER = "P_10_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_11, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P11, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP11_RTime = "P_11_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_11, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P11, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP11_Area = "P_11_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_11, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P11, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP11_Area_PER = "P_11_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_12, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P12, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP12_RTime = "P_12_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_12, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P12, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP12_Area = "P_12_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_12, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P12, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP12_Area_PER = "P_12_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_13, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P13, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP13_RTime = "P_13_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_13, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P13, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP13_Area = "P_13_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_13, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P13, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP13_Area_PER = "P_13_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_14, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P14, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP14_RTime = "P_14_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_14, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P14, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP14_Area = "P_14_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_14, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P14, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP14_Area_PER = "P_14_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_15, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P15, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaP15_RTime = "P_15_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_15, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P15, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaP15_Area = "P_15_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P_15, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.P15, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaP15_Area_PER = "P_15_Area_PER";
 
         /// <summary>
-        /// HBD, HBS, HBC and Variant follow the same three-field pattern. ChromatoPeakType.HBS
-        /// belongs to a different enum from AbnormalAlert.HBS, which tags the "HbS detected" alert;
+        /// HBD, HBS, HBC and Variant follow the same three-field pattern. ChromatoPeakType.S
+        /// belongs to a different enum from AbnormalAlert.A1cHbsDetected, which tags the "HbS detected" alert;
         /// the two only share a name.
         /// </summary>
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HBD, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.D, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaHBD_RTime = "HBD_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HBD, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.D, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaHBD_Area = "HBD_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HBD, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.D, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaHBD_Area_PER = "HBD_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HBS, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.S, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaHBS_RTime = "HBS_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HBS, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.S, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaHBS_Area = "HBS_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HBS, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.S, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaHBS_Area_PER = "HBS_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HBC, PeakField = ChromaPeakInfoField.RTime)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.C, PeakField = ChromaPeakInfoField.RTime)]
         protected static string FieldChromaHBC_RTime = "HBC_RTime";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HBC, PeakField = ChromaPeakInfoField.Area)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.C, PeakField = ChromaPeakInfoField.Area)]
         protected static string FieldChromaHBC_Area = "HBC_Area";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HBC, PeakField = ChromaPeakInfoField.AreaPer)]
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.C, PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string FieldChromaHBC_Area_PER = "HBC_Area_PER";
 
         [BriefField(BriefFieldGroup.Chromato, ProtocolVersions = new string[] { "LabXpertBriefV3" })]

@@ -149,7 +149,7 @@ namespace Quavito.Hematology.CoreDomains
         /// <param name="srcHistGraph">hist graph.</param>
         /// <param name="srcScatterGraph">scatter graph.</param>
         /// <param name="srcChromaGraph">chroma graph.</param>
-        public HL7LisObjectConvertor(string srcProtocolVersion, bool withCrp, CommunicationGraphData srcHistGraph, CommunicationGraphData srcScatterGraph, CommunicationGraphData srcChromaGraph = CommunicationGraphData.Other)
+        public HL7LisObjectConvertor(string srcProtocolVersion, bool withCrp, CommunicationGraphData srcHistGraph, CommunicationGraphData srcScatterGraph, CommunicationGraphData srcChromaGraph = CommunicationGraphData.None)
             : base(srcProtocolVersion, withCrp, srcHistGraph, srcScatterGraph, srcChromaGraph)
         {
         }
@@ -387,7 +387,7 @@ namespace Quavito.Hematology.CoreDomains
         /// <param name="msgProcessingID">MSH-11</param>
         /// <param name="instrumentType">MSH-4</param>
         /// <returns>the encoded Msh segment</returns>
-        private HL7Msh EncodeMsh(LisMessage msg, int msgCtrlID, string[] msgType, string msgProcessingID, InstrumentType instrumentType = InstrumentType.NULL)
+        private HL7Msh EncodeMsh(LisMessage msg, int msgCtrlID, string[] msgType, string msgProcessingID, InstrumentType instrumentType = InstrumentType.None)
         {
             if (null == msg)
             {
@@ -412,7 +412,7 @@ namespace Quavito.Hematology.CoreDomains
                 retMsh.AddField((int)HL7Msh.Fields.SendingApp, SendingApp);
                 // With a known instrument type, MSH-4 carries three components: facility, category
                 // and the instrument's resource name.
-                if (InstrumentType.NULL != instrumentType)
+                if (InstrumentType.None != instrumentType)
                 {
                     List<Quavito.Hematology.CommonTypes.InstrumentClassInfo> data = InstrumentService.Instance.GetInstrumentGroup();
                     Quavito.Hematology.CommonTypes.InstrumentClassInfo instrumentClassInfo = data.FirstOrDefault(p => p.CurInstrument == instrumentType);
@@ -1412,10 +1412,10 @@ namespace Quavito.Hematology.CoreDomains
                 IAnalyzerRepository repository = (IAnalyzerRepository)RepositoryFactory.GetRepository(typeof(IAnalyzer));
                 List<IAnalyzer> analyzers = repository.GetAnalyzers();
                 // Analyzers are matched by the serial number of their first IVD, so each analyzer
-                // must have at least one. No match leaves InstrumentType.NULL, and MSH-4 then
+                // must have at least one. No match leaves InstrumentType.None, and MSH-4 then
                 // carries only the facility.
                 IAnalyzer instrument = analyzers.FirstOrDefault(p => p.IVDs[0].SerialNo == query.InstrumentSerialNo);
-                InstrumentType instrumentModle = InstrumentType.NULL;
+                InstrumentType instrumentModle = InstrumentType.None;
                 if (instrument != null)
                 {
                     instrumentModle = instrument.IVDs[0].InstrumentType;
@@ -2506,7 +2506,7 @@ namespace Quavito.Hematology.CoreDomains
                 // Same analyzer lookup as for queries: the first IVD's serial number must equal
                 // the QC record's instrument serial number.
                 IAnalyzer instrument = analyzers.FirstOrDefault(p => p.IVDs[0].SerialNo == quality.InstrumentSerialNo);
-                InstrumentType instrumentModle = InstrumentType.NULL;
+                InstrumentType instrumentModle = InstrumentType.None;
                 if (instrument != null)
                 {
                     instrumentModle = instrument.IVDs[0].InstrumentType;
@@ -2799,7 +2799,7 @@ namespace Quavito.Hematology.CoreDomains
         /// <param name="setID">OBX segment SetID.</param>
         private void AddScatterCommonAttributesOBXSegments(AnalyseInfo analyzeInfo, GraphData graph, LisMessage msg, List<ILisMsgSegment> segments, ref int setID)
         {
-            CommunicationGraphData scatterGraphTemp = CommunicationGraphData.Other;
+            CommunicationGraphData scatterGraphTemp = CommunicationGraphData.None;
             string className = string.Empty;
             string paraVersionID = string.Empty;
             string scatterHiddenFlagsID = string.Empty;
@@ -3360,7 +3360,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // A chromatogram graph setting of Other disables every chromatogram segment, including
             // peaks and total area.
-            if (CommunicationGraphData.Other == chromaGraph)
+            if (CommunicationGraphData.None == chromaGraph)
             {
                 return;
             }

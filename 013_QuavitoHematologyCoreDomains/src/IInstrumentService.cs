@@ -179,7 +179,7 @@ namespace Quavito.Hematology.CoreDomains
         /// <param name="instrumentType"></param>
         /// <param name="cellSeriesType"></param>
         /// <returns></returns>
-        List<AbnormalAlert> GetAlarms(AbnormalAlarm alarm, InstrumentType instrumentType, CellSeriesType cellSeriesType = CellSeriesType.Undefined);
+        List<AbnormalAlert> GetAlarms(AbnormalAlarm alarm, InstrumentType instrumentType, CellSeriesType cellSeriesType = CellSeriesType.None);
             
         /// <summary>
         /// 获取质量标记

@@ -21,7 +21,7 @@ namespace Quavito.Hematology.CoreDomains
         /// lisQueryState defaults to SampleQueryState.Default. C# default values are built into
         /// each calling assembly, so changing the default needs callers recompiled.
         /// </summary>
-        ISample Create(SampleInfo sampleInfo,PatientInfo patientInfo, ReportObservationInfo observationInfo, AnalyseInfo analyseInfo, String totalAnalyzeMode, bool isDirectTransmitQC, SampleQueryState lisQueryState = SampleQueryState.Default);
+        ISample Create(SampleInfo sampleInfo,PatientInfo patientInfo, ReportObservationInfo observationInfo, AnalyseInfo analyseInfo, String totalAnalyzeMode, bool isDirectTransmitQC, SampleQueryState lisQueryState = default(SampleQueryState));
 
         ISample Create(SampleInfo sampleInfo, CrpAnalyseInfo analyzeInfo, Parameters crps, AbnormalAlarm alarms, bool isDirectTransmitQC);
         ISample Create(SampleInfo sampleInfo, SmearAnalyseInfo analyzeInfo, SmearResult result, ItemSource source, bool isDirectTransmitQC);

@@ -598,13 +598,13 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 // default
-                List<string> defaultParams = this.GetParams(rep, instruments, new List<CellSeriesType>() { CellSeriesType.Default }, ItemType.BodyFluid);
+                List<string> defaultParams = this.GetParams(rep, instruments, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.BodyFluid);
                 if (null != defaultParams && 0 < defaultParams.Count)
                 {
                     retParams.Add(defaultParams);
                 }
 
-                List<string> reportDefaultParams = this.GetParams(res, instruments, new List<CellSeriesType>() { CellSeriesType.Default }, ItemType.BodyFluid);
+                List<string> reportDefaultParams = this.GetParams(res, instruments, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.BodyFluid);
                 if (null != reportDefaultParams && 0 < reportDefaultParams.Count)
                 {
                     retParams.Add(reportDefaultParams);
@@ -670,7 +670,7 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         ret = ret.Union(params1.ReportBodyParam);
                     }
-                    else if (seriesTypes.Contains(CellSeriesType.Default))
+                    else if (seriesTypes.Contains(CellSeriesType.None))
                     {
                         ret = ret.Union(params1.ReportParam);
                     }
@@ -984,10 +984,10 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             List<ParamUseType> ret = new List<ParamUseType>() { paramUseType };
-            List<string> ret0 = this.GetParams(ret, useInsTypes, new List<CellSeriesType>() { CellSeriesType.Default }, ItemType.Default);
+            List<string> ret0 = this.GetParams(ret, useInsTypes, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.Default);
             // The body-fluid list is appended without removing duplicates, so for Research a name
             // in both lists appears twice.
-            ret0.AddRange(this.GetParams(ret, useInsTypes, new List<CellSeriesType>() { CellSeriesType.Default }, ItemType.BodyFluid));
+            ret0.AddRange(this.GetParams(ret, useInsTypes, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.BodyFluid));
             ITest flag = tests.FirstOrDefault(t => t.Type == TestType.CBC);
             if (paramUseType == ParamUseType.Reporter && null != flag)
             {
@@ -1030,7 +1030,7 @@ namespace Quavito.Hematology.CoreDomains
 
             List<string> ret = new List<string>();
             List<CellSeriesType> params1 = new List<CellSeriesType>()
-            { CellSeriesType.Default };
+            { CellSeriesType.None };
 
             var reportParams = GetReportParams(instruments);
             ret.AddRange(reportParams);
@@ -1082,7 +1082,7 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             List<CellSeriesType> cellseries = new List<CellSeriesType>()
-            {CellSeriesType.Default };
+            {CellSeriesType.None };
 
             var supportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Reporter, ParamUseType.Research }, instruments, cellseries, ItemType.Default);
             return supportParams;
@@ -1166,7 +1166,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     continue;
                 }
-                if (null == seriesTypes || seriesTypes.Contains(CellSeriesType.Default))
+                if (null == seriesTypes || seriesTypes.Contains(CellSeriesType.None))
                 {
                     ret = ret.Union(params1.Alert);
                 }
@@ -1247,7 +1247,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Series other than Default, WBC, RBC and PLT give an empty list. The failure log also
         /// fires when the type has no config or alarm is null, not only on exceptions.
         /// </summary>
-        public List<AbnormalAlert> GetAlarms(AbnormalAlarm alarm, InstrumentType instrumentType, CellSeriesType cellSeriesType = CellSeriesType.Default)
+        public List<AbnormalAlert> GetAlarms(AbnormalAlarm alarm, InstrumentType instrumentType, CellSeriesType cellSeriesType = CellSeriesType.None)
         {
             bool isSuccess = false;
             List<AbnormalAlert> ret;
@@ -1262,7 +1262,7 @@ namespace Quavito.Hematology.CoreDomains
                     AbnormalAlert[] orgAlerts = null;
                     switch (cellSeriesType)
                     {
-                        case CellSeriesType.Default:
+                        case CellSeriesType.None:
                             orgAlerts = entry.Alert;
                             break;
                         case CellSeriesType.WBC:
@@ -2280,7 +2280,7 @@ namespace Quavito.Hematology.CoreDomains
 
             List<string> ret = new List<string>();
             List<CellSeriesType> params1 = new List<CellSeriesType>()
-            { CellSeriesType.Default };
+            { CellSeriesType.None };
             List<string> reportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Reporter }, instruments, params1, ItemType.Default);
             ret.AddRange(reportParams);
 

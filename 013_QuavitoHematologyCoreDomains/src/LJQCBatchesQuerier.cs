@@ -399,7 +399,7 @@ namespace Quavito.Hematology.CoreDomains
                     string conn = ConnectionString;
                     // One handle covers the summary query and every per-batch point count. It is
                     // finished only on success; the catch hands it to ProcessException.
-                    handle = DBOptService.BeginOperating(DBOptType.Finding, conn);
+                    handle = DBOptService.BeginOperating(DBOptType.OnlyRead, conn);
                     DataTable table = QuerySetSummaries(handle, serialNo, instrumentQCChannelType);
                     if ((querySummariesSuccess = (null != table)) == true)
                     {
@@ -451,7 +451,7 @@ namespace Quavito.Hematology.CoreDomains
                 if (!string.IsNullOrEmpty(serialNo))
                 {
                     string conn = ConnectionString;
-                    handle = DBOptService.BeginOperating(DBOptType.Finding, conn);
+                    handle = DBOptService.BeginOperating(DBOptType.OnlyRead, conn);
                     DataTable table = QuerySyncSetSummaries(handle, serialNo, instrumentQCChannelType);
                     if ((querySummariesSuccess = (null != table)) == true)
                     {
@@ -1181,7 +1181,7 @@ namespace Quavito.Hematology.CoreDomains
                 // The connection string is read once, so the handle uses a single value for all
                 // five queries.
                 string conn = ConnectionString;
-                handle = DBOptService.BeginOperating(DBOptType.Finding, conn);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, conn);
 
                 //查询通道信息
                 QuerySentence sentence = new QuerySentence("*", "LJQCBatchChannel");
@@ -1230,7 +1230,7 @@ namespace Quavito.Hematology.CoreDomains
                 //查询质控点
                 sentence = new QuerySentence("*", "LJQCBatchPoint");
                 // Points come back in ascending Time, and channel.Points keeps that order.
-                sentence.AddSortOrder("Time", DBSortOrder.Ascending);
+                sentence.AddSortOrder("Time", DBSortOrder.Asc);
                 param = new DbParameter[] {sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal,
                                 new DBFieldInfo { Table = "LJQCBatchPoint", Column = resultsChannelKeyColumnName, DataType = DbType.String }, channel.Identifier)};
                 table = DBOptService.Find(handle, sentence, param);
@@ -1253,7 +1253,7 @@ namespace Quavito.Hematology.CoreDomains
                 // Tests[0] is its earliest test. Both the operator shown for a point and the
                 // parameter list built in CreateLJSingleGraphParamFinalResult come from that first
                 // test. Changing this sort order changes what the chart shows.
-                sentence.AddSortOrder("TestTime", DBSortOrder.Ascending);
+                sentence.AddSortOrder("TestTime", DBSortOrder.Asc);
                 param = new DbParameter[] {sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal,
                                 new DBFieldInfo { Table = "LJQCBatchTest", Column = resultsChannelKeyColumnName, DataType = DbType.String }, channel.Identifier)};
                 table = DBOptService.Find(handle, sentence, param);

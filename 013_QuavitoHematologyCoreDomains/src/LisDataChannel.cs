@@ -107,7 +107,7 @@ namespace Quavito.Hematology.CoreDomains
         /// <param name="type">The type.</param>
         /// <param name="protocolType">Type of the protocol.</param>
         /// <returns>true if succeed.</returns>
-        public bool Open(string ip, int port, string receviveDir, string sendDir, string dataDirPath, InstrumentType type = InstrumentType.BC_7500, string protocolType = "")
+        public bool Open(string ip, int port, string receviveDir, string sendDir, string dataDirPath, InstrumentType type = InstrumentType.BC7500B, string protocolType = "")
         {
             if (string.IsNullOrEmpty(ip))
             {

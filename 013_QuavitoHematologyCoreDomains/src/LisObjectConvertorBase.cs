@@ -3119,7 +3119,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Abmormal.
         /// </summary>
         [ProtocolParamFlag(
-            Flag = ParamFlag.Abnormal,
+            Flag = ParamFlag.Dubitable,
             IsCustomFlag = false,
             ProtocolVersions = new string[] {
                 "BC6800HL7V1",
@@ -3135,7 +3135,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Flag rgent reagent.
         /// </summary>
         [ProtocolParamFlag(
-            Flag = ParamFlag.UrgentReagent,
+            Flag = ParamFlag.ReagentOverdue,
             IsCustomFlag = true,
             ProtocolVersions = new string[] {
                 "BC6800HL7V1",
@@ -3151,7 +3151,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Flag active edit.
         /// </summary>
         [ProtocolParamFlag(
-            Flag = ParamFlag.ActiveEdit,
+            Flag = ParamFlag.Modify,
             IsCustomFlag = true,
             ProtocolVersions = new string[] {
                 "BC6800HL7V1",
@@ -3167,7 +3167,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Flag passive edit.
         /// </summary>
         [ProtocolParamFlag(
-            Flag = ParamFlag.PassiveEdit,
+            Flag = ParamFlag.Modified,
             IsCustomFlag = true,
             ProtocolVersions = new string[] {
                 "BC6800HL7V1",
@@ -3215,7 +3215,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Flag temp
         /// </summary>
         [ProtocolParamFlag(
-            Flag = ParamFlag.Temp,
+            Flag = ParamFlag.TempAlarm,
             IsCustomFlag = true,
             ProtocolVersions = new string[] {
                 "BC6800HL7V2",
@@ -3263,7 +3263,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert wbc sct.
         /// </summary>
         [ProtocolAbnormalAlert(
-            Alert = AbnormalAlert.WbcSct,
+            Alert = AbnormalAlert.WbcScatterAbnormal,
             ProtocolVersions = new string[] {
                 "BC6800HL7V1",
                 "BC6800AstmV1",
@@ -3283,7 +3283,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert wbc Increase.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.WbcIncrease,
+                Alert = AbnormalAlert.WbcfLeukocytosis,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3298,7 +3298,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert wbc Decrease.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.WbcDecrease,
+                Alert = AbnormalAlert.WbcLeukocypenia,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3313,7 +3313,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert neu Increase.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.NeuIncrease,
+                Alert = AbnormalAlert.Neutrophilia,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3328,7 +3328,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert neu Decrease.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.NeuDecrease,
+                Alert = AbnormalAlert.Neutropenia,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3343,7 +3343,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Lym increase.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.LymIncrease,
+                Alert = AbnormalAlert.Lymphocytosis,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3358,7 +3358,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Lym decrease.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.LymDecrease,
+                Alert = AbnormalAlert.Lymphopenia,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3373,7 +3373,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Mon increase.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.MonIncrease,
+                Alert = AbnormalAlert.Monocytosis,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3388,7 +3388,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Eos increase.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.EosIncrease,
+                Alert = AbnormalAlert.Eosinophilia,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3403,7 +3403,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Baso increase.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.BasoIncrease,
+                Alert = AbnormalAlert.Basophilia,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3441,7 +3441,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Imm.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.IMM,
+                Alert = AbnormalAlert.ImmatureGran,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3456,7 +3456,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert ATY Lym.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.ATYLym,
+                Alert = AbnormalAlert.AtypicalLym,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3471,7 +3471,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Lyse resist.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.LyseResist,
+                Alert = AbnormalAlert.RbcLyseResist,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3486,7 +3486,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Rbc Increase.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.RbcIncrease,
+                Alert = AbnormalAlert.Erythrocytosis,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3506,7 +3506,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Aniso.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.Aniso,
+                Alert = AbnormalAlert.Anisocytosis,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3521,7 +3521,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert MacroRbc.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.MacroRbc,
+                Alert = AbnormalAlert.Macrocytosis,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3536,7 +3536,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert MicroRbc.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.MicroRbc,
+                Alert = AbnormalAlert.Microcytosis,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3551,7 +3551,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Rbc dimph.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.RbcDimph,
+                Alert = AbnormalAlert.Dimorphologic,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3616,7 +3616,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Plt Increase.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.PltIncrease,
+                Alert = AbnormalAlert.Thrombocytosis,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3631,7 +3631,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Plt Decrease.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.PltDecrease,
+                Alert = AbnormalAlert.Thrombocytopenia,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3674,7 +3674,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Sample Abnormal
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.SampleAbormal,
+                Alert = AbnormalAlert.AspirationError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V2",
                     "BC6800AstmV2",
@@ -3689,7 +3689,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Aspiration Abnormall
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.AspirationAbormal,
+                Alert = AbnormalAlert.AspirationAbnormal,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV2",
@@ -3707,7 +3707,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Micro Plt.
         /// </summary>
         [ProtocolAbnormalAlert(
-            Alert = AbnormalAlert.MicroPlt,
+            Alert = AbnormalAlert.PltMicro,
             ProtocolVersions = new string[] {
                 "BC6800HL7V1",
                 "BC6800AstmV1",
@@ -3724,7 +3724,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Iron Def.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.IRONDEF,
+                Alert = AbnormalAlert.IronDeficiency,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3755,7 +3755,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Diff Channel Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.DIFFCHENNELERROE,
+                Alert = AbnormalAlert.DiffChannelError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3770,7 +3770,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Blast.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.BLASTS,
+                Alert = AbnormalAlert.Blasts,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3799,7 +3799,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Rbc Channel Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.RBCCHANNELERROR,
+                Alert = AbnormalAlert.RbcChannelError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3814,7 +3814,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Rbc Agglutation.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.RBCAGGLUTATION,
+                Alert = AbnormalAlert.RbcAgglutination,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3841,7 +3841,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Plt Channel Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.PLTCHENNELERROR,
+                Alert = AbnormalAlert.PltChannelError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3862,7 +3862,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Baso Channel Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.BASOCHANNELERROR,
+                Alert = AbnormalAlert.BasoChannelError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3898,7 +3898,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Ret Channel Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.RETCHANNELERROR,
+                Alert = AbnormalAlert.RetChannelError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3913,7 +3913,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Ret Scatter Abnormal
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.RETSCATTERABNORMAL,
+                Alert = AbnormalAlert.RetScatterAbnormal,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3928,7 +3928,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Reticulocytosis.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.RETICULOCYTOSIS,
+                Alert = AbnormalAlert.Reticulocytosis,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3949,7 +3949,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Nrbc Channel Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.NRBCCHANNELERROR,
+                Alert = AbnormalAlert.NrbcChannelError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3964,7 +3964,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Nrbc Scatter Abnormal.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.NRBCSCATTERABNORMAL,
+                Alert = AbnormalAlert.NrbcScatterAbnormal,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3979,7 +3979,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Nrbc Present.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.NRBCPRESENT,
+                Alert = AbnormalAlert.NrbcPresent,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -3994,7 +3994,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Lympho Blasta.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.LYMPHOBLASTA,
+                Alert = AbnormalAlert.LymphoBlasts,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4009,7 +4009,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Nrbc.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.NRBC,
+                Alert = AbnormalAlert.AbnNrbc,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4024,7 +4024,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Lipid Particles.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.ALBNLIPIDPARTICLES,
+                Alert = AbnormalAlert.LipidParticles,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4039,7 +4039,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert InfectedRbc.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.INFECTEDRBC,
+                Alert = AbnormalAlert.InfectedRbc,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4054,7 +4054,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Rbc Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.RBCERROR,
+                Alert = AbnormalAlert.RbcError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4069,7 +4069,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Clog.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.CLOG,
+                Alert = AbnormalAlert.Clog,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4084,7 +4084,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Hgb Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.HGB_ERROR,
+                Alert = AbnormalAlert.HgbError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4099,7 +4099,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Ret Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.RET_ERROR,
+                Alert = AbnormalAlert.RetError,
                 ProtocolVersions = new string[]{
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4113,7 +4113,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Hgb Ch Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.HGB_CH_ERROR,
+                Alert = AbnormalAlert.HgbCHError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4128,7 +4128,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Fragments.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.LESSFRAGMENTS,
+                Alert = AbnormalAlert.Fragments,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4143,7 +4143,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Rbc Hist Abn.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.RBC_HIST_ABN,
+                Alert = AbnormalAlert.RbcHist,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4158,7 +4158,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Plt Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.PLT_ERROR,
+                Alert = AbnormalAlert.PltError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4173,7 +4173,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Plt O Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.PLT_O_ERROR,
+                Alert = AbnormalAlert.PltoError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4188,7 +4188,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Plt O Ch Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.PLT_O_CH_ERROR,
+                Alert = AbnormalAlert.PltoCHError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4203,7 +4203,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Plt Hist Abn.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.PLT_HIST_ABN,
+                Alert = AbnormalAlert.PltHist,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4218,7 +4218,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Plt Sct.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.PLT_SCT,
+                Alert = AbnormalAlert.PltScatter,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4233,7 +4233,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Plt Large.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.PLT_LARGE,
+                Alert = AbnormalAlert.PltLarge,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4248,7 +4248,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Plt Giant.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.PLT_GIANT,
+                Alert = AbnormalAlert.PltGiant,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4263,7 +4263,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Sys Error.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.SYS_ERROR,
+                Alert = AbnormalAlert.SystError,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4278,7 +4278,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Status Abn.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.STATUS_ABN,
+                Alert = AbnormalAlert.StatusAbn,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4293,7 +4293,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Pancytopenia.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.PANCYTOPENIA,
+                Alert = AbnormalAlert.Pancytopenia,
                 ProtocolVersions = new string[] {
                     "BC6800HL7V1",
                     "BC6800AstmV1",
@@ -4368,7 +4368,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Aspiration Lack.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.ASPIRATIONLACK,
+                Alert = AbnormalAlert.AspirationLack,
                 ProtocolVersions = new string[] {"BC6000HL7V1",
                     "BC6000AstmV1",
                     "vetXpertHL7V1",
@@ -4380,7 +4380,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert E ALARM_W
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.Wnb_Analysis_Abnormal,
+                Alert = AbnormalAlert.WnbAnalysisAbn,
                 ProtocolVersions = new string[] {
                     "BC6000HL7V1",
                     "BC6000AstmV1",
@@ -4393,7 +4393,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert F ALARM_W
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.Wnb_Abnormal_Scatter,
+                Alert = AbnormalAlert.WnbScatterAbnormal,
                 ProtocolVersions = new string[] {
                     "BC6000HL7V1",
                     "BC6000AstmV1",
@@ -4406,7 +4406,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert B ALARM_W
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.Less_Fragments,
+                Alert = AbnormalAlert.WbcFragments,
                 ProtocolVersions = new string[] {
                     "BC6000HL7V1",
                     "BC6000AstmV1",
@@ -4419,7 +4419,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert High Area.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.HighArea,
+                Alert = AbnormalAlert.A1cChroHighArea,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4430,7 +4430,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Low Area.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.LowArea,
+                Alert = AbnormalAlert.A1cChroLowArea,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4441,7 +4441,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert S_A1c Peak
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.SA1CPeak,
+                Alert = AbnormalAlert.A1cSa1cPeak,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4452,7 +4452,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Hba0 Peak
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.HbA0Peak,
+                Alert = AbnormalAlert.A1cHba0Peak,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4463,7 +4463,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Peak Number
         /// </summary>
         [ProtocolAbnormalAlert(
-            Alert = AbnormalAlert.PeakNum,
+            Alert = AbnormalAlert.A1cPeakNum,
             ProtocolVersions = new string[] {
                 "vetXpertHL7V1",
                 "LabXpertAstmV8"
@@ -4474,7 +4474,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Chro Abn
         /// </summary>
         [ProtocolAbnormalAlert(
-            Alert = AbnormalAlert.ChroAbnormal,
+            Alert = AbnormalAlert.A1cChroAbn,
             ProtocolVersions = new string[] {
                 "vetXpertHL7V1",
                 "LabXpertAstmV8"
@@ -4485,7 +4485,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert S_A1c Early
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.S_A1cEarly,
+                Alert = AbnormalAlert.A1cSa1cEarly,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4496,7 +4496,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert S_A1c Late
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.S_A1cLate,
+                Alert = AbnormalAlert.A1cSa1cLate,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4507,7 +4507,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Hba0 Early
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.HbA0Early,
+                Alert = AbnormalAlert.A1cHba0Early,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4518,7 +4518,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Hba0 Late
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.HbA0Late,
+                Alert = AbnormalAlert.A1cHba0Late,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4529,7 +4529,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Analysis Abn
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.AnalysisAbn,
+                Alert = AbnormalAlert.A1cAnalysisAbn,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4540,7 +4540,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Signal Abn
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.SignalAbn,
+                Alert = AbnormalAlert.A1cSignalAbn,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4551,7 +4551,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Hbe Suspected
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.HbeSuspected,
+                Alert = AbnormalAlert.A1cHbeSuspected,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4562,7 +4562,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Hbd Suspected
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.HbdSuspected,
+                Alert = AbnormalAlert.A1cHbdSuspected,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4573,7 +4573,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Hbs Detected
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.HbsDetected,
+                Alert = AbnormalAlert.A1cHbsDetected,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4584,7 +4584,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Hbc Detected
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.HbcDetected,
+                Alert = AbnormalAlert.A1cHbcDetected,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4595,7 +4595,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert Variant Suspected
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.Variant,
+                Alert = AbnormalAlert.A1cHbVarSuspected,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV8"
@@ -4606,7 +4606,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert SaaAnalysisError.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.SaaError,
+                Alert = AbnormalAlert.SaaCHError,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1",
                     "LabXpertAstmV11"
@@ -4617,7 +4617,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert RBC high MCHC.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.HighMCHC,
+                Alert = AbnormalAlert.RbcHighMCHC,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1"
                 })]
@@ -4627,7 +4627,7 @@ namespace Quavito.Hematology.CoreDomains
         /// Alert RBC low MCHC.
         /// </summary>
         [ProtocolAbnormalAlert(
-                Alert = AbnormalAlert.LowMCHC,
+                Alert = AbnormalAlert.RbcLowMCHC,
                 ProtocolVersions = new string[] {
                     "vetXpertHL7V1"
             })]
@@ -4874,61 +4874,61 @@ namespace Quavito.Hematology.CoreDomains
         /// <summary>
         /// Attribute descend time point of L-A1c
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.LA1c,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.La1c,
             PeakField = ChromaPeakInfoField.RTime)]
         protected static string attributeChromaL_A1c_RTime;
         /// <summary>
         /// Attribute area of L-A1c
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.LA1c,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.La1c,
             PeakField = ChromaPeakInfoField.Area)]
         protected static string attributeChromaL_A1c_Area;
         /// <summary>
         /// Attribute area percent of L-A1c
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.LA1c,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.La1c,
             PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string attributeChromaL_A1c_Area_PER;
         /// <summary>
         /// Attribute start time point of L-A1c
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.LA1c,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.La1c,
             PeakField = ChromaPeakInfoField.STime)]
         protected static string attributeChromaLA1c_STime;
         /// <summary>
         /// Attribute end time point of L-A1c
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.LA1c,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.La1c,
             PeakField = ChromaPeakInfoField.ETime)]
         protected static string attributeChromaLA1c_ETime;
         /// <summary>
         /// Attribute descend time point of S-A1c
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.SA1c,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.Sa1c,
             PeakField = ChromaPeakInfoField.RTime)]
         protected static string attributeChromaS_A1c_RTime;
         /// <summary>
         /// Attribute area of S-A1c
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.SA1c,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.Sa1c,
             PeakField = ChromaPeakInfoField.Area)]
         protected static string attributeChromaS_A1c_Area;
         /// <summary>
         /// Attribute area percent of S-A1c
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.SA1c,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.Sa1c,
             PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string attributeChromaS_A1c_Area_PER;
         /// <summary>
         /// Attribute start time point of S-A1c
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.SA1c,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.Sa1c,
             PeakField = ChromaPeakInfoField.STime)]
         protected static string attributeChromaSA1c_STime;
         /// <summary>
         /// Attribute end time point of S-A1c
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.SA1c,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.Sa1c,
             PeakField = ChromaPeakInfoField.ETime)]
         protected static string attributeChromaSA1c_ETime;
         /// <summary>
@@ -5448,91 +5448,91 @@ namespace Quavito.Hematology.CoreDomains
         /// <summary>
         /// Attribute descend time point of HBD
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbD,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.D,
             PeakField = ChromaPeakInfoField.RTime)]
         protected static string attributeChromaHBD_RTime;
         /// <summary>
         /// Attribute area of HBD
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbD,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.D,
             PeakField = ChromaPeakInfoField.Area)]
         protected static string attributeChromaHBD_Area;
         /// <summary>
         /// Attribute area percent of HBD
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbD,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.D,
             PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string attributeChromaHBD_Area_PER;
         /// <summary>
         /// Attribute start time point of HBD
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbD,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.D,
             PeakField = ChromaPeakInfoField.STime)]
         protected static string attributeChromaHBD_STime;
         /// <summary>
         /// Attribute end time point of HBD
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbD,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.D,
             PeakField = ChromaPeakInfoField.ETime)]
         protected static string attributeChromaHBD_ETime;
         /// <summary>
         /// Attribute descend time point of HBS
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbS,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.S,
             PeakField = ChromaPeakInfoField.RTime)]
         protected static string attributeChromaHBS_RTime;
         /// <summary>
         /// Attribute area of HBS
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbS,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.S,
             PeakField = ChromaPeakInfoField.Area)]
         protected static string attributeChromaHBS_Area;
         /// <summary>
         /// Attribute area percent of HBS
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbS,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.S,
             PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string attributeChromaHBS_Area_PER;
         /// <summary>
         /// Attribute start time point of HBS
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbS,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.S,
             PeakField = ChromaPeakInfoField.STime)]
         protected static string attributeChromaHBS_STime;
         /// <summary>
         /// Attribute end time point of HBS
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbS,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.S,
             PeakField = ChromaPeakInfoField.ETime)]
         protected static string attributeChromaHBS_ETime;
         /// <summary>
         /// Attribute descend time point of HBC
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbC,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.C,
             PeakField = ChromaPeakInfoField.RTime)]
         protected static string attributeChromaHBC_RTime;
         /// <summary>
         /// Attribute area of HBC
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbC,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.C,
             PeakField = ChromaPeakInfoField.Area)]
         protected static string attributeChromaHBC_Area;
         /// <summary>
         /// Attribute area percent of HBC
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbC,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.C,
             PeakField = ChromaPeakInfoField.AreaPer)]
         protected static string attributeChromaHBC_Area_PER;
         /// <summary>
         /// Attribute start time point of HBC
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbC,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.C,
             PeakField = ChromaPeakInfoField.STime)]
         protected static string attributeChromaHBC_STime;
         /// <summary>
         /// Attribute end time point of HBC
         /// </summary>
-        [ProtocolChromaPeak(PeakType = ChromatoPeakType.HbC,
+        [ProtocolChromaPeak(PeakType = ChromatoPeakType.C,
             PeakField = ChromaPeakInfoField.ETime)]
         protected static string attributeChromaHBC_ETime;
         /// <summary>

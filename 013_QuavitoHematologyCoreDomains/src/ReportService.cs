@@ -1681,7 +1681,7 @@ namespace Quavito.Hematology.CoreDomains
         // 实现为静态方法，是为了避免初始化类时，发生异常。
         private static AnalyzerSaaResult ToSaaAnalyzerResult(ITest saaTest, SampleInfo sampleInfo)
         {
-            if (null == saaTest || null == sampleInfo || TestType.Saa != saaTest.Type)
+            if (null == saaTest || null == sampleInfo || TestType.SAA != saaTest.Type)
             {
                 return null;
             }
@@ -1945,7 +1945,7 @@ namespace Quavito.Hematology.CoreDomains
             TestType.Rbc, new Func<ITest, SampleInfo, AnalyzerResultBase>(ToAnalyzerResult),
             TestType.Crp, new Func<ITest, SampleInfo, AnalyzerResultBase>(ToCrpAnalyzerResult),
             TestType.SmearResult, new Func<ITest, SampleInfo, AnalyzerResultBase>(ToAnalyzerSmearResult),
-            TestType.Saa, new Func<ITest, SampleInfo, AnalyzerResultBase>(ToSaaAnalyzerResult)
+            TestType.SAA, new Func<ITest, SampleInfo, AnalyzerResultBase>(ToSaaAnalyzerResult)
             );
 
         /// <summary>

@@ -576,8 +576,8 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         paramList.Add(
                             beginEndDateStce.AddCondition(
-                                LogicOptType.AND,
-                                DBCompareOpt.Large_Than_Or_Equal_To,
+                                LogicOptType.And,
+                                DBCompareOpt.BiggerOrEqual,
                                 testAnalyseTimeField,
                                 staticOption.BeginDate.Value));
                     }
@@ -586,12 +586,12 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         paramList.Add(
                             beginEndDateStce.AddCondition(
-                                LogicOptType.AND,
-                                DBCompareOpt.Less_Than,
+                                LogicOptType.And,
+                                DBCompareOpt.LessThan,
                                 testAnalyseTimeField,
                                 staticOption.EndDate.Value.AddDays(1d)));
                     }
-                    queryStce.AddCondition(LogicOptType.AND, beginEndDateStce);
+                    queryStce.AddCondition(LogicOptType.And, beginEndDateStce);
                 }
 
                 List<string> ivds = staticOption.StatisticInstrumentSerialNo;
@@ -607,11 +607,11 @@ namespace Quavito.Hematology.CoreDomains
                     // Each serial number is OR-ed inside its own sentence, which is then AND-ed as
                     // one group, so a test matches if it has any listed serial.
                     paramList.AddRange(ivds.Select(ivd => serialNoStce.AddCondition(
-                        LogicOptType.OR,
+                        LogicOptType.Or,
                         DBCompareOpt.Equal,
                         serialNoField,
                         ivd)));
-                    queryStce.AddCondition(LogicOptType.AND, serialNoStce);
+                    queryStce.AddCondition(LogicOptType.And, serialNoStce);
                 }
 
                 if (!staticOption.ContainRepeatResult)
@@ -628,11 +628,11 @@ namespace Quavito.Hematology.CoreDomains
                     // Without repeats, only tests whose result type is Primary are kept.
                     paramList.Add(
                         resultTypeStce.AddCondition(
-                            LogicOptType.AND,
+                            LogicOptType.And,
                             DBCompareOpt.Equal,
                             resultTypeField,
                             (int)ResultType.Primary));
-                    queryStce.AddCondition(LogicOptType.AND, resultTypeStce);
+                    queryStce.AddCondition(LogicOptType.And, resultTypeStce);
                 }
 
                 if (!staticOption.ContainBackGroundSample)//不包含背景样本
@@ -647,15 +647,15 @@ namespace Quavito.Hematology.CoreDomains
 
                     // Background samples are excluded by requiring AnimalTypeIndex to be neither
                     // "" nor "-1". Both conditions are AND-ed within one group.
-                    paramList.Add(animalTypeStce.AddCondition(LogicOptType.AND,
-                        DBCompareOpt.Not_Equal,
+                    paramList.Add(animalTypeStce.AddCondition(LogicOptType.And,
+                        DBCompareOpt.NotEqual,
                         animalTypeField, ""));
-                    paramList.Add(animalTypeStce.AddCondition(LogicOptType.AND,
-                        DBCompareOpt.Not_Equal,
+                    paramList.Add(animalTypeStce.AddCondition(LogicOptType.And,
+                        DBCompareOpt.NotEqual,
                         animalTypeField, "-1"));//废水
-                    queryStce.AddCondition(LogicOptType.AND, animalTypeStce);
+                    queryStce.AddCondition(LogicOptType.And, animalTypeStce);
                 }
-                dbHandle = DBOptService.BeginOperating(DBOptType.Read, connectionString);
+                dbHandle = DBOptService.BeginOperating(DBOptType.OnlyRead, connectionString);
                 table = DBOptService.Find(dbHandle, queryStce, paramList.ToArray());
                 // FinishOperated runs only on success. On an exception, ProcessException handles
                 // the handle instead, and it may still be null if BeginOperating failed.

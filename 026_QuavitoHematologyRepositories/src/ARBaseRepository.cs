@@ -122,7 +122,7 @@ namespace Quavito.Hematology.Repositories
 
             try
             {
-                handle = DBOptService.BeginOperating(DBOptType.Query, this.ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, this.ConStr);
                 TRoot root = this.QueryWithDataSetSnapShot(id, handle);
                 DBOptService.FinishOperated(handle);
 
@@ -221,7 +221,7 @@ namespace Quavito.Hematology.Repositories
                     return DiffUpdateResult.None;
                 }
 
-                handle = DBOptService.BeginOperating(DBOptType.Save, this.ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyWrite, this.ConStr);
                 DataSet schema = this.PrepareSchema(handle).SnapshotSchema;
                 DataSetSnapshot emptySnapshot = DataSetSnapshot.ToEmptySnapshot(schema);
 
@@ -293,7 +293,7 @@ namespace Quavito.Hematology.Repositories
 
                 // The operation is opened before the null check because building the empty
                 // snapshot needs a handle for PrepareSchema.
-                handle = DBOptService.BeginOperating(DBOptType.Save, this.ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyWrite, this.ConStr);
 
                 if (rootNewSnapshot == null)
                 {
@@ -587,7 +587,7 @@ namespace Quavito.Hematology.Repositories
 
             try
             {
-                handle = DBOptService.BeginOperating(DBOptType.Save, this.ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyWrite, this.ConStr);
                 isSucceed = func.Invoke(root, handle);
 
                 // A false result from func still reaches FinishOperated; only an exception goes to

@@ -150,8 +150,8 @@ namespace Quavito.Hematology.Repositories
                 DBFieldInfo filedInfo = new DBFieldInfo() { Column = this.dbLevelColumn, DataType = DbType.Int32, Table = this.analyzerTable };
                 QuerySentence sentence = new QuerySentence("*", filedInfo.Table);
                 List<DbParameter> parameters = new List<DbParameter>();
-                parameters.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Eq, filedInfo, 0));
-                sentence.AddSortOrder(dbOrderColumn, DBSortOrder.ASC);
+                parameters.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, filedInfo, 0));
+                sentence.AddSortOrder(dbOrderColumn, DBSortOrder.Asc);
                 DataTable dt = DBOptService.SingleFind(ConStr, sentence, parameters.ToArray());
                 if (dt != null)
                 {
@@ -213,7 +213,7 @@ namespace Quavito.Hematology.Repositories
                     // Everything from here to FinishOperated runs in one transaction, so the
                     // analyzer row, its orders, its control device and its IVDs are stored
                     // together or not at all.
-                    handle = DBOptService.BeginOperating(DBOptType.Tran, ConStr);
+                    handle = DBOptService.BeginOperating(DBOptType.ReadAndWirte, ConStr);
                     flag = DBOptService.Insert(handle, dic, analyzerTable);
                     UpdateRackOrders(handle, analyzer);
                     UpdateTubeOrders(handle, analyzer);
@@ -357,7 +357,7 @@ namespace Quavito.Hematology.Repositories
                 DBFieldInfo field = new DBFieldInfo() { Column = this.dbIdColumn, DataType = DbType.String, Table = this.analyzerTable };
                 List<DbParameter> paras = new List<DbParameter>();
                 QuerySentence sentence = new QuerySentence();
-                paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Eq, field, analyzer.Identifier));
+                paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, field, analyzer.Identifier));
                 flag = DBOptService.Delete(handle, sentence, field.Table, paras.ToArray());
 
                 // The cache entry is dropped even when flag is false, so the next Query reloads
@@ -447,10 +447,10 @@ namespace Quavito.Hematology.Repositories
 
             List<DbParameter> paras = new List<DbParameter>();
             QuerySentence sentence = new QuerySentence();
-            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Eq, fieldInfo, analyzer.Identifier)); //参数条件1
+            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, fieldInfo, analyzer.Identifier)); //参数条件1
 
             DBFieldInfo levelField = new DBFieldInfo() { Column = this.dbLevelColumn, DataType = DbType.Int32, Table = fieldInfo.Table };
-            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Eq, levelField, (int)level));  //参数条件2
+            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, levelField, (int)level));  //参数条件2
 
             DBOptService.Delete(handle, sentence, fieldInfo.Table, paras.ToArray());
         }
@@ -479,7 +479,7 @@ namespace Quavito.Hematology.Repositories
                 List<DbParameter> paras = new List<DbParameter>()
                               {
                                   sentence.AddCondition(
-                                      LogicOptType.And,DBCompareOpt.Eq, field, analyzer.Identifier)
+                                      LogicOptType.And,DBCompareOpt.Equal, field, analyzer.Identifier)
                               };
 
                 // isSuccess reflects only this row update. Failures while writing the children
@@ -600,11 +600,11 @@ namespace Quavito.Hematology.Repositories
             Analyzer analyzer = null;
             try
             {
-                handle = DBOptService.BeginOperating(DBOptType.Read, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
                 List<DbParameter> paras = new List<DbParameter>();
                 // id must not be null, because both this line and the finally block call ToString
                 // on it.
-                paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Eq, fieldInfo, id.ToString()));
+                paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, fieldInfo, id.ToString()));
                 DataTable dt = DBOptService.Find(handle, sentence, paras.ToArray());
                 // Exactly one matching row is required. Zero rows or duplicate identifiers both
                 // give null.
@@ -663,12 +663,12 @@ namespace Quavito.Hematology.Repositories
 
             QuerySentence sentence = new QuerySentence("*", fieldInfo.Table);
             List<DbParameter> paras = new List<DbParameter>();
-            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Eq, fieldInfo, analyzer.Identifier));
+            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, fieldInfo, analyzer.Identifier));
 
             // The level filter names the Analyzer table, so the mapped parent-key column must
             // belong to that table too.
             DBFieldInfo levelField = new DBFieldInfo() { Column = this.dbLevelColumn, DataType = DbType.Int32, Table = this.analyzerTable };
-            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Eq, levelField, 1));
+            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, levelField, 1));
 
             DataTable dt = DBOptService.Find(handle, sentence, paras.ToArray());
             // More than one control-device row for an analyzer also yields null, not the first
@@ -695,10 +695,10 @@ namespace Quavito.Hematology.Repositories
 
             QuerySentence sentence = new QuerySentence("*", fieldInfo.Table);
             List<DbParameter> paras = new List<DbParameter>();
-            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Eq, fieldInfo, analyzer.Identifier));
+            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, fieldInfo, analyzer.Identifier));
 
             DBFieldInfo levelField = new DBFieldInfo() { Column = this.dbLevelColumn, DataType = DbType.Int32, Table = this.analyzerTable };
-            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Eq, levelField, 2));
+            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, levelField, 2));
 
             DataTable dt = DBOptService.Find(handle, sentence, paras.ToArray());
             if (dt != null)
@@ -725,14 +725,14 @@ namespace Quavito.Hematology.Repositories
             try
             {
                 List<RackOrder> rackOrderList = new List<RackOrder>();
-                handle = DBOptService.BeginOperating(DBOptType.Read, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
                 DBFieldInfo rackOrderRelationFiledInfo = OrmMapService.GetDBRelationfieldInfo(this.rackOrderClassFullName, this.keyColumn);
                 QuerySentence rackQuerySentence = new QuerySentence("*", rackOrderRelationFiledInfo.Table);
                 List<DbParameter> rackQueryParameters = new List<DbParameter>();
                 rackQueryParameters.Add(
                     rackQuerySentence.AddCondition(
                     LogicOptType.And,
-                    DBCompareOpt.Eq,
+                    DBCompareOpt.Equal,
                     rackOrderRelationFiledInfo, analyzer.Identifier));
                 this.FillRackOrder(rackOrderList, DBOptService.Find(handle, rackQuerySentence, rackQueryParameters.ToArray()));
                 analyzer.RackOrders = rackOrderList;
@@ -746,7 +746,7 @@ namespace Quavito.Hematology.Repositories
                 rackQueryParameters.Add(
                     rackQuerySentence.AddCondition(
                     LogicOptType.And,
-                    DBCompareOpt.Eq,
+                    DBCompareOpt.Equal,
                     rackOrderRelationFiledInfo, analyzer.Identifier));
                 this.FillTubeOrder(tubeOrderList, DBOptService.Find(handle, rackQuerySentence, rackQueryParameters.ToArray()), analyzer);
                 analyzer.TubeOrders = tubeOrderList;
@@ -778,7 +778,7 @@ namespace Quavito.Hematology.Repositories
             DBFieldInfo relationField = OrmMapService.GetDBRelationfieldInfo(className, this.keyColumn);
             DbParameter[] deleteParams = new DbParameter[1];
             QuerySentence sentence = new QuerySentence();
-            deleteParams[0] = sentence.AddCondition(LogicOptType.And, DBCompareOpt.Eq, relationField, analyzer.Identifier);
+            deleteParams[0] = sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, relationField, analyzer.Identifier);
             DBOptService.Delete(handle, sentence, relationField.Table, deleteParams);
         }
 

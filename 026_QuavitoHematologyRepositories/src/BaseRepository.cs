@@ -334,7 +334,7 @@ namespace Quavito.Hematology.Repositories
 
             try
             {
-                dbo = DBOptService.BeginOperating(DBOptType.Query, this.ConStr);
+                dbo = DBOptService.BeginOperating(DBOptType.OnlyRead, this.ConStr);
                 DataTable dt = DBOptService.Find(dbo, stce, parameters);
                 DBOptService.FinishOperated(dbo);
 

@@ -166,7 +166,7 @@ namespace Quavito.Hematology.Repositories
             }
         }
 
-        public bool Update(IConsistencyGroup group, ConsistencyOperateType operateType = ConsistencyOperateType.Add)
+        public bool Update(IConsistencyGroup group, ConsistencyOperateType operateType = ConsistencyOperateType.Default)
         {
 
             if (null == group)
@@ -221,7 +221,7 @@ namespace Quavito.Hematology.Repositories
 
                 // id must not be null, because ToString is called on it here and again in the
                 // finally block.
-                DbParameter[] parms = new DbParameter[] { qySent.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, table, id.ToString()) };
+                DbParameter[] parms = new DbParameter[] { qySent.AddCondition(LogicOptType.And, DBCompareOpt.Equal, table, id.ToString()) };
 
                 DataTable dataTable = DBOptService.Find(handle, qySent, parms);
 
@@ -234,12 +234,12 @@ namespace Quavito.Hematology.Repositories
 
                     OrmMapService.SetObjectValues(typeof(ConsistencyGroup), typeof(ConsistencyGroup).FullName, group, dataTable.Rows[0]);
 
-                    group.GroupIvdInfos = this.GetGroupLists<ConsistencyGroupIVDInfo>(handle, group, "IvdIndex", DBSortOrder.ASC);
-                    group.GroupRackOrders = this.GetGroupLists<ConsistencyGroupRackOrder>(handle, group, "RackIndex", DBSortOrder.ASC);
-                    group.GroupSampleInfos = this.GetGroupLists<ConsistencyGroupSampleInfo>(handle, group, "SampleIndex", DBSortOrder.ASC);
+                    group.GroupIvdInfos = this.GetGroupLists<ConsistencyGroupIVDInfo>(handle, group, "IvdIndex", DBSortOrder.Asc);
+                    group.GroupRackOrders = this.GetGroupLists<ConsistencyGroupRackOrder>(handle, group, "RackIndex", DBSortOrder.Asc);
+                    group.GroupSampleInfos = this.GetGroupLists<ConsistencyGroupSampleInfo>(handle, group, "SampleIndex", DBSortOrder.Asc);
 
 
-                    List<ConsistencyGroupInControlParamRange> paramRanges = this.GetGroupLists<ConsistencyGroupInControlParamRange>(handle, group, "ParamIndex", DBSortOrder.ASC);
+                    List<ConsistencyGroupInControlParamRange> paramRanges = this.GetGroupLists<ConsistencyGroupInControlParamRange>(handle, group, "ParamIndex", DBSortOrder.Asc);
                     if (paramRanges != null)
                     {
                         foreach (var paramRange in paramRanges)
@@ -255,7 +255,7 @@ namespace Quavito.Hematology.Repositories
                     // Related samples load ordered by SampleCreateTime and their test summaries by
                     // AnalyseTime. Neither has a saved index column, so their order comes only
                     // from these fields.
-                    List<ConsistencyGroupRelatedSample> relatedSamples = this.GetGroupLists<ConsistencyGroupRelatedSample>(handle, group, "SampleCreateTime", DBSortOrder.ASC);
+                    List<ConsistencyGroupRelatedSample> relatedSamples = this.GetGroupLists<ConsistencyGroupRelatedSample>(handle, group, "SampleCreateTime", DBSortOrder.Asc);
                     if (relatedSamples != null)
                     {
                         foreach (var relatedSample in relatedSamples)
@@ -440,7 +440,7 @@ namespace Quavito.Hematology.Repositories
             {
                 qySent.AddSortOrder(orderStr, order);
             }
-            DbParameter[] parms = new DbParameter[] { qySent.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, dbfield, group.Identifier) };
+            DbParameter[] parms = new DbParameter[] { qySent.AddCondition(LogicOptType.And, DBCompareOpt.Equal, dbfield, group.Identifier) };
 
             var dataTable = DBOptService.Find(handle, qySent, parms);
 
@@ -475,8 +475,8 @@ namespace Quavito.Hematology.Repositories
 
             var dbfield = OrmMapService.GetDBRelationfieldInfo(typeof(ConsistencyTestSummary).FullName, "ConsistencyGroupRelatedSample.Identify");
             QuerySentence qySent = new QuerySentence("*", dbfield.Table);
-            qySent.AddSortOrder("AnalyseTime", DBSortOrder.ASC);
-            DbParameter[] parms = new DbParameter[] { qySent.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, dbfield, sample.SampleIdentifier) };
+            qySent.AddSortOrder("AnalyseTime", DBSortOrder.Asc);
+            DbParameter[] parms = new DbParameter[] { qySent.AddCondition(LogicOptType.And, DBCompareOpt.Equal, dbfield, sample.SampleIdentifier) };
 
             var dataTable = DBOptService.Find(handle, qySent, parms);
 
@@ -509,12 +509,12 @@ namespace Quavito.Hematology.Repositories
             QuerySentence qySent = new QuerySentence("*", relationField.Table);
             DbParameter[] parms = new DbParameter[] 
             { 
-                qySent.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, relationField, groupIdentifier),
-                qySent.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, paramField, param.ParamName)
+                qySent.AddCondition(LogicOptType.And, DBCompareOpt.Equal, relationField, groupIdentifier),
+                qySent.AddCondition(LogicOptType.And, DBCompareOpt.Equal, paramField, param.ParamName)
                 
                 };
 
-            qySent.AddSortOrder("SectionIndex", DBSortOrder.ASC);
+            qySent.AddSortOrder("SectionIndex", DBSortOrder.Asc);
             var dataTable = DBOptService.Find(handle, qySent, parms);
 
 

@@ -184,7 +184,7 @@ namespace Quavito.Hematology.Repositories
                 };
 
                 QuerySentence sentenceQueryRecordid = new QuerySentence(dbIdColumn, dbidDbField.Table);
-                handle = DBOptService.BeginOperating(DBOptType.Transaction, this.ConnectString);
+                handle = DBOptService.BeginOperating(DBOptType.ReadAndWirte, this.ConnectString);
                 List<DbParameter> prames = new List<DbParameter>();
 
                 DBFieldInfo dbSampleCreateTime = new DBFieldInfo()
@@ -195,8 +195,8 @@ namespace Quavito.Hematology.Repositories
                 };
                 QuerySentence sentence = new QuerySentence(dbIdColumn, dbidDbField.Table);
                 // Both ends of the time range are inclusive.
-                prames.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.GreaterEqualThan, dbSampleCreateTime, startTime));
-                prames.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.LessEqualThan, dbSampleCreateTime, endTime));
+                prames.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual, dbSampleCreateTime, startTime));
+                prames.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual, dbSampleCreateTime, endTime));
 
                 sentenceQueryRecordid.AddCondition(LogicOptType.And, sentence);
                 DBFieldInfo dbfieldSampleID = new DBFieldInfo
@@ -268,7 +268,7 @@ namespace Quavito.Hematology.Repositories
                 };
 
                 QuerySentence sentenceQueryRecordid = new QuerySentence(dbIdColumn, dbidDbField.Table);
-                handle = DBOptService.BeginOperating(DBOptType.Transaction, this.ConnectString);
+                handle = DBOptService.BeginOperating(DBOptType.ReadAndWirte, this.ConnectString);
                 List<DbParameter> prames = new List<DbParameter>();
 
                 DBFieldInfo dbSampleCreateTime = new DBFieldInfo()
@@ -278,8 +278,8 @@ namespace Quavito.Hematology.Repositories
                     Table = sampleTable,
                 };
                 QuerySentence sentence = new QuerySentence(dbIdColumn, dbidDbField.Table);
-                prames.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.GreaterEqualThan, dbSampleCreateTime, startTime));
-                prames.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.LessEqualThan, dbSampleCreateTime, endTime));
+                prames.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual, dbSampleCreateTime, startTime));
+                prames.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual, dbSampleCreateTime, endTime));
 
                 sentenceQueryRecordid.AddCondition(LogicOptType.And, sentence);
 
@@ -980,7 +980,7 @@ namespace Quavito.Hematology.Repositories
                 sentenceTable.AddCondition(LogicOptType.And, DBCompareOpt.Equal, dbField, sample.Identifier)
             };
             // The loaded test list is ordered by AnalyseTime, oldest first.
-            sentenceTable.AddSortOrder("AnalyseTime", DBSortOrder.ASC);
+            sentenceTable.AddSortOrder("AnalyseTime", DBSortOrder.Asc);
 
             DataTable result = DBOptService.Find(handle, sentenceTable, param);
             DateTime sampleCreateTime = sample.SampleInfo.CreateTime;

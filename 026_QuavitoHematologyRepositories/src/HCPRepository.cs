@@ -214,7 +214,7 @@ namespace Quavito.Hematology.Repositories
                 sw.Start();
 
                 // create db handle
-                handle = DBOptService.BeginOperating(DBOptType.ExecuteSQL, this.ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.ReadAndWirte, this.ConStr);
 
                 // add request
                 res = this.AddRequest(handle, (HCP)hcp, request);

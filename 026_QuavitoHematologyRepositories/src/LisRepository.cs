@@ -336,8 +336,8 @@ namespace Quavito.Hematology.Repositories
                 // Both conditions are added with And, so only the row with this order Identifier
                 // under this link's LisKey is touched. An order with the same Identifier under
                 // another link is left alone.
-                updateRes = DBOptService.SingleUpdate(ConStr, ps, optQuery, ordersTableName, optQuery.AddCondition(LogicOptType.And, DBCompareOpt.EqualTo, new DBFieldInfo { Table = ordersTableName, Column = "Identifier", DataType = System.Data.DbType.String }, orderObj.Identifier),
-                                                      optQuery.AddCondition(LogicOptType.And, DBCompareOpt.EqualTo, new DBFieldInfo { Table = ordersTableName, Column = "LisKey", DataType = System.Data.DbType.String }, lis.Identifier));
+                updateRes = DBOptService.SingleUpdate(ConStr, ps, optQuery, ordersTableName, optQuery.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo { Table = ordersTableName, Column = "Identifier", DataType = System.Data.DbType.String }, orderObj.Identifier),
+                                                      optQuery.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo { Table = ordersTableName, Column = "LisKey", DataType = System.Data.DbType.String }, lis.Identifier));
                 ret = updateRes;
                 return ret;
             }
@@ -391,10 +391,10 @@ namespace Quavito.Hematology.Repositories
                 // The two OrderTime conditions are grouped in condQuery and then joined to the
                 // LisKey condition with And, so the delete is limited to this link's orders. All
                 // three parameters are collected in ps, which is what SingleDelete receives.
-                ps.Add(condQuery.AddCondition(LogicOptType.Or, DBCompareOpt.MoreThanOrEqualTo, new DBFieldInfo { Table = ordersTableName, Column = "OrderTime", DataType = System.Data.DbType.DateTime }, day.StartTime));
+                ps.Add(condQuery.AddCondition(LogicOptType.Or, DBCompareOpt.BiggerOrEqual, new DBFieldInfo { Table = ordersTableName, Column = "OrderTime", DataType = System.Data.DbType.DateTime }, day.StartTime));
                 ps.Add(condQuery.AddCondition(LogicOptType.Or, DBCompareOpt.LessThan, new DBFieldInfo { Table = ordersTableName, Column = "OrderTime", DataType = System.Data.DbType.DateTime }, day.EndTime));
                 QuerySentence optQuery = new QuerySentence();
-                ps.Add(optQuery.AddCondition(LogicOptType.And, DBCompareOpt.EqualTo, new DBFieldInfo { Table = ordersTableName, Column = "LisKey", DataType = System.Data.DbType.String }, lis.Identifier));
+                ps.Add(optQuery.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo { Table = ordersTableName, Column = "LisKey", DataType = System.Data.DbType.String }, lis.Identifier));
                 optQuery.AddCondition(LogicOptType.And, condQuery);
                 deleteRes = DBOptService.SingleDelete(ConStr, optQuery, ordersTableName, ps.ToArray());
                 ret = deleteRes;
@@ -443,7 +443,7 @@ namespace Quavito.Hematology.Repositories
             DbParameter[] condition = new DbParameter[1];
             // The link row is matched on Identifier, which is the same key the cache and the
             // settings file name use.
-            condition[0] = query.AddCondition(LogicOptType.And, DBCompareOpt.EqualTo, mainField, lis.Identifier);
+            condition[0] = query.AddCondition(LogicOptType.And, DBCompareOpt.Equal, mainField, lis.Identifier);
             ok = DBOptService.Update(handle, ps, query, mainField.Table, condition);
             if (ok)
             {
@@ -588,7 +588,7 @@ namespace Quavito.Hematology.Repositories
                 QuerySentence optQuery;
                 optQuery = new QuerySentence("*", mainField.Table);
                 DbParameter[] condition = new DbParameter[1];
-                condition[0] = optQuery.AddCondition(LogicOptType.And, DBCompareOpt.EqualTo, mainField, id.ToString());
+                condition[0] = optQuery.AddCondition(LogicOptType.And, DBCompareOpt.Equal, mainField, id.ToString());
                 DataTable table = DBOptService.SingleFind(this.ConStr, optQuery, condition);
                 // Exactly one matching row is required. Zero or several rows leave lisService
                 // null, which the cache callers treat as not found and which is logged as a
@@ -654,8 +654,8 @@ namespace Quavito.Hematology.Repositories
                 sw.Start();
                 QuerySentence qs = new QuerySentence("*", this.ordersTableName);
                 // Newest orders come first in OrdersInternal.
-                qs.AddSortOrder("OrderTime", DBSortOrder.Desc); // 按时间逆序。
-                table = DBOptService.SingleFind(this.ConStr, qs, qs.AddCondition(LogicOptType.And, DBCompareOpt.EqualTo, new DBFieldInfo { Table = this.ordersTableName, Column = "LisKey", DataType = System.Data.DbType.String }, lis.Identifier));
+                qs.AddSortOrder("OrderTime", DBSortOrder.Des); // 按时间逆序。
+                table = DBOptService.SingleFind(this.ConStr, qs, qs.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo { Table = this.ordersTableName, Column = "LisKey", DataType = System.Data.DbType.String }, lis.Identifier));
                 // null means the query failed. An empty list means the link has no orders.
                 if (null == table)
                 {

@@ -39,6 +39,14 @@ namespace Quavito.Hematology.Repositories
         #region ILogRepository
 
         /// <summary>
+        /// The log rows hold no source column, so no source is known.
+        /// </summary>
+        public IEnumerable<string> QueryAllSource
+        {
+            get { return new string[0]; }
+        }
+
+        /// <summary>
         /// Keeps only the newest entries by identifier and returns 1 when the delete reports
         /// success, otherwise 0. Exceptions other than DbException are not caught here.
         /// </summary>
@@ -48,7 +56,7 @@ namespace Quavito.Hematology.Repositories
             DBOptHandle dbHandle = null;
             try
             {
-                dbHandle = DBOptService.BeginOperating(DBOptType.Other, ConStr);
+                dbHandle = DBOptService.BeginOperating(DBOptType.ReadAndWirte, ConStr);
                 var dbFieldInfo = OrmMapService.GetDBfieldInfo(ClassFullName, IdentifierColumn);
                 var selectStce = new QuerySentence(string.Format("max({0})", dbFieldInfo.Column), dbFieldInfo.Table);
 
@@ -65,7 +73,7 @@ namespace Quavito.Hematology.Repositories
                     // if the ids have no gaps).
                     var whereStce = new QuerySentence();
                     var deleteIdCondition =
-                        whereStce.AddCondition(LogicOptType.AND, DBCompareOpt.Less, dbFieldInfo,
+                        whereStce.AddCondition(LogicOptType.And, DBCompareOpt.LessThan, dbFieldInfo,
                                               maxId - capcity + 1);
                     result = DBOptService.Delete(dbHandle, whereStce, dbFieldInfo.Table,
                                                              new DbParameter[] { deleteIdCondition });
@@ -101,7 +109,7 @@ namespace Quavito.Hematology.Repositories
             var dbFieldInfo = OrmMapService.GetDBfieldInfo(ClassFullName, IdentifierColumn);
             var stce = new QuerySentence("*", dbFieldInfo.Table);
             var whereConditions = new List<DbParameter>();
-            whereConditions.Add(stce.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, dbFieldInfo, id));
+            whereConditions.Add(stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, dbFieldInfo, id));
 
             try
             {
@@ -133,10 +141,10 @@ namespace Quavito.Hematology.Repositories
             var levelTime = OrmMapService.GetDBfieldInfo(ClassFullName, LevelColumn);
             var whereConditions = new List<DbParameter>();
             var stce = new QuerySentence(idFieldInfo.FullField + ", " + typeFieldInfo.FullField, idFieldInfo.Table);
-            whereConditions.Add(stce.AddCondition(LogicOptType.AND, DBCompareOpt.Greater, startTime, start));
-            whereConditions.Add(stce.AddCondition(LogicOptType.AND, DBCompareOpt.LessEqual, startTime, ending));
-            whereConditions.Add(stce.AddCondition(LogicOptType.AND, DBCompareOpt.LessEqual, levelTime, level));
-            stce.AddSortOrder(startTime.FullField, DBSortOrder.Desc);
+            whereConditions.Add(stce.AddCondition(LogicOptType.And, DBCompareOpt.BiggerThan, startTime, start));
+            whereConditions.Add(stce.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual, startTime, ending));
+            whereConditions.Add(stce.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual, levelTime, level));
+            stce.AddSortOrder(startTime.FullField, DBSortOrder.Des);
             try
             {
                 var queryTable = DBOptService.SingleFind(ConStr, stce, whereConditions.ToArray());
@@ -162,7 +170,7 @@ namespace Quavito.Hematology.Repositories
             var dbFieldInfo = OrmMapService.GetDBfieldInfo(ClassFullName, IdentifierColumn);
             var stce = new QuerySentence("*", dbFieldInfo.Table);
             var timeFieldInfo = OrmMapService.GetDBfieldInfo(ClassFullName, DateColumn);
-            stce.AddSortOrder(timeFieldInfo.FullField, DBSortOrder.Desc);
+            stce.AddSortOrder(timeFieldInfo.FullField, DBSortOrder.Des);
             stce.AddQueryCount(1);
             try
             {

@@ -123,10 +123,10 @@ namespace Quavito.Hematology.Repositories
 			{
 				sw.Start();
 				var selectStce = new QuerySentence(IdentifierColumn, TableName);
-				var queryTimeRangeConditionOne = selectStce.AddCondition(LogicOptType.AND, DBCompareOpt.Greater,
+				var queryTimeRangeConditionOne = selectStce.AddCondition(LogicOptType.And, DBCompareOpt.BiggerThan,
 					new DBFieldInfo { Table = TableName, Column = TimeColumn, DataType = DbType.DateTime },
 					workDay.StartTime);
-				var queryTimeRangeConditionTwo = selectStce.AddCondition(LogicOptType.AND, DBCompareOpt.Less,
+				var queryTimeRangeConditionTwo = selectStce.AddCondition(LogicOptType.And, DBCompareOpt.LessThan,
 					new DBFieldInfo { Table = TableName, Column = TimeColumn, DataType = DbType.DateTime },
 					workDay.EndTime);
 				queryTable = DBOptService.SingleFind(ConStr, selectStce, new DbParameter[] { queryTimeRangeConditionOne, queryTimeRangeConditionTwo });
@@ -186,10 +186,10 @@ namespace Quavito.Hematology.Repositories
 				var queryStce = new QuerySentence();
 				deleteRes = DBOptService.SingleDelete(ConStr, queryStce, TableName, new DbParameter[]
                     {
-                        queryStce.AddCondition(LogicOptType.OR, DBCompareOpt.Less,
+                        queryStce.AddCondition(LogicOptType.Or, DBCompareOpt.LessThan,
                             new DBFieldInfo { Table = TableName, Column = TimeColumn, DataType = DbType.DateTime },
                             workDay.StartTime),
-                        queryStce.AddCondition(LogicOptType.OR, DBCompareOpt.Greater,
+                        queryStce.AddCondition(LogicOptType.Or, DBCompareOpt.BiggerThan,
                             new DBFieldInfo { Table = TableName, Column = TimeColumn, DataType = DbType.DateTime },
                             workDay.EndTime)
                     });
@@ -232,7 +232,7 @@ namespace Quavito.Hematology.Repositories
 			{
 				sw.Start();
 				var queryStce = new QuerySentence("*", TableName);
-				var condition = queryStce.AddCondition(LogicOptType.AND, DBCompareOpt.Equal,
+				var condition = queryStce.AddCondition(LogicOptType.And, DBCompareOpt.Equal,
 					new DBFieldInfo { Table = TableName, Column = IdentifierColumn, DataType = DbType.String }, id);
 				queryTable = DBOptService.SingleFind(ConStr, queryStce, new DbParameter[] { condition });
 

@@ -19,7 +19,7 @@ namespace Quavito.Hematology.Repositories
         [ProjectTypeAttribute(new TestType[] { TestType.HbA1c })]
         HbA1c = 2,
 
-        [ProjectTypeAttribute(new TestType[] { TestType.Saa })]
+        [ProjectTypeAttribute(new TestType[] { TestType.SAA })]
         Saa = 3,
     }
 }

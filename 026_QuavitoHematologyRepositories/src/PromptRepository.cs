@@ -50,7 +50,7 @@ namespace Quavito.Hematology.Repositories
 
             try
             {              
-                handle = DBOptService.BeginOperating(DBOptType.Update, this.ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyWrite, this.ConStr);
                 table = GetPromptData(handle, samplePrompt.Identifier);
                 existCount = table == null ? 0 : table.Rows.Count;
                 // An existing row with the same identifier is not overwritten. Add returns false
@@ -128,8 +128,8 @@ namespace Quavito.Hematology.Repositories
                 QuerySentence qs = new QuerySentence(dbIdColumn, createTimeIdInfo.Table);
                 // Both ends of the range are inclusive.
                 table = DBOptService.SingleFind(this.ConStr, qs
-                    , qs.AddCondition(LogicOptType.And, DBCompareOpt.GtEq, createTimeIdInfo, startTime)
-                    , qs.AddCondition(LogicOptType.And, DBCompareOpt.LtEq, createTimeIdInfo, endTime)
+                    , qs.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual, createTimeIdInfo, startTime)
+                    , qs.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual, createTimeIdInfo, endTime)
                     );
                 // A null table gives null rather than an empty container. retFlag stays false, so
                 // the finally block logs it.
@@ -179,8 +179,8 @@ namespace Quavito.Hematology.Repositories
             DBFieldInfo promptField = OrmMapService.GetDBfieldInfo(promptFullClassName, dbPromptTypeColumn);
             QuerySentence qs = new QuerySentence("*", infoField.Table);
 
-            DbParameter[] parms = new[] {qs.AddCondition(LogicOptType.And, DBCompareOpt.Eq, infoField, sampleId),
-                                            qs.AddCondition(LogicOptType.And, DBCompareOpt.Eq, promptField, (int)promptType) };
+            DbParameter[] parms = new[] {qs.AddCondition(LogicOptType.And, DBCompareOpt.Equal, infoField, sampleId),
+                                            qs.AddCondition(LogicOptType.And, DBCompareOpt.Equal, promptField, (int)promptType) };
             {
                 table = Query(qs, parms);
                 // Exactly one matching row is required. No match or several matches give null.
@@ -236,9 +236,9 @@ namespace Quavito.Hematology.Repositories
             {
                 DBFieldInfo createTimeInfo = OrmMapService.GetDBfieldInfo(promptInfoFullClassName, dbCreateTimeColumn);
                 QuerySentence qs = new QuerySentence();
-                DbParameter[] parameters = { qs.AddCondition(LogicOptType.And, DBCompareOpt.LtEq, createTimeInfo, time) };
+                DbParameter[] parameters = { qs.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual, createTimeInfo, time) };
 
-                handle = DBOptService.BeginOperating(DBOptType.Update, this.ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyWrite, this.ConStr);
                 res = DBOptService.Delete(handle, qs, createTimeInfo.Table, parameters);
                 // The operation is finished, and the result returned, even when Delete reports
                 // false.
@@ -286,7 +286,7 @@ namespace Quavito.Hematology.Repositories
 
             //Update sample prompt
             QuerySentence qs = new QuerySentence();
-            DbParameter[] parms = { qs.AddCondition(LogicOptType.And, DBCompareOpt.Eq, promptIdInfo, samplePrompt.Identifier) };
+            DbParameter[] parms = { qs.AddCondition(LogicOptType.And, DBCompareOpt.Equal, promptIdInfo, samplePrompt.Identifier) };
             return DBOptService.Update(handle, promptDic, qs, promptIdInfo.Table, parms);
         }
 
@@ -301,7 +301,7 @@ namespace Quavito.Hematology.Repositories
             //Delete SamplePrompt
             DBFieldInfo promptIDinfo = OrmMapService.GetDBfieldInfo(promptFullClassName, dbIdColumn);
             QuerySentence qs = new QuerySentence();
-            DbParameter[] promptParms = { qs.AddCondition(LogicOptType.And, DBCompareOpt.Eq, promptIDinfo, samplePrompt.Identifier) };
+            DbParameter[] promptParms = { qs.AddCondition(LogicOptType.And, DBCompareOpt.Equal, promptIDinfo, samplePrompt.Identifier) };
 
             res = DBOptService.Delete(handle, qs, promptIDinfo.Table, promptParms);
             // The cache entry is dropped whatever the delete result was.
@@ -357,7 +357,7 @@ namespace Quavito.Hematology.Repositories
             {             
                 string promptId = id.ToString();
 
-                handle = DBOptService.BeginOperating(DBOptType.Find, this.ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, this.ConStr);
                 table = GetPromptData(handle, promptId);
                 rowCount = table == null ? 0 : table.Rows.Count;
                 if (1 == rowCount)
@@ -395,7 +395,7 @@ namespace Quavito.Hematology.Repositories
             //add condition
             DBFieldInfo promptIdInfo = OrmMapService.GetDBfieldInfo(promptFullClassName, dbIdColumn);
             QuerySentence qs = new QuerySentence("*", promptIdInfo.Table);
-            DbParameter[] promptIdparms = new[] { qs.AddCondition(LogicOptType.And, DBCompareOpt.Eq, promptIdInfo, promptId) };
+            DbParameter[] promptIdparms = new[] { qs.AddCondition(LogicOptType.And, DBCompareOpt.Equal, promptIdInfo, promptId) };
 
             return DBOptService.Find(handle, qs, promptIdparms);
         }

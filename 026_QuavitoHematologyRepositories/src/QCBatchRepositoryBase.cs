@@ -1102,7 +1102,7 @@ namespace Quavito.Hematology.Repositories
 			bool isSuccess = false;
 			try
 			{
-				handle = DBOptService.BeginOperating(DBOptType.Query, ConStr);
+				handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
 				// A key that is not a string reaches the inner QueryBatch as a null identifier.
 				batch = QueryBatch(handle, key as string);
 				DBOptService.FinishOperated(handle);
@@ -1474,9 +1474,9 @@ namespace Quavito.Hematology.Repositories
 				var pstce = new QuerySentence("*", pointTableName);
 				// Points come back in ascending point time and tests in ascending test time, so
 				// the lists built below keep those orders.
-				pstce.AddSortOrder(pointTimeColumnName, DBSortOrder.Ascending);
+				pstce.AddSortOrder(pointTimeColumnName, DBSortOrder.Asc);
 				var tstce = new QuerySentence("*", testTableName);
-				tstce.AddSortOrder(testTestTimeColumnName, DBSortOrder.Ascending);
+				tstce.AddSortOrder(testTestTimeColumnName, DBSortOrder.Asc);
 				var rstce = new QuerySentence("*", resultsTableName);
 				pointsTable = DBOptService.Find(handle, pstce, pstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = pointTableName, Column = pointChannelKeyColumnName, DataType = DbType.String }, ((EntityObject<string>)channel).Identifier));
 				testsTable = DBOptService.Find(handle, tstce, tstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = testTableName, Column = testChannelKeyColumnName, DataType = DbType.String }, ((EntityObject<string>)channel).Identifier));

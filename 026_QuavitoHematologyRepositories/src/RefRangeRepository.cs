@@ -234,7 +234,7 @@ namespace Quavito.Hematology.Repositories
                 DbParameter[] paramaters = new DbParameter[]
                 {
                     query.AddCondition(
-                        LogicOptType.NULL, 
+                        LogicOptType.And, 
                         DBCompareOpt.Equal, 
                         mainField, 
                         refRange.Identifier)
@@ -304,7 +304,7 @@ namespace Quavito.Hematology.Repositories
                 DbParameter[] paramaters = new DbParameter[]
                 {
                     query.AddCondition(
-                        LogicOptType.NULL, 
+                        LogicOptType.And, 
                         DBCompareOpt.Equal, 
                         mainField, 
                         id.ToString())
@@ -342,7 +342,7 @@ namespace Quavito.Hematology.Repositories
                 paramaters = new DbParameter[]
                 {
                     query.AddCondition(
-                        LogicOptType.NULL, 
+                        LogicOptType.And, 
                         DBCompareOpt.Equal, 
                         mainField, 
                         id.ToString())
@@ -403,7 +403,7 @@ namespace Quavito.Hematology.Repositories
                 DbParameter[] paramaters = new DbParameter[]
                 {
                     query.AddCondition(
-                        LogicOptType.NULL, 
+                        LogicOptType.And, 
                         DBCompareOpt.Equal, 
                         mainField, 
                         id.ToString())

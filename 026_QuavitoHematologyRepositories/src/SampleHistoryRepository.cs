@@ -72,7 +72,7 @@ namespace Quavito.Hematology.Repositories
             DBOptHandle handle = null;
             try
             {
-                handle = DBOptService.BeginOperating(DBOptType.Read, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
                 var result = new List<ISampleHistory>();
                 foreach (var id in identifiers)
                 {
@@ -119,7 +119,7 @@ namespace Quavito.Hematology.Repositories
             DBOptHandle handle = null;
             try
             {
-                handle = DBOptService.BeginOperating(DBOptType.Write, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyWrite, ConStr);
                 var mainField = this.GetMainField(this.actionTable);
                 var actionTableCount = this.GetHistroyActCount(handle, histroy.Identifier, this.actionTable);
                 foreach (var act in histroy.Action)
@@ -191,7 +191,7 @@ namespace Quavito.Hematology.Repositories
             try
             {
                 sw.Start();
-                handle = DBOptService.BeginOperating(DBOptType.Update, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyWrite, ConStr);
 
                 var sentence = new QuerySentence();
                 var field = new DBFieldInfo { Table = graphTable, Column = identifierColumn, DataType = DbType.String };
@@ -282,7 +282,7 @@ namespace Quavito.Hematology.Repositories
             DBOptHandle handle = null;
             try
             {
-                handle = DBOptService.BeginOperating(DBOptType.Read, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
                 var route = this.GetHistoryRoute(handle, id);
                 var action = this.GetHistoryAction(handle, id);
                 DBOptService.FinishOperated(handle);
@@ -344,7 +344,7 @@ namespace Quavito.Hematology.Repositories
             var paramInfo = new[] { sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, mainField, sampleKey) };
             // With descending OrderNum, the first route returned is the one with the highest
             // OrderNum.
-            sentence.AddSortOrder(this.orderNumColumn, DBSortOrder.Descending);
+            sentence.AddSortOrder(this.orderNumColumn, DBSortOrder.Des);
             DataTable historyTable = DBOptService.Find(handle, sentence, paramInfo);
 
             if (historyTable != null)
@@ -430,7 +430,7 @@ namespace Quavito.Hematology.Repositories
             try
             {
                 bool isSuccess = false;
-                handle = DBOptService.BeginOperating(DBOptType.Update, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyWrite, ConStr);
                 var mainField = this.GetMainField(this.graphTable);
                 var routeCount = GetHistroyActCount(handle, routes[0].Identifier, this.graphTable);
                 foreach (var route in routes)

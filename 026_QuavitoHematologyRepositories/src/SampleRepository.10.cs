@@ -36,7 +36,7 @@ namespace Quavito.Hematology.Repositories
             };
 
             // The query selects tests of this sample whose type equals any of the given types.
-            paras.Add(mainStence.AddCondition(LogicOptType.AND, DBCompareOpt.OPT_ASSIGN, relatedSampleField, sampleId));
+            paras.Add(mainStence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, relatedSampleField, sampleId));
 
             QuerySentence subTestStence = new QuerySentence();
             DBFieldInfo testField = new DBFieldInfo
@@ -49,13 +49,13 @@ namespace Quavito.Hematology.Repositories
             testTypes.ForEach(testType =>
             {
                 paras.Add(subTestStence.AddCondition(
-                    LogicOptType.OR,
-                    DBCompareOpt.OPT_ASSIGN,
+                    LogicOptType.Or,
+                    DBCompareOpt.Equal,
                     testField,
                     testType));
             });
 
-            mainStence.AddCondition(LogicOptType.AND, subTestStence);
+            mainStence.AddCondition(LogicOptType.And, subTestStence);
 
             DataTable SearchResult;
             if (null == (SearchResult = DBOptService.Find(handle, mainStence, paras.ToArray())))
@@ -103,15 +103,15 @@ namespace Quavito.Hematology.Repositories
             paramConditions.ForEach(param =>
             {
                 dbParas.Add(paramStence.AddCondition(
-                    LogicOptType.OR,
-                    DBCompareOpt.OPT_ASSIGN,
+                    LogicOptType.Or,
+                    DBCompareOpt.Equal,
                     paramField,
                     param.Param));
             });
 
             // The query keeps rows whose name is one of the condition parameters and whose test is
             // one of testIds. Rows for all the given tests come back mixed in one table.
-            mainStence.AddCondition(LogicOptType.AND, paramStence);
+            mainStence.AddCondition(LogicOptType.And, paramStence);
 
             // Add TestID conditions
             QuerySentence subStence = new QuerySentence();
@@ -124,13 +124,13 @@ namespace Quavito.Hematology.Repositories
             foreach (var t in testIds)
             {
                 dbParas.Add(subStence.AddCondition(
-                    LogicOptType.OR,
-                    DBCompareOpt.OPT_ASSIGN,
+                    LogicOptType.Or,
+                    DBCompareOpt.Equal,
                     testIdField,
                     t));
             }
 
-            mainStence.AddCondition(LogicOptType.AND, subStence);
+            mainStence.AddCondition(LogicOptType.And, subStence);
 
             DataTable SearchResult;
             if (null == (SearchResult = DBOptService.Find(handle, mainStence, dbParas.ToArray())))
@@ -228,7 +228,7 @@ namespace Quavito.Hematology.Repositories
             {
                 QuerySentence q = new QuerySentence("Identifier", this.sampleTable);
                 var parameters = new DbParameter[0];
-                handle = DBOptService.BeginOperating(DBOptType.READ, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
                 DataTable table = DBOptService.Find(handle, q, parameters);
                 if (null != table)
                 {
@@ -505,7 +505,7 @@ namespace Quavito.Hematology.Repositories
             StringBuilder stb = new StringBuilder();
             stb.Append(instrumentSerialNoColumnName + " IN (" + string.Join(",", ivdParameters) + ")");
             subStce.Where = stb;
-            mainStce.AddCondition(LogicOptType.AND, subStce);
+            mainStce.AddCondition(LogicOptType.And, subStce);
         }
 
         private void CheckAndAddIVDsQueryCondition(

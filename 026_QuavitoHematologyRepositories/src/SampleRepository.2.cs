@@ -38,7 +38,7 @@ namespace Quavito.Hematology.Repositories
             }
             DBFieldInfo field = new DBFieldInfo { Table = thirdPartyScanningCellCategoryTable, DataType = DbType.String, Column = "ObservationKey" };
             QuerySentence query = new QuerySentence("*", field.Table);
-            dbParam[] parameters = new dbParam[] { query.AddCondition(LogicOptType.None, DBCompareOpt.Equal, field, observation.Identifier) };
+            dbParam[] parameters = new dbParam[] { query.AddCondition(LogicOptType.And, DBCompareOpt.Equal, field, observation.Identifier) };
             DataTable table = DBOptService.Find(handle, query, parameters);
             if (table != null)
             {
@@ -118,7 +118,7 @@ namespace Quavito.Hematology.Repositories
             }
             DBFieldInfo field = new DBFieldInfo { Table = thirdPartyScanningMophologyTable, DataType = DbType.String, Column = "ObservationKey" };
             QuerySentence query = new QuerySentence("*", field.Table);
-            dbParam[] parameters = new dbParam[] { query.AddCondition(LogicOptType.None, DBCompareOpt.Equal, field, observation.Identifier) };
+            dbParam[] parameters = new dbParam[] { query.AddCondition(LogicOptType.And, DBCompareOpt.Equal, field, observation.Identifier) };
             List<ThirdPartyScanningMophology> mophologies = new List<ThirdPartyScanningMophology>();
             DataTable table = DBOptService.Find(handle, query, parameters);
             if (table != null)
@@ -171,7 +171,7 @@ namespace Quavito.Hematology.Repositories
             string imageDirectory = GetScanningTestImageDirectory(sample.CreateTime, test.Identifier);
             DBFieldInfo field = new DBFieldInfo { Table = hemaScanningFrameTable, DataType = DbType.String, Column = "TestKey" };
             QuerySentence query = new QuerySentence("*", field.Table);
-            dbParam[] parameters = new dbParam[] { query.AddCondition(LogicOptType.None, DBCompareOpt.Equal, field, test.Identifier) };
+            dbParam[] parameters = new dbParam[] { query.AddCondition(LogicOptType.And, DBCompareOpt.Equal, field, test.Identifier) };
             // Ordering by FrameOrder makes the list index follow the stored frame order.
             query.Orderby.Append("FrameOrder ASC");
             DataTable table = DBOptService.Find(handle, query, parameters);
@@ -420,7 +420,7 @@ namespace Quavito.Hematology.Repositories
             DBOptHandle handle = null;
             try
             {
-                handle = DBOptService.BeginOperating(DBOptType.Read, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
                 List<ISample> samples = new List<ISample>();
                 List<ISample> queryedSamples = new List<ISample>();
                 // This runs only on a cache miss, so queryedSamples holds just the samples that

@@ -51,13 +51,13 @@ namespace Quavito.Hematology.Repositories
                 DBFieldInfo sampleInfo = new DBFieldInfo() { Column = this.dbIdColumn, Table = this.sampleTable, DataType = DbType.String };
                 QuerySentence selete = new QuerySentence(this.dbIdColumn, sampleInfo.Table);
 
-                handle = DBOptService.BeginOperating(DBOptType.SingleFind, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
 
                 List<DbParameter> parameters = new List<DbParameter>();
 
                 DBFieldInfo timedbField = OrmMapService.GetDBfieldInfo(this.sampleInfoClassFullName, this.dbSampleCreateTimeColumn);
                 QuerySentence startTimeSentence = new QuerySentence(this.dbIdColumn, sampleInfo.Table);
-                parameters.Add(startTimeSentence.AddCondition(LogicOptType.And, DBCompareOpt.GreaterThanOrEqual,
+                parameters.Add(startTimeSentence.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual,
                                                                                   timedbField, workDay.StartTime));
                 parameters.Add(startTimeSentence.AddCondition(LogicOptType.And, DBCompareOpt.LessThan,
                                                                                 timedbField, workDay.EndTime));
@@ -126,13 +126,13 @@ namespace Quavito.Hematology.Repositories
             DBOptHandle handle = null;
             try
             {
-                handle = DBOptService.BeginOperating(DBOptType.SingleFind, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
 
                 List<DbParameter> ps = new List<DbParameter>();
 
                 DBFieldInfo timedbField = OrmMapService.GetDBfieldInfo(sampleInfoClassFullName, dbSampleCreateTimeColumn);
                 QuerySentence startTimeSentence = new QuerySentence(dbIdColumn, sampleInfo.Table);
-                ps.Add(startTimeSentence.AddCondition(LogicOptType.And, DBCompareOpt.GreaterThanOrEqual,
+                ps.Add(startTimeSentence.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual,
                                                                                   timedbField, workDay.StartTime));
                 ps.Add(startTimeSentence.AddCondition(LogicOptType.And, DBCompareOpt.LessThan,
                                                                                 timedbField, workDay.EndTime));

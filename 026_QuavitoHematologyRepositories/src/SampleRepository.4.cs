@@ -57,7 +57,7 @@ namespace Quavito.Hematology.Repositories
                 }
 
                 // Test & Sample 一对一方式需要处理查询结果集需要双联IDentity以供创建Sample和可能的分拆Test
-                optHandle = DBOptService.BeginOperating(DBOptType.Select, ConStr);
+                optHandle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
                 DataTable dt = DBOptService.Find(optHandle, selectSQL, queryParams.ToArray());
                 // Tube positions are merged into the table only when one of the sort orders needs
                 // them. This must happen before FinishOperated because it reuses the same handle.
@@ -137,7 +137,7 @@ namespace Quavito.Hematology.Repositories
                 }
 
                 // Test & Sample 一对一方式需要处理查询结果集需要双联IDentity以供创建Sample和可能的分拆Test
-                optHandle = DBOptService.BeginOperating(DBOptType.Select, ConStr);
+                optHandle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
                 DataTable dt = DBOptService.Find(optHandle, selectSQL, queryParams.ToArray());
                 // Tube positions are merged into the table only when one of the sort orders needs
                 // them. This must happen before FinishOperated because it reuses the same handle.
@@ -219,12 +219,12 @@ namespace Quavito.Hematology.Repositories
                     QuerySentence dateStrSql = new QuerySentence(dbIdColumn, sampleTable);
                     if (condition.StartDateTime != null)
                     {
-                        queryParams.Add(dateStrSql.AddCondition(LogicOptType.And, DBCompareOpt.GreatEqualThan,
+                        queryParams.Add(dateStrSql.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual,
                             createTimeInfo, condition.StartDateTime.Value));
                     }
                     if (condition.EndDateTime != null)
                     {
-                        queryParams.Add(dateStrSql.AddCondition(LogicOptType.And, DBCompareOpt.LessEqualThan,
+                        queryParams.Add(dateStrSql.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual,
                             createTimeInfo, condition.EndDateTime.Value));
                     }
                     sampleStrSql.AddCondition(LogicOptType.And, dateStrSql);
@@ -271,7 +271,7 @@ namespace Quavito.Hematology.Repositories
                     {
                         var conditionResearchStrSql = new QuerySentence(dbIdColumn, sampleTable);
                         DBFieldInfo researchTag = OrmMapService.GetDBfieldInfo(researchInfoClassFullName, researchTagColumn);
-                        queryParams.Add(conditionResearchStrSql.AddCondition(LogicOptType.And, DBCompareOpt.None, researchTag, true));
+                        queryParams.Add(conditionResearchStrSql.AddCondition(LogicOptType.And, DBCompareOpt.Equal, researchTag, true));
                         sampleStrSql.AddCondition(LogicOptType.And, conditionResearchStrSql);
                     }
                 }
@@ -290,7 +290,7 @@ namespace Quavito.Hematology.Repositories
                     var isMicroChecked = condition.ContainsMicroCheck.Value;
                     var isMicroCheckedInfo = OrmMapService.GetDBfieldInfo(sampleClassFullName, isMicroCheckedColumn);
                     var conditionItemTypeStrSql = new QuerySentence(dbIdColumn, sampleTable);
-                    queryParams.Add(conditionItemTypeStrSql.AddCondition(LogicOptType.And, DBCompareOpt.None, isMicroCheckedInfo, isMicroChecked));
+                    queryParams.Add(conditionItemTypeStrSql.AddCondition(LogicOptType.And, DBCompareOpt.Equal, isMicroCheckedInfo, isMicroChecked));
                     sampleStrSql.AddCondition(LogicOptType.And, conditionItemTypeStrSql);
                 }
 
@@ -299,7 +299,7 @@ namespace Quavito.Hematology.Repositories
                 {
                     var itemTypeInfo = OrmMapService.GetDBfieldInfo(sampleInfoClassFullName, dbItemTypeColumn);
                     var conditionItemTypeStrSql = new QuerySentence(dbIdColumn, sampleTable);
-                    queryParams.Add(conditionItemTypeStrSql.AddCondition(LogicOptType.And, DBCompareOpt.None, itemTypeInfo, condition.ItemType));
+                    queryParams.Add(conditionItemTypeStrSql.AddCondition(LogicOptType.And, DBCompareOpt.Equal, itemTypeInfo, condition.ItemType));
                     sampleStrSql.AddCondition(LogicOptType.And, conditionItemTypeStrSql);
                 }
 
@@ -308,7 +308,7 @@ namespace Quavito.Hematology.Repositories
                 {
                     DBFieldInfo isInvalidInfo = OrmMapService.GetDBfieldInfo(sampleClassFullName, isInvalidColumn);
                     QuerySentence conditionFromClause = new QuerySentence(dbIdColumn, sampleTable);
-                    queryParams.Add(conditionFromClause.AddCondition(LogicOptType.And, DBCompareOpt.None,
+                    queryParams.Add(conditionFromClause.AddCondition(LogicOptType.And, DBCompareOpt.Equal,
                         isInvalidInfo, condition.IsInvalid));
                     sampleStrSql.AddCondition(LogicOptType.And, conditionFromClause);
                 }
@@ -325,7 +325,7 @@ namespace Quavito.Hematology.Repositories
                 {
                     var isDangerInfo = OrmMapService.GetDBfieldInfo(sampleClassFullName, "IsDanger");
                     QuerySentence isDangerStrSql = new QuerySentence(dbSampleSampleIdColumn, sampleTable);
-                    queryParams.Add(isDangerStrSql.AddCondition(LogicOptType.And, DBCompareOpt.None, isDangerInfo, condition.IsDanger.Value));
+                    queryParams.Add(isDangerStrSql.AddCondition(LogicOptType.And, DBCompareOpt.Equal, isDangerInfo, condition.IsDanger.Value));
                     sampleStrSql.AddCondition(LogicOptType.And, isDangerStrSql);
                 }
 
@@ -334,7 +334,7 @@ namespace Quavito.Hematology.Repositories
                 {
                     var measureErrorInfo = OrmMapService.GetDBfieldInfo(sampleClassFullName, "MeasureError");
                     QuerySentence measureErrorSql = new QuerySentence(dbSampleSampleIdColumn, sampleTable);
-                    queryParams.Add(measureErrorSql.AddCondition(LogicOptType.And, DBCompareOpt.None, measureErrorInfo, condition.MeasureError.Value));
+                    queryParams.Add(measureErrorSql.AddCondition(LogicOptType.And, DBCompareOpt.Equal, measureErrorInfo, condition.MeasureError.Value));
                     sampleStrSql.AddCondition(LogicOptType.And, measureErrorSql);
                 }
 
@@ -352,11 +352,11 @@ namespace Quavito.Hematology.Repositories
                     QuerySentence tatStartTimeSql = new QuerySentence(dbSampleSampleIdColumn, sampleTable);
                     if (condition.MinTATStartTime != null)
                     {
-                        queryParams.Add(tatStartTimeSql.AddCondition(LogicOptType.And, DBCompareOpt.GreatEqualThan, tatStartTimeInfo, condition.MinTATStartTime.Value));
+                        queryParams.Add(tatStartTimeSql.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual, tatStartTimeInfo, condition.MinTATStartTime.Value));
                     }
                     if (condition.MaxTATStartTime != null)
                     {
-                        queryParams.Add(tatStartTimeSql.AddCondition(LogicOptType.And, DBCompareOpt.LessEqualThan, tatStartTimeInfo, condition.MaxTATStartTime.Value));
+                        queryParams.Add(tatStartTimeSql.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual, tatStartTimeInfo, condition.MaxTATStartTime.Value));
                     }
                     sampleStrSql.AddCondition(LogicOptType.And, tatStartTimeSql);
                 }
@@ -366,12 +366,12 @@ namespace Quavito.Hematology.Repositories
                 {
                     DBFieldInfo remainTestItemsInfo = OrmMapService.GetDBfieldInfo(sampleClassFullName, "RemainTestItems");
                     QuerySentence remainTestItemsSql = new QuerySentence(dbIdColumn, sampleTable);
-                    queryParams.Add(remainTestItemsSql.AddCondition(LogicOptType.And, DBCompareOpt.None, remainTestItemsInfo, condition.RemainTestItems));
+                    queryParams.Add(remainTestItemsSql.AddCondition(LogicOptType.And, DBCompareOpt.Equal, remainTestItemsInfo, condition.RemainTestItems));
                     sampleStrSql.AddCondition(LogicOptType.And, remainTestItemsSql);
                 }
 
                 // Test & Sample 一对一方式需要处理查询结果集需要双联IDentity以供创建Sample和可能的分拆Test
-                handle = DBOptService.BeginOperating(DBOptType.Select, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
                 // The count query returns a single row with a single cell.
                 dataTable = DBOptService.Find(handle, sampleStrSql, queryParams.ToArray());
                 
@@ -415,7 +415,7 @@ namespace Quavito.Hematology.Repositories
         /// formatted graphics and raises the update event. Exceptions from these steps are not
         /// caught here.
         /// </summary>
-        public bool Update(ISample sample, OperateType operateType = OperateType.Update)
+        public bool Update(ISample sample, OperateType operateType = OperateType.Default)
         {
             if (sample == null)
             {
@@ -492,7 +492,7 @@ namespace Quavito.Hematology.Repositories
             //触发样本删除事件
             if (isSucess)
             {
-                DelegateHelper.RaiseEvent(br, this, new SampleEventArgs(sample, OperateType.Update));
+                DelegateHelper.RaiseEvent(br, this, new SampleEventArgs(sample, OperateType.Default));
             }
 
             sw.Stop();
@@ -544,6 +544,49 @@ namespace Quavito.Hematology.Repositories
         }
 
         /// <summary>
+        /// Counts the work day's samples whose state is one of states and, when serials is given,
+        /// whose serial number is one of serials: key true for dangerous samples, false for the
+        /// others. A failed query gives null.
+        /// </summary>
+        public Dictionary<bool, int> QueryDangerousGroupCount(WorkDay day, IList<SampleState> states, List<string> serials)
+        {
+            if (day == null)
+            {
+                throw new ArgumentNullException("day");
+            }
+
+            try
+            {
+                DBFieldInfo timedbField = OrmMapService.GetDBfieldInfo(this.sampleInfoClassFullName, this.dbSampleCreateTimeColumn);
+                QuerySentence select = new QuerySentence(string.Join(",", this.isDangerColumn, this.sampleStateColumn, this.dbSampleSerialNoColumn), this.sampleTable);
+                DbParameter[] parameters = new DbParameter[]
+                {
+                    select.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual, timedbField, day.StartTime),
+                    select.AddCondition(LogicOptType.And, DBCompareOpt.LessThan, timedbField, day.EndTime),
+                };
+                DataTable dt = DBOptService.SingleFind(ConStr, select, parameters);
+                if (dt == null)
+                {
+                    return null;
+                }
+
+                var rows = dt.Select().Where(r => (states == null || states.Contains((SampleState)Convert.ToInt32(r[this.sampleStateColumn])))
+                    && (serials == null || serials.Count == 0 || serials.Contains(r[this.dbSampleSerialNoColumn] as string)));
+                int dangerous = rows.Count(r => Convert.ToBoolean(r[this.isDangerColumn]));
+                return new Dictionary<bool, int> { { true, dangerous }, { false, rows.Count() - dangerous } };
+            }
+            catch (Exception e)
+            {
+                GenericLogger<ExceptionLogger>.RecordInfo(e);
+                if (ExceptionHelper.IsCritialException(e))
+                {
+                    throw;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>
         /// 查询最新样本
         /// </summary>
         /// <param name="top">查询数量</param>
@@ -558,7 +601,7 @@ namespace Quavito.Hematology.Repositories
                 QuerySentence queryStr = new QuerySentence(dbIdColumn, sampleTable);
                 // Sorted by creation time, newest first, and limited to top rows. For example, top
                 // = 5 returns the identifiers of the five most recently created samples.
-                queryStr.AddSortOrder(dbSampleCreateTimeColumn, DBSortOrder.Descending);
+                queryStr.AddSortOrder(dbSampleCreateTimeColumn, DBSortOrder.Des);
                 queryStr.AddQueryCount(top);
                 DataTable dt = DBOptService.SingleFind(ConStr, queryStr);
                 if (dt != null)

@@ -41,7 +41,7 @@ namespace Quavito.Hematology.Repositories
             var querySentence = new QuerySentence("*", testIdColumnInfo.Table);
             try
             {
-                var sqlParas = new DbParameter[] { querySentence.AddCondition(LogicOptType.None, DBCompareOpt.Equal, testIdColumnInfo, id.ToString()) };
+                var sqlParas = new DbParameter[] { querySentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, testIdColumnInfo, id.ToString()) };
                 var result = DBOptService.Find(handle, querySentence, sqlParas);
                 // Anything other than exactly one row, including duplicate identifiers, leaves
                 // sample null rather than picking one.
@@ -584,7 +584,7 @@ namespace Quavito.Hematology.Repositories
             {
                 var columnInfo = OrmMapService.GetDBfieldInfo(className, property);
                 var dbPara = stce.AddCondition(logic,
-                DBCompareOpt.MatchingLike, columnInfo, ToAsteriskString(data));
+                DBCompareOpt.Like, columnInfo, ToAsteriskString(data));
 
                 dbParas.Add(dbPara);
             }
@@ -599,7 +599,7 @@ namespace Quavito.Hematology.Repositories
 
             var sampleIdColumnInfo =
                 new DBFieldInfo { Table = table, Column = columnName, DataType = DbType.String };
-            DbParameter parameter = stce.AddCondition(logic, DBCompareOpt.MatchingLike, sampleIdColumnInfo,
+            DbParameter parameter = stce.AddCondition(logic, DBCompareOpt.Like, sampleIdColumnInfo,
                                                         ToAsteriskString(conditionData));
             dbparameters.Add(parameter);
         }

@@ -33,7 +33,7 @@ namespace Quavito.Hematology.Repositories
                 Column = columnName,
                 DataType = dbType
             };
-            dbParas.Add(stce.AddCondition(logic, DBCompareOpt.LikeE, dbField, ToAsteriskString(data)));
+            dbParas.Add(stce.AddCondition(logic, DBCompareOpt.Like, dbField, ToAsteriskString(data)));
 
         }
 

@@ -26,8 +26,8 @@ namespace Quavito.Hematology.Repositories
             var dbField = OrmMapService.GetDBRelationfieldInfo(this.reagentObjectClassFullName, "Test.Identify");
             var querySentence = new QuerySentence("*", dbField.Table);
             var _typeField = new DBFieldInfo { Column = "Type", DataType = DbType.Int32, Table = this.reagentTable };
-            var condition = querySentence.AddCondition(LogicOptType.N, DBCompareOpt.Equal, dbField, id);
-            var conditionType = querySentence.AddCondition(LogicOptType.N, DBCompareOpt.Equal, _typeField, type);
+            var condition = querySentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, dbField, id);
+            var conditionType = querySentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, _typeField, type);
             var dbParams = new DbParameter[] {condition,conditionType};
             DataTable table = DBOptService.Find(handle, querySentence, dbParams);
 
@@ -53,8 +53,8 @@ namespace Quavito.Hematology.Repositories
             var dbField = OrmMapService.GetDBRelationfieldInfo(this.ljQCRetrospectClassFullName, "Test.Identify");
             var querySentence = new QuerySentence("*", dbField.Table);
             var _typeField = new DBFieldInfo { Column = "Type", DataType = DbType.Int32, Table = this.ljQCRetrospectTable };
-            var condition = querySentence.AddCondition(LogicOptType.N, DBCompareOpt.Equal, dbField, id);
-            var conditionType = querySentence.AddCondition(LogicOptType.N, DBCompareOpt.Equal, _typeField, type);
+            var condition = querySentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, dbField, id);
+            var conditionType = querySentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, _typeField, type);
             var dbParams = new DbParameter[] { condition, conditionType };
             DataTable table = DBOptService.Find(handle, querySentence, dbParams);
 
@@ -112,9 +112,9 @@ namespace Quavito.Hematology.Repositories
             List<ITest> tests = new List<ITest>();
             var dbField = OrmMapService.GetDBRelationfieldInfo(this.testClassFullName, "Sample.Identify");
             var querySentence = new QuerySentence("*", dbField.Table);
-            var condition = querySentence.AddCondition(LogicOptType.N, DBCompareOpt.Equal, dbField, sample.Identifier);
+            var condition = querySentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, dbField, sample.Identifier);
             var dbParams = new DbParameter[] { condition };
-            querySentence.AddSortOrder("AnalyseTime", DBSortOrder.ASC);
+            querySentence.AddSortOrder("AnalyseTime", DBSortOrder.Asc);
             DataTable testTable = DBOptService.Find(handle, querySentence, dbParams);
             // Graph files are located by the sample's create time, not the test's own time.
             DateTime sampleCreateTime = sample.SampleInfo.CreateTime;

@@ -63,11 +63,11 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                     QuerySentence dateTimeSentence = new QuerySentence(dbIdColumn, sampleTable);
                     if (condition.StartDateTime != null)
                     {
-                        pars.Add(dateTimeSentence.AddCondition(LogicOptType.And, DBCompareOpt.GreaterEqu, createTime, condition.StartDateTime.Value));
+                        pars.Add(dateTimeSentence.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual, createTime, condition.StartDateTime.Value));
                     }
                     if (condition.EndDateTime != null)
                     {
-                        pars.Add(dateTimeSentence.AddCondition(LogicOptType.And, DBCompareOpt.LessEqu, createTime, condition.EndDateTime.Value));
+                        pars.Add(dateTimeSentence.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual, createTime, condition.EndDateTime.Value));
                     }
                     sentence.AddCondition(LogicOptType.And, dateTimeSentence);
                 }
@@ -108,7 +108,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                         QuerySentence researchSentence = new QuerySentence(dbIdColumn, sampleTable);
                         //预留字段，目前没有修改
                         DBFieldInfo research = OrmMapService.GetDBfieldInfo(researchInfoClassFullName, researchTagColumn);
-                        pars.Add(researchSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equ, research, true));
+                        pars.Add(researchSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, research, true));
 
                         sentence.AddCondition(LogicOptType.And, researchSentence);
                     }
@@ -123,7 +123,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                     bool contains = condition.ContainsMicroCheck.Value;
                     DBFieldInfo isMicroChecked = OrmMapService.GetDBfieldInfo(sampleClassFullName, isMicroCheckedColumn);
                     QuerySentence microChecked = new QuerySentence(dbIdColumn, sampleTable);
-                    pars.Add(microChecked.AddCondition(LogicOptType.And, DBCompareOpt.Equ, isMicroChecked, contains));
+                    pars.Add(microChecked.AddCondition(LogicOptType.And, DBCompareOpt.Equal, isMicroChecked, contains));
                     sentence.AddCondition(LogicOptType.And, microChecked);
                 }
                 //项目类型
@@ -131,7 +131,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                 {
                     DBFieldInfo itemType = OrmMapService.GetDBfieldInfo(sampleInfoClassFullName, dbItemTypeColumn);
                     QuerySentence itemTypeSentence = new QuerySentence(dbIdColumn, sampleTable);
-                    pars.Add(itemTypeSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equ, itemType, condition.ItemType));
+                    pars.Add(itemTypeSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, itemType, condition.ItemType));
                     sentence.AddCondition(LogicOptType.And, itemTypeSentence);
                 }
                 // The IsBackground filter applies only to Normal queries. True keeps rows whose
@@ -145,11 +145,11 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                         QuerySentence researchSentence = new QuerySentence("SampleID", sampleTable);
                         if (condition.IsBackground.Value)
                         {
-                            pars.Add(researchSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equ, research, "0"));
+                            pars.Add(researchSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, research, "0"));
                         }
                         else
                         {
-                            pars.Add(researchSentence.AddCondition(LogicOptType.And, DBCompareOpt.NotEqu, research, "0"));
+                            pars.Add(researchSentence.AddCondition(LogicOptType.And, DBCompareOpt.NotEqual, research, "0"));
                         }
                         sentence.AddCondition(LogicOptType.And, researchSentence);
                     }
@@ -159,7 +159,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                 {
                     DBFieldInfo isInvalid = OrmMapService.GetDBfieldInfo(sampleClassFullName, isInvalidColumn);
                     QuerySentence invalidSentence = new QuerySentence(dbIdColumn, sampleTable);
-                    pars.Add(invalidSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equ, isInvalid, condition.IsInvalid));
+                    pars.Add(invalidSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, isInvalid, condition.IsInvalid));
 
                     sentence.AddCondition(LogicOptType.And, invalidSentence);
                 }
@@ -173,7 +173,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                 {
                     DBFieldInfo danger = OrmMapService.GetDBfieldInfo(sampleClassFullName, "IsDanger");
                     QuerySentence dangerSentence = new QuerySentence(dbSampleSampleIdColumn, sampleTable);
-                    pars.Add(dangerSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equ, danger, condition.IsDanger.Value));
+                    pars.Add(dangerSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, danger, condition.IsDanger.Value));
 
                     sentence.AddCondition(LogicOptType.And, dangerSentence);
                 }
@@ -182,7 +182,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                 {
                     DBFieldInfo sampleError = OrmMapService.GetDBfieldInfo(sampleClassFullName, "MeasureError");
                     QuerySentence errorSentence = new QuerySentence(dbSampleSampleIdColumn, sampleTable);
-                    pars.Add(errorSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equ, sampleError, condition.MeasureError.Value));
+                    pars.Add(errorSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, sampleError, condition.MeasureError.Value));
 
                     sentence.AddCondition(LogicOptType.And, errorSentence);
                 }
@@ -200,11 +200,11 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                     // Both TAT start bounds are inclusive, and each is optional.
                     if (condition.MinTATStartTime.HasValue)
                     {
-                        pars.Add(tatStartSentence.AddCondition(LogicOptType.And, DBCompareOpt.GreaterEqu, tatStartTime, condition.MinTATStartTime.Value));
+                        pars.Add(tatStartSentence.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual, tatStartTime, condition.MinTATStartTime.Value));
                     }
                     if (condition.MaxTATStartTime.HasValue)
                     {
-                        pars.Add(tatStartSentence.AddCondition(LogicOptType.And, DBCompareOpt.LessEqu, tatStartTime, condition.MaxTATStartTime.Value));
+                        pars.Add(tatStartSentence.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual, tatStartTime, condition.MaxTATStartTime.Value));
                     }
 
                     sentence.AddCondition(LogicOptType.And, tatStartSentence);
@@ -213,13 +213,13 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                 {
                     DBFieldInfo remainTestItems = OrmMapService.GetDBfieldInfo(sampleClassFullName, "RemainTestItems");
                     QuerySentence remainSentence = new QuerySentence(dbIdColumn, sampleTable);
-                    pars.Add(remainSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equ, remainTestItems, condition.RemainTestItems));
+                    pars.Add(remainSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, remainTestItems, condition.RemainTestItems));
 
                     sentence.AddCondition(LogicOptType.And, remainSentence);
                 }
                 // Newest first by creation time. Paging depends on this order, so changing it
                 // changes which rows fall on each page.
-                sentence.AddSortOrder(dbSampleCreateTimeColumn, DBSortOrder.Desc);
+                sentence.AddSortOrder(dbSampleCreateTimeColumn, DBSortOrder.Des);
                 // A PerPageCount of zero or less returns every matching row unpaged.
                 if (((PageSearch)condition).Condition.PerPageCount > 0)
                 {
@@ -230,7 +230,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                 }
                 // The handle is opened only after the SQL is built. The helper columns below reuse
                 // it, so it is finished only after they run.
-                handle = DBOptService.BeginOperating(DBOptType.Query, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
                 resultDataTable = DBOptService.Find(handle, sentence, pars.ToArray());
                 //TubePos排序,无需每条记录从数据库中获取相关字段信息进行排序,在导出及显示时进行排序
                 if (orders.FirstOrDefault(p => p.Contains(SampleOrderField.TubePos)) != null)
@@ -321,7 +321,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                     int beginIndex = i * pageSize;
                     for (int j = beginIndex, end = Math.Min(sampleCnt, beginIndex + pageSize); j < end; j++)
                     {
-                        para.Add(sentence.AddCondition(LogicOptType.Or, DBCompareOpt.Equ, dbFieldInfo, sampleIds.Rows[j]["Identifier"].ToString()));
+                        para.Add(sentence.AddCondition(LogicOptType.Or, DBCompareOpt.Equal, dbFieldInfo, sampleIds.Rows[j]["Identifier"].ToString()));
                     }
                     //开始执行查询
                     DataTable dtTemp = DBOptService.Find(handle, sentence, para.ToArray());

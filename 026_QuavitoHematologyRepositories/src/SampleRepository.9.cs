@@ -63,8 +63,8 @@ namespace Quavito.Hematology.Repositories
                     if (condition.StartDateTime != null)
                     {
                         DbParameter dbPara = stceSub2.AddCondition(
-                            LogicOptType.AND, 
-                            DBCompareOpt.GreatEqual, 
+                            LogicOptType.And, 
+                            DBCompareOpt.BiggerOrEqual, 
                             timeInfo, 
                             condition.StartDateTime.Value);
                         dbParas.Add(dbPara);
@@ -72,36 +72,36 @@ namespace Quavito.Hematology.Repositories
                     if (condition.EndDateTime != null)
                     {
                         DbParameter dbPara = stceSub2.AddCondition(
-                            LogicOptType.AND,
-                            DBCompareOpt.SmallEqual,
+                            LogicOptType.And,
+                            DBCompareOpt.LessOrEqual,
                             timeInfo, 
                             condition.EndDateTime.Value);
                         dbParas.Add(dbPara);
                     }
-                    mainStce.AddCondition(LogicOptType.AND, stceSub2);
+                    mainStce.AddCondition(LogicOptType.And, stceSub2);
                 }
 
 
                 
                 // All text conditions share this one subquery and are combined with AND.
                 QuerySentence subStce = new QuerySentence(dbIdColumn, sampleTable);
-                AddMatchCondition(LogicOptType.AND, subStce, dbParas, sampleInfoClassFullName, condition.SampleID, "SampleID");
-                AddMatchCondition(LogicOptType.AND, subStce, dbParas, patientClassFullName, condition.PatientID, "PatientID");
-                AddMatchCondition(LogicOptType.AND, subStce, dbParas, patientClassFullName, condition.Department, "Department");
-                AddMatchCondition(LogicOptType.AND, subStce, dbParas, patientClassFullName, condition.Diagnosis, "Diagnosis");
-                AddMatchCondition(LogicOptType.AND, subStce, dbParas, patientClassFullName, condition.PatientLastName, "PatientLastName");
-                AddMatchCondition(LogicOptType.AND, subStce, dbParas, patientClassFullName, condition.PatientName, "PatientName");
-                AddMatchCondition(reportTablesType, LogicOptType.AND, subStce, dbParas, sampleTable, reportSchemas, DbType.String, condition.Auditer);
-                AddRemarkCondition(subStce, dbParas, LogicOptType.AND, condition, reportTablesType);
-                AddMatchCondition(LogicOptType.AND, subStce, dbParas, sampleInfoClassFullName, condition.Submiter, "Submiter");
-                AddMatchCondition(LogicOptType.AND, subStce, dbParas, sampleInfoClassFullName, condition.SerialNumber, "SerialNumber");
+                AddMatchCondition(LogicOptType.And, subStce, dbParas, sampleInfoClassFullName, condition.SampleID, "SampleID");
+                AddMatchCondition(LogicOptType.And, subStce, dbParas, patientClassFullName, condition.PatientID, "PatientID");
+                AddMatchCondition(LogicOptType.And, subStce, dbParas, patientClassFullName, condition.Department, "Department");
+                AddMatchCondition(LogicOptType.And, subStce, dbParas, patientClassFullName, condition.Diagnosis, "Diagnosis");
+                AddMatchCondition(LogicOptType.And, subStce, dbParas, patientClassFullName, condition.PatientLastName, "PatientLastName");
+                AddMatchCondition(LogicOptType.And, subStce, dbParas, patientClassFullName, condition.PatientName, "PatientName");
+                AddMatchCondition(reportTablesType, LogicOptType.And, subStce, dbParas, sampleTable, reportSchemas, DbType.String, condition.Auditer);
+                AddRemarkCondition(subStce, dbParas, LogicOptType.And, condition, reportTablesType);
+                AddMatchCondition(LogicOptType.And, subStce, dbParas, sampleInfoClassFullName, condition.Submiter, "Submiter");
+                AddMatchCondition(LogicOptType.And, subStce, dbParas, sampleInfoClassFullName, condition.SerialNumber, "SerialNumber");
                 // The null check keeps Trim from throwing. The tester name is matched without
                 // surrounding spaces.
                 if (null != condition.Tester)
                 {
-                    AddMatchCondition(LogicOptType.AND, subStce, dbParas, testInfoClassFullName, condition.Tester.Trim(), "Tester");
+                    AddMatchCondition(LogicOptType.And, subStce, dbParas, testInfoClassFullName, condition.Tester.Trim(), "Tester");
                 }
-                mainStce.AddCondition(LogicOptType.AND, subStce);
+                mainStce.AddCondition(LogicOptType.And, subStce);
 
                 // 研究样本
                 if (condition.IsResearchSample)
@@ -110,8 +110,8 @@ namespace Quavito.Hematology.Repositories
                     DBFieldInfo infoRT = OrmMapService.GetDBfieldInfo(researchInfoClassFullName, researchTagColumn);
                     // Only samples whose research tag equals true are kept when research samples
                     // are requested. When the flag is off, no research filter is applied.
-                    dbParas.Add(stceSub.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, infoRT, true));
-                    mainStce.AddCondition(LogicOptType.AND, stceSub);
+                    dbParas.Add(stceSub.AddCondition(LogicOptType.And, DBCompareOpt.Equal, infoRT, true));
+                    mainStce.AddCondition(LogicOptType.And, stceSub);
                 }
 
                 DBFieldInfo instrumentSerialNoInTestInfo = OrmMapService.GetDBfieldInfo(testInfoClassFullName, "InstrumentSerialNo");
@@ -127,24 +127,24 @@ namespace Quavito.Hematology.Repositories
                     bool isIncludeMicroCheckedSample = condition.ContainsMicroCheck.Value;
                     isMicroCheckedInfo = OrmMapService.GetDBfieldInfo(sampleClassFullName, isMicroCheckedColumn);
                     QuerySentence stceSub = new QuerySentence(dbIdColumn, sampleTable);
-                    dbParas.Add(stceSub.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, isMicroCheckedInfo, isIncludeMicroCheckedSample));
-                    mainStce.AddCondition(LogicOptType.AND, stceSub);
+                    dbParas.Add(stceSub.AddCondition(LogicOptType.And, DBCompareOpt.Equal, isMicroCheckedInfo, isIncludeMicroCheckedSample));
+                    mainStce.AddCondition(LogicOptType.And, stceSub);
                 }
                 // 曲线样本
                 if (condition.ItemType != ItemType.None)
                 {
                     DBFieldInfo infoItemType = OrmMapService.GetDBfieldInfo(sampleInfoClassFullName, dbItemTypeColumn);
                     QuerySentence stceSub = new QuerySentence(dbIdColumn, sampleTable);
-                    dbParas.Add(stceSub.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, infoItemType, condition.ItemType));
-                    mainStce.AddCondition(LogicOptType.AND, stceSub);
+                    dbParas.Add(stceSub.AddCondition(LogicOptType.And, DBCompareOpt.Equal, infoItemType, condition.ItemType));
+                    mainStce.AddCondition(LogicOptType.And, stceSub);
                 }
                 //作废样本
                 if (condition.IsInvalid != null && condition.IsInvalid.HasValue)
                 {
                     DBFieldInfo isInvalidInfo = OrmMapService.GetDBfieldInfo(sampleClassFullName, isInvalidColumn);
                     QuerySentence stceSub = new QuerySentence(dbIdColumn, sampleTable);
-                    dbParas.Add(stceSub.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, isInvalidInfo, condition.IsInvalid));
-                    mainStce.AddCondition(LogicOptType.AND, stceSub);
+                    dbParas.Add(stceSub.AddCondition(LogicOptType.And, DBCompareOpt.Equal, isInvalidInfo, condition.IsInvalid));
+                    mainStce.AddCondition(LogicOptType.And, stceSub);
                 }
                 //审核状态
                 if (condition.State != null)
@@ -152,29 +152,29 @@ namespace Quavito.Hematology.Repositories
                     // The state filter is built from the selected report types, so it depends on
                     // the same reportTablesType list as the auditor and remark conditions.
                     QuerySentence stceSub = GetReportStateQuerySentence(reportTablesType, dbParas, condition);
-                    mainStce.AddCondition(LogicOptType.AND, stceSub);
+                    mainStce.AddCondition(LogicOptType.And, stceSub);
                 }
                 // 危急样本
                 if (null != condition.IsDanger)
                 {
                     DBFieldInfo isDangerInfo = OrmMapService.GetDBfieldInfo(sampleClassFullName, "IsDanger");
                     QuerySentence stceSub = new QuerySentence(dbSampleSampleIdColumn, sampleTable);
-                    dbParas.Add(stceSub.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, isDangerInfo, condition.IsDanger.Value));
-                    mainStce.AddCondition(LogicOptType.AND, stceSub);
+                    dbParas.Add(stceSub.AddCondition(LogicOptType.And, DBCompareOpt.Equal, isDangerInfo, condition.IsDanger.Value));
+                    mainStce.AddCondition(LogicOptType.And, stceSub);
                 }
                 //仪器发送错误样本
                 if (condition.MeasureError != null)
                 {
                     DBFieldInfo isMeasureErrorInfo = OrmMapService.GetDBfieldInfo(sampleClassFullName, "MeasureError");
                     QuerySentence stceSub = new QuerySentence(dbSampleSampleIdColumn, sampleTable);
-                    dbParas.Add(stceSub.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, isMeasureErrorInfo, condition.MeasureError.Value));
-                    mainStce.AddCondition(LogicOptType.AND, stceSub);
+                    dbParas.Add(stceSub.AddCondition(LogicOptType.And, DBCompareOpt.Equal, isMeasureErrorInfo, condition.MeasureError.Value));
+                    mainStce.AddCondition(LogicOptType.And, stceSub);
                 }
                 // TAT超时样本
                 if (condition.TATStates != null && condition.TATStates.Count > 0)
                 {
                     QuerySentence stceSub = GetReportTATStateQuerySentence(reportTablesType, dbParas, condition);
-                    mainStce.AddCondition(LogicOptType.AND, stceSub);
+                    mainStce.AddCondition(LogicOptType.And, stceSub);
                 }
                 // TATStartTime最小时间和最大时间
                 if (condition.MinTATStartTime != null || condition.MaxTATStartTime != null)
@@ -183,13 +183,13 @@ namespace Quavito.Hematology.Repositories
                     QuerySentence stceSub = new QuerySentence(dbSampleSampleIdColumn, sampleTable);
                     if (condition.MinTATStartTime != null)
                     {
-                        dbParas.Add(stceSub.AddCondition(LogicOptType.AND, DBCompareOpt.GreatEqual, TATStartTimeInfo, condition.MinTATStartTime.Value));
+                        dbParas.Add(stceSub.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual, TATStartTimeInfo, condition.MinTATStartTime.Value));
                     }
                     if (condition.MaxTATStartTime != null)
                     {
-                        dbParas.Add(stceSub.AddCondition(LogicOptType.AND, DBCompareOpt.SmallEqual, TATStartTimeInfo, condition.MaxTATStartTime.Value));
+                        dbParas.Add(stceSub.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual, TATStartTimeInfo, condition.MaxTATStartTime.Value));
                     }
-                    mainStce.AddCondition(LogicOptType.AND, stceSub);
+                    mainStce.AddCondition(LogicOptType.And, stceSub);
                 }
 
                 //剩余未做样本
@@ -197,12 +197,12 @@ namespace Quavito.Hematology.Repositories
                 {
                     DBFieldInfo isRemainTestInfo = OrmMapService.GetDBfieldInfo(sampleClassFullName, "RemainTestItems");
                     QuerySentence stceSub = new QuerySentence(dbIdColumn, sampleTable);
-                    dbParas.Add(stceSub.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, isRemainTestInfo, condition.RemainTestItems));
-                    mainStce.AddCondition(LogicOptType.AND, stceSub);
+                    dbParas.Add(stceSub.AddCondition(LogicOptType.And, DBCompareOpt.Equal, isRemainTestInfo, condition.RemainTestItems));
+                    mainStce.AddCondition(LogicOptType.And, stceSub);
                 }
 
                 // 按创建时间排序
-                mainStce.AddSortOrder(dbSampleCreateTimeColumn, DBSortOrder.ASC);
+                mainStce.AddSortOrder(dbSampleCreateTimeColumn, DBSortOrder.Asc);
 
                 
                 // A zero or negative page size turns paging off and returns every match.
@@ -269,7 +269,7 @@ namespace Quavito.Hematology.Repositories
             try
             {
                 //开启批量操作
-                handle = DBOptService.BeginOperating(DBOptType.QUERY, ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.OnlyRead, ConStr);
 
                 // The query and both filters share one handle. The handle is finished only after
                 // they all complete.
@@ -444,7 +444,7 @@ namespace Quavito.Hematology.Repositories
             // The sample id is compared as a string, and the test type as Int32 to match the enum
             // value passed in.
             DBFieldInfo sampleId4TestField = new DBFieldInfo() { Table = testTable, Column = relatedSample, DataType = DbType.String };
-            paras.Add(testStence.AddCondition(LogicOptType.AND, DBCompareOpt.Equal, sampleId4TestField, sampleId));
+            paras.Add(testStence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, sampleId4TestField, sampleId));
 
             QuerySentence subTestStence = new QuerySentence();
             DBFieldInfo testField = new DBFieldInfo() { Table = testTable, Column = testTypeColumn, DataType = DbType.Int32 };
@@ -453,9 +453,9 @@ namespace Quavito.Hematology.Repositories
                 // The test-type conditions are joined with OR inside their own subquery, which is
                 // then ANDed with the sample id. A sample's row matches any one of the listed
                 // types.
-                paras.Add(subTestStence.AddCondition(LogicOptType.OR, DBCompareOpt.Equal, testField, testType));
+                paras.Add(subTestStence.AddCondition(LogicOptType.Or, DBCompareOpt.Equal, testField, testType));
             });
-            testStence.AddCondition(LogicOptType.AND, subTestStence);
+            testStence.AddCondition(LogicOptType.And, subTestStence);
             //执行查询
             var dt = DBOptService.Find(handle, testStence, paras.ToArray());
             // If the sample lacks even one of the requested test types, the result is empty, so no

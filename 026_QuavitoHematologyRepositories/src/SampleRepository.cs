@@ -443,7 +443,7 @@ namespace Quavito.Hematology.Repositories
                     Column = "TestKey"
                 };
                 QuerySentence sentence = new QuerySentence("*", condition.Table);
-                DbParameter[] parameters = new[] { sentence.AddCondition(LogicOptType.Single, DBCompareOpt.Equal, condition, test.Identifier) };
+                DbParameter[] parameters = new[] { sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, condition, test.Identifier) };
 
                 DataTable table = DBOptService.Find(handle, sentence, parameters);
                 if(null != table)

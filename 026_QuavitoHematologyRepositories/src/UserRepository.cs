@@ -16,6 +16,7 @@ namespace Quavito.Hematology.Repositories
     using Quavito.Hematology.Utility;
     using System.Linq;
     using IUser = Quavito.Hematology.CoreDomains.IUser;
+    using UserRole = Quavito.Hematology.Authorization.UserRole;
 
     #endregion
 

@@ -79,12 +79,12 @@ namespace Quavito.Hematology.Repositories
 
                 QuerySentence q = new QuerySentence(this.identifierColumn, dateFieldInfo.Table);
                 // Newest day first.
-                q.AddSortOrder(this.DateColumn, DBSortOrder.Desc);
+                q.AddSortOrder(this.DateColumn, DBSortOrder.Des);
 
                 // Both bounds are inclusive, so a startTime later than endTime matches no rows.
                 DbParameter[] cmpParams ={
-                    q.AddCondition(LogicOptType.And, DBCompareOpt.GreatEqual, dateFieldInfo, startTime),
-                    q.AddCondition(LogicOptType.And, DBCompareOpt.LessEqual, dateFieldInfo, endTime)
+                    q.AddCondition(LogicOptType.And, DBCompareOpt.BiggerOrEqual, dateFieldInfo, startTime),
+                    q.AddCondition(LogicOptType.And, DBCompareOpt.LessOrEqual, dateFieldInfo, endTime)
                 };
 
                 tab = DBOptService.SingleFind(
@@ -225,7 +225,7 @@ namespace Quavito.Hematology.Repositories
 
                 // Opened only after all parameters are built, so a null history fails before any
                 // transaction exists.
-                handle = DBOptService.BeginOperating(DBOptType.Transaction, this.ConStr);
+                handle = DBOptService.BeginOperating(DBOptType.ReadAndWirte, this.ConStr);
 
                 addRequestRes = DBOptService.Insert(
                     handle,

@@ -201,7 +201,7 @@ namespace Quavito.Hematology.Repositories
                 QuerySentence find = new QuerySentence();
                 deleteRes = DBOptService.Delete(handle, find, conditionsTableName
                     , find.AddCondition(
-                        LogicOptType.SIMPLE, DBCompareOpt.EQ
+                        LogicOptType.And, DBCompareOpt.Equal
                         , new DBFieldInfo {Table = conditionsTableName, Column = conditionsBatchKey, DataType = DbType.String}
                         , batch.Identifier
                     ) 
@@ -271,7 +271,7 @@ namespace Quavito.Hematology.Repositories
                 string identifier = batch.Identifier;
                 QuerySentence find = new QuerySentence("*", conditionsTableName);
                 conditions = DBOptService.Find(handle, find
-                    , find.AddCondition(LogicOptType.SIMPLE, DBCompareOpt.EQ
+                    , find.AddCondition(LogicOptType.And, DBCompareOpt.Equal
                         , new DBFieldInfo{Table = conditionsTableName, DataType = DbType.String, Column = conditionsBatchKey}
                         , identifier
                     )

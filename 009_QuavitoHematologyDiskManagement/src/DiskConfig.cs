@@ -39,7 +39,7 @@ namespace Quavito.Hematology.DiskManagement
         public DiskConfig()
             : base("DiskConfig")
         {
-            this.ConfigFileType = ConfigType.UserSetting;
+            this.ConfigFileType = ConfigType.UserSetConfig;
         }
 
         /// <summary>

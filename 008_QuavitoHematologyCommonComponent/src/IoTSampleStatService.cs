@@ -23,157 +23,157 @@ namespace Quavito.Hematology.CommonComponents
             var statItems2IoTStr = new Dictionary<DailySampleStatisticKey, string>()
                                        {
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.C),
                                                "WholeBloodCBC"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CD),
                                                "WholeBloodCD"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CR),
                                                "WholeBloodCR"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CN),
                                                "WholeBloodCN"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CDR),
                                                "WholeBloodCDR"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CDN),
                                                "WholeBloodCDN"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.
                                                                                CDNR),
                                                "WholeBloodCDNR"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.R),
                                                "WholeBloodRet"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.PRE_DILUTION,
+                                               new DailySampleStatisticKey(BloodMode.Prediluent,
                                                                            DictionaryServiceOP.AnalyzeModeWords.C),
                                                "PreDilutionCBC"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.PRE_DILUTION,
+                                               new DailySampleStatisticKey(BloodMode.Prediluent,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CD),
                                                "PreDilutionCD"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.PRE_DILUTION,
+                                               new DailySampleStatisticKey(BloodMode.Prediluent,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CR),
                                                "PreDilutionCR"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.PRE_DILUTION,
+                                               new DailySampleStatisticKey(BloodMode.Prediluent,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CN),
                                                "PreDilutionCN"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.PRE_DILUTION,
+                                               new DailySampleStatisticKey(BloodMode.Prediluent,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CDR),
                                                "PreDilutionCDR"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.PRE_DILUTION,
+                                               new DailySampleStatisticKey(BloodMode.Prediluent,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CDN),
                                                "PreDilutionCDN"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.PRE_DILUTION,
+                                               new DailySampleStatisticKey(BloodMode.Prediluent,
                                                                            DictionaryServiceOP.AnalyzeModeWords.
                                                                                CDNR),
                                                "PreDilutionCDNR"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.PRE_DILUTION,
+                                               new DailySampleStatisticKey(BloodMode.Prediluent,
                                                                            DictionaryServiceOP.AnalyzeModeWords.R),
                                                "PreDilutionRet"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.BODY_FLUID,
+                                               new DailySampleStatisticKey(BloodMode.BodyFluid,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CD),
                                                "BodyFluidCD"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CR8X),
                                                "WholeBloodCR_PLT8X"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.
                                                                                CDR8X),
                                                "WholeBloodCDR_PLT8X"
                                                },
                                             {
-                                               new DailySampleStatisticKey(BloodMode.CAPILLARY_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.TinyWholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CR8X),
                                                "CapBloodCR_PLT8X"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.CAPILLARY_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.TinyWholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.
                                                                                CDR8X),
                                                "CapBloodCDR_PLT8X"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.CAPILLARY_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.TinyWholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CD),
                                                "CapBloodCD"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.CAPILLARY_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.TinyWholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CDR),
                                                "CapBloodCDR"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.CAPILLARY_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.TinyWholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CR),
                                                "CapBloodCR"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.CAPILLARY_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.TinyWholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.C),
                                                "CapBloodCBC"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.CAPILLARY_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.TinyWholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.R),
                                                "CapBloodRet"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CRP),
                                                "WholeBloodCrp"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.SAA),
                                                "WholeBloodSAA"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.WHOLE_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.WholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.SAAD),
                                                "WholeBloodSAA_D"
                                                },
                                            {
                                                new DailySampleStatisticKey(
-                                                   BloodMode.WHOLE_BLOOD,
+                                                   BloodMode.WholeBlood,
                                                    string.Join("+",
                                                                new[] { DictionaryServiceOP.AnalyzeModeWords.CD,
                                                                        DictionaryServiceOP.AnalyzeModeWords.CRP }
@@ -183,7 +183,7 @@ namespace Quavito.Hematology.CommonComponents
                                                },
                                            {
                                                new DailySampleStatisticKey(
-                                                   BloodMode.WHOLE_BLOOD,
+                                                   BloodMode.WholeBlood,
                                                    string.Join("+",
                                                                new[] { DictionaryServiceOP.AnalyzeModeWords.CDR,
                                                                        DictionaryServiceOP.AnalyzeModeWords.CRP }
@@ -192,18 +192,18 @@ namespace Quavito.Hematology.CommonComponents
                                                "WholeBloodCDRC"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.PRE_DILUTION,
+                                               new DailySampleStatisticKey(BloodMode.Prediluent,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CRP),
                                                "PreDilutionCRP"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.PRE_DILUTION,
+                                               new DailySampleStatisticKey(BloodMode.Prediluent,
                                                                            DictionaryServiceOP.AnalyzeModeWords.SAA),
                                                "PreDilutionSAA"
                                                },
                                            {
                                                new DailySampleStatisticKey(
-                                                   BloodMode.PRE_DILUTION,
+                                                   BloodMode.Prediluent,
                                                    string.Join("+",
                                                                new[] { DictionaryServiceOP.AnalyzeModeWords.CD,
                                                                        DictionaryServiceOP.AnalyzeModeWords.CRP }
@@ -213,7 +213,7 @@ namespace Quavito.Hematology.CommonComponents
                                                },
                                            {
                                                new DailySampleStatisticKey(
-                                                   BloodMode.PRE_DILUTION,
+                                                   BloodMode.Prediluent,
                                                    string.Join("+",
                                                                new[] { DictionaryServiceOP.AnalyzeModeWords.CDR,
                                                                        DictionaryServiceOP.AnalyzeModeWords.CRP }
@@ -222,23 +222,23 @@ namespace Quavito.Hematology.CommonComponents
                                                "PreDilutionCDRC"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.CAPILLARY_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.TinyWholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.CRP),
                                                "CapBloodCRP"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.CAPILLARY_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.TinyWholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.SAA),
                                                "CapBloodSAA"
                                                },
                                            {
-                                               new DailySampleStatisticKey(BloodMode.CAPILLARY_BLOOD,
+                                               new DailySampleStatisticKey(BloodMode.TinyWholeBlood,
                                                                            DictionaryServiceOP.AnalyzeModeWords.SAAD),
                                                "CapBloodSAA_D"
                                                },
                                            {
                                                new DailySampleStatisticKey(
-                                                   BloodMode.CAPILLARY_BLOOD,
+                                                   BloodMode.TinyWholeBlood,
                                                    string.Join("+",
                                                                new[] { DictionaryServiceOP.AnalyzeModeWords.CD,
                                                                        DictionaryServiceOP.AnalyzeModeWords.CRP }
@@ -248,7 +248,7 @@ namespace Quavito.Hematology.CommonComponents
                                                },
                                            {
                                                new DailySampleStatisticKey(
-                                                   BloodMode.CAPILLARY_BLOOD,
+                                                   BloodMode.TinyWholeBlood,
                                                    string.Join("+",
                                                                new[] { DictionaryServiceOP.AnalyzeModeWords.CDR,
                                                                        DictionaryServiceOP.AnalyzeModeWords.CRP }
@@ -274,7 +274,7 @@ namespace Quavito.Hematology.CommonComponents
                 return new SampleStatisticsInfo();
             }
             var iotStat = new SampleStatisticsInfo();
-            iotStat.StatReportType = StatReportType.MonthlyReport;
+            iotStat.StatReportType = StatReportType.Month;
             iotStat.Model = string.Empty;
             // Only the first instrument serial is reported. A null option, a null array or an
             // empty array all give an empty serial.

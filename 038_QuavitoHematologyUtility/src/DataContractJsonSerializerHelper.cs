@@ -143,6 +143,45 @@ namespace Quavito.Hematology.Utility {
             }
         }
 
+        /// <summary>
+        /// JSON text of value written as type; null on a non-critical failure.
+        /// </summary>
+        public string ConvertToJsonString(Type type, object value) {
+            try {
+                DataContractJsonSerializer serializer = new DataContractJsonSerializer(type);
+                using(MemoryStream stream = new MemoryStream()) {
+                    serializer.WriteObject(stream, value);
+                    return System.Text.Encoding.UTF8.GetString(stream.ToArray());
+                }
+            } catch(Exception exception) {
+                GenericLogger<ExceptionLogger>.RecordInfo(exception);
+                if(ExceptionHelper.IsCritialException(exception)) {
+                    throw;
+                }
+
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Object of type read from JSON text; null on a non-critical failure.
+        /// </summary>
+        public object ConvertToObject(Type type, string json) {
+            try {
+                DataContractJsonSerializer serializer = new DataContractJsonSerializer(type);
+                using(MemoryStream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(json))) {
+                    return serializer.ReadObject(stream);
+                }
+            } catch(Exception exception) {
+                GenericLogger<ExceptionLogger>.RecordInfo(exception);
+                if(ExceptionHelper.IsCritialException(exception)) {
+                    throw;
+                }
+
+                return null;
+            }
+        }
+
         private static void CheckAndAddDefaultCultureInfoTypes(IList<Type> types) {
             CheckAndAddType(typeof(CompareInfo), types);
             CheckAndAddType(typeof(TextInfo), types);

@@ -169,7 +169,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
 					}             
                     // 更新后的备份数据库压缩回备份目录
                     string bakFile = string.Empty;
-                    new ZipCompression().CompressFolder(backDataPath, tmpPath, true, ref bakFile);
+                    new ZipCompression().CompressFolder(backDataPath, tmpPath, true, out bakFile);
                     FileSystemOperator.SetFileEveryoneFullCtrl(backDataPath);
                     FileSystemOperator.DeleteDir(tmpPath, true);
                 }

@@ -564,7 +564,7 @@ namespace Quavito.Hematology.Applications
                     var reRun = false;
                     var tests = new List<ITest>();
 
-                    slimSample.Match(latestResults, IsReportLatestResult(), ref tests, ref reRun);
+                    slimSample.Match(latestResults, IsReportLatestResult(), out tests, out reRun);
 
                     //update sampleinfo
                     UpdateSample(slimSample, OperateType.Edit);

@@ -326,7 +326,7 @@ namespace Quavito.Hematology.Applications
                         var errorMsg = new PromptMessage(externalMsg, string.IsNullOrEmpty(externalMsg) ? string.Empty : GetUnfinishedPromptSuggest(analyzer, info.RackID));
                         PromptService.Instance.GetFinalUnCompleteReasonAndSuggest(
                             internalPromptMessages.Concat(new List<PromptMessage> { errorMsg }),
-                            modeDisplayString, ref reason, ref suggest);
+                            modeDisplayString, out reason, out suggest);
                         info.Reason = reason;
                         info.Suggest = suggest;
                         break;

@@ -398,7 +398,7 @@ namespace Quavito.Hematology.Applications
             if (!model.Enabled) return false;
             IList<ExpressionElement> exps = null;
             DefaultRouteGraphTranslator.GeneratePrecondition(model.Enabled, false,
-                model.Include, model.Exclude, ref exps);
+                model.Include, model.Exclude, out exps);
             RuleResult rr = RuleRouteService.Instance.Calculate(
                     sample, patient, specialist,
                     options, exps);

@@ -280,14 +280,14 @@ namespace Quavito.Hematology.Applications
             ResManager.GetStrOrId("IDS_OWNER_NAME"), tubeOrder.PatientInfo.OwnerName,
             ResManager.GetStrOrId("IDS_TITLE_GENDER"), tubeOrder.PatientInfo.Gender,
              ResManager.GetStrOrId("IDS_TITLE_AGE"), tubeOrder.PatientInfo.Age,
-            ResManager.GetStrOrId("IDS_GESETTING_PARAUNIT_UNIT"), tubeOrder.PatientInfo.AgeType.GetAgeTypeStr(),
+            ResManager.GetStrOrId("IDS_GESETTING_PARAUNIT_UNIT"), EnumHelper.GetAgeTypeStr(tubeOrder.PatientInfo.AgeType),
             ResManager.GetStrOrId("IDS_SAMPLE_INFO_DRAW_TIME"), tubeOrder.SampleTime,
             ResManager.GetStrOrId("IDS_SAMPLE_INFO_DILIVER_TIME"), tubeOrder.SubmissionTime,
             ResManager.GetStrOrId("IDS_SAMPLE_INFO_DILIVER_DOCTOR"), tubeOrder.Submiter,
             ResManager.GetStrOrId("IDS_TITLE_STATE"), ResManager.GetStrOrId("IDS_STATIC_CONSUMED_USEDNUM"));
 
             // The access level logged is that of the order's creator, not of the current operator.
-            UserLogger.RecordEvent(string.Empty, userInfo.GetOperatorStr(), LogType.OperateLog, ResManager.GetStrOrId("IDS_SAMPLE_SINGLE_ORDER"), detailstr, userInfo.GetAccessLevel());
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(userInfo), LogType.OperateLog, ResManager.GetStrOrId("IDS_SAMPLE_SINGLE_ORDER"), detailstr, LogHelper.GetAccessLevel(userInfo));
         }
 
         /// <summary>

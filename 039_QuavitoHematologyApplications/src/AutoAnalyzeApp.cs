@@ -1398,7 +1398,7 @@ namespace Quavito.Hematology.Applications
                     {
                         // An existing batch is written back with all parts.
                         QCBatchRepositoryUpdateParts parts = QCBatchRepositoryUpdateParts.ALL;
-                        e.ParseFlag = reps.Update(batch, ref parts);
+                        e.ParseFlag = reps.Update(batch, out parts);
                     }
                     GenericLogger<TraceLogger>.RecordInfo(@"save db flag = {0}.", e.ParseFlag);
                 }
@@ -1537,7 +1537,7 @@ namespace Quavito.Hematology.Applications
                     // correction and receiving sample results from the LIS is enabled.
                     bool tag = isNeedCorrectedCrp && isDirectTransmitCrpToLisSample;
                     CrpCorrectInfo crpCorrectInfo = new CrpCorrectInfo(string.Empty, string.Empty);
-                    Parameters parameters = sample.QueryParametersForInstrument(tag, ref crpCorrectInfo);
+                    Parameters parameters = sample.QueryParametersForInstrument(tag, out crpCorrectInfo);
                     sample.CrpCorrectInfo = crpCorrectInfo;
                     AbnormalAlarm alarm = AnalyzeService.Instance.GetRelateSampleCurrentBloodRoutineAlarms(sample);
                     // Parameters are answered in the requested order. The loop stops at the first

@@ -185,12 +185,12 @@ namespace Quavito.Hematology.Applications
             switch (group)
             {
                 case ExpressionVariableGroup.Parameter://参数结果
-                    ExpressionVariableWords.GetsParamName(id, ref outParam);
+                    ExpressionVariableWords.GetsParamName(id, out outParam);
                     notFind = IsParamInvalid(outParam);
                     return !notFind;
                 case ExpressionVariableGroup.DeltaCheck://参数Delta
                 case ExpressionVariableGroup.AbsoluteCheck://参数Absolute
-                    ExpressionVariableWords.GetsDeltaCheck(id, ref outParam, ref outIsAbsolute);
+                    ExpressionVariableWords.GetsDeltaCheck(id, out outParam, out outIsAbsolute);
                     notFind = IsParamInvalid(outParam);
                     return !notFind;
                 case ExpressionVariableGroup.CheckResult:
@@ -198,23 +198,23 @@ namespace Quavito.Hematology.Applications
                     notFind = IsParamInvalid(outParam);
                     return !notFind;
                 case ExpressionVariableGroup.Exist://参数存在性
-                    ExpressionVariableWords.GetsParamExistenceName(id, ref outParam);
+                    ExpressionVariableWords.GetsParamExistenceName(id, out outParam);
                     notFind = IsParamInvalid(outParam);
                     return !notFind;
                 case ExpressionVariableGroup.DeltaExist://参数Delta存在性
-                    ExpressionVariableWords.GetsParamDeltaCheckExistenceName(id, ref outParam);
+                    ExpressionVariableWords.GetsParamDeltaCheckExistenceName(id, out outParam);
                     notFind = IsParamInvalid(outParam);
                     return !notFind;
                 case ExpressionVariableGroup.Flag://Alert
-                    ExpressionVariableWords.GetsAlert(id, ref outAlerts);
+                    ExpressionVariableWords.GetsAlert(id, out outAlerts);
                     notFind = IsAlertsInvalid(outAlerts);
                     return !notFind;
                 case ExpressionVariableGroup.FlagDelta://AlertDelta
-                    ExpressionVariableWords.GetsAlertDelta(id, ref outAlerts);
+                    ExpressionVariableWords.GetsAlertDelta(id, out outAlerts);
                     notFind = IsAlertsInvalid(outAlerts);
                     return !notFind;
                 case ExpressionVariableGroup.FlagCheckResult://AlertCheckResult
-                    ExpressionVariableWords.GetsAlertForChekResult(id, ref outAlerts);
+                    ExpressionVariableWords.GetsAlertForChekResult(id, out outAlerts);
                     notFind = IsAlertsInvalid(outAlerts);
                     return !notFind;
                 default:

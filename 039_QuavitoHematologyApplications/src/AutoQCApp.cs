@@ -2,6 +2,7 @@ using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Logger;
+using GenericLogger = Quavito.Hematology.Logger.GenericLogger<Quavito.Hematology.Logger.TraceLogger>;
 using Quavito.Hematology.Utility;
 using System;
 using System.Collections.Generic;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.ConfigService;
 using System;
+using System.Linq;
 
 namespace Quavito.Hematology.Applications
 {

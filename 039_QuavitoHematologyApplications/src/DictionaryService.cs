@@ -284,7 +284,7 @@ namespace Quavito.Hematology.Applications
         [OperationContract]
         public List<string> GetAllRefGroupIds()
         {
-            return RefGroupHelper.AllRefGroupIds;
+            return CommonTypes.RefGroupHelper.AllRefGroupIds;
         }
 
         /// <summary>

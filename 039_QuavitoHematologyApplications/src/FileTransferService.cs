@@ -233,7 +233,7 @@ namespace Quavito.Hematology.Applications
 
                 // 压缩模板
                 compressRet = zipCompression.CompressFolder(templateName,
-                    Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintTemplate"), true, ref message);
+                    Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintTemplate"), true, out message);
                 // Opened even when compressRet is false. If no archive was written, the open
                 // throws and the catch returns an empty stream.
                 Stream stream = new FileStream(templateName, FileMode.Open, FileAccess.Read, FileShare.Read);

@@ -49,7 +49,7 @@ namespace Quavito.Hematology.Applications
             }
 
             // A stored value that does not convert makes the load return false.
-            if (!CfgConverter.TryTo(storeObject[fieldmap[(int)ConstDefine.LisLogConfig.ExpireTime]].ValueNode, ref expireTime))
+            if (!CfgConverter.TryTo(storeObject[fieldmap[(int)ConstDefine.LisLogConfig.ExpireTime]].ValueNode, out expireTime))
             {
                 return false;
             }

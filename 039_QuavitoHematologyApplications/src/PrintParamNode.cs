@@ -315,7 +315,7 @@ namespace Quavito.Hematology.Applications
             info.BdResearchParams = bdResearchParams;
 
             bool isResearchGraphic = false;
-            if (!CfgConverter.TryTo(storeObject[researchfieldmap[2]].ValueNode, ref isResearchGraphic))
+            if (!CfgConverter.TryTo(storeObject[researchfieldmap[2]].ValueNode, out isResearchGraphic))
             {
                 return false;
             }

@@ -36,8 +36,8 @@ namespace Quavito.Hematology.Applications
                                          .Select(p => p.Type)
                                          .ToList();
                 // ToDictionary throws if two channels share the same Type.
-                RefLimits = batch.Channels.ToDictionary(c => c.Type, c => c.RefLimitsInCurrentUnit);
-                ParamRanges = batch.Channels.ToDictionary(c => c.Type, c => c.MonthlyLimitsInCurrentUnit);
+                RefLimits = batch.Channels.ToDictionary(c => c.Type, c => (IList<QCParamRefLimit>)c.RefLimitsInCurrentUnit);
+                ParamRanges = batch.Channels.ToDictionary(c => c.Type, c => (IList<QCParamVariableRange>)c.MonthlyLimitsInCurrentUnit);
             }
             CurrentNo = batch.CurrentPoints;
             // Fixed here, whereas the summary constructor copies Total from the summary.

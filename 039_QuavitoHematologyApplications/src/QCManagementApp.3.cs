@@ -76,7 +76,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 // 更新下位机限值
-                result = ivd.UpdateLJSet(FilterToInstrumentRefLimit(model).ToQCLJSetData());
+                result = ivd.UpdateLJSet(QCHelper.ToQCLJSetData(FilterToInstrumentRefLimit(model)));
                 if (!result.Result)
                 {
                     return result;
@@ -135,7 +135,7 @@ namespace Quavito.Hematology.Applications
                     // Cleared before the call because Update fills it by ref.
                     parts = 0;
                     // 写入数据库
-                    result.Result = repository.Update(batch, ref parts);
+                    result.Result = repository.Update(batch, out parts);
 
                     return result;
                 }

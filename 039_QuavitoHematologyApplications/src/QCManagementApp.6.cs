@@ -187,7 +187,7 @@ namespace Quavito.Hematology.Applications
                     model.TimeOut = true;
                     return model;
                 }
-                HcpDataProcessService.Instance.ResolveMqiCommData(fileBuffByte, Quavito.Hematology.CoreDomains.HCPActivateService.Instance.ActiveHCP.HcpDir, out mqiFile);
+                HcpDataProcessService.Instance.ResolveMqiCommData(fileBuffByte, Quavito.Hematology.CoreDomains.HCPActivateService.Instance.ActiveHCP.HcpDir, ref mqiFile);
                 byte[] fileBuff = GetBytesFromFile(mqiFile);
                 if (null == fileBuff)
                 {                    

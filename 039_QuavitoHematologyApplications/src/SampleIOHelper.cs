@@ -175,7 +175,7 @@ namespace Quavito.Hematology.Applications
                 // Cancellation is checked once per chunk, before its queries. A cancel takes
                 // effect at the next chunk boundary, and rows already written stay in the file.
                 // Cancelling also returns false, the same value as bad arguments.
-                bool isCancellation = (null != cancellation && ThreadHelper.CheckIsCancelled(cancellation));
+                bool isCancellation = (null != cancellation && ThreadHelper.CheckIsCancelled(cancellation, 0));
                 if (isCancellation)
                 {
                     Logger.TraceLogger.RecordInfo("Cancel export samples.");
@@ -688,7 +688,7 @@ namespace Quavito.Hematology.Applications
             {
                 // If TryParse fails, AnalyseTime becomes null rather than keeping Now.
                 DateTime time = DateTimeHelper.Now;
-                bool result = DateTimeHelper.TryParse(GetValue(array[vectorPos]), ref time);
+                bool result = DateTimeHelper.TryParse(GetValue(array[vectorPos]), out time);
                 if (result)
                 {
                     saaAnalyseInfo.AnalyseTime = time;

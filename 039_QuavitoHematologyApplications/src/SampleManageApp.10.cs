@@ -438,7 +438,7 @@ namespace Quavito.Hematology.Applications
                     CreateTime = sampleCreateTime
                 };
 
-                prepareMergeResultsRes = this.PrepareMergeResults(newSampleInfo, infos, results);
+                prepareMergeResultsRes = PrepareMergeResults(newSampleInfo, infos, results);
 
                 if (!prepareMergeResultsRes)
                 {
@@ -447,7 +447,7 @@ namespace Quavito.Hematology.Applications
 
                 PrepareOrderSample(newSampleID, itemType, analyzer, tube, state, results, sampleCreateTime, orderUserState);
 
-                mergeResultsRes = this.MergeResults(state, results, tube);
+                mergeResultsRes = MergeResults(state, results, tube);
 
                 if (!mergeResultsRes)
                 {
@@ -461,7 +461,7 @@ namespace Quavito.Hematology.Applications
                 // Only CRP results are passed on; the list can be empty.
                 var crpResults = results.Select(r => r as ModifyAnalyzerCrpResult).Where(r => r != null).ToList();
 
-                this.CorrectCrp(analyzer, state.Sample, newSampleID, crpResults);
+                CorrectCrp(analyzer, state.Sample, newSampleID, crpResults);
 
                 // state.Sample can be null here, which gives null test items.
                 reviseTestItems = state.Sample == null ? null : state.Sample.RemainTestItemsInfo;
@@ -486,7 +486,7 @@ namespace Quavito.Hematology.Applications
                 {
                     this.EnsureAutoClassifyAfterModifySampleID(analyzer, state, results, out isTransmit);
                     // No route is added on this path, so route success is taken as true.
-                    this.AutoShiftMicroCheck(state.Sample);
+                    AutoShiftMicroCheck(state.Sample);
                     addRouteRes = true;
                 }
                 else
@@ -505,7 +505,7 @@ namespace Quavito.Hematology.Applications
                 maintainModifiedSamplesRes = MaintainModifiedSamples(infos, configProvider, out deletedOriginSamplesCount);
 
                 RecordModifySampleIDLog(this.context, newSampleID, results);
-                this.AddModifyInvalidSampleIDOperateHistories(state.Sample, results);
+                AddModifyInvalidSampleIDOperateHistories(state.Sample, results);
 
                 // The outcome of ManualReviseTestItems is not part of success; only the sample,
                 // history, route and original-sample maintenance results count.

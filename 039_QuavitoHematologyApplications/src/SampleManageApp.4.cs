@@ -162,7 +162,7 @@ namespace Quavito.Hematology.Applications
 
                 unauditRes = sample.Unaudit(version, reportTypes);
 
-                ReportOperateResult unauditOpRes = this.GetUnauditOperateResult(unauditRes, reportTypes);
+                ReportOperateResult unauditOpRes = GetUnauditOperateResult(unauditRes, reportTypes);
 
                 // When no report type succeeded, the sample is neither stored nor resolved, and no
                 // history is written.

@@ -287,7 +287,7 @@ namespace Quavito.Hematology.Applications
 					
 					// The steps below (custom params, critical flags, retransmit) run whatever
 					// this returns.
-					isSuccess = sample.EditTestParameters(dict, extraParam, ref extraKey);
+					isSuccess = sample.EditTestParameters(dict, extraParam, out extraKey);
 					if (!string.IsNullOrEmpty(extraKey) && extraParam != null)
 					{
 						dict.Add(extraKey, extraParam);

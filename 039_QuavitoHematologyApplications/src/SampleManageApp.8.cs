@@ -530,7 +530,7 @@ namespace Quavito.Hematology.Applications
         /// then is each sample judged, so NeedDelete sees what is left after removal. Failures are
         /// counted and the loop continues; any failure makes the result false.
         /// </summary>
-        private static bool MaintainModifiedSamples(IList<SampleIDModifyInfo> infos,
+        private bool MaintainModifiedSamples(IList<SampleIDModifyInfo> infos,
             CurrentParamUnitConfig currentUnits, out int deletedCount)
         {
             deletedCount = 0;

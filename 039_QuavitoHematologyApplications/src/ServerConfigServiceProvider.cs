@@ -1931,7 +1931,7 @@ namespace Quavito.Hematology.Applications {
                 AnalyzeModeGroup[] modeGroups = InstrumentTypeHelper.GetAnalyeModeGroup(item);
                 List<ReportType> reportTypes = new List<ReportType>();
                 foreach (AnalyzeModeGroup modeGroup in modeGroups) {
-                    TestType test = TestTypeHelper.GetTest(modeGroup);
+                    TestType test = CommonTypes.TestTypeHelper.GetTest(modeGroup);
                     ReportType result = ReportTypeHelper.GetReport(test);
                     reportTypes.Add(result);
                 }

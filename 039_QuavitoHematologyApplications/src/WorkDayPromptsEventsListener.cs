@@ -1,5 +1,6 @@
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Logger;
+using GenericLogger = Quavito.Hematology.Logger.GenericLogger<Quavito.Hematology.Logger.TraceLogger>;
 using Quavito.Hematology.Utility;
 using System;
 

@@ -105,7 +105,7 @@ namespace Quavito.Hematology.PublicControls
         {
             switch (askResult)
             {
-                case AskResult.OK:
+                case AskResult.Ok:
                     return ControlResManager.GetStrOrId("IDS_DEBUG_CONT_OK");
 
                 case AskResult.Cancel:

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-using Utility;
+using Quavito.Hematology.Utility;
 
 namespace Quavito.Hematology.PublicControls
 {

@@ -39,7 +39,7 @@ namespace Quavito.Hematology.PublicControls
         }
 
         /// <summary>
-        /// Direct lays items out left to right; every other value lays them out top to bottom.
+        /// LeftToRight lays items out left to right; every other value lays them out top to bottom.
         /// Setting this does not relayout.
         /// </summary>
         public MRCommandBarItemLayoutStyle LayoutStyle
@@ -805,7 +805,7 @@ namespace Quavito.Hematology.PublicControls
             out bool hasOutOfBoundItem, out bool willBeFullWhenLayoutWithoutScroller, out bool willBeFullWhenLayoutWithScroller)
         {
             var results = new List<MRCommandBarItemLayoutResult>();
-            if (this.layoutStyle == MRCommandBarItemLayoutStyle.Direct)
+            if (this.layoutStyle == MRCommandBarItemLayoutStyle.LeftToRight)
             {
                 results = DoLayoutCommandBarItems(specifiedStartItem, clientRectangle, measureOnly,
                    out hasOutOfBoundItem, out willBeFullWhenLayoutWithoutScroller, out willBeFullWhenLayoutWithScroller);

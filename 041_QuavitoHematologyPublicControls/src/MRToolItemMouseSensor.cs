@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Quavito.Utility;
+using Quavito.Hematology.Utility;
 
 namespace Quavito.Hematology.PublicControls
 {

@@ -18,6 +18,14 @@ namespace Quavito.Hematology.PublicControls
         }
 
         /// <summary>
+        /// COM class of the touch keyboard host (UIHostNoLaunch) that implements ITipInvocation.
+        /// </summary>
+        [ComImport, Guid("4ce576fa-83dc-4F88-951c-9d0782b4e376")]
+        private class UIHostNoLaunch
+        {
+        }
+
+        /// <summary>
         /// Returns false for a zero handle or for a failure that is logged and not critical.
         /// Critical exceptions are rethrown.
         /// </summary>

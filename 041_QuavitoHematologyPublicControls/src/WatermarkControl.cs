@@ -642,7 +642,7 @@ namespace Quavito.Hematology.PublicControls
             List<UserSearchSetEntry> searchSetItems = this.cmdSetDown.Tag as List<UserSearchSetEntry>;
             // The dropdown opens just below the control at its left edge. It preselects the entry
             // whose hint equals the current one, or null if there is none.
-            this.dropdown.Show(this, 0, this.Height, searchSetItems.Find(p => p.WaterText.Equals(waterMarkText)));
+            this.dropdown.Show(this, 0, this.Height, searchSetItems.Find(p => p.WaterText.Equals(waterMarkText)), null);
         }
 
         private void OnDropDownClosed(object sender, ToolStripDropDownClosedEventArgs e)

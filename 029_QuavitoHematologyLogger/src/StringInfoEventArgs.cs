@@ -1,17 +1,22 @@
+using System;
+
 namespace Quavito.Hematology.Logger
 {
-    using System;
-
     /// <summary>
-    /// Carries one line written to a log.
+    /// Carries one line the logger has just written.
     /// </summary>
     public class StringInfoEventArgs : EventArgs
     {
+        private readonly string info;
+
         public StringInfoEventArgs(string info)
         {
-            this.Info = info;
+            this.info = info;
         }
 
-        public string Info { get; private set; }
+        public string Info
+        {
+            get { return this.info; }
+        }
     }
 }

@@ -494,6 +494,219 @@ namespace Quavito.Hematology.Repositories
 		}
 
 		/// <summary>
+		/// Stores a new batch with its channels in one operation. BatchAdded is raised and the
+		/// batch cached only when the save succeeds.
+		/// </summary>
+		public bool Add(TBatch batch)
+		{
+			if (batch == null)
+			{
+				throw new ArgumentNullException("batch");
+			}
+
+			DBOptHandle handle = null;
+			bool isSuccess = false;
+			try
+			{
+				handle = DBOptService.BeginOperating(DBOptType.OnlyWrite, ConStr);
+				isSuccess = Add(handle, (TBatchInternal)(object)batch);
+				DBOptService.FinishOperated(handle);
+			}
+			catch (Exception e)
+			{
+				GenericLogger<ExceptionLogger>.RecordInfo(e);
+				DBOptService.ProcessException(handle);
+				if (ExceptionHelper.IsCritialException(e))
+				{
+					throw;
+				}
+				return false;
+			}
+
+			if (isSuccess)
+			{
+				BufferPool.AddObject(batch.Identifier, batch);
+				DelegateHelper.RaiseEvent(BatchAdded, this, new QCBatchRepositoryEventArgs<TBatch>(batch));
+			}
+			return isSuccess;
+		}
+
+		/// <summary>
+		/// Rewrites the batch row when its stored revision differs from the batch's, then brings
+		/// the points in line. The parts written come back boxed in expandParam.
+		/// </summary>
+		protected override bool DoUpdateSerial<TExpandParam>(TBatch root, DBOptHandle handle, out object expandParam, TExpandParam defaultValue)
+		{
+			var batch = (TBatchInternal)(object)root;
+			var parts = QCBatchRepositoryUpdateParts.None;
+			expandParam = parts;
+
+			var stce = new QuerySentence(batchRevisionColumnName, batchTableName);
+			DataTable table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal,
+				new DBFieldInfo() { Table = batchTableName, Column = batchIdentifierColumnName, DataType = DbType.String }, batch.Identifier));
+			if (table == null || table.Rows.Count != 1)
+			{
+				return false;
+			}
+
+			bool batchRes = true;
+			if ((string)table.Rows[0][batchRevisionColumnName] != batch.Revision)
+			{
+				parts |= QCBatchRepositoryUpdateParts.Batch;
+				batchRes = UpdateBatchRow(handle, batch);
+			}
+			bool pointsRes = UpdatePoints(handle, batch, ref parts);
+			expandParam = parts;
+			return batchRes && pointsRes;
+		}
+
+		/// <summary>
+		/// Writes the batch row: the instrument columns, the ORM-mapped columns of the batch and
+		/// of the parts this repository saves, the identifier and the revision.
+		/// </summary>
+		protected Dictionary<string, DbParameter> CreateBatchParameters(TBatchInternal batch)
+		{
+			var param = CreateParameters(batch.InstrumentInfo);
+			var arobjs = new object[] { batch, saveUserIdentifier ? batch.UserIdentifier : null, saveMaterialInfo ? batch.MaterialInfo : null, saveCountInfo ? batch.CountInfo : null };
+			foreach (var arobj in arobjs.Where(o => o != null))
+			{
+				Type t = arobj.GetType();
+				foreach (var pair in OrmMapService.GetInsertParams(t, OrmMapService.GetPropertyMapInfo(t.FullName, batchTableName), arobj))
+				{
+					param[pair.Key] = pair.Value;
+				}
+			}
+			param[batchIdentifierColumnName] = DataAccess.CreateParameter("@" + batchIdentifierColumnName, DbType.String, batch.Identifier);
+			param[batchRevisionColumnName] = DataAccess.CreateParameter("@" + batchRevisionColumnName, DbType.String, batch.Revision);
+			return param;
+		}
+
+		protected bool AddBatchRow(DBOptHandle handle, TBatchInternal batch)
+		{
+			return DBOptService.Insert(handle, CreateBatchParameters(batch), batchTableName);
+		}
+
+		/// <summary>
+		/// Updates the batch row, then replaces every channel row and the rows under the channels.
+		/// Points keep their rows, since they are kept by UpdatePoints.
+		/// </summary>
+		protected virtual bool UpdateBatchRow(DBOptHandle handle, TBatchInternal batch)
+		{
+			var stce = new QuerySentence();
+			bool updateRes = DBOptService.Update(handle, CreateBatchParameters(batch), stce, batchTableName, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal,
+				new DBFieldInfo() { Table = batchTableName, Column = batchIdentifierColumnName, DataType = DbType.String }, batch.Identifier));
+			if (!updateRes)
+			{
+				GenericLogger<TraceLogger>.RecordInfo("QCBatchRepositoryBase.UpdateBatchRow:fail, batch is {0}.", batch);
+				return false;
+			}
+
+			var keyedTables = new Dictionary<string, string>();
+			keyedTables[channelRefLimitTableName] = channelRefLimitBatchKeyColumnName;
+			keyedTables[channelPredefineValueTableName] = channelPredefineValueBatchKeyColumnName;
+			keyedTables[channelLimitTableName] = limitBatchKeyColumnName;
+			keyedTables[channelOutOfControlConclusionTableName] = outOfControlConclusionBatchKeyColumnName;
+			keyedTables[channelMonthlyLimitTableName] = monthlyLimitBatchKeyColumnName;
+			keyedTables[channelTableName] = channelBatchKeyColumnName;
+			foreach (var pair in keyedTables.Where(p => !string.IsNullOrEmpty(p.Key)))
+			{
+				var dstce = new QuerySentence();
+				DBOptService.Delete(handle, dstce, pair.Key, dstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal,
+					new DBFieldInfo() { Table = pair.Key, Column = pair.Value, DataType = DbType.String }, batch.Identifier));
+			}
+			return AddChannelRows(handle, batch, false);
+		}
+
+		/// <summary>
+		/// Inserts each channel row with its limit, predefined value, conclusion and monthly limit
+		/// rows, and its points when addPoints is set. One failed channel does not stop the others.
+		/// </summary>
+		protected bool AddChannelRows(DBOptHandle handle, TBatchInternal batch, bool addPoints)
+		{
+			int addFailCount = 0;
+			bool isSuccess = false;
+			try
+			{
+				foreach (QCChannel channel in batch.Channels)
+				{
+					var param = CreateParameters(channel);
+					param.Add(channelIdentifierColumnName, DataAccess.CreateParameter("@" + channelIdentifierColumnName, DbType.String, ((EntityObject<string>)channel).Identifier));
+					param.Add(channelBatchKeyColumnName, DataAccess.CreateParameter("@" + channelBatchKeyColumnName, DbType.String, batch.Identifier));
+					bool res = DBOptService.Insert(handle, param, channelTableName)
+						&& AddRefLimitRows(handle, channel)
+						&& AddPredefineValueRows(handle, channel)
+						&& AddLimitRows(handle, channel)
+						&& AddOutOfControlConclusionRows(handle, channel)
+						&& AddMonthlyLimitRows(handle, channel)
+						&& (!addPoints || AddPointRows(handle, channel));
+					addFailCount += res ? 0 : 1;
+				}
+				isSuccess = (addFailCount <= 0);
+				return isSuccess;
+			}
+			finally
+			{
+				GenericLogger<TraceLogger>.RecordInfoIf(!isSuccess,
+					"QCBatchRepositoryBase.AddChannelRows:fail, handle is {0}, batch is {1}, addFailCount is {2}.",
+					handle, batch, addFailCount);
+			}
+		}
+
+		/// <summary>
+		/// Loads the batch's channels with everything stored under them. Null when any part of a
+		/// channel cannot be read.
+		/// </summary>
+		protected List<QCChannel> QueryChannels(DBOptHandle handle, TBatchInternal batch)
+		{
+			DataTable table = null;
+			bool isSuccess = false;
+			try
+			{
+				var stce = new QuerySentence("*", channelTableName);
+				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal,
+					new DBFieldInfo() { Table = channelTableName, Column = channelBatchKeyColumnName, DataType = DbType.String }, batch.Identifier));
+				if (table == null)
+				{
+					return null;
+				}
+
+				var channels = new List<QCChannel>();
+				foreach (DataRow row in table.Rows)
+				{
+					var channel = new QCChannel((string)row[channelIdentifierColumnName]);
+					channel.Owner = batch;
+					SetObjectValues(channel, row);
+					var refLimits = QueryChannelRefLimits(handle, channel);
+					var predefineValues = QueryChannelPredefineValues(handle, channel);
+					var limits = QueryChannelLimits(handle, channel);
+					var conclusions = QueryChannelOutOfControlConclusions(handle, channel);
+					var monthlyLimits = QueryChannelMonthlyLimits(handle, channel);
+					var points = QueryChannelPoints(handle, channel);
+					if (refLimits == null || predefineValues == null || limits == null || conclusions == null || monthlyLimits == null || points == null)
+					{
+						return null;
+					}
+					channel.RefLimits = refLimits;
+					channel.PredefineValues = predefineValues;
+					channel.Limits = limits;
+					channel.RecentOutOfControlConclusions = conclusions;
+					channel.MonthlyLimits = monthlyLimits;
+					channel.Points = points.Cast<IQCPoint>().ToList();
+					channels.Add(channel);
+				}
+
+				isSuccess = true;
+				return channels;
+			}
+			finally
+			{
+				GenericLogger<TraceLogger>.RecordInfoIf(!isSuccess,
+					"QCBatchRepositoryBase.QueryChannels:fail, handle is {0}, batch is {1}, table is {2}.",
+					handle, batch, table);
+			}
+		}
+
+		/// <summary>
 		/// Factory that derived classes override to create their concrete batch with the given
 		/// identifier and revision.
 		/// </summary>

@@ -26,7 +26,7 @@ namespace SqliteVacuum
             try
             {
                 bool newCreated = false;
-                using (MutexHelper.CreateMutexByPath(filePath, ref newCreated))
+                using (MutexHelper.CreateMutexByPath(filePath, out newCreated))
                 {
                     // Only a newly created mutex means no other process is working on this file;
                     // otherwise exit with -1 without waiting or touching the file.

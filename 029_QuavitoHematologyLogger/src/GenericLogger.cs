@@ -591,6 +591,10 @@ namespace Quavito.Hematology.Logger
                     }
                 }
             }
+            catch (PlatformNotSupportedException)
+            {
+                // No access control lists outside Windows: the folder is used as it is.
+            }
             catch (ArgumentException)
             {
                 result = false;
@@ -778,9 +782,16 @@ namespace Quavito.Hematology.Logger
                     // Checks whether the file path contains the file or not
                     if (File.Exists(filePath))
                     {
-                        fileSecurity = File.GetAccessControl(filePath);
-                        fileSecurity.AddAccessRule(acl);
-                        File.SetAccessControl(filePath, fileSecurity);
+                        try
+                        {
+                            fileSecurity = File.GetAccessControl(filePath);
+                            fileSecurity.AddAccessRule(acl);
+                            File.SetAccessControl(filePath, fileSecurity);
+                        }
+                        catch (PlatformNotSupportedException)
+                        {
+                            // No access control lists outside Windows: the file is used as it is.
+                        }
                     }
                     else
                     {

@@ -9,7 +9,7 @@ namespace Quavito.Hematology.DataBaseService
     public enum DBDamagedStatus
     {
         None,
-        [SqliteDBDamagedStatus(new SQLiteErrorCode[] { SQLiteErrorCode.NotADatabase })]
+        [SqliteDBDamagedStatus(new SQLiteErrorCode[] { SQLiteErrorCode.NotADb })]
         CouldBeCorrupted,
         [SqliteDBDamagedStatus(new SQLiteErrorCode[] { SQLiteErrorCode.Corrupt })]
         Corrupted

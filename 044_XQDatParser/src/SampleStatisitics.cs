@@ -4,6 +4,25 @@ using System.Linq;
  
 namespace XQDatParser
 {
+    /// <summary>
+    /// Report Date Method (Month or Annal)
+    /// </summary>
+    public enum StatReportType
+    {
+        /// <summary>
+        /// Invalid
+        /// </summary>
+        Invalid = 0,
+        /// <summary>
+        /// Monthly
+        /// </summary>
+        Month = 1,
+        /// <summary>
+        /// Annal
+        /// </summary>
+        Year = 2
+    }
+
     public class SampleStatisticsInfo
     {
         public string Model { get; set; }

@@ -2066,7 +2066,7 @@ namespace Quavito.Hematology.ConfigService
             {
                 fileItem.XmlDoc = null;
                 HandleInnerException(e);
-                ConfigLogger.TraceFormat(ConfigLogLevel.ErrorDefault,
+                ConfigLogger.Trace(ConfigLogLevel.Error,
                                          "LoadXml:faile for {0}",
                                          e.Message);
                 ConfigLogger.RecordInfo(e);

@@ -1,4 +1,3 @@
-using Quavito.Library.CoreEntity;
 
 namespace Quavito.Hematology.ConfigService
 {

@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Data.SQLite;
+using System.IO;
+using Quavito.Hematology.ConfigService;
+using Quavito.Hematology.DataBaseService;
+using Quavito.Hematology.Logger;
+using Xunit;
+
+namespace Quavito.Hematology.Tests
+{
+    /// <summary>The rules the foundation parts' jobs rest on, through their own code.</summary>
+    public class FoundationTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));
+
+        public FoundationTests() { Directory.CreateDirectory(dir); }
+
+        public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
+
+        [Fact]
+        public void DataBaseService_OpensPasswordDatabaseAndStoresDatesAsSortableText()
+        {
+            string path = Path.Combine(dir, "XpertBasic.db");
+            using (var create = new SQLiteConnection("Data Source=" + path + ";Password=secret"))
+            {
+                create.Open();
+                using (var cmd = new SQLiteCommand("CREATE TABLE Sample(Id TEXT, Tested DATETIME)", create)) cmd.ExecuteNonQuery();
+            }
+
+            Assert.True(DataAccess.InitProvider("System.Data.SQLite"));
+            string connStr = DataAccess.CreateConnStr(path, StringCryph.EncryptW("secret"));
+            Assert.Contains("Password=secret;", connStr);
+
+            var op = new DBOperation(connStr);
+            var values = new Dictionary<string, DbParameter>
+            {
+                { "Id", DataAccess.CreateParameter("@Id", DbType.String, "S1") },
+                { "Tested", DataAccess.CreateParameter("@Tested", DbType.DateTime, new DateTime(2024, 3, 5, 7, 8, 9, 10)) },
+            };
+            Assert.Equal(1, op.Insert(values, "Sample", null));
+
+            DataTable table = op.Query("SELECT Id, CAST(Tested AS TEXT) AS T FROM Sample WHERE Id = @Id", null,
+                DataAccess.CreateParameter("@Id", DbType.String, "S1"));
+            Assert.StartsWith("2024-03-05 07:08:09.01", (string)table.Rows[0]["T"]);
+            Assert.Contains("Sample", SqliteHelper.Instance.QueryTableNames(connStr));
+
+            string missing = DataAccess.CreateConnStr(Path.Combine(dir, "none.db"), StringCryph.EncryptW("secret"));
+            Assert.ThrowsAny<Exception>(() => new DBOperation(missing).Query("SELECT 1", null));
+        }
+
+        private sealed class DemoConfig : BaseConfigData
+        {
+            public string Language = "English";
+            public int Count = 1;
+
+            public DemoConfig() : base("DemoConfig") { }
+
+            public override ConfigStoreDictionary ToStoreObject()
+            {
+                var dic = new ConfigStoreDictionary();
+                dic.Add("Language", new ConfigNode(Language));
+                dic.Add("Count", new ConfigNode(Count.ToString()));
+                return dic;
+            }
+
+            public override bool ToConfigObject(ConfigStoreDictionary store)
+            {
+                if (!ContainKeys(new[] { "Language", "Count" }, store)) return false;
+                Language = store["Language"].ValueNode;
+                return IntTryParse(store["Count"].ValueNode, out Count);
+            }
+        }
+
+        [Fact]
+        public void ConfigService_WritesConfigAndReadsItBack()
+        {
+            ConfigKeeper.Initializes(new Guid("6F0D3C52-8C4B-4B8E-9E43-2D6A1C7B5E10"), "1.0.0.0");
+            string path = Path.Combine(dir, "Config", "Demo.xml");
+            Assert.True(ConfigKeeper.UpdateConfigData(path, new DemoConfig { Language = "German", Count = 7 }));
+            Assert.True(File.Exists(path));
+
+            var read = new DemoConfig();
+            Assert.True(ConfigKeeper.GetConfigData(path, read));
+            Assert.Equal("German", read.Language);
+            Assert.Equal(7, read.Count);
+        }
+
+        [Fact]
+        public void Logger_WritesQuotedCsvLinesToItsFile()
+        {
+            Assert.True(GenericLogger<LisLogger>.SetSaveFile(dir, "Lis.csv", 2, 1024 * 1024));
+            GenericLogger<LisLogger>.RecordInfo("order {0} sent", 42);
+
+            string text;
+            using (var fs = new FileStream(Directory.GetFiles(dir, "Lis*.csv")[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = new StreamReader(fs)) text = reader.ReadToEnd();
+            Assert.Contains("\"order 42 sent\"", text);
+            GenericLogger<LisLogger>.Enable(false);
+        }
+    }
+}

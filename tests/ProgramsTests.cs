@@ -1,0 +1,100 @@
+using System;
+using System.Data.SQLite;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Quavito.Hematology.Utility;
+using Xunit;
+
+namespace Quavito.Hematology.Tests
+{
+    /// <summary>The small tools' jobs, run through their own Main on files the tests make.</summary>
+    public class ProgramsTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));
+
+        public ProgramsTests() { Directory.CreateDirectory(dir); }
+
+        public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
+
+        private static int RunMain(string assembly, string type, params string[] args)
+        {
+            MethodInfo main = Assembly.Load(assembly).GetType(type)
+                .GetMethod("Main", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            object result = main.Invoke(null, new object[] { args });
+            return result is int code ? code : 0;
+        }
+
+        private string MakeDatabase(string password, int rows)
+        {
+            string path = Path.Combine(dir, "Xpert.db");
+            using (var conn = new SQLiteConnection("Data Source=" + path + ";Password=" + password))
+            {
+                conn.Open();
+                using (var cmd = new SQLiteCommand("CREATE TABLE Sample(Id INTEGER PRIMARY KEY, Body TEXT)", conn)) cmd.ExecuteNonQuery();
+                using (var tx = conn.BeginTransaction())
+                {
+                    for (int i = 0; i < rows; i++)
+                        using (var cmd = new SQLiteCommand("INSERT INTO Sample(Body) VALUES(@b)", conn))
+                        {
+                            cmd.Parameters.AddWithValue("@b", new string('x', 500));
+                            cmd.ExecuteNonQuery();
+                        }
+                    tx.Commit();
+                }
+                using (var cmd = new SQLiteCommand("DELETE FROM Sample WHERE Id > 10", conn)) cmd.ExecuteNonQuery();
+            }
+            SQLiteConnection.ClearAllPools();
+            return path;
+        }
+
+        [Fact]
+        public void SqliteVacuum_ShrinksDatabaseAndKeepsRows()
+        {
+            string path = MakeDatabase("pw", 2000);
+            long before = new FileInfo(path).Length;
+
+            Assert.Equal(0, RunMain("SqliteVacuum", "SqliteVacuum.Program", path, "pw"));
+            SQLiteConnection.ClearAllPools();
+
+            Assert.True(new FileInfo(path).Length < before);
+            using (var conn = new SQLiteConnection("Data Source=" + path + ";Password=pw"))
+            {
+                conn.Open();
+                using (var cmd = new SQLiteCommand("SELECT COUNT(*) FROM Sample", conn))
+                    Assert.Equal(10L, (long)cmd.ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void SqliteVacuum_RefusesWrongArgumentsMissingFileAndHeldFile()
+        {
+            string path = MakeDatabase("pw", 20);
+            Assert.Equal(-1, RunMain("SqliteVacuum", "SqliteVacuum.Program", path));
+            Assert.Equal(-1, RunMain("SqliteVacuum", "SqliteVacuum.Program", Path.Combine(dir, "none.db"), "pw"));
+
+            bool created;
+            using (Mutex held = MutexHelper.CreateMutexByPath(path, out created))
+            {
+                Assert.True(created);
+                Assert.Equal(-1, RunMain("SqliteVacuum", "SqliteVacuum.Program", path, "pw"));
+            }
+        }
+
+        [Fact]
+        public void ActionAfterInstall_WritesCultureFileUnderUserConfig()
+        {
+            Directory.CreateDirectory(Path.Combine(dir, "UserConfig", "Config"));
+
+            CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try { RunMain("ActionAfterInstall", "ActionAfterInstall.Program", "\"" + dir + "\""); }
+            finally { Thread.CurrentThread.CurrentCulture = saved; }
+
+            string file = Path.Combine(dir, "UserConfig", "Config", "CultureInfo");
+            Assert.True(File.Exists(file));
+            Assert.Contains("\"m_name\":\"de-DE\"", File.ReadAllText(file));
+        }
+    }
+}

@@ -6,13 +6,14 @@ using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System.Collections.Generic;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Text;
 using Quavito.Hematology.Utility.View;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Settings panel with one grid row per displayed HbA1c parameter. Each row holds the lower and
     /// upper limit, the unit, the selected flag, and a hidden copy of the unit the limits are

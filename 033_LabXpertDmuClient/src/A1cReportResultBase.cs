@@ -1,15 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.Utility;
 using System.Globalization;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Base panel for A1c report views. Each Update method reads the current A1c test from
     /// sampleModel and fills the control passed in. A null control is ignored, and a missing model

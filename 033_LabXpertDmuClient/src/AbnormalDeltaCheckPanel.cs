@@ -1,12 +1,14 @@
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class AbnormalDeltaCheckPanel : CfgGroupPanelBase
     {
         /// <summary>

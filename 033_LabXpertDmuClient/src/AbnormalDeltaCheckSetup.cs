@@ -1,6 +1,7 @@
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
     using System;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.ClientCommonTypes.UserControlBase;
 using Quavito.Hematology.CustomControls.UserControlBase;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.LabXpertServices.OverAll;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
@@ -19,8 +18,10 @@ using XqWrapper;
 using System.Linq.Expressions;
 using System.Text;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class AdvanceSearchForm : MRFormFoundation
     {
         private const int ParamAndFlagQueryTimeSpan = 7;//参数或者Flag搜索的最大时间跨度为7天

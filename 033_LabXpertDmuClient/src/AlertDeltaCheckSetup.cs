@@ -1,5 +1,4 @@
 using Quavito.Hematology.Common.Interface;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System;
@@ -9,8 +8,11 @@ using System.Collections.Generic;
 using Quavito.Hematology.SystemConfigClasses;
 using System.ComponentModel;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class AlertDeltaCheckSetup : SetupBase
     {
         /// <summary>

@@ -2,13 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
  
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.PublicControls;
 
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class AlertSetup : SetupBase
     {
         public AlertSetup()

@@ -3,11 +3,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 报告状态图
     /// </summary>

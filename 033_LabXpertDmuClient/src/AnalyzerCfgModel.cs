@@ -1,5 +1,4 @@
 using Quavito.Hematology.ClientCommonTypes;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using System;
@@ -7,8 +6,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 分析仪配置Model.
     /// </summary>

@@ -5,12 +5,13 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Controls;
 using Quavito.Hematology.Logger;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class AnalyzerSetPanel : SizeSensoryModulePanel
     {
         #region 单元格输入校验

@@ -2,7 +2,6 @@ using Quavito.Hematology.ClientCommon;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -17,8 +16,11 @@ using System.Drawing.Imaging;
 using Quavito.Hematology.PrintFun;
 
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class AnalyzerSetPanel : SizeSensoryModulePanel
     {
         private List<AnalyzerViewModel> viewFlowData;

@@ -5,12 +5,13 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using LabXpertDmuClient.Common;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Strings = Quavito.Hematology.Utility.ResManager;
 using Quavito.Hematology.Logger;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Audits a set of samples one at a time on a background thread. Progress UI calls are posted
     /// to the invoker control with BeginInvoke, so they never block the audit loop.

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 using System.Globalization;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.Utility;
 using PrintPlatform.PrintFun;
@@ -12,8 +11,10 @@ using PrintPlatform.DrawObjs;
 using System.Drawing;
 using Quavito.Hematology.ClientCommonTypes;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 全血报告单数据加载
     /// </summary>

@@ -6,13 +6,15 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using CollectionAdditory = Quavito.Hematology.Utility.CollectionAdditory;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class CellaVisionScanResultPanel : ModulePanel
     {
         #region 私有变量

@@ -6,10 +6,11 @@ using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class ComSetupPanel : ModulePanel
     {
         #region No UI的私有数据类型
@@ -45,7 +46,7 @@ namespace LabXpertDmuClient
 
         private MRToolTip toolTip;
 
-        private Quavito.Hematology.LabXpertServices.LisModel lisModel;
+        private Quavito.Hematology.Applications.LisModel lisModel;
 
         private IEnumerable<LisProtocolDescription> protocolDictionary;
 

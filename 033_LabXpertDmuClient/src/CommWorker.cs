@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using LabXpertDmuClient.Common;
-using Quavito.Hematology.LabXpertServices;
 using Strings = Quavito.Hematology.Utility.ResManager;
 using System.Linq;
 using Quavito.Hematology.Logger;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Sends each sample's reports to the LIS. The base class drives the progress bar, and Count
     /// tells it the total number of samples.

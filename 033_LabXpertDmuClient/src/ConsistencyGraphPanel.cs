@@ -1,19 +1,19 @@
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using DataDick = Quavito.Hematology.LabXpertServices.DataDictionary;
-using Quavito.Hematology.LabXpertServices;
+using DataDick = LabXpertDmuClient.DataDictionary;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 using Lang = Quavito.Hematology.LabXpertServices.Languages;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class ConsistencyGraphPanel : ConsistencyPanelBase
     {
         #region Members

@@ -1,11 +1,12 @@
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Display-side group. Expanded starts true. Each item in Ivds refers back to this group
     /// through ParentGroup, which GroupModel2GroupData sets.

@@ -1,4 +1,3 @@
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System;
@@ -10,8 +9,10 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Virtual-mode grid for comparing analysers. It has two fixed rows (date and time) and two
     /// fixed columns (parameter and instrument), then one row per parameter and instrument and one

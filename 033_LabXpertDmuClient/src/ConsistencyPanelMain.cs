@@ -8,14 +8,15 @@ using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.ClientCommon;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.LISCommCtrl.Modules;
 using Quavito.Hematology.Utility;
 using LabXpertDmuClient.Properties;
 using Quavito.Hematology.Utility.Linq;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
 	/// <summary>
 	/// 质控组位置
 	/// </summary>

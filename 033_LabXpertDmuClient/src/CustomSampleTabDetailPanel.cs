@@ -6,14 +6,15 @@ using System.Drawing.Text;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Logger;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     //自定义页签面板
     public partial class CustomSampleTabDetailPanel : ModulePanel
     {

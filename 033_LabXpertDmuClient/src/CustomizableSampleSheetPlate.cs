@@ -7,7 +7,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Linq;
 
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.ConfigService;
@@ -16,8 +15,11 @@ using Quavito.Hematology.Logger;
 using LabXpertDmuClient.Properties;
 using System.Drawing.Imaging;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class CustomizableSampleSheetPlate : SampleCollectionPlateBase, IReportOperateTarget
     {
         public CustomizableSampleSheetPlate(IReportOperateTarget srcReportTarget)
@@ -641,7 +643,7 @@ namespace LabXpertDmuClient
             return sortedResult.ToList();
         }
 
-        internal override Quavito.Hematology.LabXpertServices.SampleOrderField GetCurSampleOrder()
+        internal override Quavito.Hematology.CommonTypes.SampleOrderField GetCurSampleOrder()
         {
             if (string.IsNullOrEmpty(curSortColumn))
             {
@@ -866,11 +868,11 @@ namespace LabXpertDmuClient
             }
         }
 
-        private readonly Dictionary<Quavito.Hematology.LabXpertServices.ReportType, string> defaultSelectedTabNameDict =
-            new Dictionary<Quavito.Hematology.LabXpertServices.ReportType, string>()
+        private readonly Dictionary<Quavito.Hematology.CommonTypes.ReportType, string> defaultSelectedTabNameDict =
+            new Dictionary<Quavito.Hematology.CommonTypes.ReportType, string>()
                 {
-                    { Quavito.Hematology.LabXpertServices.ReportType.CBC, SampleViewTabNameIds.CBC },
-                    { Quavito.Hematology.LabXpertServices.ReportType.A1c, SampleViewTabNameIds.A1cReportParam },
+                    { Quavito.Hematology.CommonTypes.ReportType.CBC, SampleViewTabNameIds.CBC },
+                    { Quavito.Hematology.CommonTypes.ReportType.A1c, SampleViewTabNameIds.A1cReportParam },
                 };
         
         /// <summary>

@@ -1,8 +1,9 @@
 using System;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 查询改变传递的事件参数
     /// </summary>

@@ -1,10 +1,11 @@
 using System;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Singleton, built once through the static field. The private constructor blocks other
     /// instances.

@@ -10,10 +10,11 @@ using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.CommonComponents;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class DailySampleStatisticPanel : ModulePanel
     {
         private const int MaxStatisticYearRange = 5;

@@ -1,6 +1,5 @@
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System;
@@ -9,8 +8,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Grid editor for danger rules with one row per DangerModel in curList. Accepted edits are
     /// written straight into the model held in the row's Tag, so GetData sees them without any

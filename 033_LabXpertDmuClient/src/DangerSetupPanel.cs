@@ -7,11 +7,13 @@ using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.ClientCommonTypes;
-using Quavito.Hematology.LabXpertServices;
 
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class DangerSetupPanel : CfgGroupPanelBase
     {
         private IContainer components;

@@ -1,11 +1,12 @@
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class DeltaCheckPanel : SetupBase
     {
         private SwitchHelperExt switchHelper;

@@ -4,12 +4,14 @@ using System.Linq;
 using Quavito.Hematology.CustomControls;
 using System.Windows.Forms;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
 	public partial class DisplaySetup : ModulePanel
 	{
 		private List<string> blParamsOrder;

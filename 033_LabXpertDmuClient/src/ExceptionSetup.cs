@@ -1,4 +1,3 @@
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using System;
 using System.Collections.Generic;
@@ -7,8 +6,10 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class ExceptionSetup : SetupBase
     {
         public ExceptionSetup()

@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class FlagRuleForm : MRFormFoundation
     {
         private bool canExit;

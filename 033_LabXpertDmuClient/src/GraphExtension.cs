@@ -1,14 +1,15 @@
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using DimensionType = Quavito.Hematology.CustomControls.DimensionType;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Reads analyser graph data for display. Most lookups return null when the input or the needed
     /// part is missing.

@@ -1,10 +1,11 @@
 using System;
-using Quavito.Hematology.LabXpertServices;
 using System.Windows.Forms;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// group stat 精密度统计的ViewModel统一处理类，实例化全局，统一编程
     /// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
@@ -10,8 +9,10 @@ using System.Linq;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Trend grid whose comment and graph columns merge vertical runs of cells that share an equal,
     /// non-empty string Tag. Headers merge adjacent columns with equal header Tags. Comment rows

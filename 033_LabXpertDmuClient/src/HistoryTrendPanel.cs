@@ -10,14 +10,16 @@ using System.Text;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.ClientCommonTypes;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.CustomControls;
 using System.Drawing;
 using Quavito.Hematology.ConfigService;
 using LabXpertServices = Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 样本管理-历史弹窗显示(定量结果对照和趋势)
     /// </summary>
@@ -292,7 +294,7 @@ namespace LabXpertDmuClient
             Dictionary<string, string> dict = new Dictionary<string, string>();
             if (this.sampleModel == null) { return dict; }
 
-            List<LabXpertServices.ParamModel[]> paramModelDatas = new List<LabXpertServices.ParamModel[]>();
+            List<Quavito.Hematology.Applications.ParamModel[]> paramModelDatas = new List<Quavito.Hematology.Applications.ParamModel[]>();
 
             var curModel = this.sampleModel.ViewModel;
             if (curModel != null)
@@ -761,7 +763,7 @@ namespace LabXpertDmuClient
                 index++;
             }
             TestModel curModel = (model == null) ? null : model.GetReportCurrentTest(Report);
-            var paramModels = (curModel == null) ? new LabXpertServices.ParamModel[0] : curModel.Parameters;
+            var paramModels = (curModel == null) ? new Quavito.Hematology.Applications.ParamModel[0] : curModel.Parameters;
             paramModels = CombineParamModels(paramModels, model.CustomParamResult);
             AddSampleParams(index, paramModels, CustomParamCurrentUnit);
             // Delta checks are shown only for the current sample.
@@ -832,7 +834,7 @@ namespace LabXpertDmuClient
             }
         }
 
-        private void AddSampleParams(int index, LabXpertServices.ParamModel[] paramObjects, Dictionary<string, string> curCustomParamUnit)
+        private void AddSampleParams(int index, Quavito.Hematology.Applications.ParamModel[] paramObjects, Dictionary<string, string> curCustomParamUnit)
         {
             foreach (var item in paramObjects)
             {
@@ -851,7 +853,7 @@ namespace LabXpertDmuClient
             }
         }
 
-        private void AddDeltaCheckData(LabXpertServices.ParamModel[] paramObjects)
+        private void AddDeltaCheckData(Quavito.Hematology.Applications.ParamModel[] paramObjects)
         {
             foreach (var item in paramObjects)
             {
@@ -1100,7 +1102,7 @@ namespace LabXpertDmuClient
             return this.GetSampleGraph(rowIndex, graphData, analyzeInfo);
         }
 
-        private Image GetSampleGraph(int rowIndex, LabXpertServices.GraphData graphData, AnalyseInfo analyzeInfo)
+        private Image GetSampleGraph(int rowIndex, Quavito.Hematology.CommonTypes.GraphData graphData, AnalyseInfo analyzeInfo)
         {
             // The row's graph type comes from HeaderCell.Tag, set in InitGraphRows.
             var row = dgvGraph.Rows[rowIndex];
@@ -1132,7 +1134,7 @@ namespace LabXpertDmuClient
             return null;
         }
 
-        private Image GetImageWBC(LabXpertServices.GraphData graphData, Size wbcHistSize)
+        private Image GetImageWBC(Quavito.Hematology.CommonTypes.GraphData graphData, Size wbcHistSize)
         {
             Image result = null;
             var histogramControl = CreateHistogramGraphCtrl(wbcHistSize.Width, wbcHistSize.Height);
@@ -1162,7 +1164,7 @@ namespace LabXpertDmuClient
             return result;
         }
 
-        private Image GetImageRBC(LabXpertServices.GraphData graphData, Size rbcHistSize)
+        private Image GetImageRBC(Quavito.Hematology.CommonTypes.GraphData graphData, Size rbcHistSize)
         {
             Image result = null;
             var histogramControl = CreateHistogramGraphCtrl(rbcHistSize.Width, rbcHistSize.Height);
@@ -1188,7 +1190,7 @@ namespace LabXpertDmuClient
             return result;
         }
 
-        private Image GetImagePLT(LabXpertServices.GraphData graphData, Size pltHistSize)
+        private Image GetImagePLT(Quavito.Hematology.CommonTypes.GraphData graphData, Size pltHistSize)
         {
             Image result = null;
             var histogramControl = CreateHistogramGraphCtrl(pltHistSize.Width, pltHistSize.Height);
@@ -1214,7 +1216,7 @@ namespace LabXpertDmuClient
             return result;
         }
 
-        private Image GetScatterImage(AnalyseInfo analyzeInfo, LabXpertServices.GraphData graphData, GraphDataType type, Size scatterSize)
+        private Image GetScatterImage(AnalyseInfo analyzeInfo, Quavito.Hematology.CommonTypes.GraphData graphData, GraphDataType type, Size scatterSize)
         {
             Image result = null;
             var coordinateInfo = new CoordinateInfo();

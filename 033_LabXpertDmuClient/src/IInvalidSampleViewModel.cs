@@ -1,9 +1,10 @@
 using System;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Each data member has a change event, and the flow-line history is kept apart from the full
     /// history.

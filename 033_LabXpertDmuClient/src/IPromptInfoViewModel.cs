@@ -1,9 +1,10 @@
 using System;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Today's count and the filtered total are separate values, each with its own change event.
     /// </summary>

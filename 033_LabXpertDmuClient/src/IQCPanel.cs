@@ -1,8 +1,9 @@
 using System.Collections.Generic;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public interface IQCPanel
     {
         List<QCCommandBarItem> GetMenus();

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Reference groups are read and written as whole lists; the write and record calls report
     /// success as a bool.

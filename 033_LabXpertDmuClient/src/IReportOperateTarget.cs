@@ -1,8 +1,9 @@
-using Quavito.Hematology.LabXpertServices;
 using System.Collections.Generic;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public interface IReportOperateTarget
     {
         /// <summary>

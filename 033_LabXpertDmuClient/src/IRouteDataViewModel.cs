@@ -1,9 +1,10 @@
 using System;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public interface IRouteDataViewModel
     {
         /// <summary>

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Several state-changing calls take a version string together with the sample id.
     /// </summary>

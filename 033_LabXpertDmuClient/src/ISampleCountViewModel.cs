@@ -1,9 +1,10 @@
-using Quavito.Hematology.LabXpertServices;
 using System;
 using System.Collections.Generic;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public interface ISampleCountViewModel
     {
         event EventHandler SampleCountChanged;

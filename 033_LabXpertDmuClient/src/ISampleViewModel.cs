@@ -1,9 +1,11 @@
-using Quavito.Hematology.LabXpertServices;
 using System;
 using System.Collections.Generic;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 样本详情View接口
     /// </summary>

@@ -1,8 +1,10 @@
-using Quavito.Hematology.LabXpertServices;
 using System;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 服务器配置VM接口
     /// </summary>

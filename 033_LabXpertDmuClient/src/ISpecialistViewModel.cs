@@ -1,8 +1,10 @@
-using Quavito.Hematology.LabXpertServices;
 using System;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// SpecialistDMU View公Model接口
     /// </summary>

@@ -1,15 +1,16 @@
 using System;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Dialog that shows one row per analyzer. The first column is the control device, and the
     /// columns after it are the analyzer's IVDs. The data is polled and repainted every 2 seconds.

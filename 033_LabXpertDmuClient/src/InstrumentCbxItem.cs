@@ -1,6 +1,7 @@
-using Quavito.Hematology.LabXpertServices;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Drop-down entry pairing a display name with an InstrumentType and NameIDS. There are no
     /// setters, so all three values are fixed at construction.

@@ -20,8 +20,8 @@ namespace LabXpertDmuClient
         /// <summary>
         /// Add InstrumentType for Instrument
         /// </summary>
-        private Quavito.Hematology.LabXpertServices.InstrumentType instrumentType;
-        public InstrumentInfo(string srcName, string srcSerialNo, Quavito.Hematology.LabXpertServices.InstrumentQCChannelType srcInstrumentQCChannelType, Quavito.Hematology.LabXpertServices.InstrumentType srcInstrumentType)
+        private Quavito.Hematology.CommonTypes.InstrumentType instrumentType;
+        public InstrumentInfo(string srcName, string srcSerialNo, Quavito.Hematology.LabXpertServices.InstrumentQCChannelType srcInstrumentQCChannelType, Quavito.Hematology.CommonTypes.InstrumentType srcInstrumentType)
         {
             this.name = srcName;
             this.serialNo = srcSerialNo;
@@ -54,7 +54,7 @@ namespace LabXpertDmuClient
             }
         }
 
-        public Quavito.Hematology.LabXpertServices.InstrumentType InstrumentType
+        public Quavito.Hematology.CommonTypes.InstrumentType InstrumentType
         {
             get
             {
@@ -115,7 +115,7 @@ namespace LabXpertDmuClient
         public static string GetInstrumentNameWithSuffix(
             string instrumentName, 
             Quavito.Hematology.LabXpertServices.InstrumentQCChannelType qcChannel, 
-            Quavito.Hematology.LabXpertServices.InstrumentType instrumentType)
+            Quavito.Hematology.CommonTypes.InstrumentType instrumentType)
         {
             // A null or empty name gives an empty string, not a bare suffix. Unlike ToString,
             // there is no serial number fallback and no check that the type has several channels.
@@ -137,7 +137,7 @@ namespace LabXpertDmuClient
                 {Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1C_V, "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_A1C_MODE_VARIANT")},
             }; 
 
-        private static string GetInstrumentQCChannelTypeStr(Quavito.Hematology.LabXpertServices.InstrumentQCChannelType qcChannelType, Quavito.Hematology.LabXpertServices.InstrumentType instrumentType)
+        private static string GetInstrumentQCChannelTypeStr(Quavito.Hematology.LabXpertServices.InstrumentQCChannelType qcChannelType, Quavito.Hematology.CommonTypes.InstrumentType instrumentType)
         {
            string ret = string.Empty;
             switch (qcChannelType)

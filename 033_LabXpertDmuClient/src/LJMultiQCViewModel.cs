@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// LJ Multi QC model
     /// </summary>

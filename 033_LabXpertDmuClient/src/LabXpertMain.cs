@@ -19,13 +19,15 @@ using Microsoft.Win32;
 
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 项目的主窗口，包括菜单栏和待机模块插槽
     /// </summary>

@@ -2,11 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// One column's name and width in a list view, saved to and loaded from the configuration
     /// store.
@@ -652,7 +653,7 @@ namespace LabXpertDmuClient
             set { showState = value; }
         }
 
-        public List<Quavito.Hematology.LabXpertServices.ReportType> ReportTypesFilter
+        public List<Quavito.Hematology.CommonTypes.ReportType> ReportTypesFilter
         {
             get { return reportTypesFilter; }
             set { reportTypesFilter = value; }
@@ -667,7 +668,7 @@ namespace LabXpertDmuClient
         {
         }
 
-        public ListViewListPlateTabItem(string tabName, List<string> displayCols, SampleListPlateTabShowState srcShowState, List<Quavito.Hematology.LabXpertServices.ReportType> srcFilterReportTypes)
+        public ListViewListPlateTabItem(string tabName, List<string> displayCols, SampleListPlateTabShowState srcShowState, List<Quavito.Hematology.CommonTypes.ReportType> srcFilterReportTypes)
         {
             // An empty name is rejected as well as null, both with ArgumentNullException.
             if (string.IsNullOrEmpty(tabName))

@@ -5,12 +5,14 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using LabXpertDmuClient.Properties;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class ListViewRepeatResultPanel : RepeatResultPanelBase, IReportOperateTarget
     {
         /// <summary>

@@ -35,7 +35,7 @@ namespace LabXpertDmuClient
 
         protected ParamResultControl ParamResult { get; set; }
 
-        protected Quavito.Hematology.LabXpertServices.ISampleViewModel SampleModel
+        protected ISampleViewModel SampleModel
         {
             get { return this.sampleModel; }            
         }
@@ -44,7 +44,7 @@ namespace LabXpertDmuClient
         /// Swaps the observed model. Handlers are removed from the old model first so it stops
         /// refreshing this panel. Null detaches and is still passed on to ParamResult.
         /// </summary>
-        public void SetModel(Quavito.Hematology.LabXpertServices.ISampleViewModel model)
+        public void SetModel(ISampleViewModel model)
         {
           
             if (this.sampleModel != null)

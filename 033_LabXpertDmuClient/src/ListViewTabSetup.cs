@@ -7,11 +7,12 @@ using Quavito.Hematology.CommonComponents;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class ListViewTabSetup : MRFormFoundation
     {
         private IReportOperateTarget reportTarget;

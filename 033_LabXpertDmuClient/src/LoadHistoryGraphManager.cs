@@ -1,7 +1,8 @@
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
   /// <summary>
   /// Single shared cache of analysis graphs keyed by SampleTestIdentifier.
   /// </summary>

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// The log list keeps only id-to-type indexes for a date range and fetches full entries from
     /// the service one at a time.

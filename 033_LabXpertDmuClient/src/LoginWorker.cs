@@ -1,14 +1,15 @@
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using System;
 using System.ComponentModel;
 using System.Globalization;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Outcome of one login attempt, handed back through the worker's result. The argument is
     /// required, so the caller can always tell which server and user the result belongs to.

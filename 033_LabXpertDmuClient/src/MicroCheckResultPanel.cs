@@ -7,15 +7,16 @@ using System.Linq.Expressions;
 
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.PublicControls.LabXpertView;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 结果分析区域
     /// </summary>

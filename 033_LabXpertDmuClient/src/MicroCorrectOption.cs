@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System.Linq;
@@ -10,8 +9,11 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Dialog that lets the user choose which correction groups apply. Each group gets a checkable
     /// section row, then one row per shown parameter with its current and corrected value.

@@ -5,7 +5,6 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.Utility;
 using System.Drawing.Drawing2D;
@@ -15,8 +14,10 @@ using DrawObjs;
 using System.Linq;
 using Quavito.Hematology.PublicControls;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Microscopy result grid with a smear-check column that records which results came from a
     /// blood-smear check.

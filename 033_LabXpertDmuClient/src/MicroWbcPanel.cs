@@ -6,11 +6,13 @@ using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary> 
     /// 显微镜分析 WBC 分类结果面板 
     /// </summary>

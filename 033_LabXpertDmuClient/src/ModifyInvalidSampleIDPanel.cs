@@ -1,3 +1,4 @@
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
     using System;

@@ -1,8 +1,9 @@
 using System;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Carries one morphology config to event handlers. The private setter fixes the payload at
     /// construction.

@@ -4,14 +4,15 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using LabXpertDmuClient.Properties;
 using LabXpertDmuClient.ViewModel;
 using Quavito.Hematology.Logger;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class OrderPanel : ModulePanel
     {
         #region 字段

@@ -5,14 +5,15 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.CustomControls;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Settings page that loads values from the server, reports differences against freshly fetched
     /// values, and writes back only the settings that changed (EQC state and report setting

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     // 参数与报警的设置界面
     public partial class ParamAndAlertSetup : SetupBase
     {

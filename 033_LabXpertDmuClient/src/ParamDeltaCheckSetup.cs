@@ -1,4 +1,3 @@
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using System;
@@ -7,8 +6,11 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class ParamDeltaCheckSetup : SetupBase
     {
         public ParamDeltaCheckSetup()

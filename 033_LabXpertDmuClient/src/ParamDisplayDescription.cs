@@ -1,8 +1,9 @@
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 参数定义的结构体
     /// </summary>

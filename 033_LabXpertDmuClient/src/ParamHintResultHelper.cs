@@ -1,12 +1,14 @@
 using System;
-using Quavito.Hematology.LabXpertServices;
 using System.Linq;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 using System.Globalization;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Builds the flag text shown next to a parameter result and works out whether that result is
     /// high or low.

@@ -1,9 +1,10 @@
 using System;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 唯一标识参数项
     /// </summary>

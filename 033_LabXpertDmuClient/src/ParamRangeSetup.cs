@@ -4,12 +4,14 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
 
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class ParamRangeSetup : SetupBase
     {
         private ParamRangeModel lastParam = null;

@@ -5,12 +5,13 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 单位设置界面
     /// </summary>

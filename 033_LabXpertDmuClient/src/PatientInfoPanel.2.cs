@@ -10,12 +10,13 @@ using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.CommonComponents;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class PatientInfoPanel : SampleDetailPanelBase
     {
         private Dictionary<ReportType, string> GetRemarks()

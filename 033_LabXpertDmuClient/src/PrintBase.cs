@@ -1,7 +1,6 @@
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Common;
 using Quavito.Hematology.ClientCommonTypes;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.Controls;
 using Quavito.Hematology.ConfigService;
@@ -16,8 +15,11 @@ using PrintPlatform.PrintFun;
 using PrintPlatform.DrawObjs;
 using System.Drawing;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 打印功能类
     /// </summary>

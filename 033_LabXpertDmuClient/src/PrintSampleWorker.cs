@@ -3,12 +3,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Prints the reports for the given sample ids, either as one summary or per sample per test,
     /// and collects the ids of invalid samples.

@@ -5,7 +5,6 @@ using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using PrintPlatform.PrinterManager;
 using DrawingObjects;
 using LabXpertDmuClient;
@@ -15,8 +14,10 @@ using Quavito.Hematology.PublicControls.MRObject;
 using ZXing.Common;
 using LabXpertDmuClient.CustomControls;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class PrintSetup : ModulePanel
     {  
         /// <summary>

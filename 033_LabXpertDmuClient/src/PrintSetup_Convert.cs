@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using PrintPlatform.PrinterManager;
 using Quavito.Hematology.Utility;
@@ -18,8 +17,10 @@ using System.IO;
 using LabXpertDmuClient.CustomControls;
 using LabXpertDmuClient.Print.PrintTemplate;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     partial class PrintSetup : ModulePanel
     {
         #region Init Controls

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.CustomControls;
 using System.Windows.Forms;
 using Quavito.Hematology.Utility;
@@ -9,8 +8,10 @@ using System.IO;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.ClientCommonTypes;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 打印组件：负责初始化打印设置，更新打印设置
     /// </summary>

@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class PromptInfoViewModel : OperatorModelBase, IPromptInfoViewModel
     {
         #region LifeCycle

@@ -2,12 +2,13 @@ using System;
 using System.Globalization;
 using System.Windows.Forms;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 定靶窗体
     /// </summary>

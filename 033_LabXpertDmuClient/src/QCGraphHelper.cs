@@ -1,15 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using System.Drawing;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.ClientCommonTypes;
 using System.Windows.Forms;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 质控图帮助类，生成分布图及左侧菜单项
     /// </summary>

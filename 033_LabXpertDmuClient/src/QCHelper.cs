@@ -7,13 +7,15 @@ using Quavito.Hematology;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 
-using QCParamVariableRangeArr = System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.CountChannelType, Quavito.Hematology.LabXpertServices.QCParamVariableRange[]>;
+using QCParamVariableRangeArr = System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.CountChannelType, Quavito.Hematology.CommonTypes.QCParamVariableRange[]>;
 using QCParamsArr = System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.CountChannelType, string[]>;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class QCHelper
     {
         public static Color ExpiryColor = Color.FromArgb(255, 100, 100);

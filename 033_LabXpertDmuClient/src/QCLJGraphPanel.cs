@@ -4,7 +4,6 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using LabXpertDmuClient.Properties;
 using Quavito.Hematology.PublicControls;
 using XQDatParser;
@@ -20,8 +19,10 @@ using Quavito.Hematology.CustomControls;
 
 #endregion
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class QCLJGraphPanel : QCPanelBase
     {
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PrintPlatform.PrintFun;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.Logger;
 
@@ -10,8 +9,11 @@ using Quavito.Hematology.Utility;
 
 using System.Drawing.Printing;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 质控图的打印，目前质控数据源包含：全血、血清
     /// </summary>

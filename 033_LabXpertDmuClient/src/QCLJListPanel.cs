@@ -6,12 +6,13 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
 	public class QCLJListPanel : QCPanelBase
     {
         /// <summary>

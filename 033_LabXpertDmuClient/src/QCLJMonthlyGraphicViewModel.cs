@@ -1,11 +1,12 @@
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Singleton that holds the monthly Levey-Jennings graph model. Its WinForms timer ticks on the
     /// UI thread.

@@ -7,10 +7,12 @@ using System.Collections;
 using System.Linq;
 
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class QCLJSetA1c : QCLJSetBloodRoutine
     {
         // reference parameter name and names

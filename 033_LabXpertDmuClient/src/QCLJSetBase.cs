@@ -9,14 +9,16 @@ using System.Text;
 using System.Windows.Forms;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.DryrunRuleStatistics;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CommonComponents;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class QCLJSetBase : QCPanelBase
     {
         private SyncQCSetWorker recoderWorker;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.PublicControls;
 using System.IO;
@@ -11,8 +10,11 @@ using System.ComponentModel;
 using Quavito.Hematology.Logger;
 using System.Drawing;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class QCLJSetBloodRoutine : QCLJSetBase
     {
         private IContainer components = null;

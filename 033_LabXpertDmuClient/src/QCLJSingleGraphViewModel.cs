@@ -1,10 +1,12 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class QCLJSingleGraphViewModel : IQCLJSingleGraphViewModel
     {
         /// <summary>

@@ -4,13 +4,15 @@ using System.Linq;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PrinterManager;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 质控列表打印
     /// </summary>

@@ -8,12 +8,13 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.CustomControls;
 
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class QCMonthPanel : QCPanelBase
     {
         /// <summary>

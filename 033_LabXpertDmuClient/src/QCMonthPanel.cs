@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.ClientCommonTypes;
@@ -14,8 +13,10 @@ using Quavito.Hematology.PublicControls;
 
 using System.Drawing;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 具体质控界面上质控项内容控件
     /// </summary>

@@ -7,11 +7,12 @@ using System.Drawing;
 using PrintPlatform.PrintFun;
 using PrintPlatform.DrawObjs;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class QCMonthlyGraphPrint : PrintBase
     {
         #region 测试月L－J图本地化,分开实现.

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 质控计数模式与样本模式、血液模式及质控通道之间的转换工具类.
     /// </summary>

@@ -1,6 +1,5 @@
 using System;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using PrintPlatform.DrawObjs;
@@ -8,8 +7,11 @@ using PrintPlatform.PrintFun;
 using System.Collections.Generic;
 using System.Linq;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 单参数质控结果曲线打印
     /// </summary>

@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using System.Drawing;
 using Quavito.Hematology.Logger;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public static class QCTableHelper
     {
         private static Color TableGridColor = Color.FromArgb(211, 216, 222);

@@ -1,14 +1,15 @@
 using System;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using PrintPlatform.DrawObjs;
 using PrintPlatform.PrintFun;
 using System.Linq;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// X-B质控图曲线图打印
     /// </summary>

@@ -3,13 +3,14 @@ using System.Globalization;
 using System.Linq;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using PrintPlatform.DrawObjs;
 using PrintPlatform.PrintFun;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Prints X-B QC results as a table. Each CD parameter is a row, column 0 holds its name, 1 its
     /// reference and 2 its limit, and each QC point in the date range adds a column from 3 on.

@@ -1,5 +1,4 @@
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System;
@@ -9,8 +8,10 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// X-B设置
     /// </summary>

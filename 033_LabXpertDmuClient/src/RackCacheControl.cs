@@ -6,10 +6,11 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Scrollable column of racks. Rack 0 sits at the bottom and later racks stack upward. Tubes
     /// react to hover and press, and raise TubeClicked on a click.

@@ -3,10 +3,11 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// One rack: background, rack number, up to 10 tube slots aligned to the right edge, and the
     /// selected tube's sample details along the bottom.

@@ -1,12 +1,13 @@
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class RackFlowNosDropDown : MRToolStripDropDown
     {
         private RackFlowNosControl flowNosControl;

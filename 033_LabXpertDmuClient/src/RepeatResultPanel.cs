@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
@@ -11,8 +10,11 @@ using System.Collections.Generic;
 using Quavito.Hematology.CustomControls;
 using LabXpertDmuClient.Properties;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class RepeatResultPanel : RepeatResultPanelBase
     {
         bool isMergeMode;

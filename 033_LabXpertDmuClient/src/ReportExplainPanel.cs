@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
@@ -10,8 +9,10 @@ using Quavito.Hematology.PublicControls;
 using System.Drawing;
 using System.Text;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class ReportExplainPanel : ModulePanel
     {
         /// <summary>

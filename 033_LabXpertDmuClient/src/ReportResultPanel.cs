@@ -6,15 +6,16 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CustomControls;
 
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Panel showing one sample's results: a patient region (info, remark, rule history) on the
     /// left of a split container, the parameter result grid on the right of it, and graphs, flags,

@@ -1,8 +1,9 @@
-using Quavito.Hematology.LabXpertServices;
 using System.Collections.Generic;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 报告结果的参数模型
     /// </summary>

@@ -6,12 +6,14 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class ResultControlbase : ModulePanel, IReportOperateTarget
     {
         /// <summary>

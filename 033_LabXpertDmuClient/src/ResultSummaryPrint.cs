@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.Utility;
@@ -12,8 +11,11 @@ using Quavito.Hematology.Logger;
 using PrintPlatform.DrawObjs;
 using PrintPlatform.PrintFun;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Prints one summary table for several samples. Each sample takes a block of rows: patient and
     /// sample details in columns 0 and 1, results from column 2 on, then a separator row. LoadData

@@ -1,8 +1,9 @@
 using System;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class RouteDataViewModel : LabXpertDmuClient.IRouteDataViewModel
     {
         private RouteDataModel viewModel;

@@ -2,14 +2,16 @@ using System;
 using System.Windows.Forms;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.ClientCommonTypes;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.CustomControls;
 using System.Linq;
 using System.Collections.Generic;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 设置界面中规则管理界面
     /// </summary>

@@ -1,10 +1,11 @@
 using System;
-using Quavito.Hematology.LabXpertServices;
 using DataObjects;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Editable row over a RuleCtrModel. The ignored parameter range and flags are held as display
     /// strings, converted once here.

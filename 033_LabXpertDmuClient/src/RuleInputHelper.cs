@@ -4,11 +4,12 @@ using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Utilies methods for rule(include control) input
     /// </summary>

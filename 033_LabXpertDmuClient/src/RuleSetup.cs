@@ -12,12 +12,14 @@ using System.Linq;
 using System.Management;
 using System.Windows.Forms;
 using System.Threading.Tasks;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.PublicControls;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class RuleSetup : SizeSensoryModulePanel
     {
         #region Nest Types

@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.CustomControls;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Sample Collection View Model
     /// </summary>

@@ -1,12 +1,13 @@
 using Quavito.Hematology.ClientCommonTypes;
-using Quavito.Hematology.LabXpertServices;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Keeps a sample count per main tab, polled from the service every 3 s. The WinForms Timer
     /// ticks on the UI thread, so each poll's service calls run there.

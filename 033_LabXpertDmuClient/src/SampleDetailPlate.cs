@@ -6,11 +6,12 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CustomControls;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 样本明细页面
     /// </summary>

@@ -5,10 +5,11 @@ using System.Collections.Generic;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary> 
     /// 样本明细详细列表基类
     /// </summary>

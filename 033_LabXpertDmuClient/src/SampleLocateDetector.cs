@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Label subclass so that it has a window handle; other programs send WM_COPYDATA to this
     /// handle to ask for a sample to be located.

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using Quavito.Hematology.CommonComponents;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ClientCommonTypes;
 using LabXpertDmuClient.Print.PrintTemplate;
 
@@ -17,8 +16,11 @@ using System.Drawing;
 using PrintPlatform.PrintFun;
 using PrintPlatform.DrawObjs;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Base for the report printers created in GetPrintTask. It fills the PrintFun data keyed by
     /// template print ids from one sample and report type.

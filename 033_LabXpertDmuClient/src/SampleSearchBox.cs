@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 using System.Windows.Forms;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 报告类型
     /// </summary>

@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 样本表配置类
     /// </summary>

@@ -1,10 +1,11 @@
 using System;
-using Quavito.Hematology.LabXpertServices;
 using System.Globalization;
 
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Describes one sample tab: its type, name, text and panel type. A new tag starts as WBC with
     /// empty name and text.

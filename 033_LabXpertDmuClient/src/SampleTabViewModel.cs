@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Utility;
@@ -9,8 +8,10 @@ using LabXpertDmuClient.ViewModel;
 using System.Windows.Forms;
 using System.Drawing.Printing;
  
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
 	/// <summary>
 	///	Define the logic to load and save the data in the model.
 	/// </summary>
@@ -523,7 +524,7 @@ namespace LabXpertDmuClient
                     // IVD.
                     if (analyzers != null && analyzers.Count() > 0)
                     {
-                        Quavito.Hematology.LabXpertServices.InstrumentType[] supportInstrumentTypes 
+                        Quavito.Hematology.CommonTypes.InstrumentType[] supportInstrumentTypes 
                             = ClientServiceOP.Instance.ServerConfigService.GetWorklistSupportInstrumentType();
                         AnalyzerInfo[] supportAnalyzers = analyzers.Where(p => p.IVDs.Count() > 0 && 
                             supportInstrumentTypes.Contains(p.IVDs[0].InstrumentType)).ToArray();

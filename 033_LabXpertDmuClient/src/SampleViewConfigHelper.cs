@@ -1,14 +1,15 @@
 using System;
 using System.Collections.Generic;
 using Quavito.Hematology.ClientCommonTypes;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.ConfigService;
 using System.Linq;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Single shared instance, created on first access to Instance. The constructor reads the
     /// layout config and builds both name maps, so creation fails if any of those steps fails.

@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.ClientCommonTypes;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 样本表界面列表/详细视图的配置类
     /// </summary>

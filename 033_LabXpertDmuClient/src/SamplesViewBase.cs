@@ -2,7 +2,6 @@ using LabXpertDmuClient.Properties;
 using LabXpertDmuClient.Util.SearchUtil;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
@@ -13,8 +12,10 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     #region Base
 
     /// <summary>

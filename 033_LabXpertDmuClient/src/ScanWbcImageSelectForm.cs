@@ -6,14 +6,15 @@ using System.Drawing;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 using System.Linq;
 using LabXpertDmuClient.Properties;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.CustomControls;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class ScanWbcImageSelectForm : MRFormFoundation
     {
         /// <summary>

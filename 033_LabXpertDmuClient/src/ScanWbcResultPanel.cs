@@ -4,14 +4,16 @@ using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using System.IO;
 using System.Drawing;
 using System.Drawing.Printing;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 扫描型血常规结果界面
     /// </summary>

@@ -2,15 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using LabXpertDmuClient.Util.SearchUtil;
 using Quavito.Hematology.PublicControls;
 using System.ComponentModel;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class SearchedSamples : SamplesViewBase
     {
         private DBQueryCondition condition;

@@ -1,11 +1,12 @@
 using System;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
-using MorphologyConfigDto = Quavito.Hematology.LabXpertServices.MorphologyConfigDto;
+using MorphologyConfigDto = Quavito.Hematology.Applications.MorphologyConfigDto;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     internal class ServerConfigViewModel : IServerConfigViewModel
     {
         public event EventHandler DirectTransmitStateChanged;

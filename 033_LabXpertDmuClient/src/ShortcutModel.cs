@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Singleton cache of the server's quick-entry (shortcut) lists. It keeps the raw collections
     /// for plain text lists and one DataTable per field for table-style lookups.

@@ -8,11 +8,12 @@ using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using System.Drawing.Drawing2D;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class Show3DForm : MRFormFoundation
     {
         private const int colorSignWidth = 30;

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     class SimpleReportOperateTarget : IReportOperateTarget
     {
         /// <summary>

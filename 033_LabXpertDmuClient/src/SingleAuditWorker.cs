@@ -5,12 +5,13 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using LabXpertDmuClient.Common;
-using Quavito.Hematology.LabXpertServices;
 using Strings = Quavito.Hematology.Utility.ResManager;
 using Quavito.Hematology.Logger;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Audits a single sample. A progress bar is used only when sample auto-communication is not
     /// disabled, and it appears only if the audit is still running after 2 s.

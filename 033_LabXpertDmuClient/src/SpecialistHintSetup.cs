@@ -8,15 +8,16 @@ using System.Windows.Forms;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.CommonComponents;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System.Data;
 using Quavito.Hematology.Logger;
 
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Settings panel for expert hint rules. The grid lists the rules, and the fields below edit
     /// the selected one. Edits go to curList, and the server is updated only when leaving the

@@ -1,10 +1,12 @@
 using System;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Wraps the specialist service behind ClientServiceOP. It caches the active and trial rule
     /// models lazily and raises events after a mode change, trial or update succeeds. Every public

@@ -2,11 +2,12 @@ using System;
 using System.ComponentModel;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using System.Windows.Forms;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 同步质控项目工作类
     /// </summary>

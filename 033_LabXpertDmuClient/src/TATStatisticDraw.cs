@@ -1,4 +1,3 @@
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System;
@@ -9,8 +8,10 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// TAT统计绘图类
     /// </summary>

@@ -1,4 +1,3 @@
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
@@ -10,8 +9,10 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class TubekOrders : OrderBase, IOrderView
     {
         Timer timer = new Timer();

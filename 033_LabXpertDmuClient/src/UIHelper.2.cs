@@ -8,14 +8,16 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
 #endregion
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public static partial class UIHelper
     {
         public static string GetTableDisplayRepeatNo(TableDisplayFields sampleFields, List<ReportType> reportTypes)

@@ -11,12 +11,14 @@ using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.DryrunRuleStatistics;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 界面辅助类，主要作用是包含一些复用的代码。
     /// </summary>

@@ -8,10 +8,12 @@ using Quavito.Hematology.EnvironmentPathService;
 using PrintManagement;
 using PrintManagement.PrintService;
 using System.Drawing.Drawing2D;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ClientCommonTypes;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public static partial class UIHelper
     {
         #region static method

@@ -7,13 +7,14 @@ using Quavito.Hematology.CommonComponents;
 using Quavito.Hematology.CustomControls;
 using System.Threading;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 using LabXpertDmuClient.Properties;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public static partial class UIHelper
     {
         private static double invalidValue = -100000.0;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.DryrunRuleStatistics;
@@ -12,8 +11,11 @@ using System.Globalization;
 using System.Windows.Forms;
 using LabXpertDmuClient.Properties;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public static partial class UIHelper
     {
         #region 公开方法
@@ -470,9 +472,9 @@ namespace LabXpertDmuClient
             return img;
         }
 
-        public static string GetSingleAuditResultTips(IEnumerable<Quavito.Hematology.LabXpertServices.OperateResult> operateResults, bool isUnauditOperateResults)
+        public static string GetSingleAuditResultTips(IEnumerable<Quavito.Hematology.CommonTypes.OperateResult> operateResults, bool isUnauditOperateResults)
         {
-            if (operateResults == null || operateResults.Count<Quavito.Hematology.LabXpertServices.OperateResult>() <= 0)
+            if (operateResults == null || operateResults.Count<Quavito.Hematology.CommonTypes.OperateResult>() <= 0)
             {
                 return string.Empty;
             }
@@ -493,7 +495,7 @@ namespace LabXpertDmuClient
             return string.Join(Environment.NewLine, results);
         }
 
-        public static TipInfo GetBatchAuditResultTipInfo(Quavito.Hematology.LabXpertServices.OperateResult result)
+        public static TipInfo GetBatchAuditResultTipInfo(Quavito.Hematology.CommonTypes.OperateResult result)
         {
             // Unknown results give a new default TipInfo, never null.
             if (!BatchAuditOperateResultTipMap.ContainsKey(result))

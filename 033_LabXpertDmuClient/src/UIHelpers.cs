@@ -8,11 +8,13 @@ using System.Windows.Forms;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
 	/// <summary>
 	/// UI辅助类, 其中的方法都是静态方法, 不考虑对象的状态
 	/// </summary>

@@ -1,12 +1,13 @@
 using System;
 using System.Windows.Forms;
 using Quavito.Hematology.ClientCommonTypes;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class UserManagePanel : ModulePanel
     {
         /// <summary>

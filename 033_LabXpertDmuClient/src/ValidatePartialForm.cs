@@ -3,12 +3,13 @@ using System.Collections.Generic;
 using System.Text;
 using System.Drawing;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 using System.Windows.Forms;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Dialog that lists one ParamGroupBox per series and returns the chosen parameter names.
     /// </summary>

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Single instance that puts the detail panel's visibility and split sizes back to their
     /// defaults and saves them.

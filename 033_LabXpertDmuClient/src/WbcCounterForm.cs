@@ -7,12 +7,13 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
 	public partial class WbcCounterForm : MRFormFoundation
 	{
 		#region Constructor

@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// XB Multi QC Data计算处理类，实例化全局，统一编程
     /// </summary>

@@ -7,10 +7,11 @@ using System.Threading;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
 	public class DisplayConfigHelper
 	{
         public const string SplitLine = "SplitLine";

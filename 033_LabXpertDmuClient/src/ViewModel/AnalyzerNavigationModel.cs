@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using System.Timers;
 using Quavito.Hematology.ConfigService;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient.ViewModel
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Holds the analyzers grouped by instrument category, plus which groups are expanded and which
     /// analyzers are selected. Most public getters return clones, so callers cannot change the

@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using System.ComponentModel;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient.ViewModel
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 医嘱处理界面。
     /// </summary>

@@ -6,13 +6,14 @@ using System.IO;
 using System.Linq;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 
 #endregion
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient.Print.PrintTemplate
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// Builds a print template file pattern from factors. Each factor has one slot in a string
     /// array indexed by PrintTemplateNameCombineFactor. The slots are joined with "_", null slots

@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using System.Threading;
 using Quavito.Hematology.Logger;
 
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient.Util.SearchUtil
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 样本搜索实体
     /// </summary>

@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient.Util.SearchUtil
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 用于样本数据搜索的基类，该类中的方法必须支持多线程
     /// </summary>

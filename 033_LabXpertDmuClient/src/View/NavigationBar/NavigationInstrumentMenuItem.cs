@@ -1,10 +1,11 @@
-using Quavito.Hematology.LabXpertServices;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient.View.NavigationBar
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// LAS客户端主页面视图导航栏仪器菜单
     /// </summary>

@@ -1,10 +1,11 @@
 using System.Drawing;
 using System.Windows.Forms;
 using LabXpertDmuClient.CustomControls.NavigationBarControl;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient.View.NavigationBar
 {
+    using Quavito.Hematology.LabXpertServices;
     /// <summary>
     /// 描述: LAS客户端主页面视图导航栏检验类型菜单
     /// </summary>

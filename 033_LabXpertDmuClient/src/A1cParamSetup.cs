@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.ComponentModel;
-using Quavito.Hematology.Core;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System.Collections.Generic;
@@ -9,7 +8,6 @@ using Quavito.Hematology.Logger;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Text;
-using Quavito.Hematology.Utility.View;
 using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {

@@ -5,16 +5,11 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.ClientCommonTypes;
-using Quavito.Hematology.ClientCommonTypes.UserControlBase;
-using Quavito.Hematology.CustomControls.UserControlBase;
-using Quavito.Hematology.LabXpertServices.OverAll;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.DatabaseServices.QueryAssistant;
 using Quavito.Hematology.ConfigService;
 using LabXpertDmuClient.Properties;
-using XqWrapper;
 using System.Linq.Expressions;
 using System.Text;
 

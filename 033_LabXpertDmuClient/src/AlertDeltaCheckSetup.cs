@@ -1,11 +1,9 @@
-using Quavito.Hematology.Common.Interface;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System;
 using System.Data;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Quavito.Hematology.SystemConfigClasses;
 using System.ComponentModel;
 
 using Quavito.Hematology.Applications;

@@ -9,9 +9,7 @@ using System.Text;
 using System.Windows.Forms;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.ConfigService.Models;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.Common;
 using System.ComponentModel;
 
 namespace LabXpertDmuClient

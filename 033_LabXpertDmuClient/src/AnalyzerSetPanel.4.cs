@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Quavito.Hematology.ClientCommonTypes;
-using Quavito.Hematology.PrinterManager.LabelPrint;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 

@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.Controls;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient

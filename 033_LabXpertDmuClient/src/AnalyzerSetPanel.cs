@@ -1,4 +1,3 @@
-using Quavito.Hematology.ClientCommon;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
@@ -13,7 +12,6 @@ using System.Windows.Forms;
 using LabXpertDmuClient.Properties;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
-using Quavito.Hematology.PrintFun;
 
 
 using Quavito.Hematology.Applications;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using LabXpertDmuClient.Common;
 using Quavito.Hematology.ConfigService;
 using Strings = Quavito.Hematology.Utility.ResManager;
 using Quavito.Hematology.Logger;

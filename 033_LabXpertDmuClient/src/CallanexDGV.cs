@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Drawing.Design;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.PublicControls.DataGridViewLib;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using LabXpertDmuClient.Common;
 using Strings = Quavito.Hematology.Utility.ResManager;
 using System.Linq;
 using Quavito.Hematology.Logger;

@@ -6,12 +6,9 @@ using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.ClientCommon;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.LISCommCtrl.Modules;
 using Quavito.Hematology.Utility;
 using LabXpertDmuClient.Properties;
-using Quavito.Hematology.Utility.Linq;
 
 using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient

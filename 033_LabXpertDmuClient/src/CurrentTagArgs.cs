@@ -1,5 +1,4 @@
 using System;
-using Quavito.Hematology.EntityService;
 
 namespace LabXpertDmuClient
 {

@@ -1,6 +1,4 @@
 using System;
-using Quavito.Hematology.EntityService;
-using Quavito.Hematology.LabXpertHelper;
 
 namespace LabXpertDmuClient
 {

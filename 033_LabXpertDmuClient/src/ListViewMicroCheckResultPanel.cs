@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices.Entities;
 
 namespace LabXpertDmuClient
 {

@@ -11,7 +11,6 @@ using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.PublicControls.LabXpertView;
 
 using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient

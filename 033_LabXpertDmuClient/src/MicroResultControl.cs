@@ -10,7 +10,6 @@ using Quavito.Hematology.Utility;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using Quavito.Hematology.DryrunRuleStatistics;
-using DrawObjs;
 using System.Linq;
 using Quavito.Hematology.PublicControls;
 

@@ -1,12 +1,7 @@
 namespace LabXpertDmuClient
 {
-	using LabXpert.Common.TransmitConst;
-	using LabXpert.Instruments.Hematology.Entities;
-	using LabXpert.Instruments.Hematology.Enums;
-	using LabxLogger;
 
 	using LabXpertDmuClient.Properties;
-	using LabXpertServices;
 	using System;
 	using System.Collections.Generic;
 
@@ -18,7 +13,6 @@ namespace LabXpertDmuClient
 	using Quavito.Hematology.Utility;
 	using Quavito.Hematology.CommonComponents;
 	using Quavito.Hematology.LabXpertServices;
-	using WokList.Entities;
 
 	/// <summary>
 	/// Describes one workflow step. Properties are set only in the constructor, but Time and

@@ -1,5 +1,4 @@
 namespace LabXpertDmuClient {
-    using ClientControlLibrary;
     using Quavito.Hematology.PublicControls;
     using System;
     using System.ComponentModel;

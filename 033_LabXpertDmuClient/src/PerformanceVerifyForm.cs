@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Quavito.Hematology.PrinterApi;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System.Linq;

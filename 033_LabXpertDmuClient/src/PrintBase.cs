@@ -1,8 +1,6 @@
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.Common;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.CustomControls;
-using Quavito.Hematology.Controls;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Logger;
 

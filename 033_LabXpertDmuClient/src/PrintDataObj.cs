@@ -4,7 +4,6 @@ using PrintPlatform.DrawObjs;
 
 using PrintArgs = System.Drawing.Printing.PrintPageEventArgs;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.ClientCommonTypes.Preferences;
 
 namespace LabXpertDmuClient
 {

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 using PrintPlatform.DrawObjs;
 
-using SRSaveFile;
-using Quavito.Hematology.Utility.SR_Search;
 
 namespace LabXpertDmuClient
 {

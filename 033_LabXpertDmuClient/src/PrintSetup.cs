@@ -6,11 +6,9 @@ using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.ConfigService;
 using PrintPlatform.PrinterManager;
-using DrawingObjects;
 using LabXpertDmuClient;
 using LabXpertDmuClient.Print;
 using LabXpertDmuClient.Print.PrintTemplate;
-using Quavito.Hematology.PublicControls.MRObject;
 using ZXing.Common;
 using LabXpertDmuClient.CustomControls;
 

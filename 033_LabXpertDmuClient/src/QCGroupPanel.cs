@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.Framework.Services;
-using Quavito.Hematology.ClientServices;
 using Quavito.Hematology.ClientCommonTypes;
 
 

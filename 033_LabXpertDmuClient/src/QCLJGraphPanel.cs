@@ -10,8 +10,6 @@ using XQDatParser;
 using Quavito.Hematology.Utility;
 using System.Drawing;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.PrintFun;
-using Quavito.Hematology.DrawObjs;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
 using System.Data;

@@ -5,7 +5,6 @@ using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.PrinterManager;
 using Quavito.Hematology.Utility;
 
 using Quavito.Hematology.Applications;

@@ -7,7 +7,6 @@ using Quavito.Hematology.Utility;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.CustomControls;
-using PrintFun;
 using Math = System.Math;
 using Quavito.Hematology.ClientCommonTypes;
 using System.Drawing;

@@ -1,7 +1,6 @@
 using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
-	using Clinic;
 	using LabXpertDmuClient;
 	using Quavito.Hematology.CustomControls;
 	using Quavito.Hematology.LabXpertServices;

@@ -1,4 +1,3 @@
-using MRCommonTypes;
 namespace LabXpertDmuClient
 {
     partial class QCMonthPanel

@@ -4,10 +4,8 @@ using System.Linq;
 using Quavito.Hematology.CustomControls;
 using System.Windows.Forms;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.CustomControls.Win32API;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.LabXpertServices;
-using Quavito.Hematology.LabXpertServices.Utility;
 
 namespace LabXpertDmuClient
 {

@@ -1,4 +1,3 @@
-using LabXpertDmuClient.View.Shared;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using System;

@@ -1,5 +1,4 @@
 using System;
-using DataObjects;
 using Quavito.Hematology.Utility;
 
 using Quavito.Hematology.CommonTypes;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
-using Quavito.Hematology.EntityService;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ConfigService;

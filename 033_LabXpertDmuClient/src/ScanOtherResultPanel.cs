@@ -3,10 +3,8 @@ using System.Windows.Forms;
 using Quavito.Hematology.LabXpertServices;
 using System.Collections.Generic;
 using System.Linq;
-using Quavito.Hematology.ClientCommon.Enum;
 using Quavito.Hematology.Utility;
 using System.Drawing;
-using Quavito.Hematology.LabXpertServices.Enum;
 using Quavito.Hematology.PublicControls;
 
 namespace LabXpertDmuClient

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing.Design;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.PublicControls.DataGridViewLib;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 

@@ -12,17 +12,12 @@ namespace LabXpertDmuClient
 
 
 
-	using LabXpert.Common.TransmitConst;
 
-	using LabXpert.Instruments.Hematology.Entities;
 
-	using LabXpert.Instruments.Hematology.Enums;
 
-	using LabxLogger;
 
 	using LabXpertDmuClient.Properties;
 
-	using LabXpertServices;
 
 
 
@@ -40,7 +35,6 @@ namespace LabXpertDmuClient
 
 	using Quavito.Hematology.LabXpertServices;
 
-	using WokList.Entities;
 
 
 	/// <summary>

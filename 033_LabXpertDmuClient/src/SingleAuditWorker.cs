@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using LabXpertDmuClient.Common;
 using Strings = Quavito.Hematology.Utility.ResManager;
 using Quavito.Hematology.Logger;
 

@@ -1,6 +1,5 @@
 namespace LabXpertDmuClient
 {
-    using Quavito.Hematology.ClientCommonTypes.StatisticClasses;
     using Quavito.Hematology.LabXpertServices;
     using Quavito.Hematology.Logger;
     using Quavito.Hematology.PublicControls;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using LabXpertDmuClient.Common;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 

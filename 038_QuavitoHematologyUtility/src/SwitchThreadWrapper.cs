@@ -8,7 +8,7 @@ namespace Quavito.Hematology.Utility
     /// methods return false instead of throwing when the invoker can no longer take the call,
     /// e.g. its window is gone.
     /// </summary>
-    public class SwitchThreadWrapper
+    public partial class SwitchThreadWrapper
     {
         private readonly ISynchronizeInvoke invoker;
 

@@ -90,7 +90,7 @@ namespace Quavito.Hematology.LabXpertServices
                 // propagates.
                 if (!isSuccess)
                 {
-                    Logger.TraceLog.RecordInfo("AnalyzerManagerService.Synchronize:fail, readDefaultAnalyzerProtocolOk is {0}, isSuccess is {1}.", readDefaultAnalyzerProtocolOk, isSuccess);
+                    Logger.TraceLogger.RecordInfo("AnalyzerManagerService.Synchronize:fail, readDefaultAnalyzerProtocolOk is {0}, isSuccess is {1}.", readDefaultAnalyzerProtocolOk, isSuccess);
                 }
             }
         }

@@ -320,7 +320,7 @@ namespace Quavito.Hematology.LabXpertServices
             return ClientOperateResult.InvalidOperation;
           }
 
-          result = res.Result;
+          result = (ClientOperateResult)res.Result;
           clientID = res.ID;
           // An empty ID means the server did not register us. Its Result is passed back and no
           // local state changes.

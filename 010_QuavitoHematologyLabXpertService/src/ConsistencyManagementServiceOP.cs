@@ -210,7 +210,7 @@ namespace Quavito.Hematology.LabXpertServices
         {
             // If the poll fails, the result is "not fresh" instead of null, so polling code can
             // read State without a null check.
-            return this.clientService.ConnectionInternal.Call(() => CreateClient(), c => c.PollConsistencyCollectionData, new ConsistencyPollResult() { State = ConsistencyFreshState.False });
+            return this.clientService.ConnectionInternal.Call(() => CreateClient(), c => c.PollConsistencyCollectionData, new ConsistencyPollResult() { State = CommonTypes.ConsistencyFreshState.False });
         }
 
         public string[] ObtainConsistencyDirtySamples()

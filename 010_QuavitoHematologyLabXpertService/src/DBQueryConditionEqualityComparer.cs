@@ -44,11 +44,11 @@ namespace Quavito.Hematology.LabXpertServices
 				Enumerable.SequenceEqual(obj1.SortColumns, obj2.SortColumns) &&
 				obj1.Submiter == obj2.Submiter &&
 				obj1.Tester == obj2.Tester &&
-				obj1.containsMicroCheck == obj2.containsMicroCheck &&
-				obj1.endDateTime == obj2.endDateTime &&
-				obj1.itemType == obj2.itemType &&
-				obj1.startDateTime == obj2.startDateTime &&
-				Quavito.Hematology.Utility.CollectionAdditory.UniqueCollectionEquals(obj1.state, obj2.state) &&
+				obj1.ContainsMicroCheck == obj2.ContainsMicroCheck &&
+				obj1.EndDateTime == obj2.EndDateTime &&
+				obj1.ItemType == obj2.ItemType &&
+				obj1.StartDateTime == obj2.StartDateTime &&
+				Quavito.Hematology.Utility.CollectionAdditory.UniqueCollectionEquals(obj1.State, obj2.State) &&
 				QCRetrospectQueryConditionComparer.Instance.Equals(obj1.QCRetrospectCondition, obj2.QCRetrospectCondition) &&
 				obj1.InnerFlagAlarmExpression == obj2.InnerFlagAlarmExpression
 				)

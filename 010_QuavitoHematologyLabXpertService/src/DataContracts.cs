@@ -131,21 +131,21 @@ namespace Quavito.Hematology.LabXpertServices {
             }
             return this.CusSampleTabType == other.CusSampleTabType &&
                    this.SampleTabName == other.SampleTabName &&
-                   this.ReportTypes.UniqueCollectionEqualsIncludingNull(other.ReportTypes) &&
-                   this.FilterMachines.UniqueCollectionEqualsIncludingNull(other.FilterMachines) &&
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.ReportTypes, other.ReportTypes) &&
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.FilterMachines, other.FilterMachines) &&
                    this.RackInfo == other.RackInfo &&
-                   this.ProjectTypes.UniqueCollectionEqualsIncludingNull(other.ProjectTypes) &&
-                   this.SampleTabSampleState.UniqueCollectionEqualsIncludingNull(other.SampleTabSampleState) &&
-                   this.ReexamTypes.UniqueCollectionEqualsIncludingNull(other.ReexamTypes) &&
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.ProjectTypes, other.ProjectTypes) &&
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.SampleTabSampleState, other.SampleTabSampleState) &&
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.ReexamTypes, other.ReexamTypes) &&
                    this.PrintState == other.PrintState &&
-                   this.TransmitState.UniqueCollectionEqualsIncludingNull(other.TransmitState) &&
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.TransmitState, other.TransmitState) &&
                    this.SampleScanState == other.SampleScanState &&
-                   this.BloodModes.UniqueCollectionEqualsIncludingNull(other.BloodModes) &&
-                   this.SamleModes.UniqueCollectionEqualsIncludingNull(other.SamleModes) &&
-                   this.AnalyzeModes.UniqueCollectionEqualsIncludingNull(other.AnalyzeModes) &&
-                   this.SampleAlertFlags.UniqueCollectionEqualsIncludingNull(other.SampleAlertFlags) &&
-                   this.SampleTabTATStates.UniqueCollectionEqualsIncludingNull(other.SampleTabTATStates) &&
-                   this.SampleTabEmergencyStates.UniqueCollectionEqualsIncludingNull(other.SampleTabEmergencyStates) && 
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.BloodModes, other.BloodModes) &&
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.SamleModes, other.SamleModes) &&
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.AnalyzeModes, other.AnalyzeModes) &&
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.SampleAlertFlags, other.SampleAlertFlags) &&
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.SampleTabTATStates, other.SampleTabTATStates) &&
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.SampleTabEmergencyStates, other.SampleTabEmergencyStates) && 
                    this.SampleTabDangerState == other.SampleTabDangerState;
         }
 
@@ -429,7 +429,7 @@ namespace Quavito.Hematology.LabXpertServices {
                 return false;
             }
             return this.IsOpenRack == other.IsOpenRack &&
-                   this.RackRanges.UniqueCollectionEqualsIncludingNull(other.RackRanges);
+                   CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.RackRanges, other.RackRanges);
 
         }
 
@@ -668,7 +668,7 @@ namespace Quavito.Hematology.LabXpertServices {
             {
                 return false;
             }
-            return this.FilterIVD.UniqueCollectionEqualsIncludingNull(other.FilterIVD);
+            return CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.FilterIVD, other.FilterIVD);
         }
 
         public override int GetHashCode()

@@ -40,7 +40,7 @@ namespace Quavito.Hematology.LabXpertServices
                 ServiceModelHelper.CreateEndPoint(
                     Quavito.Hematology.ConfigService.ConfigProvider.ReadConfig<ServiceClientConfig>(),
                     "http://{0}:{1}/LabxpertServices/LicenceDispatchService"));
-            return (LicenceDispatchServiceClient)ClientBaseExt.AddBehavior<LicenceDispatchService>(
+            return (LicenceDispatchServiceClient)ClientBaseExt.AddBehavior<ILicenceDispatchService>(
                 client, DataContractSerializerServiceOptBehavior.Instance);
         }
     }

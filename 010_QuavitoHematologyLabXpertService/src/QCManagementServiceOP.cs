@@ -67,13 +67,13 @@ namespace Quavito.Hematology.LabXpertServices
         public ReasonResult SyncSingleLJSetToInstrument(SyncQCSetSummary summary)
         {
             return this.clientService.ConnectionInternal.Call<QCManagementDispatcherClient, SyncQCSetSummary, ReasonResult>(
-                CreateClient, c => c.SyncSingleLJSetToInstrument, summary, null);
+                CreateClient, c => c.SyncSingleLJSetToInstrument, summary, default(ReasonResult));
         }
 
         public ReasonResult UpdateLJSet(QCLJSetModel model)
         {
             return this.clientService.ConnectionInternal.Call<QCManagementDispatcherClient, QCLJSetModel, ReasonResult>(
-                CreateClient, c => c.UpdateLJSet, model, null);
+                CreateClient, c => c.UpdateLJSet, model, default(ReasonResult));
         }
 
         public QCChannelInfo GetMonthChannelInfo(string batchId, CountChannelType channelType, string paraName)

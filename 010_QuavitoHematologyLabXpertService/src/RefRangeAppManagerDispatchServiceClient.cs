@@ -1,17 +1,15 @@
 namespace Quavito.Hematology.LabXpertServices
 {
-    using System.Collections.Generic;
-    using Quavito.Hematology.Applications;
     using Quavito.Hematology.CommonTypes;
 
-    public class RefRangeAppManagerDispatchServiceClient : System.ServiceModel.ClientBase<IRefRangeAppManagerDispatch>, IRefRangeAppManagerDispatch
+    public class RefRangeAppManagerDispatchServiceClient : System.ServiceModel.ClientBase<RefRangeAppManagerDispatchService>, RefRangeAppManagerDispatchService
     {
         public RefRangeAppManagerDispatchServiceClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) :
                 base(binding, remoteAddress)
         {
         }
 
-        public List<RefGroupInfo> GetRefGroupInfos(string clientid)
+        public RefGroupInfo[] GetRefGroupInfos(string clientid)
         {
             return base.Channel.GetRefGroupInfos(clientid);
         }
@@ -31,7 +29,7 @@ namespace Quavito.Hematology.LabXpertServices
             return base.Channel.RecordUserModifyInfo(clientid, modifyRecord);
         }
 
-        public List<RefGroupInfo> GetA1cRefGroups(string clientid)
+        public RefGroupInfo[] GetA1cRefGroups(string clientid)
         {
             return base.Channel.GetA1cRefGroups(clientid);
         }

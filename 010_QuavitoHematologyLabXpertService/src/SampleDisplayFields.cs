@@ -192,7 +192,7 @@ namespace Quavito.Hematology.LabXpertServices
                 if (this.Reports == null)
                     return TransmitState.None;
                 var report = this.Reports.FirstOrDefault(r => r.Type == ReportType.BloodRoutine);
-                return report == null ? TransmitState.None : report.TransmitState;
+                return report == null ? TransmitState.None : (TransmitState)report.TransmitState;
             }
         }
         public bool IsReportDanger(ReportType reportType)

@@ -125,7 +125,7 @@ namespace Quavito.Hematology.LabXpertServices
             // The default CollectionPollResult, with State False, is a new object on every call,
             // so a caller that changes it does not affect later calls.
             return this.clientService.ConnectionInternal.Call<SampleAppManagerDispatchServiceClient, SampleTabType, CollectionPollResult>(
-                CreateClient, client => client.PollCollectionData, sampleTabType, new CollectionPollResult { State = CollectionState.False });
+                CreateClient, client => client.PollCollectionData, sampleTabType, new CollectionPollResult { State = CommonTypes.CollectionState.False });
         }
 
         /// <summary>
@@ -624,16 +624,16 @@ namespace Quavito.Hematology.LabXpertServices
             // Callers must null-check the stream.
             if (isReady)
             {
-                // options must be non-null because ExportType is read here. Manual and All send
+                // options must be non-null because ExportType is read here. Selected and All send
                 // the given ids. SpecifyDateTime sends only the options, so ids are not used on
                 // that path. Any other ExportType begins no export here but still goes on to wait,
                 // end and download. The bool each begin call returns is not checked.
-                if (options.ExportType == ExportType.Manual || options.ExportType == ExportType.All)
+                if (options.ExportType == CommonTypes.ExportType.Selected || options.ExportType == CommonTypes.ExportType.All)
                 {
                     this.clientService.ConnectionInternal.Call<SampleAppManagerDispatchServiceClient, string[], string, SampleExportOptions, bool>(
                         CreateClient, client => client.BeginBatchExportSample, ids, name, options, false);
                 }
-                else if (options.ExportType == ExportType.SpecifyDateTime)
+                else if (options.ExportType == CommonTypes.ExportType.SpecifyDateTime)
                 {
                     this.clientService.ConnectionInternal.Call<SampleAppManagerDispatchServiceClient, string, SampleExportOptions, bool>(
                         CreateClient, client => client.BeginBatchExportSampleByTime, name, options, false);

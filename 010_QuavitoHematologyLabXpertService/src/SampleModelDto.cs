@@ -84,7 +84,7 @@ namespace Quavito.Hematology.LabXpertServices
 						var analyze = test.GetAnalyzeInfo(type);
 						if (analyze != null && analyze.AnalyseTime != null)
 						{
-							bloodModes.Add(analyze.BloodMode);
+							bloodModes.Add((BloodMode)analyze.BloodMode);
 						}
 					}
 				}

@@ -252,9 +252,9 @@ namespace Quavito.Hematology.LabXpertServices
         {
             // The fallback is default(UserWbcCounterConfigDTO), not a constructed instance.
             return this.clientService.ConnectionInternal.Call<ServerConfigDispatchServiceClient, UserWbcCounterConfigDTO>(
-                createClient: CreateClient,
-                action: c => c.GetWbcCounterConfig,
-                defaultValue: default(UserWbcCounterConfigDTO)
+                creator: CreateClient,
+                accessor: c => c.GetWbcCounterConfig,
+                defaultResult: default(UserWbcCounterConfigDTO)
             );
         }
 
@@ -266,10 +266,10 @@ namespace Quavito.Hematology.LabXpertServices
         public bool UpdateWbcCounterConfig(UserWbcCounterConfigDTO config)
         {
             return this.clientService.ConnectionInternal.Call<ServerConfigDispatchServiceClient, UserWbcCounterConfigDTO, bool>(
-                createClient: CreateClient,
-                action: c => c.UpdateWbcCounterConfig,
-                arg: config,
-                defaultValue: false
+                creator: CreateClient,
+                accessor: c => c.UpdateWbcCounterConfig,
+                extraParam: config,
+                defaultResult: false
             );
         }
 
@@ -281,9 +281,9 @@ namespace Quavito.Hematology.LabXpertServices
         {
             // The fallback is default(UserDisplayConfigDTO), not a constructed instance.
             return this.clientService.ConnectionInternal.Call<ServerConfigDispatchServiceClient, UserDisplayConfigDTO>(
-                createClient: CreateClient,
-                action: c => c.GetUserDisplayConfig,
-                defaultValue: default(UserDisplayConfigDTO)
+                creator: CreateClient,
+                accessor: c => c.GetUserDisplayConfig,
+                defaultResult: default(UserDisplayConfigDTO)
                 );
         }
 
@@ -295,10 +295,10 @@ namespace Quavito.Hematology.LabXpertServices
         public bool UpdateUserDisplayConfig(UserDisplayConfigDTO config)
         {
             return this.clientService.ConnectionInternal.Call<ServerConfigDispatchServiceClient, UserDisplayConfigDTO, bool>(
-                createClient: CreateClient,
-                action: c => c.UpdateUserDisplayConfig,
-                arg: config,
-                defaultValue: false
+                creator: CreateClient,
+                accessor: c => c.UpdateUserDisplayConfig,
+                extraParam: config,
+                defaultResult: false
             );
         }
 

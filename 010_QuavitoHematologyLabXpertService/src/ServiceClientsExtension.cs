@@ -80,9 +80,9 @@ namespace Quavito.Hematology.LabXpertServices
         public static DBQueryCondition CreateQCRetrospectCondition(QCRetrospectQueryCondition qcretrospectCondition, string[] fielterIvds)
         {
             DBQueryCondition condition = CreateEmptyDBQueryCondition();
-            condition.state = GetDefaultQueryConditionSampleStates();
+            condition.State = GetDefaultQueryConditionSampleStates().ToList();
             condition.QCRetrospectCondition = qcretrospectCondition;
-            condition.FilterIvds = fielterIvds;
+            condition.FilterIvds = fielterIvds == null ? null : fielterIvds.ToList();
             return condition;
         }
 
@@ -94,9 +94,9 @@ namespace Quavito.Hematology.LabXpertServices
         public static DBQueryCondition CreateReagentRetrospectCondition(ReagentRetrospectQueryCondition reagentRetrospectCondition, string[] fielterIvds)
         {
             DBQueryCondition condition = CreateEmptyDBQueryCondition();
-            condition.state = GetDefaultQueryConditionSampleStates();
+            condition.State = GetDefaultQueryConditionSampleStates().ToList();
             condition.ReagentRetrospectCondition = reagentRetrospectCondition;
-            condition.FilterIvds = fielterIvds;
+            condition.FilterIvds = fielterIvds == null ? null : fielterIvds.ToList();
             return condition;
         }
 
@@ -118,7 +118,7 @@ namespace Quavito.Hematology.LabXpertServices
                 Auditer = src.Auditer,
                 Department = src.Department,
                 Diagnosis = src.Diagnosis,
-                FilterIvds = src.FilterIvds == null ? null : (from ivd in src.FilterIvds select ivd).ToArray(),
+                FilterIvds = src.FilterIvds == null ? null : (from ivd in src.FilterIvds select ivd).ToList(),
                 IsBackground = src.IsBackground,
                 IsDesc = src.IsDesc,
                 IsResearchSample = src.IsResearchSample,
@@ -129,18 +129,18 @@ namespace Quavito.Hematology.LabXpertServices
                 Remark = src.Remark,
                 SampleID = src.SampleID,
                 SerialNumber = src.SerialNumber,
-                SortColumns = src.SortColumns == null ? null : (from c in src.SortColumns select c).ToArray(),
+                SortColumns = src.SortColumns == null ? null : (from c in src.SortColumns select c).ToList(),
                 Submiter = src.Submiter,
                 Tester = src.Tester,
-                containsMicroCheck = src.containsMicroCheck,
-                endDateTime = src.endDateTime,
-                itemType = src.itemType,
-                startDateTime = src.startDateTime,
-                state = src.state == null ? null : (from s in src.state select s).ToArray(),
+                ContainsMicroCheck = src.ContainsMicroCheck,
+                EndDateTime = src.EndDateTime,
+                ItemType = src.ItemType,
+                StartDateTime = src.StartDateTime,
+                State = src.State == null ? null : (from s in src.State select s).ToList(),
                 ParamConditon = src.ParamConditon == null ? null : (from p in src.ParamConditon select p).ToArray(),
-                QCRetrospectCondition = src.QCRetrospectCondition == null ? null : src.QCRetrospectCondition.Clone(),
-                ReagentRetrospectCondition = src.ReagentRetrospectCondition == null ? null : src.ReagentRetrospectCondition.Clone(),
-                ReportTypes = src.ReportTypes == null ? null : (from r in src.ReportTypes select r).ToArray(),
+                QCRetrospectCondition = src.QCRetrospectCondition == null ? null : (QCRetrospectQueryCondition)src.QCRetrospectCondition.Clone(),
+                ReagentRetrospectCondition = src.ReagentRetrospectCondition == null ? null : (ReagentRetrospectQueryCondition)src.ReagentRetrospectCondition.Clone(),
+                ReportTypes = src.ReportTypes == null ? null : (from r in src.ReportTypes select r).ToList(),
                 InnerFlagAlarmExpression = src.InnerFlagAlarmExpression,
                 AnimalType = src.AnimalType,
                 OwnerName = src.OwnerName
@@ -186,7 +186,7 @@ namespace Quavito.Hematology.LabXpertServices
                 Auditer = string.Empty,
                 Department = string.Empty,
                 Diagnosis = string.Empty,
-                FilterIvds = new string[0],
+                FilterIvds = new List<string>(),
                 IsBackground = null,
                 IsDesc = false,
                 IsResearchSample = false,
@@ -198,15 +198,15 @@ namespace Quavito.Hematology.LabXpertServices
                 Remark = string.Empty,
                 SampleID = string.Empty,
                 SerialNumber = string.Empty,
-                SortColumns = new SampleOrderField[0],
+                SortColumns = new List<SampleOrderField>(),
                 Submiter = string.Empty,
                 Tester = string.Empty,
-                containsMicroCheck = null,
-                endDateTime = null,
-                itemType = ItemType.None,
-                startDateTime = null,
-                state = new SampleState[0],
-                ReportTypes = new ReportType[0],
+                ContainsMicroCheck = null,
+                EndDateTime = null,
+                ItemType = ItemType.None,
+                StartDateTime = null,
+                State = new List<SampleState>(),
+                ReportTypes = new List<ReportType>(),
                 InnerFlagAlarmExpression = string.Empty,
             };
         }
@@ -215,9 +215,9 @@ namespace Quavito.Hematology.LabXpertServices
         {
             return new SpecialistHintsModel
             {
-                HintRules = new SpecialistHintModel[0],
+                HintRules = new List<SpecialistHintModel>(),
                 SupportParameters = new string[0],
-                SupportAlerts = new AbnormalAlert[0],
+                SupportAlerts = new CommonTypes.AbnormalAlert[0],
             };
         }
 
@@ -246,7 +246,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         public static List<PromptModel> GetTodayPromptInfos(this PromptCollectionModel model)
         {
-            PromptModel[] prompts = model == null ? null : model.TodayPromptInfos;
+            List<PromptModel> prompts = model == null ? null : model.TodayPromptInfos;
             if (prompts != null)
             {
                 return prompts.ToList();
@@ -277,7 +277,7 @@ namespace Quavito.Hematology.LabXpertServices
 
             foreach (ShortcutFieldItemCollection collection1 in obj1)
             {
-                ShortcutField field = collection1.Type;
+                Applications.ShortcutField field = collection1.Type;
                 ShortcutFieldItemCollection collection2 = obj2.FirstOrDefault(o => o.Type == field);
                 if (!CollectionAdditory.OrderEqualsIncludingNull(collection1.Items, collection2.Items))
                 {
@@ -309,11 +309,11 @@ namespace Quavito.Hematology.LabXpertServices
             FillDefaultValues(condition);
 
             condition.AgeLowerLimit = null;
-            condition.AgeLowerLimitUnit = AgeType.None;
+            condition.AgeLowerLimitUnit = CommonTypes.AgeType.None;
             condition.AgeUpperLimit = null;
-            condition.AgeUpperLimitUnit = AgeType.None;
+            condition.AgeUpperLimitUnit = CommonTypes.AgeType.None;
             condition.Gender = string.Empty;
-            condition.Visit = VisitType.First;
+            condition.Visit = CommonTypes.VisitType.First;
             return condition;
         }
 
@@ -324,11 +324,11 @@ namespace Quavito.Hematology.LabXpertServices
         {
             RuleCtrModel model = new RuleCtrModel();
             FillDefaultValues(model);
-            model.DeltaCheckExpression = new ParamDeltaCheckModel[0];
+            model.DeltaCheckExpression = new List<ParamDeltaCheckModel>();
             model.Enable = false;
             model.Exclude = CreateEmptyExcludeCondition();
-            model.IgnoreFlag = new AbnormalAlert[0];
-            model.IgnoreParamRange = new string[0];
+            model.IgnoreFlag = new List<CommonTypes.AbnormalAlert>();
+            model.IgnoreParamRange = new List<string>();
             model.Include = CreateEmptyIncludeCondition();
             model.InnerFlagExpression = string.Empty;
             model.InnerParameterExpression = string.Empty;
@@ -445,7 +445,7 @@ namespace Quavito.Hematology.LabXpertServices
                 throw new ArgumentNullException("condition");
             }
 
-            condition.Depts = new string[0];
+            condition.Depts = new List<string>();
             condition.DiagnosisInfo = string.Empty;
             condition.PatientArea = string.Empty;
             condition.PatientType = string.Empty;

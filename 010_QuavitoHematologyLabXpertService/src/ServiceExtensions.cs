@@ -12,28 +12,28 @@ namespace Quavito.Hematology.LabXpertServices
         /// Sets the order of the lists built below. A text already added is skipped, so entries
         /// that map to the same text appear only once.
         /// </summary>
-        private static CommunicationGraphData[] graphOrders = new CommunicationGraphData[]
+        private static CommonTypes.CommunicationGraphData[] graphOrders = new CommonTypes.CommunicationGraphData[]
                 {
-                    CommunicationGraphData.None,
-                    CommunicationGraphData.DisplayBmp,
-                    CommunicationGraphData.DisplayBmp,
-                    CommunicationGraphData.DisplayPng,
-                    CommunicationGraphData.DisplayPng,
-                    CommunicationGraphData.PrintPng,
-                    CommunicationGraphData.Binary,
+                    CommonTypes.CommunicationGraphData.None,
+                    CommonTypes.CommunicationGraphData.DisplayBmp,
+                    CommonTypes.CommunicationGraphData.DisplayBmp,
+                    CommonTypes.CommunicationGraphData.DisplayPng,
+                    CommonTypes.CommunicationGraphData.DisplayPng,
+                    CommonTypes.CommunicationGraphData.PrintPng,
+                    CommonTypes.CommunicationGraphData.Binary,
                 };
 
         /// <summary>
         /// Returns false for a null catalog and for a channel not listed in ChannelIsNetwork.
         /// </summary>
-        public static bool IsNetwork(this CommunicationCatalogs catalogs, CommunicationChannel channel)
+        public static bool IsNetwork(this CommunicationCatalogs catalogs, CommonTypes.CommunicationChannel channel)
         {
             if (catalogs == null)
             {
                 return false;
             }
 
-            Dictionary<CommunicationChannel, bool> channelIsNetwork = catalogs.ChannelIsNetwork;
+            Dictionary<CommonTypes.CommunicationChannel, bool> channelIsNetwork = catalogs.ChannelIsNetwork;
             bool result = channelIsNetwork.ContainsKey(channel) && channelIsNetwork[channel];
             return result;
         }
@@ -42,9 +42,9 @@ namespace Quavito.Hematology.LabXpertServices
         /// Returns an empty string when the catalog, its ID table or the graph entry is missing.
         /// Otherwise returns the resource text for the ID.
         /// </summary>
-        public static string CommunicationGraphDataToString(this CommunicationCatalogs catalog, CommunicationGraphData graph)
+        public static string CommunicationGraphDataToString(this CommunicationCatalogs catalog, CommonTypes.CommunicationGraphData graph)
         {
-            Dictionary<CommunicationGraphData, string> graphIDS = catalog == null ? null : catalog.CommunicationGraphIDS;
+            Dictionary<CommonTypes.CommunicationGraphData, string> graphIDS = catalog == null ? null : catalog.CommunicationGraphIDS;
             if (graphIDS == null)
             {
                 return string.Empty;
@@ -60,7 +60,7 @@ namespace Quavito.Hematology.LabXpertServices
 
         public static List<string> GetCommunicationGraphDataStrings(this CommunicationCatalogs catalog)
         {
-            Dictionary<CommunicationGraphData, string> graphIDS = catalog == null ? null : catalog.CommunicationGraphIDS;
+            Dictionary<CommonTypes.CommunicationGraphData, string> graphIDS = catalog == null ? null : catalog.CommunicationGraphIDS;
             if (graphIDS == null)
             {
                 return new List<string>();
@@ -69,7 +69,7 @@ namespace Quavito.Hematology.LabXpertServices
             List<string> results = new List<string>();
             // Only graphs listed in graphOrders can appear, so a key in graphIDS outside that
             // array is left out.
-            foreach (CommunicationGraphData graph in graphOrders)
+            foreach (CommonTypes.CommunicationGraphData graph in graphOrders)
             {
                 if (graphIDS.ContainsKey(graph))
                 {
@@ -87,16 +87,16 @@ namespace Quavito.Hematology.LabXpertServices
         /// <summary>
         /// Works like the overload above, but keeps only graphs that are also in the given list.
         /// </summary>
-        public static List<string> GetCommunicationGraphDataStrings(this CommunicationCatalogs catalogs, IList<CommunicationGraphData> graphs)
+        public static List<string> GetCommunicationGraphDataStrings(this CommunicationCatalogs catalogs, IList<CommonTypes.CommunicationGraphData> graphs)
         {
-            Dictionary<CommunicationGraphData, string> graphIDS = catalogs == null ? null : catalogs.CommunicationGraphIDS;
+            Dictionary<CommonTypes.CommunicationGraphData, string> graphIDS = catalogs == null ? null : catalogs.CommunicationGraphIDS;
             if (graphIDS == null)
             {
                 return new List<string>();
             }
 
             List<string> results = new List<string>();
-            foreach (CommunicationGraphData graph in graphOrders)
+            foreach (CommonTypes.CommunicationGraphData graph in graphOrders)
             {
                 if (graphs.Contains(graph) && graphIDS.ContainsKey(graph))
                 {
@@ -116,24 +116,24 @@ namespace Quavito.Hematology.LabXpertServices
         /// that case isPrint picks the one whose CommunicationIsPrintImage flag matches, and a
         /// missing flag counts as false.
         /// </summary>
-        public static CommunicationGraphData StringToCommunicationGraph(this CommunicationCatalogs catalog, string text, bool isPrint)
+        public static CommonTypes.CommunicationGraphData StringToCommunicationGraph(this CommunicationCatalogs catalog, string text, bool isPrint)
         {
-            Dictionary<CommunicationGraphData, string> graphIDS = catalog == null ? null : catalog.CommunicationGraphIDS;
-            Dictionary<CommunicationGraphData, bool> isPrintImage = catalog == null ? null : catalog.CommunicationIsPrintImage; 
+            Dictionary<CommonTypes.CommunicationGraphData, string> graphIDS = catalog == null ? null : catalog.CommunicationGraphIDS;
+            Dictionary<CommonTypes.CommunicationGraphData, bool> isPrintImage = catalog == null ? null : catalog.CommunicationIsPrintImage; 
             if (catalog == null || graphIDS == null || isPrintImage == null)
             {
-                return CommunicationGraphData.None;
+                return CommonTypes.CommunicationGraphData.None;
             }
 
             // This query is deferred, so each Count() and the loop below run the resource lookups
             // again.
-            IEnumerable<CommunicationGraphData> values = from k in graphIDS.Keys
+            IEnumerable<CommonTypes.CommunicationGraphData> values = from k in graphIDS.Keys
                                                       where ResManager.GetStrOrId(graphIDS[k]) == text
                                                       select k;
 
             if (values.Count() <= 0)
             {
-                return CommunicationGraphData.None;
+                return CommonTypes.CommunicationGraphData.None;
             }
 
             if (values.Count() <= 1)
@@ -142,8 +142,8 @@ namespace Quavito.Hematology.LabXpertServices
             }
 
             // If no match has the wanted print flag, the first match is kept.
-            CommunicationGraphData result = values.FirstOrDefault();
-            foreach (CommunicationGraphData value in values)
+            CommonTypes.CommunicationGraphData result = values.FirstOrDefault();
+            foreach (CommonTypes.CommunicationGraphData value in values)
             {
                 bool isReport = isPrintImage.ContainsKey(value) && isPrintImage[value];
                 if (isReport == isPrint)

@@ -42,7 +42,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="cfg"></param>
         /// <param name="uriformat">给定了ip和port格式控制符的字符串，例如"http://{0}:{1}/LabxpertServices/ClientService"</param>
         /// <returns></returns>
-        public static EndpointAddress CreateEndPoint(ServiceClientConfig cfg, string uriformat) {
+        public static EndpointAddress CreateEndPoint(this ServiceClientConfig cfg, string uriformat) {
             if (cfg == null) {
                 throw new ArgumentNullException("cfg");
             }

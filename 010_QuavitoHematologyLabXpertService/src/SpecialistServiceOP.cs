@@ -77,7 +77,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         public SpecialistDryRunResult DryRunReturnFormattedSample(int index)
         {
-            return clientService.ConnectionInternal.Call(
+            return clientService.ConnectionInternal.Call<SpecialistDispatchServiceClient, int, SpecialistDryRunResult>(
                 CreateClient,
                 s => s.DryRunReturnFormattedSample,
                 index,
@@ -86,7 +86,7 @@ namespace Quavito.Hematology.LabXpertServices
 
         public string GetDryRunFormattedSampleHeader()
         {
-            return clientService.ConnectionInternal.Call(
+            return clientService.ConnectionInternal.Call<SpecialistDispatchServiceClient, string>(
                 CreateClient,
                 s => s.GetDryRunFormattedSampleHeader,
                 null);
@@ -138,7 +138,7 @@ namespace Quavito.Hematology.LabXpertServices
 
         public AutoAuditRulesModel GetDryRunSpecialist()
         {
-            return clientService.ConnectionInternal.Call(
+            return clientService.ConnectionInternal.Call<SpecialistDispatchServiceClient, AutoAuditRulesModel>(
                 CreateClient,
                 s => s.GetDryRunSpecialist,
                 null);
@@ -146,7 +146,7 @@ namespace Quavito.Hematology.LabXpertServices
 
         public SpecialistHintsModel QuerySpecialistHint()
         {
-            return clientService.ConnectionInternal.Call(
+            return clientService.ConnectionInternal.Call<SpecialistDispatchServiceClient, SpecialistHintsModel>(
                 CreateClient,
                 s => s.QuerySpecialistHint,
                 null);
@@ -183,7 +183,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         public ReportType[] GetFlagExpressionReportTypes(string flagExpression)
         {
-            return clientService.ConnectionInternal.Call(
+            return clientService.ConnectionInternal.Call<SpecialistDispatchServiceClient, string, ReportType[]>(
                 CreateClient,
                 s => s.GetFlagExpressionReportTypes,
                 flagExpression,
@@ -304,7 +304,7 @@ namespace Quavito.Hematology.LabXpertServices
 
         public SpecialistUsage[] GetEffectiveAutoAuditSpecialists()
         {
-            return clientService.ConnectionInternal.Call(
+            return clientService.ConnectionInternal.Call<SpecialistDispatchServiceClient, SpecialistUsage[]>(
                 CreateClient,
                 s => s.GetEffectiveAutoAuditSpecialists,
                 null);
@@ -331,7 +331,7 @@ namespace Quavito.Hematology.LabXpertServices
 
         public AutoAuditRulesModel GetActiveAutoAuditSpecialist()
         {
-            return clientService.ConnectionInternal.Call(
+            return clientService.ConnectionInternal.Call<SpecialistDispatchServiceClient, AutoAuditRulesModel>(
                 CreateClient,
                 s => s.GetActiveAutoAuditSpecialist,
                 null);

@@ -16,10 +16,10 @@ namespace Quavito.Hematology.ClientCommonTypes
     {
         private static string[] fieldmap = { "CurrentLanguage" };
         /// <summary>
-        /// CHINESE is both the initial value and the value passed to CfgConverter.ToEnum in
+        /// Chinese is both the initial value and the value passed to CfgConverter.ToEnum in
         /// ToConfigObject.
         /// </summary>
-        private MRLanguageType currLanguage = MRLanguageType.CHINESE;
+        private MRLanguageType currLanguage = MRLanguageType.Chinese;
 
         /// <summary>
         /// user environment configuration constructors
@@ -27,7 +27,7 @@ namespace Quavito.Hematology.ClientCommonTypes
         public EnvironmentConfig()
             : base("EnvironmentConfig")
         {
-            this.ConfigFileType = ConfigType.Registry;  // default configuration method is based on registration table
+            this.ConfigFileType = ConfigType.EnvironmentConfig;  // kept in the environment configuration file
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace Quavito.Hematology.ClientCommonTypes
                 return false;
             }
 
-            this.currLanguage = CfgConverter.ToEnum(storeObject[fieldmap[0]].ValueNode, MRLanguageType.CHINESE);
+            this.currLanguage = CfgConverter.ToEnum(storeObject[fieldmap[0]].ValueNode, MRLanguageType.Chinese);
 
             return true;
         }

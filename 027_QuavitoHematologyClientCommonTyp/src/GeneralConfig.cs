@@ -14,7 +14,7 @@ namespace Quavito.Hematology.ClientCommonTypes
         /// MaxAnalyzerCount stays 10 until ToConfigObject runs.
         /// </summary>
         public GeneralConfig()
-            : base(GeneralConfig.ConfigTemplateName, ConfigKeepFileWords.GeneralConfigFileName, true)
+            : base(GeneralConfig.ConfigTemplateName, ConfigKeepFileWords.GeneralConfigFileName)
         {
         }
 

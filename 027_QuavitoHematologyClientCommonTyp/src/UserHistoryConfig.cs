@@ -55,7 +55,7 @@ namespace Quavito.Hematology.ClientCommonTypes
             ConfigStoreDictionary storeObject = new ConfigStoreDictionary();
             // Written as an array node with one value per user, kept in list order (most recent
             // first), under an empty describe node.
-            storeObject.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            storeObject.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // 创建笛卡尔乘积数组节点的描述节点
             storeObject[fieldmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
 

@@ -39,7 +39,7 @@ namespace Quavito.Hematology.ClientCommonTypes
         public VersionConfig()
             : base("Versions")
         {
-            this.ConfigFileType = ConfigType.Xml;
+            this.ConfigFileType = ConfigType.VersionManage;
             // A failed read throws, so construction only completes after the stored values were
             // read.
             if (!ConfigKeeper.GetConfigData(this.ConfigFileType, this))

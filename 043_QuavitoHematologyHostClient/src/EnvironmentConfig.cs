@@ -200,8 +200,8 @@ namespace Quavito.Hematology.HostClient
         /// </summary>
         private void InitDefaultValue()
         {
-            // Default file type for a fresh config is BuildinAndUdef.
-            ConfigFileType = ConfigType.BuildinAndUdef;
+            // Default file type for a fresh config is UserSetWithFileConfig.
+            ConfigFileType = ConfigType.UserSetWithFileConfig;
 
             // Follows the operating system culture. Any culture without a supported mapping gives
             // English.

@@ -141,7 +141,7 @@ namespace Quavito.Hematology.HostClient
         public int LastErrorCode
         {
             // Reads as -100000 when no code has been stored.
-            get { int errcode = -100000; return errorIdCode.TryGetObject( ref errcode) ? errcode : -100000; }
+            get { int errcode = -100000; return errorIdCode.TryGetObject(out errcode) ? errcode : -100000; }
             set { errorIdCode.AddObject(value); }
         }
 
@@ -292,7 +292,7 @@ namespace Quavito.Hematology.HostClient
             // last. Codes -1, 0 and 1 come from the table, and anything else is unknown.
             if (errorCode > 1)
             {
-                if (errorLastMsg.TryGetObject( ref msg))
+                if (errorLastMsg.TryGetObject(out msg))
                     return msg;
                 return string.Empty; 
             }
@@ -402,7 +402,7 @@ namespace Quavito.Hematology.HostClient
 
             GenericLogger<TraceLogger>.RecordInfo("HostController.OnNetStateChanged: serial is {0}, ver is {1}, state is {2}.", stInfo.SerialNo, stInfo.Version, stInfo.NetState);
 
-            if (NetStateType.Normal == stInfo.NetState)
+            if (NetStateType.Connect == stInfo.NetState)
             {
                 PrepareHost(); 
             }
@@ -606,7 +606,7 @@ namespace Quavito.Hematology.HostClient
             {
                 // Retries once per second for as long as the controller is initialised, still
                 // preparing and the link is Normal. A drop or a Dispose ends it.
-                while (this.isinit && workState == HostWorkState.PrepareHost && NetState == NetStateType.Normal)
+                while (this.isinit && workState == HostWorkState.PrepareHost && NetState == NetStateType.Connect)
                 {
                     if (TryGetBaseInfo(out info))
                     {
@@ -617,7 +617,7 @@ namespace Quavito.Hematology.HostClient
                         lock (this.SyncObject)
                         {
                             prepareHostAsyn = null;
-                            if (workState == HostWorkState.PrepareHost && NetState == NetStateType.Normal)
+                            if (workState == HostWorkState.PrepareHost && NetState == NetStateType.Connect)
                             {
                                 SwitchWorkState(HostWorkState.Working);
                             }
@@ -627,7 +627,7 @@ namespace Quavito.Hematology.HostClient
                     }
                     else
                     {
-                        if (this.isinit && workState == HostWorkState.PrepareHost && NetState == NetStateType.Normal)
+                        if (this.isinit && workState == HostWorkState.PrepareHost && NetState == NetStateType.Connect)
                             Thread.Sleep(1000);
                     }
                 }

@@ -497,8 +497,8 @@ namespace Quavito.Hematology.HostClient
               
 
                 string typeName = typeof(GeneralCmdType).Name;
-                // Only GeneralCmdType.Info is mapped, to GetHostInfo.
-                defTable.Rows.Add(new object[]{typeName,(Int32)GeneralCmdType.Info,(Int32)CtrlName.GetHostInfo});
+                // Only GeneralCmdType.GetHostInfo is mapped, to CtrlName.GetHostInfo.
+                defTable.Rows.Add(new object[]{typeName,(Int32)GeneralCmdType.GetHostInfo,(Int32)CtrlName.GetHostInfo});
 
                 return defTable;
             }
@@ -1090,7 +1090,7 @@ namespace Quavito.Hematology.HostClient
                 get
                 {
                     EvtNetState temp;
-                    temp.netState = (Int32)NetStateType.NetClosed;
+                    temp.netState = (Int32)NetStateType.Disconnect;
                     temp.versionState = 0;
                     temp.serialno = new byte[64];
                     temp.version = new byte[MaxProtocolStrLength];

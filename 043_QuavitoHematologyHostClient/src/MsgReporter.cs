@@ -193,7 +193,7 @@ namespace Quavito.Hematology.HostClient
             BeginWorkEventArgs args = new BeginWorkEventArgs(progressID, style, caption, range, isAuto);
             // Post variants queue the handler through the wrapped ISynchronizeInvoke.BeginInvoke
             // and return without waiting for it. Send variants go through TryInvoke instead.
-            Invoker.Invoker.BeginInvoke(new EventHandler<BeginWorkEventArgs>(OnWorkBegin), sender, args);
+            Invoker.Invoker.BeginInvoke(new EventHandler<BeginWorkEventArgs>(OnWorkBegin), new object[] { sender, args });
         }
 
         public void SendBeginWork(object sender, ProgressIDType progressID, CustormType style, string caption, int range, bool isAuto)
@@ -205,7 +205,7 @@ namespace Quavito.Hematology.HostClient
         public void PostReportWork(object sender, ProgressIDType progressID, int current, string content)
         {
             WorkReportEventArgs args = new WorkReportEventArgs(progressID, current, content);
-            Invoker.Invoker.BeginInvoke(new EventHandler<WorkReportEventArgs>(OnWorkReport), sender, args);
+            Invoker.Invoker.BeginInvoke(new EventHandler<WorkReportEventArgs>(OnWorkReport), new object[] { sender, args });
         }
 
         public void SendReportWork(object sender, ProgressIDType progressID, int current, string content)
@@ -281,7 +281,7 @@ namespace Quavito.Hematology.HostClient
         public void PostEndWork(object sender, ProgressIDType progressID, bool isPrepareFail)
         {
             WorkEndEventArgs args = new WorkEndEventArgs(progressID, isPrepareFail);
-            Invoker.Invoker.BeginInvoke(new EventHandler<WorkEndEventArgs>(OnWorkEnd), sender, args);
+            Invoker.Invoker.BeginInvoke(new EventHandler<WorkEndEventArgs>(OnWorkEnd), new object[] { sender, args });
         }
 
         /// <summary>

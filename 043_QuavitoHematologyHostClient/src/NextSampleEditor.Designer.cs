@@ -137,7 +137,7 @@ namespace Quavito.Hematology.HostClient
             // 
             // txtSampleNo
             // 
-            this.txtSampleNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.txtSampleNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.txtSampleNo.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.txtSampleNo.Font = new System.Drawing.Font("微软雅黑", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));

@@ -551,7 +551,7 @@ namespace Quavito.Hematology.HostClient
             // 
             // txtSampleNo
             // 
-            this.txtSampleNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.CHR;
+            this.txtSampleNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcsiiOnly;
             this.txtSampleNo.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.txtSampleNo.Font = new System.Drawing.Font("微软雅黑", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
@@ -579,7 +579,7 @@ namespace Quavito.Hematology.HostClient
             this.circleProgress.Name = "circleProgress";
             this.circleProgress.NumberSpoke = 12;
             this.circleProgress.OuterCircleRadius = 11;
-            this.circleProgress.ProgressBarStyle = Quavito.Hematology.PublicControls.CircleProgressBarStyle.Windows7;
+            this.circleProgress.ProgressBarStyle = Quavito.Hematology.PublicControls.CircleProgressBarStyle.Custom;
             this.circleProgress.RotationSpeed = 100;
             this.circleProgress.Size = new System.Drawing.Size(91, 23);
             this.circleProgress.SpokeColor = System.Drawing.Color.White;

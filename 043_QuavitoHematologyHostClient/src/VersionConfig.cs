@@ -20,7 +20,7 @@ namespace Quavito.Hematology.HostClient
         public VersionConfig()
             : base("Versions")
         {
-            this.ConfigFileType = ConfigType.StudySetting;
+            this.ConfigFileType = ConfigType.VersionManage;
             // The constructor throws if loading fails, so any constructed instance has gone
             // through a successful load.
             if (false == ConfigKeeper.GetConfigData(this.ConfigFileType, this))

@@ -2,8 +2,9 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
+using Quavito.Hematology.PublicControls;
 
-namespace Quavito.Hematology.PublicControls
+namespace Quavito.Hematology.HostClient
 {
     /// <summary>
     /// 带选中状体、移动状态的按钮

@@ -419,7 +419,7 @@ namespace DiagToolKit
                 srcDBConnStr = DataAccess.CreateConnStr(Path.Combine(bkPath, dbName), Password);
                 dbConnStr = DataAccess.CreateConnStr(Path.Combine(ServerAppEnvironment.UserDataRootDir, dbName), Password);
 
-                dbHandle = DBOptService.BeginOperating(DBOptType.OPERATE_WRITE, dbConnStr);
+                dbHandle = DBOptService.BeginOperating(DBOptType.OnlyWrite, dbConnStr);
 
                 dtTableNames = DBOptService.SingleFind(srcDBConnStr, "select name from sqlite_master where type='table' order by name");
                 List<string> ignoreTableNames = new List<string>();
@@ -529,7 +529,7 @@ namespace DiagToolKit
             {
                 GenericLogger<TraceLogger>.RecordInfo("################## begin operate db ##################");
                 //open connection
-                dbHandle = DBOptService.BeginOperating(DBOptType.OPERATE_WRITE, dbConnStr);
+                dbHandle = DBOptService.BeginOperating(DBOptType.OnlyWrite, dbConnStr);
 
                 //get all tablenames
                 dtTableNames = DBOptService.SingleFind(dbConnStr, "select name from sqlite_master where type='table' order by name");
@@ -605,7 +605,7 @@ namespace DiagToolKit
                                 // later on leaves the earlier batches of this table already
                                 // written.
                                 DBOptService.FinishOperated(dbHandle);
-                                dbHandle = DBOptService.BeginOperating(DBOptType.OPERATE_WRITE, dbConnStr);
+                                dbHandle = DBOptService.BeginOperating(DBOptType.OnlyWrite, dbConnStr);
                             }
                         }
                     }

@@ -71,17 +71,17 @@ namespace Quavito.Hematology.Xpert.UpdateDB
                 DataAccess.CreateParameter("@Identify", DbType.String, refGroupKey),
                 DataAccess.CreateParameter("@DefaultRefGroupName", DbType.String, "IDS_STATE_HBA1C"),
                 DataAccess.CreateParameter("@RefGroupName", DbType.String, "IDS_STATE_HBA1C"),
-                DataAccess.CreateParameter("@GroupType", DbType.Int32, (int)RefGroupType.RefGrpDefault),
+                DataAccess.CreateParameter("@GroupType", DbType.Int32, (int)RefGroupType.Common),
                 DataAccess.CreateParameter("@DefaultUpperAge", DbType.Int32, 999),
                 DataAccess.CreateParameter("@UpperAge", DbType.Int32, 999),
                 DataAccess.CreateParameter("@DefaultUpperAgeType", DbType.Int32, (int)AgeType.Year), 
                 DataAccess.CreateParameter("@UpperAgeType", DbType.Int32, (int)AgeType.Year),
                 DataAccess.CreateParameter("@DefaultDownAge", DbType.Int32, 0),
                 DataAccess.CreateParameter("@DownAge", DbType.Int32, 0),
-                DataAccess.CreateParameter("@DefaultDownAgeType", DbType.Int32, (int)AgeType.Birthday),
-                DataAccess.CreateParameter("@DownAgeType", DbType.Int32, (int)AgeType.Birthday),
-                DataAccess.CreateParameter("@Gender", DbType.Int32, (int)GenderType.gdUnknown),
-                DataAccess.CreateParameter("@DefaultGender", DbType.Int32, (int)GenderType.gdUnknown));
+                DataAccess.CreateParameter("@DefaultDownAgeType", DbType.Int32, (int)AgeType.None),
+                DataAccess.CreateParameter("@DownAgeType", DbType.Int32, (int)AgeType.None),
+                DataAccess.CreateParameter("@Gender", DbType.Int32, (int)GenderType.Unknown),
+                DataAccess.CreateParameter("@DefaultGender", DbType.Int32, (int)GenderType.Unknown));
 
             // Shared by the six inserts below. Each row starts with High equal to DefaultHigh and
             // Low equal to DefaultLow, e.g. Hba1cIfcc at 20 to 42 mmol/mol for both.

@@ -60,79 +60,79 @@ namespace Quavito.Hematology.Xpert.UpdateDB
 
             switch (refGroupType)
             {
-                case RefGroupType.GENERAL:
+                case RefGroupType.Common:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_GENERAL";
                     break;
-                case RefGroupType.MALE:
+                case RefGroupType.Man:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_MALE";
                     break;
-                case RefGroupType.FEMALE:
+                case RefGroupType.Woman:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_FEMALE";
                     break;
-                case RefGroupType.CHILD:
+                case RefGroupType.Child:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CHILD";
                     break;
-                case RefGroupType.NEONATE:
+                case RefGroupType.Baby:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_NEONATE";
                     break;
-                case RefGroupType.CUSTOM_1:
+                case RefGroupType.Custom1:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_1";
                     break;
-                case RefGroupType.CUSTOM_2:
+                case RefGroupType.Custom2:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_2";
                     break;
-                case RefGroupType.CUSTOM_3:
+                case RefGroupType.Custom3:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_3";
                     break;
-                case RefGroupType.CUSTOM_4:
+                case RefGroupType.Custom4:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_4";
                     break;
-                case RefGroupType.CUSTOM_5:
+                case RefGroupType.Custom5:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_5";
                     break;
-                case RefGroupType.CUSTOM_6:
+                case RefGroupType.Custom6:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_6";
                     break;
-                case RefGroupType.CUSTOM_7:
+                case RefGroupType.Custom7:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_7";
                     break;
-                case RefGroupType.CUSTOM_8:
+                case RefGroupType.Custom8:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_8";
                     break;
-                case RefGroupType.CUSTOM_9:
+                case RefGroupType.Custom9:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_9";
                     break;
-                case RefGroupType.CUSTOM_10:
+                case RefGroupType.Custom10:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_10";
                     break;
-                case RefGroupType.CUSTOM_11:
+                case RefGroupType.Custom11:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_11";
                     break;
-                case RefGroupType.CUSTOM_12:
+                case RefGroupType.Custom12:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_12";
                     break;
-                case RefGroupType.CUSTOM_13:
+                case RefGroupType.Custom13:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_13";
                     break;
-                case RefGroupType.CUSTOM_14:
+                case RefGroupType.Custom14:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_14";
                     break;
-                case RefGroupType.CUSTOM_15:
+                case RefGroupType.Custom15:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_15";
                     break;
-                case RefGroupType.CUSTOM_16:
+                case RefGroupType.Custom16:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_16";
                     break;
-                case RefGroupType.CUSTOM_17:
+                case RefGroupType.Custom17:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_17";
                     break;
-                case RefGroupType.CUSTOM_18:
+                case RefGroupType.Custom18:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_18";
                     break;
-                case RefGroupType.CUSTOM_19:
+                case RefGroupType.Custom19:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_19";
                     break;
-                case RefGroupType.CUSTOM_20:
+                case RefGroupType.Custom20:
                     refGroupTypeIDS = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_20";
                     break;
                 // An enum value not listed above yields an empty string rather than an exception.

@@ -262,7 +262,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
 					XmlNode patientAgeValNode = document.CreateNode(XmlNodeType.Element, "PatientAgeVal", string.Empty);
 					patientAgeValNode.AppendChild(document.CreateNode(XmlNodeType.Element, "Age", string.Empty));
 					XmlNode ageType = document.CreateNode(XmlNodeType.Element, "Type", string.Empty);
-					ageType.InnerText = AgeType.Days.ToString();
+					ageType.InnerText = AgeType.Day.ToString();
 					patientAgeValNode.AppendChild(ageType);
 
 					XmlNode variableExpressionValNode = document.CreateNode(XmlNodeType.Element, "VariableExpressionVal", string.Empty);

@@ -90,7 +90,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             if( args != null && args.Length > 0 && args[0] is byte[] ) {
                 var temp = args[ 0 ] as byte[];
 
-                return AbnormalAlarm.GetAlarms( temp , Group.CRP );
+                return AbnormalAlarm.GetAlarms( temp , Group.Crp );
             }
             return new AbnormalAlarm().GetAlarms();
         }

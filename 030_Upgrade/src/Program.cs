@@ -512,7 +512,7 @@ namespace Upgrade
                 return false;
             }
             // Only user-config files are touched.
-            if (ConfigType.UserConfig != fileItem.FileType)
+            if (ConfigType.UserSetConfig != fileItem.FileType)
             {
                 errorMsg = string.Empty;
                 return true;
@@ -929,7 +929,7 @@ namespace Upgrade
                 {
                     foreach (PrintTemplateParamOld param in printParam.Values)
                     {
-                        param.Paper = PrintPaper.LETTER;
+                        param.Paper = PrintPaper.Letter;
                     }
                 }
                 if (val.Contains("WithImage"))
@@ -1781,7 +1781,7 @@ namespace Upgrade
             }
 
             // Only user-config files are split.
-            if (ConfigType.UserConfig != fileItem.FileType)
+            if (ConfigType.UserSetConfig != fileItem.FileType)
             {
                 errorMsg = string.Empty;
                 return true;

@@ -128,13 +128,13 @@ namespace Quavito.Hematology.Applications
                 {
                     if (info.ControlDevice != null)
                     {
-                        info.ControlDevice.NetState = NetState.Connected;
-                        info.ControlDevice.VersionStatus = VersionStatus.VersionMatch;
+                        info.ControlDevice.NetState = NetState.OnLine;
+                        info.ControlDevice.VersionStatus = VersionStatus.Equal;
                     }
                     foreach (var ivdInfo in info.IVDs)
                     {
-                        ivdInfo.NetState = NetState.Connected; 
-                        ivdInfo.VersionStatus = VersionStatus.VersionMatch; 
+                        ivdInfo.NetState = NetState.OnLine; 
+                        ivdInfo.VersionStatus = VersionStatus.Equal; 
                     } 
                 } 
             }
@@ -927,7 +927,7 @@ namespace Quavito.Hematology.Applications
                                 if (qCSetSummaries != null && qCSetSummaries.Count != 0)
                                 {
                                     var envir = ConfigProvider.ReadConfig<EnvironmentConfig>();
-                                    ivdInfo.InstrumentType = null != envir && envir.CurrLanguage == MRLanguageType.EN_US ? InstrumentType.BC3001 : InstrumentType.BC3100;
+                                    ivdInfo.InstrumentType = null != envir && envir.CurrLanguage == MRLanguageType.English ? InstrumentType.BC3001 : InstrumentType.BC3100;
                                     GenericLogger<TraceLogger>.RecordInfo("AnalyzerManageApp.FitBloodRoutineInstrumentType:finished, serialNo is {0}, envir.CurrLanguage is {1}, fit to ivdInfo.InstrumentType is {2}.", 
                                         ivdInfo.SerialNo, envir.CurrLanguage, ivdInfo.InstrumentType);
                                 }

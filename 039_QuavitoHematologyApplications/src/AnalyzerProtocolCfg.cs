@@ -137,7 +137,7 @@ namespace Quavito.Hematology.Applications
         {
             ConfigStoreDictionary retVal = new ConfigStoreDictionary();
 
-            retVal.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.list));
+            retVal.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // A default-constructed item serves as the describe node for the element layout of the
             // list.
             retVal[fieldmap[0]].ArrayDescribeNode = new ConfigNode(new AnalyzerCfgInfo().ToStoreObject());
@@ -146,7 +146,7 @@ namespace Quavito.Hematology.Applications
                 retVal[fieldmap[0]].ArrayNode.Add(new ConfigNode(apInfo.ToStoreObject()));
             }
 
-            retVal.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.list));
+            retVal.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             retVal[fieldmap[1]].ArrayDescribeNode = new ConfigNode(new ProtocolCfgInfo().ToStoreObject());
             foreach (ProtocolCfgInfo pcInfo in Protocol)
             {

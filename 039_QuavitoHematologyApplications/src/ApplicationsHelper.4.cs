@@ -610,7 +610,7 @@ namespace Quavito.Hematology.Applications
 			ItemType type = ItemType.UNKNOWN;
 			ISample querySample = null;
 			ISample addSample = null;
-			MatchResult mRes = MatchResult.NotMatched;
+			MatchResult mRes = MatchResult.NotMatch;
 			bool actionRes = false;
 			bool addRes = false;
 			bool isSuccess = false;

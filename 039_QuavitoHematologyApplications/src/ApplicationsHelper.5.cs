@@ -467,7 +467,7 @@ namespace Quavito.Hematology.Applications
         {
             // Channels other than the file transfer proxy still rewrite the file, with both paths
             // empty.
-            bool isFileTransferProxy = (CommunicationChannel.FileTransferProxy == info.ChannelType);
+            bool isFileTransferProxy = (CommunicationChannel.Files == info.ChannelType);
             string result2Lis = isFileTransferProxy ? info.ResultDirectory : string.Empty;
             string workSheet2Lis = isFileTransferProxy ? info.WorksheetDirectory : string.Empty;
             if (!Directory.Exists(ServerAppEnvironment.LisCommunicationDir))

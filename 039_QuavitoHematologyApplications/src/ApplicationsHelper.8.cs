@@ -345,8 +345,8 @@ namespace Quavito.Hematology.Applications
             {
                 // A null limit makes the lifted comparison false, so the check passes. With a
                 // limit of 5, a delta of 6 fails and a delta of -10 passes.
-                case ChangeType.More: return !(d > lmt);
-                case ChangeType.Less: return !(d < -lmt);
+                case ChangeType.Increase: return !(d > lmt);
+                case ChangeType.Decrease: return !(d < -lmt);
                 // Two-sided check: with a limit of 5, a delta has to stay within -5..5, ends
                 // included.
                 default: return !(d < -lmt || d > lmt);
@@ -404,7 +404,7 @@ namespace Quavito.Hematology.Applications
                     options, exps);
 
             // Only RuleResult.Success counts as taking effect. Every other result counts as not.
-            return rr == RuleResult.Success;
+            return rr == RuleResult.Pass;
         }
 
         /// <summary>

@@ -541,8 +541,8 @@ namespace Quavito.Hematology.Applications
                         QCParamRefLimit lqr = new QCParamRefLimit
                         {
                             ParamName = item.Name,
-                            RefStatus = QCParamRefLimitStatus.NoSet,
-                            LimitStatus = QCParamRefLimitStatus.NoSet,
+                            RefStatus = QCParamRefLimitStatus.None,
+                            LimitStatus = QCParamRefLimitStatus.None,
                             Unit = item.Unit,
                             Limit = item.High == Quavito.Hematology.CommonTypes.ParamConstValues.Instance.EmptyParamValue  || item.Low == Quavito.Hematology.CommonTypes.ParamConstValues.Instance.EmptyParamValue ? null : (double?)((item.High - item.Low) / 2),
                             RefValue = item.High == Quavito.Hematology.CommonTypes.ParamConstValues.Instance.EmptyParamValue  || item.Low == Quavito.Hematology.CommonTypes.ParamConstValues.Instance.EmptyParamValue ? null : (double?)((item.High + item.Low) / 2),
@@ -1306,7 +1306,7 @@ namespace Quavito.Hematology.Applications
                     //仪器类型转换
                     qeChannelType = NativeCommportConvertor.ToInstrumentQCChannelType((DataTransNativeMethods.IVDQcChannelType)int.Parse(qcrSet.Reserve2));
 
-                    batch = ApplicationsHelper.QueryQCBatch(QCType.Bio, qcrSet.SerialNo, qeChannelType, batchNoValue) as ILJQCBatch;
+                    batch = ApplicationsHelper.QueryQCBatch(QCType.LJ, qcrSet.SerialNo, qeChannelType, batchNoValue) as ILJQCBatch;
 
                     userId = new QCUserIdentifier(qcrSet.SampleId, qcrSet.TransNo);
                     instrumentInfo = new QCInstrumentInfo(qcrSet.SerialNo, qeChannelType);
@@ -1397,7 +1397,7 @@ namespace Quavito.Hematology.Applications
                     else
                     {
                         // An existing batch is written back with all parts.
-                        QCBatchRepositoryUpdateParts parts = QCBatchRepositoryUpdateParts.ALL;
+                        QCBatchRepositoryUpdateParts parts = QCBatchRepositoryUpdateParts.Batch;
                         e.ParseFlag = reps.Update(batch, out parts);
                     }
                     GenericLogger<TraceLogger>.RecordInfo(@"save db flag = {0}.", e.ParseFlag);
@@ -1463,7 +1463,7 @@ namespace Quavito.Hematology.Applications
                     DirectTransmitQuality(batch, val);
 
                     //处理活跃质控文件[主要处理BIO类型的质控文件]
-                    if (info.QCType == QCType.Bio)
+                    if (info.QCType == QCType.LJ)
                     {
                         LatestUseQCFileConfig cfg = ConfigProvider.ReadConfig<LatestUseQCFileConfig>();
                         // The config is written only when the latest-used file record reports a

@@ -184,7 +184,7 @@ namespace Quavito.Hematology.Applications
             // only the parameter name matters for support. Unknown groups pass.
             switch (group)
             {
-                case ExpressionVariableGroup.Parameter://参数结果
+                case ExpressionVariableGroup.Param://参数结果
                     ExpressionVariableWords.GetsParamName(id, out outParam);
                     notFind = IsParamInvalid(outParam);
                     return !notFind;
@@ -193,27 +193,27 @@ namespace Quavito.Hematology.Applications
                     ExpressionVariableWords.GetsDeltaCheck(id, out outParam, out outIsAbsolute);
                     notFind = IsParamInvalid(outParam);
                     return !notFind;
-                case ExpressionVariableGroup.CheckResult:
+                case ExpressionVariableGroup.ParamCheckResult:
                     outParam = ExpressionVariableWords.GetsParamCheckResultName(id);
                     notFind = IsParamInvalid(outParam);
                     return !notFind;
-                case ExpressionVariableGroup.Exist://参数存在性
+                case ExpressionVariableGroup.ParamExistence://参数存在性
                     ExpressionVariableWords.GetsParamExistenceName(id, out outParam);
                     notFind = IsParamInvalid(outParam);
                     return !notFind;
-                case ExpressionVariableGroup.DeltaExist://参数Delta存在性
+                case ExpressionVariableGroup.ParamDeltaCheckExistence://参数Delta存在性
                     ExpressionVariableWords.GetsParamDeltaCheckExistenceName(id, out outParam);
                     notFind = IsParamInvalid(outParam);
                     return !notFind;
-                case ExpressionVariableGroup.Flag://Alert
+                case ExpressionVariableGroup.Alert://Alert
                     ExpressionVariableWords.GetsAlert(id, out outAlerts);
                     notFind = IsAlertsInvalid(outAlerts);
                     return !notFind;
-                case ExpressionVariableGroup.FlagDelta://AlertDelta
+                case ExpressionVariableGroup.AlertDelta://AlertDelta
                     ExpressionVariableWords.GetsAlertDelta(id, out outAlerts);
                     notFind = IsAlertsInvalid(outAlerts);
                     return !notFind;
-                case ExpressionVariableGroup.FlagCheckResult://AlertCheckResult
+                case ExpressionVariableGroup.AlertCheckResult://AlertCheckResult
                     ExpressionVariableWords.GetsAlertForChekResult(id, out outAlerts);
                     notFind = IsAlertsInvalid(outAlerts);
                     return !notFind;

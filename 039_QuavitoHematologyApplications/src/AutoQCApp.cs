@@ -404,7 +404,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 //获取質控顯示參數信息
-                QualityInfo qcInfo = QCOperateService.Instance.GetQualityInfo(qcBatch, instrumnet, QCType.Level);
+                QualityInfo qcInfo = QCOperateService.Instance.GetQualityInfo(qcBatch, instrumnet, QCType.LJ);
                 if (null == qcInfo)
                 {
                     continue;
@@ -421,7 +421,7 @@ namespace Quavito.Hematology.Applications
                 // Missing display config falls back to default display parameters.
                 QCDisplayParamsInfo displayConfig = (null != configEntity) ? configEntity.DisplayParamsInfo : new QCDisplayParamsInfo();
                 // The batch's own analyze mode is the only mode used to pick parameters.
-                Dictionary<CountChannelType, List<string>> qcParams = InstrumentService.Instance.GetQcParams(instrumnet.InstrumentType, qicInstrumentInfo.InstrumentQCChannelType, new string[] { qcBatch.CountInfo.AnalyzeMode }, QCType.Level, displayConfig);
+                Dictionary<CountChannelType, List<string>> qcParams = InstrumentService.Instance.GetQcParams(instrumnet.InstrumentType, qicInstrumentInfo.InstrumentQCChannelType, new string[] { qcBatch.CountInfo.AnalyzeMode }, QCType.LJ, displayConfig);
                 List<string> displayQCParams = QCOperateService.Instance.GetSequenceQCDisplayParams(qcParams);
 
                 paramsSequence.Add(new QCFileControlStatusCalculateParams(qcBatch, qcInfo, displayQCParams));

@@ -72,7 +72,7 @@ namespace Quavito.Hematology.Applications
             var store = new ConfigStoreDictionary();
 
             store.Add(fieldmap[0], new ConfigNode(Paper.ToString()));
-            store.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            store.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node is built from a fresh node and is written even when the list is
             // empty.
             store[fieldmap[1]].ArrayDescribeNode = new ConfigNode(new BloodCellPrintTemplateNode().ToStoreObject());

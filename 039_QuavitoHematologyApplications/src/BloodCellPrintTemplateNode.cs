@@ -148,7 +148,7 @@ namespace Quavito.Hematology.Applications
             foreach (KeyValuePair<PrintReportType, PrintTemplateParam> pair in printTemplateParamInfo)
             {
                 printTemplateParamNode.Add(reportTypeFieldMap[pair.Key], 
-                    new ConfigNode(ConfigNodeStyle.Embed));
+                    new ConfigNode(ConfigNodeStyle.EmbedStyle));
                 printTemplateParamNode[reportTypeFieldMap[pair.Key]].EmbedNode
                     = ToStoreObject(pair.Value);
             }

@@ -145,8 +145,8 @@ namespace Quavito.Hematology.Applications
                 lock (this.userLock)
                 {
                     return this.loginUser == null ? 
-                        Quavito.Hematology.CommonTypes.UserStatus.Off : 
-                        Quavito.Hematology.CommonTypes.UserStatus.On;
+                        Quavito.Hematology.CommonTypes.UserStatus.LogOff : 
+                        Quavito.Hematology.CommonTypes.UserStatus.LogOn;
                 }
             }
         }
@@ -176,7 +176,7 @@ namespace Quavito.Hematology.Applications
                 {
                     //Create 
                     Quavito.Hematology.CommonTypes.UserInfo userinfo = 
-                        new Quavito.Hematology.CommonTypes.UserInfo(Quavito.Hematology.CommonTypes.UserRole.Operator, username, ADMIN_ROLE, signature, string.Empty, true);
+                        new Quavito.Hematology.CommonTypes.UserInfo(Quavito.Hematology.CommonTypes.UserRole.Normal, username, ADMIN_ROLE, signature, string.Empty, true);
                     user = UserFactory.Instance.Create(userinfo);
                     reps.Add(user);
                 }
@@ -187,7 +187,7 @@ namespace Quavito.Hematology.Applications
                     {
                         return UserReturnType.OnLine;
                     }
-                    loginRes = user.Login(ADMIN_ROLE, Quavito.Hematology.CommonTypes.LogOnType.Auto);
+                    loginRes = user.Login(ADMIN_ROLE, Quavito.Hematology.CommonTypes.LogOnType.SysAuto);
                     loginError = ErrorService.Instance.LastError;
                     if (!loginRes)
                     {
@@ -261,9 +261,9 @@ namespace Quavito.Hematology.Applications
                         return UserReturnType.OnLine;
                     }
                     //admin用户仅能登录一个
-                    if(user.UserInfo.Role != Quavito.Hematology.CommonTypes.UserRole.Operator)
+                    if(user.UserInfo.Role != Quavito.Hematology.CommonTypes.UserRole.Normal)
                     {
-                        if(reps.QueryAll().Any(n => n != user && n.UserStatus == Quavito.Hematology.CommonTypes.UserStatus.On && n.UserInfo.Role != Quavito.Hematology.CommonTypes.UserRole.Operator))
+                        if(reps.QueryAll().Any(n => n != user && n.UserStatus == Quavito.Hematology.CommonTypes.UserStatus.LogOn && n.UserInfo.Role != Quavito.Hematology.CommonTypes.UserRole.Normal))
                         {
                             return UserReturnType.OneAdminAbove;
                         }

@@ -114,7 +114,7 @@ namespace Quavito.Hematology.Applications
             CsvFileWriter.WriteSingleField(writer, ResManager.GetStrOrId(ParaNameWords.GetParamIds(param)), false);
             // Blank fields after the name make the parameter title span its whole block: 1 + 2N
             // columns for consensus, or 1 + 2(N-1) otherwise.
-            int instrumentSubNameCount = targetValueType == TargetValueType.Consensus
+            int instrumentSubNameCount = targetValueType == TargetValueType.TargetIvdResult
                 ? instrumentCount * 2
                 : (instrumentCount - 1) * 2;
             for (int i = 0; i < instrumentSubNameCount; i++)
@@ -128,7 +128,7 @@ namespace Quavito.Hematology.Applications
             , ConsistencyGroupInstrumentInfo targetIvdInfo
             , List<ConsistencyGroupInstrumentInfo> ivdInfos)
         {
-            if (targetValueType == TargetValueType.Consensus)
+            if (targetValueType == TargetValueType.TargetIvdResult)
             {
                 // the first one is the traget value
 
@@ -199,7 +199,7 @@ namespace Quavito.Hematology.Applications
                 &&(null != curUnitConvInfo[parameter]))            {
                     strFmt = string.Format("F{0}", curUnitConvInfo[parameter].Digit);
             }
-            if (targetValueType == TargetValueType.Consensus)
+            if (targetValueType == TargetValueType.TargetIvdResult)
             {
                 var meanRes = meanResults.FirstOrDefault((p) => p.ParamName == parameter);
                 // An empty field keeps later columns aligned when no mean exists for the
@@ -293,7 +293,7 @@ namespace Quavito.Hematology.Applications
             {
                 return string.Empty;
             }
-            if (offType == OffsetType.Percent)
+            if (offType == OffsetType.PercentVal)
             {
                 return string.Format("{0}%", dev.Value.ToString(DeviationPercentFmt,
                     CultureInfo.CurrentCulture));

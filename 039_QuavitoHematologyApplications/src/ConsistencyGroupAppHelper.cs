@@ -215,9 +215,9 @@ namespace Quavito.Hematology.Applications
             }
 
             //目标值类型
-            if ((isNewAddGroup && updatedModel.TargetValType == TargetValueType.ByConsistencyMean )
+            if ((isNewAddGroup && updatedModel.TargetValType == TargetValueType.IvdsMeanValue )
                 || (beforGroup != null && beforGroup.TargetValueType != updatedModel.TargetValType 
-                && updatedModel.TargetValType == TargetValueType.ByConsistencyMean) )
+                && updatedModel.TargetValType == TargetValueType.IvdsMeanValue) )
             {
                 details.Append(ResManager.GetStrOrId("IDS_CONSISTENCY_MEAN_AS_TARGET")).Append("; ");
             }
@@ -303,11 +303,11 @@ namespace Quavito.Hematology.Applications
 
         public static string OffsetTypeEnum2String(OffsetType type)
         {
-            if (type == OffsetType.Percent)
+            if (type == OffsetType.PercentVal)
             {
                 return ResManager.GetStrOrId("IDS_CONSISTENCY_OFFSETTYPE_PERCENT");
             }
-            else if (type == OffsetType.Absolute)
+            else if (type == OffsetType.AbsoluteVal)
             {
                 return ResManager.GetStrOrId("IDS_CONSISTENCY_OFFSETTYPE_ABSOLUTE");
             }

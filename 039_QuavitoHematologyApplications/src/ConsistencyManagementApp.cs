@@ -933,7 +933,7 @@ namespace Quavito.Hematology.Applications
 
                 ConsistencyTestSummary testSummary = relatedSample.GetConsistencyTestSummary(test.Identifier);
                 // A test with no summary in the related sample shows as not selected.
-                info.IsSelect = null != testSummary && testSummary.SelectedState != TestSeclectState.Deselected;
+                info.IsSelect = null != testSummary && testSummary.SelectedState != TestSeclectState.NoSelect;
 
                 info.AnalyseModeText = analyInfo.AnalyseMode;
                 info.TubePosition = analyInfo.TubePosition;
@@ -1657,15 +1657,15 @@ namespace Quavito.Hematology.Applications
 
             switch (type)
             {
-                case GroupRelatedSampleChangedType.Added:
+                case GroupRelatedSampleChangedType.SampleAdded:
                     // Added and Updated events handle only the first sample of args.Samples.
                     // Deleted handles all of them. First() throws on an empty list.
                     HandleRelatedSampleAdded(group.Identifier, args.Samples.First());
                     break;
-                case GroupRelatedSampleChangedType.Updated:
+                case GroupRelatedSampleChangedType.SampleUpdated:
                     HandleSampleUpdated(group.Identifier, args.Samples.First());
                     break;
-                case GroupRelatedSampleChangedType.Deleted:
+                case GroupRelatedSampleChangedType.SampleDeleted:
                     HandleSampleDeleted(group.Identifier, args.Samples);
                     break;
             }

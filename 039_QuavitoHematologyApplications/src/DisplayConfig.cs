@@ -285,7 +285,7 @@ namespace Quavito.Hematology.Applications
 
             this.AddDictinoray(fieldmap[0], new UserDisplayConfig(), ToIDictionary(this.allConfigs), ret);
 
-            ret.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            ret.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
 
             ret[fieldmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
 

@@ -583,7 +583,7 @@ namespace Quavito.Hematology.Applications
                         case RunResult.Pass:
                             tmpValue = "0";
                             break;
-                        case RunResult.Unpass:
+                        case RunResult.Fail:
                             tmpValue = "1";
                             break;
                         default:

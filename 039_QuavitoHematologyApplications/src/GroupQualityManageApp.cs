@@ -214,25 +214,25 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         private static bool IsSurportGroupQuality(QCMaterialLevel level)
         {
-            return QCMaterialLevel.L1 == level
-                || QCMaterialLevel.L2 == level
-                || QCMaterialLevel.L3 == level;
+            return QCMaterialLevel.High == level
+                || QCMaterialLevel.Middle == level
+                || QCMaterialLevel.Low == level;
         }
 
         private static QualityControlLevel GetQualityControlLevel(QCMaterialLevel level)
         {
             switch (level)
             {
-                case QCMaterialLevel.L1:
-                    return QualityControlLevel.Level1;
-                case QCMaterialLevel.L2:
-                    return QualityControlLevel.Level2;
-                case QCMaterialLevel.L3:
-                    return QualityControlLevel.Level3;
+                case QCMaterialLevel.High:
+                    return QualityControlLevel.HIGH;
+                case QCMaterialLevel.Middle:
+                    return QualityControlLevel.MIDDLE;
+                case QCMaterialLevel.Low:
+                    return QualityControlLevel.LOW;
                 // Callers that passed IsSurportGroupQuality never reach this branch. Any other
                 // level maps to Level1.
                 default:
-                    return QualityControlLevel.Level1;
+                    return QualityControlLevel.HIGH;
             }
         }
 
@@ -322,7 +322,7 @@ namespace Quavito.Hematology.Applications
             }
             // The reply is wrapped so ProcessGroupAccuracy can check its type and cache it. The
             // result is then read back from the cache, not from the built model.
-            var args = new GroupStatArrivedEventArgs(StatResultType.Sdi, json);
+            var args = new GroupStatArrivedEventArgs(StatResultType.SdiStat, json);
             ProcessGroupAccuracy(args, groupId);
             return GetHcpGroupStatAccuracy(lotNo, groupId);
         }
@@ -347,7 +347,7 @@ namespace Quavito.Hematology.Applications
                 return null;
             }
 
-            var args = new GroupStatArrivedEventArgs(StatResultType.Precise, json);
+            var args = new GroupStatArrivedEventArgs(StatResultType.PiStat, json);
             ProcessGroupPrecise(args, level, groupId);
             return GetHcpGroupStatPrecise(level, groupId);
         }
@@ -409,7 +409,7 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         private bool ProcessGroupAccuracy(GroupStatArrivedEventArgs e, string groupId)
         {
-            if (e == null || e.Stat != StatResultType.Sdi)
+            if (e == null || e.Stat != StatResultType.SdiStat)
             {
                 return false;
             }
@@ -438,7 +438,7 @@ namespace Quavito.Hematology.Applications
 
         private bool ProcessGroupPrecise(GroupStatArrivedEventArgs e, QCMaterialLevel level, string groupId)
         {
-            if (e == null || e.Stat != StatResultType.Precise)
+            if (e == null || e.Stat != StatResultType.PiStat)
             {
                 return false;
             }

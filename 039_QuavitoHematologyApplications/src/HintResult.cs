@@ -25,7 +25,7 @@ namespace Quavito.Hematology.Applications
 
         public static HintResult Empty
         {
-            get { return new HintResult { hintstr = string.Empty, hlalarm = HighLowAlaram.Normal }; }
+            get { return new HintResult { hintstr = string.Empty, hlalarm = HighLowAlaram.None }; }
         }
 
         [DataMember]
@@ -101,7 +101,7 @@ namespace Quavito.Hematology.Applications
             // A null specification prints everything: high/low letters and every flag unfiltered.
             bool printingHighLowFlag = flagsSpecification == null || flagsSpecification.PrintingHighlowFlag;
 
-            Func<HighLowAlaram> calHighLowFlag = () => (printingHighLowFlag ? ParamCalService.CalParamHighLowFlag(paramObj) : HighLowAlaram.Normal);
+            Func<HighLowAlaram> calHighLowFlag = () => (printingHighLowFlag ? ParamCalService.CalParamHighLowFlag(paramObj) : HighLowAlaram.None);
 
             // With high/low printing off, the letters are blanked and the lambda returns Normal. A
             // high result then gives a blank third character and Hlalarm Normal.
@@ -135,7 +135,7 @@ namespace Quavito.Hematology.Applications
 
             bool printingHighLowFlag = flagsSpecification == null || flagsSpecification.PrintingHighlowFlag;
 
-            Func<HighLowAlaram> calHighLowFlag = () => (printingHighLowFlag ? ParamCalService.CalParamHighLowFlag(paramObj) : HighLowAlaram.Normal);
+            Func<HighLowAlaram> calHighLowFlag = () => (printingHighLowFlag ? ParamCalService.CalParamHighLowFlag(paramObj) : HighLowAlaram.None);
 
             highchar = printingHighLowFlag ? highchar : ' ';
             lowchar = printingHighLowFlag ? lowchar : ' ';

@@ -22,7 +22,7 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         public InstrumentMapConfig() : base("InstrumentMapConfig")
         {
-            if (!ConfigKeeper.GetConfigData(ConfigType.UserConfig, this))
+            if (!ConfigKeeper.GetConfigData(ConfigType.UserSetConfig, this))
             {
                 throw new InvalidOperationException();
             }

@@ -17,7 +17,7 @@ namespace Quavito.Hematology.Applications
         public LatestUseQCFileConfig()
             : base("LatestUseQCFileConfig")
         {
-            if (!ConfigKeeper.GetConfigData(ConfigType.UserConfig, this))
+            if (!ConfigKeeper.GetConfigData(ConfigType.UserSetConfig, this))
             {
                 throw new InvalidOperationException();
             }
@@ -108,7 +108,7 @@ namespace Quavito.Hematology.Applications
             template.Add("DictKey", new ConfigNode((new LatestUseQCIVDInfo()).ToStoreObject()));
             template.Add("DictValue", new ConfigNode((new LatestUseQCFileInfo()).ToStoreObject()));
 
-            ConfigNode array = new ConfigNode(ConfigNodeStyle.Array);
+            ConfigNode array = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             array.ArrayDescribeNode = new ConfigNode(template);
 
             config.Add(fieldName, array);

@@ -219,7 +219,7 @@ namespace Quavito.Hematology.Applications
             try
             {
                 isForever = true;
-                handle = DBOptService.BeginOperating(DBOptType.Transactional, RepositoryFactory.BasicConnStr);
+                handle = DBOptService.BeginOperating(DBOptType.ReadAndWirte, RepositoryFactory.BasicConnStr);
                 DBOptService.Delete(handle, new QuerySentence(), this.tableName);
 
                 foreach (string item in certificates)

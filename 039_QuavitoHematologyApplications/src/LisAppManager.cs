@@ -202,7 +202,7 @@ namespace Quavito.Hematology.Applications
 			var srcInfo = new StringBuilder();
 			// A file channel lists its directories. Other channels list the server switch, port
 			// and acknowledgement settings.
-			var isServer = info.ChannelType == CommunicationChannel.File;
+			var isServer = info.ChannelType == CommunicationChannel.Files;
 			if (isServer)
 			{
 				srcInfo.Append(ResManager.GetStrOrId(IDConstants.IDS_LIS_SET_FILE_SHARING) + ": "
@@ -213,9 +213,9 @@ namespace Quavito.Hematology.Applications
 			else
 			{
 				srcInfo.Append(ResManager.GetStrOrId(IDConstants.IDS_SET_LABXPERT_AS_SERVER) + ": "
-					+ (info.ChannelType == CommunicationChannel.Server ? ResManager.GetStrOrId(IDConstants.IDS_OPEN) : ResManager.GetStrOrId(IDConstants.IDS_CLOSE)));
+					+ (info.ChannelType == CommunicationChannel.TcpServer ? ResManager.GetStrOrId(IDConstants.IDS_OPEN) : ResManager.GetStrOrId(IDConstants.IDS_CLOSE)));
 				// The IP address is listed only when the channel is not Server.
-				if (info.ChannelType != CommunicationChannel.Server)
+				if (info.ChannelType != CommunicationChannel.TcpServer)
 				{
 					srcInfo.Append(", " + ResManager.GetStrOrId(IDConstants.IDS_GESETTING_COMMNICATION_IPADDRESS) + ": " + info.IPAddress);
 				}

@@ -103,7 +103,7 @@ namespace Quavito.Hematology.Applications
         {
             ConfigStoreDictionary ret = new ConfigStoreDictionary();
 
-            ret.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            ret.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
 
             ret[fieldmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
 

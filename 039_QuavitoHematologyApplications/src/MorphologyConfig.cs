@@ -309,7 +309,7 @@ namespace Quavito.Hematology.Applications
                              List<MorphologyItemConfig> datas, 
                              string field)
         {
-            storeObject.Add(field, new ConfigNode(ConfigNodeStyle.ArrayNode));
+            storeObject.Add(field, new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node is built from a blank item, so the item layout is written even
             // when the list is empty.
             storeObject[field].ArrayDescribeNode = new ConfigNode(

@@ -76,7 +76,7 @@ namespace Quavito.Hematology.Applications
                 new ConfigNode(analyzerAlias));
             instrumentMap.Add(
                 fieldmap[(int)ConstDefine.OneInstrumentMap.InstrumentNames],
-                new ConfigNode(ConfigNodeStyle.Array));
+                new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node marks each array element as a plain text value, matching the
             // ValueNode reads in ToConfigObject.
             instrumentMap[fieldmap[(int)ConstDefine.OneInstrumentMap.InstrumentNames]].ArrayDescribeNode =

@@ -66,7 +66,7 @@ namespace Quavito.Hematology.Applications
         {
             var store = new ConfigStoreDictionary();
 
-            store.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            store.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node comes from a fresh PrintParamNode, whose constructor also computes
             // default orders.
             store[fieldmap[0]].ArrayDescribeNode = new ConfigNode(new PrintParamNode().ToStoreObject());

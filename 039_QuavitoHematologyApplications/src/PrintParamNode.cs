@@ -155,7 +155,7 @@ namespace Quavito.Hematology.Applications
         {
             ConfigStoreDictionary store = new ConfigStoreDictionary();
             store.Add(fieldmap[5], new ConfigNode(instrumentType));
-            store.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            store.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             store[fieldmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
             if (this.reportSetInfo[PrintReportType.CBCPrintReport] != null)
@@ -167,7 +167,7 @@ namespace Quavito.Hematology.Applications
             }
 
 
-            store.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            store.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             store[fieldmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
             if (this.reportSetInfo[PrintReportType.CBCDIFFPrintReport] != null)
             {
@@ -182,12 +182,12 @@ namespace Quavito.Hematology.Applications
             store.Add(fieldmap[2], new ConfigNode(modify.ToString()));
 
 
-            store.Add(fieldmap[3], new ConfigNode(ConfigNodeStyle.Embed));
+            store.Add(fieldmap[3], new ConfigNode(ConfigNodeStyle.EmbedStyle));
             // Research settings are kept in their own embedded dictionary with separate keys.
             store[fieldmap[3]].EmbedNode = ToStoreObject(CollectResearchSetInfo());
 
 
-            store.Add(fieldmap[4], new ConfigNode(ConfigNodeStyle.Array));
+            store.Add(fieldmap[4], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             store[fieldmap[4]].ArrayDescribeNode = new ConfigNode(string.Empty);
             if (this.reportSetInfo[PrintReportType.A1cPrintReport] != null)
             {
@@ -341,14 +341,14 @@ namespace Quavito.Hematology.Applications
             }
             ConfigStoreDictionary store = new ConfigStoreDictionary();
 
-            store.Add(researchfieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            store.Add(researchfieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             store[researchfieldmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
             foreach (var item in info.BlResearchParams)
             {
                 store[researchfieldmap[0]].ArrayNode.Add(new ConfigNode(item));
             }
 
-            store.Add(researchfieldmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            store.Add(researchfieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             store[researchfieldmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
             foreach (var item in info.BdResearchParams)
             {
@@ -358,7 +358,7 @@ namespace Quavito.Hematology.Applications
             store.Add(researchfieldmap[2], new ConfigNode(info.IsPrintResearchGraphic.ToString()));
 
 
-            store.Add(researchfieldmap[3], new ConfigNode(ConfigNodeStyle.Array));
+            store.Add(researchfieldmap[3], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             store[researchfieldmap[3]].ArrayDescribeNode = new ConfigNode(string.Empty);
             foreach (var item in info.A1cParams)
             {

@@ -670,7 +670,7 @@ namespace Quavito.Hematology.Applications
                     return;
                 }
                 // Only prompt types allowed to auto-eliminate on sample delete are removed.
-                autoElimateRes = AutoElimateSamplePrompts(found, PromptAutoElimatingTime.AutoEliminatingOnSampleDelete);
+                autoElimateRes = AutoElimateSamplePrompts(found, PromptAutoElimatingTime.DeleteSample);
                 isSuccess = autoElimateRes;
             }
             finally

@@ -75,7 +75,7 @@ namespace Quavito.Hematology.Applications
                 case QCMaterialLevel.High:
                     this.HighLot = batchSummary;
                     break;
-                case QCMaterialLevel.Mid:
+                case QCMaterialLevel.Middle:
                     this.MiddleLot = batchSummary;
                     break;
                 case QCMaterialLevel.Low:

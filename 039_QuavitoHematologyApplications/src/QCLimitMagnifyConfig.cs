@@ -21,7 +21,7 @@ namespace Quavito.Hematology.Applications
         /// <summary>
         /// 质控控制线倍率。
         /// </summary>
-        private QCLimitMagnify limitMagnify = QCLimitMagnify.Normal;
+        private QCLimitMagnify limitMagnify = QCLimitMagnify.None;
 
         /// <summary>
         /// 配置文件的索引名字。
@@ -101,7 +101,7 @@ namespace Quavito.Hematology.Applications
 
             // QCLimitMagnify.Normal, the value the field starts with, is passed beside the stored
             // text. Unlike QCComConfig, this method reports success whatever the text holds.
-            limitMagnify = CfgConverter.ToEnum(storeObject[fieldmap[0]].ValueNode, QCLimitMagnify.Normal);
+            limitMagnify = CfgConverter.ToEnum(storeObject[fieldmap[0]].ValueNode, QCLimitMagnify.None);
 
             return true;
         }

@@ -61,7 +61,7 @@ namespace Quavito.Hematology.Applications
             // Only instruments in Warning or OutOfControl are reported, and of those, any whose
             // out-of-control action is already Recorded are left out.
             var results = statuses
-                .Where(s => (s.InstrumentControlStatus == QCPointControlStatus.Warning || s.InstrumentControlStatus == QCPointControlStatus.OutOfControl)
+                .Where(s => (s.InstrumentControlStatus == QCPointControlStatus.Warning || s.InstrumentControlStatus == QCPointControlStatus.LostControl)
                             && s.InstrumentOutOfControlAction != QCOutOfControlStatusAction.Recorded)
                 .Select(status =>
                 {

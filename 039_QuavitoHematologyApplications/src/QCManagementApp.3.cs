@@ -233,7 +233,7 @@ namespace Quavito.Hematology.Applications
             // An existing monthly graph's window and point condition take precedence over the
             // current-month default.
             QCMonthDisplayInfo displayInfo = null == curLJMonthlyGraphModel ?
-               new QCMonthDisplayInfo(QcMonthDisplayType.CustomMonth, startTime, endTime) :
+               new QCMonthDisplayInfo(QcMonthDisplayType.Month, startTime, endTime) :
                curLJMonthlyGraphModel.DisplayInfo;
 
             QCPointSelectCondition qcPointSelectCondition = null == curLJMonthlyGraphModel ?

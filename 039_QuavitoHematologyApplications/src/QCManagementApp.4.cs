@@ -26,12 +26,12 @@ namespace Quavito.Hematology.Applications
 
             switch (qcType)
             {
-                case QCType.LJQC:
+                case QCType.LJ:
                     {
                         model = (null == batch) ? null : CreateLJMultiQCBatchModel(batch as ILJQCBatch, true, qcParams);
                         break;
                     }
-                case QCType.XBQC:
+                case QCType.XB:
                     {
                         model = (null == batch) ? null : FillXBQCBatchModel(batch as IXBQCBatch, true, qcParams);
                         break;
@@ -82,7 +82,7 @@ namespace Quavito.Hematology.Applications
                 return DateTimeHelper.Now;
             }
 
-            ILJQCBatch batch = ApplicationsHelper.QueryQCBatch(QCType.LJQC, 
+            ILJQCBatch batch = ApplicationsHelper.QueryQCBatch(QCType.LJ, 
                 currentIVDInfo.SerialNo, currentIVDInfo.InstrumentQCChannelType, currentBatchNo) as ILJQCBatch;
             if (null == batch || null == batch.Channels || 0 >= batch.Channels.Count)
             {
@@ -120,7 +120,7 @@ namespace Quavito.Hematology.Applications
                 return DateTimeHelper.Now;
             }
 
-            ILJQCBatch batch = ApplicationsHelper.QueryQCBatch(QCType.LJQC,
+            ILJQCBatch batch = ApplicationsHelper.QueryQCBatch(QCType.LJ,
                 currentIVDInfo.SerialNo, currentIVDInfo.InstrumentQCChannelType, currentBatchNo) as ILJQCBatch;
             if (null == batch || null == batch.Channels || 0 >= batch.Channels.Count)
             {
@@ -174,7 +174,7 @@ namespace Quavito.Hematology.Applications
                 // used for the query.
                 currentBatchNoTemp = currentBatchNo;
 
-                batch = ApplicationsHelper.QueryQCBatch(QCType.LJQC, currentSerialNoTemp, qcChannelType, currentBatchNoTemp) as ILJQCBatch;
+                batch = ApplicationsHelper.QueryQCBatch(QCType.LJ, currentSerialNoTemp, qcChannelType, currentBatchNoTemp) as ILJQCBatch;
 
                 List<IQCChannel> channels = null == batch ? null : batch.Channels;
                 isBatchChannelsNull = null == channels;
@@ -251,7 +251,7 @@ namespace Quavito.Hematology.Applications
                 return null;
             }
 
-            ILJQCBatch batch = ApplicationsHelper.QueryQCBatch(QCType.LJQC,
+            ILJQCBatch batch = ApplicationsHelper.QueryQCBatch(QCType.LJ,
                 currentIVDInfo.SerialNo, currentIVDInfo.InstrumentQCChannelType, currentBatchNo) as ILJQCBatch;            
             if (null == batch)
             {
@@ -346,7 +346,7 @@ namespace Quavito.Hematology.Applications
                 return false;
             }
 
-            ILJQCBatch batch = ApplicationsHelper.QueryQCBatch(QCType.LJQC,
+            ILJQCBatch batch = ApplicationsHelper.QueryQCBatch(QCType.LJ,
                 currentIVDInfo.SerialNo, currentIVDInfo.InstrumentQCChannelType, info.FielNo) as ILJQCBatch;
 
             if (null == batch || null == batch.Channels || 0 >= batch.Channels.Count)
@@ -562,7 +562,7 @@ namespace Quavito.Hematology.Applications
                     {
                         PointSelectCondition = QCPointSelectCondition.SelectGroupByDate,
                         GraphDrawType = QCGraphDrawType.SDI,
-                        DisplayType = QcMonthDisplayType.AllPoints,
+                        DisplayType = QcMonthDisplayType.Lot,
                         ShowNotParticipateInPoint = true
                     };
                 }
@@ -634,7 +634,7 @@ namespace Quavito.Hematology.Applications
                 throw new ArgumentNullException("identifier");
             }
 
-            QCType qcType = QCType.LJQC;
+            QCType qcType = QCType.LJ;
             IQCBatchBase batch = null;
             List<string> parameters = null;
             bool hasContent = false;

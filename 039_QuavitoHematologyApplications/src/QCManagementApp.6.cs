@@ -159,7 +159,7 @@ namespace Quavito.Hematology.Applications
             bool isSuccess = false;
             // 返回模型
             QCMqiModel model = new QCMqiModel();
-            model.NetState = NetState.Connected; 
+            model.NetState = NetState.OnLine; 
             model.DtuError = false; 
             model.QcSetModel = null;
             model.TimeOut = false;
@@ -173,7 +173,7 @@ namespace Quavito.Hematology.Applications
                 byte[] fileBuffByte = null;
                 // The second argument is true whenever the configured language is anything other
                 // than simplified Chinese.
-                bool queryTargetSuccess = Quavito.Hematology.CoreDomains.HCPActivateService.Instance.ActiveHCP.HCPQueryTarget(fileNo, Quavito.Hematology.Utility.MRLanguageType.ZH_CN != config.CurrLanguage, out fileBuffByte);
+                bool queryTargetSuccess = Quavito.Hematology.CoreDomains.HCPActivateService.Instance.ActiveHCP.HCPQueryTarget(fileNo, Quavito.Hematology.Utility.MRLanguageType.Chinese != config.CurrLanguage, out fileBuffByte);
                 //错误处理
                 if (!queryTargetSuccess)
                 {

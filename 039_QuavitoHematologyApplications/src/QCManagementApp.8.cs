@@ -75,7 +75,7 @@ namespace Quavito.Hematology.Applications
             foreach (QCPointSelectCondition selectCondition in Enum.GetValues(typeof(QCPointSelectCondition)))
             {
                 var selectPoints = CreateLJSingalGraphQCSelectPoints(channel, selectCondition);
-                var item = new QCParamLostRuleCode(paramName, selectCondition, QCLostRuleCode.NoError);
+                var item = new QCParamLostRuleCode(paramName, selectCondition, QCLostRuleCode.None);
                 if (null != range)
                 {                
                     var lostRule = CoreDomains.OutOfControlService.Instance.CalculateControlStatus(GetQCLJLostRule(), range, selectPoints);
@@ -102,7 +102,7 @@ namespace Quavito.Hematology.Applications
                 foreach (string param in channelParams)
                 {
 					var range = channel.GetParamLimit(param);
-                    var item = new QCParamLostRuleCode(param, selectCondition, QCLostRuleCode.NoError);
+                    var item = new QCParamLostRuleCode(param, selectCondition, QCLostRuleCode.None);
 					if (null != range)
 					{
 						var lostRule = CoreDomains.OutOfControlService.Instance.CalculateControlStatus(GetQCLJLostRule(), range, selectPoints);

@@ -703,7 +703,7 @@ namespace Quavito.Hematology.Applications
             // Falls back to QCLimitMagnify._3S. A failed read then reports that value as the
             // limit, not the enum's zero member.
             return ClientServiceProvider.Instance.Call<IQCManagementApp, QCLimitMagnify>(
-                                                    clientid, s => s.GetQCLimitMagnify(),QCLimitMagnify._3S);
+                                                    clientid, s => s.GetQCLimitMagnify(),QCLimitMagnify.ThreeSD);
         }
 
         /// <summary>

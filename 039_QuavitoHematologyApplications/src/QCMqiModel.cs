@@ -15,7 +15,7 @@ namespace Quavito.Hematology.Applications
         public QCMqiModel()
         {
             DtuError = false;
-            NetState = NetState.state_survival; 
+            NetState = NetState.OnLine; 
             TimeOut = true;
         }
 

@@ -243,7 +243,7 @@ namespace Quavito.Hematology.Applications
             // computed defaults.
             ConfigStoreDictionary qcParamNode = new ConfigStoreDictionary();
 
-            qcParamNode.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            qcParamNode.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             qcParamNode[fieldmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
             foreach (string param in displayParamsInfo.QCDisplayParams[QCDisplayParamType.BL])
@@ -251,7 +251,7 @@ namespace Quavito.Hematology.Applications
                 qcParamNode[fieldmap[0]].ArrayNode.Add(new ConfigNode(param));
             }
 
-            qcParamNode.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            qcParamNode.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             qcParamNode[fieldmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
             foreach (string param in displayParamsInfo.QCDisplayParams[QCDisplayParamType.BD])
@@ -263,7 +263,7 @@ namespace Quavito.Hematology.Applications
             // reads back through bool.TryParse.
             qcParamNode.Add(fieldmap[2], new ConfigNode(modify.ToString()));
 
-            qcParamNode.Add(fieldmap[3], new ConfigNode(ConfigNodeStyle.Array));
+            qcParamNode.Add(fieldmap[3], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             qcParamNode[fieldmap[3]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
             foreach (string param in displayParamsInfo.QCDisplayParams[QCDisplayParamType.A1C])

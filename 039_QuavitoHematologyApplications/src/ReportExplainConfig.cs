@@ -92,7 +92,7 @@ namespace Quavito.Hematology.Applications
             ConfigStoreDictionary storeObject = new ConfigStoreDictionary();
 
             // 存储对象
-            storeObject.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayNode));
+            storeObject.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             storeObject[fieldmap[0]].ArrayDescribeNode = new ConfigNode(new ReportExplainInfo().ToStoreObject());
             // Dictionary enumeration order is not guaranteed, so entries may be saved in any
             // order.

@@ -163,7 +163,7 @@ namespace Quavito.Hematology.Applications
         {
             ConfigStoreDictionary cfgItem = new ConfigStoreDictionary();
             cfgItem.Add(fieldmapParent[0], new ConfigNode(instrumentType));
-            cfgItem.Add(fieldmapParent[1], new ConfigNode(ConfigNodeStyle.ARRAY));
+            cfgItem.Add(fieldmapParent[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The array's descriptor is built from a parameterless node, so it always lists all
             // six keys, even when the list is empty.
             cfgItem[fieldmapParent[1]].ArrayDescribeNode = new ConfigNode(ToStoreObject(new ReportExplainInfoNode()));

@@ -29,13 +29,13 @@ namespace Quavito.Hematology.Applications
         /// These texts are resolved once, when the formatter is constructed, so they follow the
         /// language active at that time.
         /// </summary>
-        private Dictionary<ChangeType, string> ChangeTypeStrDic=new Dictionary<ChangeType,string>(){{ChangeType.INCREASE, ResManager.GetStrOrId("IDS_DELTACHECK_INCREASE")},
-                                                                                    {ChangeType.DECREASE, ResManager.GetStrOrId("IDS_DELTACHECK_DECREASE")},
-                                                                                    {ChangeType.ANY, ResManager.GetStrOrId("IDS_DELTACHECK_INCREASEORDECREASE")}};
+        private Dictionary<ChangeType, string> ChangeTypeStrDic=new Dictionary<ChangeType,string>(){{ChangeType.Increase, ResManager.GetStrOrId("IDS_DELTACHECK_INCREASE")},
+                                                                                    {ChangeType.Decrease, ResManager.GetStrOrId("IDS_DELTACHECK_DECREASE")},
+                                                                                    {ChangeType.IncreaseOrDecrease, ResManager.GetStrOrId("IDS_DELTACHECK_INCREASEORDECREASE")}};
 
-        private Dictionary<VisitType, string> VisitTypeStrDic = new Dictionary<VisitType, string>() { { VisitType.FIRST, ResManager.GetStrOrId("IDS_SAMPLE_INFO_FIRST_APPEAR") }, 
-                                                                                                      { VisitType.REPEATED, ResManager.GetStrOrId("IDS_SAMPLE_INFO_REPEATED_APPEAR") },    
-                                                                                                      { VisitType.ALL, ResManager.GetStrOrId("IDS_SET_ALL") } };
+        private Dictionary<VisitType, string> VisitTypeStrDic = new Dictionary<VisitType, string>() { { VisitType.First, ResManager.GetStrOrId("IDS_SAMPLE_INFO_FIRST_APPEAR") }, 
+                                                                                                      { VisitType.Return, ResManager.GetStrOrId("IDS_SAMPLE_INFO_REPEATED_APPEAR") },    
+                                                                                                      { VisitType.All, ResManager.GetStrOrId("IDS_SET_ALL") } };
         RuleDetailExpandInfo ruleDetailExpandInfo = new RuleDetailExpandInfo();
         public RouteRuleHistoryFormater(BloodRoutineRuleModelDetails modelDetails, RuleDetailExpandInfo srcRuleDetailExpandInfo, bool srcIsShowDetail)
         {

@@ -369,7 +369,7 @@ namespace Quavito.Hematology.Applications
                 {
                     // The fallback is a status object, not null. CanEditSample carries
                     // UnknownException, so callers can read the field without a null check.
-                    return new SampleEditStatus() { CanEditSample = OperateResult.UnknownException };
+                    return new SampleEditStatus() { CanEditSample = OperateResult.Unknown };
                 }
                 result = true;
 
@@ -473,7 +473,7 @@ namespace Quavito.Hematology.Applications
                     // return UnknownException. The caller cannot distinguish this from an
                     // UnknownException raised by the session; the log entry is the only
                     // difference.
-                    return OperateResult.UnknownException;
+                    return OperateResult.Unknown;
                 }
                 result = true;
 
@@ -497,7 +497,7 @@ namespace Quavito.Hematology.Applications
                 service = ClientServiceProvider.Instance.GetServiceAndRefreshCallTimer<ISampleAppManager>(clientid);
                 if (service == null)
                 {
-                    return OperateResult.UnknownException;
+                    return OperateResult.Unknown;
                 }
                 result = true;
 
@@ -545,7 +545,7 @@ namespace Quavito.Hematology.Applications
                 service = ClientServiceProvider.Instance.GetServiceAndRefreshCallTimer<ISampleAppManager>(clientid);
                 if (service == null)
                 {
-                    return OperateResult.UnknownException;
+                    return OperateResult.Unknown;
                 }
                 result = true;
 
@@ -572,7 +572,7 @@ namespace Quavito.Hematology.Applications
                     // The fallback comes from FillExceptionOperateResult, built from the requested
                     // reportTypes and UnknownException. The caller receives a value of the same
                     // type as a real audit reply, not null.
-                    return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.UnknownException);
+                    return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.Unknown);
                 }
                 result = true;
 
@@ -596,7 +596,7 @@ namespace Quavito.Hematology.Applications
                 service = ClientServiceProvider.Instance.GetServiceAndRefreshCallTimer<ISampleAppManager>(clientid);
                 if (service == null)
                 {
-                    return OperateResult.UnknownException;
+                    return OperateResult.Unknown;
                 }
                 result = true;
 
@@ -622,7 +622,7 @@ namespace Quavito.Hematology.Applications
                 {
                     // This follows the same rule as CommonSingleAudit: the fallback is built from
                     // the requested reportTypes and UnknownException.
-                    return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.UnknownException);
+                    return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.Unknown);
                 }
                 result = true;
 
@@ -646,7 +646,7 @@ namespace Quavito.Hematology.Applications
                 service = ClientServiceProvider.Instance.GetServiceAndRefreshCallTimer<ISampleAppManager>(clientid);
                 if (service == null)
                 {
-                    return OperateResult.UnknownException;
+                    return OperateResult.Unknown;
                 }
                 result = true;
 
@@ -670,7 +670,7 @@ namespace Quavito.Hematology.Applications
                 service = ClientServiceProvider.Instance.GetServiceAndRefreshCallTimer<ISampleAppManager>(clientid);
                 if (service == null)
                 {
-                    return OperateResult.UnknownException;
+                    return OperateResult.Unknown;
                 }
                 result = true;
 
@@ -828,7 +828,7 @@ namespace Quavito.Hematology.Applications
                 service = ClientServiceProvider.Instance.GetServiceAndRefreshCallTimer<ISampleAppManager>(clientid);
                 if (service == null)
                 {
-                    return OperateResult.UnknownException;
+                    return OperateResult.Unknown;
                 }
                 result = true;
 
@@ -1117,7 +1117,7 @@ namespace Quavito.Hematology.Applications
                 service = ClientServiceProvider.Instance.GetServiceAndRefreshCallTimer<ISampleAppManager>(clientid);
                 if (service == null)
                 {
-                    return OperateResult.UnknownException;
+                    return OperateResult.Unknown;
                 }
                 result = true;
 
@@ -1519,7 +1519,7 @@ namespace Quavito.Hematology.Applications
             return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.RunLisQuery(id, version);
-            }, OperateResult.Successful);
+            }, OperateResult.True);
         }
 
         public List<List<string>> GetPerformanceVerifySupportParams(string clientid, List<ReportType> reportTypes)
@@ -1581,7 +1581,7 @@ namespace Quavito.Hematology.Applications
             return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.ResetWbcObservationFramesSelection(id, frameIds);
-            }, OperateResult.UnknownException);
+            }, OperateResult.Unknown);
         }
 
         /// <summary>

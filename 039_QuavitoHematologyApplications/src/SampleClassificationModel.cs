@@ -299,8 +299,8 @@ namespace Quavito.Hematology.Applications
                     Dictionary<ReportType, TATState> tatList = sample.GetUnhandleTAT();
                     bool isDanger = sample.IsUnhandleDanger;
                     // A null TAT list counts as neither an alarm nor a warning.
-                    bool isTatAlarm = tatList != null ? tatList.Any<KeyValuePair<ReportType, TATState>>((KeyValuePair<ReportType, TATState> r) => r.Value == TATState.TATError) : false;
-                    bool isTatWarning = tatList != null ? tatList.Any<KeyValuePair<ReportType, TATState>>((KeyValuePair<ReportType, TATState> r) => r.Value == TATState.TATWarning) : false;
+                    bool isTatAlarm = tatList != null ? tatList.Any<KeyValuePair<ReportType, TATState>>((KeyValuePair<ReportType, TATState> r) => r.Value == TATState.Fail) : false;
+                    bool isTatWarning = tatList != null ? tatList.Any<KeyValuePair<ReportType, TATState>>((KeyValuePair<ReportType, TATState> r) => r.Value == TATState.Warning) : false;
                     bool isSTAT = sample.IsUnhandleSTAT;
                     bool isASAP = sample.IsUnhandleASAP;
                     SampleGroupType groupType = this.GetSampleGroupType(isDanger, isTatAlarm, isTatWarning, isSTAT, isASAP);
@@ -442,8 +442,8 @@ namespace Quavito.Hematology.Applications
                             if (!flag2 && flag)
                             {
                                 Dictionary<ReportType, TATState> tatList = sample.GetUnhandleTAT();
-                                bool isTatAlarm = tatList != null ? tatList.Any<KeyValuePair<ReportType, TATState>>((KeyValuePair<ReportType, TATState> r) => r.Value == TATState.TATError) : false;
-                                bool isTatWarning = tatList != null ? tatList.Any<KeyValuePair<ReportType, TATState>>((KeyValuePair<ReportType, TATState> r) => r.Value == TATState.TATWarning) : false;
+                                bool isTatAlarm = tatList != null ? tatList.Any<KeyValuePair<ReportType, TATState>>((KeyValuePair<ReportType, TATState> r) => r.Value == TATState.Fail) : false;
+                                bool isTatWarning = tatList != null ? tatList.Any<KeyValuePair<ReportType, TATState>>((KeyValuePair<ReportType, TATState> r) => r.Value == TATState.Warning) : false;
                                 viewModel.CheckAndAddSample(sample.Identifier, GetSampleGroupType(sample.IsUnhandleDanger,isTatAlarm,isTatWarning,sample.IsUnhandleSTAT, sample.IsUnhandleASAP));
                             }
                         }
@@ -489,7 +489,7 @@ namespace Quavito.Hematology.Applications
                         Dictionary<ReportType, TATState> tatList = sample.GetUnhandleTAT();
                         if (tatList != null)
                         {
-                            if (tatList.Any(t => t.Value == TATState.TATWarning))
+                            if (tatList.Any(t => t.Value == TATState.Warning))
                             {
                                 this.UpdateAlarmModel(viewModel, viewModel.TATWarningAlarmSamples, id, f);
                             }
@@ -505,7 +505,7 @@ namespace Quavito.Hematology.Applications
 
                         if (tatList != null)
                         {
-                            if (tatList.Any(t => t.Value == TATState.TATError))
+                            if (tatList.Any(t => t.Value == TATState.Fail))
                             {
                                 this.UpdateAlarmModel(viewModel, viewModel.TATAlarmSamples, id, f);
                             }

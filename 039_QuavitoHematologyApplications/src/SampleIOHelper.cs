@@ -1130,7 +1130,7 @@ namespace Quavito.Hematology.Applications
                 // test has been sent.
                 if (SampleState.Audited == test.Report.State ||
                     SampleState.Printed == test.Report.State ||
-                    test.TransmitState == TransmitState.Sent)
+                    test.TransmitState == TransmitState.OK)
                 {
                     transformFlag = true;
                 }
@@ -1138,7 +1138,7 @@ namespace Quavito.Hematology.Applications
                 CsvFileWriter.WriteSingleField(writer, transformFlagStr, false);
 
                 //写入打印状态
-                string printStateStr = ResManager.GetStrOrId(test.PrintState == TestPrintState.Printed ? "IDS_YES" : "IDS_NO");
+                string printStateStr = ResManager.GetStrOrId(test.PrintState == TestPrintState.HasPrinted ? "IDS_YES" : "IDS_NO");
                 CsvFileWriter.WriteSingleField(writer, printStateStr, false);
             }
             catch (ArgumentNullException ex)

@@ -221,8 +221,8 @@ namespace Quavito.Hematology.Applications
 
             // The micro comment is run through the resource lookup, while the reexam comment is
             // used exactly as configured.
-            dic[SystemAutoRemarkType.MicroChannel] = ResManager.GetStrOrId(comment.MicroSampleAutoComment);
-            dic[SystemAutoRemarkType.Reexam] = comment.ReexamSampleAutoComment;
+            dic[SystemAutoRemarkType.MircroCheckAudit] = ResManager.GetStrOrId(comment.MicroSampleAutoComment);
+            dic[SystemAutoRemarkType.ReexamAudit] = comment.ReexamSampleAutoComment;
 
             return dic;
         }

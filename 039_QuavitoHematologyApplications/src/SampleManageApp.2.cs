@@ -184,8 +184,8 @@ namespace Quavito.Hematology.Applications {
         public SampleEditStatus BeginEdit(SampleBeginEditCheckCondition sampleBeginEditCheckCondition, string id, string version)
         {
             IUser user = context.LoginUser;
-            SampleEditStatus failUserNotExist = new SampleEditStatus {CanEditSample = OperateResult.Failure};
-            SampleEditStatus failSampleNotExist = new SampleEditStatus {CanEditSample = OperateResult.SampleNotExist};
+            SampleEditStatus failUserNotExist = new SampleEditStatus {CanEditSample = OperateResult.False};
+            SampleEditStatus failSampleNotExist = new SampleEditStatus {CanEditSample = OperateResult.NotExist};
 
             if (user == null) {
                 GenericLogger<TraceLogger>.RecordInfo("SampleManageApp.BeginEdit:fail, user is {0}.", user);
@@ -219,7 +219,7 @@ namespace Quavito.Hematology.Applications {
             OperateResult operateResult = sampleEditStatus.CanEditSample;
             // Only a fully successful BeginEdit adds the id to lockSamples. EndEdit removes it
             // again.
-            if (operateResult == OperateResult.Success) {
+            if (operateResult == OperateResult.True) {
                 this.lockSamples.Add(id);
             }
 
@@ -408,24 +408,24 @@ namespace Quavito.Hematology.Applications {
         /// <returns>更新结果</returns>
         public OperateResult EditResearchInfo(string id, ResearchInfo info, String version)
         {
-            if (ServerMode.Instance.IsExhibitMode) return OperateResult.Failure;
+            if (ServerMode.Instance.IsExhibitMode) return OperateResult.False;
 
             if (info == null) {
                 throw new ArgumentNullException(nameof(info));
             }
 
             ISample sample = this.repository.Query(id);
-            OperateResult result = OperateResult.Failure;
+            OperateResult result = OperateResult.False;
             if (sample == null) {
-                result = OperateResult.SampleNotExist;
+                result = OperateResult.NotExist;
             }
             else {
                 // The version is handed to the sample, which decides whether the edit applies. The
                 // repository is written only after that succeeds, and a failed write is reported
                 // as Failure.
                 result = sample.EditResearchInfo(info, version);
-                if (result == OperateResult.Success) {
-                    result = this.repository.Update(sample, OperateType.Update) ? OperateResult.Success : OperateResult.Failure;
+                if (result == OperateResult.True) {
+                    result = this.repository.Update(sample, OperateType.Update) ? OperateResult.True : OperateResult.False;
                 }
             }
 
@@ -441,7 +441,7 @@ namespace Quavito.Hematology.Applications {
         /// <returns>更新结果</returns>
         public OperateResult EditCriticalComment(string id, CriticalCommet comment, String version)
         {
-            if (ServerMode.Instance.IsExhibitMode) return OperateResult.Failure;
+            if (ServerMode.Instance.IsExhibitMode) return OperateResult.False;
 
             if (comment == null)
             {
@@ -449,16 +449,16 @@ namespace Quavito.Hematology.Applications {
             }
 
             var sample = this.repository.Query(id);
-            var result = OperateResult.Failure;
+            var result = OperateResult.False;
             if (sample == null) {
-                result = OperateResult.SampleNotExist;
+                result = OperateResult.NotExist;
             }
             else {
                 // As in EditResearchInfo, the sample checks the version first and only a
                 // successful edit is persisted.
                 result = sample.EditCriticalComment(comment, version);
-                if (result == OperateResult.Success) {
-                    result = this.repository.Update(sample, OperateType.Update) ? OperateResult.Success : OperateResult.Failure;
+                if (result == OperateResult.True) {
+                    result = this.repository.Update(sample, OperateType.Update) ? OperateResult.True : OperateResult.False;
                 }
             }
 
@@ -509,19 +509,19 @@ namespace Quavito.Hematology.Applications {
         /// <returns>操作结果</returns>
         public OperateResult Resolve(string id, String version)
         {
-            if (ServerMode.Instance.IsExhibitMode) return OperateResult.Failure;
+            if (ServerMode.Instance.IsExhibitMode) return OperateResult.False;
 
             if (String.IsNullOrEmpty(id)) {
                 throw new ArgumentNullException("id");
             }
-            OperateResult ret = OperateResult.Failure;
+            OperateResult ret = OperateResult.False;
             ISample sample = null;
             Boolean tryNotify = false;
             Boolean updateRes = false;
             try {
                 sample = ApplicationsHelper.QuerySample(id);
                 if (sample == null) {
-                    return ret = OperateResult.SampleNotExist;
+                    return ret = OperateResult.NotExist;
                 }
 
                 // The sample is marked resolved before its tube is looked up and notified. The
@@ -538,10 +538,10 @@ namespace Quavito.Hematology.Applications {
 
                 updateRes = ApplicationsHelper.UpdateSample(sample, OperateType.Update);
                 if (!updateRes) {
-                    return ret = OperateResult.Failure;
+                    return ret = OperateResult.False;
                 }
 
-                return OperateResult.Success;
+                return OperateResult.True;
             } finally {
                 // Logged on every exit, whether successful, failed or throwing.
                 GenericLogger<TraceLogger>.RecordInfo("SampleManageApp.Resolve:finished, id is {0}, version is {1}, ret is {2}," +

@@ -26,7 +26,7 @@ namespace Quavito.Hematology.Applications
         /// <returns>审核结果,详见<see cref="Quavito.Hematology.CommonTypes.OperateResult"/>.</returns>
         public OperateResult PartialAudit(string id, string version, string testid, List<string> parameters)
         {
-            OperateResult ret = OperateResult.Failed;
+            OperateResult ret = OperateResult.False;
             IUser loginUser = null;
             bool isAuthorized = false;
             ISample sample = null;
@@ -35,24 +35,24 @@ namespace Quavito.Hematology.Applications
             // or log entry.
             if (ServerMode.Instance.IsExhibitMode)
             {
-                return OperateResult.Failed;
+                return OperateResult.False;
             }
             //参数合法性验证(输入参数验证)
             if (string.IsNullOrEmpty(id))
             {
                 GenericLogger<TraceLogger>.RecordInfo("SampleManageApp.ParamAudit:finished, id is Empty");
-                return OperateResult.Failed;
+                return OperateResult.False;
             }
             if (string.IsNullOrEmpty(testid))
             {
                 GenericLogger<TraceLogger>.RecordInfo("SampleManageApp.ParamAudit:finished, testid is Empty");
-                return OperateResult.Failed;
+                return OperateResult.False;
             }
             // An empty list is rejected, so a call must always name at least one parameter.
             if (parameters == null || parameters.Count <= 0)
             {
                 GenericLogger<TraceLogger>.RecordInfo("SampleManageApp.ParamAudit:finished, parameters is Empty");
-                return OperateResult.Failed;
+                return OperateResult.False;
             }
             try
             {
@@ -62,7 +62,7 @@ namespace Quavito.Hematology.Applications
                 isAuthorized = loginUser != null && loginUser.Validate(AuthCode.AuthCodeAuditEdit);
                 if (!isAuthorized)
                 {
-                    return ret = OperateResult.HasNoRight;
+                    return ret = OperateResult.NoAuthority;
                 }
 
                 //从repository中根据ID查询需要审核的样本
@@ -72,17 +72,17 @@ namespace Quavito.Hematology.Applications
                 //数据合法性验证
                 if (sample == null || history == null)
                 {
-                    return ret = OperateResult.RecordNotFound;
+                    return ret = OperateResult.NotExist;
                 }
                 if (sample.IsInvalid)
                 {
-                    return ret = OperateResult.SampleInvalid;
+                    return ret = OperateResult.InvalidSample;
                 }
                 Dictionary<string, Parameters> auditedParamCollection = new Dictionary<string, Parameters>();
                 ITest test = sample.Tests.FirstOrDefault(p => p.Identifier.Equals(testid));
                 if (null == test)
                 {
-                    ret = OperateResult.RecordNotFound;
+                    ret = OperateResult.NotExist;
                     return ret;
                 }
                 List<string> analysoModeCollection = new List<string>();
@@ -142,7 +142,7 @@ namespace Quavito.Hematology.Applications
 
                 // If the audit does not succeed, nothing is logged to the user log, communicated
                 // or saved.
-                if (OperateResult.Succeeded != ret)
+                if (OperateResult.True != ret)
                 {
                     return ret;
                 }
@@ -161,18 +161,18 @@ namespace Quavito.Hematology.Applications
                 // lets the sample and history be saved, and SavePluginProcDataError is then
                 // returned.
                 ret = this.CommAfterAudit(sample, CommonTypes.ReportType.CellCount, sample.Version, history)
-                ? OperateResult.Succeeded : OperateResult.SavePluginProcDataError;
+                ? OperateResult.True : OperateResult.False;
 
                 // A failed save of the sample or the history overrides any earlier result with
                 // Failed. The sample is saved first, so a failed history save leaves the sample
                 // already updated.
                 if (!ApplicationsHelper.UpdateSample(sample))
                 {
-                    return OperateResult.Failed;
+                    return OperateResult.False;
                 }
                 if (!ApplicationsHelper.UpdateSampleHistory(history))
                 {
-                    return OperateResult.Failed;
+                    return OperateResult.False;
                 }
                 return ret;
             }
@@ -239,7 +239,7 @@ namespace Quavito.Hematology.Applications
                 isAuthorized = loginUser != null && loginUser.Validate(AuthCode.AuthCodeAuditEdit);
                 if (!isAuthorized)
                 {
-                    reportOperateResult = ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.HasNoRight);
+                    reportOperateResult = ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.NoAuthority);
                     return false;
                 }
 
@@ -248,20 +248,20 @@ namespace Quavito.Hematology.Applications
 
                 if (sample == null || history == null)
                 {
-                    reportOperateResult = ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.RecordNotFound);
+                    reportOperateResult = ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.NotExist);
                     return false;
                 }
 
                 if (sample.IsInvalid)
                 {
-                    reportOperateResult = ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.SampleInvalid);
+                    reportOperateResult = ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.InvalidSample);
                     return false;
                 }
 
                 var effectiveReports = sample.EffectiveReports;
                 if (effectiveReports == null)
                 {
-                    reportOperateResult = ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.RecordNotFound);
+                    reportOperateResult = ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.NotExist);
                     return false;
                 }
 
@@ -273,7 +273,7 @@ namespace Quavito.Hematology.Applications
                 if (this.PromptAuditFailedUnfinished(id, isBathcAudit, matchedReports))
                 {
                     reportOperateResult = ReportOperateResult.FillExceptionOperateResult(
-                        reportTypes, OperateResult.AuditFaildUnFinished);
+                        reportTypes, OperateResult.AuditFailedUnfinished);
                     return false;
                 }
 
@@ -375,7 +375,7 @@ namespace Quavito.Hematology.Applications
                     commResult = this.CommAfterAudit(report.Owner, report.Type, report.Owner.Version, history);
                     // The audit result is replaced by the communication outcome, and later steps
                     // reading this dictionary see the replaced value.
-                    auditResultCollection[report.Type] = commResult ? OperateResult.Succeeded : OperateResult.SavePluginProcDataError;
+                    auditResultCollection[report.Type] = commResult ? OperateResult.True : OperateResult.False;
                 }
             }
             catch (Exception e)

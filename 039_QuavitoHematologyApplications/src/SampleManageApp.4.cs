@@ -46,7 +46,7 @@ namespace Quavito.Hematology.Applications
                 if (PostAuditUpdateType.Fail == PostAuditUpdate(sample, history, auditResultCollection))
                 {
                     ror = ReportOperateResult.FillExceptionOperateResult(
-                        reports.Select(r => r.Type).ToList(), OperateResult.Fail);
+                        reports.Select(r => r.Type).ToList(), OperateResult.False);
                     return ror;
                 }
 
@@ -83,7 +83,7 @@ namespace Quavito.Hematology.Applications
             // In exhibit mode every type fails before id is validated or anything is read.
             if (ServerMode.Instance.IsExhibitMode)
             {
-                return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.Fail);
+                return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.False);
             }
 
             if (string.IsNullOrEmpty(id))
@@ -128,7 +128,7 @@ namespace Quavito.Hematology.Applications
         {
             if (ServerMode.Instance.IsExhibitMode)
             {
-                return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.Fail);
+                return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.False);
             }
 
             if (string.IsNullOrEmpty(id))
@@ -151,13 +151,13 @@ namespace Quavito.Hematology.Applications
                 isAuthorized = loginUser != null && loginUser.Validate(AuthCode.CancelValidation);
                 if (!isAuthorized)
                 {
-                    return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.Unauthorized);
+                    return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.NoAuthority);
                 }
 
                 sample = repository.Query(id);
                 if (sample == null)
                 {
-                    return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.NullObject);
+                    return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.NotExist);
                 }
 
                 unauditRes = sample.Unaudit(version, reportTypes);
@@ -166,7 +166,7 @@ namespace Quavito.Hematology.Applications
 
                 // When no report type succeeded, the sample is neither stored nor resolved, and no
                 // history is written.
-                if (unauditOpRes.ReportOpResults.All(r => OperateResult.Success != r.Value))
+                if (unauditOpRes.ReportOpResults.All(r => OperateResult.True != r.Value))
                 {
                     return unauditOpRes;
                 }
@@ -183,11 +183,11 @@ namespace Quavito.Hematology.Applications
                 {
                     // The in-memory sample is already unaudited here, but the caller gets Fail for
                     // every requested type.
-                    return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.Fail);
+                    return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.False);
                 }
 
                 // History entries are written only for report types whose unaudit succeeded.
-                var changedReportTypes = unauditOpRes.ReportOpResults.Where(r => r.Value == OperateResult.Success).Select(r => r.Key).ToList();
+                var changedReportTypes = unauditOpRes.ReportOpResults.Where(r => r.Value == OperateResult.True).Select(r => r.Key).ToList();
 
                 foreach (var reportType in changedReportTypes)
                 {
@@ -225,7 +225,7 @@ namespace Quavito.Hematology.Applications
         {
             if (ServerMode.Instance.IsExhibitMode)
             {
-                return OperateResult.Fail;
+                return OperateResult.False;
             }
 
             if (string.IsNullOrEmpty(id))
@@ -235,13 +235,13 @@ namespace Quavito.Hematology.Applications
 
             ISample sample = null;
             bool updateRes = false;
-            OperateResult ret = OperateResult.Fail;
+            OperateResult ret = OperateResult.False;
             try
             {
                 sample = this.repository.Query(id);
                 if (sample == null)
                 {
-                    return ret = OperateResult.NullObject;
+                    return ret = OperateResult.NotExist;
                 }
 
                 List<string> testIds = new List<string>();
@@ -253,7 +253,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 ret = sample.Recover(version, testIds);
-                if (OperateResult.Success != ret)
+                if (OperateResult.True != ret)
                 {
                     return ret;
                 }
@@ -290,16 +290,16 @@ namespace Quavito.Hematology.Applications
                 updateRes = ApplicationsHelper.UpdateSample(sample, OperateType.Upadte);
                 if (!updateRes)
                 {
-                    return ret = OperateResult.Fail;
+                    return ret = OperateResult.False;
                 }
 
-                return ret = OperateResult.Success;
+                return ret = OperateResult.True;
             }
             finally
             {
                 // A user log entry is made only on success. Every other outcome, including
                 // NullObject, is traced instead.
-                if (OperateResult.Success != ret)
+                if (OperateResult.True != ret)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(
                         "SampleManageApp.Recover:fail, id is {0}, sample is {1}, updateRes is {2}, ret is {3}.", id, sample, updateRes, ret);
@@ -319,7 +319,7 @@ namespace Quavito.Hematology.Applications
         {
             if (ServerMode.Instance.IsExhibitMode)
             {
-                return OperateResult.Fail;
+                return OperateResult.False;
             }
 
             if (string.IsNullOrEmpty(id))
@@ -328,8 +328,8 @@ namespace Quavito.Hematology.Applications
             }
 
             ISample sample = null;
-            OperateResult ret = OperateResult.Fail;
-            OperateResult beginEditRes = OperateResult.Fail;
+            OperateResult ret = OperateResult.False;
+            OperateResult beginEditRes = OperateResult.False;
             EditedParamResult editParamRes = null;
             bool endEditRes = false;
             try
@@ -337,7 +337,7 @@ namespace Quavito.Hematology.Applications
                 sample = repository.Query(id);
                 if (sample == null)
                 {
-                    return OperateResult.NullObject;
+                    return OperateResult.NotExist;
                 }
 
                 List<ITest> tests = sample.GetTestByTestIds(testIds);
@@ -346,19 +346,19 @@ namespace Quavito.Hematology.Applications
                 SampleEditStatus beginEditCheckResult = this.BeginEdit(beginEditCheckCondition, id, version);
                 // Editing continues if at least one report type could be opened for edit. Only
                 // those types' parameters are looked at below.
-                List<ReportType> canEditReportTypes = beginEditCheckResult.ReportEditOpResults.Where(r => OperateResult.Success == r.Value).Select(r => r.Key).ToList();
+                List<ReportType> canEditReportTypes = beginEditCheckResult.ReportEditOpResults.Where(r => OperateResult.True == r.Value).Select(r => r.Key).ToList();
                 if (canEditReportTypes.Count <= 0)
                 {
-                    return OperateResult.Fail;
+                    return OperateResult.False;
                 }
 
-                beginEditRes = OperateResult.Success;
+                beginEditRes = OperateResult.True;
                 Parameters parameterObject = sample.GetCurrentParameters(canEditReportTypes, UnitContext.Instance.CurrentParamUnit);
                 // Fails when no editable parameter has a reference result, because there is
                 // nothing to replace.
                 if (parameterObject.Count(p => p.RefResult != null) <= 0)
                 {
-                    return OperateResult.Fail;
+                    return OperateResult.False;
                 }
 
                 SampleFormattingSpecification formatSpecification = ApplicationsHelper.GetSampleFormattingSpecification();
@@ -423,12 +423,12 @@ namespace Quavito.Hematology.Applications
 
                 // The outcome depends only on EndEdit. editParamRes is kept for the trace log
                 // only.
-                ret = endEditRes ? OperateResult.Success : OperateResult.Fail;
+                ret = endEditRes ? OperateResult.True : OperateResult.False;
                 return ret;
             }
             finally
             {
-                if (OperateResult.Success != ret)
+                if (OperateResult.True != ret)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(
                         "SampleManageApp.UseRefResult:fail, id is {0}, sample is {1}, beginEditRes is {2}, editRes = {3}, endEditRes = {4} ret is {5}.",

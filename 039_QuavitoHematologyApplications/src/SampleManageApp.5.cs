@@ -148,7 +148,7 @@ namespace Quavito.Hematology.Applications
 		{
 			if (ServerMode.Instance.IsExhibitMode)
 			{
-				return OperateResult.InvalidOperation;
+				return OperateResult.False;
 			}
 			IUser user = this.context.LoginUser;
 			if (user == null)
@@ -157,9 +157,9 @@ namespace Quavito.Hematology.Applications
 				{
 					user
 				});
-				return OperateResult.InvalidOperation;
+				return OperateResult.False;
 			}
-			OperateResult beginDeleteRes = OperateResult.InvalidOperation;
+			OperateResult beginDeleteRes = OperateResult.False;
 			ISample sample = null;
 			
 			try
@@ -169,12 +169,12 @@ namespace Quavito.Hematology.Applications
 				{
 					// The result is assigned inside the return so that finally sees NoRecord and
 					// logs a failure.
-					return beginDeleteRes = OperateResult.NoRecord;
+					return beginDeleteRes = OperateResult.NotExist;
 				}
 				// BeginDelete must return Ok before the repository delete. Any other result is
 				// passed back unchanged.
 				beginDeleteRes = sample.BeginDelete(user.UserInfo);
-				if (OperateResult.Ok != beginDeleteRes)
+				if (OperateResult.True != beginDeleteRes)
 				{
 					return beginDeleteRes;
 				}
@@ -185,15 +185,15 @@ namespace Quavito.Hematology.Applications
 				// loop repeats EndRead for the user until it returns false.
 				if(!ret)
 				{
-					return beginDeleteRes = OperateResult.InvalidOperation;
+					return beginDeleteRes = OperateResult.False;
 				}
 				while(sample.EndRead(user.UserInfo));
 			 
-				return beginDeleteRes = OperateResult.Ok;
+				return beginDeleteRes = OperateResult.True;
 			}
 			finally
 			{
-				if (OperateResult.Ok != beginDeleteRes)
+				if (OperateResult.True != beginDeleteRes)
 				{
 					GenericLogger<TraceLogger>.RecordInfo("SampleManageApp.BeginDelete:fail, id is {0}, sample is {1},ret is {2}.", new object[]
 					{
@@ -255,7 +255,7 @@ namespace Quavito.Hematology.Applications
 
 					// 校验白细胞分类和为100
 					editedRes = ParamCalService.CalcWbcSeriesPercent(tests, oldWbcParameters, newWbcParameters);
-					editedRes.DiffEditErrorMsg = editedRes.EditWbcsResult == EditWbcSeriesResult.Failure ? GenerateDiffEditErrorMsg(tests, editedRes.WbcsPercentSum) : string.Empty;
+					editedRes.DiffEditErrorMsg = editedRes.EditWbcsResult == EditWbcSeriesResult.EditWbcsPercentAndSumNoEqualHundred ? GenerateDiffEditErrorMsg(tests, editedRes.WbcsPercentSum) : string.Empty;
 
 					// 以TestType为key，将Parameters分组
 					Dictionary<string, Parameters> dict = new Dictionary<string, Parameters>();

@@ -138,7 +138,7 @@ namespace Quavito.Hematology.Applications
         {
             if (ServerMode.Instance.IsExhibitMode)
             {
-                return OperateResult.ExceptionCancel;
+                return OperateResult.False;
             }
 
             // The login user is required because its signature goes into the sample history on
@@ -147,12 +147,12 @@ namespace Quavito.Hematology.Applications
             if (modifyUser == null)
             {
                 GenericLogger<TraceLogger>.RecordInfo("SampleManageApp.ShiftAuditMethod:fail, user is {0}.", modifyUser);
-                return OperateResult.ExceptionCancel;
+                return OperateResult.False;
             }
 
             // ret starts as a non-success value, so an exception anywhere in the try still takes
             // the failure-log branch in finally.
-            OperateResult ret = OperateResult.ExceptionCancel;
+            OperateResult ret = OperateResult.False;
             ISample sampleForRead = null;
             bool tryNotify = false;
             bool resolved = false;
@@ -164,12 +164,12 @@ namespace Quavito.Hematology.Applications
                 {
                     // Assigning ret inside the return lets the finally block see the real outcome
                     // and pick the right log branch.
-                    return ret = OperateResult.ExceptionCancelNotFound;
+                    return ret = OperateResult.NotExist;
                 }
 
                 if (sampleForRead.IsInvalid)
                 {
-                    return ret = OperateResult.ErrorCancelInvalidSample;
+                    return ret = OperateResult.InvalidSample;
                 }
 
                 // 分析仪手工审核随着审血进行，与测试项目无关，所以传给引擎的报告类型是固定的CBC
@@ -178,7 +178,7 @@ namespace Quavito.Hematology.Applications
                 // The state change happens in memory first. It is persisted only by the Update
                 // below, after the tube has been resolved.
                 ret = sampleForRead.ShiftAuditMethod(reportType, targetState, version);
-                if (OperateResult.Success != ret)
+                if (OperateResult.True != ret)
                 {
                     return ret;
                 }
@@ -195,16 +195,16 @@ namespace Quavito.Hematology.Applications
                 // state was already shifted.
                 if (!repository.Update(sampleForRead, OperateType.ModifyAuditMethod))
                 {
-                    return ret = OperateResult.ExceptionCancel;
+                    return ret = OperateResult.False;
                 }
                 else
                 {
-                    return ret = OperateResult.Success;
+                    return ret = OperateResult.True;
                 }
             }
             finally
             {
-                if (OperateResult.Success != ret)
+                if (OperateResult.True != ret)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("SampleManageApp.ShiftAuditMethod:fail, id is {0}, ret is {1}, resolved is {2}, tryNotify is {3}.", sampleId, ret, resolved, tryNotify);
                 }
@@ -281,7 +281,7 @@ namespace Quavito.Hematology.Applications
             // Exhibit mode returns before the argument checks, so no exception is thrown there.
             if (ServerMode.Instance.IsExhibitMode)
             {
-                return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.ExceptionCancel);
+                return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.False);
             }
 
             if (reportTypes == null)

@@ -289,7 +289,7 @@ namespace Quavito.Hematology.Applications
         {
             bool result = false, analyzeOk = false;
             SampleInfo sampleInfo = null;
-            OperateResult order = OperateResult.样本缓存数据库操作失败_批处理命令;
+            OperateResult order = OperateResult.False;
             ILis lis = null;
             AnalyzerResponse response = null;
             try
@@ -297,39 +297,39 @@ namespace Quavito.Hematology.Applications
                 ISample sample = repository.Query(id);
                 if (sample == null)
                 {
-                    return OperateResult.样本不存在;
+                    return OperateResult.NotExist;
                 }
 
                 if (sample.IsInvalid)
                 {
-                    return OperateResult.样本无效;
+                    return OperateResult.InvalidSample;
                 }
 
                 // Samples created outside the current work day are reported as absent from the
                 // cache, even though the repository found them.
                 if (!WorkDayHelper.ComputeWorkDay().Contains(sample.SampleInfo.CreateTime))
                 {
-                    return OperateResult.样本缓存中无记录;                    
+                    return OperateResult.NotExist;                    
                 }
 
                 // An empty or null version skips the concurrency check. Any other value must match
                 // the sample's current version.
                 if (!string.IsNullOrEmpty(version) && !sample.CheckVersion(version))
                 {
-                    return OperateResult.版本号不一致;
+                    return OperateResult.OutOfDate;
                 }
 
                 // Re-querying LIS is refused as soon as any effective report is audited, so
                 // audited results are never overwritten.
                 if (sample.EffectiveReports.Any(r => SampleStateHelper.IsAudited(r.State)))
                 {
-                    return OperateResult.样本已审核;
+                    return OperateResult.Audited;
                 }
 
                 lis = LisActivateService.Instance.ActiveLis;
                 if (lis == null)
                 {
-                    return OperateResult.LIS未配置;
+                    return OperateResult.False;
                 }
 
                 sampleInfo = sample.SampleInfo;
@@ -350,11 +350,11 @@ namespace Quavito.Hematology.Applications
                 // so callers cannot tell the two apart.
                 if (!analyzeOk)
                 {
-                    return OperateResult.LIS未配置;
+                    return OperateResult.False;
                 }
 
                 order = sample.UpdateLisInfo(response, version);
-                if (OperateResult.成功 != order)
+                if (OperateResult.True != order)
                 {
                     return order;
                 }
@@ -363,7 +363,7 @@ namespace Quavito.Hematology.Applications
                 // sees the updated sample.
                 ReportService.Instance.MatchRefGroup(sample, InstrumentService.Instruments);
                 result = ApplicationsHelper.UpdateSample(sample, OperateType.新增);
-                return result ? order : OperateResult.样本缓存数据库操作失败_批处理命令;
+                return result ? order : OperateResult.False;
             }
             finally
             {
@@ -483,14 +483,14 @@ namespace Quavito.Hematology.Applications
         public OperateResult ResetWbcObservationFramesSelection(string id, List<string> frameIds)
         {
             ISample sample = null;
-            OperateResult opResult = OperateResult.失败;            
+            OperateResult opResult = OperateResult.False;            
             bool updateResult = false;
             try
             {
                 sample = ApplicationsHelper.QuerySample(id);
                 if (sample == null)
                 {
-                    opResult = OperateResult.样本不存在;
+                    opResult = OperateResult.NotExist;
                     return opResult;                                      
                 }
 
@@ -499,14 +499,14 @@ namespace Quavito.Hematology.Applications
                 // code as an unknown id.
                 if (test == null)
                 {
-                    opResult = OperateResult.样本不存在;             
+                    opResult = OperateResult.NotExist;             
                     return opResult;   
                 }
 
                 IThirdPartyScanningWbcObservation observation = test.ThirdPartyScanningWbcObservation;
                 if (observation == null)
                 {
-                    opResult = OperateResult.样本不存在;
+                    opResult = OperateResult.NotExist;
                     return opResult;                                      
                 }
 
@@ -528,11 +528,11 @@ namespace Quavito.Hematology.Applications
                 if (sample.ResetWbcObservationFramesSelection(newFrames))
                 {
                     updateResult = repository.Update(sample, OperateType.新增);
-                    opResult = updateResult ? OperateResult.成功 : OperateResult.失败;
+                    opResult = updateResult ? OperateResult.True : OperateResult.False;
                 }
                 else
                 {
-                    opResult = OperateResult.失败;                
+                    opResult = OperateResult.False;                
                 }
 
                 return opResult;
@@ -566,14 +566,14 @@ namespace Quavito.Hematology.Applications
             // A null result marks every given report type as failed.
             if (unauditRes == null)
             {
-                return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.失败);
+                return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.False);
             }
 
             // A partial-parameter unaudit is reported as success for every given report type, and
             // the per-report results are discarded.
             if (unauditRes.UnauditPartialParameters)
             {
-                return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.成功);
+                return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.True);
             }
 
             return new ReportOperateResult(unauditRes.ReportUnauditResults);
@@ -584,7 +584,7 @@ namespace Quavito.Hematology.Applications
         {
             bool forceMicroCheck = false;
             string version = string.Empty;
-            OperateResult shiftRes = OperateResult.失败;       
+            OperateResult shiftRes = OperateResult.False;       
             bool result = false;             
             try
             {
@@ -602,7 +602,7 @@ namespace Quavito.Hematology.Applications
                 // Uses the sample's own current version, so this shift never fails on a stale
                 // caller version.
                 shiftRes = sample.ShiftAuditMethod(reportType, SampleState.已平衡涂片片复查, version);
-                result = shiftRes == OperateResult.成功;
+                result = shiftRes == OperateResult.True;
             }
             finally
             {

@@ -31,7 +31,7 @@ namespace Quavito.Hematology.Applications
             this.Readers = new List<UserInfo>();
             this.Editer = null;
             this.RemainTestItems = new List<string>();
-            this.DevicePolicyRB = RerunDevicePolicy.DefaultPolicy;
+            this.DevicePolicyRB = RerunDevicePolicy.Unlimit;
             this.DiluteRB = false;
             this.MultiQuantity = false;
             this.HasErrorRunState = false; // 检测进度

@@ -109,7 +109,7 @@ namespace Quavito.Hematology.Applications
                 {
                     foreach (var frame in frames)
                     {
-                        if(filterSelectedFrame && frame.State!=ThirdPartyScanningFrameState.Select)
+                        if(filterSelectedFrame && frame.State!=ThirdPartyScanningFrameState.Selected)
                             continue;
                         // A frame with no image still gets a key, with a null value.
                         var frameImage = frame.Image == null || frame.Image.Value == null

@@ -878,9 +878,9 @@ namespace Quavito.Hematology.Applications {
             UnitSuitInfo allUnitSuits = this.GetAllUnitSuits();
             EnvironmentConfig cfg = ConfigProvider.ReadConfig<EnvironmentConfig>();
             if (null != cfg && cfg.CurrLanguage.Equals(MRLanguageType.Chinese) && allUnitSuits != null) {
-                allUnitSuits.AllUnitSuit[UnitSuitType.UserDefined] = allUnitSuits.AllUnitSuit[UnitSuitType.China];
+                allUnitSuits.AllUnitSuit[UnitSuitType.Custom] = allUnitSuits.AllUnitSuit[UnitSuitType.Chinese];
             } else {
-                allUnitSuits.AllUnitSuit[UnitSuitType.UserDefined] = allUnitSuits.AllUnitSuit[UnitSuitType.International];
+                allUnitSuits.AllUnitSuit[UnitSuitType.Custom] = allUnitSuits.AllUnitSuit[UnitSuitType.SI];
             }
             return allUnitSuits;
         }
@@ -923,7 +923,7 @@ namespace Quavito.Hematology.Applications {
                 throw new System.ArgumentNullException("info");
             bool isSuccess = false;
             try {
-                isSuccess = info.UpdateConfig(false);
+                isSuccess = info.UpdateConfig();
                 return isSuccess;
             } finally {
                 if (!isSuccess) {
@@ -1708,7 +1708,7 @@ namespace Quavito.Hematology.Applications {
                 if (null == config) {
                     return false;
                 }
-                updateRes = ConfigKeeper.UpdateConfigData(ConfigType.QCOufOfControlCfg, config);
+                updateRes = ConfigKeeper.UpdateConfigData(ConfigType.UserSetWithFileConfig, config);
                 if (!updateRes) {
                     return false;
                 }
@@ -1831,9 +1831,9 @@ namespace Quavito.Hematology.Applications {
                 paraNameModifyLog = string.Format("{0}:[{1}->{2}]", ResManager.GetStrOrId("IDS_GESETTING_PARAUNIT_UNITSYSSELECTION"), GetUnitSuitTypeStr(curInfo.CurUnitSuitType), GetUnitSuitTypeStr(modifyInfo.CurUnitSuitType));
             }
             List<string> unitSuitLogInfoList = new List<string>();
-            Dictionary<string, string> modifyUnitSuitDic = modifyInfo.AllUnitSuit[UnitSuitType.UserDefined];
+            Dictionary<string, string> modifyUnitSuitDic = modifyInfo.AllUnitSuit[UnitSuitType.Custom];
             string emptyContent = ResManager.GetStrOrId("IDS_MICROCHECK_PARAM_EMPTY");
-            foreach (KeyValuePair<string, string> pair in curInfo.AllUnitSuit[UnitSuitType.UserDefined]) {
+            foreach (KeyValuePair<string, string> pair in curInfo.AllUnitSuit[UnitSuitType.Custom]) {
                 string modifyUnit = string.Empty;
                 string curUnit = string.IsNullOrEmpty(pair.Value) ? string.Empty : pair.Value;
                 if (modifyUnitSuitDic.TryGetValue(pair.Key, out modifyUnit)) {
@@ -1847,7 +1847,7 @@ namespace Quavito.Hematology.Applications {
             }
             if (unitSuitLogInfoList.Count > 0) {
                 paraNameModifyLog += string.Format("{0}{1}:{{{2}}}", 
-                    string.IsNullOrEmpty(paraNameModifyLog) ? string.Empty : ", ", ResManager.GetStrOrId(GetUnitSuitTypeStr(UnitSuitType.UserDefined)), string.Join("; ", unitSuitLogInfoList));
+                    string.IsNullOrEmpty(paraNameModifyLog) ? string.Empty : ", ", ResManager.GetStrOrId(GetUnitSuitTypeStr(UnitSuitType.Custom)), string.Join("; ", unitSuitLogInfoList));
             }
             if (!string.IsNullOrEmpty(paraNameModifyLog)) {
                 UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Physical,
@@ -1862,17 +1862,17 @@ namespace Quavito.Hematology.Applications {
         /// <returns>描述string</returns>
         private static string GetUnitSuitTypeStr(UnitSuitType unitSuit) {
             switch (unitSuit) {
-                case UnitSuitType.UserDefined:
+                case UnitSuitType.Custom:
                     return ResManager.GetStrOrId("IDS_COUNT_USRR_DEFINED");
-                case UnitSuitType.China:
+                case UnitSuitType.Chinese:
                     return ResManager.GetStrOrId("IDS_GESETTING_PARAUNIT_CHINA");
-                case UnitSuitType.International:
+                case UnitSuitType.SI:
                     return ResManager.GetStrOrId("IDS_GESETTING_PARAUNIT_INTERNATIONAL");
-                case UnitSuitType.USA:
+                case UnitSuitType.America:
                     return ResManager.GetStrOrId("IDS_GESETTING_PARAUNIT_USA");
-                case UnitSuitType.Britain:
+                case UnitSuitType.English:
                     return ResManager.GetStrOrId("IDS_GESETTING_PARAUNIT_BRITAIN");
-                case UnitSuitType.Netherlands:
+                case UnitSuitType.Holand:
                     return ResManager.GetStrOrId("IDS_GESETTING_PARAUNIT_NETHERLANDS");
                 case UnitSuitType.Canada:
                     return ResManager.GetStrOrId("IDS_GESETTING_PARAUNIT_CANADA");
@@ -2045,9 +2045,9 @@ namespace Quavito.Hematology.Applications {
                 return;
             }
             StringBuilder cfgDetails = new StringBuilder();
-            cfgDetails.Append(string.Format("{0}:{1}, ", ResManager.GetStrOrId("IDS_OUTOF_FACTORY_LIMIT"), GetQCOutOfControlActionStr(config, QCOutOfControlRulePolicy.OutOfFactoryLimit)));
-            cfgDetails.Append(string.Format("{0}:{1}, ", ResManager.GetStrOrId("IDS_OUTOF_WARNING_RULE"), GetQCOutOfControlActionStr(config, QCOutOfControlRulePolicy.OutOfWarningRule)));
-            cfgDetails.Append(string.Format("{0}:{1}, ", ResManager.GetStrOrId("IDS_OUTOF_LOSE_CONTROL_RULE"), GetQCOutOfControlActionStr(config, QCOutOfControlRulePolicy.OutOfLoseControlRule)));
+            cfgDetails.Append(string.Format("{0}:{1}, ", ResManager.GetStrOrId("IDS_OUTOF_FACTORY_LIMIT"), GetQCOutOfControlActionStr(config, QCOutOfControlRulePolicy.RefLimitRule)));
+            cfgDetails.Append(string.Format("{0}:{1}, ", ResManager.GetStrOrId("IDS_OUTOF_WARNING_RULE"), GetQCOutOfControlActionStr(config, QCOutOfControlRulePolicy.MeanSDWarningRule)));
+            cfgDetails.Append(string.Format("{0}:{1}, ", ResManager.GetStrOrId("IDS_OUTOF_LOSE_CONTROL_RULE"), GetQCOutOfControlActionStr(config, QCOutOfControlRulePolicy.MeanSDOutOfControlRule)));
             cfgDetails.Append(string.Format("{0}:{1}", ResManager.GetStrOrId("IDS_PARTICIPATE_POINT_TYPE"), GetQCOutOfControlPointSelectStr(config)));
 
             UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,

@@ -75,7 +75,7 @@ namespace Quavito.Hematology.Applications
 
             // The array node needs a describe node, built from an empty collection, as its element
             // template. It is written even when there are no collections.
-            storeDic.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayNode));
+            storeDic.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             storeDic[fieldmap[0]].ArrayDescribeNode = new ConfigNode(new ShortcutFieldItemCollection().ToStoreObject());
 
             foreach (ShortcutFieldItemCollection collection in this.shortcutItemCollections)

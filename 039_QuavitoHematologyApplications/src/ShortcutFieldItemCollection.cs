@@ -105,7 +105,7 @@ namespace Quavito.Hematology.Applications
             // The type is stored by member name, so renaming a ShortcutField member makes existing
             // stored entries fail to load.
             storeObject[fieldmap[0]] = new ConfigNode(this.type.ToString());
-            storeObject[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.Array);
+            storeObject[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             // The describe node is built from a default ShortcutItem, so the array keeps its
             // element layout even when there are no items.
             storeObject[fieldmap[1]].ArrayDescribeNode = new ConfigNode(new ShortcutItem().ToStoreObject());

@@ -292,10 +292,10 @@ namespace Quavito.Hematology.Applications
                 ISampleHistory history;
                 if (!this.TryDryRun(index, out sample, out history))
                 {
-                    return new SpecialistDryRunResult(DryRunResult.Failed, string.Empty);
+                    return new SpecialistDryRunResult(DryRunResult.InvalidOperation, string.Empty);
                 }
 
-                return new SpecialistDryRunResult(DryRunResult.Successed, this.dryRunSampleCsvFormatter.GetDryRunFormatedSample(sample, history));
+                return new SpecialistDryRunResult(DryRunResult.Success, this.dryRunSampleCsvFormatter.GetDryRunFormatedSample(sample, history));
             }
             catch (Exception e)
             {
@@ -304,7 +304,7 @@ namespace Quavito.Hematology.Applications
                     throw;
                 }
 
-                return new SpecialistDryRunResult(DryRunResult.Failed, string.Empty);
+                return new SpecialistDryRunResult(DryRunResult.InvalidOperation, string.Empty);
             }
         }
 

@@ -88,7 +88,7 @@ namespace Quavito.Hematology.Applications
                     // entire day.
                     queryCondition.EndDateTime = end.AddDays(1).Date;
                     queryCondition.State = new List<SampleState>(new SampleState[] { SampleState.Reported, SampleState.PostAuditReported });
-                    queryCondition.TATStates = new List<TATState>(new TATState[] { TATState.OverTime });
+                    queryCondition.TATStates = new List<TATState>(new TATState[] { TATState.Fail });
                     queryCondition.FilterIvds = this.FilterSerialNos;
                     queryCondition.ReportTypes = ReportTypes;
 
@@ -100,7 +100,7 @@ namespace Quavito.Hematology.Applications
 
                     int overTimeCount = statisticSamples.Count;
 
-                    queryCondition.TATStates = new List<TATState>(new TATState[] { TATState.Normal });
+                    queryCondition.TATStates = new List<TATState>(new TATState[] { TATState.OK });
 
                     queryRes = reps.Query(queryCondition);
 

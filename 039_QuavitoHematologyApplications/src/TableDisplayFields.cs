@@ -309,7 +309,7 @@ namespace Quavito.Hematology.Applications
         ReportAuditInfo auditInfo;
         SampleState state;
         SampleState auditState;
-        TATState tatState = TATState.NONE;
+        TATState tatState = TATState.Unknown;
         string instrumentName = string.Empty;//仪器名称
         string tester = string.Empty;
         string analyzeMode = string.Empty;

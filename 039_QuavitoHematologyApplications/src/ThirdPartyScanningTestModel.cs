@@ -128,15 +128,15 @@ namespace Quavito.Hematology.Applications
                     // The group depends on the instrument type as well as the category type, so
                     // the same type string can land in different lists on different instruments.
                     var group = ThirdPartyScanningCellCategoryTypes.GetGroup(category.Type, instrumentType);
-                    if (ThirdPartyScanningCellCategoryGroup.Wbc == group)
+                    if (ThirdPartyScanningCellCategoryGroup.Leukocytes == group)
                     {
                         wbcCategories.Add(categoryData);
                     }
-                    else if (ThirdPartyScanningCellCategoryGroup.NonWbc == group)
+                    else if (ThirdPartyScanningCellCategoryGroup.NonLeukocytes == group)
                     {
                         nonWbcCategories.Add(categoryData);
                     }
-                    else if (ThirdPartyScanningCellCategoryGroup.NoClassified == group)
+                    else if (ThirdPartyScanningCellCategoryGroup.NotClassed == group)
                     {
                         // A NoClassified category replaces the placeholder, and if several map to
                         // that group the last one wins. Categories in any other group are dropped.
@@ -579,9 +579,9 @@ namespace Quavito.Hematology.Applications
         /// These defaults hold only for objects built with new. DataContractSerializer does not run
         /// field initializers, so a deserialized instance takes every value from the message.
         /// </summary>
-        private OperateResult canEditSample = OperateResult.ClosedPermission;
-        private OperateResult sampleInfoEditOpResult = OperateResult.ClosedPermission;
-        private OperateResult patientInfoEditOpResult = OperateResult.ClosedPermission;
+        private OperateResult canEditSample = OperateResult.NoAuthority;
+        private OperateResult sampleInfoEditOpResult = OperateResult.NoAuthority;
+        private OperateResult patientInfoEditOpResult = OperateResult.NoAuthority;
         /// <summary>
         /// The dictionary starts empty. A report type with no entry has no recorded edit result and
         /// is not implied to be closed.

@@ -126,7 +126,7 @@ namespace Quavito.Hematology.Applications
                 Dictionary<string, string> cfg = unitConfig.CustomParamUnits.SelectMany(i => i.Value).ToDictionary(p => p.Key, p => p.Value);
                 if (cfg != null)
                 {                    
-                    units.Add(UnitSuitType.User, cfg);
+                    units.Add(UnitSuitType.Custom, cfg);
                 }
                 return units;
             }
@@ -152,7 +152,7 @@ namespace Quavito.Hematology.Applications
             CurrentParamUnitConfig cpuc = new CurrentParamUnitConfig();
             lock (this)
             {
-                Dictionary<AnalyzeModeGroup, Dictionary<string, string>> cfg = UnitSuitInfo.GetParamUnitsGroupByIVDType(unitSuitInfo.AllUnitSuit[UnitSuitType.User]);
+                Dictionary<AnalyzeModeGroup, Dictionary<string, string>> cfg = UnitSuitInfo.GetParamUnitsGroupByIVDType(unitSuitInfo.AllUnitSuit[UnitSuitType.Custom]);
                 // A null grouping is stored as an empty dictionary, so later reads of
                 // CustomParamUnits never meet null.
                 unitConfig.CustomParamUnits = cfg ?? new Dictionary<AnalyzeModeGroup, Dictionary<string, string>>();//WhenAdd切换到unit界面检查unitconfigup时null.

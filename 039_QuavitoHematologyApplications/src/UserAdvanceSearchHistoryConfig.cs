@@ -110,7 +110,7 @@ namespace Quavito.Hematology.Applications
         public override ConfigStoreDictionary ToStoreObject()
         {
             ConfigStoreDictionary configValue = new ConfigStoreDictionary();
-            configValue.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            configValue.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node uses an empty user name with one blank SearchHistory, which gives
             // the element layout even when no user has history.
             configValue[fieldmap[0]].ArrayDescribeNode = new ConfigNode(ToStoreKeyValueObject(string.Empty, new List<SearchHistory>() { new SearchHistory() }));
@@ -130,7 +130,7 @@ namespace Quavito.Hematology.Applications
         {
             ConfigStoreDictionary configValue = new ConfigStoreDictionary();
             configValue.Add(UserNodeName, new ConfigNode(key));
-            configValue.Add(ValueNodeName, new ConfigNode(ConfigNodeStyle.Array));
+            configValue.Add(ValueNodeName, new ConfigNode(ConfigNodeStyle.ArrayStyle));
             configValue[ValueNodeName].ArrayDescribeNode = new ConfigNode(new SearchHistory().ToStoreObject());
             foreach (SearchHistory item in value)
             {

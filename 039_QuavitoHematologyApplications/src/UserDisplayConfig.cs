@@ -316,7 +316,7 @@ namespace Quavito.Hematology.Applications
         {
             ConfigStoreDictionary ret = new ConfigStoreDictionary();
 
-            ret.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            ret.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
 
             ret[fieldmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
@@ -325,7 +325,7 @@ namespace Quavito.Hematology.Applications
                 ret[fieldmap[0]].ArrayNode.Add(new ConfigNode(param));
             }
 
-            ret.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            ret.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
 
             ret[fieldmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
@@ -336,7 +336,7 @@ namespace Quavito.Hematology.Applications
 
             ret.Add(fieldmap[2], new ConfigNode(this.ColorPosition.ToString()));
 
-            ret.Add(fieldmap[3], new ConfigNode(ConfigNodeStyle.Array));
+            ret.Add(fieldmap[3], new ConfigNode(ConfigNodeStyle.ArrayStyle));
 
             ret[fieldmap[3]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
@@ -345,7 +345,7 @@ namespace Quavito.Hematology.Applications
                 ret[fieldmap[3]].ArrayNode.Add(new ConfigNode(param));
             }
 
-            ret.Add(fieldmap[4], new ConfigNode(ConfigNodeStyle.Array));
+            ret.Add(fieldmap[4], new ConfigNode(ConfigNodeStyle.ArrayStyle));
 
             ret[fieldmap[4]].ArrayDescribeNode = new ConfigNode(string.Empty);
 

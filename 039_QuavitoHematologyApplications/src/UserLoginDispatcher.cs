@@ -188,7 +188,7 @@ namespace Quavito.Hematology.Applications
             return ClientServiceProvider.Instance.Call<IUserLoginService, UserStatus>(
                 clientid,
                 s => s.Status,                
-                UserStatus.Anonymous);
+                UserStatus.LogOff);
         }
         #endregion //IUserService 成员
     }

@@ -56,7 +56,7 @@ namespace Quavito.Hematology.Applications
             {
                 // Only SysMaster and General accounts are returned. Manually added users with any
                 // other role are filtered out.
-                if (user.UserInfo.Role == UserRole.SysMaster || user.UserInfo.Role == UserRole.General)
+                if (user.UserInfo.Role == UserRole.Admin || user.UserInfo.Role == UserRole.Normal)
                 {
                     returnResult.Add(user.UserInfo);
                 }
@@ -94,7 +94,7 @@ namespace Quavito.Hematology.Applications
                     {
                         ret = UserReturnType.NotExist;
                     }
-                    else if (user.UserStatus == UserStatus.Login && curUserName != user.UserInfo.UserName)
+                    else if (user.UserStatus == UserStatus.LogOn && curUserName != user.UserInfo.UserName)
                     {
                         ret = UserReturnType.OnLine;
                     }
@@ -132,7 +132,7 @@ namespace Quavito.Hematology.Applications
                 lock (user)
                 {
                     // A logged-in account is never deleted.
-                    if (user.UserStatus == UserStatus.Login)
+                    if (user.UserStatus == UserStatus.LogOn)
                     {
                         ret = UserReturnType.OnLine;
                     }

@@ -170,7 +170,7 @@ namespace Quavito.Hematology.CoreDomains
                 return false;
             }
 
-            return supportQcChannelItems.UniqueCollectionEquals(
+            return CollectionAdditory.UniqueCollectionEquals(supportQcChannelItems,
                 other.supportQcChannelItems);
         }
 
@@ -336,7 +336,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 return (serialNo == other.serialNo)
-                    && channels.UniqueCollectionEquals(other.channels);
+                    && CollectionAdditory.UniqueCollectionEquals(channels, other.channels);
             }
 
             /// <summary>

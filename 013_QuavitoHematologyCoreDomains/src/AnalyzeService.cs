@@ -1198,7 +1198,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 this.RaiseSampleTestingInfoUpdated(new SampleUpdateTestingInfoEventArgs(analyzer, sample, tube, false, isManualTriggered, testItems, realCmuError, user));
                 this.ResolveTube(sample, tube);
-                reviseRet = error.Value.ToReviseTestItemsResult();
+                reviseRet = ReviseTestItemsResultHelper.ToReviseTestItemsResult(error.Value);
                 if (reviseRet.IsSuccess() && isManualTriggered)
                 {
                     this.UpdateSampleHistory(sampleHistory, ReportType.All, testItems.RemainTestItemsString, SampleDoneAction.ManualReexam, user.Signature, actionTime);
@@ -1298,7 +1298,7 @@ namespace Quavito.Hematology.CoreDomains
                     return ReviseTestItemsResult.MicroReexamTubeBlocked;
                 }
 
-                reviseRet = error.Value.ToReviseTestItemsResult();
+                reviseRet = ReviseTestItemsResultHelper.ToReviseTestItemsResult(error.Value);
 
                 reviseRet = error == AutoExamChannelNativeMethods.OperateError.CantFindCtrlForSample && string.IsNullOrEmpty(updateTestItems.RemainTestItemsString) ? ReviseTestItemsResult.Ok : reviseRet;
                 return reviseRet;
@@ -1395,7 +1395,7 @@ namespace Quavito.Hematology.CoreDomains
                 status.SuggestManualCheck = instructions.Contains("ManualCheckSample");
                 if (status.NeedManualCheck)
                 {
-                    handler.RaiseEvent(this, new SampleNeedManualCheckEventArgs(sample, status));
+                    DelegateHelper.RaiseEvent(handler, this, new SampleNeedManualCheckEventArgs(sample, status));
                 }
 
                 return status;
@@ -3185,7 +3185,7 @@ namespace Quavito.Hematology.CoreDomains
                         null :
                         (AutoExamChannelNativeMethods.OperateError?)updateRes.Value.Error;
                     handler = this.SyncTubeModeWhenRelateSample;
-                    handler.RaiseEvent(this, new SyncTubeModeWhenRelateSampleEventArgs(analyzer, sample, tube, testItems, error));
+                    DelegateHelper.RaiseEvent(handler, this, new SyncTubeModeWhenRelateSampleEventArgs(analyzer, sample, tube, testItems, error));
                 }
             }
             finally
@@ -3223,7 +3223,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 handler = this.LisQueryFail;
-                handler.RaiseEvent(this, new LisQueryFailEventArgs(analyzer, query, hasASResponse, orderUserState));
+                DelegateHelper.RaiseEvent(handler, this, new LisQueryFailEventArgs(analyzer, query, hasASResponse, orderUserState));
                 eventRaised = null != handler;
             }
             finally
@@ -3245,7 +3245,7 @@ namespace Quavito.Hematology.CoreDomains
             try
             {
                 handler = this.SampleTestingInfoUpdated;
-                handler.RaiseEvent(this, e);
+                DelegateHelper.RaiseEvent(handler, this, e);
             }
             finally
             {
@@ -3264,7 +3264,7 @@ namespace Quavito.Hematology.CoreDomains
             try
             {
                 handler = this.CheckRelateSampleValidation;
-                handler.RaiseEvent(this, e);
+                DelegateHelper.RaiseEvent(handler, this, e);
                 result = e.IsRelateValid;
                 return result;
             }

@@ -336,7 +336,7 @@ namespace Quavito.Hematology.CoreDomains
                 e.NetState.NetState,e.NetState.Version,e.NetState);
             // On disconnect, time is synchronized on the reporting channel and an empty
             // auto-authorize is replayed. The first IVD's version-mismatch record is then reset
-            // before listeners on tn are told. IVDs[0] throws if the analyzer has no IVDs.
+            // before listeners on SyncInstrumentStatus are told. IVDs[0] throws if the analyzer has no IVDs.
             if(e.NetState.NetState == CommportGenericNativeDefine.NetState.CommportNetStateDisconnected)//断连
             {
                 IDataChannel tempHandler = sender as IDataChannel;
@@ -348,7 +348,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 ProtocolVersionDismatchRecord.Instance.UpdateAnalyzerState(this.IVDs[0].SerialNo, "", true);
 
-                DelegateHelper.RaiseEvent(tn, this);
+                DelegateHelper.RaiseEvent(SyncInstrumentStatus, this);
                 return;
             }
             if(e.NetState.NetState == CommportGenericNativeDefine.NetState.CommportNetStateConnecting)//连接
@@ -380,7 +380,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // The delegate is copied first so an unsubscribe between the null check and the raise
             // cannot cause a null call.
-            EventHandler<NetStateEventArgs> handler = tm;
+            EventHandler<NetStateEventArgs> handler = AnalyzerNetStateChanged;
             if (handler != null)
             {
                 DelegateHelper.RaiseEvent(handler, this, e);
@@ -389,7 +389,7 @@ namespace Quavito.Hematology.CoreDomains
 
         private void OnA1cIvdCapabilityArrived(object sender, DataCenterHandleA1cIvdCapabilityArrivedEventArgs e)
         {
-            EventHandler<DataCenterHandleA1cIvdCapabilityArrivedEventArgs> handler = to;
+            EventHandler<DataCenterHandleA1cIvdCapabilityArrivedEventArgs> handler = A1cIvdCapabilityArrived;
             if (handler != null)
             {
                 DelegateHelper.RaiseEvent(handler, this, e);

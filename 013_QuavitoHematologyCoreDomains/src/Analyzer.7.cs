@@ -734,7 +734,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     return;
                 }
-                tubeDispatchedHandler = this.tl;
+                tubeDispatchedHandler = this.SynchronizeTube;
 
                 List<Tube> allPreparedTubes = new List<Tube>();
                 List<Tube> tubesToResolve = new List<Tube>();
@@ -766,7 +766,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 if (tubeDispatchedHandler != null)
                 {
-                    allPreparedTubes.ForEach(n => DelegateHelper.RaiseEvent(this.tl, this, new AnalyzerTubeEventArgs(n)));
+                    allPreparedTubes.ForEach(n => DelegateHelper.RaiseEvent(this.SynchronizeTube, this, new AnalyzerTubeEventArgs(n)));
                 }
 
                 if (controlDevice != null)

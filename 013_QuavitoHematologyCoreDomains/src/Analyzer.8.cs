@@ -676,7 +676,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // Forwards the scanning query to subscribers unchanged. Only an exception is
                 // logged.
-                DelegateHelper.RaiseEvent(this.tp, this, e);
+                DelegateHelper.RaiseEvent(this.AnalyzerThirdPartyScanningQueryWorkSheet, this, e);
                 isSuccess = true;
             }
             finally

@@ -37,10 +37,10 @@ namespace Quavito.Hematology.CoreDomains
         /// Unit letters line up with the AgeType list by position; keep both lists in step, since
         /// the same map is used to write and read the age unit.
         /// </summary>
-        private static Dictionary<AgeType, string> ageUnitMap = new List<AgeType> 
+        private static Dictionary<AgeType, string> ageUnitMap = CollectionAdditory.CreateDictionary(new List<AgeType> 
         {
             AgeType.Year, AgeType.Month, AgeType.Day, AgeType.Hour, AgeType.Week 
-        }.CreateDictionary(new List<String> 
+        }, new List<String> 
         { 
             "Y", "M", "D", "H", "W" 
         });

@@ -916,7 +916,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 // A file number that does not parse, such as "" or "A1", is sent as -1; "12" is
                 // sent as 12.
-                fileNo = basicInfo.FileNo.TryParseInt();
+                fileNo = ConvertHelper.TryParseInt(basicInfo.FileNo);
                 fileInfo.FileNo = fileNo.HasValue ? fileNo.Value : DefaultFileInt;
                 // A missing level is sent as -1 cast to QcLevel.
                 fileInfo.QcLevel =

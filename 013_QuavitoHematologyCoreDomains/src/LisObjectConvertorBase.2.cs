@@ -353,7 +353,7 @@ namespace Quavito.Hematology.CoreDomains
             hiddenFlags = hiddenFlags == null ? new byte[0] : hiddenFlags;
             // Each set bit index in the hidden-flag mask is cast directly to a CellType, so the
             // bit positions must match CellType's numeric values.
-            CellType[] grayCells = hiddenFlags.ToMaskIndice().Select(i => { return (CellType)i; }).ToArray();
+            CellType[] grayCells = CollectionAdditory.ToMaskIndice(hiddenFlags).Select(i => { return (CellType)i; }).ToArray();
             return grayCells;
         }
 
@@ -672,7 +672,7 @@ namespace Quavito.Hematology.CoreDomains
             byte[] data = TryFromBase64String(logger, encodedHiddenFlags);
             data = data == null ? new byte[0] : data;
             // Each decoded byte is widened to int before ToMaskBytes builds the mask.
-            graph.ScatterHiddenFlags = data.Select<byte, int>(b => { return b; }).ToArray().ToMaskBytes();
+            graph.ScatterHiddenFlags = CollectionAdditory.ToMaskBytes(data.Select<byte, int>(b => { return b; }).ToArray());
         }
 
         protected static bool ReadGraph(ProtocolGraphData graphData, string id, string value)

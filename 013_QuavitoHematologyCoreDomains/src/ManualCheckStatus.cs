@@ -123,7 +123,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // Alert lists are compared with UniqueCollectionEquals, not by reference, and the flag
             // must also match.
-            return this.measureErrors.UniqueCollectionEquals(other.measureErrors) &&
+            return CollectionAdditory.UniqueCollectionEquals(this.measureErrors, other.measureErrors) &&
                 this.suggestManualCheck == other.suggestManualCheck;
         }
 

@@ -150,9 +150,9 @@ namespace Quavito.Hematology.CoreDomains
                 // UNKONWN} become {Inner}, which matches the default and returns true with nothing
                 // written.
                 List<InstrumentQCChannelType> analyseChannel =
-                    analyseModes.Select(p => p.GetA1cAnalyseModeSupportQcChannel()).Except(
+                    analyseModes.Select(p => InstrumentQCChannelTypeHelper.GetA1cAnalyseModeSupportQcChannel(p)).Except(
                         new InstrumentQCChannelType[] { InstrumentQCChannelType.UNKONWN }).ToList();
-                if (analyseChannel.UniqueCollectionEquals(DefaultA1cSupportQCChannel))
+                if (CollectionAdditory.UniqueCollectionEquals(analyseChannel, DefaultA1cSupportQCChannel))
                 {
                     return true;
                 }

@@ -131,7 +131,7 @@ namespace Quavito.Hematology.CoreDomains
                         continue;
                     }
 
-                    if (RefGroupHelper.IsCustomRefGroup(refGrp.RefGrpInfo.GroupType))
+                    if (CommonTypes.RefGroupHelper.IsCustomRefGroup(refGrp.RefGrpInfo.GroupType))
                     {
                         // A custom group with the exact gender returns at once; a gender-neutral
                         // one only becomes a candidate behind earlier ones.

@@ -1293,7 +1293,7 @@ namespace Quavito.Hematology.CoreDomains
             catch (Exception error)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(error);
-                if (error.IsCritialException())
+                if (ExceptionHelper.IsCritialException(error))
                 {
                     throw;
                 }
@@ -1335,7 +1335,7 @@ namespace Quavito.Hematology.CoreDomains
             catch (Exception error)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(error);
-                if (error.IsCritialException())
+                if (ExceptionHelper.IsCritialException(error))
                 {
                     throw;
                 }
@@ -1522,7 +1522,7 @@ namespace Quavito.Hematology.CoreDomains
             catch (System.Exception error)
             {
                 GenericLogger<TraceLogger>.RecordInfo(error);
-                if (error.IsCritialException())
+                if (ExceptionHelper.IsCritialException(error))
                 {
                     throw;
                 }
@@ -1637,7 +1637,7 @@ namespace Quavito.Hematology.CoreDomains
             catch (System.Exception error)
             {
                 GenericLogger<TraceLogger>.RecordInfo(error);
-                if (error.IsCritialException())
+                if (ExceptionHelper.IsCritialException(error))
                 {
                     throw;
                 }
@@ -1670,7 +1670,7 @@ namespace Quavito.Hematology.CoreDomains
             catch (System.Exception error)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(error);
-                if (error.IsCritialException())
+                if (ExceptionHelper.IsCritialException(error))
                 {
                     throw;
                 }
@@ -1695,7 +1695,7 @@ namespace Quavito.Hematology.CoreDomains
             catch (System.Exception error)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(error);
-                if (error.IsCritialException())
+                if (ExceptionHelper.IsCritialException(error))
                 {
                     throw;
                 }
@@ -1720,7 +1720,7 @@ namespace Quavito.Hematology.CoreDomains
             catch (System.Exception error)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(error);
-                if (error.IsCritialException())
+                if (ExceptionHelper.IsCritialException(error))
                 {
                     throw;
                 }
@@ -1744,7 +1744,7 @@ namespace Quavito.Hematology.CoreDomains
             catch (System.Exception error)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(error);
-                if (error.IsCritialException())
+                if (ExceptionHelper.IsCritialException(error))
                 {
                     throw;
                 }
@@ -1783,7 +1783,7 @@ namespace Quavito.Hematology.CoreDomains
             catch (System.Exception error)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(error);
-                if (error.IsCritialException())
+                if (ExceptionHelper.IsCritialException(error))
                 {
                     throw;
                 }
@@ -1887,7 +1887,7 @@ namespace Quavito.Hematology.CoreDomains
             catch (System.Exception error)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(error);
-                if (error.IsCritialException())
+                if (ExceptionHelper.IsCritialException(error))
                 {
                     throw;
                 }

@@ -56,7 +56,7 @@ namespace Quavito.Hematology.CoreDomains
 
             return
                 this.UnauditPartialParameters == other.UnauditPartialParameters
-                && this.ReportUnauditResults.DictionaryEquals(other.ReportUnauditResults);
+                && CollectionAdditory.DictionaryEquals(this.ReportUnauditResults, other.ReportUnauditResults);
         }
 
         public override bool Equals(object obj)

@@ -12,6 +12,10 @@ namespace Quavito.Hematology.CoreDomains
     {
         #region Events
 
+        EventHandler anc;
+        EventHandler ane;
+        EventHandler anf;
+
         public event EventHandler SampleReaderUpdated
         {
             // Subscriptions take the same lock as the sample data, so adding or removing a handler
@@ -187,7 +191,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     foreach (var info in infos)
                     {
-                        if (info.AnalyseMode.HasMode(AnalyzeModeGroup.RBC))
+                        if (AnalyzeModeWords.HasMode(info.AnalyseMode, AnalyzeModeGroup.RBC))
                         {
                             return true;
                         }
@@ -208,7 +212,7 @@ namespace Quavito.Hematology.CoreDomains
                     return new TestItems
                     {
                         RemainTestItems = string.IsNullOrEmpty(remainTestItems) ? new List<string>()
-                                  : new List<string>(remainTestItems.SplitMode()),
+                                  : new List<string>(AnalyzeModeWords.SplitMode(remainTestItems)),
                         DevicePolicy = devicePolicyRB,
                         Dilute = diluteRB,
                         MultiQuantity = multiQuantityRB
@@ -450,7 +454,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 lock (this)
                 {
-                    var remaingModes = remainTestItems.GetGroups();
+                    var remaingModes = AnalyzeModeWords.GetGroups(remainTestItems);
                     // A null report list gives an empty result. Each report is judged against all
                     // tests and the groups parsed from remainTestItems.
                     return null == reports ? new List<IReport>() : reports.Where(r => IsReportEffective(r, tests, remaingModes)).Cast<IReport>().ToList();

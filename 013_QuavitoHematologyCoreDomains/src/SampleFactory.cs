@@ -93,7 +93,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     var ret = new List<ITest>();
 
-                    if (totalAnalyzeMode.HasMode(AnalyzeModeGroup.Blood))
+                    if (AnalyzeModeWords.HasMode(totalAnalyzeMode, AnalyzeModeGroup.Blood))
                     {
                         ret.Add(CreateTest(owner
                                         , analyseInfo
@@ -104,12 +104,12 @@ namespace Quavito.Hematology.CoreDomains
                                 );
                     }
 
-                    if (totalAnalyzeMode.HasMode(AnalyzeModeGroup.CRP))
+                    if (AnalyzeModeWords.HasMode(totalAnalyzeMode, AnalyzeModeGroup.CRP))
                     {
                         // The CRP info is built from analyseInfo, then its mode is narrowed to the
                         // CRP part of totalAnalyzeMode.
                         var crpAnalyzeInfo = new CrpAnalyseInfo(analyseInfo);
-                        crpAnalyzeInfo.AnalyseMode = totalAnalyzeMode.GetMode(AnalyzeModeGroup.CRP);
+                        crpAnalyzeInfo.AnalyseMode = AnalyzeModeWords.GetMode(totalAnalyzeMode, AnalyzeModeGroup.CRP);
 
                         ret.Add(CreateTest(owner
                                         , crpAnalyzeInfo
@@ -119,12 +119,12 @@ namespace Quavito.Hematology.CoreDomains
                                 );
                     }
 
-                    if (totalAnalyzeMode.HasMode(AnalyzeModeGroup.SMEAR))
+                    if (AnalyzeModeWords.HasMode(totalAnalyzeMode, AnalyzeModeGroup.SMEAR))
                     {
                         // The smear info is built the same way, narrowed to the smear part of the
                         // mode.
                         var smearAnalyzeInfo = new SmearAnalyseInfo(analyseInfo);
-                        smearAnalyzeInfo.AnalyseMode = totalAnalyzeMode.GetMode(AnalyzeModeGroup.SMEAR);
+                        smearAnalyzeInfo.AnalyseMode = AnalyzeModeWords.GetMode(totalAnalyzeMode, AnalyzeModeGroup.SMEAR);
 
                         // The smear test always starts as ExamNormal with an Auto source.
                         ret.Add(CreateTest(owner
@@ -514,7 +514,7 @@ namespace Quavito.Hematology.CoreDomains
             // does.
             if (!String.IsNullOrEmpty(remainTestItems))
             {
-                ret.DevicePolicyRB = (remainTestItems.HasMode(AnalyzeModeGroup.Blood))
+                ret.DevicePolicyRB = (AnalyzeModeWords.HasMode(remainTestItems, AnalyzeModeGroup.Blood))
                                      ? RerunDevicePolicy.RunDevice
                                      : RerunDevicePolicy.Unknown;
             }

@@ -1090,7 +1090,7 @@ namespace Quavito.Hematology.CoreDomains
                 string strRemindTestItems = testItemInfo.RemainTestItemsString;
                 // Here "least blood" means only that the remaining items include a Failed or
                 // RUOFailed mode, not any pending group.
-                bool hasLeastBlood = !string.IsNullOrEmpty(strRemindTestItems) && (strRemindTestItems.HasMode(AnalyzeModeGroup.Failed) || strRemindTestItems.HasMode(AnalyzeModeGroup.RUOFailed));
+                bool hasLeastBlood = !string.IsNullOrEmpty(strRemindTestItems) && (AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.Failed) || AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.RUOFailed));
 
                 if (isInvalid && !cfg.TransmitInfo.CommInvalid)
                 {
@@ -1263,7 +1263,7 @@ namespace Quavito.Hematology.CoreDomains
                     TestItems remindTestItems = sample.RemainTestItemsInfo;
                     string strRemindTestItems = remindTestItems.RemainTestItemsString;
 
-                    bool hasLeastBlood = !string.IsNullOrEmpty(strRemindTestItems) && (strRemindTestItems.HasMode(AnalyzeModeGroup.Failed) || strRemindTestItems.HasMode(AnalyzeModeGroup.RUOFailed));
+                    bool hasLeastBlood = !string.IsNullOrEmpty(strRemindTestItems) && (AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.Failed) || AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.RUOFailed));
 
                     foreach (var reportType in signningReportTypes)
                     {
@@ -1601,7 +1601,7 @@ namespace Quavito.Hematology.CoreDomains
                 var param = QueryCtrParam.Empty;
                 param.ParamType = paramTypes[i];
 
-                string paramName = paramTypes[i].ToParamId();
+                string paramName = NativeDataTransConverter.ToParamId(paramTypes[i]);
                 var p = ps.FirstOrDefault(c => c.Name == paramName);
 
                 if (p == null)
@@ -1658,7 +1658,7 @@ namespace Quavito.Hematology.CoreDomains
                 var param = QueryCtrParam.Empty;
                 param.ParamType = paramTypes[i];
 
-                string paramName = paramTypes[i].ToParamId();
+                string paramName = NativeDataTransConverter.ToParamId(paramTypes[i]);
                 var p = ps.FirstOrDefault(c => c.Name == paramName);
 
                 if (p == null)

@@ -1965,7 +1965,7 @@ namespace Quavito.Hematology.CoreDomains
             foreach (ReportType reportType in types)
             {
                 TestSummary latestTest =
-                    tests.Where(
+                    TestInfoAccessHelper.GetLatest(tests.Where(
                         p =>
                         {
                             if (p.Type.GetReport() == reportType)
@@ -1982,7 +1982,7 @@ namespace Quavito.Hematology.CoreDomains
                             {
                                 return false;
                             }
-                        }).GetLatest(p => false, p => p == null ? (DateTime?)null : p.AnalyzeTime, p => p);
+                        }), p => false, p => p == null ? (DateTime?)null : p.AnalyzeTime, p => p);
 
                 if (latestTest != null)
                 {

@@ -1442,7 +1442,7 @@ namespace Quavito.Hematology.CoreDomains
             catch (Exception exp)
             {
                 ExceptionLogger.RecordInfo(exp);
-                if (exp.IsCritialException())
+                if (ExceptionHelper.IsCritialException(exp))
                 {
                     throw;
                 }

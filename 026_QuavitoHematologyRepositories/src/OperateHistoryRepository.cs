@@ -65,7 +65,7 @@ namespace Quavito.Hematology.Repositories
 				// cached before the event fires, so handlers that look it up by identifier find it
 				// in the pool.
 				BufferPool.AddObject(history.Identifier, history);
-				OperateHistoryAdded.RaiseEvent(this, new OperateHistoryEventArgs(history));
+				DelegateHelper.RaiseEvent(OperateHistoryAdded, this, new OperateHistoryEventArgs(history));
 				isSuccess = true;
 				return isSuccess;
 			}

@@ -400,7 +400,7 @@ namespace Quavito.Hematology.Repositories
         var hiddenFlags = gData.ScatterHiddenFlags;
         // Null hidden flags are treated as an empty array.
         hiddenFlags = null == hiddenFlags ? new byte[] { } : hiddenFlags;
-        var cellTypes = hiddenFlags.ToMaskIndice().Select(i => (CellType)i).ToArray();
+        var cellTypes = CollectionAdditory.ToMaskIndice(hiddenFlags).Select(i => (CellType)i).ToArray();
         byte[] src = null;
         Dictionary<DimensionType, int> dimentsion = null;
         CoordinateInfo coordinateInfo = null;

@@ -76,7 +76,7 @@ namespace Quavito.Hematology.Repositories
                     testIdentifiers.Add(identifiers);
             }
 
-            return testIdentifiers.Select(ids => ((IEnumerable<string>)ids)).ToList().MultipleJoin();
+            return CollectionAdditory.MultipleJoin(testIdentifiers.Select(ids => ((IEnumerable<string>)ids)).ToList());
         }
 
         #endregion

@@ -335,6 +335,11 @@ namespace Quavito.Hematology.Repositories
         #endregion
 
         #region Events
+        EventHandler<SampleEventArgs> bq;
+        EventHandler<SampleEventArgs> br;
+        EventHandler<SampleEventArgs> bs;
+        EventHandler<SampleEventArgs> bt;
+
         /// <summary>
         /// The handlers are kept in private delegate fields through explicit accessors. Add raises
         /// SampleAdded through DelegateHelper.

@@ -68,7 +68,7 @@ namespace Quavito.Hematology.Repositories
                 // handle, which may still be null if BeginOperating threw, to ProcessException.
                 DBOptService.FinishOperated(handle);
 
-                var rows = dt == null ? null : dt.GetRows();
+                var rows = dt == null ? null : GetRows(dt);
                 // A sample can appear in several rows, so identifiers are de-duplicated. A null
                 // table yields a null result rather than an empty container.
                 List<string> identifiers = rows == null ? null : rows.Select(r => (string)r[this.dbIdColumn]).Distinct().ToList();
@@ -84,7 +84,7 @@ namespace Quavito.Hematology.Repositories
 
                 // Only critical exceptions escape. Every other failure is logged and reported to
                 // the caller as null.
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
@@ -162,7 +162,7 @@ namespace Quavito.Hematology.Repositories
 
                 DBOptService.ProcessException(handle);
 
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
@@ -366,7 +366,7 @@ namespace Quavito.Hematology.Repositories
                 // call is needed.
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
 
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
@@ -468,7 +468,7 @@ namespace Quavito.Hematology.Repositories
 
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
 
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
@@ -548,7 +548,7 @@ namespace Quavito.Hematology.Repositories
 
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
 
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }

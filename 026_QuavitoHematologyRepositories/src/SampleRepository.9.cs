@@ -488,7 +488,7 @@ namespace Quavito.Hematology.Repositories
                     }
                 }
             }
-            return testFlagsByteDict.Select(p => { return p.Value; }).Cast<IEnumerable<byte[]>>().ToList().MultipleJoin();
+            return CollectionAdditory.MultipleJoin(testFlagsByteDict.Select(p => { return p.Value; }).Cast<IEnumerable<byte[]>>().ToList());
         }
 
         private bool SampleTestsIncludeAllFlagAlarmExpressionTestTypes(DataTable sampletestTypeDt, IEnumerable<TestType> flagRelateTestTypes)

@@ -359,7 +359,7 @@ namespace LabXpertDmuClient
             // The null check keeps a repeated handle creation from installing a second hook.
             if (mouseHook == null)
             {
-                mouseHook = new GlobalHook(GlobalHook.HookTypes.MouseHook);
+                mouseHook = new GlobalHook(GlobalHook.HookTypes.Mouse);
                 mouseHook.MouseClick += new MouseEventHandler(OnMouseHookMouseClick);
             }
         }

@@ -712,7 +712,7 @@ namespace LabXpertDmuClient
         {
             if (this.mouseHook == null)
             {
-                mouseHook = new GlobalHook(GlobalHook.HookTypes.WH_MOUSE_LL);
+                mouseHook = new GlobalHook(GlobalHook.HookTypes.Mouse);
                 mouseHook.MouseClick += this.OnMouseHookMouseClick;
             }
         }

@@ -294,7 +294,7 @@ namespace LabXpertDmuClient
             // 
             this.currentLabel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(55)))), ((int)(((byte)(161)))), ((int)(((byte)(71)))));
             this.currentLabel.Caption = "当前计数";
-            this.currentLabel.Corners = ((Quavito.Hematology.PublicControls.Corners)((Quavito.Hematology.PublicControls.Corners.TopLeft | Quavito.Hematology.PublicControls.Corners.BottomLeft)));
+            this.currentLabel.Corners = ((Quavito.Hematology.PublicControls.Corners)((Quavito.Hematology.PublicControls.Corners.NorthWest | Quavito.Hematology.PublicControls.Corners.SouthWest)));
             this.currentLabel.Count = 130;
             this.currentLabel.CustomPadding = new System.Windows.Forms.Padding(2);
             this.currentLabel.ForeColor = System.Drawing.Color.White;

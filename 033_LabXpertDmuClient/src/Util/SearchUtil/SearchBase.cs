@@ -5,6 +5,7 @@ using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 
 using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.CommonTypes.SampleManagement;
 namespace LabXpertDmuClient.Util.SearchUtil
 {
     using Quavito.Hematology.LabXpertServices;

@@ -34,7 +34,7 @@ namespace PrintPlatform.DrawObjs
             Initialize();
             this.PrintID = "PRINTID_COLOR_LUMP";
             this.drawTextRect.IsPrintBorderLine = false;
-            this.drawTextRect.Type = TextType.Lable;
+            this.drawTextRect.Type = TextType.Fix;
             this.drawTextRect.Text = "Color lump";
             this.drawTextRect.IsPrintBorderLine = false;
             this.drawTextRect.LineAlign = StringAlignment.Center;

@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 
 using PrintPlatform.Common;
-using PrintPlatform.Columns;
 
 namespace PrintPlatform.DrawObjs
 {
@@ -40,7 +39,7 @@ namespace PrintPlatform.DrawObjs
         /// <summary>
         /// 打印对象所属组ID
         /// </summary>
-        public int GroupIndex
+        public virtual int GroupIndex
         {
             set { groupIndex = value; }
             get { return groupIndex; }
@@ -122,7 +121,7 @@ namespace PrintPlatform.DrawObjs
         string printID;
         [Browsable(true)]
         [TypeConverter(typeof(PrintIDConverter))]
-        public string PrintID
+        public virtual string PrintID
         {
             set { printID = value; }
             get { return printID; }
@@ -158,7 +157,7 @@ namespace PrintPlatform.DrawObjs
         }
 
         [Editor(typeof(NameEditor), typeof(UITypeEditor))]
-        public string Name
+        public virtual string Name
         {
             set { name = value; }
             get { return name; }

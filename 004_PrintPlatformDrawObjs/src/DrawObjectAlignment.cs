@@ -37,9 +37,14 @@ namespace PrintPlatform.DrawObjs
     /// </summary>
     public class AlignmentConverter : SelectItemTypeConvertor
     {
+        /// <summary>
+        /// Display texts read from configuration, in the order Left, Mid, Right.
+        /// </summary>
+        public static string[] Names;
+
         protected override string[] ItemSource
         {
-            get { return item; }
+            get { return Names != null ? new string[] { Names[2], Names[0], Names[1] } : item; }
         }
 
 

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 
 using PrintPlatform.Common;
-using PrintPlatform.Columns;
 
 namespace PrintPlatform.DrawObjs
 {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing.Printing;
-using PrintPlatform.System.Drawing;
 using System.Windows.Forms;
 using PrintPlatform.Common;
-using PrintMessage;
 
 namespace PrintPlatform.DrawObjs
 {

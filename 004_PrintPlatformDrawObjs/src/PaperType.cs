@@ -20,5 +20,13 @@ namespace PrintPlatform.DrawObjs
         S_220_139 = 7,
         LETTER = 8,
         CUSTOM,
+        /// <summary>
+        /// 连续纸
+        /// </summary>
+        Continuous,
+        /// <summary>
+        /// 透明纸（按A4纵向打印）
+        /// </summary>
+        Transparent,
     }
 }

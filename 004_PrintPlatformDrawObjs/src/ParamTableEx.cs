@@ -4,8 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Drawing;
 using System.ComponentModel;
-using PrintPlatform.Logger;
-using PrintPlatform.Edit.Utils;
 using PrintPlatform.Common;
 
 namespace PrintPlatform.DrawObjs

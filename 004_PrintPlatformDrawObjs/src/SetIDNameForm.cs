@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using PrintPlatform.Common;
+using Quavito.Hematology.Utility;
 
 namespace PrintPlatform.DrawObjs
 {

@@ -6,6 +6,7 @@ using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Linq;
 using PrintPlatform.Common;
+using Quavito.Hematology.Utility;
 namespace PrintPlatform.DrawObjs
 {
     

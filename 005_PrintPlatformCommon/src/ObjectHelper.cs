@@ -1,4 +1,5 @@
 using System;
+using Quavito.Hematology.Utility;
 
 namespace PrintPlatform.Common
 {

@@ -1,4 +1,5 @@
 using System;
+using Quavito.Hematology.Utility;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Core;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib;
 using System.Runtime.InteropServices;
 
@@ -385,7 +385,7 @@ namespace PrintPlatform.Common
                             crc.Reset();
                             // GetBuffer may be longer than the data, so the CRC covers only Length
                             // bytes.
-                            crc.Update(memory.GetBuffer(), 0, (int)memory.Length);
+                            crc.Update(new ArraySegment<byte>(memory.GetBuffer(), 0, (int)memory.Length));
                             if (crc.Value != theEntry.Crc)
                             {
                                 ExceptionLog.WriteToLogFile(new Exception("CRC Check failed!"));
@@ -502,7 +502,7 @@ namespace PrintPlatform.Common
                             crc.Reset();
                             // memory writes straight into outbuffer, so the CRC is computed over
                             // outbuffer itself.
-                            crc.Update(outbuffer, 0, (int)memory.Length);
+                            crc.Update(new ArraySegment<byte>(outbuffer, 0, (int)memory.Length));
 
                             if (crc.Value != theEntry.Crc)
                             {
@@ -668,7 +668,7 @@ namespace PrintPlatform.Common
                         {
                             Crc32 crc = new Crc32();
                             crc.Reset();
-                            crc.Update(memoryout.GetBuffer(), 0, (int)memoryout.Length);
+                            crc.Update(new ArraySegment<byte>(memoryout.GetBuffer(), 0, (int)memoryout.Length));
 
                             if (crc.Value != theEntry.Crc)
                             {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 using PrintPlatform.DrawObjs;
 using PrintPlatform.Common;
+using Quavito.Hematology.Utility;
 
 namespace PrintPlatform.TemplateManager
 {
@@ -82,7 +83,7 @@ namespace PrintPlatform.TemplateManager
         /// ExtendFieldInfos become a child element of the same name and are written recursively.
         /// FillFieldContent reads this same layout.
         /// </summary>
-        private void WriteFieldContent(XmlDocument xmlDoc, XmlElement contentXe,
+        protected static void WriteFieldContent(XmlDocument xmlDoc, XmlElement contentXe,
             List<SerialFieldInfo> serialFields)
         {
             if (xmlDoc == null || contentXe == null || serialFields == null)
@@ -194,7 +195,7 @@ namespace PrintPlatform.TemplateManager
 
             ClearTable(table);
             // Read other fields.
-            this.FillFieldContent(tableXe, table, table.CreateSerializeFields());
+            FillFieldContent(tableXe, table, table.CreateSerializeFields());
 
             // The foreach below casts every child to XmlElement, so comment or text nodes directly
             // under the table element throw InvalidCastException. Elements with other names, such

@@ -4,6 +4,7 @@ using System.Linq;
 using System.IO;
 using System.Xml;
 using PrintPlatform.Common;
+using Quavito.Hematology.Utility;
 
 namespace PrintPlatform.TemplateManager
 {

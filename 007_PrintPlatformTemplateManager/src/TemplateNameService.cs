@@ -273,7 +273,7 @@ namespace PrintPlatform.TemplateManager
                  {PaperType.A5,"IDS_SET_A5"},
                  {PaperType.B5,"IDS_SET_B5"},
                  {PaperType.B6, "IDS_SET_B6"},
-                 {PaperType.Letter,"IDS_SET_LETTER"},
+                 {PaperType.LETTER,"IDS_SET_LETTER"},
                  {PaperType.Continuous, "IDS_GESETTING_PRINT_CONTINUOUSPAPER"}
             };
         }

@@ -26,8 +26,8 @@ namespace PrintPlatform.TemplateConverter
     /// </summary>
     public enum PicSizeType
     {
-        Big = 0,
-        Normal,
+        Normal = 0,
+        SmallOne,
         /// <summary>
         /// MaxCount is 2, the number of sizes above it, so new sizes belong above it to keep that
         /// true.

@@ -690,7 +690,7 @@ namespace PrintPlatform.TemplateConverter
                 case Alignment.Left:
                     cmd = cmd + LeftShow(x, y, id, section);
                     break;
-                case Alignment.Center:
+                case Alignment.Mid:
                     // This is integer division, so a width of 75 centres on x + 37. An unknown
                     // alignment draws nothing.
                     int centerX = x + width / 2;
@@ -1016,7 +1016,7 @@ namespace PrintPlatform.TemplateConverter
                 ExceptionLog.WriteToLogFile(e);
             }
             double tmpLineWidth = GetLineWidth(borderLineWidth);
-            Alignment alignment = Alignment.Center;
+            Alignment alignment = Alignment.Mid;
 
             strRet += SetLineWidth(tmpLineWidth);
             strRet += Rect(sPoint.X, sPoint.Y, width, 0, 0, height, -width, 0, SectionType.ValuesSection);

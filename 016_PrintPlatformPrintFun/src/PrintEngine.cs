@@ -2,7 +2,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 
 using PrintPlatform.TemplateManager;
-using PrintPlatform.PrintCommon;
 using PrintPlatform.DrawObjs;
 
 namespace PrintPlatform.PrintFun

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using PrintPlatform.DrawObjs;
-using PrintPlatform.PrintCommon;
 using PrintPlatform.TemplateManager;
 
 

@@ -183,7 +183,7 @@ namespace Quavito.Hematology.Applications
                 return null;
             }
 
-            if (test.Type != TestType.Crp && test.Type != TestType.Saa)
+            if (test.Type != TestType.Crp && test.Type != TestType.SAA)
             {
                 return null;
             }
@@ -206,8 +206,8 @@ namespace Quavito.Hematology.Applications
     {
         public int Compare(ITest test1, ITest test2)
         {
-            var type1 = test1 == null ? TestType.Sample : test1.Type;
-            var type2 = test2 == null ? TestType.Sample : test2.Type;
+            var type1 = test1 == null ? TestType.Unknown : test1.Type;
+            var type2 = test2 == null ? TestType.Unknown : test2.Type;
             // Only the sign matters to IComparer, so a lower enum value sorts first.
             int typeCompare = (int)type1 - (int)type2;
 

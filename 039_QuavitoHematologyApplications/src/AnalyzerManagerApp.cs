@@ -1125,7 +1125,7 @@ namespace Quavito.Hematology.Applications
 
             string report = builder.ToString();
             string operatorStr = LogHelper.GetOperatorStr(this.Context);
-            UserLogger.RecordEvent(string.Empty, operatorStr, LogType.Operation,
+            UserLogger.RecordEvent(string.Empty, operatorStr, LogType.OtherLog,
                                     ResManager.GetStrOrId("IDS_SET_INSTRUMENT_COMMUNICATION"),
                                     report, LogHelper.GetAccessLevel(this.Context));
         }
@@ -1217,7 +1217,7 @@ namespace Quavito.Hematology.Applications
                 newstr.Remove(newstr.Length - 1, 1);
             }
             // The tripled braces emit literal braces. Example: "Name:{[a],[b]} -> {[c]}".
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(this.Context), LogType.Operation,
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(this.Context), LogType.OtherLog,
                                     ResManager.GetStrOrId("IDS_SAMPLE_RACK_ORDER"),
                                     string.Format("{0}:{{{1}}} -> {{{2}}}", analyzer, cur, newstr),
                                     LogHelper.GetAccessLevel(this.Context));

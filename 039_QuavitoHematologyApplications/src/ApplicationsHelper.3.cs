@@ -199,7 +199,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 // 增加了对复检结果同时提交历史的操作
-                matchedTest = matchedTests.Find(t => t.Type == CommonTypes.TestType.CBC);
+                matchedTest = matchedTests.Find(t => t.Type == CommonTypes.TestType.BloodRoutine);
 
                 bool flag1 = state.Sample != null && state.History != null;
                 bool flag2 = (matchedTest != null);
@@ -515,12 +515,12 @@ namespace Quavito.Hematology.Applications
                 // no CBC test.
                 if (hasNewSuccessfulRun)
                 {
-                    CoreDomains.ITest bloodRoutine = sample.GetCurrentTest(CommonTypes.TestType.CBC);
+                    CoreDomains.ITest bloodRoutine = sample.GetCurrentTest(CommonTypes.TestType.BloodRoutine);
                     orginBloodRoutineMode = null == bloodRoutine ? string.Empty : bloodRoutine.AnalyseInfo.AnalyseMode;
                 }
                 else if (doReexam)
                 {
-                    CoreDomains.ITest reExamBlood = reexamTests.FirstOrDefault(p => p.Type == CommonTypes.TestType.CBC);
+                    CoreDomains.ITest reExamBlood = reexamTests.FirstOrDefault(p => p.Type == CommonTypes.TestType.BloodRoutine);
                     orginBloodRoutineMode = null == reExamBlood ? string.Empty : reExamBlood.AnalyseInfo.AnalyseMode;
                 }
 

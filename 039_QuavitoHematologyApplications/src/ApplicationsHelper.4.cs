@@ -135,7 +135,7 @@ namespace Quavito.Hematology.Applications
 					if (!sampleId.IsSampleInvalid())
 					{
 						//获取样本中的CRP分析
-						crpTest = querySample.GetCurrentTest(TestType.CRP);
+						crpTest = querySample.GetCurrentTest(TestType.Crp);
 
 						//需要判断仪器上是否有CRP分析结果，有的话更新样本，没有的话不处理
 						needCorrect = crpTest != null && crpTest.AnalyseInfo.AnalyseTime.HasValue;
@@ -318,7 +318,7 @@ namespace Quavito.Hematology.Applications
 			IPatient patient = null;
 			RunRuleOptions options = null;
 			bool isInvalid = false;
-			SampleState reportState = SampleState.Default;
+			SampleState reportState = SampleState.None;
 			SampleInfo sampleInfo = null;
 			bool isBackground = false;
 			bool isDirectTransmitQCSample = false;
@@ -348,7 +348,7 @@ namespace Quavito.Hematology.Applications
 
 				SampleManagementConfig sampleAutoConfig = ConfigProvider.ReadConfig<SampleManagementConfig>();
 				AutoCommType autoCommType = sampleAutoConfig.SampleAutoCommType;
-				bool simplePass = reportState == SampleState.Resolved;
+				bool simplePass = reportState == SampleState.Completed;
 				// isInvalid is always false here, so dontAudit is just "report already Resolved".
 				// A Resolved report goes on to the rules even when automatic communication is off;
 				// any other report returns true without running them.

@@ -426,7 +426,7 @@ namespace Quavito.Hematology.Applications
                 // report types.
                 List<IReport> efReps = (from rep in effReps where reportTypes.Contains(rep.Type) select rep).ToList();
                 List<ITest> tests = (from rep in efReps from test in rep.CurrentTests select test).ToList();
-                ITest btest = smp.GetCurrentTest(TestType.PrimaryTest);
+                ITest btest = smp.GetCurrentTest(TestType.BloodRoutine);
                 HistoryInfo info = new HistoryInfo()
                 {
                     SampleIdentifier = smp.SampleIdentifier,

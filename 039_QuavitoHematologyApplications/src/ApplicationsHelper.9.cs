@@ -147,7 +147,7 @@ namespace Quavito.Hematology.Applications
                     }
 
                     var tt = t.Type;
-                    if (tt == TestType.CBC)
+                    if (tt == TestType.BloodRoutine)
                     {
                         // Despite its name, this holds the negation: true when the test is not the
                         // owner's first blood routine test. The check always uses the first test,
@@ -160,7 +160,7 @@ namespace Quavito.Hematology.Applications
                         var startNodeId = isFindActiveMicroCheck ? ActiveSpecialistService.Instance.GetAutoAuditStartNodeId() : "ForceMicroCheck";
                         rcinfos.Add(new RunReexamCheckInfo(t, tt, isFindActiveMicroCheck, startNodeId));
                     }
-                    else if (tt == TestType.DIFF)
+                    else if (tt == TestType.Unknown)
                     {
                         // DIFF tests never use the active audit start node; they always start at
                         // the forced micro-check.
@@ -287,7 +287,7 @@ namespace Quavito.Hematology.Applications
             ResManager.GetStrOrId("IDS_TITLE_STATE"), ResManager.GetStrOrId("IDS_STATIC_CONSUMED_USEDNUM"));
 
             // The access level logged is that of the order's creator, not of the current operator.
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(userInfo), LogType.OperateLog, ResManager.GetStrOrId("IDS_SAMPLE_SINGLE_ORDER"), detailstr, LogHelper.GetAccessLevel(userInfo));
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(userInfo), LogType.OtherLog, ResManager.GetStrOrId("IDS_SAMPLE_SINGLE_ORDER"), detailstr, LogHelper.GetAccessLevel(userInfo));
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace Quavito.Hematology.Applications
                 ResManager.GetStrOrId("IDS_ANALYSIS_MODE"), AnalyzeModeWords.GetText(results.AnalyzeMode),
                 ResManager.GetStrOrId("IDS_SAMPLE_ANALYSIS_INSTRUMENT"), results.InstrumentName);
 
-                UserLogger.RecordEvent(string.Empty, operater, LogType.OperateLog, ResManager.GetStrOrId("IDS_CONSISTENCY_TITLE"), detail);
+                UserLogger.RecordEvent(string.Empty, operater, LogType.OtherLog, ResManager.GetStrOrId("IDS_CONSISTENCY_TITLE"), detail);
             }
             catch (Exception ex)
             {
@@ -400,7 +400,7 @@ namespace Quavito.Hematology.Applications
             var summaryText = ResManager.GetStrOrId("IDS_CV_CODEPAGE_LOG_SUMMARY");
             var detailText = string.Format(ResManager.GetStrOrId("IDS_CV_CODEPAGE_LOG_DETAIL"), encodingStrOld, encodingStrNew);
             // Logged even when the old and new encodings are the same.
-            UserLogger.RecordEvent(logInfo, operater, LogType.OperateLog, summaryText, detailText, level);
+            UserLogger.RecordEvent(logInfo, operater, LogType.OtherLog, summaryText, detailText, level);
         }
     }
 }

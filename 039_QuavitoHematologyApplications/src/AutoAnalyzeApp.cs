@@ -1657,7 +1657,7 @@ namespace Quavito.Hematology.Applications
                 // resolving.
                 reviseRet = AnalyzeService.Instance.CheckAndResmear(sample, accessor);
 
-                if (SmearResult.Confirm == result.Result && SampleState.ManualHalt == report.State) //停止状态的报告，接收到确认，回复到已报告状态后结果预处理、结果待审核
+                if (SmearResult.Confirm == result.Result && SampleState.WaitManualAudit == report.State) //停止状态的报告，接收到确认，回复到已报告状态后结果预处理、结果待审核
                 {
                     ReportType[] reports = new ReportType[] { result.TestType.GetReport() };
                     Dictionary<ReportType, SampleState> statesBefore = reports.ToDictionary(t => t, t => sample.GetReportState(t));
@@ -2330,7 +2330,7 @@ namespace Quavito.Hematology.Applications
                 // does not notify, and neither does a report missing from either snapshot. One
                 // newly audited report is enough to notify with the whole reportTypes list.
                 bool hasNewAudited = reportTypes.Any(t => reportStatesBefore.ContainsKey(t) && reportStatesAfter.ContainsKey(t)
-                    && reportStatesBefore[t] != SampleState.Audited && reportStatesAfter[t] == SampleState.Audited);
+                    && reportStatesBefore[t] != SampleState.AutoAudited && reportStatesAfter[t] == SampleState.AutoAudited);
                 if (hasNewAudited)
                 {
                     ReportService.Instance.NotifySampleAudited(sample, reportTypes);
@@ -2441,7 +2441,7 @@ namespace Quavito.Hematology.Applications
                         SampleOperateService.Instance.CorrectSampleCrp(Analyzer, sample, sample.SampleInfo.SampleID);
                         // This is read after CorrectSampleCrp, so DirectTransmit can resend the
                         // corrected CRP test.
-                        crpTest = sample.GetCurrentTest(TestType.CRP);
+                        crpTest = sample.GetCurrentTest(TestType.Crp);
                         //抽血结果到达后通知TAT开始
                         ReportService.Instance.NotitySampleBeginTAT(sample);
                     }
@@ -2454,7 +2454,7 @@ namespace Quavito.Hematology.Applications
                 IList<ReportType> reportTypes = new ReportType[] { result.TestType.GetReport() };
                 // The states are captured before AutoClassify can change them. With no sample,
                 // every report is recorded as UserSampleInfo.
-                Dictionary<ReportType, SampleState> statesBefore = reportTypes.ToDictionary(t => t, t => sample == null ? SampleState.UserSampleInfo : sample.GetReportState(t));
+                Dictionary<ReportType, SampleState> statesBefore = reportTypes.ToDictionary(t => t, t => sample == null ? SampleState.None : sample.GetReportState(t));
                 SampleAutoClassifyStatus autoClassifyStatus = ReportService.Instance.PrepareAutoClassifyStatusForAnalyze(sample, new List<TestType>() { result.TestType });
                 // Blood routine results classify with BloodAnalyzer as the source. isTransmit
                 // tells DirectTransmit whether classification already sent the sample.
@@ -2547,7 +2547,7 @@ namespace Quavito.Hematology.Applications
 
                 //其实只有CBC
                 IList<ReportType> reportTypes = new ReportType[] { result.TestType.GetReport() };
-                Dictionary<ReportType, SampleState> statesBefore = reportTypes.ToDictionary(t => t, t => sample == null ? SampleState.UserSampleInfo : sample.GetReportState(t));
+                Dictionary<ReportType, SampleState> statesBefore = reportTypes.ToDictionary(t => t, t => sample == null ? SampleState.None : sample.GetReportState(t));
                 SampleAutoClassifyStatus autoClassifyStatus = ReportService.Instance.PrepareAutoClassifyStatusForAnalyze(sample, new List<TestType>() { result.TestType });
                 // CRP results classify with ExamChannel as the source.
                 autoClassifyRes = ApplicationsHelper.AutoClassify(Analyzer, autoClassifyStatus, state.RecentReexamTests, state.History, AutoExamChannelNativeMethods.ExamSource.ExamChannel, out isTransmit);
@@ -2569,7 +2569,7 @@ namespace Quavito.Hematology.Applications
                     bool isDirectTransmitQCSample = ApplicationsHelper.IsDirectTransmitQCSample(result.SampleInfo.SampleID);
                     ISample sample = (null != state.Sample ? state.Sample : SampleFactory.Instance.Create(result.SampleInfo, result.AnalyzeInfo, result.Parameters, result.Alaram, isDirectTransmitQCSample));
                     // Only CRP tests are sent.
-                    ApplicationsHelper.DirectTransmitSample(sample, sample.Tests.Where(t => t.Type == TestType.CRP).ToList(), TransmitReason.AutoTransmiting);
+                    ApplicationsHelper.DirectTransmitSample(sample, sample.Tests.Where(t => t.Type == TestType.Crp).ToList(), TransmitReason.AutoTransmiting);
                 }
             }
 
@@ -2634,7 +2634,7 @@ namespace Quavito.Hematology.Applications
                 // several results can map to the same report type. For example, two results whose
                 // test types both report into CBC must give a single CBC entry.
                 IList<ReportType> reportTypes = analyzerResults.Results.Select(r => r.TestType.GetReport()).Distinct().ToArray();
-                Dictionary<ReportType, SampleState> statesBefore = reportTypes.ToDictionary(t => t, t => sample == null ? SampleState.UserSampleInfo : sample.GetReportState(t));
+                Dictionary<ReportType, SampleState> statesBefore = reportTypes.ToDictionary(t => t, t => sample == null ? SampleState.None : sample.GetReportState(t));
                 SampleAutoClassifyStatus autoClassifyStatus = ReportService.Instance.PrepareAutoClassifyStatusForAnalyze(sample, analyzerResults.Results.Select(r => r.TestType).ToList());
                 autoClassifyRes = ApplicationsHelper.AutoClassify(Analyzer, autoClassifyStatus, state.RecentReexamTests, state.History, source, out isTransmit);
                 if (null != sample)

@@ -216,7 +216,7 @@ namespace Quavito.Hematology.Applications
                 else
                 {
                     string loginUser = LogHelper.GetOperatorStr(user.UserInfo);
-                    UserLogger.RecordEvent(string.Empty, loginUser, Quavito.Hematology.UserLogService.LogType.Operation, ResManager.GetStrOrId("IDS_LOGIN_LOGIN"), loginUser + ResManager.GetStrOrId("IDS_SET_LOGIN_SUCCESS_LOG"), LogHelper.GetAccessLevel(user.UserInfo));
+                    UserLogger.RecordEvent(string.Empty, loginUser, Quavito.Hematology.UserLogService.LogType.OtherLog, ResManager.GetStrOrId("IDS_LOGIN_LOGIN"), loginUser + ResManager.GetStrOrId("IDS_SET_LOGIN_SUCCESS_LOG"), LogHelper.GetAccessLevel(user.UserInfo));
                 }
             }
         }
@@ -298,7 +298,7 @@ namespace Quavito.Hematology.Applications
                 else
                 {
                     string loginUser = LogHelper.GetOperatorStr(user.UserInfo);
-                    UserLogger.RecordEvent(string.Empty, loginUser, Quavito.Hematology.UserLogService.LogType.Operation, ResManager.GetStrOrId("IDS_LOGIN_LOGIN"), loginUser + ResManager.GetStrOrId("IDS_SET_LOGIN_SUCCESS_LOG"), LogHelper.GetAccessLevel(user.UserInfo));
+                    UserLogger.RecordEvent(string.Empty, loginUser, Quavito.Hematology.UserLogService.LogType.OtherLog, ResManager.GetStrOrId("IDS_LOGIN_LOGIN"), loginUser + ResManager.GetStrOrId("IDS_SET_LOGIN_SUCCESS_LOG"), LogHelper.GetAccessLevel(user.UserInfo));
                 }
             }
         }
@@ -412,7 +412,7 @@ namespace Quavito.Hematology.Applications
                 else
                 {
                     string logoutUser = LogHelper.GetOperatorStr(currentUser.UserInfo);
-                    UserLogger.RecordEvent(string.Empty, logoutUser, Quavito.Hematology.UserLogService.LogType.Operation, ResManager.GetStrOrId("IDS_LOGOUT"), logoutUser + ResManager.GetStrOrId("IDS_LOGOUT"), LogHelper.GetAccessLevel(currentUser.UserInfo));
+                    UserLogger.RecordEvent(string.Empty, logoutUser, Quavito.Hematology.UserLogService.LogType.OtherLog, ResManager.GetStrOrId("IDS_LOGOUT"), logoutUser + ResManager.GetStrOrId("IDS_LOGOUT"), LogHelper.GetAccessLevel(currentUser.UserInfo));
                 }
             }
         }

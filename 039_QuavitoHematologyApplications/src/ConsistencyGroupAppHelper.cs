@@ -119,7 +119,7 @@ namespace Quavito.Hematology.Applications
             // The entry goes in as a Configuration log under the consistency title. The operator
             // and access level come from the caller's context.
             UserLogger.RecordEvent(string.Empty,
-            LogHelper.GetOperatorStr(context), LogType.Configuration, ResManager.GetStrOrId("IDS_CONSISTENCY_TITLE"), detail, LogHelper.GetAccessLevel(context));
+            LogHelper.GetOperatorStr(context), LogType.OtherLog, ResManager.GetStrOrId("IDS_CONSISTENCY_TITLE"), detail, LogHelper.GetAccessLevel(context));
         }
 
         /// <summary>

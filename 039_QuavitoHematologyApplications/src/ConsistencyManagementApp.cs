@@ -1303,7 +1303,7 @@ namespace Quavito.Hematology.Applications
             //Delete successfully! Name:test1 Delete data from: 2012-2-4 --2013-6-9 Delete samples count:10";
             string resDetail = string.Format(ResManager.GetStrOrId("IDS_CONSISTENCY_DELETE_SAMPLE_CONTENT"),
                 loaction.GroupName, minCreateTime.ToShortDateString(), maxCreateTime.ToShortDateString(), relatedSamples.Count);
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Application, resName, resDetail, LogHelper.GetAccessLevel(Context));
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog, resName, resDetail, LogHelper.GetAccessLevel(Context));
 
             return true;
         }

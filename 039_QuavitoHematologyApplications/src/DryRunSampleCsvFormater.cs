@@ -492,7 +492,7 @@ namespace Quavito.Hematology.Applications
         private static void WriteWarningParameter(StreamWriter sw, ISample sample)
         {
             //WBC报警
-            ITest wbcTest = sample.GetCurrentTest(TestType.WBC);
+            ITest wbcTest = sample.GetCurrentTest(TestType.BloodRoutine);
             AbnormalAlarm wbcAlarm = wbcTest == null ? new AbnormalAlarm() : wbcTest.FlagAlarms;
             // The WBC, RBC and PLT alarms are all read from the WBC test, each for a different
             // histogram series.
@@ -505,7 +505,7 @@ namespace Quavito.Hematology.Applications
             CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.NewPltHisto)), false);
 
             //CRP报警
-            ITest crpTest = sample.GetCurrentTest(TestType.CRP);
+            ITest crpTest = sample.GetCurrentTest(TestType.Crp);
             // A missing test is replaced by an empty alarm set, so a field is still written and
             // the columns stay aligned.
             AbnormalAlarm crpAlarm = crpTest == null ? new AbnormalAlarm() : crpTest.FlagAlarms;
@@ -605,7 +605,7 @@ namespace Quavito.Hematology.Applications
         /// <param name="sample"></param>
         private void WriteQflagInfo(StreamWriter sw, ISample sample)
         {
-            ITest test = sample.GetCurrentTest(TestType.WBC);
+            ITest test = sample.GetCurrentTest(TestType.BloodRoutine);
             // Quantitative flags are read only from the WBC test. A missing test gives an empty
             // alarm set.
             AbnormalAlarm sampleAlarms = test == null ? new AbnormalAlarm() : test.FlagAlarms;

@@ -87,7 +87,7 @@ namespace Quavito.Hematology.Applications
                         string enableStr = hcp.EQCState ? ResManager.GetStrOrId("IDS_OPEN") : ResManager.GetStrOrId("IDS_CLOSE");
                         UserLogger.RecordEvent(string.Empty,
                                                LogHelper.GetOperatorStr(Context),
-                                               LogType.MainOperation,
+                                               LogType.OtherLog,
                                                ResManager.GetStrOrId("IDS_QC_BETWEEN_OTHER_LABS"), ResManager.GetStrOrId("IDS_ENABLE_QC_BETWEEN_OTHER_LABS") + ": " + enableStr.ToString(), LogHelper.GetAccessLevel(Context));
 
                     }

@@ -186,7 +186,7 @@ namespace Quavito.Hematology.Applications
                 // Only the first scanning test of a sample is considered. Added and Updated both
                 // trigger a full rebuild of that sample's entry.
                 var test = sample.Tests.
-                    FirstOrDefault(t => (t.Type == TestType.ThirdPartyScanTest));
+                    FirstOrDefault(t => (t.Type == TestType.ThirdPartyScanning));
                 if (test != null)
                 {
                     UpdateCache(test as IThirdPartyScanningTest);
@@ -217,7 +217,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 var test = sample.Tests.
-                    FirstOrDefault(t => (t.Type == TestType.ThirdPartyScanTest));
+                    FirstOrDefault(t => (t.Type == TestType.ThirdPartyScanning));
                 if (test != null)
                 {
                     RemoveFromCache(test as IThirdPartyScanningTest);
@@ -246,7 +246,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 var test = sample.Tests.
-                    FirstOrDefault(t => (t.Type == TestType.ThirdPartyScanTest));
+                    FirstOrDefault(t => (t.Type == TestType.ThirdPartyScanning));
                 if (test != null)
                 {
                     UpdateCache(test as IThirdPartyScanningTest);

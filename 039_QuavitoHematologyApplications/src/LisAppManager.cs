@@ -127,7 +127,7 @@ namespace Quavito.Hematology.Applications
 					// 记录需要日志, 并输出信息
 					UserLogger.RecordEvent(string.Empty
 						, LogHelper.GetOperatorStr(Context)
-						, LogType.Edit
+						, LogType.OtherLog
 						, ResManager.GetStrOrId("IDS_MENU_SYSTEM_SETUP")
 						, GetMsg(lis.CommunicationInfo)
 						, LogHelper.GetAccessLevel(Context));

@@ -162,12 +162,12 @@ namespace Quavito.Hematology.Applications
 
                     switch (sampleState)
                     {
-                        case SampleState.Validated:     // 审核
-                        case SampleState.Paused:        // 暂停
-                        case SampleState.Finished:      // 完成
+                        case SampleState.ManualAudited:     // 审核
+                        case SampleState.UnCompletedAudited:        // 暂停
+                        case SampleState.Completed:      // 完成
                         case SampleState.Reported:
-                        case SampleState.Transmitted:
-                        case SampleState.Banned:        // 作废
+                        case SampleState.AutoAudited:
+                        case SampleState.UnCompletedReported:        // 作废
                             return paramters;
                     }
                     // When any merged parameter carries IsRemarkResultNewLine, only those flagged

@@ -32,7 +32,7 @@ namespace Quavito.Hematology.Applications
             // null, as does an empty result.
             if (start < end)
             {
-                LogContainer logContainer = repository.Query(0, LogType.NONE, start, end, LogColumn.LC_ID | LogColumn.LC_TYPE | LogColumn.LC_TIME | LogColumn.LC_NAME | LogColumn.LC_USERROLE | LogColumn.LC_SUMMARY | LogColumn.LC_COMPLETE | LogColumn.LC_DETAIL, LogHelper.GetAccessLevel(Context), string.Empty);
+                LogContainer logContainer = repository.Query(0, LogType.None, start, end, LogColumn.Id | LogColumn.Type | LogColumn.RecordTime | LogColumn.OptName | LogColumn.Level | LogColumn.Summary | LogColumn.ContinueTime | LogColumn.Detail, LogHelper.GetAccessLevel(Context), string.Empty);
                 if (logContainer != null && logContainer.Count > 0)
                 {
                     Dictionary<long, int> result = new Dictionary<long, int>();
@@ -57,7 +57,7 @@ namespace Quavito.Hematology.Applications
         {
             // The id is narrowed to int. Values outside the int range wrap in the default
             // unchecked context.
-            LogContainer logContainer = repository.Query((int)id, LogColumn.LC_ID | LogColumn.LC_TYPE | LogColumn.LC_TIME | LogColumn.LC_NAME | LogColumn.LC_USERROLE | LogColumn.LC_SUMMARY | LogColumn.LC_COMPLETE | LogColumn.LC_DETAIL);
+            LogContainer logContainer = repository.Query((int)id, LogColumn.Id | LogColumn.Type | LogColumn.RecordTime | LogColumn.OptName | LogColumn.Level | LogColumn.Summary | LogColumn.ContinueTime | LogColumn.Detail);
             return GetUserLogInfo(logContainer);
         }
         /// <summary>

@@ -101,7 +101,7 @@ namespace Quavito.Hematology.Applications
 
                 isSuccess = true;
                 // Always recorded as LogType.Other; summary and details go through unchanged.
-                return logApp.RecordUserLog(UserLogService.LogType.Other, summary, details);
+                return logApp.RecordUserLog(UserLogService.LogType.OtherLog, summary, details);
             }
             finally
             {

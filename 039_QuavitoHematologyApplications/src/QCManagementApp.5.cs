@@ -471,7 +471,7 @@ namespace Quavito.Hematology.Applications
             }
             // The audit entry is written only after the config has been saved. It is still written
             // when nothing changed, with an empty detail text.
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(context), LogType.Configuration,
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(context), LogType.OtherLog,
                 ResManager.GetStrOrId("IDS_QC"),
                 string.Format("{0}: {1}", ResManager.GetStrOrId("IDS_QC_PARAM_SET"), paramSetInfoBuilder.ToString().TrimEnd()),
                 LogHelper.GetAccessLevel(context));

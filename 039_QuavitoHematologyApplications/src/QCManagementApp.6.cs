@@ -77,7 +77,7 @@ namespace Quavito.Hematology.Applications
                     // missing batch and an exception all leave it false and log nothing.
                     UserLogger.RecordEvent(string.Empty,
                                                                              LogHelper.GetOperatorStr(this.context),
-                                                                             LogType.Operation,
+                                                                             LogType.OtherLog,
                                                                              ResManager.GetStrOrId("IDS_MENU_XBQC"),
                                                                              ResManager.GetStrOrId("IDS_LOG_MODIFY_XB_SETTING")
                                                                                     + "," + ResManager.GetStrOrId("IDS_SET_SERIAL_NO") + ":" + model.QCInstrumentInfo.SerialNo,
@@ -403,7 +403,7 @@ namespace Quavito.Hematology.Applications
                                                              info.LotNo,
                                                              ResManager.GetStrOrId(Quavito.Hematology.CommonTypes.QCMaterialLevelHelper.GetIds(info.Level)),
                                                              useable ? ResManager.GetStrOrId("IDS_YES") : ResManager.GetStrOrId("IDS_NO"));
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(this.context), LogType.SystemOperation, summary, detail, LogHelper.GetAccessLevel(this.context));
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(this.context), LogType.OtherLog, summary, detail, LogHelper.GetAccessLevel(this.context));
         }
 
         /// <summary>
@@ -489,7 +489,7 @@ namespace Quavito.Hematology.Applications
                                                                  deviceId,
                                                                  strDate.ToString());
             }
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(this.context), LogType.SystemOperation, summary, detail, LogHelper.GetAccessLevel(this.context));
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(this.context), LogType.OtherLog, summary, detail, LogHelper.GetAccessLevel(this.context));
         }
 
         private void UpdateCurLJMultiQCModel()

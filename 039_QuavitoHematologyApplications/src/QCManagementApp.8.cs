@@ -448,7 +448,7 @@ namespace Quavito.Hematology.Applications
                 // Removes only the last trailing comma. For example, " WBC ref:5.0->5.2, WBC
                 // lim:0.5->0.6," becomes "... 0.5->0.6".
                 string descriptionstr = sbAll.Remove(sbAll.Length - 1, 1).ToString();
-                UserLogger.RecordEvent(string.Empty, operatorStr, LogType.OperationLog, ResManager.GetStrOrId("IDS_LOG_EDIT"), string.Format(ResManager.GetStrOrId("IDS_SET_SERIAL_NO") + ":" + src.QCInstrumentInfo.SerialNo + "," + ResManager.GetStrOrId("IDS_MENU_LJQC") + ResManager.GetStrOrId("IDS_STATIC_FILE_NO") + ":" + src.BatchNo.ToString() + "," + descriptionstr), LogHelper.GetAccessLevel(context));
+                UserLogger.RecordEvent(string.Empty, operatorStr, LogType.OtherLog, ResManager.GetStrOrId("IDS_LOG_EDIT"), string.Format(ResManager.GetStrOrId("IDS_SET_SERIAL_NO") + ":" + src.QCInstrumentInfo.SerialNo + "," + ResManager.GetStrOrId("IDS_MENU_LJQC") + ResManager.GetStrOrId("IDS_STATIC_FILE_NO") + ":" + src.BatchNo.ToString() + "," + descriptionstr), LogHelper.GetAccessLevel(context));
                 
             }
         }

@@ -135,7 +135,7 @@ namespace Quavito.Hematology.Applications
                 bool isAutoTriggered = !isManualTriggered;
                 UserLogger.RecordEvent(string.Empty,
                                        user == null ? string.Empty : LogHelper.GetOperatorStr(user),
-                                       LogType.OPERATION,
+                                       LogType.OtherLog,
                                        isAutoTriggered ? ResManager.GetStrOrId("IDS_REEXAM_AUTO") : ResManager.GetStrOrId("IDS_FLOW_LINE_MANUAL_REEXAM_CMD"),
                                        LogHelper.GetReexamCmdString(testItems, sampleInfo, pos),
                                        LogHelper.GetAccessLevel(user));

@@ -121,7 +121,7 @@ namespace Quavito.Hematology.Applications
             {
                 UserLogger.RecordEvent(string.Empty,
                                        LogHelper.GetOperatorStr(this.Context),
-                                       LogType.Operation,
+                                       LogType.OtherLog,
                                        ResManager.GetStrOrId("IDS_SET_REFGROUP_MODIFY"),
                                        modifyRecord,
                                        LogHelper.GetAccessLevel(this.Context));

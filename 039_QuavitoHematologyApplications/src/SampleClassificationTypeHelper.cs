@@ -150,15 +150,15 @@ namespace Quavito.Hematology.Applications
             // states.
             if (sampleTabSpecification.CusSampleTabType == SampleTabType.TodaySamples)
             {
-                state.Add(SampleState.Waitaudit);
-                state.Add(SampleState.WaitBasminAduit);
-                state.Add(SampleState.BasominAudit);
-                state.Add(SampleState.WaitArmMircChecked);
-                state.Add(SampleState.ArmMircChecked);
-                state.Add(SampleState.Finished);
-                state.Add(SampleState.WaitReanalysis);
-                state.Add(SampleState.Aborted);
-                state.Add(SampleState.RetestAudit);
+                state.Add(SampleState.WaitManualAudit);
+                state.Add(SampleState.WaitManualAudit);
+                state.Add(SampleState.ManualAudited);
+                state.Add(SampleState.WaitMicroCheckAudit);
+                state.Add(SampleState.MicroCheckAudited);
+                state.Add(SampleState.Completed);
+                state.Add(SampleState.UnCompleted);
+                state.Add(SampleState.Initial);
+                state.Add(SampleState.WaitManualAudit);
             }
             else
             {
@@ -177,21 +177,21 @@ namespace Quavito.Hematology.Applications
                         switch (sampleTabSampleStates[0])
                         {
                             case SampleTabSampleState.ReviewApproved:
-                                state.Add(SampleState.Waitaudit);
-                                state.Add(SampleState.Aborted);
-                                state.Add(SampleState.RetestAudit);
+                                state.Add(SampleState.WaitManualAudit);
+                                state.Add(SampleState.Initial);
+                                state.Add(SampleState.WaitManualAudit);
                                 break;
                             case SampleTabSampleState.WaitingChecked:
-                                state.Add(SampleState.WaitBasminAduit);
+                                state.Add(SampleState.WaitManualAudit);
                                 break;
                             case SampleTabSampleState.Reviewed:
-                                state.Add(SampleState.BasominAudit);
-                                state.Add(SampleState.WaitArmMircChecked);
-                                state.Add(SampleState.ArmMircChecked);
-                                state.Add(SampleState.Aborted);
+                                state.Add(SampleState.ManualAudited);
+                                state.Add(SampleState.WaitMicroCheckAudit);
+                                state.Add(SampleState.MicroCheckAudited);
+                                state.Add(SampleState.Initial);
                                 break;
                             case SampleTabSampleState.NotCompletedState:
-                                state.Add(SampleState.WaitReanalysis);
+                                state.Add(SampleState.UnCompleted);
                                 break;
                         }
                     }

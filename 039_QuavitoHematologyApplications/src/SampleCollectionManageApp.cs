@@ -1385,7 +1385,7 @@ namespace Quavito.Hematology.Applications
                 {
                     // The user log entry is recorded only when the import actually opened with
                     // data.
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Modify, ResManager.GetStrOrId("IDS_MENU_IMPORT"),
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog, ResManager.GetStrOrId("IDS_MENU_IMPORT"),
                                            ResManager.GetStrOrId("IDS_IMPORT_SAMPLE_LOG"), LogHelper.GetAccessLevel(Context));
                 }
             }

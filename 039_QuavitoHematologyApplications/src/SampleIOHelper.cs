@@ -57,10 +57,10 @@ namespace Quavito.Hematology.Applications
                 // A new list is built on every get, as with ReportTypes.
                 return new List<TestType>()
                 {
-                    TestType.Blood,
+                    TestType.BloodRoutine,
                     TestType.Crp,
                     TestType.Smear,
-                    TestType.Saa
+                    TestType.SAA
                 };
             }
         }
@@ -320,7 +320,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 //CBC+DIFF测试
-                if (test.Type == TestType.Blood)
+                if (test.Type == TestType.BloodRoutine)
                 {
                     WriteAnalyzeInfo(writer, test);
                 }
@@ -546,7 +546,7 @@ namespace Quavito.Hematology.Applications
             // Imported parameters are split by test type into Blood, CRP and SAA sets. Graph data
             // and the last list start empty.
             sample = SampleFactory.Instance.Create(sampleInfo, patientInfo, observationInfo, new Parameters(), microParameters, bloodRoutineAnalyseInfo, crpAnalyseInfo,
-                saaAnalyseInfo, smstAnalyseInfo, new GraphData(), Parameters.GetParameters(parameters, TestType.Blood), bloodRoutineAlert, Parameters.GetParameters(parameters, TestType.Crp), crpAlert, Parameters.GetParameters(parameters, TestType.Saa), saaAlert, new List<string>(), isDirectTransmitQCSample);
+                saaAnalyseInfo, smstAnalyseInfo, new GraphData(), Parameters.GetParameters(parameters, TestType.BloodRoutine), bloodRoutineAlert, Parameters.GetParameters(parameters, TestType.Crp), crpAlert, Parameters.GetParameters(parameters, TestType.SAA), saaAlert, new List<string>(), isDirectTransmitQCSample);
             return sample;
         }
 
@@ -1128,8 +1128,8 @@ namespace Quavito.Hematology.Applications
                 bool transformFlag = false;
                 // The transmitted column reads yes when the report is audited or printed, or the
                 // test has been sent.
-                if (SampleState.Audited == test.Report.State ||
-                    SampleState.Printed == test.Report.State ||
+                if (SampleState.ManualAudited == test.Report.State ||
+                    SampleState.Reported == test.Report.State ||
                     test.TransmitState == TransmitState.OK)
                 {
                     transformFlag = true;
@@ -1417,7 +1417,7 @@ namespace Quavito.Hematology.Applications
         {
             // Returns the test only when its type is Blood. Otherwise null, which WriteAlertValue
             // receives.
-            if (test != null && test.Type == TestType.Blood)
+            if (test != null && test.Type == TestType.BloodRoutine)
             {
                 return test;
             }
@@ -1445,7 +1445,7 @@ namespace Quavito.Hematology.Applications
         /// <returns>SAA检测结果</returns>
         private static ITest GetSaaTest(ITest test)
         {
-            if (test != null && test.Type == TestType.Saa)
+            if (test != null && test.Type == TestType.SAA)
             {
                 return test;
             }

@@ -39,7 +39,7 @@ namespace Quavito.Hematology.Applications
             UserLogService.UserLogger.RecordEvent(
                 string.Empty,
                 LogHelper.GetOperatorStr(this.context),
-                UserLogService.LogType.Editor,
+                UserLogService.LogType.ModifyParam,
                 ResManager.GetStrOrId("IDS_LOG_EDIT"),
                 string.Format(ResManager.GetStrOrId("IDS_TABVIEW_EDIT_SAMPLE_LOG") + ", " + ResManager.GetStrOrId("IDS_TABVIEW_EDIT_SAMPLE_LOG_TYPE_NAME") + ":" + string.Join(",", changeInfos),
                 sample.SampleInfo.SampleID,

@@ -55,15 +55,15 @@ namespace Quavito.Hematology.Applications
                 Dictionary<IReport, bool> autoAuditStatusCollection = new Dictionary<IReport, bool>();
                 foreach (var item in reportsInSampleAndResultMeet)
                 {
-                    var autoReportStatePre = preSampleStates.ContainsKey(item) ? preSampleStates[item] : SampleState.Unknown;
-                    var autoReportStatePost = postSampleStates.ContainsKey(item) ? postSampleStates[item] : SampleState.Unknown;
+                    var autoReportStatePre = preSampleStates.ContainsKey(item) ? preSampleStates[item] : SampleState.None;
+                    var autoReportStatePost = postSampleStates.ContainsKey(item) ? postSampleStates[item] : SampleState.None;
 
                     // A report counts as newly audited only if it was not ManualAuditReportPrinted
                     // before AutoClassify and is afterwards; reports that were already audited are
                     // never reported again.
-                    bool isManualAudited = autoReportStatePre == SampleState.ManualAuditReportPrinted;
+                    bool isManualAudited = autoReportStatePre == SampleState.Reported;
 
-                    bool isAutoAudited = autoReportStatePost == SampleState.ManualAuditReportPrinted;
+                    bool isAutoAudited = autoReportStatePost == SampleState.Reported;
 
                     if (!isManualAudited
                         &&
@@ -189,11 +189,11 @@ namespace Quavito.Hematology.Applications
             // the audit, not before it.
             switch (report.State)
             {
-                case SampleState.WaitingValidationPrediagnosis:
+                case SampleState.UnCompletedAudited:
                     auditType = ResManager.GetStrOrId("IDS_VALIDATE_SAMPLE_IN_ADVANCE");
                     break;
-                case SampleState.Manual:
-                case SampleState.AutoManual:
+                case SampleState.ManualAudited:
+                case SampleState.AutoAudited:
                     auditType = ResManager.GetStrOrId("IDS_SAMPLE_FLOW_MANUAL_VALIDATE");
                     break;
                 default:
@@ -202,7 +202,7 @@ namespace Quavito.Hematology.Applications
             }
 
             UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(this.context),
-                                   LogType.Audit, auditType,
+                                   LogType.OtherLog, auditType,
                                    string.Format(ResManager.GetStrOrId("IDS_TABVIEW_MICROAUDIT_SAMPLE_LOG"),
                                     (report.Owner).SampleInfo.SampleID,
                                    report.Owner.SampleAnalyzeTime, LogHelper.GetItemTypeString((report.Owner).SampleInfo.ItemType)),
@@ -355,12 +355,12 @@ namespace Quavito.Hematology.Applications
         private static readonly Dictionary<TestType, Func<ITest, SampleInfo, AnalyzerResultBase>> analyzeResultCreators =
             new Dictionary<TestType, Func<ITest, SampleInfo, AnalyzerResultBase>>
             {
-                { TestType.CBC, ToNonInfoAnalyzerResult },
-                { TestType.CrpTest, ToNonInfoAnalyzerCrpResult},
-                { TestType.SmearTest, ToNonInfoAnalyzerSmearResult },
-                { TestType.A1cTest, ToNonInfoAnalyzerA1cResult},
-                { TestType.HemaScanningTest, ToNonInfoAnalyzerHemaScanningResult},
-                { TestType.SaaTest, ToNonInfoAnalyzerSaaResult},
+                { TestType.BloodRoutine, ToNonInfoAnalyzerResult },
+                { TestType.Crp, ToNonInfoAnalyzerCrpResult},
+                { TestType.Smear, ToNonInfoAnalyzerSmearResult },
+                { TestType.HbA1c, ToNonInfoAnalyzerA1cResult},
+                { TestType.ThirdPartyScanning, ToNonInfoAnalyzerHemaScanningResult},
+                { TestType.SAA, ToNonInfoAnalyzerSaaResult},
             };
 
         /// <summary>
@@ -370,19 +370,19 @@ namespace Quavito.Hematology.Applications
         private static readonly Dictionary<TestType, Action<PrepareSampleState, AnalyzerResultBase, ITube>> resultMergers =
             new Dictionary<TestType, Action<PrepareSampleState, AnalyzerResultBase, ITube>>
             {
-                { TestType.CBC, (state, r, tube) => ApplicationsHelper.PrepareSample(state, r as AnalyzerResult, tube) },
-                { TestType.CrpTest, (state, r, tube) => ApplicationsHelper.PrepareSample(state, r as AnalyzerCrpResult, tube) },
-                { TestType.SmearTest, (state, r, tube) => ApplicationsHelper.PrepareSample(state, r as AnalyzerSmearResult, tube) },
-                { TestType.A1cTest, (state, r, tube) =>  ApplicationsHelper.PrepareMultipleResultsSample(state, tube, (r as AnalyzerA1cResult).SampleInfo, new PatientInfo(),r) },
-                { TestType.HemaScanningTest, (state, r, tube) =>  ApplicationsHelper.PrepareMultipleResultsSample(state, tube, (r as AnalyzerThirdPartyScanningResult).SampleInfo, new PatientInfo(),r) },
-                { TestType.SaaTest, (state, r, tube) =>  ApplicationsHelper.PrepareMultipleResultsSample(state, tube, (r as AnalyzerSaaResult).SampleInfo, new PatientInfo(),r) },
+                { TestType.BloodRoutine, (state, r, tube) => ApplicationsHelper.PrepareSample(state, r as AnalyzerResult, tube) },
+                { TestType.Crp, (state, r, tube) => ApplicationsHelper.PrepareSample(state, r as AnalyzerCrpResult, tube) },
+                { TestType.Smear, (state, r, tube) => ApplicationsHelper.PrepareSample(state, r as AnalyzerSmearResult, tube) },
+                { TestType.HbA1c, (state, r, tube) =>  ApplicationsHelper.PrepareMultipleResultsSample(state, tube, (r as AnalyzerA1cResult).SampleInfo, new PatientInfo(),r) },
+                { TestType.ThirdPartyScanning, (state, r, tube) =>  ApplicationsHelper.PrepareMultipleResultsSample(state, tube, (r as AnalyzerThirdPartyScanningResult).SampleInfo, new PatientInfo(),r) },
+                { TestType.SAA, (state, r, tube) =>  ApplicationsHelper.PrepareMultipleResultsSample(state, tube, (r as AnalyzerSaaResult).SampleInfo, new PatientInfo(),r) },
             };
 
         /// <summary>
         /// Any test type that has parameters counts as an assay.
         /// </summary>
         private static bool IsAssayTest(TestType t) { return t.HasParam(); }
-        private static bool IsCBCTest(ITest t) { return t.Type == TestType.CBC; }
+        private static bool IsCBCTest(ITest t) { return t.Type == TestType.BloodRoutine; }
 
         /// <summary>
         /// Maps a parameter name to its test type, then to the report type that holds it.

@@ -346,7 +346,7 @@ namespace Quavito.Hematology.Applications {
                 if (result && !string.IsNullOrEmpty(strChangeRecord))
                 {
                     //Add user log
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(context), LogType.DataOperate,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_LOG_TITLE_EDIT_SAMPLE_INFO"),
                         ResManager.GetStrOrId("IDS_TITLE_SAMPLEID") + ":" + oldSampleInfo.SampleID +  "," + strChangeRecord,
                         LogHelper.GetAccessLevel(context));
@@ -389,7 +389,7 @@ namespace Quavito.Hematology.Applications {
                 if (result && !string.IsNullOrEmpty(strChangeRecord))
                 {
                     //Add user log
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(context), LogType.DataOperate,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_LOG_TITLE_EDIT_PATIENT_INFO"),
                         ResManager.GetStrOrId("IDS_TITLE_SAMPLEID") + ":" + sample.SampleInfo.SampleID + "," + strChangeRecord,
                         LogHelper.GetAccessLevel(context));

@@ -117,7 +117,7 @@ namespace Quavito.Hematology.Applications
 
                 // Unlike the main test, every parameter of the current DiffEx test is flagged, not
                 // only the requested ones.
-                ITest diff = sample.GetCurrentTest(TestType.DiffEx);
+                ITest diff = sample.GetCurrentTest(TestType.Unknown);
                 if (diff != null)
                 {
                     Parameters paraValue1 = diff.Parameters;
@@ -127,7 +127,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 // As with DiffEx, all parameters of the current PneumaticDiff test are flagged.
-                ITest pdt = sample.GetCurrentTest(TestType.PneumaticDiff);
+                ITest pdt = sample.GetCurrentTest(TestType.Unknown);
                 if (pdt != null)
                 {
                     Parameters paraValue1 = pdt.Parameters;
@@ -156,7 +156,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 string info = string.Format("{0}: {1}, {2}: {3}", ResManager.GetStrOrId("IDS_TITLE_SAMPLEID"), sample.SampleID, ResManager.GetStrOrId("IDS_TITLE_PARAMETER"), string.Join(",", paramNames));
-                UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(this.context), LogType.OperationSuccess, ResManager.GetStrOrId("IDS_CMD_VALIDATION_PARTIELLE"), info, LogHelper.GetAccessLevel(this.context));
+                UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(this.context), LogType.OtherLog, ResManager.GetStrOrId("IDS_CMD_VALIDATION_PARTIELLE"), info, LogHelper.GetAccessLevel(this.context));
                 // The communication outcome only decides the value returned. A failure here still
                 // lets the sample and history be saved, and SavePluginProcDataError is then
                 // returned.
@@ -310,11 +310,11 @@ namespace Quavito.Hematology.Applications
         private SampleDoneAction MicroAuditedDoneAction(SampleState reportStateAfterAudit)
         {
             SampleDoneAction doneAction = SampleDoneAction.VisaSuccess;
-            if (reportStateAfterAudit == SampleState.ManualAuditEnterStat)
+            if (reportStateAfterAudit == SampleState.UnCompletedAudited)
             {
                 doneAction = SampleDoneAction.VisaAuditEx;
             }
-            else if (reportStateAfterAudit == SampleState.ManualAudit || reportStateAfterAudit == SampleState.ManualAuditReCalc)
+            else if (reportStateAfterAudit == SampleState.ManualAudited || reportStateAfterAudit == SampleState.ManualAudited)
             {
                 doneAction = SampleDoneAction.VisaReAuditCell;
             }
@@ -343,8 +343,8 @@ namespace Quavito.Hematology.Applications
             SampleState stateAfterAudit = report.State;
             // Reports left in ManualAuditEnterStat get the in-advance description, all others the
             // manual-validate one.
-            string descrition = SampleState.ManualAuditEnterStat == stateAfterAudit ? ResManager.GetStrOrId("IDS_VALIDATE_SAMPLE_IN_ADVANCE") : ResManager.GetStrOrId("IDS_SAMPLE_FLOW_MANUAL_VALIDATE");
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(this.context), UserLogService.LogType.OperationSuccess, descrition, String.Format(ResManager.GetStrOrId("IDS_TABVIEW_MANULAUDIT_SAMPLE_LOG"), report.Owner.SampleInfo.SampleID, report.Owner.SampleAnalyzeTime, LogHelper.GetItemTypeString(report.Owner.SampleInfo.ItemType)), LogHelper.GetAccessLevel(this.context));
+            string descrition = SampleState.UnCompletedAudited == stateAfterAudit ? ResManager.GetStrOrId("IDS_VALIDATE_SAMPLE_IN_ADVANCE") : ResManager.GetStrOrId("IDS_SAMPLE_FLOW_MANUAL_VALIDATE");
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(this.context), UserLogService.LogType.OtherLog, descrition, String.Format(ResManager.GetStrOrId("IDS_TABVIEW_MANULAUDIT_SAMPLE_LOG"), report.Owner.SampleInfo.SampleID, report.Owner.SampleAnalyzeTime, LogHelper.GetItemTypeString(report.Owner.SampleInfo.ItemType)), LogHelper.GetAccessLevel(this.context));
 
             #endregion
         }
@@ -369,7 +369,7 @@ namespace Quavito.Hematology.Applications
             {
                 // Reports that were in ManualAuditEnterStat or AutoAuditFailedUnProcessed before
                 // the audit skip communication and keep their audit result unchanged.
-                forceAudited = SampleState.ManualAuditEnterStat == reportStateBeforeAudit || SampleState.AutoAuditFailedUnProcessed == reportStateBeforeAudit;
+                forceAudited = SampleState.UnCompletedAudited == reportStateBeforeAudit || SampleState.WaitManualAudit == reportStateBeforeAudit;
                 if (!forceAudited)
                 {
                     commResult = this.CommAfterAudit(report.Owner, report.Type, report.Owner.Version, history);
@@ -499,7 +499,7 @@ namespace Quavito.Hematology.Applications
             SampleState preState = reportStatePreAudit[report.Type];
             // Reports that were AutoAuditFailed before the audit get the micro-audit log, all
             // others the manual-audit log.
-            if (SampleState.AutoAuditFailed == preState)
+            if (SampleState.WaitManualAudit == preState)
             {
                 this.PostAuditRecordMicroAuditLog(report, auditResultCollection);
             }

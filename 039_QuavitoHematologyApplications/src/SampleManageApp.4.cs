@@ -28,7 +28,7 @@ namespace Quavito.Hematology.Applications
 
                 // A report type missing from reportStatePreAudit is treated as NotAudited.
                 reports.ForEach(r => PostAuditComm(r, history,
-                    reportStatePreAudit.ContainsKey(r.Type) ? reportStatePreAudit[r.Type] : SampleState.NotAudited, auditResultCollection));
+                    reportStatePreAudit.ContainsKey(r.Type) ? reportStatePreAudit[r.Type] : SampleState.None, auditResultCollection));
 
                 // With no reports this returns an empty result, and tube resolution, the update
                 // and the success path are all skipped. Since ret stays false, the finally block
@@ -212,7 +212,7 @@ namespace Quavito.Hematology.Applications
                 if (ret)
                 {
                     UserLogger.RecordEvent(
-                        string.Empty, LogHelper.GetOperatorStr(context), LogType.Validation,
+                        string.Empty, LogHelper.GetOperatorStr(context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_CMD_CANCEL_VALIDATION"),
                         string.Format(ResManager.GetStrOrId("IDS_TABVIEW_COAUDIT_SAMPLE_LOG_SINGLE"),
                             sample.SampleInfo.SampleID, sample.SampleAnalyzeTime, LogHelper.GetItemTypeString(sample.SampleInfo.ItemType)),
@@ -307,7 +307,7 @@ namespace Quavito.Hematology.Applications
                 else
                 {
                     UserLogger.RecordEvent(
-                        string.Empty, LogHelper.GetOperatorStr(context), LogType.Edit, ResManager.GetStrOrId("IDS_LOG_EDIT"),
+                        string.Empty, LogHelper.GetOperatorStr(context), LogType.ModifyParam, ResManager.GetStrOrId("IDS_LOG_EDIT"),
                         string.Format(ResManager.GetStrOrId("IDS_TABVIEW_RECOVER_SAMPLE_LOG"),
                             sample.SampleInfo.SampleID, sample.SampleAnalyzeTime, LogHelper.GetItemTypeString(sample.SampleInfo.ItemType)),
                         LogHelper.GetAccessLevel(context));
@@ -368,7 +368,7 @@ namespace Quavito.Hematology.Applications
                 List<ParamModel> paramModelList = ApplicationsHelper.CalculateParamModels(tests, unitConfig, pt, formatSpecification, flagsSpecification);
                 List<string> paramsNoCanEdit = NoCanEditParamCollection.Instance.NoCanEditParams;
 
-                ITest wbcTest = tests.FirstOrDefault(t => t.Type == TestType.Differential);
+                ITest wbcTest = tests.FirstOrDefault(t => t.Type == TestType.BloodRoutine);
                 // With no differential test, or one without analyse info, the report list for
                 // InstrumentType.NewBC6800 is used.
                 List<string> allReportParam = GetAllReportParam((wbcTest == null || null == wbcTest.AnalyseInfo) ? InstrumentType.NewBC6800 : wbcTest.AnalyseInfo.InstrumentType);

@@ -136,7 +136,7 @@ namespace Quavito.Hematology.Applications
 					UserLogger.RecordEvent(
 						string.Empty,
 						LogHelper.GetOperatorStr(this.context),
-						LogType.Operate,
+						LogType.OtherLog,
 						ResManager.GetStrOrId("IDS_CMD_SEND_TO_LIS"),
 						string.Format(ResManager.GetStrOrId("IDS_TABVIEW_COMM_SAMPLE_LOG_SINGLE"), sample.SampleInfo.SampleID, sample.SampleAnalyzeTime, LogHelper.GetItemTypeString(sample.SampleInfo.ItemType)),
 						LogHelper.GetAccessLevel(context));					
@@ -208,7 +208,7 @@ namespace Quavito.Hematology.Applications
 					UserLogger.RecordEvent(
 						string.Empty,
 						LogHelper.GetOperatorStr(this.context),
-						LogType.Operate,
+						LogType.OtherLog,
 						ResManager.GetStrOrId("IDS_SET_DEL_SAMPLE"),
 						string.Format(ResManager.GetStrOrId("IDS_TABVIEW_DELETE_SAMPLE_LOG_SINGLE"), sample.SampleInfo.SampleID, sample.SampleAnalyzeTime, LogHelper.GetItemTypeString(sample.SampleInfo.ItemType)),
 						LogHelper.GetAccessLevel(context));
@@ -275,13 +275,13 @@ namespace Quavito.Hematology.Applications
 					// 生成RBC直方图参数数据
 					Parameters extraParam = null;
 					string extraKey = string.Empty;
-					bool isContainRbc = tests.Exists(t => t.Type == TestType.RBC);
+					bool isContainRbc = tests.Exists(t => t.Type == TestType.Unknown);
 					// When no RBC test is selected, RBC values are passed as extraParam. The
 					// sample reports the key it stored them under through extraKey, and that key
 					// is added to dict so that the test joins the critical-flag recalculation.
 					if (!isContainRbc)
 					{
-						var rbcParam = Parameters.GetParameters(newWbcParameters, TestType.RBC);
+						var rbcParam = Parameters.GetParameters(newWbcParameters, TestType.Unknown);
 						extraParam = rbcParam != null && rbcParam.Count > 0 ? rbcParam : null;
 					}
 					
@@ -448,7 +448,7 @@ namespace Quavito.Hematology.Applications
 					UserLogger.RecordEvent(
 						string.Empty,
 						LogHelper.GetOperatorStr(this.context),
-						LogType.Manual,
+						LogType.OtherLog,
 						ResManager.GetStrOrId("IDS_LOG_EDIT"),
 						string.Format(ResManager.GetStrOrId("IDS_TABVIEW_MICROMODIFY_SAMPLE_LOG"), sample.SampleInfo.SampleID, sample.SampleAnalyzeTime, LogHelper.GetItemTypeString(sample.SampleInfo.ItemType), builder),
 						LogHelper.GetAccessLevel(context));					

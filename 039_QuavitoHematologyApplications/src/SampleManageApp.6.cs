@@ -121,7 +121,7 @@ namespace Quavito.Hematology.Applications
                     }
                     // The user log is written only on success, which implies the sample was found,
                     // so sample is non-null here.
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(context), LogType.ViewLog,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_LOG_EDIT"),
                         string.Format(ResManager.GetStrOrId("IDS_TABVIEW_MORPHMODIFY_SAMPLE_LOG"),
                              sample.SampleInfo.SampleID, sample.SampleAnalyzeTime, LogHelper.GetItemTypeString(sample.SampleInfo.ItemType), sb), LogHelper.GetAccessLevel(context));
@@ -212,11 +212,11 @@ namespace Quavito.Hematology.Applications
                 {
                     // Verified maps to microscopic validation and VerifyManually. Any other target
                     // state is logged as manual validation and AuditManually.
-                    string auditTypeString = targetState == SampleState.Verified
+                    string auditTypeString = targetState == SampleState.MicroCheckAudited
                         ? ResManager.GetStrOrId("IDS_CMD_MICROSCOPIC_VALIDATION")
                         : ResManager.GetStrOrId("IDS_SAMPLE_FLOW_MANUAL_VALIDATE");
 
-                    SampleDoneAction action = targetState == SampleState.Verified
+                    SampleDoneAction action = targetState == SampleState.MicroCheckAudited
                         ? SampleDoneAction.VerifyManually
                         : SampleDoneAction.AuditManually;
 
@@ -229,7 +229,7 @@ namespace Quavito.Hematology.Applications
                     UserLogger.RecordEvent(
                         string.Empty,
                         LogHelper.GetOperatorStr(context),
-                        LogType.OperateLog,
+                        LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_TABVIEW_SHIFTAUDITTITLE_SAMPLE_LOG"),
                         string.Format(ResManager.GetStrOrId("IDS_TABVIEW_SHIFTAUDITMETHOD_SAMPLE_LOG"),
                                             sampleForRead.SampleInfo.SampleID, sampleForRead.SampleAnalyzeTime, LogHelper.GetItemTypeString(sampleForRead.SampleInfo.ItemType)) + auditTypeString, LogHelper.GetAccessLevel(context));

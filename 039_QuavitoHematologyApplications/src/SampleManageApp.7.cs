@@ -379,16 +379,16 @@ namespace Quavito.Hematology.Applications
             switch (testType)
             {
                 // CBC and three-part diff share the blood-routine serial.
-                case TestType.CBC:
-                case TestType.ThreeDiff:
+                case TestType.BloodRoutine:
+                case TestType.Unknown:
                     return InstrumentSerials.BloodRoutineSerial;
                 case TestType.HbA1c:
                     return InstrumentSerials.A1cSerial;
-                case TestType.CRP:
+                case TestType.Crp:
                     return InstrumentSerials.CRPSerial;
                 case TestType.Smear:
                     return InstrumentSerials.SmearSerial;
-                case TestType.BC_75CS:
+                case TestType.SAA:
                     return InstrumentSerials.BC75CSSerial;
             }
 
@@ -601,7 +601,7 @@ namespace Quavito.Hematology.Applications
                 version = sample.Version;
                 // Uses the sample's own current version, so this shift never fails on a stale
                 // caller version.
-                shiftRes = sample.ShiftAuditMethod(reportType, SampleState.已平衡涂片片复查, version);
+                shiftRes = sample.ShiftAuditMethod(reportType, SampleState.WaitMicroCheckAudit, version);
                 result = shiftRes == OperateResult.True;
             }
             finally

@@ -179,7 +179,7 @@ namespace Quavito.Hematology.Applications
             try
             {
                 ISample originSample = test.Owner;
-                if (originSample == null || test == null || TestType.NormalBlood != test.Type)
+                if (originSample == null || test == null || TestType.BloodRoutine != test.Type)
                 {
                     success = originSample != null;
                     return null;
@@ -443,7 +443,7 @@ namespace Quavito.Hematology.Applications
             // the new sample ID as {1}.
             string msg = string.Format(ResManager.GetStrOrId("IDS_MODIFY_SAMPLEID_LOG"),
                 LogHelper.GetModifySampleIDString(sampleInfo, analyzeInfo), newSampleID);
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(context), LogType.UserOperation,
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(context), LogType.OtherLog,
                 ResManager.GetStrOrId("IDS_MODIFY_SAMPLEID"), msg, LogHelper.GetAccessLevel(context));
         }
 

@@ -146,7 +146,7 @@ namespace Quavito.Hematology.Applications {
             reautoClassify = false;
 
             List<IReport> reports = sample.Reports;
-            List<IReport> addReports = reports.Where(r => r.State == SampleState.Added).ToList();
+            List<IReport> addReports = reports.Where(r => r.State == SampleState.UnCompleted).ToList();
             if (addReports.Count > 0)
             {
                 reautoClassify = true;
@@ -159,7 +159,7 @@ namespace Quavito.Hematology.Applications {
                 // This filter has to stay after AutoClassify: it keeps the reports that were Added
                 // before classifying and are now in Auditing. NotifySampleAudited then runs before
                 // NotifySampleArrived.
-                List<IReport> normalReports = addReports.Where(r => r.State == SampleState.Auditing).ToList();//历史窗口修改测试项
+                List<IReport> normalReports = addReports.Where(r => r.State == SampleState.WaitManualAudit).ToList();//历史窗口修改测试项
                 if (normalReports.Count > 0)
                 {
                     ReportService.Instance.NotifySampleAudited(sample, normalReports.Select(r => r.Type).ToList());

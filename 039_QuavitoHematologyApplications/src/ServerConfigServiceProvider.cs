@@ -135,7 +135,7 @@ namespace Quavito.Hematology.Applications {
                     UserLogger.RecordEvent(
                         string.Empty,
                         LogHelper.GetOperatorStr(this.Context),
-                        LogType.Operation,
+                        LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_MENU_SYSTEM_SETUP"),
                         ResManager.GetStrOrId("IDS_SET_ENABLE_SAMPLE_DIRECT_COMM") + ": " + (transmitInfo.DirectTransmit ? ResManager.GetStrOrId( "IDS_OPEN") : ResManager.GetStrOrId( "IDS_CLOSE")) + ", "
                         + ResManager.GetStrOrId("IDS_SET_AUTOCOMM_AFTER_MODIFY_RESULT ") + ": " + (transmitInfo.CommAfterEdit ? ResManager.GetStrOrId( "IDS_OPEN") : ResManager.GetStrOrId( "IDS_CLOSE")) + ", "
@@ -211,7 +211,7 @@ namespace Quavito.Hematology.Applications {
                 if (!isSuccess) {
                     GenericLogger<TraceLogger>.RecordInfo("ServerConfigServiceProvider.SetVisitTimeRange:fail, days is {0}, user is {1}, validateRes is {2}, cfg is {3}, updateRes is {4}, isSuccess is {5}.", days, user, validateRes, cfg, updateRes, isSuccess);
                 } else {
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_MENU_SYSTEM_SETUP"), string.Format(ResManager.GetStrOrId("IDS_TABVIEW_SETFIRSTDAY_SAMPLE_LOG"), days), LogHelper.GetAccessLevel(Context));
                 }
             }
@@ -272,7 +272,7 @@ namespace Quavito.Hematology.Applications {
                         return false;
                     }
 
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
 						ResManager.GetStrOrId("IDS_MENU_SYSTEM_SETUP"), 
                         ResManager.GetStrOrId("IDS_SAMPLE_REPORT_AUTO_COMM") 
                             + ((SampleAutoCommType != AutoCommType.AutoCommOFF) ? 
@@ -343,7 +343,7 @@ namespace Quavito.Hematology.Applications {
                         return false;
                     }
 
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
 						ResManager.GetStrOrId("IDS_MENU_SYSTEM_SETUP"), ResManager.GetStrOrId("IDS_SAMPLE_AUTO_COMM_QC_DATA")		/*是否自动传送质控数据： */ + ": "+ (isautoCommQC ? ResManager.GetStrOrId("IDS_OPEN") : ResManager.GetStrOrId( "IDS_CLOSE")),LogHelper.GetAccessLevel(Context));
                 }
                 isSuccess = true;
@@ -399,7 +399,7 @@ namespace Quavito.Hematology.Applications {
                 if (!isSuccess) {
                     GenericLogger<TraceLogger>.RecordInfo("ServerConfigServiceProvider.SetAutoAuditor:fail, auditor is {0}, user is {1}, cfg is {2}, validateRes is {3}, updateRes is {4}.", auditor, user, cfg, validateRes, updateRes);
                 } else {
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
 						ResManager.GetStrOrId("IDS_MENU_SYSTEM_SETUP"),ResManager.GetStrOrId("IDS_TABVIEW_MODIFYAUTOAUDITOR_SAMPLE_LOG") + ": " + auditor,LogHelper.GetAccessLevel(Context));
                 }
             }
@@ -442,7 +442,7 @@ namespace Quavito.Hematology.Applications {
             } finally {
                 GenericLogger<TraceLogger>.RecordInfo("ServerConfigServiceProvider.UpdateWbcCounterConfig: user is {0}, config is {1}, updateRet is {2}, isSucess is {3}", user, config, updateRet, isSuccess);
                 if (isSuccess) {
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_MENU_SYSTEM_SETUP"), ResManager.GetStrOrId("IDS_TABVIEW_MODIFYWBCCOUNTER_SAMPLE_LOG"), LogHelper.GetAccessLevel(Context));   
                 }
             }
@@ -481,7 +481,7 @@ namespace Quavito.Hematology.Applications {
             } finally {
                 GenericLogger<TraceLogger>.RecordInfo("ServerConfigServiceProvider.SetMorphologyCfg: config is {0}, updateRes is {1}, isSucess is {2}", cfg, updateRes, isSuccess);
                 if (isSuccess) {
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_MENU_SYSTEM_SETUP"), ResManager.GetStrOrId("IDS_TABVIEW_MODIFYMORPHCONFIG_SAMPLE_LOG"), LogHelper.GetAccessLevel(Context));   
                 }
             }
@@ -553,7 +553,7 @@ namespace Quavito.Hematology.Applications {
                 "{0} : {1}",
                 ResManager.GetStrOrId("IDS_SET_QC_MONTH_GRAPH_ENABLE_DATA_RANGE"),/*质控月报允许异常数据范围*/
                 allow ? ResManager.GetStrOrId("IDS_OPEN") : ResManager.GetStrOrId("IDS_CLOSE"));
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context),LogType.Operation,ResManager.GetStrOrId("IDS_SET_QC_MONTH_GRAPH_DISPLAY_SWITCH")/*质控月报异常浏览*/,
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context),LogType.OtherLog,ResManager.GetStrOrId("IDS_SET_QC_MONTH_GRAPH_DISPLAY_SWITCH")/*质控月报异常浏览*/,
                 logMesg, LogHelper.GetAccessLevel(Context));
 
             return true;
@@ -572,7 +572,7 @@ namespace Quavito.Hematology.Applications {
                "{0} : {1}",
                ResManager.GetStrOrId("IDS_SET_URGENT_TOPMOST"),// 急诊样本编辑：
                isUrgencySampleFirst ? ResManager.GetStrOrId("IDS_OPEN") : ResManager.GetStrOrId("IDS_CLOSE"));
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation, ResManager.GetStrOrId("IDS_SET_SAMPLE_ORDER")/*样本自由设置*/,
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog, ResManager.GetStrOrId("IDS_SET_SAMPLE_ORDER")/*样本自由设置*/,
                 logMesg, LogHelper.GetAccessLevel(Context));
 
             return true;
@@ -592,7 +592,7 @@ namespace Quavito.Hematology.Applications {
             string logMesg = string.Format("{0}:{1}",ResManager.GetStrOrId("IDS_CMD_VALIDATION_PARTIELLE"),
                 isSupport ? ResManager.GetStrOrId("IDS_OPEN") : ResManager.GetStrOrId("IDS_CLOSE"));
 
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                                    ResManager.GetStrOrId("IDS_SET_REPORT"), logMesg);
 
             return true;
@@ -621,7 +621,7 @@ namespace Quavito.Hematology.Applications {
                 isSuccess = DisplayConfigApp.Instance.UpdateDisplayNameFormat(nameFormat);
                 if (isSuccess) {
                     string modifyFranchNameOrderInfo = nameFormat == NameFormat.FamilyNameFirst ? ResManager.GetStrOrId("IDS_SET_LAST_NAME_FIRST") : ResManager.GetStrOrId("IDS_SET_FIRST_NAME_FIRST");
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_SET_DISPLAY_SETTING"), ResManager.GetStrOrId("IDS_SET_FRANCH_NAME_ORDER") + ": " + modifyFranchNameOrderInfo, LogHelper.GetAccessLevel(Context));
                 }
                 return isSuccess;
@@ -647,7 +647,7 @@ namespace Quavito.Hematology.Applications {
                     modifyInfo.Append(string.Format("{0}:{1}", ResManager.GetStrOrId("IDS_SETUP_ALARM_LEVEL3"), specification.ParamHighFlagText));
                     modifyInfo.Append(", ");
                     modifyInfo.Append(string.Format("{0}:{1}", ResManager.GetStrOrId("IDS_SETUP_ALARM_LEVEL1"), specification.ParamLowFlagText));
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_ADSETTING_MANUFACT_HLALERTSYMBOL"), modifyInfo.ToString(), LogHelper.GetAccessLevel(Context));
                 }
                 return isSuccess;
@@ -686,7 +686,7 @@ namespace Quavito.Hematology.Applications {
             } finally {
                 GenericLogger<TraceLogger>.RecordInfo("ServerConfigServiceProvider.SetFreshTime: TimeSpan is {0}, updateRes is {1}, isSucess is {2}", timeSpan, updateRes, isSuccess);
                 if (isSuccess) {
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_MENU_SYSTEM_SETUP"), ResManager.GetStrOrId("IDS_AUTO_REFRESH_TIME_IN_DAY") + ": " + timeSpan, LogHelper.GetAccessLevel(Context));
                 }
             }
@@ -842,7 +842,7 @@ namespace Quavito.Hematology.Applications {
             if (logStr == null) {
                 return false;
             }
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                 ResManager.GetStrOrId("IDS_EDIT_DATA_DICT_LOG"), logStr, LogHelper.GetAccessLevel(Context));
 
             return true;
@@ -929,7 +929,7 @@ namespace Quavito.Hematology.Applications {
                 if (!isSuccess) {
                     GenericLogger<TraceLogger>.RecordInfo("ServerConfigServiceProvider.SetTATInfo:fail, info is {0}, isSuccess is {1}.", info, isSuccess);
                 } else {
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_MENU_SYSTEM_SETUP"), ResManager.GetStrOrId("IDS_SET_TAT_INFO"), LogHelper.GetAccessLevel(Context));
                 }    
             }
@@ -1168,7 +1168,7 @@ namespace Quavito.Hematology.Applications {
                 cfg.Options = options;
                 updateRes = cfg.UpdateConfig(false);
                 if (updateRes) {
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_MENU_AUDIT_RULE_SETUP"), ResManager.GetStrOrId("IDS_SET_RULE_FIRST_TIME_DAYS") + ": " + options.FirstTimeHitRange.ToString(CultureInfo.CurrentCulture) + ", "
                         + ResManager.GetStrOrId("IDS_SET_RULE_DETAIL_SHOW") + ": " + (options.IsRuleShowDetail ? ResManager.GetStrOrId("IDS_OPEN") : ResManager.GetStrOrId("IDS_CLOSE")), LogHelper.GetAccessLevel(Context));
                 }
@@ -1220,7 +1220,7 @@ namespace Quavito.Hematology.Applications {
                 cfg.Specification = specification;
                 updateRes = cfg.UpdateConfig(false);
                 if (updateRes) {
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_SET_ANALYZE"), ResManager.GetStrOrId("IDS_SAMPLE_ALL_SMEAR") + ": " + (specification.AllSmear ? ResManager.GetStrOrId("IDS_OPEN") : ResManager.GetStrOrId("IDS_CLOSE")) + ", "
                         + ResManager.GetStrOrId("IDS_SET_REORDER") + ": " + (specification.AllowReOrder ? ResManager.GetStrOrId("IDS_OPEN") : ResManager.GetStrOrId("IDS_CLOSE")) + ", "
                         + ResManager.GetStrOrId("IDS_SET_MULITI_RERUN") + ": " + (specification.AllowAutoReexamMultipleTimes ? ResManager.GetStrOrId("IDS_OPEN") : ResManager.GetStrOrId("IDS_CLOSE")) + ", "
@@ -1275,7 +1275,7 @@ namespace Quavito.Hematology.Applications {
                 cfg.Specification = specification;
                 updateRes = cfg.UpdateConfig(false);
                 if (updateRes) {
-                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                    UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_AUTO_COMMENT_SET"), ResManager.GetStrOrId("IDS_RERUN_AUTO_COMMENT") + ": " + specification.ReexamSampleAutoComment + ", "
                         + ResManager.GetStrOrId("IDS_SMEAR_AUTO_COMMENT") + ": " + ResManager.GetStrOrId(specification.MicroSampleAutoComment), LogHelper.GetAccessLevel(Context));
                 }
@@ -1331,7 +1331,7 @@ namespace Quavito.Hematology.Applications {
 					updateRes = cfg.UpdateConfig(false);
 					if (updateRes) {
                         string modifyis = specification.IsReportLatestResult ? ResManager.GetStrOrId("IDS_OPEN") : ResManager.GetStrOrId("IDS_CLOSE");
-                        UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                        UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                             ResManager.GetStrOrId("IDS_SET_REPORT"), ResManager.GetStrOrId("IDS_SAMPLE_ANALYZE_REPORT") + ": " + modifyis.ToString(CultureInfo.CurrentCulture), LogHelper.GetAccessLevel(Context));
 					}
 					isSuccess = updateRes;
@@ -1480,7 +1480,7 @@ namespace Quavito.Hematology.Applications {
             if (paraNameModifyLog.Length > 0) {
                 UserLogger.RecordEvent(string.Empty, 
                     LogHelper.GetOperatorStr(Context), 
-                    LogType.Physical,
+                    LogType.ModifyParam,
                     ResManager.GetStrOrId("IDS_SET_PARAUNIT_MODIFY"), 
                     paraNameModifyLog,
                     LogHelper.GetAccessLevel(Context));
@@ -1512,7 +1512,7 @@ namespace Quavito.Hematology.Applications {
                 UserLogger.RecordEvent(
                     string.Empty,
                     LogHelper.GetOperatorStr(Context),
-                    LogType.Operation,
+                    LogType.OtherLog,
                     ResManager.GetStrOrId("IDS_MODIFY_HBA1C_DISPLAY"),
                     builder.ToString(),
                     LogHelper.GetAccessLevel(Context));
@@ -1613,7 +1613,7 @@ namespace Quavito.Hematology.Applications {
 
         public bool RecordCustomParamLog(string logStr) {
             try {
-                UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+                UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                     ResManager.GetStrOrId("IDS_CUSTOM_PARAM_SET_LOG_SUMMARY"), /*自定义参数设置*/
                     logStr, LogHelper.GetAccessLevel(Context));
             } catch (Exception exception) {
@@ -1850,7 +1850,7 @@ namespace Quavito.Hematology.Applications {
                     string.IsNullOrEmpty(paraNameModifyLog) ? string.Empty : ", ", ResManager.GetStrOrId(GetUnitSuitTypeStr(UnitSuitType.Custom)), string.Join("; ", unitSuitLogInfoList));
             }
             if (!string.IsNullOrEmpty(paraNameModifyLog)) {
-                UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Physical,
+                UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.ModifyParam,
                     ResManager.GetStrOrId("IDS_SET_PARAUNIT_MODIFY"), paraNameModifyLog, LogHelper.GetAccessLevel(Context));
             }
         }
@@ -1896,7 +1896,7 @@ namespace Quavito.Hematology.Applications {
             }
             modifyInfo = colNames.Count <= 0 ? string.Empty : string.Join(ResManager.GetStrOrId("IDS_COMMA"), colNames);
 
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                 ResManager.GetStrOrId("IDS_TABLEREVIEW_SAMPLELIST"), modifyInfo, LogHelper.GetAccessLevel(Context));
         }
 
@@ -1986,12 +1986,12 @@ namespace Quavito.Hematology.Applications {
         /// <returns>仪器串口类型</returns>
         private static InstrumentSerial GetInstrumentSerial(TestType testType) {
             switch (testType) {
-                case TestType.CBC:
-                case TestType.CBCWithHGB:
+                case TestType.BloodRoutine:
+                case TestType.Unknown:
                     return InstrumentSerials.BloodRoutineSerial;
-                case TestType.A1c:
+                case TestType.HbA1c:
                     return InstrumentSerials.A1cSerial;
-                case TestType.CRP:
+                case TestType.Crp:
                     return InstrumentSerials.CRPSerial;
                 case TestType.Smear:
                     return InstrumentSerials.SmearSerial;
@@ -2036,7 +2036,7 @@ namespace Quavito.Hematology.Applications {
             cfgDetails.Append(string.Format("{0}:{1}, ", ResManager.GetStrOrId("IDS_SCAN_PLT_MODE"), config.IsPLTModeUse ? ResManager.GetStrOrId("IDS_OPEN") : ResManager.GetStrOrId("IDS_CLOSE")));
             cfgDetails.Append(string.Format("{0}:{1}", ResManager.GetStrOrId("IDS_WBC_SCAN_COUNT"), config.CellaVisionWBCCount.ToString()));
 
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                 ResManager.GetStrOrId("IDS_LOG_CV_ORDER_SET"), cfgDetails.ToString(), LogHelper.GetAccessLevel(Context));
         }
 
@@ -2050,7 +2050,7 @@ namespace Quavito.Hematology.Applications {
             cfgDetails.Append(string.Format("{0}:{1}, ", ResManager.GetStrOrId("IDS_OUTOF_LOSE_CONTROL_RULE"), GetQCOutOfControlActionStr(config, QCOutOfControlRulePolicy.MeanSDOutOfControlRule)));
             cfgDetails.Append(string.Format("{0}:{1}", ResManager.GetStrOrId("IDS_PARTICIPATE_POINT_TYPE"), GetQCOutOfControlPointSelectStr(config)));
 
-            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.Operation,
+            UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
                 ResManager.GetStrOrId("IDS_OUTOF_CONTROL_SETTING"), cfgDetails.ToString(), LogHelper.GetAccessLevel(Context));
         }
 

@@ -244,7 +244,7 @@ namespace Quavito.Hematology.Applications
 
                     // Every SampleState value except Cleared and Deleted is included. A state
                     // added to the enum later is picked up without touching this line.
-                    queryCondofion.State = Enum.GetValues(typeof(SampleState)).Cast<SampleState>().Except(new SampleState[] { SampleState.Cleared,SampleState.Deleted }).ToList();
+                    queryCondofion.State = Enum.GetValues(typeof(SampleState)).Cast<SampleState>().Except(new SampleState[] { SampleState.None,SampleState.None }).ToList();
 
                     queryCondofion.ItemType = ItemType.CBC;
                     queryCondofion.IsBackground = false;
@@ -666,7 +666,7 @@ namespace Quavito.Hematology.Applications
                     UserLogger.RecordEvent(
                     string.Empty,
                     LogHelper.GetOperatorStr(this.Context),
-                    LogType.Info,
+                    LogType.OtherLog,
                     TsUtility.ResManager.GetStrOrId("IDS_MENU_EXPERT_TIPS_SETUP"),
                     TsUtility.ResManager.GetStrOrId("IDS_MENU_EXPERT_TIPS_SETUP"),
                     LogHelper.GetAccessLevel(this.Context));
@@ -953,7 +953,7 @@ namespace Quavito.Hematology.Applications
                     UserLogger.RecordEvent(
                         string.Empty,
                         LogHelper.GetOperatorStr(this.Context),
-                        LogType.Info,
+                        LogType.OtherLog,
                         TsUtility.ResManager.GetStrOrId("IDS_MENU_IMPORT"),
                         TsUtility.ResManager.GetStrOrId("IDS_IMPORT_VALIDATE_RULE_LOG"),
                         LogHelper.GetAccessLevel(this.Context));
@@ -1088,7 +1088,7 @@ namespace Quavito.Hematology.Applications
                     UserLogger.RecordEvent(
                         string.Empty,
                         LogHelper.GetOperatorStr(this.Context),
-                        LogType.Info,
+                        LogType.OtherLog,
                         TsUtility.ResManager.GetStrOrId("IDS_MENU_IMPORT"),
                         TsUtility.ResManager.GetStrOrId("IDS_IMPORT_EXPERT_TIP_RULE_LOG"),
                         LogHelper.GetAccessLevel(this.Context));
@@ -1285,7 +1285,7 @@ namespace Quavito.Hematology.Applications
                     UserLogger.RecordEvent(
                         string.Empty,
                         LogHelper.GetOperatorStr(this.Context),
-                        LogType.Info,
+                        LogType.OtherLog,
                         ResManager.GetStrOrId("IDS_LOG_COPY_RULE"),
                         string.Format(CultureInfo.CurrentCulture, ResManager.GetStrOrId("IDS_LOG_COPY_RULE_DETAIL"), from, to),
                         LogHelper.GetAccessLevel(this.Context));
@@ -1400,7 +1400,7 @@ namespace Quavito.Hematology.Applications
                     UserLogger.RecordEvent(
                         string.Empty,
                         LogHelper.GetOperatorStr(this.Context),
-                        LogType.Info,
+                        LogType.OtherLog,
                         TsUtility.ResManager.GetStrOrId("IDS_MENU_AUDIT_RULE_SETUP"),
                         TsUtility.ResManager.GetStrOrId("IDS_MENU_AUDIT_RULE_SETUP"),
                         LogHelper.GetAccessLevel(this.Context));

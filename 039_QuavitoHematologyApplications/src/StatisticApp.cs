@@ -87,7 +87,7 @@ namespace Quavito.Hematology.Applications
                     // following midnight, so a range ending at 09:00 on a day still covers that
                     // entire day.
                     queryCondition.EndDateTime = end.AddDays(1).Date;
-                    queryCondition.State = new List<SampleState>(new SampleState[] { SampleState.Reported, SampleState.PostAuditReported });
+                    queryCondition.State = new List<SampleState>(new SampleState[] { SampleState.Reported, SampleState.Reported });
                     queryCondition.TATStates = new List<TATState>(new TATState[] { TATState.Fail });
                     queryCondition.FilterIvds = this.FilterSerialNos;
                     queryCondition.ReportTypes = ReportTypes;

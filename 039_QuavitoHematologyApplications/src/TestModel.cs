@@ -27,8 +27,8 @@ namespace Quavito.Hematology.Applications
             // ignored.
             ITest mainTest = tests.FirstOrDefault(t => TestTypeHelper.IsMainTest(t.Type));
             ITest crpTest = tests.FirstOrDefault(t => TestType.Crp == t.Type);
-            ITest saaTest = tests.FirstOrDefault(t => TestType.Saa == t.Type);
-            ITest smearTest = tests.FirstOrDefault(t => TestType.Manual == t.Type);
+            ITest saaTest = tests.FirstOrDefault(t => TestType.SAA == t.Type);
+            ITest smearTest = tests.FirstOrDefault(t => TestType.Smear == t.Type);
 
             TestIds = tests.Select(l => l.Identifier).ToList();
 
@@ -50,7 +50,7 @@ namespace Quavito.Hematology.Applications
             SmearResult = smearTest == null ? SmearResult.X : smearTest.SmearResult;
             AllGraphics = mainTest == null ? null : mainTest.AllCacheGraphics;
             // GraphData is filled only for a Multi main test and stays null otherwise.
-            if (mainTest != null && mainTest.Type == TestType.Multi)
+            if (mainTest != null && mainTest.Type == TestType.BloodRoutine)
             {
                 GraphData = mainTest.GraphData;
             }

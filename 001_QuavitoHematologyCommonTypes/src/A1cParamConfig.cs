@@ -94,7 +94,7 @@ namespace Quavito.Hematology.CommonTypes
             ConfigStoreDictionary storeObject = new ConfigStoreDictionary();
             // One array node under "CurrentParamConfigCollections"; a blank item describes each
             // element's layout.
-            storeObject.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.Array));
+            storeObject.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             storeObject[fieldmaps[0]].ArrayDescribeNode = new ConfigNode(new A1cParamItem().ToStoreObject());
             foreach (A1cParamItem paramItem in curParamConfig)
             {

@@ -21,7 +21,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays if scattergram histograms for background and foreground WBC sample file exceeds the threshold value defined in the project file.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.WbcScatterAbnormal)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_SCATTER_ABNORMAL)]
         [AbnormalAlert("IDS_ALERT_SCATTER_ABN", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         WbcScatterAbnormal = 0,
@@ -29,7 +29,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the WBC count is above the high limit set in the project file.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.WbcfLeukocytosis)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_LEUKOCYTOSIS)]
         [AbnormalAlert("IDS_ALERT_LEUCOCYTOSIS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         WbcfLeukocytosis = 1,
@@ -37,7 +37,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the WBC count is below the low limit set in the project file.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.WbcfLeukopenia)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_LEUKOCYTOPENIA)]
         [AbnormalAlert("IDS_ALERT_LEUCOPENIA", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         WbcLeukocypenia = 2,
@@ -45,7 +45,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays if the NEUT(%) count is above the upper neutrophil limit for the patient.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Neutrophilia)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_NEUTROPHILIA)]
         [AbnormalAlert("IDS_ALERT_NEUTROPHILIA", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Diff)]
         Neutrophilia = 3,
@@ -53,7 +53,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays if the NEUT(%) count is below the lower neutrophil limit for the patient.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Neutropenia)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_NEUTROPENIA)]
         [AbnormalAlert("IDS_ALERT_NEUTROPENIA", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Diff)]
         Neutropenia = 4,
@@ -61,7 +61,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays if the LYMPH(%) count is above the upper lymphocyte limit for the patient.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Lymphocytosis)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_LYMPHOCYOSIS)]
         [AbnormalAlert("IDS_ALERT_LYMPHOCYTOSIS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Diff)]
         Lymphocytosis = 5,
@@ -69,7 +69,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays if the LYMPH(%) count is below the lower lymphocyte limit for the patient.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Lymphopenia)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_LYMPHOPENIA)]
         [AbnormalAlert("IDS_ALERT_LYMPHOPENIA", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Diff)]
         Lymphopenia = 6,
@@ -77,7 +77,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays if the MONO(%) count is above the upper monocyte limit for the patient.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Monocytosis)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_MONOCYTOSIS)]
         [AbnormalAlert("IDS_ALERT_MONOCYTOSIS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Diff)]
         Monocytosis = 7,
@@ -85,7 +85,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays if the EO(%) count is above the upper eosinophil limit for the patient.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Eosinophilia)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_EOSINOPHILIA)]
         [AbnormalAlert("IDS_ALERT_EOSINOPHILIA", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Diff)]
         Eosinophilia = 8,
@@ -93,7 +93,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays if the BASO(%) count is above the upper basophil limit for the patient.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Basophilia)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_BASOPHILIA)]
         [AbnormalAlert("IDS_ALERT_BASOPHILIA", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Diff)]
         Basophilia = 9,
@@ -101,7 +101,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the patient's WBC differential in bone marrow indicates an abnormally low count for bands and juvenile cells.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.LeftShift)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_LEFT_SHIFT)]
         [AbnormalAlert("IDS_ALERT_LEFT_SHIFT", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         LeftShift = 10,
@@ -109,7 +109,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the IG(_number_) count is above the IG limit set in the project file.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ImmGranflag)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_IMMATURE_GRAN)]
         [AbnormalAlert("IDS_ALERT_IMM_GRAN", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         ImmatureGran = 11,
@@ -117,7 +117,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the atypical lymph(%) count is above the atypical lymphocyte limit set in the project file.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Atyplym)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_ATYPICAL_LYMPH)]
         [AbnormalAlert("IDS_ALERT_LYMPHO", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         AtypicalLym = 12,
@@ -125,7 +125,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when RBC population which cannot be lysed is detected in the forward scattergram and the RBC Resist field is set at _number_, which is greater than 0.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.RbcLyseResist)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_RESIST)]
         [AbnormalAlert("IDS_ALERT_RBC_RESIST", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         RbcLyseResist = 13,
@@ -136,7 +136,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the RBC count is above the upper RBC limit for the patient.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Erythrocytosis)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_ERYTHROCYTOSIS)]
         [AbnormalAlert("IDS_ALERT_ERYTHROCYTOSIS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         Erythrocytosis = 14,
@@ -144,7 +144,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the RDW(SD) count is above the RDW-SD limit set in the project file.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Anisocytosis)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_ANISOCYTOSIS)]
         [AbnormalAlert("IDS_ALERT_ANISOCYTOSIS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         Anisocytosis = 15,
@@ -152,7 +152,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the MCV count is above the MCV limit set in the project file.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Macrocytosis)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_MACROCYTOSIS)]
         [AbnormalAlert("IDS_ALERT_MACROCYTOSIS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         Macrocytosis = 16,
@@ -160,7 +160,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the MCV count is below the MCV limit set in the project file.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Microcytosis)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_MICROCYTOSIS)]
         [AbnormalAlert("IDS_ALERT_MICROCYTOSIS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         Microcytosis = 17,
@@ -170,7 +170,7 @@ namespace Quavito.Hematology.CommonTypes
         ///2.Two identifiable differential RBC populations are detected in the sample. 
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.DimorphologicPopulation)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_DIMORPHIC_POPULATION)]
         [AbnormalAlert("IDS_ALERT_DIMOPHIC_POPULATION", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         Dimorphologic = 18,
@@ -178,7 +178,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the RBC count is below the lower RBC limit for the patient.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Anemia)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_ANEMIA)]
         [AbnormalAlert("IDS_ALERT_ANEMIA", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         Anemia = 19,
@@ -188,7 +188,7 @@ namespace Quavito.Hematology.CommonTypes
         ///MSCV(%) leaps more than _number_ percentage points per _number_ days
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Hypochromia)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_HYPOCHROMIA)]
         [AbnormalAlert("IDS_ALERT_HYPOCHROMIA", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         Hypochromia = 20,
@@ -198,7 +198,7 @@ namespace Quavito.Hematology.CommonTypes
         ///The Irregular RBC Lysis flag is enabled and RBC Lyse Resist flag is set ON.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.HgbInterfere)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_HGB_INTERFERE)]
         [AbnormalAlert("IDS_ALERT_HGB_INTER", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         HgbInterfere = 21,
@@ -207,7 +207,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the PLT count is above the upper PLT limit for the patient. 
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Thrombocytosis)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_PLT_THROMBOCYTOSIS)]
         [AbnormalAlert("IDS_ALERT_THROMBOCYTOSIS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         Thrombocytosis = 22,
@@ -215,7 +215,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when the PLT count is below the lower PLT limit for the patient. 
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Thrombocytopenia)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_PLT_THROMBOCYTOPENIA)]
         [AbnormalAlert("IDS_ALERT_THROMBOCYTOPENIA", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         Thrombocytopenia = 23,
@@ -223,7 +223,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when clumps are detected in a sample. 
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.PltClump)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_PLT_CLUMP)]
         [AbnormalAlert("IDS_ALERT_PLT_CLUMP", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         PltClump = 24,
@@ -234,7 +234,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when an error occurs in the differential channel.
 /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.DiffChError)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_DIFF_ANALYSIS_ABN)]
         [AbnormalAlert("IDS_ALERT_DIFF_CH_ERROR", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         DiffChannelError = 25,
@@ -242,7 +242,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when blasts are detected in a sample
 /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.BlastCells)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_BLASTS)]
         [AbnormalAlert("IDS_TABLEREVIEW_TRMICROCHECK_8", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         Blasts = 26,
@@ -250,7 +250,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when an error occurs in the RBC channel.
 /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.RbcChError)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_ANALYSIS_ABN)]
         [AbnormalAlert("IDS_ALERT_RBC_CH_ERROR", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         RbcChannelError = 27,
@@ -258,7 +258,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when agglutination is detected in the RBC channel.
 /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.RbcAgglutination)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_AGGULUTINATION)]
         [AbnormalAlert("IDS_ALERT_RBC_IAGGULUT", new[] { Group.BloodRoutine }, IsMeasureError = true)]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         RbcAgglutination = 28,
@@ -266,7 +266,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when iron deficiency is detected in a sample
 /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.IronDeficiency)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_IRON_DEFICIENCY)]
         [AbnormalAlert("IDS_ALERT_IRON_DEFICIENCY", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         IronDeficiency = 29,
@@ -274,7 +274,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when an error occurs in the PLT channel.
 /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.PltChError)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_PLT_ANALYSIS_ABN)]
         [AbnormalAlert("IDS_ALERT_PLT_CH_ERROR", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         PltChannelError = 30,
@@ -282,7 +282,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Displays when an error occurs in the basophil channel
 /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.BasoChError)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_BASO_ANALYSIS_ABN)]
         [AbnormalAlert("IDS_ALERT_BASO_CH_ERROR", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         BasoChannelError = 31,
@@ -292,12 +292,12 @@ namespace Quavito.Hematology.CommonTypes
         /// member changes the serialized form even if its value stays the same.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.RetChError)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RET_ANALYSIS_ABN)]
         [AbnormalAlert("IDS_ALERT_RET_CH_ERROR", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         RetChannelError = 32,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.RetScatterAbnormal)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RET_SCATTER_ABN)]
         [AbnormalAlert("IDS_ALERT_SCATTER_ABN_RET", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         RetScatterAbnormal = 33,
@@ -306,7 +306,7 @@ namespace Quavito.Hematology.CommonTypes
         /// RetChannelError, and scatter problems use RetScatterAbnormal.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Reticulocytosis)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RETICULOCYTOSIS)]
         [AbnormalAlert("IDS_ALERT_RETICULOCYTOSIS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         Reticulocytosis = 34,
@@ -315,12 +315,12 @@ namespace Quavito.Hematology.CommonTypes
         /// here use IDS_ALERT.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.RbcHighMCHC)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_HIGHMCHC)]
         [AbnormalAlert("IDS_FLAG_HIGH_MCHC", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         RbcHighMCHC = 35,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.RbcLowMCHC)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_LOWMCHC)]
         [AbnormalAlert("IDS_FLAG_LOW_MCHC", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         RbcLowMCHC = 36,
@@ -329,12 +329,12 @@ namespace Quavito.Hematology.CommonTypes
         /// NrbcScatterAbnormal is Morphology, and NrbcPresent combines Morphology and Couting.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.NrbcChError)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_NRBC_ANALYSIS_ABN)]
         [AbnormalAlert("IDS_ALERT_NRBC_CH_ERROR", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         NrbcChannelError = 37,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.NrbcScatterAbnormal)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_NRBC_SCATTER_ABNORMAL)]
         [AbnormalAlert("IDS_ALERT_SCATTER_ABN_NRBC", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         NrbcScatterAbnormal = 38,
@@ -345,12 +345,12 @@ namespace Quavito.Hematology.CommonTypes
         /// instead.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.NrbcPresent)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_NRBC_PRESENT)]
         [AbnormalAlert("IDS_ALERT_PRESENT_NRBC", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology | AbnormalAlertType.Couting)]
         NrbcPresent = 39,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.LymphoAblasts)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_LYMPHOBLASTS)]
         [AbnormalAlert("IDS_ALERT_LYM_BLASTS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         LymphoBlasts = 40,
@@ -359,17 +359,17 @@ namespace Quavito.Hematology.CommonTypes
         /// resource text changes this alert's label and every other place the key is used.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.AbnNrbc)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_NRBC)]
         [AbnormalAlert("IDS_TABLEREVIEW_NRBCS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         AbnNrbc = 41,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.LipidParticles)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_LIPID_PARTICLES)]
         [AbnormalAlert("IDS_ALERT_WBC_LIP_PART", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         LipidParticles = 42,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.InfectedRbc)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_INFECTED)]
         [AbnormalAlert("IDS_ALERT_WBC_INFECTED", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         InfectedRbc = 43,
@@ -382,7 +382,7 @@ namespace Quavito.Hematology.CommonTypes
         /// IDS_ALERT_BLOODSENSOR_ABN.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ClogFlag)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_CLOG)]
         [AbnormalAlert("IDS_ALERT_BLOODSENSOR_ABN", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         Clog = 45,
@@ -411,17 +411,17 @@ namespace Quavito.Hematology.CommonTypes
         /// has no native mapping.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.HgbChError)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_HGB_ANALYSIS_ABN)]
         [AbnormalAlert("IDS_ALERT_HGB_CH_ERROR", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         HgbCHError = 49,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Fragements)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_FRAGMENTS)]
         [AbnormalAlert("IDS_ALERT_FRAGMENTS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         Fragments = 50,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.RbcHistAbn)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_RBC_HISTOGRAM_ABN)]
         [AbnormalAlert("IDS_ALERT_DIS_ABN_RBC", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         RbcHist = 51,
@@ -438,32 +438,32 @@ namespace Quavito.Hematology.CommonTypes
         /// mapping and an empty key.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.PltoChError)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_PLTO_ANALYSIS_ABN)]
         [AbnormalAlert("IDS_ALERT_PLT_O_CH_ERROR", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         PltoCHError = 54,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.PltHistAbn)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_PLT_HISTOGRAM_ABN)]
         [AbnormalAlert("IDS_ALERT_DIS_ABN_PLT", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         PltHist = 55,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.PltScatterAbnormal)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_PLT_SCATTER_ABN)]
         [AbnormalAlert("IDS_ALERT_SCATTER_ABN_PLT", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         PltScatter = 56,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.PltMicro)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_PLT_MICROCYTOSIS)]
         [AbnormalAlert("IDS_ALERT_SMALL_PLATELETS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         PltMicro = 57,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.PltLarge)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_PLT_MACROCYTOSIS)]
         [AbnormalAlert("IDS_ALERT_BIG_PLATELETS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         PltLarge = 58,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.PltGiant )]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_PLT_GIANT )]
         [AbnormalAlert("IDS_ALERT_PLATELETS", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         PltGiant = 59,
@@ -472,12 +472,12 @@ namespace Quavito.Hematology.CommonTypes
         /// AspirationAbnormal. A1c is not among them.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.SystFault)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_SYSTEM_ERROR)]
         [AbnormalAlert("IDS_ALERT_SYSTEM_EVENT", new[] { Group.BloodRoutine, Group.Crp, Group.SAA })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         SystError = 60,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.StatusAbn)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_STATUS_LIMIT)]
         [AbnormalAlert("IDS_ALERT_STATUS_LIMIT", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         StatusAbn = 61,
@@ -486,7 +486,7 @@ namespace Quavito.Hematology.CommonTypes
         /// and WBC low count alerts.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.Pancytopenia)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_PANCYTOPENIA)]
         [AbnormalAlert("IDS_ALERT_PANCYTOPENIA", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Couting)]
         Pancytopenia = 62,
@@ -497,7 +497,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Couting category.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.StabNeuSuspected)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_BAND_NEU_SUSPECTED)]
         [AbnormalAlert("IDS_ALERT_BAND_NEU_SUSPECTED", new[] { Group.BloodRoutine }, IsMeasureError = true)]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         BandNeuSuspected = 63,
@@ -507,20 +507,20 @@ namespace Quavito.Hematology.CommonTypes
         /// SAA, so a CRP or SAA result can carry those two but not this one.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.AspirationLack)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_ASPIRATION_LACK)]
         [AbnormalAlert("IDS_ALERT_ASPIRATION_LESS", new[] { Group.BloodRoutine }, IsMeasureError = true)]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         AspirationLack = 64,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.AspirationError)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_ASPIRATION_ERROR)]
         [AbnormalAlert("IDS_ALERT_ASPIRATION_LESS_ABNORMAL", new[] { Group.BloodRoutine, Group.Crp, Group.SAA }, IsMeasureError = true)]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         AspirationError = 65,
 
         //! CRP
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.CrpAspirationLack)]
-        [NativeDataTransConvertAlert(Libcommport.DataTransNativeMethods.CrpAlertType.CrpAspirLack)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_CRP_ALERT_ABSORBFAIL)]
+        [NativeDataTransConvertAlert(Libcommport.DataTransNativeMethods.CrpAlertType.FLAG_CRP_ALERT_ABSORBFAIL)]
         [AbnormalAlert("IDS_ALERT_CRPASPIRATION_ERROR", new[] { Group.Crp }, IsMeasureError = true)]
         CrpAspirationLack = 66,
         /// <summary>
@@ -529,8 +529,8 @@ namespace Quavito.Hematology.CommonTypes
         /// alert needs both attributes to match its neighbours.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.CrpChError)]
-        [NativeDataTransConvertAlert(Libcommport.DataTransNativeMethods.CrpAlertType.CrpChError)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_CRP_ALERT_ANALYZEFAIL)]
+        [NativeDataTransConvertAlert(Libcommport.DataTransNativeMethods.CrpAlertType.FLAG_CRP_ALERT_ANALYZEFAIL)]
         [AbnormalAlert("IDS_ALERT_CRP_CH_ERROR", new[] { Group.Crp })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         CrpCHError = 67,
@@ -539,8 +539,8 @@ namespace Quavito.Hematology.CommonTypes
         /// therefore falls into none of the counting, morphology, differential or error categories.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.CrpHctInput)]
-        [NativeDataTransConvertAlert(Libcommport.DataTransNativeMethods.CrpAlertType.CrpHctInput)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_CRP_ALERT_HCTINPUT)]
+        [NativeDataTransConvertAlert(Libcommport.DataTransNativeMethods.CrpAlertType.FLAG_CRP_ALERT_HCTINPUT)]
         [AbnormalAlert("IDS_FLAG_HCT_ABNORMAL", new[] { Group.Crp })]
         CrpHctInput = 68,
         /// <summary>
@@ -548,8 +548,8 @@ namespace Quavito.Hematology.CommonTypes
         /// category.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.CrpNeedCali)]
-        [NativeDataTransConvertAlert(Libcommport.DataTransNativeMethods.CrpAlertType.CrpNeedCali)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_CRP_ALERT_NEEDCALI)]
+        [NativeDataTransConvertAlert(Libcommport.DataTransNativeMethods.CrpAlertType.FLAG_CRP_ALERT_NEEDCALI)]
         [AbnormalAlert("IDS_NEED_CALI_ALARM", new[] { Group.Crp })]
         CrpNeedCali = 69,
 
@@ -558,28 +558,28 @@ namespace Quavito.Hematology.CommonTypes
         /// same channel, WnbScatterAbnormal, is classed as Morphology.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.WnbAnalysisAbn)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WNB_ANALYSIS_ABN)]
         [AbnormalAlert("IDS_ALERT_WNB_SYS_ABN", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         WnbAnalysisAbn = 70,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.WnbScatterAbnormal)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WNB_SCATTER_ABNORMAL)]
         [AbnormalAlert("IDS_ALERT_WNB_SCT_ABN", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         WnbScatterAbnormal = 71,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.WbcFragments)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_WBC_FRAGMENTS)]
         [AbnormalAlert("IDS_ALERT_WBC_FRAG", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Morphology)]
         WbcFragments = 72,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.AspirationAbnormal)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_ASPIRATIONABNORMAL)]
         [AbnormalAlert("IDS_ALERT_ASPIRATION_ABNORMAL", new[] { Group.BloodRoutine, Group.Crp, Group.SAA }, IsMeasureError = true)]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         AspirationAbnormal = 73,
         //! A1c-----------
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cChroHighArea)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_CHRO_HIGH_AREA)]
         [AbnormalAlert("IDS_ALERT_CHRO_HIGH_AREA", new[] { Group.A1c })]
         A1cChroHighArea = 74,
         /// <summary>
@@ -587,73 +587,73 @@ namespace Quavito.Hematology.CommonTypes
         /// display key and the A1c group.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cChroLowArea)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_CHRO_LOW_AREA)]
         [AbnormalAlert("IDS_ALERT_CHRO_LOW_AREA", new[] { Group.A1c })]
         A1cChroLowArea = 75,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cSa1cPeak)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_SA1C_PEAK)]
         [AbnormalAlert("IDS_ALERT_SA1C_PEAK", new[] { Group.A1c })]
         A1cSa1cPeak = 76,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cHba0Peak)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_HBA0_PEAK)]
         [AbnormalAlert("IDS_ALERT_HBA0_PEAK", new[] { Group.A1c })]
         A1cHba0Peak = 77,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cPeakNum)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_PEAK_NUM)]
         [AbnormalAlert("IDS_ALERT_PEAK_NUM", new[] { Group.A1c })]
         A1cPeakNum = 78,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cChroAbn)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_CHRO_ABN)]
         [AbnormalAlert("IDS_ALERT_CHRO_ABN", new[] { Group.A1c })]
         A1cChroAbn = 79,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cSa1cEarly)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_SA1C_EARLY)]
         [AbnormalAlert("IDS_ALERT_SA1C_EARLY", new[] { Group.A1c })]
         A1cSa1cEarly = 80,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cSa1cLate)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_SA1C_LATE)]
         [AbnormalAlert("IDS_ALERT_SA1C_LATE", new[] { Group.A1c })]
         A1cSa1cLate = 81,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cHba0Early)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_HBA0_EARLY)]
         [AbnormalAlert("IDS_ALERT_HBA0_EARLY", new[] { Group.A1c })]
         A1cHba0Early = 82,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cHba0Late)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_HBA0_LATE)]
         [AbnormalAlert("IDS_ALERT_HBA0_LATE", new[] { Group.A1c })]
         A1cHba0Late = 83,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cAnalysisAbn)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_ANALYSIS_ABN)]
         [AbnormalAlert("IDS_ALERT_ANALYSIS_ABN", new[] { Group.A1c })]
         A1cAnalysisAbn = 84,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cSignalAbn)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_SIGNAL_ABN)]
         [AbnormalAlert("IDS_ALERT_SIGNAL_ABN", new[] { Group.A1c })]
         A1cSignalAbn = 85,
 
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cHbeSuspected)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_HBE_SUSPECTED)]
         [AbnormalAlert("IDS_ALERT_HBE_SUSPECTED", new[] { Group.A1c })]
         A1cHbeSuspected = 86,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cHbdSuspected)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_HBD_SUSPECTED)]
         [AbnormalAlert("IDS_ALERT_HBD_SUSPECTED", new[] { Group.A1c })]
         A1cHbdSuspected = 87,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cHbsDetected)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_HBS_DETECTED)]
         [AbnormalAlert("IDS_ALERT_HBS_DETECTED", new[] { Group.A1c })]
         A1cHbsDetected = 88,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cHbcDetected)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_HBC_DETECTED)]
         [AbnormalAlert("IDS_ALERT_HBC_DETECTED", new[] { Group.A1c })]
         A1cHbcDetected = 89,
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.A1cHbVarSuspected)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_A1C_HB_VARIANT_SUSPECTED)]
         [AbnormalAlert("IDS_ALERT_HB_VARIANT_SUSPECTED", new[] { Group.A1c })]
         A1cHbVarSuspected = 90,
         //! SAA
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.SAAProzoneAbn)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_CS_ALERT_PROZONE_ABN)]
         [AbnormalAlert("IDS_ALERT_SAA_PROZONE_ABN", new[] { Group.SAA })]
         SAAProzoneAbn = 91,
         /// <summary>
@@ -661,7 +661,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Like SAAProzoneAbn, it has no category.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.SaaCHError)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_SAA_ANALYSIS_ABN)]
         [AbnormalAlert("IDS_ALERT_SAA_ANALYZE_ERROR", new[] { Group.SAA })]
         SaaCHError = 92,
         // errors copy from KS
@@ -687,7 +687,7 @@ namespace Quavito.Hematology.CommonTypes
         /// key, group and category.
         /// </summary>
         [EnumMemberAttribute()]
-        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.NeedleBlock)]
+        [NativeDataTransCommonAlert(Libcommport.DataTransNativeMethods.AbnormalType.ABNORMAL_ALERT_NEEDLE_BLOCK)]
         [AbnormalAlert("IDS_ALERT_SAMPLING_PROBE_CLOGGED", new[] { Group.BloodRoutine })]
         [AbnormalAlertType(AbnormalAlertType.Error)]
         NeedleBlock= 98,

@@ -35,7 +35,7 @@ namespace Quavito.Hematology.CommonTypes
             PatientAgeCalculator.AgeType patientAgeCalculatorType = 0;
             string tempAge = string.Empty;
 
-            PatientAgeCalculator.CalculateAge((DateTime)birthday, analyze, ref tempAge, ref patientAgeCalculatorType);
+            PatientAgeCalculator.CalculateAge((DateTime)birthday, analyze, out tempAge, out patientAgeCalculatorType);
 
             double tempAgeDouble = 0.0;
             if (double.TryParse(tempAge, out tempAgeDouble))
@@ -106,8 +106,8 @@ namespace Quavito.Hematology.CommonTypes
                     patientAgeCalculatorAgeType = PatientAgeCalculator.AgeType.Hour;
                     break;
                 default:
-                    // None and any unmapped value become AgeInvalid rather than a real unit.
-                    patientAgeCalculatorAgeType = PatientAgeCalculator.AgeType.AgeInvalid;
+                    // None and any unmapped value become None rather than a real unit.
+                    patientAgeCalculatorAgeType = PatientAgeCalculator.AgeType.None;
                     break;
             }
 

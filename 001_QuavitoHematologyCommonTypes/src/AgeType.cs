@@ -13,13 +13,13 @@ namespace Quavito.Hematology.CommonTypes
         /// 不知道
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.Not)]
+        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.AGEUNIT_NONE)]
         None = 0,
 
         /// <summary>
         /// 年
         /// </summary>
-        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.Year)]
+        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.AGEUNIT_YEAR)]
         [EnumMember]
         Year = 1,
 
@@ -27,28 +27,28 @@ namespace Quavito.Hematology.CommonTypes
         /// 月
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.Month)]
+        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.AGEUNIT_MONTH)]
         Month = 2,
 
         /// <summary>
         /// 周
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.Week)]
+        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.AGEUNIT_WEEK)]
         Week = 3,
 
         /// <summary>
         /// 天
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.Day)]
+        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.AGEUNIT_DAY)]
         Day = 4,
 
         /// <summary>
         /// 小时
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.Hour)]
+        [NativeDataTransConvertAgeUnit(DataTransNativeMethods.AgeUnit.AGEUNIT_HOUR)]
         Hour = 5
     }
 }

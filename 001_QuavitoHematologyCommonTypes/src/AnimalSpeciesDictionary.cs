@@ -66,7 +66,7 @@ namespace Quavito.Hematology.CommonTypes
             // A missing id keeps 0, and unreadable id text falls back to 0.
             if (storeObject.Keys.Contains(fieldmaps[1]))
             {
-                SpeciesId = storeObject[fieldmaps[1]].ValueNode.To(0);
+                SpeciesId = CfgConverter.To(storeObject[fieldmaps[1]].ValueNode, 0);
             }
             
             return true;
@@ -126,7 +126,7 @@ namespace Quavito.Hematology.CommonTypes
 
             foreach (var arrayItem in storeObject[fieldmaps[0]].ArrayNode)
             {
-                if (arrayItem.NodeStye == ConfigNodeStyle.EMBED)
+                if (arrayItem.NodeStye == ConfigNodeStyle.EmbedStyle)
                 {
                     var animalMapLisid = new AnimalSpeciesMapLisId();
                     if (animalMapLisid.ToConfigObject(arrayItem.EmbedNode))
@@ -149,7 +149,7 @@ namespace Quavito.Hematology.CommonTypes
             // One instance is reused for every entry via Set. This is sound because each
             // ToStoreObject call builds a new store dictionary from the current values.
             AnimalSpeciesMapLisId animalMapSpecies = new AnimalSpeciesMapLisId();
-            rst.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.ARRAY));
+            rst.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node records the element layout using an empty name and id 0.
             rst[fieldmaps[0]].ArrayDescribeNode = new ConfigNode(animalMapSpecies.ToStoreObject());
             foreach (var animalitem in this)

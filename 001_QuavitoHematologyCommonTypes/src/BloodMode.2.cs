@@ -13,7 +13,7 @@ namespace Quavito.Hematology.CommonTypes
         /// None
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BM_NONE)]
+        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BLOODMODE_INVALID)]
         None = 0,
 
         /// <summary>
@@ -21,7 +21,7 @@ namespace Quavito.Hematology.CommonTypes
         /// follow their declaration order. Only WholeBlood and Prediluent list HbA1c among their
         /// report types.
         /// </summary>
-        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BM_WHOLE_BLOOD)] 
+        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BLOODMODE_WB)] 
         [BloodMode(Ids = "IDS_BLOOD_MODE_WB", ReportTypes = new[] { ReportType.BloodRoutine, ReportType.HbA1c })]
         [EnumMember]
         WholeBlood,
@@ -30,14 +30,14 @@ namespace Quavito.Hematology.CommonTypes
         /// Prediluent takes 2 and carries the same report types as WholeBlood.
         /// </summary>
         [BloodMode(Ids = "IDS_BLOOD_MODE_PDD", ReportTypes = new[] { ReportType.BloodRoutine, ReportType.HbA1c})]
-        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BM_PREDILUENT)]
+        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BLOODMODE_PD)]
         [EnumMember]
         Prediluent,
 
         /// <summary>
         /// 体液模式
         /// </summary>
-        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BM_BODY_FLUID)]
+        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BLOODMODE_BD)]
         [BloodMode(Ids = "IDS_BLOOD_MODE_BODY", ReportTypes = new[]{ReportType.BloodRoutine})]
         [EnumMember]
         BodyFluid,
@@ -45,7 +45,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 微量全血
         /// </summary>
-        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BM_TINY_WHOLE_BLOOD)]
+        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BLOODMODE_MICROWB)]
         [BloodMode(Ids = "IDS_BLOOD_MODE_MICRO_WB", ReportTypes = new[] { ReportType.BloodRoutine })]
         [EnumMember]
         TinyWholeBlood

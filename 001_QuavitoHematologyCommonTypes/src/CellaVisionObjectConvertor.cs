@@ -119,13 +119,13 @@ namespace Quavito.Hematology.CommonTypes
 
             switch (message.MsgType)
             {
-                case LisMsgType.Query:
+                case LisMsgType.Cmd:
                     return ToObjectQuery(message, segments);
 
-                case LisMsgType.Response:
+                case LisMsgType.Ack:
                     return ToObjectResponse(message, segments);
 
-                case LisMsgType.ResultRecord:
+                case LisMsgType.Evt:
                     return ToObjectResult(message, segments);
 
                 default:
@@ -1244,7 +1244,7 @@ namespace Quavito.Hematology.CommonTypes
             pi.PatientID = segment.GetFieldOrDefault(3, string.Empty);
             string[] nameFields = null;
             // When the field cannot be read, both name parts become empty.
-            bool allNameFieldNotEmpty = segment.TryGetField(6, ref nameFields);
+            bool allNameFieldNotEmpty = segment.TryGetField(6, out nameFields);
             nameFields = allNameFieldNotEmpty && nameFields != null ? nameFields : new string[0];
             pi.PatientLastName = nameFields.Length > 0 ? nameFields[0] : string.Empty;
             pi.PatientName = nameFields.Length > 1 ? nameFields[1] : string.Empty;
@@ -1481,7 +1481,7 @@ namespace Quavito.Hematology.CommonTypes
             si.SampleID = segment.GetFieldOrDefault(3, string.Empty);
 
             string[] groupedTestTypes = null;
-            bool allGroupedTestTypeNotEmpty = segment.TryGetField(5, ref groupedTestTypes);
+            bool allGroupedTestTypeNotEmpty = segment.TryGetField(5, out groupedTestTypes);
 
             groupedTestTypes = allGroupedTestTypeNotEmpty && groupedTestTypes != null ? groupedTestTypes : new string[0];
             // Each item is split again on the message's repeat separator and empty items are
@@ -1503,7 +1503,7 @@ namespace Quavito.Hematology.CommonTypes
             si.Submiter = segment.GetFieldOrDefault(17, string.Empty);
 
             string[] groupedAbnormalFlagNames = null;
-            segment.TryGetField(19, ref groupedAbnormalFlagNames);
+            segment.TryGetField(19, out groupedAbnormalFlagNames);
 
             groupedAbnormalFlagNames = groupedAbnormalFlagNames == null ? new string[0] : groupedAbnormalFlagNames;
 
@@ -1513,7 +1513,7 @@ namespace Quavito.Hematology.CommonTypes
             alarms.SetAbnormalAlerts(alertDescriptions.Where(d => abnormalFlagNames.Contains(d.ProtocolName)).Select(d => d.Alert).ToArray());
 
             string[] groupedModeExtraParameters = null;
-            segment.TryGetField(21, ref groupedModeExtraParameters);
+            segment.TryGetField(21, out groupedModeExtraParameters);
 
             groupedModeExtraParameters = groupedModeExtraParameters == null ? new string[0] : groupedModeExtraParameters;
 
@@ -1529,7 +1529,7 @@ namespace Quavito.Hematology.CommonTypes
             double epv = ParamConstValues.Instance.EmptyParamValue;
 
             string[] paramTexts = null;
-            bool allParamTextNotEmpty = segment.TryGetField(22, ref paramTexts);
+            bool allParamTextNotEmpty = segment.TryGetField(22, out paramTexts);
 
             paramTexts = allParamTextNotEmpty && paramTexts != null ? paramTexts : new string[0];
 

@@ -492,7 +492,7 @@ namespace Quavito.Hematology.CommonTypes
 				return false;
 			}
 
-			return collection1.UniqueCollectionEquals(collection2);
+			return CollectionAdditory.UniqueCollectionEquals(collection1, collection2);
 		}
 
 		public override bool Equals(object obj)
@@ -833,7 +833,7 @@ namespace Quavito.Hematology.CommonTypes
 					return false;
 				}
 
-				return this.UniqueCollectionEquals(other);
+				return CollectionAdditory.UniqueCollectionEquals(this, other);
 			}
 
 			public override bool Equals(object obj)

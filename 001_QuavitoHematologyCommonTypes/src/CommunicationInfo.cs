@@ -786,7 +786,7 @@ namespace Quavito.Hematology.CommonTypes
             storeObj.Add(CommunicationInfo.fieldmaps[9], new ConfigNode(this.isPrintbitimgTrans.ToString()));
             // The array node gets an empty describe node and one child per code, in list order. An
             // empty list still writes the key, with no children.
-            storeObj.Add(CommunicationInfo.fieldmaps[10], new ConfigNode(ConfigNodeStyle.ARRAY));
+            storeObj.Add(CommunicationInfo.fieldmaps[10], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             storeObj[CommunicationInfo.fieldmaps[10]].ArrayDescribeNode = new ConfigNode(string.Empty);
             foreach (var item in this.qualityCodes)
             {
@@ -994,7 +994,7 @@ namespace Quavito.Hematology.CommonTypes
                 && this.chromatoGraph == other.chromatoGraph
                 && this.enableLisOrder == other.enableLisOrder
                 && this.queryInvalid == other.queryInvalid
-                && this.orderSerialNoSpecification.OrderEqualsIncludingNull(other.orderSerialNoSpecification)
+                && CollectionAdditory.OrderEqualsIncludingNull(this.orderSerialNoSpecification, other.orderSerialNoSpecification)
                 ;
         }
         #endregion

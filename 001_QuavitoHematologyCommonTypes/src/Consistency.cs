@@ -336,9 +336,9 @@ namespace Quavito.Hematology.CommonTypes
 
             // GroupLocation is compared by value through its overloaded ==.
             return (this.GroupLocation == other.GroupLocation
-                    && this.IvdInfos.UniqueCollectionEqualsIncludingNull(other.IvdInfos)
+                    && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.IvdInfos, other.IvdInfos)
                     && this.TargetType == other.TargetType
-                    && this.ParamRangeInfos.UniqueCollectionEqualsIncludingNull(other.ParamRangeInfos)
+                    && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.ParamRangeInfos, other.ParamRangeInfos)
                     );
         }
         #endregion
@@ -916,11 +916,11 @@ namespace Quavito.Hematology.CommonTypes
             // read the same storage.
             if (groupIdentifier == other.groupIdentifier
                 && groupName == other.groupName
-                && Ivds.UniqueCollectionEqualsIncludingNull(other.Ivds)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(Ivds, other.Ivds)
                 && targetValType == other.targetValType
-                 && this.consistencyGroupInControlParamRangeSet.UniqueCollectionEqualsIncludingNull(other.consistencyGroupInControlParamRangeSet)
-                 && this.consistencyGroupSampleInfoSet.UniqueCollectionEqualsIncludingNull(other.consistencyGroupSampleInfoSet)
-                 && this.consistencyGroupRackOrderSet.UniqueCollectionEqualsIncludingNull(other.consistencyGroupRackOrderSet)
+                 && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.consistencyGroupInControlParamRangeSet, other.consistencyGroupInControlParamRangeSet)
+                 && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.consistencyGroupSampleInfoSet, other.consistencyGroupSampleInfoSet)
+                 && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.consistencyGroupRackOrderSet, other.consistencyGroupRackOrderSet)
                 )
             {
                 return true;

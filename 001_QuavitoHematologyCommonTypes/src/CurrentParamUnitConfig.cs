@@ -46,7 +46,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             // The defaults are set before the stored configuration is requested. Reversing the
             // order would overwrite whatever that request filled in.
-            this.InitalDefaultUnitSet(MRLanguageType.EN);
+            this.InitalDefaultUnitSet(MRLanguageType.English);
             ConfigKeeper.GetConfigData(this.ConfigFileType, this);
         }
 
@@ -195,7 +195,7 @@ namespace Quavito.Hematology.CommonTypes
             var storeObject = new ConfigStoreDictionary();
             storeObject.Add(fieldmaps[0], new ConfigNode(CurUnitSuitCfg.ToString()));
             storeObject.Add(fieldmaps[1], new ConfigNode(curUsedTemplateUnitCfg.ToString()));
-            storeObject.Add(fieldmaps[2], new ConfigNode(ConfigNodeStyle.Array));
+            storeObject.Add(fieldmaps[2], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node is built from an empty collection and serves as the element
             // template of the stored array.
             storeObject[fieldmaps[2]].ArrayDescribeNode = new ConfigNode(new CustomParamUnitCollection().ToStoreObject());
@@ -262,7 +262,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             // Besides the group collections, only the current unit suit is compared.
             return !ReferenceEquals(other, null)
-                && this.itemCollections.UniqueCollectionEquals(other.itemCollections)
+                && CollectionAdditory.UniqueCollectionEquals(this.itemCollections, other.itemCollections)
                 && this.curUsedUnitCfg == other.curUsedUnitCfg;
         }
 
@@ -302,7 +302,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             // The Chinese language selects the Chinese suit for both current and template units.
             // Every other language selects SI.
-            if (languageType == MRLanguageType.CH)
+            if (languageType == MRLanguageType.Chinese)
             {
                 this.curUsedUnitCfg = UnitSuitType.Chinese;
                 this.curUsedTemplateUnitCfg = UnitSuitType.Chinese;

@@ -119,7 +119,7 @@ namespace Quavito.Hematology.CommonTypes
             var storeObject = new ConfigStoreDictionary();
             storeObject[fieldmap[0]] = new ConfigNode(type.ToString());
 
-            storeObject[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.Array);
+            storeObject[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             // An empty item's store object serves as the element template of the stored array.
             storeObject[fieldmap[1]].ArrayDescribeNode = new ConfigNode(new ParamUnitItem().ToStoreObject());
 
@@ -181,7 +181,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             return !ReferenceEquals(other, null)
                 && this.type == other.type
-                && this.items.UniqueCollectionEquals(other.items);
+                && CollectionAdditory.UniqueCollectionEquals(this.items, other.items);
         }
 
         /// <summary>

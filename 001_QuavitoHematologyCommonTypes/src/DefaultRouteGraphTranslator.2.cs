@@ -249,7 +249,7 @@ namespace Quavito.Hematology.CommonTypes
 		private static RuleRouteNodeStatementEntry CreateCriticalCheckNodeStatementEntry(DangerCfgGroupModel group, RuleRouteStatementCollection statementCollection, RuleCollection ruleCollection)
 		{
 			IList<ExpressionElement> precondition = null;
-			DefaultRouteGraphTranslator.GeneratePrecondition(group.Enabled, item2: false, group.Include, group.Exclude, out precondition);
+			DefaultRouteGraphTranslator.GeneratePrecondition(group.Enabled, firstTimeHit: false, group.Include, group.Exclude, out precondition);
 			List<string> list = group.DangerModels.Select((DangerModel m) => DefaultRouteGraphTranslator.AddSimpleCriticalCheckStatement(m, statementCollection, ruleCollection)).ToList();
 			// An always-true statement is always appended, so a group with no danger models still
 			// yields a non-empty compound.
@@ -272,7 +272,7 @@ namespace Quavito.Hematology.CommonTypes
 		private static RuleRouteNodeStatementEntry CreateParamAlertCheckNodeStatementEntry(ParamAndAlertCfgGroupModel group, RuleRouteStatementCollection statementCollection, RuleCollection ruleCollection)
 		{
 			IList<ExpressionElement> precondition = null;
-			DefaultRouteGraphTranslator.GeneratePrecondition(group.Enabled, item2: false, group.Include, group.Exclude, out precondition);
+			DefaultRouteGraphTranslator.GeneratePrecondition(group.Enabled, firstTimeHit: false, group.Include, group.Exclude, out precondition);
 			ParamAndAlertModels paramAndAlertModels = group.ParamAndAlertModels;
 			IEnumerable<string> first = from m in paramAndAlertModels.ParamRangeModels
 			select DefaultRouteGraphTranslator.AddSimpleParamRangeCheckStatement(m, statementCollection, ruleCollection);
@@ -350,7 +350,7 @@ namespace Quavito.Hematology.CommonTypes
 			// The precondition is built after the statements. It depends only on the group's flags
 			// and conditions, so this order does not change the result.
 			IList<ExpressionElement> precondition = null;
-			DefaultRouteGraphTranslator.GeneratePrecondition(group.Enabled, item2: false, group.Include, group.Exclude, out precondition);
+			DefaultRouteGraphTranslator.GeneratePrecondition(group.Enabled, firstTimeHit: false, group.Include, group.Exclude, out precondition);
 			return new RuleRouteNodeStatementEntry(precondition, rootId);
 		}
 

@@ -377,7 +377,7 @@ namespace Quavito.Hematology.CommonTypes
                         switch (varString)
                         {
                             case "IDS_IS_FIRST_VISIT":
-                                include.Visit = isNot ? VisitType.NoFirst : VisitType.FirstTime;
+                                include.Visit = isNot ? VisitType.Return : VisitType.First;
                                 break;
                         }
                     }
@@ -390,7 +390,7 @@ namespace Quavito.Hematology.CommonTypes
                 if (firstVisitCondition != null)
                 {
                     ExpressionParsingTreeNode firstVisitConditionNotNode = firstVisitCondition.GetsTree("Not");
-                    include.Visit = (firstVisitConditionNotNode == null) ? VisitType.FirstTime : VisitType.NoFirst;
+                    include.Visit = (firstVisitConditionNotNode == null) ? VisitType.First : VisitType.Return;
                 }
 
                 // Gender, age, visit and the first-time extension are read only for the include

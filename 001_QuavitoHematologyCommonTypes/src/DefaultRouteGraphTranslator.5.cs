@@ -463,7 +463,7 @@ namespace Quavito.Hematology.CommonTypes
 		{
 			switch (type)
 			{
-				case VisitType.FirstTime:
+				case VisitType.First:
 					expressions.Add(new ExpressionElement[]
 					{
 						new ExpressionElement(ExpressionElementType.Mark, "("),

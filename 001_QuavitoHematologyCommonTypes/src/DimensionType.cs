@@ -20,77 +20,77 @@ namespace Quavito.Hematology.CommonTypes
         /// FSC
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_FSC)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_FS)]
         Fsc = 0,
 
         /// <summary>
         /// FLU
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_FL)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_FL)]
         Fl = 1,
 
         /// <summary>
         /// SSC
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_SSC)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_SS)]
         Ssc = 2,
         /// <summary>
         /// FSC Log
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_FSC_LOG)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_FSC_LOG)]
         FscLog = 3,
         /// <summary>
         /// FLU Ext
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_FL_EXT)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_FL_EXT)]
         FlExt = 4,
 
         /// <summary>
         /// FLU Type
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_CELL_TYPE)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_CELL_TYPE)]
         CellType = 5,
         /// <summary>
         /// FSC Plto
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_FS_PLTO)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_FS_PLTO)]
         FsPlto = 6,
         /// <summary>
         /// FLU Plto
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_FL_EXT_PLTO)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_FL_EXT_PLTO)]
         FlExtPlto = 7,
         /// <summary>
         /// Vol
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_VOL)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_VOL)]
         Vol = 8,
         /// <summary>
         /// Hc
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_HC)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_HC)]
         Hc = 9,
 
         /// <summary>
         /// FSC Grid
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_FS_GRID)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_FS_GRID)]
         FsGrid = 10,
         /// <summary>
         /// SSC Grid
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.SCATTER_SS_GRID)]
+        [NativeDataTransConvertDimession(DataTransNativeMethods.SCATTER_DIMENSION_TYPE.DIMENSION_SS_GRID)]
         SsGrid = 11,
     }
 }

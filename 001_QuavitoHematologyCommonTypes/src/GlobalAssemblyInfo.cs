@@ -75,7 +75,7 @@ namespace Quavito.Hematology.CommonTypes
                 throw new ArgumentNullException("node");
             }
 
-            if (node.Result == RuleCheckResult.PASS)
+            if (node.Result == RunResult.Pass)
             {
                 this.passCount++;
             }
@@ -117,7 +117,7 @@ namespace Quavito.Hematology.CommonTypes
             result[fieldmap[1]] = new Quavito.Hematology.ConfigService.ConfigNode(Quavito.Hematology.ConfigService.CfgConverter.ToString(this.passCount));
             result[fieldmap[2]] = new Quavito.Hematology.ConfigService.ConfigNode(Quavito.Hematology.ConfigService.CfgConverter.ToString(this.failCount));
             RuleGraphCfggroupAbsoluteStat container = new RuleGraphCfggroupAbsoluteStat("RuleGraphCfggroupAbsoluteStat");
-            result[fieldmap[3]] = new Quavito.Hematology.ConfigService.ConfigNode(Quavito.Hematology.ConfigService.ConfigNodeStyle.Array);
+            result[fieldmap[3]] = new Quavito.Hematology.ConfigService.ConfigNode(Quavito.Hematology.ConfigService.ConfigNodeStyle.ArrayStyle);
             result[fieldmap[3]].ArrayDescribeNode = new Quavito.Hematology.ConfigService.ConfigNode(container.ToStoreObject());
             foreach (RuleGraphCfggroupAbsoluteStat item in this.cfggroupStat)
             {
@@ -217,7 +217,7 @@ namespace Quavito.Hematology.CommonTypes
                 throw new System.ArgumentNullException("rule");
             }
 
-            if (rule.Result == RuleCheckResult.PASS)
+            if (rule.Result == RunResult.Pass)
             {
                 this.passCount++;
             }
@@ -324,7 +324,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             return !object.ReferenceEquals(other, null)
                 && this.StaticType == other.StaticType
-                && this.StaticInfos.UniqueCollectionEqualsIncludingNull(other.StaticInfos);
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.StaticInfos, other.StaticInfos);
         }
 
         #endregion

@@ -104,14 +104,14 @@ namespace Quavito.Hematology.CommonTypes
             // The describe node only gives the shape of one element, built from an empty stat. The
             // real elements follow in ArrayNode.
             var node = new RuleGraphNodeAbsoluteStat("RuleGraphNodeAbsoluteStat");
-            storeObject[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.Array);
+            storeObject[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             storeObject[fieldmap[1]].ArrayDescribeNode = new ConfigNode(node.ToStoreObject());
             foreach (var obj in this.nodeStats)
             {
                 storeObject[fieldmap[1]].ArrayNode.Add(new ConfigNode(obj.ToStoreObject()));
             }
 
-            storeObject[fieldmap[2]] = new ConfigNode(ConfigNodeStyle.Array);
+            storeObject[fieldmap[2]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             // The pair (None, int.MaxValue) serves only as the shape of a final-stat element.
             storeObject[fieldmap[2]].ArrayDescribeNode =
                 new ConfigNode(ToStoreObject(new KeyValuePair<RouteFinalStat, int>(RouteFinalStat.None, int.MaxValue)));
@@ -138,7 +138,7 @@ namespace Quavito.Hematology.CommonTypes
             var nodeTotal = int.MaxValue;
             // total is replaced before the arrays are read. A false return later can leave the new
             // total alongside the old node stats.
-            if (!CfgConverter.TryTo(storeObject[fieldmap[0]].ValueNode, ref nodeTotal))
+            if (!CfgConverter.TryTo(storeObject[fieldmap[0]].ValueNode, out nodeTotal))
             {
                 return false;
             }
@@ -300,7 +300,7 @@ namespace Quavito.Hematology.CommonTypes
             }
 
             var val = int.MinValue;
-            if (!CfgConverter.TryTo(storeObject[fieldFinalsatsmap[1]].ValueNode, ref val))
+            if (!CfgConverter.TryTo(storeObject[fieldFinalsatsmap[1]].ValueNode, out val))
             {
                 return false;
             }
@@ -478,7 +478,7 @@ namespace Quavito.Hematology.CommonTypes
             storeObject[fieldmap[1]] = new ConfigNode(CfgConverter.ToString(this.usedCount));
 
             var rule = new RuleGraphRuleAbsoluteStat("RuleGraphRuleAbsoluteStat");
-            storeObject[fieldmap[2]] = new ConfigNode(ConfigNodeStyle.Array);
+            storeObject[fieldmap[2]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             storeObject[fieldmap[2]].ArrayDescribeNode = new ConfigNode(rule.ToStoreObject());
             foreach (var obj in this.ruleStats)
             {
@@ -507,7 +507,7 @@ namespace Quavito.Hematology.CommonTypes
             this.name = cfggroupName;
 
             var usedCnt = int.MaxValue;
-            if (!CfgConverter.TryTo(storeObject[fieldmap[1]].ValueNode, ref usedCnt))
+            if (!CfgConverter.TryTo(storeObject[fieldmap[1]].ValueNode, out usedCnt))
             {
                 return false;
             }

@@ -81,7 +81,7 @@ namespace Quavito.Hematology.CommonTypes
 
             // Parsing stops at the first value that fails. Fields parsed before it keep their new
             // values, so a false return can leave the object partly updated.
-            if (!CfgConverter.TryTo<bool>(storeObject[fieldmap[0]].ValueNode, out this.is6200UsingM6Reagent))
+            if (!CfgConverter.TryTo(storeObject[fieldmap[0]].ValueNode, out this.is6200UsingM6Reagent))
             {
                 return false;
             }
@@ -93,7 +93,7 @@ namespace Quavito.Hematology.CommonTypes
                 return false;
             }
 
-            if (!CfgConverter.TryTo<bool>(storeObject[fieldmap[2]].ValueNode, out this.is68PUsingM6Reagent))
+            if (!CfgConverter.TryTo(storeObject[fieldmap[2]].ValueNode, out this.is68PUsingM6Reagent))
             {
                 return false;
             }

@@ -54,7 +54,7 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         private Dictionary<InstrumentType, AnimalSpeciesDictionary> instrumentMapAnimals = new Dictionary<InstrumentType, AnimalSpeciesDictionary>();
 
-        public InstrumentMapAnimalConfig():base(ConfigTemplateName,"InstrumentMapAnimalConfig.xml",true)
+        public InstrumentMapAnimalConfig():base(ConfigTemplateName,"InstrumentMapAnimalConfig.xml")
         {
             // Only the outer map is copied. The species lists are the static default instances, so
             // they must not be modified in place.
@@ -69,7 +69,7 @@ namespace Quavito.Hematology.CommonTypes
             //InstrumentMapAnimalArray 数组
             //InstrumentName           数组的子类字段
             //Animals                  数组子类字段的嵌套
-            rst.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.ARRAY));
+            rst.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node defines the element layout from a None entry with an empty species
             // list.
             rst[fieldmaps[0]].ArrayDescribeNode = new ConfigNode(OneToStoreObject(new KeyValuePair<InstrumentType, AnimalSpeciesDictionary>(InstrumentType.None, new AnimalSpeciesDictionary())));
@@ -100,7 +100,7 @@ namespace Quavito.Hematology.CommonTypes
 
             foreach (var arrayItem in storeObject[fieldmaps[0]].ArrayNode)
             {
-                if (arrayItem.NodeStye == ConfigNodeStyle.EMBED)
+                if (arrayItem.NodeStye == ConfigNodeStyle.EmbedStyle)
                 {
                     var nullableKeyValuePairNode = OneToConfigObject(arrayItem.EmbedNode);
                     if (nullableKeyValuePairNode != null)
@@ -155,7 +155,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             var rst = new ConfigStoreDictionary();
             rst.Add(sonFieldMaps[0], new ConfigNode(oneNode.Key.ToString()));
-            rst.Add(sonFieldMaps[1], new ConfigNode(ConfigNodeStyle.EMBED));
+            rst.Add(sonFieldMaps[1], new ConfigNode(ConfigNodeStyle.EmbedStyle));
             rst[sonFieldMaps[1]].EmbedNode = oneNode.Value.ToStoreObject();
             return rst;
         }
@@ -200,7 +200,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             else
             {
-                return instrumentMapAnimals.UniqueCollectionEquals(other.instrumentMapAnimals);
+                return CollectionAdditory.UniqueCollectionEquals(instrumentMapAnimals, other.instrumentMapAnimals);
             }
         }
 

@@ -209,10 +209,10 @@ namespace Quavito.Hematology.CommonTypes
             new InstrumentModeCombine(InstrumentType.BC7500BCS,BloodMode.TinyWholeBlood,"C","CD","CRP","SAA", "SAAD"),
             new InstrumentModeCombine(InstrumentType.BC7500BCS,BloodMode.Prediluent,"C","CD","CRP","SAA"),
             new InstrumentModeCombine(InstrumentType.BC7500BCS,BloodMode.BodyFluid,"CD"),
-            new InstrumentModeCombine(InstrumentType.BC7600BCS,BloodMode.WholeBlood,"C","CD","CRP","SAA", "SAAD"),
-            new InstrumentModeCombine(InstrumentType.BC7600BCS,BloodMode.TinyWholeBlood,"C","CD","CRP","SAA", "SAAD"),
-            new InstrumentModeCombine(InstrumentType.BC7600BCS,BloodMode.Prediluent,"C","CD","CRP","SAA"),
-            new InstrumentModeCombine(InstrumentType.BC7600BCS,BloodMode.BodyFluid,"CD"),
+            new InstrumentModeCombine(InstrumentType.BC7300NCS,BloodMode.WholeBlood,"C","CD","CRP","SAA", "SAAD"),
+            new InstrumentModeCombine(InstrumentType.BC7300NCS,BloodMode.TinyWholeBlood,"C","CD","CRP","SAA", "SAAD"),
+            new InstrumentModeCombine(InstrumentType.BC7300NCS,BloodMode.Prediluent,"C","CD","CRP","SAA"),
+            new InstrumentModeCombine(InstrumentType.BC7300NCS,BloodMode.BodyFluid,"CD"),
             new InstrumentModeCombine(InstrumentType.BC7500NCS,BloodMode.WholeBlood,"C","CD","CRP","SAA", "SAAD"),
             new InstrumentModeCombine(InstrumentType.BC7500NCS,BloodMode.TinyWholeBlood,"C","CD","CRP","SAA", "SAAD"),
             new InstrumentModeCombine(InstrumentType.BC7500NCS,BloodMode.Prediluent,"C","CD","CRP","SAA"),
@@ -225,10 +225,10 @@ namespace Quavito.Hematology.CommonTypes
             new InstrumentModeCombine(InstrumentType.BC7500RCS,BloodMode.TinyWholeBlood,"C","CD","CRP","CDR", "CR", "R","CR8X","CDR8X","SAA", "SAAD"),
             new InstrumentModeCombine(InstrumentType.BC7500RCS,BloodMode.Prediluent,"C","CD","CRP","CDR", "CR", "R","SAA"),
             new InstrumentModeCombine(InstrumentType.BC7500RCS,BloodMode.BodyFluid,"CD"),
-            new InstrumentModeCombine(InstrumentType.BC7600RCS,BloodMode.WholeBlood,"C","CD","CRP","CDR", "CR", "R","CR8X","CDR8X","SAA", "SAAD"),
-            new InstrumentModeCombine(InstrumentType.BC7600RCS,BloodMode.TinyWholeBlood,"C","CD","CRP","CDR", "CR", "R","CR8X","CDR8X","SAA", "SAAD"),
-            new InstrumentModeCombine(InstrumentType.BC7600RCS,BloodMode.Prediluent,"C","CD","CRP","CDR", "CR", "R","SAA"),
-            new InstrumentModeCombine(InstrumentType.BC7600RCS,BloodMode.BodyFluid,"CD"),
+            new InstrumentModeCombine(InstrumentType.BC7300NRCS,BloodMode.WholeBlood,"C","CD","CRP","CDR", "CR", "R","CR8X","CDR8X","SAA", "SAAD"),
+            new InstrumentModeCombine(InstrumentType.BC7300NRCS,BloodMode.TinyWholeBlood,"C","CD","CRP","CDR", "CR", "R","CR8X","CDR8X","SAA", "SAAD"),
+            new InstrumentModeCombine(InstrumentType.BC7300NRCS,BloodMode.Prediluent,"C","CD","CRP","CDR", "CR", "R","SAA"),
+            new InstrumentModeCombine(InstrumentType.BC7300NRCS,BloodMode.BodyFluid,"CD"),
             new InstrumentModeCombine(InstrumentType.BC7500NRCS,BloodMode.WholeBlood,"C","CD","CRP","CDR", "CR", "R","CR8X","CDR8X","SAA", "SAAD"),
             new InstrumentModeCombine(InstrumentType.BC7500NRCS,BloodMode.TinyWholeBlood,"C","CD","CRP","CDR", "CR", "R","CR8X","CDR8X","SAA", "SAAD"),
             new InstrumentModeCombine(InstrumentType.BC7500NRCS,BloodMode.Prediluent,"C","CD","CRP","CDR", "CR", "R","SAA"),
@@ -252,18 +252,18 @@ namespace Quavito.Hematology.CommonTypes
             new InstrumentModeCombine(InstrumentType.BC6200,BloodMode.TinyWholeBlood,"C", "CD"),
             new InstrumentModeCombine(InstrumentType.BC6200,BloodMode.Prediluent,"C","CD"),                
             new InstrumentModeCombine(InstrumentType.BC6200,BloodMode.BodyFluid, "CD"),
-            new InstrumentModeCombine(InstrumentType.BC6500,BloodMode.WholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
-            new InstrumentModeCombine(InstrumentType.BC6500,BloodMode.TinyWholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
-            new InstrumentModeCombine(InstrumentType.BC6500,BloodMode.Prediluent,"C","CD","CR", "CDR", "R"),
-            new InstrumentModeCombine(InstrumentType.BC6500,BloodMode.BodyFluid, "CD"),
-            new InstrumentModeCombine(InstrumentType.BC6700,BloodMode.WholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
-            new InstrumentModeCombine(InstrumentType.BC6700,BloodMode.TinyWholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
-            new InstrumentModeCombine(InstrumentType.BC6700,BloodMode.Prediluent,"C","CD","CR", "CDR", "R"),
-            new InstrumentModeCombine(InstrumentType.BC6700,BloodMode.BodyFluid, "CD"),
-            new InstrumentModeCombine(InstrumentType.BC70,BloodMode.WholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
-            new InstrumentModeCombine(InstrumentType.BC70,BloodMode.TinyWholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
-            new InstrumentModeCombine(InstrumentType.BC70,BloodMode.Prediluent,"C","CD","CR", "CDR", "R"),
-            new InstrumentModeCombine(InstrumentType.BC70,BloodMode.BodyFluid, "CD"),
+            new InstrumentModeCombine(InstrumentType.BC6000Plus,BloodMode.WholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
+            new InstrumentModeCombine(InstrumentType.BC6000Plus,BloodMode.TinyWholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
+            new InstrumentModeCombine(InstrumentType.BC6000Plus,BloodMode.Prediluent,"C","CD","CR", "CDR", "R"),
+            new InstrumentModeCombine(InstrumentType.BC6000Plus,BloodMode.BodyFluid, "CD"),
+            new InstrumentModeCombine(InstrumentType.BC6100Plus,BloodMode.WholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
+            new InstrumentModeCombine(InstrumentType.BC6100Plus,BloodMode.TinyWholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
+            new InstrumentModeCombine(InstrumentType.BC6100Plus,BloodMode.Prediluent,"C","CD","CR", "CDR", "R"),
+            new InstrumentModeCombine(InstrumentType.BC6100Plus,BloodMode.BodyFluid, "CD"),
+            new InstrumentModeCombine(InstrumentType.BC6200,BloodMode.WholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
+            new InstrumentModeCombine(InstrumentType.BC6200,BloodMode.TinyWholeBlood,"C","CD","CR", "CDR", "R","CR8X","CDR8X" ),
+            new InstrumentModeCombine(InstrumentType.BC6200,BloodMode.Prediluent,"C","CD","CR", "CDR", "R"),
+            new InstrumentModeCombine(InstrumentType.BC6200,BloodMode.BodyFluid, "CD"),
         };
 
         /// <summary>
@@ -271,9 +271,9 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         public static InstrumentModeCombine[] Bc6800PlusEntries = new InstrumentModeCombine[]
         {
-            new InstrumentModeCombine(InstrumentType.BC6000_Plus,BloodMode.WholeBlood,"C", "CD","CR", "CDR", "R","CR8X","CDR8X" ),
-            new InstrumentModeCombine(InstrumentType.BC6000_Plus,BloodMode.Prediluent,"C","CD","CR", "CDR", "R"),
-            new InstrumentModeCombine(InstrumentType.BC6000_Plus,BloodMode.BodyFluid, "CD"),
+            new InstrumentModeCombine(InstrumentType.BC6800Plus,BloodMode.WholeBlood,"C", "CD","CR", "CDR", "R","CR8X","CDR8X" ),
+            new InstrumentModeCombine(InstrumentType.BC6800Plus,BloodMode.Prediluent,"C","CD","CR", "CDR", "R"),
+            new InstrumentModeCombine(InstrumentType.BC6800Plus,BloodMode.BodyFluid, "CD"),
         };
 
         /// <summary>
@@ -281,12 +281,12 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         public static InstrumentModeCombine[] Bc6800SerialEntries = new InstrumentModeCombine[]
         {
-            new InstrumentModeCombine(InstrumentType.BC6800,BloodMode.WholeBlood,"C","CD","CR", "CN", "CDR", "CDN", "CDNR", "R"),
-            new InstrumentModeCombine(InstrumentType.BC6800,BloodMode.Prediluent,"C","CD","CR", "CN", "CDR", "CDN", "CDNR", "R"),
-            new InstrumentModeCombine(InstrumentType.BC6800,BloodMode.BodyFluid, "CD"),
-            new InstrumentModeCombine(InstrumentType.BC6800_Plus,BloodMode.WholeBlood,"C","CD","CR", "CN", "CDR", "CDN", "CDNR", "R"),
-            new InstrumentModeCombine(InstrumentType.BC6800_Plus,BloodMode.Prediluent,"C","CD","CR", "CN", "CDR", "CDN", "CDNR", "R"),
-            new InstrumentModeCombine(InstrumentType.BC6800_Plus,BloodMode.BodyFluid, "CD"),
+            new InstrumentModeCombine(InstrumentType.InternalBC6800,BloodMode.WholeBlood,"C","CD","CR", "CN", "CDR", "CDN", "CDNR", "R"),
+            new InstrumentModeCombine(InstrumentType.InternalBC6800,BloodMode.Prediluent,"C","CD","CR", "CN", "CDR", "CDN", "CDNR", "R"),
+            new InstrumentModeCombine(InstrumentType.InternalBC6800,BloodMode.BodyFluid, "CD"),
+            new InstrumentModeCombine(InstrumentType.InternationalBC6800,BloodMode.WholeBlood,"C","CD","CR", "CN", "CDR", "CDN", "CDNR", "R"),
+            new InstrumentModeCombine(InstrumentType.InternationalBC6800,BloodMode.Prediluent,"C","CD","CR", "CN", "CDR", "CDN", "CDNR", "R"),
+            new InstrumentModeCombine(InstrumentType.InternationalBC6800,BloodMode.BodyFluid, "CD"),
             new InstrumentModeCombine(InstrumentType.BC6900,BloodMode.WholeBlood,"C","CD","CR","CN", "CDR", "CDN", "CDNR", "R"),
             new InstrumentModeCombine(InstrumentType.BC6900,BloodMode.Prediluent,"C","CD","CR","CN","CDR", "CDN", "CDNR", "R"),
             new InstrumentModeCombine(InstrumentType.BC6900,BloodMode.BodyFluid, "CD")
@@ -297,7 +297,7 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         public static InstrumentModeCombine[] CrpM100Entries = new InstrumentModeCombine[]
         {
-            new InstrumentModeCombine(InstrumentType.MR66,BloodMode.WholeBlood, "CRP"),
+            new InstrumentModeCombine(InstrumentType.CRP,BloodMode.WholeBlood, "CRP"),
         };
 
         /// <summary>
@@ -305,8 +305,8 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         public static InstrumentModeCombine[] A1cEntries = new InstrumentModeCombine[]
         {
-            new InstrumentModeCombine(InstrumentType.A1C,BloodMode.WholeBlood,"A1C_S","A1C_E","A1C_V"),
-            new InstrumentModeCombine(InstrumentType.A1C,BloodMode.Prediluent,"A1C_S","A1C_E","A1C_V"),
+            new InstrumentModeCombine(InstrumentType.H50,BloodMode.WholeBlood,"A1C_S","A1C_E","A1C_V"),
+            new InstrumentModeCombine(InstrumentType.H50,BloodMode.Prediluent,"A1C_S","A1C_E","A1C_V"),
         };
     }
 }

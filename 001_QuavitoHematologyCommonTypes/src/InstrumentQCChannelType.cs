@@ -16,7 +16,7 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         [EnumMember]
         [MaxLJFileNO(0)]
-        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.IVDQC_INVALID_TYPE)]
+        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.ChannelType_None)]
         [IVDQCChannelType]
         None = 0x00000000,
 
@@ -24,7 +24,7 @@ namespace Quavito.Hematology.CommonTypes
         /// BloodCell
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.IVDQC_WB_TYPE)]
+        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.ChannelType_BloodRoutine)]
         [SupportQCLevel(new QCMaterialLevel[] { QCMaterialLevel.High, QCMaterialLevel.Middle, QCMaterialLevel.Low })]
         [MaxLJFileNO(100)]
         [IVDQCChannelType]
@@ -34,7 +34,7 @@ namespace Quavito.Hematology.CommonTypes
         /// CRP
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.IVDQC_CRP_TYPE)]
+        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.ChannelType_CRP)]
         [SupportQCLevel(new QCMaterialLevel[] { QCMaterialLevel.Normal, QCMaterialLevel.Abnormal })]
         [MaxLJFileNO(100)]
         [IVDQCChannelType]
@@ -44,7 +44,7 @@ namespace Quavito.Hematology.CommonTypes
         /// BodyFluid
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.IVDQC_BF_TYPE)]
+        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.ChannelType_BodyFluid)]
         [SupportQCLevel(new QCMaterialLevel[] { QCMaterialLevel.High, QCMaterialLevel.Middle, QCMaterialLevel.Low })]
         [MaxLJFileNO(100)]
         [IVDQCChannelType]
@@ -54,7 +54,7 @@ namespace Quavito.Hematology.CommonTypes
         /// HbA1c S Channel
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.IVDQC_HBA1C_S_TYPE)]
+        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.ChannelType_A1c_S)]
         [SupportQCLevel(new QCMaterialLevel[] { QCMaterialLevel.Crl1, QCMaterialLevel.Crl2 })]
         [SupportA1cQCMode("A1C_S")]
         [MaxLJFileNO(12)]
@@ -65,7 +65,7 @@ namespace Quavito.Hematology.CommonTypes
         /// HbA1c E Channel
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.IVDQC_HBA1C_E_TYPE)]
+        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.ChannelType_A1c_E)]
         [SupportQCLevel(new QCMaterialLevel[] { QCMaterialLevel.Crl1, QCMaterialLevel.Crl2 })]
         [SupportA1cQCMode("A1C_E")]
         [MaxLJFileNO(12)]
@@ -76,7 +76,7 @@ namespace Quavito.Hematology.CommonTypes
         /// HbA1c V Channel
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.IVDQC_HBA1C_V_TYPE)]
+        [NativeDataTransConvertIVDQcChannelType(DataTransNativeMethods.IVDQcChannelType.ChannelType_A1c_V)]
         [SupportQCLevel(new QCMaterialLevel[] { QCMaterialLevel.Crl1, QCMaterialLevel.Crl2 })]
         [SupportA1cQCMode("A1C_V")]
         [MaxLJFileNO(12)]

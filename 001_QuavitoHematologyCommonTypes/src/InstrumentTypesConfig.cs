@@ -68,7 +68,7 @@ namespace Quavito.Hematology.CommonTypes
            
             storeDic.Add(
                     fieldmaps[0],
-                    new ConfigNode(ConfigNodeStyle.Array));  
+                    new ConfigNode(ConfigNodeStyle.ArrayStyle));  
             storeDic[fieldmaps[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
             // 填充字典
@@ -98,7 +98,7 @@ namespace Quavito.Hematology.CommonTypes
             // passed as the fallback value.
             foreach (ConfigNode instrument in storeObject[fieldmaps[0]].ArrayNode)
             {
-                this.instrumentTypes.Add(instrument.ValueNode.ToEnum<InstrumentType>(InstrumentType.None));
+                this.instrumentTypes.Add(CfgConverter.ToEnum<InstrumentType>(instrument.ValueNode, InstrumentType.None));
             }
             
             return true;

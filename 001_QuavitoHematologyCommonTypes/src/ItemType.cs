@@ -15,14 +15,14 @@ namespace Quavito.Hematology.CommonTypes
         /// 未知类型
         /// </summary>
         [EnumMember]
-        [NativeCommportConvertItemType(CommportGenericNativeDefine.SampleItemType.SIT_None)]
+        [NativeCommportConvertItemType(CommportGenericNativeDefine.SampleItemType.SAMPLE_ITEM_TYPE_NONE)]
         None = 0,
 
         /// <summary>
         /// 血液
         /// </summary>
         [EnumMember]
-        [NativeCommportConvertItemType(CommportGenericNativeDefine.SampleItemType.SIT_Blood)]
+        [NativeCommportConvertItemType(CommportGenericNativeDefine.SampleItemType.SAMPLE_ITEM_TYPE_BLOOD)]
         [SupportManualReviseItem(true)]
         Blood = 1,
 
@@ -30,7 +30,7 @@ namespace Quavito.Hematology.CommonTypes
         /// 体液
         /// </summary>
         [EnumMember]
-        [NativeCommportConvertItemType(CommportGenericNativeDefine.SampleItemType.SIT_BodyFluid)]
+        [NativeCommportConvertItemType(CommportGenericNativeDefine.SampleItemType.SAMPLE_ITEM_TYPE_BODYFLUID)]
         [SupportManualReviseItem(false)]
         BodyFluid = 2
     }

@@ -104,7 +104,7 @@ namespace Quavito.Hematology.CommonTypes
             // The entry is read under the same key that ToStoreObject writes. A value that cannot
             // be converted makes the load report failure.
             if ( !CfgConverter.TryTo(storeObject[fieldmap[0]].ValueNode,
-                ref isSupportPartialAudit))
+                out isSupportPartialAudit))
             {
                 return false;
             }

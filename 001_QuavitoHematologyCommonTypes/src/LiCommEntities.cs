@@ -1098,7 +1098,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 测试通道
         /// </summary>
-        private CountChannelType countChannel = CountChannelType.WBC_DC;
+        private CountChannelType countChannel = CountChannelType.Default;
 
         /// <summary>
         /// 质控品水平
@@ -1636,7 +1636,7 @@ namespace Quavito.Hematology.CommonTypes
 
             // The array node needs a describe node before items are added. An empty value node is
             // used here.
-            ret.Add(fieldsmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            ret.Add(fieldsmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             ret[fieldsmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
             // Parameters are written in list order, one value node each. A null list throws
             // NullReferenceException here.

@@ -3,6 +3,7 @@ namespace Quavito.Hematology.CommonTypes
 	using Quavito.Hematology.Logger;
 	using Quavito.Hematology.LisServicePlatform;
 	using Quavito.Hematology.Utility;
+	using Quavito.Hematology.XpertOperation;
 	using System;
 	using System.Collections.Generic;
 	using System.Globalization;
@@ -367,7 +368,7 @@ namespace Quavito.Hematology.CommonTypes
 				string sid = si.SampleID;
 				var itemType = si.ItemType;
 				// Unknown item types are filed as Blood.
-				itemType = (itemType == ItemType.Unknown) ? ItemType.Blood : itemType;
+				itemType = (itemType == ItemType.None) ? ItemType.Blood : itemType;
 
 				filePath = QueryLogFilePath(sid, itemType, si.CreateTime);
 

@@ -230,7 +230,7 @@ namespace Quavito.Hematology.CommonTypes
 
 			// Compares content only. Request identifier, request time and CommRes are ignored.
 			return resultMajorIdentifier == other.resultMajorIdentifier
-				&& resultMinorIdentifiers.UniqueCollectionEquals(other.resultMinorIdentifiers)
+				&& CollectionAdditory.UniqueCollectionEquals(resultMinorIdentifiers, other.resultMinorIdentifiers)
 				&& reportType == other.reportType
 				&& isDirectTransmit == other.isDirectTransmit
 				&& isValidated == other.isValidated;

@@ -60,9 +60,9 @@ namespace Quavito.Hematology.CommonTypes
         {
             switch (evt.Reason)
             {
-                case CarrierUnmountReason.CODE_ERR:
+                case CarrierUnmountReason.Carrier_UNMOUNT_REASON_SCANFAIL:
                     return ResManager.GetStrOrId("IDS_RACK_CODE_ERROR_OPERATOR_NOTE");
-                case CarrierUnmountReason.ANALYZER_NO_TUBE:
+                case CarrierUnmountReason.Carrier_UNMOUNT_REASON_NOIVD:
                     var reasontext = ResManager.GetStrOrId("IDS_RACK_UNLOAD_NO_INSTRUMENT_NOTE");
                     var catstr = ResManager.GetStrOrId("IDS_KEYBOARD_KEY_NUMPAD_ADD");
                     var modestr = NativeCommportConvertor.ToAnalyzeMode(evt.AnalyzeMode);
@@ -94,9 +94,9 @@ namespace Quavito.Hematology.CommonTypes
 
             switch (evt.Reason)
             {
-                case CarrierUnmountReason.CODE_ERR:
+                case CarrierUnmountReason.Carrier_UNMOUNT_REASON_SCANFAIL:
                     return sugtext + ResManager.GetStrOrId("IDS_RACK_CODE_ERROR_SUGGESTION");
-                case CarrierUnmountReason.ANALYZER_NO_TUBE:
+                case CarrierUnmountReason.Carrier_UNMOUNT_REASON_NOIVD:
                     // The no-tube suggestion never gets the position prefix, unlike the other two
                     // branches.
                     return ResManager.GetStrOrId("IDS_RACK_UNLOAD_NO_INSTRUMENT_SUGGESTION");

@@ -85,7 +85,7 @@ namespace Quavito.Hematology.CommonTypes
         /// "*" is sent as an empty mode string. An internal mode with no mapping becomes an empty
         /// entry in place, so the other entries keep their positions in the joined result.
         /// </summary>
-        public static string ToNativeAnalyzeMode(string mode)
+        public static string ToNativeAnalyzeMode(this string mode)
         {
             if (mode == "*")
                 return string.Empty;
@@ -97,7 +97,7 @@ namespace Quavito.Hematology.CommonTypes
             return CommportGenericNativeDefine.JoinAnalyzeMode(nativeModes);
         }
 
-        public static string ToAnalyzeMode(string nativeMode)
+        public static string ToAnalyzeMode(this string nativeMode)
         {
             return AnalyzeModeWords.JoinMode(ToAnalyzeModes(nativeMode));
         }
@@ -251,7 +251,7 @@ namespace Quavito.Hematology.CommonTypes
         /// First internal name whose attribute carries this native name. No match is logged and
         /// returns an empty string.
         /// </summary>
-        public static string ToParamName(string nativeParam)
+        public static string ToParamName(this string nativeParam)
         {
             foreach (var param in paramMap.Keys)
             {
@@ -290,28 +290,28 @@ namespace Quavito.Hematology.CommonTypes
             switch (level)
             {
                 case QCMaterialLevel.None:
-                    return DataTransNativeMethods.QcLevel.None;
+                    return DataTransNativeMethods.QcLevel.QCLEVEL_INVALID;
 
                 case QCMaterialLevel.High:
-                    return DataTransNativeMethods.QcLevel.High;
+                    return DataTransNativeMethods.QcLevel.QCLEVEL_HIGH;
 
                 case QCMaterialLevel.Low:
-                    return DataTransNativeMethods.QcLevel.Low;
+                    return DataTransNativeMethods.QcLevel.QCLEVEL_LOW;
 
                 case QCMaterialLevel.Normal:
-                    return DataTransNativeMethods.QcLevel.Normal;
+                    return DataTransNativeMethods.QcLevel.QCLEVEL_NORMAL;
 
                 case QCMaterialLevel.Abnormal:
-                    return DataTransNativeMethods.QcLevel.Abnormal;
+                    return DataTransNativeMethods.QcLevel.QCLEVEL_ABNORMAL;
 
                 case QCMaterialLevel.Crl1:
-                    return DataTransNativeMethods.QcLevel.Crl1;
+                    return DataTransNativeMethods.QcLevel.QCLEVEL_CRL1;
 
                 case QCMaterialLevel.Crl2:
-                    return DataTransNativeMethods.QcLevel.Crl2;
+                    return DataTransNativeMethods.QcLevel.QCLEVEL_CRL2;
 
                 default:
-                    return DataTransNativeMethods.QcLevel.Middle;
+                    return DataTransNativeMethods.QcLevel.QCLEVEL_MIDDLE;
             }
         }
 
@@ -326,22 +326,22 @@ namespace Quavito.Hematology.CommonTypes
                 case -1:
                     return QCMaterialLevel.None;
 
-                case (int)DataTransNativeMethods.QcLevel.High:
+                case (int)DataTransNativeMethods.QcLevel.QCLEVEL_HIGH:
                     return QCMaterialLevel.High;
 
-                case (int)DataTransNativeMethods.QcLevel.Low:
+                case (int)DataTransNativeMethods.QcLevel.QCLEVEL_LOW:
                     return QCMaterialLevel.Low;
 
-                case (int)DataTransNativeMethods.QcLevel.Normal:
+                case (int)DataTransNativeMethods.QcLevel.QCLEVEL_NORMAL:
                     return QCMaterialLevel.Normal;
 
-                case (int)DataTransNativeMethods.QcLevel.Abnormal:
+                case (int)DataTransNativeMethods.QcLevel.QCLEVEL_ABNORMAL:
                     return QCMaterialLevel.Abnormal;
 
-                case (int)DataTransNativeMethods.QcLevel.Crl1:
+                case (int)DataTransNativeMethods.QcLevel.QCLEVEL_CRL1:
                     return QCMaterialLevel.Crl1;
 
-                case (int)DataTransNativeMethods.QcLevel.Crl2:
+                case (int)DataTransNativeMethods.QcLevel.QCLEVEL_CRL2:
                     return QCMaterialLevel.Crl2;
 
                 default:
@@ -362,27 +362,27 @@ namespace Quavito.Hematology.CommonTypes
             {
                 if (channel == CountChannelType.Crp1)
                 {
-                    types |= DataTransNativeMethods.ChannelType.CRP_1;
+                    types |= DataTransNativeMethods.ChannelType.CHANNEL1;
                 }
                 else if (channel == CountChannelType.Crp2)
                 {
-                    types |= DataTransNativeMethods.ChannelType.CRP_2;
+                    types |= DataTransNativeMethods.ChannelType.CHANNEL2;
                 }
                 else if (channel == CountChannelType.Crp3)
                 {
-                    types |= DataTransNativeMethods.ChannelType.CRP_3;
+                    types |= DataTransNativeMethods.ChannelType.CHANNEL3;
                 }
                 else if (channel == CountChannelType.Crp4)
                 {
-                    types |= DataTransNativeMethods.ChannelType.CRP_4;
+                    types |= DataTransNativeMethods.ChannelType.CHANNEL4;
                 }
                 else if (channel == CountChannelType.Saa1)
                 {
-                    types |= DataTransNativeMethods.ChannelType.SAA_1;
+                    types |= DataTransNativeMethods.ChannelType.SAACHANNEL1;
                 }
                 else if (channel == CountChannelType.Saa2)
                 {
-                    types |= DataTransNativeMethods.ChannelType.SAA_2;
+                    types |= DataTransNativeMethods.ChannelType.SAACHANNEL2;
                 }
             }
             return types;
@@ -397,27 +397,27 @@ namespace Quavito.Hematology.CommonTypes
             DataTransNativeMethods.ChannelType type = 0;
             if (channel == CountChannelType.Crp1)
             {
-                type = DataTransNativeMethods.ChannelType.CRP_1;
+                type = DataTransNativeMethods.ChannelType.CHANNEL1;
             }
             else if (channel == CountChannelType.Crp2)
             {
-                type = DataTransNativeMethods.ChannelType.CRP_2;
+                type = DataTransNativeMethods.ChannelType.CHANNEL2;
             }
             else if (channel == CountChannelType.Crp3)
             {
-                type = DataTransNativeMethods.ChannelType.CRP_3;
+                type = DataTransNativeMethods.ChannelType.CHANNEL3;
             }
             else if (channel == CountChannelType.Crp4)
             {
-                type = DataTransNativeMethods.ChannelType.CRP_4;
+                type = DataTransNativeMethods.ChannelType.CHANNEL4;
             }
             else if (channel == CountChannelType.Saa1)
             {
-                type = DataTransNativeMethods.ChannelType.SAA_1;
+                type = DataTransNativeMethods.ChannelType.SAACHANNEL1;
             }
             else if (channel == CountChannelType.Saa2)
             {
-                type = DataTransNativeMethods.ChannelType.SAA_2;
+                type = DataTransNativeMethods.ChannelType.SAACHANNEL2;
             }
             return type;
         }
@@ -467,11 +467,11 @@ namespace Quavito.Hematology.CommonTypes
             switch (source)
             {
                 case QCMaterialSource.Other_BR60:
-                    return Quavito.Hematology.Libcommport.DataTransNativeMethods.QcSubjectType.NoneQuavitoBr60;
+                    return Quavito.Hematology.Libcommport.DataTransNativeMethods.QcSubjectType.QCSUBJECTTYPE_OTHER_BR60;
                 case QCMaterialSource.Quavito_BC_RET:
-                    return Quavito.Hematology.Libcommport.DataTransNativeMethods.QcSubjectType.QuavitoBcRet;
+                    return Quavito.Hematology.Libcommport.DataTransNativeMethods.QcSubjectType.QCSUBJECTTYPE_QUAVITO_RET;
                 default:
-                    return Quavito.Hematology.Libcommport.DataTransNativeMethods.QcSubjectType.QuavitoBc6BD;
+                    return Quavito.Hematology.Libcommport.DataTransNativeMethods.QcSubjectType.QCSUBJECTTYPE_QUAVITO_6D;
             }
         }
 
@@ -482,9 +482,9 @@ namespace Quavito.Hematology.CommonTypes
         {
             switch (source)
             {
-                case DataTransNativeMethods.QcSubjectType.NoneQuavitoBr60:
+                case DataTransNativeMethods.QcSubjectType.QCSUBJECTTYPE_OTHER_BR60:
                     return QCMaterialSource.Other_BR60;
-                case DataTransNativeMethods.QcSubjectType.QuavitoBcRet:
+                case DataTransNativeMethods.QcSubjectType.QCSUBJECTTYPE_QUAVITO_RET:
                     return QCMaterialSource.Quavito_BC_RET;
                 default:
                     return QCMaterialSource.Quavito_BC_6D;
@@ -500,7 +500,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Unlike the other lookups, an unmatched native channel type throws instead of returning a
         /// default.
         /// </summary>
-        public static InstrumentQCChannelType ToInstrumentQCChannelType(DataTransNativeMethods.IVDQcChannelType type)
+        public static InstrumentQCChannelType ToInstrumentQCChannelType(this DataTransNativeMethods.IVDQcChannelType type)
         {
             foreach (var t in qcChanneltypeMap.Keys)
             {

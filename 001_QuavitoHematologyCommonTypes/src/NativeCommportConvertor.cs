@@ -12,7 +12,7 @@ namespace Quavito.Hematology.CommonTypes
     [AttributeUsage(AttributeTargets.Field)]
     class NativeCommportConvertNetStateAttribute : Attribute
     {
-        private NativeNetState nativeState = NativeNetState.NET_STATE_OFFLINE;
+        private NativeNetState nativeState = NativeNetState.NET_DISCONNECT;
 
         /// <summary>
         /// 获取原生的状态值。

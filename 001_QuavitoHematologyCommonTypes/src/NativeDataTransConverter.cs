@@ -5,6 +5,7 @@ using System.Linq;
 using Quavito.Hematology.Libcommport;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.XpertOperation;
 using NativeDateTime = Quavito.Hematology.Libcommport.CommportGenericNativeDefine.NativeDateTime;
 using System.Globalization;
 using System.Text.RegularExpressions;
@@ -62,8 +63,8 @@ namespace Quavito.Hematology.CommonTypes
         /// The order of these lists is the priority used when a record's channel mask contains
         /// several channels.
         /// </summary>
-        static List<DataTransNativeMethods.ChannelType> crpCountChannels = new List<DataTransNativeMethods.ChannelType> { DataTransNativeMethods.ChannelType.CRP1, DataTransNativeMethods.ChannelType.CRP2,  DataTransNativeMethods.ChannelType.CRP3, DataTransNativeMethods.ChannelType.CRP4};
-        static List<DataTransNativeMethods.ChannelType> saaCountChannels = new List<DataTransNativeMethods.ChannelType> { DataTransNativeMethods.ChannelType.SAA1, DataTransNativeMethods.ChannelType.SAA2};
+        static List<DataTransNativeMethods.ChannelType> crpCountChannels = new List<DataTransNativeMethods.ChannelType> { DataTransNativeMethods.ChannelType.CHANNEL1, DataTransNativeMethods.ChannelType.CHANNEL2,  DataTransNativeMethods.ChannelType.CHANNEL3, DataTransNativeMethods.ChannelType.CHANNEL4};
+        static List<DataTransNativeMethods.ChannelType> saaCountChannels = new List<DataTransNativeMethods.ChannelType> { DataTransNativeMethods.ChannelType.SAACHANNEL1, DataTransNativeMethods.ChannelType.SAACHANNEL2};
         #endregion
         #region convert common alert
         /// <summary>
@@ -292,7 +293,7 @@ namespace Quavito.Hematology.CommonTypes
             DataCenterHandleWorkSheetResponse response = new DataCenterHandleWorkSheetResponse();
             response.SampleId = sampleID;
             response.SerialNo = request.SerialNo;
-            response.St = isOk ? CommportGenericNativeDefine.CommonValue.EnumCommonOk : CommportGenericNativeDefine.CommonValue.EnumCommonFail;
+            response.St = isOk ? CommportGenericNativeDefine.CommonValue.COMMONVALUE_OK : CommportGenericNativeDefine.CommonValue.COMMONVALUE_FAIL;
             response.TubePosition = request.Position;
             response.QueryExtra1 = request.Extra1;
             // The request's second extra field is returned as the reply's inner id.
@@ -330,16 +331,16 @@ namespace Quavito.Hematology.CommonTypes
             var retMode = BloodMode.None;
             switch (bloodMode)
             {
-                case DataTransNativeMethods.BloodMode.BM_WHOLE_BLOOD:
+                case DataTransNativeMethods.BloodMode.BLOODMODE_WB:
                     retMode = BloodMode.WholeBlood;
                     break;
-                case DataTransNativeMethods.BloodMode.BM_PREDILUTED:
+                case DataTransNativeMethods.BloodMode.BLOODMODE_PD:
                     retMode = BloodMode.Prediluent;
                     break;
-                case DataTransNativeMethods.BloodMode.BM_BODY_FLUID:
+                case DataTransNativeMethods.BloodMode.BLOODMODE_BD:
                     retMode = BloodMode.BodyFluid;
                     break;
-                case DataTransNativeMethods.BloodMode.BM_TINY_WHOLE_BLOOD:
+                case DataTransNativeMethods.BloodMode.BLOODMODE_MICROWB:
                     retMode = BloodMode.TinyWholeBlood;
                     break;
 
@@ -356,16 +357,16 @@ namespace Quavito.Hematology.CommonTypes
             switch (bloodMode)
             {
                 case BloodMode.WholeBlood:
-                    retMode = DataTransNativeMethods.BloodMode.BM_WHOLE_BLOOD;
+                    retMode = DataTransNativeMethods.BloodMode.BLOODMODE_WB;
                     break;
                 case BloodMode.Prediluent:
-                    retMode = DataTransNativeMethods.BloodMode.BM_PREDILUTED;
+                    retMode = DataTransNativeMethods.BloodMode.BLOODMODE_PD;
                     break;
                 case BloodMode.BodyFluid:
-                    retMode = DataTransNativeMethods.BloodMode.BM_BODY_FLUID;
+                    retMode = DataTransNativeMethods.BloodMode.BLOODMODE_BD;
                     break;
                 case BloodMode.TinyWholeBlood:
-                    retMode = DataTransNativeMethods.BloodMode.BM_TINY_WHOLE_BLOOD;
+                    retMode = DataTransNativeMethods.BloodMode.BLOODMODE_MICROWB;
                     break;
             }
             return retMode;
@@ -395,7 +396,7 @@ namespace Quavito.Hematology.CommonTypes
             worksheetInfoEx.OwnerName = data.PatientInfo.OwnerName;
             worksheetInfoEx.AnimalName = data.PatientInfo.PatientName;
             worksheetInfoEx.Age = data.PatientInfo.Age == null ? -100000 : (float)data.PatientInfo.Age.Value;
-            worksheetInfoEx.AgeType = data.PatientInfo.AgeType;
+            worksheetInfoEx.AgeType = ToNativeAgeUnit(data.PatientInfo.AgeType);
             worksheetInfoEx.Gender = data.PatientInfo.Gender;
             worksheetInfoEx.PatientSeriousNo = data.PatientInfo.PatientID;
             worksheetInfoEx.PatientType = data.PatientInfo.AnimalType;
@@ -407,7 +408,7 @@ namespace Quavito.Hematology.CommonTypes
             worksheetInfoEx.DrawTime = data.SampleTime.ToCommportNativeDateTime();
             worksheetInfoEx.SendTime = data.SubmissionTime.ToCommportNativeDateTime();
             worksheetInfoEx.Sender = data.Submiter;
-            worksheetInfoEx.TubeOrderState = data.TubeOrderState;
+            worksheetInfoEx.TubeOrderState = (DataTransNativeMethods.TubeOrderState)data.TubeOrderState;
             return worksheetInfoEx;
         }
 
@@ -428,7 +429,7 @@ namespace Quavito.Hematology.CommonTypes
             tubeOrderData.PatientInfo.PatientName = data.AnimalName == "*" ? string.Empty : data.AnimalName;
             // Any negative age counts as absent, not only -100000.
             tubeOrderData.PatientInfo.Age = data.Age < 0 ? null : (double?)data.Age;
-            tubeOrderData.PatientInfo.AgeType = data.AgeType;
+            tubeOrderData.PatientInfo.AgeType = data.AgeType.ToAgeType();
             tubeOrderData.PatientInfo.Gender = data.Gender == "*" ? string.Empty : data.Gender;
             tubeOrderData.PatientInfo.AnimalSpecies = data.PatientSpecies;
             tubeOrderData.PatientInfo.AnimalType = data.PatientType;
@@ -440,7 +441,7 @@ namespace Quavito.Hematology.CommonTypes
             tubeOrderData.SampleTime = data.DrawTime.ToNullableDateTime();
             tubeOrderData.SubmissionTime = data.SendTime.ToNullableDateTime();
             tubeOrderData.Submiter = data.Sender == "*" ? string.Empty : data.Sender;
-            tubeOrderData.TubeOrderState = data.TubeOrderState;
+            tubeOrderData.TubeOrderState = (TubeOrderState)data.TubeOrderState;
             return tubeOrderData;
         }
 
@@ -457,7 +458,7 @@ namespace Quavito.Hematology.CommonTypes
             analyzeData.Serialno = request.Serialno;
             analyzeData.ParamCount = results.Count;
             analyzeData.ParamArray = results.ToArray();
-            analyzeData.St = isOk ? CommportGenericNativeDefine.CommonValue.EnumCommonOk : CommportGenericNativeDefine.CommonValue.EnumCommonFail;
+            analyzeData.St = isOk ? CommportGenericNativeDefine.CommonValue.COMMONVALUE_OK : CommportGenericNativeDefine.CommonValue.COMMONVALUE_FAIL;
 
             return analyzeData;
         }
@@ -810,7 +811,7 @@ namespace Quavito.Hematology.CommonTypes
             catch (Exception e)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(e);
-                if (e.IsCritialException())
+                if (ExceptionHelper.IsCritialException(e))
                 {
                     throw;
                 }
@@ -885,8 +886,8 @@ namespace Quavito.Hematology.CommonTypes
             extraInfo.RackCode = position.ShelfCode;
             extraInfo.RackIdentifier = position.RackIdentifier;
 
-            // Only EnumCommonOk counts as a made smear; every other status maps to NoSmear.
-            var state = (SmearResult)(smear.St == CommportGenericNativeDefine.CommonValue.EnumCommonOk ? SmearResult.ExistSmear : SmearResult.NoSmear);
+            // Only COMMONVALUE_OK counts as a made smear; every other status maps to Fail.
+            var state = (SmearResult)(smear.St == CommportGenericNativeDefine.CommonValue.COMMONVALUE_OK ? SmearResult.Succeed : SmearResult.Fail);
             var smearResult = new AnalyzerSmearResult(sampleInfo, state, extraInfo, ItemSource.Default);
             return smearResult;
         }
@@ -967,14 +968,14 @@ namespace Quavito.Hematology.CommonTypes
         public static ParamObject ToParamObject(this DataTransNativeMethods.CrpParam param, string paramName)
         {
             var dValue = ToDoublePrecisely(param.FCrp);
-            var val = ConvertParamValue(paramName, dValue, param.CrpFlag == DataTransNativeMethods.CRPFlag.CRPManual, param.Unit);
+            var val = ConvertParamValue(paramName, dValue, param.CrpFlag == DataTransNativeMethods.CRPFlag.DISP_MASK, param.Unit);
             var originVal = ConvertParamValue(paramName,dValue, false, param.Unit);
             var unit = param.Unit;
             var low = ConvertParamLimit(ToDoublePrecisely(param.Low));
             var high = ConvertParamLimit(ToDoublePrecisely(param.High));
             var flag = ParamFlag.None;
             flag = param.CrpFlag.ToParamFlag();
-            var modifyType = flag & (~ParamFlag.Manual);
+            var modifyType = flag & (~ParamFlag.HideFlag);
             return new ParamObject(paramName, paramName, val, val, originVal, unit, flag, flag, modifyType, high, low);
         }
 
@@ -1001,16 +1002,16 @@ namespace Quavito.Hematology.CommonTypes
         }
         /// <summary>
         /// Each native bit is tested on its own, and both the linear and non-linear bits map to
-        /// ParamFlag.Linear.
+        /// ParamFlag.OverLimit.
         /// </summary>
         public static ParamFlag ToParamFlag(this DataTransNativeMethods.CRPFlag nativeFlag)
         {
             var flag = ParamFlag.None;
-            flag |= ((nativeFlag & DataTransNativeMethods.CRPFlag.CRPerror) == DataTransNativeMethods.CRPFlag.CRPerror ? ParamFlag.HardwareError : ParamFlag.None);
-            flag |= ((nativeFlag & DataTransNativeMethods.CRPFlag.CRPTempAlarm) == DataTransNativeMethods.CRPFlag.CRPTempAlarm ? ParamFlag.DeviceTempHighOrLow : ParamFlag.None);
-            flag |= ((nativeFlag & DataTransNativeMethods.CRPFlag.CRPAnti) == DataTransNativeMethods.CRPFlag.CRPAnti ? ParamFlag.Antiprozone : ParamFlag.None);
-            flag |= ((nativeFlag & DataTransNativeMethods.CRPFlag.CRPLinear) == DataTransNativeMethods.CRPFlag.CRPLinear || (nativeFlag & DataTransNativeMethods.CRPFlag.CRPNoneLinear) == DataTransNativeMethods.CRPFlag.CRPNoneLinear? ParamFlag.Linear : ParamFlag.None);
-            flag |= ((nativeFlag & DataTransNativeMethods.CRPFlag.CRPManual) == DataTransNativeMethods.CRPFlag.CRPManual ? ParamFlag.Manual : ParamFlag.None);
+            flag |= ((nativeFlag & DataTransNativeMethods.CRPFlag.DISP_DOUBT) == DataTransNativeMethods.CRPFlag.DISP_DOUBT ? ParamFlag.Dubitable : ParamFlag.None);
+            flag |= ((nativeFlag & DataTransNativeMethods.CRPFlag.DISP_TEMPALARM) == DataTransNativeMethods.CRPFlag.DISP_TEMPALARM ? ParamFlag.TempAlarm : ParamFlag.None);
+            flag |= ((nativeFlag & DataTransNativeMethods.CRPFlag.DISP_BEYOUNDSHOW) == DataTransNativeMethods.CRPFlag.DISP_BEYOUNDSHOW ? ParamFlag.OverLimit : ParamFlag.None);
+            flag |= ((nativeFlag & DataTransNativeMethods.CRPFlag.DISP_ABOVE_LINE) == DataTransNativeMethods.CRPFlag.DISP_ABOVE_LINE || (nativeFlag & DataTransNativeMethods.CRPFlag.DISP_UNDER_LINE) == DataTransNativeMethods.CRPFlag.DISP_UNDER_LINE? ParamFlag.OverLimit : ParamFlag.None);
+            flag |= ((nativeFlag & DataTransNativeMethods.CRPFlag.DISP_MASK) == DataTransNativeMethods.CRPFlag.DISP_MASK ? ParamFlag.HideFlag : ParamFlag.None);
             return flag;
         }
 
@@ -1037,46 +1038,46 @@ namespace Quavito.Hematology.CommonTypes
                 {
                     switch (item)
                     {
-                        case DataTransNativeMethods.QFlagItem.QFlag_Blast:
+                        case DataTransNativeMethods.QFlagItem.WbcAlterBlasts:
                             alert = AbnormalAlert.Blasts;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_LeftShift:
+                        case DataTransNativeMethods.QFlagItem.WbcAlterLeftShift:
                             alert = AbnormalAlert.LeftShift;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_MatureGranulosity:
+                        case DataTransNativeMethods.QFlagItem.WbcAlterIg:
                             alert = AbnormalAlert.ImmatureGran;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_AtypicalLymphocyte:
+                        case DataTransNativeMethods.QFlagItem.WbcAlterAtl:
                             alert = AbnormalAlert.AtypicalLym;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_RBCLyseResist:
+                        case DataTransNativeMethods.QFlagItem.WbcAlterLyseResistance:
                             alert = AbnormalAlert.RbcLyseResist;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_Abnormal_NRBC:
+                        case DataTransNativeMethods.QFlagItem.WbcAlterNrbc:
                             alert = AbnormalAlert.AbnNrbc;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_LymphnBlast:
+                        case DataTransNativeMethods.QFlagItem.WbcAlterAtlBlasts:
                             alert = AbnormalAlert.LymphoBlasts;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_RBCAgglutination:
+                        case DataTransNativeMethods.QFlagItem.RbcAlterRbcAggulutination:
                             alert = AbnormalAlert.RbcAgglutination;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_HGB_Interf_WBC:
+                        case DataTransNativeMethods.QFlagItem.RbcAlterHgbInterference:
                             alert = AbnormalAlert.HgbInterfere;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_IronDeficiencyAnemina:
+                        case DataTransNativeMethods.QFlagItem.RbcAlterIronDeficiency:
                             alert = AbnormalAlert.IronDeficiency;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_Fragment:
+                        case DataTransNativeMethods.QFlagItem.RbcAlterFragment:
                             alert = AbnormalAlert.Fragments;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_PltClump:
+                        case DataTransNativeMethods.QFlagItem.RbcAlterPltiClumps:
                             alert = AbnormalAlert.PltClump;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_Encephalitozoonin:
+                        case DataTransNativeMethods.QFlagItem.RbcAlterInfectedrbc:
                             alert = AbnormalAlert.InfectedRbc;
                             break;
-                        case DataTransNativeMethods.QFlagItem.QFlag_LipidousParticle:
+                        case DataTransNativeMethods.QFlagItem.wbcAlterLipidparticlesBaso:
                             alert = AbnormalAlert.LipidParticles;
                             break;
                     }
@@ -1095,24 +1096,24 @@ namespace Quavito.Hematology.CommonTypes
             CommportGenericNativeDefine.IvdType newType = default(CommportGenericNativeDefine.IvdType);
             switch (type)
             {
-                case InstrumentType.None: newType = CommportGenericNativeDefine.IvdType.IVD_NONE; break;
+                case InstrumentType.None: newType = CommportGenericNativeDefine.IvdType.NONE; break;
                 case InstrumentType.InternalBC6800:
                 case InstrumentType.InternationalBC6800:
                 case InstrumentType.BC6900:
-                    newType = CommportGenericNativeDefine.IvdType.Blood; break;
+                    newType = CommportGenericNativeDefine.IvdType.COMMON_BLOOD; break;
                 case InstrumentType.CRP: newType = CommportGenericNativeDefine.IvdType.CRP; break;
-                case InstrumentType.Smear: newType = CommportGenericNativeDefine.IvdType.BL; break;
+                case InstrumentType.Smear: newType = CommportGenericNativeDefine.IvdType.SMEAR; break;
                 case InstrumentType.BC60R_VET:
                 case InstrumentType.BC5000_VET:
-                    newType = CommportGenericNativeDefine.IvdType.IVD_BC60R_VET; break;
-                case InstrumentType.BC75R_VET: newType = CommportGenericNativeDefine.IvdType.IVD_BC75R_VET; break;
+                    newType = CommportGenericNativeDefine.IvdType.VET_BLOOD_BC6000; break;
+                case InstrumentType.BC75R_VET: newType = CommportGenericNativeDefine.IvdType.VET_BLOOD_BC7500; break;
                 case InstrumentType.BC6000:
                 case InstrumentType.BC6000Plus:
                 case InstrumentType.BC6100:
                 case InstrumentType.BC6100Plus:
                 case InstrumentType.BC6200:
-                    newType = CommportGenericNativeDefine.IvdType.HITACHI; break;
-                case InstrumentType.BC6800Plus: newType = CommportGenericNativeDefine.IvdType.BloodPlus; break;
+                    newType = CommportGenericNativeDefine.IvdType.COMMON_BLOOD_BC6000; break;
+                case InstrumentType.BC6800Plus: newType = CommportGenericNativeDefine.IvdType.COMMON_BLOOD; break;
                 case InstrumentType.BC7500B:
                 case InstrumentType.BC7500N:
                 case InstrumentType.BC7500R:
@@ -1133,8 +1134,8 @@ namespace Quavito.Hematology.CommonTypes
                 case InstrumentType.BC7300NRCS:
                 case InstrumentType.BC7600NCS:
                 case InstrumentType.BC7600NRCS:
-                    newType = CommportGenericNativeDefine.IvdType.HumaCount; break;
-                case InstrumentType.H50: newType = CommportGenericNativeDefine.IvdType.BioBase; break;
+                    newType = CommportGenericNativeDefine.IvdType.COMMON_BLOOD_BC75_SERIAL; break;
+                case InstrumentType.H50: newType = CommportGenericNativeDefine.IvdType.HBA; break;
             }
 
             return newType;
@@ -1206,25 +1207,25 @@ namespace Quavito.Hematology.CommonTypes
         {
             switch (channelType)
             {
-                case DataTransNativeMethods.ChannelType.NoChannelType:
+                case DataTransNativeMethods.ChannelType.DEFAULT:
                     return CountChannelType.Default;
 
-                case DataTransNativeMethods.ChannelType.CRP1:
+                case DataTransNativeMethods.ChannelType.CHANNEL1:
                     return CountChannelType.Crp1;
 
-                case DataTransNativeMethods.ChannelType.CRP2:
+                case DataTransNativeMethods.ChannelType.CHANNEL2:
                     return CountChannelType.Crp2;
 
-                case DataTransNativeMethods.ChannelType.CRP3:
+                case DataTransNativeMethods.ChannelType.CHANNEL3:
                     return CountChannelType.Crp3;
 
-                case DataTransNativeMethods.ChannelType.CRP4:
+                case DataTransNativeMethods.ChannelType.CHANNEL4:
                     return CountChannelType.Crp4;
 
-                case DataTransNativeMethods.ChannelType.SAA1:
+                case DataTransNativeMethods.ChannelType.SAACHANNEL1:
                     return CountChannelType.Saa1;
 
-                case DataTransNativeMethods.ChannelType.SAA2:
+                case DataTransNativeMethods.ChannelType.SAACHANNEL2:
                     return CountChannelType.Saa2;
                 default:
                     return CountChannelType.Default;
@@ -1241,7 +1242,7 @@ namespace Quavito.Hematology.CommonTypes
             foreach (var enumChannel in Enum.GetValues(typeof(DataTransNativeMethods.ChannelType)))
             {
                 // NoChannelType is excluded explicitly so it never appears next to real channels.
-                if (channelType.HasFlag((Enum)enumChannel) && (DataTransNativeMethods.ChannelType)enumChannel != DataTransNativeMethods.ChannelType.NoChannelType)
+                if (channelType.HasFlag((Enum)enumChannel) && (DataTransNativeMethods.ChannelType)enumChannel != DataTransNativeMethods.ChannelType.DEFAULT)
                 {
                     countChannels.Add(((DataTransNativeMethods.ChannelType)enumChannel).ToCountChannelType());
                 }
@@ -1336,12 +1337,12 @@ namespace Quavito.Hematology.CommonTypes
 
                     // Modified is set only when the native edit bit is present. Otherwise the
                     // status keeps the QCParamRefLimit default.
-                    if (paramLimitInfo.EditFlag.HasFlag(DataTransNativeMethods.RefLimitFlag.SET_REF))
+                    if (paramLimitInfo.EditFlag.HasFlag(DataTransNativeMethods.RefLimitFlag.Reference))
                     {
                         paramLimit.RefStatus = QCParamRefLimitStatus.Modified;
                     }
 
-                    if (paramLimitInfo.EditFlag.HasFlag(DataTransNativeMethods.RefLimitFlag.SET_LIMIT))
+                    if (paramLimitInfo.EditFlag.HasFlag(DataTransNativeMethods.RefLimitFlag.Limit))
                     {
                         paramLimit.LimitStatus = QCParamRefLimitStatus.Modified;
                     }
@@ -1418,7 +1419,7 @@ namespace Quavito.Hematology.CommonTypes
                 // The alarms array is indexed by native alert value, so it must be at least as
                 // long as the largest native value listed in any attribute. An alert is set when
                 // any of its native alerts is EnumCommonTrue.
-                var hasAlarm = attribute.NativeCrpAlerts.Any(a => alarms[(int)a] == CommportGenericNativeDefine.CommonValue.EnumCommonTrue);
+                var hasAlarm = attribute.NativeCrpAlerts.Any(a => alarms[(int)a] == CommportGenericNativeDefine.CommonValue.COMMONVALUE_YES);
                 bits.Set((int)alert, hasAlarm);
             }
 
@@ -1435,8 +1436,8 @@ namespace Quavito.Hematology.CommonTypes
         {
             var overallFlag = ParamFlag.None;
 
-            overallFlag |= (info.Reagentdueflag == CommportGenericNativeDefine.CommonValue.EnumCommonTrue ? ParamFlag.ReagentsExpired : ParamFlag.None);
-            overallFlag |= (info.HasTempAlarm == CommportGenericNativeDefine.CommonValue.EnumCommonTrue ? ParamFlag.DeviceTempHighOrLow : ParamFlag.None);
+            overallFlag |= (info.Reagentdueflag == CommportGenericNativeDefine.CommonValue.COMMONVALUE_YES ? ParamFlag.ReagentOverdue : ParamFlag.None);
+            overallFlag |= (info.HasTempAlarm == CommportGenericNativeDefine.CommonValue.COMMONVALUE_YES ? ParamFlag.TempAlarm : ParamFlag.None);
 
             return overallFlag;
         }
@@ -1583,7 +1584,7 @@ namespace Quavito.Hematology.CommonTypes
             this DataTransNativeMethods.CtrParam nativeParam, string paramName, ParamFlag overallFlag)
         {
             var unit = nativeParam.Unit;
-            var hidden = nativeParam.Hideflag == CommportGenericNativeDefine.CommonValue.EnumCommonTrue;
+            var hidden = nativeParam.Hideflag == CommportGenericNativeDefine.CommonValue.COMMONVALUE_YES;
 
             var originVal = ToDoublePrecisely(nativeParam.Val);
             var high = ToDoublePrecisely(nativeParam.High);
@@ -1607,9 +1608,9 @@ namespace Quavito.Hematology.CommonTypes
             // of the record. Each flag character then adds its own bit: 'R', '&' and '@' are
             // checked independently, so "R@" sets both bits.
             var paramFlag = overallFlag;
-            paramFlag |= (flags.Contains('R') ? ParamFlag.SuspectedDouble : ParamFlag.None);
-            paramFlag |= (flags.Contains('&') ? ParamFlag.Asterisk : ParamFlag.None);
-            paramFlag |= (flags.Contains('@') ? ParamFlag.Hash  : ParamFlag.None);
+            paramFlag |= (flags.Contains('R') ? ParamFlag.Dubitable : ParamFlag.None);
+            paramFlag |= (flags.Contains('&') ? ParamFlag.Corrected : ParamFlag.None);
+            paramFlag |= (flags.Contains('@') ? ParamFlag.OverLimit  : ParamFlag.None);
 
             var upperLimit = ConvertParamLimit(high);
             var lowerLimit = ConvertParamLimit(low);
@@ -1765,22 +1766,22 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         private static void FillCrpTests(ref DataTransNativeMethods.QcCrpInfo qcrInfo, ref DataTransNativeMethods.QcCrpData qcrpara, Dictionary<CountChannelType, QCResultInfo> tests)
         {
-            if ((qcrInfo.ChannelType & DataTransNativeMethods.ChannelType.CRP1) == DataTransNativeMethods.ChannelType.CRP1)
+            if ((qcrInfo.ChannelType & DataTransNativeMethods.ChannelType.CHANNEL1) == DataTransNativeMethods.ChannelType.CHANNEL1)
             {
                 tests.Add(CountChannelType.Crp1, CreateCrpQCResultInfo(qcrpara.testDateTime.ToNullableDateTime(), qcrInfo.Tester, qcrpara.crp1));
             }
 
-            if ((qcrInfo.ChannelType & DataTransNativeMethods.ChannelType.CRP2) == DataTransNativeMethods.ChannelType.CRP2)
+            if ((qcrInfo.ChannelType & DataTransNativeMethods.ChannelType.CHANNEL2) == DataTransNativeMethods.ChannelType.CHANNEL2)
             {
                 tests.Add(CountChannelType.Crp2, CreateCrpQCResultInfo(qcrpara.testDateTime.ToNullableDateTime(), qcrInfo.Tester, qcrpara.crp2));
             }
 
-            if ((qcrInfo.ChannelType & DataTransNativeMethods.ChannelType.CRP3) == DataTransNativeMethods.ChannelType.CRP3)
+            if ((qcrInfo.ChannelType & DataTransNativeMethods.ChannelType.CHANNEL3) == DataTransNativeMethods.ChannelType.CHANNEL3)
             {
                 tests.Add(CountChannelType.Crp3, CreateCrpQCResultInfo(qcrpara.testDateTime.ToNullableDateTime(), qcrInfo.Tester, qcrpara.crp3));
             }
 
-            if ((qcrInfo.ChannelType & DataTransNativeMethods.ChannelType.CRP4) == DataTransNativeMethods.ChannelType.CRP4)
+            if ((qcrInfo.ChannelType & DataTransNativeMethods.ChannelType.CHANNEL4) == DataTransNativeMethods.ChannelType.CHANNEL4)
             {
                 tests.Add(CountChannelType.Crp4, CreateCrpQCResultInfo(qcrpara.testDateTime.ToNullableDateTime(), qcrInfo.Tester, qcrpara.crp4));
             }
@@ -2343,13 +2344,13 @@ namespace Quavito.Hematology.CommonTypes
                 var nativeHist = ctrhists.Histo[i];
                 switch (nativeHist.HistoType)
                 {
-                    case DataTransNativeMethods.HistoType.Hist_WBC:
+                    case DataTransNativeMethods.HistoType.HISTO_WBC:
                         graph.WbcHist = ToHist(ref nativeHist);
                         break;
-                    case DataTransNativeMethods.HistoType.Hist_RBC:
+                    case DataTransNativeMethods.HistoType.HISTO_RBC:
                         graph.RbcHist = ToHist(ref nativeHist);
                         break;
-                    case DataTransNativeMethods.HistoType.Hist_PLT:
+                    case DataTransNativeMethods.HistoType.HISTO_PLT:
                         graph.PltHist = ToHist(ref nativeHist);
                         break;
                 }
@@ -2360,25 +2361,25 @@ namespace Quavito.Hematology.CommonTypes
                 var nativeScatter = ctrscatters.Scatter[i];
                 switch (nativeScatter.Type)
                 {
-                    case DataTransNativeMethods.ScatterType.Scat_Baso:
+                    case DataTransNativeMethods.ScatterType.SCATTER_BASO:
                         graph.BasoScatter = ToScatter(ref nativeScatter, hasGrid);
                         break;
-                    case DataTransNativeMethods.ScatterType.Scat_Default:
+                    case DataTransNativeMethods.ScatterType.SCATTER_DIFF:
                         graph.DiffScatter = ToScatter(ref nativeScatter, hasGrid);
                         break;
-                    case DataTransNativeMethods.ScatterType.Scat_NRBC:
+                    case DataTransNativeMethods.ScatterType.SCATTER_NRBC:
                         graph.NrbcScatter = ToScatter(ref nativeScatter, hasGrid);
                         break;
-                    case DataTransNativeMethods.ScatterType.Scat_RET:
+                    case DataTransNativeMethods.ScatterType.SCATTER_RET:
                         graph.RetScatter = ToScatter(ref nativeScatter, hasGrid);
                         break;
-                    case DataTransNativeMethods.ScatterType.Scat_WNB:
+                    case DataTransNativeMethods.ScatterType.SCATTER_WNB:
                         graph.WnbScatter = ToScatter(ref nativeScatter, hasGrid);
                         break;
-                    case DataTransNativeMethods.ScatterType.Scat_PLTO:
+                    case DataTransNativeMethods.ScatterType.SCATTER_PLTO:
                         graph.PltOScatter = ToScatter(ref nativeScatter, hasGrid);
                         break;
-                    case DataTransNativeMethods.ScatterType.Scat_RbcSctGraph:
+                    case DataTransNativeMethods.ScatterType.SCATTER_ERP:
                         graph.RbcScatter = ToScatter(ref nativeScatter, hasGrid);
                         break;
                 }
@@ -2432,13 +2433,13 @@ namespace Quavito.Hematology.CommonTypes
 
             switch (nativeScatter.Type)
             {
-                case DataTransNativeMethods.ScatterType.Scat_Default:
-                case DataTransNativeMethods.ScatterType.Scat_Baso:
-                case DataTransNativeMethods.ScatterType.Scat_NRBC:
-                case DataTransNativeMethods.ScatterType.Scat_RET:
-                case DataTransNativeMethods.ScatterType.Scat_WNB:
+                case DataTransNativeMethods.ScatterType.SCATTER_DIFF:
+                case DataTransNativeMethods.ScatterType.SCATTER_BASO:
+                case DataTransNativeMethods.ScatterType.SCATTER_NRBC:
+                case DataTransNativeMethods.ScatterType.SCATTER_RET:
+                case DataTransNativeMethods.ScatterType.SCATTER_WNB:
                     return new Scattergram(dimensions, buffer, multiType, 0, 0, 0, 0, new List<byte[]>(), isHemaSlideScanner);
-                case DataTransNativeMethods.ScatterType.Scat_RbcSctGraph:
+                case DataTransNativeMethods.ScatterType.SCATTER_ERP:
                     // Only the RBC scattergram takes grid bytes and grid data, and only when
                     // hasGrid is set; otherwise every grid value is 0 and the grid list is empty.
                     return new Scattergram(dimensions, buffer, multiType, 
@@ -2448,7 +2449,7 @@ namespace Quavito.Hematology.CommonTypes
                         hasGrid ? (byte)33 : (byte)0,
                         hasGrid ? CommportGenericNativeDefine.RbcSctGrid : new List<byte[]>(),
                         isHemaSlideScanner);
-                case DataTransNativeMethods.ScatterType.Scat_PLTO:
+                case DataTransNativeMethods.ScatterType.SCATTER_PLTO:
                 default:
                     return new Scattergram(dimensions, buffer, multiType, 0, 0, 0, 0, new List<byte[]>(), isHemaSlideScanner);
             }
@@ -2479,7 +2480,7 @@ namespace Quavito.Hematology.CommonTypes
             catch (Exception e)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(e);
-                if (e.IsCritialException())
+                if (ExceptionHelper.IsCritialException(e))
                 {
                     throw;
                 }
@@ -2583,7 +2584,7 @@ namespace Quavito.Hematology.CommonTypes
             catch (Exception e)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(e);
-                if (e.IsCritialException())
+                if (ExceptionHelper.IsCritialException(e))
                 {
                     throw;
                 }

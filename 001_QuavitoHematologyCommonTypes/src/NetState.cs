@@ -19,20 +19,20 @@ namespace Quavito.Hematology.CommonTypes
         /// 在线
         /// </summary>
         [EnumMember]
-        [NativeCommportConvertNetState(CommportGenericNativeDefine.NetState.NS_OnLine)]
+        [NativeCommportConvertNetState(CommportGenericNativeDefine.NetState.NET_CONNECT)]
         OnLine,
 
         /// <summary>
         /// 离线
         /// </summary>
         [EnumMember]
-        [NativeCommportConvertNetState(CommportGenericNativeDefine.NetState.NS_OffLine)]
+        [NativeCommportConvertNetState(CommportGenericNativeDefine.NetState.NET_DISCONNECT)]
         OffLine,
         /// <summary>
         /// 不匹配
         /// </summary>
         [EnumMember]
-        [NativeCommportConvertNetState(CommportGenericNativeDefine.NetState.NS_DisMatch)]
+        [NativeCommportConvertNetState(CommportGenericNativeDefine.NetState.NET_DISMATCH)]
         DisMatch,
     }
 }

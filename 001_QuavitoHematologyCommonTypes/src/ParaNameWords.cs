@@ -41,7 +41,7 @@ namespace Quavito.Hematology.CommonTypes
         [ParaName(TestType.BloodRoutine), ParamDefaultUnitSuit("10^9/L", "10^3/uL", "10^9/L", "10^9/L", "10^9/L", "10^9/L", "10^9/L")]
         [NativeCommportConvertParam("wbc"), NativeHCPConvertParameter(NativeParam = "Wbc")]
         [NativeDataTransConvertParameter(NativeDataTransConvertParameterGroup.CtrReport, NativeReportFieldName = "wbc")]
-        [NativeDataTransConvertQueryParamType(DataTransNativeMethods.IvdQueryParamType.Wbc)]
+        [NativeDataTransConvertQueryParamType(DataTransNativeMethods.IvdQueryParamType.QUERYTYPE_WBC)]
         public const string Wbc = "Wbc";
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace Quavito.Hematology.CommonTypes
         [NativeDataTransConvertParameter(NativeDataTransConvertParameterGroup.CtrReport, NativeReportFieldName = "rbc")]
         [ParaName(TestType.BloodRoutine), ParamDefaultUnitSuit("10^12/L", "10^6/uL", "10^12/L", "10^12/L", "10^12/L", "10^12/L", "10^12/L")]
         [NativeCommportConvertParam("rbc"), NativeHCPConvertParameter(NativeParam = "Rbc")]
-        [NativeDataTransConvertQueryParamType(DataTransNativeMethods.IvdQueryParamType.Rbc)]
+        [NativeDataTransConvertQueryParamType(DataTransNativeMethods.IvdQueryParamType.QUERYTYPE_RBC)]
         public const string Rbc = "Rbc";
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace Quavito.Hematology.CommonTypes
         [NativeDataTransConvertParameter(NativeDataTransConvertParameterGroup.CtrReport, NativeReportFieldName = "hct")]
         [ParaName(TestType.BloodRoutine), ParamDefaultUnitSuit("", "%", "L/L", "L/L", "", "%", "L/L")]
         [NativeCommportConvertParam("hct"), NativeHCPConvertParameter(NativeParam = "Hct")]
-        [NativeDataTransConvertQueryParamType(DataTransNativeMethods.IvdQueryParamType.Hct)]
+        [NativeDataTransConvertQueryParamType(DataTransNativeMethods.IvdQueryParamType.QUERYTYPE_HCT)]
         public const string Hct = "Hct";
 
         /// <summary>
@@ -287,7 +287,7 @@ namespace Quavito.Hematology.CommonTypes
         [NativeDataTransConvertParameter(NativeDataTransConvertParameterGroup.CtrReport, NativeReportFieldName = "plt")]
         [ParaName(TestType.BloodRoutine), ParamDefaultUnitSuit("10^9/L", "10^3/uL", "10^9/L", "10^9/L", "10^9/L", "10^9/L", "10^9/L")]
         [NativeCommportConvertParam("plt"), NativeHCPConvertParameter(NativeParam = "Plt")]
-        [NativeDataTransConvertQueryParamType(DataTransNativeMethods.IvdQueryParamType.Plt)]
+        [NativeDataTransConvertQueryParamType(DataTransNativeMethods.IvdQueryParamType.QUERYTYPE_PLT)]
         public const string Plt = "Plt";
 
         /// <summary>
@@ -313,7 +313,7 @@ namespace Quavito.Hematology.CommonTypes
         [NativeDataTransConvertParameter(NativeDataTransConvertParameterGroup.CtrReport, NativeReportFieldName = "pct")]
         [ParaName(TestType.BloodRoutine), ParamDefaultUnitSuit("mL/L", "%", "%", "mL/L", "mL/L", "%", "mL/L")]
         [NativeCommportConvertParam("pct"), NativeHCPConvertParameter(NativeParam = "Pct")]
-        [NativeDataTransConvertQueryParamType(DataTransNativeMethods.IvdQueryParamType.Pct)]
+        [NativeDataTransConvertQueryParamType(DataTransNativeMethods.IvdQueryParamType.QUERYTYPE_PCT)]
         public const string Pct = "Pct";
 
         /// <summary>

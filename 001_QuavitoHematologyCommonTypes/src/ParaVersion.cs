@@ -13,7 +13,7 @@ namespace Quavito.Hematology.CommonTypes
         /// BC6800标准版参数版本,1型样本杯，6400所用
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertSampleConfigType(DataTransNativeMethods.SampleConfigType.SCT_BC6800StandardV1)]
+        [NativeDataTransConvertSampleConfigType(DataTransNativeMethods.SampleConfigType.TYPE_V1)]
         [ParaVersion(InstrumentType.InternalBC6800)]
         BC6800ParaV1,
 
@@ -21,7 +21,7 @@ namespace Quavito.Hematology.CommonTypes
         /// BC6800标准版参数版本,2型样本杯，6900和7500使用
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertSampleConfigType(DataTransNativeMethods.SampleConfigType.SCT_BC6000StandardV1)]
+        [NativeDataTransConvertSampleConfigType(DataTransNativeMethods.SampleConfigType.TYPE_V2)]
         [ParaVersion(InstrumentType.BC6900)]
         BC6800ParaV2,
 
@@ -29,7 +29,7 @@ namespace Quavito.Hematology.CommonTypes
         /// BC6800国际版参数版本
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertSampleConfigType(DataTransNativeMethods.SampleConfigType.SCT_BC6800InternationalV1)]
+        [NativeDataTransConvertSampleConfigType(DataTransNativeMethods.SampleConfigType.TYPE_V3)]
         [ParaVersion(InstrumentType.InternationalBC6800)]
         BC6800ParaV3,
 

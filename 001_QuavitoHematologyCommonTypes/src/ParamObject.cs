@@ -42,7 +42,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <param name="srcLow">参考范围下限(与单位及基准配置取值有关)</param>
         /// <param name="srcComment">参数提示</param>
         /// <param name="status">标志</param>
-        public ParamObject(string srcName, string srcFullName, object srcResult, object srcOrgResult, object srcRefResult, string srcUnit, ParamFlag srcFlag, ParamFlag srcOrgFlag, ParamFlag srcRefFlag, double srcHigh, double srcLow, string srcComment, ParamObjectStatus status = ParamObjectStatus.None)
+        public ParamObject(string srcName, string srcFullName, object srcResult, object srcOrgResult, object srcRefResult, string srcUnit, ParamFlag srcFlag, ParamFlag srcOrgFlag, ParamFlag srcRefFlag, double srcHigh, double srcLow, string srcComment = "", ParamObjectStatus status = ParamObjectStatus.None)
         {
             // Assigns every field as given, with no validation, so null strings and any flag
             // values are stored unchanged. Clone uses this constructor, so a new property must be

@@ -68,7 +68,7 @@ namespace Quavito.Hematology.CommonTypes
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
 
-                if (ex.IsCritialException()) { throw; }
+                if (ExceptionHelper.IsCritialException(ex)) { throw; }
 
                 return new List<string>();
             }
@@ -280,7 +280,7 @@ namespace Quavito.Hematology.CommonTypes
             catch (Exception ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                if (ex.IsCritialException()) { throw; }
+                if (ExceptionHelper.IsCritialException(ex)) { throw; }
                 return new Dictionary<string, string>();
             }
         }

@@ -89,12 +89,12 @@ namespace Quavito.Hematology.CommonTypes
             // Each index of fieldsmap feeds one flag and must match the order used in
             // ToStoreObject. Renaming a key means values stored under the old name are no longer
             // read here.
-            details.PrintingHighlowFlag = storeObject[fieldsmap[0]].ValueNode.To(true);
-            details.PrintingTemperatureFlag = storeObject[fieldsmap[1]].ValueNode.To(true);
-            details.PrintingCorrectFlag = storeObject[fieldsmap[2]].ValueNode.To(true);
-            details.PrintingEditFlag = storeObject[fieldsmap[3]].ValueNode.To(true);
-            details.PrintingOverlimitFlag = storeObject[fieldsmap[4]].ValueNode.To(true);
-            details.PrintingDubitableFlag = storeObject[fieldsmap[5]].ValueNode.To(true);
+            details.PrintingHighlowFlag = CfgConverter.To(storeObject[fieldsmap[0]].ValueNode, true);
+            details.PrintingTemperatureFlag = CfgConverter.To(storeObject[fieldsmap[1]].ValueNode, true);
+            details.PrintingCorrectFlag = CfgConverter.To(storeObject[fieldsmap[2]].ValueNode, true);
+            details.PrintingEditFlag = CfgConverter.To(storeObject[fieldsmap[3]].ValueNode, true);
+            details.PrintingOverlimitFlag = CfgConverter.To(storeObject[fieldsmap[4]].ValueNode, true);
+            details.PrintingDubitableFlag = CfgConverter.To(storeObject[fieldsmap[5]].ValueNode, true);
             return true;
         }
 

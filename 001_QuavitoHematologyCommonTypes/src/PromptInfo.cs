@@ -298,14 +298,14 @@ namespace Quavito.Hematology.CommonTypes
             // Every property takes part, CreateTime included. A clone equals its source, but two
             // prompts built separately for the same sample differ when their creation times
             // differ.
-            return this.FlowLineIdentifiers.UniqueCollectionEquals(other.FlowLineIdentifiers)
+            return CollectionAdditory.UniqueCollectionEquals(this.FlowLineIdentifiers, other.FlowLineIdentifiers)
                 && this.SampleIdentify == other.SampleIdentify
                 && this.SampleID == other.SampleID
                 && this.SerialNo == other.SerialNo
                 && this.TubePos == other.TubePos
                 && this.RackID == other.RackID
                 && this.CreateTime == other.CreateTime
-                && this.QosItems.UniqueCollectionEquals(other.QosItems)
+                && CollectionAdditory.UniqueCollectionEquals(this.QosItems, other.QosItems)
                 && this.DevicePolicy == other.DevicePolicy
                 && this.Mode == other.Mode
                 && this.Dilute == other.Dilute

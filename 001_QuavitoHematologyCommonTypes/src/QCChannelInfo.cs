@@ -219,12 +219,12 @@ namespace Quavito.Hematology.CommonTypes
             // other instance.
             return this.type == other.type
                 && this.state == other.state
-                && this.testPoints.OrderEqualsIncludingNull(other.testPoints)
-                && this.paramRangeInfo.DictionaryEqualsIncludingNull(other.paramRangeInfo)
-                && this.ParamOutOfControlConclusion.UniqueCollectionEqualsIncludingNull(other.ParamOutOfControlConclusion)
-                && this.ParamLostRuleCode.UniqueCollectionEqualsIncludingNull(other.ParamLostRuleCode)
-                && this.statisticsParamRangeInfo.DictionaryEqualsIncludingNull(other.statisticsParamRangeInfo)
-                && this.paramControlState.DictionaryEqualsIncludingNull(other.paramControlState);
+                && CollectionAdditory.OrderEqualsIncludingNull(this.testPoints, other.testPoints)
+                && CollectionAdditory.DictionaryEqualsIncludingNull(this.paramRangeInfo, other.paramRangeInfo)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.ParamOutOfControlConclusion, other.ParamOutOfControlConclusion)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.ParamLostRuleCode, other.ParamLostRuleCode)
+                && CollectionAdditory.DictionaryEqualsIncludingNull(this.statisticsParamRangeInfo, other.statisticsParamRangeInfo)
+                && CollectionAdditory.DictionaryEqualsIncludingNull(this.paramControlState, other.paramControlState);
         }
 
         /// <summary>

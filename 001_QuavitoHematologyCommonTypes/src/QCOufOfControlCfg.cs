@@ -141,7 +141,7 @@ namespace Quavito.Hematology.CommonTypes
             }
 
             // None is the fallback passed to ToEnum for the point-select mode.
-            this.OutOfControlStatusPointSelect = storeObject[fieldmap[0]].ValueNode.ToEnum(QCOutOfControlStatusPointSelect.None);
+            this.OutOfControlStatusPointSelect = CfgConverter.ToEnum(storeObject[fieldmap[0]].ValueNode, QCOutOfControlStatusPointSelect.None);
             // The existing list instance is emptied and refilled rather than replaced. Stored
             // rules therefore take the place of the defaults, and a reference obtained earlier
             // from OutOfControlSetInfos sees the new entries.
@@ -171,7 +171,7 @@ namespace Quavito.Hematology.CommonTypes
             // The mode is stored as its enum member name, so renaming a
             // QCOutOfControlStatusPointSelect member changes how existing files map.
             storeObject.Add(fieldmap[0], new ConfigNode(this.outOfControlStatusPointSelect.ToString()));
-            storeObject.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            storeObject.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node holds the layout of one default-constructed entry. It is built
             // independently of the list, so it is written even when there are no rules.
             storeObject[fieldmap[1]].ArrayDescribeNode = new ConfigNode(new QCOufOfControlSetInfo().ToStoreObject());

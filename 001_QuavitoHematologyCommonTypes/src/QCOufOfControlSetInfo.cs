@@ -164,9 +164,9 @@ namespace Quavito.Hematology.CommonTypes
 
             // Fallbacks passed to the converters are false for the enabled flag and None for both
             // enums.
-            this.isEnabled = storeObject[fieldmap[0]].ValueNode.To(false);
-            this.outOfControlRulePolicy = storeObject[fieldmap[1]].ValueNode.ToEnum(QCOutOfControlRulePolicy.None);
-            this.outOfControlStatusAction = storeObject[fieldmap[2]].ValueNode.ToEnum(QCOutOfControlStatusAction.None);
+            this.isEnabled = CfgConverter.To(storeObject[fieldmap[0]].ValueNode, false);
+            this.outOfControlRulePolicy = CfgConverter.ToEnum(storeObject[fieldmap[1]].ValueNode, QCOutOfControlRulePolicy.None);
+            this.outOfControlStatusAction = CfgConverter.ToEnum(storeObject[fieldmap[2]].ValueNode, QCOutOfControlStatusAction.None);
             return true;
         }
 

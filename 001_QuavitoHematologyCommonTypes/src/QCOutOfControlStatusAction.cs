@@ -14,16 +14,16 @@ namespace Quavito.Hematology.CommonTypes
         /// values 0 to 3 are pinned, so keep them when adding members.
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertOutOfControlAction(DataTransNativeMethods.OutOfControlAction.OCA_None)]
+        [NativeDataTransConvertOutOfControlAction(DataTransNativeMethods.OutOfControlAction.OutOfControlAction_None)]
         None = 0,           // 没有规则或不判断
         [EnumMember]
-        [NativeDataTransConvertOutOfControlAction(DataTransNativeMethods.OutOfControlAction.OCA_Normal)]
+        [NativeDataTransConvertOutOfControlAction(DataTransNativeMethods.OutOfControlAction.OutOfControlAction_Normal)]
         Normal = 1,         // 正常
         [EnumMember]
-        [NativeDataTransConvertOutOfControlAction(DataTransNativeMethods.OutOfControlAction.OCA_Warning)]
+        [NativeDataTransConvertOutOfControlAction(DataTransNativeMethods.OutOfControlAction.OutOfControlAction_Warning)]
         Warning = 2,        // 警告状态下继续操作
         [EnumMember]
-        [NativeDataTransConvertOutOfControlAction(DataTransNativeMethods.OutOfControlAction.OCA_Stop)]
+        [NativeDataTransConvertOutOfControlAction(DataTransNativeMethods.OutOfControlAction.OutOfControlAction_Stop)]
         Stop = 3,           // 失控状态下停止操作
     }
 }

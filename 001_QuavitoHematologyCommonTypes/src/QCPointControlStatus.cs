@@ -13,27 +13,27 @@ namespace Quavito.Hematology.CommonTypes
         /// 未知状态
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertOutOfControlStatus(DataTransNativeMethods.OutOfControlStatus.OCS_Unknow)]
+        [NativeDataTransConvertOutOfControlStatus(DataTransNativeMethods.OutOfControlStatus.OutOfControlStatus_None)]
         Invalid = 0,
         /// <summary>
         /// 在控
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertOutOfControlStatus(DataTransNativeMethods.OutOfControlStatus.OCS_InControl)]
+        [NativeDataTransConvertOutOfControlStatus(DataTransNativeMethods.OutOfControlStatus.OutOfControlStatus_InControl)]
         InControl = 1,
 
         /// <summary>
         /// 失控
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertOutOfControlStatus(DataTransNativeMethods.OutOfControlStatus.OCS_Failure)]
+        [NativeDataTransConvertOutOfControlStatus(DataTransNativeMethods.OutOfControlStatus.OutOfControlStatus_OutOfControl)]
         LostControl = 2,
 
         /// <summary>
         /// 警告
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertOutOfControlStatus(DataTransNativeMethods.OutOfControlStatus.OCS_Warning)]
+        [NativeDataTransConvertOutOfControlStatus(DataTransNativeMethods.OutOfControlStatus.OutOfControlStatus_Warning)]
         Warning = 3
 
 

@@ -197,9 +197,9 @@ namespace Quavito.Hematology.CommonTypes
             return this.time == other.time
                 && this.isNewBottle == other.isNewBottle
                 && string.Equals(this.operater, other.operater)
-                && this.paramResults.UniqueCollectionEqualsIncludingNull(other.paramResults)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.paramResults, other.paramResults)
                 && this.show == other.show
-                && this.paramControlStatus.DictionaryEqualsIncludingNull(other.paramControlStatus)
+                && CollectionAdditory.DictionaryEqualsIncludingNull(this.paramControlStatus, other.paramControlStatus)
                 && string.Equals(this.identifier, other.identifier)
                 ;
         }

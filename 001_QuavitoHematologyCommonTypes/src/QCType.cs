@@ -13,7 +13,7 @@ namespace Quavito.Hematology.CommonTypes
         /// LJ均值质控
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertQcType(DataTransNativeMethods.QcType.QcType_LJ)]
+        [NativeDataTransConvertQcType(DataTransNativeMethods.QcType.QCTYPE_LJ)]
         LJ = 0,
 
         /// <summary>
@@ -26,14 +26,14 @@ namespace Quavito.Hematology.CommonTypes
         /// 移动X均值质控
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertQcType(DataTransNativeMethods.QcType.QcType_SlidingMeanRange)]
+        [NativeDataTransConvertQcType(DataTransNativeMethods.QcType.QCTYPE_X)]
         XMean,
 
         /// <summary>
         /// 移动X极差质控
         /// </summary>
         [EnumMember]
-        [NativeDataTransConvertQcType(DataTransNativeMethods.QcType.QcType_SlidingRange)]
+        [NativeDataTransConvertQcType(DataTransNativeMethods.QcType.QCTYPE_XR)]
         XR,
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace Quavito.Hematology.CommonTypes
             Dictionary<ReagentType, string> ret = new Dictionary<ReagentType, string>();
             foreach (ReagentType regType in attributes.Keys)
             {
-                if (ReagentUnit.MillLiter == attributes[regType].Unit)
+                if (ReagentUnit.Ml == attributes[regType].Unit)
                 {
                     ret.Add(regType, "ml");
                 }

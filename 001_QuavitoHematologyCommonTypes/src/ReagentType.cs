@@ -24,59 +24,59 @@ namespace Quavito.Hematology.CommonTypes
         /// unset field reads as DILUENT_DR. Every member from here on carries all four attributes:
         /// native code, wire name, unit with groups, and display key.
         /// </summary>
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DILUENT_DR)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_DILUENT_DR)]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_SETUP_REAGENT_DILUENT_DR")]
         REAGENTTYPE_DILUENT_DR = 0,
         [DisplayIds("IDS_SETUP_REAGENT_DILUENT_DS")]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DILUENT_DS)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_DILUENT_DS)]
         [EnumMember]
         REAGENTTYPE_DILUENT_DS = 1,
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_SETUP_REAGENT_LYSE_LB")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LB)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_LYSE_LB)]
         [EnumMember]
         REAGENTTYPE_LYSE_LB = 2,
         [DisplayIds("IDS_SETUP_REAGENT_LYSE_LD")]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LD)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_LYSE_LD)]
         [EnumMember]
         REAGENTTYPE_LYSE_LD = 3,
         [DisplayIds("IDS_SETUP_REAGENT_LYSE_LH")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LH)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_LYSE_LH)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [EnumMember]
         REAGENTTYPE_LYSE_LH = 4,
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LN)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_LYSE_LN)]
         [DisplayIds("IDS_SETUP_REAGENT_LYSE_LN")]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         REAGENTTYPE_LYSE_LN = 5,
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_SETUP_REAGENT_DYE_FD")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FD)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_DYE_FD)]
         [EnumMember]
         REAGENTTYPE_DYE_FD = 6,
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FN)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_DYE_FN)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [EnumMember]
         [DisplayIds("IDS_SETUP_REAGENT_DYE_FN")]
         REAGENTTYPE_DYE_FN = 7,
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FR)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_DYE_FR)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [EnumMember]
         [DisplayIds("IDS_SETUP_REAGENT_DYE_FR")]
         REAGENTTYPE_DYE_FR = 8,
         [Reagent(ReagentUnit.Ml, new Group[] { Group.Crp })]
         [DisplayIds("IDS_SETUP_REAGENT_DILUENT_CRP_DS")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.CRP_DILUENT_DS)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_CRP_DILUENT_DS)]
         [EnumMember]
         REAGENTTYPE_CRP_DILUENT_DS = 9,
         [Reagent(ReagentUnit.Ml, new Group[] { Group.Crp })]
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.CRP_LYSE_LC)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_CRP_LYSE_LC)]
         [DisplayIds("IDS_SETUP_REAGENT_LYSE_CRP_LC")]
         REAGENTTYPE_CRP_LYSE_LC = 10,
         /// <summary>
@@ -85,12 +85,12 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         [Reagent(ReagentUnit.Ml, new Group[] { Group.Crp })]
         [DisplayIds("IDS_SETUP_REAGENT_LYSE_CRP_LATEX")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.CRP_LATEX)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_CRP_LATEX)]
         [EnumMember]
         REAGENTTYPE_CRP_LATEX = 11,
         [Reagent(ReagentUnit.Ml, new Group[] { Group.Crp })]
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.CRP_CLEANWATER)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_CRP_CLEANWATER)]
         [DisplayIds("IDS_SETUP_REAGENT_CLEANER_M")]
         REAGENTTYPE_CRP_CLEANWATER = 12,
         /// <summary>
@@ -99,44 +99,44 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_REAGENT_6000_DILUENT_DR")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DILUENT_DR_6000)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6000_DR)]
         [EnumMember]
         REAGENTTYPE_6000_DR = 13,
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LD_6000)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6000_LD)]
         [DisplayIds("IDS_REAGENT_6000_LYSE_LD")]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         REAGENTTYPE_6000_LD = 14,
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_REAGENT_6000_LYSE_LN")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LN_6000)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6000_LN)]
         [EnumMember]
         REAGENTTYPE_6000_LN = 15,
         /// <summary>
         /// Unlike its 6000 siblings, which list BloodRoutine alone, this lyse lists BloodRoutine,
         /// Crp and SAA in its Reagent attribute.
         /// </summary>
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LH_6000)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6000_LH)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine, Group.Crp, Group.SAA })]
         [EnumMember]
         [DisplayIds("IDS_REAGENT_6000_LYSE_LH")]
         REAGENTTYPE_6000_LH = 16,
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FD_6000)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6000_FD)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [EnumMember]
         [DisplayIds("IDS_REAGENT_6000_DYE_FD")]
         REAGENTTYPE_6000_FD = 17,
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_REAGENT_6000_DYE_FN")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FN_6000)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6000_FN)]
         [EnumMember]
         REAGENTTYPE_6000_FN = 18,
         [DisplayIds("IDS_REAGENT_6000_DYE_FR")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FR_6000)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6000_FR)]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         REAGENTTYPE_6000_FR = 19,
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DILUENT_DS_6000)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6000_DS)]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_REAGENT_6000_DILUENT_DS")]
@@ -147,45 +147,45 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DILUENT_DR_6800PLUS)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6800PLUS_DR)]
         [DisplayIds("IDS_REAGENT_6800P_DILUENT_DR")]
         REAGENTTYPE_6800PLUS_DR = 21,
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_REAGENT_6800P_LYSE_LD")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LD_6800PLUS)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6800PLUS_LD)]
         REAGENTTYPE_6800PLUS_LD = 22,
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [EnumMember]
         [DisplayIds("IDS_REAGENT_6800P_LYSE_LN")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LN_6800PLUS)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6800PLUS_LN)]
         REAGENTTYPE_6800PLUS_LN = 23,
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_REAGENT_6800P_LYSE_LH")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LH_6800PLUS)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6800PLUS_LH)]
         REAGENTTYPE_6800PLUS_LH = 24,
         [DisplayIds("IDS_REAGENT_6800P_DYE_FD")]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FD_6800PLUS)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6800PLUS_FD)]
         REAGENTTYPE_6800PLUS_FD = 25,
         [DisplayIds("IDS_REAGENT_6800P_DYE_FN")]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FN_6800PLUS)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6800PLUS_FN)]
         REAGENTTYPE_6800PLUS_FN = 26,
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_REAGENT_6800P_DYE_FR")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FR_6800PLUS)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6800PLUS_FR)]
         REAGENTTYPE_6800PLUS_FR = 27,
         /// <summary>
         /// This member shares IDS_REAGENT_6000_DILUENT_DS with REAGENTTYPE_6000_DS and
         /// REAGENTTYPE_7500CRP_DILUENT_DS, so editing that text changes all three labels.
         /// </summary>
         [DisplayIds("IDS_REAGENT_6000_DILUENT_DS")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DILUENT_DS_6800PLUS)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6800PLUS_DS)]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         REAGENTTYPE_6800PLUS_DS = 28,
@@ -193,7 +193,7 @@ namespace Quavito.Hematology.CommonTypes
         /// This member is listed under BloodRoutine and Crp, while the other SF_A lyses at 30 to 32
         /// are BloodRoutine only.
         /// </summary>
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_SF_A_HGB_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_LYSE_SF_A_HGB)]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine, Group.Crp })]
         [DisplayIds("IDS_REAGENT_7500CRP_LYSE_SF_A_HGB")]
@@ -201,15 +201,15 @@ namespace Quavito.Hematology.CommonTypes
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [EnumMember]
         [DisplayIds("IDS_REAGENT_7500CRP_LYSE_SF_A_BASO")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_SF_A_BASO_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_LYSE_SF_A_BASO)]
         REAGENTTYPE_7500CRP_LYSE_SF_A_BASO = 30,
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_SF_A_WNB_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_LYSE_SF_A_WNB)]
         [DisplayIds("IDS_REAGENT_7500CRP_LYSE_SF_A_WNB")]
         REAGENTTYPE_7500CRP_LYSE_SF_A_WNB = 31,
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_SF_A_DIFF_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_LYSE_SF_A_DIFF)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_REAGENT_7500CRP_LYSE_SF_A_DIFF")]
         REAGENTTYPE_7500CRP_LYSE_SF_A_DIFF = 32,
@@ -218,32 +218,32 @@ namespace Quavito.Hematology.CommonTypes
         /// same label. Its groups are Crp and SAA, without BloodRoutine.
         /// </summary>
         [Reagent(ReagentUnit.Ml, new Group[] { Group.Crp, Group.SAA })]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LC_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_LYSE_LC)]
         [EnumMember]
         [DisplayIds("IDS_SETUP_REAGENT_LYSE_CRP_LC")]
         REAGENTTYPE_7500CRP_LYSE_LC = 33,
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_SF_A_BASO_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_DYE_SF_A_BASO)]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_REAGENT_7500CRP_DYE_SF_A_BASO")]
         REAGENTTYPE_7500CRP_DYE_SF_A_BASO = 34,
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_SF_A_WNB_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_DYE_SF_A_WNB)]
         [DisplayIds("IDS_REAGENT_7500CRP_DYE_SF_A_WNB")]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         REAGENTTYPE_7500CRP_DYE_SF_A_WNB = 35,
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_SF_A_DIFF_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_DYE_SF_A_DIFF)]
         [DisplayIds("IDS_REAGENT_7500CRP_DYE_SF_A_DIFF")]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         REAGENTTYPE_7500CRP_DYE_SF_A_DIFF = 36,
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_SF_A_RET_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_DYE_SF_A_RET)]
         [DisplayIds("IDS_REAGENT_7500CRP_DYE_SF_A_RET")]
         [EnumMember]
         REAGENTTYPE_7500CRP_DYE_SF_A_RET = 37,
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DILUENT_SF_A_RET_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_DILUENT_SF_A_RET)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_REAGENT_7500CRP_DILUENT_SF_A_RET")]
         REAGENTTYPE_7500CRP_DILUENT_SF_A_RET = 38,
@@ -253,12 +253,12 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine, Group.Crp, Group.SAA })]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DILUENT_DS_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_DILUENT_DS)]
         [DisplayIds("IDS_REAGENT_6000_DILUENT_DS")]
         REAGENTTYPE_7500CRP_DILUENT_DS = 39,
         [DisplayIds("IDS_REAGENT_7500CRP_PROBEWATER")]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.PROBEWATER_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_PROBEWATER)]
         [EnumMember]
         REAGENTTYPE_7500CRP_PROBEWATER = 40,
         /// <summary>
@@ -268,20 +268,20 @@ namespace Quavito.Hematology.CommonTypes
         [DisplayIds("IDS_SETUP_REAGENT_LYSE_7500CRP_LATEX")]
         [Reagent(ReagentUnit.Portion, new Group[] { Group.Crp })]
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LATEX_7500CRP)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_7500CRP_LATEX)]
         REAGENTTYPE_7500CRP_LATEX = 41,
         [DisplayIds("IDS_6200_REAGENT_DILUENT_DR")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DILUENT_DR_6200)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6200_DILUENT_DR)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [EnumMember]
         REAGENTTYPE_6200_DILUENT_DR = 42,
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LD_6200)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6200_LYSE_LD)]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_6200_REAGENT_LYSE_LD")]
         REAGENTTYPE_6200_LYSE_LD = 43,
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LN_6200)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6200_LYSE_LN)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_6200_REAGENT_LYSE_LN")]
         REAGENTTYPE_6200_LYSE_LN = 44,
@@ -291,41 +291,41 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine, Group.Crp, Group.SAA })]
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LH_6200)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6200_LYSE_LH)]
         [DisplayIds("IDS_6200_REAGENT_LYSE_LH")]
         REAGENTTYPE_6200_LYSE_LH = 45,
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FN_6200)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6200_DYE_FN)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_6200_REAGENT_DYE_FN")]
         REAGENTTYPE_6200_DYE_FN = 46,
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FR_6200)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6200_DYE_FR)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_6200_REAGENT_DYE_FR")]
         REAGENTTYPE_6200_DYE_FR = 47,
         [EnumMember]
         [DisplayIds("IDS_6200_REAGENT_DYE_FD")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FD_6200)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6200_DYE_FD)]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         REAGENTTYPE_6200_DYE_FD = 48,
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         [DisplayIds("IDS_6200_REAGENT_LYSE_LB")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LB_6200)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6200_LYSE_LB)]
         REAGENTTYPE_6200_LYSE_LB = 49,
         [DisplayIds("IDS_6200_REAGENT_DYE_FB")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FB_6200)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6200_DYE_FB)]
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         REAGENTTYPE_6200_DYE_FB = 50,
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.LYSE_LB_6000)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6000_LB)]
         [DisplayIds("IDS_REAGENT_6000_LYSE_LB")]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
         REAGENTTYPE_6000_LB = 51,
         [Reagent(ReagentUnit.Ml, new Group[] { Group.BloodRoutine })]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.DYE_FB_6000)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_6000_FB)]
         [DisplayIds("IDS_REAGENT_6000_DYE_FB")]
         [EnumMember]
         REAGENTTYPE_6000_FB = 52,
@@ -335,17 +335,17 @@ namespace Quavito.Hematology.CommonTypes
         [DisplayIds("IDS_REAGENT_HBA_ELA")]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.A1c })]
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.HBA_ELA)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_HBA_ELA)]
         REAGENTTYPE_HBA_ELA = 53,
         [DisplayIds("IDS_REAGENT_HBA_ELB")]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.A1c })]
         [EnumMember]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.HBA_ELB)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_HBA_ELB)]
         REAGENTTYPE_HBA_ELB = 54,
         [EnumMember]
         [Reagent(ReagentUnit.Ml, new Group[] { Group.A1c })]
         [DisplayIds("IDS_REAGENT_HBA_HWS")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.HBA_HWS)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_HBA_HWS)]
         REAGENTTYPE_HBA_HWS = 55,
         /// <summary>
         /// This is the highest value; it is SAA only and counted in Portion. A new member would
@@ -354,7 +354,7 @@ namespace Quavito.Hematology.CommonTypes
         [Reagent(ReagentUnit.Portion, new Group[] { Group.SAA })]
         [EnumMember]
         [DisplayIds("IDS_SETUP_REAGENT_SAA_LATEX")]
-        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.SAA_LATEX)]
+        [NativeDataTransConvertReagentType(DataTransNativeMethods.ReagentType.REAGENTTYPE_SAA_LATEX)]
         REAGENTTYPE_SAA_LATEX = 56,
     }
 }

@@ -98,7 +98,7 @@ namespace Quavito.Hematology.CommonTypes
             // UniqueCollectionEquals.
             return GroupType.Equals(other.GroupType)
                 && RefGrpBasic.Equals(other.RefGrpBasic)
-                && RefLimitInfos.UniqueCollectionEquals(other.RefLimitInfos);
+                && CollectionAdditory.UniqueCollectionEquals(RefLimitInfos, other.RefLimitInfos);
         }
 
         #endregion

@@ -80,7 +80,7 @@ namespace Quavito.Hematology.CommonTypes
                 return false;
             }
 
-            return this.reportOperateResults.DictionaryEquals(other.reportOperateResults);
+            return CollectionAdditory.DictionaryEquals(this.reportOperateResults, other.reportOperateResults);
         }
 
         #endregion

@@ -299,7 +299,7 @@ namespace Quavito.Hematology.CommonTypes
         }
 
         /// <summary>
-        /// True when any LIS communication group names this test as its main test. TestType.None
+        /// True when any LIS communication group names this test as its main test. TestType.Unknown
         /// matches every group that has no main test.
         /// </summary>
         public static Boolean IsMainTest(TestType testType)
@@ -322,7 +322,7 @@ namespace Quavito.Hematology.CommonTypes
                 .Where(o => typeFetcher(o).GetReport() == reportType)
                 .Where(t => tests.Contains(typeFetcher(t)));
             // Without a main test, every matching object becomes its own single-item task.
-            if (mainTest == TestType.None)
+            if (mainTest == TestType.Unknown)
             {
                 tasks.AddRange(sourceObjsInReport.Select(o => new List<T> { o }));
             }
@@ -484,7 +484,7 @@ namespace Quavito.Hematology.CommonTypes
             {
                 return -2;
             }
-            if (group.MainTest == TestType.None)
+            if (group.MainTest == TestType.Unknown)
             {
                 return 0;
             }

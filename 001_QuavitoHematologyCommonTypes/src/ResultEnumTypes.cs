@@ -275,22 +275,22 @@ namespace Quavito.Hematology.CommonTypes
     public enum SampleMode
     {
         [EnumMember]
-        [NativeDataTransConvertSampleMode(DataTransNativeMethods.SampleMode.None)]
+        [NativeDataTransConvertSampleMode(DataTransNativeMethods.SampleMode.SAMPLEMODE_INVALID)]
         None,
         /// <summary>
         /// Manual lists only BloodRoutine, while Close and Auto also list HbA1c.
         /// </summary>
         [EnumMember]
         [SampleMode(Ids = "IDS_INMODE", ReportTypes = new[] { ReportType.BloodRoutine })]
-        [NativeDataTransConvertSampleMode(DataTransNativeMethods.SampleMode.AutoMode)]
+        [NativeDataTransConvertSampleMode(DataTransNativeMethods.SampleMode.SAMPLEMODE_MN)]
         Manual,
         [EnumMember]
         [SampleMode(Ids = "IDS_INMODE_CLOSE", ReportTypes = new[] { ReportType.BloodRoutine, ReportType.HbA1c })]
-        [NativeDataTransConvertSampleMode(DataTransNativeMethods.SampleMode.CloseMode)]
+        [NativeDataTransConvertSampleMode(DataTransNativeMethods.SampleMode.SAMPLEMODE_CL)]
         Close,
         [EnumMember]
         [SampleMode(Ids = "IDS_INMODE_AUTO", ReportTypes = new[] { ReportType.BloodRoutine, ReportType.HbA1c })]
-        [NativeDataTransConvertSampleMode(DataTransNativeMethods.SampleMode.SemiautoMode)]
+        [NativeDataTransConvertSampleMode(DataTransNativeMethods.SampleMode.SAMPLEMODE_AT)]
         Auto
     }
 
@@ -303,12 +303,12 @@ namespace Quavito.Hematology.CommonTypes
     {
         [EnumMember]
         [RerunDevicePolicy("")]
-        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.UnKnow)]
+        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.RERUNINSTRUMENTPOLICY_INVALID)]
         Invalid = -1,
 
         [EnumMember]
         [RerunDevicePolicy("")]
-        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.UnlimitedRunInstrument)]
+        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.RERUNINSTRUMENTPOLICY_NOLIMIT)]
         Unlimit = 0,
         /// <summary>
         /// PriorDiffrentDevice and DiffrentDevice share one resource id, and so do PriorSameDevice
@@ -316,19 +316,19 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         [EnumMember]
         [RerunDevicePolicy("IDS_REEXAM_RESULT_CHANGE_INSTRUMENT")]
-        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.PriorDiffrentRunInstrument)]
+        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.RERUNINSTRUMENTPOLICY_PRIOR_DIFFERENTINSTRUMENT)]
         PriorDiffrentDevice,
         [EnumMember]
         [RerunDevicePolicy("IDS_REEXAM_RESULT_SAME_INSTRUMENT")]
-        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.PriorSameRunInstrument)]
+        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.RERUNINSTRUMENTPOLICY_PRIOR_SAMEINSTRUMENT)]
         PriorSameDevice,
         [EnumMember]
         [RerunDevicePolicy("IDS_REEXAM_RESULT_CHANGE_INSTRUMENT")]
-        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.DiffrentRunInstrument)]
+        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.RERUNINSTRUMENTPOLICY_DIFFERENTINSTRUMENT)]
         DiffrentDevice,
         [EnumMember]
         [RerunDevicePolicy("IDS_REEXAM_RESULT_SAME_INSTRUMENT")]
-        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.SameRunInstrument)]
+        [NativeRerunDevicePolicyConvert(AutoExamChannelNativeMethods.RerunInstrumentPolicy.RERUNINSTRUMENTPOLICY_SAMEINSTRUMENT)]
         SameDevice
     }
 

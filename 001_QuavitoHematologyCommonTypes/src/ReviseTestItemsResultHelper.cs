@@ -27,13 +27,13 @@ namespace Quavito.Hematology.CommonTypes
         {
             switch (error)
             {
-                case AutoExamChannelNativeMethods.OperateError.Normal:
+                case AutoExamChannelNativeMethods.OperateError.OPERATEERROR_OK:
                     return ReviseTestItemsResult.Accepted;
-                case AutoExamChannelNativeMethods.OperateError.TubeVoid:
+                case AutoExamChannelNativeMethods.OperateError.OPERATEERROR_UNMOUNT:
                     return ReviseTestItemsResult.Unloaded;
-                case AutoExamChannelNativeMethods.OperateError.AnalyzeMode:
+                case AutoExamChannelNativeMethods.OperateError.OPERATEERROR_MODE_LIMIT:
                     return ReviseTestItemsResult.ModeLimit;
-                case AutoExamChannelNativeMethods.OperateError.InstrumentBusy:
+                case AutoExamChannelNativeMethods.OperateError.OPERATEERROR_BUSY:
                     return ReviseTestItemsResult.AutoSysBusy;
                 default:
                     return ReviseTestItemsResult.Unknown;

@@ -1109,7 +1109,7 @@ namespace Quavito.Hematology.CommonTypes
             // Keys come from fieldmap ("ID", "Expression"). ToConfigObject reads the same keys, so
             // renaming either one stops stored rules from loading.
             ret.Add(fieldmap[0], new ConfigNode(this.id));
-            ret.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            ret.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The array's describe node is built from a default element and is written even when
             // the expression is empty.
             ret[fieldmap[1]].ArrayDescribeNode = new ConfigNode(new ExpressionElement().ToStoreObject());
@@ -1177,7 +1177,7 @@ namespace Quavito.Hematology.CommonTypes
             // Ids are compared with ordinal, case-sensitive string equality; elements are compared
             // with OrderedEquals.
             return this.id == other.id &&
-                this.expression.OrderedEquals(other.expression);
+                CollectionAdditory.OrderedEquals(this.expression, other.expression);
         }
 
         /// <summary>

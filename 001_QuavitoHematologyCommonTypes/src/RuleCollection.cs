@@ -106,7 +106,7 @@ namespace Quavito.Hematology.CommonTypes
             ConfigStoreDictionary rules_node = new ConfigStoreDictionary();
             foreach (var field in fieldmaps)
             {
-                rules_node.Add(field, new ConfigNode(ConfigNodeStyle.Array));
+                rules_node.Add(field, new ConfigNode(ConfigNodeStyle.ArrayStyle));
             }
 
             {

@@ -129,7 +129,7 @@ namespace Quavito.Hematology.CommonTypes
 
             // Only the models and the flag are compared. Two maps with different creation
             // delegates can still be equal.
-            return ruleModelCollections.DictionaryEquals(other.ruleModelCollections) &&
+            return CollectionAdditory.DictionaryEquals(ruleModelCollections, other.ruleModelCollections) &&
                    isRuleGraphModelMapCreated.Equals(other.isRuleGraphModelMapCreated);
         }
         #endregion

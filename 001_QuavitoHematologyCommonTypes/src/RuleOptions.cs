@@ -68,7 +68,7 @@ namespace Quavito.Hematology.CommonTypes
             {
                 return false;
             }
-            this.isRuleShowDetail = ConfigService.CfgConverter.To<bool>(storeObject[fieldmaps[1]].ValueNode, false);
+            this.isRuleShowDetail = ConfigService.CfgConverter.To(storeObject[fieldmaps[1]].ValueNode, false);
             return true;
         }
 

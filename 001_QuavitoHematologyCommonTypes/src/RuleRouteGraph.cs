@@ -310,10 +310,10 @@ namespace Quavito.Hematology.CommonTypes
             // The start ID is stored as a plain value. Statements and rules are embedded
             // dictionaries produced by their own ToStoreObject.
             RuleRouteGraph_node.Add(fieldmaps[0], new ConfigNode(startNodeID));
-            RuleRouteGraph_node.Add(fieldmaps[1], new ConfigNode(ConfigNodeStyle.Array));
+            RuleRouteGraph_node.Add(fieldmaps[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             RuleRouteGraph_node.Add(fieldmaps[2], new ConfigNode(statements.ToStoreObject()));
             RuleRouteGraph_node.Add(fieldmaps[3], new ConfigNode(rules.ToStoreObject()));
-            RuleRouteGraph_node.Add(fieldmaps[4], new ConfigNode(ConfigNodeStyle.Array));
+            RuleRouteGraph_node.Add(fieldmaps[4], new ConfigNode(ConfigNodeStyle.ArrayStyle));
 
             {
                 // Describe nodes come from default-constructed items and are written even when the

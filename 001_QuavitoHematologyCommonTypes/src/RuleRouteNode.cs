@@ -190,13 +190,13 @@ namespace Quavito.Hematology.CommonTypes
             // Keys come from fieldmaps by index. ToConfigObject reads the same indexes, so
             // reordering that array changes which key each value is saved under.
             obj.Add(fieldmaps[0], new ConfigNode(this.id));
-            obj.Add(fieldmaps[1], new ConfigNode(ConfigNodeStyle.ArrayNode));
+            obj.Add(fieldmaps[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node is built from an empty entry and is written even when the entry
             // list is empty.
             obj[fieldmaps[1]].ArrayDescribeNode = new ConfigNode(new RuleRouteNodeStatementEntry().ToStoreObject());
             this.entries.ForEach(e => obj[fieldmaps[1]].ArrayNode.Add(new ConfigNode(e.ToStoreObject())));
 
-            obj[fieldmaps[2]] = new ConfigNode(ConfigNodeStyle.ArrayNode);
+            obj[fieldmaps[2]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             // The describe node for the route array is a pair of Unknown and an empty ID. It is
             // not one of the node's routes.
             obj[fieldmaps[2]].ArrayDescribeNode = new ConfigNode(ToNextNodeStoreObject(RuleRouteStatementResult.Unknown, string.Empty));

@@ -156,7 +156,7 @@ namespace Quavito.Hematology.CommonTypes
 
             // The precondition array is written first, then the root ID. Keys come from fieldmaps
             // by index, and ToConfigObject reads the same indexes.
-            ret.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.ArrayNode));
+            ret.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node is built from an empty ExpressionElement and is written even when
             // there are no preconditions.
             ret[fieldmaps[0]].ArrayDescribeNode = new ConfigNode(new ExpressionElement().ToStoreObject());

@@ -57,7 +57,7 @@ namespace Quavito.Hematology.CommonTypes
             {
                 throw new ArgumentNullException("srcID");
             }
-            if (srcType == RuleRouteStatementType.Unknown)
+            if (srcType == RuleRouteStatementType.None)
             {
                 throw new ArgumentException("Invalid type.");
             }
@@ -201,7 +201,7 @@ namespace Quavito.Hematology.CommonTypes
             // invariant-culture integers, so loading does not depend on the machine's locale.
             objDict.Add(fieldmaps[1], new ConfigNode(this.type.ToString()));
 
-            objDict.Add(fieldmaps[2], new ConfigNode(ConfigNodeStyle.ARRAY));
+            objDict.Add(fieldmaps[2], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // Each array carries a describe node as an element template. Here it is an empty
             // expression, -1 for the result list, and an Unknown result with no actions for the
             // action map.
@@ -211,14 +211,14 @@ namespace Quavito.Hematology.CommonTypes
             objDict[fieldmaps[3]] = new ConfigNode(((int)this.resultWhenPass).ToString(CultureInfo.InvariantCulture));
             objDict[fieldmaps[4]] = new ConfigNode(((int)this.resultWhenFail).ToString(CultureInfo.InvariantCulture));
 
-            objDict[fieldmaps[5]] = new ConfigNode(ConfigNodeStyle.ARRAY);
+            objDict[fieldmaps[5]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             objDict[fieldmaps[5]].ArrayDescribeNode = new ConfigNode((-1).ToString(CultureInfo.InvariantCulture));
             foreach (RuleRouteStatementResult res in this.childResultsPriority)
             {
                 objDict[fieldmaps[5]].ArrayNode.Add(new ConfigNode(((int)res).ToString(CultureInfo.InvariantCulture)));
             }
 
-            objDict[fieldmaps[6]] = new ConfigNode(ConfigNodeStyle.ARRAY);
+            objDict[fieldmaps[6]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             objDict[fieldmaps[6]].ArrayDescribeNode = new ConfigNode(ToStoreObject(RuleRouteStatementResult.Unknown, new List<RuleRouteAction>()));
             // The dictionary is flattened into an array of result/action-list pairs, in dictionary
             // enumeration order.
@@ -353,7 +353,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             ConfigStoreDictionary objDict = new ConfigStoreDictionary();
             objDict[actionFieldmaps[0]] = new ConfigNode(((int)result).ToString(CultureInfo.InvariantCulture));
-            objDict[actionFieldmaps[1]] = new ConfigNode(ConfigNodeStyle.ARRAY);
+            objDict[actionFieldmaps[1]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             objDict[actionFieldmaps[1]].ArrayDescribeNode = new ConfigNode(RuleRouteAction.EmptyAction.ToStoreObject());
             foreach (RuleRouteAction action in actions)
             {

@@ -144,14 +144,14 @@ namespace Quavito.Hematology.CommonTypes
 
             // Statements are written before relations. Keys come from fieldmaps by index, and
             // ToConfigObject reads them back the same way.
-            obj.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.ArrayNode));
+            obj.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             obj[fieldmaps[0]].ArrayDescribeNode = new ConfigNode(new RuleRouteStatement().ToStoreObject());
             foreach (var statement in this.statements)
             {
                 obj[fieldmaps[0]].ArrayNode.Add(new ConfigNode(statement.ToStoreObject()));
             }
 
-            obj.Add(fieldmaps[1], new ConfigNode(ConfigNodeStyle.ArrayNode));
+            obj.Add(fieldmaps[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             obj[fieldmaps[1]].ArrayDescribeNode = new ConfigNode(new RuleRouteStatementRelation().ToStoreObject());
             foreach (var relation in this.relations)
             {

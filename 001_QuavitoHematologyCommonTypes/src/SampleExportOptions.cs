@@ -96,7 +96,7 @@ namespace Quavito.Hematology.CommonTypes
         #region Private properties
         bool isExportPatientInfo = false;
         bool isExportRepeatTest = false;
-        ExportType exportType = ExportType.Lis;
+        ExportType exportType = ExportType.Selected;
         /// <summary>
         /// Begin and End both default to midnight of the current day when the object is built, so
         /// an unset range covers a single date. DataContractSerializer does not run these

@@ -304,21 +304,21 @@ namespace Quavito.Hematology.CommonTypes
             // objects can match. Names are compared ordinally by string ==.
             return sampleTabType == other.sampleTabType
                 && this.sampleTabName == other.sampleTabName
-                && this.reportTypes.UniqueCollectionEqualsIncludingNull(other.reportTypes)
-                && this.filterMachines.UniqueCollectionEqualsIncludingNull(other.filterMachines)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.reportTypes, other.reportTypes)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.filterMachines, other.filterMachines)
                 && this.rackInfo == other.rackInfo
-                && this.projectTypes.UniqueCollectionEqualsIncludingNull(other.projectTypes)
-                && this.sampleTabSampleState.UniqueCollectionEqualsIncludingNull(other.sampleTabSampleState)
-                && this.reexamTypes.UniqueCollectionEqualsIncludingNull(other.reexamTypes)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.projectTypes, other.projectTypes)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.sampleTabSampleState, other.sampleTabSampleState)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.reexamTypes, other.reexamTypes)
                 && this.printState == other.printState
-                && this.transmitState.UniqueCollectionEqualsIncludingNull(other.transmitState) 
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.transmitState, other.transmitState) 
                 && this.sampleScanState == other.sampleScanState
-                && this.bloodModes.UniqueCollectionEqualsIncludingNull(other.bloodModes)
-                && this.samleModes.UniqueCollectionEqualsIncludingNull(other.samleModes)
-                && this.analyzeModes.UniqueCollectionEqualsIncludingNull(other.analyzeModes)
-                && this.sampleAlertFlags.UniqueCollectionEqualsIncludingNull(other.sampleAlertFlags)
-                && this.tatState.UniqueCollectionEqualsIncludingNull(other.tatState)
-                && this.emergencyState.UniqueCollectionEqualsIncludingNull(other.emergencyState)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.bloodModes, other.bloodModes)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.samleModes, other.samleModes)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.analyzeModes, other.analyzeModes)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.sampleAlertFlags, other.sampleAlertFlags)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.tatState, other.tatState)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.emergencyState, other.emergencyState)
                 && this.dangerState == other.dangerState;
         }
 
@@ -528,7 +528,7 @@ namespace Quavito.Hematology.CommonTypes
 
             // Both fields are read through their properties, and IsOpenRack must match exactly.
             return this.IsOpenRack == other.IsOpenRack
-                && this.RackRanges.UniqueCollectionEqualsIncludingNull(other.RackRanges);
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.RackRanges, other.RackRanges);
         }
 
         public override bool Equals(object obj)

@@ -224,8 +224,8 @@ namespace Quavito.Hematology.CommonTypes
                 && Useable == other.Useable
                 && CurrentNo == other.CurrentNo
                 && Total == other.Total
-                && this.Channels.OrderedEquals(other.Channels)
-                && RefLimits.OrderedEquals(other.RefLimits);
+                && CollectionAdditory.OrderedEquals(this.Channels, other.Channels)
+                && CollectionAdditory.OrderedEquals(RefLimits, other.RefLimits);
         }
 
         #endregion

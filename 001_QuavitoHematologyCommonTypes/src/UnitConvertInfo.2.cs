@@ -114,7 +114,7 @@ namespace Quavito.Hematology.CommonTypes
         /// defaultValue comes back when the value is null, no table is loaded, a unit is not found,
         /// or a non-critical error occurs.
         /// </summary>
-        public static object UnitConvert(string paramName, string srcUnit, string dstUnit, object srcValue, object defaultValue)
+        public static object UnitConvert(string paramName, string srcUnit, string dstUnit, object srcValue, object defaultValue = null)
         {
             try
             {

@@ -186,7 +186,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             ConfigStoreDictionary storeObject = new ConfigStoreDictionary();
             storeObject.Add(fieldmap[0], new ConfigNode(CfgConverter.ToString(this.isCommunicate2Lis)));
-            storeObject.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            storeObject.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // A blank definition's store object is set as the array's describe node. Each
             // parameter then follows as an embedded node in list order.
             storeObject[fieldmap[1]].ArrayDescribeNode = new ConfigNode(new UserCustomParameterDefinition().ToStoreObject());

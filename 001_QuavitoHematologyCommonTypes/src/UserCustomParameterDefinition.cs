@@ -317,7 +317,7 @@ namespace Quavito.Hematology.CommonTypes
             storeObject[fieldmap[5]] = new ConfigNode(CfgConverter.ToString(this.isUse));
             // The formula is an array node. A blank element's store object is set as its describe
             // node, and one embedded node per element follows.
-            storeObject.Add(fieldmap[6], new ConfigNode(ConfigNodeStyle.Array));
+            storeObject.Add(fieldmap[6], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             storeObject[fieldmap[6]].ArrayDescribeNode = new ConfigNode(new ExpressionElement().ToStoreObject());
 
             // Elements are written in list order. Equals compares formulas by order, so the order

@@ -12,13 +12,13 @@ namespace Quavito.Hematology.CommonTypes
         [EnumMember]
         None = 0,
         [EnumMember]
-        [NativeCommportConvertVersionStatus(CommportGenericNativeDefine.VersionStatus.Equal)]
+        [NativeCommportConvertVersionStatus(CommportGenericNativeDefine.VersionStatus.EQUAL)]
         Equal ,
         [EnumMember]
-        [NativeCommportConvertVersionStatus(CommportGenericNativeDefine.VersionStatus.High)]
+        [NativeCommportConvertVersionStatus(CommportGenericNativeDefine.VersionStatus.HIGH)]
         High ,
         [EnumMember]
-        [NativeCommportConvertVersionStatus(CommportGenericNativeDefine.VersionStatus.Low)]
+        [NativeCommportConvertVersionStatus(CommportGenericNativeDefine.VersionStatus.LOW)]
         Low
     }
 }

@@ -18,7 +18,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// Initializes a new instance of the <see cref="WorklistReadOnlyConfig"/> class.
         /// </summary>
-        public WorklistReadOnlyConfig() : base(ConfigTemplateName, "ServerGeneralConfig.xml", true)
+        public WorklistReadOnlyConfig() : base(ConfigTemplateName, "ServerGeneralConfig.xml")
         {
         }
 
@@ -188,7 +188,7 @@ namespace Quavito.Hematology.CommonTypes
             storeObject.Add(fieldmap[offset++], new ConfigNode(maxReserveDay.ToString(System.Globalization.CultureInfo.InvariantCulture)));
             // No increment here, so this call and the following lines all address the last
             // fieldmap entry.
-            storeObject.Add(fieldmap[offset], new ConfigNode(ConfigNodeStyle.Array));
+            storeObject.Add(fieldmap[offset], new ConfigNode(ConfigNodeStyle.ArrayStyle));
 
             storeObject[fieldmap[offset]].ArrayDescribeNode = new ConfigNode(InstrumentType.None.ToString());
             foreach (var item in this.supportInstrumentTypes)

@@ -445,6 +445,41 @@ namespace Quavito.Hematology.ConfigService
 
             return arraynodes;
 		}
+
+		/// <summary>
+		/// The reverse of ToNode: appends one T per array element, each read through
+		/// ToConfigObject. Returns false at the first element that fails to read.
+		/// </summary>
+		public static bool ToCollection<T>(ICollection<T> collection, ConfigNode arrayNode) where T : IConfigData, new()
+		{
+            if (collection == null)
+            {
+                throw new ArgumentNullException("collection");
+            }
+
+            if (arrayNode == null)
+            {
+                throw new ArgumentNullException("arrayNode");
+            }
+
+            if (arrayNode.NodeStye != ConfigNodeStyle.ArrayStyle)
+            {
+                throw new InvalidOperationException();
+            }
+
+            foreach (ConfigNode nodeelement in arrayNode.ArrayNode)
+            {
+                T element = new T();
+                if (!element.ToConfigObject(nodeelement.EmbedNode))
+                {
+                    return false;
+                }
+
+                collection.Add(element);
+            }
+
+            return true;
+		}
 		#endregion configobject collection
 
 

@@ -34,7 +34,7 @@ namespace PrintPlatform.PrintFun
             totalCopys = num;
             printCopys=0;
             bool ret = true;
-            bool landScape = headInfo.Direction == Direction.Horizon ? true:false;
+            bool landScape = headInfo.Direction == Direction.Horizontal ? true:false;
             SetPaper(headInfo.PaperSize.Width, headInfo.PaperSize.Height,landScape);
 
             try
@@ -72,7 +72,7 @@ namespace PrintPlatform.PrintFun
             preview.MinimizeBox = true;
             preview.UseAntiAlias = true;
             preview.WindowState = FormWindowState.Maximized;         
-            bool landScape = headInfo.Direction == Direction.Horizon ? true : false;       
+            bool landScape = headInfo.Direction == Direction.Horizontal ? true : false;       
             SetPaper(headInfo.PaperSize.Width, headInfo.PaperSize.Height,landScape);
 
             string name = DocumentName;            

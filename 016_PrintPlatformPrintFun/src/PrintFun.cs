@@ -55,9 +55,9 @@ namespace PrintPlatform.PrintFun
             }
             else 
             {
-                // Batch templates go to the paginal engine; every other print type goes to the
+                // Paginal templates go to the paginal engine; every other print type goes to the
                 // serial one.
-                if (hInfo.PrintType == PrintPlatform.TemplateManager.PrintType.Batch)
+                if (hInfo.PrintType == PrintPlatform.TemplateManager.PrintType.Paginal)
                 {
                     this.printBase = this.printpl;                   
                 }
@@ -124,7 +124,7 @@ namespace PrintPlatform.PrintFun
         /// <summary>
         /// 设置模板的属性值
         /// </summary>
-        public bool SetPrintPropertyValue(int groupIndex, string id, string propertyName, object value, object[] index)
+        public bool SetPrintPropertyValue(int groupIndex, string id, string propertyName, object value, object[] index = null)
         {
             if (printBase == null)
             {

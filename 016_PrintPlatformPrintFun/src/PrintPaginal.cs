@@ -32,7 +32,7 @@ namespace PrintPlatform.PrintFun
             if (headInfo.PaperType == DrawObjs.PaperType.Transparent)
             {
                 headInfo.PaperType = DrawObjs.PaperType.A4;
-                headInfo.Direction = TemplateManager.Direction.Portrait;
+                headInfo.Direction = TemplateManager.Direction.Vertical;
                 headInfo.PaperSize = new Size(210, 297);
             }
 
@@ -40,7 +40,7 @@ namespace PrintPlatform.PrintFun
             if ( MeetOnePageTwoReport() && headInfo.PaperType == DrawObjs.PaperType.A3)
             {
                 headInfo.PaperType = DrawObjs.PaperType.A4;
-                headInfo.Direction = TemplateManager.Direction.Portrait;
+                headInfo.Direction = TemplateManager.Direction.Vertical;
                 headInfo.PaperSize = new Size(210, 297);
             }
             else
@@ -53,7 +53,7 @@ namespace PrintPlatform.PrintFun
 
             //设置纸张
             SetPaper(headInfo.PaperSize.Width, headInfo.PaperSize.Height, headInfo.Direction);
-            DefaultPageSettings.Landscape = (headInfo.Direction == TemplateManager.Direction.Landscape);
+            DefaultPageSettings.Landscape = (headInfo.Direction == TemplateManager.Direction.Horizontal);
         }
 
         /// <summary>
@@ -1181,7 +1181,7 @@ namespace PrintPlatform.PrintFun
 
                 // In landscape the custom size is created with the height as its width, and its
                 // name lists the height first.
-                if (dire == TemplateManager.Direction.Landscape)
+                if (dire == TemplateManager.Direction.Horizontal)
                 {
                     name = string.Format("Custom size({0} * {1} mm)", h.ToString(), w.ToString());
                     psCur = new PaperSize(name, H, W);

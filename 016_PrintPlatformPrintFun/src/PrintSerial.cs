@@ -565,7 +565,7 @@ namespace PrintPlatform.PrintFun
                     SetPaper(headInfo.PaperSize.Width, paperHeight, headInfo.Direction);
                    
                     //设置纸张方向
-                    DefaultPageSettings.Landscape = (headInfo.Direction == Direction.HORIZONTAL) ? true : false;
+                    DefaultPageSettings.Landscape = (headInfo.Direction == Direction.Horizontal) ? true : false;
                     //设置文档（页码，用于更新进度状态）
                     string oldDocument = this.DocumentName;
                     // DocumentName holds the current page number while the dialog is open and is
@@ -866,7 +866,7 @@ namespace PrintPlatform.PrintFun
                 // No match, so a custom size is created. For VERTICAL, newHeight is passed as
                 // width and newWidth as height. The name lists the sizes in the same order as the
                 // arguments.
-                if (dire == Direction.VERTICAL)
+                if (dire == Direction.Vertical)
                 {
                     string userName = string.Format("Custom size({0} * {1} mm)", h.ToString(), w.ToString());
                     PaperSize size = new PaperSize(userName, newHeight, newWidth);

@@ -1,7 +1,7 @@
 namespace Quavito.Hematology.LabXpertServices
 {
     [System.Diagnostics.DebuggerStepThrough]
-    [System.Runtime.Serialization.DataContractAttribute(Name = "AlarmSampleModel", Namespace = "http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "AlarmSampleModel", Namespace = "http://interactive.example/")]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     public class AlarmSampleModel : object, System.Runtime.Serialization.IExtensibleDataObject
     {

@@ -8,7 +8,7 @@ namespace Quavito.Hematology.LabXpertServices
     
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="ChromatoPeakType", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="ChromatoPeakType", Namespace="http://hemalab.example/")]
     public enum ChromatoPeakType : int
     {
         
@@ -95,7 +95,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="ClientOperateResult", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="ClientOperateResult", Namespace="http://analyzer-station.example/")]
     public enum ClientOperateResult : int
     {
         
@@ -110,37 +110,37 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [ServiceContractAttribute(Namespace="http://quavito.labxpert.com/", ConfigurationName="Quavito.Hematology.LabXpertServices.ClientService")]
+    [ServiceContractAttribute(Namespace="http://labcenter.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.ClientService")]
     public interface ClientService
     {
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ClientService/ValidateClientVersion", ReplyAction="http://quavito.labxpert.com/ClientService/ValidateClientVersionResponse")]
+        [OperationContractAttribute(Action="http://labcenter.example/ClientService/ValidateClientVersion", ReplyAction="http://labcenter.example/ClientService/ValidateClientVersionResponse")]
         ClientOperateResult ValidateClientVersion(string clientVersion);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ClientService/CompareClientVersion", ReplyAction="http://quavito.labxpert.com/ClientService/CompareClientVersionResponse")]
+        [OperationContractAttribute(Action="http://labcenter.example/ClientService/CompareClientVersion", ReplyAction="http://labcenter.example/ClientService/CompareClientVersionResponse")]
         VersionCompareResult CompareClientVersion(string clientVersion);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ClientService/AddClient", ReplyAction="http://quavito.labxpert.com/ClientService/AddClientResponse")]
+        [OperationContractAttribute(Action="http://labcenter.example/ClientService/AddClient", ReplyAction="http://labcenter.example/ClientService/AddClientResponse")]
         AddClientResult AddClient(string clientVersion);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ClientService/AddIosClient", ReplyAction="http://quavito.labxpert.com/ClientService/AddIosClientResponse")]
+        [OperationContractAttribute(Action="http://labcenter.example/ClientService/AddIosClient", ReplyAction="http://labcenter.example/ClientService/AddIosClientResponse")]
         AddClientResult AddIosClient(string clientVersion);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ClientService/KeepAlive", ReplyAction="http://quavito.labxpert.com/ClientService/KeepAliveResponse")]
+        [OperationContractAttribute(Action="http://labcenter.example/ClientService/KeepAlive", ReplyAction="http://labcenter.example/ClientService/KeepAliveResponse")]
         ClientOperateResult KeepAlive(string clientId);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ClientService/RemoveClient", ReplyAction="http://quavito.labxpert.com/ClientService/RemoveClientResponse")]
+        [OperationContractAttribute(Action="http://labcenter.example/ClientService/RemoveClient", ReplyAction="http://labcenter.example/ClientService/RemoveClientResponse")]
         ClientOperateResult RemoveClient(string clientId);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ClientService/CheckDiskSpace", ReplyAction="http://quavito.labxpert.com/ClientService/CheckDiskSpaceResponse")]
+        [OperationContractAttribute(Action="http://labcenter.example/ClientService/CheckDiskSpace", ReplyAction="http://labcenter.example/ClientService/CheckDiskSpaceResponse")]
         DiskForDBFreeSpaceResult CheckDiskSpace(string clientId);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ClientService/QueryAnalyzerProtocolCfgInfo", ReplyAction="http://quavito.labxpert.com/ClientService/QueryAnalyzerProtocolCfgInfoResponse")]
+        [OperationContractAttribute(Action="http://labcenter.example/ClientService/QueryAnalyzerProtocolCfgInfo", ReplyAction="http://labcenter.example/ClientService/QueryAnalyzerProtocolCfgInfoResponse")]
         AnalyzerProtocolCfgInfo QueryAnalyzerProtocolCfgInfo(string clientId);
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="CollectionState", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="CollectionState", Namespace="http://hemalab.example/")]
     [System.FlagsAttribute()]
     public enum CollectionState : int
     {
@@ -159,7 +159,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="ColorPosition", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="ColorPosition", Namespace="http://analyzer-station.example/")]
     public enum ColorPosition : int
     {
         
@@ -171,7 +171,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="CommunicationChannel", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="CommunicationChannel", Namespace="http://hemalab.example/")]
     public enum CommunicationChannel : int
     {
         
@@ -189,7 +189,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="CommunicationContentType", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="CommunicationContentType", Namespace="http://hemalab.example/")]
     public enum CommunicationContentType : int
     {
         
@@ -207,7 +207,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="CommunicationEncoding", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="CommunicationEncoding", Namespace="http://hemalab.example/")]
     public enum CommunicationEncoding : int
     {
         
@@ -219,7 +219,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="CommunicationGraphData", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="CommunicationGraphData", Namespace="http://hemalab.example/")]
     public enum CommunicationGraphData : int
     {
         
@@ -243,7 +243,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="ConsistencyFreshState", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="ConsistencyFreshState", Namespace="http://hemalab.example/")]
     [System.FlagsAttribute()]
     public enum ConsistencyFreshState : int
     {
@@ -265,7 +265,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="ConsistencyIVDType", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="ConsistencyIVDType", Namespace="http://hemalab.example/")]
     [System.FlagsAttribute()]
     public enum ConsistencyIVDType : int
     {
@@ -281,152 +281,152 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [ServiceContractAttribute(Namespace="http://quavito.labxpert.com/", ConfigurationName="Quavito.Hematology.LabXpertServices.ConsistencyManagementDispatcher")]
+    [ServiceContractAttribute(Namespace="http://labcenter.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.ConsistencyManagementDispatcher")]
     public interface ConsistencyManagementDispatcher
     {
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/QueryConsistencyGroupModelSe" +
-            "t", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/QueryConsistencyGroupModelSetResponse" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/QueryConsistencyGroupModelSe" +
+            "t", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/QueryConsistencyGroupModelSetResponse" +
             "")]
         ConsistencyGroupModel[] QueryConsistencyGroupModelSet(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/CreateDefaultConsistencyG" +
-            "roupModelSet", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/CreateDefaultConsistencyGroupM" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/CreateDefaultConsistencyG" +
+            "roupModelSet", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/CreateDefaultConsistencyGroupM" +
             "odelSetResponse")]
         ConsistencyGroupModel[] CreateDefaultConsistencyGroupModelSet(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/UpdateConsistencyGroupMode" +
-            "l", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/UpdateConsistencyGroupModelRespon" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/UpdateConsistencyGroupMode" +
+            "l", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/UpdateConsistencyGroupModelRespon" +
             "se")]
         bool UpdateConsistencyGroupModel(string clientid, ConsistencyGroupModel groupInfo);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/DeleteConsistencyGroupMode" +
-            "l", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/DeleteConsistencyGroupModelRespon" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/DeleteConsistencyGroupMode" +
+            "l", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/DeleteConsistencyGroupModelRespon" +
             "se")]
         bool DeleteConsistencyGroupModel(string clientid, ConsistencyGroupModel groupInfo);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetAllReportParamsByInstru" +
-            "ments", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetAllReportParamsByInstruments" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/GetAllReportParamsByInstru" +
+            "ments", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/GetAllReportParamsByInstruments" +
             "Response")]
         string[] GetAllReportParamsByInstruments(string clientid, InstrumentType[] instrumentTypes);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/CopyCurGroupContentToTarge" +
-            "tGroups", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/CopyCurGroupContentToTargetGroup" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/CopyCurGroupContentToTarge" +
+            "tGroups", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/CopyCurGroupContentToTargetGroup" +
             "sResponse")]
         string[] CopyCurGroupContentToTargetGroups(string clientid, ConsistencyGroupModel[] targetGroups, ConsistencyGroupModel curSelectedGroupModel);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetConsistencyIVDsCommonTyp" +
-            "e", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetConsistencyIVDsCommonTypeRespons" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/GetConsistencyIVDsCommonTyp" +
+            "e", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/GetConsistencyIVDsCommonTypeRespons" +
             "e")]
         ConsistencyIVDType GetConsistencyIVDsCommonType(string clientid, ConsistencyGroupIVDInfoDto[] ivdSet);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetAllAnalyseModes", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetAllAnalyseModesResponse")]
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/GetAllAnalyseModes", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/GetAllAnalyseModesResponse")]
         string[] GetAllAnalyseModes(string clientid, InstrumentType[] instrumentTypes);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/IsGroupExistsConsisData", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/IsGroupExistsConsisDataResponse" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/IsGroupExistsConsisData", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/IsGroupExistsConsisDataResponse" +
             "")]
         bool IsGroupExistsConsisData(string clientid, ConsistencyGroupModel groupModel);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetConsistencyAnalyzersIvds" +
-            "Set", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetConsistencyAnalyzersIvdsSetRes" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/GetConsistencyAnalyzersIvds" +
+            "Set", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/GetConsistencyAnalyzersIvdsSetRes" +
             "ponse")]
         IVDInfo[] GetConsistencyAnalyzersIvdsSet(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/BeginArchiveAsync", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/BeginArchiveAsyncResponse")]
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/BeginArchiveAsync", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/BeginArchiveAsyncResponse")]
         bool BeginArchiveAsync(string clientid, ConsistencyGroupLoaction groupLocation, System.DateTime endDateTime);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/IsAsyncArchiveCompleted", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/IsAsyncArchiveCompletedRespo" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/IsAsyncArchiveCompleted", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/IsAsyncArchiveCompletedRespo" +
             "nse")]
         bool IsAsyncArchiveCompleted(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/EndArchiveAsync", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/EndArchiveAsyncResponse")]
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/EndArchiveAsync", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/EndArchiveAsyncResponse")]
         bool EndArchiveAsync(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/BeginDeleteConsistencyRepos" +
-            "itoryAsync", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/BeginDeleteConsistencyReposi" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/BeginDeleteConsistencyRepos" +
+            "itoryAsync", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/BeginDeleteConsistencyReposi" +
             "toryAsyncResponse")]
         bool BeginDeleteConsistencyRepositoryAsync(string clientid, ConsistencyGroupLoaction groupLocation);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/IsAsyncDeleteConsistencyRep" +
-            "ositoryCompleted", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/IsAsyncDeleteConsistencyRepos" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/IsAsyncDeleteConsistencyRep" +
+            "ositoryCompleted", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/IsAsyncDeleteConsistencyRepos" +
             "itoryCompletedResponse")]
         bool IsAsyncDeleteConsistencyRepositoryCompleted(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/EndDeleteConsistencyReposit" +
-            "ory", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/EndDeleteConsistencyRepositoryRes" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/EndDeleteConsistencyReposit" +
+            "ory", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/EndDeleteConsistencyRepositoryRes" +
             "ponse")]
         bool EndDeleteConsistencyRepository(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/SwitchConsistencyGroup", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/SwitchConsistencyGroupRespo" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/SwitchConsistencyGroup", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/SwitchConsistencyGroupRespo" +
             "nse")]
         bool SwitchConsistencyGroup(string clientid, ConsistencyFilterCondition condition);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/UpdateConsistencyFilterCond" +
-            "iton", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/UpdateConsistencyFilterConditon" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/UpdateConsistencyFilterCond" +
+            "iton", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/UpdateConsistencyFilterConditon" +
             "Response")]
         bool UpdateConsistencyFilterConditon(string clientid, ConsistencyFilterCondition condition);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetConsistencySampleDtos", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetConsistencySampleDtosResp" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/GetConsistencySampleDtos", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/GetConsistencySampleDtosResp" +
             "onse")]
         ConsistencySampleDto[] GetConsistencySampleDtos(string clientid, System.DateTime start, System.DateTime end);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/BeginAsyncDeleteSample", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/BeginAsyncDeleteSampleResp" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/BeginAsyncDeleteSample", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/BeginAsyncDeleteSampleResp" +
             "onse")]
         bool BeginAsyncDeleteSample(string clientid, ConsistencyGroupLoaction loaction, string[] sampleIds);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/IsAsyncDeleteSample", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/IsAsyncDeleteSampleRespon" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/IsAsyncDeleteSample", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/IsAsyncDeleteSampleRespon" +
             "se")]
         bool IsAsyncDeleteSample(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/EndAsyncDeleteSample", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/EndAsyncDeleteSampleResponse" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/EndAsyncDeleteSample", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/EndAsyncDeleteSampleResponse" +
             "")]
         bool EndAsyncDeleteSample(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/FindConsistencySampleDetail" +
-            "", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/FindConsistencySampleDetailRespons" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/FindConsistencySampleDetail" +
+            "", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/FindConsistencySampleDetailRespons" +
             "e")]
         ConsistencySampleDetailDto FindConsistencySampleDetail(string clientid, ConsistencyGroupLoaction loaction, string identifier);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/UpdateConsistencySample", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/UpdateConsistencySampleResp" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/UpdateConsistencySample", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/UpdateConsistencySampleResp" +
             "onse")]
         bool UpdateConsistencySample(string clientid, ConsistencyGroupLoaction loaction, string identifier, string[] deletedTestIds, ConsistencyTestSummary[] tests);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/BeginAsyncExport", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/BeginAsyncExportResponse" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/BeginAsyncExport", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/BeginAsyncExportResponse" +
             "")]
         bool BeginAsyncExport(string clientid, System.DateTime start, System.DateTime end);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/IsAsyncExporCompleted", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/IsAsyncExporCompletedResp" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/IsAsyncExporCompleted", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/IsAsyncExporCompletedResp" +
             "onse")]
         bool IsAsyncExporCompleted(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/EndAsyncExport", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/EndAsyncExportRespons" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/EndAsyncExport", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/EndAsyncExportRespons" +
             "e")]
         string EndAsyncExport(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/QueryBatchConsistencySampl" +
-            "e", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/QueryBatchConsistencySampleRespons" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/QueryBatchConsistencySampl" +
+            "e", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/QueryBatchConsistencySampleRespons" +
             "e")]
         ConsistencySampleDto[] QueryBatchConsistencySample(string clientid, string[] ids);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/RefreshCurrentConsistencyM" +
-            "odel", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/RefreshCurrentConsistencyModelR" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/RefreshCurrentConsistencyM" +
+            "odel", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/RefreshCurrentConsistencyModelR" +
             "esponse")]
         ConsistencyModel RefreshCurrentConsistencyModel(string clientid);
 
-        [OperationContractAttribute(Action = "http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetConsistencyGroups", ReplyAction = "http://quavito.labxpert.com/ConsistencyManagementDispatcher/GetConsistencyGroupsResponse")]
+        [OperationContractAttribute(Action = "http://labcenter.example/ConsistencyManagementDispatcher/GetConsistencyGroups", ReplyAction = "http://labcenter.example/ConsistencyManagementDispatcher/GetConsistencyGroupsResponse")]
         ConsistencyGroupLoaction[] GetConsistencyGroups(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/PollConsistencyCollectionData", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/PollConsistencyCollectionDataRes" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/PollConsistencyCollectionData", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/PollConsistencyCollectionDataRes" +
             "ponse")]
         ConsistencyPollResult PollConsistencyCollectionData(string clientid);
         
-        [OperationContractAttribute(Action="http://quavito.labxpert.com/ConsistencyManagementDispatcher/ObtainConsistencyDirtySamples", ReplyAction="http://quavito.labxpert.com/ConsistencyManagementDispatcher/ObtainConsistencyDirtySamp" +
+        [OperationContractAttribute(Action="http://labcenter.example/ConsistencyManagementDispatcher/ObtainConsistencyDirtySamples", ReplyAction="http://labcenter.example/ConsistencyManagementDispatcher/ObtainConsistencyDirtySamp" +
             "lesResponse")]
         string[] ObtainConsistencyDirtySamples(string clientid);
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="ControlDeviceType", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="ControlDeviceType", Namespace="http://hemalab.example/")]
     public enum ControlDeviceType : int
     {
         
@@ -447,7 +447,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="CountChannelType", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="CountChannelType", Namespace="http://hemalab.example/")]
     public enum CountChannelType : int
     {
         
@@ -474,7 +474,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="CounterKeysType", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="CounterKeysType", Namespace="http://hemalab.example/")]
     public enum CounterKeysType : int
     {
         
@@ -486,7 +486,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContractAttribute(Name="DailySampleStatistiType", Namespace="http://quavito.labxpert.com/")]
+    [DataContractAttribute(Name="DailySampleStatistiType", Namespace="http://hemalab.example/")]
     public enum DailySampleStatistiType : int
     {
         

@@ -6,7 +6,7 @@ namespace Quavito.Hematology.LabXpertServices
 
     [System.Diagnostics.DebuggerStepThrough]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name = "DailySampleStatisticKey", Namespace = "http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "DailySampleStatisticKey", Namespace = "http://labsystems.example/")]
     public class DailySampleStatisticKey : System.IEquatable<DailySampleStatisticKey>, System.Runtime.Serialization.IExtensibleDataObject
     {
         private System.Runtime.Serialization.ExtensionDataObject extensionDataField;

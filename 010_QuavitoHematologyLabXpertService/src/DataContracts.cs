@@ -14,7 +14,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="SampleTabSpecification", Namespace="http://services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="SampleTabSpecification", Namespace="http://quavito.labxpert.com/")]
     public partial class SampleTabSpecification : IEquatable<SampleTabSpecification>, ICloneable, System.Runtime.Serialization.IExtensibleDataObject
     {
         
@@ -364,7 +364,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="RackInfo", Namespace="http://services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="RackInfo", Namespace="http://quavito.labxpert.com/")]
     public partial class RackInfo : ICloneable, IEquatable<RackInfo>, System.Runtime.Serialization.IExtensibleDataObject
 	{
         
@@ -485,7 +485,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="RackRange", Namespace="http://services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="RackRange", Namespace="http://hemo-data.example/")]
     public partial class RackRange : IEquatable<RackRange>, ICloneable, System.Runtime.Serialization.IExtensibleDataObject
     {
         
@@ -605,7 +605,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="FilterMachine", Namespace="http://services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="FilterMachine", Namespace="http://hemo-data.example/")]
     public partial class FilterMachine : IEquatable<FilterMachine>, ICloneable, System.Runtime.Serialization.IExtensibleDataObject
     {
         
@@ -724,7 +724,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="ThirdPartyScanningTestModel", Namespace="http://services.example/", IsReference=true)]
+    [System.Runtime.Serialization.DataContractAttribute(Name="ThirdPartyScanningTestModel", Namespace="http://interactive.example/", IsReference=true)]
     public partial class ThirdPartyScanningTestModel : object, System.Runtime.Serialization.IExtensibleDataObject
     {
         #region 属性

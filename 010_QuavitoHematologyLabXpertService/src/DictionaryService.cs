@@ -2,139 +2,139 @@ namespace Quavito.Hematology.LabXpertServices {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://analyzer-services.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.DictionaryService")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://lab.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.DictionaryService")]
     public interface DictionaryService {
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionEncodings", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionEncodingsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetCellaVisionEncodings", ReplyAction="http://lab.example/DictionaryService/GetCellaVisionEncodingsResponse")]
         Quavito.Hematology.CommonTypes.CellaVisionConfigEncodingEntry[] GetCellaVisionEncodings();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetAnalyzeModeWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetAnalyzeModeWordsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetAnalyzeModeWords", ReplyAction="http://lab.example/DictionaryService/GetAnalyzeModeWordsResponse")]
         Quavito.Hematology.CommonTypes.AnalyzeModeWordsProvider GetAnalyzeModeWords();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetSampleEmergencyWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetSampleEmergencyWordsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetSampleEmergencyWords", ReplyAction="http://lab.example/DictionaryService/GetSampleEmergencyWordsResponse")]
         Quavito.Hematology.LabXpertServices.SampleEmergencyWordsProvider GetSampleEmergencyWords();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetParamNameWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetParamNameWordsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetParamNameWords", ReplyAction="http://lab.example/DictionaryService/GetParamNameWordsResponse")]
         Quavito.Hematology.LabXpertServices.ParaNameWordsProvider GetParamNameWords();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetUnitConvertInfos", ReplyAction="http://analyzer-services.example/DictionaryService/GetUnitConvertInfosResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetUnitConvertInfos", ReplyAction="http://lab.example/DictionaryService/GetUnitConvertInfosResponse")]
         Quavito.Hematology.LabXpertServices.UnitConvertInfoCollection GetUnitConvertInfos();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetNoCanEditParamCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetNoCanEditParamCollectionResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetNoCanEditParamCollection", ReplyAction="http://lab.example/DictionaryService/GetNoCanEditParamCollectionResponse")]
         Quavito.Hematology.LabXpertServices.NoCanEditParamCollection GetNoCanEditParamCollection();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCrpParamCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetCrpParamCollectionResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetCrpParamCollection", ReplyAction="http://lab.example/DictionaryService/GetCrpParamCollectionResponse")]
         Quavito.Hematology.LabXpertServices.CrpParamCollection GetCrpParamCollection();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetSaaParamCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetSaaParamCollectionResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetSaaParamCollection", ReplyAction="http://lab.example/DictionaryService/GetSaaParamCollectionResponse")]
         Quavito.Hematology.CommonTypes.SaaParamCollection GetSaaParamCollection();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionExpandParamCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionExpandParamCollectionResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetCellaVisionExpandParamCollection", ReplyAction="http://lab.example/DictionaryService/GetCellaVisionExpandParamCollectionResponse")]
         Quavito.Hematology.CommonTypes.CellaVisionExpandParamCollection GetCellaVisionExpandParamCollection();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionCellCategoryOrderCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionCellCategoryOrderCollectionResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetCellaVisionCellCategoryOrderCollection", ReplyAction="http://lab.example/DictionaryService/GetCellaVisionCellCategoryOrderCollectionResponse")]
         Quavito.Hematology.CommonTypes.CellaVisionCellCategoryOrderCollection GetCellaVisionCellCategoryOrderCollection();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCellaVisionMophologyTypesOrderCollection", ReplyAction="http://analyzer-services.example/DictionaryService/GetCellaVisionMophologyTypesOrderCollectionResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetCellaVisionMophologyTypesOrderCollection", ReplyAction="http://lab.example/DictionaryService/GetCellaVisionMophologyTypesOrderCollectionResponse")]
         Quavito.Hematology.CommonTypes.CellaVisionMophologyTypesOrderCollection GetCellaVisionMophologyTypesOrderCollection();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetKeyboardKeyWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetKeyboardKeyWordsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetKeyboardKeyWords", ReplyAction="http://lab.example/DictionaryService/GetKeyboardKeyWordsResponse")]
         Quavito.Hematology.CommonTypes.KeyboardKeyWordsProvider GetKeyboardKeyWords();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetMicroCheckParaNameWords", ReplyAction="http://analyzer-services.example/DictionaryService/GetMicroCheckParaNameWordsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetMicroCheckParaNameWords", ReplyAction="http://lab.example/DictionaryService/GetMicroCheckParaNameWordsResponse")]
         Quavito.Hematology.CommonTypes.MicroCheckParaNameWordsProvider GetMicroCheckParaNameWords();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetAbnormalAlertMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetAbnormalAlertMapResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetAbnormalAlertMap", ReplyAction="http://lab.example/DictionaryService/GetAbnormalAlertMapResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.AbnormalAlert, string> GetAbnormalAlertMap();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReagentTypeMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetReagentTypeMapResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetReagentTypeMap", ReplyAction="http://lab.example/DictionaryService/GetReagentTypeMapResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReagentType, string> GetReagentTypeMap();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReagentUnitMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetReagentUnitMapResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetReagentUnitMap", ReplyAction="http://lab.example/DictionaryService/GetReagentUnitMapResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReagentType, string> GetReagentUnitMap();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetMicroCheckIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetMicroCheckIdsMapResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetMicroCheckIdsMap", ReplyAction="http://lab.example/DictionaryService/GetMicroCheckIdsMapResponse")]
         System.Collections.Generic.Dictionary<string, string> GetMicroCheckIdsMap();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetMicroCheckMajorParamList", ReplyAction="http://analyzer-services.example/DictionaryService/GetMicroCheckMajorParamListResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetMicroCheckMajorParamList", ReplyAction="http://lab.example/DictionaryService/GetMicroCheckMajorParamListResponse")]
         string[] GetMicroCheckMajorParamList();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetMicroAbbreviations", ReplyAction="http://analyzer-services.example/DictionaryService/GetMicroAbbreviationsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetMicroAbbreviations", ReplyAction="http://lab.example/DictionaryService/GetMicroAbbreviationsResponse")]
         System.Collections.Generic.Dictionary<string, string> GetMicroAbbreviations();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetParamIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetParamIdsMapResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetParamIdsMap", ReplyAction="http://lab.example/DictionaryService/GetParamIdsMapResponse")]
         System.Collections.Generic.Dictionary<string, string> GetParamIdsMap();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetA1cParamContainUnitIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetA1cParamContainUnitIdsMapResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetA1cParamContainUnitIdsMap", ReplyAction="http://lab.example/DictionaryService/GetA1cParamContainUnitIdsMapResponse")]
         System.Collections.Generic.Dictionary<string, string> GetA1cParamContainUnitIdsMap();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetDefaultSampleTabSpecification", ReplyAction="http://analyzer-services.example/DictionaryService/GetDefaultSampleTabSpecificationResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetDefaultSampleTabSpecification", ReplyAction="http://lab.example/DictionaryService/GetDefaultSampleTabSpecificationResponse")]
         Quavito.Hematology.LabXpertServices.SampleTabSpecification[] GetDefaultSampleTabSpecification();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetAllRefGroupIds", ReplyAction="http://analyzer-services.example/DictionaryService/GetAllRefGroupIdsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetAllRefGroupIds", ReplyAction="http://lab.example/DictionaryService/GetAllRefGroupIdsResponse")]
         string[] GetAllRefGroupIds();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetParamConstValues", ReplyAction="http://analyzer-services.example/DictionaryService/GetParamConstValuesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetParamConstValues", ReplyAction="http://lab.example/DictionaryService/GetParamConstValuesResponse")]
         Quavito.Hematology.CommonTypes.ParamConstValues GetParamConstValues();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetRecheckInstructions", ReplyAction="http://analyzer-services.example/DictionaryService/GetRecheckInstructionsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetRecheckInstructions", ReplyAction="http://lab.example/DictionaryService/GetRecheckInstructionsResponse")]
         string[] GetRecheckInstructions();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetRecheckInstructionIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetRecheckInstructionIdsMapResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetRecheckInstructionIdsMap", ReplyAction="http://lab.example/DictionaryService/GetRecheckInstructionIdsMapResponse")]
         System.Collections.Generic.Dictionary<string, string> GetRecheckInstructionIdsMap();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetSaaDiluentRecheckInstruction", ReplyAction="http://analyzer-services.example/DictionaryService/GetSaaDiluentRecheckInstructionResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetSaaDiluentRecheckInstruction", ReplyAction="http://lab.example/DictionaryService/GetSaaDiluentRecheckInstructionResponse")]
         string GetSaaDiluentRecheckInstruction();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetTabAllowCustomizedInfos", ReplyAction="http://analyzer-services.example/DictionaryService/GetTabAllowCustomizedInfosResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetTabAllowCustomizedInfos", ReplyAction="http://lab.example/DictionaryService/GetTabAllowCustomizedInfosResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.SampleTabType, Quavito.Hematology.CommonTypes.SampleTabAllowCustomizedLevel> GetTabAllowCustomizedInfos();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetTabSampleStateReportTypeInfo", ReplyAction="http://analyzer-services.example/DictionaryService/GetTabSampleStateReportTypeInfoResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetTabSampleStateReportTypeInfo", ReplyAction="http://lab.example/DictionaryService/GetTabSampleStateReportTypeInfoResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.SampleTabSampleState, Quavito.Hematology.CommonTypes.ReportType[]> GetTabSampleStateReportTypeInfo();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetTabReexamStateInfo", ReplyAction="http://analyzer-services.example/DictionaryService/GetTabReexamStateInfoResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetTabReexamStateInfo", ReplyAction="http://lab.example/DictionaryService/GetTabReexamStateInfoResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReexamState, Quavito.Hematology.CommonTypes.ReportType[]> GetTabReexamStateInfo();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetInstrumentsChannelTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetInstrumentsChannelTypesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetInstrumentsChannelTypes", ReplyAction="http://lab.example/DictionaryService/GetInstrumentsChannelTypesResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.InstrumentType, Quavito.Hematology.LabXpertServices.CountChannelType[]> GetInstrumentsChannelTypes();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypeEnumToIdsDict", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypeEnumToIdsDictResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetReportTypeEnumToIdsDict", ReplyAction="http://lab.example/DictionaryService/GetReportTypeEnumToIdsDictResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReportType, string> GetReportTypeEnumToIdsDict();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetHbA1cInstrumentTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetHbA1cInstrumentTypesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetHbA1cInstrumentTypes", ReplyAction="http://lab.example/DictionaryService/GetHbA1cInstrumentTypesResponse")]
         Quavito.Hematology.CommonTypes.InstrumentType[] GetHbA1cInstrumentTypes();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypeTests", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypeTestsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetReportTypeTests", ReplyAction="http://lab.example/DictionaryService/GetReportTypeTestsResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReportType, Quavito.Hematology.LabXpertServices.TestType[]> GetReportTypeTests();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetAnalyzeModeToGroupDict", ReplyAction="http://analyzer-services.example/DictionaryService/GetAnalyzeModeToGroupDictResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetAnalyzeModeToGroupDict", ReplyAction="http://lab.example/DictionaryService/GetAnalyzeModeToGroupDictResponse")]
         System.Collections.Generic.Dictionary<string, Quavito.Hematology.LabXpertServices.AnalyzeModeGroup> GetAnalyzeModeToGroupDict();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetBloodModeToSupportReportTypesDict", ReplyAction="http://analyzer-services.example/DictionaryService/GetBloodModeToSupportReportTypesDictResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetBloodModeToSupportReportTypesDict", ReplyAction="http://lab.example/DictionaryService/GetBloodModeToSupportReportTypesDictResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.LabXpertServices.BloodMode, Quavito.Hematology.CommonTypes.ReportType[]> GetBloodModeToSupportReportTypesDict();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypeAnalyzeModeGroupses", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypeAnalyzeModeGroupsesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetReportTypeAnalyzeModeGroupses", ReplyAction="http://lab.example/DictionaryService/GetReportTypeAnalyzeModeGroupsesResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReportType, Quavito.Hematology.LabXpertServices.AnalyzeModeGroup[]> GetReportTypeAnalyzeModeGroupses();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetSampleModeReportTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetSampleModeReportTypesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetSampleModeReportTypes", ReplyAction="http://lab.example/DictionaryService/GetSampleModeReportTypesResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.SampleMode, Quavito.Hematology.CommonTypes.ReportType[]> GetSampleModeReportTypes();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetReportTypesConcernDanger", ReplyAction="http://analyzer-services.example/DictionaryService/GetReportTypesConcernDangerResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetReportTypesConcernDanger", ReplyAction="http://lab.example/DictionaryService/GetReportTypesConcernDangerResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.ReportType, bool> GetReportTypesConcernDanger();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetScanParamIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetScanParamIdsMapResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetScanParamIdsMap", ReplyAction="http://lab.example/DictionaryService/GetScanParamIdsMapResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.InstrumentType, Quavito.Hematology.CommonTypes.ThirdPartyScanningCellCategoryParamMap> GetScanParamIdsMap();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetScanMophologyParamIdsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetScanMophologyParamIdsMapResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetScanMophologyParamIdsMap", ReplyAction="http://lab.example/DictionaryService/GetScanMophologyParamIdsMapResponse")]
         System.Collections.Generic.Dictionary<Quavito.Hematology.CommonTypes.InstrumentType, Quavito.Hematology.CommonTypes.ThirdPartyScanningMophologyParamMap> GetScanMophologyParamIdsMap();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCSSerialInstrumentTypes", ReplyAction="http://analyzer-services.example/DictionaryService/GetCSSerialInstrumentTypesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetCSSerialInstrumentTypes", ReplyAction="http://lab.example/DictionaryService/GetCSSerialInstrumentTypesResponse")]
         Quavito.Hematology.CommonTypes.InstrumentType[] GetCSSerialInstrumentTypes();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/DictionaryService/GetCountChannelsMap", ReplyAction="http://analyzer-services.example/DictionaryService/GetCountChannelsMapResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://lab.example/DictionaryService/GetCountChannelsMap", ReplyAction="http://lab.example/DictionaryService/GetCountChannelsMapResponse")]
         System.Collections.Generic.Dictionary<string, Quavito.Hematology.LabXpertServices.CountChannelType[]> GetCountChannelsMap();
     }
     
-    [System.Runtime.Serialization.DataContractAttribute(Name="DimensionType", Namespace="http://analyzer-services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="DimensionType", Namespace="http://datacontracts.example/")]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     public enum DimensionType : int {
         
@@ -178,7 +178,7 @@ namespace Quavito.Hematology.LabXpertServices {
         SsGrid = 11,
     }
     
-    [System.Runtime.Serialization.DataContractAttribute(Name="DiskForDBFreeSpaceResult", Namespace="http://analyzer-services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="DiskForDBFreeSpaceResult", Namespace="http://analyzer-station.example/")]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     public enum DiskForDBFreeSpaceResult : int {
         
@@ -193,7 +193,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="DryRunResult", Namespace="http://analyzer-services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="DryRunResult", Namespace="http://datacontracts.example/")]
     public enum DryRunResult : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]

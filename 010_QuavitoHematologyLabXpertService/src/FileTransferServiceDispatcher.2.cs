@@ -3,24 +3,24 @@ namespace Quavito.Hematology.LabXpertServices {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://analyzer-services.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.FileTransferServiceDispatcher")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://labcenter.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.FileTransferServiceDispatcher")]
     public interface FileTransferServiceDispatcher {
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/FileTransferServiceDispatcher/UploadFile", ReplyAction="http://analyzer-services.example/FileTransferServiceDispatcher/UploadFileResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/FileTransferServiceDispatcher/UploadFile", ReplyAction="http://labcenter.example/FileTransferServiceDispatcher/UploadFileResponse")]
         Quavito.Hematology.LabXpertServices.FileTransferResult UploadFile(Quavito.Hematology.LabXpertServices.FileData request);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/FileTransferServiceDispatcher/DownLoadFile", ReplyAction="http://analyzer-services.example/FileTransferServiceDispatcher/DownLoadFileResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/FileTransferServiceDispatcher/DownLoadFile", ReplyAction="http://labcenter.example/FileTransferServiceDispatcher/DownLoadFileResponse")]
         System.IO.Stream DownLoadFile(string clientID, string fileName);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/FileTransferServiceDispatcher/DownClient", ReplyAction="http://analyzer-services.example/FileTransferServiceDispatcher/DownClientResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/FileTransferServiceDispatcher/DownClient", ReplyAction="http://labcenter.example/FileTransferServiceDispatcher/DownClientResponse")]
         System.IO.Stream DownClient();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/FileTransferServiceDispatcher/DownPrintTemplate", ReplyAction="http://analyzer-services.example/FileTransferServiceDispatcher/DownPrintTemplateResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/FileTransferServiceDispatcher/DownPrintTemplate", ReplyAction="http://labcenter.example/FileTransferServiceDispatcher/DownPrintTemplateResponse")]
         System.IO.Stream DownPrintTemplate(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/FileTransferServiceDispatcher/DownLoadLogoFile", ReplyAction="http://analyzer-services.example/FileTransferServiceDispatcher/DownLoadLogoFileResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/FileTransferServiceDispatcher/DownLoadLogoFile", ReplyAction="http://labcenter.example/FileTransferServiceDispatcher/DownLoadLogoFileResponse")]
         System.IO.Stream DownLoadLogoFile(string clientid, string fileName);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/FileTransferServiceDispatcher/UploadLogoFile", ReplyAction="http://analyzer-services.example/FileTransferServiceDispatcher/UploadLogoFileResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/FileTransferServiceDispatcher/UploadLogoFile", ReplyAction="http://labcenter.example/FileTransferServiceDispatcher/UploadLogoFileResponse")]
         Quavito.Hematology.LabXpertServices.FileTransferResult UploadLogoFile(Quavito.Hematology.LabXpertServices.FileData request);
     }
 }

@@ -3,18 +3,18 @@ namespace Quavito.Hematology.LabXpertServices {
     using System.ServiceModel;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.MessageContractAttribute(WrapperName="FileData", WrapperNamespace="http://quavito.labxpert.com/", IsWrapped=true)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="FileData", WrapperNamespace="http://labcenter.example/", IsWrapped=true)]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
     public class FileData {
         
-        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://quavito.labxpert.com/")]
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://labcenter.example/")]
         public string ClientID;
         
-        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://quavito.labxpert.com/")]
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://labcenter.example/")]
         public string Name;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://quavito.labxpert.com/", Order=0)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://labcenter.example/", Order=0)]
         public System.IO.Stream Data;
         
         public FileData() {
@@ -28,12 +28,12 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.MessageContractAttribute(WrapperName="FileTransferResult", WrapperNamespace="http://quavito.labxpert.com/", IsWrapped=true)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="FileTransferResult", WrapperNamespace="http://labcenter.example/", IsWrapped=true)]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
     public class FileTransferResult {
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://quavito.labxpert.com/", Order=0)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://labcenter.example/", Order=0)]
         public bool Result;
         
         public FileTransferResult() {

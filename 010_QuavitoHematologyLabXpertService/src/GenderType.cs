@@ -1,7 +1,7 @@
 namespace Quavito.Hematology.LabXpertServices {
     
     
-    [System.Runtime.Serialization.DataContractAttribute(Name="GenderType", Namespace="http://analyzer-services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="GenderType", Namespace="http://datacontracts.example/")]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     public enum GenderType : int {
         

@@ -3,7 +3,7 @@ namespace Quavito.Hematology.LabXpertServices {
     using System.CodeDom.Compiler;
     
     
-    [System.Runtime.Serialization.DataContractAttribute(Name="HighLowAlaram", Namespace="http://analyzer-services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="HighLowAlaram", Namespace="http://datacontracts.example/")]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     public enum HighLowAlaram : int {
         

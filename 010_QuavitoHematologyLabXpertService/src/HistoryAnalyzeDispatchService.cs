@@ -5,9 +5,9 @@ namespace Quavito.Hematology.LabXpertServices {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://analyzer-services.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.HistoryAnalyzeDispatchService")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://labcenter.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.HistoryAnalyzeDispatchService")]
     public interface HistoryAnalyzeDispatchService {
-        [System.ServiceModel.OperationContractAttribute(Action="http://analyzer-services.example/HistoryAnalyzeDispatchService/SampleRouteTrace", ReplyAction="http://analyzer-services.example/HistoryAnalyzeDispatchService/SampleRouteTraceResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/HistoryAnalyzeDispatchService/SampleRouteTrace", ReplyAction="http://labcenter.example/HistoryAnalyzeDispatchService/SampleRouteTraceResponse")]
         Quavito.Hematology.Applications.RouteDataModel SampleRouteTrace(string id, string samplekey);
     }
 }

@@ -1,5 +1,5 @@
 namespace Quavito.Hematology.LabXpertServices {
-    [System.Runtime.Serialization.DataContractAttribute(Name="SampleEmergencyWordsProvider", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="SampleEmergencyWordsProvider", Namespace="http://datacontracts.example/")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     public class SampleEmergencyWordsProvider : System.Runtime.Serialization.IExtensibleDataObject {
@@ -13,7 +13,7 @@ namespace Quavito.Hematology.LabXpertServices {
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string EmergencySTAT {get; set;}
     }
-    [System.Runtime.Serialization.DataContractAttribute(Name="ParaNameWordsProvider", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="ParaNameWordsProvider", Namespace="http://labdata.example/")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     public class ParaNameWordsProvider : System.Runtime.Serialization.IExtensibleDataObject {
@@ -289,7 +289,7 @@ namespace Quavito.Hematology.LabXpertServices {
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string UnitFormat {get; set;}
     }
-    [System.Runtime.Serialization.DataContractAttribute(Name="NoCanEditParamCollection", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="NoCanEditParamCollection", Namespace="http://labdata.example/")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     public class NoCanEditParamCollection : System.Runtime.Serialization.IExtensibleDataObject {
@@ -297,7 +297,7 @@ namespace Quavito.Hematology.LabXpertServices {
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string[] NoCanEditParams {get; set;}
     }
-    [System.Runtime.Serialization.DataContractAttribute(Name="CrpParamCollection", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="CrpParamCollection", Namespace="http://labdata.example/")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     public class CrpParamCollection : System.Runtime.Serialization.IExtensibleDataObject {

@@ -2,7 +2,7 @@ namespace Quavito.Hematology.LabXpertServices {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="IVDType", Namespace="http://analyzer-services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="IVDType", Namespace="http://datacontracts.example/")]
     public enum IVDType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]

@@ -3,7 +3,7 @@ namespace Quavito.Hematology.LabXpertServices {
     
     [System.FlagsAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="InstrumentQCChannelType", Namespace="http://analyzer-services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="InstrumentQCChannelType", Namespace="http://datacontracts.example/")]
     public enum InstrumentQCChannelType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]

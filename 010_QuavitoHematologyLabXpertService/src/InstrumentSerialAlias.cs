@@ -2,7 +2,7 @@ namespace Quavito.Hematology.LabXpertServices {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="InstrumentSerialAlias", Namespace="http://analyzer-services.example/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="InstrumentSerialAlias", Namespace="http://datacontracts.example/")]
     public enum InstrumentSerialAlias : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]

@@ -11,7 +11,7 @@ using Quavito.Hematology.CommonTypes;
 namespace Quavito.Hematology.LabXpertServices
 {
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Name = "PrintTemplateParam", Namespace = "http://quavito.labxpert.example/")]
+    [DataContract(Name = "PrintTemplateParam", Namespace = "http://labxpert.example/")]
     [DebuggerStepThrough]
     public class PrintTemplateParam : IExtensibleDataObject
     {
@@ -200,7 +200,7 @@ namespace Quavito.Hematology.LabXpertServices
         }
     }
 
-    [DataContract(Name = "PrintLaboratoryParam", Namespace = "http://quavito.labxpert.example/")]
+    [DataContract(Name = "PrintLaboratoryParam", Namespace = "http://labxpert.example/")]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
     [DebuggerStepThrough]
     public class PrintLaboratoryParam : IExtensibleDataObject
@@ -339,7 +339,7 @@ namespace Quavito.Hematology.LabXpertServices
         }
     }
 
-    [DataContract(Name = "QCDisplayParamsInfo", Namespace = "http://quavito.labxpert.example/")]
+    [DataContract(Name = "QCDisplayParamsInfo", Namespace = "http://qc.example/")]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
     [DebuggerStepThrough]
     public class QCDisplayParamsInfo : IEquatable<QCDisplayParamsInfo>, IExtensibleDataObject

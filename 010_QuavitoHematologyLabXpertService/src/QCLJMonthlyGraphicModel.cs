@@ -9,7 +9,7 @@ using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices
 {
-    [DataContract(Name = "QCLJMonthlyGraphicModel", Namespace = "http://quavito.labxpert.example/")]
+    [DataContract(Name = "QCLJMonthlyGraphicModel", Namespace = "http://lab.example/")]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
     [DebuggerStepThrough]
     public class QCLJMonthlyGraphicModel : IExtensibleDataObject

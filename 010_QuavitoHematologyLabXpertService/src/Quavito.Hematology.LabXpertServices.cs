@@ -13,7 +13,7 @@ using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="QCLimitMagnify", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="QCLimitMagnify", Namespace="http://hematology.example/")]
     public enum QCLimitMagnify : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -33,7 +33,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="QCLostRuleCode", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="QCLostRuleCode", Namespace="http://hematology.example/")]
     [System.FlagsAttribute()]
     public enum QCLostRuleCode : int {
         
@@ -72,7 +72,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="QCLostRuleType", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="QCLostRuleType", Namespace="http://hematology.example/")]
     public enum QCLostRuleType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -107,248 +107,248 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://quavito.labxpert.com/", ConfigurationName="Quavito.Hematology.LabXpertServices.QCManagementDispatcher")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://hemalab.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.QCManagementDispatcher")]
     public interface QCManagementDispatcher {
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetInstumentQCOutOfControlStatus", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetInstumentQCOutOfControlStatusRe" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetInstumentQCOutOfControlStatus", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetInstumentQCOutOfControlStatusRe" +
             "sponse")]
         InstrumentQCControlStautsSummary[] GetInstumentQCOutOfControlStatus(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetQcSetToken", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetQcSetTokenResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetQcSetToken", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetQcSetTokenResponse")]
         string GetQcSetToken(string clientid, string instrumentSerialNo);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/QueryLJBatchSummaries", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/QueryLJBatchSummariesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/QueryLJBatchSummaries", ReplyAction="http://hemalab.example/QCManagementDispatcher/QueryLJBatchSummariesResponse")]
         QCBatchSummary[] QueryLJBatchSummaries(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/QueryLJSetSummaries", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/QueryLJSetSummariesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/QueryLJSetSummaries", ReplyAction="http://hemalab.example/QCManagementDispatcher/QueryLJSetSummariesResponse")]
         QCSetSummary[] QueryLJSetSummaries(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/QuerySyncLJSetSummaries", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/QuerySyncLJSetSummariesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/QuerySyncLJSetSummaries", ReplyAction="http://hemalab.example/QCManagementDispatcher/QuerySyncLJSetSummariesResponse")]
         SyncQCSetSummary[] QuerySyncLJSetSummaries(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/ValidateSampleId", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/ValidateSampleIdResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/ValidateSampleId", ReplyAction="http://hemalab.example/QCManagementDispatcher/ValidateSampleIdResponse")]
         bool ValidateSampleId(string clientid, string sampleId, int batchNo, QCMaterialLevel level);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/IVDDiffQCChannelHasSameSampleId", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/IVDDiffQCChannelHasSameSampleIdResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/IVDDiffQCChannelHasSameSampleId", ReplyAction="http://hemalab.example/QCManagementDispatcher/IVDDiffQCChannelHasSameSampleIdResponse")]
         bool IVDDiffQCChannelHasSameSampleId(string clientid, string sampleId, InstrumentQCChannelType qcChannelType, string excludeBatchIdentifier);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SyncSingleLJSetToInstrument", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SyncSingleLJSetToInstrumentRes" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SyncSingleLJSetToInstrument", ReplyAction="http://hemalab.example/QCManagementDispatcher/SyncSingleLJSetToInstrumentRes" +
             "ponse")]
         ReasonResult SyncSingleLJSetToInstrument(string clientid, SyncQCSetSummary summary);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/UpdateLJSet", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/UpdateLJSetResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/UpdateLJSet", ReplyAction="http://hemalab.example/QCManagementDispatcher/UpdateLJSetResponse")]
         ReasonResult UpdateLJSet(string clientid, QCLJSetModel model);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetMonthChannelInfo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetMonthChannelInfoResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetMonthChannelInfo", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetMonthChannelInfoResponse")]
         QCChannelInfo GetMonthChannelInfo(string clientid, string batchId, CountChannelType channelType, string paraName);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetCurrentIVD", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetCurrentIVDResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetCurrentIVD", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetCurrentIVDResponse")]
         bool SetCurrentIVD(string clientid, string serialNo, InstrumentQCChannelType qcChannelType, InstrumentType instrumentType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetCurrentQCType", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetCurrentQCTypeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetCurrentQCType", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetCurrentQCTypeResponse")]
         bool SetCurrentQCType(string clientid, QCType type);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetCurrentBatchNo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetCurrentBatchNoResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetCurrentBatchNo", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetCurrentBatchNoResponse")]
         bool SetCurrentBatchNo(string clientid, int batchNo);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetCurrentBatchNo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetCurrentBatchNoResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetCurrentBatchNo", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetCurrentBatchNoResponse")]
         int GetCurrentBatchNo(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetQCDisplayParams", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetQCDisplayParamsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetQCDisplayParams", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetQCDisplayParamsResponse")]
         System.Collections.Generic.Dictionary<CountChannelType, string[]> GetQCDisplayParams(string clientid, InstrumentQCChannelType instrumentQCChannelType, string[] analyseModes);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetCRPSerialQCCountChannel", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetCRPSerialQCCountChannelRespon" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetCRPSerialQCCountChannel", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetCRPSerialQCCountChannelRespon" +
             "se")]
         CountChannelType[] GetCRPSerialQCCountChannel(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetQcLostControl", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetQcLostControlResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetQcLostControl", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetQcLostControlResponse")]
         System.Collections.Generic.Dictionary<QCLostRuleType, bool> GetQcLostControl(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetQCLostControl", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetQCLostControlResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetQCLostControl", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetQCLostControlResponse")]
         bool SetQCLostControl(string clientid, System.Collections.Generic.Dictionary<QCLostRuleType, bool> rule);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/Is75CRPSeries", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/Is75CRPSeriesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/Is75CRPSeries", ReplyAction="http://hemalab.example/QCManagementDispatcher/Is75CRPSeriesResponse")]
         bool Is75CRPSeries(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetLJSingleGraphModel", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetLJSingleGraphModelResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetLJSingleGraphModel", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetLJSingleGraphModelResponse")]
         LJQCBatchModel GetLJSingleGraphModel(string clientid, QCPointSelectCondition selectCondition);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetLJSingleGraphModelParamMeanSd", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetLJSingleGraphModelParamMeanSdRes" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetLJSingleGraphModelParamMeanSd", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetLJSingleGraphModelParamMeanSdRes" +
             "ponse")]
         bool SetLJSingleGraphModelParamMeanSd(string clientid, QCParamVariableRange range, CountChannelType channelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetLJSingleGraphModelParamConclusion", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetLJSingleGraphModelParamConclusion" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetLJSingleGraphModelParamConclusion", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetLJSingleGraphModelParamConclusion" +
             "Response")]
         bool SetLJSingleGraphModelParamConclusion(string clientid, QCParamOutOfControlConclusion conclusion, CountChannelType channelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetLJSingleGraphModelNewBottlePoint", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetLJSingleGraphModelNewBottleP" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetLJSingleGraphModelNewBottlePoint", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetLJSingleGraphModelNewBottleP" +
             "ointResponse")]
         bool SetLJSingleGraphModelNewBottlePoint(string clientid, string[] id, bool open, CountChannelType channelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetLJMultiQCNewBottle", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetLJMultiQCNewBottleResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetLJMultiQCNewBottle", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetLJMultiQCNewBottleResponse")]
         bool SetLJMultiQCNewBottle(string clientid, string[] id, bool newBottle);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetLJQCSetModel", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetLJQCSetModelResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetLJQCSetModel", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetLJQCSetModelResponse")]
         QCLJSetModel GetLJQCSetModel(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetLJPointsForQC", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetLJPointsForQCResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetLJPointsForQC", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetLJPointsForQCResponse")]
         bool SetLJPointsForQC(string clientid, System.Collections.Generic.Dictionary<CountChannelType, string[]> points);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetLJMultiQCModel", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetLJMultiQCModelResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetLJMultiQCModel", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetLJMultiQCModelResponse")]
         LJQCBatchModel GetLJMultiQCModel(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/PollLJMultiQCModel", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/PollLJMultiQCModelResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/PollLJMultiQCModel", ReplyAction="http://hemalab.example/QCManagementDispatcher/PollLJMultiQCModelResponse")]
         bool PollLJMultiQCModel(string clientid, string oldVer);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/PollLJSingleGraphQCModel", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/PollLJSingleGraphQCModelResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/PollLJSingleGraphQCModel", ReplyAction="http://hemalab.example/QCManagementDispatcher/PollLJSingleGraphQCModelResponse")]
         bool PollLJSingleGraphQCModel(string clientid, string oldVer);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetLJSingleGraphModelPointSelectCondit" +
-            "ion", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetLJSingleGraphModelPointSelectCon" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetLJSingleGraphModelPointSelectCondit" +
+            "ion", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetLJSingleGraphModelPointSelectCon" +
             "ditionResponse")]
         bool SetLJSingleGraphModelPointSelectCondition(string clientid, QCPointSelectCondition condition);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/MaxLJFileNO", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/MaxLJFileNOResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/MaxLJFileNO", ReplyAction="http://hemalab.example/QCManagementDispatcher/MaxLJFileNOResponse")]
         int MaxLJFileNO(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/MaxLJPonits", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/MaxLJPonitsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/MaxLJPonits", ReplyAction="http://hemalab.example/QCManagementDispatcher/MaxLJPonitsResponse")]
         int MaxLJPonits(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SelectFirstAyalyzeTime", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SelectFirstAyalyzeTimeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SelectFirstAyalyzeTime", ReplyAction="http://hemalab.example/QCManagementDispatcher/SelectFirstAyalyzeTimeResponse")]
         System.DateTime SelectFirstAyalyzeTime(string clientid, string paraName, CountChannelType channelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SelectLastAnalyzeTime", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SelectLastAnalyzeTimeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SelectLastAnalyzeTime", ReplyAction="http://hemalab.example/QCManagementDispatcher/SelectLastAnalyzeTimeResponse")]
         System.DateTime SelectLastAnalyzeTime(string clientid, string paraName, CountChannelType channelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetLJParamStatisticCalResult", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetLJParamStatisticCalResultRespon" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetLJParamStatisticCalResult", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetLJParamStatisticCalResultRespon" +
             "se")]
         QCStatisticCalResult GetLJParamStatisticCalResult(string clientid, QCComputeTargetValueCondition conditon);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetLJParamVariableRange", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetLJParamVariableRangeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetLJParamVariableRange", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetLJParamVariableRangeResponse")]
         QCParamVariableRange GetLJParamVariableRange(string clientid, QCComputeTargetValueCondition conditon);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetLJSingleGraphModelChannelInfo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetLJSingleGraphModelChannelInfoResp" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetLJSingleGraphModelChannelInfo", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetLJSingleGraphModelChannelInfoResp" +
             "onse")]
         QCChannelInfo GetLJSingleGraphModelChannelInfo(string clientid, CountChannelType channelType, QCParamVariableRange range, QCPointSelectCondition condition);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetQCLJMonthlyGraphicModel", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetQCLJMonthlyGraphicModelRe" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetQCLJMonthlyGraphicModel", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetQCLJMonthlyGraphicModelRe" +
             "sponse")]
         QCLJMonthlyGraphicModel GetQCLJMonthlyGraphicModel(string clientid, QCPointSelectCondition selectCondition, QCMonthDisplayInfo displayInfo, InstrumentQCChannelType qcChannelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/PollQCLJMonthlyGraphicModel", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/PollQCLJMonthlyGraphicModelR" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/PollQCLJMonthlyGraphicModel", ReplyAction="http://hemalab.example/QCManagementDispatcher/PollQCLJMonthlyGraphicModelR" +
             "esponse")]
         bool PollQCLJMonthlyGraphicModel(string clientid, string oldVer);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetQCLJMonthlyGraphicModelCondition" +
-            "", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetQCLJMonthlyGraphicModelConditio" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetQCLJMonthlyGraphicModelCondition" +
+            "", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetQCLJMonthlyGraphicModelConditio" +
             "nResponse")]
         bool SetQCLJMonthlyGraphicModelCondition(string clientid, QCPointSelectCondition condition, QCMonthDisplayInfo displayInfov, InstrumentQCChannelType qcChannelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetQCLJMonthlyGraphicModelParamMean" +
-            "Sd", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetQCLJMonthlyGraphicModelParamMe" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetQCLJMonthlyGraphicModelParamMean" +
+            "Sd", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetQCLJMonthlyGraphicModelParamMe" +
             "anSdResponse")]
         bool SetQCLJMonthlyGraphicModelParamMeanSd(string clientid, QCMonthlyGraphiclParamRangeInfo info);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetQCLJMonthlyGraphicModelChannel" +
-            "Info", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetQCLJMonthlyGraphicModelChan" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetQCLJMonthlyGraphicModelChannel" +
+            "Info", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetQCLJMonthlyGraphicModelChan" +
             "nelInfoResponse")]
         QCChannelInfo GetQCLJMonthlyGraphicModelChannelInfo(string clientid, QCMonthlyGraphiclParamRangeInfo info);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/RemoveAllQCPoints", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/RemoveAllQCPointsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/RemoveAllQCPoints", ReplyAction="http://hemalab.example/QCManagementDispatcher/RemoveAllQCPointsResponse")]
         bool RemoveAllQCPoints(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/RemoveQCPoints", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/RemoveQCPointsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/RemoveQCPoints", ReplyAction="http://hemalab.example/QCManagementDispatcher/RemoveQCPointsResponse")]
         bool RemoveQCPoints(string clientid, System.Collections.Generic.Dictionary<CountChannelType, string[]> points);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/Communicate", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/CommunicateResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/Communicate", ReplyAction="http://hemalab.example/QCManagementDispatcher/CommunicateResponse")]
         bool Communicate(string clientid, CountChannelType channelType, string pointIdenty);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/ReadMqiFile", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/ReadMqiFileResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/ReadMqiFile", ReplyAction="http://hemalab.example/QCManagementDispatcher/ReadMqiFileResponse")]
         ReadMqiFileResultInfo ReadMqiFile(string clientid, byte[] bytes, InstrumentType type, InstrumentQCChannelType instrumentQCChannelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/ParserQCLotNo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/ParserQCLotNoResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/ParserQCLotNo", ReplyAction="http://hemalab.example/QCManagementDispatcher/ParserQCLotNoResponse")]
         QCLotNoParserResultInfo ParserQCLotNo(string clientid, string strLotNo);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/CopySet", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/CopySetResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/CopySet", ReplyAction="http://hemalab.example/QCManagementDispatcher/CopySetResponse")]
         string[] CopySet(string clientid, QCLJSetModel model, QCDetailInstrumentInfo[] list);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetPredefineValue", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetPredefineValueResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetPredefineValue", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetPredefineValueResponse")]
         bool SetPredefineValue(string clientid, System.Collections.Generic.Dictionary<CountChannelType, QCParamVariableRange[]> predefineValues);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetPredefineValue", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetPredefineValueResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetPredefineValue", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetPredefineValueResponse")]
         System.Collections.Generic.Dictionary<CountChannelType, QCParamVariableRange[]> GetPredefineValue(string clientid, QCLimitMagnify limitMagnify);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetQCLimitMagnify", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetQCLimitMagnifyResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetQCLimitMagnify", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetQCLimitMagnifyResponse")]
         QCLimitMagnify GetQCLimitMagnify(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetQCLimitMagnify", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetQCLimitMagnifyResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetQCLimitMagnify", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetQCLimitMagnifyResponse")]
         bool SetQCLimitMagnify(string clientid, QCLimitMagnify limitMagnify);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/QueryXBDefaultSet", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/QueryXBDefaultSetResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/QueryXBDefaultSet", ReplyAction="http://hemalab.example/QCManagementDispatcher/QueryXBDefaultSetResponse")]
         QCXBSetModel QueryXBDefaultSet(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/QueryXBSet", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/QueryXBSetResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/QueryXBSet", ReplyAction="http://hemalab.example/QCManagementDispatcher/QueryXBSetResponse")]
         QCXBSetModel QueryXBSet(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/UpdateXBSet", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/UpdateXBSetResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/UpdateXBSet", ReplyAction="http://hemalab.example/QCManagementDispatcher/UpdateXBSetResponse")]
         bool UpdateXBSet(string clientid, QCXBSetModel model);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetXBQCBatchModel", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetXBQCBatchModelResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetXBQCBatchModel", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetXBQCBatchModelResponse")]
         XBQCBatchModel GetXBQCBatchModel(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/OnLineDownloadMqiFile", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/OnLineDownloadMqiFileResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/OnLineDownloadMqiFile", ReplyAction="http://hemalab.example/QCManagementDispatcher/OnLineDownloadMqiFileResponse")]
         QCMqiModel OnLineDownloadMqiFile(string clientid, string fileNo, InstrumentQCChannelType qcChannelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetLJQcAnalyseModes", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetLJQcAnalyseModesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetLJQcAnalyseModes", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetLJQcAnalyseModesResponse")]
         string[] GetLJQcAnalyseModes(string clientid, InstrumentType instrumentType, InstrumentQCChannelType instrumentQCChannelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetLJQcCountModes", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetLJQcCountModesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetLJQcCountModes", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetLJQcCountModesResponse")]
         System.Collections.Generic.Dictionary<SampleMode, BloodMode[]> GetLJQcCountModes(string clientid, InstrumentType instrumentType, InstrumentQCChannelType instrumentQCChannelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetLJQcCompatibleIVDs", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetLJQcCompatibleIVDsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetLJQcCompatibleIVDs", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetLJQcCompatibleIVDsResponse")]
         QCDetailInstrumentInfo[] GetLJQcCompatibleIVDs(string clientid, InstrumentQCChannelType instrumentQCChannelType, string currentAnalyseMode);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/HCPExport", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/HCPExportResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/HCPExport", ReplyAction="http://hemalab.example/QCManagementDispatcher/HCPExportResponse")]
         bool HCPExport(string clientid, CountChannelType channelType, string[] pointIdentifies, string filename);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/Export", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/ExportResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/Export", ReplyAction="http://hemalab.example/QCManagementDispatcher/ExportResponse")]
         string Export(string clientid, string identifer, System.DateTime srcStart, System.DateTime srcEnd);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetQCMonthGraphDisplayInfo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetQCMonthGraphDisplayInfoR" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetQCMonthGraphDisplayInfo", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetQCMonthGraphDisplayInfoR" +
             "esponse")]
         QCMonthGraphDisplayInfo GetQCMonthGraphDisplayInfo(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetQCMonthGraphDisplayInfo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetQCMonthGraphDisplayInfoR" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetQCMonthGraphDisplayInfo", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetQCMonthGraphDisplayInfoR" +
             "esponse")]
         bool SetQCMonthGraphDisplayInfo(string clientid, QCMonthGraphDisplayInfo displayInfo);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetQCSupportIvdInfo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetQCSupportIvdInfoResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetQCSupportIvdInfo", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetQCSupportIvdInfoResponse")]
         QCDetailInstrumentInfo[] GetQCSupportIvdInfo(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetLatestQCInstrumentInfo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetLatestQCInstrumentInfoRespo" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetLatestQCInstrumentInfo", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetLatestQCInstrumentInfoRespo" +
             "nse")]
         QCDetailInstrumentInfo GetLatestQCInstrumentInfo(string clientid, string serialNo, InstrumentQCChannelType qcChannelType);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetQCDisplayParamsInfo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetQCDisplayParamsInfoResp" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetQCDisplayParamsInfo", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetQCDisplayParamsInfoResp" +
             "onse")]
         QCDisplayParamsInfo GetQCDisplayParamsInfo(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetDefaultQCDisplayParamsInfo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetDefaultQCDisplayParamsIn" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetDefaultQCDisplayParamsInfo", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetDefaultQCDisplayParamsIn" +
             "foResponse")]
         QCDisplayParamsInfo GetDefaultQCDisplayParamsInfo(string clientid);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/SetQCDisplayParamsInfo", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/SetQCDisplayParamsInfoResp" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/SetQCDisplayParamsInfo", ReplyAction="http://hemalab.example/QCManagementDispatcher/SetQCDisplayParamsInfoResp" +
             "onse")]
         bool SetQCDisplayParamsInfo(string clientid, QCDisplayParamsInfo info);
 
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/QCManagementDispatcher/GetMultiQCModelOnlyReadToQueryControl" +
-            "Status", ReplyAction="http://quavito.labxpert.com/QCManagementDispatcher/GetMultiQCModelOnlyReadToQuer" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://hemalab.example/QCManagementDispatcher/GetMultiQCModelOnlyReadToQueryControl" +
+            "Status", ReplyAction="http://hemalab.example/QCManagementDispatcher/GetMultiQCModelOnlyReadToQuer" +
             "yControlStatusResponse")]
         QCBatchModelBase GetMultiQCModelOnlyReadToQueryControlStatus(string clientid, string batchIdentifer, QCType qcType, string[] qcParams);
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="QCMaterialLevel", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="QCMaterialLevel", Namespace="http://hematology.example/")]
     public enum QCMaterialLevel : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -377,7 +377,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="QCMaterialSource", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="QCMaterialSource", Namespace="http://hematology.example/")]
     public enum QCMaterialSource : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -391,7 +391,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="QCOutOfControlRulePolicy", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="QCOutOfControlRulePolicy", Namespace="http://hematology.example/")]
     public enum QCOutOfControlRulePolicy : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -411,7 +411,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// QCOutOfControlStatusAction - 用于定义质控失控处理规则
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="QCOutOfControlStatusAction", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="QCOutOfControlStatusAction", Namespace="http://hematology.example/")]
     public enum QCOutOfControlStatusAction : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]

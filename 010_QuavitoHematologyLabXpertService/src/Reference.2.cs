@@ -3,7 +3,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 评价异常信息
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="AbnormalAlert", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AbnormalAlert", Namespace="http://analyzer.example/")]
     public enum AbnormalAlert : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -311,7 +311,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="AbnormalAlertType", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AbnormalAlertType", Namespace="http://hemalab.example/")]
     [System.FlagsAttribute()]
     public enum AbnormalAlertType : int {
         
@@ -335,7 +335,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 年龄类型
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="AgeType", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AgeType", Namespace="http://hemalab.example/")]
     public enum AgeType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -361,7 +361,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 模式
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="AnalyzeModeGroup", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AnalyzeModeGroup", Namespace="http://hemalab.example/")]
     public enum AnalyzeModeGroup : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -390,7 +390,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 仪器管理服务接口
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://quavito.labxpert.com/", ConfigurationName="Quavito.Hematology.LabXpertServices.AnalyzerAppManagerDispatchService")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://labcenter.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.AnalyzerAppManagerDispatchService")]
     public interface AnalyzerAppManagerDispatchService {
         
         /// <summary>
@@ -398,8 +398,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>获取的CellaVision通讯设置</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetCellaVisionCommuni" +
-            "cationConfig", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetCellaVisionCommuni" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetCellaVisionCommuni" +
+            "cationConfig", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetCellaVisionCommuni" +
             "cationConfigResponse")]
         Quavito.Hematology.LabXpertServices.CellaVisionCommunicationSpecification GetCellaVisionCommunicationConfig(string clientid);
         
@@ -409,8 +409,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <param name="spec">需要修改的通讯设置</param>
         /// <returns>true 调用成功 false调用失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/SetCellaVisionCommunic" +
-            "ationConfig", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/SetCellaVisionCommunic" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/SetCellaVisionCommunic" +
+            "ationConfig", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/SetCellaVisionCommunic" +
             "ationConfigResponse")]
         bool SetCellaVisionCommunicationConfig(string clientid, Quavito.Hematology.LabXpertServices.CellaVisionCommunicationSpecification spec);
         
@@ -419,8 +419,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>获取的协议字符串</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetsDefaultAnalyzerPro" +
-            "tocol", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetsDefaultAnalyzerPro" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetsDefaultAnalyzerPro" +
+            "tocol", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetsDefaultAnalyzerPro" +
             "tocolResponse")]
         string GetsDefaultAnalyzerProtocol(string clientid);
         
@@ -429,7 +429,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>获取的仪器或者阅片器的集合信息</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnalyzers", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnalyzersResponse" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetAnalyzers", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetAnalyzersResponse" +
             "")]
         Quavito.Hematology.CommonTypes.AnalyzerInfo[] GetAnalyzers(string clientid);
         
@@ -440,7 +440,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="list">需要修改的仪器或者阅片器的集合</param>
         /// <param name="isActivelyChanged">是否主动修改</param>
         /// <returns>true 调用成功 false调用失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/SetAnalyzers", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/SetAnalyzersResponse" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/SetAnalyzers", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/SetAnalyzersResponse" +
             "")]
         bool SetAnalyzers(string clientid, Quavito.Hematology.CommonTypes.AnalyzerInfo[] list, bool isActivelyChanged);
         
@@ -449,8 +449,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>获取的占用TCP端口集合</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetServerOccupiedTCPPor" +
-            "t", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetServerOccupiedTCPPor" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetServerOccupiedTCPPor" +
+            "t", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetServerOccupiedTCPPor" +
             "tResponse")]
         int[] GetServerOccupiedTCPPort(string clientid);
         
@@ -459,8 +459,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>默认端口</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetCellaVisionCommuca" +
-            "tionDefaultPort", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetCellaVisionCommuca" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetCellaVisionCommuca" +
+            "tionDefaultPort", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetCellaVisionCommuca" +
             "tionDefaultPortResponse")]
         int GetCellaVisionCommucationDefaultPort(string clientid);
         
@@ -469,7 +469,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>获取的仪器和和阅片器集合信息</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/SearchAnalyzers", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/SearchAnalyzersRespons" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/SearchAnalyzers", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/SearchAnalyzersRespons" +
             "e")]
         Quavito.Hematology.CommonTypes.AnalyzerInfo[] SearchAnalyzers(string clientid);
         
@@ -479,28 +479,28 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <param name="analyzerID">仪器ID</param>
         /// <returns>测试架排序</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetRackOrders", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetRackOrdersResponse" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetRackOrders", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetRackOrdersResponse" +
             "")]
         Quavito.Hematology.CommonTypes.RackOrder[] GetRackOrders(string clientid, string analyzerID);
         
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>操作是否成功</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/UpdateRackOrders", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/UpdateRackOrdersRespo" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/UpdateRackOrders", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/UpdateRackOrdersRespo" +
             "nse")]
         bool UpdateRackOrders(string clientid, string flowLineID, Quavito.Hematology.CommonTypes.RackOrder[] list);
         
         /// <param name="clientid">调用客户端唯一标识</param>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetTubeOrders", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetTubeOrdersRespons" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetTubeOrders", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetTubeOrdersRespons" +
             "e")]
         Quavito.Hematology.CommonTypes.TubeOrderData[] GetTubeOrders(string clientid, string analyzerID);
         
         /// <param name="clientid">调用客户端唯一标识</param>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AddTubeOrder", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AddTubeOrderRespon" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/AddTubeOrder", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/AddTubeOrderRespon" +
             "se")]
         Quavito.Hematology.CommonTypes.TubeOrderData AddTubeOrder(string clientid, string analyzerID, Quavito.Hematology.CommonTypes.TubeOrderData order);
         
         /// <param name="clientid">调用客户端唯一标识</param>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AddTubeOrders", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AddTubeOrdersResp" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/AddTubeOrders", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/AddTubeOrdersResp" +
             "onse")]
         bool AddTubeOrders(string clientid, string analyzerID, Quavito.Hematology.CommonTypes.TubeOrderData[] orders);
         
@@ -508,7 +508,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// 修改
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/UpdateTubeOrder", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/UpdateTubeOrderRes" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/UpdateTubeOrder", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/UpdateTubeOrderRes" +
             "ponse")]
         Quavito.Hematology.CommonTypes.TubeOrderData UpdateTubeOrder(string clientid, string analyzerID, Quavito.Hematology.CommonTypes.TubeOrderData order);
         
@@ -516,7 +516,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// 重做
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/RedoTubeOrder", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/RedoTubeOrderRespo" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/RedoTubeOrder", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/RedoTubeOrderRespo" +
             "nse")]
         Quavito.Hematology.CommonTypes.TubeOrderData RedoTubeOrder(string clientid, string analyzerID, Quavito.Hematology.CommonTypes.TubeOrderData order);
         
@@ -525,7 +525,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <param name="ids">删除的订单ID列表</param>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/DeleteTubeOrder", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/DeleteTubeOrderRes" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/DeleteTubeOrder", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/DeleteTubeOrderRes" +
             "ponse")]
         bool DeleteTubeOrder(string clientid, string analyzerID, string[] ids);
         
@@ -533,8 +533,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// 自动创建样本号
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AutoCreateTubeOrdersS" +
-            "mpleIDs", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AutoCreateTubeOrdersS" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/AutoCreateTubeOrdersS" +
+            "mpleIDs", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/AutoCreateTubeOrdersS" +
             "mpleIDsResponse")]
         string[] AutoCreateTubeOrdersSmpleIDs(string clientid, string startSampleId, int sampleCount);
         
@@ -542,8 +542,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// 自动创建样本位置
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AutoCreateTubeOrdersT" +
-            "ubePos", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/AutoCreateTubeOrdersT" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/AutoCreateTubeOrdersT" +
+            "ubePos", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/AutoCreateTubeOrdersT" +
             "ubePosResponse")]
         Quavito.Hematology.CommonTypes.TubePosition[] AutoCreateTubeOrdersTubePos(string clientid, System.Nullable<int> rackNo, System.Nullable<int> tubeNo, int sampleCount);
         
@@ -552,7 +552,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>支持的RB模式数组</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetSupportRBModes", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetSupportRBModesR" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetSupportRBModes", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetSupportRBModesR" +
             "esponse")]
         string[] GetSupportRBModes(string clientid, string analyzerID);
         
@@ -561,7 +561,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>支持的模式数组</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetSupportModes", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetSupportModesRespon" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetSupportModes", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetSupportModesRespon" +
             "se")]
         string[] GetSupportModes(string clientid, Quavito.Hematology.CommonTypes.InstrumentType instrumentType);
         
@@ -571,8 +571,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <param name="analyzerIds">联动仪器集合</param>
         /// <returns>支持的模式数组</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetCustomSampleTabAnaly" +
-            "zeModeCollection", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetCustomSampleTabAnaly" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetCustomSampleTabAnaly" +
+            "zeModeCollection", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetCustomSampleTabAnaly" +
             "zeModeCollectionResponse")]
         string[] GetCustomSampleTabAnalyzeModeCollection(string clientid, string[] analyzerIds);
         
@@ -582,7 +582,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <param name="version">事件发送方的版本号（首次调用传null）</param>
         /// <returns>调用是否成功</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/PollAnalyzerSummary", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/PollAnalyzerSummaryRespo" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/PollAnalyzerSummary", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/PollAnalyzerSummaryRespo" +
             "nse")]
         bool PollAnalyzerSummary(string clientid, string version);
         
@@ -591,8 +591,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>联动组合（仪器模式集合对应）</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnalyzerSummaryMode" +
-            "l", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnalyzerSummaryMode" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetAnalyzerSummaryMode" +
+            "l", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetAnalyzerSummaryMode" +
             "lResponse")]
         Quavito.Hematology.Applications.AnalyzerSummaryModel GetAnalyzerSummaryModel(string clientid);
         
@@ -601,7 +601,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>项目名集合</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/PollUnknownIvds", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/PollUnknownIvdsRespo" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/PollUnknownIvds", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/PollUnknownIvdsRespo" +
             "nse")]
         string[] PollUnknownIvds(string clientid);
         
@@ -610,7 +610,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>探测的操作是否成功</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/DetectAndAuthorize", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/DetectAndAuthorize" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/DetectAndAuthorize", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/DetectAndAuthorize" +
             "Response")]
         bool DetectAndAuthorize(string clientid);
         
@@ -620,8 +620,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <param name="alias">探测的仪器别名</param>
         /// <returns>探测的序列号对应的支持的仪器类型集合</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetInstrumentTypesBy" +
-            "SerialAlias", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetInstrumentTypesBy" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetInstrumentTypesBy" +
+            "SerialAlias", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetInstrumentTypesBy" +
             "SerialAliasResponse")]
         Quavito.Hematology.CommonTypes.InstrumentType[] GetInstrumentTypesBySerialAlias(string clientid, Quavito.Hematology.LabXpertServices.InstrumentSerialAlias alias);
         
@@ -631,8 +631,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <param name="instrumentType">仪器类型</param>
         /// <returns>true 是   false 否</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/IsMulInstrumentQCCha" +
-            "nnel", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/IsMulInstrumentQCCha" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/IsMulInstrumentQCCha" +
+            "nnel", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/IsMulInstrumentQCCha" +
             "nnelResponse")]
         bool IsMulInstrumentQCChannel(string clientid, Quavito.Hematology.CommonTypes.InstrumentType instrumentType);
         
@@ -641,8 +641,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>数据通道默认端口</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetDataChannelDefautP" +
-            "ort", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetDataChannelDefautP" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetDataChannelDefautP" +
+            "ort", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetDataChannelDefautP" +
             "ortResponse")]
         int GetDataChannelDefautPort(string clientid);
         
@@ -652,8 +652,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <param name="analyzerID">仪器编号</param>
         /// <returns>true 是   false 否</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/IsSupportSuggestedSam" +
-            "pleNo", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/IsSupportSuggestedSam" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/IsSupportSuggestedSam" +
+            "pleNo", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/IsSupportSuggestedSam" +
             "pleNoResponse")]
         bool IsSupportSuggestedSampleNo(string clientid, string analyzerID);
         
@@ -663,8 +663,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <param name="analyzerID">仪器ID</param>
         /// <returns>流水线名称</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetFlowLineNameByAna" +
-            "lyzerID", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetFlowLineNameByAna" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetFlowLineNameByAna" +
+            "lyzerID", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetFlowLineNameByAna" +
             "lyzerIDResponse")]
         string GetFlowLineNameByAnalyzerID(string clientid, string analyzerID);
         
@@ -674,8 +674,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <param name="instrumentType">仪器类型</param>
         /// <returns>动物种类集合</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnimalSpeciesByIn" +
-            "strumentType", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetAnimalSpeciesByIn" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetAnimalSpeciesByIn" +
+            "strumentType", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetAnimalSpeciesByIn" +
             "strumentTypeResponse")]
         System.Collections.Generic.Dictionary<string, int> GetAnimalSpeciesByInstrumentType(string clientid, Quavito.Hematology.CommonTypes.InstrumentType instrumentType);
         
@@ -684,8 +684,8 @@ namespace Quavito.Hematology.LabXpertServices {
         /// </summary>
         /// <param name="clientid">调用客户端唯一标识</param>
         /// <returns>版本不一致的消息</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetVersionDismatchInfo" +
-            "", ReplyAction="http://quavito.labxpert.com/AnalyzerAppManagerDispatchService/GetVersionDismatchInfo" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/AnalyzerAppManagerDispatchService/GetVersionDismatchInfo" +
+            "", ReplyAction="http://labcenter.example/AnalyzerAppManagerDispatchService/GetVersionDismatchInfo" +
             "Response")]
         Quavito.Hematology.CoreDomains.ProtocolVersionDismatchRecord GetVersionDismatchInfo(string clientid);
     }
@@ -694,7 +694,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 通道类型
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="AnalyzerChannelType", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AnalyzerChannelType", Namespace="http://hemalab.example/")]
     public enum AnalyzerChannelType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -714,7 +714,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 软件License状态
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="AppStatus", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AppStatus", Namespace="http://analyzer-station.example/")]
     public enum AppStatus : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -728,22 +728,22 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 应用程序管理服务接口
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://quavito.labxpert.com/", ConfigurationName="Quavito.Hematology.LabXpertServices.ApplicationDispatchService")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://labcenter.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.ApplicationDispatchService")]
     public interface ApplicationDispatchService {
         
         /// <summary>
         /// 获取软件的 License状态
         /// </summary>
         /// <returns>状态值</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/ApplicationDispatchService/GetAppStatus", ReplyAction="http://quavito.labxpert.com/ApplicationDispatchService/GetAppStatusResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/ApplicationDispatchService/GetAppStatus", ReplyAction="http://labcenter.example/ApplicationDispatchService/GetAppStatusResponse")]
         Quavito.Hematology.LabXpertServices.AppStatus GetAppStatus();
         
         /// <summary>
         /// 获取自动修复的损坏数据库
         /// </summary>
         /// <returns>修复的数据库集合</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/ApplicationDispatchService/GetAutoFixDamagedDataBas" +
-            "es", ReplyAction="http://quavito.labxpert.com/ApplicationDispatchService/GetAutoFixDamagedDataBas" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/ApplicationDispatchService/GetAutoFixDamagedDataBas" +
+            "es", ReplyAction="http://labcenter.example/ApplicationDispatchService/GetAutoFixDamagedDataBas" +
             "esResponse")]
         string[] GetAutoFixDamagedDataBases();
         
@@ -751,7 +751,7 @@ namespace Quavito.Hematology.LabXpertServices {
         /// 获取RAID1 状态信息
         /// </summary>
         /// <returns>RAID1 状态</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/ApplicationDispatchService/GetRAID1Status", ReplyAction="http://quavito.labxpert.com/ApplicationDispatchService/GetRAID1StatusResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://labcenter.example/ApplicationDispatchService/GetRAID1Status", ReplyAction="http://labcenter.example/ApplicationDispatchService/GetRAID1StatusResponse")]
         Quavito.Hematology.Applications.RAID1Status GetRAID1Status();
     }
     
@@ -759,7 +759,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 权限code
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="AuthCode", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AuthCode", Namespace="http://hemalab.example/")]
     public enum AuthCode : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -857,7 +857,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 自动发送时机
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="AutoCommOccasion", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AutoCommOccasion", Namespace="http://hemalab.example/")]
     public enum AutoCommOccasion : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -874,7 +874,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 自动发送类型
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="AutoCommType", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AutoCommType", Namespace="http://hemalab.example/")]
     public enum AutoCommType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -891,7 +891,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 自动打印类型
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="AutoPrintType", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AutoPrintType", Namespace="http://hemalab.example/")]
     public enum AutoPrintType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -911,7 +911,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 血样模式
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="BloodMode", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="BloodMode", Namespace="http://hemalab.example/")]
     public enum BloodMode : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -934,7 +934,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 细胞系列类型
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="CellSeriesType", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="CellSeriesType", Namespace="http://hemalab.example/")]
     public enum CellSeriesType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -960,7 +960,7 @@ namespace Quavito.Hematology.LabXpertServices {
     /// 变化类型
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="ChangeType", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="ChangeType", Namespace="http://hemalab.example/")]
     public enum ChangeType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]

@@ -8,7 +8,7 @@ using Quavito.Hematology.CommonTypes;
 
 namespace Quavito.Hematology.LabXpertServices
 {
-	[DataContract(Name = "SampleModelDto", Namespace = "http://labxpert.example/")]
+	[DataContract(Name = "SampleModelDto", Namespace = "http://labdata.example/")]
 	[DebuggerStepThrough]
 	[GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
 	public partial class SampleModelDto : IExtensibleDataObject
@@ -248,7 +248,7 @@ namespace Quavito.Hematology.LabXpertServices
 
 	[DebuggerStepThrough]
 	[GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-	[DataContract(Name = "SampleDisplayFieldsBase", Namespace = "http://labxpert.example/")]
+	[DataContract(Name = "SampleDisplayFieldsBase", Namespace = "http://quavito.labxpert.com/")]
 	public partial class SampleDisplayFieldsBase : IExtensibleDataObject
 	{
 		private ExtensionDataObject extensionDataField;

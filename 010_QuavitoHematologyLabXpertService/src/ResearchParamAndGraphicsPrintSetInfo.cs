@@ -8,7 +8,7 @@ using Quavito.Hematology.Utility;
 namespace Quavito.Hematology.LabXpertServices
 {
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Name="ResearchParamAndGraphicsPrintSetInfo", Namespace="http://quavito.labxpert.example/")]
+    [DataContract(Name="ResearchParamAndGraphicsPrintSetInfo", Namespace="http://quavito.labxpert.com/")]
     [DebuggerStepThrough]
     public class ResearchParamAndGraphicsPrintSetInfo : IEquatable<ResearchParamAndGraphicsPrintSetInfo> , IExtensibleDataObject
     {

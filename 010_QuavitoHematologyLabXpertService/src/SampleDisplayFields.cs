@@ -9,7 +9,7 @@ namespace Quavito.Hematology.LabXpertServices
 {
     [System.Diagnostics.DebuggerStepThrough]
     [System.CodeDom.Compiler.GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Name = "SampleDisplayFields", Namespace = "http://labxpert.example/")]
+    [DataContract(Name = "SampleDisplayFields", Namespace = "http://lab.example/")]
     public class SampleDisplayFields : SampleDisplayFieldsBase
     {
         private string AnalyzerField;

@@ -54,7 +54,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="TransmitState", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="TransmitState", Namespace="http://labxpert.example/")]
     public enum TransmitState : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -80,7 +80,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="TATState", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="TATState", Namespace="http://datacontracts.example/")]
     public enum TATState : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -103,7 +103,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="TargetValueType", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="TargetValueType", Namespace="http://datacontracts.example/")]
     public enum TargetValueType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -117,7 +117,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="TestType", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="TestType", Namespace="http://labxpert.example/")]
     public enum TestType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -143,7 +143,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="ThirdPartyScanningFrameState", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="ThirdPartyScanningFrameState", Namespace="http://labxpert.example/")]
     public enum ThirdPartyScanningFrameState : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -168,7 +168,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="UnitSuitType", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="UnitSuitType", Namespace="http://labxpert.example/")]
     public enum UnitSuitType : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -197,7 +197,7 @@ namespace Quavito.Hematology.LabXpertServices {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="TubeOrderState", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="TubeOrderState", Namespace="http://labxpert.example/")]
     public enum TubeOrderState : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]

@@ -10,7 +10,7 @@ namespace Quavito.Hematology.LabXpertServices
     /// 应用程序配置信息服务接口
     /// </summary>
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://labxpert.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.ServerConfigDispatchService")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://dispatch.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.ServerConfigDispatchService")]
     public interface ServerConfigDispatchService
     {
         /// <summary>
@@ -18,7 +18,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>联机相关参数</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/QueryDirectTransmitState", ReplyAction="http://labxpert.example/ServerConfigDispatchService/QueryDirectTransmitStateResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/QueryDirectTransmitState", ReplyAction="http://dispatch.example/ServerConfigDispatchService/QueryDirectTransmitStateResponse")]
          TransmitInfo QueryDirectTransmitState(string clientID);
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>是否支持重新连接LIS,true表示支持,false表示不支持</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/QueryIsSupportReConnectLIS", ReplyAction="http://labxpert.example/ServerConfigDispatchService/QueryIsSupportReConnectLISResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/QueryIsSupportReConnectLIS", ReplyAction="http://dispatch.example/ServerConfigDispatchService/QueryIsSupportReConnectLISResponse")]
          bool QueryIsSupportReConnectLIS(string clientID);
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>是否支持启用CRP仪器机型默认CrP参数配置,true表示支持,false表示不支持</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/QueryIsSupportDefaultCrpParam", ReplyAction="http://labxpert.example/ServerConfigDispatchService/QueryIsSupportDefaultCrpParamResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/QueryIsSupportDefaultCrpParam", ReplyAction="http://dispatch.example/ServerConfigDispatchService/QueryIsSupportDefaultCrpParamResponse")]
          bool QueryIsSupportDefaultCrpParam(string clientID); 
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端名称</param>
         /// <returns>定时查询bool</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/PollDisplayConfig", ReplyAction="http://labxpert.example/ServerConfigDispatchService/PollDisplayConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/PollDisplayConfig", ReplyAction="http://dispatch.example/ServerConfigDispatchService/PollDisplayConfigResponse")]
          bool PollDisplayConfig(string clientID); 
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="transmitInfo">联机相关参数</param>
         /// <returns>设置是否成功,true表示设置成功,false表示设置失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/SetsDirectTransmitState", ReplyAction="http://labxpert.example/ServerConfigDispatchService/SetsDirectTransmitStateResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/SetsDirectTransmitState", ReplyAction="http://dispatch.example/ServerConfigDispatchService/SetsDirectTransmitStateResponse")]
          bool SetsDirectTransmitState(string clientID, TransmitInfo transmitInfo);
 
 
@@ -60,7 +60,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>天数</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/QueryVisitTimeRange", ReplyAction="http://labxpert.example/ServerConfigDispatchService/QueryVisitTimeRangeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/QueryVisitTimeRange", ReplyAction="http://dispatch.example/ServerConfigDispatchService/QueryVisitTimeRangeResponse")]
          int QueryVisitTimeRange(string clientID);
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="days">天数</param>
         /// <returns>设置参数是否成功，true表示成功，false表示失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/SetVisitTimeRange", ReplyAction="http://labxpert.example/ServerConfigDispatchService/SetVisitTimeRangeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/SetVisitTimeRange", ReplyAction="http://dispatch.example/ServerConfigDispatchService/SetVisitTimeRangeResponse")]
          bool SetVisitTimeRange(string clientID, System.Int32 days);
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>n/a,manual,auto,auto-h</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/QuerySampleAutoCommType", ReplyAction="http://labxpert.example/ServerConfigDispatchService/QuerySampleAutoCommTypeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/QuerySampleAutoCommType", ReplyAction="http://dispatch.example/ServerConfigDispatchService/QuerySampleAutoCommTypeResponse")]
          AutoCommType QuerySampleAutoCommType(string clientID);
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="SampleAutoCommType">n/a,manual,auto,auto-h</param>
         /// <returns>true表示成功,false表示失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/SetSampleAutoCommType", ReplyAction="http://labxpert.example/ServerConfigDispatchService/SetSampleAutoCommTypeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/SetSampleAutoCommType", ReplyAction="http://dispatch.example/ServerConfigDispatchService/SetSampleAutoCommTypeResponse")]
          bool SetSampleAutoCommType(string clientID, AutoCommType SampleAutoCommType);
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>是否自动通讯，trrue表示自动，false表示手动</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/QueryIsAutoCommQC", ReplyAction="http://labxpert.example/ServerConfigDispatchService/QueryIsAutoCommQCResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/QueryIsAutoCommQC", ReplyAction="http://dispatch.example/ServerConfigDispatchService/QueryIsAutoCommQCResponse")]
          bool QueryIsAutoCommQC(string clientID);
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="isautoCommQC">是否自动通讯，true表示自动，false表示手动</param>
         /// <returns>true表示成功，false表示失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/SetIsAutoCommQC", ReplyAction="http://labxpert.example/ServerConfigDispatchService/SetIsAutoCommQCResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/SetIsAutoCommQC", ReplyAction="http://dispatch.example/ServerConfigDispatchService/SetIsAutoCommQCResponse")]
          bool SetIsAutoCommQC(string clientID, bool isautoCommQC);
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>审核人姓名</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/QueryAutoAuditor", ReplyAction="http://labxpert.example/ServerConfigDispatchService/QueryAutoAuditorResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/QueryAutoAuditor", ReplyAction="http://dispatch.example/ServerConfigDispatchService/QueryAutoAuditorResponse")]
          string QueryAutoAuditor(string clientID);
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="auditor">审核人姓名</param>
         /// <returns>true表示成功,false表示失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/SetAutoAuditor", ReplyAction="http://labxpert.example/ServerConfigDispatchService/SetAutoAuditorResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/SetAutoAuditor", ReplyAction="http://dispatch.example/ServerConfigDispatchService/SetAutoAuditorResponse")]
          bool SetAutoAuditor(string clientID, string auditor);
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>客户端语言类型</returns>
-        [System.ServiceModel.OperationContractAttribute(Action="http://labxpert.example/ServerConfigDispatchService/QueryCurLanguage", ReplyAction="http://labxpert.example/ServerConfigDispatchService/QueryCurLanguageResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/ServerConfigDispatchService/QueryCurLanguage", ReplyAction="http://dispatch.example/ServerConfigDispatchService/QueryCurLanguageResponse")]
          string QueryCurLanguage(string clientID);
 
 
@@ -137,7 +137,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>Wbc计数器配置信息数据</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetWbcCounterConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetWbcCounterConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetWbcCounterConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetWbcCounterConfigResponse")]
          UserWbcCounterConfigDTO GetWbcCounterConfig(string clientID);
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="config">Wbc计数器配置信息数据</param>
         /// <returns>是否操作成功，true（操作成功）false（操作失败）</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/UpdateWbcCounterConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/UpdateWbcCounterConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/UpdateWbcCounterConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/UpdateWbcCounterConfigResponse")]
          bool UpdateWbcCounterConfig(string clientID, UserWbcCounterConfigDTO config);
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>显示列数</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetUserDisplayConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetUserDisplayConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetUserDisplayConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetUserDisplayConfigResponse")]
          UserDisplayConfigDTO GetUserDisplayConfig(string clientID);
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="config">显示配置信息</param>
         /// <returns>修改操作结果，true（操作成功）false（操作失败）</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/UpdateUserDisplayConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/UpdateUserDisplayConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/UpdateUserDisplayConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/UpdateUserDisplayConfigResponse")]
          bool UpdateUserDisplayConfig(string clientID, UserDisplayConfigDTO config);
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>名字的显示格式，NameFormat</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetNameFormatConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetNameFormatConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetNameFormatConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetNameFormatConfigResponse")]
          NameFormat GetNameFormatConfig(string clientID);
 
 
@@ -181,7 +181,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="nameFormat">名字格式，NameFormat</param>
         /// <returns>更新结果，true表示成功，false表示失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/UpdateDisplayNameFormatConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/UpdateDisplayNameFormatConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/UpdateDisplayNameFormatConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/UpdateDisplayNameFormatConfigResponse")]
          bool UpdateDisplayNameFormatConfig(string clientID,NameFormat nameFormat);
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>SampleFormattingSpecification 样本的格式规范</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetSampleFormattingSpecification", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetSampleFormattingSpecificationResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetSampleFormattingSpecification", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetSampleFormattingSpecificationResponse")]
          SampleFormattingSpecification GetSampleFormattingSpecification(string clientID);
 
 
@@ -199,7 +199,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="specification">SampleFormattingSpecification  样本的格式规范</param>
         /// <returns>true(修改成功) false(修改失败)</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/UpdateSampleFormattingSpecification", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/UpdateSampleFormattingSpecificationResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/UpdateSampleFormattingSpecification", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/UpdateSampleFormattingSpecificationResponse")]
          bool UpdateSampleFormattingSpecification(string clientID,SampleFormattingSpecification specification);
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>当前系统的语言环境</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetCurrentCultureInfoName", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetCurrentCultureInfoNameResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetCurrentCultureInfoName", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetCurrentCultureInfoNameResponse")]
          string GetCurrentCultureInfoName(string clientID);
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>系统的形态参数设置</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/QueryMorphologyCfg", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/QueryMorphologyCfgResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/QueryMorphologyCfg", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/QueryMorphologyCfgResponse")]
          MorphologyConfigDto QueryMorphologyCfg(string clientID);
 
         /// <summary>
@@ -224,14 +224,14 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="dto">系统的形态参数设置</param>
         /// <returns>设置是否成功</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetMorphologyCfg", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetMorphologyCfgResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetMorphologyCfg", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetMorphologyCfgResponse")]
          bool SetMorphologyCfg(string clientID, MorphologyConfigDto dto);
 
         /// <summary>
         /// 得到首检间隔时间
         /// </summary>
         /// <param name="clientID">客户端标识</param>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetFreshTime", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetFreshTimeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetFreshTime", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetFreshTimeResponse")]
          TimeSpan GetFreshTime(string clientID);
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <param name="timeSpan">间隔时间</param>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetFreshTime", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetFreshTimeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetFreshTime", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetFreshTimeResponse")]
          bool SetFreshTime(string clientID, TimeSpan timeSpan);
 
         /// <summary>
@@ -247,14 +247,14 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>界面快捷设置表头列的设置信息数组</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetsShortcutConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetsShortcutConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetsShortcutConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetsShortcutConfigResponse")]
          ShortcutFieldItemCollection[] GetsShortcutConfig(string clientID);
 
         /// <summary>
         /// 得到室名称 
         /// </summary>
         /// <param name="clientID">客户端标识</param>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetLaboratoryName", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetLaboratoryNameResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetLaboratoryName", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetLaboratoryNameResponse")]
          PrintLaboratoryParam GetLaboratoryName(string clientID);
 
         /// <summary>
@@ -263,14 +263,14 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="name">室名称</param>
         /// <returns>true表示设置成功,false表示设置失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetLaboratoryName", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetLaboratoryNameResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetLaboratoryName", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetLaboratoryNameResponse")]
          bool SetLaboratoryName(string clientID, PrintLaboratoryParam name);
 
         /// <summary>
         /// 得到LIS医嘱保持时间 
         /// </summary>
         /// <param name="clientID">客户端标识</param>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetDaysToKeepLisOrder", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetDaysToKeepLisOrderResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetDaysToKeepLisOrder", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetDaysToKeepLisOrderResponse")]
          int GetDaysToKeepLisOrder(string clientID);
 
         /// <summary>
@@ -279,14 +279,14 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="days">医嘱保存时间</param>
         /// <returns>true表示设置成功,false表示设置失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetDaysToKeepLisOrder", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetDaysToKeepLisOrderResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetDaysToKeepLisOrder", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetDaysToKeepLisOrderResponse")]
          bool SetDaysToKeepLisOrder(string clientID, int days);
 
         /// <summary>
         /// 得到样本查询范围
         /// </summary>
         /// <param name="clientID">客户端标识</param>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetSearchSampleRange", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetSearchSampleRangeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetSearchSampleRange", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetSearchSampleRangeResponse")]
          int GetSearchSampleRange(string clientID);
 
         /// <summary>
@@ -295,7 +295,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="days">样本查询范围</param>
         /// <returns>设置是否成功</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetSearchSampleRange", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetSearchSampleRangeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetSearchSampleRange", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetSearchSampleRangeResponse")]
          bool SetSearchSampleRange(string clientID, int days);
         
         /// <summary>
@@ -304,7 +304,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="shortcuts">界面快捷设置表头列的设置信息数组</param>
         /// <returns>设置参数是否成功，true表示成功，false表示失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetsShortcutConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetsShortcutConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetsShortcutConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetsShortcutConfigResponse")]
          bool SetsShortcutConfig(string clientID, ShortcutFieldItemCollection[] shortcuts);
 
         /// <summary>
@@ -313,7 +313,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端id</param>
         /// <param name="logStr">需要记录的日志信息</param>
         /// <returns>是否操作成功</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/RecordShortcutSetupLog", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/RecordShortcutSetupLogResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/RecordShortcutSetupLog", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/RecordShortcutSetupLogResponse")]
          bool RecordShortcutSetupLog(string clientid, string logStr);
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>显示列数组</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetDsiplayCols", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetDsiplayColsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetDsiplayCols", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetDsiplayColsResponse")]
          SampleListCol[] GetDsiplayCols(string clientID);
 
         /// <summary>
@@ -329,7 +329,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端名</param>
         /// <returns>当前配置</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetDisplayQcMonthType", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetDisplayQcMonthTypeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetDisplayQcMonthType", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetDisplayQcMonthTypeResponse")]
          bool GetDisplayQcMonthType(string clientID);
 
         /// <summary>
@@ -338,7 +338,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端名</param>
         /// <param name="allow">是否支持的标志</param>
         /// <returns>操作是否成功 true成功</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/UpdateDisplayQcMonthType", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/UpdateDisplayQcMonthTypeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/UpdateDisplayQcMonthType", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/UpdateDisplayQcMonthTypeResponse")]
          bool UpdateDisplayQcMonthType(string clientID, bool allow);
 
         /// <summary>
@@ -346,7 +346,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端名称</param>
         /// <returns>是否加急样本优先显示</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetSampleOrderSet", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetSampleOrderSetResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetSampleOrderSet", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetSampleOrderSetResponse")]
          bool GetSampleOrderSet(string clientID);
 
         /// <summary>
@@ -355,7 +355,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端名称</param>
         /// <param name="isUrgencySampleFirst">是否加急样本优先显示</param>
         /// <returns>是否成功</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/UpdateSampleOrderSet", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/UpdateSampleOrderSetResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/UpdateSampleOrderSet", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/UpdateSampleOrderSetResponse")]
          bool UpdateSampleOrderSet(string clientID, bool isUrgencySampleFirst);
 
         /// <summary>
@@ -363,7 +363,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端名称</param>
         /// <returns>是否支持部分审核</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetDisplayPartialAudit", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetDisplayPartialAuditResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetDisplayPartialAudit", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetDisplayPartialAuditResponse")]
          bool GetDisplayPartialAudit(string clientID);
 
 
@@ -373,7 +373,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端名称</param>
         /// <param name="isSupport">是否支持部分审核</param>
         /// <returns>是否成功</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/UpdateDisplayPartialAudit", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/UpdateDisplayPartialAuditResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/UpdateDisplayPartialAudit", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/UpdateDisplayPartialAuditResponse")]
          bool UpdateDisplayPartialAudit(string clientID, bool isSupport);
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="cols">显示列</param>
         /// <returns>设置是否成功，true表示成功，false表示失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/UpdateDisplayCols", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/UpdateDisplayColsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/UpdateDisplayCols", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/UpdateDisplayColsResponse")]
          bool UpdateDisplayCols(string clientID, System.Collections.Generic.Dictionary<SampleListCol, string> cols);
 
         
@@ -391,7 +391,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端id</param>
         /// <returns>参数的所有单位组</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetParamAllUnitSuits", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetParamAllUnitSuitsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetParamAllUnitSuits", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetParamAllUnitSuitsResponse")]
          UnitSuitInfo GetParamAllUnitSuits(string clientid);
 
 
@@ -400,7 +400,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端id</param>
         /// <returns>参数单位组对象组</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetParamDefaultInUnitSuit", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetParamDefaultInUnitSuitResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetParamDefaultInUnitSuit", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetParamDefaultInUnitSuitResponse")]
          UnitSuitInfo GetParamDefaultInUnitSuit(string clientid);
 
 
@@ -409,7 +409,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端用户名</param>
         /// <param name="unitSuitInfo">参数与单位对应对象信息</param>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetCustomParamUnits", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetCustomParamUnitsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetCustomParamUnits", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetCustomParamUnitsResponse")]
          bool SetCustomParamUnits(string clientid, UnitSuitInfo unitSuitInfo); 
 
 
@@ -418,7 +418,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端id</param>
         /// <returns>结果周期信息</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetTATInfo", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetTATInfoResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetTATInfo", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetTATInfoResponse")]
          TATInfo GetTATInfo(string clientid);
 
         /// <summary>
@@ -427,7 +427,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">clientid</param>
         /// <param name="info">info</param>
         /// <returns>true/false</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetTATInfo", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetTATInfoResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetTATInfo", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetTATInfoResponse")]
          bool SetTATInfo(string clientid, TATInfo info);
 
         /// <summary>
@@ -436,7 +436,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端</param>
         /// <param name="analyzeModeType">分析模式</param>
         /// <returns>当前参数单位组集合</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetCurrentParamUnits", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetCurrentParamUnitsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetCurrentParamUnits", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetCurrentParamUnitsResponse")]
          System.Collections.Generic.Dictionary<string, string> GetCurrentParamUnits(string clientid, AnalyzeModeGroup analyzeModeType);
 
         /// <summary>
@@ -444,7 +444,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端</param>
         /// <returns>所有IVD仪器序列号</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetAllIvdSerialNos", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetAllIvdSerialNosResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetAllIvdSerialNos", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetAllIvdSerialNosResponse")]
          System.Collections.Generic.Dictionary<string, string> GetAllIvdSerialNos(string clientid);
 
         /// <summary>
@@ -452,7 +452,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端id</param>
         /// <returns>所有支持质控设计的仪器序列号</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetQCSupportSerialNos", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetQCSupportSerialNosResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetQCSupportSerialNos", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetQCSupportSerialNosResponse")]
          System.Collections.Generic.Dictionary<string, string> GetQCSupportSerialNos(string clientid);
         
         /// <summary>
@@ -461,7 +461,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端id</param>
         /// <param name="allSupportReagents">是否为当前系统中配置的所有试剂,即为false,则筛选出来的试剂类型与当前系统中试剂有对应关系</param>
         /// <returns>所有试剂类型</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetAllReagentTypes", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetAllReagentTypesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetAllReagentTypes", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetAllReagentTypesResponse")]
          ReagentType[] GetAllReagentTypes(string clientid, System.Boolean allSupportReagents);
 
         /// <summary>
@@ -470,7 +470,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端id</param>
         /// <param name="isAllSupportReagents">是否为系统中支持的所有试剂,不是则为报告类型支持的试剂类型</param>
         /// <returns>所有报告类型的试剂类型</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetAllReagentTypesRelateToReportTypes", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetAllReagentTypesRelateToReportTypesResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetAllReagentTypesRelateToReportTypes", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetAllReagentTypesRelateToReportTypesResponse")]
          ReagentType[] GetAllReagentTypesRelateToReportTypes(string clientid, bool isAllSupportReagents, ReportType[] reportTypes);
 
         /// <summary>
@@ -480,7 +480,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="useTypes">参数的使用类型</param>
         /// <param name="seriesTypes">参数的测试类型</param>
         /// <returns>前端参数的使用类型</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetDisplayParams", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetDisplayParamsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetDisplayParams", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetDisplayParamsResponse")]
          string[] GetDisplayParams(string clientid, ParamUseType[] useTypes, CellSeriesType[] seriesTypes, ItemType itemType, TestType testType, InstrumentType instrumentType);
 
         /// <summary>
@@ -491,7 +491,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="seriesTypes">参数的测试类型</param>
         /// <param name="itemType">项目类型</param>
         /// <returns>参数列表</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetDisplayParamsIncludeCrp", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetDisplayParamsIncludeCrpResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetDisplayParamsIncludeCrp", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetDisplayParamsIncludeCrpResponse")]
          string[] GetDisplayParamsIncludeCrp(string clientid, ParamUseType[] useTypes, CellSeriesType[] seriesTypes, ItemType  itemType);
 
         /// <summary>
@@ -499,7 +499,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端</param>
         /// <returns>自定义参数对应的自动通讯参数的参数符号数组</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetRefRangeDisplayParam", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetRefRangeDisplayParamResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetRefRangeDisplayParam", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetRefRangeDisplayParamResponse")]
          string[] GetRefRangeDisplayParam(string clientid); 
 
 
@@ -508,14 +508,14 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端</param>
         /// <returns>单位组可调控参数对象数组</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetUnitSetDisplayParam", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetUnitSetDisplayParamResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetUnitSetDisplayParam", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetUnitSetDisplayParamResponse")]
          string[] GetUnitSetDisplayParam(string clientid);
 
         /// <summary>
         /// 得到自定义参数中需要显示的参数
         /// </summary>
         /// <param name="clientId">客户端id</param>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetCustomParamDisplayParams", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetCustomParamDisplayParamsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetCustomParamDisplayParams", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetCustomParamDisplayParamsResponse")]
          string[] GetCustomParamDisplayParams(string clientId);
 
         /// <summary>
@@ -523,7 +523,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端id</param>
         /// <returns>分析规则配置选项</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetRuleOptions", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetRuleOptionsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetRuleOptions", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetRuleOptionsResponse")]
          RuleOptions GetRuleOptions(string clientid);
 
         /// <summary>
@@ -532,7 +532,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端id</param>
         /// <param name="options">分析规则配置选项</param>
         /// <returns>true成功 false 失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetRuleOptions", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetRuleOptionsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetRuleOptions", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetRuleOptionsResponse")]
          bool SetRuleOptions(string clientid, RuleOptions options);
 
         /// <summary>
@@ -540,7 +540,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端id</param>
         /// <returns>样本分析规范</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetSampleAnalyzeSpecification", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetSampleAnalyzeSpecificationResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetSampleAnalyzeSpecification", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetSampleAnalyzeSpecificationResponse")]
         SampleAnalyzeSpecification GetSampleAnalyzeSpecification(string clientid);
 
         /// <summary>
@@ -549,7 +549,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端id</param>
         /// <param name="specification">样本分析规范</param>
         /// <returns>true成功 false 失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetSampleAnalyzeSpecification", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetSampleAnalyzeSpecificationResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetSampleAnalyzeSpecification", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetSampleAnalyzeSpecificationResponse")]
         bool SetSampleAnalyzeSpecification(string clientid, SampleAnalyzeSpecification specification);
 
         /// <summary>
@@ -557,7 +557,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端id</param>
         /// <returns>自动生成评论规范</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetAutoCommentSpecification", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetAutoCommentSpecificationResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetAutoCommentSpecification", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetAutoCommentSpecificationResponse")]
          AutoCommentSpecification GetAutoCommentSpecification(string clientid);
 
         /// <summary>
@@ -566,7 +566,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端id</param>
         /// <param name="specification">自动生成评论规范</param>
         /// <returns>true成功 false 失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetAutoCommentSpecification", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetAutoCommentSpecificationResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetAutoCommentSpecification", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetAutoCommentSpecificationResponse")]
         bool SetAutoCommentSpecification(string clientid, AutoCommentSpecification specification);
 
         /// <summary>
@@ -574,7 +574,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientID">客户端ID</param>
         /// <returns>报告发布规范</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetReportSpecification", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetReportSpecificationResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetReportSpecification", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetReportSpecificationResponse")]
         ReportSpecification GetReportSpecification(string clientID);
 
         /// <summary>
@@ -583,7 +583,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientID">客户端ID</param>
         /// <param name="specification">报告发布规范</param>
         /// <returns>true 则成功 false 则失败</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetReportSpecification", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetReportSpecificationResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetReportSpecification", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetReportSpecificationResponse")]
         bool SetReportSpecification(string clientID, ReportSpecification specification);
 
         /// <summary>
@@ -594,7 +594,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="paramModels">系列结合所有参数类型</param>
         /// <param name="reportOrderParams">报告参数顺序集</param>
         /// <returns>集合参数</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetPartialAuditGroupParam", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetPartialAuditGroupParamResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetPartialAuditGroupParam", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetPartialAuditGroupParamResponse")]
          SeriesGroupParam[][] GetPartialAuditGroupParam(string clientid, string[] parameters, ParamModel[] paramModels, string[] reportOrderParams);
 
         /// <summary>
@@ -603,8 +603,8 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端</param>
         /// <param name="analyzerIds">仪器的序列号</param>
         /// <returns>分析模式</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetAnalyzeModeGroup",
-            ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetAnalyzeModeGroupResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetAnalyzeModeGroup",
+            ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetAnalyzeModeGroupResponse")]
         AnalyzeModeGroup[] GetAnalyzeModeGroup(string clientid, string[] analyzerIds);
 
         /// <summary>
@@ -612,8 +612,8 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端</param>
         /// <returns>仪器分组信息</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetInstrumentGroup",
-            ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetInstrumentGroupResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetInstrumentGroup",
+            ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetInstrumentGroupResponse")]
         InstrumentClassInfo[] GetInstrumentGroup(string clientid);
 
         /// <summary>
@@ -621,7 +621,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端</param>
         /// <returns>当前数据源系列研究所有CRP参数</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetCrpSerialResearchParams", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetCrpSerialResearchParamsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetCrpSerialResearchParams", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetCrpSerialResearchParamsResponse")]
         string[] GetCrpSerialResearchParams(string clientid);
 
         /// <summary>
@@ -629,7 +629,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端</param>
         /// <returns>系列研究中SAA参数</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetSaaSerialResearchParams", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetSaaSerialResearchParamsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetSaaSerialResearchParams", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetSaaSerialResearchParamsResponse")]
         string[] GetSaaSerialResearchParams(string clientid);
 
         /// <summary>
@@ -637,7 +637,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端</param>
         /// <returns>crp系列参数</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetCrpSerialReportParams", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetCrpSerialReportParamsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetCrpSerialReportParams", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetCrpSerialReportParamsResponse")]
         string[] GetCrpSerialReportParams(string clientid);
 
         /// <summary>
@@ -647,7 +647,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端名称</param>
         /// <param name="testType">检测类型</param>
         /// <returns>是否显示</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/IsSupportTestType", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/IsSupportTestTypeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/IsSupportTestType", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/IsSupportTestTypeResponse")]
         bool IsSupportTestType(string clientid, TestType testType);
 
         /// <summary>
@@ -655,8 +655,8 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>专用界面的HbA1c报告参数</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetHbA1cReportParams",
-            ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetHbA1cReportParamsResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetHbA1cReportParams",
+            ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetHbA1cReportParamsResponse")]
         string[] GetHbA1cReportParams(string clientid);
 
         /// <summary>
@@ -664,7 +664,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>HbA1c参数配置信息</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetA1cParamConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetA1cParamConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetA1cParamConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetA1cParamConfigResponse")]
         A1cParamConfigDTO GetA1cParamConfig(string clientid);
 
         /// <summary>
@@ -673,7 +673,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端ID</param>
         /// <param name="configDto">HbA1c参数配置信息</param>
         /// <returns>true（成功），false（失败）</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetA1cParamConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetA1cParamConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetA1cParamConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetA1cParamConfigResponse")]
         bool SetA1cParamConfig(string clientid, A1cParamConfigDTO configDto);
 
         /// <summary>
@@ -681,7 +681,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>HbA1c参数配置信息</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetDefaultA1cParamConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetDefaultA1cParamConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetDefaultA1cParamConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetDefaultA1cParamConfigResponse")]
         A1cParamConfigDTO GetDefaultA1cParamConfig(string clientid);
 
         /// <summary>
@@ -691,8 +691,8 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="srcParamObj">源参数对象</param>
         /// <param name="targetParamObj">目标参数对象</param>
         /// <returns>计算的结果</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/CalculateA1cParameter",
-            ReplyAction = "http://labxpert.example/ServerConfigDispatchService/CalculateA1cParameterResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/CalculateA1cParameter",
+            ReplyAction = "http://dispatch.example/ServerConfigDispatchService/CalculateA1cParameterResponse")]
         double CalculateA1cParameter(string clientid, ParamObject srcParamObj, ParamObject targetParamObj);
 
 
@@ -701,7 +701,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>专用界面动态的HbA1c显示参数</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetA1CDisplayParameters", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetA1CDisplayParametersResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetA1CDisplayParameters", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetA1CDisplayParametersResponse")]
         string[] GetA1CDisplayParameters(string clientid);
 
 
@@ -710,7 +710,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>自定义参数配置类</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetCustomParamConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetCustomParamConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetCustomParamConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetCustomParamConfigResponse")]
          UserCustomParamConfigDto GetCustomParamConfig(string clientid);
 
         /// <summary>
@@ -719,7 +719,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端ID</param>
         /// <param name="configDto">自定义参数配置类</param>
         /// <returns>设置是否成功</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetCustomParamConfig", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetCustomParamConfigResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetCustomParamConfig", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetCustomParamConfigResponse")]
         bool SetCustomParamConfig(string clientid, UserCustomParamConfigDto configDto);
 
         /// <summary>
@@ -728,7 +728,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端id</param>
         /// <param name="logStr">需要记录的日志</param>
         /// <returns>操作是否成功</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/RecordCustomParamLog", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/RecordCustomParamLogResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/RecordCustomParamLog", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/RecordCustomParamLogResponse")]
         bool RecordCustomParamLog(string clientid, string logStr);
 
 
@@ -738,7 +738,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端ID</param>
         /// <param name="foumula">需要检查的公式表达式</param>
         /// <returns>是否是有效的公式，true表示是有效的公式，false表示无效公式</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/IsCustomFormulaExpressionValid", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/IsCustomFormulaExpressionValidResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/IsCustomFormulaExpressionValid", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/IsCustomFormulaExpressionValidResponse")]
         bool IsCustomFormulaExpressionValid(string clientid, string foumula);
 
 
@@ -747,7 +747,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>巨噬细胞针对WBC最少的计数对象数配置信息</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetCellaVisionOrderSetup", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetCellaVisionOrderSetupResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetCellaVisionOrderSetup", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetCellaVisionOrderSetupResponse")]
         CellaVisionOrderSetupConfigDto GetCellaVisionOrderSetup(string clientid);
 
 
@@ -756,7 +756,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>条码打印参数</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetBarcodePrintParameter", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetBarcodePrintParameterResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetBarcodePrintParameter", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetBarcodePrintParameterResponse")]
         BarcodePrintParameter GetBarcodePrintParameter(string clientid);
 
 
@@ -765,7 +765,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>条码打印参数的默认值</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetBarcodePrintDefaultParameter", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetBarcodePrintDefaultParameterResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetBarcodePrintDefaultParameter", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetBarcodePrintDefaultParameterResponse")]
         BarcodePrintParameter GetBarcodePrintDefaultParameter(string clientid);
 
 
@@ -774,7 +774,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>巨噬细胞超过WBC最少计数数的默认值</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetCellaVisionDefaultWBCCount", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetCellaVisionDefaultWBCCountResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetCellaVisionDefaultWBCCount", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetCellaVisionDefaultWBCCountResponse")]
         int GetCellaVisionDefaultWBCCount(string clientid);
 
 
@@ -784,7 +784,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端ID</param>
         /// <param name="configDto">巨噬细胞针对WBC最少的计数对象数</param>
         /// <returns>true/false</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetCellaVisionOrderStup", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetCellaVisionOrderStupResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetCellaVisionOrderStup", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetCellaVisionOrderStupResponse")]
         bool SetCellaVisionOrderStup(string clientid, CellaVisionOrderSetupConfigDto configDto);
 
 
@@ -793,7 +793,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>质控超控规范</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetQCOufOfControlSpecification", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetQCOufOfControlSpecificationResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetQCOufOfControlSpecification", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetQCOufOfControlSpecificationResponse")]
         QCOufOfControlCfg GetQCOufOfControlSpecification(string clientid);
 
         /// <summary>
@@ -802,7 +802,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端ID</param>
         /// <param name="config">质控超控规范</param>
         /// <returns>true/false</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetQCOufOfControlSpecification", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetQCOufOfControlSpecificationResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetQCOufOfControlSpecification", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetQCOufOfControlSpecificationResponse")]
         bool SetQCOufOfControlSpecification(string clientid, QCOufOfControlCfg config);
 
         /// <summary>
@@ -810,7 +810,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>查看样本的范围时间天数</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetMaxDaysToDisplayWorklist", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetMaxDaysToDisplayWorklistResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetMaxDaysToDisplayWorklist", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetMaxDaysToDisplayWorklistResponse")]
         int GetMaxDaysToDisplayWorklist(string clientid);
 
         /// <summary>
@@ -818,7 +818,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>查看样本的范围时间的最小值</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetMinDaysToDisplayWorklist", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetMinDaysToDisplayWorklistResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetMinDaysToDisplayWorklist", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetMinDaysToDisplayWorklistResponse")]
         int GetMinDaysToDisplayWorklist(string clientid);
 
         /// <summary>
@@ -826,7 +826,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>查看样本的范围时间</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetDaysToDisplayWorklist", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetDaysToDisplayWorklistResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetDaysToDisplayWorklist", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetDaysToDisplayWorklistResponse")]
         int GetDaysToDisplayWorklist(string clientid);
 
         /// <summary>
@@ -835,7 +835,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// <param name="clientid">客户端ID</param>
         /// <param name="days">查看样本的范围时间</param>
         /// <returns>true/false</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/SetDaysToDisplayWorklist", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/SetDaysToDisplayWorklistResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/SetDaysToDisplayWorklist", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/SetDaysToDisplayWorklistResponse")]
         bool SetDaysToDisplayWorklist(string clientid, int days);
 
         /// <summary>
@@ -843,7 +843,7 @@ namespace Quavito.Hematology.LabXpertServices
         /// </summary>
         /// <param name="clientid">客户端ID</param>
         /// <returns>支持的仪器类型集合</returns>
-        [System.ServiceModel.OperationContractAttribute(Action = "http://labxpert.example/ServerConfigDispatchService/GetWorklistSupportInstrumentType", ReplyAction = "http://labxpert.example/ServerConfigDispatchService/GetWorklistSupportInstrumentTypeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action = "http://dispatch.example/ServerConfigDispatchService/GetWorklistSupportInstrumentType", ReplyAction = "http://dispatch.example/ServerConfigDispatchService/GetWorklistSupportInstrumentTypeResponse")]
         InstrumentType[] GetWorklistSupportInstrumentType(string clientid);
     }
 }

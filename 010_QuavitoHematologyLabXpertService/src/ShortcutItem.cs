@@ -7,7 +7,7 @@ namespace Quavito.Hematology.LabXpertServices
 {
     [System.Diagnostics.DebuggerStepThrough]
     [System.CodeDom.Compiler.GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Name = "ShortcutItem", Namespace = "http://labxpert.example/")]
+    [DataContract(Name = "ShortcutItem", Namespace = "http://lab-vendor.example/")]
     public class ShortcutItem : IEquatable<ShortcutItem>, IExtensibleDataObject
     {
         private ExtensionDataObject extensionDataField;

@@ -5,101 +5,101 @@ namespace Quavito.Hematology.LabXpertServices
     using System.ServiceModel;
     using System.Xml.Serialization;
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://quavito.labxpert.com/", ConfigurationName="Quavito.Hematology.LabXpertServices.SpecialistDispatchService")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://dispatch.example/", ConfigurationName="Quavito.Hematology.LabXpertServices.SpecialistDispatchService")]
     public interface SpecialistDispatchService
     {
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/QuerySpecialistHint", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/QuerySpecialistHintResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/QuerySpecialistHint", ReplyAction="http://dispatch.example/SpecialistDispatchService/QuerySpecialistHintResponse")]
         Quavito.Hematology.Applications.SpecialistHintsModel QuerySpecialistHint(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/UpdateSpecialistHint", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/UpdateSpecialistHintResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/UpdateSpecialistHint", ReplyAction="http://dispatch.example/SpecialistDispatchService/UpdateSpecialistHintResponse")]
         bool UpdateSpecialistHint(string clientid, Quavito.Hematology.Applications.SpecialistHintsModel list);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/CanEditRule", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/CanEditRuleResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/CanEditRule", ReplyAction="http://dispatch.example/SpecialistDispatchService/CanEditRuleResponse")]
         bool CanEditRule(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/IsExpressionValid", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/IsExpressionValidResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/IsExpressionValid", ReplyAction="http://dispatch.example/SpecialistDispatchService/IsExpressionValidResponse")]
         bool IsExpressionValid(string clientid, string expression);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/GetFlagExpressionReportTypes", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/GetFlagExpressionReportTypesR" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/GetFlagExpressionReportTypes", ReplyAction="http://dispatch.example/SpecialistDispatchService/GetFlagExpressionReportTypesR" +
             "esponse")]
         Quavito.Hematology.CommonTypes.ReportType[] GetFlagExpressionReportTypes(string clientid, string flagExpression);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/IsSampleIdRangeValid", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/IsSampleIdRangeValidResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/IsSampleIdRangeValid", ReplyAction="http://dispatch.example/SpecialistDispatchService/IsSampleIdRangeValidResponse")]
         bool IsSampleIdRangeValid(string clientid, string sampleIdLower, string sampleIdUpper);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/GetOperateMode", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/GetOperateModeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/GetOperateMode", ReplyAction="http://dispatch.example/SpecialistDispatchService/GetOperateModeResponse")]
         Quavito.Hematology.LabXpertServices.SpecialistOperateMode GetOperateMode(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/EnterDryRunMode", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/EnterDryRunModeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/EnterDryRunMode", ReplyAction="http://dispatch.example/SpecialistDispatchService/EnterDryRunModeResponse")]
         bool EnterDryRunMode(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/BeginDryRun", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/BeginDryRunResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/BeginDryRun", ReplyAction="http://dispatch.example/SpecialistDispatchService/BeginDryRunResponse")]
         int BeginDryRun(string clientid, System.DateTime begin, System.DateTime end);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/DryRunReturnFormattedSample", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/DryRunReturnFormattedSampleRespo" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/DryRunReturnFormattedSample", ReplyAction="http://dispatch.example/SpecialistDispatchService/DryRunReturnFormattedSampleRespo" +
             "nse")]
         Quavito.Hematology.CommonTypes.SpecialistDryRunResult DryRunReturnFormattedSample(string clientid, int index);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/GetDryRunFormattedSampleHeader", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/GetDryRunFormattedSampleHeaderR" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/GetDryRunFormattedSampleHeader", ReplyAction="http://dispatch.example/SpecialistDispatchService/GetDryRunFormattedSampleHeaderR" +
             "esponse")]
         string GetDryRunFormattedSampleHeader(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/GetDryRunFirstLineHeader", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/GetDryRunFirstLineHeaderRespo" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/GetDryRunFirstLineHeader", ReplyAction="http://dispatch.example/SpecialistDispatchService/GetDryRunFirstLineHeaderRespo" +
             "nse")]
         string GetDryRunFirstLineHeader(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/CommitDryRun", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/CommitDryRunResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/CommitDryRun", ReplyAction="http://dispatch.example/SpecialistDispatchService/CommitDryRunResponse")]
         bool CommitDryRun(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/IsDryRunUncommited", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/IsDryRunUncommitedResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/IsDryRunUncommited", ReplyAction="http://dispatch.example/SpecialistDispatchService/IsDryRunUncommitedResponse")]
         bool IsDryRunUncommited(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/EndDryRun", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/EndDryRunResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/EndDryRun", ReplyAction="http://dispatch.example/SpecialistDispatchService/EndDryRunResponse")]
         bool EndDryRun(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/LeaveDryRunMode", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/LeaveDryRunModeResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/LeaveDryRunMode", ReplyAction="http://dispatch.example/SpecialistDispatchService/LeaveDryRunModeResponse")]
         bool LeaveDryRunMode(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/GetDryRunSpecialist", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/GetDryRunSpecialistResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/GetDryRunSpecialist", ReplyAction="http://dispatch.example/SpecialistDispatchService/GetDryRunSpecialistResponse")]
         Quavito.Hematology.Applications.AutoAuditRulesModel GetDryRunSpecialist(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/ExportRule", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/ExportRuleResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/ExportRule", ReplyAction="http://dispatch.example/SpecialistDispatchService/ExportRuleResponse")]
         bool ExportRule(string clientid, string fileName);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/ImportRule", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/ImportRuleResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/ImportRule", ReplyAction="http://dispatch.example/SpecialistDispatchService/ImportRuleResponse")]
         bool ImportRule(string clientid, string fileName, bool allowAutoAudit);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/ExportPrompt", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/ExportPromptResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/ExportPrompt", ReplyAction="http://dispatch.example/SpecialistDispatchService/ExportPromptResponse")]
         bool ExportPrompt(string clientid, string fileName);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/ImportPrompt", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/ImportPromptResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/ImportPrompt", ReplyAction="http://dispatch.example/SpecialistDispatchService/ImportPromptResponse")]
         bool ImportPrompt(string clientid, string fileName);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/GetEffectiveAutoAuditSpecialist" +
-            "s", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/GetEffectiveAutoAuditSpecialist" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/GetEffectiveAutoAuditSpecialist" +
+            "s", ReplyAction="http://dispatch.example/SpecialistDispatchService/GetEffectiveAutoAuditSpecialist" +
             "sResponse")]
         Quavito.Hematology.LabXpertServices.SpecialistUsage[] GetEffectiveAutoAuditSpecialists(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/SetActiveAutoAuditSpecialist", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/SetActiveAutoAuditSpecialistResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/SetActiveAutoAuditSpecialist", ReplyAction="http://dispatch.example/SpecialistDispatchService/SetActiveAutoAuditSpecialistResponse")]
         bool SetActiveAutoAuditSpecialist(string clientid, Quavito.Hematology.LabXpertServices.SpecialistUsage usage);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/GetActiveAutoAuditSpecialist" +
-            "", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/GetActiveAutoAuditSpecialist" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/GetActiveAutoAuditSpecialist" +
+            "", ReplyAction="http://dispatch.example/SpecialistDispatchService/GetActiveAutoAuditSpecialist" +
             "Response")]
         Quavito.Hematology.Applications.AutoAuditRulesModel GetActiveAutoAuditSpecialist(string clientid);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/UpdateAutoAuditSpecialist", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/UpdateAutoAuditSpecialistResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/UpdateAutoAuditSpecialist", ReplyAction="http://dispatch.example/SpecialistDispatchService/UpdateAutoAuditSpecialistResponse")]
         bool UpdateAutoAuditSpecialist(string clientid, Quavito.Hematology.Applications.AutoAuditRulesModel rules);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://quavito.labxpert.com/SpecialistDispatchService/CopyAutoAuditSpecialist", ReplyAction="http://quavito.labxpert.com/SpecialistDispatchService/CopyAutoAuditSpecialistRespon" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://dispatch.example/SpecialistDispatchService/CopyAutoAuditSpecialist", ReplyAction="http://dispatch.example/SpecialistDispatchService/CopyAutoAuditSpecialistRespon" +
             "se")]
         bool CopyAutoAuditSpecialist(string clientid, Quavito.Hematology.Applications.AutoAuditRulesModel srcRules, Quavito.Hematology.LabXpertServices.SpecialistUsage destUsage);
     }
 
     #region Data Model
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="SpecialistUsage", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="SpecialistUsage", Namespace="http://datacontracts.example/")]
     public enum SpecialistUsage : int
     {
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -131,7 +131,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="SmearResult", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="SmearResult", Namespace="http://datacontracts.example/")]
     public enum SmearResult : int
     {
         [System.Runtime.Serialization.EnumMemberAttribute()]

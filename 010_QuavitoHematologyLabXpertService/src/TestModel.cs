@@ -10,7 +10,7 @@ namespace Quavito.Hematology.LabXpertServices {
     
     
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Name="TestModel", Namespace="http://quavito.labxpert.com/", IsReference=true)]
+    [DataContract(Name="TestModel", Namespace="http://quavito.labxpert.example/", IsReference=true)]
     [DebuggerStepThrough()]
     public class TestModel : IExtensibleDataObject {
         

@@ -7,7 +7,7 @@ namespace Quavito.Hematology.LabXpertServices {
 
 
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Name="UserCustomParamConfigDto", Namespace="http://quavito.labxpert.com/")]
+    [DataContract(Name="UserCustomParamConfigDto", Namespace="http://contracts.example/")]
     [DebuggerStepThrough()]
     public class UserCustomParamConfigDto : object, IExtensibleDataObject, IEquatable<UserCustomParamConfigDto> {
         

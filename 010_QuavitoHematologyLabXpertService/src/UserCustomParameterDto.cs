@@ -7,7 +7,7 @@ namespace Quavito.Hematology.LabXpertServices {
     
     
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Name="UserCustomParameterDto", Namespace="http://quavito.labxpert.com/")]
+    [DataContract(Name="UserCustomParameterDto", Namespace="http://contracts.example/")]
     [DebuggerStepThrough()]
     public class UserCustomParameterDto : object, IExtensibleDataObject, IEquatable<UserCustomParameterDto> {
         

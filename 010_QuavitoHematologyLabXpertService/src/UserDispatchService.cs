@@ -36,7 +36,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="UserGraphClass", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="UserGraphClass", Namespace="http://labxpert.example/")]
     public enum UserGraphClass : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
@@ -365,7 +365,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="UserRole", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="UserRole", Namespace="http://labxpert.example/")]
     public enum UserRole : int
     {
         

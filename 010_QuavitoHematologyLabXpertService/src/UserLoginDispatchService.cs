@@ -8,7 +8,7 @@ namespace Quavito.Hematology.LabXpertServices
     using Quavito.Hematology.CommonTypes;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="UserStatus", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="UserStatus", Namespace="http://labxpert.example/")]
     public enum UserStatus : int {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]

@@ -36,7 +36,7 @@ namespace Quavito.Hematology.LabXpertServices
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="VersionStatus", Namespace="http://quavito.labxpert.com/")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="VersionStatus", Namespace="http://labxpert.example/")]
     public enum VersionStatus : int
     {
         

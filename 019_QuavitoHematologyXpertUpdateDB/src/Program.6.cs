@@ -494,7 +494,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             opt.ExecuteCommand(sql1, CommandType.Text, trans);
             
             // Update LJQCBatch set InstrumentQCChannelType=2 where AnalyzeMode='CRP'
-            sql1 = String.Format(CultureInfo.InvariantCulture, "update LJQCBatch set InstrumentQCChannelType = {0} where (AnalyzeMode = 'CRP') or (AnalyzeMode = '' and ((MaterialLevel = {1}) or (MaterialLevel = {2})))", (int)InstrumentQCChannelType.CRPSAA, Material.CRP_Low, Material.CRP_High);
+            sql1 = String.Format(CultureInfo.InvariantCulture, "update LJQCBatch set InstrumentQCChannelType = {0} where (AnalyzeMode = 'CRP') or (AnalyzeMode = '' and ((MaterialLevel = {1}) or (MaterialLevel = {2})))", (int)InstrumentQCChannelType.CRP, Material.CRP_Low, Material.CRP_High);
             // Example: a batch with AnalyzeMode '' and MaterialLevel Material.CRP_Low becomes
             // None, then CRPSAA here, and then gets AnalyzeMode 'CRP' with whole-blood SampleMode
             // in the next statement.

@@ -236,9 +236,9 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             //增加字段
             opt.ExecuteCommand( "ALTER TABLE [LJQCBatch] ADD [InstrumentQCChannelType] int NOT NULL DEFAULT 1" , CommandType.Text , trans );
             //设置字段“InstrumentQCChannelType”的默认值
-            var command = string.Format( "update LJQCBatch set InstrumentQCChannelType = {0} where AnalyzeMode = ''" , ( int ) InstrumentQCChannelType.HemogramChannel );
+            var command = string.Format( "update LJQCBatch set InstrumentQCChannelType = {0} where AnalyzeMode = ''" , ( int ) InstrumentQCChannelType.BloodRoutine );
             opt.ExecuteCommand( command , CommandType.Text , trans );
-            command = string.Format( "update LJQCBatch set InstrumentQCChannelType = {0} where AnalyzeMode = 'CRP'" , ( int ) InstrumentQCChannelType.CRPChannel );
+            command = string.Format( "update LJQCBatch set InstrumentQCChannelType = {0} where AnalyzeMode = 'CRP'" , ( int ) InstrumentQCChannelType.CRP );
             opt.ExecuteCommand( command , CommandType.Text , trans );
 
             var newVersion = new DBVersionWithSource( newversionnum , upgradetime , string.Empty , string.Empty );

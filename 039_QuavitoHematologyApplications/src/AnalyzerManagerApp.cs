@@ -849,10 +849,10 @@ namespace Quavito.Hematology.Applications
 
             bool isBC6800 = analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.LSPlatForm &&
                  analyzer.IVDs.Exists(p =>
-                 p.InstrumentType == InstrumentType.BC6800 ||
-                 p.InstrumentType == InstrumentType.BC3000 ||
-                 p.InstrumentType == InstrumentType.BC3100 ||
-                 p.InstrumentType == InstrumentType.BC3001);
+                 p.InstrumentType == InstrumentType.InternalBC6800 ||
+                 p.InstrumentType == InstrumentType.None ||
+                 p.InstrumentType == InstrumentType.None ||
+                 p.InstrumentType == InstrumentType.None);
 
             // BC75 is checked first, so an analyzer holding both series gets the BC75 name. Every
             // other control device type falls through to the CAL6000 name.
@@ -918,16 +918,16 @@ namespace Quavito.Hematology.Applications
                     {
                         foreach (var ivdInfo in info.IVDs)
                         {
-                            if (InstrumentType.BC3000 == ivdInfo.InstrumentType)
+                            if (InstrumentType.None == ivdInfo.InstrumentType)
                             {
                                 // A BC3000 with existing QC set summaries is retyped. It becomes
                                 // BC3001 under EN_US, and BC3100 otherwise, including when no
                                 // environment config is read.
-                                var qCSetSummaries = LJQCBatchesQuerier.Instance.QuerySetSummaries(ivdInfo.SerialNo, InstrumentQCChannelType.BC3000_RESULT);
+                                var qCSetSummaries = LJQCBatchesQuerier.Instance.QuerySetSummaries(ivdInfo.SerialNo, InstrumentQCChannelType.BloodRoutine);
                                 if (qCSetSummaries != null && qCSetSummaries.Count != 0)
                                 {
                                     var envir = ConfigProvider.ReadConfig<EnvironmentConfig>();
-                                    ivdInfo.InstrumentType = null != envir && envir.CurrLanguage == MRLanguageType.English ? InstrumentType.BC3001 : InstrumentType.BC3100;
+                                    ivdInfo.InstrumentType = null != envir && envir.CurrLanguage == MRLanguageType.English ? InstrumentType.None : InstrumentType.None;
                                     GenericLogger<TraceLogger>.RecordInfo("AnalyzerManageApp.FitBloodRoutineInstrumentType:finished, serialNo is {0}, envir.CurrLanguage is {1}, fit to ivdInfo.InstrumentType is {2}.", 
                                         ivdInfo.SerialNo, envir.CurrLanguage, ivdInfo.InstrumentType);
                                 }

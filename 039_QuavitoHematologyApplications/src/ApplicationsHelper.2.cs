@@ -556,7 +556,7 @@ namespace Quavito.Hematology.Applications
         /// <param name="instrumentQCChannelType">简化QC通道类型</param>
         /// <param name="batchNo">批号</param>
         /// <returns>XB批号信息</returns>
-        private static IXBQCBatch QueryXB(string instrumentSerialNo, InstrumentQCChannelType instrumentQCChannelType = InstrumentQCChannelType.Factory, int batchNo = 0)
+        private static IXBQCBatch QueryXB(string instrumentSerialNo, InstrumentQCChannelType instrumentQCChannelType = InstrumentQCChannelType.BloodRoutine, int batchNo = 0)
         {
             IXBQCBatchRepository reps = null;
             bool isSuccess = false;
@@ -669,7 +669,7 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         private static ReportType BloodRoutineReportType
         {
-            get { return ReportType.CBC; }
+            get { return ReportType.BloodRoutine; }
         }
 
         public static ReportServiceSetting GetDefaultReportServiceSetting()
@@ -932,7 +932,7 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         /// <param name="sample">样本信息</param>
         /// <returns>执行结果（true or false）</returns>
-        public static bool UpdateSample(ISample sample, OperateType operateType = OperateType.SampleUpdate)
+        public static bool UpdateSample(ISample sample, OperateType operateType = OperateType.Default)
         {
             ISampleRepository reps = null;
             bool updateRes = false, isSuccess = false;

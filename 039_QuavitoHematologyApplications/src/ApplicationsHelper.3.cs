@@ -117,7 +117,7 @@ namespace Quavito.Hematology.Applications
 
                 string sampleID = counting.SampleId;
                 // Count start always queries and creates whole-blood samples.
-                CommonTypes.ItemType sampleType = CommonTypes.ItemType.WholeBlood;
+                CommonTypes.ItemType sampleType = CommonTypes.ItemType.Blood;
 
                 bool isBackground = CommonTypes.SampleDataHelper.IsBackground(sampleID);
                 // Background counts get no sample record, and the caller receives null.
@@ -314,7 +314,7 @@ namespace Quavito.Hematology.Applications
                     , new CommonTypes.PatientInfo()
                     , null == result.AnalyzeInfo ? (DateTime?)null : result.AnalyzeInfo.AnalyseTime
                     , null == result.AnalyzeInfo ? string.Empty : result.AnalyzeInfo.InstrumentSerialNo
-                    , null == result.AnalyzeInfo ? CommonTypes.InstrumentType.Null : result.AnalyzeInfo.InstrumentType
+                    , null == result.AnalyzeInfo ? CommonTypes.InstrumentType.None : result.AnalyzeInfo.InstrumentType
                     , null == result.AnalyzeInfo ? string.Empty : result.AnalyzeInfo.AnalyseMode
                     , null == result.AnalyzeInfo ? string.Empty : result.AnalyzeInfo.InstrumentName
                     , null == result.AnalyzeInfo ? new CommonTypes.TubePosition() : result.AnalyzeInfo.TubePosition)

@@ -98,7 +98,7 @@ namespace Quavito.Hematology.Applications
 				lock (sampleLock)
 				{
 					//根据样本id获取样本
-					querySample = reps.Query(Utility.DateTimeHelper.Now.ComputeWorkDay(), sampleId, ItemType.NORMAL);
+					querySample = reps.Query(Utility.DateTimeHelper.Now.ComputeWorkDay(), sampleId, ItemType.Blood);
 
 					if (querySample == null)
 					{
@@ -150,7 +150,7 @@ namespace Quavito.Hematology.Applications
 					}
 
 					//匹配成功就更新样本信息
-					updateSampleRes = UpdateSample(querySample, OperateType.CHANGE_INFO);
+					updateSampleRes = UpdateSample(querySample, OperateType.Default);
 				}
 				else if (matchLisRes == MatchLisResult.Waited)
 				{
@@ -170,7 +170,7 @@ namespace Quavito.Hematology.Applications
 					// On a Waited match the sample is stored again only if a CRP value was
 					// actually corrected; otherwise nothing is written and the update counts as
 					// successful.
-					updateSampleRes = hasCorrectedCrp ? UpdateSample(querySample, OperateType.CHANGE_INFO) : true;
+					updateSampleRes = hasCorrectedCrp ? UpdateSample(querySample, OperateType.Default) : true;
 				}
 
 				//如果是CRP并且结果已经修改，发送结果
@@ -607,7 +607,7 @@ namespace Quavito.Hematology.Applications
 			DateTime? analyzeTime = null;
 			ISampleRepository reps = null;
 			string sampleId = string.Empty;
-			ItemType type = ItemType.UNKNOWN;
+			ItemType type = ItemType.None;
 			ISample querySample = null;
 			ISample addSample = null;
 			MatchResult mRes = MatchResult.NotMatch;

@@ -57,7 +57,7 @@ namespace Quavito.Hematology.Applications
                             List<ITest> modifiedTests = new List<ITest>();
                             bool modifiedSample = false;
                             AnalyzerResults curResult = new AnalyzerResults((new List<AnalyzerResultBase> { result }), result.SampleInfo, new PatientInfo(), result.AnalyzeInfo!=null?result.AnalyzeInfo.AnalyseTime : null,
-                                    result.AnalyzeInfo != null?  result.AnalyzeInfo.InstrumentSerialNo : string.Empty, result.AnalyzeInfo != null ? result.AnalyzeInfo.InstrumentType : InstrumentType.BC_6000, 
+                                    result.AnalyzeInfo != null?  result.AnalyzeInfo.InstrumentSerialNo : string.Empty, result.AnalyzeInfo != null ? result.AnalyzeInfo.InstrumentType : InstrumentType.BC6000, 
                                     result.AnalyzeInfo != null ? result.AnalyzeInfo.AnalyseMode : string.Empty, result.AnalyzeInfo != null ? result.AnalyzeInfo.InstrumentName : string.Empty,
                                     result.AnalyzeInfo != null ? result.AnalyzeInfo.TubePosition : new TubePosition());
                             if (!isBackGrd && null != relateSample)

@@ -567,7 +567,7 @@ namespace Quavito.Hematology.Applications
                     slimSample.Match(latestResults, IsReportLatestResult(), out tests, out reRun);
 
                     //update sampleinfo
-                    UpdateSample(slimSample, OperateType.Edit);
+                    UpdateSample(slimSample, OperateType.Default);
 
                     //insert a new record to history
                     if (tests != null)

@@ -418,9 +418,9 @@ namespace Quavito.Hematology.Applications
             // only then.
             if (info == null) throw new ArgumentNullException("info");
             int modified = 0;
-            if (info.ItemType == ItemType.Invalid)
+            if (info.ItemType == ItemType.None)
             {
-                info.ItemType = ItemType.Test;
+                info.ItemType = ItemType.Blood;
                 modified++;
             }
             return modified > 0;

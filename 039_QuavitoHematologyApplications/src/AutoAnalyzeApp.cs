@@ -664,7 +664,7 @@ namespace Quavito.Hematology.Applications
 
                 if (hasUpdate)
                 {
-                    updateRes = ApplicationsHelper.UpdateSample(relateSample, OperateType.Other);
+                    updateRes = ApplicationsHelper.UpdateSample(relateSample, OperateType.Default);
                 }
             }
             catch (Exception ex)
@@ -812,7 +812,7 @@ namespace Quavito.Hematology.Applications
                 {
                     // Samples are looked up in the current work day, not in a day taken from the
                     // query.
-                    ISample sample = reps.Query(WorkDayHelper.ComputeWorkDay(DateTimeHelper.Now), rq.SampleID, ItemType.SampleTest);
+                    ISample sample = reps.Query(WorkDayHelper.ComputeWorkDay(DateTimeHelper.Now), rq.SampleID, ItemType.Blood);
                     rs = AnalyzeService.Instance.QueryThirdPartyScanningOrder(rq, sample, cfgInfo);
                     // Every query gets a response, a fail response when no order is found.
                     // Responses therefore line up one-to-one with Querys.
@@ -937,7 +937,7 @@ namespace Quavito.Hematology.Applications
                 string sampleId = null == tube.ScanCodes ? string.Empty : tube.ScanCodes.LastOrDefault();
                 if (!string.IsNullOrEmpty(sampleId))
                 {
-                    sample = WorkDaySamplesQuerier.Instance.FindSample(WorkDayHelper.ComputeWorkDay(), sampleId, ItemType.SampleTest);
+                    sample = WorkDaySamplesQuerier.Instance.FindSample(WorkDayHelper.ComputeWorkDay(), sampleId, ItemType.Blood);
                 }
 
                 if (null != sample)
@@ -978,7 +978,7 @@ namespace Quavito.Hematology.Applications
                     UpdateReagentUsage(rr.AnalyzeInfo);
                     // Whole blood maps to the Whole QC channel; every other blood mode maps to
                     // Blood.
-                    InstrumentQCChannelType defaultInstrumentQCChannelType = (rr.AnalyzeInfo.BloodMode == BloodMode.Whole ? InstrumentQCChannelType.Whole : InstrumentQCChannelType.Blood);
+                    InstrumentQCChannelType defaultInstrumentQCChannelType = (rr.AnalyzeInfo.BloodMode == BloodMode.Whole ? InstrumentQCChannelType.BloodRoutine : InstrumentQCChannelType.BloodRoutine);
 
                     FillLJQCRetrospects(rr.AnalyzeInfo, CountChannelType.Unspecific, new List<InstrumentQCChannelType> { defaultInstrumentQCChannelType });
 
@@ -988,7 +988,7 @@ namespace Quavito.Hematology.Applications
                 }
                 else if (oneResult is AnalyzerCrpResult)
                 {
-                    FillLJQCRetrospects(((AnalyzerCrpResult)oneResult).AnalyzeInfo, ((AnalyzerCrpResult)oneResult).AnalyzeInfo.CountChannel, new List<InstrumentQCChannelType> { InstrumentQCChannelType.Crp });
+                    FillLJQCRetrospects(((AnalyzerCrpResult)oneResult).AnalyzeInfo, ((AnalyzerCrpResult)oneResult).AnalyzeInfo.CountChannel, new List<InstrumentQCChannelType> { InstrumentQCChannelType.CRP });
                 }
                 else if (oneResult is AnalyzerSmearResult)
                 {
@@ -998,13 +998,13 @@ namespace Quavito.Hematology.Applications
                 {
                     AnalyzerA1cResult tmpResult = oneResult as AnalyzerA1cResult;
                     // A1c results are checked against all three A1c QC channels.
-                    FillLJQCRetrospects(tmpResult.AnalyseInfo, tmpResult.AnalyseInfo.CountChannel, new List<InstrumentQCChannelType> { InstrumentQCChannelType.A1c, InstrumentQCChannelType.DA1c, InstrumentQCChannelType.DPA1c });
+                    FillLJQCRetrospects(tmpResult.AnalyseInfo, tmpResult.AnalyseInfo.CountChannel, new List<InstrumentQCChannelType> { InstrumentQCChannelType.A1cS, InstrumentQCChannelType.A1cE, InstrumentQCChannelType.A1cV });
                 }
                 else if (oneResult is AnalyzerSaaResult)
                 {
                     // SAA results are checked against the CRP QC channel.
                     AnalyzerSaaResult tmpResult = oneResult as AnalyzerSaaResult;
-                    FillLJQCRetrospects(tmpResult.AnalyzeInfo, tmpResult.AnalyzeInfo.CountChannel, new List<InstrumentQCChannelType> { InstrumentQCChannelType.Crp });
+                    FillLJQCRetrospects(tmpResult.AnalyzeInfo, tmpResult.AnalyzeInfo.CountChannel, new List<InstrumentQCChannelType> { InstrumentQCChannelType.CRP });
                 }
             }
             
@@ -1071,7 +1071,7 @@ namespace Quavito.Hematology.Applications
                 UpdateReagentUsage(result.AnalyzeInfo);
 
                 InstrumentQCChannelType defaultInstrumentQCChannelType = ((result.AnalyzeInfo.BloodMode == BloodMode.Whole) ?
-                    InstrumentQCChannelType.Whole : InstrumentQCChannelType.Blood);
+                    InstrumentQCChannelType.BloodRoutine : InstrumentQCChannelType.BloodRoutine);
 
                 FillLJQCRetrospects(result.AnalyzeInfo, CountChannelType.Unspecific, new List<InstrumentQCChannelType> { defaultInstrumentQCChannelType });
 
@@ -1522,14 +1522,14 @@ namespace Quavito.Hematology.Applications
                 }
                 ISampleRepository reps = RepositoryFactory.GetRepository(typeof(ISample)) as ISampleRepository;
                 //查询历史数据库
-                ISample sample = reps.Query(WorkDayHelper.ComputeWorkDay(DateTimeHelper.Now), rq.SampleId, ItemType.SampleTest);
+                ISample sample = reps.Query(WorkDayHelper.ComputeWorkDay(DateTimeHelper.Now), rq.SampleId, ItemType.Blood);
                 // Only CRP test queries for a sample of the current work day are answered.
                 // Otherwise IsOk is left as the caller set it.
                 if (null != sample && rq.CtrlName == DataTransNativeMethods.CtrlName.CRP_TEST)
                 {
                     string serialNo = rq.Serialno;
                     IIVD ivd = analyzer.FindIVDBySerialNo(serialNo);
-                    InstrumentType instrumentType = null == ivd ? InstrumentType.UnSpecific : ivd.InstrumentType;
+                    InstrumentType instrumentType = null == ivd ? InstrumentType.None : ivd.InstrumentType;
                     bool isNeedCorrectedCrp = instrumentType.NeedCorrectedCrp();
                     ServerTransmitConfig cfg = ConfigProvider.ReadConfig<ServerTransmitConfig>();
                     bool isDirectTransmitCrpToLisSample = cfg.TransmitInfo.ReceivingSampleResultFromLIS;
@@ -1600,7 +1600,7 @@ namespace Quavito.Hematology.Applications
             {
                 IAnalyzer analyzer = sender as IAnalyzer;
                 result = e.Result;
-                FillLJQCRetrospects(result.AnalyzeInfo, result.AnalyzeInfo.CountChannel, new List<InstrumentQCChannelType> { InstrumentQCChannelType.Crp });
+                FillLJQCRetrospects(result.AnalyzeInfo, result.AnalyzeInfo.CountChannel, new List<InstrumentQCChannelType> { InstrumentQCChannelType.CRP });
 
                 ITube tube = e.RelateTube;
                 state = ClassifyResult(result, analyzer, tube);
@@ -1676,7 +1676,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 // The sample and its history are saved on both branches.
-                updateSampleRes = ApplicationsHelper.UpdateSample(sample, OperateType.Other);
+                updateSampleRes = ApplicationsHelper.UpdateSample(sample, OperateType.Default);
                 updateHistoryRes = ApplicationsHelper.UpdateSampleHistory(history);
             }
             catch (Exception ex)
@@ -1733,11 +1733,11 @@ namespace Quavito.Hematology.Applications
                     // consistency service. Other tubes are resolved through the ordinary sample.
                     if (tube.TubeType == TubeType.Ctrl)
                     {
-                        consistencySample = AnalyzeService.Instance.FindRelateConsistencySample(tube, sampleId, ItemType.SampleTest);
+                        consistencySample = AnalyzeService.Instance.FindRelateConsistencySample(tube, sampleId, ItemType.Blood);
                     }
                     else
                     {
-                        sample = AnalyzeService.Instance.FindRelateSample(tube, sampleId, ItemType.SampleTest);
+                        sample = AnalyzeService.Instance.FindRelateSample(tube, sampleId, ItemType.Blood);
                     }
                 }
                 // Resolution runs even when no sample was found, in which case it is passed null.
@@ -2198,7 +2198,7 @@ namespace Quavito.Hematology.Applications
             public override bool OrderAndRelateToTube()
             {
                 bool res = false;
-                IRefRange range = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.CBC);
+                IRefRange range = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.BloodRoutine);
                 // Consistency orders are placed against the active CBC reference range.
                 consistencyOrderResult = ConsistencyGroupService.Instance.Order(CreateTime, Query, Analyzer, Tube, range, true);
                 IConsistencySample sample = null == consistencyOrderResult ? null : consistencyOrderResult.ConsistencySample;
@@ -2258,7 +2258,7 @@ namespace Quavito.Hematology.Applications
                 // The sample is saved only when ordering changed it.
                 if (null != orderResult && orderResult.Type.IsChanged())
                 {
-                    ApplicationsHelper.UpdateSample(sample, OperateType.Other);
+                    ApplicationsHelper.UpdateSample(sample, OperateType.Default);
                 }
                 ISampleHistory history = null == orderResult ? null : orderResult.History;
 
@@ -2374,7 +2374,7 @@ namespace Quavito.Hematology.Applications
                 {
                     bool isInvalid = sample.IsInvalid;
                     // The consistency sample is matched against the active CBC reference range.
-                    ConsistencyGroupService.Instance.MatchRefGroup(sample, RefRangeActivateService.Instance.GetActiveRefRange(ReportType.CBC));
+                    ConsistencyGroupService.Instance.MatchRefGroup(sample, RefRangeActivateService.Instance.GetActiveRefRange(ReportType.BloodRoutine));
                 }
 
                 if (isConstainBlood)
@@ -2466,7 +2466,7 @@ namespace Quavito.Hematology.Applications
                     ReportService.Instance.NotifySampleArrived(sample, reportTypes);
                 }
 
-                updateSampleRes = ApplicationsHelper.UpdateSample(sample, OperateType.Other);
+                updateSampleRes = ApplicationsHelper.UpdateSample(sample, OperateType.Default);
                 updateHistoryRes = ApplicationsHelper.UpdateSampleHistory(state.History);
             }
 
@@ -2558,7 +2558,7 @@ namespace Quavito.Hematology.Applications
                     ReportService.Instance.NotifySampleArrived(sample, reportTypes);
                 }
 
-                updateSampleRes = ApplicationsHelper.UpdateSample(sample, OperateType.Other);
+                updateSampleRes = ApplicationsHelper.UpdateSample(sample, OperateType.Default);
                 updateHistoryRes = ApplicationsHelper.UpdateSampleHistory(state.History);
             }
 
@@ -2644,7 +2644,7 @@ namespace Quavito.Hematology.Applications
                     ReportService.Instance.NotifySampleArrived(sample, reportTypes);
                 }
 
-                updateSampleRes = ApplicationsHelper.UpdateSample(sample, OperateType.Other);
+                updateSampleRes = ApplicationsHelper.UpdateSample(sample, OperateType.Default);
                 updateHistoryRes = ApplicationsHelper.UpdateSampleHistory(state.History);
             }
 

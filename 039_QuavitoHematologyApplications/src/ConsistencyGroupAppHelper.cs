@@ -375,9 +375,9 @@ namespace Quavito.Hematology.Applications
         {
             if (null == ivd || consistencyAnalyzersIvdsSet == null)
             {
-                return InstrumentType.Unknown;
+                return InstrumentType.None;
             }
-            InstrumentType findedType = InstrumentType.Unknown;
+            InstrumentType findedType = InstrumentType.None;
 
             foreach (IVDInfo ivdItem in consistencyAnalyzersIvdsSet)
             {

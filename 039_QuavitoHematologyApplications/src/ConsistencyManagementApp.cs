@@ -269,7 +269,7 @@ namespace Quavito.Hematology.Applications
             List<ParamUseType> paramUseType = new List<ParamUseType>() { ParamUseType.Report };
             List<CellSeriesType> cellTypes = new List<CellSeriesType>() { CellSeriesType.None };
 
-            ret = InstrumentService.Instance.GetParams(paramUseType, instrumentTypes.ToList(), cellTypes, ItemType.Main);
+            ret = InstrumentService.Instance.GetParams(paramUseType, instrumentTypes.ToList(), cellTypes, ItemType.Blood);
 
             return ret;
         }
@@ -369,7 +369,7 @@ namespace Quavito.Hematology.Applications
             {
                 InstrumentType type = ConsistencyGroupAppHelper.GetIvdIInstrumentType(ivd, consistencyAnalyzersIvdsSet);
                 // Ivds that match no checked analyzer are dropped. Duplicate types are kept.
-                if (type != InstrumentType.Nothing)
+                if (type != InstrumentType.None)
                 {
                     ret.Add(type);
                 }

@@ -372,7 +372,7 @@ namespace Quavito.Hematology.Applications
             // Enum.GetValues returns every defined value. Except removes UNI and also yields each
             // remaining value only once, so the Add below never meets a duplicate key.
             IEnumerable<InstrumentType> allTypes = Enum.GetValues(typeof(InstrumentType)).Cast<InstrumentType>();
-            List<InstrumentType> workingTypes = allTypes.Except(new[] { InstrumentType.UNI }).ToList();
+            List<InstrumentType> workingTypes = allTypes.Except(new[] { InstrumentType.None }).ToList();
 
             foreach (InstrumentType type in workingTypes)
             {

@@ -84,7 +84,7 @@ namespace Quavito.Hematology.Applications
                 // Fields are assigned in order, so an exception on the channel read leaves
                 // serialNo already changed.
                 serialNo = storeObject[fieldmap[(int)ConstDefine.LatestUseQCIVDInfo.SerialNo]].ValueNode;
-                qcChannelType = CfgConverter.ToEnum(storeObject[fieldmap[(int)ConstDefine.LatestUseQCIVDInfo.QCChannelType]].ValueNode, InstrumentQCChannelType.L1);
+                qcChannelType = CfgConverter.ToEnum(storeObject[fieldmap[(int)ConstDefine.LatestUseQCIVDInfo.QCChannelType]].ValueNode, InstrumentQCChannelType.BloodRoutine);
             }
             catch (Exception ex)
             {

@@ -199,7 +199,7 @@ namespace Quavito.Hematology.Applications
             // A Hema third-party scanning test switches the whole parameter list to the scanning
             // path. In that path sampleState is not consulted.
             bool hasThirdPartyScanningTest = tests.Any(
-                t => (t.Type == TestType.ThirdPartyScanning && t.InstrumentType == InstrumentType.Hema));
+                t => (t.Type == TestType.ThirdPartyScanning && t.InstrumentType == InstrumentType.HemaSlideScanner));
 
             if (hasThirdPartyScanningTest)
             {
@@ -420,7 +420,7 @@ namespace Quavito.Hematology.Applications
 
         private static List<CustomParamObject> GetLisCustomParamters(ReportType reportType, List<ITest> tests, List<CustomParamObject> customParams)
         {
-            if (reportType != ReportType.Main)
+            if (reportType != ReportType.BloodRoutine)
             {
                 return new List<CustomParamObject>();
             }
@@ -872,7 +872,7 @@ namespace Quavito.Hematology.Applications
 
         private bool IsTransmitRecheckResultToLis(ReportType reportType)
         {
-            if (reportType == ReportType.Main)
+            if (reportType == ReportType.BloodRoutine)
             {
                 return true;
             }
@@ -890,7 +890,7 @@ namespace Quavito.Hematology.Applications
         private string GetRouteResult(ISample sample, ReportType reportType, Lazy<ISampleHistory> lazyHistory)
         {
             // Route text is produced only for the main report.
-            if (ReportType.Main != reportType)
+            if (ReportType.BloodRoutine != reportType)
             {
                 return string.Empty;
             }
@@ -965,7 +965,7 @@ namespace Quavito.Hematology.Applications
 
         private List<string> GetSpecialistMessages(ISample sample, ReportType reportType)
         {
-            if (reportType != ReportType.Main)
+            if (reportType != ReportType.BloodRoutine)
             {
                 return new List<string>();
             }
@@ -983,7 +983,7 @@ namespace Quavito.Hematology.Applications
             }
 
             // User-defined scanning instruments send no scanning communication info.
-            if (InstrumentType.ThirdPartyScanningUserDefined
+            if (InstrumentType.None
                 == thirdPartyScanningTest.InstrumentType)
             {
                 return null;
@@ -1087,7 +1087,7 @@ namespace Quavito.Hematology.Applications
                     }
                 }
 
-                updateRes = ApplicationsHelper.UpdateSample(sample, OperateType.Auto);
+                updateRes = ApplicationsHelper.UpdateSample(sample, OperateType.Default);
                 // Success reflects the update alone. The result of SetsReport is logged but does
                 // not affect success.
                 isSuccess = updateRes;

@@ -116,11 +116,11 @@ namespace Quavito.Hematology.Applications
             // NONE and any type not listed give an empty string.
             switch (itemType)
             {
-                case ItemType.NONE:
+                case ItemType.None:
                     return string.Empty;
-                case ItemType.SAMPLE_BLOOD:
+                case ItemType.Blood:
                     return ResManager.GetStrOrId("IDS_ITEMTYPE_BLOOD");
-                case ItemType.SAMPLE_BODY_FLUID:
+                case ItemType.BodyFluid:
                     return ResManager.GetStrOrId("IDS_ITEMTYPE_BODYFLUID");
             }
             return string.Empty;

@@ -23,8 +23,8 @@ namespace Quavito.Hematology.Applications
 		{
 			InstrumentType[] bc = new InstrumentType[]
 			{
-				InstrumentType.BC08,
-				InstrumentType.BC10
+				InstrumentType.BC60R_VET,
+				InstrumentType.BC75R_VET
 			};
 			CellSeriesType[] cst = new CellSeriesType[]
 			{
@@ -50,7 +50,7 @@ namespace Quavito.Hematology.Applications
 					ParamUseType.REPORT
 				}
 				select paramUseType).ToList<ParamUseType>(), list, (from cellSeries in cst
-				select cellSeries).ToList<CellSeriesType>(), ItemType.NUMERIC_ITEM);
+				select cellSeries).ToList<CellSeriesType>(), ItemType.Blood);
 				printReportSetInfo.ReportParams = (from param in @params
 				select param).ToList<string>();
 				// Each model's node is keyed by enum name, so a renamed enum member no longer
@@ -62,7 +62,7 @@ namespace Quavito.Hematology.Applications
 					ParamUseType.REPORT
 				}
 				select paramUseType).ToList<ParamUseType>(), list, (from cellSeries in new CellSeriesType[1]
-				select cellSeries).ToList<CellSeriesType>(), ItemType.INVALID_HISTOGRAM_ITEM);
+				select cellSeries).ToList<CellSeriesType>(), ItemType.Blood);
 				printReportSetInfo2.ReportParams = (from param in @params
 				select param).ToList<string>();
 				item.ReportSetInfo[PrintReportType.BODYFLUID_REPORT] = printReportSetInfo2;
@@ -78,8 +78,8 @@ namespace Quavito.Hematology.Applications
 		{
 			InstrumentType[] bc = new InstrumentType[]
 			{
-				InstrumentType.BC08,
-				InstrumentType.BC10
+				InstrumentType.BC60R_VET,
+				InstrumentType.BC75R_VET
 			};
 			string[] analyzerDisplayKey = new string[]
 			{

@@ -84,11 +84,11 @@ namespace Quavito.Hematology.Applications
                 .ToList();
 
             reportSetInfo[PrintReportType.CBCPrintReport] = new PrintReportSetInfo(
-                CreateDefaultPrintParamOrder(bloodRoutineTypes, ItemType.CBC),
+                CreateDefaultPrintParamOrder(bloodRoutineTypes, ItemType.Blood),
                 new List<string>(),
                 false);
             reportSetInfo[PrintReportType.CBCDIFFPrintReport] = new PrintReportSetInfo(
-                CreateDefaultPrintParamOrder(bloodRoutineTypes, ItemType.CBCDIFF),
+                CreateDefaultPrintParamOrder(bloodRoutineTypes, ItemType.Blood),
                 new List<string>(),
                 false);
             // A1c defaults are the fixed list above and do not depend on instrument type.
@@ -210,7 +210,7 @@ namespace Quavito.Hematology.Applications
             try
             {
                 List<string> list = new List<string>();
-                if (itemType == ItemType.CBC)
+                if (itemType == ItemType.Blood)
                 {
                     List<CellSeriesType> seriesList = new List<CellSeriesType>() 
                     { 

@@ -162,23 +162,23 @@ namespace Quavito.Hematology.Applications
                 return false;
             }
 
-            InstrumentQCChannelType otherQCChannelType = InstrumentQCChannelType.Invalid;
+            InstrumentQCChannelType otherQCChannelType = InstrumentQCChannelType.None;
             // For example, RBC is checked against WBCExtended | DIFF. The batch named by
             // excludeBatchIdentifier is left out of the count, so a batch does not conflict with
             // itself.
             switch (checkQCChannelType)
             {
-                case InstrumentQCChannelType.WBCExtended:
-                    otherQCChannelType = InstrumentQCChannelType.DIFF | InstrumentQCChannelType.RBC;
+                case InstrumentQCChannelType.BloodRoutine:
+                    otherQCChannelType = InstrumentQCChannelType.BodyFluid | InstrumentQCChannelType.CRP;
                     break;
-                case InstrumentQCChannelType.RBC:
-                    otherQCChannelType = InstrumentQCChannelType.WBCExtended | InstrumentQCChannelType.DIFF;
+                case InstrumentQCChannelType.CRP:
+                    otherQCChannelType = InstrumentQCChannelType.BloodRoutine | InstrumentQCChannelType.BodyFluid;
                     break;
-                case InstrumentQCChannelType.DIFF:
-                    otherQCChannelType = InstrumentQCChannelType.WBCExtended | InstrumentQCChannelType.RBC;
+                case InstrumentQCChannelType.BodyFluid:
+                    otherQCChannelType = InstrumentQCChannelType.BloodRoutine | InstrumentQCChannelType.CRP;
                     break;
                 default:
-                    otherQCChannelType = InstrumentQCChannelType.Invalid;
+                    otherQCChannelType = InstrumentQCChannelType.None;
                     break;
             }
 

@@ -196,8 +196,8 @@ namespace Quavito.Hematology.Applications
                 // On manual channels the sample ID must stay unique. The copy is blocked if the ID
                 // is used with a different level in this channel, or with any level in another
                 // channel's series. An empty ID never blocks.
-                if (instrumentQCChannelType == InstrumentQCChannelType.BF_Manual
-                    || instrumentQCChannelType == InstrumentQCChannelType.Open_Manual)
+                if (instrumentQCChannelType == InstrumentQCChannelType.BodyFluid
+                    || instrumentQCChannelType == InstrumentQCChannelType.BloodRoutine)
                 { 
                     //判断是否相同批次
                     isSameBatch = currentSeries.FirstOrDefault(q =>
@@ -221,7 +221,7 @@ namespace Quavito.Hematology.Applications
                 // For CRP on the manual channel, the channels and report parameters are rebuilt
                 // for the target instrument type, and limits and ranges it does not support are
                 // filtered out.
-                if (InstrumentQCChannelType.Manual == copyModel.QCInstrumentInfo.InstrumentQCChannelType
+                if (InstrumentQCChannelType.CRP == copyModel.QCInstrumentInfo.InstrumentQCChannelType
                     && copyModel.QCCountInfo.AnalyzeMode == "CRP")
                 {
                     copyModel.Channels = InstrumentService.Instance.GetCRPSerialSupportQCCountChannel(info.InstrumentType);
@@ -259,8 +259,8 @@ namespace Quavito.Hematology.Applications
 
                     if (!qcCountModes.Any(p => p.Key == copyModel.QCCountInfo.SampleMode && p.Value == copyModel.QCCountInfo.BloodMode))
                     {
-                        copyModel.QCCountInfo.SampleMode = instrumentQCChannelType == InstrumentQCChannelType.Open_Manual ? SampleMode.Closed : SampleMode.Open;
-                        copyModel.QCCountInfo.BloodMode = instrumentQCChannelType == InstrumentQCChannelType.Open_Manual ? BloodMode.Diluted : BloodMode.Whole;
+                        copyModel.QCCountInfo.SampleMode = instrumentQCChannelType == InstrumentQCChannelType.BloodRoutine ? SampleMode.Closed : SampleMode.Open;
+                        copyModel.QCCountInfo.BloodMode = instrumentQCChannelType == InstrumentQCChannelType.BloodRoutine ? BloodMode.Diluted : BloodMode.Whole;
                     }
                 }
 

@@ -42,7 +42,7 @@ namespace Quavito.Hematology.Applications
                     batch.EditSamplesPerPoint(model.SamplesPerPoint);
                     // The XB batch always controls the CBC channel only. The same list is used
                     // when a new batch is created below.
-                    batch.EditControlChannels(new System.Collections.Generic.List<CountChannelType>() { CountChannelType.CBC }, InstrumentQCChannelType.XB, "CD");
+                    batch.EditControlChannels(new System.Collections.Generic.List<CountChannelType>() { CountChannelType.CBC }, InstrumentQCChannelType.BloodRoutine, "CD");
                     // Every channel receives the same reference limits from the model.
                     batch.Channels.ForEach((c) => { batch.EditRefLimits(c, model.RefLimits); });  
                     batch.EditCondition(model.Conditions);
@@ -196,7 +196,7 @@ namespace Quavito.Hematology.Applications
                     return model;
                 }
                 // Without a current instrument the file is read as InstrumentType.BC5380.
-                var insType = this.currentIVDInfo == null ? InstrumentType.BC5380 : currentIVDInfo.InstrumentType;
+                var insType = this.currentIVDInfo == null ? InstrumentType.CRP : currentIVDInfo.InstrumentType;
                 var readMqiResult = ReadMqiFile(fileBuff, insType, qcChannelType);
                 model.QcSetModel = readMqiResult.Model; //设置 mqimodel的质控数据
                 isSuccess = true;
@@ -453,8 +453,8 @@ namespace Quavito.Hematology.Applications
             string deviceId = string.Empty;
             // HasFlag also matches combined types such as WB with CRP, which get the blood label.
             // CRP gets its own label only as an exact, single value.
-            if (((this.currentIVDInfo.InstrumentQCChannelType).HasFlag(InstrumentQCChannelType.WB))
-                || ((this.currentIVDInfo.InstrumentQCChannelType).HasFlag(InstrumentQCChannelType.WBDiff))
+            if (((this.currentIVDInfo.InstrumentQCChannelType).HasFlag(InstrumentQCChannelType.BloodRoutine))
+                || ((this.currentIVDInfo.InstrumentQCChannelType).HasFlag(InstrumentQCChannelType.BloodRoutine))
                 )
             {
                 deviceId =  string.Format("{0}-{1}", this.currentIVDInfo.SerialNo, ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE"));

@@ -204,8 +204,8 @@ namespace Quavito.Hematology.Applications
 
                 // Reticulocyte channels also match on level and sample mode. X4Type matches on
                 // sample ID alone. Any other single channel leaves batchs null and returns null.
-                if (instrumentQCChannelType == InstrumentQCChannelType.X4RetiType
-                    || instrumentQCChannelType == InstrumentQCChannelType.X4RetiCondType)
+                if (instrumentQCChannelType == InstrumentQCChannelType.None
+                    || instrumentQCChannelType == InstrumentQCChannelType.None)
                 {
                     batchs = this.repository.Query(model.QCInstrumentInfo.SerialNo,
                                                        model.QCInstrumentInfo.InstrumentQCChannelType,
@@ -215,7 +215,7 @@ namespace Quavito.Hematology.Applications
                                                        QCBatchState.Using,
                                                        model.BatchNo);
                 }
-                else if (instrumentQCChannelType == InstrumentQCChannelType.X4Type)
+                else if (instrumentQCChannelType == InstrumentQCChannelType.None)
                 {
                     batchs = this.repository.Query(model.QCInstrumentInfo.SerialNo,
                                                        model.QCInstrumentInfo.InstrumentQCChannelType,
@@ -413,7 +413,7 @@ namespace Quavito.Hematology.Applications
             // derived from the Crp limit, converting from Crp's unit to the unit configured for
             // each. Limits already present are kept as they are, and nothing is added without a
             // Crp entry.
-            if (InstrumentSerials.BC75CrpSerial.HasInstrument(type) && instrumentQCChannelType == InstrumentQCChannelType.ColorBlockType)
+            if (InstrumentSerials.BC75CrpSerial.HasInstrument(type) && instrumentQCChannelType == InstrumentQCChannelType.CRP)
             {
                 if (paramRefLimits.Any(p => p.ParamName == "Crp"))
                 {

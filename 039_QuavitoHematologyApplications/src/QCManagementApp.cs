@@ -180,8 +180,8 @@ namespace Quavito.Hematology.Applications
                 return false;
             }
 
-            return ivd.InstrumentQCChannelType.HasFlag(InstrumentQCChannelType.DiffChannel) ||
-                ivd.InstrumentQCChannelType.HasFlag(InstrumentQCChannelType.CaptureChannel);
+            return ivd.InstrumentQCChannelType.HasFlag(InstrumentQCChannelType.BloodRoutine) ||
+                ivd.InstrumentQCChannelType.HasFlag(InstrumentQCChannelType.BloodRoutine);
         }
 
         /// <summary>

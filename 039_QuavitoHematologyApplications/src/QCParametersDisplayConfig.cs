@@ -291,7 +291,7 @@ namespace Quavito.Hematology.Applications
 
                 List<ParamUseType> paramUseTypes = new List<ParamUseType> { ParamUseType.CalcResults, ParamUseType.DirectResults };
                 List<string> blParamsDefaultSequence = instrumentService.GetParams(paramUseTypes, instrumentTypes,
-                    new List<CellSeriesType>() { CellSeriesType.WhiteBlood }, ItemType.Commom);
+                    new List<CellSeriesType>() { CellSeriesType.WhiteBlood }, ItemType.Blood);
 
                 // Intersect keeps the order of the fixed sequence and drops duplicates and any
                 // names the instruments do not report. For example, a service result of Plt and
@@ -327,7 +327,7 @@ namespace Quavito.Hematology.Applications
                 List<ParamUseType> paramUseTypes = new List<ParamUseType> { ParamUseType.CalcResults, ParamUseType.DirectResults };
                 // Same query as the blood defaults, except that it uses ItemType.PE.
                 List<string> blParamsDefaultSequence = instrumentService.GetParams(paramUseTypes, instrumentTypes,
-                    new List<CellSeriesType>() { CellSeriesType.WhiteBlood }, ItemType.PE);
+                    new List<CellSeriesType>() { CellSeriesType.WhiteBlood }, ItemType.Blood);
 
                 // Body parameters come back in the service's order, with no fixed sequence or
                 // filtering applied, unlike the blood list.

@@ -30,7 +30,7 @@ namespace Quavito.Hematology.Applications
         {
             // Returns null when there is no active range. This is not the same as an empty list,
             // which means the range has no groups with info.
-            var refRange = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.CELL);
+            var refRange = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.BloodRoutine);
             if (refRange == null)
             {
                 GenericLogger<TraceLogger>.RecordInfo("RefRangeManageApp.GetAllRefGroupInfo : fail. refRange = null .");
@@ -58,7 +58,7 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         public bool SetAllRefRangeInfo(RefGroupInfo[] refGroups)
         {
-            IRefRange refRange = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.CELL);
+            IRefRange refRange = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.BloodRoutine);
             if (refRange == null)
             {
                 GenericLogger<TraceLogger>.RecordInfo("RefRangeManageApp.GetAllRefGroupInfo : fail. refRange = null .");
@@ -145,7 +145,7 @@ namespace Quavito.Hematology.Applications
         {
             // The active range is passed on unchecked. The result is the matching group's info, or
             // null when the report service finds no group.
-            var refRange = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.CELL);
+            var refRange = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.BloodRoutine);
             var refGroup = ReportService.Instance.GetCurrentRefGroup(patientInfo, refRange);
             if (refGroup != null)
             {
@@ -163,7 +163,7 @@ namespace Quavito.Hematology.Applications
         public List<RefGroupInfo> GetA1cRefGroups()
         {
             // Same rules as GetAllRefGroupInfo, applied to the active A1c range.
-            var refRange = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.A1c);
+            var refRange = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.HbA1c);
             if (refRange == null)
             {
                 GenericLogger<TraceLogger>.RecordInfo("RefRangeManageApp.GetA1cRefGroups : fail. refRange = null .");
@@ -193,7 +193,7 @@ namespace Quavito.Hematology.Applications
         {
             // Same update-then-save sequence and failure logging as SetAllRefRangeInfo, applied to
             // the A1c range.
-            IRefRange refRange = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.A1c);
+            IRefRange refRange = RefRangeActivateService.Instance.GetActiveRefRange(ReportType.HbA1c);
             if (refRange == null)
             {
                 GenericLogger<TraceLogger>.RecordInfo("RefRangeManageApp.SetA1cRefGroups : fail. refRange = null .");

@@ -38,11 +38,11 @@ namespace Quavito.Hematology.Applications
                     explainConfig.ReportExplainInfo.Add(tempUsEdi601.InstrumentType, tempUsEdi601);
 
                     ReportExplainInfo tempUsEcl620 = ReportExplainInfo.DefaultReportExplainInfo;
-                    tempUsEcl620.InstrumentType = InstrumentType.UstEcl620.ToString();
+                    tempUsEcl620.InstrumentType = "UstEcl620";
                     explainConfig.ReportExplainInfo.Add(tempUsEcl620.InstrumentType, tempUsEcl620);
 
                     ReportExplainInfo tempUsEcl630 = ReportExplainInfo.DefaultReportExplainInfo;
-                    tempUsEcl630.InstrumentType = InstrumentType.UstEcl630.ToString();
+                    tempUsEcl630.InstrumentType = "UstEcl630";
                     explainConfig.ReportExplainInfo.Add(tempUsEcl630.InstrumentType, tempUsEcl630);
 
                     ConfigKeeper.UpdateConfigData(explainConfig.ConfigFileType, explainConfig);

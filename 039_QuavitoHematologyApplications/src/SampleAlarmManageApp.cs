@@ -67,7 +67,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 checkTATRes = sample.CheckTATState(cfg);
-                updateRes = checkTATRes ? ApplicationsHelper.UpdateSample(sample, OperateType.SAMPLE_TAT_OVERTIME) : true;
+                updateRes = checkTATRes ? ApplicationsHelper.UpdateSample(sample, OperateType.Default) : true;
 
                 return isSuccess = updateRes;
             }

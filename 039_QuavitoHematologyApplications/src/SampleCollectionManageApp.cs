@@ -291,7 +291,7 @@ namespace Quavito.Hematology.Applications
                         {
                             if (null != tube && !string.IsNullOrEmpty(tube.SampleID))
                             {
-                                ISample sample = AnalyzeService.Instance.FindRelateSample(tube, tube.SampleID, ItemType.CBCDiff);
+                                ISample sample = AnalyzeService.Instance.FindRelateSample(tube, tube.SampleID, ItemType.Blood);
                                 if (null == sample)
                                 {
                                     continue;
@@ -380,7 +380,7 @@ namespace Quavito.Hematology.Applications
                     }
                     else
                     {
-                        ISample sample = AnalyzeService.Instance.FindRelateSample(tube, tube.SampleID, ItemType.CBCDiff);
+                        ISample sample = AnalyzeService.Instance.FindRelateSample(tube, tube.SampleID, ItemType.Blood);
 
                         // Tubes whose sample is missing or has no user-viewable report state are
                         // shown like tubes without a sample.
@@ -1422,7 +1422,7 @@ namespace Quavito.Hematology.Applications
                         ReportService.Instance.CalculateCustomParams(detailSample,
                                                               ConfigProvider.ReadConfig<UserCustomParamConfig>(),
                                                               ParamService.Instance.GetCurrentAllParamsUnit());
-                        ApplicationsHelper.UpdateSample(detailSample, OperateType.NO_OPERATE);
+                        ApplicationsHelper.UpdateSample(detailSample, OperateType.UNotifyRefresh);
                     }
                 }
                 ret = StreamResultType.Succeed;

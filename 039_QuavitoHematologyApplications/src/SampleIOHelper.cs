@@ -42,7 +42,7 @@ namespace Quavito.Hematology.Applications
                 // affects later calls.
                 return new List<ReportType>()
                 {
-                    ReportType.Result
+                    ReportType.BloodRoutine
                 };
             }
         }
@@ -702,7 +702,7 @@ namespace Quavito.Hematology.Applications
             bool parseResult = Enum.TryParse(GetValue(array[++vectorPos]), out instrumentType);
             // Unlike the other readers, a failed parse falls back to AQUILA instead of the enum
             // default.
-            saaAnalyseInfo.InstrumentType = parseResult ? instrumentType : InstrumentType.AQUILA;
+            saaAnalyseInfo.InstrumentType = parseResult ? instrumentType : InstrumentType.BC7500BCS;
             saaAnalyseInfo.InstrumentSerialNo = GetValue(array[++vectorPos]);
             return saaAnalyseInfo;
         }
@@ -1099,7 +1099,7 @@ namespace Quavito.Hematology.Applications
                     false);
                 CsvFileWriter.WriteSingleField(writer, sampleInfo.Submiter, false);
 
-                string remarkInfo = GetRemarkInfo(sample, ReportType.Result);
+                string remarkInfo = GetRemarkInfo(sample, ReportType.BloodRoutine);
                 // Same line-break replacement as the diagnosis. FillSampleInfo reverses it for the
                 // remark.
                 CsvFileWriter.WriteSingleField(writer, remarkInfo.Replace(Environment.NewLine, ReplaceStr), false);

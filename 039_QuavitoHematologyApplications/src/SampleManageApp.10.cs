@@ -219,7 +219,7 @@ namespace Quavito.Hematology.Applications
         private void OnSampleUpdated(object sender, SampleEventArgs e)
         {
             // Only non-Add events refresh the views that currently show this sample.
-            if (e.operateType != OperateType.Add)
+            if (e.operateType != OperateType.UNotifyRefresh)
             {
                 List<SampleTabType> sampleClassificationTypes = this.GetSampleClassificationTypes(e.Identifier);
                 foreach (var classify in sampleClassificationTypes)
@@ -497,7 +497,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 ReportService.Instance.MatchRefGroup(state.Sample, InstrumentService.Instruments);
-                updateSampleRes = ApplicationsHelper.UpdateSample(state.Sample, OperateType.Update);
+                updateSampleRes = ApplicationsHelper.UpdateSample(state.Sample, OperateType.Default);
                 updateHistoryRes = ApplicationsHelper.UpdateSampleHistory(state.History);
 
                 // Original samples are handled only after the merged sample and its history have

@@ -91,7 +91,7 @@ namespace Quavito.Hematology.Applications {
             }
 
             IPatient patient = ApplicationsHelper.QueryPatient(sample);
-            ReportType filter = ReportType.WBC;
+            ReportType filter = ReportType.BloodRoutine;
             // History is limited to WBC reports in LastestWithoutClosed mode. It is null, not
             // empty, when no patient is found.
             List<ISample> sampleHistories = patient == null ? null : patient.GetHistorySamples(sample, filter, 1);
@@ -156,7 +156,7 @@ namespace Quavito.Hematology.Applications {
 
                 if (sample != null) {
                     IPatient patient = ApplicationsHelper.QueryPatient(sample);
-                    ReportType filter = ReportType.WBC;
+                    ReportType filter = ReportType.BloodRoutine;
                     List<ISample> sampleHistories = patient == null ? null : patient.GetHistorySamples(sample, filter, 1);
                     // The read mark is taken before the model is built, so the sample counts as
                     // locked while it is open on this tab.
@@ -263,7 +263,7 @@ namespace Quavito.Hematology.Applications {
                 RunRuleOptions options = ApplicationsHelper.GetRunRuleOptions(paramUintConfig);
                 RunPrompt(sample, patientLazy, options);
 
-                updateRes = ApplicationsHelper.UpdateSample(sample, OperateType.Update);
+                updateRes = ApplicationsHelper.UpdateSample(sample, OperateType.Default);
                 if (!updateRes) {
                     return false;
                 }
@@ -425,7 +425,7 @@ namespace Quavito.Hematology.Applications {
                 // as Failure.
                 result = sample.EditResearchInfo(info, version);
                 if (result == OperateResult.True) {
-                    result = this.repository.Update(sample, OperateType.Update) ? OperateResult.True : OperateResult.False;
+                    result = this.repository.Update(sample, OperateType.Default) ? OperateResult.True : OperateResult.False;
                 }
             }
 
@@ -458,7 +458,7 @@ namespace Quavito.Hematology.Applications {
                 // successful edit is persisted.
                 result = sample.EditCriticalComment(comment, version);
                 if (result == OperateResult.True) {
-                    result = this.repository.Update(sample, OperateType.Update) ? OperateResult.True : OperateResult.False;
+                    result = this.repository.Update(sample, OperateType.Default) ? OperateResult.True : OperateResult.False;
                 }
             }
 
@@ -536,7 +536,7 @@ namespace Quavito.Hematology.Applications {
                 ITube tube = AnalyzeService.Instance.FindTube(analyser, sample);
                 tryNotify = AnalyzeService.Instance.ResolveTube(sample, tube);
 
-                updateRes = ApplicationsHelper.UpdateSample(sample, OperateType.Update);
+                updateRes = ApplicationsHelper.UpdateSample(sample, OperateType.Default);
                 if (!updateRes) {
                     return ret = OperateResult.False;
                 }

@@ -89,9 +89,9 @@ namespace Quavito.Hematology.Applications
                 List<ParamUseType> paramUseTypes = new List<ParamUseType>() { ParamUseType.ResultParam };
                 // Without analyse info the instrument type falls back to Unknown, so the
                 // result-parameter lookup still runs.
-                List<InstrumentType> insTypes = new List<InstrumentType>() { null == test.AnalyseInfo ? InstrumentType.Unknown : ((AnalyseInfo)test.AnalyseInfo).InstrumentType };
+                List<InstrumentType> insTypes = new List<InstrumentType>() { null == test.AnalyseInfo ? InstrumentType.None : ((AnalyseInfo)test.AnalyseInfo).InstrumentType };
                 List<CellSeriesType> cstTypes = new List<CellSeriesType>() { CellSeriesType.Unknown };
-                List<string> cellParams = InstrumentService.Instance.GetParams(paramUseTypes, insTypes, cstTypes, ItemType.Unknown);
+                List<string> cellParams = InstrumentService.Instance.GetParams(paramUseTypes, insTypes, cstTypes, ItemType.None);
                 // The caller's names are merged with the instrument's result parameters, so those
                 // are flagged even if not requested. If the lookup returns null, only the
                 // requested names are used. Union also drops duplicates: requested {A, A} with
@@ -160,7 +160,7 @@ namespace Quavito.Hematology.Applications
                 // The communication outcome only decides the value returned. A failure here still
                 // lets the sample and history be saved, and SavePluginProcDataError is then
                 // returned.
-                ret = this.CommAfterAudit(sample, CommonTypes.ReportType.CellCount, sample.Version, history)
+                ret = this.CommAfterAudit(sample, CommonTypes.ReportType.BloodRoutine, sample.Version, history)
                 ? OperateResult.True : OperateResult.False;
 
                 // A failed save of the sample or the history overrides any earlier result with

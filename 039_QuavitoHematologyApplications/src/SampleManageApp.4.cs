@@ -177,7 +177,7 @@ namespace Quavito.Hematology.Applications
                 // The tube state is resolved from the unaudited sample before it is stored.
                 // tryNotify is used only in the failure trace.
                 tryNotify = AnalyzeService.Instance.ResolveTube(sample, tube);
-                updateRes = repository.Update(sample, OperateType.Upadte);
+                updateRes = repository.Update(sample, OperateType.Default);
 
                 if (!updateRes)
                 {
@@ -287,7 +287,7 @@ namespace Quavito.Hematology.Applications
 
                 this.RunPrompt(sample, patient, rraOption);
 
-                updateRes = ApplicationsHelper.UpdateSample(sample, OperateType.Upadte);
+                updateRes = ApplicationsHelper.UpdateSample(sample, OperateType.Default);
                 if (!updateRes)
                 {
                     return ret = OperateResult.False;
@@ -371,7 +371,7 @@ namespace Quavito.Hematology.Applications
                 ITest wbcTest = tests.FirstOrDefault(t => t.Type == TestType.BloodRoutine);
                 // With no differential test, or one without analyse info, the report list for
                 // InstrumentType.NewBC6800 is used.
-                List<string> allReportParam = GetAllReportParam((wbcTest == null || null == wbcTest.AnalyseInfo) ? InstrumentType.NewBC6800 : wbcTest.AnalyseInfo.InstrumentType);
+                List<string> allReportParam = GetAllReportParam((wbcTest == null || null == wbcTest.AnalyseInfo) ? InstrumentType.BC6800Plus : wbcTest.AnalyseInfo.InstrumentType);
                 allReportParam.Add("Crp");
                 allReportParam.Add("DefaultCrp");
                 foreach (ParamModel param in paramModelList)

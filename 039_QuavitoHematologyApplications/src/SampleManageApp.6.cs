@@ -52,7 +52,7 @@ namespace Quavito.Hematology.Applications
                 RunRuleOptions options = ApplicationsHelper.GetRunRuleOptions(currentParamUnitConfig);
                 ApplicationsHelper.CalculateAndResetCriticalFlag(sample, updateTests, patient, options);
 
-                isUpdateSampleSuccess = repository.Update(sample, OperateType.ChangeParamRefLimit);
+                isUpdateSampleSuccess = repository.Update(sample, OperateType.Default);
                 if (!isUpdateSampleSuccess)
                 {
                     return false;
@@ -173,7 +173,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 // 分析仪手工审核随着审血进行，与测试项目无关，所以传给引擎的报告类型是固定的CBC
-                const ReportType reportType = ReportType.CBC;
+                const ReportType reportType = ReportType.BloodRoutine;
 
                 // The state change happens in memory first. It is persisted only by the Update
                 // below, after the tube has been resolved.
@@ -193,7 +193,7 @@ namespace Quavito.Hematology.Applications
 
                 // If the save fails, ret becomes ExceptionCancel even though the in-memory sample
                 // state was already shifted.
-                if (!repository.Update(sampleForRead, OperateType.ModifyAuditMethod))
+                if (!repository.Update(sampleForRead, OperateType.Default))
                 {
                     return ret = OperateResult.False;
                 }
@@ -423,7 +423,7 @@ namespace Quavito.Hematology.Applications
             IAnalyzer analyzer = null;
             bool supportManualReexam = false;
             bool updateRes = false;
-            OperateType optType = OperateType.ReviseTestItems;
+            OperateType optType = OperateType.Default;
             ReviseTestItemsResult reviseRet = ReviseTestItemsResult.Fail;
             try
             {
@@ -457,7 +457,7 @@ namespace Quavito.Hematology.Applications
                     {
                         // The save is recorded as a manual reexamination request when the
                         // post-revision step applied one.
-                        optType = OperateType.ManualReexamineApply;
+                        optType = OperateType.Default;
                     }
                     // updateRes only feeds the log, and the return value reflects the revision
                     // alone.

@@ -215,7 +215,7 @@ namespace Quavito.Hematology.Applications
 
                 // Only samples of the current work day with item type Sample are searched.
                 var workday = WorkDayHelper.ComputeWorkDay(DateTimeHelper.Now);
-                var sample = repository.Query(workday, sampleID, ItemType.Sample);
+                var sample = repository.Query(workday, sampleID, ItemType.Blood);
                 if (sample == null)
                 {
                     return null;
@@ -362,7 +362,7 @@ namespace Quavito.Hematology.Applications
                 // Reference groups are matched only after the LIS info is applied, so the match
                 // sees the updated sample.
                 ReportService.Instance.MatchRefGroup(sample, InstrumentService.Instruments);
-                result = ApplicationsHelper.UpdateSample(sample, OperateType.新增);
+                result = ApplicationsHelper.UpdateSample(sample, OperateType.Default);
                 return result ? order : OperateResult.False;
             }
             finally
@@ -428,9 +428,9 @@ namespace Quavito.Hematology.Applications
             List<string> allParams = new List<string>();
             // Only parameters of the normal cell series are listed.
             var formTypes = new List<CellSeriesType>() { CellSeriesType.Normal }; 
-            List<string> paramList = InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.ResultParam }, instruments, formTypes, ItemType.Sample);
+            List<string> paramList = InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.ResultParam }, instruments, formTypes, ItemType.Blood);
             allParams.AddRange(paramList);
-            paramList = InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.ResultParam }, instruments, formTypes, ItemType.Subsample);
+            paramList = InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.ResultParam }, instruments, formTypes, ItemType.Blood);
             allParams.AddRange(paramList);
             // Sample and subsample parameters are merged without duplicates. The result always
             // holds exactly one inner list.
@@ -527,7 +527,7 @@ namespace Quavito.Hematology.Applications
                 // The sample is persisted only if it accepted the new selection.
                 if (sample.ResetWbcObservationFramesSelection(newFrames))
                 {
-                    updateResult = repository.Update(sample, OperateType.新增);
+                    updateResult = repository.Update(sample, OperateType.Default);
                     opResult = updateResult ? OperateResult.True : OperateResult.False;
                 }
                 else
@@ -589,7 +589,7 @@ namespace Quavito.Hematology.Applications
             try
             {
                 // Only the CBC_DIFF report is ever shifted.
-                ReportType reportType = ReportType.CBC_DIFF;
+                ReportType reportType = ReportType.BloodRoutine;
                 forceMicroCheck = sample.ForceMicroCheck(reportType);
                 // No forced micro check counts as success, so nothing is logged.
                 if (!forceMicroCheck)

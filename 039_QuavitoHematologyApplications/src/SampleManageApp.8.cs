@@ -585,7 +585,7 @@ namespace Quavito.Hematology.Applications
                         // every info, not just this sample's own tests.
                         SampleOperateService.Instance.AutoSetCurrentTest(sample,
                             infos.SelectMany(i => i.AllTests.Select(t => t.Type)).Distinct().ToArray(), reportLatestResult);
-                        bool updateSuccess = ApplicationsHelper.UpdateSample(sample, OperateType.AddItems);
+                        bool updateSuccess = ApplicationsHelper.UpdateSample(sample, OperateType.Default);
                         updateFailCount += updateSuccess ? 0 : 1;
                     }
                 }

@@ -19,8 +19,8 @@ namespace Quavito.Hematology.Applications {
             List<ParamUseType> pus = new List<ParamUseType>() { ParamUseType.Report };
             List<InstrumentType> its = new List<InstrumentType>() { instrumentType };
             List<CellSeriesType> css = new List<CellSeriesType>() { CellSeriesType.NormalCell };
-            List<string> uniqueRes = InstrumentService.Instance.GetParams(pus, its, css, ItemType.UniqueParameter);
-            List<string> extraRes = InstrumentService.Instance.GetParams(pus, its, css, ItemType.ExtraParameter);
+            List<string> uniqueRes = InstrumentService.Instance.GetParams(pus, its, css, ItemType.Blood);
+            List<string> extraRes = InstrumentService.Instance.GetParams(pus, its, css, ItemType.Blood);
             if (uniqueRes != null && uniqueRes.Count > 0)
             {
                 // Union drops duplicates, so a name in both lists appears once. Null or empty

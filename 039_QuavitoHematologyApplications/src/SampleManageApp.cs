@@ -18,7 +18,7 @@ namespace Quavito.Hematology.Applications
         {
             get
             {
-                return ReportType.Blood;
+                return ReportType.BloodRoutine;
             }
         }
 
@@ -148,7 +148,7 @@ namespace Quavito.Hematology.Applications
                 // Persists only after the in-memory print state was set. The finally block logs
                 // every false path with all intermediate values. There is no catch, so exceptions
                 // propagate after that log.
-                updateResult = repository.Update(sample, OperateType.Update);
+                updateResult = repository.Update(sample, OperateType.Default);
                 isSuccess = updateResult;
                 return updateResult;
 
@@ -312,7 +312,7 @@ namespace Quavito.Hematology.Applications
                 // by the catch rather than by the trace log.
                 isSuccess = true;
                 // The DTO is built without report type or other context.
-                return new SampleModelDto(sample, null, ReportType.None, null, null);
+                return new SampleModelDto(sample, null, ReportType.Unknown, null, null);
             }
             catch (Exception ex)
             {

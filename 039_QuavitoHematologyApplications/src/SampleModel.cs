@@ -37,7 +37,7 @@ namespace Quavito.Hematology.Applications
             this.curActiveAnalyzers = activeAnalyzers;
             // The Dto is built in full once here, with the CBC report type. The handlers below
             // only patch its SampleOperateModel and set IsDirty.
-            this.SampleModelDto = new SampleModelDto(sample, historySamples, ReportType.Cbc, null, activeAnalyzers);
+            this.SampleModelDto = new SampleModelDto(sample, historySamples, ReportType.BloodRoutine, null, activeAnalyzers);
             sample.SampleReaderUpdated += this.OnSampleReaderUpdated;
             sample.SampleEditerUpdated += this.OnSampleEditerUpdated;
             sample.RemainTestItemsChanged += this.OnSampleRemainTestItemsChanged;

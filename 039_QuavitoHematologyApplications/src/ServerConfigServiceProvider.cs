@@ -1034,7 +1034,7 @@ namespace Quavito.Hematology.Applications {
         [SuppressMessage("Microsoft.Maintainability", "CA1502", Justification = "Will Ignore")]
         public List<string> GetDisplayParams(List<ParamUseType> useTypes, List<CellSeriesType> seriesTypes, ItemType itemType, TestType testType, InstrumentType instrumentType) {
             List<InstrumentType> instruments = null;
-            if (InstrumentType.Invalid == instrumentType) {
+            if (InstrumentType.None == instrumentType) {
                 InstrumentTypesConfig instrumentTypesConfig = new InstrumentTypesConfig();
                 InstrumentSerial insSerial = GetInstrumentSerial(testType);
                 instruments = instrumentTypesConfig.InstrumentTypes.Where(i => insSerial.HasInstrument(i)).ToList();
@@ -1102,7 +1102,7 @@ namespace Quavito.Hematology.Applications {
         public List<string> GetRefRangeDisplayParam() {
             List<InstrumentType> insList = GetInstrumentTypes();
             //医生信息维护是不支持时间类参数的
-            RemoveGivenReportTypeInstrument(insList, ReportType.Time);
+            RemoveGivenReportTypeInstrument(insList, ReportType.Unknown);
             return InstrumentService.Instance.GetRefRangeDisplayParams(insList);
         }
 
@@ -1114,7 +1114,7 @@ namespace Quavito.Hematology.Applications {
         public List<string> GetUnitSetDisplayParam() {
             List<InstrumentType> insList = GetInstrumentTypes();
             //系统单位设置是不支持时间类参数的
-            RemoveGivenReportTypeInstrument(insList, ReportType.Time);
+            RemoveGivenReportTypeInstrument(insList, ReportType.Unknown);
             return InstrumentService.Instance.GetUnitSetDisplayParams(insList);
         }
 
@@ -1125,7 +1125,7 @@ namespace Quavito.Hematology.Applications {
         [SuppressMessage("Microsoft.Maintainability", "CA1502", Justification = "Maybe later")]
         public List<string> GetCustomParamDisplayParams() {
             List<InstrumentType> insList = GetInstrumentTypes();
-            RemoveGivenReportTypeInstrument(insList, ReportType.Time);
+            RemoveGivenReportTypeInstrument(insList, ReportType.Unknown);
             return InstrumentService.Instance.GetCustomParamDisplayParams(insList);
         }
 

@@ -246,7 +246,7 @@ namespace Quavito.Hematology.Applications
                     // added to the enum later is picked up without touching this line.
                     queryCondofion.State = Enum.GetValues(typeof(SampleState)).Cast<SampleState>().Except(new SampleState[] { SampleState.None,SampleState.None }).ToList();
 
-                    queryCondofion.ItemType = ItemType.CBC;
+                    queryCondofion.ItemType = ItemType.Blood;
                     queryCondofion.IsBackground = false;
                     queryRes = reps.Query(queryCondofion);
                     if (null == queryRes)
@@ -1603,7 +1603,7 @@ namespace Quavito.Hematology.Applications
                     usages,
                     instruments,
                     cellserials.ToList(),
-                    ItemType.CBC);
+                    ItemType.Blood);
 
                 isSuccess = res != null;
                 return null == res ? new string[] { } : res.ToArray();
@@ -1701,9 +1701,9 @@ namespace Quavito.Hematology.Applications
                 // The copy keeps the caller's list unchanged. BC5380 is always added so its
                 // abnormal alerts are offered even when it is not active.
                 var tempInstruments = new List<InstrumentType>(instruments);
-                if(!tempInstruments.Exists(i=>i==InstrumentType.BC5380))
+                if(!tempInstruments.Exists(i=>i==InstrumentType.CRP))
                 {
-                    tempInstruments.Add(InstrumentType.BC5380);
+                    tempInstruments.Add(InstrumentType.CRP);
                 }
                 res = InstrumentService.Instance.GetAlarms(tempInstruments, new List<CellSeriesType>() { CellSeriesType.Abn });
 
@@ -1906,9 +1906,9 @@ namespace Quavito.Hematology.Applications
             // A null list throws ArgumentNullException from AddRange, unlike the SAA variant.
             // BC5380 is always included.
             instrumentsSupportCRP.AddRange(instruments);
-            if (!instrumentsSupportCRP.Contains(InstrumentType.BC5380))
+            if (!instrumentsSupportCRP.Contains(InstrumentType.CRP))
             {
-                instrumentsSupportCRP.Add(InstrumentType.BC5380);
+                instrumentsSupportCRP.Add(InstrumentType.CRP);
             }
 
             List<string> paraList = new List<string>();
@@ -1949,7 +1949,7 @@ namespace Quavito.Hematology.Applications
             bool havesBC75CS = newInstruments.Any(p => InstrumentSerials.BC75CSSerial.HasInstrument(p));
             if (!havesBC75CS)
             {
-                newInstruments.Add(InstrumentType.BC5390);
+                newInstruments.Add(InstrumentType.BC7500BCS);
             }
 
             return InstrumentService.Instance.GetSaaParams(new List<ParamUseType> { ParamUseType.Voucher }, newInstruments).ToArray();

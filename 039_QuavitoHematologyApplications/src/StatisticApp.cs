@@ -382,7 +382,7 @@ namespace Quavito.Hematology.Applications
                 // queries.
                 return new List<ReportType>()
                 {
-                    ReportType.Routine
+                    ReportType.BloodRoutine
                 };
             }
         }

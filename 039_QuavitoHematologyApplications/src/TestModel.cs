@@ -21,7 +21,7 @@ namespace Quavito.Hematology.Applications
         public TestModel(List<ITest> tests, CurrentParamUnitConfig currentUnits, bool isCurrent, ReportType reportType, IPatient patient, SampleFormattingSpecification sfs, PrintParamFlagsSpecification ppfs)
         {
             ISample sample = tests.Count > 0 ? tests[0].Owner : null;
-            ItemType itemType = sample == null ? ItemType.X : sample.ItemType;
+            ItemType itemType = sample == null ? ItemType.None : sample.ItemType;
 
             // Only the first test of each kind is used, and later tests of the same type are
             // ignored.
@@ -58,7 +58,7 @@ namespace Quavito.Hematology.Applications
             List<InstrumentType> types = new List<InstrumentType>();
             // Without a main test, the user graphs are looked up with InstrumentType.X and the
             // mode of an empty AnalyseInfo.
-            InstrumentType instrumentType = InstrumentType.X;
+            InstrumentType instrumentType = InstrumentType.None;
             if (mainTest != null)
             {
                 instrumentType = mainTest.AnalyseInfo.InstrumentType;

@@ -2065,7 +2065,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     List<Tube> tubeList = analyzer.FindTube(sampleWorkDay, si.SampleID, si.ItemType);
 
-                    smearingTube = tubeList.FirstOrDefault(t => t.CountingInfo.Any(i => AnalyzeSource.ManualWBC == i.Source && AnalyzeModeGroup.Micro == AnalyzeModeWords.GetGroup(i.Mode)));
+                    smearingTube = tubeList.FirstOrDefault(t => t.CountingInfo.Any(i => ItemSource.Extra == i.Source && AnalyzeModeGroup.Micro == AnalyzeModeWords.GetGroup(i.Mode)));
                 }
 
                 bool dependedOnOtherAnalyzer =

@@ -204,8 +204,8 @@ namespace Quavito.Hematology.CoreDomains
                         resultArrivedHandler = this.sx;
                         eArgsSingle = new AnalyzerResultEventArgs(
                             ctrResult, ignored,
-                            innerID: eArgs.InnerID,
-                            isHandleResult: eArgs.IsHandleResult);
+                            srcInnerID: eArgs.InnerID,
+                            srcIshandleResult: eArgs.IsHandleResult);
                         DelegateHelper.RaiseEvent(resultArrivedHandler, this, eArgsSingle);
                     }
                     else
@@ -213,8 +213,8 @@ namespace Quavito.Hematology.CoreDomains
                         resultsArrivedHandler = this.sy;
                         eArgsMulti = new AnalyzerResultsEventArgs(
                             ctrResults, ignored,
-                            innerID: eArgs.InnerID,
-                            isHandleResult: eArgs.IsHandleResult);
+                            srcInnerID: eArgs.InnerID,
+                            srcIshandleResult: eArgs.IsHandleResult);
                         DelegateHelper.RaiseEvent(resultsArrivedHandler, this, eArgsMulti);
                     }
                 }
@@ -317,7 +317,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 FitQCResult(qcResult);
 
-                eArgs = new AnalyzerQCResultEventArgs(qcResult, innerID: e.InnerID, isHandleResult: e.IsHandleResult);
+                eArgs = new AnalyzerQCResultEventArgs(qcResult, srcInnerID: e.InnerID, srcIshandleResult: e.IsHandleResult);
                 DelegateHelper.RaiseEvent(this.tb, this, eArgs);
 
                 isSuccess = true;
@@ -368,7 +368,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 FitQCResult(qcResult);
 
-                eArgs = new AnalyzerQCResultEventArgs(qcResult, innerID: e.Qcr.info.InnerID, isHandleResult: false);
+                eArgs = new AnalyzerQCResultEventArgs(qcResult, srcInnerID: e.Qcr.info.InnerID, srcIshandleResult: false);
                 DelegateHelper.RaiseEvent(this.tb, this, eArgs);
 
                 isSuccess = true;
@@ -446,7 +446,7 @@ namespace Quavito.Hematology.CoreDomains
                 if (!string.IsNullOrEmpty(si.SampleID))
                 {
                     resultArrivedHandler = this.td;
-                    eArgs = new CRPResultEventArgs(ctrResult, ignored, innerID: e.InnerID, isHandleResult: e.IsHandleResult);
+                    eArgs = new CRPResultEventArgs(ctrResult, ignored, srcInnerID: e.InnerID, srcIshandleResult: e.IsHandleResult);
                     DelegateHelper.RaiseEvent(resultArrivedHandler, this, eArgs);
                 }
 
@@ -619,7 +619,7 @@ namespace Quavito.Hematology.CoreDomains
                     // The item source from tube dispatch is copied onto the result only when a
                     // sample ID is present.
                     ctrResult.ItemSource = item;
-                    eArgs = new SmearResultEventArgs(ctrResult, ignored, innerID: e.InnerID, isHandleResult: e.IsHandleResult);
+                    eArgs = new SmearResultEventArgs(ctrResult, ignored, srcInnerID: e.InnerID, srcIshandleResult: e.IsHandleResult);
                     DelegateHelper.RaiseEvent(resultArrivedHandler, this, eArgs);
                 }
 

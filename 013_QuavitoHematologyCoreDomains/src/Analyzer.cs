@@ -127,7 +127,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // A foreign order returns before isSuccess is set, so it is logged along with
                 // thrown exceptions and real state changes.
-                this.RecordInfoIf(!isSuccess || setNoUse, "Analyzer.PutTubeNoUse:finished, order is {0}, orderOwner is {1}, belongToSelf is {2}, originalAnalyzed is {3}, setNoUse is {4}, isSuccess is {5}.", new Object[] { order, orderOwner, belongToSelf, originalAnalyzed, setNoUse, isSuccess });
+                GenericLogger<TraceLogger>.RecordInfoIf(!isSuccess || setNoUse, "Analyzer.PutTubeNoUse:finished, order is {0}, orderOwner is {1}, belongToSelf is {2}, originalAnalyzed is {3}, setNoUse is {4}, isSuccess is {5}.", new Object[] { order, orderOwner, belongToSelf, originalAnalyzed, setNoUse, isSuccess });
             }
         }
 
@@ -150,7 +150,7 @@ namespace Quavito.Hematology.CoreDomains
             }
             finally
             {
-                this.RecordInfoIf(!isSuccess, "Analyzer.RaiseTubeOrder:fail, order is {0}, isSuccess is {1}.", new Object[] { order, isSuccess });
+                GenericLogger<TraceLogger>.RecordInfoIf(!isSuccess, "Analyzer.RaiseTubeOrder:fail, order is {0}, isSuccess is {1}.", new Object[] { order, isSuccess });
             }
         }
 
@@ -249,7 +249,7 @@ namespace Quavito.Hematology.CoreDomains
                     var oriTubeState = ResolvedState.Resolved;
                     // Loaded tubes are marked unavailable and notified while still in the list and
                     // under the lock, before any removal.
-                    formerLoadedTubes.ForEach(t => t.SetUnavailable(oriTubeState));
+                    formerLoadedTubes.ForEach(t => t.Resolve(out oriTubeState, ResolvedState.Resolved));
                     this.BeginNotifyTubesResolved(formerLoadedTubes);
 
                     // This counts old tubes that were not flagged invalid, and it is logged even
@@ -266,7 +266,7 @@ namespace Quavito.Hematology.CoreDomains
             }
             finally
             {
-                this.RecordInfo("Analyzer.CleanInvalidateTubes:finished, today is {0}, unexpectedTubeCount is {1}, removeFailCount is {2}, removeUnexpectedFailCount is {3}.", new Object[] { workDay, unexpectedTubeCount, removeFailCount, removeUnexpectedFailCount });
+                GenericLogger<TraceLogger>.RecordInfo("Analyzer.CleanInvalidateTubes:finished, today is {0}, unexpectedTubeCount is {1}, removeFailCount is {2}, removeUnexpectedFailCount is {3}.", new Object[] { workDay, unexpectedTubeCount, removeFailCount, removeUnexpectedFailCount });
             }
         }
 
@@ -325,7 +325,7 @@ namespace Quavito.Hematology.CoreDomains
             }
             finally
             {
-                this.RecordInfo("Analyzer.PrepareRack, identifier is {0}, rackId is {1}, identifiedRack is {2}, newRack is {3}", identifier, rackId, identifiedRack, newRack);
+                GenericLogger<TraceLogger>.RecordInfo("Analyzer.PrepareRack, identifier is {0}, rackId is {1}, identifiedRack is {2}, newRack is {3}", identifier, rackId, identifiedRack, newRack);
             }
         }
 
@@ -372,7 +372,7 @@ namespace Quavito.Hematology.CoreDomains
             }
             finally
             {
-                this.RecordInfo("Analyzer.PrepareTube:Finished, query is {0}, identifiedTube is {1}, newTube is {2}.", new Object[] { query, identifiedTube, newTube });
+                GenericLogger<TraceLogger>.RecordInfo("Analyzer.PrepareTube:Finished, query is {0}, identifiedTube is {1}, newTube is {2}.", new Object[] { query, identifiedTube, newTube });
             }
         }
 
@@ -448,7 +448,7 @@ namespace Quavito.Hematology.CoreDomains
             finally
             {
                 // Only a created direct-order tube is logged.
-                this.RecordInfoIf(isSuccess, "Analyzer.DispatchIvdDirectOrderTubeWhenStartCounting:finished, evt is {0}, directOrderTube is {1}.", new Object[] { evt, directOrderTube });
+                GenericLogger<TraceLogger>.RecordInfoIf(isSuccess, "Analyzer.DispatchIvdDirectOrderTubeWhenStartCounting:finished, evt is {0}, directOrderTube is {1}.", new Object[] { evt, directOrderTube });
             }
         }
 
@@ -469,7 +469,7 @@ namespace Quavito.Hematology.CoreDomains
                 workDay = WorkDayHelper.ComputeWorkDay();
                 string sampleId = evt.SampleId;
                 string instrumentSerialNo = evt.Serialno;
-                AnalyzeMode mode = evt.AnalyzeMode.ToAnalyzeMode();
+                string mode = evt.AnalyzeMode.ToAnalyzeMode();
 
                 tubeAtPosition = this.FindTubeInternal(evt.Position.ToPosition());
                 if (tubeAtPosition != null)
@@ -498,7 +498,7 @@ namespace Quavito.Hematology.CoreDomains
                 // When no tube matched by position, this is logged even if the sample fallback
                 // succeeded.
                 unexpected = (tubeAtPosition == null) || (startCountingFailCount > 0);
-                this.RecordInfoIf(
+                GenericLogger<TraceLogger>.RecordInfoIf(
                     unexpected,
                     "analyzer.DispatchTubeWhenStartCounting:unexpected, evt is {0}, today is {1}, tubeAtPosition is {2}, tubesRelated is {3}, startCountingFailCount is {4}.",
                     new Object[] { evt, workDay, tubeAtPosition, String.Join("+", tubesRelatedToSample), startCountingFailCount });
@@ -544,7 +544,7 @@ namespace Quavito.Hematology.CoreDomains
             finally
             {
                 unexpected = (tubeAtPosition == null) || (finishFailCount > 0);
-                this.RecordInfoIf(
+                GenericLogger<TraceLogger>.RecordInfoIf(
                     unexpected,
                     "Analyzer.DispatchTubeWhenFinishCounting:unexpected, analyzeTime is {0}, sampleId is {1}, itemType is {2}, position is {3}, mode is {4}, workDay is {5}, tubeAtPosition is {6}, tubesRelatedToSample is {7}, finishFailCount is {8}, unexpected is {9}.",
                     new Object[] { analyzeTime, sampleId, itemType, position, mode, workDay, tubeAtPosition, tubesRelatedToSample, finishFailCount, unexpected });
@@ -592,7 +592,7 @@ namespace Quavito.Hematology.CoreDomains
             }
             finally
             {
-                this.RecordInfoIf(
+                GenericLogger<TraceLogger>.RecordInfoIf(
                     dispatchFail,
                     "Analyzer.DispatchTubeWhenUnload:fail, dispatchFailTubes is {0}, findTubeFailCount is {1}, unloadFailCount is {2}.",
                     new Object[] { String.Join("+", dispatchFailTubes), findTubeFailCount, unloadFailCount });

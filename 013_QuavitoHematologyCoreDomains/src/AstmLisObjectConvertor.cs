@@ -1662,7 +1662,7 @@ namespace Quavito.Hematology.CoreDomains
                     AddMsr(
                         msg, 
                         segments, 
-                        codes[LisObjectConvertorBase.chromaPeakAttributeDict[peak.Type][LisObjectConvertorBase.ChromaPeakInfoField.RTime]], 
+                        codes[this.chromaPeakAttributeDict[peak.Type][ChromaPeakInfoField.RTime]], 
                         ref rsn, 
                         peak.RTime < 0 ? invalidResult : peak.RTime.ToString("F1", CultureInfo.CurrentCulture), 
                         string.Empty, 
@@ -1675,7 +1675,7 @@ namespace Quavito.Hematology.CoreDomains
                     AddMsr(
                         msg, 
                         segments, 
-                        codes[LisObjectConvertorBase.chromaPeakAttributeDict[peak.Type][LisObjectConvertorBase.ChromaPeakInfoField.Area]], 
+                        codes[this.chromaPeakAttributeDict[peak.Type][ChromaPeakInfoField.Area]], 
                         ref rsn, 
                         peak.Area < 0 ? invalidResult : peak.Area.ToString("F2", CultureInfo.CurrentCulture), 
                         string.Empty, 
@@ -1688,7 +1688,7 @@ namespace Quavito.Hematology.CoreDomains
                     AddMsr(
                         msg, 
                         segments, 
-                        codes[LisObjectConvertorBase.chromaPeakAttributeDict[peak.Type][LisObjectConvertorBase.ChromaPeakInfoField.AreaPer]], 
+                        codes[this.chromaPeakAttributeDict[peak.Type][ChromaPeakInfoField.AreaPer]], 
                         ref rsn, 
                         peak.AreaPercent < 0 ? invalidResult : peak.AreaPercent.ToString("F1", CultureInfo.CurrentCulture), 
                         string.Empty, 
@@ -1705,7 +1705,7 @@ namespace Quavito.Hematology.CoreDomains
                         AddMsr(
                             msg, 
                             segments, 
-                            codes[LisObjectConvertorBase.chromaPeakAttributeDict[peak.Type][LisObjectConvertorBase.ChromaPeakInfoField.STime]], 
+                            codes[this.chromaPeakAttributeDict[peak.Type][ChromaPeakInfoField.STime]], 
                             ref rsn, 
                             peak.StartTime < 0 ? invalidResult : peak.StartTime.ToString(CultureInfo.CurrentCulture), 
                             string.Empty, 
@@ -1718,7 +1718,7 @@ namespace Quavito.Hematology.CoreDomains
                         AddMsr(
                             msg, 
                             segments, 
-                            codes[LisObjectConvertorBase.chromaPeakAttributeDict[peak.Type][LisObjectConvertorBase.ChromaPeakInfoField.ETime]], 
+                            codes[this.chromaPeakAttributeDict[peak.Type][ChromaPeakInfoField.ETime]], 
                             ref rsn, 
                             peak.EndTime < 0 ? invalidResult : peak.EndTime.ToString(CultureInfo.CurrentCulture), 
                             string.Empty, 
@@ -3216,11 +3216,11 @@ namespace Quavito.Hematology.CoreDomains
                 if (measurement.Percentage.HasValue)
                 {
                     getProjectTypeFieldsRes = true;
-                    var iscTemp = ThirdPartyScanningResultHelper.FormatPercentageValue(measurement.Percentage);
+                    var iscTemp = ThirdPartyScanningResultHelper.FormatPercentageValue(measurement.Percentage, 1);
                     // Percentage limits are sent with no decimals while the percentage itself uses
                     // the default format.
-                    var clTemp = ThirdPartyScanningResultHelper.FormatPercentageValue(measurement.PercentageLowLimit, decimalPlace: 0);
-                    var cuTemp = ThirdPartyScanningResultHelper.FormatPercentageValue(measurement.PercentageHighLimit, decimalPlace: 0);
+                    var clTemp = ThirdPartyScanningResultHelper.FormatPercentageValue(measurement.PercentageLowLimit, 0);
+                    var cuTemp = ThirdPartyScanningResultHelper.FormatPercentageValue(measurement.PercentageHighLimit, 0);
                     this.AddMsr(msg, segments, resultRecord, ref rsnSetID, iscTemp, "%", clTemp, cuTemp, resultFields, signOperaror, signTime);
                 }
             }
@@ -3275,7 +3275,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 if (mophology.Percentage.HasValue)
                 {
-                    formattedPercentage = ThirdPartyScanningResultHelper.FormatPercentageValue(mophology.Percentage);
+                    formattedPercentage = ThirdPartyScanningResultHelper.FormatPercentageValue(mophology.Percentage, 1);
 
                     AddMsr(msg, segments, resultRecord, ref rsnSetID, formattedPercentage, "%", string.Empty, string.Empty, resultFields, signOperaror, signTime);
                 }
@@ -3294,7 +3294,7 @@ namespace Quavito.Hematology.CoreDomains
             var resultFields = this.CreateEmptyFlags();
 
             // 计数
-            formattedValue = ThirdPartyScanningPLTMophologyBasicInfo.FormatPLTMophologyBasicInfoValue(pLTMophologyBasicInfo.CountPerHPF);
+            formattedValue = ThirdPartyScanningPLTMophologyBasicInfo.FormatPLTMophologyBasicInfoValue(pLTMophologyBasicInfo.CountPerHPF, 1);
             // Each PLT value is sent only when its formatted text is non-empty, so absent values
             // add no record.
             if (!String.IsNullOrEmpty(formattedValue))
@@ -3303,7 +3303,7 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             // 浓度
-            formattedValue = ThirdPartyScanningPLTMophologyBasicInfo.FormatPLTMophologyBasicInfoValue(pLTMophologyBasicInfo.Concentration);
+            formattedValue = ThirdPartyScanningPLTMophologyBasicInfo.FormatPLTMophologyBasicInfoValue(pLTMophologyBasicInfo.Concentration, 1);
             if (!String.IsNullOrEmpty(formattedValue))
             {
                 AddMsr(msg, segments, this.GetScanningAttributeCode(AttributeConcentrationEST), ref setID, formattedValue, LisObjectConvertorBase.ToProtocolUnit(pLTMophologyBasicInfo.ConcentrationUnit), string.Empty, string.Empty, resultFields, signOperaror, signTime);

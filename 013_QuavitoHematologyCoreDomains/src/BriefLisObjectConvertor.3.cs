@@ -32,7 +32,7 @@ namespace Quavito.Hematology.CoreDomains
                 querySegment = segments.FirstOrDefault<IDictionary<string, object>>(
                     delegate(IDictionary<string, object> s)
                     {
-                        return BriefLisObjectConvertor.SegmentTypeQuery == this.GetStringField(s, BriefLisObjectConvertor.FieldType);
+                        return BriefLisObjectConvertor.SegmentTypeQuery == GetStringField(s, BriefLisObjectConvertor.FieldType);
                     }
                     );
                 if (querySegment == null)
@@ -40,8 +40,8 @@ namespace Quavito.Hematology.CoreDomains
                     return null;
                 }
 
-                sampleID = this.GetStringField(querySegment, BriefLisObjectConvertor.FieldSampleID);
-                itemTypeText = this.GetStringField(querySegment, BriefLisObjectConvertor.FieldTestItemType);
+                sampleID = GetStringField(querySegment, BriefLisObjectConvertor.FieldSampleID);
+                itemTypeText = GetStringField(querySegment, BriefLisObjectConvertor.FieldTestItemType);
                 // An item type text that is empty or not listed in projectTypeConsts falls back to
                 // WBC, so a query always carries an item type.
                 ItemType itemType = BriefLisObjectConvertor.TryGetKey(LisObjectConvertorBase.projectTypeConsts, itemTypeText, ItemType.WBC);
@@ -152,7 +152,7 @@ namespace Quavito.Hematology.CoreDomains
                 response = segments.FirstOrDefault<IDictionary<string, object>>(
                     delegate(IDictionary<string, object> s)
                     {
-                        return BriefLisObjectConvertor.SegmentTypeResponse == this.GetStringField(s, BriefLisObjectConvertor.FieldType);
+                        return BriefLisObjectConvertor.SegmentTypeResponse == GetStringField(s, BriefLisObjectConvertor.FieldType);
                     }
                     );
                 if (response == null)
@@ -166,7 +166,7 @@ namespace Quavito.Hematology.CoreDomains
                 AnalyseInfo analyzeInfo = analyzerResponse.AnalyzeInfo;
                 ReportObservationInfo reportObservationInfo = analyzerResponse.ObservationInfo;
 
-                string ackCode = this.GetStringField(response, BriefLisObjectConvertor.FieldAckCode);
+                string ackCode = GetStringField(response, BriefLisObjectConvertor.FieldAckCode);
                 // A missing or empty ack code counts as AA, so a response without one is treated
                 // as accepted.
                 ackCode = string.IsNullOrEmpty(ackCode) ? BriefLisObjectConvertor.AckCodeAA : ackCode;
@@ -186,36 +186,36 @@ namespace Quavito.Hematology.CoreDomains
                         break;
                 }
 
-                sampleInfo.SampleID = this.GetStringField(response, BriefLisObjectConvertor.FieldSampleID);
-                string itemTypeText = this.GetStringField(response, BriefLisObjectConvertor.FieldTestItemType);
+                sampleInfo.SampleID = GetStringField(response, BriefLisObjectConvertor.FieldSampleID);
+                string itemTypeText = GetStringField(response, BriefLisObjectConvertor.FieldTestItemType);
                 sampleInfo.ItemType = BriefLisObjectConvertor.TryGetKey(LisObjectConvertorBase.projectTypeConsts, itemTypeText, ItemType.WBC);
-                sampleInfo.SerialNumber = this.GetStringField(response, BriefLisObjectConvertor.FieldLisSerialNumber);
-                sampleInfo.SpecimenType = this.GetStringField(response, BriefLisObjectConvertor.FieldSpecimenType);
-                sampleInfo.SampleTime = LisObjectConvertorBase.ToDateTime(this.GetStringField(response, BriefLisObjectConvertor.FieldSamplingTime));
-                sampleInfo.SubmissionTime = LisObjectConvertorBase.ToDateTime(this.GetStringField(response, BriefLisObjectConvertor.FieldSubmittingTime));
-                sampleInfo.Submiter = this.GetStringField(response, BriefLisObjectConvertor.FieldSubmitter);
-                sampleInfo.RefGroup = this.GetStringField(response, BriefLisObjectConvertor.FieldReferenceGroup);
+                sampleInfo.SerialNumber = GetStringField(response, BriefLisObjectConvertor.FieldLisSerialNumber);
+                sampleInfo.SpecimenType = GetStringField(response, BriefLisObjectConvertor.FieldSpecimenType);
+                sampleInfo.SampleTime = LisObjectConvertorBase.ToDateTime(GetStringField(response, BriefLisObjectConvertor.FieldSamplingTime));
+                sampleInfo.SubmissionTime = LisObjectConvertorBase.ToDateTime(GetStringField(response, BriefLisObjectConvertor.FieldSubmittingTime));
+                sampleInfo.Submiter = GetStringField(response, BriefLisObjectConvertor.FieldSubmitter);
+                sampleInfo.RefGroup = GetStringField(response, BriefLisObjectConvertor.FieldReferenceGroup);
                 // Priority is read here, but ToMessageAnalyzerResponse does not write it back.
-                sampleInfo.EmergencyState = LisObjectConvertorBase.ToInternalEmergencyState(this.GetStringField(response, BriefLisObjectConvertor.FieldPriority));
+                sampleInfo.EmergencyState = LisObjectConvertorBase.ToInternalEmergencyState(GetStringField(response, BriefLisObjectConvertor.FieldPriority));
 
-                reportObservationInfo.Remark = this.GetStringField(response, "Remark");
-                string ageText = this.GetStringField(response, "Age");
-                string ageUnitText = this.GetStringField(response, BriefLisObjectConvertor.FieldAgeUnit);
+                reportObservationInfo.Remark = GetStringField(response, "Remark");
+                string ageText = GetStringField(response, "Age");
+                string ageUnitText = GetStringField(response, BriefLisObjectConvertor.FieldAgeUnit);
                 double? age = LisObjectConvertorBase.ToDouble(ageText);
                 // An empty or unknown unit text resolves to Y.
                 AgeType ageType = BriefLisObjectConvertor.TryGetKey(LisObjectConvertorBase.ageUnitConsts, ageUnitText, AgeType.Y);
 
-                patientInfo.Diagnosis = this.GetStringField(response, BriefLisObjectConvertor.FieldDiagnosis);
-                patientInfo.PatientID = this.GetStringField(response, BriefLisObjectConvertor.FieldMedicalRecordID);
-                patientInfo.PatientName = this.GetStringField(response, BriefLisObjectConvertor.FieldPatientName);
-                patientInfo.PatientLastName = this.GetStringField(response, BriefLisObjectConvertor.FieldPatientLastName);
-                patientInfo.Birthday = LisObjectConvertorBase.ToDateTime(this.GetStringField(response, BriefLisObjectConvertor.FieldBirthday));
-                patientInfo.Gender = this.GetStringField(response, BriefLisObjectConvertor.FieldGender);
-                patientInfo.PatientType = this.GetStringField(response, "PatientType");
-                patientInfo.Department = this.GetStringField(response, BriefLisObjectConvertor.FieldDepartment);
-                patientInfo.BedNo = this.GetStringField(response, BriefLisObjectConvertor.FieldBedNo);
-                patientInfo.PatientArea = this.GetStringField(response, "PatientArea");
-                patientInfo.ChargeType = this.GetStringField(response, BriefLisObjectConvertor.FieldChargeType);
+                patientInfo.Diagnosis = GetStringField(response, BriefLisObjectConvertor.FieldDiagnosis);
+                patientInfo.PatientID = GetStringField(response, BriefLisObjectConvertor.FieldMedicalRecordID);
+                patientInfo.PatientName = GetStringField(response, BriefLisObjectConvertor.FieldPatientName);
+                patientInfo.PatientLastName = GetStringField(response, BriefLisObjectConvertor.FieldPatientLastName);
+                patientInfo.Birthday = LisObjectConvertorBase.ToDateTime(GetStringField(response, BriefLisObjectConvertor.FieldBirthday));
+                patientInfo.Gender = GetStringField(response, BriefLisObjectConvertor.FieldGender);
+                patientInfo.PatientType = GetStringField(response, "PatientType");
+                patientInfo.Department = GetStringField(response, BriefLisObjectConvertor.FieldDepartment);
+                patientInfo.BedNo = GetStringField(response, BriefLisObjectConvertor.FieldBedNo);
+                patientInfo.PatientArea = GetStringField(response, "PatientArea");
+                patientInfo.ChargeType = GetStringField(response, BriefLisObjectConvertor.FieldChargeType);
 
                 // Age and unit are copied only together, and only when a number parsed and the
                 // unit resolved to something other than Y. Otherwise both keep the values the new
@@ -228,7 +228,7 @@ namespace Quavito.Hematology.CoreDomains
                 // The second argument comes from IsNeedAdjustLisAnalyzeMode, so the same text can
                 // map to different modes depending on that setting.
                 analyzeInfo.AnalyseMode = LisObjectConvertorBase.ToAnalyzeMode(
-                    this.GetStringField(response, BriefLisObjectConvertor.FieldAnalyzeMode), LisObjectConvertorBase.IsNeedAdjustLisAnalyzeMode());
+                    GetStringField(response, BriefLisObjectConvertor.FieldAnalyzeMode), LisObjectConvertorBase.IsNeedAdjustLisAnalyzeMode());
 
                 result = true;
                 return analyzerResponse;

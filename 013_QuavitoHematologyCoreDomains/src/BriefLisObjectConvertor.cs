@@ -1920,14 +1920,14 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private const char SegmentSeperator = '\r';
         /// <summary>
-        /// Holds both the opening and the closing brace and bracket, four characters in all.
+        /// The opening brace, where a JSON object begins.
         /// </summary>
-        private static char[] jsonObjectStart = { '{', '}', '[', ']' };
+        private static char[] jsonObjectStart = { '{' };
         /// <summary>
-        /// Holds only the opening brace and bracket, the characters where a JSON object or array
-        /// begins.
+        /// The quote and the two braces, the characters that bound strings and objects inside an
+        /// object.
         /// </summary>
-        private static char[] jsongBoundSeperators = { '{', '[' };
+        private static char[] jsongBoundSeperators = { '"', '{', '}' };
         /// <summary>
         /// A one-element array holding the double quote, in the char-array form that string.Split
         /// and IndexOfAny accept.

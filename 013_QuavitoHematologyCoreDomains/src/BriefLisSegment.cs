@@ -384,9 +384,9 @@ namespace Quavito.Hematology.CoreDomains
                 // GetField returns null when the index is out of range: before the first MoveNext,
                 // after the end, or after removals have shortened the list. In those cases Entry
                 // yields an empty key and a null value instead of throwing.
-                BriefLisField field = owner.GetField(index);
-                object key = field == null ? string.Empty : field.Name;
-                object value = field == null ? null : field.Value;
+                BriefLisField @field = owner.GetField(index);
+                object key = @field == null ? string.Empty : @field.Name;
+                object value = @field == null ? null : @field.Value;
                 DictionaryEntry entry = new DictionaryEntry(key, value);
                 return entry;
             }
@@ -401,8 +401,8 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // Same out-of-range rule as Entry, so Key is an empty string when there is no
                 // current field.
-                BriefLisField field = owner.GetField(index);
-                object key = field == null ? string.Empty : field.Name;
+                BriefLisField @field = owner.GetField(index);
+                object key = @field == null ? string.Empty : @field.Name;
                 return key;
             }
         }
@@ -414,8 +414,8 @@ namespace Quavito.Hematology.CoreDomains
         {
             get
             {
-                BriefLisField field = owner.GetField(index);
-                object value = field == null ? null : field.Value;
+                BriefLisField @field = owner.GetField(index);
+                object value = @field == null ? null : @field.Value;
                 return value;
             }
         }

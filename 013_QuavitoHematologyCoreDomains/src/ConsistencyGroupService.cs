@@ -485,8 +485,8 @@ namespace Quavito.Hematology.CoreDomains {
                     bool needChange = true;
                     foreach (var paramRange in item.ParamRangeSections) {
                             double? lowVal;
-                            double? upperVal;
-                            double? offsetVal;
+                            double? upperVal = null;
+                            double? offsetVal = null;
 
                             bool succeed = this.ParamRangeSectionsUnitConvert(item.ParamName, item.Unit, desUnit, paramRange.Low, out lowVal);
                             succeed = succeed && this.ParamRangeSectionsUnitConvert(item.ParamName, item.Unit, desUnit, paramRange.Upper, out upperVal);

@@ -636,7 +636,7 @@ namespace Quavito.Hematology.CoreDomains
                             // crp.Parameters.
                             parameters = (Parameters)crp.Parameters.Clone();
                             Parameters parameters2 = consistencyTest.Parameters;
-                            UnitGroup currentParamUnit = UnitContext.Instance.CurrentParamUnit;
+                            Dictionary<string, string> currentParamUnit = UnitContext.Instance.CurrentParamUnit;
                             foreach (ParamObject param in parameters)
                             {
                                 ParamObject paramObject = parameters2.FirstOrDefault(delegate(ParamObject p)

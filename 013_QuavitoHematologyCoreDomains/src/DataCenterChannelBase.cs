@@ -10,6 +10,7 @@ namespace Quavito.Hematology.CoreDomains
     using Quavito.Hematology.Libcommport;
     using static Quavito.Hematology.Libcommport.DataTransNativeMethods;
     using InstrumentType = Quavito.Hematology.CommonTypes.InstrumentType;
+    using PatientInfo = Quavito.Hematology.CommonTypes.PatientInfo;
     using Quavito.Hematology.Logger;
     using Quavito.Hematology.Utility;
 
@@ -1536,7 +1537,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // Raised outside the try, so an exception from a BloodCtrArrived subscriber goes back
             // to the handle without being logged here.
-            this.RaiseAnalyzerResultArrived(analyzerResult, e.Ctr.info.InnerID);
+            this.RaiseAnalyzerResultArrived(analyzerResult, e.Ctr.info.InnerID.ToString(CultureInfo.InvariantCulture));
         }
 
         /// <summary>

@@ -568,7 +568,7 @@ namespace Quavito.Hematology.CoreDomains {
 			}
 			
 			String tempString = String.Empty;
-			if (ExpressionVariableWords.GetsParamName(element.VariableID, ref tempString)) {
+			if (ExpressionVariableWords.GetsParamName(element.VariableID, out tempString)) {
 				return true;
 			}
 

@@ -867,7 +867,7 @@ namespace Quavito.Hematology.CoreDomains
             // sampleIDIndice must not be null.
             foreach (int index in sampleIDIndice)
             {
-                sampleIDsRes = orc.TryGetField((int)index, ref sampleIDComponents);
+                sampleIDsRes = orc.TryGetField((int)index, out sampleIDComponents);
                 sampleID = sampleIDsRes && null != sampleIDComponents && sampleIDComponents.Length > 0 ? sampleIDComponents[0] : string.Empty;
                 if (!string.IsNullOrEmpty(sampleID))
                 {
@@ -915,7 +915,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // The sample id index must match the one EncodeObr used: 3 for results and 2 for
             // replies.
-            sampleIDsRes = obr.TryGetField(sampleIDIndex, ref sampleIDs);
+            sampleIDsRes = obr.TryGetField(sampleIDIndex, out sampleIDs);
             emergencyStateRes = obr.TryGetField((int)HL7Obr.Fields.Priority, ref emergencyStates);
             sampleDateRes = obr.TryGetField((int)HL7Obr.Fields.SampleTime, out sampleDate);
             // Analyse time is read from the field named CollectVolume because EncodeObr writes it
@@ -2707,7 +2707,7 @@ namespace Quavito.Hematology.CoreDomains
                 GenerateGraphAttributeName(binaryDataAttribute, out className, out binaryDataTempName);
                 GenerateGraphAttributeName(bmpDataAttribute, out className, out bmpDataTempName);
 
-                getElementsRes = encodeSys.TryGetHist(className, ref codes);
+                getElementsRes = encodeSys.TryGetHist(className, out codes);
                 if (!getElementsRes || null == codes)
                 {
                     return;
@@ -2819,7 +2819,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 GenerateGraphAttributeName(attributeScatterCommonParaVer, out className, out paraVersionID);
                 GenerateGraphAttributeName(attributeScatterCommonGraphicFlags, out className, out scatterHiddenFlagsID);
-                getElementsRes = encodeSys.TryGetScatter(className, ref commonCodes);
+                getElementsRes = encodeSys.TryGetScatter(className, out commonCodes);
                 if (!getElementsRes || null == commonCodes)
                 {
                     // A missing code class is also treated as success, so no log entry is written
@@ -2921,7 +2921,7 @@ namespace Quavito.Hematology.CoreDomains
                 string bmpDataTempName = string.Empty;
 
                 GenerateGraphAttributeName(bmpDataAttribute, out className, out bmpDataTempName);
-                getElementsRes = encodeSys.TryGetScatter(className, ref codes);
+                getElementsRes = encodeSys.TryGetScatter(className, out codes);
                 if (!getElementsRes || null == codes)
                 {
                     return;
@@ -3023,7 +3023,7 @@ namespace Quavito.Hematology.CoreDomains
                 string multipleTypeTempName = string.Empty;
 
                 GenerateGraphAttributeName(multipleTypeAttribute, out className, out multipleTypeTempName);
-                getElementsRes = encodeSys.TryGetScatter(className, ref codes);
+                getElementsRes = encodeSys.TryGetScatter(className, out codes);
                 if (!getElementsRes || null == codes)
                 {
                     return;
@@ -3105,7 +3105,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 GenerateGraphAttributeName(metaDataLenAttribute, out className, out metaDataLenTempName);
                 GenerateGraphAttributeName(binaryDataAttribute, out className, out binaryDataTempName);
-                getElementsRes = encodeSys.TryGetScatter(className, ref codes);
+                getElementsRes = encodeSys.TryGetScatter(className, out codes);
                 if (!getElementsRes || null == codes)
                 {
                     return;
@@ -3194,7 +3194,7 @@ namespace Quavito.Hematology.CoreDomains
                 string dimensionTemName = string.Empty;
 
                 GenerateGraphAttributeName(dimensionattribute, out className, out dimensionTemName);
-                getElementsRes = encodeSys.TryGetScatter(className, ref codes);
+                getElementsRes = encodeSys.TryGetScatter(className, out codes);
                 if (!getElementsRes || null == codes)
                 {
                     return;
@@ -3286,7 +3286,7 @@ namespace Quavito.Hematology.CoreDomains
                 GenerateGraphAttributeName(fsclogattribute, out className, out fsclogTempName);
                 GenerateGraphAttributeName(metaDataLenAttribute, out className, out metaDataLenTempName);
                 GenerateGraphAttributeName(binaryDataAttribute, out className, out binaryDataTempName);
-                getElementsRes = encodeSys.TryGetScatter(className, ref codes);
+                getElementsRes = encodeSys.TryGetScatter(className, out codes);
                 if (!getElementsRes || null == codes)
                 {
                     return;
@@ -3370,7 +3370,7 @@ namespace Quavito.Hematology.CoreDomains
             bool isSuccess = false;
             try
             {
-                getElementsRes = encodeSys.TryGetChroma(ref codes);
+                getElementsRes = encodeSys.TryGetChroma(out codes);
                 if (!getElementsRes || null == codes)
                 {
                     return;
@@ -3518,7 +3518,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 GenerateGraphAttributeName(attributehemaWbcGraphData, out className, out tempGraphDataName);
                 GenerateGraphAttributeName(attributehemaWbcGraphCellType, out className, out tempCellTypeName);
-                getElementsRes = encodeSys.TryGetHemaEncodeElement(className, ref codes);
+                getElementsRes = encodeSys.TryGetHemaEncodeElement(className, out codes);
                 if (!getElementsRes || null == codes)
                 {
                     LisRecorder.RecordInfo(Logger, "HL7LisObjectConvertor.AddHemaWbcgraphOBXSegments: getElementsRes = {0}", getElementsRes);

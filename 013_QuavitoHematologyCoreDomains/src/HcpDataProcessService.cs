@@ -244,7 +244,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 // The checksum covers the UTF-8 bytes of the Base64 text itself, not the decoded
                 // or decompressed bytes. It is checked before any decoding happens.
-                ICSharpCode.SharpZipLib.Checksums.Crc32 crc32 = new ICSharpCode.SharpZipLib.Checksums.Crc32();
+                ICSharpCode.SharpZipLib.Checksum.Crc32 crc32 = new ICSharpCode.SharpZipLib.Checksum.Crc32();
                 crc32.Reset();
                 crc32.Update(System.Text.Encoding.UTF8.GetBytes(dataString));
 
@@ -683,7 +683,7 @@ namespace Quavito.Hematology.CoreDomains
                     string strTestTime = GetTokenValue(child, "AnalyzeTime");
                     DateTime testTime = new DateTime();
 
-                    if (!DateTimeHelper.TryParse(strTestTime, ref testTime))
+                    if (!DateTimeHelper.TryParse(strTestTime, out testTime))
                     {
                         parseFailCount++;
                         continue;
@@ -1020,7 +1020,7 @@ namespace Quavito.Hematology.CoreDomains
                     // 解析过期时间  
                     DateTime expiry = new DateTime();
 
-                    if (!DateTimeHelper.TryParse(GetTokenValue(child, "Expiry"), ref expiry))
+                    if (!DateTimeHelper.TryParse(GetTokenValue(child, "Expiry"), out expiry))
                     {
                         parseFailCount++;
                         continue;

@@ -470,10 +470,10 @@ namespace Quavito.Hematology.CoreDomains
             string[] administrativeSexrComponents = null;
             DateTime birthday = DateTime.MinValue;
 
-            bool idTryRes = pid.TryGetField(3, ref patientIdComponents);
-            bool nameTryRes = pid.TryGetField(5, ref patientNameComponents);
+            bool idTryRes = pid.TryGetField(3, out patientIdComponents);
+            bool nameTryRes = pid.TryGetField(5, out patientNameComponents);
             bool birthdayTryRes = pid.TryGetField(7, out birthday);
-            bool administrativeSexTryRes = pid.TryGetField(8, ref administrativeSexrComponents);
+            bool administrativeSexTryRes = pid.TryGetField(8, out administrativeSexrComponents);
 
             patientInfo.PatientID = idTryRes && patientIdComponents != null && patientIdComponents.Length > 0 ? patientIdComponents[0] : string.Empty;
             patientInfo.PatientLastName = nameTryRes && patientNameComponents != null && patientNameComponents.Length > 0 ? patientNameComponents[0] : string.Empty;
@@ -497,9 +497,9 @@ namespace Quavito.Hematology.CoreDomains
             string[] attendingDoctorComponents = null;
             string[] chargeTypeComponents = null;
 
-            bool patientTypeTryRes = pv1.TryGetField(2, ref patientTypeComponents);
-            bool departmentTryRes = pv1.TryGetField(3, ref attendingDoctorComponents);
-            bool chargeTypeTryRes = pv1.TryGetField(20, ref chargeTypeComponents);
+            bool patientTypeTryRes = pv1.TryGetField(2, out patientTypeComponents);
+            bool departmentTryRes = pv1.TryGetField(3, out attendingDoctorComponents);
+            bool chargeTypeTryRes = pv1.TryGetField(20, out chargeTypeComponents);
 
             patientInfo.PatientType = patientTypeTryRes && patientTypeComponents != null && patientTypeComponents.Length > 0 ? patientTypeComponents[0] : string.Empty;
             patientInfo.Department = departmentTryRes && attendingDoctorComponents != null && attendingDoctorComponents.Length > 0 ? attendingDoctorComponents[0] : string.Empty;
@@ -529,7 +529,7 @@ namespace Quavito.Hematology.CoreDomains
                 queryTime = DateTimeHelper.Now;
             }
 
-            if (qrd.TryGetFixedField(11, ref patientIdFieldValue))
+            if (qrd.TryGetFixedField(11, out patientIdFieldValue))
             {
                 var sigleRequestes = patientIdFieldValue.Split(new char[] { '~' });
                 foreach (var sigleReq in sigleRequestes)
@@ -558,17 +558,17 @@ namespace Quavito.Hematology.CoreDomains
             ctrid = string.Empty;
 
             string value = string.Empty;
-            if (msh.TryGetFixedField(3, ref value))
+            if (msh.TryGetFixedField(3, out value))
             {
                 src = value;
             }
 
-            if (msh.TryGetFixedField(5, ref value))
+            if (msh.TryGetFixedField(5, out value))
             {
                 dst = value;
             }
 
-            if (msh.TryGetFixedField(10, ref value))
+            if (msh.TryGetFixedField(10, out value))
             {
                 ctrid = value;
             }
@@ -593,7 +593,7 @@ namespace Quavito.Hematology.CoreDomains
             DateTime sampleTime = DateTime.MinValue;
             DateTime analyseTime = DateTime.MinValue;
 
-            bool sampleIDTryRes = obr.TryGetField(sampleIDIndex, ref sampleIDComponents);
+            bool sampleIDTryRes = obr.TryGetField(sampleIDIndex, out sampleIDComponents);
             bool sampleTimeTryRes = obr.TryGetField(7, out sampleTime);
             bool analyseTimeTryRes = obr.TryGetField(22, out analyseTime);
 
@@ -786,7 +786,7 @@ namespace Quavito.Hematology.CoreDomains
                 GenerateGraphAttributeName(yaxisAttribute, out category, out yaxisName);
                 GenerateGraphAttributeName(markersAttribute, out category, out markerName);
                 GenerateGraphAttributeName(binaryDataAttribute, out category, out dataName);
-                tryRes = encodeSys.TryGetHist(category, ref encodeElements);
+                tryRes = encodeSys.TryGetHist(category, out encodeElements);
                 if (!tryRes || encodeElements == null)
                 {
                     return;
@@ -913,7 +913,7 @@ namespace Quavito.Hematology.CoreDomains
                 GenerateGraphAttributeName(attributeScatterFL, out category, out flName);
                 GenerateGraphAttributeName(attributeScatterFLog, out category, out fscBogName);
                 GenerateGraphAttributeName(attributeScatterPt, out category, out ptName);
-                tryRes = encodeSys.TryGetScatter(category, ref hemaScatter);
+                tryRes = encodeSys.TryGetScatter(category, out hemaScatter);
                 if (!tryRes || hemaScatter == null)
                 {
                     return;
@@ -1201,8 +1201,8 @@ namespace Quavito.Hematology.CoreDomains
 
                 string[] msgTypeComponents = null;
                 string[] procIDComponents = null;
-                tryGetMsgTypeRes = msh.TryGetField(9, ref msgTypeComponents);
-                tryGetProcessingIDRes = msh.TryGetField(11, ref procIDComponents);
+                tryGetMsgTypeRes = msh.TryGetField(9, out msgTypeComponents);
+                tryGetProcessingIDRes = msh.TryGetField(11, out procIDComponents);
                 if (!tryGetMsgTypeRes || !tryGetProcessingIDRes)
                 {
                     return null;
@@ -1329,14 +1329,14 @@ namespace Quavito.Hematology.CoreDomains
             bool hasError = false;
             try
             {
-                getTypeRes = obx.TryGetField(2, ref typeComponents);
-                getCodeRes = obx.TryGetField(3, ref encodeComponents);
-                getValueRes = obx.TryGetField(5, ref valueComponents);
-                getUnitRes = obx.TryGetField(6, ref unitComponents);
-                getRangeRes = obx.TryGetField(7, ref rangeComponents);
-                getFlagRes = obx.TryGetField(8, ref flagComponents);
-                getRangeTypeRes = obx.TryGetField(10, ref rangeTypeComponents);
-                getUserRes = obx.TryGetField(16, ref userComponents);
+                getTypeRes = obx.TryGetField(2, out typeComponents);
+                getCodeRes = obx.TryGetField(3, out encodeComponents);
+                getValueRes = obx.TryGetField(5, out valueComponents);
+                getUnitRes = obx.TryGetField(6, out unitComponents);
+                getRangeRes = obx.TryGetField(7, out rangeComponents);
+                getFlagRes = obx.TryGetField(8, out flagComponents);
+                getRangeTypeRes = obx.TryGetField(10, out rangeTypeComponents);
+                getUserRes = obx.TryGetField(16, out userComponents);
 
                 observationIdentifier = getTypeRes && typeComponents != null && typeComponents.Length > 0 ? typeComponents[0] : string.Empty;
                 value = getValueRes && valueComponents != null && valueComponents.Length > 0 ? valueComponents[valueComponents.Length - 1] : string.Empty;

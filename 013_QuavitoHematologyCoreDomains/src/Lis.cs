@@ -2269,8 +2269,8 @@ namespace Quavito.Hematology.CoreDomains
                 AgeOpt.CalculateAge(
                     response.PatientInfo.Birthday,
                     DateTimeHelper.Now.Date,
-                    ref age,
-                    ref ageType);
+                    out age,
+                    out ageType);
                 response.PatientInfo.Age = age;
                 response.PatientInfo.AgeType = ageType;
             }

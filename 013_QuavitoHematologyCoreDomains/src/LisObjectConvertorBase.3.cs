@@ -224,7 +224,7 @@ namespace Quavito.Hematology.CoreDomains
                     // The valid date is taken from field 4 of the record, not from the value
                     // argument. A field that cannot be read leaves it null.
                     DateTime dt = DateTime.MinValue;
-                    bool bDtAvailable = record.TryGetField(4, ref dt);
+                    bool bDtAvailable = record.TryGetField(4, out dt);
                     result.QualityInfo.ValidDateTime = bDtAvailable ? dt : new DateTime?();
                     break;
                 default:
@@ -305,7 +305,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             DateTime result = DateTime.MinValue;
             text = text.PadRight(14, '0');
-            if (!DateTimeHelper.TryParseExact(text, "yyyyMMddHHmmss", DateTimeFormatInfo.CurrentInfo, DateTimeStyles.None, ref result))
+            if (!DateTimeHelper.TryParseExact(text, "yyyyMMddHHmmss", DateTimeFormatInfo.CurrentInfo, DateTimeStyles.None, out result))
             {
                 return null;
             }
@@ -683,8 +683,8 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         protected LisCodeElement CheckAndGetAlertCode(AbnormalAlert alert)
         {
-            string attributeName = this.alertAttributes.Keys.FirstOrDefault(k => this.alertAttributes[k].Alert == alert);
-            ProtocolAbnormalAlertAttribute attribute = string.IsNullOrEmpty(attributeName) ? null : this.alertAttributes[attributeName];
+            string attributeName = alertAttributes.Keys.FirstOrDefault(k => alertAttributes[k].Alert == alert);
+            ProtocolAbnormalAlertAttribute attribute = string.IsNullOrEmpty(attributeName) ? null : alertAttributes[attributeName];
             if (attribute == null
                 || !attribute.ProtocolVersions.Any(v => LisProtocolWords.IsVersionAbove(protocolVersion, v)))
             {
@@ -701,9 +701,9 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         protected IEnumerable<LisCodeElement> CheckAndGetParamCodes(string innerParamID)
         {
-            var retriedAttributes = from k in this.paramAttributes.Keys
-                                    where this.paramAttributes[k].ParamName == innerParamID
-                                    && this.paramAttributes[k].ProtocolVersions.Any(v => LisProtocolWords.IsVersionAbove(protocolVersion, v))
+            var retriedAttributes = from k in paramAttributes.Keys
+                                    where paramAttributes[k].ParamName == innerParamID
+                                    && paramAttributes[k].ProtocolVersions.Any(v => LisProtocolWords.IsVersionAbove(protocolVersion, v))
                                     select k;
             var retriedCodes = from n in retriedAttributes
                                select this.encodeSys.Parameters[n];
@@ -716,7 +716,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             LisCodeElement matrixCode = null;
             var retriedScanningParams = scanningParamAttributes.FirstOrDefault(attribute => attribute.Value.ScanningParamName == scanningParam && attribute.Value.ScanningResultMeasureType == measureType);
-            if (!this.encodeSys.ScanningParams.TryGetElement(retriedScanningParams.Key, ref matrixCode))
+            if (!this.encodeSys.ScanningParams.TryGetElement(retriedScanningParams.Key, out matrixCode))
             {
                 return null;
             }
@@ -727,7 +727,7 @@ namespace Quavito.Hematology.CoreDomains
         protected LisCodeElement GetScanningAttributeCode(string scanningAttribute)
         {
             LisCodeElement commentCode = null;
-            if (!this.encodeSys.ScanningCommentAttributes.TryGetElement(scanningAttribute, ref commentCode))
+            if (!this.encodeSys.ScanningCommentAttributes.TryGetElement(scanningAttribute, out commentCode))
             {
                 return null;
             }
@@ -746,14 +746,14 @@ namespace Quavito.Hematology.CoreDomains
             GenerateGraphAttributeName(internalAttributeName, out histName, out histAttribute);
 
             EncodeElements histElements = null;
-            this.encodeSys.TryGetHist(histName, ref histElements);
+            this.encodeSys.TryGetHist(histName, out histElements);
             if (histElements == null)
             {
                 return null;
             }
 
             LisCodeElement result = null;
-            histElements.TryGetElement(histAttribute, ref result);
+            histElements.TryGetElement(histAttribute, out result);
             return result;
         }
 
@@ -767,14 +767,14 @@ namespace Quavito.Hematology.CoreDomains
             GenerateGraphAttributeName(internalAttributeName, out scatterName, out scatterAttribute);
 
             EncodeElements scatterElements = null;
-            this.encodeSys.TryGetScatter(scatterName, ref scatterElements);
+            this.encodeSys.TryGetScatter(scatterName, out scatterElements);
             if (scatterElements == null)
             {
                 return null;
             }
 
             LisCodeElement result = null;
-            scatterElements.TryGetElement(scatterAttribute, ref result);
+            scatterElements.TryGetElement(scatterAttribute, out result);
             return result;
         }
 
@@ -844,7 +844,7 @@ namespace Quavito.Hematology.CoreDomains
                 for (i = 0; i < msg.Count; i++)
                 {
                     ILisMsgSegment segment = null;
-                    tryGetValueRes = msg.TryGetValue(i, ref segment);
+                    tryGetValueRes = msg.TryGetValue(i, out segment);
                     if (!tryGetValueRes)
                     {
                         return null;

@@ -1805,7 +1805,7 @@ namespace Quavito.Hematology.CoreDomains
 
             string tag = variable.ID;
             string paramName = String.Empty;
-            bool succ = ExpressionVariableWords.GetsParamName(tag, ref paramName);
+            bool succ = ExpressionVariableWords.GetsParamName(tag, out paramName);
             if (!succ)
             {
                 return null;

@@ -1066,7 +1066,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // Pattern-based IDs are tried before the fixed IDs in the switch below. An ID matching
             // a pattern never reaches the switch.
-            if (ExpressionVariableWords.GetsParamName(id, ref paramName))
+            if (ExpressionVariableWords.GetsParamName(id, out paramName))
             {
                 string unit = context.Options.FindCurrentUnit(paramName);
 
@@ -1106,11 +1106,11 @@ namespace Quavito.Hematology.CoreDomains
                     throw new InvalidOperationException("Parameter result not supported.");
                 }
             }
-            else if (ExpressionVariableWords.GetsAlert(id, ref alert))
+            else if (ExpressionVariableWords.GetsAlert(id, out alert))
             {
                 return new ExpressionElement(ExpressionElementType.Bool, accessor.GetsAlert(alert));
             }
-            else if (ExpressionVariableWords.GetsDeltaCheck(id, ref paramName, ref isZScore))
+            else if (ExpressionVariableWords.GetsDeltaCheck(id, out paramName, out isZScore))
             {
                 double? value = context.GetsDeltaCheck((int)variable.Extra, paramName, isZScore);
                 if (false == value.HasValue)
@@ -1123,7 +1123,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 return new ExpressionElement(ExpressionElementType.Double, value.Value);
             }
-            else if (ExpressionVariableWords.GetsAlertDelta(id, ref alert))
+            else if (ExpressionVariableWords.GetsAlertDelta(id, out alert))
             {
                 bool? value = context.GetsAlertDelta((int)variable.Extra, alert);
                 if (false == value.HasValue)
@@ -1138,13 +1138,13 @@ namespace Quavito.Hematology.CoreDomains
                 return new ExpressionElement(ExpressionElementType.Bool,
                     (bool)context.GetsContextValue(id, true));
             }
-            else if (ExpressionVariableWords.GetsParamExistenceName(id, ref paramName))
+            else if (ExpressionVariableWords.GetsParamExistenceName(id, out paramName))
             {
                 string unit = context.Options.FindCurrentUnit(paramName);
                 return new ExpressionElement(ExpressionElementType.Bool,
                     null != accessor.GetsParameter(paramName, unit));
             }
-            else if (ExpressionVariableWords.GetsParamDeltaCheckExistenceName(id, ref paramName))
+            else if (ExpressionVariableWords.GetsParamDeltaCheckExistenceName(id, out paramName))
             {
                 // Existence is tested with the non-Z-score delta value only.
                 return new ExpressionElement(ExpressionElementType.Bool,

@@ -160,7 +160,7 @@ namespace Quavito.Hematology.CoreDomains
                     var groups = AnalyzeModeWords.GetGroups(currentTestItemGroups);
                     ret.ReportUnauditResults
                         = reportTypes
-                         .ToDictionary(t => t, t => this.Unaudit(groups, GetReportInternal(t)));
+                         .ToDictionary(t => t, t => Unaudit(groups, GetReportInternal(t)));
 
                     //先修正部分审核的信息
                     var isSupportPartialAudit = config != null && config.IsSupportPartialAudit;

@@ -10,7 +10,7 @@ namespace Quavito.Hematology.App
     using Quavito.Hematology.CoreDomain;
     using Quavito.Hematology.Logger;
     using Quavito.Hematology.OrmMaping;
-    using Quavito.Hematology.Authorization.AuthAccess;    
+    using static Quavito.Hematology.Authorization.AuthAccess;    
     using Quavito.Hematology.DataBaseService;
     using System.Runtime.InteropServices;
 

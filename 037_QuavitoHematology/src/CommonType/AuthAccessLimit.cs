@@ -5,11 +5,11 @@ namespace Quavito.Hematology.CommonType
     public class AuthAccessLimit : LimitBase
     {
         /// <summary>
-        /// The built-in service account has the Administrator role.
+        /// The built-in service account has the Admin role.
         /// </summary>
         protected override void OnInnerUserInit()
         {
-            base.AddUser("service", "<service-password-placeholder>", UserRole.Administrator);
+            base.AddUser("service", "<service-password-placeholder>", UserRole.Admin);
         }
     }
 }

@@ -28,9 +28,9 @@ namespace Quavito.Hematology.CommonType
         public StartUpSetConfig()
             : base("StartUpSetConfig")
         {
-            // Each new instance reads the current stored value from the SafeData store and throws
+            // Each new instance reads the current stored value from the user settings store and throws
             // if the read fails.
-            if (!ConfigKeeper.GetConfigData(ConfigType.SafeData, this))
+            if (!ConfigKeeper.GetConfigData(ConfigType.UserSetConfig, this))
             {
                 throw new InvalidOperationException("Read StartUpSetConfig fail.");
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Collections.Generic;
-using Quavito.Hematology.Repository;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.DataBaseService;
 

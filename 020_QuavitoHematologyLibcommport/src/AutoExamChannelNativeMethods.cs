@@ -190,6 +190,7 @@ namespace Quavito.Hematology.Libcommport {
             CARRIER_OBJECTIVE_UNKNOWN = 0,
             CARRIER_OBJECTIVE_NORMALSAMPLE = 1,
             CARRIER_OBJECTIVE_QC = 2,
+            CARRIER_OBJECTIVE_PREDILUTION = 3,
         }
         /// <summary>
         /// Consistency is the only member and the zero value.

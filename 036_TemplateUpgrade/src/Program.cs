@@ -6,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using Quavito.Hematology.Utility;
+using PrintPlatform.Common;
 
 namespace TemplateUpgrade
 {
@@ -257,7 +258,7 @@ namespace TemplateUpgrade
                 if (templateChanged)
                 {
                     File.Copy(srcFile, desFile, true);
-                    FileSystemOperator.AddEveryoneOptAccessToFile(desFile);
+                    FileSystemOperator.SetFileEveryoneFullCtrl(desFile);
                 }
             }
             catch (UnauthorizedAccessException e)
@@ -596,7 +597,7 @@ namespace TemplateUpgrade
         {
             // The notice's dialog result is ignored, so the full replace runs however the notice
             // is closed.
-            NoticeForm notice = new NoticeForm();
+            ReplaceNoticeForm notice = new ReplaceNoticeForm();
             notice.ShowDialog();
 
             ReplaceForm raplace = new ReplaceForm();

@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Quavito.Hematology.Utility;
+using PrintPlatform.Common;
 
 namespace TemplateUpgrade
 {
@@ -175,7 +176,7 @@ namespace TemplateUpgrade
                         {
                             var desFilePath = Path.Combine(desDirPath, fInfo.Name);
                             fInfo.CopyTo(desFilePath, true);
-                            FileSystemOperator.AddEveryoneOptAccessToFile(desFilePath);
+                            FileSystemOperator.SetFileEveryoneFullCtrl(desFilePath);
 
                             //更新进度条
                             ++fileIndex;
@@ -199,7 +200,7 @@ namespace TemplateUpgrade
                             }
                             // Access is granted to the destination file whether or not it was
                             // overwritten.
-                            FileSystemOperator.AddEveryoneOptAccessToFile(desFilePath);
+                            FileSystemOperator.SetFileEveryoneFullCtrl(desFilePath);
 
                             //更新进度条
                             ++fileIndex;
@@ -215,7 +216,7 @@ namespace TemplateUpgrade
                     // Root files such as TemplateConfig.xml and Version.xml are always
                     // overwritten, whatever rt is.
                     fInfo.CopyTo(Path.Combine(des, fInfo.Name), true);
-                    FileSystemOperator.AddEveryoneOptAccessToFile(Path.Combine(des, fInfo.Name));
+                    FileSystemOperator.SetFileEveryoneFullCtrl(Path.Combine(des, fInfo.Name));
 
                     //更新进度条
                     ++fileIndex;

@@ -966,6 +966,16 @@ namespace Quavito.Hematology.CustomControls
 
         }
 
+        /// <summary>
+        /// Fetches the results of the given row and column range. The base holds no data source
+        /// and returns an empty set; a trend with data overrides it.
+        /// </summary>
+        protected virtual Dictionary<object, OneParamResult> ObtainReqData(int reqRowStartIndex, int reqRowEndIndex,
+            int reqColumnStartIndex, int reqColumnEndIndex)
+        {
+            return new Dictionary<object, OneParamResult>();
+        }
+
         protected virtual string GetDiplayTextWithKey(object key)
         {
             // A null key gives an empty label; subclasses can override the text shown for a row

@@ -8,7 +8,6 @@ using DataDick = LabXpertDmuClient.DataDictionary;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
-using Lang = Quavito.Hematology.LabXpertServices.Languages;
 
 using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient

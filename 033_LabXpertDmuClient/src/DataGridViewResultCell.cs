@@ -8,7 +8,6 @@ using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CustomControls;
 
-using static Quavito.Hematology.LabXpertServices.ConfigDatabaseManagerOP;
 
 namespace LabXpertDmuClient
 {

@@ -826,7 +826,7 @@ namespace LabXpertDmuClient
             // Big only when both limits are met. A 1920 x 1040 working area is Big. A 1680 x 1000
             // area is Small because its height is under 1010.
             sizeHelper.CurSizeType = (workingArea.Width >= 1680) && (workingArea.Height >= 1010)
-                ? SizeType.Big
+                ? SizeType.Default
                 : SizeType.Small;
         }
 

@@ -1,7 +1,6 @@
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.CustomControls;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System;
@@ -11,6 +10,7 @@ using System.Windows.Forms;
 
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class QCXBGraphPanel : QCPanelBase
     {
         private CommandMenuItem lxmDelete = new CommandMenuItem();

@@ -5,7 +5,6 @@ using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
-using static Quavito.Hematology.LabXpertServices.ConfigDatabaseManagerOP;
 
 namespace LabXpertDmuClient
 {

@@ -2,15 +2,6 @@ using System;
 
 namespace LabXpertDmuClient
 {
-    /// <summary>
-    /// Size class of the main window's working area.
-    /// </summary>
-    public enum SizeType
-    {
-        Big,
-        Small,
-    }
-
     public class SizeEventArgs : EventArgs
     {
         public SizeEventArgs(SizeType srcSizeType)
@@ -28,7 +19,7 @@ namespace LabXpertDmuClient
     {
         private static readonly SizeHelper instance = new SizeHelper();
 
-        private SizeType curSizeType = SizeType.Big;
+        private SizeType curSizeType = SizeType.Default;
 
         private SizeHelper()
         {

@@ -166,7 +166,7 @@ namespace Quavito.Hematology.Applications
                 tubePosition = analyseInfo.TubePosition,
                 type = srcTest.Type,
                 testID = srcTest.Identifier,
-                isCurrent = srcTest.State == ResultType.Cur,
+                isCurrent = srcTest.State == ResultType.Matched,
                 instrumentName = string.IsNullOrEmpty(analyseInfo.InstrumentName) ? analyseInfo.InstrumentSerialNo : analyseInfo.InstrumentName,
                 paramModel = GetParamModels(srcTest, curUnits)
             };

@@ -709,7 +709,7 @@ namespace Quavito.Hematology.Applications
             {
                 analyzers.Add(analyzer); 
             }
-            return InstrumentService.Instance.GetSupportModes(analyzers, new List<AnalyzeModeGroup>(){ AnalyzeModeGroup.RBC_RB });
+            return InstrumentService.Instance.GetSupportModes(analyzers, new List<AnalyzeModeGroup>(){ AnalyzeModeGroup.BloodRoutine });
         }
 
         /// <summary>

@@ -123,7 +123,7 @@ namespace Quavito.Hematology.Applications
                 // The sample's ServerTransmitFail prompt is looked up by its identifier and passed
                 // along with the reason.
                 transmitRes = SampleOperateService.Instance.DirectTransmit(null, sample, lis, tests,
-                    QuerySamplePrompt(sample.Identifier, PromptType.ServerTransmitFail), transmitReason);
+                    QuerySamplePrompt(sample.Identifier, PromptType.LisQueryFail), transmitReason);
                 isSuccess = transmitRes;
 
                 return isSuccess;
@@ -148,7 +148,7 @@ namespace Quavito.Hematology.Applications
             // Only ServerTransmitFail prompts that carry a sample identifier can trigger a
             // retransmit. Every other prompt returns false without touching the repository.
             if (samplePrompt == null
-                || samplePrompt.PromptType != PromptType.ServerTransmitFail
+                || samplePrompt.PromptType != PromptType.LisQueryFail
                 || samplePrompt.Info == null
                 || string.IsNullOrEmpty(samplePrompt.Info.SampleIdentify))
             {

@@ -74,7 +74,7 @@ namespace Quavito.Hematology.Applications
                         CommonTypes.PatientInfo patientInfo = order.PatientInfo;
                         CommonTypes.ReportObservationInfo observationInfo = order.ObservationInfo;
                         CommonTypes.AnalyseInfo analyseInfo = order.AnalyzeInfo;
-                        analyseInfo.AnalyseMode = CommonTypes.AnalyzeModeWords.GetMode(originAnalyseMode, CommonTypes.AnalyzeModeGroup.Direct);
+                        analyseInfo.AnalyseMode = CommonTypes.AnalyzeModeWords.GetMode(originAnalyseMode, CommonTypes.AnalyzeModeGroup.BloodRoutine);
                         bool directType = IsDirectTransmitQCSample(sampleInfo2.SampleID);
                         newSample = CoreDomains.SampleFactory.Instance.Create(sampleInfo2, patientInfo, observationInfo, analyseInfo, originAnalyseMode, directType, CommonTypes.SampleQueryState.Ready);
                         sample = newSample;
@@ -443,7 +443,7 @@ namespace Quavito.Hematology.Applications
             bool isInvalid = false; 
             bool isBackground = false;
             bool isQCSample = false; 
-            CommonTypes.RouteResult currentHistoryResult = CommonTypes.RouteResult.LeastRun, newHistoryResult = CommonTypes.RouteResult.LeastRun;
+            CommonTypes.RouteResult currentHistoryResult = CommonTypes.RouteResult.None, newHistoryResult = CommonTypes.RouteResult.None;
             bool calcReexamInstructionsRes = false;
             string orginBloodRoutineMode = string.Empty;
             CoreDomains.ITube tube = null;

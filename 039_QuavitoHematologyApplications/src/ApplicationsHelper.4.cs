@@ -454,7 +454,7 @@ namespace Quavito.Hematology.Applications
 				sampleInfo = sample.SampleInfo;
 				// Once an instrument or smear analysis is in the history, collection and
 				// submission times are not written again.
-				hasAnalyzeHistory = history.HasHistory(SampleDoneAction.INSTRUMENT_SAMPLE_ANALYSIS) || history.HasHistory(SampleDoneAction.SMEAR_ANALYSIS);
+				hasAnalyzeHistory = history.HasHistory(SampleDoneAction.Analyzed) || history.HasHistory(SampleDoneAction.Smear);
 
 				DateTime? sampleTime = sampleInfo.SampleTime;
 
@@ -462,13 +462,13 @@ namespace Quavito.Hematology.Applications
 				// A skipped update counts as success. Because of short-circuit evaluation,
 				// sampleTime.Value is read only when it has a value.
 				updateCollectHistoryRes = !needUpdateCollect || history.UpdateResult(new HistoryActionDetail(),
-					SampleDoneAction.SAMPLE_COLLECT, string.Empty, sampleTime.Value);
+					SampleDoneAction.Collect, string.Empty, sampleTime.Value);
 
 				DateTime? submissionTime = sampleInfo.SubmissionTime;
 
 				bool needUpdateSubmission = !hasAnalyzeHistory && tatInfo.UseSignTime && submissionTime.HasValue;
 				updateSubmissionHistoryRes = !needUpdateSubmission || history.UpdateResult(new HistoryActionDetail(),
-					SampleDoneAction.SAMPLE_SUBMISSION, sampleInfo.Submiter, submissionTime.Value);
+					SampleDoneAction.Sign, sampleInfo.Submiter, submissionTime.Value);
 
 				isSuccess = updateCollectHistoryRes && updateSubmissionHistoryRes;
 			}
@@ -541,7 +541,7 @@ namespace Quavito.Hematology.Applications
 				}
 
 				updateRes = history.UpdateResult(new HistoryActionDetail(reportType, analyzeInfo.AnalyseMode),
-					smear ? SampleDoneAction.SMEAR_ANALYSIS : SampleDoneAction.INSTRUMENT_SAMPLE_ANALYSIS,
+					smear ? SampleDoneAction.Smear : SampleDoneAction.Analyzed,
 					instrumentName, analyzeTime.Value);
 
 				isSuccess = updateRes;
@@ -584,7 +584,7 @@ namespace Quavito.Hematology.Applications
 
 				updateHistoryRes = history.UpdateResult(
 					new HistoryActionDetail(),
-					SampleDoneAction.LIS_QUERY,
+					SampleDoneAction.QueryOrder,
 					HematologyResManager.GetStrOrId("IDS_TITLE_LIST_STATE"),
 					now);
 

@@ -195,7 +195,7 @@ namespace Quavito.Hematology.Applications
 
                 // True only if every test is Current. One non-current test sends the whole list
                 // down the plain path, which has no delta check.
-                isCurrentTest = !tests.Exists(t => ResultType.Current != t.State);
+                isCurrentTest = !tests.Exists(t => ResultType.Matched != t.State);
                 if (!isCurrentTest)
                 {
                     // Not current. Only to calculate parameters. 

@@ -59,7 +59,7 @@ namespace Quavito.Hematology.Applications
 
                 lock (promptLock)
                 {
-                    uncompletePrompt = reps.Query(sample.Identifier, PromptType.UncompletePrompt);
+                    uncompletePrompt = reps.Query(sample.Identifier, PromptType.UnComplete);
                 }
                 uncompleteItems = uncompletePrompt == null ? uncompleteItems : uncompletePrompt.Info.QosItems;
 
@@ -73,7 +73,7 @@ namespace Quavito.Hematology.Applications
                     return;
                 }
 
-                addSamplePromptRes = AddSamplePrompt(analyzer, sample, testItems, new List<PromptMessage>(), mergedItems, PromptType.ReexamFailed, sample.GetLatestAutoTubePosition(), string.Empty, string.Empty);
+                addSamplePromptRes = AddSamplePrompt(analyzer, sample, testItems, new List<PromptMessage>(), mergedItems, PromptType.ReviseFail, sample.GetLatestAutoTubePosition(), string.Empty, string.Empty);
             }
             finally
             {
@@ -107,8 +107,8 @@ namespace Quavito.Hematology.Applications
                 }
 
                 IAnalyzer analyzer = tube.Analyzer;
-                uncompletePrompt = reps.Query(sample.Identifier, PromptType.UncompletePrompt);
-                errPrompt = reps.Query(sample.Identifier, PromptType.ErrPrompt);
+                uncompletePrompt = reps.Query(sample.Identifier, PromptType.UnComplete);
+                errPrompt = reps.Query(sample.Identifier, PromptType.Reexam);
                 remainTestItemsInfo = sample.RemainTestItemsInfo;
 
                 if (uncompletePrompt != null)
@@ -148,7 +148,7 @@ namespace Quavito.Hematology.Applications
                     List<RunType> qosItems = GetQosItems(waitRunTestItems);
                     // The run types come from the not-yet-started items, but the mode, dilution
                     // and policy fields come from the sample's remaining items.
-                    addReexamPromptRes = AddSamplePrompt(analyzer, sample, remainTestItemsInfo, new List<PromptMessage>(), qosItems, PromptType.ErrPrompt, tube.Position, string.Empty, string.Empty);
+                    addReexamPromptRes = AddSamplePrompt(analyzer, sample, remainTestItemsInfo, new List<PromptMessage>(), qosItems, PromptType.Reexam, tube.Position, string.Empty, string.Empty);
                 }
                 else
                 {
@@ -313,11 +313,11 @@ namespace Quavito.Hematology.Applications
             // This must run after the assignments above. It reads info.QosItems and info.Mode,
             // which may still hold earlier values when qos or items was null.
             var modeDisplayString = GetModeDisplayString(info.QosItems,
-            AnalyzeModeWords.GetMode(info.Mode, AnalyzeModeGroup.CBC),
-            AnalyzeModeWords.GetMode(info.Mode, AnalyzeModeGroup.MicroTest));
+            AnalyzeModeWords.GetMode(info.Mode, AnalyzeModeGroup.BloodRoutine),
+            AnalyzeModeWords.GetMode(info.Mode, AnalyzeModeGroup.Smear));
             switch (promptType)
             {
-                case PromptType.UncompletePrompt:
+                case PromptType.UnComplete:
                     {
                         var reason = string.Empty;
                         var suggest = string.Empty;
@@ -331,7 +331,7 @@ namespace Quavito.Hematology.Applications
                         info.Suggest = suggest;
                         break;
                     }
-                case PromptType.ErrPrompt:
+                case PromptType.Reexam:
                     {
                         info.Reason = string.Format(
                                                         ResManager.GetStrOrId("IDS_PROMPT_RELOAD_REASON"),
@@ -339,7 +339,7 @@ namespace Quavito.Hematology.Applications
                         info.Suggest = GetUnfinishedPromptSuggest(analyzer, info.RackID);
                         break;
                     }
-                case PromptType.ReexamFailed:
+                case PromptType.ReviseFail:
                     {
                         var faildMsgs = new string[] { ResManager.GetStrOrId(RerunDevicePolicyHelper.GetChangeInstrumentIds(info.DevicePolicy)), modeDisplayString };
                         // Empty parts are dropped so the reason has no stray spaces when the
@@ -353,7 +353,7 @@ namespace Quavito.Hematology.Applications
                         info.Suggest = string.Format(ResManager.GetStrOrId("IDS_PROMPT_REEXAM_FAIL_SUGGEST"));
                         break;
                     }
-                case PromptType.SampleAbnormal:
+                case PromptType.TestError:
                     {
                         info.Reason = externalMsg;
                         info.Suggest = string.Format(ResManager.GetStrOrId("IDS_PROMPT_SAMPLE_ABNORMAL_SUGGEST"));
@@ -377,34 +377,34 @@ namespace Quavito.Hematology.Applications
 
             string mode = items.RemainTestItemsString;
             string cbcMode = string.Empty;
-            cbcMode = AnalyzeModeWords.GetMode(mode, AnalyzeModeGroup.CBC);
+            cbcMode = AnalyzeModeWords.GetMode(mode, AnalyzeModeGroup.BloodRoutine);
             if (!string.IsNullOrEmpty(cbcMode))
             {
-                qos.Add(RunType.CBC);
+                qos.Add(RunType.BloodRoutine);
             }
 
-            cbcMode = AnalyzeModeWords.GetMode(mode, AnalyzeModeGroup.Diff);
+            cbcMode = AnalyzeModeWords.GetMode(mode, AnalyzeModeGroup.BloodRoutine);
             if (!string.IsNullOrEmpty(cbcMode))
             {
-                qos.Add(RunType.Diff);
+                qos.Add(RunType.BloodRoutine);
             }
 
-            cbcMode = AnalyzeModeWords.GetMode(mode, AnalyzeModeGroup.MicroTest);
+            cbcMode = AnalyzeModeWords.GetMode(mode, AnalyzeModeGroup.Smear);
             if (!string.IsNullOrEmpty(cbcMode))
             {
-                qos.Add(RunType.MicroTest);
+                qos.Add(RunType.Smear);
             }
 
-            cbcMode = AnalyzeModeWords.GetMode(mode, AnalyzeModeGroup.PreDil);
+            cbcMode = AnalyzeModeWords.GetMode(mode, AnalyzeModeGroup.BloodRoutine);
             if (!string.IsNullOrEmpty(cbcMode))
             {
-                qos.Add(RunType.PreDil);
+                qos.Add(RunType.BloodRoutine);
             }
 
-            cbcMode = AnalyzeModeWords.GetMode(mode, AnalyzeModeGroup.Dilute);
+            cbcMode = AnalyzeModeWords.GetMode(mode, AnalyzeModeGroup.BloodRoutine);
             if (!string.IsNullOrEmpty(cbcMode))
             {
-                qos.Add(RunType.Dilute);
+                qos.Add(RunType.BloodRoutine);
             }
 
             return qos;

@@ -112,7 +112,7 @@ namespace Quavito.Hematology.Applications
             // got.
             var isSuccess = false;
             ISpecialist specialist = null;
-            ResultType testState = ResultType.Normal;
+            ResultType testState = ResultType.None;
             var addRouteRes = false;
             List<string> instructions = null;
             try
@@ -228,7 +228,7 @@ namespace Quavito.Hematology.Applications
             {
                 switch (item)
                 {
-                    case RunType.CBC:
+                    case RunType.BloodRoutine:
                         // CBC and SAA contribute text only when their mode string is non-empty.
                         // Run types without a case add nothing.
                         if (!string.IsNullOrEmpty(bloodmode))
@@ -245,10 +245,10 @@ namespace Quavito.Hematology.Applications
                             text.Add(ResManager.GetStrOrId(AnalyzeModeWords.GetIds(saaMode)));
                         }
                         break;
-                    case RunType.SMEAR:
+                    case RunType.Smear:
                         text.Add(ResManager.GetStrOrId("IDS_STATE_SMEARING"));
                         break;
-                    case RunType.A1C:
+                    case RunType.HbA1c:
                         text.Add(ResManager.GetStrOrId("IDS_A1C_MODE_A1C"));
                         break;
                 }

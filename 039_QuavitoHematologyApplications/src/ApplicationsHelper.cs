@@ -246,7 +246,7 @@ namespace Quavito.Hematology.Applications
                 // twice. This holds only against other code that takes the same lock.
                 lock (promptLock)
                 {
-                    prompt = reps.Query(sample.Identifier, CommonTypes.PromptType.UnreviewedResultPrompt);
+                    prompt = reps.Query(sample.Identifier, CommonTypes.PromptType.ReviseFail);
                     if (prompt != null)
                     {
                         isDelRess = reps.Delete(prompt);

@@ -978,9 +978,9 @@ namespace Quavito.Hematology.Applications
                     UpdateReagentUsage(rr.AnalyzeInfo);
                     // Whole blood maps to the Whole QC channel; every other blood mode maps to
                     // Blood.
-                    InstrumentQCChannelType defaultInstrumentQCChannelType = (rr.AnalyzeInfo.BloodMode == BloodMode.Whole ? InstrumentQCChannelType.BloodRoutine : InstrumentQCChannelType.BloodRoutine);
+                    InstrumentQCChannelType defaultInstrumentQCChannelType = (rr.AnalyzeInfo.BloodMode == BloodMode.WholeBlood ? InstrumentQCChannelType.BloodRoutine : InstrumentQCChannelType.BloodRoutine);
 
-                    FillLJQCRetrospects(rr.AnalyzeInfo, CountChannelType.Unspecific, new List<InstrumentQCChannelType> { defaultInstrumentQCChannelType });
+                    FillLJQCRetrospects(rr.AnalyzeInfo, CountChannelType.Default, new List<InstrumentQCChannelType> { defaultInstrumentQCChannelType });
 
                     HandleXBResult(oneResult as AnalyzerResult);
 
@@ -1070,10 +1070,10 @@ namespace Quavito.Hematology.Applications
                 //反写试剂余量
                 UpdateReagentUsage(result.AnalyzeInfo);
 
-                InstrumentQCChannelType defaultInstrumentQCChannelType = ((result.AnalyzeInfo.BloodMode == BloodMode.Whole) ?
+                InstrumentQCChannelType defaultInstrumentQCChannelType = ((result.AnalyzeInfo.BloodMode == BloodMode.WholeBlood) ?
                     InstrumentQCChannelType.BloodRoutine : InstrumentQCChannelType.BloodRoutine);
 
-                FillLJQCRetrospects(result.AnalyzeInfo, CountChannelType.Unspecific, new List<InstrumentQCChannelType> { defaultInstrumentQCChannelType });
+                FillLJQCRetrospects(result.AnalyzeInfo, CountChannelType.Default, new List<InstrumentQCChannelType> { defaultInstrumentQCChannelType });
 
                 HandleXBResult(result);
 
@@ -1254,7 +1254,7 @@ namespace Quavito.Hematology.Applications
                     return;
                 }
 
-                Dictionary<CountChannelType, IQCTest> val = batch.AddTest(new Dictionary<CountChannelType, QCTestResult>() { { CountChannelType.Unspecific, qcResult } });
+                Dictionary<CountChannelType, IQCTest> val = batch.AddTest(new Dictionary<CountChannelType, QCTestResult>() { { CountChannelType.Default, qcResult } });
                 // This counts channels whose test AddTest returned as null. The batch is saved
                 // regardless.
                 addTestFailCount = null == val ? 0 : val.Values.Count(t => null == t);
@@ -1560,9 +1560,9 @@ namespace Quavito.Hematology.Applications
                         }
                         // Any of these three CRP alarms marks every returned parameter as a test
                         // error.
-                        if (alarm.HasAlarm(AbnormalAlert.CRP_TEST_ABNORMITY)
-                            || alarm.HasAlarm(AbnormalAlert.CRP_TEST_CALIBRATOR_ERROR) 
-                            || alarm.HasAlarm(AbnormalAlert.CRP_SAMPLE_CLOTTED))
+                        if (alarm.HasAlarm(AbnormalAlert.CrpCHError)
+                            || alarm.HasAlarm(AbnormalAlert.CrpNeedCali) 
+                            || alarm.HasAlarm(AbnormalAlert.CrpAspirationLack))
                         {
                             param.Flag |= DataTransNativeMethods.CrpParamFlag.CrpTestError;
                         }

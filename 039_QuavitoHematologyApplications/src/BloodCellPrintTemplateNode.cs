@@ -49,7 +49,7 @@ namespace Quavito.Hematology.Applications
                 {
                     {PrintReportType.Blood, "Blood"},
                     {PrintReportType.Body, "Body"},
-                    {PrintReportType.A1C,"A1c"},
+                    {PrintReportType.A1c,"A1c"},
                 };
 
         #endregion Private Fields

@@ -191,7 +191,7 @@ namespace Quavito.Hematology.Applications
                     loginError = ErrorService.Instance.LastError;
                     if (!loginRes)
                     {
-                        return loginError.Code == ErrorCode.Denied ? UserReturnType.OtherBusy : UserReturnType.PasswordError;
+                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OtherBusy : UserReturnType.PasswordError;
                     }
                     Quavito.Hematology.CommonTypes.UserInfo curPara = user.UserInfo;
                     string curSignature = curPara.Signature != null ? curPara.Signature.ToString() : string.Empty;
@@ -273,14 +273,14 @@ namespace Quavito.Hematology.Applications
                     loginError = ErrorService.Instance.LastError;
                     if (!tryLogout)
                     {
-                        return loginError.Code == ErrorCode.Denied ? UserReturnType.OtherBusy : UserReturnType.PasswordError;
+                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OtherBusy : UserReturnType.PasswordError;
                     }
                     //登录
                     loginRes = user.Login(password, type);
                     loginError = ErrorService.Instance.LastError;
                     if (!loginRes)
                     {
-                        return loginError.Code == ErrorCode.Denied ? UserReturnType.OtherBusy : UserReturnType.PasswordError;
+                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OtherBusy : UserReturnType.PasswordError;
                     }
                     //保存
                     this.LoginUser = user;
@@ -338,7 +338,7 @@ namespace Quavito.Hematology.Applications
                 validateError = ErrorService.Instance.LastError;
                 if (!validateRes)
                 {
-                    ret = validateError.Code == ErrorCode.PasswordError ? UserReturnType.PasswordError : UserReturnType.NotExist;
+                    ret = validateError.Code == ErrorCode.InvalidUserPassword ? UserReturnType.PasswordError : UserReturnType.NotExist;
                 }
                 else
                 {

@@ -34,7 +34,7 @@ namespace Quavito.Hematology.Applications
         /// <summary>
         /// Bit flags, OR-ed in by handlers and cleared only by RefreshCurrentConsistencyModel.
         /// </summary>
-        ConsistencyFreshState freshState = ConsistencyFreshState.None;
+        ConsistencyFreshState freshState = ConsistencyFreshState.False;
         IAsyncResult exportAR = null;
         IAsyncResult deleteSampleAR = null;
 
@@ -266,7 +266,7 @@ namespace Quavito.Hematology.Applications
 
             List<string> ret = new List<string>();
 
-            List<ParamUseType> paramUseType = new List<ParamUseType>() { ParamUseType.Report };
+            List<ParamUseType> paramUseType = new List<ParamUseType>() { ParamUseType.RePort };
             List<CellSeriesType> cellTypes = new List<CellSeriesType>() { CellSeriesType.None };
 
             ret = InstrumentService.Instance.GetParams(paramUseType, instrumentTypes.ToList(), cellTypes, ItemType.Blood);
@@ -1159,7 +1159,7 @@ namespace Quavito.Hematology.Applications
                 // lock. Clearing freshState here is what ends the GroupInfoChanged and Dirty
                 // states reported by polling.
                 model = new ConsistencyModel((ConsistencyFilterCondition)consistencyModel.FilterCondition.Clone(), (ConsistencySampleCollectionModel)consistencyModel.SampleCollectionModel.Clone());
-                this.freshState = ConsistencyFreshState.None;
+                this.freshState = ConsistencyFreshState.False;
             }
 
             return model;
@@ -1182,7 +1182,7 @@ namespace Quavito.Hematology.Applications
         {
             // 刷新模型
             // 为减少锁的扩散，直接拷贝数据供调用者处理
-            ConsistencyPollResult ret = new ConsistencyPollResult() { State = ConsistencyFreshState.None };
+            ConsistencyPollResult ret = new ConsistencyPollResult() { State = ConsistencyFreshState.False };
 
             ConsistencySampleCollectionModel sampleCollectModel = null;
             ConsistencyGroupInfo loaction = null;
@@ -1194,16 +1194,16 @@ namespace Quavito.Hematology.Applications
                 // without copying data or clearing AddSamples. Neither flag is cleared here; only
                 // RefreshCurrentConsistencyModel resets freshState. A caller that gets either
                 // state must call it, or every later poll returns the same state.
-                if (ConsistencyFreshState.GroupInfoChanged == (freshState & ConsistencyFreshState.GroupInfoChanged))
+                if (ConsistencyFreshState.ForceFreshAll == (freshState & ConsistencyFreshState.ForceFreshAll))
                 {
                     // 应用层将切换质控组信息，应用层处理后直接返回，由应用层重新构建质控组模型
-                    ret.State = ConsistencyFreshState.GroupInfoChanged;
+                    ret.State = ConsistencyFreshState.ForceFreshAll;
                     return ret;
                 }
-                else if (ConsistencyFreshState.Dirty == (freshState & ConsistencyFreshState.Dirty))
+                else if (ConsistencyFreshState.NeedFresh == (freshState & ConsistencyFreshState.NeedFresh))
                 {
                     // 应用层应该刷新静态界面，包括模式年龄过滤器UI信息，图形，结果显示。
-                    ret.State = ConsistencyFreshState.Dirty;
+                    ret.State = ConsistencyFreshState.NeedFresh;
                     return ret;
                 }
 
@@ -1224,14 +1224,14 @@ namespace Quavito.Hematology.Applications
             string groupId = loaction.GroupLocation.GroupIdentify;
             if (dirtySampleCopy.ContainsKey(groupId) && dirtySampleCopy[groupId].Count > 0)
             {
-                ret.State |= ConsistencyFreshState.ModifiedSample;
+                ret.State |= ConsistencyFreshState.ForceFresh;
             }
 
             // 添加质控的 样本集
             List<string> addSamples = sampleCollectModel.AddSamples;
             if (addSamples.Count > 0)
             {
-                ret.State |= ConsistencyFreshState.AddSample;
+                ret.State |= ConsistencyFreshState.True;
                 ret.AddSamples = addSamples;
             }
             return ret;
@@ -1375,7 +1375,7 @@ namespace Quavito.Hematology.Applications
                 consistencyModel = new ConsistencyModel(condition, sampleCollectModel);
                 // Flags are OR-ed in rather than assigned, so a pending GroupInfoChanged is kept
                 // until the next refresh.
-                freshState |= ConsistencyFreshState.Dirty;
+                freshState |= ConsistencyFreshState.NeedFresh;
             }
 
             return true;
@@ -1438,7 +1438,7 @@ namespace Quavito.Hematology.Applications
 
                 if (TryInsertSampleCollectionModel(sampleCollectModel, sampleModel))
                 {
-                    freshState |= ConsistencyFreshState.Dirty;
+                    freshState |= ConsistencyFreshState.NeedFresh;
                 }
             }
         }
@@ -1562,7 +1562,7 @@ namespace Quavito.Hematology.Applications
                 // 尝试更新
                 if (TryUpdateSampleCollectionModel(sampleCollectModel, sampleId, relatedSample.SampleCreateTime, isConformCon, testModels))
                 {
-                    freshState |= ConsistencyFreshState.Dirty;
+                    freshState |= ConsistencyFreshState.NeedFresh;
                 }
             }
         }
@@ -1626,7 +1626,7 @@ namespace Quavito.Hematology.Applications
                     sampleCollectModel.SampleModel.RemoveAll(p => p.SampleIdentifier == relatedSample.SampleIdentifier);
                 }
                 // Dirty is raised even when none of the ids were cached.
-                freshState |= ConsistencyFreshState.Dirty;
+                freshState |= ConsistencyFreshState.NeedFresh;
             }
         }
 
@@ -1701,7 +1701,7 @@ namespace Quavito.Hematology.Applications
 
                 // GroupInfoChanged is raised for a change to any group, not only the current one.
                 // Only the current group's info is swapped in place.
-                freshState |= ConsistencyFreshState.GroupInfoChanged;
+                freshState |= ConsistencyFreshState.ForceFreshAll;
             }
         }
 

@@ -344,7 +344,7 @@ namespace Quavito.Hematology.Applications
                 {
                     // With no session, the client is told the data is Fresh and AddSamples stays
                     // null.
-                    return new ConsistencyPollResult { State = ConsistencyFreshState.Fresh };
+                    return new ConsistencyPollResult { State = ConsistencyFreshState.False };
                 }
                 // This flag is set before the poll runs, so an exception thrown by the poll is not
                 // logged here. The log below fires only when getting the service threw or returned

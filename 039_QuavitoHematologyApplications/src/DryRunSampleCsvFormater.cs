@@ -55,10 +55,10 @@ namespace Quavito.Hematology.Applications
         /// data rows. Its count is also the number of fields written for each sample.
         /// </summary>
         private static List<AbnormalAlert> QflagEnumValueList = 
-                    new List<AbnormalAlert>() { AbnormalAlert.WbcFN, AbnormalAlert.RbcClump, AbnormalAlert.RbcWater, 
-                        AbnormalAlert.PltClump, AbnormalAlert.RbcFN, AbnormalAlert.Reticytoblast, AbnormalAlert.PltSwarmGrey,
-                       AbnormalAlert.WbcOtherFN, AbnormalAlert.WbcClump, AbnormalAlert.MicroCell, AbnormalAlert.GranuleDrift, AbnormalAlert.RbcOthersFN,
-                       AbnormalAlert.PltOthersFN, AbnormalAlert.PltRbcOthersFN, AbnormalAlert.PltFN };
+                    new List<AbnormalAlert>() { AbnormalAlert.WbcScatterAbnormal, AbnormalAlert.RbcAgglutination, AbnormalAlert.HgbInterfere, 
+                        AbnormalAlert.PltClump, AbnormalAlert.RbcLyseResist, AbnormalAlert.Reticulocytosis, AbnormalAlert.PltScatter,
+                       AbnormalAlert.AtypicalLym, AbnormalAlert.ImmatureGran, AbnormalAlert.Microcytosis, AbnormalAlert.Blasts, AbnormalAlert.Fragments,
+                       AbnormalAlert.PltMicro, AbnormalAlert.PltLarge, AbnormalAlert.PltHist };
         #endregion
 
         /// <summary> 试运行csv文件导出构造方法 </summary>
@@ -496,13 +496,13 @@ namespace Quavito.Hematology.Applications
             AbnormalAlarm wbcAlarm = wbcTest == null ? new AbnormalAlarm() : wbcTest.FlagAlarms;
             // The WBC, RBC and PLT alarms are all read from the WBC test, each for a different
             // histogram series.
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.NewWbcHisto)), false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.WBC)), false);
 
             //RBC报警
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.NewRbcHisto)), false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.RBC)), false);
 
             //PLT报警
-            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.NewPltHisto)), false);
+            CsvFileWriter.WriteSingleFieldWithoutTrans(sw, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(wbcTest, CellSeriesType.PLT)), false);
 
             //CRP报警
             ITest crpTest = sample.GetCurrentTest(TestType.Crp);

@@ -68,13 +68,13 @@ namespace Quavito.Hematology.Applications
             {
                 case BloodMode.None:
                     return string.Empty;
-                case BloodMode.WB:
+                case BloodMode.WholeBlood:
                     return ResManager.GetStrOrId("IDS_BLOOD_MODE_WB");
-                case BloodMode.PreDilution:
+                case BloodMode.Prediluent:
                     return ResManager.GetStrOrId("IDS_BLOOD_MODE_PDD");
-                case BloodMode.Body:
+                case BloodMode.BodyFluid:
                     return ResManager.GetStrOrId("IDS_BLOOD_MODE_BODY");
-                case BloodMode.MicroWb:
+                case BloodMode.TinyWholeBlood:
                     return ResManager.GetStrOrId("IDS_BLOOD_MODE_MICRO_WB");
                 default:
                     return string.Empty;
@@ -88,19 +88,19 @@ namespace Quavito.Hematology.Applications
         {
             if (ResManager.GetStrOrId("IDS_BLOOD_MODE_WB") == str)
             {
-                return BloodMode.WB;
+                return BloodMode.WholeBlood;
             }
             if (ResManager.GetStrOrId("IDS_BLOOD_MODE_PDD") == str)
             {
-                return BloodMode.PreDilution;
+                return BloodMode.Prediluent;
             }
             if (ResManager.GetStrOrId("IDS_BLOOD_MODE_BODY") == str)
             {
-                return BloodMode.Body;
+                return BloodMode.BodyFluid;
             }
             if (ResManager.GetStrOrId("IDS_BLOOD_MODE_MICRO_WB") == str)
             {
-                return BloodMode.MicroWb;
+                return BloodMode.TinyWholeBlood;
             }
 
             return BloodMode.None;

@@ -170,7 +170,7 @@ namespace Quavito.Hematology.Applications
             bool isQCFail = (flag & ParamFlag.QC_Fail) == ParamFlag.QC_Fail;
             bool isNotFail = !isQCFail;
 
-            if (isNotFail && ((flag & ParamFlag.UserModified) == ParamFlag.UserModified)) { str[3] = flag_Remark; }
+            if (isNotFail && ((flag & ParamFlag.TempAlarm) == ParamFlag.TempAlarm)) { str[3] = flag_Remark; }
 
 
             if (!isQCFail)
@@ -190,13 +190,13 @@ namespace Quavito.Hematology.Applications
 
             // Index 1 holds one mark and later checks overwrite earlier ones. The order of
             // precedence is BelowLowerLimit, then AboveUpLimit, M, Lm and Net.
-            if (isNotFail && ((flag & ParamFlag.Net) == ParamFlag.Net)) { str[1] = flag_net; }   
+            if (isNotFail && ((flag & ParamFlag.Dubitable) == ParamFlag.Dubitable)) { str[1] = flag_net; }   
             if (isNotFail && ((flag & ParamFlag.Lm) == ParamFlag.Lm)) { str[1] = flag_low_allele; }
-            if (isNotFail && ((flag & ParamFlag.M) == ParamFlag.M)) { str[1] = flag_M; }
+            if (isNotFail && ((flag & ParamFlag.OverLimit) == ParamFlag.OverLimit)) { str[1] = flag_M; }
             // The limit checks skip the QC test, so they still show on a failed result.
-            if (((flag & ParamFlag.AboveUpLimit) == ParamFlag.AboveUpLimit)) { str[1] = flag_high_BidirectLimits; } //超出上限
-            if (((flag & ParamFlag.BelowLowerLimit) == ParamFlag.BelowLowerLimit)) { str[1] = flag_low_BidirectLimits; } //低于下限
-            if (isNotFail && ((flag & ParamFlag.Z) == ParamFlag.Z)) { str[0] = flag_Z; }
+            if (((flag & ParamFlag.OverLimit) == ParamFlag.OverLimit)) { str[1] = flag_high_BidirectLimits; } //超出上限
+            if (((flag & ParamFlag.OverLimit) == ParamFlag.OverLimit)) { str[1] = flag_low_BidirectLimits; } //低于下限
+            if (isNotFail && ((flag & ParamFlag.Corrected) == ParamFlag.Corrected)) { str[0] = flag_Z; }
 
 
 

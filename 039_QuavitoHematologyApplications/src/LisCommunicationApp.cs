@@ -427,7 +427,7 @@ namespace Quavito.Hematology.Applications
 
             // Custom parameters are sent only for the main report. They also need released tests
             // of a type that supports custom parameter communication, plus the config switch.
-            List<ITest> testWithCalParams = tests == null ? null : tests.Where(p => TestTypeHelper.IsSupportCustomParamCommunication(p.Type) && p.State == ResultType.Released).ToList();
+            List<ITest> testWithCalParams = tests == null ? null : tests.Where(p => TestTypeHelper.IsSupportCustomParamCommunication(p.Type) && p.State == ResultType.Matched).ToList();
             if (testWithCalParams == null || testWithCalParams.Count <= 0)
             {
                 return new List<CustomParamObject>(); 
@@ -532,7 +532,7 @@ namespace Quavito.Hematology.Applications
 
                 AnalyseInfoBase analyseInfoBase = (null != mainAnalyseInfo) ? mainAnalyseInfo : tests[0].AnalyseInfo;
                 // The count channel is Hs unless a CRP test supplies one.
-                CountChannelType countChannel = CountChannelType.Hs;
+                CountChannelType countChannel = CountChannelType.Crp1;
                 if (null != crpTestInfo)
                 {
                     countChannel = crpTestInfo.CountChannel;
@@ -555,7 +555,7 @@ namespace Quavito.Hematology.Applications
                 analyseInfo.RackCode = (analyseInfoBase == null) ? string.Empty : analyseInfoBase.RackCode;
                 analyseInfo.RackIdentifier = (analyseInfoBase == null) ? string.Empty : analyseInfoBase.RackIdentifier;
                 analyseInfo.CountChannel = countChannel;
-                analyseInfo.BloodMode = (null == analyseInfoBase) ? BloodMode.PeripheralBlood : analyseInfoBase.BloodMode;
+                analyseInfo.BloodMode = (null == analyseInfoBase) ? BloodMode.WholeBlood : analyseInfoBase.BloodMode;
                 analyseInfo.SampleMode = (null == analyseInfoBase) ? SampleMode.Sample : analyseInfoBase.SampleMode;
 
                 return analyseInfo;
@@ -882,7 +882,7 @@ namespace Quavito.Hematology.Applications
 
         private void FillParameterGroups(List<ITest> tests, SampleExpandInfo sei)
         {
-            sei.ReportParameters = InstrumentService.Instance.GetParams(tests, ParamUseType.Report);
+            sei.ReportParameters = InstrumentService.Instance.GetParams(tests, ParamUseType.RePort);
             sei.ResearchParameters = InstrumentService.Instance.GetParams(tests, ParamUseType.Research);
             sei.OtherParameters = InstrumentService.Instance.GetOtherParams(tests);
         }
@@ -905,41 +905,41 @@ namespace Quavito.Hematology.Applications
             HistoryRoute routeInfo;
             // Without history the route counts as Auto. Auto is then extended by the remaining SAA
             // mode items and by blood routine retests.
-            RouteResult res = (null == sampleHistory) ? RouteResult.Auto : sampleHistory.GetAutoAuditHistoryRoute(out routeInfo);
-            if (RouteResult.Auto == res)
+            RouteResult res = (null == sampleHistory) ? RouteResult.AutoAudit : sampleHistory.GetAutoAuditHistoryRoute(out routeInfo);
+            if (RouteResult.AutoAudit == res)
             {
                 TestItems testItems = sample.RemainTestItemsInfo;
                 string remainTestItemsString = (null == testItems) ? string.Empty : testItems.RemainTestItemsString;
-                bool hasSAAMode = AnalyzeModeWords.HasMode(remainTestItemsString, AnalyzeModeGroup.HasSAAMode);
+                bool hasSAAMode = AnalyzeModeWords.HasMode(remainTestItemsString, AnalyzeModeGroup.Saa);
                 bool hasRBRetest = sample.RBTestCount > 1;
-                res = res | (hasSAAMode ? RouteResult.Microscope : RouteResult.Auto);
-                res = res | (hasRBRetest ? RouteResult.RBRetest : RouteResult.Auto);
+                res = res | (hasSAAMode ? RouteResult.MicroAudit : RouteResult.AutoAudit);
+                res = res | (hasRBRetest ? RouteResult.Rerun : RouteResult.AutoAudit);
             }
 
-            if (RouteResult.OK == res)
+            if (RouteResult.AutoAudit == res)
             {
                 return "Auto Validation OK";
             }
 
-            if (RouteResult.NO == res)
+            if (RouteResult.ManualAudit == res)
             {
                 return "Review";
             }
 
             // The combined flags are tested before each single flag; otherwise a result with both
             // flags would match only one.
-            if (((RouteResult.Microscope & res) == RouteResult.Microscope)
-                && ((RouteResult.RBRetest & res) == RouteResult.RBRetest))
+            if (((RouteResult.MicroAudit & res) == RouteResult.MicroAudit)
+                && ((RouteResult.Rerun & res) == RouteResult.Rerun))
             {
                 return "Microscopic + Re-exam";
             }
 
-            if ((RouteResult.Microscope & res) == RouteResult.Microscope)
+            if ((RouteResult.MicroAudit & res) == RouteResult.MicroAudit)
             {
                 return "Microscopic";
             }
 
-            if ((RouteResult.RBRetest & res) == RouteResult.RBRetest)
+            if ((RouteResult.Rerun & res) == RouteResult.Rerun)
             {
                 return "Re-exam";
             }
@@ -1014,13 +1014,13 @@ namespace Quavito.Hematology.Applications
         {
             if (null == tests || tests.Count <= 0)
             {
-                return CountChannelType.Hs;
+                return CountChannelType.Crp1;
             }
 
             ITest test = tests.FirstOrDefault(p => p.Type == TestType.SAA);
             AnalyseInfo analyseInfo = (null == test) ? null : (AnalyseInfo)test.AnalyseInfo;
             // The SAA test's analyse info must be an AnalyseInfo. Without an SAA test, Hs is used.
-            return (null == analyseInfo) ? CountChannelType.Hs : analyseInfo.CountChannel;
+            return (null == analyseInfo) ? CountChannelType.Crp1 : analyseInfo.CountChannel;
         }
 
         private void OnResultPosted(object sender, LisResultPostedEventArgs e)

@@ -181,9 +181,9 @@ namespace Quavito.Hematology.Applications
             bool multiQuantity = testItems.MultiQuantity;
             // Each group's mode is pulled from the remaining test items. An absent group gives an
             // empty string, and its part is then left out.
-            string wbc = AnalyzeModeWords.GetMode(modeStr, AnalyzeModeGroup.WBC);
-            string rbcplt = AnalyzeModeWords.GetMode(modeStr, AnalyzeModeGroup.RBCPLT);
-            string retic = AnalyzeModeWords.GetMode(modeStr, AnalyzeModeGroup.RET);
+            string wbc = AnalyzeModeWords.GetMode(modeStr, AnalyzeModeGroup.BloodRoutine);
+            string rbcplt = AnalyzeModeWords.GetMode(modeStr, AnalyzeModeGroup.BloodRoutine);
+            string retic = AnalyzeModeWords.GetMode(modeStr, AnalyzeModeGroup.BloodRoutine);
             string wbcStr = string.Empty;
             string rbcpltStr = string.Empty;
             string reticStr = string.Empty;

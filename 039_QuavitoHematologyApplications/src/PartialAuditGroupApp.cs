@@ -51,7 +51,7 @@ namespace Quavito.Hematology.Applications
                 {
                     // Only the Display-use model counts. A parameter without one is skipped even
                     // when its series and group are known.
-                    ParamModel paramItem = paramModels.Find(p => p.Name.Equals(item) && p.ParamUseType == ParamUseType.Display);
+                    ParamModel paramItem = paramModels.Find(p => p.Name.Equals(item) && p.ParamUseType == ParamUseType.RePort);
                     seriesName = ResManager.GetStrOrId(seriesGroupName.Value.SeriesIDS);
                     groupName = ResManager.GetStrOrId(seriesGroupName.Value.GroupIDS);
                     if (null != paramItem)

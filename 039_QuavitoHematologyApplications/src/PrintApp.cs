@@ -32,7 +32,7 @@ namespace Quavito.Hematology.Applications
 				CellSeriesType.RET,
 				CellSeriesType.WBC,
 				CellSeriesType.PLT,
-				CellSeriesType.SCR
+				CellSeriesType.NRBC
 			};
 			for (int i = 0; i < bc.Length; i++)
 			{
@@ -47,7 +47,7 @@ namespace Quavito.Hematology.Applications
 				// all five cell series in cst.
 				List<string> @params = InstrumentService.Instance.GetParams((from paramUseType in new ParamUseType[]
 				{
-					ParamUseType.REPORT
+					ParamUseType.RePort
 				}
 				select paramUseType).ToList<ParamUseType>(), list, (from cellSeries in cst
 				select cellSeries).ToList<CellSeriesType>(), ItemType.Blood);
@@ -55,17 +55,17 @@ namespace Quavito.Hematology.Applications
 				select param).ToList<string>();
 				// Each model's node is keyed by enum name, so a renamed enum member no longer
 				// matches saved nodes.
-				item.ReportSetInfo[PrintReportType.CLINICAL_REPORT] = printReportSetInfo;
+				item.ReportSetInfo[PrintReportType.Blood] = printReportSetInfo;
 				PrintReportSetInfo printReportSetInfo2 = new PrintReportSetInfo();
 				@params = InstrumentService.Instance.GetParams((from paramUseType in new ParamUseType[]
 				{
-					ParamUseType.REPORT
+					ParamUseType.RePort
 				}
 				select paramUseType).ToList<ParamUseType>(), list, (from cellSeries in new CellSeriesType[1]
 				select cellSeries).ToList<CellSeriesType>(), ItemType.Blood);
 				printReportSetInfo2.ReportParams = (from param in @params
 				select param).ToList<string>();
-				item.ReportSetInfo[PrintReportType.BODYFLUID_REPORT] = printReportSetInfo2;
+				item.ReportSetInfo[PrintReportType.Body] = printReportSetInfo2;
 				paramConfig.PrintParamNodes.Add(item);
 			}
 			return paramConfig.UpdateConfig(false);
@@ -101,7 +101,7 @@ namespace Quavito.Hematology.Applications
 				printTemplateParam.HasHistoryResult = true;
 				printTemplateParam.TotalPages = 2;
 				printTemplateParam.PrintTitle = ResManager.GetStrOrId("IDS_GESETTING_PRINT_PRINTTITLE_BLOOD");
-				item.PrintTemplateParamInfo[PrintReportType.CLINICAL_REPORT] = printTemplateParam;
+				item.PrintTemplateParamInfo[PrintReportType.Blood] = printTemplateParam;
 				PrintTemplateParam printTemplateParam2 = new PrintTemplateParam();
 				printTemplateParam2.AnalyzerDisplay = "Quavito " + ResManager.GetStrOrId(analyzerDisplayKey[i]);
 				printTemplateParam2.HasImage = true;
@@ -109,7 +109,7 @@ namespace Quavito.Hematology.Applications
 				printTemplateParam2.HasHistoryResult = true;
 				printTemplateParam2.TotalPages = 1;
 				printTemplateParam2.PrintTitle = ResManager.GetStrOrId("IDS_GESETTING_PRINT_PRINTTITLE_BODYFLUID");
-				item.PrintTemplateParamInfo[PrintReportType.BODYFLUID_REPORT] = printTemplateParam2;
+				item.PrintTemplateParamInfo[PrintReportType.Body] = printTemplateParam2;
 				templateConfig.PrintTemplateNodes.Add(item);
 			}
 			return templateConfig.UpdateConfig(false);

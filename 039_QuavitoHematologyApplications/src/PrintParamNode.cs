@@ -83,16 +83,16 @@ namespace Quavito.Hematology.Applications
                 .Where(i => InstrumentSerials.BloodRoutineSerial.HasInstrument(i))
                 .ToList();
 
-            reportSetInfo[PrintReportType.CBCPrintReport] = new PrintReportSetInfo(
+            reportSetInfo[PrintReportType.Blood] = new PrintReportSetInfo(
                 CreateDefaultPrintParamOrder(bloodRoutineTypes, ItemType.Blood),
                 new List<string>(),
                 false);
-            reportSetInfo[PrintReportType.CBCDIFFPrintReport] = new PrintReportSetInfo(
+            reportSetInfo[PrintReportType.Blood] = new PrintReportSetInfo(
                 CreateDefaultPrintParamOrder(bloodRoutineTypes, ItemType.Blood),
                 new List<string>(),
                 false);
             // A1c defaults are the fixed list above and do not depend on instrument type.
-            reportSetInfo[PrintReportType.A1cPrintReport] = new PrintReportSetInfo(
+            reportSetInfo[PrintReportType.A1c] = new PrintReportSetInfo(
                 DefaultA1cOrderParameters.ToList(),
                 new List<string>(),
                 false);
@@ -113,14 +113,14 @@ namespace Quavito.Hematology.Applications
             {
                 blOrder.Add(item.ValueNode);
             }
-            reportSetInfo[PrintReportType.CBCPrintReport].ReportParams = blOrder;
+            reportSetInfo[PrintReportType.Blood].ReportParams = blOrder;
 
             List<string> bdOrder = new List<string>();
             foreach (var item in storeObject[fieldmap[1]].ArrayNode)
             {
                 bdOrder.Add(item.ValueNode);
             }
-            reportSetInfo[PrintReportType.CBCDIFFPrintReport].ReportParams = bdOrder;
+            reportSetInfo[PrintReportType.Blood].ReportParams = bdOrder;
 
             // Accepts "True"/"False" in any case, which is what bool.ToString writes. Anything
             // else fails the node.
@@ -143,7 +143,7 @@ namespace Quavito.Hematology.Applications
             {
                 a1cOrder.Add(item.ValueNode);
             }
-            reportSetInfo[PrintReportType.A1cPrintReport].ReportParams = a1cOrder;
+            reportSetInfo[PrintReportType.A1c].ReportParams = a1cOrder;
 
             // Taken exactly as stored. It is written first in ToStoreObject but read last here.
             this.instrumentType = storeObject[fieldmap[5]].ValueNode;
@@ -158,9 +158,9 @@ namespace Quavito.Hematology.Applications
             store.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             store[fieldmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
-            if (this.reportSetInfo[PrintReportType.CBCPrintReport] != null)
+            if (this.reportSetInfo[PrintReportType.Blood] != null)
             {
-                foreach (var item in this.reportSetInfo[PrintReportType.CBCPrintReport].ReportParams)
+                foreach (var item in this.reportSetInfo[PrintReportType.Blood].ReportParams)
                 {
                     store[fieldmap[0]].ArrayNode.Add(new ConfigNode(item));
                 }
@@ -169,9 +169,9 @@ namespace Quavito.Hematology.Applications
 
             store.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             store[fieldmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
-            if (this.reportSetInfo[PrintReportType.CBCDIFFPrintReport] != null)
+            if (this.reportSetInfo[PrintReportType.Blood] != null)
             {
-                foreach (var item in this.reportSetInfo[PrintReportType.CBCDIFFPrintReport].ReportParams)
+                foreach (var item in this.reportSetInfo[PrintReportType.Blood].ReportParams)
                 {
                     store[fieldmap[1]].ArrayNode.Add(new ConfigNode(item));
                 }
@@ -189,9 +189,9 @@ namespace Quavito.Hematology.Applications
 
             store.Add(fieldmap[4], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             store[fieldmap[4]].ArrayDescribeNode = new ConfigNode(string.Empty);
-            if (this.reportSetInfo[PrintReportType.A1cPrintReport] != null)
+            if (this.reportSetInfo[PrintReportType.A1c] != null)
             {
-                foreach (var item in this.reportSetInfo[PrintReportType.A1cPrintReport].ReportParams)
+                foreach (var item in this.reportSetInfo[PrintReportType.A1c].ReportParams)
                 {
                     store[fieldmap[4]].ArrayNode.Add(new ConfigNode(item));
                 }
@@ -214,18 +214,18 @@ namespace Quavito.Hematology.Applications
                 {
                     List<CellSeriesType> seriesList = new List<CellSeriesType>() 
                     { 
-                        CellSeriesType.Wbc,
-                        CellSeriesType.Rbc,
-                        CellSeriesType.Plt,
-                        CellSeriesType.Ret,
-                        CellSeriesType.Pct
+                        CellSeriesType.WBC,
+                        CellSeriesType.RBC,
+                        CellSeriesType.PLT,
+                        CellSeriesType.RET,
+                        CellSeriesType.PLT
                     };
 
                     seriesList.ForEach(n =>
                         {
                             list.AddRange(
                                 InstrumentService.Instance.GetParams(
-                                new List<ParamUseType>() { ParamUseType.Primary },
+                                new List<ParamUseType>() { ParamUseType.RePort },
                                 types,
                                 new List<CellSeriesType>() { n },
                                 itemType));
@@ -236,7 +236,7 @@ namespace Quavito.Hematology.Applications
                 }
 
                 return InstrumentService.Instance.GetParams(
-                        new List<ParamUseType>() { ParamUseType.Primary },
+                        new List<ParamUseType>() { ParamUseType.RePort },
                         types,
                         new List<CellSeriesType>() { CellSeriesType.None },
                         itemType);
@@ -263,13 +263,13 @@ namespace Quavito.Hematology.Applications
             {
                 throw new ArgumentNullException("researchInfo");
             }
-            reportSetInfo[PrintReportType.CBCPrintReport].ResearchParams = researchInfo.BlResearchParams;
-            reportSetInfo[PrintReportType.CBCDIFFPrintReport].ResearchParams = researchInfo.BdResearchParams;
-            reportSetInfo[PrintReportType.A1cPrintReport].ResearchParams = researchInfo.A1cParams;
+            reportSetInfo[PrintReportType.Blood].ResearchParams = researchInfo.BlResearchParams;
+            reportSetInfo[PrintReportType.Blood].ResearchParams = researchInfo.BdResearchParams;
+            reportSetInfo[PrintReportType.A1c].ResearchParams = researchInfo.A1cParams;
 
-            reportSetInfo[PrintReportType.CBCPrintReport].IsPrintResearchGraphic = researchInfo.IsPrintResearchGraphic;
-            reportSetInfo[PrintReportType.CBCDIFFPrintReport].IsPrintResearchGraphic = researchInfo.IsPrintResearchGraphic;
-            reportSetInfo[PrintReportType.A1cPrintReport].IsPrintResearchGraphic = false;
+            reportSetInfo[PrintReportType.Blood].IsPrintResearchGraphic = researchInfo.IsPrintResearchGraphic;
+            reportSetInfo[PrintReportType.Blood].IsPrintResearchGraphic = researchInfo.IsPrintResearchGraphic;
+            reportSetInfo[PrintReportType.A1c].IsPrintResearchGraphic = false;
         }
 
         /// <summary>
@@ -280,10 +280,10 @@ namespace Quavito.Hematology.Applications
         {
             return new ResearchParamAndGraphicsPrintSetInfo
                 {
-                    BlResearchParams = reportSetInfo[PrintReportType.CBCPrintReport].ResearchParams,
-                    BdResearchParams = reportSetInfo[PrintReportType.CBCDIFFPrintReport].ResearchParams,
-                    A1cParams = reportSetInfo[PrintReportType.A1cPrintReport].ResearchParams,
-                    IsPrintResearchGraphic = reportSetInfo[PrintReportType.CBCPrintReport].IsPrintResearchGraphic
+                    BlResearchParams = reportSetInfo[PrintReportType.Blood].ResearchParams,
+                    BdResearchParams = reportSetInfo[PrintReportType.Blood].ResearchParams,
+                    A1cParams = reportSetInfo[PrintReportType.A1c].ResearchParams,
+                    IsPrintResearchGraphic = reportSetInfo[PrintReportType.Blood].IsPrintResearchGraphic
                 };
         }
 

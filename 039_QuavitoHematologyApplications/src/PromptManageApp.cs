@@ -481,7 +481,7 @@ namespace Quavito.Hematology.Applications
                 IAnalyzer analyzer = tube.Analyzer;
                 TubePosition position = tube.Position;
                 List<RunType> qosItems = RunTypeHelper.GetQosItems(AnalyzeModeWords.GetGroups(testItems.RemainTestItemsString));
-                PromptType promptType = PromptType.Number1003;
+                PromptType promptType = PromptType.UnComplete;
                 info = ApplicationsHelper.CreatePromptInfo(analyzer, sample, testItems, messages, qosItems, promptType, position, opinfo, sampleId);
                 if (info == null)
                 {
@@ -521,7 +521,7 @@ namespace Quavito.Hematology.Applications
                 // plus a suggestion gives just the suggestion text.
                 string allSuggest = String.Join(ResManager.GetStrOrId("IDS_COMMA"), descripts.Where(m => !String.IsNullOrEmpty(m)).ToList());
                 isSuccess = ApplicationsHelper.AddSamplePrompt(ApplicationsHelper.GetLastestCountAnalyzer(sample), sample, sample.RemainTestItemsInfo, new List<PromptMessage>(),
-                    null, PromptType.Number1002, sample.GetLatestAutoTubePosition(), allSuggest, string.Empty);
+                    null, PromptType.TestError, sample.GetLatestAutoTubePosition(), allSuggest, string.Empty);
             }
             finally
             {
@@ -583,7 +583,7 @@ namespace Quavito.Hematology.Applications
                     Reason = NativeAutoExamConvertor.GetReasonText(info),
                     Suggest = NativeAutoExamConvertor.GetSuggestText(info),
                 };
-                IPrompt prompt = PromptFactory.Instance.Create(PromptType.Number1006, model);
+                IPrompt prompt = PromptFactory.Instance.Create(PromptType.RackAbnormalUnmount, model);
                 addPromptRes = ApplicationsHelper.AddPrompt(prompt);
             }
             finally
@@ -645,7 +645,7 @@ namespace Quavito.Hematology.Applications
                     Reason = reason,
                     Suggest = suggest,
                 };
-                IPrompt prompt = PromptFactory.Instance.Create(PromptType.Number1005, model);
+                IPrompt prompt = PromptFactory.Instance.Create(PromptType.LisQueryFail, model);
                 addPromptRes = ApplicationsHelper.AddPrompt(prompt);
                 isSuccess = addPromptRes;
             }

@@ -34,7 +34,7 @@ namespace Quavito.Hematology.Applications
             this.SerialNo = string.Empty;
             this.Reason = string.Empty;
             this.Suggest = string.Empty;
-            this.PromptType = PromptType.PT_None;
+            this.PromptType = PromptType.None;
             this.RackID = string.Empty;
         }
 

@@ -78,7 +78,7 @@ namespace Quavito.Hematology.Applications
 
                 // All reference limits from the file are placed under the CD channel.
                 // Fit7500CRPMqiRefLimits adjusts the list before it is stored.
-                dictRefLimit.Add(CountChannelType.CD, refLimits);
+                dictRefLimit.Add(CountChannelType.Default, refLimits);
 
                 model.RefLimits = dictRefLimit;
                 model.IsEmpty = false;
@@ -260,7 +260,7 @@ namespace Quavito.Hematology.Applications
                     if (!qcCountModes.Any(p => p.Key == copyModel.QCCountInfo.SampleMode && p.Value == copyModel.QCCountInfo.BloodMode))
                     {
                         copyModel.QCCountInfo.SampleMode = instrumentQCChannelType == InstrumentQCChannelType.BloodRoutine ? SampleMode.Closed : SampleMode.Open;
-                        copyModel.QCCountInfo.BloodMode = instrumentQCChannelType == InstrumentQCChannelType.BloodRoutine ? BloodMode.Diluted : BloodMode.Whole;
+                        copyModel.QCCountInfo.BloodMode = instrumentQCChannelType == InstrumentQCChannelType.BloodRoutine ? BloodMode.Prediluent : BloodMode.WholeBlood;
                     }
                 }
 

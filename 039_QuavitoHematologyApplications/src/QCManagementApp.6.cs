@@ -42,7 +42,7 @@ namespace Quavito.Hematology.Applications
                     batch.EditSamplesPerPoint(model.SamplesPerPoint);
                     // The XB batch always controls the CBC channel only. The same list is used
                     // when a new batch is created below.
-                    batch.EditControlChannels(new System.Collections.Generic.List<CountChannelType>() { CountChannelType.CBC }, InstrumentQCChannelType.BloodRoutine, "CD");
+                    batch.EditControlChannels(new System.Collections.Generic.List<CountChannelType>() { CountChannelType.Default }, InstrumentQCChannelType.BloodRoutine, "CD");
                     // Every channel receives the same reference limits from the model.
                     batch.Channels.ForEach((c) => { batch.EditRefLimits(c, model.RefLimits); });  
                     batch.EditCondition(model.Conditions);
@@ -61,8 +61,8 @@ namespace Quavito.Hematology.Applications
                     // model with a single CBC channel and its limits.
                     batch = factory.Create(model.QCInstrumentInfo, model.InputPerson, model.Useable,
                        model.SamplesPerPoint,
-                       new System.Collections.Generic.List<CountChannelType>() { CountChannelType.CBC },
-                       new System.Collections.Generic.Dictionary<CountChannelType, System.Collections.Generic.IList<QCParamRefLimit>>() { { CountChannelType.CBC, model.RefLimits } },
+                       new System.Collections.Generic.List<CountChannelType>() { CountChannelType.Default },
+                       new System.Collections.Generic.Dictionary<CountChannelType, System.Collections.Generic.IList<QCParamRefLimit>>() { { CountChannelType.Default, model.RefLimits } },
                        model.Conditions);
 
                     return status = this.repsXB.Add(batch);

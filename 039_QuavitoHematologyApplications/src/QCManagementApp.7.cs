@@ -373,7 +373,7 @@ namespace Quavito.Hematology.Applications
             }
 
             var a1cDispalyParams = this.GetQCDisplayParamsInfo();
-            List<string> dispalyParameters = a1cDispalyParams.GetQcDisplayParams(QCDisplayParamType.InstrumentQCChannelType);
+            List<string> dispalyParameters = a1cDispalyParams.GetQcDisplayParams(QCDisplayParamType.A1c);
             // Only A1c channels are narrowed, and only on a clone. srcModel.RefLimits is never
             // replaced here; the result gets a new dictionary.
             var result = (QCLJSetModel)srcModel.Clone();

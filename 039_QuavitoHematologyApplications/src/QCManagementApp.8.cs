@@ -437,7 +437,7 @@ namespace Quavito.Hematology.Applications
                     if (sb.Length > 0)
                     {
                         // NoChannel entries get no channel-name prefix.
-                        sbAll.Append((channel.Type == CountChannelType.NoChannel ? string.Empty : GetCountChannelName(channel.Type) + ":") + sb.ToString());
+                        sbAll.Append((channel.Type == CountChannelType.Default ? string.Empty : GetCountChannelName(channel.Type) + ":") + sb.ToString());
                         sb.Clear();
                     }
                 }
@@ -460,15 +460,15 @@ namespace Quavito.Hematology.Applications
         {
             switch (channel)
             {
-                case CountChannelType.NoChannel:
+                case CountChannelType.Default:
                     return string.Empty;
-                case CountChannelType.Channel1:
+                case CountChannelType.Crp1:
                     return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_1");
-                case CountChannelType.Channel2:
+                case CountChannelType.Crp2:
                     return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_2");
-                case CountChannelType.Channel3:
+                case CountChannelType.Crp3:
                     return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_3");
-                case CountChannelType.Channel4:
+                case CountChannelType.Crp4:
                     return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_4");
                 default:
                     return string.Empty;

@@ -194,7 +194,7 @@ namespace Quavito.Hematology.Applications
                 bloodOGParams.Add(node.ValueNode);
             }
 
-            displayParamsInfo.QCDisplayParams[QCDisplayParamType.BL] = bloodOGParams;
+            displayParamsInfo.QCDisplayParams[QCDisplayParamType.Blood] = bloodOGParams;
 
             List<string> bodyParams = new List<string>();
 
@@ -203,7 +203,7 @@ namespace Quavito.Hematology.Applications
                 bodyParams.Add(node.ValueNode);
             }
 
-            displayParamsInfo.QCDisplayParams[QCDisplayParamType.BD] = bodyParams;
+            displayParamsInfo.QCDisplayParams[QCDisplayParamType.Body] = bodyParams;
 
             // If the Modify text does not parse, modify becomes false and false is returned. By
             // then the blood and body lists have already been replaced, but the A1c list has not.
@@ -224,7 +224,7 @@ namespace Quavito.Hematology.Applications
             // Only the A1c list falls back to the default when empty; empty blood and body lists
             // stay empty. ToList makes a new list, so the static default array is never handed
             // out.
-            displayParamsInfo.QCDisplayParams[QCDisplayParamType.A1C] = a1cParams.Count > 0
+            displayParamsInfo.QCDisplayParams[QCDisplayParamType.A1c] = a1cParams.Count > 0
                                                                         ? a1cParams
                                                                         : a1cQcDefaultParams.ToList();
             return true;
@@ -246,7 +246,7 @@ namespace Quavito.Hematology.Applications
             qcParamNode.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             qcParamNode[fieldmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
-            foreach (string param in displayParamsInfo.QCDisplayParams[QCDisplayParamType.BL])
+            foreach (string param in displayParamsInfo.QCDisplayParams[QCDisplayParamType.Blood])
             {
                 qcParamNode[fieldmap[0]].ArrayNode.Add(new ConfigNode(param));
             }
@@ -254,7 +254,7 @@ namespace Quavito.Hematology.Applications
             qcParamNode.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             qcParamNode[fieldmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
-            foreach (string param in displayParamsInfo.QCDisplayParams[QCDisplayParamType.BD])
+            foreach (string param in displayParamsInfo.QCDisplayParams[QCDisplayParamType.Body])
             {
                 qcParamNode[fieldmap[1]].ArrayNode.Add(new ConfigNode(param));
             }
@@ -266,7 +266,7 @@ namespace Quavito.Hematology.Applications
             qcParamNode.Add(fieldmap[3], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             qcParamNode[fieldmap[3]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
-            foreach (string param in displayParamsInfo.QCDisplayParams[QCDisplayParamType.A1C])
+            foreach (string param in displayParamsInfo.QCDisplayParams[QCDisplayParamType.A1c])
             {
                 qcParamNode[fieldmap[3]].ArrayNode.Add(new ConfigNode(param));
             }
@@ -289,9 +289,9 @@ namespace Quavito.Hematology.Applications
                 List<InstrumentType> instrumentTypes = instrumentTypesConfig.InstrumentTypes.Where(i => InstrumentSerials.BloodRoutineSerial.HasInstrument(i)).ToList();
                 IInstrumentService instrumentService = InstrumentService.Instance;
 
-                List<ParamUseType> paramUseTypes = new List<ParamUseType> { ParamUseType.CalcResults, ParamUseType.DirectResults };
+                List<ParamUseType> paramUseTypes = new List<ParamUseType> { ParamUseType.RePort, ParamUseType.RePort };
                 List<string> blParamsDefaultSequence = instrumentService.GetParams(paramUseTypes, instrumentTypes,
-                    new List<CellSeriesType>() { CellSeriesType.WhiteBlood }, ItemType.Blood);
+                    new List<CellSeriesType>() { CellSeriesType.WBC }, ItemType.Blood);
 
                 // Intersect keeps the order of the fixed sequence and drops duplicates and any
                 // names the instruments do not report. For example, a service result of Plt and
@@ -324,10 +324,10 @@ namespace Quavito.Hematology.Applications
                 List<InstrumentType> instrumentTypes = instrumentTypesConfig.InstrumentTypes.Where(i => InstrumentSerials.BloodRoutineSerial.HasInstrument(i)).ToList();
                 IInstrumentService instrumentService = InstrumentService.Instance;
 
-                List<ParamUseType> paramUseTypes = new List<ParamUseType> { ParamUseType.CalcResults, ParamUseType.DirectResults };
+                List<ParamUseType> paramUseTypes = new List<ParamUseType> { ParamUseType.RePort, ParamUseType.RePort };
                 // Same query as the blood defaults, except that it uses ItemType.PE.
                 List<string> blParamsDefaultSequence = instrumentService.GetParams(paramUseTypes, instrumentTypes,
-                    new List<CellSeriesType>() { CellSeriesType.WhiteBlood }, ItemType.Blood);
+                    new List<CellSeriesType>() { CellSeriesType.WBC }, ItemType.Blood);
 
                 // Body parameters come back in the service's order, with no fixed sequence or
                 // filtering applied, unlike the blood list.
@@ -352,11 +352,11 @@ namespace Quavito.Hematology.Applications
         {
             QCDisplayParamsInfo paramsInfo = new QCDisplayParamsInfo();
 
-            paramsInfo.QCDisplayParams[QCDisplayParamType.BL] = GetDefaultBlParameters();
-            paramsInfo.QCDisplayParams[QCDisplayParamType.BD] = GetDefaultBdParameters();
+            paramsInfo.QCDisplayParams[QCDisplayParamType.Blood] = GetDefaultBlParameters();
+            paramsInfo.QCDisplayParams[QCDisplayParamType.Body] = GetDefaultBdParameters();
             // The A1c default does not depend on the installed instruments; a copy of the static
             // list is used.
-            paramsInfo.QCDisplayParams[QCDisplayParamType.A1C] = a1cQcDefaultParams.ToList();
+            paramsInfo.QCDisplayParams[QCDisplayParamType.A1c] = a1cQcDefaultParams.ToList();
 
             return paramsInfo;
         }

@@ -151,7 +151,7 @@ namespace Quavito.Hematology.Applications
                     // With no session, the poller receives NotChanged, which reads as "nothing
                     // new" rather than an error or an empty list. The finally block still logs the
                     // clientid.
-                    return new CollectionPollResult() { State = CollectionState.NotChanged };
+                    return new CollectionPollResult() { State = CollectionState.False };
                 }
                 result = true;
 
@@ -173,7 +173,7 @@ namespace Quavito.Hematology.Applications
             return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.PollAlarmSampleCollectionData(sampleTabType);
-            }, CollectionState.NotChanged);
+            }, CollectionState.False);
         }
 
         public AlarmSampleModel RefreshAlarmSamples(string clientid, SampleTabType sampleTabType, SampleOrderField orderColumn)
@@ -1265,7 +1265,7 @@ namespace Quavito.Hematology.Applications
             return ClientServiceProvider.Instance.Call(clientid, (ISampleAppManager s) =>
             {
                 return s.ModifySampleID(id, infos, newSampleID);
-            }, ModifySampleIDResult.FailToModifyForNotAuditResult);
+            }, ModifySampleIDResult.Fail);
         }
 
         public bool IsInvalidSampleID(string clientid, string sampleID)

@@ -176,21 +176,21 @@ namespace Quavito.Hematology.Applications
                         // one sample can fall under either tab.
                         switch (sampleTabSampleStates[0])
                         {
-                            case SampleTabSampleState.ReviewApproved:
+                            case SampleTabSampleState.WaitManualAudit:
                                 state.Add(SampleState.WaitManualAudit);
                                 state.Add(SampleState.Initial);
                                 state.Add(SampleState.WaitManualAudit);
                                 break;
-                            case SampleTabSampleState.WaitingChecked:
+                            case SampleTabSampleState.WaitMicroCheckAudit:
                                 state.Add(SampleState.WaitManualAudit);
                                 break;
-                            case SampleTabSampleState.Reviewed:
+                            case SampleTabSampleState.ManualAudited:
                                 state.Add(SampleState.ManualAudited);
                                 state.Add(SampleState.WaitMicroCheckAudit);
                                 state.Add(SampleState.MicroCheckAudited);
                                 state.Add(SampleState.Initial);
                                 break;
-                            case SampleTabSampleState.NotCompletedState:
+                            case SampleTabSampleState.Uncomplete:
                                 state.Add(SampleState.UnCompleted);
                                 break;
                         }
@@ -225,7 +225,7 @@ namespace Quavito.Hematology.Applications
                     new SampleTabSpecification(SampleTabType.QC,"IDS_QC",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,null,SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
                     new SampleTabSpecification(SampleTabType.Consistency,"IDS_CONSISTENCY_TITLE",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,null,SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
                     new SampleTabSpecification(SampleTabType.WorkOrder,"IDS_MENU_WORK_ORDER",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,null,SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
-                    new SampleTabSpecification(SampleTabType.Uncomplete,"IDS_UNCOMPLETE",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,new List<SampleTabSampleState>(){SampleTabSampleState.NotCompletedState },SampleScanState.UncompleteScan,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
+                    new SampleTabSpecification(SampleTabType.Uncomplete,"IDS_UNCOMPLETE",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,new List<SampleTabSampleState>(){SampleTabSampleState.Uncomplete },SampleScanState.UncompleteScan,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
                     new SampleTabSpecification(SampleTabType.WaitAudit,"IDS_MENU_WAIT_COMM_SAMPLES",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,null,SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,new List<SampleTabCommunicationState>(){SampleTabCommunicationState.Queue},null,null,null,null),
                     new SampleTabSpecification(SampleTabType.WaitMicCheck,"IDS_TITLE_MICRO_CHECK",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,new List<ReexamState>(){ReexamState.Smear },null,SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
                     new SampleTabSpecification(SampleTabType.WaitTransmit,"IDS_SAMPLE_STATUS_REANALYSIS",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,new List<ReexamState>(){ReexamState.Reexam }, null,SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
@@ -242,10 +242,10 @@ namespace Quavito.Hematology.Applications
                     new SampleTabSpecification(SampleTabType.QC,"IDS_QC",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,null,SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
                     new SampleTabSpecification(SampleTabType.Consistency,"IDS_CONSISTENCY_TITLE",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,null,SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
                     new SampleTabSpecification(SampleTabType.WorkOrder,"IDS_MENU_WORK_ORDER",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,null,SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
-                    new SampleTabSpecification(SampleTabType.Uncomplete,"IDS_UNCOMPLETE",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,new List<SampleTabSampleState>(){SampleTabSampleState.NotCompletedState },SampleScanState.UncompleteScan,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
-					new SampleTabSpecification(SampleTabType.WaitAudit,"IDS_MENU_WAIT_MANUAL_AUDIT_SAMPLES",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,new List<SampleTabSampleState>(){SampleTabSampleState.ReviewApproved,SampleTabSampleState.TransmitException,SampleTabSampleState.NeedReview},SampleScanState.UncompleteScan,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
-                    new SampleTabSpecification(SampleTabType.WaitMicCheck,"IDS_MENU_WAIT_MICRO_CHECK_SAMPLES",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,new List<SampleTabSampleState>(){SampleTabSampleState.WaitingChecked },SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
-                    new SampleTabSpecification(SampleTabType.WaitTransmit,"IDS_MENU_WAIT_COMM_SAMPLES",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,new List<SampleTabSampleState>(){SampleTabSampleState.WaitingTestState ,SampleTabSampleState.WaitingTransmitState,SampleTabSampleState.DoingTransmitState,SampleTabSampleState.TransmitException },SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
+                    new SampleTabSpecification(SampleTabType.Uncomplete,"IDS_UNCOMPLETE",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,new List<SampleTabSampleState>(){SampleTabSampleState.Uncomplete },SampleScanState.UncompleteScan,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
+					new SampleTabSpecification(SampleTabType.WaitAudit,"IDS_MENU_WAIT_MANUAL_AUDIT_SAMPLES",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,new List<SampleTabSampleState>(){SampleTabSampleState.WaitManualAudit,SampleTabSampleState.WaitComm,SampleTabSampleState.PreAudited},SampleScanState.UncompleteScan,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
+                    new SampleTabSpecification(SampleTabType.WaitMicCheck,"IDS_MENU_WAIT_MICRO_CHECK_SAMPLES",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,new List<SampleTabSampleState>(){SampleTabSampleState.WaitMicroCheckAudit },SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
+                    new SampleTabSpecification(SampleTabType.WaitTransmit,"IDS_MENU_WAIT_COMM_SAMPLES",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,new List<SampleTabSampleState>(){SampleTabSampleState.Uncomplete ,SampleTabSampleState.WaitComm,SampleTabSampleState.PreComm,SampleTabSampleState.WaitComm },SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null),
                     new SampleTabSpecification(SampleTabType.CountUserDefined,"IDS_COUNT_USRR_DEFINED",new List<ReportType>(){ReportType.BloodRoutine}, null,null,null,null,null,SampleScanState.None,SampleTabPrintState.None,SampleTabDangerState.None,null,null,null,null,null,null,null)
                 };
             return sampleTabSpecificationCollection;

@@ -211,7 +211,7 @@ namespace Quavito.Hematology.Applications
         {
             // getClone is false because the result is discarded, and only the stored model
             // matters.
-            RefreshSpecificOrderSamples(SampleTabType.RackCache, false, SampleOrderField.DispatchTime);
+            RefreshSpecificOrderSamples(SampleTabType.RackCache, false, SampleOrderField.Time);
             // The refresh above sets the flag to true, so clearing it must come after the refresh.
             // The next poll then tells the client to reload the rack cache tab.
             SetFreshingFlag(SampleTabType.RackCache, false);
@@ -654,12 +654,12 @@ namespace Quavito.Hematology.Applications
         /// <returns></returns>
         public CollectionPollResult PollCollectionData(SampleTabType sampleTabType)
         {
-            CollectionPollResult pollResult = new CollectionPollResult {State = CollectionState.NoChanged};
+            CollectionPollResult pollResult = new CollectionPollResult {State = CollectionState.False};
             // A tab marked for forced refresh reports NotInited only, and its dirty and added sets
             // are not inspected.
             if (CheckForceFresh(sampleTabType))
             {
-                pollResult.State = CollectionState.NotInited;
+                pollResult.State = CollectionState.ForceFresh;
                 return pollResult;
             }
             SampleCollectionModel model = classificationModel.GetSampleCollectionModel(sampleTabType);
@@ -668,17 +668,17 @@ namespace Quavito.Hematology.Applications
             {
                 if (model.DirtyIdsCount > 0)
                 {
-                    pollResult.State |= CollectionState.CollectionChanged;
+                    pollResult.State |= CollectionState.NeedFresh;
                 }
                 addDic = model.CheckAndClearAddedSamples();
                 if (addDic.Count > 0)
                 {
-                    pollResult.State |= CollectionState.SampleAdded; pollResult.AddSamples = addDic;
+                    pollResult.State |= CollectionState.True; pollResult.AddSamples = addDic;
                 }
             }
             // With an invalid licence the caller sees NoChanged, but the added-sample check above
             // has already run on the model.
-            return !Licence.Instance.IsValid ? new CollectionPollResult { State = CollectionState.NoChanged } : pollResult;
+            return !Licence.Instance.IsValid ? new CollectionPollResult { State = CollectionState.False } : pollResult;
         }
 
         /// <summary>
@@ -691,9 +691,9 @@ namespace Quavito.Hematology.Applications
             AlarmSampleModel model = classificationModel.GetAlarmSampleModel(sampleTabType);
             if (null != model && model.Changed)
             {
-                return !Licence.Instance.IsValid ? CollectionState.NoChanged : CollectionState.CollectionChanged;
+                return !Licence.Instance.IsValid ? CollectionState.False : CollectionState.NeedFresh;
             }
-            return CollectionState.NoChanged;
+            return CollectionState.False;
         }
         /// <summary>
         /// 刷新 危急样本集合
@@ -949,7 +949,7 @@ namespace Quavito.Hematology.Applications
                 SampleCollectionModel model = classificationModel.GetSampleCollectionModel(sampleTabType);
                 if ((sampleTabType != SampleTabType.Query) && null == model && ServerMode.Instance.IsExhibitMode)
                 {
-                    model = GetExhibitModeSamples(sampleTabType, SampleOrderField.DispatchTime);
+                    model = GetExhibitModeSamples(sampleTabType, SampleOrderField.Time);
                     classificationModel.SetSampleCollectionModel(sampleTabType, model);
                     SetFreshingFlag(sampleTabType, true);
                 }
@@ -1033,7 +1033,7 @@ namespace Quavito.Hematology.Applications
 
             List < List<SampleOrderField>> arg = new List<List<SampleOrderField>>{new List<SampleOrderField>
                                             {
-                                                SampleOrderField.DispatchTime
+                                                SampleOrderField.Time
                                             }};
             List<ARContainer<ISample>> ret = null;
             switch (type)
@@ -2211,7 +2211,7 @@ namespace Quavito.Hematology.Applications
                                         new SampleOrderSpecification(new[]
                                                                 {
                                                                     orderColumn,
-                                                                    orderColumn!=SampleOrderField.DispatchTime?SampleOrderField.DispatchTime:SampleOrderField.SampleIdentifier
+                                                                    orderColumn!=SampleOrderField.Time?SampleOrderField.Time:SampleOrderField.SampleId
                                                                 })
                                         };
                  SampleCollectionModel model = new SampleCollectionModel();
@@ -2264,7 +2264,7 @@ namespace Quavito.Hematology.Applications
             List<List<SampleOrderField>> arg = new List<List<SampleOrderField>>();
             // The tie-break rule is the same as in QueryPredefinedSampleSet. Exactly one order
             // list is passed, and ret must hold one container per list.
-            arg.Add(new List<SampleOrderField> { order, order != SampleOrderField.DispatchTime ? SampleOrderField.DispatchTime : SampleOrderField.SampleIdentifier});
+            arg.Add(new List<SampleOrderField> { order, order != SampleOrderField.Time ? SampleOrderField.Time : SampleOrderField.SampleId});
             List<ARContainer<ISample>> ret = null;
             switch (type)
             {
@@ -2375,7 +2375,7 @@ namespace Quavito.Hematology.Applications
                 return null;
             }
             List<List<SampleOrderField>> arg = new List<List<SampleOrderField>>();
-            arg.Add(new List<SampleOrderField>{orderColumn, orderColumn != SampleOrderField.DispatchTime ? SampleOrderField.DispatchTime : SampleOrderField.SampleIdentifier});
+            arg.Add(new List<SampleOrderField>{orderColumn, orderColumn != SampleOrderField.Time ? SampleOrderField.Time : SampleOrderField.SampleId});
             DBQueryCondition condition = new DBQueryCondition
             {
                 State = SampleClassificationTypeHelper.GetSampleStates(classificationModel.GetLatestSampleTabSpecification(sampleTabType))

@@ -13,22 +13,17 @@ namespace Quavito.Hematology.Applications
     public static class SampleCommResultHelper
     {
         /// <summary>
-        /// Several unrelated failures, such as a missing LIS server, a locked audit or a socket
-        /// error, all collapse to InvalidOperation, while ExceptionBeenSetToFinished counts as Ok.
+        /// Codes not listed here, like InvalidOperation itself, collapse to InvalidOperation in
+        /// GetSampleCommResult.
         /// </summary>
         private static Dictionary<ErrorCode, SampleCommResult> ErrorCodeToSampleCommResultMap = new Dictionary<ErrorCode, SampleCommResult>()
         {
-            {ErrorCode.Success,                     SampleCommResult.Ok},
-            {ErrorCode.UnclearError,                SampleCommResult.InvalidOperation},
-            {ErrorCode.CommServiceException,        SampleCommResult.InvalidOperation},
-            {ErrorCode.NoLisServer,                 SampleCommResult.InvalidOperation},
-            {ErrorCode.AuditLocked,                 SampleCommResult.InvalidOperation},
-            {ErrorCode.ServerOutOfDate,             SampleCommResult.OutOfDate},
-            {ErrorCode.InvalidSampleState,          SampleCommResult.InvalidSampleState},
-            {ErrorCode.TransmitError,               SampleCommResult.TransmitError},
-            {ErrorCode.SocketConnectError,          SampleCommResult.InvalidOperation},
+            {ErrorCode.Ok,                     SampleCommResult.Ok},
+            {ErrorCode.InvalidOperation,                SampleCommResult.InvalidOperation},
+            {ErrorCode.OutOfDate,             SampleCommResult.OutOfDate},
+            {ErrorCode.SampleStateLimit,          SampleCommResult.InvalidSampleState},
+            {ErrorCode.TransmitFail,               SampleCommResult.TransmitError},
             {ErrorCode.NoNeedTransmit,              SampleCommResult.NoNeedTransmit},
-            {ErrorCode.ExceptionBeenSetToFinished,  SampleCommResult.Ok},
         };
 
         public static SampleCommResult GetSampleCommResult(this ErrorCode errorCode)

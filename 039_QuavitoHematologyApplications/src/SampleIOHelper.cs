@@ -244,7 +244,7 @@ namespace Quavito.Hematology.Applications
             foreach (var test in matchTests)
             {
                 // 补测项不用导出或者是非补测项
-                if (options.IsExportRepeatTest || test.State == ResultType.Final)
+                if (options.IsExportRepeatTest || test.State == ResultType.Matched)
                 {
                     WriteSampleTestsValue(writer, sample, history, test, options, customParams);
                 }
@@ -307,7 +307,7 @@ namespace Quavito.Hematology.Applications
                 WriteMicroCheckInfo(writer, test.MicroCheckVerifyInfo);
 
                 //补测结果，补测项不导出患者信息
-                if (options.IsExportPatientInfo && test.State == ResultType.Final)
+                if (options.IsExportPatientInfo && test.State == ResultType.Matched)
                 {
                     WritePatientInfo(writer, sample);
                 }
@@ -333,7 +333,7 @@ namespace Quavito.Hematology.Applications
 
                 WriteParamValue(writer, test.ParametersInCurrentUnit);
 
-                if (test.State == ResultType.Final)
+                if (test.State == ResultType.Matched)
                 {
                     WriteMicroParamValue(writer, sample);
                 }
@@ -352,7 +352,7 @@ namespace Quavito.Hematology.Applications
                 WriteAlertValue(writer, bloodRoutineTest, crpTest, saaTest);
 
                 // Custom parameter columns are written only on Final rows.
-                if (null != customParams && (test.State == ResultType.Final))
+                if (null != customParams && (test.State == ResultType.Matched))
                 {
                     WriteCustomParamValue(writer, customParams, sample.CustomParamResult);
                 }
@@ -568,25 +568,25 @@ namespace Quavito.Hematology.Applications
             // flags. Because smear is tested first, it wins when both flags are set.
             var result = history.GetAutoAuditHistoryRoute(out autoRoutePoint);
             //自动审核
-            if (result == RouteResult.Auto)
+            if (result == RouteResult.AutoAudit)
             {
                 return ResManager.GetStrOrId("IDS_SET_AUTO_AUDIT");
             }
 
             //手动审核
-            if (result == RouteResult.Manual)
+            if (result == RouteResult.ManualAudit)
             {
                 return ResManager.GetStrOrId("IDS_SAMPLE_FLOW_MANUAL_VALIDATE");
             }
 
             //涂片
-            if ((result & RouteResult.MustSmear) == RouteResult.MustSmear)
+            if ((result & RouteResult.MicroAudit) == RouteResult.MicroAudit)
             {
                 return ResManager.GetStrOrId("IDS_STATE_SMEARING");
             }
 
             //重做
-            if ((result & RouteResult.MustReanalysis) == RouteResult.MustReanalysis)
+            if ((result & RouteResult.Rerun) == RouteResult.Rerun)
             {
                 return ResManager.GetStrOrId("IDS_SAMPLE_STATUS_REANALYSIS");
             }
@@ -1321,7 +1321,7 @@ namespace Quavito.Hematology.Applications
                 CsvFileWriter.WriteSingleField(writer,
                     !isValidAnalyseTime.HasValue
                         ? string.Empty
-                        : EnumHelper.GetBloodModeString(BloodMode.Preview), false);
+                        : EnumHelper.GetBloodModeString(BloodMode.None), false);
 
                 //写入分析模式（涂片检测）
                 CsvFileWriter.WriteSingleField(writer,

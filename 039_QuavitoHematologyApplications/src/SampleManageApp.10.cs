@@ -394,14 +394,14 @@ namespace Quavito.Hematology.Applications
                 user = this.context.LoginUser;
                 if (user == null)
                 {
-                    return ModifySampleIDResult.Failed;
+                    return ModifySampleIDResult.Fail;
                 }
 
                 // An empty array is rejected here, before infos[0] and Min below would fail on it.
                 bool areInfosValid = infos.Length > 0 && infos.All(i => i.Sample != null);
                 if (!areInfosValid)
                 {
-                    return ModifySampleIDResult.InvalidSample;
+                    return ModifySampleIDResult.NotExist;
                 }
 
                 sampleInfos = infos.Select(i => i.Sample.SampleInfo).ToList();
@@ -411,7 +411,7 @@ namespace Quavito.Hematology.Applications
                 // differ from every source sample's ID. That last comparison is case-sensitive.
                 if (isNewSampleIDValid == false || sampleInfos.Any(i => i.SampleID == newSampleID))
                 {
-                    return ModifySampleIDResult.InvalidNewSampleID;
+                    return ModifySampleIDResult.SampleIDInvalid;
                 }
 
                 CurrentParamUnitConfig configProvider = ConfigService.ConfigProvider.New<CurrentParamUnitConfig>();
@@ -442,7 +442,7 @@ namespace Quavito.Hematology.Applications
 
                 if (!prepareMergeResultsRes)
                 {
-                    return ModifySampleIDResult.Failed;
+                    return ModifySampleIDResult.Fail;
                 }
 
                 PrepareOrderSample(newSampleID, itemType, analyzer, tube, state, results, sampleCreateTime, orderUserState);
@@ -451,7 +451,7 @@ namespace Quavito.Hematology.Applications
 
                 if (!mergeResultsRes)
                 {
-                    return ModifySampleIDResult.Failed;
+                    return ModifySampleIDResult.Fail;
                 }
                 // 自定义参数计算
                 CalculateCustomParams(state.Sample);
@@ -511,11 +511,11 @@ namespace Quavito.Hematology.Applications
                 // history, route and original-sample maintenance results count.
                 isSuccess = updateSampleRes && updateHistoryRes && addRouteRes && maintainModifiedSamplesRes;
 
-                ModifySampleIDResult modifySampleIDResult = isSuccess ? ModifySampleIDResult.OK : ModifySampleIDResult.Failed;
+                ModifySampleIDResult modifySampleIDResult = isSuccess ? ModifySampleIDResult.Success : ModifySampleIDResult.Fail;
                 // Deletion is reported on top of the outcome. For example, a full success that
                 // removed two original samples returns OK | Deleted, and a failed update after a
                 // deletion returns Failed | Deleted.
-                modifySampleIDResult = deletedOriginSamplesCount > 0 ? modifySampleIDResult | ModifySampleIDResult.Deleted : modifySampleIDResult;
+                modifySampleIDResult = deletedOriginSamplesCount > 0 ? modifySampleIDResult | ModifySampleIDResult.Delete : modifySampleIDResult;
 
                 internalSample = state.Sample;
                 return modifySampleIDResult;

@@ -86,11 +86,11 @@ namespace Quavito.Hematology.Applications
                     return ret;
                 }
                 List<string> analysoModeCollection = new List<string>();
-                List<ParamUseType> paramUseTypes = new List<ParamUseType>() { ParamUseType.ResultParam };
+                List<ParamUseType> paramUseTypes = new List<ParamUseType>() { ParamUseType.RePort };
                 // Without analyse info the instrument type falls back to Unknown, so the
                 // result-parameter lookup still runs.
                 List<InstrumentType> insTypes = new List<InstrumentType>() { null == test.AnalyseInfo ? InstrumentType.None : ((AnalyseInfo)test.AnalyseInfo).InstrumentType };
-                List<CellSeriesType> cstTypes = new List<CellSeriesType>() { CellSeriesType.Unknown };
+                List<CellSeriesType> cstTypes = new List<CellSeriesType>() { CellSeriesType.None };
                 List<string> cellParams = InstrumentService.Instance.GetParams(paramUseTypes, insTypes, cstTypes, ItemType.None);
                 // The caller's names are merged with the instrument's result parameters, so those
                 // are flagged even if not requested. If the lookup returns null, only the
@@ -309,18 +309,18 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         private SampleDoneAction MicroAuditedDoneAction(SampleState reportStateAfterAudit)
         {
-            SampleDoneAction doneAction = SampleDoneAction.VisaSuccess;
+            SampleDoneAction doneAction = SampleDoneAction.ManualAudit;
             if (reportStateAfterAudit == SampleState.UnCompletedAudited)
             {
-                doneAction = SampleDoneAction.VisaAuditEx;
+                doneAction = SampleDoneAction.ForceAudit;
             }
             else if (reportStateAfterAudit == SampleState.ManualAudited || reportStateAfterAudit == SampleState.ManualAudited)
             {
-                doneAction = SampleDoneAction.VisaReAuditCell;
+                doneAction = SampleDoneAction.ManualAudit;
             }
             else
             {
-                doneAction = SampleDoneAction.VisaSuccess;
+                doneAction = SampleDoneAction.ManualAudit;
             }
 
             return doneAction;

@@ -195,7 +195,7 @@ namespace Quavito.Hematology.Applications
                     string reportModel = report == null
                         ? string.Empty : ApplicationsHelper.GetReportAnalyzeModes(report.CurrentTests);
                     RecordSampleHistory(
-                        reportType, sample, SampleDoneAction.Unaudit, loginUser.UserInfo.Signature, DateTimeHelper.Now, reportModel);
+                        reportType, sample, SampleDoneAction.UnAudit, loginUser.UserInfo.Signature, DateTimeHelper.Now, reportModel);
                 }
 
                 ret = true;

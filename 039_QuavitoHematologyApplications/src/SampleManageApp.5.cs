@@ -88,7 +88,7 @@ namespace Quavito.Hematology.Applications
 				// With direct transmit, when every report ends in review, this counts as success.
 				// The sample is not updated and no history is written, but the user log in finally
 				// is still recorded.
-				if (sampleCommResults.All((KeyValuePair<ReportType, SampleCommResult> r) => tryDirectTransmit && commErrorCodes[r.Key] == ErrorCode.S_RD_TRANSMIT_REVIEW))
+				if (sampleCommResults.All((KeyValuePair<ReportType, SampleCommResult> r) => tryDirectTransmit && commErrorCodes[r.Key] == ErrorCode.DirectTransmit))
 				{
 					isSuccess = true;
 					return sampleCommResults;
@@ -109,7 +109,7 @@ namespace Quavito.Hematology.Applications
 					// Analyze modes are empty when there is no transmit result or it holds no
 					// transmitted tests.
 					var analyzeModes = result == null || result.CommedTests == null ? string.Empty : ApplicationsHelper.GetReportAnalyzeModes(result.CommedTests);
-					this.RecordSampleHistory(rType, sample, SampleDoneAction.Comm, user.UserInfo.Signature, DateTimeHelper.Now, analyzeModes);
+					this.RecordSampleHistory(rType, sample, SampleDoneAction.Reported, user.UserInfo.Signature, DateTimeHelper.Now, analyzeModes);
 				}
 				isSuccess = true;
 				return sampleCommResults;

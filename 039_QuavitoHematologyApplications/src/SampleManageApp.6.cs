@@ -217,8 +217,8 @@ namespace Quavito.Hematology.Applications
                         : ResManager.GetStrOrId("IDS_SAMPLE_FLOW_MANUAL_VALIDATE");
 
                     SampleDoneAction action = targetState == SampleState.MicroCheckAudited
-                        ? SampleDoneAction.VerifyManually
-                        : SampleDoneAction.AuditManually;
+                        ? SampleDoneAction.MicroCheckAudit
+                        : SampleDoneAction.ManualAudit;
 
                     // History is recorded under BloodRoutinReportType, not the CBC constant passed
                     // to the engine. The mode is empty when that report does not exist.
@@ -486,18 +486,18 @@ namespace Quavito.Hematology.Applications
         {
             if (ServerMode.Instance.IsExhibitMode)
             {
-                return ModifySampleIDResult.FailWithNoSignature;
+                return ModifySampleIDResult.Fail;
             }
 
             ISample sample = null;
-            ModifySampleIDResult modifyRes = ModifySampleIDResult.FailWithNoSignature;
+            ModifySampleIDResult modifyRes = ModifySampleIDResult.Fail;
             try
             {
                 sample = ApplicationsHelper.QuerySample(id);
 
                 if (sample == null)
                 {
-                    return ModifySampleIDResult.FailWithSampleNotFound;
+                    return ModifySampleIDResult.NotExist;
                 }
 
                 // Each entry gets only those tests that have been analyzed (AnalyzeTime set) and
@@ -551,7 +551,7 @@ namespace Quavito.Hematology.Applications
             }
             ISample[] samples = new ISample[0];
             SampleIDModifyInfo[] infos = new SampleIDModifyInfo[0];
-            ModifySampleIDResult modifyRes = ModifySampleIDResult.FailWithNoSignature;
+            ModifySampleIDResult modifyRes = ModifySampleIDResult.Fail;
             try
             {
                 samples = ids.Select(id => ApplicationsHelper.QuerySample(id)).ToArray();
@@ -577,7 +577,7 @@ namespace Quavito.Hematology.Applications
                 modifyRes = ModifySampleIDInternal(newSampleID, out newSample, infos);
                 // modifyRes is a flag set, so the OK bit is masked out. A result that combines OK
                 // with other flags still counts as success.
-                rs.ModifyRes = (ModifySampleIDResult.OK == (modifyRes & ModifySampleIDResult.OK));
+                rs.ModifyRes = (ModifySampleIDResult.Success == (modifyRes & ModifySampleIDResult.Success));
 
                 var lastAnalyzer = ApplicationsHelper.GetLastestCountAnalyzer(newSample);
                 // Tips are built only when the rename succeeded, tests remain pending and a
@@ -628,7 +628,7 @@ namespace Quavito.Hematology.Applications
                 // failure. Only a missing repository or an exception before this point is logged.
                 isSuccess = true;
                 // True means a ModifyIdFailNoInstrument prompt is stored for this id.
-                prompt = promptRepository.Query(id, PromptType.ModifyIdFailNoInstrument);
+                prompt = promptRepository.Query(id, PromptType.TestError);
                 if (prompt == null)
                 {
                     return false;

@@ -427,10 +427,10 @@ namespace Quavito.Hematology.Applications
             }
             List<string> allParams = new List<string>();
             // Only parameters of the normal cell series are listed.
-            var formTypes = new List<CellSeriesType>() { CellSeriesType.Normal }; 
-            List<string> paramList = InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.ResultParam }, instruments, formTypes, ItemType.Blood);
+            var formTypes = new List<CellSeriesType>() { CellSeriesType.None }; 
+            List<string> paramList = InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, instruments, formTypes, ItemType.Blood);
             allParams.AddRange(paramList);
-            paramList = InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.ResultParam }, instruments, formTypes, ItemType.Blood);
+            paramList = InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, instruments, formTypes, ItemType.Blood);
             allParams.AddRange(paramList);
             // Sample and subsample parameters are merged without duplicates. The result always
             // holds exactly one inner list.

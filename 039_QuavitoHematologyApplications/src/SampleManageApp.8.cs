@@ -29,7 +29,7 @@ namespace Quavito.Hematology.Applications
                 resultsCount = results.Count;
                 List<AnalyzeModeGroup> remainingItemGroups = remainingTestItems.RemainTestItemsString.GetGroups().Distinct().ToList();
                 List<AnalyzeModeGroup> newItemGroups = results.Select(r => r.AnalyzeMode.GetGroup())
-                    .Where(g => g != AnalyzeModeGroup.NotSupported).Distinct().ToList();
+                    .Where(g => g != AnalyzeModeGroup.None).Distinct().ToList();
                 bool needRevise = newItemGroups.Intersect(remainingItemGroups).Count() > 0;
                 return needRevise;
             }

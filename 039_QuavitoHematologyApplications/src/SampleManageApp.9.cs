@@ -16,9 +16,9 @@ namespace Quavito.Hematology.Applications {
         {
             IEnumerable<string> uniqueParamRange = new List<string>();
 
-            List<ParamUseType> pus = new List<ParamUseType>() { ParamUseType.Report };
+            List<ParamUseType> pus = new List<ParamUseType>() { ParamUseType.RePort };
             List<InstrumentType> its = new List<InstrumentType>() { instrumentType };
-            List<CellSeriesType> css = new List<CellSeriesType>() { CellSeriesType.NormalCell };
+            List<CellSeriesType> css = new List<CellSeriesType>() { CellSeriesType.None };
             List<string> uniqueRes = InstrumentService.Instance.GetParams(pus, its, css, ItemType.Blood);
             List<string> extraRes = InstrumentService.Instance.GetParams(pus, its, css, ItemType.Blood);
             if (uniqueRes != null && uniqueRes.Count > 0)
@@ -236,7 +236,7 @@ namespace Quavito.Hematology.Applications {
             IUser user = null;
             ILis lis = null;
             bool isSuccess = false;
-            ErrorCode error = ErrorCode.None;
+            ErrorCode error = ErrorCode.Ok;
             try
             {
                 user = context.LoginUser;
@@ -279,7 +279,7 @@ namespace Quavito.Hematology.Applications {
                     // Only types whose result is Ok get a Transmited history entry. It holds the
                     // analyze modes of the tests that were actually sent, or an empty mode when
                     // none are known.
-                    history.UpdateResult(new HistoryActionDetail(s.Key, AnalyzeModeWords.JoinMode(analyzermode)), SampleDoneAction.Transmited,
+                    history.UpdateResult(new HistoryActionDetail(s.Key, AnalyzeModeWords.JoinMode(analyzermode)), SampleDoneAction.Reported,
                         user.UserInfo.Signature, DateTimeHelper.Now);
                 }
                 isSuccess = true;

@@ -114,9 +114,9 @@ namespace Quavito.Hematology.Applications {
 
 
                 // 分组
-                IList<List<ITest>> groups = reportType.GroupDisplayItems<ITest>(tests, t => t.Type, t => t.State == ResultType.Manual);
+                IList<List<ITest>> groups = reportType.GroupDisplayItems<ITest>(tests, t => t.Type, t => t.State == ResultType.Matched);
                 // 取当前
-                List<ITest> currentTest = reportType.FindCurrentDisplayItem<ITest>(groups, t => t.Type, t => t.State == ResultType.Manual);
+                List<ITest> currentTest = reportType.FindCurrentDisplayItem<ITest>(groups, t => t.Type, t => t.State == ResultType.Matched);
                 // 实例化
                 foreach(var g in groups) {
                     // The current group is found by reference, so FindCurrentDisplayItem must
@@ -171,7 +171,7 @@ namespace Quavito.Hematology.Applications {
             // Re-examination needs all three: the sample is not invalid, its creation time falls
             // on the current work day, and its item type supports manual revision.
             this.CanReexamCmd = !sample.IsInvalid && WorkDayHelper.IsActivedOnCurrentWorkDay(current, creationTime) && ItemTypeHelper.CheckSupportManualReviseItem(sample.ItemType);
-            this.SupportRBModes = activeAnalyzers == null ? new List<string>() : InstrumentService.Instance.GetSupportModes(activeAnalyzers, new List<AnalyzeModeGroup>() { AnalyzeModeGroup.RBC });
+            this.SupportRBModes = activeAnalyzers == null ? new List<string>() : InstrumentService.Instance.GetSupportModes(activeAnalyzers, new List<AnalyzeModeGroup>() { AnalyzeModeGroup.BloodRoutine });
 
             // A freshly built DTO starts clean. Version carries the sample version so later
             // updates can be matched to it.

@@ -1074,7 +1074,7 @@ namespace Quavito.Hematology.Applications {
         public List<string> GetCrpSerialReportParams() {
             InstrumentTypesConfig instrumentTypesConfig = ConfigProvider.ReadConfig<InstrumentTypesConfig>();
             List<InstrumentType> crpInstruments = instrumentTypesConfig.InstrumentTypes.Where(i => InstrumentSerials.CRPSerial.HasInstrument(i)).ToList();
-            return InstrumentService.Instance.GetCrpParams(new List<ParamUseType> { ParamUseType.Normal }, crpInstruments);
+            return InstrumentService.Instance.GetCrpParams(new List<ParamUseType> { ParamUseType.RePort }, crpInstruments);
         }
 
         public bool IsSupportTestType(TestType testType) {
@@ -1091,7 +1091,7 @@ namespace Quavito.Hematology.Applications {
         public List<string> GetHbA1cReportParams() {
             InstrumentTypesConfig instrumentTypesConfig = ConfigProvider.ReadConfig<InstrumentTypesConfig>();
             List<InstrumentType> A1cInstruments = instrumentTypesConfig.InstrumentTypes.Where(i => InstrumentSerials.A1cSerial.HasInstrument(i)).ToList();
-            return InstrumentService.Instance.GetA1cParams(new List<ParamUseType> { ParamUseType.Normal }, A1cInstruments);
+            return InstrumentService.Instance.GetA1cParams(new List<ParamUseType> { ParamUseType.RePort }, A1cInstruments);
         }
 
         /// <summary>
@@ -1953,15 +1953,15 @@ namespace Quavito.Hematology.Applications {
             } else {
                 List<AnalyzeModeGroup> amgs = GetAnalyzerModeGroups(insList);
                 if (amgs.TrueForAll(p =>
-                                    p != AnalyzeModeGroup.CBCWithHGBAndCRP &&
-                                    p != AnalyzeModeGroup.CBCWithHGBAndNRBC)) {
+                                    p != AnalyzeModeGroup.Crp &&
+                                    p != AnalyzeModeGroup.BloodRoutine)) {
                     addBC60Rvet = true;
-                } else if (amgs.Contains(AnalyzeModeGroup.CBCWithHGBAndCRP)) {
+                } else if (amgs.Contains(AnalyzeModeGroup.Crp)) {
                     bool isAdd = true;
                     foreach (InstrumentType item in insList) {
                         // 仅当所有CBC+HGB+CRP仪器都属于BC-68系列时才添加BC-60RVet
                         List<AnalyzeModeGroup> amTmp = GetAnalyzerModeGroups(new List<InstrumentType>() { item });
-                        if (amTmp.Contains(AnalyzeModeGroup.CBCWithHGBAndCRP) &&
+                        if (amTmp.Contains(AnalyzeModeGroup.Crp) &&
                             !InstrumentSerials.BC68Serial.HasInstrument(item)) {
                             isAdd = false;
                         }

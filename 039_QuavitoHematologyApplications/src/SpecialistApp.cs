@@ -35,7 +35,7 @@ namespace Quavito.Hematology.Applications
         /// <summary>
         /// Removed from per-series alert lists in GetAlerts.
         /// </summary>
-        private static readonly AbnormalAlert[] exceptAlerts = { AbnormalAlert.MeasureError };
+        private static readonly AbnormalAlert[] exceptAlerts = { AbnormalAlert.Invalid };
         /// <summary>
         /// Abnormal alerts offered to rules are limited to this set in GetAbnAlerts.
         /// </summary>
@@ -63,10 +63,10 @@ namespace Quavito.Hematology.Applications
                 // A new array on each call, so a caller that changes it affects no one else.
                 return new AbnormalAlert[]
                 {
-                    AbnormalAlert.CRPHigh,
-                    AbnormalAlert.CRPHigher,
-                    AbnormalAlert.CRPHighest,
-                    AbnormalAlert.LowResolutionCRP,
+                    AbnormalAlert.CrpAspirationLack,
+                    AbnormalAlert.CrpCHError,
+                    AbnormalAlert.CrpHctInput,
+                    AbnormalAlert.CrpNeedCali,
                 };
             }
         }
@@ -80,7 +80,7 @@ namespace Quavito.Hematology.Applications
             {
                 return new AbnormalAlert[]
                 {
-                    AbnormalAlert.LowResolutionSAA,
+                    AbnormalAlert.SAAProzoneAbn,
                 };
             }
         }
@@ -1548,7 +1548,7 @@ namespace Quavito.Hematology.Applications
                     return new Dictionary<RuleParamGroup, string[]>();
                 }
 
-                var reportUsage = new List<ParamUseType>() { ParamUseType.Voucher }.ToList();
+                var reportUsage = new List<ParamUseType>() { ParamUseType.RePort }.ToList();
                 var researchUsage = new List<ParamUseType>() { ParamUseType.Research }.ToList();
 
                 #region CommonParameterGroup
@@ -1705,7 +1705,7 @@ namespace Quavito.Hematology.Applications
                 {
                     tempInstruments.Add(InstrumentType.CRP);
                 }
-                res = InstrumentService.Instance.GetAlarms(tempInstruments, new List<CellSeriesType>() { CellSeriesType.Abn });
+                res = InstrumentService.Instance.GetAlarms(tempInstruments, new List<CellSeriesType>() { CellSeriesType.None });
 
                 isSuccess = null != res;
                 // Only alerts that are also measure-error alerts are returned.
@@ -1809,7 +1809,7 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         private static string[] GetSupportedHintsParameters(List<InstrumentType> instruments)
         {
-            List<Quavito.Hematology.CommonTypes.ParamUseType> reportUsage = new List<Quavito.Hematology.CommonTypes.ParamUseType>() { Quavito.Hematology.CommonTypes.ParamUseType.Voucher }.ToList();
+            List<Quavito.Hematology.CommonTypes.ParamUseType> reportUsage = new List<Quavito.Hematology.CommonTypes.ParamUseType>() { Quavito.Hematology.CommonTypes.ParamUseType.RePort }.ToList();
             List<Quavito.Hematology.CommonTypes.ParamUseType> researchUsage = new List<Quavito.Hematology.CommonTypes.ParamUseType>() { Quavito.Hematology.CommonTypes.ParamUseType.Research }.ToList();
 
             var commonParameterGroup = GetParameters(researchUsage, instruments.Where(i => InstrumentSerials.BloodRoutineSerial.HasInstrument(i)).ToList());
@@ -1923,9 +1923,9 @@ namespace Quavito.Hematology.Applications
                     paraList.Add(para);
                 }
             }
-            List<ParamUseType> reportUsage = new List<ParamUseType>() { ParamUseType.Voucher }.ToList();
+            List<ParamUseType> reportUsage = new List<ParamUseType>() { ParamUseType.RePort }.ToList();
 
-            string[] reportAllParameters = GetParameters(reportUsage, instrumentsSupportCRP, CellSeriesType.Abn);
+            string[] reportAllParameters = GetParameters(reportUsage, instrumentsSupportCRP, CellSeriesType.None);
             // Intersect keeps the order of the reported parameters and drops duplicates.
             return reportAllParameters.Intersect(paraList).ToArray();
         }
@@ -1952,7 +1952,7 @@ namespace Quavito.Hematology.Applications
                 newInstruments.Add(InstrumentType.BC7500BCS);
             }
 
-            return InstrumentService.Instance.GetSaaParams(new List<ParamUseType> { ParamUseType.Voucher }, newInstruments).ToArray();
+            return InstrumentService.Instance.GetSaaParams(new List<ParamUseType> { ParamUseType.RePort }, newInstruments).ToArray();
         }
 
         #endregion

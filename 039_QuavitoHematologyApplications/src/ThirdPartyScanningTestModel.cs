@@ -359,7 +359,7 @@ namespace Quavito.Hematology.Applications
             this.DCResultDtoPercent = default(DeltaCheckResultDto);
             this.HintResult = default(HintResult);
             this.RefHintResult = default(HintResult);
-            this.ParamUseType = ParamUseType.QuantitativeParameter;
+            this.ParamUseType = ParamUseType.RePort;
             this.CustomParamDispalyDigital = 0;
         }
 
@@ -375,9 +375,9 @@ namespace Quavito.Hematology.Applications
             this.OrgResult = obj.Result;
             this.RefResult = obj.Result;
             this.Unit = obj.Unit;
-            this.Flag = ParamFlag.Normal;
-            this.OrgFlag = ParamFlag.Normal;
-            this.RefFlag = ParamFlag.Normal;
+            this.Flag = ParamFlag.None;
+            this.OrgFlag = ParamFlag.None;
+            this.RefFlag = ParamFlag.None;
             this.High = obj.HighLimit;
             this.Low = obj.LowLimit;
             this.Comment = string.Empty;
@@ -386,9 +386,9 @@ namespace Quavito.Hematology.Applications
             this.DCResultDtoPercent = default(DeltaCheckResultDto);
             this.HintResult = default(HintResult);
             this.RefHintResult = default(HintResult);
-            this.ParamUseType = ParamUseType.QuantitativeParameter;
+            this.ParamUseType = ParamUseType.RePort;
             this.CustomParamDispalyDigital = obj.Precision;
-            this.ParamUseType = ParamUseType.CustomParameter;
+            this.ParamUseType = ParamUseType.Custom;
         }
 
         /// <summary>

@@ -60,12 +60,12 @@ namespace Quavito.Hematology.Applications
         {
             //part1 CELLTYPE1
             List<string> ret = new List<string>();
-            List<CellSeriesType> types1 = new List<CellSeriesType>() { CellSeriesType.Cell1, CellSeriesType.Cell2, CellSeriesType.Cell3, CellSeriesType.Cell4, CellSeriesType.Cell5 };
+            List<CellSeriesType> types1 = new List<CellSeriesType>() { CellSeriesType.WBC, CellSeriesType.RBC, CellSeriesType.PLT, CellSeriesType.RET, CellSeriesType.NRBC };
 
             for (int i = 0; i < types1.Count; i++)
             {
 
-                ret.AddRange(InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.Report }, types, new List<CellSeriesType>() { types1[i] }, ItemType.Blood));
+                ret.AddRange(InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, types, new List<CellSeriesType>() { types1[i] }, ItemType.Blood));
                 // A separator follows each series except the last, once something has been
                 // collected, so leading empty series add none. Example: Cell1 has none, Cell2
                 // through Cell5 give A, B, C, D. The result is A, SL, B, SL, C, SL, D.
@@ -80,7 +80,7 @@ namespace Quavito.Hematology.Applications
 
         List<string> CreateDefaultBdParamOrder(List<InstrumentType> types)
         {
-            return InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.Report }, types, new List<CellSeriesType>() { CellSeriesType.Default }, ItemType.Blood);
+            return InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, types, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.Blood);
         }
 
         List<string> CreateDefaultMicroParamOrder(List<InstrumentType> types)
@@ -91,7 +91,7 @@ namespace Quavito.Hematology.Applications
             if (types.Count > 0)
             {
                 //读取只读配置文件
-                List<string> rets = InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.Report }, types, new List<CellSeriesType>() { CellSeriesType.Default }, ItemType.Blood);
+                List<string> rets = InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, types, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.Blood);
                 // SplitLine is added to the allowed names so separators survive the filter below.
                 rets.Add(SplitLine);
                 MicroParamOrderReadOnlyConfig config = new MicroParamOrderReadOnlyConfig();
@@ -134,8 +134,8 @@ namespace Quavito.Hematology.Applications
             if (types.Count > 0)
             {
                 // General parameters come first, then diagnosis notes, with no separators.
-                ret.AddRange(InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.Research }, types, new List<CellSeriesType>() { CellSeriesType.Default }, ItemType.Blood));
-                ret.AddRange(InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.Research }, types, new List<CellSeriesType>() { CellSeriesType.Default }, ItemType.Blood));
+                ret.AddRange(InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.Research }, types, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.Blood));
+                ret.AddRange(InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.Research }, types, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.Blood));
             }
 
             return ret;

@@ -685,22 +685,22 @@ namespace LabXpertDmuClient
     {
         None,
         /// <summary>
-        /// Blood covers both the Normal and Special channels, but only the three Normal levels.
+        /// Blood covers both the blood routine and body fluid channels, with the three blood levels.
         /// </summary>
-        [SupportQCChannel(InstrumentQCChannelType.Normal, InstrumentQCChannelType.Special)]
-        [SupportQCLevel(QCMaterialLevel.Normal1, QCMaterialLevel.Normal2, QCMaterialLevel.Normal3)]
+        [SupportQCChannel(InstrumentQCChannelType.BloodRoutine, InstrumentQCChannelType.BodyFluid)]
+        [SupportQCLevel(QCMaterialLevel.High, QCMaterialLevel.Middle, QCMaterialLevel.Low)]
         Blood,
         /// <summary>
-        /// CRP and A1c each list a Default level alongside their numbered levels.
+        /// CRP and A1c each list their two control levels.
         /// </summary>
-        [SupportQCChannel(InstrumentQCChannelType.Crp)]
-        [SupportQCLevel(QCMaterialLevel.Crp1, QCMaterialLevel.Crp2, QCMaterialLevel.CrpDefault)]
+        [SupportQCChannel(InstrumentQCChannelType.CRP)]
+        [SupportQCLevel(QCMaterialLevel.Normal, QCMaterialLevel.Abnormal)]
         CRP,
         /// <summary>
         /// A1c is the only display type that spans three channels.
         /// </summary>
-        [SupportQCChannel(InstrumentQCChannelType.A1c, InstrumentQCChannelType.A1cVariant, InstrumentQCChannelType.A1cRapid)]
-        [SupportQCLevel(QCMaterialLevel.A1c1, QCMaterialLevel.A1c2, QCMaterialLevel.A1cDefault)]
+        [SupportQCChannel(InstrumentQCChannelType.A1cS, InstrumentQCChannelType.A1cV, InstrumentQCChannelType.A1cE)]
+        [SupportQCLevel(QCMaterialLevel.Crl1, QCMaterialLevel.Crl2)]
         A1c,
     }
 

@@ -105,7 +105,7 @@ namespace LabXpertDmuClient
         // 顺序越靠前，优先级越高
         private QCMaterialLevel[] supportLevels;
 
-        public SupportQCLevelAttribute(QCMaterialLevel[] levels)
+        public SupportQCLevelAttribute(params QCMaterialLevel[] levels)
         {
             supportLevels = levels;
         }
@@ -122,7 +122,7 @@ namespace LabXpertDmuClient
         // 但是质控用途不一样。而A1c/IPU中，质控等级是level3,level4
         private InstrumentQCChannelType[] supportChannels;
 
-        public SupportQCChannelAttribute(InstrumentQCChannelType[] supportChannels)
+        public SupportQCChannelAttribute(params InstrumentQCChannelType[] supportChannels)
         {
             this.supportChannels = supportChannels;
         }

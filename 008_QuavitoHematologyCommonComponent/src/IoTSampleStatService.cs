@@ -5,6 +5,9 @@ using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using XQDatParser;
 using Quavito.Hematology.Logger;
+using Quavito.Hematology.CommonTypes;
+using BloodMode = Quavito.Hematology.CommonTypes.BloodMode;
+using DailySampleStatisticKey = Quavito.Hematology.CommonTypes.DailySampleStatisticKey;
 
 namespace Quavito.Hematology.CommonComponents
 {
@@ -278,7 +281,7 @@ namespace Quavito.Hematology.CommonComponents
             iotStat.Model = string.Empty;
             // Only the first instrument serial is reported. A null option, a null array or an
             // empty array all give an empty serial.
-            string[] serialNO = statisticResult.StatisticOption != null ? statisticResult.StatisticOption.StatisticInstrumentSerialNo : null;
+            string[] serialNO = statisticResult.StatisticOption != null ? statisticResult.StatisticOption.StatisticInstrumentSerialNo?.ToArray() : null;
             iotStat.Serial = serialNO != null && serialNO.Length > 0 ? serialNO[0] : string.Empty;
             iotStat.InstallDate = null;
             // The export time is taken when the report is filled, not from the statistics data.
@@ -306,7 +309,7 @@ namespace Quavito.Hematology.CommonComponents
             // leaves the rest at their defaults. The caller still receives a partial summary.
             try
             {
-                SingleDaySampleStatisticResult[] singleDaySampleResult = statisticRet.StatisticResults;
+                SingleDaySampleStatisticResult[] singleDaySampleResult = statisticRet.StatisticResults.ToArray();
 
                 // StatMonth comes from BeginDate and falls back to DateTime.MinValue when it is
                 // null. StatisticOption itself is dereferenced without a check, so a null option
@@ -342,7 +345,7 @@ namespace Quavito.Hematology.CommonComponents
                 ExceptionLogger.RecordInfo(ex);
                 // Only exceptions that IsCritialException flags are rethrown; all others are
                 // logged and swallowed.
-                if (ex.IsCritialException())
+                if (Utility.ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
@@ -394,7 +397,7 @@ namespace Quavito.Hematology.CommonComponents
             // IndexOutOfRangeException in the loop below. StatisticItems entries that compare
             // equal make ToDictionary throw ArgumentException.
             Dictionary<DailySampleStatisticKey, int[]> statisticDic = statisticRet.StatisticItems.ToDictionary(k => k, v => Enumerable.Repeat(-1, 31).ToArray());
-            SingleDaySampleStatisticResult[] singleDaySampleResult = statisticRet.StatisticResults;
+            SingleDaySampleStatisticResult[] singleDaySampleResult = statisticRet.StatisticResults.ToArray();
 
             // The outer loop is over keys and the inner loop over result positions, so every key
             // covers the same day slots.

@@ -177,7 +177,7 @@ namespace Quavito.Hematology.Libcommport
                     (this.sampleId == other.sampleId) &&
                     (this.serialNo == other.serialNo) &&
                     (this.position == other.position) &&
-                    (extra1.UniqueCollectionEquals(other.extra1))
+                    (CollectionAdditory.UniqueCollectionEquals(extra1, other.extra1))
                 );
         }
         /// <summary>

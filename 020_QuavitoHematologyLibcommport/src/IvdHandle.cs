@@ -765,7 +765,7 @@ namespace Quavito.Hematology.Libcommport
                 // The cmd carried in these args is what ReplyUpdateQCSingleSet takes back to build
                 // its answer.
                 IvdHandleUpdateQCSingleSetEventArgs evtArgs = new IvdHandleUpdateQCSingleSetEventArgs(cmd);
-                currentHandler.RaiseEvent(this, evtArgs);
+                DelegateHelper.RaiseEvent(currentHandler, this, evtArgs);
                 // isSuccess is true only when a subscriber was present. With no subscriber, the
                 // request is logged as unhandled and no reply is sent from here.
                 isSuccess = currentHandler != null;
@@ -792,7 +792,7 @@ namespace Quavito.Hematology.Libcommport
                 // The cmd carried in these args is what ReplyUpdateCommonQCSingleSet takes back.
                 IvdHandleUpdateCommonQCSingleSetEventArgs evtArgs =
                     new IvdHandleUpdateCommonQCSingleSetEventArgs(cmd);
-                currentHandler.RaiseEvent(this, evtArgs);
+                DelegateHelper.RaiseEvent(currentHandler, this, evtArgs);
                 isSuccess = currentHandler != null;
             }
             finally
@@ -814,7 +814,7 @@ namespace Quavito.Hematology.Libcommport
                 currentHandler = this.correctCrpRequestEvent;
                 var cmd = InteropHelper.PtrToStructure<DataTransNativeMethods.CmdCorrectCrp>(evtNotify.data);
                 var evtArgs = new IvdHandleCorrectCrpRequestEventArgs(cmd);
-                currentHandler.RaiseEvent(this, evtArgs);
+                DelegateHelper.RaiseEvent(currentHandler, this, evtArgs);
                 isSuccess = currentHandler != null;
             }
             finally

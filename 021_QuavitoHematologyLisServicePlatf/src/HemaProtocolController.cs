@@ -188,7 +188,7 @@ namespace Quavito.Hematology.LisServicePlatform
 
                 // Non-critical errors are logged and reported as FileWriteError. Critical ones are
                 // rethrown with their original stack.
-                if (e.IsCritialException())
+                if (ExceptionHelper.IsCritialException(e))
                 {
                     throw;
                 }
@@ -271,7 +271,7 @@ namespace Quavito.Hematology.LisServicePlatform
                 LisRecorder.RecordInfo(this.internalLogger, e);
                 this.LastErrorCode = LisErrorCode.FileReadError;
 
-                if (e.IsCritialException())
+                if (ExceptionHelper.IsCritialException(e))
                 {
                     throw;
                 }

@@ -148,7 +148,7 @@ namespace Quavito.Hematology.LisServicePlatform
 			catch (Exception ex)
 			{
                 LisRecorder.RecordInfo(internalLogger, ex);
-				if (ex.IsCritialException())
+				if (ExceptionHelper.IsCritialException(ex))
 					throw;
 			}
 		}
@@ -192,7 +192,7 @@ namespace Quavito.Hematology.LisServicePlatform
 			catch (Exception ex)
 			{
 				LisRecorder.RecordInfo(internalLogger, ex);
-				if (ex.IsCritialException())
+				if (ExceptionHelper.IsCritialException(ex))
 					throw;
 			}
 		}

@@ -262,7 +262,7 @@ namespace Quavito.Hematology.Applications
             catch (Exception ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
@@ -1322,7 +1322,7 @@ namespace Quavito.Hematology.Applications
                             catch (Exception ex) 
                             {
                                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                                if (ex.IsCritialException())
+                                if (ExceptionHelper.IsCritialException(ex))
                                 {
                                     throw;
                                 } 
@@ -1342,7 +1342,7 @@ namespace Quavito.Hematology.Applications
             catch (Exception ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 } 
@@ -1390,7 +1390,7 @@ namespace Quavito.Hematology.Applications
             catch (Exception ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 } 

@@ -219,8 +219,8 @@ namespace Quavito.Hematology.Applications
 
             // Both lists must match; how UniqueCollectionEquals treats order and duplicates
             // decides whether reordered lists are equal.
-            return Analyzer.UniqueCollectionEquals(other.Analyzer)
-                && Protocol.UniqueCollectionEquals(other.Protocol);
+            return CollectionAdditory.UniqueCollectionEquals(Analyzer, other.Analyzer)
+                && CollectionAdditory.UniqueCollectionEquals(Protocol, other.Protocol);
         }
 
         static bool Equals(AutoBackupCfgEx obj1, AutoBackupCfgEx obj2)

@@ -98,7 +98,7 @@ namespace Quavito.Hematology.Applications
 				lock (sampleLock)
 				{
 					//根据样本id获取样本
-					querySample = reps.Query(Utility.DateTimeHelper.Now.ComputeWorkDay(), sampleId, ItemType.Blood);
+					querySample = reps.Query(WorkDayHelper.ComputeWorkDay(Utility.DateTimeHelper.Now), sampleId, ItemType.Blood);
 
 					if (querySample == null)
 					{
@@ -132,7 +132,7 @@ namespace Quavito.Hematology.Applications
 				if (matchLisRes == MatchLisResult.Matched)
 				{
 					//如果开启样本无效，则不进行crp纠正
-					if (!sampleId.IsSampleInvalid())
+					if (!SampleDataHelper.IsSampleInvalid(sampleId))
 					{
 						//获取样本中的CRP分析
 						crpTest = querySample.GetCurrentTest(TestType.Crp);
@@ -155,7 +155,7 @@ namespace Quavito.Hematology.Applications
 				else if (matchLisRes == MatchLisResult.Waited)
 				{
 					//非阴性质控和背景样本不进行NTC纠正
-					needCorrect = (!sampleId.IsSampleInvalid()) && SampleOperateService.Instance.NeedCorrectCrp(querySample);
+					needCorrect = (!SampleDataHelper.IsSampleInvalid(sampleId)) && SampleOperateService.Instance.NeedCorrectCrp(querySample);
 
 					if (needCorrect)
 					{
@@ -394,7 +394,7 @@ namespace Quavito.Hematology.Applications
 				// The route is added only when the rule run succeeded.
 				addRouteRes = runRes && AddRoute(history.Routes);
 
-				isAutoAudit = autoAuditStartNodeId.IsAutoAudit();
+				isAutoAudit = BloodRoutineGraphConsts.IsAutoAudit(autoAuditStartNodeId);
 
 				if (specialist != null)
 				{
@@ -675,7 +675,7 @@ namespace Quavito.Hematology.Applications
 						// The work day comes from the analysis time, not from the current time, so
 						// a result analysed before a work-day boundary goes back to the earlier
 						// day's sample.
-						querySample = isBackground ? null : reps.Query(analyzeTime.Value.ComputeWorkDay(), sampleId, type);
+						querySample = isBackground ? null : reps.Query(WorkDayHelper.ComputeWorkDay(analyzeTime.Value), sampleId, type);
 
 						if (querySample != null)
 						{
@@ -687,7 +687,7 @@ namespace Quavito.Hematology.Applications
 						{
 							if (isBackground)
 							{
-								addSample = WorkDaySamplesQuerier.Instance.FindBackGroudSample(analyzeTime.Value.ComputeWorkDay(), sampleId, analyseInfo.InstrumentSerialNo, analyzeTime.Value, type);
+								addSample = WorkDaySamplesQuerier.Instance.FindBackGroudSample(WorkDayHelper.ComputeWorkDay(analyzeTime.Value), sampleId, analyseInfo.InstrumentSerialNo, analyzeTime.Value, type);
 
 								if (addSample != null)
 								{

@@ -472,7 +472,7 @@ namespace Quavito.Hematology.Applications
             string workSheet2Lis = isFileTransferProxy ? info.WorksheetDirectory : string.Empty;
             if (!Directory.Exists(ServerAppEnvironment.LisCommunicationDir))
             {
-                bool createRes = ServerAppEnvironment.LisCommunicationDir.CreateDir(true);
+                bool createRes = FileSystemOperator.CreateDir(ServerAppEnvironment.LisCommunicationDir, true);
                 TraceLogger.RecordInfoIf(!createRes,
                                          "ApplicationsHelper.SetFileTransferProxyDirectory:CreateDir failed.");
                 if (!createRes)
@@ -481,7 +481,7 @@ namespace Quavito.Hematology.Applications
             string protocolDirFilePath = Path.Combine(ServerAppEnvironment.LisCommunicationDir, "ProtocolDir.ini");
             if (!File.Exists(protocolDirFilePath))
             {
-                bool success = protocolDirFilePath.CreateFile(true);
+                bool success = FileSystemOperator.CreateFile(protocolDirFilePath, true);
                 TraceLogger.RecordInfoIf(!success,
                                          "ApplicationsHelper.SetFileTransferProxyDirectory create file {0} failed",
                                          protocolDirFilePath);

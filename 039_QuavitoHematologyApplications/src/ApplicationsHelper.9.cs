@@ -324,7 +324,7 @@ namespace Quavito.Hematology.Applications
                 // Non-critical exceptions are logged and swallowed, so a failed audit entry never
                 // stops the caller.
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }

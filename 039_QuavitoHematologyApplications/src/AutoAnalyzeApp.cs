@@ -1647,7 +1647,7 @@ namespace Quavito.Hematology.Applications
                     return;
                 }
 
-                if (!sample.SampleInfo.SampleID.IsSampleInvalid())
+                if (!SampleDataHelper.IsSampleInvalid(sample.SampleInfo.SampleID))
                 {
                     //涂片结果后通知TAT开始
                     ReportService.Instance.NotitySampleBeginTAT(sample);
@@ -1908,7 +1908,7 @@ namespace Quavito.Hematology.Applications
                 // for the work day of the analyse time, then, for background samples only, a
                 // repeat on the same instrument. A new sample is created only after all of these.
                 // Background IDs skip the first two lookups.
-                bool isBackGround = sampleId.IsBackground();
+                bool isBackGround = SampleDataHelper.IsBackground(sampleId);
                 ISample related = AnalyzeService.Instance.FindRelateSample(tube, sampleId, projectType);
                 if (!isBackGround && null != related)
                 {
@@ -2436,7 +2436,7 @@ namespace Quavito.Hematology.Applications
                 ISample sample = state.Sample;
                 if (null != sample)
                 {
-                    if (!result.SampleInfo.SampleID.IsSampleInvalid())
+                    if (!SampleDataHelper.IsSampleInvalid(result.SampleInfo.SampleID))
                     {
                         SampleOperateService.Instance.CorrectSampleCrp(Analyzer, sample, sample.SampleInfo.SampleID);
                         // This is read after CorrectSampleCrp, so DirectTransmit can resend the
@@ -2534,7 +2534,7 @@ namespace Quavito.Hematology.Applications
                 ISample sample = state.Sample;
                 if (null != sample)
                 {
-                    if (!result.SampleInfo.SampleID.IsSampleInvalid())
+                    if (!SampleDataHelper.IsSampleInvalid(result.SampleInfo.SampleID))
                     {
                         SampleOperateService.Instance.CorrectSampleCrp(Analyzer, sample, sample.SampleInfo.SampleID);
                         //抽血结果到达后通知TAT开始
@@ -2612,7 +2612,7 @@ namespace Quavito.Hematology.Applications
                 ISample sample = state.Sample;
                 if (null != sample)
                 {
-                    if (!analyzerResults.SampleInfo.SampleID.IsSampleInvalid())
+                    if (!SampleDataHelper.IsSampleInvalid(analyzerResults.SampleInfo.SampleID))
                     {
                         //顺序不能改变，需要优先修正客户端原始结果后再矫正仪器数据库中的CRP值,同时通知客户端刷新
                         SampleOperateService.Instance.CorrectSampleCrp(Analyzer, sample, sample.SampleInfo.SampleID);

@@ -91,7 +91,7 @@ namespace Quavito.Hematology.Applications
             {
                 // Every exception is logged; critical ones are rethrown and the rest become false.
                 ExceptionLogger.RecordInfo(ex);
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }

@@ -238,7 +238,7 @@ namespace Quavito.Hematology.Applications
                 GenericLogger<TraceLogger>.RecordInfo(e);
                 DBOptService.ProcessException(handle);
 
-                if (e.IsCritialException())
+                if (ExceptionHelper.IsCritialException(e))
                 {
                     throw;
                 }
@@ -309,7 +309,7 @@ namespace Quavito.Hematology.Applications
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(e);
 
-                if (e.IsCritialException())
+                if (ExceptionHelper.IsCritialException(e))
                 {
                     throw;
                 }

@@ -66,7 +66,7 @@ namespace Quavito.Hematology.Applications
                 return false;
             }
 
-            return sampleRelatedAnalyzerIdentifiers.UniqueCollectionEquals(other.sampleRelatedAnalyzerIdentifiers);
+            return CollectionAdditory.UniqueCollectionEquals(sampleRelatedAnalyzerIdentifiers, other.sampleRelatedAnalyzerIdentifiers);
         }
 
         public override bool Equals(object obj)

@@ -92,7 +92,7 @@ namespace Quavito.Hematology.Applications
             // UniqueCollectionEquals.
             return this.IsUsingSerialNo == other.IsUsingSerialNo &&
                 this.Version == other.Version &&
-                this.TodayPromptInfos.UniqueCollectionEquals(other.TodayPromptInfos);
+                CollectionAdditory.UniqueCollectionEquals(this.TodayPromptInfos, other.TodayPromptInfos);
         }
 
         /// <summary>

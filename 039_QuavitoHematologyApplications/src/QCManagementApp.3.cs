@@ -335,7 +335,7 @@ namespace Quavito.Hematology.Applications
 
             // Only a single channel type is accepted. A combined type is logged and yields an
             // empty result instead of an error.
-            if (!singleSelectedInstrumentQCChannelType.CheckIsInstrumentQCChannelTypeSingle())
+            if (!QCChannelTypeConvertor.CheckIsInstrumentQCChannelTypeSingle(singleSelectedInstrumentQCChannelType))
             {
                 GenericLogger<TraceLogger>.RecordInfo("QCManagementApp.GetQCDisplayParams:fail, singleInstrumentQCChannelType is {0}.", singleSelectedInstrumentQCChannelType);
                 return new Dictionary<CountChannelType, List<string>>();

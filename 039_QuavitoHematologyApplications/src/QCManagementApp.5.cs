@@ -461,7 +461,7 @@ namespace Quavito.Hematology.Applications
             foreach (KeyValuePair<QCDisplayParamType, List<string>> pair in oldValue.QCDisplayParams)
             {
                 if (info.QCDisplayParams.ContainsKey(pair.Key)
-                    && !pair.Value.OrderedEquals(info.QCDisplayParams[pair.Key]))
+                    && !CollectionAdditory.OrderedEquals(pair.Value, info.QCDisplayParams[pair.Key]))
                 {
                     paramSetInfoBuilder.AppendFormat("{0}[{1}]",
                         ResManager.GetStrOrId(QCParamDisplaySetTypeHelper.GetDisplayIDS(pair.Key)),

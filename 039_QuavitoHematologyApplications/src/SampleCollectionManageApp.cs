@@ -155,7 +155,7 @@ namespace Quavito.Hematology.Applications
             catch (Exception ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
@@ -313,7 +313,7 @@ namespace Quavito.Hematology.Applications
             catch (Exception ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
@@ -429,7 +429,7 @@ namespace Quavito.Hematology.Applications
             catch (Exception ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
@@ -1138,7 +1138,7 @@ namespace Quavito.Hematology.Applications
             catch (Exception ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
@@ -1209,7 +1209,7 @@ namespace Quavito.Hematology.Applications
             catch (Exception ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
@@ -1330,7 +1330,7 @@ namespace Quavito.Hematology.Applications
             catch (Exception ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                if (ex.IsCritialException())
+                if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }

@@ -27,8 +27,8 @@ namespace Quavito.Hematology.Applications
             try
             {
                 resultsCount = results.Count;
-                List<AnalyzeModeGroup> remainingItemGroups = remainingTestItems.RemainTestItemsString.GetGroups().Distinct().ToList();
-                List<AnalyzeModeGroup> newItemGroups = results.Select(r => r.AnalyzeMode.GetGroup())
+                List<AnalyzeModeGroup> remainingItemGroups = AnalyzeModeWords.GetGroups(remainingTestItems.RemainTestItemsString).Distinct().ToList();
+                List<AnalyzeModeGroup> newItemGroups = results.Select(r => AnalyzeModeWords.GetGroup(r.AnalyzeMode))
                     .Where(g => g != AnalyzeModeGroup.None).Distinct().ToList();
                 bool needRevise = newItemGroups.Intersect(remainingItemGroups).Count() > 0;
                 return needRevise;

@@ -142,7 +142,7 @@ namespace Quavito.Hematology.Applications
         {
             if (ReferenceEquals(other, null)) return false;
             return this.type == other.type
-                 && this.items.UniqueCollectionEquals(other.items);
+                 && CollectionAdditory.UniqueCollectionEquals(this.items, other.items);
         }
 
         public override bool Equals(object obj)

@@ -11,7 +11,7 @@ namespace Quavito.Hematology.Utility
         /// Only SystemException subtypes can count as critical; anything else returns false
         /// immediately.
         /// </summary>
-        public static bool IsCritialException(Exception e)
+        public static bool IsCritialException(this Exception e)
         {
             if (!(e is SystemException))
                 return false;

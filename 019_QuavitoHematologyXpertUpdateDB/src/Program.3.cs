@@ -218,7 +218,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             foreach (var tmpGivenAnalyzerId in analyzersList)
             {
                 isFound = false;
-                rackType = (int)RackType.Sample;
+                rackType = (int)RackType.Default;
                 tmpRackType = rackType.ToString();
                 // The whole RackOrder table is read again for each analyzer. The list holds no
                 // duplicate keys, so an insert for one analyzer never changes the result for
@@ -594,7 +594,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             bool isExist = false;
 
             // Only sample-rack rows count; the rack type is fixed here rather than passed in.
-            int rackType = (int)RackType.Sample;//只处理样本仓非常规位置
+            int rackType = (int)RackType.Default;//只处理样本仓非常规位置
             if (table != null && table.Rows.Count > 0)
             {
                 foreach (DataRow row in table.Rows)
@@ -624,7 +624,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
         private static void AddFactoryRackOrder(DBOperation opt, DbTransaction trans, string givenAnalyzerId, string analyseItems, string code)
         {
             string valueQuery2 = "Insert Into RackOrder ([FlowLineKey], [RackType], [StartRange], [EndRange], [AnalyseItems], [Code], [IsReexamRack]) Values(@FlowLineKey, @RackType, @StartRange, @EndRange, @AnalyseItems, @Code, @IsReexamRack)";
-            int rackType = (int)RackType.Sample;
+            int rackType = (int)RackType.Default;
             opt.ExecuteCommand(
                 valueQuery2,
                 CommandType.Text,

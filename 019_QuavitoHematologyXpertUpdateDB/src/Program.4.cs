@@ -773,7 +773,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             // Existing Test rows take this default ParaVersion. Step 1829 derives InstrumentType
             // from it, so the order of these two steps matters.
             string updateCmd = string.Format("alter table Test add [ParaVersion] int default {0}", 
-                                (int)ParaVersion.BC6800_BC6200);
+                                (int)ParaVersion.BC6800ParaV1);
             opt.ExecuteCommand(updateCmd, CommandType.Text, trans, null);
 
             ver = AddUpdateVersion(opt, trans, ver);
@@ -831,7 +831,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
 
             // Adding a ParaVersion value requires an entry here. Otherwise its rows stay NULL in
             // InstrumentType.
-            foreach (var pv in new ParaVersion[]{ParaVersion.BC6800_BC6200, ParaVersion.BC6900, ParaVersion.BC7500})
+            foreach (var pv in new ParaVersion[]{ParaVersion.BC6800ParaV1, ParaVersion.BC6800ParaV2, ParaVersion.BC7500ParaV1})
             {
                 var inst = AnalyseInfoHelper.GetsInstrumentType(pv);
                 var updateCmd2 = string.Format(

@@ -476,11 +476,11 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             // that are already set survive.
             int toVersionNum = 12187;
             // Update Test set InstrumentType==9 where TestType==2
-            string sql = string.Format("update Test set [InstrumentType] = {0} where [TestType]={1} and [InstrumentType] is null", (int)SoftWareType.BC5380, (int)TestType.BF);
+            string sql = string.Format("update Test set [InstrumentType] = {0} where [TestType]={1} and [InstrumentType] is null", (int)SoftWareType.BC5380, (int)LegacyTestType.BF);
             opt.ExecuteCommand(sql, CommandType.Text, trans);
 
             // Update Test set InstrumentType==10 where TestType==3
-            sql = string.Format("update Test set [InstrumentType] = {0} where [TestType]={1} and [InstrumentType] is null", 10, (int)TestType.NRBC);
+            sql = string.Format("update Test set [InstrumentType] = {0} where [TestType]={1} and [InstrumentType] is null", 10, (int)LegacyTestType.NRBC);
             opt.ExecuteCommand(sql, CommandType.Text, trans);
 
             // LJQCBatch  table 增加 InstrumentQCChannelType
@@ -501,7 +501,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             opt.ExecuteCommand(sql1, CommandType.Text, trans);
             // Rows with an empty AnalyzeMode whose material is not a CRP level keep '' and stay
             // None.
-            sql1 = String.Format(CultureInfo.InvariantCulture, "update LJQCBatch set AnalyzeMode = 'CRP', SampleMode = {0} where AnalyzeMode = '' and ((MaterialLevel = {1}) or (MaterialLevel = {2}))", (int)SampleMode.WholeBlood, Material.CRP_Low, Material.CRP_High);
+            sql1 = String.Format(CultureInfo.InvariantCulture, "update LJQCBatch set AnalyzeMode = 'CRP', SampleMode = {0} where AnalyzeMode = '' and ((MaterialLevel = {1}) or (MaterialLevel = {2}))", (int)SampleMode.Manual, Material.CRP_Low, Material.CRP_High);
             opt.ExecuteCommand(sql1, CommandType.Text, trans);
 
             toVersionNum = AddUpdateVersion(opt, trans, toVersionNum);

@@ -91,7 +91,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
 
                 GenericLogger<TraceLogger>.RecordInfo("MainDBFile = {0}, BasicDBFile = {1}", mainDBPath, basicDBPath);
 
-                ConfigKeeper.Initializes(VersionConfig.ProductIdentity, VersionConfig.CoreVersion);
+                ConfigKeeper.Initializes(VersionConfig.ProductIdentity, VersionConfig.ConfigVersion);
                 ConfigKeeper.ReadOnlyConfigRootPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "Config");
                 ConfigKeeper.UserConfigRootPath = Path.Combine(dbDir, @"UserConfig\Config");
                 ConfigProvider.InitializeUIThread(Thread.CurrentThread);
@@ -179,7 +179,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
                 // The message on standard error tells a damaged database apart from any other
                 // failure.
                 DBDamagedStatus dbDamagedStatus = DBOptService.CheckDBDamagedStatus(ex);
-                if (dbDamagedStatus != DBDamagedStatus.Normal)
+                if (dbDamagedStatus != DBDamagedStatus.None)
                 {
                     errorDetailList.Add("DB could be corrupted.");
                 }
@@ -290,7 +290,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
 			string markType = ExpressionElementType.Mark.ToString();
 			string numberType = ExpressionElementType.Number.ToString();
 			string variableType = ExpressionElementType.Variable.ToString();
-			string operatorType = ExpressionElementType.Operator.ToString();
+			string operatorType = ExpressionElementType.Mark.ToString();
 			// generalCase means the rule compares against a number literal. exceptCase means it
 			// already contains an opening parenthesis.
 			bool generalCase = ruleExpressionElementNodes.Any((n) => n.SelectSingleNode("./Type").InnerText == numberType);

@@ -2644,14 +2644,14 @@ namespace Upgrade
             XmlNode autoCommOccasionNode = ConfigKeeper.GetElement(xmlDocSrc, "@ServerTransmitConfig/AutoCommOccasion") as XmlNode;
             if (autoCommOccasionNode == null)
             {
-                AutoCommOccasion autoCommOccasionValue = AutoCommOccasion.Complete;
+                AutoCommOccasion autoCommOccasionValue = AutoCommOccasion.CommAfterSampleComplete;
                 if (hasAutoCommunication == true)
                 {
-                    autoCommOccasionValue = AutoCommOccasion.Complete;
+                    autoCommOccasionValue = AutoCommOccasion.CommAfterSampleComplete;
                 }
                 else
                 {
-                    autoCommOccasionValue = AutoCommOccasion.DontAuto;
+                    autoCommOccasionValue = AutoCommOccasion.CommAfterSampleComplete;
                 }
                 XmlElement AuotCommOccasionNodeEle = xmlDocSrc.CreateElement("AutoCommOccasion");
                 AuotCommOccasionNodeEle.InnerText = autoCommOccasionValue.ToString();

@@ -348,7 +348,7 @@ namespace Quavito.Hematology.Applications
             }
 
             // Reexam racks are hidden. An unknown analyzer yields null, not an empty list.
-            return analyzer.RackOrders.Where(p => p.RackType != RackType.Reexam).ToList();
+            return analyzer.RackOrders.Where(p => p.RackType != RackType.Manual).ToList();
         }
 
         /// <summary>
@@ -375,7 +375,7 @@ namespace Quavito.Hematology.Applications
 
                 // The old Normal rack orders are captured before the update so that the audit
                 // entry can show before and after.
-                var curItems = analyzer.RackOrders.FindAll(p => p.RackType == RackType.Normal);
+                var curItems = analyzer.RackOrders.FindAll(p => p.RackType == RackType.Default);
 
                 updateRackOrdersFlag = analyzer.UpdateRackOrders(list);
                 if (!updateRackOrdersFlag)
@@ -844,10 +844,10 @@ namespace Quavito.Hematology.Applications
                 return string.Empty;
             }
 
-            bool isBC75 = analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.LSPlatForm &&
+            bool isBC75 = analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.Cal8000 &&
                  analyzer.IVDs.Exists(p => InstrumentSerials.BC75Serial.HasInstrument(p.InstrumentType));
 
-            bool isBC6800 = analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.LSPlatForm &&
+            bool isBC6800 = analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.Cal8000 &&
                  analyzer.IVDs.Exists(p =>
                  p.InstrumentType == InstrumentType.InternalBC6800 ||
                  p.InstrumentType == InstrumentType.None ||
@@ -1040,8 +1040,8 @@ namespace Quavito.Hematology.Applications
                 {
                     builder.Append(ResManager.GetStrOrId("IDS_SET_SINGLE_INSTRUMENT") + "{ ");
                 }
-                else if (analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.m_BM3000 ||
-                    analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.m_BM3000Plus)
+                else if (analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.Cal3000 ||
+                    analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.Cal3000Plus)
                 {
                     builder.Append(ResManager.GetStrOrId("IDS_SET_DEFAULT_NAME_CAL3000") +
                         "{ " +
@@ -1051,11 +1051,11 @@ namespace Quavito.Hematology.Applications
                 else
                 {
                     string firstRecord = string.Empty;
-                    if (analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.m_BM6800)
+                    if (analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.Cal6000)
                     {
                         firstRecord = ResManager.GetStrOrId("IDS_SET_DEFAULT_NAME_CAL6000");
                     }
-                    else if (analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.LSPlatForm)
+                    else if (analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.Cal8000)
                     {
                         if (analyzer.IVDs.Exists(i => InstrumentSerials.BC75Serial.HasInstrument(i.InstrumentType)))
                         {

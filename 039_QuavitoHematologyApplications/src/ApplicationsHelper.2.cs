@@ -103,7 +103,7 @@ namespace Quavito.Hematology.Applications
         /// <param name="sample">样本</param>
         /// <param name="tests">要转发的项目</param>
         /// <returns>执行结果（true or false）</returns>
-        public static bool DirectTransmitSample(ISample sample, List<ITest> tests, TransmitReason transmitReason = TransmitReason.AutoTransmit)
+        public static bool DirectTransmitSample(ISample sample, List<ITest> tests, TransmitReason transmitReason = TransmitReason.Default)
         {
             ILis lis = null;
             bool transmitRes = false, isSuccess = false;
@@ -172,7 +172,7 @@ namespace Quavito.Hematology.Applications
             List<ITest> tests = SampleOperateService.Instance.GetDirectTransmittingTestsAfterDeletePrompt(config, samplePrompt, sample);
             if (tests != null)
             {
-                return DirectTransmitSample(sample, tests, TransmitReason.AutoTransmit);
+                return DirectTransmitSample(sample, tests, TransmitReason.Default);
             }
 
             return false;
@@ -916,7 +916,7 @@ namespace Quavito.Hematology.Applications
 
                 // The group is saved with the Transmit operation type. isSuccess follows the
                 // repository result, so a failed save is still logged.
-                updateRes = reps.Update(group, ConsistencyOperateType.Transmit);
+                updateRes = reps.Update(group, ConsistencyOperateType.Default);
                 isSuccess = updateRes;
                 return true;
             }

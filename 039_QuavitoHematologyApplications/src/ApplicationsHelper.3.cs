@@ -526,7 +526,7 @@ namespace Quavito.Hematology.Applications
 
                 // An Auto source always updates testing info. Any other source updates only when a
                 // run just completed or a reexam is due.
-                bool tryUpdate = source == AutoExamChannelNativeMethods.ExamSource.Auto ? true : (hasNewSuccessfulRun ? true : doReexam);
+                bool tryUpdate = source == AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO ? true : (hasNewSuccessfulRun ? true : doReexam);
                 // 自动审核更新样本信息
                 CommonTypes.UserInfo auditor = GetUserInfo(CommonTypes.AutoAuditConfig.GetAuditor(), true);
                 List<CoreDomains.IAnalyzer> analyzers = CoreDomains.AnalyzerActivateService.Instance.Analyzers;

@@ -376,7 +376,7 @@ namespace Quavito.Hematology.Applications
 					// fails; only isSuccess records that.
 					setAutoAuditRes = sample.SetAutoAudit(reportType, signature);
 					setReportRes = sample.SetsReport(reportType);
-					sample.Resolve(ResolvedState.SimpleCheckResolved);
+					sample.Resolve(ResolvedState.Resolved);
 
 					isSuccess = setAutoAuditRes && setReportRes;
 

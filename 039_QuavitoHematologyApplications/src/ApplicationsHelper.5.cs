@@ -179,7 +179,7 @@ namespace Quavito.Hematology.Applications
                             // An unexpected open-mode smear result is not merged into a sample
                             // already marked as unexpectedly dispatched. That sample is still
                             // returned, so the caller gets a sample either way.
-                            if (!(sample.UnexpectedDispatch && SmearResult.Unexpected == result.Result && smearAnalyzeInfo.IsOpenMode()))
+                            if (!(sample.UnexpectedDispatch && SmearResult.Fail == result.Result && smearAnalyzeInfo.IsOpenMode()))
                             {
                                 mergeRes = sample.MergeSmear(result);
                             }
@@ -191,7 +191,7 @@ namespace Quavito.Hematology.Applications
                             if (null != querySample)
                             {
                                 sample = querySample;
-                                if (!(sample.UnexpectedDispatch && SmearResult.Unexpected == result.Result && smearAnalyzeInfo.IsOpenMode()))
+                                if (!(sample.UnexpectedDispatch && SmearResult.Fail == result.Result && smearAnalyzeInfo.IsOpenMode()))
                                 {
                                     mergeRes = sample.MergeSmear(result);
                                 }
@@ -202,7 +202,7 @@ namespace Quavito.Hematology.Applications
                                 // With no related or stored sample, an unexpected open-mode smear
                                 // result creates nothing. The method returns null and the failure
                                 // is logged.
-                                if (SmearResult.Unexpected == result.Result && smearAnalyzeInfo.IsOpenMode())
+                                if (SmearResult.Fail == result.Result && smearAnalyzeInfo.IsOpenMode())
                                     return null;
 
                                 smpInfo.CreateTime = analyzeTime.Value;

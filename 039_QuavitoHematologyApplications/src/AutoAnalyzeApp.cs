@@ -1625,7 +1625,7 @@ namespace Quavito.Hematology.Applications
         {
             e.IsHandleResult = true;
             PrepareSampleState state = new PrepareSampleState();
-            ReviseTestItemsResult reviseRet = ReviseTestItemsResult.NoReviseNeeded;
+            ReviseTestItemsResult reviseRet = ReviseTestItemsResult.Accepted;
             bool autoClassifyRes = false;
             bool isTransmit = false;
             bool tryResolveRes = false;
@@ -1657,12 +1657,12 @@ namespace Quavito.Hematology.Applications
                 // resolving.
                 reviseRet = AnalyzeService.Instance.CheckAndResmear(sample, accessor);
 
-                if (SmearResult.Confirm == result.Result && SampleState.WaitManualAudit == report.State) //停止状态的报告，接收到确认，回复到已报告状态后结果预处理、结果待审核
+                if (SmearResult.Succeed == result.Result && SampleState.WaitManualAudit == report.State) //停止状态的报告，接收到确认，回复到已报告状态后结果预处理、结果待审核
                 {
                     ReportType[] reports = new ReportType[] { result.TestType.GetReport() };
                     Dictionary<ReportType, SampleState> statesBefore = reports.ToDictionary(t => t, t => sample.GetReportState(t));
                     SampleAutoClassifyStatus autoClassifyStatus = ReportService.Instance.PrepareAutoClassifyStatusForAnalyze(sample, new List<TestType>() { result.TestType });
-                    autoClassifyRes = ApplicationsHelper.AutoClassify(accessor, autoClassifyStatus, state.RecentReexamTests, state.History, AutoExamChannelNativeMethods.ExamSource.ExamChannel, out isTransmit);
+                    autoClassifyRes = ApplicationsHelper.AutoClassify(accessor, autoClassifyStatus, state.RecentReexamTests, state.History, AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO, out isTransmit);
 
                     HandingResultState.CheckAndNotifySampleAuditAfterMergeResults(sample, reports, statesBefore);
                 }
@@ -2361,7 +2361,7 @@ namespace Quavito.Hematology.Applications
             private bool updateTestingInfo = false;
             #endregion
 
-            AutoExamChannelNativeMethods.ExamSource source = AutoExamChannelNativeMethods.ExamSource.ExamChannel;
+            AutoExamChannelNativeMethods.ExamSource source = AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO;
             private bool isConstainBlood = false;
 
 
@@ -2380,7 +2380,7 @@ namespace Quavito.Hematology.Applications
                 if (isConstainBlood)
                 {
                     //不管是lis分析省条码模式还是职检样本样，都认为用户结果无效
-                    source = AutoExamChannelNativeMethods.ExamSource.BloodAnalyzer;
+                    source = AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO;
                 }
 
                 // This runs whether or not a sample was found, using the source chosen above.
@@ -2458,7 +2458,7 @@ namespace Quavito.Hematology.Applications
                 SampleAutoClassifyStatus autoClassifyStatus = ReportService.Instance.PrepareAutoClassifyStatusForAnalyze(sample, new List<TestType>() { result.TestType });
                 // Blood routine results classify with BloodAnalyzer as the source. isTransmit
                 // tells DirectTransmit whether classification already sent the sample.
-                autoClassifyRes = ApplicationsHelper.AutoClassify(Analyzer, autoClassifyStatus, state.RecentReexamTests, state.History, AutoExamChannelNativeMethods.ExamSource.BloodAnalyzer, out isTransmit);
+                autoClassifyRes = ApplicationsHelper.AutoClassify(Analyzer, autoClassifyStatus, state.RecentReexamTests, state.History, AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO, out isTransmit);
                 if (null != sample)
                 {
                     HandingResultState.CheckAndNotifySampleAuditAfterMergeResults(sample, reportTypes, statesBefore);
@@ -2495,7 +2495,7 @@ namespace Quavito.Hematology.Applications
                             tests.Add(crpTest);
                         }
                     }
-                    ApplicationsHelper.DirectTransmitSample(sample, tests, TransmitReason.AutoTransmiting);
+                    ApplicationsHelper.DirectTransmitSample(sample, tests, TransmitReason.Default);
                 }
             }
 
@@ -2550,7 +2550,7 @@ namespace Quavito.Hematology.Applications
                 Dictionary<ReportType, SampleState> statesBefore = reportTypes.ToDictionary(t => t, t => sample == null ? SampleState.None : sample.GetReportState(t));
                 SampleAutoClassifyStatus autoClassifyStatus = ReportService.Instance.PrepareAutoClassifyStatusForAnalyze(sample, new List<TestType>() { result.TestType });
                 // CRP results classify with ExamChannel as the source.
-                autoClassifyRes = ApplicationsHelper.AutoClassify(Analyzer, autoClassifyStatus, state.RecentReexamTests, state.History, AutoExamChannelNativeMethods.ExamSource.ExamChannel, out isTransmit);
+                autoClassifyRes = ApplicationsHelper.AutoClassify(Analyzer, autoClassifyStatus, state.RecentReexamTests, state.History, AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO, out isTransmit);
                 if (null != sample)
                 {
                     HandingResultState.CheckAndNotifySampleAuditAfterMergeResults(sample, reportTypes, statesBefore);
@@ -2569,7 +2569,7 @@ namespace Quavito.Hematology.Applications
                     bool isDirectTransmitQCSample = ApplicationsHelper.IsDirectTransmitQCSample(result.SampleInfo.SampleID);
                     ISample sample = (null != state.Sample ? state.Sample : SampleFactory.Instance.Create(result.SampleInfo, result.AnalyzeInfo, result.Parameters, result.Alaram, isDirectTransmitQCSample));
                     // Only CRP tests are sent.
-                    ApplicationsHelper.DirectTransmitSample(sample, sample.Tests.Where(t => t.Type == TestType.Crp).ToList(), TransmitReason.AutoTransmiting);
+                    ApplicationsHelper.DirectTransmitSample(sample, sample.Tests.Where(t => t.Type == TestType.Crp).ToList(), TransmitReason.Default);
                 }
             }
 
@@ -2603,7 +2603,7 @@ namespace Quavito.Hematology.Applications
             private bool updateHistoryRes = false;
             #endregion
 
-            AutoExamChannelNativeMethods.ExamSource source = AutoExamChannelNativeMethods.ExamSource.ExamChannel;
+            AutoExamChannelNativeMethods.ExamSource source = AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO;
             private bool isConstainBlood = false;
 
             public override void HandleAndMergeResult()
@@ -2627,7 +2627,7 @@ namespace Quavito.Hematology.Applications
                 // Any auto-reexam test type in the set switches the exam source to BloodAnalyzer.
                 if (ContainSupportAutoReexamTestResult(analyzerResults))
                 {
-                    source = AutoExamChannelNativeMethods.ExamSource.BloodAnalyzer;
+                    source = AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO;
                 }
 
                 // Distinct is required because ToDictionary below throws on a duplicate key, and
@@ -2654,7 +2654,7 @@ namespace Quavito.Hematology.Applications
                 {
                     ISample sample = (null != state.Sample ? state.Sample : null);
                     // Sends the tests matched while preparing the sample. The sample may be null.
-                    ApplicationsHelper.DirectTransmitSample(sample, matchedTests, TransmitReason.AutoTransmiting);
+                    ApplicationsHelper.DirectTransmitSample(sample, matchedTests, TransmitReason.Default);
                 }
             }
 

@@ -191,7 +191,7 @@ namespace Quavito.Hematology.Applications
                     loginError = ErrorService.Instance.LastError;
                     if (!loginRes)
                     {
-                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OtherBusy : UserReturnType.PasswordError;
+                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OnLine : UserReturnType.Unknown;
                     }
                     Quavito.Hematology.CommonTypes.UserInfo curPara = user.UserInfo;
                     string curSignature = curPara.Signature != null ? curPara.Signature.ToString() : string.Empty;
@@ -273,14 +273,14 @@ namespace Quavito.Hematology.Applications
                     loginError = ErrorService.Instance.LastError;
                     if (!tryLogout)
                     {
-                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OtherBusy : UserReturnType.PasswordError;
+                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OnLine : UserReturnType.Unknown;
                     }
                     //登录
                     loginRes = user.Login(password, type);
                     loginError = ErrorService.Instance.LastError;
                     if (!loginRes)
                     {
-                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OtherBusy : UserReturnType.PasswordError;
+                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OnLine : UserReturnType.Unknown;
                     }
                     //保存
                     this.LoginUser = user;
@@ -338,7 +338,7 @@ namespace Quavito.Hematology.Applications
                 validateError = ErrorService.Instance.LastError;
                 if (!validateRes)
                 {
-                    ret = validateError.Code == ErrorCode.InvalidUserPassword ? UserReturnType.PasswordError : UserReturnType.NotExist;
+                    ret = validateError.Code == ErrorCode.InvalidUserPassword ? UserReturnType.Unknown : UserReturnType.NotExist;
                 }
                 else
                 {

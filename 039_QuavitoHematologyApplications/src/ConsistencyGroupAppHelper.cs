@@ -151,7 +151,7 @@ namespace Quavito.Hematology.Applications
                     return false;
                 }
 
-                isSuccess = reps.Update(group, ConsistencyOperateType.Normal);
+                isSuccess = reps.Update(group, ConsistencyOperateType.Default);
 
                 return isSuccess;
             }

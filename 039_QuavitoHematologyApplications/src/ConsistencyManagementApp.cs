@@ -334,7 +334,7 @@ namespace Quavito.Hematology.Applications
                     bool isCopyOk = ConsistencyGroupService.Instance.CopyCurGroupContentToTargetGroup(targetGroup, curSelectedGroup, supportinstrumentTypes);
 
                     //复制后更新不成功 也相当于不成功
-                    if ((!isCopyOk) || (false == groupReps.Update(targetGroup, ConsistencyOperateType.UpdateByIvdsInfo)))
+                    if ((!isCopyOk) || (false == groupReps.Update(targetGroup, ConsistencyOperateType.UpdateSetting)))
                     {
                         failGroupName.Add(targetGroup.GroupName);
                     }
@@ -990,7 +990,7 @@ namespace Quavito.Hematology.Applications
 
             // The group is saved before the tests are removed from the sample. A later failure in
             // step 3 does not undo the saved group.
-            if (!groupRepository.Update(group, ConsistencyOperateType.UpdateByIvdsInfo))
+            if (!groupRepository.Update(group, ConsistencyOperateType.UpdateSetting))
             {
                 GenericLogger<TraceLogger>.RecordInfo(@"ConsistencySampleManageApp.UpdateConsistencySample: group failed, id is {0}, group is {1}.", identifier, loaction.GroupName);
                 return false;
@@ -1285,7 +1285,7 @@ namespace Quavito.Hematology.Applications
                 return false;
             }
 
-            if (!groupRepository.Update(group, ConsistencyOperateType.UpdateByIvdsInfo))
+            if (!groupRepository.Update(group, ConsistencyOperateType.UpdateSetting))
             {
                 GenericLogger<TraceLogger>.RecordInfo(@"ConsistencySampleManageApp.DeleteConsistencySample: update group failed. groupid is {0}, groupReps is {1}.", group.Identifier, groupRepository);
                 return false;

@@ -147,7 +147,7 @@ namespace Quavito.Hematology.Applications
                     // Manual uses the bare IDS_INMODE id. GetSampleModeFromStr must use the same
                     // id for the round trip to work.
                     return ResManager.GetStrOrId("IDS_INMODE");
-                case SampleMode.Closed:
+                case SampleMode.Close:
                     return ResManager.GetStrOrId("IDS_INMODE_CLOSE");
                 default:
                     return string.Empty;
@@ -166,7 +166,7 @@ namespace Quavito.Hematology.Applications
             }
             if (ResManager.GetStrOrId("IDS_INMODE_CLOSE") == str)
             {
-                return SampleMode.Closed;
+                return SampleMode.Close;
             }
 
             return SampleMode.None;

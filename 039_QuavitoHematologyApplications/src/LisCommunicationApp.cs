@@ -174,9 +174,9 @@ namespace Quavito.Hematology.Applications
                     // parameters are kept and all others are dropped. This happens only with
                     // partial audit on, without direct transmit, and in a state not listed above.
                     // If nothing is flagged, the full list goes out.
-                    if (paramters.Exists(p => (p.Status & ParamObjectStatus.IsRemarkResultNewLine) == ParamObjectStatus.IsRemarkResultNewLine))
+                    if (paramters.Exists(p => (p.Status & ParamObjectStatus.None) == ParamObjectStatus.None))
                     {
-                        paramters.RemoveAll(p => (p.Status & ParamObjectStatus.IsRemarkResultNewLine) != ParamObjectStatus.IsRemarkResultNewLine);
+                        paramters.RemoveAll(p => (p.Status & ParamObjectStatus.None) != ParamObjectStatus.None);
                     }
                 }
                 return paramters;
@@ -556,7 +556,7 @@ namespace Quavito.Hematology.Applications
                 analyseInfo.RackIdentifier = (analyseInfoBase == null) ? string.Empty : analyseInfoBase.RackIdentifier;
                 analyseInfo.CountChannel = countChannel;
                 analyseInfo.BloodMode = (null == analyseInfoBase) ? BloodMode.WholeBlood : analyseInfoBase.BloodMode;
-                analyseInfo.SampleMode = (null == analyseInfoBase) ? SampleMode.Sample : analyseInfoBase.SampleMode;
+                analyseInfo.SampleMode = (null == analyseInfoBase) ? SampleMode.None : analyseInfoBase.SampleMode;
 
                 return analyseInfo;
             }

@@ -264,15 +264,15 @@ namespace Quavito.Hematology.Applications
             // Policies not listed give an empty string, which drops them from the suffix.
             switch (policy)
             {
-                case AutoExamChannelNativeMethods.RerunInstrumentPolicy.ERIP_PriorLocal:
+                case AutoExamChannelNativeMethods.RerunInstrumentPolicy.RERUNINSTRUMENTPOLICY_PRIOR_SAMEINSTRUMENT:
                     return ResManager.GetStrOrId("IDS_INSTRUMENT_POLICY_PRIOR_LOCAL");
-                case AutoExamChannelNativeMethods.RerunInstrumentPolicy.ERIP_PriorOther:
+                case AutoExamChannelNativeMethods.RerunInstrumentPolicy.RERUNINSTRUMENTPOLICY_PRIOR_DIFFERENTINSTRUMENT:
                     return ResManager.GetStrOrId("IDS_INSTRUMENT_POLICY_PRIOR_DIFF");
-                case AutoExamChannelNativeMethods.RerunInstrumentPolicy.ERIP_Local:
+                case AutoExamChannelNativeMethods.RerunInstrumentPolicy.RERUNINSTRUMENTPOLICY_SAMEINSTRUMENT:
                     return ResManager.GetStrOrId("IDS_INSTRUMENT_POLICY_LOCAL");
-                case AutoExamChannelNativeMethods.RerunInstrumentPolicy.ERIP_ForceOther:
+                case AutoExamChannelNativeMethods.RerunInstrumentPolicy.RERUNINSTRUMENTPOLICY_DIFFERENTINSTRUMENT:
                     return ResManager.GetStrOrId("IDS_INSTRUMENT_POLICY_DIFF");
-                case AutoExamChannelNativeMethods.RerunInstrumentPolicy.ERIP_NoLimit:
+                case AutoExamChannelNativeMethods.RerunInstrumentPolicy.RERUNINSTRUMENTPOLICY_NOLIMIT:
                     return ResManager.GetStrOrId("IDS_INSTRUMENT_POLICY_NOLIMIT");
                 default:
                     return string.Empty;

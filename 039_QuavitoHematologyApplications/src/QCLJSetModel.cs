@@ -27,7 +27,7 @@ namespace Quavito.Hematology.Applications
             QCCountInfo = batch.CountInfo;
             QCUserIdentifier = batch.UserIdentifier;
             InputPerson = batch.InputPerson;
-            Useable = batch.State == QCBatchState.EFFECTIVE;
+            Useable = batch.State == QCBatchState.InUse;
             if (batch.Channels != null)
             {
                 // Only effective channels are listed here, while both dictionaries below hold

@@ -203,7 +203,7 @@ namespace Quavito.Hematology.Applications
 
                 UpdateCurLJMultiQCModel();
 
-                UpdateCurSingleGraphQCModel(QCPointSelectCondition.TotalTime);
+                UpdateCurSingleGraphQCModel(QCPointSelectCondition.All);
 
                 // The monthly graph is rebuilt only if one exists, keeping its own point condition
                 // and display settings.
@@ -237,7 +237,7 @@ namespace Quavito.Hematology.Applications
                curLJMonthlyGraphModel.DisplayInfo;
 
             QCPointSelectCondition qcPointSelectCondition = null == curLJMonthlyGraphModel ?
-                QCPointSelectCondition.ValidityPeriod : curLJMonthlyGraphModel.PointSelectCondition;
+                QCPointSelectCondition.All : curLJMonthlyGraphModel.PointSelectCondition;
 
             // The unit stays empty when the unit table is null or empty or does not list this
             // parameter.
@@ -291,7 +291,7 @@ namespace Quavito.Hematology.Applications
             if (currentBatchNo != lastBatch)
             {
                 UpdateCurLJMultiQCModel();
-                UpdateCurSingleGraphQCModel(QCPointSelectCondition.TotalTime);
+                UpdateCurSingleGraphQCModel(QCPointSelectCondition.All);
             }
 
             return true;

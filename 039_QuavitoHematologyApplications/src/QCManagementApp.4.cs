@@ -203,7 +203,7 @@ namespace Quavito.Hematology.Applications
                 // SelectAll takes every point in the range. Any other condition hands the date
                 // grouping to the channel and passes paramName, so that path depends on the
                 // parameter.
-                List<IQCPoint> points = conditon.PointSelectCondition == QCPointSelectCondition.SelectAll
+                List<IQCPoint> points = conditon.PointSelectCondition == QCPointSelectCondition.All
                     ? channel.SelectPoints(beginTime, endTime) : channel.SelectPointsGroupByDate(beginTime, endTime, paramName);
                 
                 // A parameter with no configured unit gets an empty unit rather than failing.
@@ -560,7 +560,7 @@ namespace Quavito.Hematology.Applications
                     // written, and isSuccess stays false, so this path is logged as a failure.
                     return new QCMonthGraphDisplayInfo
                     {
-                        PointSelectCondition = QCPointSelectCondition.SelectGroupByDate,
+                        PointSelectCondition = QCPointSelectCondition.Date,
                         GraphDrawType = QCGraphDrawType.SDI,
                         DisplayType = QcMonthDisplayType.Lot,
                         ShowNotParticipateInPoint = true

@@ -259,7 +259,7 @@ namespace Quavito.Hematology.Applications
 
                     if (!qcCountModes.Any(p => p.Key == copyModel.QCCountInfo.SampleMode && p.Value == copyModel.QCCountInfo.BloodMode))
                     {
-                        copyModel.QCCountInfo.SampleMode = instrumentQCChannelType == InstrumentQCChannelType.BloodRoutine ? SampleMode.Closed : SampleMode.Open;
+                        copyModel.QCCountInfo.SampleMode = instrumentQCChannelType == InstrumentQCChannelType.BloodRoutine ? SampleMode.Close : SampleMode.Manual;
                         copyModel.QCCountInfo.BloodMode = instrumentQCChannelType == InstrumentQCChannelType.BloodRoutine ? BloodMode.Prediluent : BloodMode.WholeBlood;
                     }
                 }

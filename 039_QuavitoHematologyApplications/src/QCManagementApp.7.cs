@@ -212,7 +212,7 @@ namespace Quavito.Hematology.Applications
                                                        model.QCMaterialInfo.Level,
                                                        model.QCCountInfo.SampleMode,
                                                        model.QCUserIdentifier.SampleID,
-                                                       QCBatchState.Using,
+                                                       QCBatchState.InUse,
                                                        model.BatchNo);
                 }
                 else if (instrumentQCChannelType == InstrumentQCChannelType.None)
@@ -220,7 +220,7 @@ namespace Quavito.Hematology.Applications
                     batchs = this.repository.Query(model.QCInstrumentInfo.SerialNo,
                                                        model.QCInstrumentInfo.InstrumentQCChannelType,
                                                        model.QCUserIdentifier.SampleID,
-                                                       QCBatchState.Using,
+                                                       QCBatchState.InUse,
                                                        model.BatchNo);
                 }
 
@@ -288,7 +288,7 @@ namespace Quavito.Hematology.Applications
                                                                    model.QCMaterialInfo.Level,
                                                                    model.QCCountInfo.SampleMode,
                                                                    model.QCUserIdentifier.SampleID,
-                                                                   QCBatchState.Using,
+                                                                   QCBatchState.InUse,
                                                                    model.BatchNo);
 
             return batchs == null || batchs.Count <= 0 ? null : new QCLJSetModel(batchs[0]);

@@ -50,14 +50,14 @@ namespace Quavito.Hematology.Applications
             var selectPoints = new List<IList<IQCPoint>>();
             switch (selectCondition)
             {
-                case QCPointSelectCondition.Latest20Point:
+                case QCPointSelectCondition.One:
                     // Latest20Point wraps each point in its own one-item group, so the rule check
                     // sees one point per group instead of grouping by date. A condition not listed
                     // here returns an empty list, so no points are shown and no rule is checked.
                     selectPoints = ConvertSingleAllPointsToGroupByDatePoints(channel.SelectPoints());
                     break;
-                case QCPointSelectCondition.LatestOneDayPoint:
-                case QCPointSelectCondition.CurrentMonthPoint:               
+                case QCPointSelectCondition.Date:
+                case QCPointSelectCondition.All:               
                     selectPoints = channel.SelectPointsGroupByDate();
                     break;
             }
@@ -319,7 +319,7 @@ namespace Quavito.Hematology.Applications
             // Latest20Point.
             model.QCSetInfo = QCLJSetModel.Empty;
             model.QCSetInfo.BatchNo = fileNo;
-            model.PointSelectCondition = QCPointSelectCondition.Latest20Point;         
+            model.PointSelectCondition = QCPointSelectCondition.One;         
 
             return model;
         }

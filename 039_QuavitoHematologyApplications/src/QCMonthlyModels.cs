@@ -81,7 +81,7 @@ namespace Quavito.Hematology.Applications
             this.QCInstrumentInfo = batch.InstrumentInfo;
             this.SamplesPerPoint = batch.SamplesPerPoint;
             this.InputPerson = batch.InputPerson;
-            this.Useable = batch.State == QCBatchState.Useable;
+            this.Useable = batch.State == QCBatchState.InUse;
             if (batch.Channels != null && batch.Channels.Count > 0)
             {
                 this.RefLimits = batch.Channels[0].RefLimitsInCurrentUnit;

@@ -1232,7 +1232,7 @@ namespace Quavito.Hematology.Applications
             {
                 // With no session this returns ReviseTestItemsResult.Faild rather than null.
                 return s.TryReviseTestItems(id, testItem, version);
-            }, ReviseTestItemsResult.Faild);
+            }, ReviseTestItemsResult.Unknown);
         }
 
         public List<AbnormalSampleModel> QueryAbnormalSamples(string clientid, string analyzerID)

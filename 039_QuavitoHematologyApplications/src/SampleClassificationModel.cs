@@ -426,7 +426,7 @@ namespace Quavito.Hematology.Applications
                        // The STAT tab is refreshed from the resolved state whether or not it
                        // matches. The Query tab is skipped here because repository events handle
                        // it.
-                       if(SampleTabType.STAT==viewModelInfo.Key)
+                       if(SampleTabType.None==viewModelInfo.Key)
                        {
                            viewModel.CheckAndRefresh(id,sample.ResolvedState);
                        }

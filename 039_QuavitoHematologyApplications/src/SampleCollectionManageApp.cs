@@ -301,7 +301,7 @@ namespace Quavito.Hematology.Applications
                                 // A tube adds to the unresolved count only if its sample was
                                 // found. Tubes whose sample lookup failed are left out of both the
                                 // list and the count.
-                                if (tube.ResolvedState == ResolvedState.UnIdentified)
+                                if (tube.ResolvedState == ResolvedState.UnResolved)
                                 {
                                     unResolvedTubeCount++;
                                 }
@@ -393,7 +393,7 @@ namespace Quavito.Hematology.Applications
                         else
                         {
                             tubeDisplayModel.Identifier = sample.Identifier;
-                            tubeDisplayModel.IsResolved = tube.ResolvedState == ResolvedState.Being || tube.ResolvedState == ResolvedState.Resolved;
+                            tubeDisplayModel.IsResolved = tube.ResolvedState == ResolvedState.Resolved || tube.ResolvedState == ResolvedState.Resolved;
                             tubeDisplayModel.SampleID = sample.SampleID;
                             tubeDisplayModel.SerialNumber = null != sample.SampleInfo ? sample.SampleInfo.SerialNumber : string.Empty;
                         }

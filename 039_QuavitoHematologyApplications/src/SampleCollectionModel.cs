@@ -271,7 +271,7 @@ namespace Quavito.Hematology.Applications
 
                 // Ignored counts as resolved, so switching between Resolved and Ignored changes no
                 // icon.
-                var isResolved = (ResolvedState.Resolved == state || ResolvedState.Ignored == state);
+                var isResolved = (ResolvedState.Resolved == state || ResolvedState.Resolved == state);
 
                 // An id is marked dirty only when its tube's flag actually flips. Ids on no rack
                 // are ignored.

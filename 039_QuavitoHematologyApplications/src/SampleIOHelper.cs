@@ -1315,7 +1315,7 @@ namespace Quavito.Hematology.Applications
 
                 //写入样本模式
                 CsvFileWriter.WriteSingleField(writer,
-                    !isValidAnalyseTime.HasValue ? string.Empty : EnumHelper.GetSampleModeString(SampleMode.Whole), false);
+                    !isValidAnalyseTime.HasValue ? string.Empty : EnumHelper.GetSampleModeString(SampleMode.None), false);
 
                 //写入血样模式
                 CsvFileWriter.WriteSingleField(writer,

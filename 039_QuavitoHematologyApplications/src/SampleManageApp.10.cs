@@ -376,7 +376,7 @@ namespace Quavito.Hematology.Applications
             bool mergeResultsRes = false;
             PrepareSampleState state = new PrepareSampleState();
             TestItems reviseTestItems = null;
-            ReviseTestItemsResult reexamRes = ReviseTestItemsResult.Failed;
+            ReviseTestItemsResult reexamRes = ReviseTestItemsResult.Unknown;
             bool isTransmit = false;
             bool updateSampleRes = false;
             bool updateHistoryRes = false;
@@ -533,7 +533,7 @@ namespace Quavito.Hematology.Applications
                     var hasTube = tubeCount > 0;
                     if (hasTube)
                     {
-                        ApplicationsHelper.DirectTransmitSample(state.Sample, state.Sample.Tests, TransmitReason.AutoTransmitNoAuditAndClassify);
+                        ApplicationsHelper.DirectTransmitSample(state.Sample, state.Sample.Tests, TransmitReason.Default);
                     }
                 }
                 GenericLogger<TraceLogger>.RecordInfo(

@@ -45,7 +45,7 @@ namespace Quavito.Hematology.Applications
                 var sampleAutoClassifyStatus = ReportService.Instance.PrepareAutoClassifyStatusForModifySampleID(sample, results.Select(r => r.TestType).ToList());
                 autoClassifyRes = ApplicationsHelper.AutoClassify(analyzer
                     , sampleAutoClassifyStatus, state.RecentReexamTests, state.History
-                    , Libcommport.AutoExamChannelNativeMethods.ExamSource.IVD, out isTransmit);
+                    , Libcommport.AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO, out isTransmit);
 
                 var postSampleStates = reportsInSampleAndResultMeet
                     .ToDictionary(r => r, r => r.State);

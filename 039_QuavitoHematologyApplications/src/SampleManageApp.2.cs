@@ -527,7 +527,7 @@ namespace Quavito.Hematology.Applications {
                 // The sample is marked resolved before its tube is looked up and notified. The
                 // tube notification result is logged but does not change the returned value. Only
                 // the save decides between Success and Failure.
-                sample.Resolve(ResolvedState.Auto);
+                sample.Resolve(ResolvedState.Resolved);
 
                 AnalyseInfoBase analyseInfo = sample.GetLatestAnalyzeInfo();
                 // The analyzer is chosen by the serial number in the latest analysis, so the tube

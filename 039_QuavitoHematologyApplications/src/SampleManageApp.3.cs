@@ -59,7 +59,7 @@ namespace Quavito.Hematology.Applications
                 //验证用户登录信息是否存在,是否有审核验证权限
                 loginUser = context.LoginUser;
                 // A null login user counts as unauthorised; the audit-edit right is required.
-                isAuthorized = loginUser != null && loginUser.Validate(AuthCode.AuthCodeAuditEdit);
+                isAuthorized = loginUser != null && loginUser.Validate(AuthCode.ManualAudit);
                 if (!isAuthorized)
                 {
                     return ret = OperateResult.NoAuthority;
@@ -104,7 +104,7 @@ namespace Quavito.Hematology.Applications
                     {
                         // The PartialAudit flag is OR-ed into the status, so other bits stay set
                         // and flagging twice changes nothing.
-                        p.Status = auditedParams.Contains(p.Name) ? p.Status | ParamObjectStatus.PartialAudit : p.Status;
+                        p.Status = auditedParams.Contains(p.Name) ? p.Status | ParamObjectStatus.Audited : p.Status;
                     });
                     // Entries are keyed by test identifier and Dictionary.Add throws on a
                     // duplicate key, so the main, DiffEx and PneumaticDiff tests must have
@@ -121,7 +121,7 @@ namespace Quavito.Hematology.Applications
                 if (diff != null)
                 {
                     Parameters paraValue1 = diff.Parameters;
-                    paraValue1.ForEach(p => p.Status = p.Status | ParamObjectStatus.PartialAudit);
+                    paraValue1.ForEach(p => p.Status = p.Status | ParamObjectStatus.Audited);
                     auditedParamCollection.Add(diff.Identifier, paraValue1);
                     analysoModeCollection.Add(null != diff.AnalyseInfo ? diff.AnalyseInfo.AnalyseMode : string.Empty);
                 }
@@ -131,7 +131,7 @@ namespace Quavito.Hematology.Applications
                 if (pdt != null)
                 {
                     Parameters paraValue1 = pdt.Parameters;
-                    paraValue1.ForEach(p => p.Status = p.Status | ParamObjectStatus.PartialAudit);
+                    paraValue1.ForEach(p => p.Status = p.Status | ParamObjectStatus.Audited);
                     auditedParamCollection.Add(pdt.Identifier, paraValue1);
                     analysoModeCollection.Add(null != pdt.AnalyseInfo ? pdt.AnalyseInfo.AnalyseMode : string.Empty);
                 }
@@ -236,7 +236,7 @@ namespace Quavito.Hematology.Applications
             try
             {
                 loginUser = context.LoginUser;
-                isAuthorized = loginUser != null && loginUser.Validate(AuthCode.AuthCodeAuditEdit);
+                isAuthorized = loginUser != null && loginUser.Validate(AuthCode.ManualAudit);
                 if (!isAuthorized)
                 {
                     reportOperateResult = ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.NoAuthority);

@@ -148,7 +148,7 @@ namespace Quavito.Hematology.Applications
                 loginUser = context.LoginUser;
                 // Withdrawing validation needs the CancelValidation right. A missing login user
                 // counts as unauthorized.
-                isAuthorized = loginUser != null && loginUser.Validate(AuthCode.CancelValidation);
+                isAuthorized = loginUser != null && loginUser.Validate(AuthCode.Unaudit);
                 if (!isAuthorized)
                 {
                     return ReportOperateResult.FillExceptionOperateResult(reportTypes, OperateResult.NoAuthority);
@@ -399,7 +399,7 @@ namespace Quavito.Hematology.Applications
                         // Status Modified is cleared only when they differ.
                         if (IsChangedParamResult(param.Name, param.Unit, orgResult, param.Result))
                         {
-                            param.Status &= ~ParamObjectStatus.Modified;
+                            param.Status &= ~ParamObjectStatus.None;
                         }
                         // 4.如果使用的是原始结果则还原原来的结果标志
                         if (!IsChangedParamResult(param.Name, param.Unit, param.OrgResult, param.Result))

@@ -316,7 +316,7 @@ namespace Quavito.Hematology.Applications
 							ApplicationsHelper.DirectTransmitSample(sample,
 																	tests.Where(test => changedReportTypes.Contains(ReportTypeHelper.GetReport(test.Type))).ToList(),
 																	// TransmitReason.EditWbcDetail指编辑细胞结果
-																	TransmitReason.EditWbcDetail);
+																	TransmitReason.EditParameter);
 						}
 					}
 				}

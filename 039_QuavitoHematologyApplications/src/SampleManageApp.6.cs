@@ -416,7 +416,7 @@ namespace Quavito.Hematology.Applications
         {
             if (ServerMode.Instance.IsExhibitMode)
             {
-                return ReviseTestItemsResult.Fail;
+                return ReviseTestItemsResult.Unknown;
             }
 
             ISample sample = null;
@@ -424,14 +424,14 @@ namespace Quavito.Hematology.Applications
             bool supportManualReexam = false;
             bool updateRes = false;
             OperateType optType = OperateType.Default;
-            ReviseTestItemsResult reviseRet = ReviseTestItemsResult.Fail;
+            ReviseTestItemsResult reviseRet = ReviseTestItemsResult.Unknown;
             try
             {
                 sample = repository.Query(id);
 
                 if (sample == null)
                 {
-                    return ReviseTestItemsResult.SampleNotFound;
+                    return ReviseTestItemsResult.NotExist;
                 }
 
                 analyzer = ApplicationsHelper.GetLastestCountAnalyzer(sample);

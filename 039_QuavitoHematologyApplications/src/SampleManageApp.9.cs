@@ -154,7 +154,7 @@ namespace Quavito.Hematology.Applications {
                 bool isDeliver = false;
                 IList<ReportType> reportTypes = addReports.Select(r => r.Type).ToList();
                 SampleAutoClassifyStatus autoClassifyStatus = ReportService.Instance.PrepareAutoClassifyStatusForReviseTestItems(sample, reportTypes);
-                ApplicationsHelper.AutoClassify(analyzer, autoClassifyStatus, null, ApplicationsHelper.PrepareSampleHistory(sample), AutoExamChannelNativeMethods.ExamSource.Manual, out isDeliver);
+                ApplicationsHelper.AutoClassify(analyzer, autoClassifyStatus, null, ApplicationsHelper.PrepareSampleHistory(sample), AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_MANUAL, out isDeliver);
 
                 // This filter has to stay after AutoClassify: it keeps the reports that were Added
                 // before classifying and are now in Auditing. NotifySampleAudited then runs before
@@ -173,7 +173,7 @@ namespace Quavito.Hematology.Applications {
                 if (!isDeliver) //所有测试项都在本检测的情况
                 {
                     List<ITest> transmittingTests = SampleOperateService.Instance.GetDirectTransmittingTestsAfterManualReviseTestItems(ConfigProvider.ReadConfig<ServerTransmitConfig>(), sample, addReports);
-                    ApplicationsHelper.DirectTransmitSample(sample, transmittingTests, TransmitReason.AutoTransmit);
+                    ApplicationsHelper.DirectTransmitSample(sample, transmittingTests, TransmitReason.Default);
                 }
 
                 GenericLogger<TraceLogger>.RecordInfo("HandleSampleAfterReviseTestItems:reautoclassify, sample is {0}.", sample);
@@ -204,7 +204,7 @@ namespace Quavito.Hematology.Applications {
                     return true;
                 }
 
-                commRes = Comm(sample, new List<ReportType> { reportType }, version, history, TransmitReason.AuditTransmit);
+                commRes = Comm(sample, new List<ReportType> { reportType }, version, history, TransmitReason.CommAfterAudit);
                 isSuccess = IsCommOk(commRes, reportType);
                 return isSuccess;
             }

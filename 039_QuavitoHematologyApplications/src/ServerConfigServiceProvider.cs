@@ -117,7 +117,7 @@ namespace Quavito.Hematology.Applications {
                 if (null == user) {
                     return false;
                 }
-                validateRes = user.Validate(AuthCode.SystemManager);
+                validateRes = user.Validate(AuthCode.SetsServerDirectTransmitState);
                 if (!validateRes) {
                     return false;
                 }
@@ -192,7 +192,7 @@ namespace Quavito.Hematology.Applications {
                 if (null == user) {
                     return false;
                 }
-                validateRes = user.Validate(AuthCode.ResultsBrowserSetup);
+                validateRes = user.Validate(AuthCode.OtherSet);
                 if (!validateRes) {
                     return false;
                 }
@@ -257,7 +257,7 @@ namespace Quavito.Hematology.Applications {
                 if (null == user) {
                     return false;
                 }
-                validateRes = user.Validate(AuthCode.AllSampleSetup);
+                validateRes = user.Validate(AuthCode.SetSampleAnlayzeConfig);
                 if (!validateRes) {
                     return false;
                 }
@@ -328,7 +328,7 @@ namespace Quavito.Hematology.Applications {
                 if (null == user) {
                     return false;
                 }
-                validateRes = user.Validate(AuthCode.AllSampleSetup);
+                validateRes = user.Validate(AuthCode.SetSampleAnlayzeConfig);
                 if (!validateRes) {
                     return false;
                 }
@@ -2004,11 +2004,11 @@ namespace Quavito.Hematology.Applications {
 
         private static string GetAutoCommOccasionString(AutoCommOccasion autoCommOccasion) {
             switch (autoCommOccasion) {
-                case AutoCommOccasion.AnalyseAfterSample:
+                case AutoCommOccasion.CommAfterSampleComplete:
                     return ResManager.GetStrOrId("IDS_SAMPLE_COMM_AFTERSAMPLE");
-                case AutoCommOccasion.AnalyseFinish:
+                case AutoCommOccasion.CommAtferTestComplete:
                     return ResManager.GetStrOrId("IDS_SAMPLE_COMM_AFTERTEST");
-                case AutoCommOccasion.AnalyseAndAuditFinish:
+                case AutoCommOccasion.CommAfterReportComplete:
                     return ResManager.GetStrOrId("IDS_SAMPLE_COMM_AFTERREPORT");
                 default:
                     return string.Empty;

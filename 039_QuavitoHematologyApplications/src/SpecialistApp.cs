@@ -683,7 +683,7 @@ namespace Quavito.Hematology.Applications
             {
                 // False when nobody is logged in. Every call is traced, whatever the result.
                 loginUser = this.GetsCurrentLoginUser();
-                canEdit = loginUser != null && loginUser.Validate(AuthCode.SpecialistRuleEditor);
+                canEdit = loginUser != null && loginUser.Validate(AuthCode.EditRule);
 
                 return canEdit;
             }

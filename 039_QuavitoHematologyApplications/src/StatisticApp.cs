@@ -130,7 +130,7 @@ namespace Quavito.Hematology.Applications
                         // EndTATStatistic always find them when there is at least one sample.
                         statisticList.Add(new TATStatisticInfo()
                         {
-                            RegionType = RegionType.PreAnalysis,
+                            RegionType = RegionType.Sign,
                             Count = 0,
                             UseTime = 0,
                             Percent = 0,
@@ -138,7 +138,7 @@ namespace Quavito.Hematology.Applications
 
                         statisticList.Add(new TATStatisticInfo()
                         {
-                            RegionType = RegionType.Analysis,
+                            RegionType = RegionType.Analyze,
                             Count = 0,
                             UseTime = 0,
                             Percent = 0,
@@ -146,7 +146,7 @@ namespace Quavito.Hematology.Applications
 
                         statisticList.Add(new TATStatisticInfo()
                         {
-                            RegionType = RegionType.ReportReview,
+                            RegionType = RegionType.Reporte,
                             Count = 0,
                             UseTime = 0,
                             Percent = 0,
@@ -318,9 +318,9 @@ namespace Quavito.Hematology.Applications
 
                     if (statisticSamples.Count > 0)
                     {
-                        TATStatisticInfo preAnalysisInfo = statisticList.First(p => p.RegionType == RegionType.PreAnalysis);
-                        TATStatisticInfo analysisInfo = statisticList.First(p => p.RegionType == RegionType.Analysis);
-                        TATStatisticInfo reportReviewInfo = statisticList.First(p => p.RegionType == RegionType.ReportReview);
+                        TATStatisticInfo preAnalysisInfo = statisticList.First(p => p.RegionType == RegionType.Sign);
+                        TATStatisticInfo analysisInfo = statisticList.First(p => p.RegionType == RegionType.Analyze);
+                        TATStatisticInfo reportReviewInfo = statisticList.First(p => p.RegionType == RegionType.Reporte);
 
                         // Phase percentages are relative to the sum of the three phase counts, not
                         // to the sample count; for example, counts 10, 10 and 5 give 40, 40 and

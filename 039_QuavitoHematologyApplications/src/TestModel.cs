@@ -47,7 +47,7 @@ namespace Quavito.Hematology.Applications
             // Must run after the four analysis infos are assigned, since it reads them to join the
             // counted modes.
             GetAnalyseMode();
-            SmearResult = smearTest == null ? SmearResult.X : smearTest.SmearResult;
+            SmearResult = smearTest == null ? SmearResult.None : smearTest.SmearResult;
             AllGraphics = mainTest == null ? null : mainTest.AllCacheGraphics;
             // GraphData is filled only for a Multi main test and stays null otherwise.
             if (mainTest != null && mainTest.Type == TestType.BloodRoutine)

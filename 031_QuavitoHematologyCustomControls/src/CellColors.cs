@@ -17,40 +17,40 @@ namespace Quavito.Hematology.CustomControls
             // 101 slots, so valid indexes are 0..100. Slots never set hold the default Color,
             // which is fully transparent.
             this.defaultColors = new Color[101];         
-            this.defaultColors[(int)CellType.Neu] = Color.FromArgb(0x00, 0x00, 0xFF);
-            this.defaultColors[(int)CellType.Lym] = Color.FromArgb(0xFF, 0x00, 0x00);
-            this.defaultColors[(int)CellType.Mon] = Color.FromArgb(0x00, 0xFF, 0xFF);
-            this.defaultColors[(int)CellType.DiffOtherEosinophil] = Color.FromArgb(0x00, 0x00, 0xFF);
-            this.defaultColors[(int)CellType.Eos] = Color.FromArgb(0x00, 0xff, 0x00);
+            this.defaultColors[(int)CellType.DiffNeu] = Color.FromArgb(0x00, 0x00, 0xFF);
+            this.defaultColors[(int)CellType.DiffLym] = Color.FromArgb(0xFF, 0x00, 0x00);
+            this.defaultColors[(int)CellType.DiffMon] = Color.FromArgb(0x00, 0xFF, 0xFF);
+            this.defaultColors[(int)CellType.DiffGhost] = Color.FromArgb(0x00, 0x00, 0xFF);
+            this.defaultColors[(int)CellType.DiffEos] = Color.FromArgb(0x00, 0xff, 0x00);
             this.defaultColors[(int)CellType.Baso] = Color.FromArgb(0xFF, 0x00, 0xFF);
-            this.defaultColors[(int)CellType.Other] = Color.FromArgb(0xFF, 0x00, 0x00);
-            this.defaultColors[(int)CellType.RetUC] = Color.FromArgb(0x00, 0xFF, 0xFF);
-            this.defaultColors[(int)CellType.RetMrbc] = Color.FromArgb(0x00, 0xFF, 0x00);
-            this.defaultColors[(int)CellType.RetMrbcHigh] = Color.FromArgb(0x00, 0x7f, 0x7f);
+            this.defaultColors[(int)CellType.Notype] = Color.FromArgb(0xFF, 0x00, 0x00);
+            this.defaultColors[(int)CellType.RetRbc] = Color.FromArgb(0x00, 0xFF, 0xFF);
+            this.defaultColors[(int)CellType.RetLfr] = Color.FromArgb(0x00, 0xFF, 0x00);
+            this.defaultColors[(int)CellType.RetHfr] = Color.FromArgb(0x00, 0x7f, 0x7f);
             // Several slots are set by raw number. If a CellType member has the same value, the
             // assignment written later wins, so the order of these lines matters.
             this.defaultColors[20] = Color.FromArgb(0x00, 0x7f, 0x7f);
-            this.defaultColors[(int)CellType.RetMrbcMedium] = Color.FromArgb(0xFF, 0xFF, 0x00);
+            this.defaultColors[(int)CellType.RetMfr] = Color.FromArgb(0xFF, 0xFF, 0x00);
             this.defaultColors[10] = Color.FromArgb(0x00, 0x00, 0xFF);
-            this.defaultColors[(int)CellType.WBCRBC] = Color.FromArgb(0xFF, 0x00, 0xFF);
-            this.defaultColors[(int)CellType.PltF] = Color.FromArgb(0x80, 0x00, 0x00);
+            this.defaultColors[(int)CellType.RetWbc] = Color.FromArgb(0xFF, 0x00, 0xFF);
+            this.defaultColors[(int)CellType.RetRbcFrag] = Color.FromArgb(0x80, 0x00, 0x00);
             this.defaultColors[(int)CellType.RetPlt] = Color.FromArgb(0x80, 0x64, 0x00);
             this.defaultColors[(int)CellType.RetHipf] = Color.FromArgb(0xBF, 0xBF, 0xBF);
-            this.defaultColors[(int)CellType.RbcHerald] = Color.FromArgb(0x00, 0xFF, 0xFF);
-            this.defaultColors[(int)CellType.RetMrbcMedium1] = Color.FromArgb(0x00, 0xFF, 0x99);
-            // Copies the colour value, so it must come after RetMrbcMedium1 is set. Moving it
-            // earlier would copy the unset default.
-            this.defaultColors[(int)CellType.RetMrbcHigh1] = this.defaultColors[(int)CellType.RetMrbcMedium1];
-            this.defaultColors[(int)CellType.BaH] = Color.FromArgb(0x00, 0x00, 0xBF);
-            this.defaultColors[(int)CellType.PltH] = Color.FromArgb(0xFF, 0x00, 0xFF);
+            this.defaultColors[(int)CellType.Nrbc] = Color.FromArgb(0x00, 0xFF, 0xFF);
+            this.defaultColors[(int)CellType.RetIpf] = Color.FromArgb(0x00, 0xFF, 0x99);
+            // Copies the colour value, so it must come after RetIpf is set. Moving it earlier
+            // would copy the unset default.
+            this.defaultColors[(int)CellType.DiffAly] = this.defaultColors[(int)CellType.RetIpf];
+            this.defaultColors[(int)CellType.BasoWbc] = Color.FromArgb(0x00, 0x00, 0xBF);
+            this.defaultColors[(int)CellType.DiffBaso] = Color.FromArgb(0xFF, 0x00, 0xFF);
             this.defaultColors[17] = Color.FromArgb(0x00, 0x00, 0xFF);
             this.defaultColors[18] = Color.FromArgb(0x00, 0xFF, 0xFF);
             this.defaultColors[19] = Color.FromArgb(0xBF, 0xBF, 0xBF);
-            this.defaultColors[(int)CellType.DiffOtherLuc] = Color.FromArgb(0x00, 0x00, 0xFF);
-            this.defaultColors[(int)CellType.DiffOtherNeuLuc] = Color.FromArgb(0x00, 0xFF, 0xFF);
-            this.defaultColors[(int)CellType.DiffOtherMonoLuc] = Color.FromArgb(0xFF, 0x00, 0xFF);
-            this.defaultColors[(int)CellType.DiffOtherBasoLuc] = Color.FromArgb(0xFF, 0xFF, 0x00);
-            this.defaultColors[(int)CellType.RfRetP] = Color.FromArgb(0x00, 0x7f, 0x00);
+            this.defaultColors[(int)CellType.WnbGhost] = Color.FromArgb(0x00, 0x00, 0xFF);
+            this.defaultColors[(int)CellType.WnbWbc] = Color.FromArgb(0x00, 0xFF, 0xFF);
+            this.defaultColors[(int)CellType.WnbNrbc] = Color.FromArgb(0xFF, 0x00, 0xFF);
+            this.defaultColors[(int)CellType.WnbBaso] = Color.FromArgb(0xFF, 0xFF, 0x00);
+            this.defaultColors[(int)CellType.WnbLym] = Color.FromArgb(0x00, 0x7f, 0x00);
         }
 	
         private Color[] defaultColors;

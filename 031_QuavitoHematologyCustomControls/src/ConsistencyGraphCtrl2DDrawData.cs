@@ -173,7 +173,7 @@ namespace Quavito.Hematology.CustomControls
         }
 
         // 分类
-        private ConsistencyGraphCtrlComputeResultSectionRangeType paramSectionRangeType = ConsistencyGraphCtrlComputeResultSectionRangeType.ParamNo;
+        private ConsistencyGraphCtrlComputeResultSectionRangeType paramSectionRangeType = ConsistencyGraphCtrlComputeResultSectionRangeType.None;
         public ConsistencyGraphCtrlComputeResultSectionRangeType ParamSectionRangeType
         {
             get { return paramSectionRangeType; }

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Collections.Generic;
 
-using Quavito.Hematology.Model;
 using Quavito.Hematology.Utility;
 
 namespace Quavito.Hematology.CustomControls

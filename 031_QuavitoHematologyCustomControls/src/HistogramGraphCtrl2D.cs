@@ -269,7 +269,7 @@ namespace Quavito.Hematology.CustomControls
         {
             Rectangle rect_Coord = this.CoordRect;
             // The histogram is scaled to the plot area's size and the current X maximum.
-            this.endData = this.Translator.ToHistDrawData(this.srcHistData,
+            this.endData = Translator.ToHistDrawData(this.srcHistData,
                                                            rect_Coord.Width,
                                                            this.histMaxScaleX,
                                                            rect_Coord.Height);

@@ -198,15 +198,15 @@ namespace Quavito.Hematology.CustomControls
                     ydim = DimensionType.Fsc;
                     break;
                 case DataName.PltO:
-                    xdim = (parasVer == ParaSeqVer.BCCommomPara) ? DimensionType.FL3 : DimensionType.Ssc;
-                    ydim = (parasVer == ParaSeqVer.BCCommomPara) ? DimensionType.Bfl : DimensionType.Fl;
+                    xdim = (parasVer == ParaSeqVer.BCCommomPara) ? DimensionType.FlExtPlto : DimensionType.Ssc;
+                    ydim = (parasVer == ParaSeqVer.BCCommomPara) ? DimensionType.FsPlto : DimensionType.Fl;
                     break;
                 case DataName.Ret:
                     xdim = DimensionType.Fl;
                     ydim = DimensionType.Fsc;
                     break;
                 case DataName.RetExt:
-                    xdim = (parasVer == ParaSeqVer.BCCommomPara) ? DimensionType.Psc : DimensionType.Lss;
+                    xdim = (parasVer == ParaSeqVer.BCCommomPara) ? DimensionType.FlExt : DimensionType.Fl;
                     ydim = DimensionType.Fsc;
                     break;
                 case DataName.Wnb:

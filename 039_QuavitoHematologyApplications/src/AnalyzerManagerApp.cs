@@ -994,13 +994,13 @@ namespace Quavito.Hematology.Applications
                                 IIVD temp = null;
                                 // RS232 IVDs are matched by serial number. Every other channel is
                                 // matched by name, and only against stored network IVDs.
-                                if (info.Channel == AnalyzerChannelType.RS232)
+                                if (info.Channel == AnalyzerChannelType.CommportChannel)
                                 {
-                                    temp = curIvds.Find(n => n.Channel == AnalyzerChannelType.RS232 && n.SerialNo == ivdInfo.SerialNo);    
+                                    temp = curIvds.Find(n => n.Channel == AnalyzerChannelType.CommportChannel && n.SerialNo == ivdInfo.SerialNo);    
                                 }
                                 else 
                                 {
-                                    temp = curIvds.Find(n => n.Channel == AnalyzerChannelType.NetWork && n.Name == ivdInfo.Name);   
+                                    temp = curIvds.Find(n => n.Channel == AnalyzerChannelType.HemaChannel && n.Name == ivdInfo.Name);   
                                 }
 
                                 if (temp != null && InstrumentSerials.BC68Serial.HasInstrument(temp.InstrumentType))
@@ -1236,7 +1236,7 @@ namespace Quavito.Hematology.Applications
             List<string> curAnalyzerDirs = new List<string>();
             foreach (var info in infos)
             {
-                if (info.Channel == AnalyzerChannelType.File && null != info.IVDs)
+                if (info.Channel == AnalyzerChannelType.LisChannel && null != info.IVDs)
                 {
                     curAnalyzerDirs.AddRange(info.IVDs.Select(p => p.ReceiveDir).ToList());
                     curAnalyzerDirs.AddRange(info.IVDs.Select(p => p.SendDir).ToList());

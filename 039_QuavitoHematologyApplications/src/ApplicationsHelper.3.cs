@@ -76,7 +76,7 @@ namespace Quavito.Hematology.Applications
                         CommonTypes.AnalyseInfo analyseInfo = order.AnalyzeInfo;
                         analyseInfo.AnalyseMode = CommonTypes.AnalyzeModeWords.GetMode(originAnalyseMode, CommonTypes.AnalyzeModeGroup.BloodRoutine);
                         bool directType = IsDirectTransmitQCSample(sampleInfo2.SampleID);
-                        newSample = CoreDomains.SampleFactory.Instance.Create(sampleInfo2, patientInfo, observationInfo, analyseInfo, originAnalyseMode, directType, CommonTypes.SampleQueryState.Ready);
+                        newSample = CoreDomains.SampleFactory.Instance.Create(sampleInfo2, patientInfo, observationInfo, analyseInfo, originAnalyseMode, directType, CommonTypes.SampleQueryState.OK);
                         sample = newSample;
                         addNewSampleRes = reps.Add(newSample);
                         // If Add fails the new sample is still returned. Only the log records the
@@ -152,7 +152,7 @@ namespace Quavito.Hematology.Applications
                     ai.TubePosition = CommonTypes.NativeCommportConvertor.ToPosition(counting.Position);
                     string originAnalyseMode = counting.AnalyzeMode;
                     bool directType = IsDirectTransmitQCSample(si.SampleID);
-                    newSample = CoreDomains.SampleFactory.Instance.Create(si, pi, oi, ai, originAnalyseMode, directType, CommonTypes.SampleQueryState.Ready);
+                    newSample = CoreDomains.SampleFactory.Instance.Create(si, pi, oi, ai, originAnalyseMode, directType, CommonTypes.SampleQueryState.OK);
                     // The Add result is not checked here. The sample is returned either way, and
                     // the outcome appears only in the log.
                     addNewSampleRes = reps.Add(newSample);

@@ -72,7 +72,7 @@ namespace Quavito.Hematology.Applications
 			}
 
 			ISample querySample = null;
-			MatchLisResult matchLisRes = MatchLisResult.NotMatched;
+			MatchLisResult matchLisRes = MatchLisResult.InvalidOperation;
 			string sampleId = e.Result.SampleInfo.SampleID;
 			string lisTestId = e.Result.SampleExpandInfo.LisTestID;
 			bool updateSampleRes = false;
@@ -129,7 +129,7 @@ namespace Quavito.Hematology.Applications
 				matchLisRes = querySample.Match(lisTestId, e.Result.TestParameters);
 
 				//如果成功匹配，需要进行CRP的纠正，否则更新结果后发送
-				if (matchLisRes == MatchLisResult.Matched)
+				if (matchLisRes == MatchLisResult.Refreshed)
 				{
 					//如果开启样本无效，则不进行crp纠正
 					if (!SampleDataHelper.IsSampleInvalid(sampleId))
@@ -152,7 +152,7 @@ namespace Quavito.Hematology.Applications
 					//匹配成功就更新样本信息
 					updateSampleRes = UpdateSample(querySample, OperateType.Default);
 				}
-				else if (matchLisRes == MatchLisResult.Waited)
+				else if (matchLisRes == MatchLisResult.Repeated)
 				{
 					//非阴性质控和背景样本不进行NTC纠正
 					needCorrect = (!SampleDataHelper.IsSampleInvalid(sampleId)) && SampleOperateService.Instance.NeedCorrectCrp(querySample);
@@ -354,7 +354,7 @@ namespace Quavito.Hematology.Applications
 				// any other report returns true without running them.
 				bool dontAudit = isInvalid ? false : simplePass;
 
-				if (!dontAudit && autoCommType != AutoCommType.ON)
+				if (!dontAudit && autoCommType != AutoCommType.AutoCommWithoutAudit)
 				{
 					isSuccess = true;
 

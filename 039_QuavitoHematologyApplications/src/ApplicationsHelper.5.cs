@@ -35,7 +35,7 @@ namespace Quavito.Hematology.Applications
 
                 ISample sample = null;
                 ISample querySample = null;
-                MergeCRPResult mergeRes = MergeCRPResult.Fail_Exception;
+                MergeCRPResult mergeRes = MergeCRPResult.None;
                 bool addRes = false;
                 bool isSuccess = false;
                 try
@@ -152,7 +152,7 @@ namespace Quavito.Hematology.Applications
                 ISampleRepository reps = null;
                 ISample sample = null;
                 ISample querySample = null;
-                MergeSmearResult mergeRes = MergeSmearResult.Fail_Exception;
+                MergeSmearResult mergeRes = MergeSmearResult.None;
                 bool addRes = false;
                 bool isSuccess = false;
                 try

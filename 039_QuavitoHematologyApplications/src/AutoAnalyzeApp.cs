@@ -371,7 +371,7 @@ namespace Quavito.Hematology.Applications
                     return;
                 }
                 // Special carrier orders are synced only when the connection opens.
-                if (e.NetState.NetState == CommportGenericNativeDefine.NetState.Open)
+                if (e.NetState.NetState == CommportGenericNativeDefine.NetState.NET_CONNECT)
                 {
                     ConsistencyGroupService.Instance.SyncSpecialCarrierOrder(analyzer);
                 }
@@ -704,7 +704,7 @@ namespace Quavito.Hematology.Applications
             // together with the query time.
             OrderType orederType = ClassifyOrder(query.SampleID, query.ProjectType, query.TubePosition, query.InstrumentSerialNo, createTime);
             TubeOrderingState state = null;
-            if (orederType == OrderType.ConsistencyOrder)
+            if (orederType == OrderType.Consistency)
             {
                 state = new ConsistencyTubeOrderingState();
             }
@@ -724,7 +724,7 @@ namespace Quavito.Hematology.Applications
             // Consistency orders go to HandlingConsistentResultState; everything else takes the
             // common results path.
             OrderType orederType = ClassifyOrder(sampleId, results.SampleInfo.ItemType, tubePosition, results.InstrumentSerialNo, results.AnalyzeTime);
-            if (orederType == OrderType.ConsistencyOrder)
+            if (orederType == OrderType.Consistency)
             {
                 state = new HandlingConsistentResultState() { AnalyzerResults = results };
             }
@@ -755,7 +755,7 @@ namespace Quavito.Hematology.Applications
                 analyzeInfo = crpResult.AnalyzeInfo;
             }
             OrderType orederType = ClassifyOrder(sampleInfo.SampleID, sampleInfo.ItemType, analyzeInfo.TubePosition, analyzeInfo.InstrumentSerialNo, analyzeInfo.AnalyseTime);
-            if (orederType == OrderType.ConsistencyOrder)
+            if (orederType == OrderType.Consistency)
             {
                 // The consistency path works on AnalyzerResults. The single result is wrapped into
                 // a one-element set with an empty PatientInfo, and its analyse info fields are
@@ -1525,7 +1525,7 @@ namespace Quavito.Hematology.Applications
                 ISample sample = reps.Query(WorkDayHelper.ComputeWorkDay(DateTimeHelper.Now), rq.SampleId, ItemType.Blood);
                 // Only CRP test queries for a sample of the current work day are answered.
                 // Otherwise IsOk is left as the caller set it.
-                if (null != sample && rq.CtrlName == DataTransNativeMethods.CtrlName.CRP_TEST)
+                if (null != sample && rq.CtrlName == DataTransNativeMethods.CtrlName.CTRLNAME_QUERYPARAMRESULT)
                 {
                     string serialNo = rq.Serialno;
                     IIVD ivd = analyzer.FindIVDBySerialNo(serialNo);
@@ -1564,12 +1564,12 @@ namespace Quavito.Hematology.Applications
                             || alarm.HasAlarm(AbnormalAlert.CrpNeedCali) 
                             || alarm.HasAlarm(AbnormalAlert.CrpAspirationLack))
                         {
-                            param.Flag |= DataTransNativeMethods.CrpParamFlag.CrpTestError;
+                            param.Flag |= DataTransNativeMethods.CrpParamFlag.CRP_PARAM_FLAG_ABSORBFAIL;
                         }
                         // The consistency flag is copied per parameter from the sample's own flag.
-                        if ((CommonTypes.ParamFlag.CrpConsistency & target.Flag) == CommonTypes.ParamFlag.CrpConsistency)
+                        if ((CommonTypes.ParamFlag.Dubitable & target.Flag) == CommonTypes.ParamFlag.Dubitable)
                         {
-                            param.Flag |= DataTransNativeMethods.CrpParamFlag.CrpConsistency;
+                            param.Flag |= DataTransNativeMethods.CrpParamFlag.CRP_PARAM_FLAG_R;
                         }
                         e.Results.Add(param);
                     }
@@ -1713,7 +1713,7 @@ namespace Quavito.Hematology.Applications
             // The invalid-sample LIS order check above runs before this filter and does its own
             // null checks. Only Disposed or DisposedAndAllocated actions that carry a tube go on
             // to resolution.
-            if (null == sender || null == e || (e.Action != AnalyzerDispatchTubeAction.DisposedAndAllocated && e.Action != AnalyzerDispatchTubeAction.Disposed) || null == e.Tube)
+            if (null == sender || null == e || (e.Action != AnalyzerDispatchTubeAction.Scan && e.Action != AnalyzerDispatchTubeAction.Unload) || null == e.Tube)
             {
                 return;
             }
@@ -1731,7 +1731,7 @@ namespace Quavito.Hematology.Applications
                 {
                     // Control tubes belong to consistency samples and are resolved through the
                     // consistency service. Other tubes are resolved through the ordinary sample.
-                    if (tube.TubeType == TubeType.Ctrl)
+                    if (tube.TubeType == TubeType.Consistent)
                     {
                         consistencySample = AnalyzeService.Instance.FindRelateConsistencySample(tube, sampleId, ItemType.Blood);
                     }
@@ -1741,7 +1741,7 @@ namespace Quavito.Hematology.Applications
                     }
                 }
                 // Resolution runs even when no sample was found, in which case it is passed null.
-                resolveRes = tube.TubeType == TubeType.Ctrl ? AnalyzeService.Instance.ResolveConsistencyTube(consistencySample, e.Tube) : AnalyzeService.Instance.ResolveTube(sample, e.Tube);
+                resolveRes = tube.TubeType == TubeType.Consistent ? AnalyzeService.Instance.ResolveConsistencyTube(consistencySample, e.Tube) : AnalyzeService.Instance.ResolveTube(sample, e.Tube);
                 isSucess = null != sample;
             }
             finally
@@ -2005,7 +2005,7 @@ namespace Quavito.Hematology.Applications
             ILis lis = e.Lis;
             ISample sample = e.Sample;
             ITubeOrder tubeOrder = null;
-            SampleQueryState queryState = SampleQueryState.None;
+            SampleQueryState queryState = SampleQueryState.OK;
             ISampleHistory history = e.SampleHistory;
             // The cast requires the event's OrderUserState to be the concrete OrderUserState
             // class. Any other implementation throws InvalidCastException.
@@ -2062,7 +2062,7 @@ namespace Quavito.Hematology.Applications
 
             // Only DisposedAndAllocated triggers an invalid-sample order. It also needs an
             // AnalyzerQuery in Details, a tube and an active LIS.
-            if (args.Action != AnalyzerDispatchTubeAction.DisposedAndAllocated)
+            if (args.Action != AnalyzerDispatchTubeAction.Scan)
             {
                 return;
             }

@@ -188,8 +188,8 @@ namespace Quavito.Hematology.Applications
                     ExpressionVariableWords.GetsParamName(id, out outParam);
                     notFind = IsParamInvalid(outParam);
                     return !notFind;
-                case ExpressionVariableGroup.DeltaCheck://参数Delta
-                case ExpressionVariableGroup.AbsoluteCheck://参数Absolute
+                case ExpressionVariableGroup.ParamDeltaCheckSD://参数Delta
+                case ExpressionVariableGroup.ParamDeltaCheckCV://参数Absolute
                     ExpressionVariableWords.GetsDeltaCheck(id, out outParam, out outIsAbsolute);
                     notFind = IsParamInvalid(outParam);
                     return !notFind;

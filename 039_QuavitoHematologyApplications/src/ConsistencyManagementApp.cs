@@ -75,7 +75,7 @@ namespace Quavito.Hematology.Applications
         {
             // Only WholeBlood and CRP are mapped, the two types subject to quality control.
             Dictionary<ConsistencyIVDType, string> groupType2Name = new Dictionary<ConsistencyIVDType, string>();
-            groupType2Name.Add(ConsistencyIVDType.WholeBlood, ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE"));
+            groupType2Name.Add(ConsistencyIVDType.BloodRoutine, ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE"));
             groupType2Name.Add(ConsistencyIVDType.CRP, ResManager.GetStrOrId("IDS_SAMPLE_TEST_ITEM_CRP"));
             ConsistencyGroupServiceOption groupServiceOption = new ConsistencyGroupServiceOption(ResManager.GetStrOrId("#单机组"), groupType2Name);
 
@@ -387,7 +387,7 @@ namespace Quavito.Hematology.Applications
         {
             if (null == ivdSet)
             {
-                return ConsistencyIVDType.Nothing;
+                return ConsistencyIVDType.None;
             }
 
             return InstrumentService.Instance.GetConsistencyIVDsCommonType(ivdSet);

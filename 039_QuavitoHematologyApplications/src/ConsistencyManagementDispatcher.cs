@@ -87,7 +87,7 @@ namespace Quavito.Hematology.Applications
             return ClientServiceProvider.Instance.Call<IConsistencyManagementApp, ConsistencyIVDType>(
                 clientid,
                 s => s.GetConsistencyIVDsCommonType(ivdSet),
-                ConsistencyIVDType.Untyped
+                ConsistencyIVDType.None
                 );
         }
 

@@ -160,7 +160,7 @@ namespace Quavito.Hematology.Applications
 				isSuccess = true;
 				// isSuccess is set only when an active LIS exists, so the trace below is written
 				// only when there is none.
-				return LisSerialNoUsage.Required == activeLis.SerialNoUsage;
+				return LisSerialNoUsage.Use == activeLis.SerialNoUsage;
 			}
 			finally
 			{

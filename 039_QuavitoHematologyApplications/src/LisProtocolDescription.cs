@@ -165,7 +165,7 @@ namespace Quavito.Hematology.Applications
             {
                 //HL7协议不支持散点图。
                 return CommunicationCatalogs.Instance.AllGraphs
-                    .Except(new CommunicationGraphData[] { CommunicationGraphData.Scattergram })
+                    .Except(new CommunicationGraphData[] { CommunicationGraphData.Binary })
                     .ToArray();
             }
             else
@@ -184,7 +184,7 @@ namespace Quavito.Hematology.Applications
         {
             LisProtocol pro = LisProtocolWords.GetsProtocolType(protocol);
             // Only Axiom lacks file transfer; every other protocol type reports true.
-            return (pro != LisProtocol.Axiom);
+            return (pro != LisProtocol.Brief);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Quavito.Hematology.Applications
             LisProtocol pro = LisProtocolWords.GetsProtocolType(protocol);
             // This is decided by the flow-control type, not the protocol type, so any protocol
             // mapped to HL7 flow control reports false.
-            return LisProtocolHelper.JudgeFlowControlType(pro) != LisFlowControlType.HL7;
+            return LisProtocolHelper.JudgeFlowControlType(pro) != LisFlowControlType.ConstraintFlowControl;
         }
     }
 }

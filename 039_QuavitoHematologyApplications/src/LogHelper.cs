@@ -135,11 +135,11 @@ namespace Quavito.Hematology.Applications
             // Same mapping as the ItemType overload, for the native sample item type.
             switch (itemType)
             {
-                case CommportGenericNativeDefine.SampleItemType.etNoItemType:
+                case CommportGenericNativeDefine.SampleItemType.SAMPLE_ITEM_TYPE_NONE:
                     return string.Empty;
-                case CommportGenericNativeDefine.SampleItemType.etItemTypeBlood:
+                case CommportGenericNativeDefine.SampleItemType.SAMPLE_ITEM_TYPE_BLOOD:
                     return ResManager.GetStrOrId("IDS_ITEMTYPE_BLOOD");
-                case CommportGenericNativeDefine.SampleItemType.etItemTypeBodyFluid:
+                case CommportGenericNativeDefine.SampleItemType.SAMPLE_ITEM_TYPE_BODYFLUID:
                     return ResManager.GetStrOrId("IDS_ITEMTYPE_BODYFLUID");
             }
             return string.Empty;

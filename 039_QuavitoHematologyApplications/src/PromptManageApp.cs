@@ -379,7 +379,7 @@ namespace Quavito.Hematology.Applications
         {
             IWorkDayPrompts prompts = null;
             List<IPrompt> found = null;
-            LisSerialNoUsage serialNoUsage = LisSerialNoUsage.NoUsingSerialNo;
+            LisSerialNoUsage serialNoUsage = LisSerialNoUsage.NoUse;
             bool hasError = false;
             try
             {
@@ -556,7 +556,7 @@ namespace Quavito.Hematology.Applications
         private void CheckForCarrierAbnormalUnmount(IAnalyzer analyzer, AutoExamChannelNativeMethods.EvtCarrierUnmount info)
         {
             // A normal unmount adds no prompt.
-            if (info.Reason == AutoExamChannelNativeMethods.CarrierUnmountReason.carrierUnmountReasonNormal)
+            if (info.Reason == AutoExamChannelNativeMethods.CarrierUnmountReason.Carrier_UNMOUNT_REASON_OK)
             {
                 return;
             }
@@ -596,7 +596,7 @@ namespace Quavito.Hematology.Applications
         {
             AnalyzerDispatchTubeAction action = e.Action;
             // Only loading a tube can clear prompts here; other dispatch actions are ignored.
-            if (action != AnalyzerDispatchTubeAction.LoadTube)
+            if (action != AnalyzerDispatchTubeAction.Scan)
             {
                 return;
             }

@@ -32,7 +32,7 @@ namespace Quavito.Hematology.Applications
             {
                 // Only effective channels are listed here, while both dictionaries below hold
                 // every channel, effective or not.
-                Channels = batch.Channels.Where(p => p.State == QCChannelState.EFFECTIVE)
+                Channels = batch.Channels.Where(p => p.State == QCChannelState.Control)
                                          .Select(p => p.Type)
                                          .ToList();
                 // ToDictionary throws if two channels share the same Type.

@@ -62,7 +62,7 @@ namespace Quavito.Hematology.Applications
             // out-of-control action is already Recorded are left out.
             var results = statuses
                 .Where(s => (s.InstrumentControlStatus == QCPointControlStatus.Warning || s.InstrumentControlStatus == QCPointControlStatus.LostControl)
-                            && s.InstrumentOutOfControlAction != QCOutOfControlStatusAction.Recorded)
+                            && s.InstrumentOutOfControlAction != QCOutOfControlStatusAction.Normal)
                 .Select(status =>
                 {
                     // When an instrument has no name, its serial number is shown in its place.

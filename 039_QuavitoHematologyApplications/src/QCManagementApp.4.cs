@@ -151,7 +151,7 @@ namespace Quavito.Hematology.Applications
             bool isBatchChannelsNull = false;
             int channelsCount = 0;
             IQCChannel channel = null;
-            IVDType ivdtype = IVDType.Unknown;
+            IVDType ivdtype = IVDType.None;
             Dictionary<string, string> ivdunits = null;
             string paramUnit = string.Empty;
             QCStatisticCalResult result = new QCStatisticCalResult();
@@ -561,7 +561,7 @@ namespace Quavito.Hematology.Applications
                     return new QCMonthGraphDisplayInfo
                     {
                         PointSelectCondition = QCPointSelectCondition.Date,
-                        GraphDrawType = QCGraphDrawType.SDI,
+                        GraphDrawType = QCGraphDrawType.Single,
                         DisplayType = QcMonthDisplayType.Lot,
                         ShowNotParticipateInPoint = true
                     };

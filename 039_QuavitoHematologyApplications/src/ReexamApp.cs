@@ -140,7 +140,7 @@ namespace Quavito.Hematology.Applications
                                        LogHelper.GetReexamCmdString(testItems, sampleInfo, pos),
                                        LogHelper.GetAccessLevel(user));
                 // A null error compares unequal here, so no prompt is shown.
-                bool needShowPrompt = error == AutoExamChannelNativeMethods.OperateError.SampleSense;
+                bool needShowPrompt = error == AutoExamChannelNativeMethods.OperateError.OPERATEERROR_FAULT;
                 if (isSuccess)
                 {
                     if (needShowPrompt)

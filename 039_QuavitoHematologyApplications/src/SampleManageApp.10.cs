@@ -529,7 +529,7 @@ namespace Quavito.Hematology.Applications
                 if (!isTransmit && state.Sample != null)
                 {
                     // Results produced within the analyzer do not count as tubes.
-                    var tubeCount = results.Count(r => r.Source != ItemSource.WithInAnalyzer);
+                    var tubeCount = results.Count(r => r.Source != ItemSource.Default);
                     var hasTube = tubeCount > 0;
                     if (hasTube)
                     {

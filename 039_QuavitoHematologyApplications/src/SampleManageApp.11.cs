@@ -104,7 +104,7 @@ namespace Quavito.Hematology.Applications
 
             // Only microscope-channel entries are filtered by the IVD serial numbers; arrived and
             // audited entries are always passed on.
-            if (args.AutoPrintSampleInfo.AutoPrintType == AutoPrintType.MicroChannel)
+            if (args.AutoPrintSampleInfo.AutoPrintType == AutoPrintType.SampleWaitingMicro)
             {
                 var analyzeInfo = (args.Sample as IAnalyzeSample).GetLatestAnalyzeInfo();
                 if (!ApplicationsHelper.MeetIvdFilter(this.FilterSerialNos, analyzeInfo))
@@ -130,17 +130,17 @@ namespace Quavito.Hematology.Applications
                 // The print types are mutually exclusive, so an entry lands in at most one queue.
                 // It is dropped when the matching print option is off or its type is none of
                 // these.
-                if (this.isArrivedPrint && info.AutoPrintType == AutoPrintType.Arrived)
+                if (this.isArrivedPrint && info.AutoPrintType == AutoPrintType.SampleArrived)
                 {
                     this.sampleArrivedAutoPrintInfos.Add(info);
                 }
 
-                if (this.isAuditedPrint && info.AutoPrintType == AutoPrintType.Audited)
+                if (this.isAuditedPrint && info.AutoPrintType == AutoPrintType.SampleAudited)
                 {
                     this.sampleAuditedAutoPrintInfos.Add(info);
                 }
 
-                if (this.isWaitingMicroPrint && info.AutoPrintType == AutoPrintType.MicroChannel)
+                if (this.isWaitingMicroPrint && info.AutoPrintType == AutoPrintType.SampleWaitingMicro)
                 {
                     this.sampleWaitingMicroPrintInfos.Add(info);
                 }

@@ -259,7 +259,7 @@ namespace Quavito.Hematology.Applications
 
 					// 以TestType为key，将Parameters分组
 					Dictionary<string, Parameters> dict = new Dictionary<string, Parameters>();
-					var allTestTypes = EnumHelper.GetValues<TestType>().Where((TestType t) => t.HasParam()).ToList();
+					var allTestTypes = Enum.GetValues(typeof(TestType)).Cast<TestType>().Where((TestType t) => t.HasParam()).ToList();
 					foreach(var testType in allTestTypes)
 					{
 						// Only the first selected test of each type receives parameters.

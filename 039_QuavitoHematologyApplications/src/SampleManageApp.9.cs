@@ -198,7 +198,7 @@ namespace Quavito.Hematology.Applications {
                 cfg = ConfigProvider.ReadConfig<SampleManagementConfig>();
                 // When auto communication is None this counts as success and nothing is
                 // transmitted.
-                if (cfg.SampleAutoCommType == AutoCommType.None)
+                if (cfg.SampleAutoCommType == AutoCommType.AutoCommClosed)
                 {
                     isSuccess = true;
                     return true;

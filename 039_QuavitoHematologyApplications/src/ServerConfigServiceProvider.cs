@@ -22,7 +22,7 @@ namespace Quavito.Hematology.Applications {
         /// 异常状态提示定义
         /// </summary>
         private Dictionary<QCOutOfControlStatusAction, string> outOfControlStatusAction2StrMap = CollectionAdditory.CreateDictionary<QCOutOfControlStatusAction, string>(
-            QCOutOfControlStatusAction.Ignore, "IDS_OUTOF_CONTROL_ACTION_IGNORE", 
+            QCOutOfControlStatusAction.Normal, "IDS_OUTOF_CONTROL_ACTION_IGNORE", 
             QCOutOfControlStatusAction.Warning, "IDS_OUTOF_CONTROL_ACTION_WARNING",
             QCOutOfControlStatusAction.Stop, "IDS_OUTOF_CONTROL_ACTION_STOP"); 
         /// <summary>
@@ -275,7 +275,7 @@ namespace Quavito.Hematology.Applications {
                     UserLogger.RecordEvent(string.Empty, LogHelper.GetOperatorStr(Context), LogType.OtherLog,
 						ResManager.GetStrOrId("IDS_MENU_SYSTEM_SETUP"), 
                         ResManager.GetStrOrId("IDS_SAMPLE_REPORT_AUTO_COMM") 
-                            + ((SampleAutoCommType != AutoCommType.AutoCommOFF) ? 
+                            + ((SampleAutoCommType != AutoCommType.AutoCommClosed) ? 
                         "(" + (SampleAutoCommType == AutoCommType.AutoCommWithoutAudit ? ResManager.GetStrOrId("IDS_AUTO_COMM_WITHOUT_AUDIT") : ResManager.GetStrOrId("IDS_SCAN_EXPORT_AUDITED")) + "): " + (ResManager.GetStrOrId("IDS_OPEN"))
 						: ": " + (ResManager.GetStrOrId("IDS_CLOSE"))),LogHelper.GetAccessLevel(Context)); 
                 }
@@ -1535,7 +1535,7 @@ namespace Quavito.Hematology.Applications {
             bool isSuccess = false;
             IList<ExpressionElement> formulaElement = null;
             ExpressionParsingTreeNode tree = null;
-            ExpressionElementType expressionType = ExpressionElementType.Invalid;
+            ExpressionElementType expressionType = ExpressionElementType.None;
             try {
                 formulaElement = CustomParamExpressionTranslator.GenerateFormulaExpression(formula);
                 if (formulaElement == null)
@@ -1545,7 +1545,7 @@ namespace Quavito.Hematology.Applications {
                 if (tree == null)
                     return false;
                 expressionType = ExpressionCalculateHelper.CalculateExpressionType(ExpressionCalculateHelper.ConvertToPostfixExpression(formulaElement));
-                if (expressionType != ExpressionElementType.Double)
+                if (expressionType != ExpressionElementType.Number)
                     return false;//自定义参数还没有显示百分比，所以返回的类型必须是小数，否则公式非法
 
 
@@ -2068,7 +2068,7 @@ namespace Quavito.Hematology.Applications {
 
         private string GetQCOutOfControlPointSelectStr(QCOufOfControlCfg cfg) {
             switch (cfg.OutOfControlStatusPointSelect) {
-                case QCOutOfControlStatusPointSelect.Day:
+                case QCOutOfControlStatusPointSelect.One:
                     return ResManager.GetStrOrId("IDS_QC_SET_ONE_PER_DAY");
                 case QCOutOfControlStatusPointSelect.All:
                     return ResManager.GetStrOrId("IDS_SET_ALL");

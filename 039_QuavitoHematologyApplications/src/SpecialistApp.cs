@@ -710,7 +710,7 @@ namespace Quavito.Hematology.Applications
 
             var expressionValue = default(IList<ExpressionElement>);
             var tree = default(ExpressionParsingTreeNode);
-            var expressionType = ExpressionElementType.Empty;
+            var expressionType = ExpressionElementType.None;
             var isSuccess = false;
 
             try
@@ -1276,10 +1276,10 @@ namespace Quavito.Hematology.Applications
                 {
                     // Only XN1000FullAuto gets the first series label; every other usage is logged
                     // under the second.
-                    var from = (srcRules.Usage == SpecialistUsage.XN1000FullAuto) ?
+                    var from = (srcRules.Usage == SpecialistUsage.BC6000SerialsAutoAudit) ?
                         ResManager.GetStrOrId("IDS_SET_RULE_6000_SERIES") : ResManager.GetStrOrId("IDS_SET_6800_SERIES");
 
-                    var to = (destUsage == SpecialistUsage.XN1000FullAuto) ?
+                    var to = (destUsage == SpecialistUsage.BC6000SerialsAutoAudit) ?
                         ResManager.GetStrOrId("IDS_SET_RULE_6000_SERIES") : ResManager.GetStrOrId("IDS_SET_6800_SERIES");
 
                     UserLogger.RecordEvent(

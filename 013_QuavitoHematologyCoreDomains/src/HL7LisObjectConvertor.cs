@@ -26,6 +26,13 @@ namespace Quavito.Hematology.CoreDomains
         private const string DataTypeIS = "IS";
 
         /// <summary>
+        /// First index of a list and the set ID of the first segment of a kind.
+        /// </summary>
+        private const int ZeroIndex = 0;
+
+        private const int OneIndex = 1;
+
+        /// <summary>
         /// Constant string value of data type ST.
         /// </summary>
         private const string DataTypeST = "ST";
@@ -1813,12 +1820,12 @@ namespace Quavito.Hematology.CoreDomains
                     string paraType = para.Name;
                     IEnumerable<LisCodeElement> codeElements = CheckAndGetParamCodes(paraType);
                     UnitConvertInfo unitInfo = UnitConvertInfoCollection.Instance.Infos.FirstOrDefault(i => i.ParamName == paraType && i.Unit == para.Unit);
-                    string value = GetFormattedParamValue(unitInfo, para, analyzerResultFormattingParam);
+                    string paramValue = GetFormattedParamValue(unitInfo, para, analyzerResultFormattingParam);
                     string lower = ParamObject.FormatParamValue(unitInfo, para.Low);
                     string upper = ParamObject.FormatParamValue(unitInfo, para.High);
                     foreach (LisCodeElement ele in codeElements)
                     {
-                        AddOBXSegment(msg, retList, ref itemSetID, DataTypeNM, ele, new string[] { value }, ToProtocolUnit(para.Unit), GenerateRange(lower, upper), GenerateFlags(unitInfo, para), GenerateCustomFlags(para), emptyUnit, emptyDate);
+                        AddOBXSegment(msg, retList, ref itemSetID, DataTypeNM, ele, new string[] { paramValue }, ToProtocolUnit(para.Unit), GenerateRange(lower, upper), GenerateFlags(unitInfo, para), GenerateCustomFlags(para), emptyUnit, emptyDate);
                     }
                 }
 
@@ -2587,12 +2594,12 @@ namespace Quavito.Hematology.CoreDomains
                     string paraType = para.Name;
                     IEnumerable<LisCodeElement> codeElements = CheckAndGetParamCodes(paraType);
                     UnitConvertInfo unitInfo = UnitConvertInfoCollection.Instance.Infos.FirstOrDefault(i => i.ParamName == paraType && i.Unit == para.Unit);
-                    string value = GetFormattedParamValue(unitInfo, para, formattingParam);
+                    string paramValue = GetFormattedParamValue(unitInfo, para, formattingParam);
                     string lower = ParamObject.FormatParamValue(unitInfo, para.Low);
                     string upper = ParamObject.FormatParamValue(unitInfo, para.High);
                     foreach (LisCodeElement ele in codeElements)
                     {
-                        AddOBXSegment(msg, retList, ref itemSetID, DataTypeNM, ele, new string[] { value }, ToProtocolUnit(para.Unit), GenerateRange(lower, upper), GenerateFlags(unitInfo, para), GenerateCustomFlags(para), emptyUnit, emptyDate);
+                        AddOBXSegment(msg, retList, ref itemSetID, DataTypeNM, ele, new string[] { paramValue }, ToProtocolUnit(para.Unit), GenerateRange(lower, upper), GenerateFlags(unitInfo, para), GenerateCustomFlags(para), emptyUnit, emptyDate);
                     }
                 }
 

@@ -450,7 +450,7 @@ namespace Quavito.Hematology.CoreDomains
 
         protected static string GetFormattedParamValue(UnitConvertInfo unitInfo, ParamObject para, AnalyzerResultFormattingParam formattingParam)
         {
-            const MARECBCParamStatus Reviewed = MARECBCParamStatus.Review;
+            const ParamObjectStatus Reviewed = ParamObjectStatus.ReView;
             // The status counts as reviewed only when every bit of Review is set.
             bool isReviewed = ((int)para.Status & (int)Reviewed) == (int)Reviewed;
             // The postfix is appended after a single space, and only when it is non-empty.

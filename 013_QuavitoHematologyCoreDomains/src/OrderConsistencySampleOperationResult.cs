@@ -131,9 +131,8 @@ namespace Quavito.Hematology.CoreDomains
         {
             // This uses current-culture formatting, and a null sample or mode prints as empty.
             return string.Format(CultureInfo.CurrentCulture,
-                                 format:
                                      "OrderConsistencySampleOperationResult(sample={0}, type={1}, skipAnalyze={2}, analyzeMode is {3})",
-                                 arg0: consistencySample, arg1: type, arg2: skipAnalyze, arg3: analyzeMode);
+                                 consistencySample, type, skipAnalyze, analyzeMode);
         }
 
         #endregion

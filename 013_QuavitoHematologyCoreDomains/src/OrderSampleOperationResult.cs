@@ -151,8 +151,8 @@ namespace Quavito.Hematology.CoreDomains
         {
             // This uses the current culture, and a null sample or history prints as empty.
             return string.Format(CultureInfo.CurrentCulture,
-                                 format: "OrderSampleOperationResult(sample={0}, history={1}, type={2}),skipAnalyze={3}",
-                                 arg0: sample, arg1: history, arg2: type, arg3: skipAnalyze);
+                                     "OrderSampleOperationResult(sample={0}, history={1}, type={2}),skipAnalyze={3}",
+                                 sample, history, type, skipAnalyze);
         }
 
         #endregion

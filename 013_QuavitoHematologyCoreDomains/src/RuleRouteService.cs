@@ -1079,7 +1079,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 object value = result.Result;
                 // SAA is passed as an application model rather than a plain number or string.
-                if (paramName == ParamID.SAA)
+                if (paramName == ParaNameWords.SAA)
                 {
                     ParamObject model = new ParamObject();
                     model.Name = paramName;
@@ -1160,7 +1160,7 @@ namespace Quavito.Hematology.CoreDomains
 
             switch (id)
             {
-                case IDS.IDS_SCAN_PARAM_CUSTOM:
+                case "IDS_SCAN_PARAM_CUSTOM":
                     {
                         customParamName = (string)variable.Extra;
 
@@ -1184,53 +1184,53 @@ namespace Quavito.Hematology.CoreDomains
                             throw new InvalidOperationException("Parameter result not supported.");
                         }
                     }
-                case IDS.IDS_IS_FIRST_VISIT:
+                case "IDS_IS_FIRST_VISIT":
                     {
                         bool isFirstVisit = context.IsFirstVisit;
                         return new ExpressionElement(ExpressionElementType.Bool, isFirstVisit);
                     }
-                case IDS.IDS_DEPARTMENT:
+                case "IDS_DEPARTMENT":
                     {
                         string department = accessor.PatientInfo.Department;
                         return new ExpressionElement(ExpressionElementType.String, department);
                     }
-                case IDS.IDS_GENDER:
+                case "IDS_GENDER":
                     {
                         string gender = accessor.PatientInfo.Gender;
                         return new ExpressionElement(ExpressionElementType.String, gender);
                     }
-                case IDS.IDS_AGE:
+                case "IDS_AGE":
                     {
                         var patientInfo = accessor.PatientInfo;
                         return new ExpressionElement(ExpressionElementType.Age, 
                             new PatientAgeExpressionElementValue(patientInfo.Age, patientInfo.AgeType));
                     }
-                case IDS.IDS_DIAGNOSIS:
+                case "IDS_DIAGNOSIS":
                     {
                         string diagnosis = accessor.PatientInfo.Diagnosis;
                         return new ExpressionElement(ExpressionElementType.String, diagnosis);
                     }
-                case IDS.IDS_REMARK:
+                case "IDS_REMARK":
                     {
                         string remark = accessor.GetRemark(context.Target.ReportType);
                         return new ExpressionElement(ExpressionElementType.String, remark);
                     }
-                case IDS.IDS_PATIENTAREA:
+                case "IDS_PATIENTAREA":
                     {
                         string patientArea = accessor.PatientInfo.PatientArea;
                         return new ExpressionElement(ExpressionElementType.String, patientArea);
                     }
-                case IDS.IDS_PATIENTTYPE:
+                case "IDS_PATIENTTYPE":
                     {
                         string patientType = accessor.PatientInfo.PatientType;
                         return new ExpressionElement(ExpressionElementType.String, patientType);
                     }
-                case IDS.IDS_SPECIMENTYPE:
+                case "IDS_SPECIMENTYPE":
                     {
                         string specimenType = accessor.SampleInfo.SpecimenType;
                         return new ExpressionElement(ExpressionElementType.String, specimenType);
                     }
-                case IDS.IDS_ALL_PARAMALERTCHECK_PASS:
+                case "IDS_ALL_PARAMALERTCHECK_PASS":
                     {
                         ExpressionElementType type = ExpressionElementType.Bool;
                         string[] alertIDs = ExpressionVariableWords.AllParamAlertCheckResultIDs;
@@ -1239,19 +1239,19 @@ namespace Quavito.Hematology.CoreDomains
                         // failing check.
                         return new ExpressionElement(type, alertIDs.All(action));
                     }
-                case IDS.IDS_NEED_MICRO_RECHECK:
+                case "IDS_NEED_MICRO_RECHECK":
                     {
                         IList<string> recheckMicroInstructions = 
                             RecheckInstructionWords.GetEffectiveMicroCheckInstructions(context.SuggestedRecheckInstructions);
 
                         return new ExpressionElement(ExpressionElementType.Bool, recheckMicroInstructions.Count > 0);
                     }
-                case IDS.IDS_SAMPLEID:
+                case "IDS_SAMPLEID":
                     {
                         return new ExpressionElement(ExpressionElementType.Int,
                             accessor.SampleInfo.SampleID);
                     }
-                case IDS.IDS_SAMPLEID_COMPUTABLE:
+                case "IDS_SAMPLEID_COMPUTABLE":
                     {
                         sampleIdHead = new SampleId(accessor.SampleInfo.SampleID);
 
@@ -1259,20 +1259,20 @@ namespace Quavito.Hematology.CoreDomains
                         return new ExpressionElement(ExpressionElementType.Bool,
                             sampleIdHead.Tail.HasValue);
                     }
-                case IDS.IDS_SAMPLEID_HEAD:
+                case "IDS_SAMPLEID_HEAD":
                     {
                         sampleIdHead = new SampleId(accessor.SampleInfo.SampleID);
 
                         return new ExpressionElement(ExpressionElementType.String,
                             sampleIdHead.Head);
                     }
-                case IDS.IDS_RACKID_COMPUTABLE:
+                case "IDS_RACKID_COMPUTABLE":
                     {
                         tubePosition = accessor.TubePosition;
                         return new ExpressionElement(ExpressionElementType.Bool,
                             tubePosition.RackID.HasValue);
                     }
-                case IDS.IDS_RACKID:
+                case "IDS_RACKID":
                     {
                         tubePosition = accessor.TubePosition;
                         if (tubePosition.RackID.HasValue)
@@ -1285,7 +1285,7 @@ namespace Quavito.Hematology.CoreDomains
                         // tests for this case.
                         return null;
                     }
-                case IDS.IDS_FIRSTTIME_NO_HISTORY_PASS:
+                case ExpressionVariableWords.VariableFirstTimeNoHistoryPass:
                     {
                         // This reads the most recently added first-time entry, which belongs to
                         // the last node entered for the first time. The value is null when no node

@@ -115,7 +115,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 if (!isQualified)
                 {
-                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.SampleStateLimit);
+                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.SampleStateLimit, null);
                     return TransmitResult.Failed;
                 }
 
@@ -123,7 +123,7 @@ namespace Quavito.Hematology.CoreDomains
                 // skips it.
                 if (!string.IsNullOrEmpty(version) && !((Sample)sample).CheckVersion(version))
                 {
-                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.OutOfDate);
+                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.OutOfDate, null);
                     return TransmitResult.Failed;
                 }
 
@@ -144,7 +144,7 @@ namespace Quavito.Hematology.CoreDomains
                 // list. LastError is left as NoNeedTransmit so callers can tell this case apart.
                 if (groupCount <= 0)
                 {
-                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.NoNeedTransmit);
+                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.NoNeedTransmit, null);
                     return new TransmitResult()
                     {
                         Result = true,
@@ -175,7 +175,7 @@ namespace Quavito.Hematology.CoreDomains
                     // from groups that did go out are then not returned to the caller.
                     if (!merged)
                     {
-                        ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.TransmitFail);
+                        ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.TransmitFail, null);
                         return TransmitResult.Failed;
                     }
 
@@ -253,7 +253,7 @@ namespace Quavito.Hematology.CoreDomains
                 isConnected = lis.IsConnected;
                 if (!isConnected)
                 {
-                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.TransmitFail);
+                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.TransmitFail, null);
                     return TransmitResult.Failed;
                 }
 
@@ -281,7 +281,7 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         // The DirectTransmit code is set even though the send worked, so callers
                         // can tell a direct send from a normal one.
-                        ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.DirectTransmit);
+                        ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.DirectTransmit, null);
                     }
 
                     isSuccess = directTransmited;
@@ -299,7 +299,7 @@ namespace Quavito.Hematology.CoreDomains
                     throw;
                 }
 
-                ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.TransmitFail);
+                ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.TransmitFail, null);
                 isSuccess = false;
                 return TransmitResult.Failed;
             }
@@ -1094,7 +1094,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 if (isInvalid && !cfg.TransmitInfo.CommInvalid)
                 {
-                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.TransmitFail);
+                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.TransmitFail, null);
                     isSuccess = false;
                     return TransmitResult.Failed;
                 }
@@ -1102,7 +1102,7 @@ namespace Quavito.Hematology.CoreDomains
                 IReport r = sample.GetReport(reportType);
                 if (r == null)
                 {
-                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.InvalidOperation);
+                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.InvalidOperation, null);
                     isSuccess = false;
                     return TransmitResult.Failed;
                 }
@@ -1558,7 +1558,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 if (failCount > 0)
                 {
-                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.TransmitFail);
+                    ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.TransmitFail, null);
                     return res;
                 }
 

@@ -222,7 +222,7 @@ namespace Quavito.Hematology.Repositories
                 }
 
                 handle = DBOptService.BeginOperating(DBOptType.OnlyWrite, this.ConStr);
-                DataSet schema = this.PrepareSchema(handle).SnapshotSchema;
+                DataSetSnapshot schema = this.PrepareSchema(handle).SnapshotSchema;
                 DataSetSnapshot emptySnapshot = DataSetSnapshot.ToEmptySnapshot(schema);
 
                 TDiff sampledType;

@@ -139,9 +139,9 @@ namespace Quavito.Hematology.Repositories
                     }
                 }
 
-                // Only identifiers are read here. base.Query is handed to the container as the
+                // Only identifiers are read here. Query(object) is handed to the container as the
                 // loader for each group.
-                return new ARContainer<IConsistencyGroup>(list, base.Query);
+                return new ARContainer<IConsistencyGroup>(list, this.Query);
 
             }
             catch (Exception ex)

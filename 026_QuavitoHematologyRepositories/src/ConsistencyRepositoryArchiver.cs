@@ -344,7 +344,7 @@ namespace Quavito.Hematology.Repositories
 
 			// 连接存储
 			string connStr = DataAccess.CreateConnStr(
-				dbFileFullPath, password, true, SynchronizationModes.Off);
+				dbFileFullPath, password, true, DataBaseService.SynchronizationModes.Off);
 
 			// 组存储
 			archive.GroupRepository = new ConsistencyGroupRepository(

@@ -101,7 +101,7 @@ namespace Quavito.Hematology.Repositories
             pos = pos + 4;
             // Reversing turns the stored big-endian bytes into the little-endian order
             // BitConverter uses on a little-endian host.
-            return BitConverter.ToSingle(buf.Reverse().ToArray(), 0);
+            return BitConverter.ToSingle(Enumerable.Reverse(buf).ToArray(), 0);
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace Quavito.Hematology.Repositories
         /// <returns></returns>
         public static int WriteFloatData(Stream stream, int pos, float data)
         {
-            byte[] buf = BitConverter.GetBytes(data).Reverse().ToArray();
+            byte[] buf = Enumerable.Reverse(BitConverter.GetBytes(data)).ToArray();
             stream.Write(buf, 0, 4);
             pos += 4;
             return pos;

@@ -122,7 +122,7 @@ namespace Quavito.Hematology.Repositories
 		{
 			QuerySentence stce = new QuerySentence(batchIdentifierColumnName, batchTableName);
 
-			DataTable table = Query(stce);
+			DataTable table = Query(stce, new DbParameter[0]);
 			DataRow[] rows = (table == null) ? new DataRow[0] : table.Select();
 			List<string> identifiers = rows.Select(r => (string)r[batchIdentifierColumnName]).ToList();
 			return new ARContainer<TBatch>(identifiers, Query);

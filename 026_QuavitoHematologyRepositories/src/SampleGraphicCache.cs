@@ -73,7 +73,7 @@ namespace Quavito.Hematology.Repositories
           string directory = this.GetCacheDirectory(date);
           if (!Directory.Exists(directory))
             FileSystemOperator.CreateDir(directory, true);
-          var graphics = GetGraphics(test.AnalyseInfo, test.GraphData);
+          var graphics = GetGraphics((AnalyseInfo)test.AnalyseInfo, test.GraphData);
           SaveCacheGraphic(filePath, graphics);
         }
       }
@@ -162,7 +162,7 @@ namespace Quavito.Hematology.Repositories
           if (!isConsistent)
           {
             FileSystemOperator.DeleteFile(filePath); // 删除文件
-            graphics = GetGraphics(test.AnalyseInfo, test.GraphData);
+            graphics = GetGraphics((AnalyseInfo)test.AnalyseInfo, test.GraphData);
             SaveCacheGraphic(filePath, graphics); // 不一致则删除文件重新写入
           }
           return graphics;
@@ -172,7 +172,7 @@ namespace Quavito.Hematology.Repositories
           string directory = this.GetCacheDirectory(date);
           if (!Directory.Exists(directory))
             FileSystemOperator.CreateDir(directory, true);
-          var graphics = GetGraphics(test.AnalyseInfo, test.GraphData);
+          var graphics = GetGraphics((AnalyseInfo)test.AnalyseInfo, test.GraphData);
           SaveCacheGraphic(filePath, graphics);
           return graphics;
         }
@@ -337,7 +337,7 @@ namespace Quavito.Hematology.Repositories
     {
       // The parameter sequence version is taken straight from the analyser info. A null info
       // throws here.
-      return info.ParaVersion;
+      return (ParaSeqVer)info.ParaVersion;
     }
 
     /// <summary>
@@ -402,7 +402,7 @@ namespace Quavito.Hematology.Repositories
         hiddenFlags = null == hiddenFlags ? new byte[] { } : hiddenFlags;
         var cellTypes = CollectionAdditory.ToMaskIndice(hiddenFlags).Select(i => (CellType)i).ToArray();
         byte[] src = null;
-        Dictionary<DimensionType, int> dimentsion = null;
+        Dictionary<CustomControls.DimensionType, int> dimentsion = null;
         CoordinateInfo coordinateInfo = null;
         var paraSeqVer = GetsParaSeqVer(ai);
 
@@ -437,7 +437,7 @@ namespace Quavito.Hematology.Repositories
           else
           {
             var dimensions = scattergram.Dimensions;
-            dimentsion = dimensions.ToDictionary(d => d.Type, d => d.Value);
+            dimentsion = dimensions.ToDictionary(d => (CustomControls.DimensionType)d.Type, d => d.Value);
             coordinateInfo = new CoordinateInfo(dimentsion);
             src = scattergram.GetBufData();
             // Scattergrams from BC_80 instruments are drawn in Box style, all others in Cross

@@ -432,7 +432,7 @@ namespace Quavito.Hematology.Repositories
                 // were actually read from the database. Cache hits never get DoAfterQuery again.
                 BuildObjectHandler buildHandler = key =>
                 {
-                    ISample queryed = (ISample)QuerySample(handle, key);
+                    ISample queryed = (ISample)QuerySample(key, handle);
                     if (queryed != null)
                     {
                         queryedSamples.Add(queryed);

@@ -419,7 +419,7 @@ namespace Quavito.Hematology.Repositories
                                     AlarmExpressionCalculator.InterpretFlagVariable(byteses, variable);
                             // The sample is kept as soon as any one set of alarm data makes the
                             // expression true. The break then stops checking the remaining sets.
-                            bool result = ExpressionCalculateHelper.Calculate<bool>(flagVariableInterpreter, postfixExpression);
+                            bool result = (bool)ExpressionCalculateHelper.Calculate(flagVariableInterpreter, postfixExpression);
                             if (result)
                             {
                                 sampleIds.Add(sampleId);

@@ -6,10 +6,8 @@ using System.IO;
 using System.Drawing.Printing;
 using System.Drawing.Text;
 using System.Drawing.Imaging;
-using TemplateManager;
-using TemplateConverter;
+using PrintPlatform.TemplateConverter;
 
-using PrintPlatform.PrintCommon;
 using PrintPlatform.DrawObjs;
 using PrintPlatform.TemplateManager;
 

@@ -8,11 +8,9 @@ using System.IO;
 using System.Drawing.Printing;
 using System.Drawing.Text;
 using System.Drawing.Imaging;
-using TemplateManager;
-using TemplateConverter;
+using PrintPlatform.TemplateConverter;
 
 using PrintPlatform.Common;
-using PrintPlatform.PrintCommon;
 using PrintPlatform.DrawObjs;
 using PrintPlatform.TemplateManager;
 

@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using System.Drawing;
 using System.Drawing.Printing;
-using PrintPlatform.PrintCommon;
 using PrintPlatform.DrawObjs;
 using PrintPlatform.TemplateManager;
-using PrintPlatform.PrintIDManager;
 
 namespace CustomPrintTemplate
 {

@@ -9,6 +9,8 @@ using System.Windows.Forms;
 using System.Xml;
 using CustomPrintTemplate.Properties;
 using Quavito.PropertyPaperDock;
+using Quavito.Hematology.PublicControls;
+using LanguageType = Quavito.Hematology.Utility.MRLanguageType;
 using PrintPlatform.DrawObjs;
 using PrintPlatform.TemplateConverter;
 using PrintPlatform.TemplateManager;

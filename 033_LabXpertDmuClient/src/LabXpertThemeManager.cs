@@ -51,7 +51,7 @@ namespace LabXpertDmuClient
                 // Reads the config on every access, so a changed view type is seen at the next
                 // read.
                 ClientViewConfig cfg = ConfigProvider.ReadConfig<ClientViewConfig>();
-                return ClientViewType.OperatorView == cfg.ViewType;
+                return ClientViewType.Operator == cfg.ViewType;
             }
         }
 

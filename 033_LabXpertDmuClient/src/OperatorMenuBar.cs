@@ -53,7 +53,7 @@ namespace LabXpertDmuClient
                     this.viewType = value;
 
                     // Without a handle, starting is left to OnHandleCreated.
-                    if (ClientViewType.OperatorView == viewType) {
+                    if (ClientViewType.Operator == viewType) {
                         if (IsHandleCreated)
                             StartTimer();
                     } else {
@@ -99,7 +99,7 @@ namespace LabXpertDmuClient
         protected override void OnMouseMove(MouseEventArgs e) {
             base.OnMouseMove(e);
             // Dragging only applies in ReviewView after a press inside this bar.
-            if (ClientViewType.ReviewView != ViewType || !mouseDown) {
+            if (ClientViewType.Auditer != ViewType || !mouseDown) {
                 return;
             }
 
@@ -127,7 +127,7 @@ namespace LabXpertDmuClient
             // Clears with the color table's color, so the BackColor set in the base constructor is
             // painted over.
             e.Graphics.Clear(LabXpertColorTable.Instance.OperatorBackColor);
-            if (ClientViewType.OperatorView == this.ViewType) {
+            if (ClientViewType.Operator == this.ViewType) {
 
                 using (GraphicsPath path = this.CreateDateBarPath()) {
                     using (SolidBrush br = new SolidBrush(LabXpertColorTable.Instance.OperatorContentBackColor)) {

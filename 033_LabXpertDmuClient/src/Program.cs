@@ -76,7 +76,7 @@ namespace LabXpertDmuClient
             }
 
             viewcfg = ConfigProvider.ReadConfig<ClientViewConfig>();
-            if (ClientViewType.Simple == viewcfg.ViewType)
+            if (ClientViewType.Operator == viewcfg.ViewType)
             {
                 SynProcess synPrc = new SynProcess();
                 //检查是否在运行
@@ -138,7 +138,7 @@ namespace LabXpertDmuClient
                     synPrc.ReleaseSynObj();
                 }
             }
-            else if (ClientViewType.Normal == viewcfg.ViewType)
+            else if (ClientViewType.Auditer == viewcfg.ViewType)
             {
                 LoginForm frmLogin = new LoginForm();
                 DialogResult iLoginRes = frmLogin.ShowDialog();

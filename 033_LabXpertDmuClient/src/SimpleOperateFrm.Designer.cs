@@ -62,7 +62,7 @@ namespace LabXpertDmuClient
             this.lxmMenuBar.RoundStyle = Quavito.Hematology.PublicControls.Corners.None;
             this.lxmMenuBar.Size = new System.Drawing.Size(1680, 60);
             this.lxmMenuBar.TabIndex = 6;
-            this.lxmMenuBar.ViewType = Quavito.Hematology.ClientCommonTypes.ClientViewType.ClientView;
+            this.lxmMenuBar.ViewType = Quavito.Hematology.ClientCommonTypes.ClientViewType.Auditer;
             // 
             // lblShowAutiterView
             // 

@@ -119,7 +119,7 @@ namespace LabXpertDmuClient
             lblShowAutiterView.Visible = LabXpertThemeManager.IsOperatorView;
             btnClose.Visible = !LabXpertThemeManager.IsOperatorView;
             StartPosition = LabXpertThemeManager.IsOperatorView ? FormStartPosition.Manual : FormStartPosition.CenterScreen;
-            lxmMenuBar.ViewType = LabXpertThemeManager.IsOperatorView ? ClientViewType.OperatorView : ClientViewType.ClientView;
+            lxmMenuBar.ViewType = LabXpertThemeManager.IsOperatorView ? ClientViewType.Operator : ClientViewType.Auditer;
             if (LabXpertThemeManager.IsOperatorView)
             {
                 ShowInTaskbar = false;

@@ -41,9 +41,9 @@ namespace LabXpertDmuClient
 
         void UpdateGuideData()
         {
-            // Reset first so that with neither button checked the value is Undefined; Auditer is
+            // Reset first so that with neither button checked the value is None; Auditer is
             // tested last, so it wins if both are checked.
-            guideData.ViewType = ClientViewType.Undefined;
+            guideData.ViewType = ClientViewType.None;
             if (rdoOperatorView.Checked)
             {
                 guideData.ViewType = ClientViewType.Operator;

@@ -270,11 +270,11 @@ namespace LabXpertDmuClient
         {
             var catName = ResManager.GetStrOrId("IDS_CLIENT_TYPE_WITH_COLON");
             var fileName = ResManager.GetStrOrId("IDS_CLIENT_SETTING_WIZARD");
-            // A Null view type logs only the prefix; any view other than the sample grid is logged
+            // A None view type logs only the prefix; any view other than the auditer view is logged
             // as flow line.
-            if (guideData.ViewType != Quavito.Hematology.ClientCommonTypes.ClientViewType.Null)
+            if (guideData.ViewType != Quavito.Hematology.ClientCommonTypes.ClientViewType.None)
             {
-                catName += guideData.ViewType == Quavito.Hematology.ClientCommonTypes.ClientViewType.SampleGridView ? ResManager.GetStrOrId("IDS_CLIENT_TYPE_SAMPLE_DATA_OPERATE") : ResManager.GetStrOrId("IDS_CLIENT_TYPE_FLOW_LINE_OPERATE");
+                catName += guideData.ViewType == Quavito.Hematology.ClientCommonTypes.ClientViewType.Auditer ? ResManager.GetStrOrId("IDS_CLIENT_TYPE_SAMPLE_DATA_OPERATE") : ResManager.GetStrOrId("IDS_CLIENT_TYPE_FLOW_LINE_OPERATE");
             }
             ClientServiceOP.Instance.LogService.RecordUserOtherLog(fileName, catName);
         }

@@ -6,7 +6,7 @@ namespace Quavito.Hematology.ConfigService
     /// Settings object stored in its own file. A non-empty file name is required, and only
     /// subclasses can change it afterwards.
     /// </summary>
-    public class BaseConfigDataWithFile : BaseConfigData,IConfigDataWithFile
+    public class BaseConfigDataWithFile : BaseConfigData,IConfigDataWithFile,IReadonlyConfigDataWithFile
 	{
 		#region Constructor
 
@@ -20,6 +20,12 @@ namespace Quavito.Hematology.ConfigService
 
 			this.ConfigFileType = ConfigType.UserSetWithFileConfig;
 			this.FileName = saveFileName;
+		}
+
+		public BaseConfigDataWithFile(string configName, string saveFileName, bool readOnly)
+			: this(configName, saveFileName)
+		{
+			this.ReadOnly = readOnly;
 		}
 
 		#endregion Constructor
@@ -38,6 +44,8 @@ namespace Quavito.Hematology.ConfigService
 				this.fileName = value;
 			}
 		}
+
+		public bool ReadOnly { get; private set; }
 
 		#endregion Properties
 

@@ -1,0 +1,96 @@
+namespace Quavito.Hematology.Applications
+{
+    using System.IO;
+    using System.Linq;
+
+    using Quavito.Hematology.CommonTypes;
+    using Quavito.Hematology.CoreDomains;
+    using Quavito.Hematology.Libcommport;
+    using Quavito.Hematology.Repositories;
+    using Quavito.Hematology.Utility;
+    using Quavito.Hematology.XpertOperation;
+
+    /// <summary>
+    /// Starts the server's core domain services on the repositories of RepositoryFactory: Init
+    /// hands them their data before MainAppManager.Init, whose listeners read it; Activate starts
+    /// the analyzers, the LIS and the work-day timer after the applications are listening.
+    /// </summary>
+    public static class CoreDomainsManager
+    {
+        /// <summary>
+        /// The cipher of the databases' password, as AutoBackUpApp passes it for the same files.
+        /// </summary>
+        public const string DataBaseCipher = "<DB_ENCRYPTION_KEY>";
+
+        public static void Init(string dataDir)
+        {
+            TaskScheduler.Instance.Initialize(TaskScheduler.DefaultTimeInterval);
+
+            AnalyzerActivateService.Instance.Initialize(((IAnalyzerRepository)RepositoryFactory.GetRepository(typeof(IAnalyzer))).GetAnalyzers(), dataDir);
+            ActiveSpecialistService.Instance.Initialize(((ISpecialistRepository)RepositoryFactory.GetRepository(typeof(ISpecialist))).QueryAll().ToArray());
+            RefRangeActivateService.Instance.Initialize(((IRefRangeRepository)RepositoryFactory.GetRepository(typeof(IRefRange))).QueryAll());
+            // The first LIS registered stays the active one.
+            foreach (ILis lis in ((ILisRepository)RepositoryFactory.GetRepository(typeof(ILis))).QueryAll())
+            {
+                LisActivateService.Instance.Initialize(lis);
+            }
+
+            IHCP hcp = ((IHCPRepository)RepositoryFactory.GetRepository(typeof(IHCP))).QueryAll().FirstOrDefault();
+            if (hcp != null)
+            {
+                HCPActivateService.Instance.Initialize(hcp, dataDir);
+            }
+
+            string mainDb = Path.Combine(dataDir, "Xpert.db");
+            string qcDb = Path.Combine(dataDir, "XpertQC.db");
+            ISampleRepository samples = (ISampleRepository)RepositoryFactory.GetRepository(typeof(ISample));
+            ILJQCBatchRepository batches = (ILJQCBatchRepository)RepositoryFactory.GetRepository(typeof(ILJQCBatch));
+            WorkDaySamplesQuerier.Instance.Initialize(mainDb, DataBaseCipher, samples);
+            PatientQuerier.Instance.Initialize(mainDb, DataBaseCipher);
+            SampleStatisticQuerier.Instance.Initialize(RepositoryFactory.MainConnStr);
+            LJQCBatchesQuerier.Instance.Initialize(qcDb, DataBaseCipher, batches);
+            LJQCRetrospectQuerier.Instance.Initialize(qcDb, DataBaseCipher, batches);
+
+            ConsistencyRepositoryArchiver.Instance.Init(dataDir, ServerAppEnvironment.UserBackupRootDir);
+            ConsistencyGroupService.Instance.Initialize();
+            ConsistencySamplesQuerier.MasterInstance.Initialize(
+                (IConsistencyGroupRepository)RepositoryFactory.GetRepository(typeof(IConsistencyGroup)),
+                (IConsistencySampleRepository)RepositoryFactory.GetRepository(typeof(IConsistencySample)),
+                ConsistencyRepositoryArchiver.Instance);
+
+            WorkDay day = WorkDayHelper.ComputeWorkDay();
+            WorkDayService.Instance.Initialize(day, ApplicationsHelper.CreatePrompts(day), ApplicationsHelper.CreateOperateHistories(day), ApplicationsHelper.PrepareCreateWorkDayHistory(day));
+        }
+
+        public static void Activate()
+        {
+            MultiCommDataCenterHandle.InitializeCommLib();
+            AnalyzerActivateService.Instance.Activate();
+            LisActivateService.Instance.Activate(ServerAppEnvironment.LisCommunicationDir, ServerAppEnvironment.HistoryLisFileDir);
+            WorkDayService.Instance.Activate();
+        }
+
+        /// <summary>
+        /// Stops what Activate started and releases what Init handed out, in reverse order.
+        /// </summary>
+        public static void Uninit()
+        {
+            WorkDayService.Instance.Deactivate();
+            WorkDayService.Instance.Uninitialize();
+            ConsistencySamplesQuerier.MasterInstance.Uninitialize();
+            ConsistencyGroupService.Instance.Uninitialize();
+            LJQCRetrospectQuerier.Instance.Uninitialize();
+            LJQCBatchesQuerier.Instance.Uninitialize();
+            SampleStatisticQuerier.Instance.Uninitialize();
+            PatientQuerier.Instance.Uninitialize();
+            WorkDaySamplesQuerier.Instance.Uninitialize();
+            HCPActivateService.Instance.Uninitialize();
+            LisActivateService.Instance.Uninitialize();
+            RefRangeActivateService.Instance.Uninitialize();
+            ActiveSpecialistService.Instance.Uninitialize();
+            AnalyzerActivateService.Instance.Uninitialize();
+            MultiCommDataCenterHandle.UninitializeCommLib();
+            TaskScheduler.Instance.Uninitialize();
+        }
+    }
+}

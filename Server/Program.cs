@@ -21,6 +21,7 @@ namespace Quavito.Hematology.Server
         public static void Main()
         {
             string dataDir = ServerAppEnvironment.UserDataRootDir;
+            Directory.CreateDirectory(dataDir);
             string logDir = Path.Combine(dataDir, "Log");
             GenericLogger<TraceLogger>.SetSaveFile(logDir, "LabXpertServerTraceLog.csv");
             GenericLogger<ExceptionLogger>.SetSaveFile(logDir, "LabXpertServerExceptionLog.log");

@@ -54,7 +54,7 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         private Dictionary<InstrumentType, AnimalSpeciesDictionary> instrumentMapAnimals = new Dictionary<InstrumentType, AnimalSpeciesDictionary>();
 
-        public InstrumentMapAnimalConfig():base(ConfigTemplateName,"InstrumentMapAnimalConfig.xml")
+        public InstrumentMapAnimalConfig():base(ConfigTemplateName,"InstrumentMapAnimalConfig.xml",true)
         {
             // Only the outer map is copied. The species lists are the static default instances, so
             // they must not be modified in place.

@@ -70,7 +70,7 @@ namespace Quavito.Hematology.CommonTypes
                     // Predilution racks show the generic mode label. Other racks show each mode
                     // word's resource text, joined with the IDS_KEYBOARD_KEY_NUMPAD_ADD text as
                     // the separator.
-                    var modestr_ids = (evt.CarrierObjective == CarrierObjective.PREDILUTION) ? ResManager.GetStrOrId("IDS_LABEL_MODE") : string.Join(catstr, modeModiyStrs);
+                    var modestr_ids = (evt.CarrierObjective == CarrierObjective.CARRIER_OBJECTIVE_PREDILUTION) ? ResManager.GetStrOrId("IDS_LABEL_MODE") : string.Join(catstr, modeModiyStrs);
 
                     // The reason template takes the carrier number as {0} and the mode text as
                     // {1}.

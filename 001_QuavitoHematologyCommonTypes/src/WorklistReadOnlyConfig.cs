@@ -18,7 +18,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// Initializes a new instance of the <see cref="WorklistReadOnlyConfig"/> class.
         /// </summary>
-        public WorklistReadOnlyConfig() : base(ConfigTemplateName, "ServerGeneralConfig.xml")
+        public WorklistReadOnlyConfig() : base(ConfigTemplateName, "ServerGeneralConfig.xml", true)
         {
         }
 

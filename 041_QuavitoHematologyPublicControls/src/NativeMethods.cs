@@ -8,7 +8,7 @@ namespace Quavito.Hematology.PublicControls
     /// <summary>
     /// Win32 declarations used by the controls.
     /// </summary>
-    internal static class NativeMethods
+    public static class NativeMethods
     {
         public const int WM_PAINT = 0x000F;
         public const int WM_NCHITTEST = 0x0084;
@@ -107,6 +107,18 @@ namespace Quavito.Hematology.PublicControls
             public byte[] RgbReserved;
         }
 
+        /// <summary>
+        /// COPYDATASTRUCT of WM_COPYDATA, carrying one string.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public struct CopyDataStruct
+        {
+            public IntPtr dwData;
+            public int cbData;
+            [MarshalAs(UnmanagedType.LPStr)]
+            public string lpData;
+        }
+
         [StructLayout(LayoutKind.Sequential)]
         public struct COMBOBOXINFO
         {
@@ -182,6 +194,9 @@ namespace Quavito.Hematology.PublicControls
 
         [DllImport("user32.dll")]
         public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, ref DATETIMEPICKERINFO lParam);
+
+        [DllImport("user32.dll")]
+        public static extern int SendMessage(IntPtr hWnd, int msg, int wParam, ref CopyDataStruct lParam);
 
         [DllImport("user32.dll")]
         public static extern bool PostMessage(IntPtr hWnd, int msg, int wParam, int lParam);

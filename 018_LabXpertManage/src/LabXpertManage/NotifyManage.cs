@@ -14,7 +14,7 @@ namespace LabXpertManage
         private const string WINSERVICENAME = "vetXpertWinService";
         public delegate void UpdateLocaleDel();
         public static UpdateLocaleDel UpdateLocaleHandler;
-        private ServiceState curServiceState = ServiceState.NotStart;
+        private ServiceState curServiceState = ServiceState.None;
         private IServiceManage serviceManage;
         private LicenceForm licenceFrm;
         private bool isShowExitFrm = false;
@@ -114,7 +114,7 @@ namespace LabXpertManage
             switch (this.curServiceState)
             {
                 case ServiceState.Starting:
-                case ServiceState.Maintainning:
+                case ServiceState.DataMaintaining:
                 case ServiceState.Initializing:
                     // 闪烁提示图标
                     this.notifyIcon.Icon = bDynamicFlag ? Properties.Resources.starting_2 : Properties.Resources.starting_1;
@@ -169,14 +169,14 @@ namespace LabXpertManage
             string serverStatusDescript = string.Empty;
             switch (this.curServiceState)
             {
-                case ServiceState.NotStart:
+                case ServiceState.None:
                     this.notifyIcon.Icon = Properties.Resources.stop;
                     serverStatusDescript = title + ResManager.GetStrOrId("IDS_SERVICE_STOP");
                     break;
                 case ServiceState.Starting:
                     serverStatusDescript = title + ResManager.GetStrOrId("IDS_SERVICE_STARTING");
                     break;
-                case ServiceState.Maintainning:
+                case ServiceState.DataMaintaining:
                     serverStatusDescript = title + ResManager.GetStrOrId("IDS_SERVICE_DATA_MAINTAINING");
                     break;
                 case ServiceState.Initializing:

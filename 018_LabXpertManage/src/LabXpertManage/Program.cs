@@ -104,7 +104,7 @@ namespace LabXpertManage
             // read user config
             UpdateEnvLangAndFont();
             string resoruceDir = Path.Combine(Application.StartupPath, "MultiLanguage");
-            ResManager.BasedResourceManager("LabXpert", resoruceDir);
+            ResManager.BasedResourceManager("LabXpert", resoruceDir, null);
             UpdateCurUserCultureInfoFile();
         }
         // 更新当前语言环境
@@ -118,10 +118,10 @@ namespace LabXpertManage
             //当前语言的线程UI语言
             System.Threading.Thread.CurrentThread.CurrentUICulture = MultiLanguageMap.CreateUICulture(envConfig.CurrLanguage);
 
-            // Chinese_PRC gets Microsoft YaHei; every other language falls back to Arial.
+            // Chinese gets Microsoft YaHei; every other language falls back to Arial.
             switch (envConfig.CurrLanguage)
             {
-                case MRLanguageType.Chinese_PRC:
+                case MRLanguageType.Chinese:
                     ThemeManager.Instance.ContentFont = new System.Drawing.Font("Microsoft YaHei", 11);
                     ThemeManager.Instance.MenuFont = new System.Drawing.Font("Microsoft YaHei", 10, System.Drawing.FontStyle.Bold);
                     break;
@@ -190,7 +190,7 @@ namespace LabXpertManage
                 // threshold is 50 × 1024 × 1024 = 52,428,800 bytes.
                 long curDriveFreeSpace = 0;
                 DirectoryInfo dataDirInfo = new DirectoryInfo(UserDataRootDir);
-                if (FileSystemOperator.GetDiskSpace(dataDirInfo, ref curDriveFreeSpace) && curDriveFreeSpace <= 50 * 1024 * 1024)
+                if (FileSystemOperator.GetDiskSpace(dataDirInfo, out curDriveFreeSpace) && curDriveFreeSpace <= 50 * 1024 * 1024)
                 {
                     string text = ResManager.GetStrOrId("IDS_NOT_ENOUGH_DISKSPACE");
                     MRMessageBox.Show(text, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));

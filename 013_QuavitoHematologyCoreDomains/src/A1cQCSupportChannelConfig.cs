@@ -122,7 +122,7 @@ namespace Quavito.Hematology.CoreDomains
             ConfigStoreDictionary storeDictionary = new ConfigStoreDictionary();
 
             storeDictionary.Add(fieldmaps[0],
-                                  new ConfigNode(ConfigNodeStyle.Array));
+                                  new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // An empty item serves as the array's element template. Its shape must match what each
             // element carries.
             storeDictionary[fieldmaps[0]].ArrayDescribeNode =
@@ -281,7 +281,7 @@ namespace Quavito.Hematology.CoreDomains
                 ConfigStoreDictionary storeDictionary = new ConfigStoreDictionary();
 
                 storeDictionary[fieldmap[0]] = new ConfigNode(serialNo);
-                storeDictionary[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.Array);
+                storeDictionary[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
                 // The channel elements are plain values, so their template is an empty string.
                 storeDictionary[fieldmap[1]].ArrayDescribeNode = new ConfigNode(String.Empty);
                 foreach (InstrumentQCChannelType item in channels)

@@ -74,7 +74,7 @@ namespace Quavito.Hematology.CoreDomains
         /// <value>
         /// The default automatic audit specialist usage.
         /// </value>
-        public SpecialistUsage DefaultAutoAuditSpecialistUsage => SpecialistUsage.AutoAuditForBC68;
+        public SpecialistUsage DefaultAutoAuditSpecialistUsage => SpecialistUsage.BC6800SerialsAutoAudit;
 
         /// <summary>
         /// 获取缺省的自动审核样本的专家模板
@@ -199,7 +199,7 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             // Any report type other than Blood yields null before the tests are inspected.
-            if (reportType != ReportType.Blood)
+            if (reportType != ReportType.BloodRoutine)
             {
                 return null;
             }
@@ -274,7 +274,7 @@ namespace Quavito.Hematology.CoreDomains
                 throw new ArgumentNullException(nameof(sample));
             }
 
-            if (report != ReportType.Blood)
+            if (report != ReportType.BloodRoutine)
             {
                 return null;
             }
@@ -336,9 +336,9 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     // Default, Prompt and AutoAuditForBC6000 are excluded. Every other usage is
                     // listed, including usages with no instrument serial.
-                    if (specialist.Usage != SpecialistUsage.Default
+                    if (specialist.Usage != SpecialistUsage.None
                         && specialist.Usage != SpecialistUsage.Prompt
-                        && specialist.Usage != SpecialistUsage.AutoAuditForBC6000)
+                        && specialist.Usage != SpecialistUsage.DemoAutoAudit)
                     {
                         result.Add(specialist);
                     }
@@ -416,7 +416,7 @@ namespace Quavito.Hematology.CoreDomains
             tests = tests ?? new List<ITest>();
             InstrumentSerial serial = AutoAuditForInstrumentSerial(usage);
             // Here only Normal tests count, whereas GetSpecialist filters tests by their report.
-            List<InstrumentType> usedInsts = tests.Where(t => t.Type == TestType.Normal).Select(t => t.AnalyseInfo).OfType<AnalyseInfo>().Select(a => a.InstrumentType).ToList();
+            List<InstrumentType> usedInsts = tests.Where(t => t.Type == TestType.BloodRoutine).Select(t => t.AnalyseInfo).OfType<AnalyseInfo>().Select(a => a.InstrumentType).ToList();
             // Returns false when the usage has no serial or when no normal test recorded an
             // instrument of that serial.
             return serial != null && usedInsts.Any(serial.HasInstrument);
@@ -490,13 +490,13 @@ namespace Quavito.Hematology.CoreDomains
         {
             switch (usage)
             {
-                case SpecialistUsage.AutoAuditForBC68:
+                case SpecialistUsage.BC6800SerialsAutoAudit:
                     return InstrumentSerials.BC68Serial;
-                case SpecialistUsage.AutoAuditForBC60R:
+                case SpecialistUsage.BC6000SerialsAutoAudit:
                     return InstrumentSerials.BC60RVetSerial;
-                case SpecialistUsage.AutoAuditForBC68Plus:
+                case SpecialistUsage.BC6800PlusSerialsAutoAudit:
                     return InstrumentSerials.BC68PlusSerial;
-                case SpecialistUsage.AutoAuditForBC75:
+                case SpecialistUsage.BC7500SerialsAutoAudit:
                     return InstrumentSerials.BC75Serial;
                 default:
                     return null;

@@ -44,7 +44,7 @@ namespace Quavito.Hematology.CoreDomains
             modes.Add("SMST");
             testItems.RemainTestItems = modes;
             // Replaces any earlier Extra, tagging these items as added by the adapter.
-            testItems.Extra = new TestItemsExtra(ItemSource.Adapter);
+            testItems.Extra = new TestItemsExtra(ItemSource.Extra);
             return true;
         }
 

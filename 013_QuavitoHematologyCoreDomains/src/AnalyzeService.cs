@@ -66,8 +66,8 @@ namespace Quavito.Hematology.CoreDomains
         /// listed here block nothing.
         /// </summary>
         private static readonly Dictionary<TubeBlockModeReason, BlockAction> blockActions = CollectionAdditory.CreateDictionary<TubeBlockModeReason, BlockAction>(
-            TubeBlockModeReason.ReexamRuleLimit, (BlockAction)BlockByRuleLimit,
-            TubeBlockModeReason.TinyLimit, (BlockAction)BlockByTinyLimit);
+            TubeBlockModeReason.RuleLimit, (BlockAction)BlockByRuleLimit,
+            TubeBlockModeReason.InstrumentLimit, (BlockAction)BlockByTinyLimit);
 
         #endregion
 
@@ -204,7 +204,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 unexpectedDispatching = sample.UnexpectedDispatch;
                 isAutoExamSystem = analyzer.IsAutoSystem;
-                test = sample.GetCurrentTest(TestType.Blood);
+                test = sample.GetCurrentTest(TestType.BloodRoutine);
 
                 si = sample.SampleInfo;
                 pi = sample.PatientInfo;
@@ -222,7 +222,7 @@ namespace Quavito.Hematology.CoreDomains
                     tempTestItems = sampleTestItems;
                 }
 
-                relateRes = analyzer.RelateSampleToTubeInternal(tube as Tube, sample as ITubeBasicAccess, unexpectedDispatching, tempTestItems, skipAnalyze);
+                relateRes = analyzer.RelateSampleToTubeInternal(tube as Tube, sample as ITubeBasicAccess, unexpectedDispatching, tempTestItems, skipAnalyze, TubeType.Normal);
                 // Must follow the relate call. It compares the tube's instrument querying status
                 // before and after relating.
                 this.CheckAndSyncModeWhenRelateSampleToTube(sample, analyzer, tube as Tube, statusBefore);
@@ -327,7 +327,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 var currentTests = report.CurrentTests;
-                bloodRoutineTest = currentTests.FirstOrDefault(t => t.Type == TestType.Blood);
+                bloodRoutineTest = currentTests.FirstOrDefault(t => t.Type == TestType.BloodRoutine);
                 if (bloodRoutineTest == null)
                 {
                     return AnalyzerThirdPartyScanningResponse.ResponseFail(query, scanningModeNumber, scanningMode);
@@ -410,7 +410,7 @@ namespace Quavito.Hematology.CoreDomains
             out SampleQueryState lisQueryState)
         {
             tubeOrder = null;
-            lisQueryState = SampleQueryState.Ok;
+            lisQueryState = SampleQueryState.OK;
             var currentTime = DateTimeHelper.Now;
             WorkDay currentDay = null;
             var response = new AnalyzerResponse();
@@ -456,7 +456,7 @@ namespace Quavito.Hematology.CoreDomains
                         tubeOrder = tubeOrderTemp;
                         response.PatientInfo = ToPatientInfo(tubeOrder.PatientInfo);
                         lisModes = tubeOrder.AnalyseItems;
-                        response.OriginModeInfo = new OriginalAnalyseModeInfo(lisModes, ModeSource.OfflineManual);
+                        response.OriginModeInfo = new OriginalAnalyseModeInfo(lisModes, ModeSource.TubeOrder);
                     }
                     else
                     {
@@ -468,7 +468,7 @@ namespace Quavito.Hematology.CoreDomains
                         // In the special-rack path a LIS error is reported as LisFail. The normal
                         // path below reports it as ObtainModeFail.
                         lisQueryState = queryLisError.Code == ErrorCode.Ok ? 
-                            SampleQueryState.Ok : SampleQueryState.LisFail;
+                            SampleQueryState.OK : SampleQueryState.AllFailed;
                         if (queryLisRes != null && queryLisRes.IsOk)
                         {
                             response = queryLisRes;
@@ -484,7 +484,7 @@ namespace Quavito.Hematology.CoreDomains
                     // Rack items are merged with the tube's pending modes, so the response never
                     // drops modes already queued on the tube.
                     response.AnalyzeInfo.AnalyseMode = this.PromptModes(rackOrder.AnalyseItems, tube, specification);
-                    source = ModeSource.Rack;
+                    source = ModeSource.RackOrder;
                     return response;
                 }
 
@@ -495,8 +495,8 @@ namespace Quavito.Hematology.CoreDomains
                     tubeOrder = tubeOrderTemp;
                     response.PatientInfo = ToPatientInfo(tubeOrder.PatientInfo);
                     lisModes = tubeOrderTemp.AnalyseItems;
-                    response.OriginModeInfo = new OriginalAnalyseModeInfo(lisModes, ModeSource.OfflineManual);
-                    source = ModeSource.OfflineManual;
+                    response.OriginModeInfo = new OriginalAnalyseModeInfo(lisModes, ModeSource.TubeOrder);
+                    source = ModeSource.TubeOrder;
                     return response;
                 }
 
@@ -504,7 +504,7 @@ namespace Quavito.Hematology.CoreDomains
                 queryLisError = ErrorService.Instance.LastError;
                 hasASResponse = queryLisRes != null && queryLisRes.HasASResponse;
                 lisQueryState = queryLisError.Code == ErrorCode.Ok ? 
-                    SampleQueryState.Ok : SampleQueryState.ObtainModeFail;
+                    SampleQueryState.OK : SampleQueryState.PatientOnly;
                 // A skip answer from the LIS ends the query with no mode source. The answer is
                 // still returned so the analyzer can act on the skip.
                 isSkip = queryLisRes != null && queryLisRes.IsSkip;
@@ -534,13 +534,13 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     response.IsOk = true;
                     response.AnalyzeInfo.AnalyseMode = this.PromptModes(rackOrder.AnalyseItems, tube, specification);
-                    source = ModeSource.NormalRack;
+                    source = ModeSource.SpecialRackOrder;
                     // With a dual LIS the rack modes are dispatched without being recorded as the
                     // sample's original modes.
                     if (!lis.IsDualLis)
                     {
                         lisModes = rackOrder.AnalyseItems;
-                        response.OriginModeInfo = new OriginalAnalyseModeInfo(lisModes, ModeSource.NormalRack);
+                        response.OriginModeInfo = new OriginalAnalyseModeInfo(lisModes, ModeSource.SpecialRackOrder);
                     }
 
                     return response;
@@ -559,7 +559,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     this.UpdateSampleHistory(
                         sampleHistory,
-                        ReportType.All,
+                        ReportType.Unknown,
                         modes,
                         source,
                         SampleDoneAction.QueryOrder,
@@ -722,7 +722,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 // Only IVD results update consistency samples. The dispatch carries an empty item
                 // list.
-                if (source != AutoExamChannelNativeMethods.ExamSource.IVD)
+                if (source != AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO)
                 {
                     return false;
                 }
@@ -730,14 +730,14 @@ namespace Quavito.Hematology.CoreDomains
                 tube = FindTubeRelatedToConsistencySample(consistencySample, checkedAnalyzer);
                 if (tube == null)
                 {
-                    error = AutoExamChannelNativeMethods.OperateError.CantFindCtrlForSample;
+                    error = AutoExamChannelNativeMethods.OperateError.OPERATEERROR_INVALID;
                     return false;
                 }
 
                 sampleTestItems = new TestItems()
                 {
                     RemainTestItems = new List<string>(),
-                    DevicePolicy = RerunDevicePolicy.Ignore,
+                    DevicePolicy = RerunDevicePolicy.Unlimit,
                     Dilute = false,
                     MultiQuantity = false
                 };
@@ -864,13 +864,13 @@ namespace Quavito.Hematology.CoreDomains
                 modeToAdd = this.FilterRerunMode(finialReexamMode, tube, sample, activeAnalyzers, specification);
                 // For an IVD result with nothing to rerun, the tube itself is updated internally.
                 // Every other source, or any rerun mode, is reported as a suggestion.
-                suggestReexam = (source != AutoExamChannelNativeMethods.ExamSource.IVD || !string.IsNullOrEmpty(modeToAdd));
+                suggestReexam = (source != AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO || !string.IsNullOrEmpty(modeToAdd));
                 var updateTubeInternal = !suggestReexam;
 
                 tubeTestItems = MergeTube(modeToAdd, tube, tempTestItems);
 
                 needAddExtraSmear = NeedAddExtraSmear(tube, specification);
-                var addSmearToTube = (source == AutoExamChannelNativeMethods.ExamSource.IVD)
+                var addSmearToTube = (source == AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO)
                                      || !string.IsNullOrEmpty(modeToAdd)
                                      || needAddExtraSmear;
                 // A non-IVD source with nothing to rerun and no extra smear needed leaves both the
@@ -886,7 +886,7 @@ namespace Quavito.Hematology.CoreDomains
                 if (tube == null)
                 {
                     sample.UpdateRemainTestItems(sampleTestItems.RemainTestItemsString, sampleTestItems.DevicePolicy, sampleTestItems.Dilute, sampleTestItems.MultiQuantity);
-                    error = AutoExamChannelNativeMethods.OperateError.CantFindCtrlForSample;
+                    error = AutoExamChannelNativeMethods.OperateError.OPERATEERROR_INVALID;
                     this.RaiseSampleTestingInfoUpdated(new SampleUpdateTestingInfoEventArgs(analyzer, sample, null, updateTubeInternal, false, tubeTestItems, error, user));
                     return;
                 }
@@ -979,7 +979,7 @@ namespace Quavito.Hematology.CoreDomains
             /* when not add modes, device policy, diulte and multiQuantity 
                 * shouldn't be overwrite
                 */ 
-            var addModesInfos = AnalyzeModeWords.HasMode(rerunMode, AnalyzeModeGroup.MainAnalyze);
+            var addModesInfos = AnalyzeModeWords.HasMode(rerunMode, AnalyzeModeGroup.BloodRoutine);
             var rerunDevicePloicy = addModesInfos ?
                 reexamTestItems.DevicePolicy : originTestItems.DevicePolicy;
             var dilute = 
@@ -1070,7 +1070,7 @@ namespace Quavito.Hematology.CoreDomains
             var modes = updateTestItems.RemainTestItems;
             foreach (var mode in modes)
             {
-                TubeBlockModesItemHelper.ProductBlockMode(blockedItem, AnalyzeModeWords.GetGroup(mode), mode, TubeBlockModeReason.TinyLimit);
+                TubeBlockModesItemHelper.ProductBlockMode(blockedItem, AnalyzeModeWords.GetGroup(mode), mode, TubeBlockModeReason.InstrumentLimit);
             }
         }
 
@@ -1089,7 +1089,7 @@ namespace Quavito.Hematology.CoreDomains
             var seperatedModes = AnalyzeModeWords.SplitMode(modes);
             foreach (var seperaedMode in seperatedModes)
             {
-                TubeBlockModesItemHelper.ProductBlockMode(blockedItem, AnalyzeModeWords.GetGroup(seperaedMode), seperaedMode, TubeBlockModeReason.ReexamRuleLimit);
+                TubeBlockModesItemHelper.ProductBlockMode(blockedItem, AnalyzeModeWords.GetGroup(seperaedMode), seperaedMode, TubeBlockModeReason.RuleLimit);
             }
         }
 
@@ -1138,33 +1138,33 @@ namespace Quavito.Hematology.CoreDomains
             bool addExtraSmearRes = false;
             TestItems updateTestItems = null;
             AutoExamChannelNativeMethods.OperateError? error = null;
-            var reviseRet = ReviseTestItemsResult.UnknowError;
+            var reviseRet = ReviseTestItemsResult.Unknown;
             AutoExamChannelNativeMethods.OperateError? realCmuError = null;
             var actionTime = DateTimeHelper.Now;
 
             try
             {
-                sample.Resolve(ResolvedState.Automatically);
+                sample.Resolve(ResolvedState.Resolved);
                 var checkedAnalyzer = analyzer as Analyzer;
                 if (checkedAnalyzer == null)
                 {
                     sample.UpdateRemainTestItems(testItems.RemainTestItemsString, testItems.DevicePolicy, testItems.Dilute, testItems.MultiQuantity);
-                    return ReviseTestItemsResult.Ok;
+                    return ReviseTestItemsResult.Accepted;
                 }
 
                 isManualReexamSuggested = checkedSample.IsManualReexamSuggested;
                 if (isManualReexamSuggested)
                 {
                     sample.UpdateRemainTestItems(testItems.RemainTestItemsString, testItems.DevicePolicy, testItems.Dilute, testItems.MultiQuantity);
-                    return ReviseTestItemsResult.Ok;
+                    return ReviseTestItemsResult.Accepted;
                 }
 
                 tube = FindTubeRelatedToSample(sample, checkedAnalyzer);
                 if (tube == null)
                 {
                     sample.UpdateRemainTestItems(testItems.RemainTestItemsString, testItems.DevicePolicy, testItems.Dilute, testItems.MultiQuantity);
-                    this.RaiseSampleTestingInfoUpdated(new SampleUpdateTestingInfoEventArgs(analyzer, sample, null, false, isManualTriggered, testItems, AutoExamChannelNativeMethods.OperateError.CantFindCtrlForSample, user));
-                    return ReviseTestItemsResult.NoTubeFound;
+                    this.RaiseSampleTestingInfoUpdated(new SampleUpdateTestingInfoEventArgs(analyzer, sample, null, false, isManualTriggered, testItems, AutoExamChannelNativeMethods.OperateError.OPERATEERROR_INVALID, user));
+                    return ReviseTestItemsResult.NotExist;
                 }
 
                 // Earlier limit policies are removed so that a manual revision is not filtered by
@@ -1175,7 +1175,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 ResolvedState tubeOldState;
-                checkedAnalyzer.Resolve(tube, out tubeOldState, ResolvedState.Automatically);
+                checkedAnalyzer.Resolve(tube, out tubeOldState, ResolvedState.Resolved);
                 
                 updateTestItems = (TestItems)testItems.Clone();
 
@@ -1193,7 +1193,7 @@ namespace Quavito.Hematology.CoreDomains
                 AutoExamChannelNativeMethods.AckUpdateTubeDispatchingInfo? realCmuAckInfo = null;
                 // The tube gets the filtered items, but the sample is given the caller's
                 // unfiltered testItems.
-                error = UpdateTestingInfo(analyzer, sample, updateTestItems, tube, AutoExamChannelNativeMethods.ExamSource.ManualConfirm, testItems, true, out realCmuAckInfo);
+                error = UpdateTestingInfo(analyzer, sample, updateTestItems, tube, AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_MANUAL, testItems, true, out realCmuAckInfo);
                 realCmuError = realCmuAckInfo == null ? null : (AutoExamChannelNativeMethods.OperateError?)realCmuAckInfo.Value.Error;
 
                 this.RaiseSampleTestingInfoUpdated(new SampleUpdateTestingInfoEventArgs(analyzer, sample, tube, false, isManualTriggered, testItems, realCmuError, user));
@@ -1201,13 +1201,13 @@ namespace Quavito.Hematology.CoreDomains
                 reviseRet = ReviseTestItemsResultHelper.ToReviseTestItemsResult(error.Value);
                 if (reviseRet.IsSuccess() && isManualTriggered)
                 {
-                    this.UpdateSampleHistory(sampleHistory, ReportType.All, testItems.RemainTestItemsString, SampleDoneAction.ManualReexam, user.Signature, actionTime);
+                    this.UpdateSampleHistory(sampleHistory, ReportType.Unknown, testItems.RemainTestItemsString, SampleDoneAction.ManualReviseTestItem, user.Signature, actionTime);
                 }
 
                 // When no control unit holds the sample and nothing was requested, the revision
                 // counts as Ok.
-                reviseRet = error == AutoExamChannelNativeMethods.OperateError.CantFindCtrlForSample && string.IsNullOrEmpty(testItems.RemainTestItemsString) ? 
-                    ReviseTestItemsResult.Ok : reviseRet;
+                reviseRet = error == AutoExamChannelNativeMethods.OperateError.OPERATEERROR_INVALID && string.IsNullOrEmpty(testItems.RemainTestItemsString) ? 
+                    ReviseTestItemsResult.Accepted : reviseRet;
                 return reviseRet;
             }
             finally
@@ -1248,59 +1248,59 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         internal ReviseTestItemsResult CheckAndResmear(ISample sample, IAnalyzer analyzer, SampleAnalyzeSpecification specification)
         {
-            SmearResult smearResult = SmearResult.NoThought;
+            SmearResult smearResult = SmearResult.None;
             Tube tube = null;
             TestItems originTestItems = null;
             TestItems originSampleTestItems = null;
             AutoExamChannelNativeMethods.OperateError? error = null;
-            var reviseRet = ReviseTestItemsResult.UnknowError;
+            var reviseRet = ReviseTestItemsResult.Unknown;
             AutoExamChannelNativeMethods.OperateError? realCmuError = null;
 
             try
             {
                 ITest currentTest = sample.GetCurrentTest(TestType.Smear);
-                smearResult = currentTest == null ? SmearResult.NoThought : currentTest.SmearResult;
-                if (smearResult != SmearResult.ThinReview)
+                smearResult = currentTest == null ? SmearResult.None : currentTest.SmearResult;
+                if (smearResult != SmearResult.Succeed)
                 {
-                    return ReviseTestItemsResult.UnknowError;
+                    return ReviseTestItemsResult.Unknown;
                 }
 
                 var checkedAnalyzer = analyzer as Analyzer;
                 if (checkedAnalyzer == null)
                 {
-                    return ReviseTestItemsResult.UnknowError;
+                    return ReviseTestItemsResult.Unknown;
                 }
 
                 tube = FindTubeRelatedToSample(sample, checkedAnalyzer);
                 originTestItems = tube == null ?
-                    new TestItems { RemainTestItems = new List<string>(), Dilute = false, DevicePolicy = RerunDevicePolicy.Default, MultiQuantity = false } : 
+                    new TestItems { RemainTestItems = new List<string>(), Dilute = false, DevicePolicy = RerunDevicePolicy.Unlimit, MultiQuantity = false } : 
                         tube.ToDoItems;
 
-                var updateTestItems = AddSmearMode(originTestItems, ItemSource.WBC);
+                var updateTestItems = AddSmearMode(originTestItems, ItemSource.Extra);
                 if (tube == null)
                 {
-                    this.RaiseSampleTestingInfoUpdated(new SampleUpdateTestingInfoEventArgs(analyzer, sample, null, false, false, updateTestItems, AutoExamChannelNativeMethods.OperateError.CantFindCtrlForSample, null));
-                    return ReviseTestItemsResult.NoTubeFound;
+                    this.RaiseSampleTestingInfoUpdated(new SampleUpdateTestingInfoEventArgs(analyzer, sample, null, false, false, updateTestItems, AutoExamChannelNativeMethods.OperateError.OPERATEERROR_INVALID, null));
+                    return ReviseTestItemsResult.NotExist;
                 }
 
                 originSampleTestItems = sample.RemainTestItemsInfo;
-                TestItems updateSampleTestItems = AddSmearMode(originSampleTestItems, ItemSource.WBC);
+                TestItems updateSampleTestItems = AddSmearMode(originSampleTestItems, ItemSource.Extra);
 
                 AutoExamChannelNativeMethods.AckUpdateTubeDispatchingInfo? realCmuAckInfo = null;
                 
-                error = UpdateTestingInfo(analyzer, sample, updateTestItems, tube, AutoExamChannelNativeMethods.ExamSource.ManualConfirm, updateSampleTestItems, false, out realCmuAckInfo);
+                error = UpdateTestingInfo(analyzer, sample, updateTestItems, tube, AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_MANUAL, updateSampleTestItems, false, out realCmuAckInfo);
                 realCmuError = realCmuAckInfo == null ? null : (AutoExamChannelNativeMethods.OperateError?)realCmuAckInfo.Value.Error;
 
                 this.RaiseSampleTestingInfoUpdated(new SampleUpdateTestingInfoEventArgs(analyzer, sample, tube, false, false, updateTestItems, realCmuError, null));
                 // No error value from the dispatch is reported as MicroReexamTubeBlocked.
                 if (error == null)
                 {
-                    return ReviseTestItemsResult.MicroReexamTubeBlocked;
+                    return ReviseTestItemsResult.ModeLimit;
                 }
 
                 reviseRet = ReviseTestItemsResultHelper.ToReviseTestItemsResult(error.Value);
 
-                reviseRet = error == AutoExamChannelNativeMethods.OperateError.CantFindCtrlForSample && string.IsNullOrEmpty(updateTestItems.RemainTestItemsString) ? ReviseTestItemsResult.Ok : reviseRet;
+                reviseRet = error == AutoExamChannelNativeMethods.OperateError.OPERATEERROR_INVALID && string.IsNullOrEmpty(updateTestItems.RemainTestItemsString) ? ReviseTestItemsResult.Accepted : reviseRet;
                 return reviseRet;
             }
             finally
@@ -1453,9 +1453,9 @@ namespace Quavito.Hematology.CoreDomains
 
                 // The device policy, dilute and multi-quantity belong to the main analysis. They
                 // are reset once no main-analyze mode remains.
-                if (string.IsNullOrEmpty(AnalyzeModeWords.GetMode(currentMode, AnalyzeModeGroup.MainAnalyze)))
+                if (string.IsNullOrEmpty(AnalyzeModeWords.GetMode(currentMode, AnalyzeModeGroup.BloodRoutine)))
                 {
-                    notStartTestItems.DevicePolicy = RerunDevicePolicy.Ignore;
+                    notStartTestItems.DevicePolicy = RerunDevicePolicy.Unlimit;
                     notStartTestItems.Dilute = false;
                     notStartTestItems.MultiQuantity = false;
                 }
@@ -1634,11 +1634,11 @@ namespace Quavito.Hematology.CoreDomains
             var forceResolved = ForceResolved(cfg);
             if ((sample.IsInvalid || ruleCalculateResolvedState || sample.IsBackground || lis.IsDirectTransmitQcSample(sample.SampleID) || forceResolved))
             {
-                sample.Resolve(ResolvedState.Automatically);
+                sample.Resolve(ResolvedState.Resolved);
             }
             else
             {
-                sample.Resolve(ResolvedState.Waiting);
+                sample.Resolve(ResolvedState.UnResolved);
             }
 
             if (analyzer != null && tube != null)
@@ -1777,26 +1777,26 @@ namespace Quavito.Hematology.CoreDomains
             var daterResult = createTime.HasValue && createTime.Value.Date == DateTimeHelper.Today;
             if (!daterResult)
             {
-                return OrderType.Origin;
+                return OrderType.Normal;
             }
 
             if (projectType != ItemType.Blood)
             {
-                return OrderType.Origin;
+                return OrderType.Normal;
             }
 
             var containOwn = groups != null && groups.Exists(g => g.GroupIvdInfos.Exists(t => t.SerialNo == instrumetnSerialNo));
             if (!containOwn)
             {
-                return OrderType.Origin;
+                return OrderType.Normal;
             }
 
-            var result = OrderType.Origin;
+            var result = OrderType.Normal;
             var rack = tubePosition == null ? null : Quavito.Hematology.CommonTypes.RackCode.FromRackCode(tubePosition.RackCode);
             var isDirectransmitQcSample = lis == null ? false : lis.IsDirectTransmitQcSample(sampleId);
             if (isDirectransmitQcSample)
             {
-                return OrderType.Origin;
+                return OrderType.Normal;
             }
 
             if (rack != null)
@@ -1805,7 +1805,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     if (an.IsSpecialCarrierOrder(rack))
                     {
-                        return OrderType.Origin;
+                        return OrderType.Normal;
                     }
                 }
             }
@@ -1834,11 +1834,11 @@ namespace Quavito.Hematology.CoreDomains
                     }
                 }
 
-                result = OrderType.Mixed;
+                result = OrderType.Consistency;
                 return result;
             }
 
-            result = OrderType.Origin;
+            result = OrderType.Normal;
 
             return result;
         }
@@ -1874,8 +1874,8 @@ namespace Quavito.Hematology.CoreDomains
                 si = sample.SampleInfo;
                 // Consistency samples dispatch exactly the group's modes, with no device policy,
                 // dilution or multi-quantity, on the main tube.
-                var testItems = new TestItems { RemainTestItems = AnalyzeModeWords.SplitMode(analyseMode).ToList(), DevicePolicy = RerunDevicePolicy.Ignore, Dilute = false, MultiQuantity = false };
-                res = analyzer.RelateSampleToTubeInternal(tube as Tube, sample, false, testItems, skipAnalyze, TubeType.MainTube);
+                var testItems = new TestItems { RemainTestItems = AnalyzeModeWords.SplitMode(analyseMode).ToList(), DevicePolicy = RerunDevicePolicy.Unlimit, Dilute = false, MultiQuantity = false };
+                res = analyzer.RelateSampleToTubeInternal(tube as Tube, sample, false, testItems, skipAnalyze, TubeType.Normal);
                 return res;
             }
             finally
@@ -1910,13 +1910,13 @@ namespace Quavito.Hematology.CoreDomains
                 analyzer = tube.Analyzer as Analyzer;
                 if (analyzer != null)
                 {
-                    resolveStateUpdatedSucceed = analyzer.Resolve(tube, out oldResolvedState, ResolvedState.Automatically);
+                    resolveStateUpdatedSucceed = analyzer.Resolve(tube, out oldResolvedState, ResolvedState.Resolved);
                 }
 
                 var scanCodes = tube.ScanCodes;
                 AutoExamChannelNativeMethods.SampleIdentifier id = AutoExamChannelNativeMethods.SampleIdentifier.Empty;
                 id.SampleId = scanCodes.Count <= 0 ? string.Empty : scanCodes[scanCodes.Count - 1];
-                id.ItemType = si == null ? CommportGenericNativeDefine.SampleItemType.Empty : si.ItemType.ToNativeItemType();
+                id.ItemType = si == null ? CommportGenericNativeDefine.SampleItemType.SAMPLE_ITEM_TYPE_NONE : si.ItemType.ToNativeItemType();
 
                 CommportGenericNativeDefine.TubePosition pos =
                     tube.Position.ToNativePosition();
@@ -1924,7 +1924,7 @@ namespace Quavito.Hematology.CoreDomains
                 AutoExamChannelNativeMethods.ResolveState resolveState = AutoExamChannelNativeMethods.ResolveState.Empty;
                 resolveState.Id = id;
                 resolveState.Tubepos = pos;
-                resolveState.State = AutoExamChannelNativeMethods.SampleResolveState.Ignore;
+                resolveState.State = AutoExamChannelNativeMethods.SampleResolveState.Resolved;
                 notifySucceed = tube.Analyzer.SendResovleStateNotify(resolveState);
 
                 return notifySucceed;
@@ -1982,9 +1982,9 @@ namespace Quavito.Hematology.CoreDomains
                     return oriItemeSource;
                 }
 
-                if (AnalyzeModeWords.GetGroups(reRunMode).Contains(AnalyzeModeGroup.Micro))
+                if (AnalyzeModeWords.GetGroups(reRunMode).Contains(AnalyzeModeGroup.Smear))
                 {
-                    return ItemSource.WBC;
+                    return ItemSource.Extra;
                 }
 
                 return oriItemeSource;
@@ -1997,7 +1997,7 @@ namespace Quavito.Hematology.CoreDomains
                     throw;
                 }
 
-                return ItemSource.WBC;
+                return ItemSource.Extra;
             }
         }
 
@@ -2019,7 +2019,7 @@ namespace Quavito.Hematology.CoreDomains
 
             bool alreadyContainsSmearModeInOtherMethondOrDone = tube.ToDoItems.RemainTestItems.Contains("SMST") ||
                                                                 tube.OnceStartedCount(
-                                                                    AnalyzeModeGroup.Micro);
+                                                                    AnalyzeModeGroup.Smear);
             return !alreadyContainsSmearModeInOtherMethondOrDone;
         }
 
@@ -2058,14 +2058,14 @@ namespace Quavito.Hematology.CoreDomains
 
                 var forceResolved = ForceResolved(cfg);
                 si = sample == null ? null : sample.SampleInfo;
-                isSampleResolved = sample == null || (SampleInfo)null == si || !WorkDayHelper.IsActivedOnCurrentWorkDay(today, si.CreateTime) || sample.ResolvedState == ResolvedState.Automatically;
+                isSampleResolved = sample == null || (SampleInfo)null == si || !WorkDayHelper.IsActivedOnCurrentWorkDay(today, si.CreateTime) || sample.ResolvedState == ResolvedState.Resolved;
                 analyzer = tube.Analyzer as Analyzer;
                 sampleWorkDay = si == null ? null : WorkDayHelper.ComputeWorkDay(si.CreateTime);
                 if (analyzer != null && si != null && sampleWorkDay != null)
                 {
                     List<Tube> tubeList = analyzer.FindTube(sampleWorkDay, si.SampleID, si.ItemType);
 
-                    smearingTube = tubeList.FirstOrDefault(t => t.CountingInfo.Any(i => ItemSource.Extra == i.Source && AnalyzeModeGroup.Micro == AnalyzeModeWords.GetGroup(i.Mode)));
+                    smearingTube = tubeList.FirstOrDefault(t => t.CountingInfo.Any(i => ItemSource.Extra == i.Source && AnalyzeModeGroup.Smear == AnalyzeModeWords.GetGroup(i.Mode)));
                 }
 
                 bool dependedOnOtherAnalyzer =
@@ -2074,7 +2074,7 @@ namespace Quavito.Hematology.CoreDomains
                 var needResolve = forceResolved || isSampleResolved ? true : dependedOnOtherAnalyzer;
                 if (needResolve && analyzer != null)
                 {
-                    resolveInside = analyzer.Resolve(tube, out oldState, ResolvedState.Automatically);
+                    resolveInside = analyzer.Resolve(tube, out oldState, ResolvedState.Resolved);
                 }
 
                 var scanCodes = tube.ScanCodes;
@@ -2082,7 +2082,7 @@ namespace Quavito.Hematology.CoreDomains
                 // The last scanned code identifies the tube. A tube with no scans is sent with an
                 // empty ID.
                 id.SampleId = scanCodes.Count <= 0 ? string.Empty : scanCodes[scanCodes.Count - 1];
-                id.ItemType = si == null ? CommportGenericNativeDefine.SampleItemType.Empty : si.ItemType.ToNativeItemType();
+                id.ItemType = si == null ? CommportGenericNativeDefine.SampleItemType.SAMPLE_ITEM_TYPE_NONE : si.ItemType.ToNativeItemType();
 
                 CommportGenericNativeDefine.TubePosition pos =
                     tube.Position.ToNativePosition();
@@ -2092,9 +2092,9 @@ namespace Quavito.Hematology.CoreDomains
                 resolveState.Tubepos = pos;
                 // The notification is based on the tube's resulting state. Automatically becomes
                 // Ignore and anything else becomes Follow.
-                resolveState.State = ((ResolvedState.Automatically == tube.ResolvedState) ?
-                    AutoExamChannelNativeMethods.SampleResolveState.Ignore :
-                    AutoExamChannelNativeMethods.SampleResolveState.Follow);
+                resolveState.State = ((ResolvedState.Resolved == tube.ResolvedState) ?
+                    AutoExamChannelNativeMethods.SampleResolveState.Resolved :
+                    AutoExamChannelNativeMethods.SampleResolveState.UnResolved);
                 notifyRes = tube.Analyzer.SendResovleStateNotify(resolveState);
 
                 return notifyRes;
@@ -2145,7 +2145,7 @@ namespace Quavito.Hematology.CoreDomains
             var finalModes = string.Empty;
             var faultTolerantModes = string.Empty;
             var promptedModesOfFaultTolerant = string.Empty;
-            var ret = OperateResult.NoChange;
+            var ret = OperateResult.False;
 
             var updateOriginModesInfo = false;
             // The Lazy is shared by GetReOrderModes, LisFaultTolerant and the finally block, so
@@ -2180,13 +2180,13 @@ namespace Quavito.Hematology.CoreDomains
                 var needReorder = oldTestItems != sortedFinalReexamModes;
                 if (needReorder)
                 {
-                    sample.UpdateRemainTestItems(sortedFinalReexamModes, RerunDevicePolicy.Default, false, false);
+                    sample.UpdateRemainTestItems(sortedFinalReexamModes, RerunDevicePolicy.Unlimit, false, false);
                 }
 
                 // The return value reports whether LIS information was applied, either as added
                 // modes or as refreshed original modes. It does not report whether the remaining
                 // items changed.
-                var ret1 = OperateResult.AddMode == ret || updateOriginModesInfo != false;
+                var ret1 = OperateResult.True == ret || updateOriginModesInfo != false;
                 return ret1;
             }
             catch (Exception ex)
@@ -2325,7 +2325,7 @@ namespace Quavito.Hematology.CoreDomains
                     return false;
                 }
 
-                tubeOnceStartSmeared = tube.OnceStartedCount(AnalyzeModeGroup.Micro);
+                tubeOnceStartSmeared = tube.OnceStartedCount(AnalyzeModeGroup.Smear);
                 if (tubeOnceStartSmeared)
                 {
                     return false;
@@ -2699,9 +2699,9 @@ namespace Quavito.Hematology.CoreDomains
 
             var toDoModes = tube.ToDoItems.RemainTestItemsString;
 
-            if (specification.AllSmear && tube.ToDoItems.Extra.SmearSource == ItemSource.AllSmear)
+            if (specification.AllSmear && tube.ToDoItems.Extra.SmearSource == ItemSource.Extra)
             {
-                toDoModes = AnalyzeModeWords.Substract(toDoModes, AnalyzeModeGroup.Micro);
+                toDoModes = AnalyzeModeWords.Substract(toDoModes, AnalyzeModeGroup.Smear);
             }
 
             return AnalyzeModeWords.PromptModes(mode, toDoModes);
@@ -2814,9 +2814,9 @@ namespace Quavito.Hematology.CoreDomains
             InstrumentType instrumentType = query.InstrumentType;
             switch (instrumentType)
             {
-                case InstrumentType.HemaScreen8:
+                case InstrumentType.HemaSlideScanner:
                     return query.ScanningMode;
-                case InstrumentType.VisionBlood:
+                case InstrumentType.CVSlideScanner:
                     if (null == config)
                     {
                         return string.Empty;
@@ -2836,9 +2836,9 @@ namespace Quavito.Hematology.CoreDomains
             InstrumentType instrumentType = query.InstrumentType;
             switch (instrumentType)
             {
-                case InstrumentType.HemaScreen8:
+                case InstrumentType.HemaSlideScanner:
                     return 0;
-                case InstrumentType.VisionBlood:
+                case InstrumentType.CVSlideScanner:
                     if (null == config)
                     {
                         // VisionBlood without a config falls back to 100.
@@ -2881,8 +2881,8 @@ namespace Quavito.Hematology.CoreDomains
                 var lisModes = info == null ? string.Empty : info.OriginalAnalyseMode;
                 var source = info == null ? ModeSource.None : info.OriginalModeSource;
                 result = lisModes;
-                this.UpdateSampleHistory(sampleHistory, ReportType.All,
-                                         lisModes, source, SampleDoneAction.AutoModify, querier, DateTimeHelper.Now);
+                this.UpdateSampleHistory(sampleHistory, ReportType.Unknown,
+                                         lisModes, source, SampleDoneAction.ReQueryOrder, querier, DateTimeHelper.Now);
             }
 
             return result;
@@ -2940,7 +2940,7 @@ namespace Quavito.Hematology.CoreDomains
                 rackModes = this.GetReRackOrderModes(tube);
                 if (!string.IsNullOrEmpty(rackModes))
                 {
-                    source = ModeSource.Rack;
+                    source = ModeSource.RackOrder;
                     history = rackModes;
                     return AnalyzeModeWords.Sort(checkTube == null ? rackModes : checkTube.FilterAnalyzedModes(rackModes));
                 }
@@ -2949,7 +2949,7 @@ namespace Quavito.Hematology.CoreDomains
                     this.GetReTubeOrderModes(tube, sample.SampleID, out tubeOrder) : string.Empty;
                 if (!string.IsNullOrEmpty(tubeModes))
                 {
-                    source = ModeSource.OfflineManual;
+                    source = ModeSource.TubeOrder;
                     history = tubeModes;
                     return AnalyzeModeWords.Sort(checkTube == null ? tubeModes : checkTube.FilterAnalyzedModes(tubeModes));
                 }
@@ -2965,7 +2965,7 @@ namespace Quavito.Hematology.CoreDomains
                 // that supplied it.
                 if (!string.IsNullOrEmpty(history))
                 {
-                    this.UpdateSampleHistory(sampleHistory, ReportType.All, history, source, SampleDoneAction.AutoReexamFix, querier,DateTimeHelper.Now);
+                    this.UpdateSampleHistory(sampleHistory, ReportType.Unknown, history, source, SampleDoneAction.SameModeReexam, querier,DateTimeHelper.Now);
                 }
             }
         }
@@ -2977,7 +2977,7 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private string LisFaultTolerant(ITube tube, ILis lis, ISample sample, Lazy<Pair<AnalyzerResponse, ErrorInfo>> lisResponse, string querier, ISampleHistory sampleHistory, out OperateResult updateLisInfoRes)
         {
-            updateLisInfoRes = OperateResult.NoChange;
+            updateLisInfoRes = OperateResult.False;
             var lisModes = string.Empty;
             bool hasLisFailFormer = false;
             bool retrieveModeFailFormer = false;
@@ -3006,7 +3006,7 @@ namespace Quavito.Hematology.CoreDomains
                 if (hasLisFailFormer && validLisOrder && null != lisResponse.Value.First && lisResponse.Value.First.IsOk)
                 {
                     var checkedSample = sample as Sample;
-                    updateLisInfoRes = hasLisFailFormer ? checkedSample.UpdateLisInfo(lisResponse.Value.First, sample.Version) : OperateResult.NoChange;
+                    updateLisInfoRes = hasLisFailFormer ? checkedSample.UpdateLisInfo(lisResponse.Value.First, sample.Version) : OperateResult.False;
                     checkedSample.NotifyRelisSuccess();
 
                     // lisResponseCreated was captured on entry. If the query already ran in
@@ -3014,7 +3014,7 @@ namespace Quavito.Hematology.CoreDomains
                     // only when the query first ran in this method.
                     if (!string.IsNullOrEmpty(promptedModes) && !lisResponseCreated)
                     {
-                        this.UpdateSampleHistory(sampleHistory, ReportType.All, promptedModes, SampleDoneAction.ReLis, querier, DateTimeHelper.Now);
+                        this.UpdateSampleHistory(sampleHistory, ReportType.Unknown, promptedModes, SampleDoneAction.ReQueryOrder, querier, DateTimeHelper.Now);
                     }
                 }
 
@@ -3286,7 +3286,7 @@ namespace Quavito.Hematology.CoreDomains
         internal TubeBlockActionPolicy GetRuleLimitTubePolicy(List<string> recheckInstructions, Dictionary<string, string> blockInstructionToModeMap)
         {
             var modes = new List<string>();
-            var blockInstructions = RecheckInstructionWords.GetInstructions(recheckInstructions, RecheckInstructionGroup.BlockAnalysisInstruction);
+            var blockInstructions = RecheckInstructionWords.GetInstructions(recheckInstructions, RecheckInstructionGroup.Block);
             foreach (var instruction in blockInstructions)
             {
                 if (blockInstructionToModeMap.ContainsKey(instruction))
@@ -3299,7 +3299,7 @@ namespace Quavito.Hematology.CoreDomains
             if (0 < modes.Count)
             {
                 blockModes = AnalyzeModeWords.JoinMode(modes.Distinct().ToArray());
-                return new TubeBlockActionPolicy(TubeBlockModeReason.ReexamRuleLimit, blockModes);
+                return new TubeBlockActionPolicy(TubeBlockModeReason.RuleLimit, blockModes);
             }
 
             return null;
@@ -3349,7 +3349,7 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         internal TestItems GetFinialReexamAction(string srcMode, IList<string> actions)
         {
-            var resultItem = new TestItems(new List<string>(), RerunDevicePolicy.Ignore, false, false);
+            var resultItem = new TestItems(new List<string>(), RerunDevicePolicy.Unlimit, false, false);
             // With no instructions the result is an empty list, Ignore policy, and no dilute or
             // multi-quantity flags.
             if (actions == null || actions.Count <= 0)
@@ -3357,7 +3357,7 @@ namespace Quavito.Hematology.CoreDomains
                 return resultItem;
             }
 
-            srcMode = AnalyzeModeWords.GetMode(srcMode, AnalyzeModeGroup.MainAnalyze);
+            srcMode = AnalyzeModeWords.GetMode(srcMode, AnalyzeModeGroup.BloodRoutine);
             var nomralModes = new List<string>();
             // Without a main-analyze mode nothing can be rerun. Only an SAA instruction can still
             // add "SAAD".
@@ -3421,42 +3421,42 @@ namespace Quavito.Hematology.CoreDomains
                 nomralModes.Add(this.strToModeMap[combineRunString]);
 
                 // complex device policy
-                var inputPolicies = actions.Select(a => RecheckInstructionWords.GetDevicePolicy(a)).Where(p => p != RerunDevicePolicy.Ignore).Distinct().ToArray();
+                var inputPolicies = actions.Select(a => RecheckInstructionWords.GetDevicePolicy(a)).Where(p => p != RerunDevicePolicy.Unlimit).Distinct().ToArray();
 
                 // Asking for both the auto-exam system and microscopy gives Best. Asking for only
                 // one of them depends on whether the combined mode still equals the source mode.
                 // Auto-exam with an unchanged mode gives AvailableAutoExamSystem, and with a
                 // changed mode gives AvailableMicroscopy. Microscopy with an unchanged mode gives
                 // Microscopy, and with a changed mode gives Best.
-                if (inputPolicies.Contains(RerunDevicePolicy.AvailableAutoExamSystem) && inputPolicies.Contains(RerunDevicePolicy.Microscopy))
+                if (inputPolicies.Contains(RerunDevicePolicy.DiffrentDevice) && inputPolicies.Contains(RerunDevicePolicy.SameDevice))
                 {
-                    resultItem.DevicePolicy = RerunDevicePolicy.Best;
+                    resultItem.DevicePolicy = RerunDevicePolicy.PriorDiffrentDevice;
                 }
-                else if (inputPolicies.Contains(RerunDevicePolicy.AvailableAutoExamSystem))
+                else if (inputPolicies.Contains(RerunDevicePolicy.DiffrentDevice))
                 {
                     if (combineRunString == srcStrMode)
                     {
-                        resultItem.DevicePolicy = RerunDevicePolicy.AvailableAutoExamSystem;
+                        resultItem.DevicePolicy = RerunDevicePolicy.DiffrentDevice;
                     }
                     else
                     {
-                        resultItem.DevicePolicy = RerunDevicePolicy.AvailableMicroscopy;
+                        resultItem.DevicePolicy = RerunDevicePolicy.PriorSameDevice;
                     }
                 }
-                else if (inputPolicies.Contains(RerunDevicePolicy.Microscopy))
+                else if (inputPolicies.Contains(RerunDevicePolicy.SameDevice))
                 {
                     if (combineRunString == srcStrMode)
                     {
-                        resultItem.DevicePolicy = RerunDevicePolicy.Microscopy;
+                        resultItem.DevicePolicy = RerunDevicePolicy.SameDevice;
                     }
                     else
                     {
-                        resultItem.DevicePolicy = RerunDevicePolicy.Best;
+                        resultItem.DevicePolicy = RerunDevicePolicy.PriorDiffrentDevice;
                     }
                 }
                 else
                 {
-                    resultItem.DevicePolicy = RerunDevicePolicy.Default;
+                    resultItem.DevicePolicy = RerunDevicePolicy.Unlimit;
                 }
             }
 

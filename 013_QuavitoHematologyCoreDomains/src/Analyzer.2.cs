@@ -48,7 +48,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // A new analyzer starts Disconnected, with empty order lists and channel map that are
             // never null.
-            this.state = AnalyzerState.Disconnected;
+            this.state = AnalyzerState.Idle;
             this.rackOrders = new List<RackOrder>();
             this.tubeOrders = new List<ITubeOrder>();
             this.ivdsHandleDic = new Dictionary<string, IDataChannel>();

@@ -401,7 +401,7 @@ namespace Quavito.Hematology.CoreDomains
                     return false;
                 }
 
-                return ivds[0].Channel == AnalyzerChannelType.HalfAuto;
+                return ivds[0].Channel == AnalyzerChannelType.CommportChannel;
             }
         }
 
@@ -452,7 +452,7 @@ namespace Quavito.Hematology.CoreDomains
                         return ReexamChannelType.FullControl;
                     }
 
-                    if (controlDevice.ControlDeviceType == ControlDeviceType.DMU_PHASE_TWO)
+                    if (controlDevice.ControlDeviceType == ControlDeviceType.Cal3000Plus)
                     {
                         return ReexamChannelType.Partial;
                     }
@@ -609,7 +609,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
 
                     RackOrder external =
-                        rackOrders.FirstOrDefault(p => p.RackType == RackType.ClassifiedRack && p.Code == rack.Classify);
+                        rackOrders.FirstOrDefault(p => p.RackType == RackType.Manual && p.Code == rack.Classify);
                     if (null != external)
                     {
                         // A clone is returned so the caller cannot change the stored order.
@@ -621,7 +621,7 @@ namespace Quavito.Hematology.CoreDomains
                         RackOrder general =
                             rackOrders.FirstOrDefault(
                                 p =>
-                                p.RackType == RackType.GeneralStructRack && p.StartRange <= rack.Number &&
+                                p.RackType == RackType.Default && p.StartRange <= rack.Number &&
                                 !(rack.Number > p.EndRange));
                         if (null != general)
                         {

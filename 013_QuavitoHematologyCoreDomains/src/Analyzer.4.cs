@@ -64,11 +64,11 @@ namespace Quavito.Hematology.CoreDomains
                     // Code equals the scanned rack's Classify. The other is a general rack order
                     // flagged IsReexamRack whose inclusive range holds rack.Number; for example, a
                     // range of 1 to 50 accepts number 50.
-                    ro = this.rackOrders.FirstOrDefault(p => (p.RackType == RackType.ClassifyRack //检查柜
+                    ro = this.rackOrders.FirstOrDefault(p => (p.RackType == RackType.Manual //检查柜
 
                         && p.Code == rack.Classify)
 
-                        || (rack.IsGeneral && p.RackType == RackType.GeneralRack //待处理区
+                        || (rack.IsGeneral && p.RackType == RackType.Default //待处理区
                            && p.IsReexamRack //筛选架
 
                            && p.StartRange <= rack.Number && rack.Number <= p.EndRange));
@@ -96,7 +96,7 @@ namespace Quavito.Hematology.CoreDomains
                     // This is reached only when no first-priority rack and no tube order matched.
                     // Ranges not flagged IsReexamRack are the last fallback, and they return no
                     // tube order.
-                    ro = this.rackOrders.FirstOrDefault(p => p.RackType == RackType.GeneralRack //待处理区
+                    ro = this.rackOrders.FirstOrDefault(p => p.RackType == RackType.Default //待处理区
                         && !p.IsReexamRack //筛选架
                         && p.StartRange <= rack.Number && rack.Number <= p.EndRange);
 
@@ -227,7 +227,7 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             // Only Normal test results are touched; a result with no Parameters is skipped.
-            IEnumerable<AnalyzerResultBase> rs = results.Where(r => r.TestType == TestType.Normal);
+            IEnumerable<AnalyzerResultBase> rs = results.Where(r => r.TestType == TestType.BloodRoutine);
             foreach (AnalyzerResultBase r in rs)
             {
                 Parameters items = r.Parameters;
@@ -311,7 +311,7 @@ namespace Quavito.Hematology.CoreDomains
                 // Protocol
                 AutoExamChannelNativeMethods.CmdUpdateTubeDispatchingInfo command = AutoExamChannelNativeMethods.CmdUpdateTubeDispatchingInfo.Empty;
                 command.DispatchingInfo = dinfo;
-                command.Source = AutoExamChannelNativeMethods.ExamSource.Updating;
+                command.Source = AutoExamChannelNativeMethods.ExamSource.EXAMSOURCE_AUTO;
 
                 // Update
                 this.UpdateTubeDispatchingInfo(command, handle, out updateRes);
@@ -319,7 +319,7 @@ namespace Quavito.Hematology.CoreDomains
                 error = updateRes == null ? (AutoExamChannelNativeMethods.OperateError?)null : updateRes.Value.Error;
                 // A SourceOfMeasureTubeNotMatch reply makes the tube be dispatched as unloaded.
                 // The reply is still returned to the caller unchanged.
-                if (error != null && error.Value == AutoExamChannelNativeMethods.OperateError.SourceOfMeasureTubeNotMatch)
+                if (error != null && error.Value == AutoExamChannelNativeMethods.OperateError.OPERATEERROR_MODE_LIMIT)
                 {
                     this.DispatchTubeWhenUnload(tube);
                 }
@@ -654,8 +654,8 @@ namespace Quavito.Hematology.CoreDomains
                 // sample id then marks the tube as resolved.
                 if (tube != null && SampleDataHelper.IsSampleInvalid(query.SampleID))
                 {
-                    ResolvedState resolvedState = ResolvedState.NotResolved;
-                    tube.Resolve(out resolvedState, ResolvedState.IsResolved);
+                    ResolvedState resolvedState = ResolvedState.UnResolved;
+                    tube.Resolve(out resolvedState, ResolvedState.Resolved);
                 }
                 #endregion
 
@@ -839,7 +839,7 @@ namespace Quavito.Hematology.CoreDomains
                         // state.
                         return p.CreateTime >= day.StartTime.AddDays(-worklistConfig.DaysToDisplayWorklist + 1)
                         && p.CreateTime < day.EndTime
-                        && p.TubeOrderState == TubeOrderState.Wait;
+                        && p.TubeOrderState == TubeOrderState.Start;
                     }
                     //查询范围是否正确，如果查询范围错误，就不需要比对其他的字段了
                     if (p.CreateTime < day.StartTime.AddDays(-worklistConfig.DaysToDisplayWorklist + 1) || p.CreateTime >= day.EndTime)
@@ -904,7 +904,7 @@ namespace Quavito.Hematology.CoreDomains
                         return false;
                     }
                     //样本类型匹配
-                    if (e.QueryOrder.BloodMode != BloodMode.Unknown
+                    if (e.QueryOrder.BloodMode != BloodMode.None
                         && p.BloodMode != e.QueryOrder.BloodMode)
                     {
                         step = LaseTubeIndex;
@@ -944,7 +944,7 @@ namespace Quavito.Hematology.CoreDomains
                         return false;
                     }
                     //年龄类型匹配
-                    if (e.QueryOrder.PatientInfo.AgeType != AgeType.Unknown 
+                    if (e.QueryOrder.PatientInfo.AgeType != AgeType.None 
                         && p.PatientInfo.AgeType != e.QueryOrder.PatientInfo.AgeType)
                     {
                         step = 15;

@@ -110,7 +110,7 @@ namespace Quavito.Hematology.CoreDomains
 
         public bool Start(string dataDirPath)
         {
-            AnalyzerState oriState = AnalyzerState.AnalyzerStateEditting;
+            AnalyzerState oriState = AnalyzerState.None;
             List<string> startFailList = new List<string>();
             try
             {
@@ -121,7 +121,7 @@ namespace Quavito.Hematology.CoreDomains
                     oriState = this.state;
                     // Start only acts on a stopped analyzer, and any other state returns false
                     // immediately.
-                    if (this.state != AnalyzerState.AnalyzerStateStopped)
+                    if (this.state != AnalyzerState.Idle)
                     {
                         return false;
                     }
@@ -202,7 +202,7 @@ namespace Quavito.Hematology.CoreDomains
                     // The state becomes running even when some data channels or the control
                     // channel failed to open. Failed data-channel IPs are only logged in the outer
                     // finally.
-                    state = AnalyzerState.AnalyzerStateRting;
+                    state = AnalyzerState.Running;
 
                     // This event is raised while the lock on this is still held, so its handlers
                     // run inside the lock.
@@ -257,7 +257,7 @@ namespace Quavito.Hematology.CoreDomains
 
             try
             {
-                if (ivd.Channel == AnalyzerChannelType.HemaTypic)
+                if (ivd.Channel == AnalyzerChannelType.HemaChannel)
                 {
                     // Only HemaTypic IVDs get their directories prefixed with the analyzer data
                     // path. If the prefix lookup throws a non-critical exception, the configured
@@ -337,7 +337,7 @@ namespace Quavito.Hematology.CoreDomains
             // On disconnect, time is synchronized on the reporting channel and an empty
             // auto-authorize is replayed. The first IVD's version-mismatch record is then reset
             // before listeners on SyncInstrumentStatus are told. IVDs[0] throws if the analyzer has no IVDs.
-            if(e.NetState.NetState == CommportGenericNativeDefine.NetState.CommportNetStateDisconnected)//断连
+            if(e.NetState.NetState == CommportGenericNativeDefine.NetState.NET_DISCONNECT)//断连
             {
                 IDataChannel tempHandler = sender as IDataChannel;
                 if (tempHandler != null)
@@ -351,7 +351,7 @@ namespace Quavito.Hematology.CoreDomains
                 DelegateHelper.RaiseEvent(SyncInstrumentStatus, this);
                 return;
             }
-            if(e.NetState.NetState == CommportGenericNativeDefine.NetState.CommportNetStateConnecting)//连接
+            if(e.NetState.NetState == CommportGenericNativeDefine.NetState.NET_CONNECT)//连接
             {
                 int analyzerVersionInt = 1;
                 int maxSurpportVersion = ProtocolVersionManageVetXpert.Instance.GetMaxSurpportVersion();
@@ -401,7 +401,7 @@ namespace Quavito.Hematology.CoreDomains
             List<IDataChannel> channels = new List<IDataChannel>();
             IControlChannel controlChannel = null;
 
-            AnalyzerState oriState = AnalyzerState.AnalyzerStateEditting;
+            AnalyzerState oriState = AnalyzerState.None;
             bool isSuccess = false;
             try
             {
@@ -413,7 +413,7 @@ namespace Quavito.Hematology.CoreDomains
                     // Stop only acts on a running analyzer, and any other state returns false.
                     // There is no catch, so exceptions propagate after the finally logs the
                     // failure.
-                    if (this.state != AnalyzerState.AnalyzerStateRting)
+                    if (this.state != AnalyzerState.Running)
                     {
                         return false;
                     }
@@ -462,7 +462,7 @@ namespace Quavito.Hematology.CoreDomains
 
                     ivdsHandleDic.Clear();
 
-                    this.state = AnalyzerState.AnalyzerStateStopped;
+                    this.state = AnalyzerState.Idle;
                 }
                 finally
                 {
@@ -512,7 +512,7 @@ namespace Quavito.Hematology.CoreDomains
                 Monitor.Enter(this, ref isLockTaken);
                 // Configuration can only be replaced while the analyzer is stopped, so channels
                 // are never wired to IVDs that are being swapped out.
-                if (this.state != AnalyzerState.AnalyzerStateStopped)
+                if (this.state != AnalyzerState.Idle)
                 {
                     return false;
                 }
@@ -605,8 +605,8 @@ namespace Quavito.Hematology.CoreDomains
                 // IVDs without an open channel, as after Stop, are reported as disconnected with a
                 // version mismatch.
                 IDataChannel handler = ivdsHandleDic != null && ivdsHandleDic.ContainsKey(key) ? ivdsHandleDic[key] : null;
-                NetState netState = handler != null ? handler.NetState : NetState.NetStateDisconnected;
-                VersionStatus versionStatus = handler != null ? handler.VersionStatus : VersionStatus.VersionStatusNotMatch;
+                NetState netState = handler != null ? handler.NetState : NetState.OffLine;
+                VersionStatus versionStatus = handler != null ? handler.VersionStatus : VersionStatus.None;
 
                 IVDInfo ivdInfo = new IVDInfo
                 {
@@ -630,8 +630,8 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // A stopped control channel is reported the same way, as disconnected with a
                 // version mismatch.
-                NetState controlNetState = this.controlDeviceHandle == null ? NetState.NetStateDisconnected : NativeCommportConvertor.ToNetState(this.controlDeviceHandle.NetState);
-                VersionStatus controlVersionStatus = this.controlDeviceHandle == null ? VersionStatus.VersionStatusNotMatch : NativeCommportConvertor.ToVersionStatus(this.controlDeviceHandle.VersionStatus);
+                NetState controlNetState = this.controlDeviceHandle == null ? NetState.OffLine : NativeCommportConvertor.ToNetState(this.controlDeviceHandle.NetState);
+                VersionStatus controlVersionStatus = this.controlDeviceHandle == null ? VersionStatus.None : NativeCommportConvertor.ToVersionStatus(this.controlDeviceHandle.VersionStatus);
 
                 result.ControlDevice = new ControlDeviceInfo()
                 {
@@ -718,20 +718,20 @@ namespace Quavito.Hematology.CoreDomains
                         // is kept. Tubes already resolved are never counted or resolved again.
                         bool bIsOld = curTubeDispatchTime < deadline;
                         if (bIsOld &&
-                            tube.ResolvedState != ResolvedState.ResolvedStateResolved)
+                            tube.ResolvedState != ResolvedState.Resolved)
                         {
                             resolveTubeCount++;
                             outofDateTubes.Add(tube);
                         }
                     }
 
-                    ResolvedState oriTubeState = ResolvedState.ResolvedStateNone;
+                    ResolvedState oriTubeState = ResolvedState.None;
                     // Tubes are resolved under the lock so no other caller sees them
                     // half-processed. Notifications are sent after the lock is released, since
                     // each one goes out over the control channel.
                     outofDateTubes.ForEach(tube =>
                     {
-                        tube.Resolve(out oriTubeState, ResolvedState.ResolvedStateResolved);
+                        tube.Resolve(out oriTubeState, ResolvedState.Resolved);
                     });
                 }
                 finally

@@ -118,7 +118,7 @@ namespace Quavito.Hematology.CoreDomains {
 					// Existing Special rack orders survive, and every other order is replaced by
 					// clones of the list. A Special entry in the list is added beside the existing
 					// ones rather than replacing them.
-					List<RackOrder> newList = this.RackOrders.Where(p => p.RackType == RackType.Special).ToList();
+					List<RackOrder> newList = this.RackOrders.Where(p => p.RackType == RackType.Manual).ToList();
 					newList.AddRange(list.Select(o => (RackOrder)o.Clone()));
 					this.RackOrders = newList;
 				}
@@ -189,7 +189,7 @@ namespace Quavito.Hematology.CoreDomains {
 					this.TubeOrders = arrayList;
 					// The put-in-use event is raised only after the list has been stored, and only
 					// for the Used state.
-					if (order.TubeOrderState == TubeOrderState.Used) {
+					if (order.TubeOrderState == TubeOrderState.Finished) {
 						this.RaiseTubeOrderPutInUse(obj);
 					}
 					return true;
@@ -305,7 +305,7 @@ namespace Quavito.Hematology.CoreDomains {
 
 				// The unload dispatch depends only on realCmuAckInfo reporting Unloaded, whatever
 				// isSuccess is.
-				var isUnloaded = realCmuAckInfo.HasValue && realCmuAckInfo.Value.Error == AutoExamChannelNativeMethods.OperateError.Unloaded;
+				var isUnloaded = realCmuAckInfo.HasValue && realCmuAckInfo.Value.Error == AutoExamChannelNativeMethods.OperateError.OPERATEERROR_UNMOUNT;
 				if (isUnloaded) {
 					this.DispatchTubeWhenUnload(obj);
 				}
@@ -445,8 +445,8 @@ namespace Quavito.Hematology.CoreDomains {
 				// Classify, or if it is general and its Number lies in a general rerun order's
 				// inclusive range.
 				res = rackOrders.Exists(t => 
-					t.RackType == RackType.Special && t.Code == rack.Classify ||
-					rack.IsGeneral && t.RackType == RackType.General && t.IsReexamRack && t.StartRange <= rack.Number && rack.Number <= t.EndRange
+					t.RackType == RackType.Manual && t.Code == rack.Classify ||
+					rack.IsGeneral && t.RackType == RackType.Default && t.IsReexamRack && t.StartRange <= rack.Number && rack.Number <= t.EndRange
 				);
 			}
 			return res;

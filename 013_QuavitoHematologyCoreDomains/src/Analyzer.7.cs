@@ -60,7 +60,7 @@ namespace Quavito.Hematology.CoreDomains
             // The IP comes from a non-normal control device when there is one. Otherwise it comes
             // from the first IVD of a reexam-capable serial. In the control-device case the IVD
             // type stays Unconcerned. With neither, ip is String.Empty.
-            if (this.controlDevice != null && this.controlDevice.ControlDeviceType != ControlDeviceType.NormalControlDevice)
+            if (this.controlDevice != null && this.controlDevice.ControlDeviceType != ControlDeviceType.None)
             {
                 ip = this.controlDevice.IP;
             }
@@ -73,7 +73,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
             }
 
-            InstrumentType digitalIVDType = exportIvd == null ? InstrumentType.Unconcerned : exportIvd.InstrumentType;
+            InstrumentType digitalIVDType = exportIvd == null ? InstrumentType.None : exportIvd.InstrumentType;
             ReexamChannelType channelType = this.ChannelTypeOfReexam;
 
 
@@ -99,7 +99,7 @@ namespace Quavito.Hematology.CoreDomains
             // others use V1. Unsupported channel types throw ArgumentException.
             switch (ivd.Channel)
             {
-                case AnalyzerChannelType.DataCenter:
+                case AnalyzerChannelType.CommportChannel:
                     //BC60平台的新机器使用统一代码
                     if (InstrumentSerials.BC60Serial.HasInstrument(ivd.InstrumentType) ||
                         InstrumentSerials.BC60RVetSerial.HasInstrument(ivd.InstrumentType) ||
@@ -114,11 +114,11 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         return new V1DataCenterChannel();
                     }
-                case AnalyzerChannelType.Lis:
+                case AnalyzerChannelType.LisChannel:
                     return new LisDataChannel();
-                case AnalyzerChannelType.Her:
+                case AnalyzerChannelType.HemaChannel:
                     return new HemaDataChannel(ivd);
-                case AnalyzerChannelType.Cell:
+                case AnalyzerChannelType.CellaVisionChannel:
                     return new CellaVisionDataChannel();
                 default:
                     throw new ArgumentException("not support channel");
@@ -134,7 +134,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             SampleInfo sampleInfo = result.SampleInfo;
 
-            if (sampleInfo.ItemType != ItemType.CommonSample)
+            if (sampleInfo.ItemType != ItemType.Blood)
             {
                 return false;
             }
@@ -145,7 +145,7 @@ namespace Quavito.Hematology.CoreDomains
             // as Normal. This mutates the result's SampleInfo. Non-CommonSample results are left
             // untouched and return false.
             bool isReticProject = parameters.Any(p => p.Name == "Wbc" || p.Name == "RetCount" || p.Name == "RetPercent");
-            sampleInfo.ItemType = isReticProject ? ItemType.Retic : ItemType.Normal;
+            sampleInfo.ItemType = isReticProject ? ItemType.BodyFluid : ItemType.Blood;
 
             return true;
         }
@@ -456,7 +456,7 @@ namespace Quavito.Hematology.CoreDomains
                 ITubeOrder tubeOrder = orderResult == null ? null : orderResult.TubeOrder;
                 List<Tube> impactingTubes = new List<Tube>();
 
-                RerunDevicePolicy devicePolicy = RerunDevicePolicy.AutoSelect; ;
+                RerunDevicePolicy devicePolicy = RerunDevicePolicy.Unlimit; ;
                 bool dilute = false;
                 bool multiQuantity = false;
 
@@ -466,7 +466,7 @@ namespace Quavito.Hematology.CoreDomains
                 // the smear mode required by the specification.
                 if (rackOrder != null && rackOrder.IsSpecial)
                 {
-                    TestItems items = new TestItems() { RemainTestItems = AnalyzeModeWords.SplitMode(rackOrder.AnalyseItems).ToList<String>(), DevicePolicy = devicePolicy, Dilute = dilute, MultiQuantity = multiQuantity, Extra = new TestItemsExtra(ItemSource.None) };
+                    TestItems items = new TestItems() { RemainTestItems = AnalyzeModeWords.SplitMode(rackOrder.AnalyseItems).ToList<String>(), DevicePolicy = devicePolicy, Dilute = dilute, MultiQuantity = multiQuantity, Extra = new TestItemsExtra(ItemSource.Default) };
                     AnalyzeHelper.AddExtraSmearMode(items, specification);
                     tube.StartNewRound(items, impactingTubes, false);
                     return true;
@@ -474,7 +474,7 @@ namespace Quavito.Hematology.CoreDomains
                 else if (tubeOrder != null)
                 {
 
-                    TestItems items = new TestItems() { RemainTestItems = AnalyzeModeWords.SplitMode(tubeOrder.AnalyseItems).ToList<String>(), DevicePolicy = devicePolicy, Dilute = dilute, MultiQuantity = multiQuantity, Extra = new TestItemsExtra(ItemSource.None) };
+                    TestItems items = new TestItems() { RemainTestItems = AnalyzeModeWords.SplitMode(tubeOrder.AnalyseItems).ToList<String>(), DevicePolicy = devicePolicy, Dilute = dilute, MultiQuantity = multiQuantity, Extra = new TestItemsExtra(ItemSource.Default) };
                     AnalyzeHelper.AddExtraSmearMode(items, specification);
                     tube.StartNewRound(items, impactingTubes, false);
 
@@ -482,7 +482,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
                 else if (rackOrder != null)
                 {
-                    TestItems items = new TestItems() { RemainTestItems = AnalyzeModeWords.SplitMode(rackOrder.AnalyseItems).ToList<String>(), DevicePolicy = devicePolicy, Dilute = dilute, MultiQuantity = multiQuantity, Extra = new TestItemsExtra(ItemSource.None) };
+                    TestItems items = new TestItems() { RemainTestItems = AnalyzeModeWords.SplitMode(rackOrder.AnalyseItems).ToList<String>(), DevicePolicy = devicePolicy, Dilute = dilute, MultiQuantity = multiQuantity, Extra = new TestItemsExtra(ItemSource.Default) };
                     AnalyzeHelper.AddExtraSmearMode(items, specification);
                     tube.StartNewRound(items, impactingTubes, false);
                     return true;
@@ -545,9 +545,9 @@ namespace Quavito.Hematology.CoreDomains
                 query.InstrumentName = ivdFound == null ? String.Empty : ivdFound.Name;
 
                 // ProjectType: follow protocol
-                if (query.ProjectType == ItemType.CommonSample)
+                if (query.ProjectType == ItemType.Blood)
                 {
-                    query.ProjectType = ItemType.Retic;
+                    query.ProjectType = ItemType.BodyFluid;
                 }
 
             }
@@ -610,10 +610,10 @@ namespace Quavito.Hematology.CoreDomains
                 // Any other query type gets a reply with no orders.
                 switch (queryCarrierInfo.QueryOrderType)
                 {
-                    case Libcommport.AutoExamChannelNativeMethods.QueryOrderType.FillingCarrierQuery:
-                        rackOrders = this.RackOrders.Where(o => o.RackType == RackType.Mechanical).ToList();
+                    case Libcommport.AutoExamChannelNativeMethods.QueryOrderType.Query_ALL:
+                        rackOrders = this.RackOrders.Where(o => o.RackType == RackType.Factory).ToList();
                         break;
-                    case Libcommport.AutoExamChannelNativeMethods.QueryOrderType.SingleCarrierQuery:
+                    case Libcommport.AutoExamChannelNativeMethods.QueryOrderType.Query_SINGLE:
                         rackOrders.Add(NativeAutoExamConvertor.ToFillingRackOrder(queryCarrierInfo));
 
                         RackOrder ro = QueryRackOrder(rackOrders[0].Code);
@@ -670,7 +670,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 // The reply status is always OK. Per-tube outcomes are carried only inside each
                 // dispatching entry.
-                ctli.St = Libcommport.CommportGenericNativeDefine.CommonValue.VALUE_OK;
+                ctli.St = Libcommport.CommportGenericNativeDefine.CommonValue.COMMONVALUE_OK;
 
                 ctli.TubeCount = carrierTubeCount;
                 ctli.TubeDispatchingInfos = resultInfos.ToArray();
@@ -758,7 +758,7 @@ namespace Quavito.Hematology.CoreDomains
 
                     // The resolve list is taken from the state at preparation time. Resolving
                     // happens only after the control device has been notified of the sync.
-                    if (tube.ResolvedState == ResolvedState.Unresolved)
+                    if (tube.ResolvedState == ResolvedState.UnResolved)
                     {
                         tubesToResolve.Add(tube);
                     }
@@ -774,7 +774,7 @@ namespace Quavito.Hematology.CoreDomains
                     controlDevice.NotifySynRackCache(sender as IControlChannel, e.Info);
                 }
 
-                ResolvedState oriResolvedState = ResolvedState.Unresolved;
+                ResolvedState oriResolvedState = ResolvedState.UnResolved;
                 tubesToResolve.ForEach(n => this.Resolve(n, out oriResolvedState, ResolvedState.Resolved));
 
                 this.BeginNotifyTubesResolved(tubesToResolve);

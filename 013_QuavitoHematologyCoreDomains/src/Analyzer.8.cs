@@ -70,7 +70,7 @@ namespace Quavito.Hematology.CoreDomains
             if (!IsTinyWholeBloodAutoReexamBlock(blood, specification)) { return null; }
             else
             {
-                return new TubeBlockActionPolicy(TubeBlockModeReason.TinyWholeBloodLimit, null);
+                return new TubeBlockActionPolicy(TubeBlockModeReason.AutoTinyWholeBloodLimit, null);
             }
         }
 
@@ -94,11 +94,11 @@ namespace Quavito.Hematology.CoreDomains
             AnalyzerResults ctrResults = null;
             IVD ivd = null;
             SampleInfo si = null;
-            InstrumentType instrumentType = InstrumentType.Empty;
+            InstrumentType instrumentType = InstrumentType.None;
             string instrumentName = string.Empty;
             string instrumentSN = string.Empty;
             string analyzeMode = string.Empty;
-            BloodMode blood = BloodMode.Empty;
+            BloodMode blood = BloodMode.None;
             TubeBlockActionPolicy blockPolicy = null;
             TubePosition tubePosition = null;
             DateTime analyzeTime = DateTimeHelper.Now;
@@ -174,7 +174,7 @@ namespace Quavito.Hematology.CoreDomains
                     FitResult(ctrResult);
                 }
 
-                ItemSource item = ItemSource.Empty;
+                ItemSource item = ItemSource.Default;
 
                 // Despite its name, the tube returned by DispatchTubeWhenFinishCounting is handed
                 // on in the event args.
@@ -313,7 +313,7 @@ namespace Quavito.Hematology.CoreDomains
                 if (qcResult == null) { return; }
                 // Only QC results whose QCType is QCType.空 go on. Any other type returns without
                 // event or confirmation.
-                if (qcResult.QualityInfo.QCType != QCType.空) { return; }
+                if (qcResult.QualityInfo.QCType != QCType.LJ) { return; }
 
                 FitQCResult(qcResult);
 
@@ -364,7 +364,7 @@ namespace Quavito.Hematology.CoreDomains
                 qcResult = NativeDataTransConverter.ToAnalyzerQCResult(e.Qcr);
                 if (qcResult == null) { return; }
                 // Same QCType filter as for blood QC results.
-                if (qcResult != null && qcResult.QualityInfo.QCType != QCType.空) { return; }
+                if (qcResult != null && qcResult.QualityInfo.QCType != QCType.LJ) { return; }
 
                 FitQCResult(qcResult);
 
@@ -427,7 +427,7 @@ namespace Quavito.Hematology.CoreDomains
                 FitTestsInstrumentName(tempName, new List<AnalyzerResultBase>() { ctrResult });
                 ConvertResultsToCurrentUnit(new List<AnalyzerResultBase>() { ctrResult });
 
-                ItemSource item = ItemSource.Empty;
+                ItemSource item = ItemSource.Default;
                 Tube ignored = null;
 
                 blockPolicy = this.GetTinyWholeBloodLimitTubePolicy(
@@ -599,7 +599,7 @@ namespace Quavito.Hematology.CoreDomains
                 // and the confirmation both carry the configured name.
                 ai.InstrumentName = ivd == null ? ai.InstrumentName : ivd.Name;
 
-                ItemSource item = ItemSource.Empty;
+                ItemSource item = ItemSource.Default;
                 Tube ignored = null;
                 blockPolicy = this.GetTinyWholeBloodLimitTubePolicy(
                        ai.BloodMode, this.GetAnalyzeSpecification());
@@ -740,7 +740,7 @@ namespace Quavito.Hematology.CoreDomains
                 i++;
                 if (!string.IsNullOrEmpty(s))
                 {
-                    var temp = new AnalyzerQuery(s, null, ItemType.条形码,string.Empty,string.Empty);
+                    var temp = new AnalyzerQuery(s, null, ItemType.None,string.Empty,string.Empty);
                     // A negative Shelfno is reported as no shelf number.
                     temp.ShelfNo = synRack.Shelfno >= 0 ? (int?)synRack.Shelfno : null;
                     temp.TubeNo = i;
@@ -800,11 +800,11 @@ namespace Quavito.Hematology.CoreDomains
             {
                 var id = AutoExamChannelNativeMethods.SampleIdentifier.Empty;
                 id.SampleId = t.LastScanCode;
-                id.ItemType = CommportGenericNativeDefine.SampleItemType.Barcode;
+                id.ItemType = CommportGenericNativeDefine.SampleItemType.SAMPLE_ITEM_TYPE_NONE;
 
                 var tubeState = AutoExamChannelNativeMethods.ResolveState.Empty;
                 tubeState.Id = id;
-                tubeState.State = AutoExamChannelNativeMethods.SampleResolveState.NotResolved;
+                tubeState.State = AutoExamChannelNativeMethods.SampleResolveState.UnResolved;
                 tubeState.Tubepos = t.Position.ToNativePosition();
 
                 resolvingTubeStates.Add(tubeState);

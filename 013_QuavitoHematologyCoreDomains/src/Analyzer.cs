@@ -23,7 +23,7 @@ namespace Quavito.Hematology.CoreDomains
         private const int FirstTubeIndex = 1;
         private const int LaseTubeIndex = 10;
 
-        private AnalyzerState state = AnalyzerState.Stop;
+        private AnalyzerState state = AnalyzerState.Idle;
 
         private ControlDevice controlDevice;
 
@@ -114,7 +114,7 @@ namespace Quavito.Hematology.CoreDomains
                     originalAnalyzed = order.IsAnalysed;
                     if (!originalAnalyzed)
                     {
-                        order.TubeOrderState = TubeOrderState.NoUse;
+                        order.TubeOrderState = TubeOrderState.Error;
                         setNoUse = true;
                     }
                 }
@@ -432,7 +432,7 @@ namespace Quavito.Hematology.CoreDomains
             try
             {
                 var position = evt.Position.ToPosition();
-                var query = new AnalyzerQuery(evt.SampleId, null, ItemType.ManualWholeBloodCBC, evt.Serialno, String.Empty) { TubePosition = position };
+                var query = new AnalyzerQuery(evt.SampleId, null, ItemType.Blood, evt.Serialno, String.Empty) { TubePosition = position };
                 // The query is fitted before PrepareIvdDirectOrderTube reads its position.
                 FitAnalyzerQuery(query);
 
@@ -481,7 +481,7 @@ namespace Quavito.Hematology.CoreDomains
                     return;
                 }
 
-                tubesRelatedToSample = this.FindTube(workDay, sampleId, ItemType.ManualWholeBloodCBC);
+                tubesRelatedToSample = this.FindTube(workDay, sampleId, ItemType.Blood);
                 tubesRelatedToSample.ForEach(
                      tube =>
                      {
@@ -512,7 +512,7 @@ namespace Quavito.Hematology.CoreDomains
             List<Tube> tubesRelatedToSample = new List<Tube>();
             int finishFailCount = 0;
             bool unexpected = false;
-            tubeItemSource = ItemSource.Auto;
+            tubeItemSource = ItemSource.Default;
             try
             {
                 // The workday comes from analyzeTime rather than the current time. A result that

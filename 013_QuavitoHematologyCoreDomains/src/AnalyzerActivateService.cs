@@ -475,19 +475,19 @@ namespace Quavito.Hematology.CoreDomains
                 // FCM and IVD nodes are not used here. Trans-agency and DMU nodes become
                 // control-device candidates. Every other node becomes a stand-alone IVD, which is
                 // dropped when its type maps to None.
-                if (node.Type == IPDetectNativeMethods.DetectIPType.FCM || node.Type == IPDetectNativeMethods.DetectIPType.IVD)
+                if (node.Type == IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_LAS_CMU || node.Type == IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_BLOOD)
                 {
                     continue;
                 }
 
                 // Trans-agency nodes reach list only through a CAL that claims them by IP.
-                if (node.Type == IPDetectNativeMethods.DetectIPType.ControlDeviceTransAgency)
+                if (node.Type == IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_TRANSAGENCY)
                 {
                     transAgencyAnalyzerInfos.Add(TransNodeToAnalyzerInfo(node));
                     continue;
                 }
 
-                if (node.Type == IPDetectNativeMethods.DetectIPType.DMU)
+                if (node.Type == IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_LABEXPERT)
                 {
                     DMUAnalyzerInfos.Add(TransNodeToAnalyzerInfo(node));
                     continue;
@@ -510,7 +510,7 @@ namespace Quavito.Hematology.CoreDomains
             IPDetectNativeMethods.NodeIvdInfo[] deduplicateReexam = DeduplicateNode(reexams);
             foreach (var node in deduplicateReexam)
             {
-                if (node.Type != IPDetectNativeMethods.DetectIPType.CAL && node.Type != IPDetectNativeMethods.DetectIPType.ControlDeviceCAL6000)
+                if (node.Type != IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_CAL3000 && node.Type != IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_CAL6000)
                 {
                     continue;
                 }
@@ -522,13 +522,13 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     AnalyzerInfo info = TransNodeToAnalyzerInfo(node);
                     // Every CAL type other than ControlDeviceCAL6000 is recorded as CAL8000.
-                    info.ControlDevice.ControlDeviceType = node.Type == IPDetectNativeMethods.DetectIPType.ControlDeviceCAL6000 ? ControlDeviceType.CAL6000 : ControlDeviceType.CAL8000;
+                    info.ControlDevice.ControlDeviceType = node.Type == IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_CAL6000 ? ControlDeviceType.Cal6000 : ControlDeviceType.Cal8000;
                     bool isMatching = false;
                     // Trans-agency IVDs take priority. Only a CAL that no agency claimed is paired
                     // with the stand-alone IVDs by IP. DMU matching runs in either case.
                     if(transAgencyAnalyzerInfos.Count != 0)
                     {
-                        isMatching = MatchAnalyzerInfo(transAgencyAnalyzerInfos, info, IPDetectNativeMethods.DetectIPType.ControlDeviceTransAgency);
+                        isMatching = MatchAnalyzerInfo(transAgencyAnalyzerInfos, info, IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_TRANSAGENCY);
                         GenericLogger<TraceLogger>.RecordInfo("Match {0} with Transagency, IP: {1}", info.ControlDevice.ControlDeviceType, info.ControlDevice.IP);
                     }
 
@@ -540,7 +540,7 @@ namespace Quavito.Hematology.CoreDomains
 
                     if (DMUAnalyzerInfos.Count != 0)
                     {
-                        MatchAnalyzerInfo(DMUAnalyzerInfos, info, IPDetectNativeMethods.DetectIPType.DMU);
+                        MatchAnalyzerInfo(DMUAnalyzerInfos, info, IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_LABEXPERT);
                         GenericLogger<TraceLogger>.RecordInfo("Match {0} with DMUs, IP: {1}", info.ControlDevice.ControlDeviceType, info.ControlDevice.IP);
                     }
 
@@ -586,7 +586,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     // The name is read after CorrectIVDS, so each analyzer carries the default
                     // name of its only IVD.
-                    AnalyzerInfo analyzer = new AnalyzerInfo { Channel = AnalyzerChannelType.Standard, Name = item.Name };
+                    AnalyzerInfo analyzer = new AnalyzerInfo { Channel = AnalyzerChannelType.CommportChannel, Name = item.Name };
                     analyzer.IVDs = new List<IVDInfo> { item };
                     list.Add(analyzer);
                 }
@@ -633,15 +633,15 @@ namespace Quavito.Hematology.CoreDomains
             {
                 if (analyzer.ControlDevice != null)
                 {
-                    if (analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.TransAgency || analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.TransAgencyPlus)
+                    if (analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.Cal3000 || analyzer.ControlDevice.ControlDeviceType == ControlDeviceType.Cal6000)
                     {
-                        if (analyzer.IVDs.Exists(p=>p.InstrumentType == InstrumentType.BC6800_PLUS))
+                        if (analyzer.IVDs.Exists(p=>p.InstrumentType == InstrumentType.BC6800Plus))
                         {
-                            analyzer.ControlDevice.ControlDeviceType = ControlDeviceType.TransAgencyPlus;
+                            analyzer.ControlDevice.ControlDeviceType = ControlDeviceType.Cal6000;
                         }
                         else
                         {
-                            analyzer.ControlDevice.ControlDeviceType = ControlDeviceType.TransAgency;
+                            analyzer.ControlDevice.ControlDeviceType = ControlDeviceType.Cal3000;
                         }
                     }
                 }
@@ -746,7 +746,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 // Correct IVD IP
-                if (type == IPDetectNativeMethods.DetectIPType.ControlDeviceTransAgency)
+                if (type == IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_TRANSAGENCY)
                 {
                     for (int i = 0; i < info.IVDs.Count; i++)
                     {
@@ -754,7 +754,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
                 }
 
-                if (type == IPDetectNativeMethods.DetectIPType.DMU)
+                if (type == IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_LABEXPERT)
                 {                    
                     foreach (var ivd in matchAnalyzerInfo.IVDs)
                     {
@@ -846,19 +846,19 @@ namespace Quavito.Hematology.CoreDomains
             filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC6000, "IDS_SET_6000");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC6000_PLUS, "IDS_SET_6000_PLUS");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC6000Plus, "IDS_SET_6000_PLUS");
             resultIvds.AddRange(filterIvds);
 
             filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC6100, "IDS_SET_6100");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC6100_PLUS, "IDS_SET_6100_PLUS");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC6100Plus, "IDS_SET_6100_PLUS");
             resultIvds.AddRange(filterIvds);
 
             filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC6200, "IDS_SET_6200");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC6800_PLUS, "IDS_SET_6800_PLUS");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC6800Plus, "IDS_SET_6800_PLUS");
             resultIvds.AddRange(filterIvds);
 
             filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.CRP, "IDS_SET_DEFAULT_NAME_CRP");
@@ -884,52 +884,52 @@ namespace Quavito.Hematology.CoreDomains
             filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500CRP, "IDS_SET_7500CRP");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500N_CRP, "IDS_SET_7500N_CRP");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500NCRP, "IDS_SET_7500N_CRP");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500R_CRP, "IDS_SET_7500R_CRP");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500RCRP, "IDS_SET_7500R_CRP");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500NR_CRP, "IDS_SET_7500NR_CRP");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500NRCRP, "IDS_SET_7500NR_CRP");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500_H50, "IDS_SET_HBA1C_H50");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.H50, "IDS_SET_HBA1C_H50");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500B_CS, "IDS_SET_7500B_CS");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500BCS, "IDS_SET_7500B_CS");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500N_CS, "IDS_SET_7500N_CS");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500NCS, "IDS_SET_7500N_CS");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500R_CS, "IDS_SET_7500R_CS");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500RCS, "IDS_SET_7500R_CS");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500NR_CS, "IDS_SET_7500NR_CS");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7500NRCS, "IDS_SET_7500NR_CS");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300B_CRP, "IDS_SET_7300B_CRP");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300BCRP, "IDS_SET_7300B_CRP");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300N_CRP, "IDS_SET_7300N_CRP");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300NCRP, "IDS_SET_7300N_CRP");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300R_CRP, "IDS_SET_7300R_CRP");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300RCRP, "IDS_SET_7300R_CRP");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300NR_CRP, "IDS_SET_7300NR_CRP");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300NRCRP, "IDS_SET_7300NR_CRP");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300N_CS, "IDS_SET_7300N_CS");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300NCS, "IDS_SET_7300N_CS");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300NR_CS, "IDS_SET_7300NR_CS");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7300NRCS, "IDS_SET_7300NR_CS");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7600N_CS, "IDS_SET_7600N_CS");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7600NCS, "IDS_SET_7600N_CS");
             resultIvds.AddRange(filterIvds);
 
-            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7600NR_CS, "IDS_SET_7600NR_CS");
+            filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC7600NRCS, "IDS_SET_7600NR_CS");
             resultIvds.AddRange(filterIvds);
 
             filterIvds = this.CorrectSpecificTypeIvds(ivds, InstrumentType.BC5000_VET, "IDS_SET_BC5000_VET");
@@ -960,105 +960,105 @@ namespace Quavito.Hematology.CoreDomains
 
             switch (type)
             {
-                case IPDetectNativeMethods.DetectIPType.BC68:
-                case IPDetectNativeMethods.DetectIPType.BC68FCM:
-                case IPDetectNativeMethods.DetectIPType.BC68Passthrough:
-                    instrumentType = InstrumentType.BC6800;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_68:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_LAS_68:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_LAS_TRACK:
+                    instrumentType = InstrumentType.InternalBC6800;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC60R_VET:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_BC60R_VET:
                     instrumentType = InstrumentType.BC60R_VET;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC60R_VET_FCM:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_TRANS:
                     instrumentType = InstrumentType.BC60R_VET;
                     break;
-                case IPDetectNativeMethods.DetectIPType.CRP:
-                    instrumentType = InstrumentType.CRPModule;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_LAS_CRP:
+                    instrumentType = InstrumentType.CRP;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC6000:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_6000:
                     instrumentType = InstrumentType.BC6000;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC6000_PLUS:
-                    instrumentType = InstrumentType.BC6000_PLUS;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_6000Plus:
+                    instrumentType = InstrumentType.BC6000Plus;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC6100:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_6100:
                     instrumentType = InstrumentType.BC6100;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC6100_PLUS:
-                    instrumentType = InstrumentType.BC6100_PLUS;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_6100Plus:
+                    instrumentType = InstrumentType.BC6100Plus;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC6200:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_6200:
                     instrumentType = InstrumentType.BC6200;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC68PLUS_Passthrough:
-                    instrumentType = InstrumentType.BC6800_PLUS;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_6800Plus:
+                    instrumentType = InstrumentType.BC6800Plus;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500B:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500:
                     instrumentType = InstrumentType.BC7500B;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500N:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500N:
                     instrumentType = InstrumentType.BC7500N;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500R:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500R:
                     instrumentType = InstrumentType.BC7500R;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500NR:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500NR:
                     instrumentType = InstrumentType.BC7500NR;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500CRP:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500CRP:
                     instrumentType = InstrumentType.BC7500CRP;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500N_CRP:
-                    instrumentType = InstrumentType.BC7500N_CRP;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500NCRP:
+                    instrumentType = InstrumentType.BC7500NCRP;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500R_CRP:
-                    instrumentType = InstrumentType.BC7500R_CRP;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500RCRP:
+                    instrumentType = InstrumentType.BC7500RCRP;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500NR_CRP:
-                    instrumentType = InstrumentType.BC7500NR_CRP;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500NRCRP:
+                    instrumentType = InstrumentType.BC7500NRCRP;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500_H50:
-                    instrumentType = InstrumentType.BC7500_H50;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_H50:
+                    instrumentType = InstrumentType.H50;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500B_PASSTHROUGH:
-                    instrumentType = InstrumentType.BC7500B_CS;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500BCS:
+                    instrumentType = InstrumentType.BC7500BCS;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500N_PASSTHROUGH:
-                    instrumentType = InstrumentType.BC7500N_CS;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500NCS:
+                    instrumentType = InstrumentType.BC7500NCS;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500R_PASSTHROUGH:
-                    instrumentType = InstrumentType.BC7500R_CS;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500RCS:
+                    instrumentType = InstrumentType.BC7500RCS;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7500NR_PASSTHROUGH:
-                    instrumentType = InstrumentType.BC7500NR_CS;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7500NRCS:
+                    instrumentType = InstrumentType.BC7500NRCS;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7300B_CRP:
-                    instrumentType = InstrumentType.BC7300B_CRP;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7300BCRP:
+                    instrumentType = InstrumentType.BC7300BCRP;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7300N_CRP:
-                    instrumentType = InstrumentType.BC7300N_CRP;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7300NCRP:
+                    instrumentType = InstrumentType.BC7300NCRP;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7300R_CRP:
-                    instrumentType = InstrumentType.BC7300R_CRP;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7300RCRP:
+                    instrumentType = InstrumentType.BC7300RCRP;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7300NR_CRP:
-                    instrumentType = InstrumentType.BC7300NR_CRP;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7300NRCRP:
+                    instrumentType = InstrumentType.BC7300NRCRP;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7300N_PASSTHROUGH:
-                    instrumentType = InstrumentType.BC7300N_CS;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7300NCS:
+                    instrumentType = InstrumentType.BC7300NCS;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7300NR_PASSTHROUGH:
-                    instrumentType = InstrumentType.BC7300NR_CS;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7300NRCS:
+                    instrumentType = InstrumentType.BC7300NRCS;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7600N_PASSTHROUGH:
-                    instrumentType = InstrumentType.BC7600N_CS;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7600NCS:
+                    instrumentType = InstrumentType.BC7600NCS;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC7600NR_PASSTHROUGH:
-                    instrumentType = InstrumentType.BC7600NR_CS;
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_7600NRCS:
+                    instrumentType = InstrumentType.BC7600NRCS;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC5000_VET:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_BC5000_VET:
                     instrumentType = InstrumentType.BC5000_VET;
                     break;
-                case IPDetectNativeMethods.DetectIPType.BC75R_VET:
+                case IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_BC75R_VET:
                     instrumentType = InstrumentType.BC75R_VET;
                     break; 
             }
@@ -1120,19 +1120,19 @@ namespace Quavito.Hematology.CoreDomains
             List<AnalyzerInfo> filterInfo = null;
 
             // 对CAL8000设备名称进行没有、规整、重复阶段性修改
-            filterInfo = list.Where(i => i.ControlDevice != null && i.ControlDevice.ControlDeviceType == ControlDeviceType.CAL8000
+            filterInfo = list.Where(i => i.ControlDevice != null && i.ControlDevice.ControlDeviceType == ControlDeviceType.Cal8000
                 && !i.IVDs.Exists(ivd => InstrumentSerials.BC75Serial.HasInstrument(ivd.InstrumentType))).ToList();
             this.SetName(filterInfo, ResManager.GetStrOrId("IDS_SET_DEFAULT_NAME_CAL8000"));
             this.CorrectControlDeviceName(filterInfo);
 
             // 对CAL7000设备名称进行没有、规整、重复阶段性修改
-            filterInfo = list.Where(i => i.ControlDevice != null && i.ControlDevice.ControlDeviceType == ControlDeviceType.CAL8000
+            filterInfo = list.Where(i => i.ControlDevice != null && i.ControlDevice.ControlDeviceType == ControlDeviceType.Cal8000
                 && i.IVDs.Exists(ivd => InstrumentSerials.BC75Serial.HasInstrument(ivd.InstrumentType))).ToList();
             this.SetName(filterInfo, ResManager.GetStrOrId("IDS_SET_DEFAULT_NAME_CAL7000_V"));
             this.CorrectControlDeviceName(filterInfo);
 
             // 对CAL6000设备名称进行没有、规整、重复阶段性修改
-            filterInfo = list.Where(i => i.ControlDevice != null && i.ControlDevice.ControlDeviceType == ControlDeviceType.CAL6000).ToList();
+            filterInfo = list.Where(i => i.ControlDevice != null && i.ControlDevice.ControlDeviceType == ControlDeviceType.Cal6000).ToList();
             this.SetName(filterInfo, ResManager.GetStrOrId("IDS_SET_DEFAULT_NAME_CAL6000"));
             this.CorrectControlDeviceName(filterInfo);
         }
@@ -1172,7 +1172,7 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private AnalyzerInfo TransNodeToAnalyzerInfo(IPDetectNativeMethods.NodeIvdInfo node)
         {
-            AnalyzerInfo info = new AnalyzerInfo { Channel = AnalyzerChannelType.Standard };
+            AnalyzerInfo info = new AnalyzerInfo { Channel = AnalyzerChannelType.CommportChannel };
 
             info.IVDs = new List<IVDInfo>();
             ControlDeviceInfo device = new ControlDeviceInfo();

@@ -82,9 +82,9 @@ namespace Quavito.Hematology.CoreDomains
             // A new list is built on each call, so analyzers never share rack order objects.
             List<RackOrder> defaultRackOrders = new List<RackOrder>()
             { 
-                new RackOrder(){RackType = RackType.SAMPLE, Code="001", AnalyseItems="CDR"},
-                new RackOrder(){RackType = RackType.SAMPLE, Code="005", AnalyseItems="SMST"},
-                new RackOrder(){RackType = RackType.SAMPLE, Code="008", AnalyseItems="A1C"}
+                new RackOrder(){RackType = RackType.Manual, Code="001", AnalyseItems="CDR"},
+                new RackOrder(){RackType = RackType.Manual, Code="005", AnalyseItems="SMST"},
+                new RackOrder(){RackType = RackType.Manual, Code="008", AnalyseItems="A1C"}
             };
             return defaultRackOrders;
         }

@@ -1076,16 +1076,16 @@ namespace Quavito.Hematology.CoreDomains
                 this.AddMsr(msg, segments, metaDataLenCode, ref rsn, 1.ToString(CultureInfo.CurrentCulture), string.Empty, string.Empty, string.Empty, flags, signOperaror, signTime);
 
                 // fsc
-                this.AddMsr(msg, segments, fsccode, ref rsn, scatter.GetDimensionValue(DimensionType.FSC).ToString(CultureInfo.CurrentCulture), string.Empty, string.Empty, string.Empty, flags, signOperaror, signTime);
+                this.AddMsr(msg, segments, fsccode, ref rsn, scatter.GetDimensionValue(DimensionType.Fsc).ToString(CultureInfo.CurrentCulture), string.Empty, string.Empty, string.Empty, flags, signOperaror, signTime);
 
                 // ssc
-                this.AddMsr(msg, segments, ssccode, ref rsn, scatter.GetDimensionValue(DimensionType.SSC).ToString(CultureInfo.CurrentCulture), string.Empty, string.Empty, string.Empty, flags, signOperaror, signTime);
+                this.AddMsr(msg, segments, ssccode, ref rsn, scatter.GetDimensionValue(DimensionType.Ssc).ToString(CultureInfo.CurrentCulture), string.Empty, string.Empty, string.Empty, flags, signOperaror, signTime);
 
                 // fl
-                this.AddMsr(msg, segments, flcode, ref rsn, scatter.GetDimensionValue(DimensionType.FL).ToString(CultureInfo.CurrentCulture), string.Empty, string.Empty, string.Empty, flags, signOperaror, signTime);
+                this.AddMsr(msg, segments, flcode, ref rsn, scatter.GetDimensionValue(DimensionType.Fl).ToString(CultureInfo.CurrentCulture), string.Empty, string.Empty, string.Empty, flags, signOperaror, signTime);
 
                 // fsclog
-                this.AddMsr(msg, segments, fsclogcode, ref rsn, scatter.GetDimensionValue(DimensionType.FSCLOG).ToString(CultureInfo.CurrentCulture), string.Empty, string.Empty, string.Empty, flags, signOperaror, signTime);
+                this.AddMsr(msg, segments, fsclogcode, ref rsn, scatter.GetDimensionValue(DimensionType.FscLog).ToString(CultureInfo.CurrentCulture), string.Empty, string.Empty, string.Empty, flags, signOperaror, signTime);
 
                 // binary data
                 if (this.scatterGraph == CommunicationGraphData.Binary && databuf != null && databuf.Length > 0)
@@ -1465,10 +1465,10 @@ namespace Quavito.Hematology.CoreDomains
                 // stays null and no data record is sent.
                 switch (this.histGraph)
                 {
-                    case CommunicationGraphData.Bmp:
-                    case CommunicationGraphData.BmpForPrint:
-                    case CommunicationGraphData.PngForWhite:
-                    case CommunicationGraphData.PngForBlack:
+                    case CommunicationGraphData.DisplayBmp:
+                    case CommunicationGraphData.PrintBmp:
+                    case CommunicationGraphData.DisplayPng:
+                    case CommunicationGraphData.PrintPng:
                     {
                         dataCode = bmpDataCode;
                         bool isPrintImage = CommunicationCatalogs.Instance.IsPrintImage(this.histGraph);
@@ -1778,10 +1778,10 @@ namespace Quavito.Hematology.CoreDomains
                             break;
                         }
 
-                        case CommunicationGraphData.BmpForPrint:
-                        case CommunicationGraphData.PngForBlack:
-                        case CommunicationGraphData.PngForWhite:
-                        case CommunicationGraphData.Bmp:
+                        case CommunicationGraphData.PrintBmp:
+                        case CommunicationGraphData.PrintPng:
+                        case CommunicationGraphData.DisplayPng:
+                        case CommunicationGraphData.DisplayBmp:
                         {
                             // AddMsr Bmp Data
                             var type = this.chromaGraph;
@@ -2451,7 +2451,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 // 总计通道
-                if (ai.CountChannel != CountChannelType.None)
+                if (ai.CountChannel != CountChannelType.Default)
                 {
                     var countChannel = GetCountChannelStr(ai.CountChannel);
 
@@ -2461,7 +2461,7 @@ namespace Quavito.Hematology.CoreDomains
                 if (rp != null)
                 {
                     // SAA类的总计通道
-                    if (rp.SAACountChannel != CountChannelType.None)
+                    if (rp.SAACountChannel != CountChannelType.Default)
                     {
                         var countChannel = GetCountChannelStr(rp.SAACountChannel);
 
@@ -2512,10 +2512,10 @@ namespace Quavito.Hematology.CoreDomains
                         LisObjectConvertorBase.GetParamHighLowFlag(para),
                         LisObjectConvertorBase.GetParamEditFlag(para),
                         LisObjectConvertorBase.GetParamDoubtFlag(para),
-                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.ResultNoCorrect),
-                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.TestSkipped),
-                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.InvalidResultOrABN),
-                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.Reanalysis),
+                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.Corrected),
+                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.HideFlag),
+                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.Dubitable),
+                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.Modified),
                     };
                     
                     foreach (var code in paraCodes)
@@ -2564,48 +2564,48 @@ namespace Quavito.Hematology.CoreDomains
                 var parVer = LisObjectConvertorBase.GetsParaSeqVer(ai);
                 var grayCells = LisObjectConvertorBase.GetsGrayCells(gd);
                 {
-                    var scat = gd.GetScattergram(GraphDataType.Wdf);
-                    this.AddScatterBmpMsrs(DataName.BmpWDF, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterDiffBmpData);
+                    var scat = gd.GetScattergram(GraphDataType.Diff);
+                    this.AddScatterBmpMsrs(DataName.Diff, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterDiffBmpData);
                     this.AddScatterMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterDiffFscDimension, LisObjectConvertorBase.attributeScatterDiffSscDimension, LisObjectConvertorBase.attributeScatterDiffFlDimension, LisObjectConvertorBase.attributeScatterDiffFsclogDimension, LisObjectConvertorBase.attributeScatterDiffMetaLen, LisObjectConvertorBase.attributeScatterDiffBinData);
                     this.AddScatterMultipleTypeMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterDiffMultipleType, scat == null || !LisObjectConvertorBase.scatterMultipleType.Keys.Contains(scat.Multiple) ? string.Empty : LisObjectConvertorBase.scatterMultipleType[scat.Multiple]);
 
                     scat = gd.GetScattergram(GraphDataType.Wnb);
-                    this.AddScatterBmpMsrs(DataName.BmpWNB, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterBasoBmpData);
+                    this.AddScatterBmpMsrs(DataName.Baso, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterBasoBmpData);
                     this.AddScatterMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterBasoFscDimension, LisObjectConvertorBase.attributeScatterBasoSscDimension, LisObjectConvertorBase.attributeScatterBasoFLDimension, LisObjectConvertorBase.attributeScatterBasoFsclogDimension, LisObjectConvertorBase.attributeScatterBasoMetaLen, LisObjectConvertorBase.attributeScatterBasoBinData);
                     
                     scat = gd.GetScattergram(GraphDataType.Ret);
-                    this.AddScatterBmpMsrs(DataName.BmpRET, parVer, grayCells, scat, msg, segments, ref segmentSetID,  LisObjectConvertorBase.attributeScatterRetBmpData);
+                    this.AddScatterBmpMsrs(DataName.Ret, parVer, grayCells, scat, msg, segments, ref segmentSetID,  LisObjectConvertorBase.attributeScatterRetBmpData);
                     // The PLT and RET picture is drawn from the PltRet scattergram, while the RET
                     // pictures around it use the RET one.
-                    this.AddScatterBmpMsrs(DataName.BmpPltFcAndRetFsc, parVer, grayCells, gd.GetScattergram(GraphDataType.PltRet), msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRetPltoBmpData);
-                    this.AddScatterBmpMsrs(DataName.BmpRETExt, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRetRetExtBmpData);
+                    this.AddScatterBmpMsrs(DataName.PltO, parVer, grayCells, gd.GetScattergram(GraphDataType.PltO), msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRetPltoBmpData);
+                    this.AddScatterBmpMsrs(DataName.RetExt, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRetRetExtBmpData);
                     this.AddScatterMsrs(scat, msg, segments, ref segmentSetID,  LisObjectConvertorBase.attributeScatterRetFscDimension, LisObjectConvertorBase.attributeScatterRetSscDimension, LisObjectConvertorBase.attributeScatterRetFLDimension, LisObjectConvertorBase.attributeScatterRetFsclogDimension, LisObjectConvertorBase.attributeScatterRetMetaLen, LisObjectConvertorBase.attributeScatterRetBinData);
 
-                    scat = gd.GetScattergram(GraphDataType.PltRet);
+                    scat = gd.GetScattergram(GraphDataType.PltO);
                     this.AddScatterMultipleTypeMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterPLTOMultipleType, scat == null || !LisObjectConvertorBase.scatterMultipleType.Keys.Contains(scat.Multiple) ? string.Empty : LisObjectConvertorBase.scatterMultipleType[scat.Multiple]);
                     this.AddScatterBinaryDataMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterPLTOMetaLen, LisObjectConvertorBase.attributeScatterPLTOBinData);
 
                     scat = gd.GetScattergram(GraphDataType.Nrbc);
-                    this.AddScatterBmpMsrs(DataName.BmpNRBC, parVer, grayCells,scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterNrbcBmpData);
+                    this.AddScatterBmpMsrs(DataName.Nrbc, parVer, grayCells,scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterNrbcBmpData);
                     this.AddScatterMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterNrbcFscDimension, LisObjectConvertorBase.attributeScatterNrbcSscDimension, LisObjectConvertorBase.attributeScatterNrbcFLDimension, LisObjectConvertorBase.attributeScatterNrbcFsclogDimension, LisObjectConvertorBase.attributeScatterNrbcMetaLen, LisObjectConvertorBase.attributeScatterNrbcBinData);
 
-                    scat = gd.GetScattergram(GraphDataType.Wnb2);
-                    this.AddScatterBmpMsrs(DataName.BmpWNB2, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterWnbBmpData);
+                    scat = gd.GetScattergram(GraphDataType.Wnb);
+                    this.AddScatterBmpMsrs(DataName.Wnb, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterWnbBmpData);
                     this.AddScatterMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterWnbFscDimension, LisObjectConvertorBase.attributeScatterWnbSscDimension, LisObjectConvertorBase.attributeScatterWnbFLDimension, LisObjectConvertorBase.attributeScatterWnbFsclogDimension, LisObjectConvertorBase.attributeScatterWnbMetaLen, LisObjectConvertorBase.attributeScatterWnbBinData);
 
                     // RBC VHF and SCT graphs are sent only when expand info exists and its graph
                     // data type asks for them; both come from the RbcSctVHF scattergram.
                     if (rp != null && GetRbcVhfAndRbcSctFlag(res.SampleExpandInfo.GraphDataType))
                     {
-                        scat = gd.GetScattergram(GraphDataType.RbcSctVHF);
-                        this.AddScatterBmpMsrs(DataName.BmpRBCVHF, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCVHFBmpData);
+                        scat = gd.GetScattergram(GraphDataType.RbcSct);
+                        this.AddScatterBmpMsrs(DataName.RbcVhf, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCVHFBmpData);
                         this.AddScatterBinaryDataMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCVHFMetaLen, LisObjectConvertorBase.attributeScatterRBCVHFBinData);
-                        this.AddScatterDimensionMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCVHFHCDimension, DimensionType.HC);
-                        this.AddScatterDimensionMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCVHFVOLDimension, DimensionType.VOL);
-                        this.AddScatterBmpMsrs(DataName.BmpRBCSCT, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCSCTBmpData);
+                        this.AddScatterDimensionMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCVHFHCDimension, DimensionType.Hc);
+                        this.AddScatterDimensionMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCVHFVOLDimension, DimensionType.Vol);
+                        this.AddScatterBmpMsrs(DataName.RbcSct, parVer, grayCells, scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCSCTBmpData);
                         this.AddScatterBinaryDataMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCSCTMetaLen, LisObjectConvertorBase.attributeScatterRBCSCTBinData);
-                        this.AddScatterDimensionMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCSCTFSDimension, DimensionType.FSLog);
-                        this.AddScatterDimensionMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCSCTSSDimension, DimensionType.SSLog);
+                        this.AddScatterDimensionMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCSCTFSDimension, DimensionType.FscLog);
+                        this.AddScatterDimensionMsrs(scat, msg, segments, ref segmentSetID, LisObjectConvertorBase.attributeScatterRBCSCTSSDimension, DimensionType.Ssc);
                     }
                 }
 
@@ -2810,10 +2810,10 @@ namespace Quavito.Hematology.CoreDomains
                         LisObjectConvertorBase.GetParamHighLowFlag(para),
                         LisObjectConvertorBase.GetParamEditFlag(para),
                         LisObjectConvertorBase.GetParamDoubtFlag(para),
-                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.ResultNoCorrect),
-                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.TestSkipped),
-                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.InvalidResultOrABN),
-                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.Reanalysis),
+                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.Corrected),
+                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.HideFlag),
+                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.Dubitable),
+                        LisObjectConvertorBase.GetParamFlag(para, ParamFlag.Modified),
                     };
 
                     foreach (var code in paraCodes)
@@ -3133,7 +3133,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 var qr = new LisQCResult();
                 // QC results read from a message always cover all channels.
-                qr.QualityInfo.InstrumentQCChannelType = InstrumentQCChannelType.All;
+                qr.QualityInfo.InstrumentQCChannelType = InstrumentQCChannelType.A1cSetGroupChannels;
 
                 // Order Information Segment
                 orderRecord = segments.FirstOrDefault(s => s.SegType == RecordTypeOrder);

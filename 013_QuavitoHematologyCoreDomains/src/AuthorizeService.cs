@@ -31,7 +31,7 @@ namespace Quavito.Hematology.CoreDomains
             if (reexams != null)
             { 
                 // True if any detected node has the CAL3000 MC analyser type.
-                hasCal3000 = reexams.Any(r => r.Type == IPDetectNativeMethods.DetectIPType.SC_ANALYSER_CAL3000_MC); 
+                hasCal3000 = reexams.Any(r => r.Type == IPDetectNativeMethods.DetectIPType.DETECT_IP_TYPE_CAL3000); 
             }
             GenericLogger<TraceLogger>.RecordInfo("AuthorizeService.DetectAndAuthorize: hasCal3000 is {0}", hasCal3000);
             return hasCal3000;

@@ -201,7 +201,7 @@ namespace Quavito.Hematology.CoreDomains
         /// <returns>参数标志类型</returns>
         internal static ParamFlag GetParamFlagValue(string value)
         {
-            ParamFlag retValue = ParamFlag.N;
+            ParamFlag retValue = ParamFlag.None;
             foreach (ParamFlag paramFlag in paramFlagConsts.Keys)
             {
                 // This reverses GenerateFlags by substring search. A flag string contained in

@@ -44,7 +44,7 @@ namespace Quavito.Hematology.CoreDomains
                 itemTypeText = GetStringField(querySegment, BriefLisObjectConvertor.FieldTestItemType);
                 // An item type text that is empty or not listed in projectTypeConsts falls back to
                 // WBC, so a query always carries an item type.
-                ItemType itemType = BriefLisObjectConvertor.TryGetKey(LisObjectConvertorBase.projectTypeConsts, itemTypeText, ItemType.WBC);
+                ItemType itemType = BriefLisObjectConvertor.TryGetKey(LisObjectConvertorBase.projectTypeConsts, itemTypeText, ItemType.Blood);
 
                 AnalyzerQuery analyzerQuery = new AnalyzerQuery(sampleID, null, itemType, string.Empty, string.Empty);
                 result = true;
@@ -188,7 +188,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 sampleInfo.SampleID = GetStringField(response, BriefLisObjectConvertor.FieldSampleID);
                 string itemTypeText = GetStringField(response, BriefLisObjectConvertor.FieldTestItemType);
-                sampleInfo.ItemType = BriefLisObjectConvertor.TryGetKey(LisObjectConvertorBase.projectTypeConsts, itemTypeText, ItemType.WBC);
+                sampleInfo.ItemType = BriefLisObjectConvertor.TryGetKey(LisObjectConvertorBase.projectTypeConsts, itemTypeText, ItemType.Blood);
                 sampleInfo.SerialNumber = GetStringField(response, BriefLisObjectConvertor.FieldLisSerialNumber);
                 sampleInfo.SpecimenType = GetStringField(response, BriefLisObjectConvertor.FieldSpecimenType);
                 sampleInfo.SampleTime = LisObjectConvertorBase.ToDateTime(GetStringField(response, BriefLisObjectConvertor.FieldSamplingTime));
@@ -203,7 +203,7 @@ namespace Quavito.Hematology.CoreDomains
                 string ageUnitText = GetStringField(response, BriefLisObjectConvertor.FieldAgeUnit);
                 double? age = LisObjectConvertorBase.ToDouble(ageText);
                 // An empty or unknown unit text resolves to Y.
-                AgeType ageType = BriefLisObjectConvertor.TryGetKey(LisObjectConvertorBase.ageUnitConsts, ageUnitText, AgeType.Y);
+                AgeType ageType = BriefLisObjectConvertor.TryGetKey(LisObjectConvertorBase.ageUnitConsts, ageUnitText, AgeType.Year);
 
                 patientInfo.Diagnosis = GetStringField(response, BriefLisObjectConvertor.FieldDiagnosis);
                 patientInfo.PatientID = GetStringField(response, BriefLisObjectConvertor.FieldMedicalRecordID);
@@ -220,7 +220,7 @@ namespace Quavito.Hematology.CoreDomains
                 // Age and unit are copied only together, and only when a number parsed and the
                 // unit resolved to something other than Y. Otherwise both keep the values the new
                 // PatientInfo started with.
-                if (age.HasValue && ageType != AgeType.Y)
+                if (age.HasValue && ageType != AgeType.Year)
                 {
                     patientInfo.Age = age;
                     patientInfo.AgeType = ageType;
@@ -466,37 +466,37 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 //other graph
-                AddHistogramSegment(segments, graphData.GetHistogram(GraphDataType.RbcHistogramData), HistType.RBC_RBC, "RBC");
-                AddHistogramSegment(segments, graphData.GetHistogram(GraphDataType.PltHistogramData), HistType.PLT_PLT, "PLT");
+                AddHistogramSegment(segments, graphData.GetHistogram(GraphDataType.Rbc), HistType.Rbc, "RBC");
+                AddHistogramSegment(segments, graphData.GetHistogram(GraphDataType.Plt), HistType.Plt, "PLT");
 
                 // The same parameter sequence version and gray cell set are applied to every
                 // scattergram segment below.
                 ParaSeqVer cfgVersion = LisObjectConvertorBase.GetsParaSeqVer(analyzeInfo);
                 CellType[] grayCells = GetsGrayCells(graphData);
-                Scattergram graph = graphData.GetScattergram(GraphDataType.DiffScattergramData);
-                AddScatterSegment(segments, graph, DataName.W_DIFF, grayCells, cfgVersion, ScatterSubTypeDiff);
-                graph = graphData.GetScattergram(GraphDataType.BaScattergramData);
-                AddScatterSegment(segments, graph, DataName.W_BASO, grayCells, cfgVersion, ScatterSubTypeBaso);
+                Scattergram graph = graphData.GetScattergram(GraphDataType.Diff);
+                AddScatterSegment(segments, graph, DataName.Diff, grayCells, cfgVersion, ScatterSubTypeDiff);
+                graph = graphData.GetScattergram(GraphDataType.Baso);
+                AddScatterSegment(segments, graph, DataName.Baso, grayCells, cfgVersion, ScatterSubTypeBaso);
                 // The RET scattergram feeds two segments, RET and RET-EXT, which are distinguished
                 // by their DataName.
-                graph = graphData.GetScattergram(GraphDataType.RetScattergramData);
-                AddScatterSegment(segments, graph, DataName.W_RET, grayCells, cfgVersion, ScatterSubTypeRet);
-                AddScatterSegment(segments, graph, DataName.W_RET_EXT, grayCells, cfgVersion, ScatterSubTypeRetExt);
+                graph = graphData.GetScattergram(GraphDataType.Ret);
+                AddScatterSegment(segments, graph, DataName.Ret, grayCells, cfgVersion, ScatterSubTypeRet);
+                AddScatterSegment(segments, graph, DataName.RetExt, grayCells, cfgVersion, ScatterSubTypeRetExt);
                 // RBC VHF and SCT are emitted only when the flag derived from GraphDataType allows
                 // it. Both come from the same scattergram.
                 if (GetRbcVhfAndRbcSctFlag(analyzerResult.SampleExpandInfo.GraphDataType))
                 {
-                    graph = graphData.GetScattergram(GraphDataType.RbcVhfSctScatter);
-                    AddScatterSegment(segments, graph, DataName.WBC_RBC_VHF, grayCells, cfgVersion, ScatterRbcVhf);
-                    AddScatterSegment(segments, graph, DataName.WBC_RBC_SCT, grayCells, cfgVersion, ScatterRbcSct);
+                    graph = graphData.GetScattergram(GraphDataType.RbcVhf);
+                    AddScatterSegment(segments, graph, DataName.RbcVhf, grayCells, cfgVersion, ScatterRbcVhf);
+                    AddScatterSegment(segments, graph, DataName.RbcSct, grayCells, cfgVersion, ScatterRbcSct);
                 }
 
-                graph = graphData.GetScattergram(GraphDataType.PltOScattergramData);
-                AddScatterSegment(segments, graph, DataName.W_PLTO, grayCells, cfgVersion, "PLT-O");
-                graph = graphData.GetScattergram(GraphDataType.NrbcScattergramData);
-                AddScatterSegment(segments, graph, DataName.NRBC, grayCells, cfgVersion, ScatterSubTypeNrbc);
-                graph = graphData.GetScattergram(GraphDataType.WnbScattergramData);
-                AddScatterSegment(segments, graph, DataName.W_WNB, grayCells, cfgVersion, ScatterSubTypeWnb);
+                graph = graphData.GetScattergram(GraphDataType.PltO);
+                AddScatterSegment(segments, graph, DataName.PltO, grayCells, cfgVersion, "PLT-O");
+                graph = graphData.GetScattergram(GraphDataType.Nrbc);
+                AddScatterSegment(segments, graph, DataName.Nrbc, grayCells, cfgVersion, ScatterSubTypeNrbc);
+                graph = graphData.GetScattergram(GraphDataType.Wnb);
+                AddScatterSegment(segments, graph, DataName.Wnb, grayCells, cfgVersion, ScatterSubTypeWnb);
                 AddChromatoSegment(segments, graphData.Chromato);
 
                 if (extraInfo != null)

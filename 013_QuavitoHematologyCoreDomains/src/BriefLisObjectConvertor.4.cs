@@ -192,7 +192,7 @@ namespace Quavito.Hematology.CoreDomains
             ParamObject param = parameters.FirstOrDefault(p => p.Name == paramName);
             if (param == null)
             {
-                param = new ParamObject(paramName, paramName, string.Empty, string.Empty, string.Empty, string.Empty, ParamFlag.N, ParamFlag.N, ParamFlag.N, initValue, initValue, string.Empty, ParamObjectStatus.Default);
+                param = new ParamObject(paramName, paramName, string.Empty, string.Empty, string.Empty, string.Empty, ParamFlag.None, ParamFlag.None, ParamFlag.None, initValue, initValue, string.Empty, ParamObjectStatus.None);
                 parameters.Add(param);
             }
 
@@ -253,7 +253,7 @@ namespace Quavito.Hematology.CoreDomains
                 sampleInfo.SampleID = GetStringField(sampleResultInfo, FieldSampleID);
                 // Missing or unknown text falls back to the defaults given here (Whole, BF), so
                 // absent fields never throw.
-                sampleInfo.ItemType = TryGetKey(projectTypeConsts, GetStringField(sampleResultInfo, FieldTestItemType), ItemType.Whole);
+                sampleInfo.ItemType = TryGetKey(projectTypeConsts, GetStringField(sampleResultInfo, FieldTestItemType), ItemType.Blood);
                 observation.Remark = GetStringField(sampleResultInfo, "Remark");
                 // Only an exact "T" means recheck; anything else, including a missing field, gives
                 // false.
@@ -261,7 +261,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 analyse.AnalyseTime = ToDateTime(GetStringField(sampleResultInfo, FieldAnalyzeTime));
                 analyse.InstrumentName = GetStringField(sampleResultInfo, FieldInstrumentName);
-                analyse.CountChannel = TryGetKey(countChannelConsts, GetStringField(sampleResultInfo, "CountChannel"), CountChannelType.BF);
+                analyse.CountChannel = TryGetKey(countChannelConsts, GetStringField(sampleResultInfo, "CountChannel"), CountChannelType.Default);
                 analyse.AnalyseMode = ToAnalyzeMode(GetStringField(sampleResultInfo, FieldAnalyzeMode), IsNeedAdjustLisAnalyzeMode());
                 analyse.RackID = ToInt(GetStringField(sampleResultInfo, FieldRackNo));
                 analyse.TubeID = ToInt(GetStringField(sampleResultInfo, "TubeNo"));
@@ -477,7 +477,7 @@ namespace Quavito.Hematology.CoreDomains
                 BloodMode blood = TryGetKey(bloodModeConsts, GetStringField(info, "BloodMode"), BloodMode.WholeBlood);
                 qualityInfo.BloodMode = blood == BloodMode.WholeBlood ? (BloodMode?)null : blood;
                 qualityInfo.AnalyseMode = ToAnalyzeMode(GetStringField(info, FieldAnalyzeMode), IsNeedAdjustLisAnalyzeMode());
-                result.Channel = TryGetKey(countChannelConsts, GetStringField(info, "CountChannel"), CountChannelType.BF);
+                result.Channel = TryGetKey(countChannelConsts, GetStringField(info, "CountChannel"), CountChannelType.Default);
 
                 IDictionary<string, object> parameter = segments.FirstOrDefault(s => GetStringField(s, FieldType) == SegmentTypeQCParameters);
                 if (parameter != null)

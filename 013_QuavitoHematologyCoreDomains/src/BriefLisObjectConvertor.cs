@@ -1387,12 +1387,11 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private static Dictionary<QCType, string> qctypeConsts = new Dictionary<QCType, string>
         {
-            { QCType.STANDARD, "STANDARD" },
-            { QCType.PRECISION, "PRECISION" },
-            { QCType.BACKGROUND, "BACKGROUND" },
-            { QCType.SAMPLE, "SAMPLE" },
+            { QCType.LJ, "STANDARD" },
+            { QCType.XMean, "PRECISION" },
+            { QCType.XR, "BACKGROUND" },
+            { QCType.XBatMean, "SAMPLE" },
             { QCType.XB, "XB" },
-            { QCType.RANGE, "RANGE" }
         };
 
         /// <summary>
@@ -1402,20 +1401,14 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private static Dictionary<QCMaterialLevel, string> qcmaterialLevelConsts = new Dictionary<QCMaterialLevel, string>
         {
-            { QCMaterialLevel.LEVEL_2, "Level2" },
-            { QCMaterialLevel.LEVEL_3, "Level3" },
-            { QCMaterialLevel.LEVEL_4, "Level4" },
-            { QCMaterialLevel.LEVEL_NORMAL, "LevelNormal" },
-            { QCMaterialLevel.LEVEL_ABNORMAL_L, "LevelAbnormalL" },
-            { QCMaterialLevel.LEVEL_ABNORMAL_LM, "LevelAbnormalLM" },
-            { QCMaterialLevel.LEVEL_ABNORMAL_H, "LevelAbnormalH" },
-            { QCMaterialLevel.LEVEL_LOW, "Low" },
-            { QCMaterialLevel.LEVEL_MEDIUM, "Medium" },
-            { QCMaterialLevel.LEVEL_HIGH, "High" },
-            { QCMaterialLevel.LEVEL_CONTROL, "Control" },
-            { QCMaterialLevel.LEVEL_LOW_CONTROL, "LowControl" },
-            { QCMaterialLevel.LEVEL_MIDDLE_CONTROL, "MiddleControl" },
-            { QCMaterialLevel.LEVEL_HIGH_CONTROL, "HighControl" },
+            { QCMaterialLevel.Normal, "LevelNormal" },
+            { QCMaterialLevel.Abnormal, "LevelAbnormalL" },
+            { QCMaterialLevel.Low, "Low" },
+            { QCMaterialLevel.Middle, "Medium" },
+            { QCMaterialLevel.High, "High" },
+            { QCMaterialLevel.None, "Control" },
+            { QCMaterialLevel.Crl1, "LowControl" },
+            { QCMaterialLevel.Crl2, "HighControl" },
         };
 
         #region ChromatoGraph Parse
@@ -1779,41 +1772,6 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private static Dictionary<CountChannelType, string> countChannelConsts = new Dictionary<CountChannelType, string>()
         {
-            { CountChannelType.WBC_DIFF, "WBC/DIFF" },
-            { CountChannelType.WBC_BASO, "WBC/BASO" },
-            { CountChannelType.WBC_Ret, "WBC/RET" },
-            { CountChannelType.WBC_RetExt, "WBC/RET-EXT" },
-            { CountChannelType.WBC_NRBC, "WBC/NRBC" },
-            { CountChannelType.BODY_FLUID_LY, "LY-BF" },
-            { CountChannelType.BODY_FLUID_MO, "MO-BF" },
-            { CountChannelType.BODY_FLUID_NE, "NE-BF" },
-            { CountChannelType.BODY_FLUID_TNC, "TNC-BF" },
-            { CountChannelType.BODY_FLUID_NA, "N.A" },
-            { CountChannelType.WBC_WNB, "WBC/WNB" },
-            { CountChannelType.HGB_CN, "HGB/CN" },
-            { CountChannelType.HGB_SLS, "HGB/SLS" },
-            { CountChannelType.RBC_DIFF, "RBC/DIFF" },
-            { CountChannelType.RBC_BASO, "RBC/BASO" },
-            { CountChannelType.RBC_Ret, "RBC/RET" },
-            { CountChannelType.RBC_RetExt, "RBC/RET-EXT" },
-            { CountChannelType.RBC_NRBC, "RBC/NRBC" },
-            { CountChannelType.RBC_BODY_FLUID_LY, "RBC/LY-BF" },
-            { CountChannelType.RBC_BODY_FLUID_MO, "RBC/MO-BF" },
-            { CountChannelType.RBC_BODY_FLUID_NE, "RBC/NE-BF" },
-            { CountChannelType.RBC_BODY_FLUID_TNC, "RBC/TNC-BF" },
-            { CountChannelType.RBC_BODY_FLUID_NA, "RBC/NA" },
-            { CountChannelType.RBC_WNB, "RBC/WNB" },
-            { CountChannelType.PLT_DIFF, "PLT/DIFF" },
-            { CountChannelType.PLT_BASO, "PLT/BASO" },
-            { CountChannelType.PLT_Ret, "PLT/RET" },
-            { CountChannelType.PLT_RetExt, "PLT/RET-EXT" },
-            { CountChannelType.PLT_NRBC, "PLT/NRBC" },
-            { CountChannelType.PLT_BODY_FLUID_LY, "PLT/LY-BF" },
-            { CountChannelType.PLT_BODY_FLUID_MO, "PLT/MO-BF" },
-            { CountChannelType.PLT_BODY_FLUID_NE, "PLT/NE-BF" },
-            { CountChannelType.PLT_BODY_FLUID_TNC, "PLT/TNC-BF" },
-            { CountChannelType.PLT_BODY_FLUID_NA, "PLT/NA" },
-            { CountChannelType.PLT_WNB, "PLT/WNB" },
         };
 
         /// <summary>
@@ -1824,13 +1782,9 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private static Dictionary<HighLowAlaram, char> highlowAlarmConsts = new Dictionary<HighLowAlaram, char>()
         {
-            {HighLowAlaram.MARKED,'M' },
-            {HighLowAlaram.NORMAL,'N' },
-            {HighLowAlaram.HIGH,'H' },
-            {HighLowAlaram.LOW,'L' },
-            {HighLowAlaram.VERY_LOW,'V' },
-            {HighLowAlaram.VERY_HIGH,'Y' },
-            {HighLowAlaram.ABNORMAL,'A' }
+            {HighLowAlaram.None,'N' },
+            {HighLowAlaram.High,'H' },
+            {HighLowAlaram.Low,'L' },
         };
 
         /// <summary>
@@ -1842,14 +1796,13 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private static Dictionary<ParamFlag, char> paramFlagConsts = new Dictionary<ParamFlag, char>()
         {
-            {ParamFlag.UNDEFINED, '0'},
-            {ParamFlag.SHOW_ERR, 'E'},
-            {ParamFlag.SHOW_STAR, '*'},
-            {ParamFlag.SHOW_DEFLIM, 'D'},
-            {ParamFlag.SHOW_ABNORMAL, 'L'},
-            {ParamFlag.LIS_REPORT_ERR,'R'},
-            {ParamFlag.SHOW_MANUAL_EDIT,'e'},
-            {ParamFlag.TEMP_FROZEN_WAR,'F'}
+            {ParamFlag.None, '0'},
+            {ParamFlag.OverLimit, 'E'},
+            {ParamFlag.Dubitable, '*'},
+            {ParamFlag.Corrected, 'D'},
+            {ParamFlag.ReagentOverdue,'R'},
+            {ParamFlag.Modify,'e'},
+            {ParamFlag.TempAlarm,'F'}
         };
 
         /// <summary>

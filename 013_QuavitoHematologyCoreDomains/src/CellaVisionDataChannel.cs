@@ -36,11 +36,11 @@ namespace Quavito.Hematology.CoreDomains
                     // reported as Break.
                     switch (proxy.LisState)
                     {
-                        case LisStreamState.WaitConnect:
-                        case LisStreamState.Prepared:
-                            return NetState.Connect;
+                        case LisStreamState.Idel:
+                        case LisStreamState.Idel:
+                            return NetState.OnLine;
                         default:
-                            return NetState.Break;
+                            return NetState.OffLine;
                     }
                 }
             }
@@ -151,7 +151,7 @@ namespace Quavito.Hematology.CoreDomains
                 // early return logs 0 ms.
                 using (ObjectAccessScope<Stopwatch>.Enter(stopwatch, sw => sw.Start(), sw => sw.Stop()))
                 {
-                    query.InstrumentType = InstrumentType.BC_6810;
+                    query.InstrumentType = InstrumentType.CVSlideScanner;
                     var args = new AnalyzerThirdPartyScanningQueryEventArgs(new List<AnalyzerThirdPartyScanningQuery> { query })
                     {
                         SourceClient = client
@@ -202,7 +202,7 @@ namespace Quavito.Hematology.CoreDomains
                 handler = this.GetBloodResultArrivedHandler();
                 // All four conditions must hold. Other request types, notify types other than
                 // Result, or a missing sample ID or analysis time are only logged.
-                needNotify = !string.IsNullOrEmpty(sampleID) && analyzeTime.HasValue && notifyType == ScanningResultNotifyType.Result && handler != null;
+                needNotify = !string.IsNullOrEmpty(sampleID) && analyzeTime.HasValue && notifyType == ScanningResultNotifyType.Sending && handler != null;
                 if (!needNotify)
                 {
                     return;
@@ -212,7 +212,7 @@ namespace Quavito.Hematology.CoreDomains
                 sampleInfo.Submiter = string.Empty;
                 patientInfo.Diagnosis = string.Empty;
                 //处理分析信息为扫片仪发送的值,兼容扫片仪不能发送analyseInfo
-                analyseInfo.InstrumentType = InstrumentType.BC_6810;
+                analyseInfo.InstrumentType = InstrumentType.CVSlideScanner;
                 // Instrument and laboratory names come from the sender's ID and Facility, and are
                 // empty when the result has no sender.
                 analyseInfo.InstrumentName = resultSender == null ? string.Empty : resultSender.ID;

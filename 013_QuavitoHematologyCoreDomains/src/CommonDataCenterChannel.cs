@@ -36,7 +36,7 @@ namespace Quavito.Hematology.CoreDomains
             outData.Useable = data.Useable;
             outData.FileNo = data.BatchNo;
             outData.Level = NativeCommportConvertor.ToNativeQcLevel(data.QCMaterialInfo.Level);
-            outData.QcType = DataTransNativeMethods.QcType.LJ;
+            outData.QcType = DataTransNativeMethods.QcType.QCTYPE_LJ;
             outData.SubType = NativeCommportConvertor.ToNativeQcSubjectType(data.QCMaterialInfo.Source);
             // The channel types travel as invariant-culture integer strings in the reserve fields,
             // e.g. a native value of 3 is sent as "3".

@@ -51,7 +51,7 @@ namespace Quavito.Hematology.CoreDomains
                     return currentHandle.NetState;
                 }
 
-                return CommportGenericNativeDefine.NetState.STATE_OFFLINE;
+                return CommportGenericNativeDefine.NetState.NET_DISCONNECT;
             }
         }
 

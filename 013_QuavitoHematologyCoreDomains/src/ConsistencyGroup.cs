@@ -400,7 +400,7 @@ namespace Quavito.Hematology.CoreDomains {
                 var type = GroupRelatedSampleChangedType.None;
                 int index = groupRelatedSamples.FindIndex(s => s.SampleIdentifier == sampleIdentifier);
                 // The result is always New or Updated, so None is never returned.
-                type = index >= 0 ? GroupRelatedSampleChangedType.Updated : GroupRelatedSampleChangedType.New;
+                type = index >= 0 ? GroupRelatedSampleChangedType.SampleUpdated : GroupRelatedSampleChangedType.SampleAdded;
                 if (index < 0){
                     sample = new ConsistencyGroupRelatedSample();
                     sample.SampleIdentifier = sampleIdentifier;
@@ -610,10 +610,10 @@ namespace Quavito.Hematology.CoreDomains {
                     Exists(t => t.SelectedState == TestSeclectState.ManualSelected))
                 {
                     sample.RelatedTestSummarys.FindAll(s => s.InstrumentSerialNo == serialNo).
-                        ForEach(t => t.SelectedState = TestSeclectState.Relevant);
+                        ForEach(t => t.SelectedState = TestSeclectState.SystemSelected);
                     // Never -1, because serialNo was taken from the tests of this same sample.
                     int index = sample.RelatedTestSummarys.FindLastIndex(t => t.InstrumentSerialNo == serialNo);
-                    sample.RelatedTestSummarys[index].SelectedState = TestSeclectState.Selected;
+                    sample.RelatedTestSummarys[index].SelectedState = TestSeclectState.ManualSelected;
                 }
             }
         }

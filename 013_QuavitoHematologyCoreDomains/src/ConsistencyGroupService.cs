@@ -88,7 +88,7 @@ namespace Quavito.Hematology.CoreDomains {
                 List<IVDInfo> ivds = item.IVDs;
                 if (null != ivds) {
                     // Only CBC and DIFF IVDs take part in consistency checks.
-                    List<IVDInfo> newIvds = ivds.Where(n => n.IVDType == IVDType.CBC || n.IVDType == IVDType.DIFF).ToList();
+                    List<IVDInfo> newIvds = ivds.Where(n => n.IVDType == IVDType.BloodRoutine || n.IVDType == IVDType.BloodRoutine).ToList();
                     result.AddRange(newIvds);
                 }
             }
@@ -552,7 +552,7 @@ namespace Quavito.Hematology.CoreDomains {
         internal bool IsConsistencyAnalyzer(IAnalyzer analyzer) {
             // IVDs must be non-null with at least one entry, since only the first IVD's channel is
             // read. Analyzers whose first channel is Diluent are excluded.
-            return (null != analyzer && AnalyzerChannelType.Diluent != analyzer.IVDs[0].Channel);
+            return (null != analyzer && AnalyzerChannelType.LisChannel != analyzer.IVDs[0].Channel);
         }
         private static object CreateConsistencySampleLock(object sampleID) {
             return new object();
@@ -615,7 +615,7 @@ namespace Quavito.Hematology.CoreDomains {
             return true;
         }
         private bool OffsetValUnitConvert(OffsetType offsetType, string paramName, string srcUnit, string desUnit, double? value, out double? convertedValue) {
-            if (OffsetType.AbsoluteValue == offsetType) {
+            if (OffsetType.AbsoluteVal == offsetType) {
                 return this.ParamRangeSectionsUnitConvert(paramName, srcUnit, desUnit, value, out convertedValue);
             } else {
                 convertedValue = value;
@@ -642,7 +642,7 @@ namespace Quavito.Hematology.CoreDomains {
             var instrumentService = InstrumentService.Instance;
             List<string> supportParams;
             //判断标本
-            supportParams = instrumentService.GetParams(new List<ParamUseType>() { ParamUseType.Analysis }, instrumentTypes, new List<CellSeriesType>() { CellSeriesType.Blood }, ItemType.Sample);
+            supportParams = instrumentService.GetParams(new List<ParamUseType>() { ParamUseType.None }, instrumentTypes, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.Blood);
             foreach (var inControlParam in srcGroupParamRanges) {
                 if (!supportParams.Contains(inControlParam.ParamName)) {
                     continue;
@@ -686,7 +686,7 @@ namespace Quavito.Hematology.CoreDomains {
                     string defaultGroupName = option.CreateDefaultConsistencyGroupName(item.GroupType, ivdTypeGroup.Key, item.AnalyzerName, localCrrentSet);
                     // New models start with an empty identifier, machine value as the target type
                     // and empty rule, sample and rack lists.
-                    ConsistencyGroupModel model = new ConsistencyGroupModel(string.Empty, defaultGroupName, groupIvds, TargetValueType.MachineValue, new List<ConsistencyGroupInControlParamRange>(), new List<ConsistencyGroupSampleInfo>(), new List<ConsistencyGroupRackOrder>());
+                    ConsistencyGroupModel model = new ConsistencyGroupModel(string.Empty, defaultGroupName, groupIvds, TargetValueType.TargetIvdResult, new List<ConsistencyGroupInControlParamRange>(), new List<ConsistencyGroupSampleInfo>(), new List<ConsistencyGroupRackOrder>());
                     result.Add(model);
                     localCrrentSet.Add(model);
                 }

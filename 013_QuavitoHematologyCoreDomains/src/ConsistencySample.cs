@@ -150,7 +150,7 @@ namespace Quavito.Hematology.CoreDomains
                     IConsistencyTest consistencyTest = null;
                     consistencyTest = this.tests.FirstOrDefault();
                     // The mode comes from the first test only; with no tests it defaults to CBC.
-                    return (consistencyTest == null) ? SampleMode.CBC : consistencyTest.AnalyseInfo.SampleMode;
+                    return (consistencyTest == null) ? SampleMode.Auto : consistencyTest.AnalyseInfo.SampleMode;
                 }
 			}
 		}
@@ -164,7 +164,7 @@ namespace Quavito.Hematology.CoreDomains
                     IConsistencyTest consistencyTest = null;
                     consistencyTest = this.tests.FirstOrDefault();
                     // Same rule as SampleMode: first test wins, Wb when there are no tests.
-                    return (consistencyTest == null) ? BloodMode.Wb : consistencyTest.AnalyseInfo.BloodMode;
+                    return (consistencyTest == null) ? BloodMode.WholeBlood : consistencyTest.AnalyseInfo.BloodMode;
                 }
 				
 			}
@@ -234,7 +234,7 @@ namespace Quavito.Hematology.CoreDomains
 		{
 			get
 			{
-				return ResolvedState.Recent;
+				return ResolvedState.UnResolved;
 			}
 			set
 			{
@@ -373,7 +373,7 @@ namespace Quavito.Hematology.CoreDomains
                                 commonMatchResult.MergeCRPRes = this.MergeCRP((AnalyzerCrpResult)current);
                                 // MergeCRP appends to the end, so FindLast returns the test it
                                 // just added.
-                                matchedTests.Add(this.tests.FindLast(t => TestType.CRP == t.Type));
+                                matchedTests.Add(this.tests.FindLast(t => TestType.Crp == t.Type));
                             }
                             else
                             {
@@ -450,14 +450,14 @@ namespace Quavito.Hematology.CoreDomains
                     // Every Blood test must have AnalyseInfo. Lifted == treats two nulls as equal,
                     // so a result with no AnalyseTime matches an unfilled ordered test and is
                     // reported as SampleExist.
-                    flag = this.tests.Any(t => TestType.Blood == t.Type && t.AnalyseInfo.AnalyseTime == analyseInfo.AnalyseTime);
+                    flag = this.tests.Any(t => TestType.BloodRoutine == t.Type && t.AnalyseInfo.AnalyseTime == analyseInfo.AnalyseTime);
                     if (flag)
                     {
-                        result = MatchResult.SampleExist;
+                        result = MatchResult.Repeat;
                     }
                     else
                     {
-                        consistencyTest = this.tests.FirstOrDefault(t => TestType.Blood == t.Type && !t.AnalyseInfo.AnalyseTime.HasValue);
+                        consistencyTest = this.tests.FirstOrDefault(t => TestType.BloodRoutine == t.Type && !t.AnalyseInfo.AnalyseTime.HasValue);
                         if (consistencyTest != null)
                         {
                             // Reference group and recheck hint are copied to the sample only when
@@ -476,7 +476,7 @@ namespace Quavito.Hematology.CoreDomains
                             consistencyTest2.GraphDataInternal = new LightWeight<GraphData>(graphData, () => graphData);
                             matchedTest = consistencyTest2;
                             flag6 = true;
-                            result = MatchResult.SampleAdded;
+                            result = MatchResult.Matched;
                         }
                         else
                         {
@@ -485,7 +485,7 @@ namespace Quavito.Hematology.CoreDomains
                             matchedTest = ConsistencySample.CreateTest(this, analyseInfo, graphData, testParams, alarms, this.SampleInfo.SampleID);
                             this.tests.Add((ConsistencyTest)matchedTest);
                             flag6 = true;
-                            result = MatchResult.SampleAdded;
+                            result = MatchResult.Matched;
                         }
                     }
                 }
@@ -532,7 +532,7 @@ namespace Quavito.Hematology.CoreDomains
                     this.tests = new List<ConsistencyTest>();
                 }
                 ConsistencyTest consistencyTest = new ConsistencyTest(this, GuidCreator.NewGuid().ToString());
-                consistencyTest.Type = TestType.CRP;
+                consistencyTest.Type = TestType.Crp;
                 // The clone must be a CrpAnalyseInfo or the cast throws.
                 consistencyTest.AnalyseInfo = (CrpAnalyseInfo)crp.AnalyzeInfo.Clone();
                 consistencyTest.Parameters = crp.Parameters;
@@ -617,7 +617,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 try
                 {
-                    consistencyTest = this.tests.FirstOrDefault(t => TestType.CRP == t.Type);
+                    consistencyTest = this.tests.FirstOrDefault(t => TestType.Crp == t.Type);
                     if (consistencyTest == null)
                     {
                         result = false;
@@ -757,12 +757,12 @@ namespace Quavito.Hematology.CoreDomains
                     SampleInfo sampleInfo = ((order == null) ? null : order.SampleInfo);
                     string text = (analyseInfo == null) ? string.Empty : analyseInfo.AnalyseMode;
                     string sampleID = (sampleInfo == null) ? string.Empty : sampleInfo.SampleID;
-                    if (AnalyzeModeWords.HasMode(text, AnalyzeModeGroup.Channel))
+                    if (AnalyzeModeWords.HasMode(text, AnalyzeModeGroup.Crp))
                     {
                         // Copied so that narrowing the mode does not change the order's own
                         // AnalyseInfo.
                         AnalyseInfo analyseInfo2 = new AnalyseInfo(analyseInfo);
-                        analyseInfo2.AnalyseMode = AnalyzeModeWords.GetMode(text, AnalyzeModeGroup.Channel);
+                        analyseInfo2.AnalyseMode = AnalyzeModeWords.GetMode(text, AnalyzeModeGroup.Crp);
                         AnalyseInfo analyseInfo3 = analyseInfo2;
 
                         tests.Add(CreateTest(this, analyseInfo3, new GraphData(), new Parameters(), new AbnormalAlarm(), sampleID));
@@ -862,7 +862,7 @@ namespace Quavito.Hematology.CoreDomains
 			string text = GuidCreator.NewGuid().ToString();
 			return new ConsistencyTest(owner, text)
 			{
-				Type = TestType.Blood,
+				Type = TestType.BloodRoutine,
 				AnalyseInfo = analyseInfo,
 				GraphDataInternal = new LightWeight<GraphData>(graphData, () => graphData),
 				Parameters = testParams,
@@ -879,7 +879,7 @@ namespace Quavito.Hematology.CoreDomains
 			string text = GuidCreator.NewGuid().ToString();
 			return new ConsistencyTest(owner, text)
 			{
-				Type = TestType.CRP,
+				Type = TestType.Crp,
 				AnalyseInfo = analyseInfo,
 				GraphDataInternal = null,
 				Parameters = testParams,

@@ -281,7 +281,7 @@ namespace Quavito.Hematology.CoreDomains
             string id = GuidCreator.NewGuid().ToString();
             var test = new ConsistencyTest(owner, id);
 
-            test.Type = TestType.BLOOD;
+            test.Type = TestType.BloodRoutine;
             test.AnalyseInfo = analyseInfo;
 
             // The creator gives back the graphData captured here rather than a new one. The
@@ -315,7 +315,7 @@ namespace Quavito.Hematology.CoreDomains
             var test = new ConsistencyTest(owner, id);
 
             // A CRP test has no graph data, so its GraphData property returns null.
-            test.Type = TestType.CRP;
+            test.Type = TestType.Crp;
             test.AnalyseInfo = analyseInfo;
             // A null GraphDataInternal makes the GraphData getter return null instead of an empty
             // object.
@@ -342,7 +342,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // A smear test sets no parameters or alarms, so the empty defaults created in
             // ConsistencyTest remain.
-            test.Type = TestType.SMEAR;
+            test.Type = TestType.Smear;
             test.AnalyseInfo = analyseInfo;
             // Like CRP, a smear test exposes null GraphData.
             test.GraphDataInternal = null;

@@ -932,8 +932,8 @@ namespace Quavito.Hematology.CoreDomains
             TargetValueType type = condition.GroupInfo.TargetType;
             // In target mode the group must contain an instrument flagged as the target, because
             // its SerialNo is read directly.
-            ConsistencyGroupInstrumentInfo ivd = type == TargetValueType.ConsistencyValue ? null : condition.GroupInfo.IvdInfos.FirstOrDefault(p => p.IsTargetIvd);
-            string targetIvd = type == TargetValueType.ConsistencyValue ? string.Empty : ivd.SerialNo;
+            ConsistencyGroupInstrumentInfo ivd = type == TargetValueType.IvdsMeanValue ? null : condition.GroupInfo.IvdInfos.FirstOrDefault(p => p.IsTargetIvd);
+            string targetIvd = type == TargetValueType.IvdsMeanValue ? string.Empty : ivd.SerialNo;
             List<string> instruments = condition.GroupInfo.IvdInfos.Select(p => p.SerialNo).ToList();
             string paramName = condition.FilterParam;
             if(false == curUints.ContainsKey(paramName))
@@ -956,7 +956,7 @@ namespace Quavito.Hematology.CoreDomains
             // Only selected tests that have an analysis time take part in the limit check,
             // although all tests still appear in the returned models.
             Dictionary<string, List<string>> sampleCurTests = GetCurrentTests(relatedSamples);
-            if (type == TargetValueType.ConsistencyValue)
+            if (type == TargetValueType.IvdsMeanValue)
             {
                 return FilterSampleModelViaMean(summaryData, paramName, curUnit, down, up, sampleCurTests);
             }
@@ -1003,7 +1003,7 @@ namespace Quavito.Hematology.CoreDomains
             string targetSerialNo = string.Empty;
             // targetSerialNo stays empty in mean mode or when no instrument is flagged as the
             // target.
-            if (type == TargetValueType.TargetValue)
+            if (type == TargetValueType.TargetIvdResult)
             {
                 ConsistencyGroupIVDInfo info = ivdInfos.FirstOrDefault(p => p.IsTargetIvd);
                 if (null != info)
@@ -1260,7 +1260,7 @@ namespace Quavito.Hematology.CoreDomains
             // the target's raw results, and only then are the target's own range fields filled. In
             // mean mode the mean list is produced first, and the ranges are then applied to the
             // mean values themselves.
-            if (targetType == TargetValueType.TargetValue)
+            if (targetType == TargetValueType.TargetIvdResult)
             {
                 //靶值模式, 计算靶质控的偏差结果
                 ComputeTargetDeviationRestlt(targetInstument, groupInControlParams, dtoMaps);
@@ -1337,13 +1337,13 @@ namespace Quavito.Hematology.CoreDomains
                 ConsistencyInControlParamRangeSection section = range.FindParamRangeSection(value, result.Unit,CompareDigit);
                 if (null == section)
                 {
-                    result.ComputeResultSectionRangeType = ParamComputeResultSectionRangeType.OutOfRange;
+                    result.ComputeResultSectionRangeType = ParamComputeResultSectionRangeType.OutOfSection;
                     continue;
                 }
                 result.Low = section.Low;
                 result.Upper = section.Upper;
                 result.OffSetValue = section.OffsetValue;
-                result.ComputeResultSectionRangeType = ParamComputeResultSectionRangeType.InSection;
+                result.ComputeResultSectionRangeType = ParamComputeResultSectionRangeType.OK;
                 result.DeviationType = section.OffsetValType;
             }
         }
@@ -1603,7 +1603,7 @@ namespace Quavito.Hematology.CoreDomains
                 double mean = results.Sum() / count;
                 double meanRound = (double)ParamCalService.RoundVaule(mean, paramName, unit);
                 meanResults.Add(new ConsistencyParamComputeResult(paramName, meanRound, null, null,
-                    ParamComputeResultSectionRangeType.NoSectionReference, null, OffsetType.Percentage, unit, HighLowAlaram.None, null));
+                    ParamComputeResultSectionRangeType.None, null, OffsetType.PercentVal, unit, HighLowAlaram.None, null));
             }
             return meanResults;
         }
@@ -1644,7 +1644,7 @@ namespace Quavito.Hematology.CoreDomains
             ConsistencyInControlParamRangeSection section = range.FindParamRangeSection(targetValue, result.Unit, CompareDigit);
             if (null == section)
             {
-                result.ComputeResultSectionRangeType = ParamComputeResultSectionRangeType.OutOfRange;
+                result.ComputeResultSectionRangeType = ParamComputeResultSectionRangeType.OutOfSection;
                 return;
             }
 
@@ -1653,8 +1653,8 @@ namespace Quavito.Hematology.CoreDomains
             result.OffSetValue = section.OffsetValue;
             result.Low = section.Low;
             result.Upper = section.Upper;
-            result.ComputeResultSectionRangeType = ParamComputeResultSectionRangeType.InSection;
-            if (offsetType == OffsetType.AbsoluteValue)
+            result.ComputeResultSectionRangeType = ParamComputeResultSectionRangeType.OK;
+            if (offsetType == OffsetType.AbsoluteVal)
             {
                 result.Deviation = value - targetValue;
             }
@@ -1733,7 +1733,7 @@ namespace Quavito.Hematology.CoreDomains
                         continue;
                     }
                     testId = test.TestIdentifier;
-                    if(test.SelectedState != TestSeclectState.Unselected)
+                    if(test.SelectedState != TestSeclectState.NoSelect)
                     {
                         dtoMaps[serial].CurTest = testId;
                     }
@@ -1810,7 +1810,7 @@ namespace Quavito.Hematology.CoreDomains
                 converted = UnitConvertor.UnitConvert(paramName, testParam.Unit, paramUnit, testParam.Result, null);
 
                 results.Add(new ConsistencyParamComputeResult(param.ParamName, converted, null, null,
-                    ParamComputeResultSectionRangeType.NoSectionReference, null,OffsetType.Percentage, paramUnit, HighLowAlaram.None, null));
+                    ParamComputeResultSectionRangeType.None, null,OffsetType.PercentVal, paramUnit, HighLowAlaram.None, null));
             }
             return results;
         }
@@ -2077,7 +2077,7 @@ namespace Quavito.Hematology.CoreDomains
                 List<ConsistencyTestSummary> summarys = group.RelatedTestSummarys;
                 foreach(ConsistencyTestSummary summary in summarys)
                 {
-                    if(summary.SelectedState == TestSeclectState.Unselected)
+                    if(summary.SelectedState == TestSeclectState.NoSelect)
                     {
                         continue;
                     }

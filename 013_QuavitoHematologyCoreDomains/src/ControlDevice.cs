@@ -174,7 +174,7 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         frontRacksidentifiers.Add(CacheRack[i].RackIdentifier);
                     }
-                    hasBlcokTube = this.owner.TubesInternal.Any(n => frontRacksidentifiers.Contains(n.Position.RackIdentifier) && n.ResolvedState != ResolvedState.ResovledTube);
+                    hasBlcokTube = this.owner.TubesInternal.Any(n => frontRacksidentifiers.Contains(n.Position.RackIdentifier) && n.ResolvedState != ResolvedState.Resolved);
                     return hasBlcokTube;
                 }
             }

@@ -202,7 +202,7 @@ namespace Quavito.Hematology.CoreDomains
             get
             {
                 // With no handle the state reads as NET_CLOSE rather than failing.
-                CommportGenericNativeDefine.NetState netState = this.IsHandleValid ? handle.NetState : CommportGenericNativeDefine.NetState.NET_CLOSE;
+                CommportGenericNativeDefine.NetState netState = this.IsHandleValid ? handle.NetState : CommportGenericNativeDefine.NetState.NET_DISCONNECT;
                 return NativeCommportConvertor.ToNetState(netState);
             }
         }
@@ -665,7 +665,7 @@ namespace Quavito.Hematology.CoreDomains
             string sampleID = string.Empty;
             string instrumentSerialNo = string.Empty;
             // BC_6800 appears only in the log, and only when the cast or a field read fails.
-            InstrumentType instrumentType = InstrumentType.BC_6800;
+            InstrumentType instrumentType = InstrumentType.InternalBC6800;
             EvtConfirmCtrResult evtConfirmCtrResult;
             var result = false;
             try
@@ -971,7 +971,7 @@ namespace Quavito.Hematology.CoreDomains
         private static DataCenterHandle CreateDataCenterHandle(InstrumentType instrumentType)
         {
             var usingNewDataTransLibrary = instrumentType.UsingNewDataTransLibrary();
-            if (instrumentType == InstrumentType.LIS) 
+            if (instrumentType == InstrumentType.None) 
             {
                 return new MultiCommDataCenterHandle();
             }
@@ -1189,15 +1189,15 @@ namespace Quavito.Hematology.CoreDomains
                 // Order on the wire: one partial-success ack before the subscribers run, one
                 // ACK_SUCCESS reply per order, then ACK_QUERY_MULTI_COMPLETE. An empty Worklist
                 // sends only the first and the last.
-                this.handle.ReplyWorkSheetMulti(e.Request, new DataCenterHandleWorkSheetMultiResponse { AckInfo = new DataTransNativeMethods.AckCommonQueryworksheetMulti { St = CommportGenericNativeDefine.CommonValue.ACK_SUCCESS_PART_QUERY_MULTI } });
+                this.handle.ReplyWorkSheetMulti(e.Request, new DataCenterHandleWorkSheetMultiResponse { AckInfo = new DataTransNativeMethods.AckCommonQueryworksheetMulti { St = CommportGenericNativeDefine.CommonValue.COMMONVALUE_YES } });
                 DelegateHelper.RaiseEvent<AnalyzerQueryWorklistEventArgs>(this.QueryWorkSheetMulti, this, args);
                 foreach (var tubeOrderData in args.Worklist)
                 {
                     DataTransNativeMethods.WorksheetInfoEx worksheetInfo = NativeDataTransConverter.ToWorksheetInfoEx(e.Request, tubeOrderData);
-                    DataCenterHandleWorkSheetMultiResponse response = new DataCenterHandleWorkSheetMultiResponse { AckInfo = new DataTransNativeMethods.AckCommonQueryworksheetMulti { St = CommportGenericNativeDefine.CommonValue.ACK_SUCCESS, WorksheetInfo = worksheetInfo } };
+                    DataCenterHandleWorkSheetMultiResponse response = new DataCenterHandleWorkSheetMultiResponse { AckInfo = new DataTransNativeMethods.AckCommonQueryworksheetMulti { St = CommportGenericNativeDefine.CommonValue.COMMONVALUE_OK, WorksheetInfo = worksheetInfo } };
                     this.handle.ReplyWorkSheetMulti(e.Request, response);
                 }
-                this.handle.ReplyWorkSheetMulti(e.Request, new DataCenterHandleWorkSheetMultiResponse { AckInfo = new DataTransNativeMethods.AckCommonQueryworksheetMulti { St = CommportGenericNativeDefine.CommonValue.ACK_QUERY_MULTI_COMPLETE } });
+                this.handle.ReplyWorkSheetMulti(e.Request, new DataCenterHandleWorkSheetMultiResponse { AckInfo = new DataTransNativeMethods.AckCommonQueryworksheetMulti { St = CommportGenericNativeDefine.CommonValue.COMMONVALUE_NO } });
                 
                 // Logged as a failure when subscribers leave IsOk false, although all replies
                 // above have already been sent.
@@ -1697,7 +1697,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // Subscribers hear the new state before any library switch starts.
             DelegateHelper.RaiseEvent(this.NetStateChanged, this, e);
-            if (e.NetState.NetState == CommportGenericNativeDefine.NetState.NET_CONNECTED)
+            if (e.NetState.NetState == CommportGenericNativeDefine.NetState.NET_CONNECT)
             {
                 //IVD device maybe has high version as upper computer,but is compatible with the low version swich the low lib.
                 int ipcVersion = 1, ivdVersion = 1, maxVersion;
@@ -2071,20 +2071,20 @@ namespace Quavito.Hematology.CoreDomains
         protected static DataTransNativeMethods.RefLimitFlag GetRefLimitFlag(QCParamRefLimit param)
         {
             DataTransNativeMethods.RefLimitFlag refLimitFlag
-                = DataTransNativeMethods.RefLimitFlag.NONE;
+                = DataTransNativeMethods.RefLimitFlag.None;
             
             // A null parameter gives NONE. With both statuses valid the flag is REF_FLAG_VALID |
             // LIMIT_FLAG_VALID.
             if(null != param )
             {
-                if(param.RefStatus == QCParamRefLimitStatus.Valid )
+                if(param.RefStatus == QCParamRefLimitStatus.None )
                 {
-                    refLimitFlag |= DataTransNativeMethods.RefLimitFlag.REF_FLAG_VALID;
+                    refLimitFlag |= DataTransNativeMethods.RefLimitFlag.Reference;
                 }
 
-                if(param.LimitStatus == QCParamRefLimitStatus.Valid)
+                if(param.LimitStatus == QCParamRefLimitStatus.None)
                 {
-                    refLimitFlag |= DataTransNativeMethods.RefLimitFlag.LIMIT_FLAG_VALID;
+                    refLimitFlag |= DataTransNativeMethods.RefLimitFlag.Limit;
                 }
             }
 

@@ -149,7 +149,7 @@ namespace Quavito.Hematology.CoreDomains
             try
             {
                 var resultDeltaCheck = new Dictionary<string, DeltaCheckValue>();
-                List<ISample> samples = (patient == null) ? null : patient.GetHistorySamples(sample, ReportType.CBC, 1);
+                List<ISample> samples = (patient == null) ? null : patient.GetHistorySamples(sample, ReportType.BloodRoutine, 1);
                 ISample lastSample = (samples == null || samples.Count <= 0) ? null : samples[0];
 
                 var customParamResults = sample.CustomParamResult;

@@ -100,12 +100,12 @@ namespace Quavito.Hematology.CoreDomains
         /// <summary>
         /// 获取通讯机状态
         /// </summary>
-        public virtual NetState NetState => NetState.Break;
+        public virtual NetState NetState => NetState.OffLine;
 
         /// <summary>
         /// 获取版本状态
         /// </summary>
-        public virtual VersionStatus VersionStatus => VersionStatus.Unknown;
+        public virtual VersionStatus VersionStatus => VersionStatus.None;
 
         /// <summary>
         /// Internal, so only code in this assembly can create an instance or derive a class from

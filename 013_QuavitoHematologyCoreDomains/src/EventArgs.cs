@@ -475,7 +475,7 @@ namespace Quavito.Hematology.CoreDomains
                 throw new ArgumentNullException("srcSamples");
             }
 
-            if (type == GroupRelatedSampleChangedType.Nonsense)
+            if (type == GroupRelatedSampleChangedType.None)
             {
                 throw new ArgumentException("type");
             }

@@ -166,7 +166,7 @@ namespace Quavito.Hematology.CoreDomains {
 			// Only variable elements go through the caller's interpreter; numbers, strings and
 			// other literals are pushed unchanged.
 			Func<ExpressionElement, ExpressionElement> interpreterImpl = (ExpressionElement arg) => {
-				return arg.Type == ExpressionElementType.VariableExpressionElement ? interpreter((VariableExpressionElementValue)arg.Val) : arg;
+				return arg.Type == ExpressionElementType.Variable ? interpreter((VariableExpressionElementValue)arg.Val) : arg;
 			};
 
 			ExpressionElement returnValue = Calculate(interpreterImpl, CalculateExpressionValue, postfixExpression);
@@ -197,7 +197,7 @@ namespace Quavito.Hematology.CoreDomains {
 			// A null element is typed as EmptyExpressionElement. A variable's type comes from its
 			// VariableID, not from a runtime value, so no interpreter is needed for type checking.
 			Func<ExpressionElement, ExpressionElementType> interpreter = (ExpressionElement arg) => {
-				return (arg != null)?(arg.Type == ExpressionElementType.VariableExpressionElement ? ExpressionVariableWords.GetsExpressionElementType(arg.VariableID): arg.Type):ExpressionElementType.EmptyExpressionElement;
+				return (arg != null)?(arg.Type == ExpressionElementType.Variable ? ExpressionVariableWords.GetsExpressionElementType(arg.VariableID): arg.Type):ExpressionElementType.None;
 			};
 
 			return Calculate(interpreter, CalculateExpressionType, postfixExpression);
@@ -223,7 +223,7 @@ namespace Quavito.Hematology.CoreDomains {
 			foreach (ExpressionElement element in expression) {
 				// Numbers, variables and all other non-operator elements keep their relative order
 				// in the output; only operators are reordered.
-				if (element.Type != ExpressionElementType.OperatorExpressionElement) {
+				if (element.Type != ExpressionElementType.Mark) {
 					postfixExpression.Add(element);
 					continue;
 				}
@@ -300,7 +300,7 @@ namespace Quavito.Hematology.CoreDomains {
 				CalculateOprand<TResult>[] oprandBuffer = new CalculateOprand<TResult>[2];
 				Stack<CalculateOprand<TResult>> oprands = new Stack<CalculateOprand<TResult>>();
 				foreach (ExpressionElement element in postfixExpression) {
-					if (element.Type != ExpressionElementType.OperatorExpressionElement) {
+					if (element.Type != ExpressionElementType.Mark) {
 						oprands.Push(new CalculateOprand<TResult>(element,interpreter(element)));
 					} else {
 						calculator((String)element.Val, oprands, oprandBuffer);
@@ -391,8 +391,8 @@ namespace Quavito.Hematology.CoreDomains {
 				// null for the first element only.
 				ExpressionElement previousElement = (previousIndex >= 0 && previousIndex < expression.Count) ? expression[previousIndex] : null;
 				
-				String curOp = (curElement.Type == ExpressionElementType.OperatorExpressionElement) ? (String)curElement.Val : String.Empty;
-				String previousOp = (previousElement != null && previousElement.Type == ExpressionElementType.OperatorExpressionElement) ? (String)previousElement.Val : String.Empty;
+				String curOp = (curElement.Type == ExpressionElementType.Mark) ? (String)curElement.Val : String.Empty;
+				String previousOp = (previousElement != null && previousElement.Type == ExpressionElementType.Mark) ? (String)previousElement.Val : String.Empty;
 
 				Boolean curIsPositiveOrNegative = (curOp == "+" || curOp == "-");
 				Boolean previousIsLeftBracket = (previousOp == "(");
@@ -401,7 +401,7 @@ namespace Quavito.Hematology.CoreDomains {
 				// start of the expression or after another operator is left as is.
 				if (curIsPositiveOrNegative) {
 					if (previousIsLeftBracket) {
-						normalizedExpression.Add(new ExpressionElement(ExpressionElementType.NumberExpressionElement, 0.0));
+						normalizedExpression.Add(new ExpressionElement(ExpressionElementType.Number, 0.0));
 					}
 				}
 
@@ -563,7 +563,7 @@ namespace Quavito.Hematology.CoreDomains {
 				return false;
 			}
 
-			if (element.Type != ExpressionElementType.VariableExpressionElement) {
+			if (element.Type != ExpressionElementType.Variable) {
 				return false;
 			}
 			
@@ -588,7 +588,7 @@ namespace Quavito.Hematology.CoreDomains {
 			CalculateOprand<ExpressionElement> paramOprand = oprands.FirstOrDefault(o => IsParamVariable(o.Orgval));
 			// The reference check o != paramOprand makes the null literal the other operand. If
 			// both operands are parameters, only the first one found is treated as the parameter.
-			if (paramOprand != null && oprands.Any(o => (o != paramOprand && o.Val != null && o.Val.Type == ExpressionElementType.NullExpressionElement))) {
+			if (paramOprand != null && oprands.Any(o => (o != paramOprand && o.Val != null && o.Val.Type == ExpressionElementType.None))) {
 				ExpressionElement paramValue = paramOprand.Val;
 				// When the interpreter produced no value for the parameter, the comparison yields
 				// a null element, and the public Calculate then returns null.
@@ -598,8 +598,8 @@ namespace Quavito.Hematology.CoreDomains {
 
 				// "param == null" is true exactly when the parameter's value is not a number.
 				// Example: a numeric value gives false; any other element type gives true.
-				Boolean isParamValueNumberExpressionElement = (paramValue.Type == ExpressionElementType.NumberExpressionElement);
-				return new CalculateOprand<ExpressionElement>(null, new ExpressionElement(ExpressionElementType.BooleanExpressionElement, !isParamValueNumberExpressionElement));
+				Boolean isParamValueNumberExpressionElement = (paramValue.Type == ExpressionElementType.Number);
+				return new CalculateOprand<ExpressionElement>(null, new ExpressionElement(ExpressionElementType.Bool, !isParamValueNumberExpressionElement));
 			} else {
 				return new CalculateOprand<ExpressionElement>(null, Rule.Equal(oprands[0].Val, oprands[1].Val));
 			}
@@ -615,9 +615,9 @@ namespace Quavito.Hematology.CoreDomains {
 			// The type check must take the same branch as CalculateEqual. Otherwise Rule.Equal
 			// would type a comparison that is evaluated here as Boolean.
 			CalculateOprand<ExpressionElementType> paramOprand = oprands.FirstOrDefault(o => IsParamVariable(o.Orgval));
-			if (paramOprand != null && oprands.Any(o => (o != paramOprand && o.Val == ExpressionElementType.NullExpressionElement)))
+			if (paramOprand != null && oprands.Any(o => (o != paramOprand && o.Val == ExpressionElementType.None)))
 			{
-				return new CalculateOprand<ExpressionElementType>(null, ExpressionElementType.BooleanExpressionElement);
+				return new CalculateOprand<ExpressionElementType>(null, ExpressionElementType.Bool);
 			}
 			else
 			{
@@ -632,7 +632,7 @@ namespace Quavito.Hematology.CoreDomains {
 			}
 
 			CalculateOprand<ExpressionElement> paramOprand = oprands.FirstOrDefault(o => IsParamVariable(o.Orgval));
-			if (paramOprand != null && oprands.Any(o => (o != paramOprand && o.Val != null && o.Val.Type == ExpressionElementType.NullExpressionElement))) {
+			if (paramOprand != null && oprands.Any(o => (o != paramOprand && o.Val != null && o.Val.Type == ExpressionElementType.None))) {
 				ExpressionElement paramValue = paramOprand.Val;
 				if (paramValue == null) {
 					return new CalculateOprand<ExpressionElement>(null,null);
@@ -640,8 +640,8 @@ namespace Quavito.Hematology.CoreDomains {
 
 				// Mirror of the equality case: "param != null" is true only when the parameter's
 				// value is a number.
-				Boolean isParamValueNumberExpressionElement = (paramValue.Type == ExpressionElementType.NumberExpressionElement);
-				return new CalculateOprand<ExpressionElement>(null, new ExpressionElement(ExpressionElementType.BooleanExpressionElement, isParamValueNumberExpressionElement));
+				Boolean isParamValueNumberExpressionElement = (paramValue.Type == ExpressionElementType.Number);
+				return new CalculateOprand<ExpressionElement>(null, new ExpressionElement(ExpressionElementType.Bool, isParamValueNumberExpressionElement));
 			} else {
 				return new CalculateOprand<ExpressionElement>(null, Rule.NotEqual(oprands[0].Val, oprands[1].Val));
 			}
@@ -656,8 +656,8 @@ namespace Quavito.Hematology.CoreDomains {
 			CalculateOprand<ExpressionElementType> paramOprand = oprands.FirstOrDefault(o => IsParamVariable(o.Orgval));
 			// Same parameter-versus-null branch as CalculateNotEqual, so the checked type matches
 			// the evaluated one.
-			if (paramOprand != null && oprands.Any(o => (o != paramOprand && o.Val == ExpressionElementType.NullExpressionElement))) {
-				return new CalculateOprand<ExpressionElementType>(null, ExpressionElementType.BooleanExpressionElement);
+			if (paramOprand != null && oprands.Any(o => (o != paramOprand && o.Val == ExpressionElementType.None))) {
+				return new CalculateOprand<ExpressionElementType>(null, ExpressionElementType.Bool);
             }
             else {
 				return new CalculateOprand<ExpressionElementType>(null, Rule.NotEqual(oprands[0].Val, oprands[1].Val));

@@ -474,7 +474,7 @@ namespace Quavito.Hematology.CoreDomains
             string notifyValue = string.Empty;
             bool isNotify = false;
 
-            HCPWorkState currState = isLabXpertIdle ? HCPWorkState.XpertIdle : HCPWorkState.XpertBusy;
+            HCPWorkState currState = isLabXpertIdle ? HCPWorkState.Idle : HCPWorkState.Busy;
 
             bool locked = false;
             try

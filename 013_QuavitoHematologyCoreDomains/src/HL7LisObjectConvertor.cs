@@ -358,7 +358,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 string sampleID = string.Empty;
-                ItemType projectType = ItemType.P;
+                ItemType projectType = ItemType.Blood;
                 // A query's sample id is read only from ORC-3, where ToMessageAnalyzerQuery writes
                 // it.
                 ParseOrc(orc, new int[] { 3 }, out sampleID, out projectType);
@@ -427,10 +427,10 @@ namespace Quavito.Hematology.CoreDomains
                     string instrumentCategory = "Hematology Analyzer";
                     switch (instrumentClassInfo.InstrumentCategory)
                     {
-                        case InstrumentCategory.Hematology:
+                        case InstrumentCategory.BloodCell:
                             instrumentCategory = "Hematology Analyzer";
                             break;
-                        case InstrumentCategory.Biochemistry:
+                        case InstrumentCategory.Biochemical:
                             instrumentCategory = "Chemistry Analyzer";
                             break;
                         default:
@@ -865,7 +865,7 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             sampleID = string.Empty;
-            projectType = ItemType.P;
+            projectType = ItemType.Blood;
 
             bool sampleIDsRes = false;
             string[] sampleIDComponents = null;
@@ -885,7 +885,7 @@ namespace Quavito.Hematology.CoreDomains
             // The component array is reused for ORC-4. Missing or unknown project type text falls
             // back to ItemType.P.
             bool projectTypesRes = orc.TryGetField((int)HL7Orc.Fields.ProjectType, ref sampleIDComponents);
-            projectType = projectTypesRes && null != sampleIDComponents && sampleIDComponents.Length > 0 ? TryGetKey(projectTypeConsts, sampleIDComponents[0], ItemType.P) : ItemType.P;
+            projectType = projectTypesRes && null != sampleIDComponents && sampleIDComponents.Length > 0 ? TryGetKey(projectTypeConsts, sampleIDComponents[0], ItemType.Blood) : ItemType.Blood;
         }
 
         /// <summary>
@@ -977,7 +977,7 @@ namespace Quavito.Hematology.CoreDomains
             result.QualityInfo.FileNo = qcFileNosRes && null != qcFileNos && qcFileNos.Length > 0 ? qcFileNos[0] : string.Empty;
             // QC type is read from the first component of OBR-4. Unknown text falls back to
             // QCType.Cell, for which OBX segments are not read.
-            result.QualityInfo.QCType = qcTypesRes && null != qcTypes && qcTypes.Length > 0 ? TryGetKey(qcTypeConsts, qcTypes[0], QCType.Cell) : QCType.Cell;
+            result.QualityInfo.QCType = qcTypesRes && null != qcTypes && qcTypes.Length > 0 ? TryGetKey(qcTypeConsts, qcTypes[0], QCType.LJ) : QCType.LJ;
             result.ResultInfo.TestTime = testDateRes ? (DateTime?)testDate : null;
             result.ResultInfo.Tester = operatorRes && null != operators && operators.Length > 0 ? operators[0] : string.Empty;
         }
@@ -1750,7 +1750,7 @@ namespace Quavito.Hematology.CoreDomains
                 AddOBXSegment(msg, retList, ref itemSetID, DataTypeIS, encodeSys.Attributes[AttributeSampleType], new string[] { sampleInfo.SpecimenType }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
                 AddOBXSegment(msg, retList, ref itemSetID, DataTypeIS, encodeSys.Attributes[AttributePatientArea], new string[] { patientInfo.PatientArea }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
                 // Rack and tube numbers are sent only for the manual sample mode.
-                if (SampleMode.MANU == analyzeInfo.SampleMode)
+                if (SampleMode.Manual == analyzeInfo.SampleMode)
                 {
                     AddOBXSegment(msg, retList, ref itemSetID, DataTypeST, encodeSys.Attributes[AttributeShelfNo], new string[] { analyzeInfo.GetRackString() }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
                     AddOBXSegment(msg, retList, ref itemSetID, DataTypeST, encodeSys.Attributes[AttributeTubeNo], new string[] { analyzeInfo.TubeID.HasValue ? analyzeInfo.TubeID.Value.ToString(CultureInfo.CurrentCulture) : string.Empty }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
@@ -1781,13 +1781,13 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 // The count channel is sent only when one was used.
-                if (result.AnalyzeInfo.CountChannel != CountChannelType.None)
+                if (result.AnalyzeInfo.CountChannel != CountChannelType.Default)
                 {
                     string crpCountChannelStr = GetCountChannelStr(result.AnalyzeInfo.CountChannel);
                     AddOBXSegment(msg, retList, ref itemSetID, DataTypeST, encodeSys.Attributes[AttributeCountChannel], new string[] { crpCountChannelStr }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
                 }
 
-                if (null != expandInfo && expandInfo.SAACountChannel != CountChannelType.None)
+                if (null != expandInfo && expandInfo.SAACountChannel != CountChannelType.Default)
                 {
                     string saaCountChannelType = GetCountChannelStr(expandInfo.SAACountChannel);
                     AddOBXSegment(msg, retList, ref itemSetID, DataTypeST, encodeSys.Attributes[AttributeSAACountChannel], new string[] { saaCountChannelType }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
@@ -1870,8 +1870,8 @@ namespace Quavito.Hematology.CoreDomains
                 // order.
                 GraphData graph = result.GraphData;
                 AddHistogramOBXSegments(
-                    graph.GetHistogram(GraphDataType.WBCHist),
-                    HistType.HistWBC,
+                    graph.GetHistogram(GraphDataType.Wbc),
+                    HistType.Wbc,
                     msg,
                     retList,
                     ref itemSetID,
@@ -1883,8 +1883,8 @@ namespace Quavito.Hematology.CoreDomains
                     attributeHistWbcBmpData);
 
                 AddHistogramOBXSegments(
-                    graph.GetHistogram(GraphDataType.RBCHist),
-                    HistType.HistRBC,
+                    graph.GetHistogram(GraphDataType.Rbc),
+                    HistType.Rbc,
                     msg,
                     retList,
                     ref itemSetID,
@@ -1896,8 +1896,8 @@ namespace Quavito.Hematology.CoreDomains
                     attributeHistRbcBmpData);
 
                 AddHistogramOBXSegments(
-                    graph.GetHistogram(GraphDataType.PLTHist),
-                    HistType.HistPLT,
+                    graph.GetHistogram(GraphDataType.Plt),
+                    HistType.Plt,
                     msg,
                     retList,
                     ref itemSetID,
@@ -1916,9 +1916,9 @@ namespace Quavito.Hematology.CoreDomains
                 AddScatterCommonAttributesOBXSegments(analyzeInfo, graph, msg, retList, ref itemSetID);
 
                 /* DI */
-                Scattergram diffScatter = graph.GetScattergram(GraphDataType.WBCDistribut);
+                Scattergram diffScatter = graph.GetScattergram(GraphDataType.Diff);
                 AddScatterBmpOBXSegments(
-                    DataName.SCATTER_DIFF,
+                    DataName.Diff,
                     paraVer,
                     graycells,
                     diffScatter,
@@ -1949,9 +1949,9 @@ namespace Quavito.Hematology.CoreDomains
                     null == diffScatter || !scatterMultipleType.Keys.Contains(diffScatter.Multiple) ? string.Empty : scatterMultipleType[diffScatter.Multiple]);
 
                 /* BASO */
-                Scattergram basoScatter = graph.GetScattergram(GraphDataType.WBCBaso);
+                Scattergram basoScatter = graph.GetScattergram(GraphDataType.Baso);
                 AddScatterBmpOBXSegments(
-                    DataName.SCATTER_BASO,
+                    DataName.Baso,
                     paraVer,
                     graycells,
                     basoScatter,
@@ -1973,9 +1973,9 @@ namespace Quavito.Hematology.CoreDomains
                     attributeScatterBasoBinData);
 
                 /* RCS */
-                Scattergram rcsScatter = graph.GetScattergram(GraphDataType.RBCScat);
+                Scattergram rcsScatter = graph.GetScattergram(GraphDataType.Ret);
                 AddScatterBmpOBXSegments(
-                    DataName.SCATTER_RET,
+                    DataName.Ret,
                     paraVer,
                     graycells,
                     rcsScatter,
@@ -1986,10 +1986,10 @@ namespace Quavito.Hematology.CoreDomains
                 // The RET_PLTO bitmap is drawn from the PLT scattergram even though it sits in the
                 // RCS block. Its OBX is placed here so set ids keep this order.
                 AddScatterBmpOBXSegments(
-                    DataName.SCATTER_RET_PLTO,
+                    DataName.PltO,
                     paraVer,
                     graycells,
-                    graph.GetScattergram(GraphDataType.PLTScat),
+                    graph.GetScattergram(GraphDataType.PltO),
                     msg,
                     retList,
                     ref itemSetID,
@@ -1997,7 +1997,7 @@ namespace Quavito.Hematology.CoreDomains
                 // RET_EXT uses the same RCS scattergram as the RET bitmap. Only the DataName
                 // passed to the drawing routine differs.
                 AddScatterBmpOBXSegments(
-                    DataName.SCATTER_RET_RET_EXT,
+                    DataName.RetExt,
                     paraVer,
                     graycells,
                     rcsScatter,
@@ -2018,8 +2018,8 @@ namespace Quavito.Hematology.CoreDomains
                     attributeScatterRetBinData);
                 // Extended FSC and FL dimensions of the RCS scattergram get their own attributes,
                 // separate from the RET dimensions above.
-                AddScatterDimensionOBXSegment(rcsScatter, msg, retList, ref itemSetID, attributeScatterRetExtFscDimension, DimensionType.FSC);
-                AddScatterDimensionOBXSegment(rcsScatter, msg, retList, ref itemSetID, attributeScatterRetExtFLDimension, DimensionType.FL);
+                AddScatterDimensionOBXSegment(rcsScatter, msg, retList, ref itemSetID, attributeScatterRetExtFscDimension, DimensionType.Fsc);
+                AddScatterDimensionOBXSegment(rcsScatter, msg, retList, ref itemSetID, attributeScatterRetExtFLDimension, DimensionType.Fl);
                 AddScatterBinaryDataOBXSegments(
                     rcsScatter,
                     msg,
@@ -2029,10 +2029,10 @@ namespace Quavito.Hematology.CoreDomains
                     attributeScatterRetExtBinData);
 
                 /* PCS */
-                Scattergram pcsScatter = graph.GetScattergram(GraphDataType.PLTScat);
+                Scattergram pcsScatter = graph.GetScattergram(GraphDataType.PltO);
                 // PLTO dimensions use the extended PLT X and Y dimension types.
-                AddScatterDimensionOBXSegment(pcsScatter, msg, retList, ref itemSetID, attributeScatterPLTOFscDimension, DimensionType.PltExtX);
-                AddScatterDimensionOBXSegment(pcsScatter, msg, retList, ref itemSetID, attributeScatterPLTOFLDimension, DimensionType.PltExtY);
+                AddScatterDimensionOBXSegment(pcsScatter, msg, retList, ref itemSetID, attributeScatterPLTOFscDimension, DimensionType.FsPlto);
+                AddScatterDimensionOBXSegment(pcsScatter, msg, retList, ref itemSetID, attributeScatterPLTOFLDimension, DimensionType.FlExtPlto);
                 AddScatterBinaryDataOBXSegments(
                     pcsScatter,
                     msg,
@@ -2049,9 +2049,9 @@ namespace Quavito.Hematology.CoreDomains
                     null == pcsScatter || !scatterMultipleType.Keys.Contains(pcsScatter.Multiple) ? string.Empty : scatterMultipleType[pcsScatter.Multiple]);
 
                 /* NRBC */
-                Scattergram pcrsScatter = graph.GetScattergram(GraphDataType.PCRScat);
+                Scattergram pcrsScatter = graph.GetScattergram(GraphDataType.Nrbc);
                 AddScatterBmpOBXSegments(
-                    DataName.SCATTER_NRBC,
+                    DataName.Nrbc,
                     paraVer,
                     graycells,
                     pcrsScatter,
@@ -2073,9 +2073,9 @@ namespace Quavito.Hematology.CoreDomains
                     attributeScatterNrbcBinData);
 
                 /* WNB */
-                Scattergram wnbScatter = graph.GetScattergram(GraphDataType.WNBScat);
+                Scattergram wnbScatter = graph.GetScattergram(GraphDataType.Wnb);
                 AddScatterBmpOBXSegments(
-                    DataName.SCATTER_WNB,
+                    DataName.Wnb,
                     paraVer,
                     graycells,
                     wnbScatter,
@@ -2102,9 +2102,9 @@ namespace Quavito.Hematology.CoreDomains
                     // RBCVHF and RBCSCT are both built from the one RBCVHHFScat scattergram. The
                     // second set of segments differs only in DataName, attribute names and
                     // dimension types.
-                    Scattergram rbcvhfScatter = graph.GetScattergram(GraphDataType.RBCVHHFScat);
+                    Scattergram rbcvhfScatter = graph.GetScattergram(GraphDataType.RbcVhf);
                     AddScatterBmpOBXSegments(
-                        DataName.SCATTER_RBCVHF,
+                        DataName.RbcVhf,
                         paraVer,
                         graycells,
                         rbcvhfScatter,
@@ -2127,7 +2127,7 @@ namespace Quavito.Hematology.CoreDomains
                         retList,
                         ref itemSetID,
                         attributeScatterRBCVHFHCDimension,
-                        DimensionType.RbcVhfExtHC);
+                        DimensionType.Hc);
 
                     AddScatterDimensionOBXSegment(
                         rbcvhfScatter,
@@ -2135,13 +2135,13 @@ namespace Quavito.Hematology.CoreDomains
                         retList,
                         ref itemSetID,
                         attributeScatterRBCVHFVOLDimension,
-                        DimensionType.RbcVhfExtVol);
+                        DimensionType.Vol);
 
                     // This is an alias, not a second scattergram: both blocks read the same
                     // object.
                     Scattergram rbcsctScatter = rbcvhfScatter;
                     AddScatterBmpOBXSegments(
-                        DataName.SCATTER_RBCSCT,
+                        DataName.RbcSct,
                         paraVer,
                         graycells,
                         rbcsctScatter,
@@ -2164,7 +2164,7 @@ namespace Quavito.Hematology.CoreDomains
                         retList,
                         ref itemSetID,
                         attributeScatterRBCSCTFSDimension,
-                        DimensionType.FSC);
+                        DimensionType.Fsc);
 
                     AddScatterDimensionOBXSegment(
                         rbcsctScatter,
@@ -2172,7 +2172,7 @@ namespace Quavito.Hematology.CoreDomains
                         retList,
                         ref itemSetID,
                         attributeScatterRBCSCTSSDimension,
-                        DimensionType.SSC);
+                        DimensionType.Ssc);
                 }
 
                 // The chromatogram's segments depend on the chromatogram graph setting.
@@ -2741,10 +2741,10 @@ namespace Quavito.Hematology.CoreDomains
                 // drop the segment anyway.
                 switch (histGraph)
                 {
-                    case CommunicationGraphData.BinaryAndBitmap:
-                    case CommunicationGraphData.OnlyBitmap:
-                    case CommunicationGraphData.BitmapAndOriginalData:
-                    case CommunicationGraphData.OriginalDataAndBitmap:
+                    case CommunicationGraphData.DisplayBmp:
+                    case CommunicationGraphData.PrintBmp:
+                    case CommunicationGraphData.DisplayPng:
+                    case CommunicationGraphData.PrintPng:
                         dataEle = codes[bmpDataTempName];
                         bool isPrintImage = CommunicationCatalogs.Instance.IsPrintImage(histGraph);
                         bool isPngImage = CommunicationCatalogs.Instance.IsPngImage(histGraph);
@@ -2756,7 +2756,7 @@ namespace Quavito.Hematology.CoreDomains
                         // ParseOBX later takes the last component, the Base64 text.
                         value = null == data ? null : new string[] { string.Empty, StreamTypeImage, StreamSubTypeBmp, StreamEncodingBase64, Convert.ToBase64String(data) };
                         break;
-                    case CommunicationGraphData.OnlyOriginalData:
+                    case CommunicationGraphData.Binary:
                         dataEle = codes[binaryDataTempName];
                         data = GetsHistData(hist);
                         value = null == data ? null : new string[] { string.Empty, StreamTypeApplication, StreamSubTypeOcter, StreamEncodingBase64, Convert.ToBase64String(data) };
@@ -2818,7 +2818,7 @@ namespace Quavito.Hematology.CoreDomains
                 // Common scatter attributes exist only in OnlyOriginalData mode. Other modes
                 // return without writing anything and are not logged as failures.
                 scatterGraphTemp = scatterGraph;
-                if (CommunicationGraphData.OnlyOriginalData != scatterGraphTemp)
+                if (CommunicationGraphData.Binary != scatterGraphTemp)
                 {
                     isSuccess = true;
                     return;
@@ -3127,7 +3127,7 @@ namespace Quavito.Hematology.CoreDomains
                 string[] value;
                 // Raw data is sent only in OnlyOriginalData mode and only when there are bytes to
                 // send.
-                if (scatterGraph == CommunicationGraphData.OnlyOriginalData && null != compressedBuf && compressedBuf.Length > 0)
+                if (scatterGraph == CommunicationGraphData.Binary && null != compressedBuf && compressedBuf.Length > 0)
                 {
                     value = new string[] { string.Empty, StreamTypeApplication, StreamSubTypeOcter, StreamEncodingBase64, Convert.ToBase64String(compressedBuf) };
                     AddOBXSegment(msg, segments, ref obxSetID, DataTypeEd, codes[binaryDataTempName], value, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
@@ -3305,12 +3305,12 @@ namespace Quavito.Hematology.CoreDomains
                 // The order is fixed: meta length, FSC, SSC, FL, FSC log, data. Set ids follow
                 // this order.
                 AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[metaDataLenTempName], new string[] { 1.ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
-                AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[fscTempName], new string[] { scatter.GetDimensionValue(DimensionType.FSC).ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
-                AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[sscTempName], new string[] { scatter.GetDimensionValue(DimensionType.SSC).ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
-                AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[flTempName], new string[] { scatter.GetDimensionValue(DimensionType.FL).ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
-                AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[fsclogTempName], new string[] { scatter.GetDimensionValue(DimensionType.FSCLog).ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
+                AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[fscTempName], new string[] { scatter.GetDimensionValue(DimensionType.Fsc).ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
+                AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[sscTempName], new string[] { scatter.GetDimensionValue(DimensionType.Ssc).ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
+                AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[flTempName], new string[] { scatter.GetDimensionValue(DimensionType.Fl).ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
+                AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[fsclogTempName], new string[] { scatter.GetDimensionValue(DimensionType.FscLog).ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
                 string[] value;
-                if (scatterGraph == CommunicationGraphData.OnlyOriginalData && null != compressedBuf && compressedBuf.Length > 0)
+                if (scatterGraph == CommunicationGraphData.Binary && null != compressedBuf && compressedBuf.Length > 0)
                 {
                     value = new string[] { string.Empty, StreamTypeApplication, StreamSubTypeOcter, StreamEncodingBase64, Convert.ToBase64String(compressedBuf) };
                     AddOBXSegment(msg, segments, ref obxSetID, DataTypeEd, codes[binaryDataTempName], value, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
@@ -3392,7 +3392,7 @@ namespace Quavito.Hematology.CoreDomains
                 // Any negative area, time or percentage is sent as this placeholder instead of a
                 // number.
                 string errertag = "****";
-                if (CommunicationGraphData.OnlyOriginalData == chromaGraph)
+                if (CommunicationGraphData.Binary == chromaGraph)
                 {
                     AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[attributeChromaWaveDataMetaLen], new string[] { datalen.ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
                     AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[attributeChromaBaseLineDataMetaLen], new string[] { datalen.ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
@@ -3413,7 +3413,7 @@ namespace Quavito.Hematology.CoreDomains
                     AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[chromaPeakAttributeDict[peak.Type][ChromaPeakInfoField.AreaPer]], new string[] { peak.AreaPercent < 0 ? errertag : peak.AreaPercent.ToString("F1", CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
                     // Start and end times are sent only with original data, matching the wave and
                     // baseline payloads below.
-                    if (CommunicationGraphData.OnlyOriginalData == chromaGraph)
+                    if (CommunicationGraphData.Binary == chromaGraph)
                     {
                         AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[chromaPeakAttributeDict[peak.Type][ChromaPeakInfoField.STime]], new string[] { peak.StartTime < 0 ? errertag : peak.StartTime.ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
                         AddOBXSegment(msg, segments, ref obxSetID, DataTypeNM, codes[chromaPeakAttributeDict[peak.Type][ChromaPeakInfoField.ETime]], new string[] { peak.EndTime < 0 ? errertag : peak.EndTime.ToString(CultureInfo.CurrentCulture) }, string.Empty, string.Empty, emptyValue, emptyValue, emptyUnit, emptyDate);
@@ -3422,7 +3422,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 switch (chromaGraph)
                 {
-                    case CommunicationGraphData.OnlyOriginalData:
+                    case CommunicationGraphData.Binary:
                         // Wave and baseline each become their own ED OBX. An empty conversion
                         // skips that OBX alone.
                         byte[] buf = ToByteArray(chroma.Wave);
@@ -3440,10 +3440,10 @@ namespace Quavito.Hematology.CoreDomains
                         }
 
                         break;
-                    case CommunicationGraphData.OnlyBitmap:
-                    case CommunicationGraphData.BinaryAndBitmap:
-                    case CommunicationGraphData.BitmapAndOriginalData:
-                    case CommunicationGraphData.OriginalDataAndBitmap:
+                    case CommunicationGraphData.PrintBmp:
+                    case CommunicationGraphData.DisplayBmp:
+                    case CommunicationGraphData.DisplayPng:
+                    case CommunicationGraphData.PrintPng:
                         bool isPrintImage = CommunicationCatalogs.Instance.IsPrintImage(chromaGraph);
                         bool isPngImage = CommunicationCatalogs.Instance.IsPngImage(chromaGraph);
                         buf = DrawChromaBmp(Logger, chroma, isPrintImage, isPngImage);
@@ -4020,7 +4020,7 @@ namespace Quavito.Hematology.CoreDomains
                 LisQCResult retResult = new LisQCResult();
                 Parameters parameters = new Parameters();
                 // The decoded QC channel is always set to CBC; nothing in the message changes it.
-                retResult.QualityInfo.InstrumentQCChannelType = InstrumentQCChannelType.CBC;
+                retResult.QualityInfo.InstrumentQCChannelType = InstrumentQCChannelType.BloodRoutine;
                 ParseQCPid(segments.FirstOrDefault(s => s is HL7Pid) as HL7Pid, retResult.QualityInfo);
                 ParseQCObr(segments.FirstOrDefault(s => s is HL7Obr) as HL7Obr, retResult);
                 // OBX segments are read only when OBR-4 decodes as QCType.LJ. For any other QC
@@ -4122,7 +4122,7 @@ namespace Quavito.Hematology.CoreDomains
                 if (null != orc)
                 {
                     string sampleId = string.Empty;
-                    ItemType projectType = ItemType.P;
+                    ItemType projectType = ItemType.Blood;
                     // Reply sample ids are tried in ORC-2 first, then ORC-3.
                     ParseOrc(orc, new int[] { 2, 3 }, out sampleId, out projectType);
                     response.SampleInfo.SampleID = sampleId;

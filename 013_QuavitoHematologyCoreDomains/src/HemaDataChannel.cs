@@ -144,19 +144,19 @@ namespace Quavito.Hematology.CoreDomains
                     // Before Open and after Close there is no proxy, so the state is unknown.
                     if (null == this.proxy)
                     {
-                        return NetState.Unknown;
+                        return NetState.None;
                     }
 
                     var state = this.proxy.LisState;
                     switch (state)
                     {
                         // A connection still being set up is reported as open.
-                        case LisStreamState.Connected:
-                        case LisStreamState.Connecting:
-                            return NetState.Opened;
+                        case LisStreamState.Work:
+                        case LisStreamState.Idel:
+                            return NetState.OnLine;
 
                         default:
-                            return NetState.Closed;
+                            return NetState.OffLine;
                     }
                 }
             }
@@ -164,7 +164,7 @@ namespace Quavito.Hematology.CoreDomains
 
         public VersionStatus VersionStatus
         {
-            get { return VersionStatus.AutoDetect; }
+            get { return VersionStatus.Equal; }
         }
 
         public IList<string> ActiveIvds
@@ -367,7 +367,7 @@ namespace Quavito.Hematology.CoreDomains
                 timer.Start();
                 // Each query is tagged with the DxhSeries instrument type before subscribers see
                 // it.
-                query.ForEach(q => q.InstrumentType = InstrumentType.DxhSeries);
+                query.ForEach(q => q.InstrumentType = InstrumentType.HemaSlideScanner);
                 arg = new AnalyzerThirdPartyScanningQueryEventArgs(query);
                 DelegateHelper.RaiseEvent(this.AnalyzerThirdPartyScanningQueryWorkSheet, this, arg);
 

@@ -18,7 +18,7 @@ namespace Quavito.Hematology.CoreDomains
     public class HemaLisObjectConvertor : LisObjectConvertorBase
     {
         public HemaLisObjectConvertor(string srcProtocolVersion)
-            : base(srcProtocolVersion, false, CommunicationGraphData.Image, CommunicationGraphData.Image, CommunicationGraphData.No)
+            : base(srcProtocolVersion, false, CommunicationGraphData.DisplayBmp, CommunicationGraphData.DisplayBmp, CommunicationGraphData.None)
         {
         }
 
@@ -795,7 +795,7 @@ namespace Quavito.Hematology.CoreDomains
                 string[] emptyCompoments = new string[0];
                 // The x-axis is reported as 320 for RBC and as 40 for every other type. The
                 // markers below are scaled to this value.
-                float axisIndexMax = histType == HistType.RBCHist ? 320 : 40;
+                float axisIndexMax = histType == HistType.Rbc ? 320 : 40;
 
                 AddOBXSegment(msg, segments, ref obxSetID, DataTypeST, encodeElements[idName], new string[] { "1" }, string.Empty, string.Empty, emptyCompoments, emptyCompoments);
                 AddOBXSegment(msg, segments, ref obxSetID, DataTypeST, encodeElements[xaxisName], new string[] { axisIndexMax.ToString(CultureInfo.InvariantCulture) }, string.Empty, string.Empty, emptyCompoments, emptyCompoments);
@@ -812,7 +812,7 @@ namespace Quavito.Hematology.CoreDomains
                 string[] message = null;
                 switch (histGraph)
                 {
-                    case CommunicationGraphData.Image:
+                    case CommunicationGraphData.DisplayBmp:
                         dataCode = encodeElements[dataName];
                         data = GetsHistData(hist);
                         message = data == null ? null : new string[] { Convert.ToBase64String(data) };
@@ -934,7 +934,7 @@ namespace Quavito.Hematology.CoreDomains
                         case DimensionType.Fsc:
                             AddOBXSegment(msg, segments, ref obxSetID, DataTypeST, hemaScatter[fscName], new string[] { GetAxStringValue(scatter, dimensionType) }, string.Empty, string.Empty, emptyCompoments, emptyCompoments);
                             break;
-                        case DimensionType.FL:
+                        case DimensionType.Fl:
                             AddOBXSegment(msg, segments, ref obxSetID, DataTypeST, hemaScatter[flName], new string[] { GetAxStringValue(scatter, dimensionType) }, string.Empty, string.Empty, emptyCompoments, emptyCompoments);
                             break;
                         case DimensionType.Ssc:
@@ -1001,7 +1001,7 @@ namespace Quavito.Hematology.CoreDomains
                     case DimensionType.Fsc:
                         dimensions.Add("Fsc");
                         break;
-                    case DimensionType.FL:
+                    case DimensionType.Fl:
                         dimensions.Add("FL");
                         break;
                     case DimensionType.Ssc:
@@ -1107,57 +1107,57 @@ namespace Quavito.Hematology.CoreDomains
         {
             switch (key)
             {
-                case CellType.SearchingNotRun:
+                case CellType.BasoGhost:
                     return "GHOST";
-                case CellType.Basophils:
+                case CellType.Baso:
                     return "BAS";
-                case CellType.WbcTotal:
+                case CellType.BasoWbc:
                     return "WBC";
-                case CellType.DiffNotRun:
+                case CellType.DiffGhost:
                     return "GHOST";
-                case CellType.Lymphocytes:
+                case CellType.DiffLym:
                     return "LYM";
-                case CellType.Monocytes:
+                case CellType.DiffMon:
                     return "MON";
-                case CellType.Eosinophils:
+                case CellType.DiffEos:
                     return "EOS";
-                case CellType.Neutrophils:
+                case CellType.DiffNeu:
                     return "NEU";
-                case CellType.AtypicalLymphocyte:
+                case CellType.DiffAly:
                     return "ALY";
-                case CellType.ImmatureGranulocytes:
+                case CellType.DiffImm:
                     return "IMM";
-                case CellType.RbcCount:
+                case CellType.RetRbc:
                     return "RBC";
-                case CellType.RetLFR:
+                case CellType.RetLfr:
                     return "LFR";
-                case CellType.RetMFR:
+                case CellType.RetMfr:
                     return "MFR";
-                case CellType.RetHFR:
+                case CellType.RetHfr:
                     return "HFR";
-                case CellType.RetRbcCount:
+                case CellType.RetWbc:
                     return "WBC";
-                case CellType.PltCount:
+                case CellType.RetPlt:
                     return "PLT";
-                case CellType.RetIPF:
+                case CellType.RetIpf:
                     return "IPF";
-                case CellType.RetHIPF:
+                case CellType.RetHipf:
                     return "HIPF";
-                case CellType.NrbcCount:
+                case CellType.Nrbc:
                     return "NRBC";
-                case CellType.WnbTotal:
+                case CellType.WnbGhost:
                     return "GHOST";
-                case CellType.WnbRetTotal:
+                case CellType.WnbWbc:
                     return "WBC";
                 case CellType.WnbNrbc:
                     return "WBC";
                 case CellType.WnbBaso:
                     return "GHOST";
-                case CellType.WnbNucRet:
+                case CellType.WnbLym:
                     return "BAS";
-                case CellType.WnbNrbcBaso:
+                case CellType.NrbcWbc:
                     return "NRBC";
-                case CellType.All:
+                case CellType.Notype:
                     return "NOTYPE";
                 default:
                     return string.Empty;
@@ -1612,7 +1612,7 @@ namespace Quavito.Hematology.CoreDomains
                 foreach (var list in listsToParse)
                 {
                     AnalyzerThirdPartyScanningResult result = new AnalyzerThirdPartyScanningResult();
-                    result.SampleInfo.ItemType = ItemType.Frsult;
+                    result.SampleInfo.ItemType = ItemType.Blood;
                     // Only the first PID, PV1 and OBR of a chunk are read. A chunk can still hold
                     // a second OBR behind an ORC, and that one is ignored here. A chunk without
                     // one of them keeps the default patient or sample values.
@@ -2097,24 +2097,24 @@ namespace Quavito.Hematology.CoreDomains
                             // BASO, RET, NRBC and WNB scattergrams. A graph with no data adds
                             // nothing and uses no set ID.
                             var graph = response.Graph;
-                            AddHistogramOBXSegments(graph.RbcHist, HistType.RBCHist, msg, segments, ref setIDObx, 
+                            AddHistogramOBXSegments(graph.RbcHist, HistType.Rbc, msg, segments, ref setIDObx, 
                                 attributeHistRbcHemaId, attributeHistRbcHemaXaxis, attributeHistRbcHemaYaxis, attributeHistRbcHemaMarkers, attributeHistRbcHemaData);
-                            AddHistogramOBXSegments(graph.PltHist, HistType.PLTHist, msg, segments, ref setIDObx,
+                            AddHistogramOBXSegments(graph.PltHist, HistType.Plt, msg, segments, ref setIDObx,
                                 attributeHistPltHemaId, attributeHistPltHemaXaxis, attributeHistPltHemaYaxis, attributeHistPltHemaMarkers, attributeHistPltHemaData);
                             var diffScatter = graph.DiffScatter;
-                            AddScatterOBXSegments(diffScatter, new DimensionType[] { DimensionType.Fsc, DimensionType.Ssc, DimensionType.FL }, DataName.DiffScatter, msg, segments, ref setIDObx, 
+                            AddScatterOBXSegments(diffScatter, new DimensionType[] { DimensionType.Fsc, DimensionType.Ssc, DimensionType.Fl }, DataName.Diff, msg, segments, ref setIDObx, 
                                 attributeDiffScatterId, attributeDiffScatterAx, attributeDiffScatterFsc, attributeDiffScatterSsc, attributeDiffScatterFL, attributeDiffScatterFLog, attributeDiffScatterPt);
                             var basoScatter = graph.BasoScatter;
-                            AddScatterOBXSegments(basoScatter, new DimensionType[] { DimensionType.Fsc, DimensionType.Ssc, DimensionType.FL }, DataName.BasoScatter, msg, segments, ref setIDObx,
+                            AddScatterOBXSegments(basoScatter, new DimensionType[] { DimensionType.Fsc, DimensionType.Ssc, DimensionType.Fl }, DataName.Baso, msg, segments, ref setIDObx,
                                 attributeBasoScatterId, attributeBasoScatterAx, attributeBasoScatterFsc, attributeBasoScatterSsc, attributeBasoScatterFL, attributeBasoScatterFLog, attributeBasoScatterPt);
                             var retScatter = graph.RetScatter;
-                            AddScatterOBXSegments(retScatter, new DimensionType[] { DimensionType.Fsc, DimensionType.Ssc, DimensionType.FL }, DataName.RetScatter, msg, segments, ref setIDObx,
+                            AddScatterOBXSegments(retScatter, new DimensionType[] { DimensionType.Fsc, DimensionType.Ssc, DimensionType.Fl }, DataName.Ret, msg, segments, ref setIDObx,
                                 attributeRetScatterId, attributeRetScatterAx, attributeRetScatterFsc, attributeRetScatterSsc, attributeRetScatterFL, attributeRetScatterFLog, attributeRetScatterPt);
                             var nrbcScatter = graph.NrbcScatter;
-                            AddScatterOBXSegments(nrbcScatter, new DimensionType[] { DimensionType.Fsc, DimensionType.Ssc, DimensionType.FL }, DataName.NrbcScatter, msg, segments, ref setIDObx, 
+                            AddScatterOBXSegments(nrbcScatter, new DimensionType[] { DimensionType.Fsc, DimensionType.Ssc, DimensionType.Fl }, DataName.Nrbc, msg, segments, ref setIDObx, 
                                 attributeNrbcScatterId, attributeNrbcScatterAx, attributeNrbcScatterFsc, attributeNrbcScatterSsc, attributeNrbcScatterFL, attributeNrbcScatterFLog, attributeNrbcScatterPt);
                             var wnbScatter = graph.WnbScatter;
-                            AddScatterOBXSegments(wnbScatter, new DimensionType[] { DimensionType.Fsc, DimensionType.Ssc, DimensionType.FL }, DataName.WnbScatter, msg, segments, ref setIDObx, 
+                            AddScatterOBXSegments(wnbScatter, new DimensionType[] { DimensionType.Fsc, DimensionType.Ssc, DimensionType.Fl }, DataName.Wnb, msg, segments, ref setIDObx, 
                                 attributeWnbScatterId, attributeWnbScatterAx, attributeWnbScatterFsc, attributeWnbScatterSsc, attributeWnbScatterFL, attributeWnbScatterFLog, attributeWnbScatterPt);
 
                             setIDPid++;

@@ -39,13 +39,13 @@ namespace Quavito.Hematology.CoreDomains
                 }
                 if (InstrumentSerials.SmearSerial.HasInstrument(this.InstrumentType))
                 {
-                    return CommonTypes.IVDType.SmearAnalyzer;
+                    return CommonTypes.IVDType.SMST;
                 }
                 if (InstrumentSerials.BloodRoutineSerial.HasInstrument(this.InstrumentType))
                 {
-                    return CommonTypes.IVDType.BloodAnalyzer;
+                    return CommonTypes.IVDType.BloodRoutine;
                 }
-                return CommonTypes.IVDType.Unknow;
+                return CommonTypes.IVDType.None;
             }
             
         }
@@ -68,10 +68,10 @@ namespace Quavito.Hematology.CoreDomains
             this.ProtocolType = string.Empty;
             this.IP = string.Empty;
             this.Port = 0;
-            this.Channel = AnalyzerChannelType.UCLink;
+            this.Channel = AnalyzerChannelType.CellaVisionChannel;
             this.Name = string.Empty;
             this.SerialNo = string.Empty;
-            this.InstrumentType = InstrumentType.MC5;
+            this.InstrumentType = InstrumentType.MC80;
             this.ReceiveDir = string.Empty;
             this.SendDir = string.Empty;
 

@@ -37,7 +37,7 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private static Dictionary<InstrumentType, IInstrument> instruments = Enum.GetValues(typeof(InstrumentType))
             .Cast<InstrumentType>()
-            .Except(new InstrumentType[] { InstrumentType.NA })
+            .Except(new InstrumentType[] { InstrumentType.None })
             .ToDictionary(r => r, r => GetConfigTalbe(r));
 
         /// <summary>
@@ -58,14 +58,14 @@ namespace Quavito.Hematology.CoreDomains
         /// <summary>
         /// ScatterAbnormal is never returned by GetAbnormalAlerts, whichever instrument lists it.
         /// </summary>
-        private static AbnormalAlert[] exceptAlerts = new AbnormalAlert[] { AbnormalAlert.ScatterAbnormal };
+        private static AbnormalAlert[] exceptAlerts = new AbnormalAlert[] { AbnormalAlert.WbcScatterAbnormal };
 
         /// <summary>
         /// Names treated as report parameters in SetParamUseType even when no instrument lists
         /// them. "DefaultCrp" matches the name GetOtherParams adds.
         /// </summary>
         private static Dictionary<ParamUseType, List<string>> specialParams = CollectionAdditory.CreateDictionary<ParamUseType, List<string>>(
-            new ParamUseType[] { ParamUseType.Reporter },
+            new ParamUseType[] { ParamUseType.RePort },
             new List<string>[] { new List<string>() { "DefaultCrp" } });
 
         private readonly string[] xBQCSequenceParams = new string[] { "Mcv", "Mch", "Mchc" };
@@ -75,16 +75,16 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private readonly InstrumentType[] reagentSequenceInstrument = new InstrumentType[]
         {
-            InstrumentType.BC60RVet,
-            InstrumentType.BC68PlusICCLocation,
-            InstrumentType.BC60NoRetICCLocationIRS,
-            InstrumentType.BC60NoRetICCLocation,
-            InstrumentType.BC60RetICCLocationOEM,
-            InstrumentType.BC60RetICCLocationIRS,
-            InstrumentType.BC60RetICCLocation,
-            InstrumentType.BC68ICCLocation,
-            InstrumentType.BC68ICCLocationIRS,
-            InstrumentType.BC69ICCLocation,
+            InstrumentType.BC60R_VET,
+            InstrumentType.BC6800Plus,
+            InstrumentType.BC6100Plus,
+            InstrumentType.BC6100,
+            InstrumentType.BC6000Plus,
+            InstrumentType.BC6200,
+            InstrumentType.BC6000,
+            InstrumentType.InternalBC6800,
+            InstrumentType.InternationalBC6800,
+            InstrumentType.BC6900,
             InstrumentType.BC7500B,
             InstrumentType.BC7500N,
             InstrumentType.BC7500R,
@@ -92,7 +92,7 @@ namespace Quavito.Hematology.CoreDomains
             InstrumentType.BC7500NRCRP,
             InstrumentType.BC7500RCRP,
             InstrumentType.BC7500NCRP,
-            InstrumentType.BC7500BCRP,
+            InstrumentType.BC7500CRP,
             InstrumentType.BC7300BCRP,
             InstrumentType.BC7300NCRP,
             InstrumentType.BC7300RCRP,
@@ -105,9 +105,9 @@ namespace Quavito.Hematology.CoreDomains
             InstrumentType.BC7300NRCS,
             InstrumentType.BC7600NCS,
             InstrumentType.BC7600NRCS,
-            InstrumentType.CRPInstrumental,
-            InstrumentType.BC5000Vet,
-            InstrumentType.BC75RetVet
+            InstrumentType.CRP,
+            InstrumentType.BC5000_VET,
+            InstrumentType.BC75R_VET
         };
         #endregion
 
@@ -164,18 +164,18 @@ namespace Quavito.Hematology.CoreDomains
             List<InstrumentType> checkedTypes = this.GetOrderedInstrumentTypesByAlerts(instrumentTypes);
             // When no given type belongs to an ordered serial, including an empty list, the alerts
             // of BC68PlusICCLocation and A1cInstrumental are used instead.
-            checkedTypes = 0 < checkedTypes.Count() ? checkedTypes : new List<InstrumentType>() { InstrumentType.BC68PlusICCLocation, InstrumentType.A1cInstrumental };
+            checkedTypes = 0 < checkedTypes.Count() ? checkedTypes : new List<InstrumentType>() { InstrumentType.BC6800Plus, InstrumentType.H50 };
 
             AlertConditionFilter[] preconditionFilters = {
                 (alert) => { return this.FileterAlertByReportCondition(reportTypes, alert); }
             };
             List<AlertsInCategory> categories = new List<AlertsInCategory>()
             {
-                new AlertsInCategory(AlertCategoryType.WBCAlert, new List<AbnormalAlert>()),
-                new AlertsInCategory(AlertCategoryType.RBCAlert, new List<AbnormalAlert>()),
-                new AlertsInCategory(AlertCategoryType.PLTAlert, new List<AbnormalAlert>()),
-                new AlertsInCategory(AlertCategoryType.CRPAlert, new List<AbnormalAlert>()),
-                new AlertsInCategory(AlertCategoryType.A1cAlert, new List<AbnormalAlert>())
+                new AlertsInCategory(AlertCategoryType.Wbc, new List<AbnormalAlert>()),
+                new AlertsInCategory(AlertCategoryType.Rbc, new List<AbnormalAlert>()),
+                new AlertsInCategory(AlertCategoryType.Plt, new List<AbnormalAlert>()),
+                new AlertsInCategory(AlertCategoryType.Crp, new List<AbnormalAlert>()),
+                new AlertsInCategory(AlertCategoryType.A1c, new List<AbnormalAlert>())
             };
             foreach (InstrumentType insType in checkedTypes)
             {
@@ -190,9 +190,9 @@ namespace Quavito.Hematology.CoreDomains
                         IBloodRoutineInstrument bloodRoutineEntry = (IBloodRoutineInstrument)entry;
                         if (null != bloodRoutineEntry)
                         {
-                            FilterAndAddAlerts(preconditionFilters, bloodRoutineEntry.WBCAlert, categories, AlertCategoryType.WBCAlert);
-                            FilterAndAddAlerts(preconditionFilters, bloodRoutineEntry.RBCAlert, categories, AlertCategoryType.RBCAlert);
-                            FilterAndAddAlerts(preconditionFilters, bloodRoutineEntry.PLTAlert, categories, AlertCategoryType.PLTAlert);
+                            FilterAndAddAlerts(preconditionFilters, bloodRoutineEntry.WBCAlert, categories, AlertCategoryType.Wbc);
+                            FilterAndAddAlerts(preconditionFilters, bloodRoutineEntry.RBCAlert, categories, AlertCategoryType.Rbc);
+                            FilterAndAddAlerts(preconditionFilters, bloodRoutineEntry.PLTAlert, categories, AlertCategoryType.Plt);
                         }
                     }
                     if (InstrumentSerials.CRPSerial.HasInstrument(insType))
@@ -207,16 +207,16 @@ namespace Quavito.Hematology.CoreDomains
                             AbnormalAlert[] crpAlert = null == bloodRoutineEntry 
                                 ? new AbnormalAlert[0]
                                 : entry.Alert.Except(bloodRoutineEntry.WBCAlert).Except(bloodRoutineEntry.RBCAlert).Except(bloodRoutineEntry.PLTAlert).ToArray();
-                            FilterAndAddAlerts(preconditionFilters, crpAlert, categories, AlertCategoryType.CRPAlert);
+                            FilterAndAddAlerts(preconditionFilters, crpAlert, categories, AlertCategoryType.Crp);
                         }
                         else
                         {
-                            FilterAndAddAlerts(preconditionFilters, entry.Alert, categories, AlertCategoryType.CRPAlert);
+                            FilterAndAddAlerts(preconditionFilters, entry.Alert, categories, AlertCategoryType.Crp);
                         }
                     }
                     if(InstrumentSerials.A1cSerial.HasInstrument(insType))
                     {
-                        FilterAndAddAlerts(preconditionFilters, entry.Alert, categories, AlertCategoryType.A1cAlert);
+                        FilterAndAddAlerts(preconditionFilters, entry.Alert, categories, AlertCategoryType.A1c);
                     }
                 }
             }
@@ -352,15 +352,15 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         public void TrackReagentUsage(InstrumentType insType, List<ReagentType> reagents)
         {
-            if (InstrumentType.BC60RetICCLocation != insType &&
+            if (InstrumentType.BC6000 != insType &&
                 !InstrumentSerials.BC75Serial.HasInstrument(insType) &&
-                InstrumentType.BC68PlusICCLocation != insType)
+                InstrumentType.BC6800Plus != insType)
             {
                 return;
             }
 
             bool is6200UsingM6Reagent = false;
-            ReagentSeriesType bC7500UsingReagentSeries = ReagentSeriesType.NA;
+            ReagentSeriesType bC7500UsingReagentSeries = ReagentSeriesType.None;
             bool is6800PlusUsingM6Reagent = false;
             bool needUpdateFile = false;
 
@@ -391,14 +391,14 @@ namespace Quavito.Hematology.CoreDomains
                 // branches. Only one of them can run for a given insType, so the lock block below
                 // always writes the flag to the field that matches insType.
                 bool bc60ret6Using = false;
-                if (InstrumentType.BC60RetICCLocation == insType)
+                if (InstrumentType.BC6000 == insType)
                 {
                     // The instrument counts as using M6 reagent only if some reagent other than
                     // BC60RetM6LFBNCDiff is in its M6 set. A list that holds only that reagent
                     // leaves the flag false.
                     List<ReagentType> bc60ret6Reagents = reagents
                         .Intersect(BC60RetInstrument.Instance.M6ReagentTypes)
-                        .Where((p) => p != ReagentType.BC60RetM6LFBNCDiff)
+                        .Where((p) => p != ReagentType.REAGENTTYPE_6000_LB)
                         .ToList();
                     bc60ret6Using = bc60ret6Reagents.Count > 0 ? true : false;
                     if (bc60ret6Using != is6200UsingM6Reagent)
@@ -406,11 +406,11 @@ namespace Quavito.Hematology.CoreDomains
                         needUpdateFile = true; 
                     }
                 }
-                if (InstrumentType.BC68PlusICCLocation == insType)
+                if (InstrumentType.BC6800Plus == insType)
                 {
                     List<ReagentType> bc60ret6Reagents = reagents
                         .Intersect(BC68PlusInstrument.Instance.M6ReagentTypes)
-                        .Where((p) => p != ReagentType.BC68PlusM6LFBNCDiff)
+                        .Where((p) => p != ReagentType.REAGENTTYPE_6800PLUS_LN)
                         .ToList();
                     bc60ret6Using = bc60ret6Reagents.Count > 0 ? true : false;
                     if (bc60ret6Using != is6800PlusUsingM6Reagent)
@@ -419,7 +419,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
                 }
 
-                ReagentSeriesType tempBC7500UsingReagentSeries = ReagentSeriesType.NA;
+                ReagentSeriesType tempBC7500UsingReagentSeries = ReagentSeriesType.None;
                 // One stored BC7500UsingReagentSeries value is shared by every BC75 serial type.
                 // Precedence is M6, then SFA, then plain BC7500, so a list with both M6 and SFA
                 // reagents is recorded as BC7500M6.
@@ -428,26 +428,26 @@ namespace Quavito.Hematology.CoreDomains
                     BC7500SeriesBase bc70Config = (BC7500SeriesBase)GetConfigTalbe(insType);
                     List<ReagentType> bc7500m6Reagents = reagents
                         .Intersect(bc70Config.M6ReagentTypes)
-                        .Where((p) => p != ReagentType.BC7500M6LFBNCDiff)
+                        .Where((p) => p != ReagentType.REAGENTTYPE_7500CRP_LYSE_SF_A_DIFF)
                         .ToList();
                     // BC7500M6LFBNCDiff is excluded here as well, so it never selects SFA on its
                     // own. A list with no matching reagent, including an empty list, falls back to
                     // BC7500.
                     List<ReagentType> bc7500sfaReagents = reagents
                         .Intersect(bc70Config.SFAReagentTypes)
-                        .Where((p) => p != ReagentType.BC7500M6LFBNCDiff)
+                        .Where((p) => p != ReagentType.REAGENTTYPE_7500CRP_LYSE_SF_A_DIFF)
                         .ToList();
                     if (bc7500m6Reagents.Count > 0)
                     {
-                        tempBC7500UsingReagentSeries = ReagentSeriesType.BC7500M6;
+                        tempBC7500UsingReagentSeries = ReagentSeriesType.M6ReagentTypes;
                     }
                     else if (bc7500sfaReagents.Count > 0)
                     {
-                        tempBC7500UsingReagentSeries = ReagentSeriesType.BC7500SFA;
+                        tempBC7500UsingReagentSeries = ReagentSeriesType.SFAReagentTypes;
                     }
                     else
                     {
-                        tempBC7500UsingReagentSeries = ReagentSeriesType.BC7500;
+                        tempBC7500UsingReagentSeries = ReagentSeriesType.M60ReagentTypes;
                     }
                     if (tempBC7500UsingReagentSeries != bC7500UsingReagentSeries)
                     {
@@ -470,11 +470,11 @@ namespace Quavito.Hematology.CoreDomains
                         // writes across threads.
                         lock (reagentUsageLock)
                         {
-                            if (InstrumentType.BC60RetICCLocation == insType)
+                            if (InstrumentType.BC6000 == insType)
                             {
                                 this.ivdReagentConfig.Is6200UsingM6Reagent = bc60ret6Using;
                             }
-                            else if (InstrumentType.BC68PlusICCLocation == insType)
+                            else if (InstrumentType.BC6800Plus == insType)
                             {
                                 this.ivdReagentConfig.Is6800PlusUsingM6Reagent = bc60ret6Using;
                             }
@@ -528,7 +528,7 @@ namespace Quavito.Hematology.CoreDomains
                         InstrumentQCChannelType[] insQCChannel = InstrumentTypeHelper.GetInstrumentCombineQCChannel(ivd.InstrumentType);
                         foreach (InstrumentQCChannelType item in insQCChannel)
                         {
-                            if (InstrumentQCChannelType.InstrumentNA != item)
+                            if (InstrumentQCChannelType.None != item)
                             {
                                 ret.Add(new QCDetailInstrumentInfo(ivd.SerialNo, ivd.Name, item, ivd.InstrumentType, ivd.Channel));
                             }
@@ -557,7 +557,7 @@ namespace Quavito.Hematology.CoreDomains
             bool isSuccess = false;
             try
             {
-                List<ParamUseType> rep = new List<ParamUseType>() { ParamUseType.Reporter };
+                List<ParamUseType> rep = new List<ParamUseType>() { ParamUseType.RePort };
                 List<ParamUseType> res = new List<ParamUseType>() { ParamUseType.Research };
                 // These are the research parameters of blood-routine instruments. They are removed
                 // from every report series group so that a name appears as research rather than
@@ -587,7 +587,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 if (instruments.Any(i => InstrumentSerials.A1cSerial.HasInstrument(i)))
                 {
-                    var research = InstrumentService.Instance.GetA1cParams(new List<ParamUseType>() { ParamUseType.Reporter }, instruments);
+                    var research = InstrumentService.Instance.GetA1cParams(new List<ParamUseType>() { ParamUseType.RePort }, instruments);
                     retParams.Add(research);
                 }
 
@@ -660,7 +660,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     continue;
                 }
-                if (useTypes.Contains(ParamUseType.Reporter))
+                if (useTypes.Contains(ParamUseType.RePort))
                 {
                     // BodyFluid takes precedence over seriesTypes. Default takes precedence over
                     // individual series. Per-series report lists come only from
@@ -735,7 +735,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     continue;
                 }
-                if (useTypes.Contains(ParamUseType.Reporter))
+                if (useTypes.Contains(ParamUseType.RePort))
                 {
                     ret = ret.Union(params1.CRPReportParam);
                 }
@@ -768,7 +768,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     continue;
                 }
-                if (useTypes.Contains(ParamUseType.Reporter))
+                if (useTypes.Contains(ParamUseType.RePort))
                 {
                     ret = ret.Union(params1.SAAReportParam);
                 }
@@ -801,7 +801,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     continue;
                 }
-                if (useTypes.Contains(ParamUseType.Reporter))
+                if (useTypes.Contains(ParamUseType.RePort))
                 {
                     ret = ret.Union(params1.ReportParam);
                 }
@@ -861,11 +861,11 @@ namespace Quavito.Hematology.CoreDomains
                     // M6, and BC68Plus likewise. BC75 types get their base lists from the block
                     // further down.
                     if (isAllSupportReagents 
-                        || (arrayItem != InstrumentType.BC60RetICCLocation 
+                        || (arrayItem != InstrumentType.BC6000 
                         && !InstrumentSerials.BC75Serial.HasInstrument(arrayItem)
-                        && arrayItem != InstrumentType.BC68PlusICCLocation 
-                        || (arrayItem == InstrumentType.BC60RetICCLocation && !is6200)
-                        || (InstrumentType.BC68PlusICCLocation == arrayItem && !is6800Plus)
+                        && arrayItem != InstrumentType.BC6800Plus 
+                        || (arrayItem == InstrumentType.BC6000 && !is6200)
+                        || (InstrumentType.BC6800Plus == arrayItem && !is6800Plus)
                         ))
                     {
                         hostCbc.AddRange(item.CbcReagentTypes);
@@ -873,7 +873,7 @@ namespace Quavito.Hematology.CoreDomains
                         allNrbc.AddRange(item.NrbcReagentTypes);
                         allRet.AddRange(item.RetReagentTypes);
                     }
-                    if (arrayItem == InstrumentType.BC60RetICCLocation)
+                    if (arrayItem == InstrumentType.BC6000)
                     {
                         if(isAllSupportReagents || is6200)
                         {
@@ -883,7 +883,7 @@ namespace Quavito.Hematology.CoreDomains
                             allRet.AddRange(BC60RetInstrument.Instance.M6RetReagentTypes);
                         }
                     }
-                    if (arrayItem == InstrumentType.BC68PlusICCLocation)
+                    if (arrayItem == InstrumentType.BC6800Plus)
                     {
                         if (isAllSupportReagents || is6800Plus)
                         {
@@ -899,19 +899,19 @@ namespace Quavito.Hematology.CoreDomains
                         // NA means no series has been recorded yet, and it is handled like plain
                         // BC7500. The three checks are independent, so isAllSupportReagents adds
                         // all three series. This block adds no NRBC reagents.
-                        if(bC7500Series == ReagentSeriesType.NA || ReagentSeriesType.BC7500 == bC7500Series || isAllSupportReagents)
+                        if(bC7500Series == ReagentSeriesType.None || ReagentSeriesType.M60ReagentTypes == bC7500Series || isAllSupportReagents)
                         {
                             hostCbc.AddRange(bC70Ins.CbcReagentTypes);
                             allDiff.AddRange(bC70Ins.DiffReagentTypes);
                             allRet.AddRange(bC70Ins.RetReagentTypes);
                         }
-                        if (ReagentSeriesType.BC7500M6 == bC7500Series || isAllSupportReagents)
+                        if (ReagentSeriesType.M6ReagentTypes == bC7500Series || isAllSupportReagents)
                         {
                             hostCbc.AddRange(bC70Ins.M6CbcReagentTypes);
                             allDiff.AddRange(bC70Ins.M6DiffReagentTypes);
                             allRet.AddRange(bC70Ins.M6RetReagentTypes);
                         }
-                        if (ReagentSeriesType.BC7500SFA == bC7500Series || isAllSupportReagents)
+                        if (ReagentSeriesType.SFAReagentTypes == bC7500Series || isAllSupportReagents)
                         {
                             hostCbc.AddRange(bC70Ins.SFACbcReagentTypes);
                             allDiff.AddRange(bC70Ins.SFADiffReagentTypes);
@@ -943,11 +943,11 @@ namespace Quavito.Hematology.CoreDomains
                 .Union(crpList)
                 .Union(a1cList)
                 .ToList();
-            if (srcInstrumentTypes.Contains(InstrumentType.CRPInstrumental))
+            if (srcInstrumentTypes.Contains(InstrumentType.CRP))
             {
                 hostAll = hostAll.Union(CRPInstrument.Instance.ReagentTypes).ToList();
             }
-            if (srcInstrumentTypes.Contains(InstrumentType.A1cInstrumental))
+            if (srcInstrumentTypes.Contains(InstrumentType.H50))
             {
                 hostAll = hostAll.Union(A1cInstrument.Instance.ReagentTypes).ToList();
             }
@@ -972,9 +972,9 @@ namespace Quavito.Hematology.CoreDomains
             {
                 if(TestTypeHelper.HasParam(test.Type))
                 {
-                    if(TestType.CRPParam == test.Type)
+                    if(TestType.Crp == test.Type)
                     {
-                        useInsTypes.Add(InstrumentType.NA == test.AnalyseInfo.InstrumentType ? InstrumentType.CRPInstrumental : test.AnalyseInfo.InstrumentType);
+                        useInsTypes.Add(InstrumentType.None == test.AnalyseInfo.InstrumentType ? InstrumentType.CRP : test.AnalyseInfo.InstrumentType);
                     }
                     else
                     {
@@ -984,12 +984,12 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             List<ParamUseType> ret = new List<ParamUseType>() { paramUseType };
-            List<string> ret0 = this.GetParams(ret, useInsTypes, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.Default);
+            List<string> ret0 = this.GetParams(ret, useInsTypes, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.Blood);
             // The body-fluid list is appended without removing duplicates, so for Research a name
             // in both lists appears twice.
             ret0.AddRange(this.GetParams(ret, useInsTypes, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.BodyFluid));
-            ITest flag = tests.FirstOrDefault(t => t.Type == TestType.CBC);
-            if (paramUseType == ParamUseType.Reporter && null != flag)
+            ITest flag = tests.FirstOrDefault(t => t.Type == TestType.BloodRoutine);
+            if (paramUseType == ParamUseType.RePort && null != flag)
             {
                 // For a reporter request with a CBC test, CBC parameters whose Flag has bit 0x4000
                 // or 0x2000 set are added, unless they are in AbnormalParams. For example, Flag
@@ -1007,7 +1007,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 throw new ArgumentNullException("tests");
             }
-            ITest crpItem = tests.FirstOrDefault(t => t.Type == TestType.CRPParam);
+            ITest crpItem = tests.FirstOrDefault(t => t.Type == TestType.Crp);
             List<string> ret = new List<string>();
             if (null != crpItem)
             {                
@@ -1035,13 +1035,13 @@ namespace Quavito.Hematology.CoreDomains
             var reportParams = GetReportParams(instruments);
             ret.AddRange(reportParams);
 
-            List<string> researchParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, instruments, params1, ItemType.Default);
+            List<string> researchParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, instruments, params1, ItemType.Blood);
             ret.AddRange(researchParams);
 
             List<string> researchBFParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, instruments, params1, ItemType.BodyFluid);
             ret.AddRange(researchBFParams);
 
-            if (instruments.Contains(InstrumentType.BC68PlusICCLocation))
+            if (instruments.Contains(InstrumentType.BC6800Plus))
             {
                 ret.Add("RbcbfR");
             }
@@ -1050,7 +1050,7 @@ namespace Quavito.Hematology.CoreDomains
             List<string> bcresearchParams;
             if(instruments.Any(i => InstrumentSerials.BC68Serial.HasInstrument(i)))
             {
-                bcreportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, InstrumentSerials.BC68Serial.Instruments, params1, ItemType.Default);
+                bcreportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, InstrumentSerials.BC68Serial.Instruments, params1, ItemType.Blood);
                 ret.AddRange(bcreportParams);
 
                 bcresearchParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, InstrumentSerials.BC68Serial.Instruments, params1, ItemType.BodyFluid);
@@ -1084,7 +1084,7 @@ namespace Quavito.Hematology.CoreDomains
             List<CellSeriesType> cellseries = new List<CellSeriesType>()
             {CellSeriesType.None };
 
-            var supportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Reporter, ParamUseType.Research }, instruments, cellseries, ItemType.Default);
+            var supportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.RePort, ParamUseType.Research }, instruments, cellseries, ItemType.Blood);
             return supportParams;
         }
 
@@ -1207,9 +1207,9 @@ namespace Quavito.Hematology.CoreDomains
                 if (!ret.ContainsKey(item.Type) && TestTypeHelper.IsSupportAlarm(item.Type))
                 {
                     List<AbnormalAlert> alerts = new List<AbnormalAlert>();
-                    if (item.Type == TestType.CRPParam)
+                    if (item.Type == TestType.Crp)
                     {
-                        InstrumentType insType = InstrumentType.NA == item.AnalyseInfo.InstrumentType ? InstrumentType.CRPInstrumental : item.AnalyseInfo.InstrumentType;
+                        InstrumentType insType = InstrumentType.None == item.AnalyseInfo.InstrumentType ? InstrumentType.CRP : item.AnalyseInfo.InstrumentType;
                         alerts.AddRange(this.GetAlarms(item.FlagAlarms, insType));
                     }
                     else
@@ -1228,10 +1228,10 @@ namespace Quavito.Hematology.CoreDomains
             List<AbnormalAlert> ret = new List<AbnormalAlert>();
             if (null != test && TestTypeHelper.IsSupportAlarm(test.Type))
             {
-                InstrumentType insType = InstrumentType.NA;
-                if (TestType.CRPParam == test.Type)
+                InstrumentType insType = InstrumentType.None;
+                if (TestType.Crp == test.Type)
                 {
-                    insType = InstrumentType.NA == test.AnalyseInfo.InstrumentType ? InstrumentType.CRPInstrumental : test.AnalyseInfo.InstrumentType;
+                    insType = InstrumentType.None == test.AnalyseInfo.InstrumentType ? InstrumentType.CRP : test.AnalyseInfo.InstrumentType;
                 }
                 else
                 {
@@ -1317,7 +1317,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             var ret = new List<QFlagValue>();
 
-            ITest test = tests.FirstOrDefault(t => t.Type == TestType.CBC);
+            ITest test = tests.FirstOrDefault(t => t.Type == TestType.BloodRoutine);
             if (null != test)
             {
                 AnalyseInfo testAnalyseInfo = (AnalyseInfo)test.AnalyseInfo;
@@ -1403,14 +1403,14 @@ namespace Quavito.Hematology.CoreDomains
             IInstrument instrument = GetConfigTalbe(instrumentType);
             if (null != instrument)
             {
-                if (QCType.XB == type && InstrumentQCChannelType.BC_LFS_N == instrumentQCChannelType)
+                if (QCType.XB == type && InstrumentQCChannelType.BloodRoutine == instrumentQCChannelType)
                 {
                     // XB QC uses this fixed list and order, independent of the instrument config.
                     qcParams[CountChannelType.Default] = xBQCSequenceParams.ToList();
                 }
                 else if (QCType.LJ == type)
                 {
-                    if (InstrumentQCChannelType.CRPS == instrumentQCChannelType)
+                    if (InstrumentQCChannelType.CRP == instrumentQCChannelType)
                     {
                         List<CountChannelType> crpChannels = this.GetCRPSerialSupportQCCountChannel(instrumentType);
                         List<CountChannelType> csChannels = this.GetCSSerialSupportSAAQCCountChannel(instrumentType);
@@ -1451,13 +1451,13 @@ namespace Quavito.Hematology.CoreDomains
                         return new Dictionary<CountChannelType, List<string>>();
                     }
 
-                    if (InstrumentQCChannelType.BC_LFS_N == instrumentQCChannelType)
+                    if (InstrumentQCChannelType.BloodRoutine == instrumentQCChannelType)
                     {
                         IEnumerable<string> params1 = instrument.ReportParam.Union(instrument.ResearchParam);
                         // Intersect keeps the order of supportQCParams, so the display settings
                         // set the sequence, not the config.
                         params1 = supportQCParams.Intersect(params1);
-                        if (instrumentType == InstrumentType.BC68ICCLocation && !dispalysParams.Modify)
+                        if (instrumentType == InstrumentType.InternalBC6800 && !dispalysParams.Modify)
                         {
                             //If the parameters are not allowed to customize, we need to correct the search order of IMG and NRBC.
                             params1 = this.CorrectInternalBC68QcParams(params1);
@@ -1466,7 +1466,7 @@ namespace Quavito.Hematology.CoreDomains
                         return qcParams;
                     }
 
-                    if (InstrumentQCChannelType.BF == instrumentQCChannelType)
+                    if (InstrumentQCChannelType.BodyFluid == instrumentQCChannelType)
                     {
                         IEnumerable<string> body = supportQCParams.Intersect(instrument.ReportBodyParam.Union(instrument.ResearchBodyParam));
                         qcParams[CountChannelType.Default] = body.ToList();
@@ -1491,9 +1491,9 @@ namespace Quavito.Hematology.CoreDomains
         {
             if (InstrumentSerials.BC75CrpSerial.HasInstrument(instrumentType))
             {
-                return new List<CountChannelType>() { CountChannelType.WBC, CountChannelType.RBC };
+                return new List<CountChannelType>() { CountChannelType.Crp1, CountChannelType.Crp2 };
             }
-            return new List<CountChannelType>() { CountChannelType.WBC, CountChannelType.RBC, CountChannelType.PLT, CountChannelType.HGB };
+            return new List<CountChannelType>() { CountChannelType.Crp1, CountChannelType.Crp2, CountChannelType.Crp3, CountChannelType.Crp4 };
         }
 
         public List<CountChannelType> GetCSSerialSupportSAAQCCountChannel(InstrumentType instrumentType)
@@ -1502,7 +1502,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 return new List<CountChannelType>();
             }
-            return new List<CountChannelType> { CountChannelType.Unknown, CountChannelType.Markers };
+            return new List<CountChannelType> { CountChannelType.Saa1, CountChannelType.Saa2 };
         }
 
         public List<CountChannelType> GetInstrumentsChannelTypes(InstrumentType instrumentType)
@@ -1890,25 +1890,25 @@ namespace Quavito.Hematology.CoreDomains
                 return;
             }
 
-            List<string> repParams = this.GetParams(tests, ParamUseType.Reporter);
+            List<string> repParams = this.GetParams(tests, ParamUseType.RePort);
             List<string> resParams = this.GetParams(tests, ParamUseType.Research);
 
             // Precedence is report, then research, then the special reporter names. Unmatched
             // names get NA, and setter is still called for every parameter.
             foreach (TParam param in parameters)
             {
-                ParamUseType useType = ParamUseType.NA;
+                ParamUseType useType = ParamUseType.None;
                 if (repParams.Contains(param.Name))
                 {
-                    useType = ParamUseType.Reporter;
+                    useType = ParamUseType.RePort;
                 }
                 else if (resParams.Contains(param.Name))
                 {
                     useType = ParamUseType.Research;
                 }
-                else if (specialParams.ContainsKey(ParamUseType.Reporter) && specialParams[ParamUseType.Reporter].Contains(param.Name))
+                else if (specialParams.ContainsKey(ParamUseType.RePort) && specialParams[ParamUseType.RePort].Contains(param.Name))
                 {
-                    useType = ParamUseType.Reporter;
+                    useType = ParamUseType.RePort;
                 }
                 
                 setter.Invoke(param, useType);
@@ -1966,11 +1966,11 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         public bool IsSupportBackGroundStatisticInstrumentType(InstrumentType type)
         {
-            if (InstrumentType.NA == type)
+            if (InstrumentType.None == type)
             {
                 return false;
             }
-            else if (InstrumentSerials.BC68Serial.HasInstrument(type) || type == InstrumentType.CRPInstrumental)
+            else if (InstrumentSerials.BC68Serial.HasInstrument(type) || type == InstrumentType.CRP)
             {
                 return false;
             }else
@@ -2011,10 +2011,10 @@ namespace Quavito.Hematology.CoreDomains
             var sortedRet = new List<KeyValuePair<BloodMode, List<string>>>();
             BloodMode[] bbModeSequence = new BloodMode[]
             {
-                BloodMode.Blood,
-                BloodMode.PreDiluteBlood,
-                BloodMode.Prediluted,
-                BloodMode.Capillaries
+                BloodMode.WholeBlood,
+                BloodMode.Prediluent,
+                BloodMode.BodyFluid,
+                BloodMode.TinyWholeBlood
             };
             string[] bbAnalyseModeSequence = new string[]
             {
@@ -2068,7 +2068,7 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private List<AbnormalAlert> GetValidAbnormalAlertsByGroup(Group flagGroup)
         {
-            if (flagGroup == Group.NA)
+            if (flagGroup == Group.None)
             {
                 return new List<AbnormalAlert>();
             }
@@ -2091,7 +2091,7 @@ namespace Quavito.Hematology.CoreDomains
         private bool IsIVDCompatible(QCDetailInstrumentInfo ivd, InstrumentQCChannelType currentCopyIVDQCChannelType, QCDetailInstrumentInfo targetIVD, string currentAnalyseMode)
         {
             bool isLjModeSupport = false;
-            if (currentCopyIVDQCChannelType == InstrumentQCChannelType.CRPS)
+            if (currentCopyIVDQCChannelType == InstrumentQCChannelType.CRP)
             {
                 IInstrument instru = InstrumentService.GetConfigTalbe(targetIVD.InstrumentType);
                 var ljAnalyseModes = (null == instru) ? null : instru.LJQcAnalyseModes;
@@ -2124,27 +2124,27 @@ namespace Quavito.Hematology.CoreDomains
             {
                 return BC60RetInstrument.Instance;
             }
-            if (InstrumentType.BC5000Vet == instrumentType)
+            if (InstrumentType.BC5000_VET == instrumentType)
             {
                 return BC5000VetInstrument.Instance;
             }
-            if (InstrumentType.BC75RetVet == instrumentType)
+            if (InstrumentType.BC75R_VET == instrumentType)
             {
                 return BC75RetVetInstrument.Instance;
             }
-            if (InstrumentType.BC68ICCLocation == instrumentType)
+            if (InstrumentType.InternalBC6800 == instrumentType)
             {
                 return InternalBC68Instrument.Instance;
             }
-            if (InstrumentType.BC68ICCLocationIRS == instrumentType)
+            if (InstrumentType.InternationalBC6800 == instrumentType)
             {
                 return InternationalBC68Instrument.Instance;
             }
-            if (InstrumentType.BC69ICCLocation == instrumentType)
+            if (InstrumentType.BC6900 == instrumentType)
             {
                 return BC69Instrument.Instance;
             }
-            if (InstrumentType.BC68PlusICCLocation == instrumentType)
+            if (InstrumentType.BC6800Plus == instrumentType)
             {
                 return BC68PlusInstrument.Instance;
             }
@@ -2156,7 +2156,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 return BC60NoRetInstrument.Instance;
             }
-            if (InstrumentType.CRPInstrumental == instrumentType)
+            if (InstrumentType.CRP == instrumentType)
             {
                 return CRPInstrument.Instance;
             }
@@ -2176,7 +2176,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 return BC7500NRInstrument.Instance;
             }
-            if (InstrumentType.BC7500BCRP == instrumentType)
+            if (InstrumentType.BC7500CRP == instrumentType)
             {
                 return BC7500CRPInstrument.Instance;
             }
@@ -2192,7 +2192,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 return BC7500NRCRPInstrument.Instance;
             }
-            if (InstrumentType.A1cInstrumental == instrumentType)
+            if (InstrumentType.H50 == instrumentType)
             {
                 return A1cInstrument.Instance;
             }
@@ -2281,10 +2281,10 @@ namespace Quavito.Hematology.CoreDomains
             List<string> ret = new List<string>();
             List<CellSeriesType> params1 = new List<CellSeriesType>()
             { CellSeriesType.None };
-            List<string> reportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Reporter }, instruments, params1, ItemType.Default);
+            List<string> reportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, instruments, params1, ItemType.Blood);
             ret.AddRange(reportParams);
 
-            List<string> reportBFParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Reporter }, instruments, params1, ItemType.BodyFluid);
+            List<string> reportBFParams = this.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, instruments, params1, ItemType.BodyFluid);
             ret.AddRange(reportBFParams);
 
             return ret.Distinct().ToList();
@@ -2292,7 +2292,7 @@ namespace Quavito.Hematology.CoreDomains
 
         private static bool SupportQC(AnalyzerChannelType channel)
         {
-            return AnalyzerChannelType.CBC == channel;
+            return AnalyzerChannelType.CommportChannel == channel;
         }
 
         /// <summary>
@@ -2305,7 +2305,7 @@ namespace Quavito.Hematology.CoreDomains
             try
             {
                 parameters = InstrumentService.Instance
-                    .GetParams(usages, instruments, cellserials.ToList(), ItemType.Default);
+                    .GetParams(usages, instruments, cellserials.ToList(), ItemType.Blood);
                 isSuccess = null != parameters;
                 return null == parameters ? new string[0] : parameters.ToArray();
             }

@@ -1364,7 +1364,7 @@ namespace Quavito.Hematology.CoreDomains
                 List<string> channelParams = new List<string>() { paramName };
 
                 //显示点选中所有点质控下的数据
-                List<IQCPoint> showAllPoints = OutOfControlService.InstanceInternal.CreateQCLJGraphStatisticsPoints(channel, displayInfo, QCPointSelectCondition.AllPoint);
+                List<IQCPoint> showAllPoints = OutOfControlService.InstanceInternal.CreateQCLJGraphStatisticsPoints(channel, displayInfo, QCPointSelectCondition.All);
 
                 //选择质控点(根据选中点的条件获取的数据)
                 List<IQCPoint> computePoints = OutOfControlService.InstanceInternal.CreateQCLJGraphStatisticsPoints(channel, displayInfo, pointSelectCondition);
@@ -1447,7 +1447,7 @@ namespace Quavito.Hematology.CoreDomains
                 List<string> channelParams = new List<string>() { paramName };
 
                 //显示点选中所有点质控下的数据
-                List<IQCPoint> showAllPoints = OutOfControlService.InstanceInternal.CreateQCLJGraphStatisticsPoints(channel, displayInfo, QCPointSelectCondition.AllPoint);
+                List<IQCPoint> showAllPoints = OutOfControlService.InstanceInternal.CreateQCLJGraphStatisticsPoints(channel, displayInfo, QCPointSelectCondition.All);
 
                 //选择质控点(根据选中点的条件获取的数据)
                 List<IQCPoint> computePoints = OutOfControlService.InstanceInternal.CreateQCLJGraphStatisticsPoints(channel, displayInfo, pointSelectCondition);
@@ -1634,7 +1634,7 @@ namespace Quavito.Hematology.CoreDomains
                     // the same situation gets Undefined.
                     if (!range.Keys.Contains(paramName))
                     {
-                        paramStatus.Add(paramName, QCPointControlStatus.None);
+                        paramStatus.Add(paramName, QCPointControlStatus.Invalid);
                     }
                     else
                     {
@@ -1645,7 +1645,7 @@ namespace Quavito.Hematology.CoreDomains
 
                         if (null == pointControlStatus)
                         {
-                            paramStatus.Add(paramName, QCPointControlStatus.None);
+                            paramStatus.Add(paramName, QCPointControlStatus.Invalid);
                         }
                         else
                         {
@@ -1668,7 +1668,7 @@ namespace Quavito.Hematology.CoreDomains
                 // On a non-critical failure the partly filled map is rebuilt so that every
                 // parameter still has exactly one entry, all None.
                 paramStatus.Clear();
-                channelParams.ForEach(n => paramStatus.Add(n, QCPointControlStatus.None));
+                channelParams.ForEach(n => paramStatus.Add(n, QCPointControlStatus.Invalid));
 
                 return paramStatus;
             }
@@ -1830,7 +1830,7 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         // With no range or no calculation result, every selected point is marked
                         // Undefined for this parameter.
-                        SetQCGraphPointControlStatus(pointControlStatus, points, QCPointControlStatus.Undefined, param);
+                        SetQCGraphPointControlStatus(pointControlStatus, points, QCPointControlStatus.Invalid, param);
                     }
                 }
                 return pointControlStatus;
@@ -1867,7 +1867,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
                     else
                     {
-                        SetQCGraphPointControlStatus(allPointControlStatus, QCPointControlStatus.Undefined, param, point);
+                        SetQCGraphPointControlStatus(allPointControlStatus, QCPointControlStatus.Invalid, param, point);
                     }
                 }
             }
@@ -2028,7 +2028,7 @@ namespace Quavito.Hematology.CoreDomains
                         }
                         else
                         {
-                            SetQCpointControlStatus(allPointControlStatus, QCPointControlStatus.Undefined, param, point);
+                            SetQCpointControlStatus(allPointControlStatus, QCPointControlStatus.Invalid, param, point);
                         }
                     }
                 }

@@ -747,15 +747,15 @@ namespace Quavito.Hematology.CoreDomains
             LisProtocol protocol = LisProtocolWords.GetsProtocolType(info.ProtocolVersion);
             LisFlowControlType flowControlType = LisProtocolHelper.JudgeFlowControlType(protocol);
             bool isEnableFlowControl = true;
-            if (flowControlType == LisFlowControlType.None)
+            if (flowControlType == LisFlowControlType.UnFlowControl)
             {
                 isEnableFlowControl = true;
             }
-            else if (flowControlType == LisFlowControlType.Disable)
+            else if (flowControlType == LisFlowControlType.UnCertainFlowControl)
             {
                 isEnableFlowControl = false;
             }
-            else if (flowControlType == LisFlowControlType.ConfigWorking)
+            else if (flowControlType == LisFlowControlType.ConstraintFlowControl)
             {
                 isEnableFlowControl = info.NeeAck;
             }
@@ -824,7 +824,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 return new LisSerialNoUsageCheckPoint(
                     todayStart,
-                    LisSerialNoUsage.None);
+                    LisSerialNoUsage.Unknown);
             }
             return currentPoint;
         }
@@ -840,9 +840,9 @@ namespace Quavito.Hematology.CoreDomains
             EventHandler<LisSerialNoUsageCheckEventArgs> handler = SerialNoUsageCheck;
             LisSerialNoUsageCheckPoint oldCheckPoint = null;
             bool isCheckPointSetted = false;
-            LisSerialNoUsage currentCheckPointUsage = LisSerialNoUsage.None;
+            LisSerialNoUsage currentCheckPointUsage = LisSerialNoUsage.Unknown;
             bool isCheckPointUsageUpdated = false;
-            LisSerialNoUsage currentUsage = LisSerialNoUsage.None;
+            LisSerialNoUsage currentUsage = LisSerialNoUsage.Unknown;
             bool isUsageChanged = false;
             bool raisingCheckEvent = false;
             try
@@ -865,7 +865,7 @@ namespace Quavito.Hematology.CoreDomains
                     // serialNoUsage before the upgrade, unless that usage was None.
                     if (isCheckPointSetted)
                     {
-                        serialNoUsage = (oldCheckPoint.Usage == LisSerialNoUsage.None)
+                        serialNoUsage = (oldCheckPoint.Usage == LisSerialNoUsage.Unknown)
                             ? serialNoUsage
                             : oldCheckPoint.Usage;
                     }
@@ -909,7 +909,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             bool isDualLis = false;
             bool needReset = false;
-            LisSerialNoUsage currentUsage = LisSerialNoUsage.None;
+            LisSerialNoUsage currentUsage = LisSerialNoUsage.Unknown;
             LisSerialNoUsageCheckPoint currentCheckPoint = null;
             try
             {
@@ -923,7 +923,7 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         currentUsage = serialNoUsage;
                         currentCheckPoint = serialNoCheckPoint;
-                        serialNoUsage = LisSerialNoUsage.None;
+                        serialNoUsage = LisSerialNoUsage.Unknown;
                         serialNoCheckPoint = new LisSerialNoUsageCheckPoint();
                     }
                 }
@@ -1468,7 +1468,7 @@ namespace Quavito.Hematology.CoreDomains
                     currentState = state;
                     // Start is valid only from Processing, and Stop only from Running. Any other
                     // state makes the call return false.
-                    if (currentState != LisState.Processing)
+                    if (currentState != LisState.Running)
                     {
                         return false;
                     }
@@ -1537,7 +1537,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
                     isProxyCreated = (proxy != null);
                     oldProxyInfo = CleanProxy();
-                    state = LisState.Processing;
+                    state = LisState.Running;
                 }
                 DestroyProxy(oldProxyInfo);
                 isSuccess = true;
@@ -1926,7 +1926,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 // 质控正常。
-                if (result.QualityInfo.QCType == QCType.Normal)
+                if (result.QualityInfo.QCType == QCType.LJ)
                 {
                     // 按配置将LJ质控结果作为样本发送。
                     if (isTransmitAsSample)
@@ -2246,10 +2246,10 @@ namespace Quavito.Hematology.CoreDomains
         /// <returns>连接正常则返回<c>true</c>；否则返回<c>false</c>。</returns>
         private static bool IsProxyConnected(ILisProxy proxy)
         {
-            LisStreamState lisState = (proxy == null) ? LisStreamState.Disconnected : proxy.LisState;
+            LisStreamState lisState = (proxy == null) ? LisStreamState.Fault : proxy.LisState;
             // Listening counts as connected as well as Connected. A missing proxy counts as
             // disconnected.
-            return (lisState == LisStreamState.Connected || lisState == LisStreamState.Listening);
+            return (lisState == LisStreamState.Work || lisState == LisStreamState.Work);
         }
 
         /// <summary>
@@ -2324,7 +2324,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
                 // A shared-file channel always gets the file proxy. Other channels go through the
                 // overridable CreateClientProxy.
-                bool isSharedFileMode = (info.ChannelType == CommunicationChannel.SharedFile);
+                bool isSharedFileMode = (info.ChannelType == CommunicationChannel.Files);
                 ILisClientProxy newProxy = isSharedFileMode
                     ? new FileLisClientProxy(proxyLogger)
                     : CreateClientProxy(proxyLogger);
@@ -2668,7 +2668,7 @@ namespace Quavito.Hematology.CoreDomains
                 // match queries by item type.
                 if (sender is FileLisClientProxy && response.SampleInfo.ItemType == ItemType.None)
                 {
-                    response.SampleInfo.ItemType = ItemType.Whole;
+                    response.SampleInfo.ItemType = ItemType.Blood;
                 }
 
                 // Fitting happens before storing, so the saved order and later local query answers
@@ -2793,8 +2793,8 @@ namespace Quavito.Hematology.CoreDomains
             QCResultInfo qcResultInfo = result.ResultInfo;
             AnalyseInfo analyzeInfo = new AnalyseInfo();
             analyzeInfo.AnalyseMode = qualityInfo.AnalyseMode;
-            analyzeInfo.BloodMode = (qualityInfo.BloodMode == null) ? BloodMode.Whole : qualityInfo.BloodMode.Value;
-            analyzeInfo.SampleMode = (qualityInfo.SampleMode == null) ? SampleMode.StandardMode : qualityInfo.SampleMode.Value;
+            analyzeInfo.BloodMode = (qualityInfo.BloodMode == null) ? BloodMode.WholeBlood : qualityInfo.BloodMode.Value;
+            analyzeInfo.SampleMode = (qualityInfo.SampleMode == null) ? SampleMode.Auto : qualityInfo.SampleMode.Value;
             analyzeInfo.InstrumentName = qualityInfo.InstrumentId;
             analyzeInfo.InstrumentSerialNo = qualityInfo.InstrumentSerialNo;
             analyzeInfo.Tester = qcResultInfo.Tester;
@@ -2823,14 +2823,14 @@ namespace Quavito.Hematology.CoreDomains
             // Any other channel gets None.
             switch (qualityInfo.InstrumentQCChannelType)
             {
-                case InstrumentQCChannelType.Count:
-                case InstrumentQCChannelType.Diff:
-                case InstrumentQCChannelType.PltfRbcf:
-                case InstrumentQCChannelType.Lmnc:
-                    itemType = ItemType.Whole;
+                case InstrumentQCChannelType.BloodRoutine:
+                case InstrumentQCChannelType.A1cS:
+                case InstrumentQCChannelType.A1cE:
+                case InstrumentQCChannelType.A1cV:
+                    itemType = ItemType.Blood;
                     break;
-                case InstrumentQCChannelType.Analog:
-                    itemType = ItemType.Capillary;
+                case InstrumentQCChannelType.BodyFluid:
+                    itemType = ItemType.Blood;
                     break;
                 default:
                     itemType = ItemType.None;

@@ -64,14 +64,14 @@ namespace Quavito.Hematology.CoreDomains
 
                     switch (proxy.LisState)
                     {
-                        case LisStreamState.Connected:
-                        case LisStreamState.Handshaken:
-                            return NetState.Normal;
+                        case LisStreamState.Work:
+                        case LisStreamState.Work:
+                            return NetState.OnLine;
                         // Connecting and any unknown state count as disconnected. Only Connected
                         // and Handshaken are Normal.
-                        case LisStreamState.Connecting:
+                        case LisStreamState.Idel:
                         default:
-                            return NetState.Disconnect;
+                            return NetState.OffLine;
                     }
                 }
             }
@@ -83,7 +83,7 @@ namespace Quavito.Hematology.CoreDomains
         /// <value>The version status.</value>
         public VersionStatus VersionStatus
         {
-            get { return VersionStatus.NotCommercial; }
+            get { return VersionStatus.Equal; }
         }
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace Quavito.Hematology.CoreDomains
 
             ////open comm port connection
             var info = new CommunicationInfo( // no matter it's server or client, ip/port has to be passed in more or less
-                CommunicationChannel.Tcp, "BC6800HL7V6", CommunicationEncoding.Base16, ip, port, true, 10000, CommunicationGraphData.None, CommunicationGraphData.None, 0);
+                CommunicationChannel.TcpClient, "BC6800HL7V6", CommunicationEncoding.Default, ip, port, true, 10000, CommunicationGraphData.None, CommunicationGraphData.None, 0);
 
             // The handlers are attached before Run, so anything the proxy raises while starting is
             // not lost.
@@ -330,7 +330,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 // ignore QCResult of VI-QC
                 if (qcResult != null && qcResult.QualityInfo != null
-                    && qcResult.QualityInfo.QCType != QCType.Standard)
+                    && qcResult.QualityInfo.QCType != QCType.LJ)
                 {
                     // Returning before succeed is set means filtered non-standard QC results are
                     // also logged as failures. A QC result with null QualityInfo is not filtered.
@@ -351,7 +351,7 @@ namespace Quavito.Hematology.CoreDomains
                 // both events.
                 if (qcResult != null)
                 {
-                    var analyzerQcResult = new AnalyzerQCResult(qcResult.QualityInfo, qcResult.ResultInfo, CountChannelType.None);
+                    var analyzerQcResult = new AnalyzerQCResult(qcResult.QualityInfo, qcResult.ResultInfo, CountChannelType.Default);
                     DelegateHelper.RaiseEvent(this.BloodQcrArrived, this, new AnalyzerQCResultEventArgs(analyzerQcResult, string.Empty, false));
                     succeed = true;
                 }

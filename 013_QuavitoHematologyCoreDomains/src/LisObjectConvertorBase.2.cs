@@ -414,20 +414,20 @@ namespace Quavito.Hematology.CoreDomains
         {
             const bool Doubted = true;
             // "A" is returned when NeedClinicVerify is set and "N" otherwise.
-            bool isDoubted = (para.Flag & ParamFlag.NeedClinicVerify) != 0;
+            bool isDoubted = (para.Flag & ParamFlag.Dubitable) != 0;
             return isDoubted == Doubted ? "A" : "N";
         }
 
         protected static string GetParamEditFlag(ParamObject para)
         {
             // A Manual flag takes precedence over OpManual, and only one of the two is reported.
-            string paramFlag = GetParamFlag(para, ParamFlag.Manual);
+            string paramFlag = GetParamFlag(para, ParamFlag.Modify);
             if (!string.IsNullOrEmpty(paramFlag))
             {
                 return paramFlag;
             }
 
-            paramFlag = GetParamFlag(para, ParamFlag.OpManual);
+            paramFlag = GetParamFlag(para, ParamFlag.Modified);
             return paramFlag;
         }
 
@@ -495,7 +495,7 @@ namespace Quavito.Hematology.CoreDomains
                     scatterCtrl.Isprint = isPrint;
                     Dictionary<CustomControls.DimensionType, int> scatterDims = scatter.Dimensions.ToDictionary(d => LisObjectConvertorBase.GetsDimensionType(d.Type), d => d.Value);
                     CoordinateInfo info = new CoordinateInfo(scatterDims);
-                    using (System.Drawing.Image image = scatterCtrl.GetImage(type, info, rawData, grayCells, ver, GetScatterExtraData(scatter), GraphStyle.None))
+                    using (System.Drawing.Image image = scatterCtrl.GetImage(type, info, rawData, grayCells, ver, GetScatterExtraData(scatter), GraphStyle.CommonStyle))
                     {
                         isImgBitmap = image is System.Drawing.Bitmap;
                         if (!isImgBitmap)
@@ -664,7 +664,7 @@ namespace Quavito.Hematology.CoreDomains
 
             string paraVer = rawData.ContainsKey(attributeScatterCommonParaVer) ? rawData[attributeScatterCommonParaVer] : string.Empty;
             // A missing or unrecognised parameter version falls back to Ver30X.
-            analyzeInfo.ParaVersion = TryGetKey<ParaVersion, string>(ParaVersionConsts, paraVer, ParaVersion.Ver30X);
+            analyzeInfo.ParaVersion = TryGetKey<ParaVersion, string>(ParaVersionConsts, paraVer, ParaVersion.BC6800ParaV1);
 
             string encodedHiddenFlags = rawData.ContainsKey(attributeScatterCommonGraphicFlags) ? rawData[attributeScatterCommonGraphicFlags] : string.Empty;
             // Hidden flags arrive Base64-encoded; when they are missing or cannot be decoded they

@@ -104,13 +104,13 @@ namespace Quavito.Hematology.CoreDomains
         {
             switch (concentrationLVL)
             {
-                case PLTConcentrationLevelType.Decrease:
+                case PLTConcentrationLevelType.Decreased:
                     return "L";
-                case PLTConcentrationLevelType.SlightlyDecrease:
+                case PLTConcentrationLevelType.SignificantlyDecreased:
                     return "l";
                 case PLTConcentrationLevelType.Normal:
                     return "N";
-                case PLTConcentrationLevelType.Increase:
+                case PLTConcentrationLevelType.Increased:
                     return "h";
                 default:
                     break;
@@ -674,7 +674,7 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             // True when either graph is present; both are not required.
-            return graphDataType.Contains(GraphDataType.RBCVHF) || graphDataType.Contains(GraphDataType.RBCSCTGRAM);
+            return graphDataType.Contains(GraphDataType.RbcVhf) || graphDataType.Contains(GraphDataType.RbcSct);
         }
 
         /// <summary>

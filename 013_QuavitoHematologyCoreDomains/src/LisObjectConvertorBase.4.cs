@@ -261,7 +261,7 @@ namespace Quavito.Hematology.CoreDomains
                 var dims = Scattergram.CreateDefaultDimension(fsc1, ssc1, fl1, fsclog1);
 
                 // 创建散点图实例
-                instance = new Scattergram(dims, data, MultipleType.Normal, 0, 0, 0, 0, new List<byte[]>(), false, default(InstrumentType));
+                instance = new Scattergram(dims, data, MultipleType.None, 0, 0, 0, 0, new List<byte[]>(), false, default(InstrumentType));
             }
             finally
             {
@@ -450,19 +450,19 @@ namespace Quavito.Hematology.CoreDomains
         {
             switch (multiple)
             {
-                case MultipleType.Normal:
-                    return MultipleFactor.Normal;
+                case MultipleType.None:
+                    return MultipleFactor.None;
 
-                case MultipleType.TimesMultiple3:
-                    return MultipleFactor.T3;
+                case MultipleType.Three:
+                    return MultipleFactor.Three;
 
-                case MultipleType.TimesMultiple10:
-                    return MultipleFactor.T10;
+                case MultipleType.Eight:
+                    return MultipleFactor.Eight;
 
                 // Any multiple outside the three listed types is treated as a factor of 1.
                 default:
                     // 当乘数设备不在指定类型中时，返回1倍乘数
-                    return MultipleFactor.Normal;
+                    return MultipleFactor.None;
             }
         }
     }

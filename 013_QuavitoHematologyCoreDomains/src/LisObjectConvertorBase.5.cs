@@ -346,7 +346,7 @@ namespace Quavito.Hematology.CoreDomains
             // LeukocyteOrSepsis gives "3" and NrbcAfterLysed gives "8". An entry added to one
             // array needs its partner at the same index in the other.
             scatterMultipleType = CollectionAdditory.CreateDictionary(new MultipleType[] { 
-               MultipleType.None,MultipleType.LeukocyteOrSepsis,MultipleType.NrbcAfterLysed
+               MultipleType.None,MultipleType.Three,MultipleType.Eight
             }, new string[]{ 
                string.Empty,"3","8"
             });
@@ -355,28 +355,28 @@ namespace Quavito.Hematology.CoreDomains
             paramAttributes = CreateParamAttributes();
             scanningParamAttributes = CreateScanningParamAttributes();
 			// Capillary blood is "O"; "C" belongs to VenousCord.
-			sampleModeConsts = CollectionAdditory.CreateDictionary(new SampleMode[] { SampleMode.CapillaryBlood, SampleMode.VenousAnimal, SampleMode.VenousCord }
+			sampleModeConsts = CollectionAdditory.CreateDictionary(new SampleMode[] { SampleMode.Auto, SampleMode.Manual, SampleMode.Close }
 				, new string[] { "O", "A", "C" });
 			// Plasma uses "M", since "P" already belongs to Peripheral. This keeps every code
 			// within the table distinct.
-			bloodModeConsts = CollectionAdditory.CreateDictionary(new BloodMode[] { BloodMode.Whole, BloodMode.Peripheral, BloodMode.Body, BloodMode.Plasma }, new string[] { "W", "P", "B", "M" });
-			qcLevelConsts = CollectionAdditory.CreateDictionary(new QCLevel[] { QCLevel.High, QCLevel.Medium, QCLevel.Low }, new string[] { "H", "M", "L" });
+			bloodModeConsts = CollectionAdditory.CreateDictionary(new BloodMode[] { BloodMode.WholeBlood, BloodMode.Prediluent, BloodMode.BodyFluid, BloodMode.TinyWholeBlood }, new string[] { "W", "P", "B", "M" });
+			qcLevelConsts = CollectionAdditory.CreateDictionary(new QCLevel[] { QCLevel.Hight, QCLevel.Mid, QCLevel.Low }, new string[] { "H", "M", "L" });
 			// Shares "H", "M" and "L" with qcLevelConsts but adds "N", "P" and the multi-character
 			// "CRL-1" and "CRL-2", so a code in this table is not always one letter.
 			materialLevel = CollectionAdditory.CreateDictionary(new QCMaterialLevel[] {
 				QCMaterialLevel.High,
-				QCMaterialLevel.Medium,
+				QCMaterialLevel.Middle,
 				QCMaterialLevel.Low,
 				QCMaterialLevel.Normal,
-				QCMaterialLevel.Plasma,
-                QCMaterialLevel.CRL1,
-                QCMaterialLevel.CRL2
+				QCMaterialLevel.Abnormal,
+                QCMaterialLevel.Crl1,
+                QCMaterialLevel.Crl2
 			}, new string[] { "H", "M", "L", "N", "P", "CRL-1", "CRL-2" });
 			// The codes are kept as strings so their leading zeros survive. They do not rise in
 			// step with the key order: InterferenceCheck is "00007", while CarryOverCheck, listed
 			// after it, is "00006".
 			qcTypeConsts = CollectionAdditory.CreateDictionary(new QCType[] { 
-				QCType.CommonRun, QCType.ShiftCellCount, QCType.IntensiveCheck, QCType.InterferenceCheck, QCType.CarryOverCheck
+				QCType.LJ, QCType.XB, QCType.XMean, QCType.XR, QCType.XBatMean
 			}, new string[] { "00003", "00005", "00009", "00007", "00006"});
 
 			// Flat list of alternating key and value: "" becomes "0", "1+" becomes "1", "2+"
@@ -424,8 +424,8 @@ namespace Quavito.Hematology.CoreDomains
                                 , "ASAP", new List<string> { "A" }
                                 , "Routine", new List<string> { "R" }
                                 });
-			projectTypeConsts = CollectionAdditory.CreateDictionary(new ItemType[] { ItemType.WorkList, ItemType.Graphic}, new string[] { "BL", "BF" });
-			ParaVersionConsts = CollectionAdditory.CreateDictionary(new ParaVersion[] { ParaVersion.Base, ParaVersion.Expand, ParaVersion.Scanning }, new string[]{ "V1", "V2", "V3"});
+			projectTypeConsts = CollectionAdditory.CreateDictionary(new ItemType[] { ItemType.Blood, ItemType.BodyFluid}, new string[] { "BL", "BF" });
+			ParaVersionConsts = CollectionAdditory.CreateDictionary(new ParaVersion[] { ParaVersion.BC6800ParaV1, ParaVersion.BC6800ParaV2, ParaVersion.BC6800ParaV3 }, new string[]{ "V1", "V2", "V3"});
             // The two enums name several peaks differently: A1c becomes L_A1c, A1cs becomes S_A1c,
             // HbA0 becomes HBD, HbA2 becomes HBS and HbF becomes HBC. Conversion must therefore go
             // through this table, not by member name. Unknown has its own entry. A peak type left
@@ -435,14 +435,14 @@ namespace Quavito.Hematology.CoreDomains
                               {
                                   { ChromatoPeakType.A1a,ChromatoGraphPeakType.A1a},
                                   { ChromatoPeakType.A1b,ChromatoGraphPeakType.A1b},
-                                  { ChromatoPeakType.A1c,ChromatoGraphPeakType.L_A1c},
-                                  { ChromatoPeakType.A1cs,ChromatoGraphPeakType.S_A1c},
+                                  { ChromatoPeakType.La1c,ChromatoGraphPeakType.La1c},
+                                  { ChromatoPeakType.Sa1c,ChromatoGraphPeakType.Sa1c},
                                   { ChromatoPeakType.A0,ChromatoGraphPeakType.A0},
                                   { ChromatoPeakType.F,ChromatoGraphPeakType.F},
-                                  { ChromatoPeakType.HbA0,ChromatoGraphPeakType.HBD},
-                                  { ChromatoPeakType.HbA2,ChromatoGraphPeakType.HBS},
-                                  { ChromatoPeakType.HbF,ChromatoGraphPeakType.HBC},
-                                  { ChromatoPeakType.Vart,ChromatoGraphPeakType.Variant},
+                                  { ChromatoPeakType.D,ChromatoGraphPeakType.D},
+                                  { ChromatoPeakType.S,ChromatoGraphPeakType.S},
+                                  { ChromatoPeakType.C,ChromatoGraphPeakType.C},
+                                  { ChromatoPeakType.Variant,ChromatoGraphPeakType.Variant},
                                   { ChromatoPeakType.P00,ChromatoGraphPeakType.P00},
                                   { ChromatoPeakType.P01,ChromatoGraphPeakType.P01},
                                   { ChromatoPeakType.P02,ChromatoGraphPeakType.P02},
@@ -459,7 +459,7 @@ namespace Quavito.Hematology.CoreDomains
                                   { ChromatoPeakType.P13,ChromatoGraphPeakType.P13},
                                   { ChromatoPeakType.P14,ChromatoGraphPeakType.P14},
                                   { ChromatoPeakType.P15,ChromatoGraphPeakType.P15},
-                                  { ChromatoPeakType.Unknown,ChromatoGraphPeakType.Unknown},
+                                  { ChromatoPeakType.Invalid,ChromatoGraphPeakType.Invalid},
                               };
 			commonAttributes = CreateCommonAttributeCollection();
 			paramFlagAttributes = CreateParamFlagAttributes();
@@ -467,29 +467,29 @@ namespace Quavito.Hematology.CoreDomains
             // The CRP channels as a group; countChannelStrMap numbers them "1" to "4".
             crpCountChannelTypes = new List<CountChannelType>()
                                                   {
-                                                      CountChannelType.CRP1,
-                                                      CountChannelType.CRP2,
-                                                       CountChannelType.CRP3,
-                                                       CountChannelType.CRP4
+                                                      CountChannelType.Crp1,
+                                                      CountChannelType.Crp2,
+                                                       CountChannelType.Crp3,
+                                                       CountChannelType.Crp4
                                                   };
             // SAA has two channels, numbered "1" and "2", the same strings CRP1 and CRP2 use.
             saaCountChannelTypes = new List<CountChannelType>()
                                                   {
-                                                      CountChannelType.SAA1,
-                                                      CountChannelType.SAA2
+                                                      CountChannelType.Saa1,
+                                                      CountChannelType.Saa2
                                                   };
             // CRP and SAA channels reuse the strings "1" and "2". The string alone does not tell
             // the two families apart, so reading a channel back from its string also needs the
             // family, which crpCountChannelTypes and saaCountChannelTypes give.
             countChannelStrMap = new Dictionary<CountChannelType, string>()
                                      {
-                                         {CountChannelType.CRP1, "1"},
-                                         {CountChannelType.CRP2, "2"},
-                                         {CountChannelType.CRP3, "3"},
-                                         {CountChannelType.CRP4, "4"},
+                                         {CountChannelType.Crp1, "1"},
+                                         {CountChannelType.Crp2, "2"},
+                                         {CountChannelType.Crp3, "3"},
+                                         {CountChannelType.Crp4, "4"},
 
-                                         {CountChannelType.SAA1, "1"},
-                                         {CountChannelType.SAA2, "2"},
+                                         {CountChannelType.Saa1, "1"},
+                                         {CountChannelType.Saa2, "2"},
                                      };
 
             #endregion

@@ -911,9 +911,9 @@ namespace Quavito.Hematology.CoreDomains
             // stores the result of info.Clone() rather than info itself.
             return new Lis(GuidCreator.NewGuid().ToString())
             {
-                StateInternal = LisState.Online,
+                StateInternal = LisState.Idle,
                 CommunicationInfoInternal = (CommunicationInfo)info.Clone(),
-                SerialNoUsage = LisSerialNoUsage.Application,
+                SerialNoUsage = LisSerialNoUsage.Use,
                 SerialNoCheckPoint = new LisSerialNoUsageCheckPoint(),
             };
         }

@@ -120,7 +120,7 @@ namespace Quavito.Hematology.CoreDomains
             // directories are stored as given, without checks.
             return new HemaFileLisEnvironment()
             {
-                Protocol = LisProtocol.Hl7,
+                Protocol = LisProtocol.HL7,
                 RecvDir = recvdir,
                 SendDir = sendDir,
                 Convertor = new HemaLisObjectConvertor("LabXpertHemaV1")
@@ -136,7 +136,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             switch (encoding)
             {
-                case CommunicationEncoding.UTF8:
+                case CommunicationEncoding.Utf8:
                     return Encoding.UTF8;
                 case CommunicationEncoding.Default:
                     // On .NET Framework, Encoding.Default is the machine's ANSI code page. The
@@ -157,12 +157,12 @@ namespace Quavito.Hematology.CoreDomains
         {
             switch (channel)
             {
-                case CommunicationChannel.File:
-                    return LisChannel.File;
-                case CommunicationChannel.NetSocket:
-                    return LisChannel.NetSocket;
-                case CommunicationChannel.Serial:
-                    return LisChannel.Serial;
+                case CommunicationChannel.Files:
+                    return LisChannel.Files;
+                case CommunicationChannel.TcpServer:
+                    return LisChannel.TcpServer;
+                case CommunicationChannel.TcpClient:
+                    return LisChannel.TcpClient;
                 // If a value is added to CommunicationChannel without a case here, every
                 // environment conversion using it throws.
                 default:
@@ -183,7 +183,7 @@ namespace Quavito.Hematology.CoreDomains
             LisProtocol type = LisProtocolWords.GetsProtocolType(protocolVersion);
             switch (type)
             {
-                case LisProtocol.Hl7:
+                case LisProtocol.HL7:
                     return new HL7LisObjectConvertor(protocolVersion, info.WithCrp,
                         info.HistGraph, info.ScatterGraph, info.ChromatoGraph);
                 case LisProtocol.Astm:

@@ -58,9 +58,9 @@
           //质控文件失控状态计算函数表
           static Dictionary<QCOutOfControlRulePolicy, QCParamsOutOfControlCalculator> qcParamsOutOfControlCalculator = CollectionAdditory.CreateDictionary<QCOutOfControlRulePolicy, QCParamsOutOfControlCalculator>(
                   new object[]{
-                      QCOutOfControlRulePolicy.See2S,  new QCParamsOutOfControlCalculator(InstanceInternal.CalculateControlStatusUseMeanSD),
-                      QCOutOfControlRulePolicy.SeeRange,new QCParamsOutOfControlCalculator(InstanceInternal.CalculateControlStatusUseMeanSD),
-                      QCOutOfControlRulePolicy.RefRange,new QCParamsOutOfControlCalculator(delegate(IQCPoint point,List<string> qcParams,Dictionary<string,string> unitDict,IQCChannel channel,List<QCLostRuleType> qcLostRules,QCPointSelectCondition pointSelectCondition)
+                      QCOutOfControlRulePolicy.MeanSDOutOfControlRule,  new QCParamsOutOfControlCalculator(InstanceInternal.CalculateControlStatusUseMeanSD),
+                      QCOutOfControlRulePolicy.MeanSDWarningRule,new QCParamsOutOfControlCalculator(InstanceInternal.CalculateControlStatusUseMeanSD),
+                      QCOutOfControlRulePolicy.RefLimitRule,new QCParamsOutOfControlCalculator(delegate(IQCPoint point,List<string> qcParams,Dictionary<string,string> unitDict,IQCChannel channel,List<QCLostRuleType> qcLostRules,QCPointSelectCondition pointSelectCondition)
                                                         {
                                                              // Adapts the reference-limit calculation to the
                                                              // shared delegate shape. The channel, rule list and
@@ -76,8 +76,8 @@
   
               new object[]
               {
-                  QCOutOfControlStatusPointSelect.OnlyUse1StPoint , QCPointSelectCondition.Manual,
-                  QCOutOfControlStatusPointSelect.OnlyUseLastPoint , QCPointSelectCondition.All,
+                  QCOutOfControlStatusPointSelect.One , QCPointSelectCondition.One,
+                  QCOutOfControlStatusPointSelect.All , QCPointSelectCondition.All,
               }
               );
   
@@ -165,22 +165,22 @@
               // leaves ret null.
               switch (activeOutOfControlSetInfo.OutOfControlRulePolicy)
               {
-                  case QCOutOfControlRulePolicy.RefRange:
+                  case QCOutOfControlRulePolicy.RefLimitRule:
                       // The reference-range policy has no separate warning setting, so the warning
                       // action is fixed at NoticeWhenInControl.
                       ret = CalculateInstrumentQCControlStatus(filesCalculateParam,
-                        QCOutOfControlStatusAction.NoticeWhenInControl, activeOutOfControlSetInfo.OutOfControlStatusAction,
+                        QCOutOfControlStatusAction.Normal, activeOutOfControlSetInfo.OutOfControlStatusAction,
                         instrumentName, instrumentSerialNo, qcOutOfControlStatusPointSelect, activeOutOfControlSetInfo.OutOfControlRulePolicy, currentUnits);
                       break;
-                  case QCOutOfControlRulePolicy.See2S:
-                  case QCOutOfControlRulePolicy.SeeRange:
+                  case QCOutOfControlRulePolicy.MeanSDOutOfControlRule:
+                  case QCOutOfControlRulePolicy.MeanSDWarningRule:
                       // Under either mean and SD policy, the warning action comes from the
                       // SeeRange entry and the lost-control action from the See2S entry. Each
                       // falls back to the default set when its entry is absent.
-                      QCOufOfControlSetInfo warningSetInfo = cfg.OutOfControlSetInfos.FirstOrDefault(i => i.OutOfControlRulePolicy == QCOutOfControlRulePolicy.SeeRange);
+                      QCOufOfControlSetInfo warningSetInfo = cfg.OutOfControlSetInfos.FirstOrDefault(i => i.OutOfControlRulePolicy == QCOutOfControlRulePolicy.MeanSDWarningRule);
                       warningSetInfo = null == warningSetInfo ? QCOufOfControlSetInfo.DefaultQCOufOfControlMeanSDSetInfo : warningSetInfo;
   
-                      QCOufOfControlSetInfo lostSetInfo = cfg.OutOfControlSetInfos.FirstOrDefault(i => i.OutOfControlRulePolicy == QCOutOfControlRulePolicy.See2S);
+                      QCOufOfControlSetInfo lostSetInfo = cfg.OutOfControlSetInfos.FirstOrDefault(i => i.OutOfControlRulePolicy == QCOutOfControlRulePolicy.MeanSDOutOfControlRule);
                       lostSetInfo = null == lostSetInfo ? QCOufOfControlSetInfo.DefaultQCOufOfControlMeanSDSetInfo : lostSetInfo;
   
   
@@ -210,7 +210,7 @@
               switch (controlStatus)
               { 
                   case QCPointControlStatus.InControl:
-                      ret = QCOutOfControlStatusAction.NoticeWhenInControl;
+                      ret = QCOutOfControlStatusAction.Normal;
                       break;
                   case QCPointControlStatus.Warning:
                       ret = ivdActionOfWarning;
@@ -346,7 +346,7 @@
               List<QCFileOutOfControlStatus> ret = new List<QCFileOutOfControlStatus>();
   
               //失控状态点选择条件和质控点选择条件之间的映射表
-              QCPointSelectCondition pointSelectCondition = outOfControlPointSelect2PointSelectConditionMap.ContainsKey(outOfControlStatusPointSelect) ? outOfControlPointSelect2PointSelectConditionMap[outOfControlStatusPointSelect] : QCPointSelectCondition.Manual;
+              QCPointSelectCondition pointSelectCondition = outOfControlPointSelect2PointSelectConditionMap.ContainsKey(outOfControlStatusPointSelect) ? outOfControlPointSelect2PointSelectConditionMap[outOfControlStatusPointSelect] : QCPointSelectCondition.One;
               
               foreach (QCFileControlStatusCalculateParams fileParamContext in fileCalculateContext)
               {
@@ -354,7 +354,7 @@
                   IQCBatchBase file = fileParamContext.Batch;
                   
                   // Null, inactive and stale files are skipped and produce no entry at all.
-                  if (file == null || QCBatchState.Inactived == file.State || !IsQCFileValid(file, outOfControlRulePolicy, pointSelectCondition))
+                  if (file == null || QCBatchState.NotUse == file.State || !IsQCFileValid(file, outOfControlRulePolicy, pointSelectCondition))
                   {
                       //未激活的文件, 直接跳过
                       continue;
@@ -430,8 +430,8 @@
           private bool IsManualSelectPointPrior(QCOutOfControlRulePolicy outOfControlRulePolicy, QCPointSelectCondition pointSelectCondition)
           {
               // The reference-range policy never prefers manually selected points.
-              return (QCOutOfControlRulePolicy.See2S == outOfControlRulePolicy && QCPointSelectCondition.Manual == pointSelectCondition)
-                  || (QCOutOfControlRulePolicy.SeeRange == outOfControlRulePolicy && QCPointSelectCondition.Manual == pointSelectCondition);
+              return (QCOutOfControlRulePolicy.MeanSDOutOfControlRule == outOfControlRulePolicy && QCPointSelectCondition.One == pointSelectCondition)
+                  || (QCOutOfControlRulePolicy.MeanSDWarningRule == outOfControlRulePolicy && QCPointSelectCondition.One == pointSelectCondition);
           }
           /// <summary>
           /// 选择合适的失控状态
@@ -469,22 +469,22 @@
               // Action order is WarningResultWhenLostControl, then NoticeWhenLostControl, then
               // NoticeWhenInControl, then the first element. Empty input gives
               // NoticeWhenInControl.
-              QCOutOfControlStatusAction ret = QCOutOfControlStatusAction.NoticeWhenInControl;
+              QCOutOfControlStatusAction ret = QCOutOfControlStatusAction.Normal;
               if (controlActions.Count() == 0)
               {
                   return ret;
               }
-              if (controlActions.Contains(QCOutOfControlStatusAction.WarningResultWhenLostControl))
+              if (controlActions.Contains(QCOutOfControlStatusAction.Stop))
               {
-                  return QCOutOfControlStatusAction.WarningResultWhenLostControl;
+                  return QCOutOfControlStatusAction.Stop;
               }
-              if (controlActions.Contains(QCOutOfControlStatusAction.NoticeWhenLostControl))
+              if (controlActions.Contains(QCOutOfControlStatusAction.Warning))
               {
-                  return QCOutOfControlStatusAction.NoticeWhenLostControl;
+                  return QCOutOfControlStatusAction.Warning;
               }
-              if (controlActions.Contains(QCOutOfControlStatusAction.NoticeWhenInControl))
+              if (controlActions.Contains(QCOutOfControlStatusAction.Normal))
               {
-                  return QCOutOfControlStatusAction.NoticeWhenInControl;
+                  return QCOutOfControlStatusAction.Normal;
               }
               return controlActions.FirstOrDefault();
           }
@@ -514,7 +514,7 @@
               
               foreach (IQCChannel channel in batch.Channels)
               {
-                  if (channel.State == QCChannelState.Inactived)
+                  if (channel.State == QCChannelState.NoControl)
                   {
                       continue;
                   }
@@ -584,11 +584,11 @@
                   string paramName = pair.Key;
                   QCPointControlStatus status = pair.Value;
                   //无效状态按失控规则重新判断
-                  if (QCPointControlStatus.InValid != status)
+                  if (QCPointControlStatus.Invalid != status)
                   {
                       control[paramName] = status;
                   }
-                  else if (QCOutOfControlRulePolicy.RefRange == outOfControlRulePolicy)
+                  else if (QCOutOfControlRulePolicy.RefLimitRule == outOfControlRulePolicy)
                   {
                       control[paramName] = ConvertCountChannelInValidStatusInRefLimitPolicy(channel, paramName, point);
                   }
@@ -639,7 +639,7 @@
               // which never returns InValid.
               if (null == channel || string.IsNullOrEmpty(paramName) || null == point)
               {
-                  return QCPointControlStatus.InValid;
+                  return QCPointControlStatus.Invalid;
               }
               //检测通道的变动范围
               QCParamVariableRange paramArg = channel.GetMonthlyParamLimit(paramName);
@@ -729,7 +729,7 @@
                   }
   
                   //先计算警告规则
-                  QCLostRuleType firstRule = QCLostRuleType.OneOfTenSegmentsInSeeSDRange;
+                  QCLostRuleType firstRule = QCLostRuleType.TwoS1;
                   containsWarningRule = rules.Contains(firstRule);
                   if (containsWarningRule)
                   {
@@ -763,7 +763,7 @@
                       CalculatePointStatus p = calculateStatus.FirstOrDefault(s => ReferenceEquals(s.Point, pt));
                       if (null == p)
                       {
-                          result.InControlStatus[pt] = QCPointControlStatus.InValid;
+                          result.InControlStatus[pt] = QCPointControlStatus.Invalid;
                       }
                       else
                       {
@@ -828,7 +828,7 @@
                       }
                   }
                   //计算失控规则
-                  QCLostRuleType firstRule = QCLostRuleType.OneOfOneSegmentsOutOfSeeMinMaxRsnage;
+                  QCLostRuleType firstRule = QCLostRuleType.ThreeS1;
                   // Only the 3 SD rule is applied here. When it is missing from rules, every point
                   // with a valid result ends up InControl.
                   containsLostControlRule = rules.Contains(firstRule);
@@ -843,7 +843,7 @@
                       CalculatePointStatus p = calculateStatus.FirstOrDefault(s => ReferenceEquals(s.Point, pt));
                       if (null == p)
                       {
-                          ret[pt] = QCPointControlStatus.InValid;
+                          ret[pt] = QCPointControlStatus.Invalid;
                       }
                       else
                       {
@@ -910,7 +910,7 @@
               // In the AboveYear branch CreateQCLJGraphStatisticsPoints ignores the begin and end
               // times. The rules therefore see the channel's whole history, not just the moment
               // given by now.
-              QCMonthDisplayInfo monthArgs2 = new QCMonthDisplayInfo(QcMonthDisplayType.AboveYear, now, now);
+              QCMonthDisplayInfo monthArgs2 = new QCMonthDisplayInfo(QcMonthDisplayType.Lot, now, now);
               List<IQCPoint> points = CreateQCLJGraphStatisticsPoints(channel, monthArgs2, pointSelectCondition);
   
               Dictionary<string, QCPointControlStatus> controlStatus = new Dictionary<string, QCPointControlStatus>();
@@ -1010,7 +1010,7 @@
                       {
                           QCPointParamFinalResult param = pt.GetFinalResult(name);
                           bool valid = null != param && param.IsResultValid;
-                          retResult.InControlStatus[pt] = valid ? QCPointControlStatus.InControl : QCPointControlStatus.InValid;
+                          retResult.InControlStatus[pt] = valid ? QCPointControlStatus.InControl : QCPointControlStatus.Invalid;
                       }
                   }
                   isSuccess = true;
@@ -1056,14 +1056,14 @@
                   DateTime endTime = displayInfo.EndTime;
                   switch (displayInfo.DisPlaytype)
                   {
-                      case QcMonthDisplayType.AboveYear:
+                      case QcMonthDisplayType.Lot:
                           // All takes every point of the channel. Any other condition uses
                           // SelectPointsForQCByDate.
                           points = pointSelectCondition == QCPointSelectCondition.All ?
                                               channel.SelectPoints()
                                               : channel.SelectPointsForQCByDate(DateTime.MinValue, DateTime.MaxValue);
                           break;
-                      case QcMonthDisplayType.CustomRange:
+                      case QcMonthDisplayType.Month:
                           points = pointSelectCondition == QCPointSelectCondition.All ?
                                               channel.SelectPoints(startTime, endTime)
                                               : channel.SelectPointsForQCByDate(startTime, endTime);
@@ -1149,7 +1149,7 @@
           {
               Dictionary<QCLostRuleType, RuleCalculateFunc> calculateFuncs = new Dictionary<QCLostRuleType, RuleCalculateFunc>();
               //警告规则，超过两个标准偏差
-              calculateFuncs[QCLostRuleType.OneOfTenSegmentsInSeeSDRange] = new RuleCalculateFunc(
+              calculateFuncs[QCLostRuleType.TwoS1] = new RuleCalculateFunc(
                   (IList<CalculatePointStatus> calculateStatus, double mean, double sd) =>
                   {
                       // Example: mean 100 and sd 5 give a band of 90 to 110 for this rule.
@@ -1158,81 +1158,81 @@
                       // With pointNumber 1 every single result outside the band is hit on its own.
                       // Example: mean 100 and sd 5 give limits 90 and 110, so 111 is hit and 110
                       // is not.
-                      return CalculateSRule(calculateStatus, 1, upper, downer, QCLostRuleCode.OneOfTenOutOfMeanTwoSDRange);
+                      return CalculateSRule(calculateStatus, 1, upper, downer, QCLostRuleCode.TwoS1);
                   }
               );
               //失控规则，超过三个标准偏差
-              calculateFuncs[QCLostRuleType.OneOfOneSegmentsOutOfSeeMinMaxRsnage] = new RuleCalculateFunc(
+              calculateFuncs[QCLostRuleType.ThreeS1] = new RuleCalculateFunc(
                   (IList<CalculatePointStatus> calculateStatus, double mean, double sd) =>
                   {
                       double upper = mean + 3 * sd;
                       double downer = mean - 3 * sd;
-                      return CalculateSRule(calculateStatus, 1, upper, downer, QCLostRuleCode.OneOfOneOutOfMeanThreeSDRange);
+                      return CalculateSRule(calculateStatus, 1, upper, downer, QCLostRuleCode.ThreeS1);
                   }
               );
               //失控规则，超过两个标准偏差(2ks)
-              calculateFuncs[QCLostRuleType.TwoOfTenSegmentsOutOfSeeSDRange] = new RuleCalculateFunc(
+              calculateFuncs[QCLostRuleType.TwoS2] = new RuleCalculateFunc(
                   (IList<CalculatePointStatus> calculateStatus, double mean, double sd) =>
                   {
                       double upper = mean + 2 * sd;
                       double downer = mean - 2 * sd;
-                      return CalculateSRule(calculateStatus, 2, upper, downer, QCLostRuleCode.TwoOfTenOutOfMeanTwoSDRange);
+                      return CalculateSRule(calculateStatus, 2, upper, downer, QCLostRuleCode.TwoS2);
                   }
               );
               //连续3点在(均值+1SD ~ 均值 -1SD)之外
-              calculateFuncs[QCLostRuleType.FourConsecutiveOutOfSeeSDRange] = new RuleCalculateFunc(
+              calculateFuncs[QCLostRuleType.OneS3] = new RuleCalculateFunc(
                   (IList<CalculatePointStatus> calculateStatus, double mean, double sd) =>
                   {
                       double upper = mean + 1 * sd;
                       double downer = mean - 1 * sd;
-                      return CalculateSRule(calculateStatus, 3, upper, downer, QCLostRuleCode.FourConsecutiveOutOfMeanOneSDRange);
+                      return CalculateSRule(calculateStatus, 3, upper, downer, QCLostRuleCode.OneS3);
                   }
               );
               //连续4点在(均值+1SD ~ 均值 -1SD)之外
-              calculateFuncs[QCLostRuleType.TenConsecutiveOutOfSeeSDRange] = new RuleCalculateFunc(
+              calculateFuncs[QCLostRuleType.OneS4] = new RuleCalculateFunc(
                  (IList<CalculatePointStatus> calculateStatus, double mean, double sd) =>
                  {
                      double upper = mean + 1 * sd;
                      double downer = mean - 1 * sd;
-                     return CalculateSRule(calculateStatus, 4, upper, downer, QCLostRuleCode.TenConsecutiveOutOfMeanOneSDRange);
+                     return CalculateSRule(calculateStatus, 4, upper, downer, QCLostRuleCode.OneS4);
                  }
               );
               //警告规则，7个参数结果呈一致趋势
-              calculateFuncs[QCLostRuleType.ContinuousIncreaseDecreaseLostControl] = new RuleCalculateFunc(
+              calculateFuncs[QCLostRuleType.SevenT] = new RuleCalculateFunc(
                  (IList<CalculatePointStatus> calculateStatus, double mean, double sd) =>
                  {
-                     return CalculateTRule(calculateStatus, 7, QCLostRuleCode.ContinuousIncreaseDecreaseLostControl);
+                     return CalculateTRule(calculateStatus, 7, QCLostRuleCode.SevenT);
                  }
               );
               //失控规则, 8个连续参数结果落在均值一侧
-              calculateFuncs[QCLostRuleType.ConsecutiveOneSideDistributionLostControl] = new RuleCalculateFunc(
+              calculateFuncs[QCLostRuleType.EightX] = new RuleCalculateFunc(
                  (IList<CalculatePointStatus> calculateStatus, double mean, double sd) =>
                  {
-                     return CalculateXRule(calculateStatus, 8, mean, QCLostRuleCode.ConsecutiveOneSideDistributionLostControl);
+                     return CalculateXRule(calculateStatus, 8, mean, QCLostRuleCode.EightX);
                  }
               );
               //失控规则, 10个连续参数结果落在均值一侧
-              calculateFuncs[QCLostRuleType.TenConsecutiveOneSideDistributionLostControl] = new RuleCalculateFunc(
+              calculateFuncs[QCLostRuleType.TenX] = new RuleCalculateFunc(
                  (IList<CalculatePointStatus> calculateStatus, double mean, double sd) =>
                  {
-                     return CalculateXRule(calculateStatus, 10, mean, QCLostRuleCode.TenConsecutiveOneSideDistributionLostControl);
+                     return CalculateXRule(calculateStatus, 10, mean, QCLostRuleCode.TenX);
                  }
               );
               //失控规则, 12个连续参数结果落在均值一侧
-              calculateFuncs[QCLostRuleType.TwelveConsecutiveOneSideDistributionLostControl] = new RuleCalculateFunc(
+              calculateFuncs[QCLostRuleType.TwelveX] = new RuleCalculateFunc(
                  (IList<CalculatePointStatus> calculateStatus, double mean, double sd) =>
                  {
-                     return CalculateXRule(calculateStatus, 12, mean, QCLostRuleCode.TwelveConsecutiveOneSideDistributionLostControl);
+                     return CalculateXRule(calculateStatus, 12, mean, QCLostRuleCode.TwelveX);
                  }
               );
               //失控规则，参数结果极差超过4个标准偏差
-              calculateFuncs[QCLostRuleType.MaxRangeOfTwoLargeLostControl] = new RuleCalculateFunc(
+              calculateFuncs[QCLostRuleType.R4S] = new RuleCalculateFunc(
                  (IList<CalculatePointStatus> calculateStatus, double mean, double sd) =>
                  {
                      // The threshold is four standard deviations. Example: sd 5 gives 20, so
                      // results ranging from 95 to 116 (range 21) hit, while a range of exactly 20
                      // does not.
-                     return CalculateRRule(calculateStatus, 4 * sd, QCLostRuleCode.MaxRangeOfTwoLargeLostControl);
+                     return CalculateRRule(calculateStatus, 4 * sd, QCLostRuleCode.R4S);
                  }
               );
               return calculateFuncs;

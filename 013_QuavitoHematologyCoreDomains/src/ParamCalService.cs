@@ -89,10 +89,10 @@ namespace Quavito.Hematology.CoreDomains
             // before the microscope values are merged.
             RemoveAbnormalParams(testParams);
 
-            bool correctWbcSeries = (MicroCorrectSeries.WbcSeries & series) == MicroCorrectSeries.WbcSeries;
-            bool correctImgSeries = (MicroCorrectSeries.ImgSeries & series) == MicroCorrectSeries.ImgSeries;
-            bool correctNrbcSeries = (MicroCorrectSeries.NrbcSeries & series) == MicroCorrectSeries.NrbcSeries;
-            bool correctOtherParams = (MicroCorrectSeries.AbnormalParamSeries & series) == MicroCorrectSeries.AbnormalParamSeries;
+            bool correctWbcSeries = (MicroCorrectSeries.Diff & series) == MicroCorrectSeries.Diff;
+            bool correctImgSeries = (MicroCorrectSeries.Img & series) == MicroCorrectSeries.Img;
+            bool correctNrbcSeries = (MicroCorrectSeries.Nrbc & series) == MicroCorrectSeries.Nrbc;
+            bool correctOtherParams = (MicroCorrectSeries.Abnormal & series) == MicroCorrectSeries.Abnormal;
 
             Parameters normalList = new Parameters();
 
@@ -209,12 +209,12 @@ namespace Quavito.Hematology.CoreDomains
                 // sum checked.
                 if (ParamCalService.IsEditResult(srcParam, newParam))
                 {
-                    result.EditWbcsResult = EditWbcSeriesResult.Edited;
+                    result.EditWbcsResult = EditWbcSeriesResult.EditWbcsPercentAndSumNoEqualHundred;
                     break;
                 }
             }
 
-            if (result.EditWbcsResult == EditWbcSeriesResult.Edited)
+            if (result.EditWbcsResult == EditWbcSeriesResult.EditWbcsPercentAndSumNoEqualHundred)
             {
                 double percentSum = 0;
                 foreach (var paramName in paramNames)
@@ -238,7 +238,7 @@ namespace Quavito.Hematology.CoreDomains
                 // 60 + 30 + 6 + 3 + 1 = 100.
                 if (FloatCompare.Equals(percentSum, 100.0, 0.01))
                 {
-                    result.EditWbcsResult = EditWbcSeriesResult.OK;
+                    result.EditWbcsResult = EditWbcSeriesResult.NoEditWbcsPercent;
                 }
             }
             return result;
@@ -252,7 +252,7 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             // Only the first CBC test is checked for the "6D" analyse flag.
-            ITest queryTest = queryTests.FirstOrDefault(t => t.Type == TestType.CBC);
+            ITest queryTest = queryTests.FirstOrDefault(t => t.Type == TestType.BloodRoutine);
             if (queryTest == null)
             {
                 return false;
@@ -292,7 +292,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             List<string> paramNames = new List<string>();
 
-            if ((MicroCorrectSeries.WbcSeries & series) == MicroCorrectSeries.WbcSeries)
+            if ((MicroCorrectSeries.Diff & series) == MicroCorrectSeries.Diff)
             {
                 //补充 WBC分群结果
                 paramNames.Add("NeuPercent");
@@ -302,13 +302,13 @@ namespace Quavito.Hematology.CoreDomains
                 paramNames.Add("BasPercent");
             }
 
-            if ((MicroCorrectSeries.ImgSeries & series) == MicroCorrectSeries.ImgSeries)
+            if ((MicroCorrectSeries.Img & series) == MicroCorrectSeries.Img)
             {
                 //补充 IMG分群结果
                 paramNames.Add("ImgPercent");
             }
 
-            if ((MicroCorrectSeries.NrbcSeries & series) == MicroCorrectSeries.NrbcSeries)
+            if ((MicroCorrectSeries.Nrbc & series) == MicroCorrectSeries.Nrbc)
             {
                 //补充 NRBC分群结果
                 paramNames.Add("NrbcPercent");
@@ -329,11 +329,11 @@ namespace Quavito.Hematology.CoreDomains
                         High = ParamConstValues.Instance.EmptyParamValue,
                         Low = ParamConstValues.Instance.EmptyParamValue,
                         Flag = (ParamFlag)ParamFlagDef.Unnormal,
-                        Status = ParamObjectStatus.UsOld
+                        Status = ParamObjectStatus.ReView
                     };
                     parameters.Add(para);
                 }
-                para.Flag = (para.Flag & NeedKeepFlag()) | ParamFlag.MicroCorrect;
+                para.Flag = (para.Flag & NeedKeepFlag()) | ParamFlag.MicroCheckCorrectModify;
             }
         }
         /// <summary>
@@ -413,7 +413,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // Flags from these sources survive every recalculation or correction in this class.
             // All other flags are replaced.
-            return ParamFlag.Microscope | ParamFlag.Manual | ParamFlag.IsPoct | ParamFlag.DiffCorrect;
+            return ParamFlag.MicroCheckCorrectAdd | ParamFlag.Modify | ParamFlag.MergeAdd | ParamFlag.Corrected;
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
                 else
                 {
-                    existItem.Status |= ParamObjectStatus.UsOld;
+                    existItem.Status |= ParamObjectStatus.ReView;
 
                     if (existItem.Result is double)
                     {
@@ -606,8 +606,8 @@ namespace Quavito.Hematology.CoreDomains
                     // An overwritten result keeps only the keep flags, is marked as
                     // microscope-corrected and modified, and no longer needs recalculation.
                     existItem.Result = item.Result;
-                    existItem.Flag = (existItem.Flag & NeedKeepFlag()) | ParamFlag.MicroCorrect | ParamFlag.Modified;
-                    existItem.Status &= ~ParamObjectStatus.NeedReCalc;
+                    existItem.Flag = (existItem.Flag & NeedKeepFlag()) | ParamFlag.MicroCheckCorrectModify | ParamFlag.Modified;
+                    existItem.Status &= ~ParamObjectStatus.ReView;
                 }
             }
 
@@ -679,9 +679,9 @@ namespace Quavito.Hematology.CoreDomains
                             }
                         }
 
-                        objCount.Flag = (objCount.Flag & NeedKeepFlag()) | ParamFlag.WbcNewChangeWbc;
+                        objCount.Flag = (objCount.Flag & NeedKeepFlag()) | ParamFlag.Modified;
                         objCount.Result = count;
-                        objCount.Status &= ~ParamObjectStatus.NeedReCalc;
+                        objCount.Status &= ~ParamObjectStatus.ReView;
                     }
                     else
                     {
@@ -699,10 +699,10 @@ namespace Quavito.Hematology.CoreDomains
                         // A newly created count takes its abnormal state from the percent
                         // parameter. It goes to the abnormal area without UsOld, otherwise to the
                         // normal area with UsOld.
-                        bool isAbnorWbc = (param.Flag & ParamFlag.IsAbnormal) == ParamFlag.IsAbnormal;
+                        bool isAbnorWbc = (param.Flag & ParamFlag.Dubitable) == ParamFlag.Dubitable;
 
-                        objCount.Flag = isAbnorWbc ? ParamFlag.IsAbnormal | ParamFlag.WbcNewChangeWbc : (ParamFlag)ParamFlagDef.WbcNewChange;
-                        objCount.Status = isAbnorWbc ? 0 : ParamObjectStatus.UsOld;
+                        objCount.Flag = isAbnorWbc ? ParamFlag.Dubitable | ParamFlag.Modified : (ParamFlag)ParamFlagDef.WbcNewChange;
+                        objCount.Status = isAbnorWbc ? 0 : ParamObjectStatus.ReView;
 
                         parameters.Add(objCount);
                     }
@@ -763,8 +763,8 @@ namespace Quavito.Hematology.CoreDomains
                 if (ParamObject.FormatParamValue(info, wbcObject.Result) != ParamObject.FormatParamValue(info, trueWbc))
                 {
                     wbcObject.Result = trueWbc;
-                    wbcObject.Flag = (wbcObject.Flag & ParamCalService.NeedKeepFlag()) | ParamFlag.WbcNewChangeWbc;
-                    wbcObject.Status &= ~ParamObjectStatus.NeedReCalc;
+                    wbcObject.Flag = (wbcObject.Flag & ParamCalService.NeedKeepFlag()) | ParamFlag.Modified;
+                    wbcObject.Status &= ~ParamObjectStatus.ReView;
                 }
             }
         }
@@ -906,7 +906,7 @@ namespace Quavito.Hematology.CoreDomains
                     High = ParamConstValues.Instance.EmptyParamValue,
                     Low = ParamConstValues.Instance.EmptyParamValue,
                     Flag = (ParamFlag)ParamFlagDef.Unnormal,
-                    Status = ParamObjectStatus.UsOld
+                    Status = ParamObjectStatus.ReView
                 };
                 parameters.Add(param);
             }

@@ -275,7 +275,7 @@ namespace Quavito.Hematology.CoreDomains
             // Samples whose state for this report type is Reviewed are rejected, so only the other
             // states are offered as history.
             SampleState state = accessor.GetReportState(reportType);
-            return (state != SampleState.Reviewed);
+            return (state != SampleState.Reported);
         }
 
         /// <summary>

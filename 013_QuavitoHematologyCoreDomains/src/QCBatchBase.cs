@@ -628,8 +628,8 @@ namespace Quavito.Hematology.CoreDomains
                     foreach (QCChannel c in this.channels.Where(c => analysisChannels.Contains(c.Type)))
                     {
                         c.State = controlChannels.Contains(c.Type)
-                            ? QCChannelState.Analyzing
-                            : QCChannelState.NotAnalyzing;
+                            ? QCChannelState.Control
+                            : QCChannelState.NoControl;
                     }
 
                     // Compared against the stored instrument info, which this method does not
@@ -1059,7 +1059,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 Owner = batch,
                 Type = channelType,
-                State = QCChannelState.Analyzing,
+                State = QCChannelState.Control,
             };
         }
 
@@ -1085,7 +1085,7 @@ namespace Quavito.Hematology.CoreDomains
                         return false;
                     }
 
-                    this.state = isUse ? QCBatchState.Use : QCBatchState.NotUse;
+                    this.state = isUse ? QCBatchState.InUse : QCBatchState.NotUse;
 
                     this.UpdateRevision();
                     isSuccess = true;

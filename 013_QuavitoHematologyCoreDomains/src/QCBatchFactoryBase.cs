@@ -24,7 +24,7 @@ namespace Quavito.Hematology.CoreDomains
             batch.BatchNo = batchNo;
             batch.InstrumentInfo = instrumentInfo;
             batch.InputPerson = inputPerson;
-            batch.State = isInUse ? QCBatchState.InUse : QCBatchState.NotUsed;
+            batch.State = isInUse ? QCBatchState.InUse : QCBatchState.NotUse;
             batch.UserIdentifier = userIdentifier;
             batch.CountInfo = countInfo;
         }
@@ -61,8 +61,8 @@ namespace Quavito.Hematology.CoreDomains
                 Func<CommonTypes.QCParamRefLimit, CommonTypes.QCParamRefLimit> convertor = (src) =>
                 {
                     CommonTypes.QCParamRefLimit pf = (CommonTypes.QCParamRefLimit)src.Clone();
-                    pf.RefStatus = CommonTypes.QCParamRefLimitStatus.NotConfirm;
-                    pf.LimitStatus = CommonTypes.QCParamRefLimitStatus.NotConfirm;
+                    pf.RefStatus = CommonTypes.QCParamRefLimitStatus.Modified;
+                    pf.LimitStatus = CommonTypes.QCParamRefLimitStatus.Modified;
                     return pf;
                 };
 
@@ -83,7 +83,7 @@ namespace Quavito.Hematology.CoreDomains
                 channel.Owner = batch;
 
                 channel.Type = ct;
-                channel.State = CommonTypes.QCChannelState.CanSpecify;
+                channel.State = CommonTypes.QCChannelState.Control;
 
                 channels.Add(channel);
             }

@@ -233,14 +233,14 @@ namespace Quavito.Hematology.CoreDomains
                             // the stored list.
                             UnitConvertor.ConvertUnit(oldRefLimit, newRefLimit.Unit);
 
-                            if (oldRefLimit.RefStatus == QCParamRefLimitStatus.Unknown || newRefLimit.RefValue.Value != oldRefLimit.RefValue.Value)
+                            if (oldRefLimit.RefStatus == QCParamRefLimitStatus.Modified || newRefLimit.RefValue.Value != oldRefLimit.RefValue.Value)
                             {
-                                newRefLimit.RefStatus = QCParamRefLimitStatus.Unknown;
+                                newRefLimit.RefStatus = QCParamRefLimitStatus.Modified;
                             }
 
-                            if (oldRefLimit.LimitStatus == QCParamRefLimitStatus.Unknown || newRefLimit.Limit.Value != oldRefLimit.Limit.Value)
+                            if (oldRefLimit.LimitStatus == QCParamRefLimitStatus.Modified || newRefLimit.Limit.Value != oldRefLimit.Limit.Value)
                             {
-                                newRefLimit.LimitStatus = QCParamRefLimitStatus.Unknown;
+                                newRefLimit.LimitStatus = QCParamRefLimitStatus.Modified;
                             }
                         }
                     }
@@ -357,7 +357,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // These start with default values so the log in finally can report them even when the
             // method returns early.
-            QCChannelState state = QCChannelState.InActivate;
+            QCChannelState state = QCChannelState.NoControl;
             bool alreadyHasTest = false;
             QCTest test = null;
             bool isSuccess = false;
@@ -369,7 +369,7 @@ namespace Quavito.Hematology.CoreDomains
                     state = this.state;
 
                     // 如果未激活，则返回空
-                    if (state == QCChannelState.InActivate)
+                    if (state == QCChannelState.NoControl)
                     {
                         return null;
                     }

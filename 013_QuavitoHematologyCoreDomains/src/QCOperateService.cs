@@ -23,7 +23,7 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private List<CountChannelType> sequencCountChannelTypes = new List<CountChannelType>()
         {
-            CountChannelType.WNB, CountChannelType.R,CountChannelType.CRP,CountChannelType.IM,CountChannelType.PLT_L,CountChannelType.WBC,CountChannelType.A1C2
+            CountChannelType.Saa2, CountChannelType.Saa1,CountChannelType.Crp4,CountChannelType.Crp3,CountChannelType.Crp2,CountChannelType.Crp1,CountChannelType.Default
         };
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Quavito.Hematology.CoreDomains
         private static IQCOperateService instance = new QCOperateService();
         private static readonly InstrumentQCChannelType[] DefaultA1cSupportQCChannel = new InstrumentQCChannelType[]
             {
-                InstrumentQCChannelType.Inner
+                InstrumentQCChannelType.A1cS
             };
         /// <summary>
         /// Serializes the read, merge and write of the A1c channel config so that two updates in
@@ -151,7 +151,7 @@ namespace Quavito.Hematology.CoreDomains
                 // written.
                 List<InstrumentQCChannelType> analyseChannel =
                     analyseModes.Select(p => InstrumentQCChannelTypeHelper.GetA1cAnalyseModeSupportQcChannel(p)).Except(
-                        new InstrumentQCChannelType[] { InstrumentQCChannelType.UNKONWN }).ToList();
+                        new InstrumentQCChannelType[] { InstrumentQCChannelType.None }).ToList();
                 if (CollectionAdditory.UniqueCollectionEquals(analyseChannel, DefaultA1cSupportQCChannel))
                 {
                     return true;

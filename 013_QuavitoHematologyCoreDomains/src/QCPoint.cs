@@ -279,7 +279,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 // Both bounds are inclusive.
                 QCPointControlStatus status = calResult >= lower && calResult <= upper ?
-                    QCPointControlStatus.Normal : QCPointControlStatus.Deviation;
+                    QCPointControlStatus.InControl : QCPointControlStatus.LostControl;
 
                 return status;
             }

@@ -75,7 +75,7 @@ namespace Quavito.Hematology.CoreDomains
             IList<IQCPoint> tmpPoints = points.Where(pt =>
             {
                 QCPointControlStatus controlStaus = pt.CalculateControlStatusUseRefLimit(paramName, UnitContext.Instance.CurrentParamUnit);
-                return controlStaus == QCPointControlStatus.Accepted;
+                return controlStaus == QCPointControlStatus.InControl;
             }).ToList();
 
             // With fewer than 3 accepted points, the mean and SD come back null.

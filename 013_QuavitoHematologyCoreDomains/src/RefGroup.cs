@@ -75,7 +75,7 @@ namespace Quavito.Hematology.CoreDomains
                 PatientAgeCalculator.CompareResultType compareResult1 = PatientAgeCalculator.CompareAge((double)age, AgeOpt.GetPatientAgeCalculatorAgeType(ageType), refGrpInfo.RefGrpBasic.DownAge, AgeOpt.GetPatientAgeCalculatorAgeType(refGrpInfo.RefGrpBasic.DownAgeType));
                 // Patient.age =< RefGroupInfo.RefGrpBasic.UpperAge
                 PatientAgeCalculator.CompareResultType compareResult2 = PatientAgeCalculator.CompareAge((double)age, AgeOpt.GetPatientAgeCalculatorAgeType(ageType), refGrpInfo.RefGrpBasic.UpperAge, AgeOpt.GetPatientAgeCalculatorAgeType(refGrpInfo.RefGrpBasic.UpperAgeType));
-                return (compareResult1 == PatientAgeCalculator.CompareResultType.Larger
+                return (compareResult1 == PatientAgeCalculator.CompareResultType.Bigger
                     && (compareResult2 == PatientAgeCalculator.CompareResultType.Equal
                     || compareResult2 == PatientAgeCalculator.CompareResultType.Less));
             }
@@ -89,11 +89,11 @@ namespace Quavito.Hematology.CoreDomains
         {
             lock (owner.SyncObj)
             {
-                if (refGrpInfo.GroupType.Equals(RefGroupType.SelfDefinedNormal) ||
-                    refGrpInfo.GroupType.Equals(RefGroupType.SelfDefinedMen) ||
-                    refGrpInfo.GroupType.Equals(RefGroupType.SelfDefinedWomen) ||
-                    refGrpInfo.GroupType.Equals(RefGroupType.SelfDefinedNewborn) ||
-                    refGrpInfo.GroupType.Equals(RefGroupType.SelfDefinedPregnantWomen))
+                if (refGrpInfo.GroupType.Equals(RefGroupType.Custom1) ||
+                    refGrpInfo.GroupType.Equals(RefGroupType.Custom2) ||
+                    refGrpInfo.GroupType.Equals(RefGroupType.Custom3) ||
+                    refGrpInfo.GroupType.Equals(RefGroupType.Custom4) ||
+                    refGrpInfo.GroupType.Equals(RefGroupType.Custom5))
                 {
                     return true;
                 }

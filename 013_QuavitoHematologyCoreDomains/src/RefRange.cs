@@ -94,10 +94,10 @@ namespace Quavito.Hematology.CoreDomains
             lock (this)
             {
                 List<IRefGroup> customRefs = RefGroups.Where(r => r.IsInUse()).ToList();
-                IOrderedEnumerable<IRefGroup> vetRefs = customRefs.Where(r => (r.RefGrpInfo.GroupType >= RefGroupType.VetDog)
-                && (r.RefGrpInfo.GroupType <= RefGroupType.VetCats)).OrderBy(r => r.RefGrpInfo.GroupType);
-                IOrderedEnumerable<IRefGroup> bcRefs = customRefs.Where(r => (r.RefGrpInfo.GroupType >= RefGroupType.User)
-                    && (r.RefGrpInfo.GroupType <= RefGroupType.BcFemale)).OrderBy(r => r.RefGrpInfo.GroupType);
+                IOrderedEnumerable<IRefGroup> vetRefs = customRefs.Where(r => (r.RefGrpInfo.GroupType >= RefGroupType.Custom6)
+                && (r.RefGrpInfo.GroupType <= RefGroupType.Custom20)).OrderBy(r => r.RefGrpInfo.GroupType);
+                IOrderedEnumerable<IRefGroup> bcRefs = customRefs.Where(r => (r.RefGrpInfo.GroupType >= RefGroupType.Common)
+                    && (r.RefGrpInfo.GroupType <= RefGroupType.Woman)).OrderBy(r => r.RefGrpInfo.GroupType);
                 // Vet groups come before Bc groups, each ascending by GroupType. This order
                 // decides which group wins in MatchBloodRoutineRefGroup, which takes the first
                 // match.
@@ -114,12 +114,12 @@ namespace Quavito.Hematology.CoreDomains
                 // Monitor locks are re-entrant, so the nested lock in PriorCustomRefGroupInUse
                 // does not block this thread.
                 List<IRefGroup> priorCustomRefs = PriorCustomRefGroupInUse();
-                GenderType genderType = GenderType.NotSpecified;
+                GenderType genderType = GenderType.None;
                 // An unparseable gender skips all custom matching and falls back to the User
                 // group.
                 if (!GenderConvertor.EnumParseGender(gender, out genderType))
                 {
-                    return this.RefGroups.Find(r => r.RefGrpInfo.GroupType.Equals(RefGroupType.User));
+                    return this.RefGroups.Find(r => r.RefGrpInfo.GroupType.Equals(RefGroupType.Common));
                 }
 
                 List<IRefGroup> matchedRefGroups = new List<IRefGroup>();
@@ -139,15 +139,15 @@ namespace Quavito.Hematology.CoreDomains
                         {
                             return refGrp;
                         }
-                        else if (refGrp.RefGrpInfo.RefGrpBasic.GenderType.Equals(GenderType.NotSpecified))
+                        else if (refGrp.RefGrpInfo.RefGrpBasic.GenderType.Equals(GenderType.None))
                         {
                             matchedRefGroups.Add(refGrp);
                         }
                     }
                     else
                     {
-                        if (refGrp.RefGrpInfo.GroupType.Equals(RefGroupType.BcMale)
-                            || refGrp.RefGrpInfo.GroupType.Equals(RefGroupType.BcFemale))
+                        if (refGrp.RefGrpInfo.GroupType.Equals(RefGroupType.Man)
+                            || refGrp.RefGrpInfo.GroupType.Equals(RefGroupType.Woman))
                         {
                             matchedRefGroups.Add(refGrp);
                         }
@@ -164,7 +164,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 // normal
-                return this.RefGroups.Find(r => r.RefGrpInfo.GroupType.Equals(RefGroupType.User));
+                return this.RefGroups.Find(r => r.RefGrpInfo.GroupType.Equals(RefGroupType.Common));
             }
         }
 

@@ -76,7 +76,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     // Not ready while waiting for analysis, stopped, or analyzed but not yet
                     // routed to an audit path.
-                    return this.state != SampleState.WAITING_ANALYZE && this.state != SampleState.STOPPED && this.state != SampleState.ANALYZED;
+                    return this.state != SampleState.Initial && this.state != SampleState.UnCompleted && this.state != SampleState.Completed;
                 }
             }
         }
@@ -119,7 +119,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 List<ITest> currentTests = new List<ITest>();
                 this.owner.VisitReportRelatedTests(this.type,
-                    tests => currentTests.AddRange(tests.Where(t => t.State == ResultType.Calculated)));
+                    tests => currentTests.AddRange(tests.Where(t => t.State == ResultType.Matched)));
                 return currentTests;
             }
         }
@@ -178,14 +178,14 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         internal static bool CanEdit(SampleState state)
         {
-            if (state == SampleState.STOPPED) return false;
+            if (state == SampleState.UnCompleted) return false;
 
-            if (state == SampleState.ANALYZED) return false;
+            if (state == SampleState.Completed) return false;
 
             if (IsAudited(state)) return false;
 
-            if (state == SampleState.REPORT_END
-                || state == SampleState.PRINT_REPORT_END)
+            if (state == SampleState.Reported
+                || state == SampleState.Reported)
             {
                 return false;
             }
@@ -198,7 +198,7 @@ namespace Quavito.Hematology.CoreDomains
             if (!CanEdit(state))
                 return false;
             // Editing also requires that the sample has not been read yet.
-            return opstate == SampleOperateState.HaventRead;
+            return opstate == SampleOperateState.Idle;
         }
 
         internal void CheckAndAppendRemark(string remarkString)
@@ -263,15 +263,15 @@ namespace Quavito.Hematology.CoreDomains
                 // example, one Printed and one Unprinted test give PartiallyPrinted.
                 if (tests.Count() > 0)
                 {
-                    if (tests.All(t => t.PrintState == TestPrintState.Printed))
-                        return SamplePrintState.Printed;
-                    else if (tests.All(t => t.PrintState == TestPrintState.Unprinted))
-                        return SamplePrintState.Unprinted;
+                    if (tests.All(t => t.PrintState == TestPrintState.HasPrinted))
+                        return SamplePrintState.HasPrinted;
+                    else if (tests.All(t => t.PrintState == TestPrintState.NotPrinted))
+                        return SamplePrintState.NotPrinted;
                     else
-                        return SamplePrintState.PartiallyPrinted;
+                        return SamplePrintState.None;
                 }
                 else
-                    return SamplePrintState.Unprinted;
+                    return SamplePrintState.NotPrinted;
             }
         }
 
@@ -302,7 +302,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // This uses SampleStateHelper.IsAudited, not the local IsAudited, which maps to
                 // IsWaitingForReport.
-                return (SampleStateHelper.IsAudited(this.state)) ? OperateResult.SampleAudited : OperateResult.Success;
+                return (SampleStateHelper.IsAudited(this.state)) ? OperateResult.Audited : OperateResult.True;
             }
         }
 
@@ -310,7 +310,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // The initial value only ensures the failure log has a state to print if an exception
             // is thrown before the state is read.
-            SampleState beforeState = SampleState.RECEIVED;
+            SampleState beforeState = SampleState.Initial;
             bool isSuccess = false;
             try
             {
@@ -326,7 +326,7 @@ namespace Quavito.Hematology.CoreDomains
 
                     // Automatic audit records the auditer and time at once. The manual and
                     // microscope routes leave auditInfo untouched.
-                    ChangeState(SampleState.WAITING_AUTO_AUDIT);
+                    ChangeState(SampleState.AutoAudited);
 
                     this.auditInfo.Auditer = auditer;
                     this.auditInfo.AuditTime = DateTimeHelper.Now;
@@ -352,7 +352,7 @@ namespace Quavito.Hematology.CoreDomains
 
         internal bool SetWaitManualAudit()
         {
-            SampleState beforeState = SampleState.RECEIVED;
+            SampleState beforeState = SampleState.Initial;
             bool isSuccess = false;
             try
             {
@@ -363,7 +363,7 @@ namespace Quavito.Hematology.CoreDomains
                     if (!CanSetAuditInRouting(beforeState))
                         return false;
 
-                    ChangeState(SampleState.WAITING_MANUAL_AUDIT);
+                    ChangeState(SampleState.WaitManualAudit);
 
                     Trace.WriteLine(
                         string.Format("SampleState : {0} {1} - > {2}, Sample.SetWaitManualAudit",
@@ -383,7 +383,7 @@ namespace Quavito.Hematology.CoreDomains
 
         internal bool SetWaitMicroCheck()
         {
-            SampleState beforeState = SampleState.RECEIVED;
+            SampleState beforeState = SampleState.Initial;
             bool isSuccess = false;
             try
             {
@@ -394,7 +394,7 @@ namespace Quavito.Hematology.CoreDomains
                     if (!CanSetAuditInRouting(beforeState))
                         return false;
 
-                    ChangeState(SampleState.WAITING_MICROSCOPE_CHECK);
+                    ChangeState(SampleState.WaitMicroCheckAudit);
 
                     // The owner is notified while the lock is still held, after the state change,
                     // so it sees WAITING_MICROSCOPE_CHECK.
@@ -420,9 +420,9 @@ namespace Quavito.Hematology.CoreDomains
         internal OperateResult Audit(UserAuditMethod method, string auditer, DateTime auditTime,
             AnalyzeModeGroup[] remainingTestItems)
         {
-            SampleState beforeState = SampleState.RECEIVED;
+            SampleState beforeState = SampleState.Initial;
             bool hasRemainingTestItems = false;
-            UserAuditStateError error = UserAuditStateError.Unknown;
+            UserAuditStateError error = UserAuditStateError.InvalidOperation;
             bool isSuccess = false;
             try
             {
@@ -441,7 +441,7 @@ namespace Quavito.Hematology.CoreDomains
                     // The state and auditInfo change only after the helper reports Success. On any
                     // error, the report is left as it was.
                     OperateResult auditResult = AuditErrorToOperateResult(error);
-                    if (auditResult != OperateResult.Success)
+                    if (auditResult != OperateResult.True)
                         return auditResult;
 
                     this.ChangeState(sampleNextState);
@@ -454,7 +454,7 @@ namespace Quavito.Hematology.CoreDomains
                     this.auditInfo.AuditTime = auditTime;
 
                     isSuccess = true;
-                    return OperateResult.Success;
+                    return OperateResult.True;
                 }
             }
             finally
@@ -467,7 +467,7 @@ namespace Quavito.Hematology.CoreDomains
 
         internal OperateResult Unaudit(AnalyzeModeGroup[] remainingTestItems)
         {
-            SampleState beforeState = SampleState.RECEIVED;
+            SampleState beforeState = SampleState.Initial;
             bool unauditing = false, isSuccess = false;
             try
             {
@@ -483,7 +483,7 @@ namespace Quavito.Hematology.CoreDomains
                     // If the helper declines to unaudit, nothing changes and SampleAudited is
                     // returned.
                     if (!unauditing)
-                        return OperateResult.SampleAudited;
+                        return OperateResult.Audited;
 
                     ChangeState(sampleNextState);
 
@@ -497,7 +497,7 @@ namespace Quavito.Hematology.CoreDomains
                     this.auditInfo.AuditTime = null;
 
                     isSuccess = true;
-                    return OperateResult.Success;
+                    return OperateResult.True;
                 }
             }
             finally
@@ -510,8 +510,8 @@ namespace Quavito.Hematology.CoreDomains
 
         internal bool SetsReport()
         {
-            SampleState beforeState = SampleState.RECEIVED;
-            TATState beforeTatState = TATState.None, nextTatState = TATState.None;
+            SampleState beforeState = SampleState.Initial;
+            TATState beforeTatState = TATState.Unknown, nextTatState = TATState.Unknown;
             bool stateSet = false;
             try
             {
@@ -527,7 +527,7 @@ namespace Quavito.Hematology.CoreDomains
                         return false;
 
                     // 报告打印后，变成打印完成
-                    this.ChangeState((SampleState.WAITING_PRINT_REPORT == beforeState || SampleState.PRINT_REPORT_END == beforeState) ? SampleState.PRINT_REPORT_END : SampleState.REPORT_END);
+                    this.ChangeState((SampleState.Reported == beforeState || SampleState.Reported == beforeState) ? SampleState.Reported : SampleState.Reported);
 
                     Trace.WriteLine(
                         string.Format("SampleState : {0} {1} - > {2}, SetsReport",
@@ -630,12 +630,12 @@ namespace Quavito.Hematology.CoreDomains
                 // Already in the target state counts as Success, but isUpdated stays false so
                 // callers skip any follow-up.
                 if (this.state == targetState)
-                    return OperateResult.Success;
+                    return OperateResult.True;
 
                 // Only a swap between manual audit and microscope check is allowed. Any other pair
                 // returns SampleAudited.
-                if ((this.state == SampleState.WAITING_MANUAL_AUDIT && targetState == SampleState.WAITING_MICROSCOPE_CHECK)
-                    || (this.state == SampleState.WAITING_MICROSCOPE_CHECK && targetState == SampleState.WAITING_MANUAL_AUDIT))
+                if ((this.state == SampleState.WaitManualAudit && targetState == SampleState.WaitMicroCheckAudit)
+                    || (this.state == SampleState.WaitMicroCheckAudit && targetState == SampleState.WaitManualAudit))
                 {
                     isUpdated = true;
 
@@ -649,10 +649,10 @@ namespace Quavito.Hematology.CoreDomains
                     // The notify call comes after ChangeState so the owner observes the new state.
                     this.owner.NotifyReportShiftAuditMethod(this);
 
-                    return OperateResult.Success;
+                    return OperateResult.True;
                 }
 
-                return OperateResult.SampleAudited;
+                return OperateResult.Audited;
             }
         }
 
@@ -710,8 +710,8 @@ namespace Quavito.Hematology.CoreDomains
         {
             // True if CBC was re-examined, or if an analyzed CBC's analyze-mode group is still
             // among the remaining types.
-            return this.HasReexam(TestType.CBC) || //定义HasReexam有更多的含义
-                this.Tests.Any(p => p.Type == TestType.CBC && p.AnalyzeTime != null
+            return this.HasReexam(TestType.BloodRoutine) || //定义HasReexam有更多的含义
+                this.Tests.Any(p => p.Type == TestType.BloodRoutine && p.AnalyzeTime != null
                     && remainTestTypes.Contains(AnalyzeModeWords.GetGroup(p.AnalyseInfo.AnalyseMode)));
         }
 
@@ -723,9 +723,9 @@ namespace Quavito.Hematology.CoreDomains
             return ReportTypeHelper.CanMicroCheck(reportType)
                 && (hasMicroAudited ||
                     isMicroChecked ||
-                    remainTestTypes.Contains(AnalyzeModeGroup.WDF)) 
+                    remainTestTypes.Contains(AnalyzeModeGroup.BloodRoutine)) 
                     ||
-                    (tests != null && tests.Any(p => p.Type == TestType.WDF && p.AnalyzeTime != null));
+                    (tests != null && tests.Any(p => p.Type == TestType.BloodRoutine && p.AnalyzeTime != null));
         }
 
         public override string ToString()
@@ -752,14 +752,14 @@ namespace Quavito.Hematology.CoreDomains
         {
             switch (error)
             {
-                case UserAuditStateError.Success:
-                    return OperateResult.Success;
-                case UserAuditStateError.StateNotInWaitingUserAudit:
-                    return OperateResult.SampleAudited;
-                case UserAuditStateError.HaveRemainingTestItems:
-                    return OperateResult.SampleHasRemainingTests;
+                case UserAuditStateError.OK:
+                    return OperateResult.True;
+                case UserAuditStateError.AlreadyAudited:
+                    return OperateResult.Audited;
+                case UserAuditStateError.LimitAudit:
+                    return OperateResult.AuditFailedUnfinished;
                 default:
-                    return OperateResult.ChangeAuditReportError;
+                    return OperateResult.False;
             }
         }
 
@@ -768,7 +768,7 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private static bool CanSetAuditInRouting(SampleState state)
         {
-            if ((state == SampleState.ANALYZED))
+            if ((state == SampleState.Completed))
             {
                 return true;
             }

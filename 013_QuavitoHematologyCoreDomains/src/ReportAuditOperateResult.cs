@@ -8,7 +8,7 @@ namespace Quavito.Hematology.CoreDomains
 
     public class ReportAuditOperateResult : IEquatable<ReportAuditOperateResult>
     {
-        private OperateResult opresult = OperateResult.Fail;
+        private OperateResult opresult = OperateResult.False;
         private SampleState stateAfterAudit;
 
         public OperateResult OpResult

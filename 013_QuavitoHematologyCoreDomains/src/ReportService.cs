@@ -141,7 +141,7 @@ namespace Quavito.Hematology.CoreDomains
                 return null;
             }
 
-            if (TubeType.NonCapped != tube.TubeType)
+            if (TubeType.Consistent != tube.TubeType)
             {
                 return null;
             }
@@ -510,7 +510,7 @@ namespace Quavito.Hematology.CoreDomains
                 context.TubeOrder = args.TubeOrder;
                 context.HasRelisFail = args.HasRelisFail;
                 context.OperationType = args.IsUpdated ?
-                    OrderSampleOperationType.Update : OrderSampleOperationType.Order;
+                    OrderSampleOperationType.Reorder : OrderSampleOperationType.Order;
                 operateSuccessfully = true;
             }
             finally
@@ -614,7 +614,7 @@ namespace Quavito.Hematology.CoreDomains
                 // above.
                 updateHistoryRes = history.UpdateResult(
                     new HistoryActionDetail(),
-                    SampleDoneAction.QueryLisFail,
+                    SampleDoneAction.LisQueryFailed,
                     ResManager.GetStrOrId(setting.QueryLisFailHistoryActorIds),
                     context.QueryTime);
                 updatedHistory = updateHistoryRes;
@@ -756,7 +756,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // Union drops duplicates, so a name in several lists appears once. Research adds its
             // lists to whatever Report already produced.
-            if (useTypes.Contains(ParamUseType.Report))
+            if (useTypes.Contains(ParamUseType.RePort))
             {
                 result = instrument.ReportParam.Union(instrument.ReportBodyParam).Union(instrument.ReportParam).ToArray();
             }
@@ -1072,7 +1072,7 @@ namespace Quavito.Hematology.CoreDomains
                         userCustomParam.HighLimit == null ? ParamConstValues.Instance.EmptyParamValue : userCustomParam.HighLimit.Value,
                         userCustomParam.LowLimit == null ? ParamConstValues.Instance.EmptyParamValue : userCustomParam.LowLimit.Value,
                         userCustomParam.Precision,
-                        ParamObjectStatus.Normal,
+                        ParamObjectStatus.None,
                         CustomParamExpressionTranslator.ReadFormulaExpression(userCustomParam.Formula)
                         );
 
@@ -1164,11 +1164,11 @@ namespace Quavito.Hematology.CoreDomains
                     if (!isCompleted)
                     {
                         List<ITest> autoPrintCandidateTests = autoPrintCandidateReport.Tests;
-                        List<ITest> eligibleAutoPrintTests = autoPrintCandidateTests == null ? new List<ITest>() : autoPrintCandidateTests.Where(t => t.PrintState != TestPrintState.Failed).ToList();
+                        List<ITest> eligibleAutoPrintTests = autoPrintCandidateTests == null ? new List<ITest>() : autoPrintCandidateTests.Where(t => t.PrintState != TestPrintState.HasPrinted).ToList();
                         // Tests whose print failed are excluded first. Each group from
                         // GroupPrintTask becomes one SampleArrived event carrying that group's
                         // identifiers.
-                        List<List<ITest>> testGroups = ReportTypeHelper.GroupPrintTask(reportType, eligibleAutoPrintTests, t => t.Type, t => t.State == ResultType.Result);
+                        List<List<ITest>> testGroups = ReportTypeHelper.GroupPrintTask(reportType, eligibleAutoPrintTests, t => t.Type, t => t.State == ResultType.Matched);
                         foreach (var testGroup in testGroups)
                         {
                             this.OnSampleResultNotified(AutoPrintType.SampleArrived, sample, reportType, testGroup.Select(t => t.Identifier).ToList());
@@ -1231,7 +1231,7 @@ namespace Quavito.Hematology.CoreDomains
                     return;
                 }
                 handler = this.SampleWaitMicro;
-                if (null != handler && SampleState.WaitMicroscopeCheck == sampleState)
+                if (null != handler && SampleState.WaitMicroCheckAudit == sampleState)
                 {
                     TestType[] printingTestTypes = ReportTypeHelper.GetMicroCheckPrintTests(reportType);
                     printingTestTypes = printingTestTypes == null ? new TestType[] { } : printingTestTypes;
@@ -1239,9 +1239,9 @@ namespace Quavito.Hematology.CoreDomains
                     foreach (ITest test in autoPrintCandidateTests)
                     {
                         if (printingTestTypes.Contains<TestType>(test.Type)
-                            && test.PrintState != TestPrintState.Failed)
+                            && test.PrintState != TestPrintState.HasPrinted)
                         {
-                            info = new AutoPrintSampleInfo(AutoPrintType.Microscope, sample.Identifier, reportType, new List<string>() { test.Identifier });
+                            info = new AutoPrintSampleInfo(AutoPrintType.SampleWaitingMicro, sample.Identifier, reportType, new List<string>() { test.Identifier });
                             handler(this, new SampleAutoPrintEventArgs(info, sample));
                         }
                     }
@@ -1442,13 +1442,13 @@ namespace Quavito.Hematology.CoreDomains
             {
                 return new List<ITest>();
             }
-            TestType cvtestType = TestType.LeukocyteScattergram;
+            TestType cvtestType = TestType.ThirdPartyScanning;
             if (!testTypes.Contains(cvtestType))
             {
                 return new List<ITest>();
             }
             List<ITest> cvTests = sample.Tests.Where((t) => t.Type == cvtestType
-                && t.InstrumentType == InstrumentType.MX6R)
+                && t.InstrumentType == InstrumentType.CVSlideScanner)
                 .ToList();
             if (cvTests.Count <= 0)
             {
@@ -1502,11 +1502,11 @@ namespace Quavito.Hematology.CoreDomains
                     GenericLogger<TraceLogger>.RecordInfo("ReportService.PartialAudit:invalid input, sample is {0}, auditer is {1}",
                         sample, auditer
                         );
-                    return OperateResult.SystemError;
+                    return OperateResult.InternalState;
                 }
 
                 OperateResult opResult = sample.PartialAudit(auditer, version, parameters);
-                if (OperateResult.Successfully != opResult)
+                if (OperateResult.True != opResult)
                 {
                     return opResult;
                 }
@@ -1526,7 +1526,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     throw;
                 }
-                return OperateResult.SystemError;
+                return OperateResult.InternalState;
             }
         }
 
@@ -1583,7 +1583,7 @@ namespace Quavito.Hematology.CoreDomains
                     GenericLogger<TraceLogger>.RecordInfo("ReportService.Audit:invalid input, sample is {0}, auditer is {1}",
                             sample, auditer
                             );
-                    return reportTypes.ToDictionary(t => t, t => OperateResult.SystemError);
+                    return reportTypes.ToDictionary(t => t, t => OperateResult.InternalState);
                 }
 
                 Dictionary<ReportType, ReportAuditOperateResult> auditRes =
@@ -1600,23 +1600,23 @@ namespace Quavito.Hematology.CoreDomains
 
                     // 更新样本历史
                     if (auditInfo.AuditTime.HasValue
-                        && (OperateResult.Successfully == opRes.OpResult))
+                        && (OperateResult.True == opRes.OpResult))
                     {
                         SampleState sampleState = resPair.Value.StateAfterAudit;
-                        SampleDoneAction historyAction = SampleDoneAction.AuditFail;
+                        SampleDoneAction historyAction = SampleDoneAction.UnAudit;
                         // Maps the state after audit to a history action: WaitPrint gives
                         // AuditSuccess, AuditedWaitMicroscopeCheck gives WaitMicroscopeCheck, and
                         // anything else gives AuditFail.
                         switch (sampleState)
                         {
-                            case SampleState.WaitPrint:
-                                historyAction = SampleDoneAction.AuditSuccess;
+                            case SampleState.ManualAudited:
+                                historyAction = SampleDoneAction.ManualAudit;
                                 break;
-                            case SampleState.AuditedWaitMicroscopeCheck:
-                                historyAction = SampleDoneAction.WaitMicroscopeCheck;
+                            case SampleState.WaitMicroCheckAudit:
+                                historyAction = SampleDoneAction.ToMicroAudit;
                                 break;
                             default:
-                                historyAction = SampleDoneAction.AuditFail;
+                                historyAction = SampleDoneAction.UnAudit;
                                 break;
                         }
 
@@ -1641,7 +1641,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     throw;
                 }
-                return reportTypes.ToDictionary(t => t, t => OperateResult.SystemError);
+                return reportTypes.ToDictionary(t => t, t => OperateResult.InternalState);
             }
         }
 
@@ -1654,7 +1654,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // A test of another type gives null. A wrong runtime type of AnalyseInfo makes the
             // cast throw, which is logged and also gives null.
-            if (null == rbTest || null == sampleInfo || TestType.Rbc != rbTest.Type)
+            if (null == rbTest || null == sampleInfo || TestType.BloodRoutine != rbTest.Type)
             {
                 return null;
             }
@@ -1731,7 +1731,7 @@ namespace Quavito.Hematology.CoreDomains
         // 实现为静态方法，是为了避免初始化类时，发生异常。
         private static AnalyzerSmearResult ToAnalyzerSmearResult(ITest smrTest, SampleInfo sampleInfo)
         {
-            if (null == smrTest || null == sampleInfo || TestType.SmearResult != smrTest.Type)
+            if (null == smrTest || null == sampleInfo || TestType.Smear != smrTest.Type)
             {
                 return null;
             }
@@ -1827,7 +1827,7 @@ namespace Quavito.Hematology.CoreDomains
             }
             else if (value is string)
             {
-                return new ExpressionElement(ExpressionElementType.String, value);
+                return new ExpressionElement(ExpressionElementType.Text, value);
             }
             else
             {
@@ -1942,9 +1942,9 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private static Dictionary<TestType, Func<ITest, SampleInfo, AnalyzerResultBase>> analyzerResultCreators =
             CollectionAdditory.CreateDictionary<TestType, Func<ITest, SampleInfo, AnalyzerResultBase>>(
-            TestType.Rbc, new Func<ITest, SampleInfo, AnalyzerResultBase>(ToAnalyzerResult),
+            TestType.BloodRoutine, new Func<ITest, SampleInfo, AnalyzerResultBase>(ToAnalyzerResult),
             TestType.Crp, new Func<ITest, SampleInfo, AnalyzerResultBase>(ToCrpAnalyzerResult),
-            TestType.SmearResult, new Func<ITest, SampleInfo, AnalyzerResultBase>(ToAnalyzerSmearResult),
+            TestType.Smear, new Func<ITest, SampleInfo, AnalyzerResultBase>(ToAnalyzerSmearResult),
             TestType.SAA, new Func<ITest, SampleInfo, AnalyzerResultBase>(ToSaaAnalyzerResult)
             );
 

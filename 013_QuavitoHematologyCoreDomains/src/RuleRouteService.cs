@@ -147,7 +147,7 @@ namespace Quavito.Hematology.CoreDomains
 
 
                 // No statistic is added when the run recorded an undefined route.
-                if (runRes && result != RouteResult.UnDefined)
+                if (runRes && result != RouteResult.None)
                 {
                         navigator.AddStat(route);
                 }
@@ -247,7 +247,7 @@ namespace Quavito.Hematology.CoreDomains
                 // route into it. The statistic therefore reflects the current run rather than the
                 // earlier one.
                 historyRouteResult = history.GetAutoAuditHistoryRoute(out route);
-                if (runRes && historyRouteResult != RouteResult.UnDefined)
+                if (runRes && historyRouteResult != RouteResult.None)
                 {
                     navigator.AddStat(route);
                 }
@@ -274,7 +274,7 @@ namespace Quavito.Hematology.CoreDomains
                 bool adjustStateRes = false;
                 bool forceMicroCheck = false;
 
-                if (SampleState.CriticalCheck == finalState)
+                if (SampleState.WaitManualAudit == finalState)
                 {
                     forceMicroCheck = adapter.ForceMicroCheck(reportType);
 
@@ -389,7 +389,7 @@ namespace Quavito.Hematology.CoreDomains
                     needRunAllRules, nodeId, out listActions);
                 // Only IM infos raise the resolved-state and Runned events, and Runned is marked
                 // as a reexam check. Other test types raise no event here.
-                if (testType == TestType.IM)
+                if (testType == TestType.BloodRoutine)
                 {
                     RaiseRuleCalculateResolvedState(adapter, IsResolved(listActions));
 
@@ -483,7 +483,7 @@ namespace Quavito.Hematology.CoreDomains
                 // RouteResult.UnDefined, so it never sets a route that would later suggest a state
                 // in Run.
                 history.UpdateResult(context.Navigator.SpecialistID, context.Navigator.RouteGraphRevision, 
-                    RouteResult.UnDefined, context.RuleModelsDetails, context.NodeResults, context.Signature);
+                    RouteResult.None, context.RuleModelsDetails, context.NodeResults, context.Signature);
 
 
                 isSuccess = true;
@@ -659,7 +659,7 @@ namespace Quavito.Hematology.CoreDomains
                 // neither as hit nor as not hit.
                 if (needStat && ret != RuleResult.Unknown)
                 {
-                    ruleStat.Add(new RuleResults(currentRule.ID, ret == RuleResult.Hit ? RunResult.Hit : RunResult.NotHit));
+                    ruleStat.Add(new RuleResults(currentRule.ID, ret == RuleResult.Pass ? RunResult.Pass : RunResult.Fail));
                 }
 
 
@@ -768,7 +768,7 @@ namespace Quavito.Hematology.CoreDomains
             // gets its precondition replaced by a literal false, so that branch can never fire.
             // This edits the graph handed over by navigator.Begin. The instruction is compared
             // with the raw action Arg, not the converted instruction.
-            IEnumerable<RuleRouteStatement> ifs = statements.Statements.Where(s => s.Type == RuleRouteStatementType.If);
+            IEnumerable<RuleRouteStatement> ifs = statements.Statements.Where(s => s.Type == RuleRouteStatementType.Simple);
             foreach (RuleRouteStatement @if in ifs)
             {
                 Dictionary<RuleRouteStatementResult, IList<RuleRouteAction>> actions = @if.Actions;
@@ -898,7 +898,7 @@ namespace Quavito.Hematology.CoreDomains
 
                     RuleResult conditionResult = Calculate(toFirstTimeContext, conditionRule.Expression, string.Empty);
 
-                    if (conditionResult == RuleResult.Hit)
+                    if (conditionResult == RuleResult.Pass)
                     {
                         RuleResult ruleResult = Calculate(toFirstTimeContext, actionRule.Expression, string.Empty);
 
@@ -931,7 +931,7 @@ namespace Quavito.Hematology.CoreDomains
                 // States other than these two match no case and give false.
                 switch (state)
                 {
-                    case SampleState.WaitMicroCheck:
+                    case SampleState.WaitMicroCheckAudit:
                         {
                             setWaitMicroCheckRes = adapter.SetWaitMicroCheck(reportType);
                             isSuccess = setWaitMicroCheckRes;
@@ -971,20 +971,20 @@ namespace Quavito.Hematology.CoreDomains
         private static SampleState? GetsSuggestedSampleState(IRuleProcessDataAccessor accessor, RouteResult result, 
             ReportType reportType)
         {
-            if (result == RouteResult.UnDefined)
+            if (result == RouteResult.None)
             {
                 return default(SampleState?);
             }
 
             if (accessor.ForceMicroCheck(reportType))
             {
-                return new SampleState?(SampleState.WaitMicroCheck);
+                return new SampleState?(SampleState.WaitMicroCheckAudit);
             }
 
 
-            if ((result & RouteResult.MicroPretreat) != 0)
+            if ((result & RouteResult.MicroAudit) != 0)
             {
-                return new SampleState?(SampleState.WaitMicroCheck);
+                return new SampleState?(SampleState.WaitMicroCheckAudit);
             }
 
             return new SampleState?(SampleState.WaitManualAudit);
@@ -995,28 +995,28 @@ namespace Quavito.Hematology.CoreDomains
             SampleState state = context.SampleState;
 
 
-            RouteResult result = RouteResult.UnDefined;        
+            RouteResult result = RouteResult.None;        
             
             switch (state)
             {
-                case SampleState.AutoAudit:
+                case SampleState.AutoAudited:
                     {
                         result = RouteResult.AutoAudit;
                         break;
                     }
                 case SampleState.WaitManualAudit:
                     {
-                        result = RouteResult.Manual;
+                        result = RouteResult.ManualAudit;
                         break;
                     }
-                case SampleState.WaitMicroCheck:
+                case SampleState.WaitMicroCheckAudit:
                     {
-                        result = RouteResult.MicroPretreat;
+                        result = RouteResult.MicroAudit;
                         break;
                     }
-                case SampleState.UnDefined:
+                case SampleState.None:
                     {
-                        result = RouteResult.UnDefined;
+                        result = RouteResult.None;
                         break;
                     }
                 // Any other state, CriticalCheck for example, throws here. RunCommon catches the
@@ -1033,7 +1033,7 @@ namespace Quavito.Hematology.CoreDomains
                 RecheckInstructionWords.GetAllEffectiveRerunInstructions(context.SuggestedRecheckInstructions);
             if (efficRerunInstructions.Count > 0)
             {
-                result |= RouteResult.AutoBlockRerun;
+                result |= RouteResult.Rerun;
             }
 
             return result;
@@ -1042,13 +1042,13 @@ namespace Quavito.Hematology.CoreDomains
         private static RunResult ToNodeResult(RuleRouteStatementResult nodeResult)
         {
             // Any statement result other than Miss counts as a hit.
-            if (nodeResult != RuleRouteStatementResult.Miss)
+            if (nodeResult != RuleRouteStatementResult.Fail)
             {
-                return RunResult.Hit;
+                return RunResult.Pass;
             }
             else
             {
-                return RunResult.NotHit;
+                return RunResult.Fail;
             }
         }
 
@@ -1086,18 +1086,18 @@ namespace Quavito.Hematology.CoreDomains
                     model.Result = value;
 
                     ExpressionElement element = ExpressionElement
-                        .CreateCalculateOnlyElement(ExpressionElementType.ApplicationModel, model);
+                        .CreateCalculateOnlyElement(ExpressionElementType.ParamObject, model);
 
                     return element;
                 }
 
                 if (value is double)
                 {
-                    return new ExpressionElement(ExpressionElementType.Double, (double)value);
+                    return new ExpressionElement(ExpressionElementType.Number, (double)value);
                 }
                 else if (value is string)
                 {
-                    return new ExpressionElement(ExpressionElementType.String, (string)value);
+                    return new ExpressionElement(ExpressionElementType.Text, (string)value);
                 }
                 else
                 {
@@ -1121,7 +1121,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 // Z_SCORE can be NaN when calculation is fail, just forward NaN to rule expression.
 
-                return new ExpressionElement(ExpressionElementType.Double, value.Value);
+                return new ExpressionElement(ExpressionElementType.Number, value.Value);
             }
             else if (ExpressionVariableWords.GetsAlertDelta(id, out alert))
             {
@@ -1173,11 +1173,11 @@ namespace Quavito.Hematology.CoreDomains
                         object value = result.Result;
                         if (value is double)
                         {
-                            return new ExpressionElement(ExpressionElementType.Double, value);
+                            return new ExpressionElement(ExpressionElementType.Number, value);
                         }
                         else if (value is string)
                         {
-                            return new ExpressionElement(ExpressionElementType.String, value);
+                            return new ExpressionElement(ExpressionElementType.Text, value);
                         }
                         else
                         {
@@ -1192,43 +1192,43 @@ namespace Quavito.Hematology.CoreDomains
                 case "IDS_DEPARTMENT":
                     {
                         string department = accessor.PatientInfo.Department;
-                        return new ExpressionElement(ExpressionElementType.String, department);
+                        return new ExpressionElement(ExpressionElementType.Text, department);
                     }
                 case "IDS_GENDER":
                     {
                         string gender = accessor.PatientInfo.Gender;
-                        return new ExpressionElement(ExpressionElementType.String, gender);
+                        return new ExpressionElement(ExpressionElementType.Text, gender);
                     }
                 case "IDS_AGE":
                     {
                         var patientInfo = accessor.PatientInfo;
-                        return new ExpressionElement(ExpressionElementType.Age, 
+                        return new ExpressionElement(ExpressionElementType.PatientAge, 
                             new PatientAgeExpressionElementValue(patientInfo.Age, patientInfo.AgeType));
                     }
                 case "IDS_DIAGNOSIS":
                     {
                         string diagnosis = accessor.PatientInfo.Diagnosis;
-                        return new ExpressionElement(ExpressionElementType.String, diagnosis);
+                        return new ExpressionElement(ExpressionElementType.Text, diagnosis);
                     }
                 case "IDS_REMARK":
                     {
                         string remark = accessor.GetRemark(context.Target.ReportType);
-                        return new ExpressionElement(ExpressionElementType.String, remark);
+                        return new ExpressionElement(ExpressionElementType.Text, remark);
                     }
                 case "IDS_PATIENTAREA":
                     {
                         string patientArea = accessor.PatientInfo.PatientArea;
-                        return new ExpressionElement(ExpressionElementType.String, patientArea);
+                        return new ExpressionElement(ExpressionElementType.Text, patientArea);
                     }
                 case "IDS_PATIENTTYPE":
                     {
                         string patientType = accessor.PatientInfo.PatientType;
-                        return new ExpressionElement(ExpressionElementType.String, patientType);
+                        return new ExpressionElement(ExpressionElementType.Text, patientType);
                     }
                 case "IDS_SPECIMENTYPE":
                     {
                         string specimenType = accessor.SampleInfo.SpecimenType;
-                        return new ExpressionElement(ExpressionElementType.String, specimenType);
+                        return new ExpressionElement(ExpressionElementType.Text, specimenType);
                     }
                 case "IDS_ALL_PARAMALERTCHECK_PASS":
                     {
@@ -1248,7 +1248,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
                 case "IDS_SAMPLEID":
                     {
-                        return new ExpressionElement(ExpressionElementType.Int,
+                        return new ExpressionElement(ExpressionElementType.SampleId,
                             accessor.SampleInfo.SampleID);
                     }
                 case "IDS_SAMPLEID_COMPUTABLE":
@@ -1263,7 +1263,7 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         sampleIdHead = new SampleId(accessor.SampleInfo.SampleID);
 
-                        return new ExpressionElement(ExpressionElementType.String,
+                        return new ExpressionElement(ExpressionElementType.Text,
                             sampleIdHead.Head);
                     }
                 case "IDS_RACKID_COMPUTABLE":
@@ -1277,7 +1277,7 @@ namespace Quavito.Hematology.CoreDomains
                         tubePosition = accessor.TubePosition;
                         if (tubePosition.RackID.HasValue)
                         {
-                            return new ExpressionElement(ExpressionElementType.Double,
+                            return new ExpressionElement(ExpressionElementType.Number,
                                 (double)tubePosition.RackID.Value);
                         }
 
@@ -1310,7 +1310,7 @@ namespace Quavito.Hematology.CoreDomains
                 // Only a bool outcome decides the result. A number or string yields Unknown.
                 if (value is bool)
                 {
-                    return ((bool)value) ? RuleResult.Hit : RuleResult.NotHit;
+                    return ((bool)value) ? RuleResult.Pass : RuleResult.Fail;
                 }
 
                 return RuleResult.Unknown;
@@ -1412,10 +1412,10 @@ namespace Quavito.Hematology.CoreDomains
                     bool forceManualCheck = apt.ForceManualCheck;
                     if (context.IsDryRun)
                     {
-                        SampleState proposedFinalState = SampleState.AutoAudit;
+                        SampleState proposedFinalState = SampleState.AutoAudited;
                         // In a dry run the adapter is not touched. The first state action fixes
                         // the proposed state, and later state actions leave it unchanged.
-                        context.SampleState = context.SampleState == SampleState.UnDefined ?
+                        context.SampleState = context.SampleState == SampleState.None ?
                             proposedFinalState : context.SampleState;
 
                         adjustStateRes = true;
@@ -1445,7 +1445,7 @@ namespace Quavito.Hematology.CoreDomains
                     if (context.IsDryRun)
                     {
                         SampleState proposedFinalState = SampleState.WaitManualAudit;
-                        context.SampleState = context.SampleState == SampleState.UnDefined ?
+                        context.SampleState = context.SampleState == SampleState.None ?
                             proposedFinalState : context.SampleState;
 
                         adjustStateRes = true;
@@ -1472,8 +1472,8 @@ namespace Quavito.Hematology.CoreDomains
                     bool adjustStateRes = false;
                     if (context.IsDryRun)
                     {
-                        SampleState proposedFinalState = SampleState.WaitMicroCheck;
-                        context.SampleState = context.SampleState == SampleState.UnDefined ?
+                        SampleState proposedFinalState = SampleState.WaitMicroCheckAudit;
+                        context.SampleState = context.SampleState == SampleState.None ?
                             proposedFinalState : context.SampleState;
 
                         adjustStateRes = true;

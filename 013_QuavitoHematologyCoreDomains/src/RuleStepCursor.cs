@@ -70,7 +70,7 @@ namespace Quavito.Hematology.CoreDomains
                     nodeID,
                     precondition,
                     rootStatementID,
-                    RuleRouteStatementResult.UnKnown,
+                    RuleRouteStatementResult.Unknown,
                     FindRuleModel(rootStatementID)
                 }
             );
@@ -89,7 +89,7 @@ namespace Quavito.Hematology.CoreDomains
                     RuleStepType.InitStatement,
                     statementID,
                     precondition,
-                    RuleRouteStatementResult.UnKnown,
+                    RuleRouteStatementResult.Unknown,
                     FindRuleModel(statementID)
                 }
             );
@@ -119,7 +119,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     RuleStepType.LeaveNode,
                     nodeID,
-                    RuleRouteStatementResult.UnKnown
+                    RuleRouteStatementResult.Unknown
                 }
             );
         }
@@ -136,7 +136,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     RuleStepType.ExecuteSimpleStatement,
                     statementID,
-                    RuleRouteStatementResult.UnKnown,
+                    RuleRouteStatementResult.Unknown,
                     FindRuleModel(statementID)
                 }
             );
@@ -170,7 +170,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     RuleStepType.LeaveCompoundStatement,
                     statementID,
-                    RuleRouteStatementResult.UnKnown,
+                    RuleRouteStatementResult.Unknown,
                     FindRuleModel(statementID)
                 }
             );
@@ -187,7 +187,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             IList<ExpressionElement> precondition = null;
             string rootStatementID = string.Empty;
-            RuleRouteStatementResult result = RuleRouteStatementResult.UnKnown;
+            RuleRouteStatementResult result = RuleRouteStatementResult.Unknown;
             this.ReadInitNodeStep(index, out nodeID, out precondition, out rootStatementID, out result);
 
         }

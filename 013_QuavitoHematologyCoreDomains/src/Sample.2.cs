@@ -54,7 +54,7 @@ namespace Quavito.Hematology.CoreDomains
         /// 残血配置的策略设备类型。
         ///     null： 缺省策略，与仪器类型相关。
         /// </summary>
-        private RerunDevicePolicy devicePolicyRB = RerunDevicePolicy.NotApply;
+        private RerunDevicePolicy devicePolicyRB = RerunDevicePolicy.Invalid;
 
         private List<string> reexamInstructions = new List<string>();
         private SampleInfo sampleInfo = new SampleInfo();
@@ -191,7 +191,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     foreach (var info in infos)
                     {
-                        if (AnalyzeModeWords.HasMode(info.AnalyseMode, AnalyzeModeGroup.RBC))
+                        if (AnalyzeModeWords.HasMode(info.AnalyseMode, AnalyzeModeGroup.BloodRoutine))
                         {
                             return true;
                         }
@@ -254,9 +254,9 @@ namespace Quavito.Hematology.CoreDomains
                 lock (this)
                 {
                     ITest test = null;
-                    test = (ITest)GetCurrentTest(TestType.CBC);
+                    test = (ITest)GetCurrentTest(TestType.BloodRoutine);
                     // With no current CBC test, whole-blood mode is reported.
-                    return null == test ? SampleMode.Whole : test.AnalyseInfo.SampleMode;
+                    return null == test ? SampleMode.Auto : test.AnalyseInfo.SampleMode;
                 }
             }
         }
@@ -267,9 +267,9 @@ namespace Quavito.Hematology.CoreDomains
                 lock (this)
                 {
                     ITest test = null;
-                    test = (ITest)GetCurrentTest(TestType.CBC);
+                    test = (ITest)GetCurrentTest(TestType.BloodRoutine);
                     // With no current CBC test, the blood mode defaults to Blood.
-                    return null == test ? BloodMode.Blood : test.AnalyseInfo.BloodMode;
+                    return null == test ? BloodMode.WholeBlood : test.AnalyseInfo.BloodMode;
                 }
             }
         }
@@ -406,7 +406,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 lock (this)
                 {
-                    var test = GetCurrentTest(TestType.CBC);
+                    var test = GetCurrentTest(TestType.BloodRoutine);
                     // The result is never null. With no current CBC test, or no flags on it, an
                     // empty alarm is returned.
                     var flagAlarms = test == null || null == test.FlagAlarms ? new AbnormalAlarm() : test.FlagAlarms;
@@ -431,7 +431,7 @@ namespace Quavito.Hematology.CoreDomains
                 lock (this)
                 {
                     // A null test list counts as zero CBC tests.
-                    return null == tests ? 0 : tests.Count(t => TestType.CBC == t.Type);
+                    return null == tests ? 0 : tests.Count(t => TestType.BloodRoutine == t.Type);
                 }
             }
         }

@@ -25,7 +25,7 @@ namespace Quavito.Hematology.CoreDomains {
                     List<ITest> list = new List<ITest>();
                     // A new list is returned so callers can iterate it outside the lock. The
                     // result is null only while the test collection itself is null.
-                    list.AddRange(tests.Where(t => ResultType.CurrentResult == t.State));
+                    list.AddRange(tests.Where(t => ResultType.Matched == t.State));
                     return list;
                 }
             }
@@ -170,7 +170,7 @@ namespace Quavito.Hematology.CoreDomains {
                 }
                 // Only reports not yet audited or reported are included. Duplicate report types
                 // make ToDictionary throw.
-                return reports.Where(r => SampleState.Audited != r.State && SampleState.Reported != r.State)
+                return reports.Where(r => SampleState.ManualAudited != r.State && SampleState.Reported != r.State)
                     .ToDictionary(r => r.Type, r => r.TATState);
             }
         }
@@ -307,7 +307,7 @@ namespace Quavito.Hematology.CoreDomains {
 
                     // Any report that has left Unchanneled is enough to count as taken, whatever
                     // the remaining items or tests are.
-                    if (reportStates.Values.Any(s => SampleState.Unchanneled != s)) {
+                    if (reportStates.Values.Any(s => SampleState.Initial != s)) {
                         ErrorService.Instance.LastError = ErrorInfo.Ok;
                         return true;
                     }
@@ -332,7 +332,7 @@ namespace Quavito.Hematology.CoreDomains {
         /// </summary>
         public bool UnexpectedDispatch {
             get {
-                const SampleState TestDispatchedStateAllowedToDispatch = SampleState.Unchanneled;
+                const SampleState TestDispatchedStateAllowedToDispatch = SampleState.Initial;
                 lock (this) {
                     // Check dispatch item(s) here.
                     bool dispatch = reports.All(r => TestDispatchedStateAllowedToDispatch == r.State);
@@ -605,7 +605,7 @@ namespace Quavito.Hematology.CoreDomains {
                 // Step 1: Check whether sample create time is in normal time range if yes then return Normal.
                 if (TimeRangeCross.IsInTimeRange(sampleInfo.CreateTime, timeRangeCross.NormalTimeRange))
                 {
-                    return TimeRangeType.Normal;
+                    return TimeRangeType.InTimeRange;
                 }
                 // Outside the normal range, a create time inside the cross range is classified by
                 // whether tests exist and when the latest one was analysed.
@@ -613,24 +613,24 @@ namespace Quavito.Hematology.CoreDomains {
                 {
                     if (null == Tests || Tests.Count == 0)
                     {
-                        return TimeRangeType.AcrossNoTestExist;
+                        return TimeRangeType.OutTimeRange;
                     }
                     // The latest analyse time decides the result. Max skips null times and returns
                     // null only when every test lacks one.
                     DateTime? analyseTime = Tests.Max(i => i.AnalyseInfo.AnalyseTime);
                     if (null == analyseTime)
                     {
-                        return TimeRangeType.AcrossHasTestExist;
+                        return TimeRangeType.InCrossTimeRange;
                     }
                     // If the latest analysis falls inside the normal range, the sample counts as
                     // having a test. Otherwise it is treated as having none.
                     return TimeRangeCross.IsInTimeRange((DateTime)analyseTime, timeRangeCross.NormalTimeRange)
-                        ? TimeRangeType.AcrossHasTestExist
-                        : TimeRangeType.AcrossNoTestExist;
+                        ? TimeRangeType.InCrossTimeRange
+                        : TimeRangeType.OutTimeRange;
                 }
                 // A create time in neither range is classified the same as a crossing sample
                 // without tests.
-                return TimeRangeType.AcrossNoTestExist;
+                return TimeRangeType.OutTimeRange;
             }
         }
     }

@@ -20,7 +20,7 @@ namespace Quavito.Hematology.CoreDomains
                 var selectedTests = tests == null
                     ? null
                     : tests.Where(t => ReportTypeHelper.GetReport(t.Type) == reportType &&
-                        ResultType.Reported == t.State);
+                        ResultType.Matched == t.State);
                 bool areValidTests = selectedTests != null && selectedTests.Any(t => true);
                 // Tests without AnalyseInfo are skipped; if none is left, Max over DateTime?
                 // yields null rather than throwing.
@@ -39,7 +39,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 Report res = reports.FirstOrDefault(r => r.Type == reportType);
                 // A report type not yet present on the sample reads as WaitReport.
-                return null == res ? SampleState.WaitReport : res.State;
+                return null == res ? SampleState.None : res.State;
             }
         }
 
@@ -428,10 +428,10 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         // Every parameter loses the flag first, so a parameter left out of the
                         // list ends up unflagged, and an empty list clears all flags.
-                        paramObj.Status &= ~ParamObjectStatus.Critical;
+                        paramObj.Status &= ~ParamObjectStatus.IsDanger;
                         if (criticalParameters.Contains(paramObj.Name))
                         {
-                            paramObj.Status |= ParamObjectStatus.Critical;
+                            paramObj.Status |= ParamObjectStatus.IsDanger;
                             ++changedParameterCount;
                         }
                     }
@@ -470,7 +470,7 @@ namespace Quavito.Hematology.CoreDomains
 
             bool isSuccess = false;
             IReport limitingReport = null;
-            SampleState limitingReportState = SampleState.WaitReport;
+            SampleState limitingReportState = SampleState.None;
             bool updateInfoRes = false;
             try
             {
@@ -481,7 +481,7 @@ namespace Quavito.Hematology.CoreDomains
                     // 如果样本被其他操作继续，那么报错
                     if (!CheckVersionExceptEmpty(version))
                     {
-                        return OperateResult.VersionNotMatch;
+                        return OperateResult.OutOfDate;
                     }
 
                     // 如果已经有某一种报告被审核了，那么报错
@@ -492,7 +492,7 @@ namespace Quavito.Hematology.CoreDomains
                         {
                             limitingReport = report;
                             limitingReportState = state;
-                            return OperateResult.ReportHasBeenAudited;
+                            return OperateResult.Audited;
                         }
                     }
 
@@ -502,7 +502,7 @@ namespace Quavito.Hematology.CoreDomains
                     // SimpleCheckAndUpdateLisInfo returned; that result only reaches the log.
                     UpdateVersion();
                     isSuccess = true;
-                    return OperateResult.Success;
+                    return OperateResult.True;
                 }
             }
             finally

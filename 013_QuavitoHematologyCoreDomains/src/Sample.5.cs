@@ -22,13 +22,13 @@ namespace Quavito.Hematology.CoreDomains
             bool takenOnMachine = false;
             ErrorInfo takenOnMachineError = ErrorInfo.InvalidOperation;
             Report auditedReport = null;
-            SampleState auditedReportState = SampleState.NoResult;
+            SampleState auditedReportState = SampleState.None;
             string lisModesNotStarted = string.Empty;
-            RerunDevicePolicy oldRerunPolicy = RerunDevicePolicy.NoneSpecified;
+            RerunDevicePolicy oldRerunPolicy = RerunDevicePolicy.Invalid;
             bool oldSampleInvalidState = false;
             bool oldHasBloodRoutine = false;
-            ResolvedState oldResolveState = ResolvedState.Processing;
-            SampleQueryState oldQueryState = SampleQueryState.NoWasted;
+            ResolvedState oldResolveState = ResolvedState.UnResolved;
+            SampleQueryState oldQueryState = SampleQueryState.OK;
             OriginalAnalyseModeInfo originModeInfo = new OriginalAnalyseModeInfo();
             bool success = false;
             try
@@ -116,7 +116,7 @@ namespace Quavito.Hematology.CoreDomains
                     // When no modes remain, DevicePolicyRB keeps its previous value.
                     if (!string.IsNullOrEmpty(remainTestItems))
                     {
-                        DevicePolicyRB = AnalyzeModeWords.HasMode(remainTestItems, AnalyzeModeGroup.WholeBlood) ? RerunDevicePolicy.UseVenousWholeBloodRerunPolicy : RerunDevicePolicy.NoneSpecified;
+                        DevicePolicyRB = AnalyzeModeWords.HasMode(remainTestItems, AnalyzeModeGroup.BloodRoutine) ? RerunDevicePolicy.SameDevice : RerunDevicePolicy.Invalid;
                     }
 
                     if (sampleInfoFromLis != null)
@@ -142,7 +142,7 @@ namespace Quavito.Hematology.CoreDomains
                     // This is read after the ordered tests and the LIS info have been applied. An
                     // invalid sample, or one without blood routine, is resolved straight to
                     // NoTestResult.
-                    ResolvedState = oldSampleInvalidState || !oldHasBloodRoutine ? ResolvedState.NoTestResult : ResolvedState.Processing;
+                    ResolvedState = oldSampleInvalidState || !oldHasBloodRoutine ? ResolvedState.None : ResolvedState.UnResolved;
 
                     // The old value is taken before the merge only so the failure log can show it.
                     oldQueryState = queryState;
@@ -167,7 +167,7 @@ namespace Quavito.Hematology.CoreDomains
             // 补图则只处理queryState，设备侧做了把QueryState清0操作后，软件相应更新清0
             lock (this)
             {
-                queryState = SampleQueryStateHelper.RelisFinished(queryState, SampleQueryState.NoWasted);
+                queryState = SampleQueryStateHelper.RelisFinished(queryState, SampleQueryState.OK);
             }
         }
 
@@ -183,7 +183,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 lock (this)
                 {
-                    Report cbcReport = reports.FirstOrDefault(r => r.Type == ReportType.LocalCbc);
+                    Report cbcReport = reports.FirstOrDefault(r => r.Type == ReportType.BloodRoutine);
                     // Custom results are accepted only when a LocalCbc report exists. Otherwise
                     // nothing is stored.
                     if (cbcReport == null) return success = false;
@@ -239,9 +239,9 @@ namespace Quavito.Hematology.CoreDomains
                 throw new ArgumentNullException("info");
             }
             Report limitEditReport = null;
-            SampleState limitEditReportState = SampleState.NoResult;
+            SampleState limitEditReportState = SampleState.None;
 
-            SampleOperateState opstate = SampleOperateState.None;
+            SampleOperateState opstate = SampleOperateState.Idle;
             bool canEdit = false;
             bool success = false;
             try
@@ -286,9 +286,9 @@ namespace Quavito.Hematology.CoreDomains
                 return false;
             }
             Report limitEditReport = null;
-             SampleOperateState opstate = SampleOperateState.None;
+             SampleOperateState opstate = SampleOperateState.Idle;
             bool canEdit = false;
-            SampleState limitEditReportState = SampleState.NoResult;
+            SampleState limitEditReportState = SampleState.None;
 
             bool success = false;
             try
@@ -358,9 +358,9 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             Report limitEditReport = null;
-            SampleState limitEditReportState = SampleState.NoResult;
+            SampleState limitEditReportState = SampleState.None;
 
-            SampleOperateState opstate = SampleOperateState.None;
+            SampleOperateState opstate = SampleOperateState.Idle;
             bool canEdit = false;
 
             bool success = false;
@@ -401,7 +401,7 @@ namespace Quavito.Hematology.CoreDomains
             // so other holders of the old one are rejected next time.
             if (!CheckVersion(version))
             {
-                return OperateResult.VersionExceedFail;
+                return OperateResult.OutOfDate;
             }
 
             bool success = false;
@@ -419,7 +419,7 @@ namespace Quavito.Hematology.CoreDomains
                     UpdateVersion();
 
                     success = true;
-                    return OperateResult.EditSuccess;
+                    return OperateResult.True;
                 }
             }
             finally
@@ -440,7 +440,7 @@ namespace Quavito.Hematology.CoreDomains
 
             if (!CheckVersion(version))
             {
-                return OperateResult.VersionExceedFail;
+                return OperateResult.OutOfDate;
             }
 
             bool success = false;
@@ -455,7 +455,7 @@ namespace Quavito.Hematology.CoreDomains
                     UpdateVersion();
 
                     success = true;
-                    return OperateResult.EditSuccess;
+                    return OperateResult.True;
                 }
             }
             finally
@@ -508,7 +508,7 @@ namespace Quavito.Hematology.CoreDomains
 
         public SampleBeginEditOperateResult BeginEdit(string version , SampleBeginEditCheckCondition sampleBeginEditCheckCondition , UserInfo editer = null)
         {
-             SampleOperateState curopstate = SampleOperateState.None;
+             SampleOperateState curopstate = SampleOperateState.Idle;
             bool checkVersionOK = false;
             SampleBeginEditOperateResult ret = new SampleBeginEditOperateResult();
 
@@ -522,13 +522,13 @@ namespace Quavito.Hematology.CoreDomains
                 {
 
                     curopstate = operateState;
-                    if (curopstate != SampleOperateState.None)
+                    if (curopstate != SampleOperateState.Idle)
                     {
                         ret = new SampleBeginEditOperateResult()
                         {
-                            SampleEditOpResult = OperateResult.AlreadyOccupied,
-                            SampleInfoEditOpResult = OperateResult.AlreadyOccupied,
-                            PatientInfoEditOpResult = OperateResult.AlreadyOccupied
+                            SampleEditOpResult = OperateResult.IsEditting,
+                            SampleInfoEditOpResult = OperateResult.IsEditting,
+                            PatientInfoEditOpResult = OperateResult.IsEditting
                         };
                         return ret;
                     }
@@ -538,14 +538,14 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         ret = new SampleBeginEditOperateResult()
                         {
-                            SampleEditOpResult = OperateResult.VersionExceedFail,
-                            SampleInfoEditOpResult = OperateResult.VersionExceedFail,
-                            PatientInfoEditOpResult = OperateResult.VersionExceedFail
+                            SampleEditOpResult = OperateResult.OutOfDate,
+                            SampleInfoEditOpResult = OperateResult.OutOfDate,
+                            PatientInfoEditOpResult = OperateResult.OutOfDate
                         };
                         return ret;
                     }
 
-                    ret.SampleEditOpResult = OperateResult.CanEdit;
+                    ret.SampleEditOpResult = OperateResult.True;
                     var sampleTestItems = AnalyzeModeWords.GetGroups(remainTestItems);
               
                     var filedReports = reports.Where(r => IsReportEffective(r, tests, sampleTestItems));
@@ -565,16 +565,16 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         ret = new SampleBeginEditOperateResult()
                         {
-                            SampleEditOpResult = OperateResult.RuleConstraintFail,
-                            SampleInfoEditOpResult = OperateResult.RuleConstraintFail,
-                            PatientInfoEditOpResult = OperateResult.RuleConstraintFail
+                            SampleEditOpResult = OperateResult.NoAuthority,
+                            SampleInfoEditOpResult = OperateResult.NoAuthority,
+                            PatientInfoEditOpResult = OperateResult.NoAuthority
                         };
                         return ret;
                     }
 
                     // The edit lock is taken only when the combined result is CanEdit. Any other
                     // result is returned without changing state.
-                    if (ret.CanEdit != OperateResult.CanEdit)
+                    if (ret.CanEdit != OperateResult.True)
                     {
                         return ret;
                     }
@@ -618,8 +618,8 @@ namespace Quavito.Hematology.CoreDomains
 
                     Dictionary<ReportType, OperateResult> reportEditOpResults = result.ReportEditOpResults;
                     OperateResult ropResult = reportEditOpResults != null && reportEditOpResults.ContainsKey(r) ?
-                                              reportEditOpResults[r] : OperateResult.NullFail;
-                    return ropResult == OperateResult.CanEdit;
+                                              reportEditOpResults[r] : OperateResult.NotExist;
+                    return ropResult == OperateResult.True;
                 });
 
                 isLimited = !atLeastOneReportCanBeginEdit;
@@ -632,7 +632,7 @@ namespace Quavito.Hematology.CoreDomains
             // the sample.
             if (sampleBeginEditCheckCondition.NeedCheckSamplePatientInfoLimit)
             {
-                isLimited = (result.PatientInfoEditOpResult != OperateResult.CanEdit);
+                isLimited = (result.PatientInfoEditOpResult != OperateResult.True);
                 if (isLimited) return true;
             }
 
@@ -648,7 +648,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     // The state is cleared without checking who holds it, so this also releases a
                     // Deleting state. The version is always bumped.
-                    operateState = SampleOperateState.None;
+                    operateState = SampleOperateState.Idle;
                     editer = null;
                     DelegateHelper.RaiseEvent(ane, this);
 
@@ -669,14 +669,14 @@ namespace Quavito.Hematology.CoreDomains
 
         public OperateResult BeginDelete(UserInfo user)
         {
-            SampleOperateState curopstate = SampleOperateState.None;
+            SampleOperateState curopstate = SampleOperateState.Idle;
             bool success = false;
             try
             {
                 lock (this)
                 {
                     curopstate = operateState;
-                    if (operateState != SampleOperateState.None)
+                    if (operateState != SampleOperateState.Idle)
                     {
                         // While the sample is busy, deletion is refused if it is already Deleting
                         // or no editor is recorded. It is also refused if the caller is not the
@@ -684,12 +684,12 @@ namespace Quavito.Hematology.CoreDomains
                         // Deleting.
                         if (SampleOperateState.Deleting == curopstate || editer == null || user.Identity != editer.Identity)
                         {
-                            return OperateResult.AlreadyOccupied;
+                            return OperateResult.IsEditting;
                         }
                     }
                     operateState = SampleOperateState.Deleting;
                     success = true;
-                    return OperateResult.Success;
+                    return OperateResult.True;
                 }
             }
             finally

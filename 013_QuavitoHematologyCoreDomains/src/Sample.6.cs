@@ -68,7 +68,7 @@ namespace Quavito.Hematology.CoreDomains
                             CheckAndMatch(mathRes, matchedTests, tmpResult, true);
                             // CrpAdded is set if any HsCRP test is in matchedTests so far,
                             // including one matched by an earlier result.
-                            var tmprbTest = matchedTests.FirstOrDefault(n => n.Type == TestType.HsCRP);
+                            var tmprbTest = matchedTests.FirstOrDefault(n => n.Type == TestType.Crp);
                             if (tmprbTest != null)
                             {
                                 mathRes.MergeCRPRes = MergeCRPResult.CrpAdded;
@@ -77,13 +77,13 @@ namespace Quavito.Hematology.CoreDomains
                         else if (tmpResult is AnalyzerSmearResult)
                         {
                             mathRes.MergeSmearRes = this.MergeSmear(tmpResult as AnalyzerSmearResult);
-                            matchedTests.Add(tests.Find(t => TestType.SmearRpt == t.Type));
+                            matchedTests.Add(tests.Find(t => TestType.Smear == t.Type));
                         }
                         else
                         {
                             // HsCRP and basophil differential results always count as latest,
                             // whatever isReportLatestResult says.
-                            bool isLatest = tmpResult.TestType == TestType.HsCRP || tmpResult.TestType == TestType.WBC_BasoDiff;
+                            bool isLatest = tmpResult.TestType == TestType.Crp || tmpResult.TestType == TestType.SAA;
                             isLatest = isLatest || isReportLatestResult;
                             CheckAndMatch(mathRes, matchedTests, tmpResult, isLatest);
                         }
@@ -148,16 +148,16 @@ namespace Quavito.Hematology.CoreDomains
                     // Nullable times compare equal when both are empty. A result with no analyse
                     // time is therefore reported as ExistingResult whenever an unfilled CBC order
                     // exists. So the fill path below only runs with a real analyse time.
-                    containsDuplicateTest = tests.Any(t => TestType.CBC == t.Type && analyseInfo.AnalyseTime == t.AnalyseInfo.AnalyseTime);
+                    containsDuplicateTest = tests.Any(t => TestType.BloodRoutine == t.Type && analyseInfo.AnalyseTime == t.AnalyseInfo.AnalyseTime);
 
                     if (containsDuplicateTest)
                     {
-                        return MatchResult.ExistingResult;
+                        return MatchResult.Redundance;
                     }
 
                     // An ordered CBC test that has no analyse time yet is filled in place rather
                     // than adding a new test.
-                    noResultTest = tests.FirstOrDefault(t => TestType.CBC == t.Type && !t.AnalyseInfo.AnalyseTime.HasValue);
+                    noResultTest = tests.FirstOrDefault(t => TestType.BloodRoutine == t.Type && !t.AnalyseInfo.AnalyseTime.HasValue);
 
                     if (noResultTest != null)
                     {
@@ -184,7 +184,7 @@ namespace Quavito.Hematology.CoreDomains
                         this.UpdateTATTime(analyseInfo.AnalyseTime.Value);
                         matchedTest = test;
                         isSuccess = true;
-                        return  isMatch ? MatchResult.Match : MatchResult.NotMatch;
+                        return  isMatch ? MatchResult.Matched : MatchResult.NotMatch;
                     }
 
                     // With no open order and the RB tests already filled, the result is refused.
@@ -192,17 +192,17 @@ namespace Quavito.Hematology.CoreDomains
 
                     if (isRBTestsFilled)
                     {
-                        return MatchResult.TestsFilled;
+                        return MatchResult.Blocked;
                     }
 
                     this.sampleInfo.IsSuggestRecheck = sampleInfo.IsSuggestRecheck;
                     // A CBC test already present makes this one a recheck; the first one is
                     // Normal.
-                    ResultType type = (tests != null && tests.Exists(t => TestType.CBC == t.Type))
-                        ? ResultType.Recheck : ResultType.Normal;
+                    ResultType type = (tests != null && tests.Exists(t => TestType.BloodRoutine == t.Type))
+                        ? ResultType.Repeated : ResultType.Matched;
                     matchedTest = CreateTest(this, analyseInfo, graphData, testParams, alarms, type);
                     tests.Add(matchedTest as Test);
-                    this.AutoSetCurrentTest(isReportLatestResult, TestType.CBC);
+                    this.AutoSetCurrentTest(isReportLatestResult, TestType.BloodRoutine);
                     this.OnResultMergeFinished(analyseInfo.AnalyseMode, new TestType[] { matchedTest.Type });
                     // Precondition: analyseInfo.AnalyseTime must have a value, since Value is read
                     // after the new test is already added.
@@ -210,7 +210,7 @@ namespace Quavito.Hematology.CoreDomains
                     isSuccess = true;
                     // The new test is kept either way. Duplicate only tells the caller that more
                     // than one RB test now exists.
-                    return RBTestCount > 1 ? MatchResult.Duplicate : MatchResult.Match;
+                    return RBTestCount > 1 ? MatchResult.Duplicate : MatchResult.Matched;
                 }
             }
             finally
@@ -235,11 +235,11 @@ namespace Quavito.Hematology.CoreDomains
                 throw new ArgumentNullException("parameters");
             }
             // These locals exist only so the finally block can log why the call ended.
-            var op = SampleOperateState.IDLE;
+            var op = SampleOperateState.Idle;
             var checkVersionOK = true;
             var invalidTestCount = 0;
             var forbidReport = ReportType.Unknown;
-            var forbidReportState = SampleState.UNKNOWN;
+            var forbidReportState = SampleState.None;
             var isSuccess = false;
             try
             {
@@ -248,16 +248,16 @@ namespace Quavito.Hematology.CoreDomains
                     // Any operation in progress makes the call return Busy without touching the
                     // tests.
                     op = operateState;
-                    if (op != SampleOperateState.IDLE)
+                    if (op != SampleOperateState.Idle)
                     {
-                        return OperateResult.Busy;
+                        return OperateResult.IsEditting;
                     }
 
                     checkVersionOK = this.CheckVersionExceptEmpty(version);
 
                     if (!checkVersionOK)
                     {
-                        return OperateResult.NeedUpdate;
+                        return OperateResult.OutOfDate;
                     }
 
                     var testAndValidParams = new Dictionary<Test, Parameters>();
@@ -290,7 +290,7 @@ namespace Quavito.Hematology.CoreDomains
                         {
                             forbidReport = type;
                             forbidReportState = st;
-                            return OperateResult.ReportHasAudited;
+                            return OperateResult.Audited;
                         }
                     }
 
@@ -302,12 +302,12 @@ namespace Quavito.Hematology.CoreDomains
                     // tests passed in.
                     this.customParamResult.ForEach(p =>
                     {
-                        p.Status |= ParamObjectStatus.IsPartlyApproved;
+                        p.Status |= ParamObjectStatus.Audited;
                     });
                     // The version changes only when parameters were actually applied.
                     UpdateVersion();
                     isSuccess = true;
-                    return OperateResult.Success;
+                    return OperateResult.True;
                 }
             }
             finally
@@ -331,10 +331,10 @@ namespace Quavito.Hematology.CoreDomains
 
         public OperateResult Recover(string version, List<string> testIds)
         {
-            var opSampleState = SampleOperateState.IDLE;
+            var opSampleState = SampleOperateState.Idle;
             var checkVersionOK = false;
             Report limitRecoveringReport = null;
-            SampleState limitRecoveringReportState = SampleState.UNKNOWN;
+            SampleState limitRecoveringReportState = SampleState.None;
             var nooriginResult = false;
             var removingTestCount = 0;
             var needUpdate = false;
@@ -346,16 +346,16 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     opSampleState = operateState;
 
-                    if (opSampleState != SampleOperateState.IDLE)
+                    if (opSampleState != SampleOperateState.Idle)
                     {
-                        return OperateResult.Busy;
+                        return OperateResult.IsEditting;
                     }
 
                     checkVersionOK = this.CheckVersion(version);
 
                     if (!checkVersionOK)
                     {
-                        return OperateResult.NeedUpdate;
+                        return OperateResult.OutOfDate;
                     }
 
                     // Deferred query: it is enumerated again by the report check and by the
@@ -368,7 +368,7 @@ namespace Quavito.Hematology.CoreDomains
                         var report = this.GetReportInternal(reportType);
 
                         var reportState = (report == null)
-                            ? SampleState.UNKNOWN
+                            ? SampleState.None
                             : report.State;
                         // Recovery continues only when every affected report exists and
                         // Report.CanEdit allows its state. A missing report also gives Limit.
@@ -378,7 +378,7 @@ namespace Quavito.Hematology.CoreDomains
                         {
                             limitRecoveringReport = report;
                             limitRecoveringReportState = reportState;
-                            return OperateResult.Limit;
+                            return OperateResult.NoAuthority;
                         }
                     }
 
@@ -407,12 +407,12 @@ namespace Quavito.Hematology.CoreDomains
                                     if (tobeRecoveredParam.OrgResult == null)
                                     {
                                         nooriginResult = true;
-                                        return OperateResult.Failure;
+                                        return OperateResult.False;
                                     }
 
                                     tobeRecoveredParam.Result = tobeRecoveredParam.OrgResult;
                                     tobeRecoveredParam.Flag = tobeRecoveredParam.OrgFlag;
-                                    tobeRecoveredParam.Status = ParamObjectStatus.Normal;
+                                    tobeRecoveredParam.Status = ParamObjectStatus.None;
                                 }
                             }
 
@@ -420,7 +420,7 @@ namespace Quavito.Hematology.CoreDomains
 
                             // A CBC test with an analyse time, an empty analyse mode and no
                             // parameters left is removed from the sample.
-                            if ((TestType.CBC == targetTest.Type) && (parameters.Count <= 0))
+                            if ((TestType.BloodRoutine == targetTest.Type) && (parameters.Count <= 0))
                             {
                                 if (targetTest.AnalyseInfo.AnalyseTime.HasValue && string.IsNullOrEmpty(targetTest.AnalyseInfo.AnalyseMode))
                                 {
@@ -442,7 +442,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
 
                     isSuccess = true;
-                    return OperateResult.Success;
+                    return OperateResult.True;
                 }
             }
             finally
@@ -539,7 +539,7 @@ namespace Quavito.Hematology.CoreDomains
 
                     // A standalone test for micro check values is created only when the sample has
                     // no CBC test. Otherwise rbId stays empty.
-                    if (!tests.Exists(t => TestType.CBC == t.Type)
+                    if (!tests.Exists(t => TestType.BloodRoutine == t.Type)
                         && null != microParams && microParams.Count > 0)
                     {
                         // The created test takes the sample's analyze time, since no analyzer run
@@ -554,7 +554,7 @@ namespace Quavito.Hematology.CoreDomains
                             new GraphData(),
                             microParams,
                             new AbnormalAlarm(),
-                            ResultType.Normal);
+                            ResultType.Matched);
                         tests.Add(test);
 
                         // Lets the caller find the test that was just created for the micro check

@@ -38,9 +38,9 @@ namespace Quavito.Hematology.CoreDomains
                             // and all the others become OutDate. Tests of other types are not
                             // touched.
                             if (t.Identifier == testID)
-                                t.State = ResultType.Current;
+                                t.State = ResultType.Matched;
                             else
-                                t.State = ResultType.OutDate;
+                                t.State = ResultType.Repeated;
                         }
                     }
                     isSuccess = true;
@@ -80,7 +80,7 @@ namespace Quavito.Hematology.CoreDomains
                         return null;
 
                     var test = tests.FirstOrDefault(
-                        t => ResultType.Current == t.State && t.Type == testType);
+                        t => ResultType.Matched == t.State && t.Type == testType);
 
                     isSuccess = null != test;
                     return test;
@@ -162,11 +162,11 @@ namespace Quavito.Hematology.CoreDomains
         /// <returns>the result of the shift operation</returns>
         public OperateResult ShiftAuditMethod(ReportType reportType, SampleState targetState, string version)
         {
-            SampleOperateState oriOperateState = SampleOperateState.Default;
+            SampleOperateState oriOperateState = SampleOperateState.Idle;
             bool checkVersionOK = false;
             Report report = null;
-            SampleState reportState = SampleState.Unreviewed;
-            OperateResult shiftOk = OperateResult.ChangeReportFail;
+            SampleState reportState = SampleState.None;
+            OperateResult shiftOk = OperateResult.False;
             bool isReportUpdated = false;
             bool isSuccess = false;
 
@@ -177,29 +177,29 @@ namespace Quavito.Hematology.CoreDomains
                     oriOperateState = operateState;
                     // Audit shifts are only allowed while the sample is in the Default operate
                     // state. The version is checked after this state check.
-                    if (oriOperateState != SampleOperateState.Default)
+                    if (oriOperateState != SampleOperateState.Idle)
                     {
-                        return OperateResult.SampleOutDate;
+                        return OperateResult.NotToday;
                     }
 
                     checkVersionOK = CheckVersion(version);
                     if (!checkVersionOK)
                     {
-                        return OperateResult.VersionOutdated;
+                        return OperateResult.OutOfDate;
                     }
 
                     report = GetReportInternal(reportType);
-                    reportState = report == null ? SampleState.Unreviewed : report.State;           //current state
+                    reportState = report == null ? SampleState.None : report.State;           //current state
 
-                    shiftOk = report == null ? OperateResult.ChangeReportFail :                   //can not find target report to change
+                    shiftOk = report == null ? OperateResult.False :                   //can not find target report to change
                         report.ShiftAuditMethod(targetState, out isReportUpdated);
 
-                    if (shiftOk == OperateResult.Ok)
+                    if (shiftOk == OperateResult.True)
                     {
                         // The manual resolved state is applied only when the shift succeeded and
                         // actually changed the report.
                         if (isReportUpdated)                                                         //the report has been modified
-                            Resolve(ResolvedState.ResolvedMannual);
+                            Resolve(ResolvedState.Resolved);
                     }
 
                     // The version changes whenever the report was modified, even when the shift
@@ -208,7 +208,7 @@ namespace Quavito.Hematology.CoreDomains
                     if (isReportUpdated)                                                                //no matter changestatefail or success,version must update
                         UpdateVersion();
 
-                    isSuccess = shiftOk == OperateResult.Ok;                                        //trace info only for whole function success
+                    isSuccess = shiftOk == OperateResult.True;                                        //trace info only for whole function success
                     return shiftOk;
                 }
             }
@@ -258,7 +258,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // TAT is only checked for samples in the Default operate state. Any other state
                 // always yields false.
-                if (operateState == SampleOperateState.Default)
+                if (operateState == SampleOperateState.Idle)
                 {
                     var result = false;
                     foreach (var report in reports)
@@ -293,7 +293,7 @@ namespace Quavito.Hematology.CoreDomains
                 return CurrentParameters;
             }
 
-            var test = GetCurrentTest(TestType.CBC);
+            var test = GetCurrentTest(TestType.BloodRoutine);
             Parameters parameters = null;
             // A LIS test takes priority over the current CBC test. In that case only
             // LisTestIdentifier is filled in, and TestIdentifier stays empty.
@@ -325,7 +325,7 @@ namespace Quavito.Hematology.CoreDomains
                 throw new ArgumentNullException("smear");
             }
 
-            ItemSource oriSmearItemSource = ItemSource.Analyzer;
+            ItemSource oriSmearItemSource = ItemSource.Default;
             ItemSource smearItemSource = smear.ItemSource;
             var result = MergeSmearResult.SmearAdded;
             string remainTestItemsTmp = string.Empty;
@@ -340,19 +340,19 @@ namespace Quavito.Hematology.CoreDomains
                         tests = new List<Test>();
                     }
                     remainTestItemsTmp = remainTestItems;
-                    bool isContainSmear = tests.Exists(t => TestType.SmearAnalysis == t.Type);
+                    bool isContainSmear = tests.Exists(t => TestType.Smear == t.Type);
                     // At most one smear test is kept per sample. When one exists, the first is
                     // updated in place instead of another being added.
-                    Test test = isContainSmear ? tests.FirstOrDefault(t => TestType.SmearAnalysis == t.Type) : new Test(this, GuidCreator.NewGuid().ToString());       //find test if any update update it,else add it
+                    Test test = isContainSmear ? tests.FirstOrDefault(t => TestType.Smear == t.Type) : new Test(this, GuidCreator.NewGuid().ToString());       //find test if any update update it,else add it
 
                     //backup data to trace finally
                     oriSmearItemSource = test.ItemSource;
 
                     //update data
-                    test.State = ResultType.Current;
+                    test.State = ResultType.Matched;
                     // Type must be set before InitTransmitState, because the transmit state is
                     // derived from test.Type.
-                    test.Type = TestType.SmearAnalysis;
+                    test.Type = TestType.Smear;
                     test.TransmitState = TransmitStateHelper.InitTransmitState(test.Type);
                     test.AnalyseInfo = (SmearAnalyseInfo)smear.AnalyzeInfo.Clone();
                     var smearResult = test.SmearResult;
@@ -360,10 +360,10 @@ namespace Quavito.Hematology.CoreDomains
                     // The result counts as analyzer-sourced if the existing smear test already
                     // was, if the incoming smear is, or if the remaining test items still contain
                     // "SMST". Otherwise it is marked as user-entered.
-                    test.ItemSource = (isContainSmear && ItemSource.Analyzer == oriSmearItemSource)
-                        || ItemSource.Analyzer == smearItemSource                                                 //if orihas or update is actual then update to actual
+                    test.ItemSource = (isContainSmear && ItemSource.Default == oriSmearItemSource)
+                        || ItemSource.Default == smearItemSource                                                 //if orihas or update is actual then update to actual
                         || remainTestItemsTmp.Contains("SMST")               //if the remain contains the smear item ,then the update ItemSource is actual
-                        ? ItemSource.Analyzer : ItemSource.User;
+                        ? ItemSource.Default : ItemSource.Extra;
 
                     //add to tests if is new
                     if (!isContainSmear)
@@ -373,7 +373,7 @@ namespace Quavito.Hematology.CoreDomains
 
                     // "SMST" is reported as the merged item only for a pathologic smear. Otherwise
                     // an empty item is passed.
-                    OnResultMergeFinished(SmearResult.Pathologic == smear.Result ? "SMST" : string.Empty,
+                    OnResultMergeFinished(SmearResult.Fail == smear.Result ? "SMST" : string.Empty,
                         new TestType[] { test.Type });
 
                     //update TAT timer start time
@@ -382,7 +382,7 @@ namespace Quavito.Hematology.CoreDomains
                     // smearResult holds the value from before this merge. A non-default value
                     // means the sample already had a smear result, so the merge counts as a
                     // reanalysis.
-                    result = default(SmearResult) != smearResult ? MergeSmearResult.SmearReanalysed : MergeSmearResult.SmearAdded;
+                    result = default(SmearResult) != smearResult ? MergeSmearResult.SmearRefreshed : MergeSmearResult.SmearAdded;
                     return result;
                 }
             }
@@ -536,13 +536,13 @@ namespace Quavito.Hematology.CoreDomains
                     // For each type with no current test but at least one out-of-date test, the
                     // first out-of-date test in list order becomes current. That test is not
                     // necessarily the most recently analysed one.
-                    if (!localTests.Exists(t => type == t.Type && ResultType.Current == t.State)     //have no current data
-                        && localTests.Exists(t => type == t.Type && ResultType.OutDate == t.State))
+                    if (!localTests.Exists(t => type == t.Type && ResultType.Matched == t.State)     //have no current data
+                        && localTests.Exists(t => type == t.Type && ResultType.Repeated == t.State))
                     {
-                        var test = localTests.FirstOrDefault(t => type == t.Type && ResultType.OutDate == t.State);
+                        var test = localTests.FirstOrDefault(t => type == t.Type && ResultType.Repeated == t.State);
                         if (test != null)
                         {
-                            test.State = ResultType.Current;
+                            test.State = ResultType.Matched;
                         }
                     }
                 }
@@ -637,13 +637,13 @@ namespace Quavito.Hematology.CoreDomains
                         {
                             // Unknown ids are skipped. True is returned even if no id matched,
                             // provided the sample has at least one test.
-                            test.PrintState = TestPrintState.Printed; //set print state
+                            test.PrintState = TestPrintState.HasPrinted; //set print state
 
                             // The sample becomes Printed as soon as any one of its tests is
                             // printed.
-                            if (printState != SamplePrintState.Printed)  //the first time to set printed
+                            if (printState != SamplePrintState.HasPrinted)  //the first time to set printed
                             {
-                                printState = SamplePrintState.Printed;                            //set print state 
+                                printState = SamplePrintState.HasPrinted;                            //set print state 
                             }
                         }
                     }
@@ -672,7 +672,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // ResolvedMannual is sticky. Once it is set, later calls never change the resolved
                 // state.
-                if (ResolvedState.ResolvedMannual != resolvedState)
+                if (ResolvedState.Resolved != resolvedState)
                 {
                     resolvedState = state;
                 }

@@ -184,7 +184,7 @@ namespace Quavito.Hematology.CoreDomains
             }
             else
             {
-                return OperateResult.Fail;
+                return OperateResult.False;
             }
         }
 
@@ -199,7 +199,7 @@ namespace Quavito.Hematology.CoreDomains
             var test = new Test(owner, id);
             test.State = state;
             // Tests from this factory are always RB tests whatever the analyse info says.
-            test.Type = TestType.RBTest;
+            test.Type = TestType.BloodRoutine;
             test.AnalyseInfo = analyseInfo;
             test.GraphDataInternal = new LightWeight<GraphData>(graphData, () => graphData);
             test.Parameters = testParams;
@@ -214,7 +214,7 @@ namespace Quavito.Hematology.CoreDomains
             string id = GuidCreator.NewGuid().ToString();
             var test = new Test(owner, id);
             test.Type = type;
-            test.State = ResultType.Initial;
+            test.State = ResultType.Matched;
             test.AnalyseInfo = analyzeInfo;
             test.GraphDataInternal = gd == null ? null : new LightWeight<GraphData>(gd, () => gd);
             test.Parameters = new Parameters();
@@ -301,7 +301,7 @@ namespace Quavito.Hematology.CoreDomains
             // plain Test.
             switch (testType)
             {
-                case TestType.ScanningTest:
+                case TestType.ThirdPartyScanning:
                     t = new ThirdPartyScanningTest(owner, id);
                     t.Type = testType;
                     break;
@@ -348,7 +348,7 @@ namespace Quavito.Hematology.CoreDomains
             test.AnalyseInfo = (CrpAnalyseInfo)result.AnalyzeInfo.Clone();
             test.Parameters = result.Parameters;
             test.FlagAlarms = result.Alaram;
-            test.PrintState = TestPrintState.Printed;
+            test.PrintState = TestPrintState.HasPrinted;
             test.CorrectInfo = sample.CrpCorrectInfo;
         }
 
@@ -363,7 +363,7 @@ namespace Quavito.Hematology.CoreDomains
             test.AnalyseInfo = (AnalyseInfo)result.AnalyzeInfo.Clone();
             test.Parameters = result.Parameters;
             test.FlagAlarms = result.Alaram;
-            test.PrintState = TestPrintState.Printed;
+            test.PrintState = TestPrintState.HasPrinted;
         }
 
         internal void CheckAndMatch(CommonMatchResult status, List<ITest> matchedTests, AnalyzerResultBase result, bool setLastestReportTest)
@@ -458,7 +458,7 @@ namespace Quavito.Hematology.CoreDomains
                 var firstSameTest = sample.tests.Any(t => testType == t.Type && t.AnalyzeTime == testResult.AnalyzeTime);
                 if (firstSameTest)
                 {
-                    ret.MatchResult = MatchResult.DuplicatedResult;
+                    ret.MatchResult = MatchResult.Duplicate;
                     return ret;
                 }
 
@@ -471,7 +471,7 @@ namespace Quavito.Hematology.CoreDomains
                 var testsOverflow = CheckTestsOverflow(sample.tests, testType, maxTestCount);
                 if (testsOverflow)
                 {
-                    ret.MatchResult = MatchResult.ResultOverRange;
+                    ret.MatchResult = MatchResult.SampleMode;
                     return ret;
                 }
 
@@ -481,7 +481,7 @@ namespace Quavito.Hematology.CoreDomains
                 var preDefinedTest = sample.tests.FirstOrDefault(t => testType == t.Type && !t.AnalyzeTime.HasValue);
                 // Worked out before filling, so it reflects only earlier results: the first result
                 // is Initial and later ones are ReTest.
-                var testState = analyzed ? ResultType.ReTest : ResultType.Initial;
+                var testState = analyzed ? ResultType.Repeated : ResultType.Matched;
                 var test = preDefinedTest != null ? preDefinedTest : creator(sample, testResult);
                 filler(sample, test, testResult, testState);
                 // A filled placeholder is already in the collection, and adding it again would
@@ -491,7 +491,7 @@ namespace Quavito.Hematology.CoreDomains
                     sample.tests.Add(test);
                 }
                 
-                ret.MatchResult = MatchResult.OK;
+                ret.MatchResult = MatchResult.Matched;
                 ret.MatchedTestInternal = test;
                 return ret;
             }

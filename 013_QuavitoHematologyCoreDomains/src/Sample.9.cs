@@ -28,7 +28,7 @@ namespace Quavito.Hematology.CoreDomains
             int resolvingReportCount = 0;
             
             string reexamAuditRemark = remarkDic != null && remarkDic.ContainsKey(SystemAutoRemarkType.ReexamAudit) ? remarkDic[SystemAutoRemarkType.ReexamAudit] : string.Empty;
-            string microCheckAduitRemark = remarkDic != null && remarkDic.ContainsKey(SystemAutoRemarkType.MicroCheckResultAudit) ? remarkDic[SystemAutoRemarkType.MicroCheckResultAudit] : string.Empty;
+            string microCheckAduitRemark = remarkDic != null && remarkDic.ContainsKey(SystemAutoRemarkType.MircroCheckAudit) ? remarkDic[SystemAutoRemarkType.MircroCheckAudit] : string.Empty;
             try
             {
                 lock (this)
@@ -39,12 +39,12 @@ namespace Quavito.Hematology.CoreDomains
                         // The result is assigned before returning so the finally block logs it.
                         // Every requested type gets NotAllowed while the sample is busy with
                         // another operation.
-                        return operateResultDic = reportTypes.ToDictionary(t => t, t => new ReportAuditOperateResult() { OpResult = OperateResult.NotAllowed, StateAfterAudit = GetReportState(t) });
+                        return operateResultDic = reportTypes.ToDictionary(t => t, t => new ReportAuditOperateResult() { OpResult = OperateResult.NoAuthority, StateAfterAudit = GetReportState(t) });
                     }
 
                     if (!CheckVersionExceptEmpty(version))
                     {
-                        return operateResultDic = reportTypes.ToDictionary(t => t, t => new ReportAuditOperateResult() { OpResult = OperateResult.TimeConflict, StateAfterAudit = GetReportState(t) });
+                        return operateResultDic = reportTypes.ToDictionary(t => t, t => new ReportAuditOperateResult() { OpResult = OperateResult.NotToday, StateAfterAudit = GetReportState(t) });
                     }
 
                     AnalyzeModeGroup[] groups = AnalyzeModeWords.GetGroups(remainTestItems);
@@ -53,7 +53,7 @@ namespace Quavito.Hematology.CoreDomains
                         Report report = reports.FirstOrDefault(r => r.Type == reportType);
                         // A missing report is reported as NotStart with NotExist, and the other
                         // requested types are still processed.
-                        operateResultDic[reportType] = new ReportAuditOperateResult() { StateAfterAudit = report == null ? SampleState.NotStart : report.State };
+                        operateResultDic[reportType] = new ReportAuditOperateResult() { StateAfterAudit = report == null ? SampleState.None : report.State };
                         wrongReportTypeCount += report == null ? 1 : 0;
 
                         if (report == null)
@@ -68,7 +68,7 @@ namespace Quavito.Hematology.CoreDomains
                         bool isEffective = IsReportEffective(report, tests, groups);
                         if (!isEffective)
                         {
-                            operateResultDic[reportType].OpResult = OperateResult.Success;
+                            operateResultDic[reportType].OpResult = OperateResult.True;
                             continue;
                         }
 
@@ -78,15 +78,15 @@ namespace Quavito.Hematology.CoreDomains
                         operateResultDic[reportType].StateAfterAudit = report.State;
                         SampleState newReportState = report.State;
 
-                        bool resolveChanged = ReportTypeHelper.ConcernResolveState(report.Type) && opResult == OperateResult.Success;
+                        bool resolveChanged = ReportTypeHelper.ConcernResolveState(report.Type) && opResult == OperateResult.True;
                         resolvingReportCount += resolveChanged ? 1 : 0;
-                        changedReportCount += opResult == OperateResult.Success ? 1 : 0;
+                        changedReportCount += opResult == OperateResult.True ? 1 : 0;
                         CheckAndUpdateRemark(report,reexamAuditRemark,microCheckAduitRemark, oldReportState, newReportState, reportType);
                     }
                     // Resolve runs at most once, however many resolve-relevant reports changed.
                     if (resolvingReportCount > 0)
                     {
-                        Resolve(ResolvedState.Auto);
+                        Resolve(ResolvedState.Resolved);
                     }
                     // The version is renewed once per call, and only when at least one report
                     // audit succeeded. A caller still holding the old version will then get
@@ -103,7 +103,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // NotExist, NotAllowed and TimeConflict all count as failures for logging. An
                 // empty reportTypes yields an empty dictionary and no log line.
-                bool failed = operateResultDic.Values.Any(r => r.OpResult != OperateResult.Success);
+                bool failed = operateResultDic.Values.Any(r => r.OpResult != OperateResult.True);
                 TraceLogger.RecordInfoIf(failed, "Sample.Audit:fail, this is {0}, method is {1}, auditer is {2}, auditTime is {3}, reportTypes is {4}, op is {5}, opresults is {6}, wrongReportTypeCount is {7}, changedReportCount is {8}, resolvingReportCount is {9}.", this, method, auditer, auditTime, string.Join("+", reportTypes), opstate, string.Join("+",operateResultDic), wrongReportTypeCount,changedReportCount,resolvingReportCount);
             }
         }
@@ -192,7 +192,7 @@ namespace Quavito.Hematology.CoreDomains
         private static bool CanEdit(List<Report> reports, List<Test> tests, string remainTestItems, SampleOperateState opstate, out Report limitEditReport, out SampleState limitEditReportState)
         {
             limitEditReport = null;
-            limitEditReportState = SampleState.NotStart;
+            limitEditReportState = SampleState.None;
             AnalyzeModeGroup[] groups = AnalyzeModeWords.GetGroups(remainTestItems);
             foreach (Report report in reports)
             {
@@ -317,9 +317,9 @@ namespace Quavito.Hematology.CoreDomains
 
         private void UpdateQueryStateWhenFinishCount()
         {
-            var oldQueryState = SampleQueryState.NotAnalyzed;
+            var oldQueryState = SampleQueryState.OK;
             bool occursBreak = false;
-            var oldResolveState = ResolvedState.Manual;
+            var oldResolveState = ResolvedState.Resolved;
             bool resolveStateChanged = false;
             
             try
@@ -332,7 +332,7 @@ namespace Quavito.Hematology.CoreDomains
                     bool forceResolve = queryState.ForceResolve();
                     // ForceResolve can only move the state to Auto. It never returns a resolved
                     // sample to Manual.
-                    resolvedState = forceResolve ? ResolvedState.Auto : oldResolveState;
+                    resolvedState = forceResolve ? ResolvedState.Resolved : oldResolveState;
                     resolveStateChanged = oldResolveState != resolvedState;
                 }
             }
@@ -351,18 +351,18 @@ namespace Quavito.Hematology.CoreDomains
             try
             {
                 oldRemainTestItems = remainTestItems;
-                if (AnalyzeModeWords.HasMode(analyzeMode, AnalyzeModeGroup.Reexam))
+                if (AnalyzeModeWords.HasMode(analyzeMode, AnalyzeModeGroup.BloodRoutine))
                 {
-                    var testItems = AnalyzeModeWords.GetMode(analyzeMode, AnalyzeModeGroup.Reexam);
-                    var oldTestItems = AnalyzeModeWords.GetMode(remainTestItems, AnalyzeModeGroup.Reexam);
+                    var testItems = AnalyzeModeWords.GetMode(analyzeMode, AnalyzeModeGroup.BloodRoutine);
+                    var oldTestItems = AnalyzeModeWords.GetMode(remainTestItems, AnalyzeModeGroup.BloodRoutine);
                     // Reexam items are taken off only when the items still pending are a sub-mode
                     // of the merged result's reexam items. A partial reexam result leaves them
                     // pending.
                     if ((!string.IsNullOrEmpty(oldTestItems) && AnalyzeModeWords.IsSubMode(oldTestItems, testItems, true)))
                     {
-                        remainTestItems = AnalyzeModeWords.Substract(remainTestItems, AnalyzeModeGroup.Reexam);
+                        remainTestItems = AnalyzeModeWords.Substract(remainTestItems, AnalyzeModeGroup.BloodRoutine);
 
-                        if (!AnalyzeModeWords.HasMode(remainTestItems, AnalyzeModeGroup.Reexam))
+                        if (!AnalyzeModeWords.HasMode(remainTestItems, AnalyzeModeGroup.BloodRoutine))
                         {
                             // When no reexam items remain, the rerun device policy, dilution and
                             // multi-quantity settings are reset so they do not carry over to a
@@ -379,7 +379,7 @@ namespace Quavito.Hematology.CoreDomains
                 AnalyzeModeGroup[] groupsExceptReexam = ((AnalyzeModeGroup[])Enum.GetValues(typeof(AnalyzeModeGroup))).ToArray();
                 foreach (AnalyzeModeGroup group in groupsExceptReexam)
                 {
-                    if (group == AnalyzeModeGroup.None || group == AnalyzeModeGroup.Reexam || !AnalyzeModeWords.HasMode(analyzeMode, group))
+                    if (group == AnalyzeModeGroup.None || group == AnalyzeModeGroup.BloodRoutine || !AnalyzeModeWords.HasMode(analyzeMode, group))
                     {
                         continue;
                     }
@@ -436,28 +436,28 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         continue;
                     }
-                    if (t.Parameters.Exists(p => (p.Status & ParamObjectStatus.Unaudited) == ParamObjectStatus.Unaudited))
+                    if (t.Parameters.Exists(p => (p.Status & ParamObjectStatus.ReView) == ParamObjectStatus.ReView))
                     {
                         tag = true;
                         // The cleared set is built as a new Parameters object and assigned back,
                         // rather than the existing collection being edited. For example,
                         // Unaudited|X becomes X.
                         Parameters ups = Parameters.Create((IEnumerable<ParamObject>)t.Parameters);
-                        ups.ForEach(p => p.Status = p.Status & ~ParamObjectStatus.Unaudited);
+                        ups.ForEach(p => p.Status = p.Status & ~ParamObjectStatus.ReView);
                         t.Parameters = ups;
                     }
                 }
                 // Custom parameter results are always cleared but never affect the return value.
                 // It is true only if some test parameter was unaudited.
-                customParamResult.ForEach(p => p.Status = p.Status & ~ParamObjectStatus.Unaudited);
+                customParamResult.ForEach(p => p.Status = p.Status & ~ParamObjectStatus.ReView);
                 return tag;
             }
         }
 
         internal void UpdateSampleAlertFlags()
         {
-            AbnormalAlertType newSampleAlertFlags = AbnormalAlertType.NoAlert;
-            AbnormalAlertType oldSampleAlertFlags = AbnormalAlertType.NoAlert;
+            AbnormalAlertType newSampleAlertFlags = AbnormalAlertType.None;
+            AbnormalAlertType oldSampleAlertFlags = AbnormalAlertType.None;
             bool alarmChanged = false;
             try
             {
@@ -524,7 +524,7 @@ namespace Quavito.Hematology.CoreDomains
         internal void NotifyReportShiftAuditMethod(Report report)
         {
             // Only a report in Occupied state is moved to wait for micro-check.
-            if (report.State == SampleState.Occupied)
+            if (report.State == SampleState.UnCompleted)
             {
                 NotifyReportSetWaitMicroCheck(report);
             }

@@ -24,18 +24,18 @@ namespace Quavito.Hematology.CoreDomains
         private static Dictionary<TestType, OrderTestCreator> orderTestCreators
             = new Dictionary<TestType, OrderTestCreator>()
             {
-                {TestType.Hematology,
+                {TestType.BloodRoutine,
                     (sample,ai,m)=>{
                         // The mode is set on a new AnalyseInfo built from ai, not on ai itself.
                         // Hematology and HbA1c tests get a GraphData; CRP and Smear pass null.
                         var a = new AnalyseInfo(ai) {AnalyseMode = m};
-                        return CreateOrderTestCommon(sample,TestType.Hematology, a, new GraphData());
+                        return CreateOrderTestCommon(sample,TestType.BloodRoutine, a, new GraphData());
                     }
                 },
-                {TestType.CRP,
+                {TestType.Crp,
                     (sample,ai,m)=>{
                         var a = new CrpAnalyseInfo(ai) {AnalyseMode = m};
-                        return CreateOrderTestCommon(sample,TestType.CRP, a, null);
+                        return CreateOrderTestCommon(sample,TestType.Crp, a, null);
                     }
                 },
                 {TestType.Smear,
@@ -62,7 +62,7 @@ namespace Quavito.Hematology.CoreDomains
             new Dictionary<TestType, Func<Sample, AnalyzerResultBase, CommonMatchSampleResultEntry>>()
             {
                 {
-                    TestType.SmearScanning,
+                    TestType.Smear,
                     (s, r) =>
                        MatchCommon(s, 
                        r as AnalyzerThirdPartyScanningResult,
@@ -73,7 +73,7 @@ namespace Quavito.Hematology.CoreDomains
                 },
 
                 {
-                    TestType.CRP,
+                    TestType.Crp,
                     (s, r) =>
                         MatchCommon(s, 
                             r as AnalyzerCrpResult, 
@@ -116,7 +116,7 @@ namespace Quavito.Hematology.CoreDomains
             ReportsUnauditOperationResult ret = new ReportsUnauditOperationResult();
             // These are declared before the try so the finally block can log them, even after an
             // early return.
-            SampleOperateState state = SampleOperateState.Normal;
+            SampleOperateState state = SampleOperateState.Idle;
             var checkVersionOK = false;
             var currentTestItemGroups = string.Empty;
 
@@ -128,13 +128,13 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     #region state invalid
                     state = this.operateState;
-                    if (state != SampleOperateState.Normal)
+                    if (state != SampleOperateState.Idle)
                     {
                         // Every requested report type gets the same failure code. ToDictionary
                         // throws if reportTypes holds a duplicate.
                         ret.ReportUnauditResults
                             = reportTypes
-                             .ToDictionary(t => t, t => OperateResult.Sample_Invalid);
+                             .ToDictionary(t => t, t => OperateResult.InvalidSample);
                         return ret;
                     }
                     #endregion
@@ -148,7 +148,7 @@ namespace Quavito.Hematology.CoreDomains
                         ret.ReportUnauditResults
                             = reportTypes
                              .ToDictionary(t => t,
-                                           t => OperateResult.ProcessBySomeoneElse);
+                                           t => OperateResult.IsEditting);
                         return ret;
                     }
                     #endregion
@@ -174,7 +174,7 @@ namespace Quavito.Hematology.CoreDomains
                     // The version moves only if something changed: at least one report returned
                     // Success, or partial parameters were corrected.
                     var isUnauditSuccess =
-                        ret.ReportUnauditResults.Any(r => r.Value == OperateResult.Success)
+                        ret.ReportUnauditResults.Any(r => r.Value == OperateResult.True)
                         || ret.UnauditPartialParameters;
                     //如果至少1个取消了全部审核，或者某项目取消了部分审核，则更新样本版本号
                     if (isUnauditSuccess)
@@ -191,7 +191,7 @@ namespace Quavito.Hematology.CoreDomains
                 // ProcessBySomeoneElse returns. The state and checkVersionOK values show which
                 // gate refused.
                 var isUnauditSampleFail =
-                    ret.ReportUnauditResults.Any(p => p.Value != OperateResult.Success);
+                    ret.ReportUnauditResults.Any(p => p.Value != OperateResult.True);
                 GenericLogger<TraceLogger>.RecordInfoIf(isUnauditSampleFail,
                     "Sample.Unaudit:fail, this is {0}, config is {1}, ret is {2}, "
                   + "opstate is {3}, checkVersionOK is {4}, currentTestItems is {5}.",

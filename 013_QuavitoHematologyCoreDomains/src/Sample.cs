@@ -109,7 +109,7 @@ namespace Quavito.Hematology.CoreDomains
             CreateHemaScanningOtherObservation(hst, result, frames);
 
             hst.FramesInternal = frames;
-            hst.TransmitState = TransmitState.Transmitted;
+            hst.TransmitState = TransmitState.OK;
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 lock (this)
                 {
-                    thirdParyScanningTest = tests.FirstOrDefault(t => t.Type == TestType.ThirdPartyScanningTest) as ThirdPartyScanningTest;
+                    thirdParyScanningTest = tests.FirstOrDefault(t => t.Type == TestType.ThirdPartyScanning) as ThirdPartyScanningTest;
                     wo1 = thirdParyScanningTest == null ? null : thirdParyScanningTest.ThirdPartyScanningWbcObservationInternal;
                     if (wo1 == null)
                     {

@@ -93,45 +93,45 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     var ret = new List<ITest>();
 
-                    if (AnalyzeModeWords.HasMode(totalAnalyzeMode, AnalyzeModeGroup.Blood))
+                    if (AnalyzeModeWords.HasMode(totalAnalyzeMode, AnalyzeModeGroup.BloodRoutine))
                     {
                         ret.Add(CreateTest(owner
                                         , analyseInfo
                                         , new GraphData()
                                         , new Parameters()
                                         , new AbnormalAlarm()
-                                        , ResultType.Normal)
+                                        , ResultType.Matched)
                                 );
                     }
 
-                    if (AnalyzeModeWords.HasMode(totalAnalyzeMode, AnalyzeModeGroup.CRP))
+                    if (AnalyzeModeWords.HasMode(totalAnalyzeMode, AnalyzeModeGroup.Crp))
                     {
                         // The CRP info is built from analyseInfo, then its mode is narrowed to the
                         // CRP part of totalAnalyzeMode.
                         var crpAnalyzeInfo = new CrpAnalyseInfo(analyseInfo);
-                        crpAnalyzeInfo.AnalyseMode = AnalyzeModeWords.GetMode(totalAnalyzeMode, AnalyzeModeGroup.CRP);
+                        crpAnalyzeInfo.AnalyseMode = AnalyzeModeWords.GetMode(totalAnalyzeMode, AnalyzeModeGroup.Crp);
 
                         ret.Add(CreateTest(owner
                                         , crpAnalyzeInfo
                                         , new Parameters()
                                         , new AbnormalAlarm()
-                                        , ResultType.Normal)
+                                        , ResultType.Matched)
                                 );
                     }
 
-                    if (AnalyzeModeWords.HasMode(totalAnalyzeMode, AnalyzeModeGroup.SMEAR))
+                    if (AnalyzeModeWords.HasMode(totalAnalyzeMode, AnalyzeModeGroup.Smear))
                     {
                         // The smear info is built the same way, narrowed to the smear part of the
                         // mode.
                         var smearAnalyzeInfo = new SmearAnalyseInfo(analyseInfo);
-                        smearAnalyzeInfo.AnalyseMode = AnalyzeModeWords.GetMode(totalAnalyzeMode, AnalyzeModeGroup.SMEAR);
+                        smearAnalyzeInfo.AnalyseMode = AnalyzeModeWords.GetMode(totalAnalyzeMode, AnalyzeModeGroup.Smear);
 
                         // The smear test always starts as ExamNormal with an Auto source.
                         ret.Add(CreateTest(owner
                                         , smearAnalyzeInfo
-                                        , SmearResult.ExamNormal
-                                        , ResultType.Normal
-                                        , ItemSource.Auto)
+                                        , SmearResult.Succeed
+                                        , ResultType.Matched
+                                        , ItemSource.Default)
                                 );
                     }
                     return ret;
@@ -139,7 +139,7 @@ namespace Quavito.Hematology.CoreDomains
             // totalAnalyzeMode is passed as remainTestItems. Reports for the modes still to run
             // count as effective, and a blood mode sets the RunDevice policy.
             return Create(ConfigProvider.ReadConfig<TATInfo>(),
-                          SampleState.Intermedium,
+                          SampleState.Initial,
                           sampleInfo,
                           patientInfo,
                           observationInfo,
@@ -171,7 +171,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // Valid is only suggested. With empty remaining items, reports not made effective by
             // the single RB test stay Intermedium.
-            const SampleState ReportStateSuggested = SampleState.Valid;
+            const SampleState ReportStateSuggested = SampleState.Completed;
 
             var result = Create(ConfigProvider.ReadConfig<TATInfo>(),
                                 ReportStateSuggested,
@@ -183,7 +183,7 @@ namespace Quavito.Hematology.CoreDomains
                                 new List<string>(),//Specialist prompt messages propagated from Analyzer Observation Items
                                 string.Empty,//remain test items
                                 isHistory: false,
-                                createTestsFunc: owner => new List<ITest>() { CreateTest(owner, analyseInfo, graphData, testParams, alarms, ResultType.Normal) },
+                                createTestsFunc: owner => new List<ITest>() { CreateTest(owner, analyseInfo, graphData, testParams, alarms, ResultType.Matched) },
                                 determiningResolveState: true,
                                 isDirectTransmitQC: isDirectTransmitQC);
             return result;
@@ -209,11 +209,11 @@ namespace Quavito.Hematology.CoreDomains
             var specialistPrompt = new List<string>();
 
             // The same Valid suggestion applies, and the only test is the CRP one.
-            const SampleState ReportStateSuggested = SampleState.Valid;
+            const SampleState ReportStateSuggested = SampleState.Completed;
             string remainTestItems = String.Empty;
             var testCreator = new CreateTestsFunc(owner =>
                 {
-                    return new List<ITest>() { CreateTest(owner, analyzeInfo, crps, alarms, ResultType.Normal) };
+                    return new List<ITest>() { CreateTest(owner, analyzeInfo, crps, alarms, ResultType.Matched) };
                 });
 
             var result = Create(ConfigProvider.ReadConfig<TATInfo>(),
@@ -248,13 +248,13 @@ namespace Quavito.Hematology.CoreDomains
             var microCheckResult = new Parameters();
             var specialistPrompt = new List<string>();
 
-            const SampleState ReportStateSuggested = SampleState.Valid;
+            const SampleState ReportStateSuggested = SampleState.Completed;
             string remainTestItems = String.Empty;
             var testCreator = new CreateTestsFunc(owner =>
                 {
                     // The smear result and source come from the caller here, unlike the other
                     // overloads, which fix them to ExamNormal and Auto.
-                    return new List<ITest>() { CreateTest(owner, analyzeInfo, result, ResultType.Normal, source) };
+                    return new List<ITest>() { CreateTest(owner, analyzeInfo, result, ResultType.Matched, source) };
                 });
 
             var retResult = Create(ConfigProvider.ReadConfig<TATInfo>(),
@@ -302,7 +302,7 @@ namespace Quavito.Hematology.CoreDomains
                               List<string> specialistPrompt,
                               bool isDirectTransmitQC)
         {
-            const SampleState ReportStateSuggested = SampleState.Valid;
+            const SampleState ReportStateSuggested = SampleState.Completed;
             string remainTestItems = String.Empty;
             // A test is made only for an info whose AnalyseTime is non-null. All four infos are
             // dereferenced, so none may be null.
@@ -311,21 +311,21 @@ namespace Quavito.Hematology.CoreDomains
                     var ret = new List<ITest>();
                     if (analyseInfo.AnalyseTime != null)
                     {
-                        ret.Add(CreateTest(owner, analyseInfo, graphData, rbParams, rbAlarms, ResultType.Normal));
+                        ret.Add(CreateTest(owner, analyseInfo, graphData, rbParams, rbAlarms, ResultType.Matched));
                     }
                     if (crpAnalyseInfo.AnalyseTime != null)
                     {
-                        ret.Add(CreateTest(owner, crpAnalyseInfo, crpParams, crpAlarms, ResultType.Normal));
+                        ret.Add(CreateTest(owner, crpAnalyseInfo, crpParams, crpAlarms, ResultType.Matched));
                     }
                     if (saaAnalyseInfo.AnalyseTime != null)
                     {
-                        ret.Add(CreateSaaTest(owner, saaAnalyseInfo, saaParams, saaAlarms, ResultType.Normal));
+                        ret.Add(CreateSaaTest(owner, saaAnalyseInfo, saaParams, saaAlarms, ResultType.Matched));
                     }
                     if (smearAnalyseInfo.AnalyseTime != null)
                     {
                         // The smear test ignores any stored result and is created as ExamNormal
                         // with an Auto source.
-                        ret.Add(CreateTest(owner, smearAnalyseInfo, SmearResult.ExamNormal, ResultType.Normal, ItemSource.Auto));
+                        ret.Add(CreateTest(owner, smearAnalyseInfo, SmearResult.Succeed, ResultType.Matched, ItemSource.Default));
                     }
                     return ret;
                 });
@@ -375,7 +375,7 @@ namespace Quavito.Hematology.CoreDomains
                 // blood routine.
                 var queryState = SampleQueryStateHelper.InitQueryingSample();
                 result = Create(tatcfg,
-                                 SampleState.Intermedium,
+                                 SampleState.Initial,
                                  sampleInfo, patientInfo, observationInfo,
                                  new Parameters(), new Parameters(),
                                  new List<string>(),//specialist prompt
@@ -410,7 +410,7 @@ namespace Quavito.Hematology.CoreDomains
                 var patientInfo = new PatientInfo();
                 var observationInfo = new ReportObservationInfo();
                 result = Create(tatcfg,
-                                SampleState.Intermedium,
+                                SampleState.Initial,
                                 sampleInfo, patientInfo, observationInfo,
                                 new Parameters(), new Parameters(),
                                 new List<string>(),//specialist prompt
@@ -514,9 +514,9 @@ namespace Quavito.Hematology.CoreDomains
             // does.
             if (!String.IsNullOrEmpty(remainTestItems))
             {
-                ret.DevicePolicyRB = (AnalyzeModeWords.HasMode(remainTestItems, AnalyzeModeGroup.Blood))
-                                     ? RerunDevicePolicy.RunDevice
-                                     : RerunDevicePolicy.Unknown;
+                ret.DevicePolicyRB = (AnalyzeModeWords.HasMode(remainTestItems, AnalyzeModeGroup.BloodRoutine))
+                                     ? RerunDevicePolicy.SameDevice
+                                     : RerunDevicePolicy.Invalid;
             }
 
             ret.MorphologyCheckResult = new Parameters();
@@ -556,7 +556,7 @@ namespace Quavito.Hematology.CoreDomains
                 var effective = Sample.IsReportEffective(report.Type, tests, groups);
                 // Reports that are not effective become Intermedium whatever state is suggested.
                 // So with Intermedium suggested, every report ends Intermedium.
-                report.ChangeState(effective ? reportStateSuggested : SampleState.Intermedium);
+                report.ChangeState(effective ? reportStateSuggested : SampleState.Initial);
                 // A report that is not effective keeps its existing ObservationInfo.
                 if (effective)
                 {
@@ -574,7 +574,7 @@ namespace Quavito.Hematology.CoreDomains
             // blood routine ends Un_resolved.
             bool isNeedManualAudit = sample.IsInvalid || (!isQuerying && !sample.HasBloodRoutine);
 
-            sample.ResolvedState = isNeedManualAudit ? ResolvedState.Un_resolved : ResolvedState.Resolved;
+            sample.ResolvedState = isNeedManualAudit ? ResolvedState.UnResolved : ResolvedState.Resolved;
         }
 
         static private void TATInit(TATInfo cfg, Sample sample, List<Report> reports, bool isNeedRun)
@@ -596,7 +596,7 @@ namespace Quavito.Hematology.CoreDomains
                 SampleState reportState = report.State;
                 // Only Valid counts as calculated, so reports left Intermedium start their TAT
                 // uncalculated.
-                bool calculated = (reportState == SampleState.Valid);
+                bool calculated = (reportState == SampleState.Completed);
                 bool isAnimal;
                 report.TATState = TatStateMachine.Init(report.Type, isScanCodeToLis, enable, calculated, out isAnimal);
                 // This is a sticky OR: once any report yields an animal flag, it stays true for
@@ -617,7 +617,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             var testIDStr = GuidCreator.NewGuid().ToString();
             var test = new Test(owner, testIDStr);
-            test.Type = TestType.RB;
+            test.Type = TestType.BloodRoutine;
             test.State = state;
             test.AnalyseInfo = analyseInfo;
 
@@ -644,7 +644,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             var testIDStr = GuidCreator.NewGuid().ToString();
             var test = new Test(owner, testIDStr);
-            test.Type = TestType.CRP;
+            test.Type = TestType.Crp;
             test.State = state;
             test.AnalyseInfo = analyseInfo;
             // CRP tests carry no graph data.

@@ -112,12 +112,12 @@ namespace Quavito.Hematology.CoreDomains
             // Reads the list without locking itself; TryAddAutoAuditAction calls it while already
             // holding the re-entrant lock. Because routes are appended in order, this is the
             // earliest routed entry, and the caller receives the stored instance, not a clone.
-            autoAuditRoute = routes.FirstOrDefault(r => RouteResult.NoRouted != r.RouteExit);
+            autoAuditRoute = routes.FirstOrDefault(r => RouteResult.None != r.RouteExit);
             if (autoAuditRoute != null)
             {
                 return autoAuditRoute.RouteExit;
             }
-            return RouteResult.NoRouted;
+            return RouteResult.None;
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // These are declared before the try so the finally block can log them on every exit
             // path.
-            RouteResult routeExit = RouteResult.NoRouted;
+            RouteResult routeExit = RouteResult.None;
             HistoryAction autoAuditAction = null;
 
             try
@@ -249,14 +249,14 @@ namespace Quavito.Hematology.CoreDomains
                     }
 
                     // At most one AutoAudit action is ever recorded for a sample.
-                    autoAuditAction = acts.FirstOrDefault(a => a.Action == SampleDoneAction.AutoAudit);
+                    autoAuditAction = acts.FirstOrDefault(a => a.Action == SampleDoneAction.AutoAudited);
                     if (autoAuditAction != null)
                     {
                         return false;
                     }
 
                     acts.Add(new HistoryAction(sampleKey, 
-                        historyActionDetail, this.acts.Count + 1, SampleDoneAction.AutoAudit, auditorName, DateTimeHelper.Now));
+                        historyActionDetail, this.acts.Count + 1, SampleDoneAction.AutoAudited, auditorName, DateTimeHelper.Now));
                     return true;
                 }
             }
@@ -352,11 +352,11 @@ namespace Quavito.Hematology.CoreDomains
         {
             lock (this)
             {
-                RegionType regionType = RegionType.UseTime;
+                RegionType regionType = RegionType.Total;
                 
                 // Uses the first entry by list position, not the earliest ActTime, as the start.
                 HistoryAction action1 = acts.Count > 0 ? acts[0] : null;//首次的时间，兼容老版本无分分杯历史的情况
-                HistoryAction action2 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Report);
+                HistoryAction action2 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Reported);
 
                 double useTime = CalculateUseTime(action1, action2);
 
@@ -364,9 +364,9 @@ namespace Quavito.Hematology.CoreDomains
                 // first entry at 0, PreCollect at 10, AutoAudit at 25, Report at 30 gives 30 − 15
                 // = 15 minutes.
                 HistoryAction auditBeforeReport = QueryAuditBeforeReport(action2);
-                if (auditBeforeReport != null && auditBeforeReport.Action == SampleDoneAction.AutoAudit)
+                if (auditBeforeReport != null && auditBeforeReport.Action == SampleDoneAction.AutoAudited)
                 {
-                    HistoryAction preCollectAction = acts.FirstOrDefault(p => p.Action == SampleDoneAction.PreCollect || p.Action == SampleDoneAction.NewTube);
+                    HistoryAction preCollectAction = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Collect || p.Action == SampleDoneAction.Scan);
                     double tempUseTime = CalculateUseTime(preCollectAction, auditBeforeReport);
                     // A negative value means one of the events is missing, so nothing is
                     // subtracted.
@@ -387,9 +387,9 @@ namespace Quavito.Hematology.CoreDomains
         {
             lock (this)
             {
-                RegionType regionType = RegionType.ReceiveTime;
-                HistoryAction action1 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Start);
-                HistoryAction action2 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.End);
+                RegionType regionType = RegionType.Sign;
+                HistoryAction action1 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Sign);
+                HistoryAction action2 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Analyzed);
                 double useTime = CalculateUseTime(action1, action2);
                 return new KeyValuePair<RegionType, double>(regionType, useTime);
             }
@@ -402,9 +402,9 @@ namespace Quavito.Hematology.CoreDomains
         {
             lock (this)
             {
-                RegionType regionType = RegionType.Collect2AnalyzeTime;
-                HistoryAction action1 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Start);
-                HistoryAction action2 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.PreCollect || p.Action == SampleDoneAction.NewTube);
+                RegionType regionType = RegionType.Analyze;
+                HistoryAction action1 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Sign);
+                HistoryAction action2 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Collect || p.Action == SampleDoneAction.Scan);
                 double useTime = CalculateUseTime(action1, action2);
                 return new KeyValuePair<RegionType, double>(regionType, useTime);
             }
@@ -419,9 +419,9 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // This uses the same RegionType as GetCollect2AnalyzeUseTime but measures from End
                 // instead of Start.
-                RegionType regionType = RegionType.Collect2AnalyzeTime;
-                HistoryAction action1 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.End);
-                HistoryAction action2 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.PreCollect || p.Action == SampleDoneAction.NewTube);
+                RegionType regionType = RegionType.Analyze;
+                HistoryAction action1 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Analyzed);
+                HistoryAction action2 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Collect || p.Action == SampleDoneAction.Scan);
                 double useTime = CalculateUseTime(action1, action2);
                 return new KeyValuePair<RegionType, double>(regionType, useTime);
             }
@@ -434,24 +434,24 @@ namespace Quavito.Hematology.CoreDomains
         {
             lock (this)
             {
-                RegionType regionType = RegionType.AuditTime;
-                HistoryAction action1 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.PreCollect || p.Action == SampleDoneAction.NewTube);
-                HistoryAction action2 = QueryAuditBeforeReport(acts.FirstOrDefault(p => p.Action == SampleDoneAction.Report));
+                RegionType regionType = RegionType.Reporte;
+                HistoryAction action1 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Collect || p.Action == SampleDoneAction.Scan);
+                HistoryAction action2 = QueryAuditBeforeReport(acts.FirstOrDefault(p => p.Action == SampleDoneAction.Reported));
                 if (action2 != null)
                 {
                     // An automatic audit always reports 0 minutes, whatever its timestamps.
-                    if (action2.Action == SampleDoneAction.AutoAudit)
+                    if (action2.Action == SampleDoneAction.AutoAudited)
                     {
-                        regionType = RegionType.AutoAuditTime;
+                        regionType = RegionType.AutoAudit;
                         return new KeyValuePair<RegionType, double>(regionType, 0);
                     }
-                    else if (action2.Action == SampleDoneAction.PosAudit)
+                    else if (action2.Action == SampleDoneAction.MicroCheckAudit)
                     {
-                        regionType = RegionType.ExpertAuditTime;
+                        regionType = RegionType.MicroCheckAudit;
                     }
-                    else if (action2.Action == SampleDoneAction.ManualAudit || action2.Action == SampleDoneAction.Reaudit)
+                    else if (action2.Action == SampleDoneAction.ManualAudit || action2.Action == SampleDoneAction.ForceAudit)
                     {
-                        regionType = RegionType.ManualAuditTime;
+                        regionType = RegionType.ManualAudit;
                     }
                 }
 
@@ -468,8 +468,8 @@ namespace Quavito.Hematology.CoreDomains
         {
             lock (this)
             {
-                RegionType regionType = RegionType.AuditTime;
-                HistoryAction action1 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Report);
+                RegionType regionType = RegionType.Reporte;
+                HistoryAction action1 = acts.FirstOrDefault(p => p.Action == SampleDoneAction.Reported);
                 HistoryAction action2 = QueryAuditBeforeReport(action1);
                 // Measured from the audit to the report, so the arguments are swapped compared
                 // with the audit span.
@@ -512,8 +512,8 @@ namespace Quavito.Hematology.CoreDomains
                 for (int i = acts.IndexOf(report); i > 0; i--)
                 {
                     HistoryAction tempHistoryAction = acts[i - 1];
-                    if (tempHistoryAction.Action == SampleDoneAction.AutoAudit || SampleDoneAction.ManualAudit == tempHistoryAction.Action
-                        || SampleDoneAction.Reaudit == tempHistoryAction.Action || SampleDoneAction.PosAudit == tempHistoryAction.Action)
+                    if (tempHistoryAction.Action == SampleDoneAction.AutoAudited || SampleDoneAction.ManualAudit == tempHistoryAction.Action
+                        || SampleDoneAction.ForceAudit == tempHistoryAction.Action || SampleDoneAction.MicroCheckAudit == tempHistoryAction.Action)
                     {
                         return tempHistoryAction;
                     }

@@ -110,7 +110,7 @@ namespace Quavito.Hematology.CoreDomains
                 // auto-communication is Manual, the report is audited, it is waiting to transmit
                 // or abandoned, or partial audit applies. Anything else fails with
                 // SampleStateLimit.
-                bool isQualified = reason == TransmitReason.ApplyForCorrect || cfg.SampleAutoCommType == AutoCommType.Manual || isAudited || state == SampleState.WaitTransmit || state == SampleState.Abandon || isPartial;
+                bool isQualified = reason == TransmitReason.Manual || cfg.SampleAutoCommType == AutoCommType.AutoCommClosed || isAudited || state == SampleState.Completed || state == SampleState.UnCompleted || isPartial;
 
 
                 if (!isQualified)
@@ -134,7 +134,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 // Drops SampleCfg tests, tests never analysed, and tests the option excludes.
                 // FilterCommTests then keeps only final or main tests.
-                tests = tests.Where(t => t.Type != TestType.SampleCfg && t.AnalyseInfo.AnalyseTime.HasValue).Where(t => !IsExceptByOption(option, t)).ToList();
+                tests = tests.Where(t => t.Type != TestType.Unknown && t.AnalyseInfo.AnalyseTime.HasValue).Where(t => !IsExceptByOption(option, t)).ToList();
                 tests = FilterCommTests(tests);
 
                 List<List<ITest>> groups = this.GroupByAloneTransmit(tests);
@@ -208,13 +208,13 @@ namespace Quavito.Hematology.CoreDomains
         {
             switch (content)
             {
-                case CommunicationContentType.OnlineCV:
+                case CommunicationContentType.CvResult:
                     // Exceptor returning true excludes a test, so OnlineCV sends only CV tests.
                     return new SampleTransmitOption()
                         {
                             Exceptor = t => !IsCv(t)
                         };
-                case CommunicationContentType.OfflineCV:
+                case CommunicationContentType.AllExceptCvResult:
                     // OfflineCV sends everything except CV tests.
                     return new SampleTransmitOption()
                         {
@@ -339,7 +339,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // Only analysis-result prompts can lead to direct sending. Any other prompt gives
             // null.
-            if (promptType != PromptType.AnalyzeResult)
+            if (promptType != PromptType.UnComplete)
             {
                 return null;
             }
@@ -353,11 +353,11 @@ namespace Quavito.Hematology.CoreDomains
             List<ITest> tests = null;
             switch (transmitInfo.AutoCommOccasion)
             {
-                case AutoCommOccasion.WhenComplete:
+                case AutoCommOccasion.CommAfterSampleComplete:
                     tests = sample.Tests;
                     // Returns every sample test except Quadra special orders.
                     return tests == null ? null : tests.Where(t => HasUncompleteLimit(t)).ToList();
-                case AutoCommOccasion.WhenReportComplete:
+                case AutoCommOccasion.CommAfterReportComplete:
                     var qos = prompt.Info.QosItems;
                     tests = sample.Tests;
                     // Returns only tests whose report is concerned by one of the prompt's QoS
@@ -366,7 +366,7 @@ namespace Quavito.Hematology.CoreDomains
                     return tests == null ? null : tests.Where(t => HasPromptLimit(t.Type.GetReport(), qos)).Where(t => HasUncompleteLimit(t)).ToList();
                 // WhenReportCompleteForDcs and unknown occasions give null: nothing is decided
                 // here.
-                case AutoCommOccasion.WhenReportCompleteForDcs:
+                case AutoCommOccasion.CommAtferTestComplete:
                 default:
                     return null;
             }
@@ -406,11 +406,11 @@ namespace Quavito.Hematology.CoreDomains
             List<ITest> tests = null;
             switch (transmitInfo.AutoCommOccasion)
             {
-                case AutoCommOccasion.WhenComplete:
+                case AutoCommOccasion.CommAfterSampleComplete:
                     tests = sample.Tests;
                     // With WhenComplete the whole sample is used, not just the revised reports.
                     return tests == null ? null : tests.Where(t => HasUncompleteLimit(t)).ToList();
-                case AutoCommOccasion.WhenReportComplete:
+                case AutoCommOccasion.CommAfterReportComplete:
                     // With WhenReportComplete only tests of the revised reports are used.
                     tests = reports.SelectMany(r => r.Tests).ToList();
                     return tests == null ? null : tests.Where(t => HasUncompleteLimit(t)).ToList();
@@ -464,7 +464,7 @@ namespace Quavito.Hematology.CoreDomains
                 return false;
             }
 
-            IEnumerable<ITest> samplingTests = tests.Where(t => t.Type == TestType.Sampling);
+            IEnumerable<ITest> samplingTests = tests.Where(t => t.Type == TestType.Unknown);
             bool res = samplingTests.Any(t => this.NeedCorrectCrp(t));
             return res;
         }
@@ -482,7 +482,7 @@ namespace Quavito.Hematology.CoreDomains
                 return false;
             }
 
-            if (test.Type != TestType.Sampling)
+            if (test.Type != TestType.Unknown)
             {
                 return false;
             }
@@ -503,7 +503,7 @@ namespace Quavito.Hematology.CoreDomains
             ParamObject crp = ps == null ? null : ps.FirstOrDefault(p => p.Name == "Crp");
             // A missing Crp parameter also counts as needing correction, so an unanalysed CRP
             // result is not skipped.
-            bool isEditCrp = crp == null || (crp.Flag & ParamFlag.NeedCorrect) == ParamFlag.NeedCorrect;
+            bool isEditCrp = crp == null || (crp.Flag & ParamFlag.Corrected) == ParamFlag.Corrected;
 
             return isEditCrp;
         }
@@ -535,11 +535,11 @@ namespace Quavito.Hematology.CoreDomains
                 throw new ArgumentNullException("instrumentSampleId");
             }
 
-            ITest rbTest = sample.GetCurrentTest(TestType.RUO_RBC);
+            ITest rbTest = sample.GetCurrentTest(TestType.BloodRoutine);
             ILisTest lisTest = sample.LisTest;
             // Every Sampling test is tried. Tests that succeed are collected in
             // status.CorrectOKCrpTests.
-            List<ITest> crpTests = sample.Tests.Where(t => t.Type == TestType.Sampling).ToList();
+            List<ITest> crpTests = sample.Tests.Where(t => t.Type == TestType.Unknown).ToList();
             foreach (var crpTest in crpTests)
             {
                 if (crpTest == null)
@@ -624,7 +624,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 Parameters ps = crpTest.Parameters;
                 // Any edited parameter on the CRP test counts as an edited CRP.
-                isEditCrp = ps.Any(p => (p.Flag & ParamFlag.Edited) == ParamFlag.Edited);
+                isEditCrp = ps.Any(p => (p.Flag & ParamFlag.Modify) == ParamFlag.Modify);
 
                 // A correction request goes to the analyzer if the sample ID changed, or if the
                 // CRP was not hand-edited and all three query parameters were found. A hand-edited
@@ -637,7 +637,7 @@ namespace Quavito.Hematology.CoreDomains
                     // Corrected values are applied only if the CRP was not edited, the analyzer
                     // answered, and its CRP flag is not Invalid. If only the sample ID changed on
                     // an edited CRP, the request is sent but its answer is not applied.
-                    if (!isEditCrp && hasCorrectRes && (ack.Value.CrpParam.CrpFlag & CrpParamFlag.Invalid) != CrpParamFlag.Invalid)
+                    if (!isEditCrp && hasCorrectRes && (ack.Value.CrpParam.CrpFlag & CrpParamFlag.CRP_PARAM_FLAG_ABSORBFAIL) != CrpParamFlag.CRP_PARAM_FLAG_ABSORBFAIL)
                     {
                         isCorrecting = true;
 
@@ -704,13 +704,13 @@ namespace Quavito.Hematology.CoreDomains
         {
             if (sample == null)
             {
-                return SampleState.NotAudited;
+                return SampleState.Completed;
             }
 
             ReportSummary report = sample.EffectiveReports.FirstOrDefault(r => r.Type == reportType);
             if (null == report)
             {
-                return SampleState.NotAudited;
+                return SampleState.Completed;
             }
 
             SampleState state = report.AuditState;
@@ -725,9 +725,9 @@ namespace Quavito.Hematology.CoreDomains
             if (sample.IsBackground || lis.IsDirectTransmitQcSample(sample.SampleID))
             {
                 // 背景样本不管样本状态如何, 都要求发送
-                if (state == SampleState.Committed)
+                if (state == SampleState.Reported)
                 {
-                    return SampleState.NotAudited;
+                    return SampleState.Completed;
                 }
             }
 
@@ -874,7 +874,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     // Keeps tests that are final or of a main type. Null entries are dropped and a
                     // null input gives null.
-                    if (t.State == ResultType.Final || t.Type.IsMainTest())
+                    if (t.State == ResultType.Matched || t.Type.IsMainTest())
                     {
                         res.Add(t);
                     }
@@ -922,7 +922,7 @@ namespace Quavito.Hematology.CoreDomains
                 List<ReportType> reportTypes = new List<ReportType>();
                 // With WhenComplete, all effective reports are checked for remaining blood tests
                 // and prompts. Otherwise only the given report is checked.
-                if (cfg.TransmitInfo.AutoCommOccasion == AutoCommOccasion.WhenComplete)
+                if (cfg.TransmitInfo.AutoCommOccasion == AutoCommOccasion.CommAfterSampleComplete)
                 {
                     reportTypes.AddRange(sample.EffectiveReports.Select(r => r.Type));
                 }
@@ -942,16 +942,16 @@ namespace Quavito.Hematology.CoreDomains
 
                 // A prompt blocks completion only if it is an analysis-result prompt and one of
                 // its QoS items concerns a considered report through a test that has parameters.
-                bool hasPrompt = samplePrompt != null && samplePrompt.PromptType == PromptType.AnalyzeResult && samplePrompt.Info.QosItems.Exists(p => reportTypes.Contains(p.ConcernReportType()) && p.GetAnalyzeModeGroup().GetTest().HasParam());
+                bool hasPrompt = samplePrompt != null && samplePrompt.PromptType == PromptType.UnComplete && samplePrompt.Info.QosItems.Exists(p => reportTypes.Contains(p.ConcernReportType()) && p.GetAnalyzeModeGroup().GetTest().HasParam());
 
                 bool isNeedTranmit = !hasLeastBlood && !hasPrompt;
                 // True when the occasion waits for completion and something is still pending. In
                 // that case only Quadra special-order tests may go out early.
-                bool isCompleteTest = (cfg.TransmitInfo.AutoCommOccasion == AutoCommOccasion.WhenComplete || cfg.TransmitInfo.AutoCommOccasion == AutoCommOccasion.WhenReportComplete) && !isNeedTranmit;
+                bool isCompleteTest = (cfg.TransmitInfo.AutoCommOccasion == AutoCommOccasion.CommAfterSampleComplete || cfg.TransmitInfo.AutoCommOccasion == AutoCommOccasion.CommAfterReportComplete) && !isNeedTranmit;
 
                 //只有当没有缺血和完成后报时，直接发送不完整的测试项目
                 IReport report = sample.GetReport(reportType);
-                if (cfg.TransmitInfo.AutoCommOccasion == AutoCommOccasion.WhenComplete || cfg.TransmitInfo.AutoCommOccasion == AutoCommOccasion.WhenReportComplete)
+                if (cfg.TransmitInfo.AutoCommOccasion == AutoCommOccasion.CommAfterSampleComplete || cfg.TransmitInfo.AutoCommOccasion == AutoCommOccasion.CommAfterReportComplete)
                 {
                     // Replaces the caller's list with the report's own tests, narrowed to the
                     // alone/shared kinds the caller asked for.
@@ -1017,7 +1017,7 @@ namespace Quavito.Hematology.CoreDomains
         internal static List<ReportType> PrepareCommReport(ISample sample, ServerTransmitConfig cfg, List<ITest> tests, TransmitReason transmitReason)
         {
             List<ReportType> reportTypes = new List<ReportType>();
-            if (transmitReason == TransmitReason.ManualRevise)
+            if (transmitReason == TransmitReason.EditParameter)
             {
                 // For ManualRevise, only the reports of the revised tests are sent, whatever the
                 // configured occasion.
@@ -1027,14 +1027,14 @@ namespace Quavito.Hematology.CoreDomains
 
             switch (cfg.TransmitInfo.AutoCommOccasion)
             {
-                case AutoCommOccasion.WhenComplete:
+                case AutoCommOccasion.CommAfterSampleComplete:
                     bool isCompleteTest = tests.Any(t => HasUncompleteLimit(t));
                     // With WhenComplete, any test other than a Quadra special order pulls in every
                     // effective report. A list of only such tests sends just their own reports.
                     reportTypes = isCompleteTest ? sample.EffectiveReports.Select(t => t.Type).ToList() : tests.Select(t => t.Type.GetReport()).Distinct().ToList();
                     break;
-                case AutoCommOccasion.WhenReportComplete:
-                case AutoCommOccasion.WhenReportCompleteForDcs:
+                case AutoCommOccasion.CommAfterReportComplete:
+                case AutoCommOccasion.CommAtferTestComplete:
                     reportTypes = tests.Select(t => t.Type.GetReport()).Distinct().ToList();
                     break;
                 // Any other occasion gives an empty list, so nothing is sent and DirectTransmit
@@ -1090,7 +1090,7 @@ namespace Quavito.Hematology.CoreDomains
                 string strRemindTestItems = testItemInfo.RemainTestItemsString;
                 // Here "least blood" means only that the remaining items include a Failed or
                 // RUOFailed mode, not any pending group.
-                bool hasLeastBlood = !string.IsNullOrEmpty(strRemindTestItems) && (AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.Failed) || AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.RUOFailed));
+                bool hasLeastBlood = !string.IsNullOrEmpty(strRemindTestItems) && (AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.BloodRoutine) || AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.Scanning));
 
                 if (isInvalid && !cfg.TransmitInfo.CommInvalid)
                 {
@@ -1240,7 +1240,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     foreach (var reportType in reportTypes)
                     {
-                        TransmitResult transmitRes = Instance.Transmit(exclusiveTransmit, sample, reportType, lis, version, TransmitReason.InstrumentRequest);
+                        TransmitResult transmitRes = Instance.Transmit(exclusiveTransmit, sample, reportType, lis, version, TransmitReason.Default);
                         // LastError is captured per report before the next Transmit overwrites it.
                         ErrorInfo error = ErrorService.Instance.LastError;
 
@@ -1263,7 +1263,7 @@ namespace Quavito.Hematology.CoreDomains
                     TestItems remindTestItems = sample.RemainTestItemsInfo;
                     string strRemindTestItems = remindTestItems.RemainTestItemsString;
 
-                    bool hasLeastBlood = !string.IsNullOrEmpty(strRemindTestItems) && (AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.Failed) || AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.RUOFailed));
+                    bool hasLeastBlood = !string.IsNullOrEmpty(strRemindTestItems) && (AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.BloodRoutine) || AnalyzeModeWords.HasMode(strRemindTestItems, AnalyzeModeGroup.Scanning));
 
                     foreach (var reportType in signningReportTypes)
                     {
@@ -1280,7 +1280,7 @@ namespace Quavito.Hematology.CoreDomains
                         // direct sending: nothing failed remains and the report is audited.
                         bool isValidated = r != null && !hasLeastBlood && state.IsAudited();
 
-                        TransmitResult transmitRes = DoDirectTransmit(st, lis, sample, reportType, currentTests, isValidated, TransmitReason.InstrumentRequest);
+                        TransmitResult transmitRes = DoDirectTransmit(st, lis, sample, reportType, currentTests, isValidated, TransmitReason.Default);
                         ErrorInfo error = ErrorService.Instance.LastError;
 
                         signningResults[reportType] = transmitRes;
@@ -1300,7 +1300,7 @@ namespace Quavito.Hematology.CoreDomains
 
                             // History is updated only for reports sent through the audited path.
                             // Signing sends are not recorded here.
-                            history.UpdateResult(new HistoryActionDetail(reportType, commedTestModeList), SampleDoneAction.DoneAction, auditor, now);
+                            history.UpdateResult(new HistoryActionDetail(reportType, commedTestModeList), SampleDoneAction.Reported, auditor, now);
                         }
                     }
                 }
@@ -1433,7 +1433,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // Returns false only for Quadra special-order tests. Null and all other tests return
             // true.
-            if (test != null && test.Type == TestType.SpecialOrder && test.InstrumentType == InstrumentType.Quadra)
+            if (test != null && test.Type == TestType.Unknown && test.InstrumentType == InstrumentType.HemaSlideScanner)
             {
                 return false;
             }
@@ -1445,21 +1445,21 @@ namespace Quavito.Hematology.CoreDomains
         {
             // XS1000i special orders are sent only for correction requests and instrument
             // requests.
-            if (test != null && test.Type == TestType.SpecialOrder && test.InstrumentType == InstrumentType.XS1000i)
+            if (test != null && test.Type == TestType.Unknown && test.InstrumentType == InstrumentType.CVSlideScanner)
             {
-                return reason == TransmitReason.ApplyForCorrect || reason == TransmitReason.InstrumentRequest;
+                return reason == TransmitReason.Manual || reason == TransmitReason.Default;
             }
 
-            if (test != null && test.Type == TestType.SpecialOrder && test.InstrumentType == InstrumentType.Quadra)
+            if (test != null && test.Type == TestType.Unknown && test.InstrumentType == InstrumentType.HemaSlideScanner)
             {
                 // Quadra special orders are sent for print, correction requests and instrument
                 // requests. Any other reason holds them back.
                 switch (reason)
                 {
-                    case TransmitReason.Print:
-                    case TransmitReason.ApplyForCorrect:
+                    case TransmitReason.CommAfterAudit:
+                    case TransmitReason.Manual:
                         return true;
-                    case TransmitReason.InstrumentRequest:
+                    case TransmitReason.Default:
                         return true;
                     default:
                         return false;
@@ -1507,7 +1507,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // Alone-transmit tests are Quadra special-order tests. Each one is posted in its own
             // message.
-            if (test != null && test.Type == TestType.SpecialOrder && test.InstrumentType == InstrumentType.Quadra)
+            if (test != null && test.Type == TestType.Unknown && test.InstrumentType == InstrumentType.HemaSlideScanner)
             {
                 return true;
             }
@@ -1518,7 +1518,7 @@ namespace Quavito.Hematology.CoreDomains
         private static bool IsCv(ITest test)
         {
             // CV tests are Quadra special-order tests.
-            if (test != null && test.Type == TestType.SpecialOrder && test.InstrumentType == InstrumentType.Quadra)
+            if (test != null && test.Type == TestType.Unknown && test.InstrumentType == InstrumentType.HemaSlideScanner)
             {
                 return true;
             }
@@ -1537,7 +1537,7 @@ namespace Quavito.Hematology.CoreDomains
                 IEnumerable<ITest> finishedTests = tests.Where(t => t.AnalyzeTime.HasValue && IsTransmitUnderReason(t, reason)).Where(t => !IsExceptByOption(option, t));
                 finishedTests = FilterCommTests(finishedTests);
                 List<List<ITest>> groups = ReportTypeHelper
-                    .GroupCommunicationMessage(reportType, finishedTests, t => t.Type, t => t.State == ResultType.Final, IsAloneTransmit);
+                    .GroupCommunicationMessage(reportType, finishedTests, t => t.Type, t => t.State == ResultType.Matched, IsAloneTransmit);
 
                 groups = groups == null ? new List<List<ITest>>() : groups;
 
@@ -1589,7 +1589,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             bool isFilled = true;
 
-            List<IvdQueryParamType> paramTypes = new List<IvdQueryParamType>() { IvdQueryParamType.Crp_Num_PreTreat, IvdQueryParamType.Crp_Num_PostTreat, IvdQueryParamType.Crp_Num_Diff };
+            List<IvdQueryParamType> paramTypes = new List<IvdQueryParamType>() { IvdQueryParamType.QUERYTYPE_WBC, IvdQueryParamType.QUERYTYPE_HCT, IvdQueryParamType.QUERYTYPE_PLT };
             Parameters ps = test == null ? new Parameters() : test.ParametersInCurrentUnit;
             AbnormalAlarm al = test == null ? new AbnormalAlarm() : test.FlagAlarms;
 
@@ -1620,15 +1620,15 @@ namespace Quavito.Hematology.CoreDomains
 
                     // Any of the three CRP alarms on the test marks every found parameter with
                     // Alert.
-                    if (al.HasAlarm(AbnormalAlert.CrpSampleSign) || al.HasAlarm(AbnormalAlert.CrpCarrySign) || al.HasAlarm(AbnormalAlert.CrpLinearitySign))
+                    if (al.HasAlarm(AbnormalAlert.CrpAspirationLack) || al.HasAlarm(AbnormalAlert.CrpCHError) || al.HasAlarm(AbnormalAlert.CrpHctInput))
                     {
-                        param.Flag |= CrpParamFlag.Alert;
+                        param.Flag |= CrpParamFlag.CRP_PARAM_FLAG_R;
                     }
 
                     // A DbCorrect parameter is reported to the analyzer as HighDilute.
-                    if ((p.Flag & ParamFlag.DbCorrect) == ParamFlag.DbCorrect)
+                    if ((p.Flag & ParamFlag.Corrected) == ParamFlag.Corrected)
                     {
-                        param.Flag |= CrpParamFlag.HighDilute;
+                        param.Flag |= CrpParamFlag.CRP_PARAM_FLAG_R;
                     }
                 }
 
@@ -1648,7 +1648,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             bool isFilled = true;
 
-            List<IvdQueryParamType> paramTypes = new List<IvdQueryParamType>() { IvdQueryParamType.Crp_Num_PreTreat, IvdQueryParamType.Crp_Num_PostTreat, IvdQueryParamType.Crp_Num_Diff };
+            List<IvdQueryParamType> paramTypes = new List<IvdQueryParamType>() { IvdQueryParamType.QUERYTYPE_WBC, IvdQueryParamType.QUERYTYPE_HCT, IvdQueryParamType.QUERYTYPE_PLT };
 
             // Order parameters are read as stored, not converted to the current unit, and carry no
             // alarm flags.

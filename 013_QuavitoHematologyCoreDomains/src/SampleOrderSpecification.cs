@@ -15,7 +15,7 @@ namespace Quavito.Hematology.CoreDomains
         /// 默认的样本顺序规范.
         /// </summary>
         private static SampleOrderSpecification defaultOrder =
-            new SampleOrderSpecification(SampleOrderField.GlobalRackName);
+            new SampleOrderSpecification(SampleOrderField.TubePos);
 
         /// <summary>
         /// 只读属性获取类实例.

@@ -306,7 +306,7 @@ namespace Quavito.Hematology.CoreDomains
             List<InstrumentType> instrumentTypes = new List<InstrumentType>();
             foreach (DataRow dr in table.Rows)
             {
-                InstrumentType instrumentType = InstrumentType.Unknown;
+                InstrumentType instrumentType = InstrumentType.None;
                 // Unparsable or unsupported types and repeats are skipped, so each type appears
                 // once.
                 bool isParseSuccess = Enum.TryParse(Convert.ToString(dr[testInstrumentTypeColumn], CultureInfo.InvariantCulture), out instrumentType);
@@ -331,7 +331,7 @@ namespace Quavito.Hematology.CoreDomains
 
         private bool IsSupportStatInstrumentType(InstrumentType instrumentType)
         {
-            if (InstrumentType.Unknown == instrumentType)
+            if (InstrumentType.None == instrumentType)
             {
                 return false;
             }
@@ -339,8 +339,8 @@ namespace Quavito.Hematology.CoreDomains
             AnalyzeModeGroup[] analyeModeGroup = InstrumentTypeHelper.GetAnalyeModeGroup(instrumentType);
             // A type is supported if it has any one of the three groups.
             if (analyeModeGroup.Contains(AnalyzeModeGroup.BloodRoutine)
-                || analyeModeGroup.Contains(AnalyzeModeGroup.Peripheral)
-                || analyeModeGroup.Contains(AnalyzeModeGroup.BoneMarrow)
+                || analyeModeGroup.Contains(AnalyzeModeGroup.BloodRoutine)
+                || analyeModeGroup.Contains(AnalyzeModeGroup.Scanning)
                 )
             {
                 return true;
@@ -381,7 +381,7 @@ namespace Quavito.Hematology.CoreDomains
                 string sampleId = dr[sampleIdColumn].ToString();
 
                 // 转换仪器类型
-                InstrumentType instrumentType = InstrumentType.Unknown;
+                InstrumentType instrumentType = InstrumentType.None;
                 bool isParseSuccess = Enum.TryParse<InstrumentType>(Convert.ToString(dr[testInstrumentTypeColumn], CultureInfo.InvariantCulture), out instrumentType);
                 if (!isParseSuccess)
                 {
@@ -424,7 +424,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 // 转换血样模式
-                BloodMode bloodMode = BloodMode.Unknown;
+                BloodMode bloodMode = BloodMode.None;
                 isParseSuccess = Enum.TryParse<BloodMode>(Convert.ToString(dr[testBloodModeColumn], CultureInfo.InvariantCulture), out bloodMode);
                 if (!isParseSuccess)
                 {
@@ -434,9 +434,9 @@ namespace Quavito.Hematology.CoreDomains
 
                 // Capillary is folded into ManualSolidBlood before the key is built, so both are
                 // counted under the ManualSolidBlood key.
-                if (bloodMode == BloodMode.Capillary)
+                if (bloodMode == BloodMode.TinyWholeBlood)
                 {
-                    bloodMode = BloodMode.ManualSolidBlood;
+                    bloodMode = BloodMode.WholeBlood;
                 }
 
                 // 获取分析模式
@@ -631,7 +631,7 @@ namespace Quavito.Hematology.CoreDomains
                             LogicOptType.And,
                             DBCompareOpt.Equal,
                             resultTypeField,
-                            (int)ResultType.Primary));
+                            (int)ResultType.Matched));
                     queryStce.AddCondition(LogicOptType.And, resultTypeStce);
                 }
 

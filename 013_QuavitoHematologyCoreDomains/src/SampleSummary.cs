@@ -503,7 +503,7 @@ namespace Quavito.Hematology.CoreDomains
                         // report and none of them is in Rerun.
                         return EffectiveReports.All(
                         r =>
-                        r.State != SampleState.Rerun);
+                        r.State != SampleState.UnCompletedAudited);
                     }
 
                     // An invalid sample with no effective reports cannot be handled by the user.
@@ -716,9 +716,9 @@ namespace Quavito.Hematology.CoreDomains
                 var state = report.State;
                 // CommunicateWait already counts as communicated, as does a report whose
                 // transmission succeeded.
-                return state == SampleState.CommunicateOk
-                    || state == SampleState.CommunicateWait
-                    || (report.TransmitState == TransmitState.Ok);
+                return state == SampleState.Reported
+                    || state == SampleState.UnCompletedReported
+                    || (report.TransmitState == TransmitState.OK);
             });
         }
 
@@ -744,8 +744,8 @@ namespace Quavito.Hematology.CoreDomains
                 var state = report.State;
                 // Fail is neither Ok nor None, so a failed report matches neither this filter nor
                 // IsCommunicateOk.
-                return state != SampleState.CommunicateOk
-                    && state != SampleState.CommunicateWait
+                return state != SampleState.Reported
+                    && state != SampleState.UnCompletedReported
                     && (report.TransmitState == TransmitState.None);
             });
         }
@@ -770,7 +770,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 // Only the transmit state is checked, whatever the report state.
-                return report.TransmitState == TransmitState.Fail;
+                return report.TransmitState == TransmitState.Failed;
             });
         }
 
@@ -829,8 +829,8 @@ namespace Quavito.Hematology.CoreDomains
 
             // A Rerun report counts as incomplete only while its report type still has remaining
             // modes.
-            return report.State == SampleState.UnComplete
-                || (report.State == SampleState.Rerun && HasRemainItems(type));
+            return report.State == SampleState.UnCompleted
+                || (report.State == SampleState.UnCompletedAudited && HasRemainItems(type));
         }
 
         /// <summary>
@@ -925,7 +925,7 @@ namespace Quavito.Hematology.CoreDomains
                 int cnt = 0;
                 foreach (var test in tests)
                 {
-                    if (test.Type == TestType.Blood)
+                    if (test.Type == TestType.BloodRoutine)
                     {
                         cnt++;
                         if (cnt > 1)
@@ -1299,10 +1299,10 @@ namespace Quavito.Hematology.CoreDomains
 
             // The && operators bind tighter than ||, so this reads: not invalid, and either (Blood
             // requested and a Blood reexam) or (CRP requested and a second CRP test).
-            return !IsInvalid && (validReportTypes.Contains(ReportType.Blood)
-                && HasReexam(ReportType.Blood)
-                || (validReportTypes.Contains(ReportType.CRP)
-                && HasReexam(TestType.CRP))
+            return !IsInvalid && (validReportTypes.Contains(ReportType.BloodRoutine)
+                && HasReexam(ReportType.BloodRoutine)
+                || (validReportTypes.Contains(ReportType.BloodRoutine)
+                && HasReexam(TestType.Crp))
                 );
         }
 
@@ -1399,9 +1399,9 @@ namespace Quavito.Hematology.CoreDomains
                 if (validReportTypes.Contains(report.Type))
                 {
                     isWaitForHandleSample = isWaitForHandleSample
-                        || report.State == SampleState.WaitForManuelReview
-                        || report.State == SampleState.WaitForReview
-                        || report.State == SampleState.UnComplete
+                        || report.State == SampleState.WaitManualAudit
+                        || report.State == SampleState.WaitMicroCheckAudit
+                        || report.State == SampleState.UnCompleted
                         || HasRemainItems(report.Type);
                 }
             }
@@ -1698,8 +1698,8 @@ namespace Quavito.Hematology.CoreDomains
             // not merely audited.
             bool hasAuditedOrReported = EffectiveReports.Any(
                 r =>
-                r.State == SampleState.CommunicateOk
-                || r.State == SampleState.CommunicateWait);
+                r.State == SampleState.Reported
+                || r.State == SampleState.UnCompletedReported);
             return !hasAuditedOrReported;
         }
 
@@ -1770,7 +1770,7 @@ namespace Quavito.Hematology.CoreDomains
         public bool IsTATCheckingSample()
         {
             // Warning also counts as still checking. Report types are not considered.
-            return EffectiveReports.Any(r => r.TATState == TATState.Checking || r.TATState == TATState.Warning);
+            return EffectiveReports.Any(r => r.TATState == TATState.Running || r.TATState == TATState.Warning);
         }
 
         /// <summary>
@@ -2056,7 +2056,7 @@ namespace Quavito.Hematology.CoreDomains
 
             return
                 tests.Where(test => test != null)
-                    .Where(test => test.State == ResultType.Reported || test.Type.IsMainTest())
+                    .Where(test => test.State == ResultType.Matched || test.Type.IsMainTest())
                     .ToList();
         }
 
@@ -2113,9 +2113,9 @@ namespace Quavito.Hematology.CoreDomains
             TestSummary selectedTestResult = null;
             // FirstOrDefault takes the first matching test in list order. Only reported tests with
             // an analyze time qualify.
-            TestSummary lastBloodTestResult = tests.FirstOrDefault(t => t.Type == TestType.Blood && t.State == ResultType.Reported && t.AnalyzeTime.HasValue); // 血常规测试结果
-            TestSummary lastReticTestResult = tests.FirstOrDefault(t => t.Type == TestType.Retic && t.State == ResultType.Reported && t.AnalyzeTime.HasValue);
-            TestSummary lastOPTestResult = tests.FirstOrDefault(t => t.Type == TestType.ServicePause && t.State == ResultType.Reported && t.AnalyzeTime.HasValue);
+            TestSummary lastBloodTestResult = tests.FirstOrDefault(t => t.Type == TestType.BloodRoutine && t.State == ResultType.Matched && t.AnalyzeTime.HasValue); // 血常规测试结果
+            TestSummary lastReticTestResult = tests.FirstOrDefault(t => t.Type == TestType.BloodRoutine && t.State == ResultType.Matched && t.AnalyzeTime.HasValue);
+            TestSummary lastOPTestResult = tests.FirstOrDefault(t => t.Type == TestType.Unknown && t.State == ResultType.Matched && t.AnalyzeTime.HasValue);
 
             // Priority is Blood, then Retic, then ServicePause. Blood or Retic is chosen only if
             // it has a name or a serial number; ServicePause is taken without that check.

@@ -151,32 +151,32 @@ namespace Quavito.Hematology.CoreDomains
 
 			// Every tab type gets the same test, so the tab value does not narrow the list here. A
 			// user-accessible invalid sample passes whatever f.ReportTypes holds.
-			normallyUserAccessableSampleExpMap[SampleTabType.AllSamples] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			normallyUserAccessableSampleExpMap[SampleTabType.Today] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsNormallyUserAccessable(f.ReportTypes) || s.IsUserAccessableInvalid;
 			};
 
-			normallyUserAccessableSampleExpMap[SampleTabType.BloodTube] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			normallyUserAccessableSampleExpMap[SampleTabType.Query] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsNormallyUserAccessable(f.ReportTypes) || s.IsUserAccessableInvalid;
 			};
-            normallyUserAccessableSampleExpMap[SampleTabType.BMBloodTube] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+            normallyUserAccessableSampleExpMap[SampleTabType.RackCache] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
             {
                 return s.IsNormallyUserAccessable(f.ReportTypes) || s.IsUserAccessableInvalid;
             };
-            normallyUserAccessableSampleExpMap[SampleTabType.BMFluidTube] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+            normallyUserAccessableSampleExpMap[SampleTabType.Consistency] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
             {
                 return s.IsNormallyUserAccessable(f.ReportTypes) || s.IsUserAccessableInvalid;
             };
-			normallyUserAccessableSampleExpMap[SampleTabType.SpotTube] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			normallyUserAccessableSampleExpMap[SampleTabType.HbA1c] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsNormallyUserAccessable(f.ReportTypes) || s.IsUserAccessableInvalid;
 			};
-			normallyUserAccessableSampleExpMap[SampleTabType.CBast] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			normallyUserAccessableSampleExpMap[SampleTabType.Worklist] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsNormallyUserAccessable(f.ReportTypes) || s.IsUserAccessableInvalid;
 			};
-            normallyUserAccessableSampleExpMap[SampleTabType.CBFluid] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+            normallyUserAccessableSampleExpMap[SampleTabType.Custom1] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
             {
                 return s.IsNormallyUserAccessable(f.ReportTypes) || s.IsUserAccessableInvalid;
             };
@@ -189,19 +189,19 @@ namespace Quavito.Hematology.CoreDomains
 
 			// All accepts every sample without reading it. Only CBC and WBC_DIFF compare the
 			// sample's ItemType.
-			projectTypeExpMap[ItemType.All] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			projectTypeExpMap[ItemType.None] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return true;
 			};
 
-			projectTypeExpMap[ItemType.CBC] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			projectTypeExpMap[ItemType.Blood] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
-				return s.ItemType == ItemType.CBC;
+				return s.ItemType == ItemType.Blood;
 			};
 
-			projectTypeExpMap[ItemType.WBC_DIFF] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			projectTypeExpMap[ItemType.BodyFluid] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
-				return s.ItemType == ItemType.WBC_DIFF;
+				return s.ItemType == ItemType.BodyFluid;
 			};
 
 			return projectTypeExpMap;
@@ -211,7 +211,7 @@ namespace Quavito.Hematology.CoreDomains
 		{
 			var reexamStateExpMap = new Dictionary<ReexamState, Func<SampleSummary, ISampleQuerierFilterCondition, bool>>();
 
-			reexamStateExpMap[ReexamState.NotReexamed] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			reexamStateExpMap[ReexamState.None] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				// NotReexamed also excludes micro-checked samples. Reexamed does not, so a sample
 				// that is both reexamined and micro-checked appears under Reexamed and under
@@ -219,12 +219,12 @@ namespace Quavito.Hematology.CoreDomains
 				return !s.MeetReexamFilterCondition(f.ReportTypes) && !s.IsMicroChecked;
 			};
 
-			reexamStateExpMap[ReexamState.Reexamed] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			reexamStateExpMap[ReexamState.Reexam] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return s.MeetReexamFilterCondition(f.ReportTypes);
 			};
 
-			reexamStateExpMap[ReexamState.MicroChecked] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			reexamStateExpMap[ReexamState.Smear] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsMicroChecked;
 			};
@@ -239,46 +239,46 @@ namespace Quavito.Hematology.CoreDomains
 			// Several tab states map to differently named SampleState values: ReadyToRun to Ready,
 			// OpenVialSampling to Aspirating, CloseVialSampling to ClosedVialAspirating, RunPaused
 			// to Pause. Keep these pairs aligned when either enum changes.
-			sampleStateExpMap[SampleTabSampleState.Waiting] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			sampleStateExpMap[SampleTabSampleState.WaitManualAudit] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
-				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.Waiting);
+				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.WaitManualAudit);
 			};
 
-			sampleStateExpMap[SampleTabSampleState.Predilute] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			sampleStateExpMap[SampleTabSampleState.WaitMicroCheckAudit] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
-				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.Predilute);
+				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.WaitMicroCheckAudit);
 			};
 
-			sampleStateExpMap[SampleTabSampleState.ReadyToRun] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			sampleStateExpMap[SampleTabSampleState.AutoAudited] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
-				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.Ready);
+				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.AutoAudited);
 			};
 
-			sampleStateExpMap[SampleTabSampleState.BlankRunning] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			sampleStateExpMap[SampleTabSampleState.ManualAudited] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
-				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.BlankRunning);
+				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.ManualAudited);
 			};
 
-			sampleStateExpMap[SampleTabSampleState.OpenVialSampling] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			sampleStateExpMap[SampleTabSampleState.MicroCheckAudited] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
-				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.Aspirating);
+				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.MicroCheckAudited);
 			};
 
-			sampleStateExpMap[SampleTabSampleState.CloseVialSampling] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			sampleStateExpMap[SampleTabSampleState.PreAudited] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
-				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.ClosedVialAspirating);
+				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.UnCompletedAudited);
 			};
 
 			// UnCompleted is the only state not tied to a single SampleState value. It delegates
 			// to IsMatchUnCompleteState.
-			sampleStateExpMap[SampleTabSampleState.UnCompleted] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			sampleStateExpMap[SampleTabSampleState.Uncomplete] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsMatchUnCompleteState(f.ReportTypes);
 			};
 
-			sampleStateExpMap[SampleTabSampleState.RunPaused] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			sampleStateExpMap[SampleTabSampleState.WaitComm] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
-				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.Pause);
+				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.Completed);
 			};
 			return sampleStateExpMap;
 		}
@@ -287,19 +287,19 @@ namespace Quavito.Hematology.CoreDomains
 		{
 			var scanStateExpMap = new Dictionary<SampleScanState, Func<SampleSummary, ISampleQuerierFilterCondition, bool>>();
 
-			scanStateExpMap[SampleScanState.ValidSample] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			scanStateExpMap[SampleScanState.ScanOK] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return !s.IsInvalid;
 			};
 
 			// ValidSample tests !IsInvalid, but this test needs IsUserAccessableInvalid. An
 			// invalid sample without that flag shows only under All.
-			scanStateExpMap[SampleScanState.InvalidSampleReported] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			scanStateExpMap[SampleScanState.ScanFail] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsUserAccessableInvalid;
 			};
 
-			scanStateExpMap[SampleScanState.All] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			scanStateExpMap[SampleScanState.None] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return true;
 			};
@@ -311,21 +311,21 @@ namespace Quavito.Hematology.CoreDomains
 		{
 			var printStateExpMap = new Dictionary<SampleTabPrintState, Func<SampleSummary, ISampleQuerierFilterCondition, bool>>();
 
-			printStateExpMap[SampleTabPrintState.All] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			printStateExpMap[SampleTabPrintState.None] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return true;
 			};
 
-			printStateExpMap[SampleTabPrintState.Printed] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
+			printStateExpMap[SampleTabPrintState.HasPrinted] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				// Printed counts one print or several. NotPrinted requires the Ready print state,
 				// so a report in any other print state shows only under All.
-				return s.IsMatchTargetReportPrintState(f.ReportTypes, SamplePrintState.SinglePrinted) || s.IsMatchTargetReportPrintState(f.ReportTypes, SamplePrintState.MultipulPrinted);
+				return s.IsMatchTargetReportPrintState(f.ReportTypes, SamplePrintState.HasPrinted) || s.IsMatchTargetReportPrintState(f.ReportTypes, SamplePrintState.HasPrinted);
 			};
 
 			printStateExpMap[SampleTabPrintState.NotPrinted] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
-				return s.IsMatchTargetReportPrintState(f.ReportTypes, SamplePrintState.Ready);
+				return s.IsMatchTargetReportPrintState(f.ReportTypes, SamplePrintState.NotPrinted);
 			};
 
 			return printStateExpMap;
@@ -335,7 +335,7 @@ namespace Quavito.Hematology.CoreDomains
 		{
 			var dangerStateConvertorMap = new Dictionary<SampleTabDangerState, Func<SampleSummary, ISampleQuerierFilterCondition, bool>>();
 
-			dangerStateConvertorMap[SampleTabDangerState.All] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			dangerStateConvertorMap[SampleTabDangerState.None] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return true;
 			};
@@ -351,7 +351,7 @@ namespace Quavito.Hematology.CoreDomains
 				});
 			};
 
-			dangerStateConvertorMap[SampleTabDangerState.Normal] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			dangerStateConvertorMap[SampleTabDangerState.General] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsMatchTargetState(f.ReportTypes, (reportSummary) =>
 				{
@@ -366,28 +366,28 @@ namespace Quavito.Hematology.CoreDomains
 		{
 			var tatStateConvertorMap = new Dictionary<SampleTabTATState, Func<SampleSummary, ISampleQuerierFilterCondition, bool>>();
 
-			tatStateConvertorMap[SampleTabTATState.All] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			tatStateConvertorMap[SampleTabTATState.None] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return true;
 			};
 
 			// Only NormalWait and EmergencyWait are mapped, so a report in any other TAT state, or
 			// of a type failing ConcernTat, satisfies neither predicate.
-			tatStateConvertorMap[SampleTabTATState.TATNotReached] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			tatStateConvertorMap[SampleTabTATState.Warning] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsMatchTargetState(f.ReportTypes, (reportSummary) =>
 				{
 					return ReportTypeHelper.ConcernTat(reportSummary.Type) &&
-						reportSummary.TATState == TATState.NormalWait;
+						reportSummary.TATState == TATState.Running;
 				});
 			};
 
-			tatStateConvertorMap[SampleTabTATState.TATReached] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			tatStateConvertorMap[SampleTabTATState.Fail] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsMatchTargetState(f.ReportTypes, (reportSummary) =>
 				{
 					return ReportTypeHelper.ConcernTat(reportSummary.Type) &&
-						reportSummary.TATState == TATState.EmergencyWait;
+						reportSummary.TATState == TATState.Warning;
 				});
 			};
 
@@ -398,7 +398,7 @@ namespace Quavito.Hematology.CoreDomains
 		{
 			var emergencyStateConvertorMap = new Dictionary<SampleTabEmergencyState, Func<SampleSummary, ISampleQuerierFilterCondition, bool>>();
 
-			emergencyStateConvertorMap[SampleTabEmergencyState.All] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			emergencyStateConvertorMap[SampleTabEmergencyState.None] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return true;
 			};
@@ -440,22 +440,22 @@ namespace Quavito.Hematology.CoreDomains
 		private static Dictionary<SampleTabCommunicationState, Func<SampleSummary, ISampleQuerierFilterCondition, bool>> CreateTransmitStateExpression()
 		{
 			var transmitStateExpMap = new Dictionary<SampleTabCommunicationState, Func<SampleSummary, ISampleQuerierFilterCondition, bool>>();
-			transmitStateExpMap[SampleTabCommunicationState.All] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			transmitStateExpMap[SampleTabCommunicationState.None] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return true;
 			};
 
-			transmitStateExpMap[SampleTabCommunicationState.SuccessfullySent] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			transmitStateExpMap[SampleTabCommunicationState.HasCommunicate] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsCommunicateOk(f.ReportTypes);
 			};
 
-			transmitStateExpMap[SampleTabCommunicationState.NotSent] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			transmitStateExpMap[SampleTabCommunicationState.NotCommunicate] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsNotCommunicate(f.ReportTypes);
 			};
 
-			transmitStateExpMap[SampleTabCommunicationState.FailToSend] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			transmitStateExpMap[SampleTabCommunicationState.Fail] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsCommunicateFail(f.ReportTypes);
 			};
@@ -466,29 +466,29 @@ namespace Quavito.Hematology.CoreDomains
 		{
 			var abnormalAlertExpression = new Dictionary<AbnormalAlertType, Func<SampleSummary, ISampleQuerierFilterCondition, bool>>();
 
-			abnormalAlertExpression[AbnormalAlertType.All] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			abnormalAlertExpression[AbnormalAlertType.None] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return true;
 			};
 
 			// SampleAlertFlags is a bit set. Each test checks one bit, so a sample with several
 			// flags appears under each matching alert type.
-			abnormalAlertExpression[AbnormalAlertType.Danger] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			abnormalAlertExpression[AbnormalAlertType.Error] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return (s.SampleAlertFlags & SampleAlertFlag.Danger) == SampleAlertFlag.Danger;
 			};
 
-			abnormalAlertExpression[AbnormalAlertType.Predilute] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			abnormalAlertExpression[AbnormalAlertType.Morphology] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return (s.SampleAlertFlags & SampleAlertFlag.Predilution) == SampleAlertFlag.Predilution;
 			};
 
-			abnormalAlertExpression[AbnormalAlertType.Filled] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			abnormalAlertExpression[AbnormalAlertType.Couting] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return (s.SampleAlertFlags & SampleAlertFlag.Filled) == SampleAlertFlag.Filled;
 			};
 
-			abnormalAlertExpression[AbnormalAlertType.Overlap] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			abnormalAlertExpression[AbnormalAlertType.Diff] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return (s.SampleAlertFlags & SampleAlertFlag.Overlap) == SampleAlertFlag.Overlap;
 			};
@@ -501,29 +501,29 @@ namespace Quavito.Hematology.CoreDomains
 
 			// The All key is a filter-only value and is never passed to HasBloodMode. The other
 			// keys pass their own enum value through unchanged.
-			BloodModeExpression[BloodMode.All] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			BloodModeExpression[BloodMode.None] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return true;
 			};
 
-			BloodModeExpression[BloodMode.WB] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			BloodModeExpression[BloodMode.WholeBlood] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
-				return s.HasBloodMode(f.ReportTypes, BloodMode.WB);
+				return s.HasBloodMode(f.ReportTypes, BloodMode.WholeBlood);
 			};
 
-			BloodModeExpression[BloodMode.PRE] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			BloodModeExpression[BloodMode.Prediluent] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
-				return s.HasBloodMode(f.ReportTypes, BloodMode.PRE);
+				return s.HasBloodMode(f.ReportTypes, BloodMode.Prediluent);
 			};
 
-			BloodModeExpression[BloodMode.PERI] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			BloodModeExpression[BloodMode.BodyFluid] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
-				return s.HasBloodMode(f.ReportTypes, BloodMode.PERI);
+				return s.HasBloodMode(f.ReportTypes, BloodMode.BodyFluid);
 			};
 
-			BloodModeExpression[BloodMode.CAP] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			BloodModeExpression[BloodMode.TinyWholeBlood] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
-				return s.HasBloodMode(f.ReportTypes, BloodMode.CAP);
+				return s.HasBloodMode(f.ReportTypes, BloodMode.TinyWholeBlood);
 			};
 			return BloodModeExpression;
 		}
@@ -534,7 +534,7 @@ namespace Quavito.Hematology.CoreDomains
 
 			// The All key is a filter-only value and is never passed to HasSampleMode. The other
 			// keys pass their own enum value through unchanged.
-			sampleModeExpression[SampleMode.All] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			sampleModeExpression[SampleMode.None] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
 				return true;
 			};
@@ -549,9 +549,9 @@ namespace Quavito.Hematology.CoreDomains
 				return s.HasSampleMode(f.ReportTypes, SampleMode.Auto);
 			};
 
-			sampleModeExpression[SampleMode.Capillary] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
+			sampleModeExpression[SampleMode.Manual] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
-				return s.HasSampleMode(f.ReportTypes, SampleMode.Capillary);
+				return s.HasSampleMode(f.ReportTypes, SampleMode.Manual);
 			};
 
 			return sampleModeExpression;

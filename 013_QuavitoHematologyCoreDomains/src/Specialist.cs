@@ -783,9 +783,9 @@ namespace Quavito.Hematology.CoreDomains
                 var idIterator = string.Empty;
                 var preconditonIterator = default(IList<ExpressionElement>);
                 var rootStatementIDIterator = string.Empty;
-                var rootReulstIterator = RuleRouteStatementResult.NONE;
+                var rootReulstIterator = RuleRouteStatementResult.NonDetermined;
                 cursorInt.ReadInitNodeStep(i, out idIterator, out preconditonIterator, out rootStatementIDIterator, out rootReulstIterator);
-                if (rootReulstIterator == RuleRouteStatementResult.PASS)
+                if (rootReulstIterator == RuleRouteStatementResult.Pass)
                 {
                     rootStatementID = rootStatementIDIterator;
                     return;
@@ -1044,7 +1044,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // 获取后进行深度优先访问。
                 visitor(topStatement);
-                if (topStatement.Type != RuleRouteStatementType.SIMPLE)
+                if (topStatement.Type != RuleRouteStatementType.Simple)
                 {
                     var leafStatementIDs = statements.Relations.Where(r => r.StatementID == statementID).Select(r => r.ChildStatementID);
                     foreach (var leafStatementID in leafStatementIDs)
@@ -1062,14 +1062,14 @@ namespace Quavito.Hematology.CoreDomains
         /// <param name="founds">检查到的产物。</param>
         private static void CheckAndFillFirstTimeRules(RuleRouteGraph graph, RuleRouteStatement statement, List<Rule[]> founds)
         {
-            if (statement.Type != RuleRouteStatementType.SIMPLE)
+            if (statement.Type != RuleRouteStatementType.Simple)
             {
                 return;
             }
 
             var preconditions = statement.Precondition;
             // Only simple statements whose precondition mentions a first-time-hit variable count.
-            var isFirstTimeStatement = preconditions.Any(e => e.Type == ExpressionElementType.VARIABLE && ExpressionVariableWords.IsFirstTimeHitVariable(e.VariableID));
+            var isFirstTimeStatement = preconditions.Any(e => e.Type == ExpressionElementType.Variable && ExpressionVariableWords.IsFirstTimeHitVariable(e.VariableID));
             if (!isFirstTimeStatement)
             {
                 return;
@@ -1109,9 +1109,9 @@ namespace Quavito.Hematology.CoreDomains
             return CollectionAdditory.CreateDictionary<RuleRouteStatementType, CompoundStatementCalculator>(
                 new object[]
                 {
-                    RuleRouteStatementType.COMPOUND_AND, new CompoundStatementCalculator(CalculateCompoundAndResult),
-                    RuleRouteStatementType.COMPOUND_OR, new CompoundStatementCalculator(CalculateCompoundOrResult),
-                    RuleRouteStatementType.COMPOUND_PREC, new CompoundStatementCalculator(CalculateCompoundPrecendanceResult),
+                    RuleRouteStatementType.CompoundAnd, new CompoundStatementCalculator(CalculateCompoundAndResult),
+                    RuleRouteStatementType.CompoundOr, new CompoundStatementCalculator(CalculateCompoundOrResult),
+                    RuleRouteStatementType.CompoundPrecendance, new CompoundStatementCalculator(CalculateCompoundPrecendanceResult),
                 });
         }
 
@@ -1136,11 +1136,11 @@ namespace Quavito.Hematology.CoreDomains
 
                 // EMPTY statements may not be relation parents. Since every statement needs a
                 // relation, a validated graph holds no EMPTY statement.
-                if (statement.Type == RuleRouteStatementType.EMPTY)
+                if (statement.Type == RuleRouteStatementType.None)
                 {
                     return false;
                 }
-                else if (statement.Type == RuleRouteStatementType.SIMPLE)
+                else if (statement.Type == RuleRouteStatementType.Simple)
                 {
                     // Simple relations bind a rule and name no child; compound relations name a
                     // child and bind no rule.
@@ -1250,36 +1250,36 @@ namespace Quavito.Hematology.CoreDomains
             // INVALID children are ignored. No valid child, including no child at all, gives
             // INVALID; otherwise the result is PASS only if every valid child passed. Examples:
             // [PASS, INVALID, PASS] gives PASS, [PASS, FAIL] gives FAIL, [INVALID] gives INVALID.
-            var validResults = childResults.Where(r => r.Result != RuleRouteStatementResult.INVALID);
+            var validResults = childResults.Where(r => r.Result != RuleRouteStatementResult.Unknown);
             if (validResults.Count() <= 0)
             {
-                return RuleRouteStatementResult.INVALID;
+                return RuleRouteStatementResult.Unknown;
             }
 
-            var anyNotPass = validResults.Any(r => r.Result != RuleRouteStatementResult.PASS);
+            var anyNotPass = validResults.Any(r => r.Result != RuleRouteStatementResult.Pass);
             if (!anyNotPass)
             {
-                return RuleRouteStatementResult.PASS;
+                return RuleRouteStatementResult.Pass;
             }
-            return RuleRouteStatementResult.FAIL;
+            return RuleRouteStatementResult.Fail;
         }
 
         private static RuleRouteStatementResult CalculateCompoundOrResult(RuleRouteStatement statement, IList<StatementResult> childResults)
         {
             // Filters INVALID the same way as AND. Examples: [INVALID, FAIL, PASS] gives PASS,
             // [FAIL] gives FAIL, [] gives INVALID.
-            var validResults = childResults.Where(r => r.Result != RuleRouteStatementResult.INVALID);
+            var validResults = childResults.Where(r => r.Result != RuleRouteStatementResult.Unknown);
             if (validResults.Count() <= 0)
             {
-                return RuleRouteStatementResult.INVALID;
+                return RuleRouteStatementResult.Unknown;
             }
 
-            var anyPass = validResults.Any(r => r.Result == RuleRouteStatementResult.PASS);
+            var anyPass = validResults.Any(r => r.Result == RuleRouteStatementResult.Pass);
             if (!anyPass)
             {
-                return RuleRouteStatementResult.FAIL;
+                return RuleRouteStatementResult.Fail;
             }
-            return RuleRouteStatementResult.PASS;
+            return RuleRouteStatementResult.Pass;
         }
 
         private static RuleRouteStatementResult CalculateCompoundPrecendanceResult(RuleRouteStatement statement, IList<StatementResult> childResults)
@@ -1295,7 +1295,7 @@ namespace Quavito.Hematology.CoreDomains
                     return result;
                 }
             }
-            return RuleRouteStatementResult.INVALID;
+            return RuleRouteStatementResult.Unknown;
         }
         #endregion
 
@@ -1380,7 +1380,7 @@ namespace Quavito.Hematology.CoreDomains
                 // inserted as one run at index. Example at index 5 for S1 with children S2 and S3:
                 // 5 Enter S1, 6 Init S2, 7 Init S3, 8 Leave S1. When Init S2 passes, ExecuteSimple
                 // S2 is inserted at 7 and the rest shift by one.
-                if (statement.Type == RuleRouteStatementType.SIMPLE)
+                if (statement.Type == RuleRouteStatementType.Simple)
                 {
                     cursor.InsertSimpleStatementStep(index, id);
                 }
@@ -1462,7 +1462,7 @@ namespace Quavito.Hematology.CoreDomains
             var nodeID = string.Empty;
             var precondition = default(IList<ExpressionElement>);
             var rootStatementID = string.Empty;
-            var stepResult = RuleRouteStatementResult.NONE;
+            var stepResult = RuleRouteStatementResult.NonDetermined;
             cursor.ReadInitNodeStep(cursor.StepIndex, out nodeID, out precondition, out rootStatementID, out stepResult);
             relatedRuleID = string.Empty;
             // A precondition is wrapped in a rule with an empty ID so the caller evaluates it like
@@ -1480,7 +1480,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             var statementID = string.Empty;
             var precondition = default(IList<ExpressionElement>);
-            var stepResult = RuleRouteStatementResult.NONE;
+            var stepResult = RuleRouteStatementResult.NonDetermined;
             cursor.ReadInitStatementStep(cursor.StepIndex, out statementID, out precondition, out stepResult);
             rule = new Rule(string.Empty, precondition);
             needStat = false;
@@ -1503,7 +1503,7 @@ namespace Quavito.Hematology.CoreDomains
 
             var stepIndex = 0;
             var statementID = string.Empty;
-            var stepResult = RuleRouteStatementResult.NONE;
+            var stepResult = RuleRouteStatementResult.NonDetermined;
             var relationCount = 0;
             var ruleID = string.Empty;
             var ruleCount = 0;
@@ -1643,10 +1643,10 @@ namespace Quavito.Hematology.CoreDomains
 
             var stepIndex = 0;
             var nodeID = string.Empty;
-            var oldNodeResult = RuleRouteStatementResult.NONE;
+            var oldNodeResult = RuleRouteStatementResult.NonDetermined;
             var rootStatementID = string.Empty;
             var rootStepType = RuleStepType.None;
-            var rootStatementResult = RuleRouteStatementResult.NONE;
+            var rootStatementResult = RuleRouteStatementResult.NonDetermined;
             var node = default(RuleRouteNode);
             var nextNodeID = string.Empty;
             var done = false;
@@ -1743,7 +1743,7 @@ namespace Quavito.Hematology.CoreDomains
                 case RuleResult.Fail:
                     return statement.ResultWhenFail;
                 default:
-                    return RuleRouteStatementResult.INVALID;
+                    return RuleRouteStatementResult.Unknown;
             }
         }
 
@@ -1756,11 +1756,11 @@ namespace Quavito.Hematology.CoreDomains
             switch (result)
             {
                 case RuleResult.Pass:
-                    return RuleRouteStatementResult.PASS;
+                    return RuleRouteStatementResult.Pass;
                 case RuleResult.Fail:
-                    return RuleRouteStatementResult.FAIL;
+                    return RuleRouteStatementResult.Fail;
                 default:
-                    return RuleRouteStatementResult.INVALID;
+                    return RuleRouteStatementResult.Unknown;
             }
         }
 
@@ -1789,7 +1789,7 @@ namespace Quavito.Hematology.CoreDomains
             // 存储新的执行结果。 
             cursor.SetInitNodeStepResult(stepIndex, stepResult);
             // 根据执行结果，判定下一步。
-            if (stepResult != RuleRouteStatementResult.PASS)
+            if (stepResult != RuleRouteStatementResult.Pass)
             {
                 // 前置条件未通过，执行下一个前置条件。
                 cursor.StepIndex = stepIndex + 1;
@@ -1800,7 +1800,7 @@ namespace Quavito.Hematology.CoreDomains
                 var nodeIDIterator = string.Empty;
                 var preconditionIterator = default(IList<ExpressionElement>);
                 var rootStatementIDIterator = string.Empty;
-                var rootReulstIterator = RuleRouteStatementResult.NONE;
+                var rootReulstIterator = RuleRouteStatementResult.NonDetermined;
                 cursor.ReadInitNodeStep(stepIndex, out nodeIDIterator, out preconditionIterator, out rootStatementIDIterator, out rootReulstIterator);
 
                 // 跳过剩余的节点初始化步骤。
@@ -1847,11 +1847,11 @@ namespace Quavito.Hematology.CoreDomains
             // On PASS the statement's own steps are inserted right after this step so they run
             // next, before any sibling InitStatement. On any other result nothing is inserted, and
             // the statement gives its parent no result.
-            if (stepResult == RuleRouteStatementResult.PASS)
+            if (stepResult == RuleRouteStatementResult.Pass)
             {
                 var statementIDIterator = string.Empty;
                 var preconditionIterator = default(IList<ExpressionElement>);
-                var stepResultIterator = RuleRouteStatementResult.NONE;
+                var stepResultIterator = RuleRouteStatementResult.NonDetermined;
                 cursor.ReadInitStatementStep(stepIndex, out statementIDIterator, out preconditionIterator, out stepResultIterator);
                 // Inserting before moving the index makes index + 1 the first inserted step.
                 GenderateStatementRuleSteps(cursor, stepIndex + 1, statementIDIterator);
@@ -1874,14 +1874,14 @@ namespace Quavito.Hematology.CoreDomains
         {
             var stepIndex = 0;
             var statementID = string.Empty;
-            var stepResult = RuleRouteStatementResult.NONE;
+            var stepResult = RuleRouteStatementResult.NonDetermined;
             var statement = default(RuleRouteStatement);
             var done = false;
             try
             {
                 stepIndex = cursor.StepIndex;
                 statementID = string.Empty;
-                stepResult = RuleRouteStatementResult.NONE;
+                stepResult = RuleRouteStatementResult.NonDetermined;
                 cursor.ReadSimpleStatementStep(stepIndex, out statementID, out stepResult);
                 // Without a rule result the step waits with StepIndex unchanged, so GetsRule
                 // fetches this statement's rule next.
@@ -1933,10 +1933,10 @@ namespace Quavito.Hematology.CoreDomains
             var statementID = string.Empty;
             var statement = default(RuleRouteStatement);
             var beginStepIndex = 0;
-            var oldStepResult = RuleRouteStatementResult.NONE;
+            var oldStepResult = RuleRouteStatementResult.NonDetermined;
             var statementIDIterator = string.Empty;
-            var statementResultIterator = RuleRouteStatementResult.NONE;
-            var stepResult = RuleRouteStatementResult.NONE;
+            var statementResultIterator = RuleRouteStatementResult.NonDetermined;
+            var stepResult = RuleRouteStatementResult.NonDetermined;
             var done = false;
             try
             {
@@ -2025,7 +2025,7 @@ namespace Quavito.Hematology.CoreDomains
             // INVALID results, such as a compound whose children all failed their preconditions,
             // add nothing and need no entry in Actions. Every other result must have one, or the
             // run throws.
-            if (result == RuleRouteStatementResult.INVALID)
+            if (result == RuleRouteStatementResult.Unknown)
             {
                 return;
             }
@@ -2082,7 +2082,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             string id = string.Empty;
 
-            RuleRouteStatementResult result = RuleRouteStatementResult.INVALID;
+            RuleRouteStatementResult result = RuleRouteStatementResult.Unknown;
 
             public StatementResult(string srcID, RuleRouteStatementResult srcResult)
             {

@@ -413,7 +413,7 @@ namespace Quavito.Hematology.CoreDomains
                                         : null;
 
             // reportType is not used. Only CBC and CBCDiff tests with a recorded mode qualify.
-            return (TestType.CBC == type || TestType.CBCDiff == type)
+            return (TestType.BloodRoutine == type || TestType.BloodRoutine == type)
                    && !string.IsNullOrEmpty(strAnalyseMode);
         }
 
@@ -421,7 +421,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // reportType is not used. The test must come from a sample, have been analysed, and
             // have a type that suggests a microscope check.
-            bool result = ItemSource == ItemSource.Sample && AnalyseInfo.AnalyseTime.HasValue &&
+            bool result = ItemSource == ItemSource.Default && AnalyseInfo.AnalyseTime.HasValue &&
                 Type.IsSuggestedMicroCheck();
             return result;
         }

@@ -118,8 +118,8 @@ namespace Quavito.Hematology.CoreDomains
             identifier = test.Identifier;
             type = test.Type;
             analyzeMode = analyzeInfo == null ? string.Empty : analyzeInfo.AnalyseMode;
-            bloodMode = analyzeInfo == null ? BloodMode.BLOOD : analyzeInfo.BloodMode;
-            sampleMode = analyzeInfo == null ? SampleMode.WB : analyzeInfo.SampleMode;
+            bloodMode = analyzeInfo == null ? BloodMode.WholeBlood : analyzeInfo.BloodMode;
+            sampleMode = analyzeInfo == null ? SampleMode.Auto : analyzeInfo.SampleMode;
             analyzeTime = analyzeInfo == null ? default(DateTime?) : analyzeInfo.AnalyseTime;
             instrumentSerialNo = analyzeInfo == null ? string.Empty : analyzeInfo.InstrumentSerialNo;
             rackID = analyzeInfo == null ? default(int?) : analyzeInfo.RackID;
@@ -129,7 +129,7 @@ namespace Quavito.Hematology.CoreDomains
             transmitState = test.TransmitState;
             state = test.State;
             instrumentName = analyzeInfo == null ? string.Empty : analyzeInfo.InstrumentName;
-            instrumentType = analyzeInfo == null ? InstrumentType.UNKNOWN : analyzeInfo.InstrumentType;
+            instrumentType = analyzeInfo == null ? InstrumentType.None : analyzeInfo.InstrumentType;
         }
 
         /// <summary>

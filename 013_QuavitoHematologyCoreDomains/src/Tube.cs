@@ -28,7 +28,7 @@ namespace Quavito.Hematology.CoreDomains
         private TestItems todoItems = new TestItems
             {
                 RemainTestItems = new List<string>(),
-                DevicePolicy = RerunDevicePolicy.UnKnown,
+                DevicePolicy = RerunDevicePolicy.Invalid,
                 Dilute = false,
                 MultiQuantity = false
             };
@@ -64,7 +64,7 @@ namespace Quavito.Hematology.CoreDomains
             // A tube missing a rack or tube ID starts in NoPosition. Unload() never moves it to
             // Unload.
             var noPos = !position.RackID.HasValue || !position.TubeID.HasValue;
-            state = noPos ? TubeState.NoPosition : TubeState.Load;
+            state = noPos ? TubeState.Open : TubeState.Load;
         }
 
         internal Tube(Analyzer srcAnalyzer, AnalyzerQuery query, DateTime srcDispatchTime)
@@ -217,7 +217,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 lock (SyncObj)
                 {
-                    return ItemType.Sample;
+                    return ItemType.Blood;
                 }
             }
         }
@@ -392,7 +392,7 @@ namespace Quavito.Hematology.CoreDomains
                 // 只针对已上机对象剔除
                 if (state != TubeState.Unload)
                 {
-                    return new TestItems(new List<string>(), RerunDevicePolicy.UnKnown, false, false);
+                    return new TestItems(new List<string>(), RerunDevicePolicy.Invalid, false, false);
                 }
 
                 var res = (TestItems)todoItems.Clone();
@@ -434,7 +434,7 @@ namespace Quavito.Hematology.CoreDomains
             lock (SyncObj)
             {
                 oriResolvedState = resolvedState;
-                if (oriResolvedState != ResolvedState.ExplicitAlwaysRerun)
+                if (oriResolvedState != ResolvedState.UnResolved)
                 {
                     resolvedState = state;
                 }
@@ -853,7 +853,7 @@ namespace Quavito.Hematology.CoreDomains
             int currentRound = 0;
             TestItems currentTodoItems = null;
             int removeDuplicateCountingItemsRes = 0;
-            ItemSource countingTempSource = ItemSource.Unset;
+            ItemSource countingTempSource = ItemSource.Default;
             try
             {
                 string[] executeModes = AnalyzeModeWords.SplitMode(allmode);
@@ -863,7 +863,7 @@ namespace Quavito.Hematology.CoreDomains
                     var group = AnalyzeModeWords.GetGroup(mode);
                     // Unknown group or unloaded tube returns false mid-loop. Modes processed
                     // earlier in this call stay recorded.
-                    if (group == AnalyzeModeGroup.Unknown)
+                    if (group == AnalyzeModeGroup.None)
                     {
                         return false;
                     }
@@ -893,7 +893,7 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         countingTempSource = group == AnalyzeModeGroup.Smear
                             ? currentTodoItems.Extra.SmearSource
-                            : ItemSource.Unset;
+                            : ItemSource.Default;
 
                         // Replaces rather than adds, keeping the one-entry-per-group rule.
                         removeDuplicateCountingItemsRes =
@@ -962,7 +962,7 @@ namespace Quavito.Hematology.CoreDomains
             string mode,
             TubeBlockActionPolicy addTubeBlockPolicy)
         {
-            ItemSource countingTempSource = ItemSource.Unset;
+            ItemSource countingTempSource = ItemSource.Default;
             return this.FinishCount(scanCode, instrumentSerialNo, mode, addTubeBlockPolicy, out countingTempSource);
         }
 
@@ -983,7 +983,7 @@ namespace Quavito.Hematology.CoreDomains
             int currentRound = 0;
             TubeCountInfo removeInfo = null;
             bool removeRes = false;
-            tubeItemSource = ItemSource.Unset;
+            tubeItemSource = ItemSource.Default;
             try
             {
                 string[] executeModes = AnalyzeModeWords.SplitMode(allmode);
@@ -993,7 +993,7 @@ namespace Quavito.Hematology.CoreDomains
                     var group = AnalyzeModeWords.GetGroup(mode);
                     // An unknown group returns false mid-loop. Modes handled earlier in the same
                     // call stay finished.
-                    if (group == AnalyzeModeGroup.Unknown)
+                    if (group == AnalyzeModeGroup.None)
                     {
                         return false;
                     }
@@ -1009,7 +1009,7 @@ namespace Quavito.Hematology.CoreDomains
                         // out value ends up holding the last mode's result.
                         tubeItemSource = group == AnalyzeModeGroup.Smear && removeInfo != null
                             ? removeInfo.Source
-                            : ItemSource.Unset;
+                            : ItemSource.Default;
 
                         countedInfo.Add(
                             new TubeCountInfo(currentTimeStamp, mode, scanCode, instrumentSerialNo, currentRound, tubeItemSource));
@@ -1204,7 +1204,7 @@ namespace Quavito.Hematology.CoreDomains
                         blockedModes.RemoveAll(item => AnalyzeModeWords.IsSubMode(item.BlockedMode, startCountingMode, true));
 
                     var group = AnalyzeModeWords.GetGroup(startCountingMode);
-                    var minODMode = group == AnalyzeModeGroup.Unknown
+                    var minODMode = group == AnalyzeModeGroup.None
                         ? string.Empty
                         : todoModes.FirstOrDefault(m => group == AnalyzeModeWords.GetGroup(m));
 
@@ -1213,7 +1213,7 @@ namespace Quavito.Hematology.CoreDomains
                     if (hasBlocked)
                     {
                         TubeBlockModesItemHelper.ProductBlockMode(
-                            blockedModes, group, minODMode, TubeBlockModeReason.LowerMode);
+                            blockedModes, group, minODMode, TubeBlockModeReason.InstrumentLimit);
                     }
                 }
             }

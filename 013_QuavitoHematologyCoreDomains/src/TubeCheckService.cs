@@ -362,10 +362,10 @@ namespace Quavito.Hematology.CoreDomains
                 // This must run before the internal-message check below, which returns early when
                 // externalOpinfo is empty. A pre-diluted sample with Scatter still pending thus
                 // always gets a fixed reason and a notice.
-                if (analyzeModeGroups.Contains(AnalyzeModeGroup.Scatter)
+                if (analyzeModeGroups.Contains(AnalyzeModeGroup.Scanning)
                     && string.IsNullOrEmpty(externalOpinfo)
                     && (sample is Sample)
-                    && ((sample as Sample).BloodMode == BloodMode.PreDiluted))
+                    && ((sample as Sample).BloodMode == BloodMode.Prediluent))
                 {
                     externalOpinfo = ResManager.GetStrOrId("IDS_NOANALYZEREASON_NO_MATCH_SM");
                 }
@@ -387,7 +387,7 @@ namespace Quavito.Hematology.CoreDomains
                 // 产生指定样本号的最后一条信息，直接修改并返回。
                 //
                 lastUncompletePrompt = prompts.FindSamplePrompt(sampleId,
-                    PromptType.Sample);
+                    PromptType.RackAbnormalUnmount);
                 // The sample's previous Sample-type prompt is eliminated before the new notice is
                 // raised, so subscribers see the removal first. When none exists,
                 // AutoElimatePrompt gets null and reports success without raising anything.
@@ -456,7 +456,7 @@ namespace Quavito.Hematology.CoreDomains
                     PromptType promptType = prompt.PromptType;
                     // Only prompt types that allow elimination at pre-diluted tube load are
                     // collected; all others stay.
-                    bool autoEleminateAble = promptType.CanAutoEliminating(PromptAutoElimatingTime.WhenLoadPreTube);
+                    bool autoEleminateAble = promptType.CanAutoEliminating(PromptAutoElimatingTime.LoadTube);
                     if (autoEleminateAble)
                     {
                         elimatingPrompts.Add(prompt);
@@ -523,7 +523,7 @@ namespace Quavito.Hematology.CoreDomains
                     PromptType promptType = prompt.PromptType;
                     switch (promptType)
                     {
-                        case PromptType.Sample:
+                        case PromptType.RackAbnormalUnmount:
                             {// 检验样本，只有当所在位置与当前结果位置加载不一致时，才自动剔除。
                                 // A Sample prompt at the same tube position as the arriving result
                                 // is kept; only one from a different position is eliminated.
@@ -536,12 +536,12 @@ namespace Quavito.Hematology.CoreDomains
                             break;
                         // Exception and Lis prompts for the sample are always eliminated once any
                         // result arrives. Other prompt types fall to default and are kept.
-                        case PromptType.Exception:
+                        case PromptType.TestError:
                             {
                                 eleminatePrompts.Add(prompt);
                             }
                             break;
-                        case PromptType.Lis:
+                        case PromptType.LisQueryFail:
                             {
                                 eleminatePrompts.Add(prompt);
                             }
@@ -611,7 +611,7 @@ namespace Quavito.Hematology.CoreDomains
         /// <returns>如果触发试管重新加载，返回True，否则返回False。</returns>
         private static bool IsReloadTubeRequired(PromptType promptType)
         {
-            return (promptType == PromptType.Sample);
+            return (promptType == PromptType.RackAbnormalUnmount);
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Quavito.Hematology.CoreDomains
             owner = srcOwner;
             // Patient info always holds an instance. It starts here and the setter refuses null.
             patientInfo = new PatientBasicInfo();
-            tubeOrderState = TubeOrderState.NotAnalysed;
+            tubeOrderState = TubeOrderState.Start;
         }
 
         #endregion
@@ -176,7 +176,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 lock (this)
                 {
-                    return TubeOrderState.NotAnalysed != this.tubeOrderState;
+                    return TubeOrderState.Start != this.tubeOrderState;
                 }
             }
             private set

@@ -28,18 +28,18 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private static readonly KeyValuePair<CommonUserRole, AuthUserRole>[] rolemap = new[]
         {
-            new KeyValuePair<CommonUserRole, AuthUserRole>(CommonUserRole.Super, AuthUserRole.Super),
-            new KeyValuePair<CommonUserRole, AuthUserRole>(CommonUserRole.Administrator, AuthUserRole.Administrator),
-            new KeyValuePair<CommonUserRole, AuthUserRole>(CommonUserRole.Senior, AuthUserRole.Senior),
-            new KeyValuePair<CommonUserRole, AuthUserRole>(CommonUserRole.Common, AuthUserRole.Common),
-            new KeyValuePair<CommonUserRole, AuthUserRole>(CommonUserRole.Visitor, AuthUserRole.Visitor)
+            new KeyValuePair<CommonUserRole, AuthUserRole>(CommonUserRole.Develop, AuthUserRole.Develop),
+            new KeyValuePair<CommonUserRole, AuthUserRole>(CommonUserRole.Admin, AuthUserRole.Admin),
+            new KeyValuePair<CommonUserRole, AuthUserRole>(CommonUserRole.Service, AuthUserRole.Service),
+            new KeyValuePair<CommonUserRole, AuthUserRole>(CommonUserRole.Normal, AuthUserRole.Normal),
+            new KeyValuePair<CommonUserRole, AuthUserRole>(CommonUserRole.Product, AuthUserRole.Product)
         };
 
         /// <summary>
         /// Store the userInfomation.
         /// </summary>
         private UserInfo userInfo = new UserInfo();
-        private UserStatus userStatus = UserStatus.Logouted;
+        private UserStatus userStatus = UserStatus.LogOff;
         
         #region event
 
@@ -244,7 +244,7 @@ namespace Quavito.Hematology.CoreDomains
                 throw new ArgumentNullException("password");
             }
 
-            var oldStatus = UserStatus.Unknown;
+            var oldStatus = UserStatus.Deleted;
             var oldPassword = string.Empty;
             var isSuccess = false;
 
@@ -255,14 +255,14 @@ namespace Quavito.Hematology.CoreDomains
                     oldStatus = this.userStatus;
                     oldPassword = this.userInfo.Password;
 
-                    if (oldStatus == UserStatus.Unknown)
+                    if (oldStatus == UserStatus.Deleted)
                     {
                         ErrorService.Instance.LastError =
                             new ErrorInfo(ErrorCode.InvalidOperation, null);
                         return false;
                     }
 
-                    if (this.userStatus == UserStatus.LoggedIn && type != LogOnType.Ui)
+                    if (this.userStatus == UserStatus.LogOn && type != LogOnType.User)
                     {
                         ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.UserReloginDeny, null);
                         return false;
@@ -275,7 +275,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
 
                     this.logOnType = type;
-                    this.userStatus = UserStatus.LoggedIn;                   
+                    this.userStatus = UserStatus.LogOn;                   
                     ErrorService.Instance.LastError = ErrorInfo.Ok;
                     isSuccess = true;
                     return true;
@@ -301,7 +301,7 @@ namespace Quavito.Hematology.CoreDomains
                 throw new ArgumentNullException("password");
             }
 
-            var oldStatus = UserStatus.Unknown;
+            var oldStatus = UserStatus.Deleted;
             var oldPassword = string.Empty;
             var isSuccess = false;
 
@@ -311,7 +311,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     oldStatus = this.userStatus;
                     oldPassword = this.userInfo.Password;
-                    if (oldStatus == UserStatus.Unknown)
+                    if (oldStatus == UserStatus.Deleted)
                     {
                         ErrorService.Instance.LastError =
                             new ErrorInfo(ErrorCode.InvalidOperation, null);
@@ -344,7 +344,7 @@ namespace Quavito.Hematology.CoreDomains
 
         public bool Logout()
         {
-            var oldStatus = UserStatus.Unknown;
+            var oldStatus = UserStatus.Deleted;
             var isSuccess = false;
 
             try
@@ -352,12 +352,12 @@ namespace Quavito.Hematology.CoreDomains
                 lock (this)
                 {
                     oldStatus = this.userStatus;
-                    if (this.userStatus != UserStatus.LoggedIn)
+                    if (this.userStatus != UserStatus.LogOn)
                     {
                         return false;
                     }
 
-                    this.userStatus = UserStatus.Logouted;           
+                    this.userStatus = UserStatus.LogOff;           
                     isSuccess = true;
                     return true;
                 }
@@ -379,7 +379,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             lock (this)
             {
-                this.userStatus = UserStatus.Unknown;
+                this.userStatus = UserStatus.Deleted;
             }
 
             return true;
@@ -402,22 +402,22 @@ namespace Quavito.Hematology.CoreDomains
 
         public bool Validate(AuthCode func)
         {
-            var oldStatus = UserStatus.Logouted;
+            var oldStatus = UserStatus.LogOff;
             AccessToken token = null;
-            AclErrorType resolveResult = AclErrorType.NotInDatabase;
+            AclErrorType resolveResult = AclErrorType.InvalidUserId;
             bool isSuccess = false;
             try
             {
                 lock (this)
                 {
                     oldStatus = this.userStatus;
-                    if (oldStatus != UserStatus.LoggedIn)
+                    if (oldStatus != UserStatus.LogOn)
                     {
                         return false;
                     }
 
                     resolveResult = AuthAccess.Validate((int)func, this, out token);
-                    if (resolveResult != AclErrorType.None)
+                    if (resolveResult != AclErrorType.Success)
                     {
                         return false;
                     }
@@ -449,8 +449,8 @@ namespace Quavito.Hematology.CoreDomains
                 throw new ArgumentNullException("password");
             }
 
-            UserStatus oldStatus = UserStatus.Unknown;
-            var oldType = LogOnType.None;
+            UserStatus oldStatus = UserStatus.Deleted;
+            var oldType = LogOnType.SysAuto;
             bool isSuccess = false;
             try
             {
@@ -459,14 +459,14 @@ namespace Quavito.Hematology.CoreDomains
                     oldStatus = this.userStatus;
                     oldType = this.logOnType;
 
-                    if (oldStatus == UserStatus.Unknown)
+                    if (oldStatus == UserStatus.Deleted)
                     {
                         ErrorService.Instance.LastError =
                             new ErrorInfo(ErrorCode.InvalidOperation, null);
                         return false;
                     }
 
-                    if (oldStatus != UserStatus.LoggedIn)
+                    if (oldStatus != UserStatus.LogOn)
                     {
                         // Already logged off, return true.
                         isSuccess = true;
@@ -479,13 +479,13 @@ namespace Quavito.Hematology.CoreDomains
                         return false;
                     }
 
-                    if (oldType == LogOnType.Ui)
+                    if (oldType == LogOnType.User)
                     {
                         ErrorService.Instance.LastError = new ErrorInfo(ErrorCode.UserReloginDeny, null);
                         return false;
                     }
 
-                    this.userStatus = UserStatus.Logouted;
+                    this.userStatus = UserStatus.LogOff;
                     isSuccess = true;
                 }
 

@@ -55,10 +55,10 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     // Each CRP slot takes the "Crp" row from its own channel's list. A channel
                     // that is absent leaves its slot untouched rather than disabled.
-                    FillCRPLimit(ref outData.crpChannel1Limit, CountChannelType.CRP, data.RefLimits);
-                    FillCRPLimit(ref outData.crpChannel2Limit, CountChannelType.CRP2, data.RefLimits);
-                    FillCRPLimit(ref outData.crpChannel3Limit, CountChannelType.CRP3, data.RefLimits);
-                    FillCRPLimit(ref outData.crpChannel4Limit, CountChannelType.CRP4, data.RefLimits);
+                    FillCRPLimit(ref outData.crpChannel1Limit, CountChannelType.Crp1, data.RefLimits);
+                    FillCRPLimit(ref outData.crpChannel2Limit, CountChannelType.Crp2, data.RefLimits);
+                    FillCRPLimit(ref outData.crpChannel3Limit, CountChannelType.Crp3, data.RefLimits);
+                    FillCRPLimit(ref outData.crpChannel4Limit, CountChannelType.Crp4, data.RefLimits);
                 }
             }
             ReasonResult ret = ReasonResult.Empty;

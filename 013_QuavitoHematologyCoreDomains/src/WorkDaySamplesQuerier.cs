@@ -28,10 +28,10 @@ namespace Quavito.Hematology.CoreDomains
         // 样本比较方式
         private static Dictionary<SampleOrderField, SampleSummaryComparer.ComparisonWithParameter<SampleSummary>> compareFunctions
             = CollectionAdditory.CreateDictionary<SampleOrderField, SampleSummaryComparer.ComparisonWithParameter<SampleSummary>>(
-                SampleOrderField.TestTime, SampleSummaryComparer.CompareTime,
-                SampleOrderField.SampleID, SampleSummaryComparer.CompareSampleID,
+                SampleOrderField.Time, SampleSummaryComparer.CompareTime,
+                SampleOrderField.SampleId, SampleSummaryComparer.CompareSampleID,
                 SampleOrderField.SerialNo, SampleSummaryComparer.CompareSerialNo,
-                SampleOrderField.TubePosition, SampleSummaryComparer.CompareTubePosition,
+                SampleOrderField.TubePos, SampleSummaryComparer.CompareTubePosition,
                 SampleOrderField.PatientID, SampleSummaryComparer.ComparePatientID,
                 SampleOrderField.PatientName, SampleSummaryComparer.ComparePatientName,
                 SampleOrderField.InstrumentName, SampleSummaryComparer.CompareInstrumentName);
@@ -39,13 +39,13 @@ namespace Quavito.Hematology.CoreDomains
         // 各种报告类型用于拷贝报告状态和报告审核状态的数据库列名
         private static Dictionary<ReportType, ReportSummarySchema> ReportSummarySchemas
             = CollectionAdditory.CreateDictionary<ReportType, ReportSummarySchema>(
-                ReportType.BC, new ReportSummarySchema
+                ReportType.BloodRoutine, new ReportSummarySchema
                 {
                     ColumnState = "SampleState",
                     ColumnAuditState = "SampleAuditState",
                     ColumnTatState = "SampleTATState"
                 },
-               ReportType.HBA1C, new ReportSummarySchema
+               ReportType.HbA1c, new ReportSummarySchema
                {
                    ColumnState = "A1cReportState",
                    ColumnAuditState = "A1cReportAuditState",
@@ -394,7 +394,7 @@ namespace Quavito.Hematology.CoreDomains
                     var tmpTransmitInfo = ConfigProvider.ReadConfig<ServerTransmitConfig>();
                     var timeRange = WorkDayHelper.GetActivedTimeRangeIncludeCross(workDay, null == tmpTransmitInfo ? true : tmpTransmitInfo.TransmitInfo.DirectTransmit);
                     var timeRangeState = sample.CheckSampleTimeRange(timeRange);
-                    isInUse = timeRangeState == TimeRangeType.In || timeRangeState == TimeRangeType.Cross;
+                    isInUse = timeRangeState == TimeRangeType.InTimeRange || timeRangeState == TimeRangeType.InCrossTimeRange;
                     if (!isInUse)
                     {
                         return false;
@@ -448,7 +448,7 @@ namespace Quavito.Hematology.CoreDomains
                     var tmpTransmitInfo = ConfigProvider.ReadConfig<ServerTransmitConfig>();
                     var timeRange = WorkDayHelper.GetActivedTimeRangeIncludeCross(workDay, null == tmpTransmitInfo ? true : tmpTransmitInfo.TransmitInfo.DirectTransmit);
                     var timeRangeState = sample.CheckSampleTimeRange(timeRange);
-                    isInUse = timeRangeState == TimeRangeType.In || timeRangeState == TimeRangeType.Cross;
+                    isInUse = timeRangeState == TimeRangeType.InTimeRange || timeRangeState == TimeRangeType.InCrossTimeRange;
                     if (!isInUse)
                     {
                         return false;

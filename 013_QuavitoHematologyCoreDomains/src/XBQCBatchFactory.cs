@@ -15,11 +15,11 @@ namespace Quavito.Hematology.CoreDomains
     {
       // Only the serial number is kept; the channel type is always forced to XB, whatever the
       // caller's info holds.
-      batch.InstrumentInfo = new QCInstrumentInfo(instrumentInfo.SerialNo, InstrumentQCChannelType.XB);
+      batch.InstrumentInfo = new QCInstrumentInfo(instrumentInfo.SerialNo, InstrumentQCChannelType.BloodRoutine);
 
       batch.InputPerson = inputPerson;
       // A false isInUse is always stored as CLOSE.
-      batch.State = (isInUse ? QCBatchState.INUSE : QCBatchState.CLOSE);
+      batch.State = (isInUse ? QCBatchState.InUse : QCBatchState.NotUse);
     }
 
     internal static void FillConditions(XBQCBatch batch, IList<ParamRange> conditions)

@@ -533,7 +533,7 @@ namespace Quavito.Hematology.Repositories
                 }
                 else
                 {
-                    diffResult = (addFailCount <= 0) && (updateFailCount <= 0) ? DiffUpdateResult.Success : DiffUpdateResult.PartialSucceed;
+                    diffResult = (addFailCount <= 0) && (updateFailCount <= 0) ? DiffUpdateResult.Success : DiffUpdateResult.Fail;
                 }
 
                 return diffResult;

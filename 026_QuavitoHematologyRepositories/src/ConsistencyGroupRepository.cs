@@ -179,7 +179,7 @@ namespace Quavito.Hematology.Repositories
             // Update does not touch BufferPool. Query keeps returning whatever object is cached
             // under this identifier.
             DiffUpdateResult diffRes = AddOrUpdateSerialWithDataSetSnapshot(group);
-            if (DiffUpdateResult.Success == diffRes || diffRes == DiffUpdateResult.NothingChanged)
+            if (DiffUpdateResult.Success == diffRes || diffRes == DiffUpdateResult.None)
             {
                 ret = true;
             }

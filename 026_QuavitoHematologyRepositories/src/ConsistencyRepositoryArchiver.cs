@@ -252,7 +252,7 @@ namespace Quavito.Hematology.Repositories
 			}
 			samplesRepo.DeleteSamples(samplesToDelete);
 			group.RemoveRelatedSamples(deletedSamples);
-			groupsRepo.Update(group, ConsistencyOperateType.Standard);
+			groupsRepo.Update(group, ConsistencyOperateType.Default);
 			
 			return true;
 		}

@@ -345,7 +345,7 @@ namespace Quavito.Hematology.Repositories
 
             // DataUnchange counts as success, so SampleUpdated is raised even when nothing
             // differed.
-            if ((DiffUpdateResult.Success == diffRes) || (DiffUpdateResult.DataUnchange == diffRes))
+            if ((DiffUpdateResult.Success == diffRes) || (DiffUpdateResult.None == diffRes))
             {
                 ret = true;
             }
@@ -668,7 +668,7 @@ namespace Quavito.Hematology.Repositories
                 TestType type = test.Type;
                 // Graph files are written only for CBCDC tests. DeleteGraph still runs for every
                 // removed test id, and a test without a file counts as deleted.
-                if (type == TestType.CBCDC)
+                if (type == TestType.BloodRoutine)
                 {
                     this.SaveGraphData(sample.SampleInfo.CreateTime, test);
                 }
@@ -994,17 +994,17 @@ namespace Quavito.Hematology.Repositories
                     // constructor leaves.
                     switch (test.Type)
                     {
-                        case TestType.CBCDC:
+                        case TestType.BloodRoutine:
                             AnalyseInfo analyseInfo = new AnalyseInfo();
                             this.SetAnalyseInfo(analyseInfo, row);
                             test.AnalyseInfo = analyseInfo;
                             break;
-                        case TestType.DTCorpc:
+                        case TestType.Crp:
                             CrpAnalyseInfo crpAnalyseInfo = new CrpAnalyseInfo();
                             this.SetCrpAnalyseInfo(crpAnalyseInfo, row);
                             test.AnalyseInfo = crpAnalyseInfo;
                             break;
-                        case TestType.HSCRP:
+                        case TestType.SAA:
                             AnalyseInfo saaAnalyseInfo = new AnalyseInfo();
                             this.SetSaaAnalyseInfo(saaAnalyseInfo, row);
                             test.AnalyseInfo = saaAnalyseInfo;
@@ -1154,7 +1154,7 @@ namespace Quavito.Hematology.Repositories
             // it back.
             switch (test.Type)
             {
-                case TestType.CBCDC:
+                case TestType.BloodRoutine:
                     AnalyseInfo cbcdcInfo = test.AnalyseInfo as AnalyseInfo;
                     param2 = new Dictionary<string, DbParameter>
                     {
@@ -1174,7 +1174,7 @@ namespace Quavito.Hematology.Repositories
                     };
                     param = BaseRepository.UniteDic(param, param2);
                     break;
-                case TestType.DTCorpc:
+                case TestType.Crp:
                     CrpAnalyseInfo crpInfo = test.AnalyseInfo as CrpAnalyseInfo;
                     param2 = new Dictionary<string, DbParameter>
                     {
@@ -1193,7 +1193,7 @@ namespace Quavito.Hematology.Repositories
                     };
                     param = BaseRepository.UniteDic(param, param2);
                     break;
-                case TestType.HSCRP:
+                case TestType.SAA:
                     AnalyseInfo saaInfo = test.AnalyseInfo as AnalyseInfo;
                     param2 = new Dictionary<string, DbParameter>
                     {
@@ -1219,7 +1219,7 @@ namespace Quavito.Hematology.Repositories
             param.Add(relatedSample, DataAccess.CreateParameter("@" + relatedSample, DbType.String, sample.Identifier));
             // FlagAlarms must be non-null for these three types. Other test types store no alarm
             // columns and come back with an empty AbnormalAlarm.
-            if (TestType.CBCDC == test.Type || TestType.DTCorpc == test.Type || TestType.HSCRP == test.Type)
+            if (TestType.BloodRoutine == test.Type || TestType.Crp == test.Type || TestType.SAA == test.Type)
             {
                 param.Add(alarmsColumn, DataAccess.CreateParameter("@" + alarmsColumn, DbType.Binary, test.FlagAlarms.InternalAlarms));
                 param.Add(qflagsAlarmsColumn, DataAccess.CreateParameter("@" + qflagsAlarmsColumn, DbType.Binary, test.FlagAlarms.InternalQflags));

@@ -598,7 +598,7 @@ namespace Quavito.Hematology.Repositories
                     lisService = new Lis((string)id);
                     OrmMapService.SetObjectValues(typeof(Lis), this.classFullName, lisService, table.Rows[0]);
                     // Every link loaded from the database starts in the Online state.
-                    lisService.StateInternal = LisState.Online;
+                    lisService.StateInternal = LisState.Idle;
                     LisSerialNoUsageCheckPoint check0 = new LisSerialNoUsageCheckPoint();
                     // The checkpoint values are read from the same Lis row that filled the link.
                     BaseRepository.SetObjectValues(this.tableName, table.Rows[0], check0);

@@ -146,7 +146,7 @@ namespace Quavito.Hematology.Repositories
                 }
 
                 // Pre-V7 data has no instrument field, so it is treated as BC5390.
-                InstrumentType instType = InstrumentType.BC5390;
+                InstrumentType instType = InstrumentType.None;
                 if (ver >= PicDataOpt.PicHisDataStream.V7)
                 {
                     instType = (InstrumentType)ReadIntData(stream, ref pos);

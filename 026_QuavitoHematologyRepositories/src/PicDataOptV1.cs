@@ -84,10 +84,10 @@ namespace Quavito.Hematology.Repositories
                 pos = WriteIntData(stream, pos, totalbyte);
                 // Dimensions are written as X, Z, Y, W. ReadScatterData reads them and passes them
                 // on in this same order.
-                pos = WriteIntData(stream, pos, sgram.GetDimensionValue(DimensionType.X));
-                pos = WriteIntData(stream, pos, sgram.GetDimensionValue(DimensionType.Z));
-                pos = WriteIntData(stream, pos, sgram.GetDimensionValue(DimensionType.Y));
-                pos = WriteIntData(stream, pos, sgram.GetDimensionValue(DimensionType.W));
+                pos = WriteIntData(stream, pos, sgram.GetDimensionValue(DimensionType.Fsc));
+                pos = WriteIntData(stream, pos, sgram.GetDimensionValue(DimensionType.Ssc));
+                pos = WriteIntData(stream, pos, sgram.GetDimensionValue(DimensionType.Fl));
+                pos = WriteIntData(stream, pos, sgram.GetDimensionValue(DimensionType.FscLog));
                 pos = WriteIntData(stream, pos, len);
                 stream.Write(buf, 0, buf.Length);
                 pos += buf.Length;

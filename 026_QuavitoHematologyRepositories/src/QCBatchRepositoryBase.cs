@@ -401,7 +401,7 @@ namespace Quavito.Hematology.Repositories
 			{
 				sw.Start();
 				var instrumentParam = DataAccess.CreateParameter("@InstrumentSerialNo", DbType.String, instrumentSerialNo);
-				var batchStateParam = DataAccess.CreateParameter("@BatchState", DbType.Int32, (int)QCBatchState.Usable);
+				var batchStateParam = DataAccess.CreateParameter("@BatchState", DbType.Int32, (int)QCBatchState.InUse);
 				var channelTypeParam = DataAccess.CreateParameter("@ChannelType", DbType.Int32, (int)channelType);
 				// The time is cut to its date. A batch whose material expires on the analysis day
 				// still matches however late in that day the analysis runs.

@@ -164,7 +164,7 @@ namespace Quavito.Hematology.Repositories
             // with one rebuilt from refRange.
             DiffUpdateResult updateResult = this.AddOrUpdateSerialWithDataSetSnapshot(refRange);
             // PartSuccess also returns true, so true does not mean every change was written.
-            if (DiffUpdateResult.Success == updateResult || DiffUpdateResult.PartSuccess == updateResult)
+            if (DiffUpdateResult.Success == updateResult || DiffUpdateResult.None == updateResult)
             {
                 ret = true;
             }

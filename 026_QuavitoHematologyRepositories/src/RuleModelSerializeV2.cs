@@ -538,7 +538,7 @@ namespace Quavito.Hematology.Repositories
             // GetParamDeltaCheckModelArray, it drops the whole enclosing rule-control record.
             model.TimeRange = GetIntField(jsonObject, FieldParamDeltaCheckModelTimeRange, false).Value;
             // The fallback passed for a missing or unreadable ChangeType is ChangeType.AbsValue.
-            model.ChangeType = GetEnumField<ChangeType>(jsonObject, FieldParamDeltaCheckModelChangeType, ChangeType.AbsValue);
+            model.ChangeType = GetEnumField<ChangeType>(jsonObject, FieldParamDeltaCheckModelChangeType, ChangeType.IncreaseOrDecrease);
             model.AbsValue = GetDoubelField(jsonObject, FieldParamDeltaCheckModelAbsValue);
             model.PerValue = GetDoubelField(jsonObject, FieldParamDeltaCheckModelPerValue);
             model.Comments = GetStringField(jsonObject, FieldParamDeltaCheckModelComments);
@@ -786,9 +786,9 @@ namespace Quavito.Hematology.Repositories
                     Visit = GetEnumField<VisitType>(jsonObject, FieldRuleCtrModelVisit, VisitType.All),
                     Gender = GetStringField(jsonObject, FieldRuleCtrModelGender),
                     AgeLowerLimit = GetDoubelField(jsonObject, FieldRuleCtrModelAgeLowerLimit),
-                    AgeLowerLimitUnit = GetEnumField<AgeType>(jsonObject, FieldRuleCtrModelAgeLowerLimitUnit, AgeType.TO),
+                    AgeLowerLimitUnit = GetEnumField<AgeType>(jsonObject, FieldRuleCtrModelAgeLowerLimitUnit, AgeType.None),
                     AgeUpperLimit = GetDoubelField(jsonObject, FieldRuleCtrModelAgeUpperLimit),
-                    AgeUpperLimitUnit = GetEnumField<AgeType>(jsonObject, FieldRuleCtrModelAgeUpperLimitUnit, AgeType.TO)
+                    AgeUpperLimitUnit = GetEnumField<AgeType>(jsonObject, FieldRuleCtrModelAgeUpperLimitUnit, AgeType.None)
                 };
             }
             else

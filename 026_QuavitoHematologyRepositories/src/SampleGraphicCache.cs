@@ -296,14 +296,14 @@ namespace Quavito.Hematology.Repositories
     {
       switch (multiple)
       {
-        case MultipleType.X1:
-          return MultipleFactor.X1;
-        case MultipleType.X2:
-          return MultipleFactor.X2;
-        case MultipleType.X4:
-          return MultipleFactor.X4;
+        case MultipleType.None:
+          return MultipleFactor.None;
+        case MultipleType.Three:
+          return MultipleFactor.Three;
+        case MultipleType.Eight:
+          return MultipleFactor.Eight;
         default:
-          return MultipleFactor.X1;
+          return MultipleFactor.None;
       }
     }
 
@@ -315,13 +315,13 @@ namespace Quavito.Hematology.Repositories
     {
       var graphTypes = new Dictionary<DataName, GraphDataType>
         {
-          { DataName.Bas, GraphDataType.Baso },
-          { DataName.DifWbc, GraphDataType.Diff },
+          { DataName.Baso, GraphDataType.Baso },
+          { DataName.Diff, GraphDataType.Diff },
           { DataName.Nrbc, GraphDataType.Nrbc },
-          { DataName.Pct, GraphDataType.PltO },
+          { DataName.PltO, GraphDataType.PltO },
           { DataName.Ret, GraphDataType.Ret },
-          { DataName.DifRBC, GraphDataType.RbcSct },
-          { DataName.Rbc, GraphDataType.RbcVhf },
+          { DataName.RbcSct, GraphDataType.RbcSct },
+          { DataName.RbcVhf, GraphDataType.RbcVhf },
           { DataName.RetExt, GraphDataType.RetExt },
           { DataName.Wnb, GraphDataType.Wnb }
         };
@@ -442,7 +442,7 @@ namespace Quavito.Hematology.Repositories
             src = scattergram.GetBufData();
             // Scattergrams from BC_80 instruments are drawn in Box style, all others in Cross
             // style.
-            using (Image image = ctrl2.GetImage(kvp.Key, coordinateInfo, src, cellTypes, paraSeqVer, GetScatterExtraData(scattergram), scattergram.InstrumentType == InstrumentType.BC_80 ? GraphStyle.Box : GraphStyle.Cross))
+            using (Image image = ctrl2.GetImage(kvp.Key, coordinateInfo, src, cellTypes, paraSeqVer, GetScatterExtraData(scattergram), scattergram.InstrumentType == InstrumentType.BC5000_VET ? GraphStyle.BC5000Vet_Style : GraphStyle.CommonStyle))
             {
               graphics[kvp.Value] = ConvertImageToByte(image);
             }

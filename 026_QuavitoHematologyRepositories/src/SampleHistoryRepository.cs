@@ -315,7 +315,7 @@ namespace Quavito.Hematology.Repositories
             {
                 foreach (DataRow r in table.Rows)
                 {
-                    var act = new HistoryAction(id.ToString(), new HistoryActionDetail(), -1, SampleDoneAction.AddNew, string.Empty, DateTimeHelper.Now);
+                    var act = new HistoryAction(id.ToString(), new HistoryActionDetail(), -1, SampleDoneAction.QueryOrder, string.Empty, DateTimeHelper.Now);
                     OrmMapService.SetObjectValues(typeof(HistoryAction), this.classActFullName, act, r);
                     var detail = new HistoryActionDetail();
                     OrmMapService.SetObjectValues(typeof(HistoryActionDetail), this.classActDetailFullName, detail, r);

@@ -267,7 +267,7 @@ namespace Quavito.Hematology.Repositories
         internal bool NeedSortTubePosition(List<List<SampleOrderField>> orders)
         {
             // This is true when any of the order lists sorts by tube position.
-            return orders.Any(o => o.Contains(SampleOrderField.TubePosition));
+            return orders.Any(o => o.Contains(SampleOrderField.TubePos));
         }
 
         private delegate List<string> SampleQueryConditionFilter(DBOptHandle handle, List<string> srcSampleIdentifierSet, DBQueryCondition condition);

@@ -271,7 +271,7 @@ namespace Quavito.Hematology.Repositories
         /// write either the hematology or the A1c report state in the sample row.
         /// </summary>
         private Dictionary<CommonTypes.ReportType, ReportSchema> reportSchemas = CollectionAdditory.CreateDictionary<CommonTypes.ReportType, ReportSchema>(
-            CommonTypes.ReportType.HematologyReport,
+            CommonTypes.ReportType.BloodRoutine,
             new ReportSchema
             {
                 ColumnState = "SampleState",
@@ -281,7 +281,7 @@ namespace Quavito.Hematology.Repositories
                 ColumnTatState = "TATState",
                 ColumnRemark = "Remark",
             },
-            CommonTypes.ReportType.A1cReport,
+            CommonTypes.ReportType.HbA1c,
             new ReportSchema
             {
                 ColumnState = "A1cReportState",
@@ -396,7 +396,7 @@ namespace Quavito.Hematology.Repositories
             }
             SaveHemaScanningFrameImages((Sample)sample);
             int caseCount = BufferPool.AddObject(sample.Identifier, sample);
-            DelegateHelper.RaiseEvent(bq, this, new SampleEventArgs(sample, OperateType.Add));
+            DelegateHelper.RaiseEvent(bq, this, new SampleEventArgs(sample, OperateType.Default));
             sw.Stop();
             // Only slow adds are logged, at 2000 ms or more, so that normal saves do not flood the
             // trace log.

@@ -225,15 +225,15 @@ namespace Quavito.Hematology.Repositories
                     // Danger excludes samples that are Finished, RangeChecked, Checked or Audited.
                     // The TAT buckets below exclude only Finished, so a checked TAT-alarm sample
                     // still shows there.
-                    var danger = dt.Select(string.Format("{0}=true and {1}<>{2} and {1}<>{3} and {1}<>{4} and {1}<>{5} ", this.isDangerColumn, this.sampleStateColumn, (int)SampleState.Finished, (int)SampleState.RangeChecked, (int)SampleState.Checked, (int)SampleState.Audited), this.GetOrderStr(group, condition.IsDesc));
+                    var danger = dt.Select(string.Format("{0}=true and {1}<>{2} and {1}<>{3} and {1}<>{4} and {1}<>{5} ", this.isDangerColumn, this.sampleStateColumn, (int)SampleState.Reported, (int)SampleState.AutoAudited, (int)SampleState.MicroCheckAudited, (int)SampleState.ManualAudited), this.GetOrderStr(group, condition.IsDesc));
                     var dangerSampleIds = danger.Select(p => p[this.dbIdColumn].ToString());
 
                     // The TAT buckets require isDanger to be false, so they never overlap Danger.
                     // They also never overlap each other, because TATState takes a single value.
-                    var tatAlarm = dt.Select(string.Format("{0}=false and {1}<>{2} and {3}={4} ", this.isDangerColumn, this.sampleStateColumn, (int)SampleState.Finished, this.tATStateColumn, (int)TATState.TATAlarm), this.GetOrderStr(group, condition.IsDesc));
+                    var tatAlarm = dt.Select(string.Format("{0}=false and {1}<>{2} and {3}={4} ", this.isDangerColumn, this.sampleStateColumn, (int)SampleState.Reported, this.tATStateColumn, (int)TATState.Fail), this.GetOrderStr(group, condition.IsDesc));
                     var tatAlarmSampleIds = tatAlarm.Select(p => p[this.dbIdColumn].ToString());
 
-                    var tatWarning = dt.Select(string.Format("{0}=false and {1}<>{2} and {3}={4} ", this.isDangerColumn, this.sampleStateColumn, (int)SampleState.Finished, this.tATStateColumn, (int)TATState.TATWanning), this.GetOrderStr(group, condition.IsDesc));
+                    var tatWarning = dt.Select(string.Format("{0}=false and {1}<>{2} and {3}={4} ", this.isDangerColumn, this.sampleStateColumn, (int)SampleState.Reported, this.tATStateColumn, (int)TATState.Warning), this.GetOrderStr(group, condition.IsDesc));
                     var tatWarningSampleIds = tatWarning.Select(p => p[this.dbIdColumn].ToString());
 
                     // Each sample lands in exactly one bucket, with priority Danger, TATAlarm,
@@ -324,12 +324,12 @@ namespace Quavito.Hematology.Repositories
                                         "AND (Sample.[Identifier] = Test.[SampleKey]) " +
                                         "AND (Test.[ResultType] = @ResultTypeMatch)";
                 DataTable dt = DBOptService.SingleFind(ConStr, sql,
-                                                    DataAccess.CreateParameter("@InOrderState", DbType.Int32, (int)SampleState.InOrder),
+                                                    DataAccess.CreateParameter("@InOrderState", DbType.Int32, (int)SampleState.Initial),
                                                     DataAccess.CreateParameter("@PatientID", DbType.String, identifier.PatientID),
                                                     DataAccess.CreateParameter("@PatientName", DbType.String, identifier.FirstName),
                                                     DataAccess.CreateParameter("@PatientLastName", DbType.String, identifier.LastName),
                                                     DataAccess.CreateParameter("@SampleIdentifierKey", DbType.String, sample.Identifier),
-                                                    DataAccess.CreateParameter("@ResultTypeMatch", DbType.Int32, ResultType.Match));
+                                                    DataAccess.CreateParameter("@ResultTypeMatch", DbType.Int32, ResultType.Matched));
 
                 Dictionary<string, DateTime> samples = new Dictionary<string, DateTime>();
                 if (dt != null && dt.Rows.Count > 0)

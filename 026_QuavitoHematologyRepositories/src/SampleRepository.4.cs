@@ -295,7 +295,7 @@ namespace Quavito.Hematology.Repositories
                 }
 
                 // 3. 动物or人的样本类型条件
-                if (condition.ItemType != ItemType.NULL)
+                if (condition.ItemType != ItemType.None)
                 {
                     var itemTypeInfo = OrmMapService.GetDBfieldInfo(sampleInfoClassFullName, dbItemTypeColumn);
                     var conditionItemTypeStrSql = new QuerySentence(dbIdColumn, sampleTable);
@@ -431,7 +431,7 @@ namespace Quavito.Hematology.Repositories
             DiffUpdateResult diffRes = AddOrUpdateSerialWithDataSetSnapshot(sample);
             // NothingChanged counts as success, so an unchanged sample still refreshes the graphic
             // cache and raises the update event.
-            if (DiffUpdateResult.Success == diffRes || DiffUpdateResult.NothingChanged == diffRes)
+            if (DiffUpdateResult.Success == diffRes || DiffUpdateResult.None == diffRes)
             {
                 isSuccess = true;
             }

@@ -131,7 +131,7 @@ namespace Quavito.Hematology.Repositories
         {
             if (sample != null)
             {
-                DelegateHelper.RaiseEvent(this.bt, this, new SampleEventArgs(sample, OperateType.Query));
+                DelegateHelper.RaiseEvent(this.bt, this, new SampleEventArgs(sample, OperateType.Default));
             }
         }
 
@@ -421,10 +421,10 @@ namespace Quavito.Hematology.Repositories
             ProjectType projectType = TestTypeHelper.GetProjectType(test.Type);
             switch (test.Type)
             {
-                case TestType.CBCAndDiff:
-                case TestType.Diff:
-                case TestType.QCBCAndDiff:
-                case TestType.LatexMCA:
+                case TestType.BloodRoutine:
+                case TestType.HbA1c:
+                case TestType.SAA:
+                case TestType.Crp:
                     FillReagentObjsToSnapshot(test.AnalyseInfo.Reagents, id, projectType, snapshot);
                     FillLJQCRetrospectsToSnapshot(test.AnalyseInfo.LJQCRetrospects, id, projectType, snapshot);
                     break;
@@ -519,7 +519,7 @@ namespace Quavito.Hematology.Repositories
             foreach (ITest test in sample.Tests)
             {
                 TestType type = test.Type;
-                if (type == TestType.CBCAndDiff || type == TestType.LatexMCA)
+                if (type == TestType.BloodRoutine || type == TestType.Crp)
                 {
                     this.SaveGraphData(sample.SampleInfo.CreateTime, test);
                 }

@@ -193,12 +193,12 @@ namespace Quavito.Hematology.Repositories
                        ? string.Empty
                        : string.Format(CultureInfo.InvariantCulture, "{0}='{1}' and {2}<>{3} and {2}<>{4} and {2}<>{5} and {2}<>{6} and {2}<>{7} and {2}<>{8} ",
                          emergencyColumn, emergencyState.Replace("'", "''"),
-                         sampleStateColumn, (int)SampleState.NoEnoughSample,
-                                            (int)SampleState.AnalyseError,
-                                            (int)SampleState.MechanicalFail,
-                                            (int)SampleState.SampleCollectionTimeout,
-                                            (int)SampleState.SampleAspirateLenIncorrent,
-                                            (int)SampleState.StopTest);
+                         sampleStateColumn, (int)SampleState.UnCompleted,
+                                            (int)SampleState.UnCompleted,
+                                            (int)SampleState.UnCompleted,
+                                            (int)SampleState.UnCompleted,
+                                            (int)SampleState.UnCompleted,
+                                            (int)SampleState.UnCompleted);
 
         }
 
@@ -245,10 +245,10 @@ namespace Quavito.Hematology.Repositories
                     case SampleOrderField.SampleId:
                         orderBy += dbSampleSampleIdColumn + (isDesc ? " desc" : " asc");
                         break;
-                    case SampleOrderField.Sequence:
+                    case SampleOrderField.SerialNo:
                         orderBy += dbSampleSerialNoColumn + (isDesc ? " desc" : " asc");
                         break;
-                    case SampleOrderField.CreateTime:
+                    case SampleOrderField.Time:
                         orderBy += dbSampleCreateTimeColumn + (isDesc ? " desc" : " asc");
                         break;
                     case SampleOrderField.TubePos:
@@ -260,7 +260,7 @@ namespace Quavito.Hematology.Repositories
                     case SampleOrderField.PatientName:
                         orderBy += CombinedPatientNameColumn + (isDesc ? " desc" : " asc");
                         break;
-                    case SampleOrderField.Device:
+                    case SampleOrderField.InstrumentName:
                         orderBy += InstrumentColumn + (isDesc ? " desc" : " asc");
                         break;
                     default:
@@ -301,7 +301,7 @@ namespace Quavito.Hematology.Repositories
             }
             sw.Start();
             //spec.1 ask the specifica for 250 In RP1
-            if (test.InstrumentType == InstrumentType.RP1)
+            if (test.InstrumentType == InstrumentType.H50)
             {
                 int wbcMaxXCoord = 0;
                 int lytMaxXCoord = 0;
@@ -311,9 +311,9 @@ namespace Quavito.Hematology.Repositories
                 // PLT keep the values it gave.
                 wbcMaxXCoord = 250;
                 Dictionary<GraphDataType, int> maxXCoords = new Dictionary<GraphDataType, int>{
-                   {GraphDataType.WBC,wbcMaxXCoord},
-                   {GraphDataType.LYT,lytMaxXCoord},
-                   {GraphDataType.PLT,pltMaxXCoord}
+                   {GraphDataType.Wbc,wbcMaxXCoord},
+                   {GraphDataType.Chromato,lytMaxXCoord},
+                   {GraphDataType.Plt,pltMaxXCoord}
                 };
                 Dictionary<GraphDataType, Histogram> histKVPs = new Dictionary<GraphDataType, Histogram>();
                 foreach (var item in graphData.Histos)
@@ -505,7 +505,7 @@ namespace Quavito.Hematology.Repositories
 
             // Only blood tests have graphics to cache. They are cached under the sample's create
             // time.
-            List<ITest> graphTests = sample.Tests.FindAll(p => p.Type == TestType.Blood);
+            List<ITest> graphTests = sample.Tests.FindAll(p => p.Type == TestType.BloodRoutine);
             if (null == graphTests || graphTests.Count <= 0)
             {
                 return;

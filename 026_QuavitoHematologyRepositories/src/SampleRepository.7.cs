@@ -133,9 +133,9 @@ namespace Quavito.Hematology.Repositories
                     // scanning info carries no reagents or QC history.
                     switch (test.Type)
                     {
-                        case TestType.CBCAnalysis:
-                        case TestType.DiffAnalysis:
-                        case TestType.AssessmentAnalysisP:
+                        case TestType.BloodRoutine:
+                        case TestType.HbA1c:
+                        case TestType.SAA:
                             {
                                 AnalyseInfo testInfo = new AnalyseInfo();
                                 // The mapping key here is testInfoClassFullName, not
@@ -147,7 +147,7 @@ namespace Quavito.Hematology.Repositories
                                 test.AnalyseInfo = testInfo;
                                 break;
                             }
-                        case TestType.CRPAnalysis:
+                        case TestType.Crp:
                             {
                                 CrpAnalyseInfo testInfo = new CrpAnalyseInfo();
                                 OrmMapService.SetObjectValues(typeof(CrpAnalyseInfo), typeof(CrpAnalyseInfo).FullName, testInfo, testRow);
@@ -156,7 +156,7 @@ namespace Quavito.Hematology.Repositories
                                 test.AnalyseInfo = testInfo;
                                 break;
                             }
-                        case TestType.SmearAnalysis:
+                        case TestType.Smear:
                             {
                                 SmearAnalyseInfo testInfo = new SmearAnalyseInfo();
                                 OrmMapService.SetObjectValues(typeof(SmearAnalyseInfo), typeof(SmearAnalyseInfo).FullName, testInfo, testRow);
@@ -320,20 +320,20 @@ namespace Quavito.Hematology.Repositories
             // listed adds no analysis columns.
             switch (test.Type)
             {
-                case TestType.CBCAnalysis:
-                case TestType.DiffAnalysis:
+                case TestType.BloodRoutine:
+                case TestType.HbA1c:
                 case TestType.ThirdPartyScanning:
-                case TestType.AssessmentAnalysisP:
+                case TestType.SAA:
                     dic = OrmMapService.GetPropertyMapInfo(typeof(AnalyseInfo).FullName, testTable);
                     analyseDic = OrmMapService.GetUpdateParams(typeof(AnalyseInfo), dic, test.AnalyseInfo);
                     uniteDic = BaseRepository.UniteDic(uniteDic, analyseDic);
                     break;
-                case TestType.CRPAnalysis:
+                case TestType.Crp:
                     dic = OrmMapService.GetPropertyMapInfo(typeof(CrpAnalyseInfo).FullName, testTable);
                     analyseDic = OrmMapService.GetUpdateParams(typeof(CrpAnalyseInfo), dic, test.AnalyseInfo);
                     uniteDic = BaseRepository.UniteDic(uniteDic, analyseDic);
                     break;
-                case TestType.SmearAnalysis:
+                case TestType.Smear:
                     dic = OrmMapService.GetPropertyMapInfo(typeof(SmearAnalyseInfo).FullName, testTable);
                     analyseDic = OrmMapService.GetUpdateParams(typeof(SmearAnalyseInfo), dic, test.AnalyseInfo);
                     uniteDic = BaseRepository.UniteDic(uniteDic, analyseDic);
@@ -343,7 +343,7 @@ namespace Quavito.Hematology.Repositories
             // mapping merged above.
             uniteDic.Add(relatedSample, DataAccess.CreateParameter("@" + this.relatedSample, System.Data.DbType.String, sample.Identifier));
             // Alarm blobs are written only for these four types. The rest never write them here.
-            if (TestType.CBCAnalysis == test.Type || TestType.CRPAnalysis == test.Type || TestType.DiffAnalysis == test.Type || TestType.AssessmentAnalysisP == test.Type)
+            if (TestType.BloodRoutine == test.Type || TestType.Crp == test.Type || TestType.HbA1c == test.Type || TestType.SAA == test.Type)
             {
                 uniteDic.Add(alarmsColumn, DataAccess.CreateParameter("@" + this.alarmsColumn, System.Data.DbType.Binary, test.FlagAlarms.InternalAlarms));
                 uniteDic.Add(qflagsAlarmsColumn, DataAccess.CreateParameter("@" + this.qflagsAlarmsColumn, System.Data.DbType.Binary, test.FlagAlarms.InternalQflags));
@@ -351,7 +351,7 @@ namespace Quavito.Hematology.Repositories
 
             // Every non-CRP test saves empty correction identifiers, whatever its CorrectInfo
             // holds.
-            CrpCorrectInfo correctInfo = test.Type == TestType.CRPAnalysis ? test.CorrectInfo : null;
+            CrpCorrectInfo correctInfo = test.Type == TestType.Crp ? test.CorrectInfo : null;
             string lisTestIdentifier = correctInfo == null ? string.Empty : correctInfo.LisTestIdentifier;
             string testIdentifier = correctInfo == null ? string.Empty : correctInfo.TestIdentifier;
 
@@ -370,7 +370,7 @@ namespace Quavito.Hematology.Repositories
 
             // One query fetches the rows for all order lists. Each list is then applied by
             // re-sorting that table in memory.
-            DataTable qss = this.QueryOrderFieldsTable(condition, isAdvance ? QueryType.OrderFieldsAdvanced : QueryType.OrderFields, orders);
+            DataTable qss = this.QueryOrderFieldsTable(condition, isAdvance ? QueryType.AdvanceSimilar : QueryType.Similar, orders);
             if (null != qss)
             {
                 foreach (List<SampleOrderField> ofs in orders)

@@ -127,7 +127,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                     sentence.AddCondition(LogicOptType.And, microChecked);
                 }
                 //项目类型
-                if (condition.ItemType != ItemType.WBJS_Ready)
+                if (condition.ItemType != ItemType.None)
                 {
                     DBFieldInfo itemType = OrmMapService.GetDBfieldInfo(sampleInfoClassFullName, dbItemTypeColumn);
                     QuerySentence itemTypeSentence = new QuerySentence(dbIdColumn, sampleTable);
@@ -136,7 +136,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                 }
                 // The IsBackground filter applies only to Normal queries. True keeps rows whose
                 // SampleID equals "0", and false keeps all other rows.
-                if (type == QueryType.Normal)
+                if (type == QueryType.General)
                 {
                     //被研究用的样本
                     if (condition.IsBackground != null)
@@ -238,7 +238,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                     CombineTubePos(handle, resultDataTable);
                 }
                 //添加仪器列,用于显示及导出时排序
-                if (orders.FirstOrDefault(p => p.Contains(SampleOrderField.Instrument)) != null)
+                if (orders.FirstOrDefault(p => p.Contains(SampleOrderField.InstrumentName)) != null)
                 {
                     AddInstrumentColumn(handle, resultDataTable);
                 }
@@ -448,9 +448,9 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                 }
                 // ResultType and TestType are compared as the text of their integer values, as
                 // returned in the test table.
-                DataRow drWBEmergency = lDataRow.FirstOrDefault(p => !string.IsNullOrEmpty(p["AnalyseTime"].ToString()) && p["ResultType"].ToString() == ((int)ResultType.Sample).ToString() && p["TestType"].ToString() == ((int)TestType.Emergency_WB).ToString());
-                DataRow drWB = lDataRow.FirstOrDefault(p => !string.IsNullOrEmpty(p["AnalyseTime"].ToString()) && p["ResultType"].ToString() == ((int)ResultType.Sample).ToString() && p["TestType"].ToString() == ((int)TestType.NormalTest_WB).ToString());
-                DataRow drPPEmergency = lDataRow.FirstOrDefault(p => !string.IsNullOrEmpty(p["AnalyseTime"].ToString()) && p["ResultType"].ToString() == ((int)ResultType.Sample).ToString() && p["TestType"].ToString() == ((int)TestType.Emergency_PP).ToString());
+                DataRow drWBEmergency = lDataRow.FirstOrDefault(p => !string.IsNullOrEmpty(p["AnalyseTime"].ToString()) && p["ResultType"].ToString() == ((int)ResultType.Matched).ToString() && p["TestType"].ToString() == ((int)TestType.BloodRoutine).ToString());
+                DataRow drWB = lDataRow.FirstOrDefault(p => !string.IsNullOrEmpty(p["AnalyseTime"].ToString()) && p["ResultType"].ToString() == ((int)ResultType.Matched).ToString() && p["TestType"].ToString() == ((int)TestType.BloodRoutine).ToString());
+                DataRow drPPEmergency = lDataRow.FirstOrDefault(p => !string.IsNullOrEmpty(p["AnalyseTime"].ToString()) && p["ResultType"].ToString() == ((int)ResultType.Matched).ToString() && p["TestType"].ToString() == ((int)TestType.BloodRoutine).ToString());
                 if (drWB != null)
                 {
                     //判断是否不同时为空
@@ -508,7 +508,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                 //FL
                 string dbFamilyName_F = dr[dbPatientLastNameColumn].ToString();
                 //LF
-                dr[PatientName] = CultureHelper.FormatPersonName(currentLanguage, dbPatientName_L, dbFamilyName_F, isFamilyNameFirst ? PersonNameFormat.FirstLast : PersonNameFormat.Mixed);
+                dr[PatientName] = CultureHelper.FormatPersonName(currentLanguage, dbPatientName_L, dbFamilyName_F, isFamilyNameFirst ? PersonNameFormat.FamilyNameFirst : PersonNameFormat.FamilyNameLast);
             }
         }
         #endregion

@@ -121,7 +121,7 @@ namespace Quavito.Hematology.Repositories
                 result.Conditions = conditions == null ? new List<ParamRange>() : conditions;
                 // Only the stored serial number is kept. The channel type is always set to XB for
                 // batches loaded here.
-                QCInstrumentInfo instInfo = new QCInstrumentInfo(result.InstrumentInfo.SerialNo, InstrumentQCChannelType.XB);
+                QCInstrumentInfo instInfo = new QCInstrumentInfo(result.InstrumentInfo.SerialNo, InstrumentQCChannelType.BloodRoutine);
                 result.InstrumentInfo = instInfo;
                 res = conditions != null;
                 return result; // return value

@@ -38,8 +38,8 @@ namespace Quavito.Hematology.CommonTypes
         /// These models are removed from bloodRoutineInsTypes at start-up, so an instrument is in
         /// at most one of the two lists. GetAnalyzeMode picks the mode by which list holds it.
         /// </summary>
-        static readonly InstrumentType[] bc6800Series = new InstrumentType[] { InstrumentType.BC_6800, 
-            InstrumentType.BC_6800plus, InstrumentType.BC_6800S };
+        static readonly InstrumentType[] bc6800Series = new InstrumentType[] { InstrumentType.InternalBC6800, 
+            InstrumentType.BC6800Plus, InstrumentType.InternationalBC6800 };
         /// <summary>
         /// Static initializers run in textual order, so bc6800Series is set before this constructor
         /// uses it in InitInstrumentTypesList. If it were declared below this line, Except would
@@ -118,7 +118,7 @@ namespace Quavito.Hematology.CommonTypes
             // CBC is tested as a bit flag and may be combined with other channels, while CRP must
             // match exactly. A "0" lot with a combined channel type is therefore not validated and
             // fails. A lot that matches neither branch returns with all flags false.
-            if (bloodRoutinePrefix.Contains(strLotNo.Substring(0, 2)) && ((instrumentQCChannelType & InstrumentQCChannelType.CBC) == InstrumentQCChannelType.CBC))
+            if (bloodRoutinePrefix.Contains(strLotNo.Substring(0, 2)) && ((instrumentQCChannelType & InstrumentQCChannelType.BloodRoutine) == InstrumentQCChannelType.BloodRoutine))
             {
                 ValidateBloodRoutineQCLotNo(strLotNo, info, insType);
             }
@@ -344,43 +344,43 @@ namespace Quavito.Hematology.CommonTypes
                     case bc_6dQCMaterialPrefix:
                         if (lotNo.Substring(lotNo.Length - BC_6DQCMaterialStruct.QCLevelLength, BC_6DQCMaterialStruct.QCLevelLength) == qcLevels[0])
                         {
-                            materialLevel = QCMaterialLevel.L;
+                            materialLevel = QCMaterialLevel.Low;
                         }
                         else if (lotNo.Substring(lotNo.Length - BC_6DQCMaterialStruct.QCLevelLength, BC_6DQCMaterialStruct.QCLevelLength) == qcLevels[1])
                         {
-                            materialLevel = QCMaterialLevel.N;
+                            materialLevel = QCMaterialLevel.Normal;
                         }
                         else if (lotNo.Substring(lotNo.Length - BC_6DQCMaterialStruct.QCLevelLength, BC_6DQCMaterialStruct.QCLevelLength) == qcLevels[2])
                         {
-                            materialLevel = QCMaterialLevel.H;
+                            materialLevel = QCMaterialLevel.High;
                         }
                         break;
                     case bc_retQCMaterialPrefix:
                         if (lotNo.Substring(lotNo.Length - BC_RETQCMaterialStruct.QCLevelLength, BC_RETQCMaterialStruct.QCLevelLength) == retQCLevels[0])
                         {
-                            materialLevel = QCMaterialLevel.L;
+                            materialLevel = QCMaterialLevel.Low;
                         }
                         else if (lotNo.Substring(lotNo.Length - BC_RETQCMaterialStruct.QCLevelLength, BC_RETQCMaterialStruct.QCLevelLength) == retQCLevels[1])
                         {
-                            materialLevel = QCMaterialLevel.N;
+                            materialLevel = QCMaterialLevel.Normal;
                         }
                         else if (lotNo.Substring(lotNo.Length - BC_RETQCMaterialStruct.QCLevelLength, BC_RETQCMaterialStruct.QCLevelLength) == retQCLevels[2])
                         {
-                            materialLevel = QCMaterialLevel.H;
+                            materialLevel = QCMaterialLevel.High;
                         }
                         break;
                     case br60QCMaterialPrefix:
                         if (lotNo.Substring(BR60QCMaterialStruct.QCLevelBeginIndex, BR60QCMaterialStruct.QCLevelLength) == qcLevels[0])
                         {
-                            materialLevel = QCMaterialLevel.L;
+                            materialLevel = QCMaterialLevel.Low;
                         }
                         else if (lotNo.Substring(BR60QCMaterialStruct.QCLevelBeginIndex, BR60QCMaterialStruct.QCLevelLength) == qcLevels[1])
                         {
-                            materialLevel = QCMaterialLevel.N;
+                            materialLevel = QCMaterialLevel.Normal;
                         }
                         else if (lotNo.Substring(BR60QCMaterialStruct.QCLevelBeginIndex, BR60QCMaterialStruct.QCLevelLength) == qcLevels[2])
                         {
-                            materialLevel = QCMaterialLevel.H;
+                            materialLevel = QCMaterialLevel.High;
                         }
                         break;
                     default:
@@ -392,11 +392,11 @@ namespace Quavito.Hematology.CommonTypes
                 // Level "1" maps to PIN1 and "2" maps to PIN2, following the order of crpLevels.
                 if (lotNo.Substring(CRPQCMaterialStruct.QCLevelBeginIndex, CRPQCMaterialStruct.QCLevelLength) == crpLevels[0])
                 {
-                    materialLevel = QCMaterialLevel.PIN1;
+                    materialLevel = QCMaterialLevel.Crl1;
                 }
                 else if (lotNo.Substring(CRPQCMaterialStruct.QCLevelBeginIndex, CRPQCMaterialStruct.QCLevelLength) == crpLevels[1])
                 {
-                    materialLevel = QCMaterialLevel.PIN2;
+                    materialLevel = QCMaterialLevel.Crl2;
                 }
             }
 
@@ -463,7 +463,7 @@ namespace Quavito.Hematology.CommonTypes
             {
                 // Plasma sets are skipped. Of the remaining sets with this level, the one with the
                 // latest ValidDate supplies the ID.
-                sets = sets.Where(q => q.QCMaterialInfo.Level == level && q.QCCountInfo.BloodMode != BloodMode.Plasma).ToList();
+                sets = sets.Where(q => q.QCMaterialInfo.Level == level && q.QCCountInfo.BloodMode != BloodMode.TinyWholeBlood).ToList();
                 if (sets.Count > 0)
                 {
                     // Max throws on an empty sequence, hence the count check above.
@@ -482,8 +482,8 @@ namespace Quavito.Hematology.CommonTypes
         {
             // Except also drops duplicates, and it keeps the 6800 series out of this list so the
             // two lists never overlap.
-            bloodRoutineInsTypes = InstrumentTypeHelper.GetInstrumentTypes(AnalyzeModeGroup.CBC).Except(bc6800Series).ToArray();
-            crpInsTypes = InstrumentTypeHelper.GetInstrumentTypes(AnalyzeModeGroup.CRP);
+            bloodRoutineInsTypes = InstrumentTypeHelper.GetInstrumentTypes(AnalyzeModeGroup.BloodRoutine).Except(bc6800Series).ToArray();
+            crpInsTypes = InstrumentTypeHelper.GetInstrumentTypes(AnalyzeModeGroup.Crp);
         }
     }
 }

@@ -106,6 +106,9 @@ namespace Quavito.Hematology.LisServicePlatform
             if (EstablishDataLink() == false)
             {
                 LisRecorder.RecordInfo(internalLogger, "establish data link is failed.");
+                // A NAK to ENQ leaves Success behind: the LIS refused the link.
+                if (LastErrorCode == LisErrorCode.Success)
+                    LastErrorCode = LisErrorCode.LisReject;
                 return;
             }
 
@@ -683,10 +686,10 @@ namespace Quavito.Hematology.LisServicePlatform
                 return;
             }
 
-            if (isValid)
-                parseState = AstmParseState.FrmIdle;
-            else
+            // After a NAK the current frame is dropped and the resend is awaited from STX.
+            if (!isValid)
                 LastMsgContent.RemoveAt(LastMsgContent.Count - 1);
+            parseState = AstmParseState.FrmIdle;
         }
 
         private void OnWaitTC1()
@@ -762,7 +765,10 @@ namespace Quavito.Hematology.LisServicePlatform
                 if (LastErrorCode != LisErrorCode.Success)
                     parseState = AstmParseState.Idle;
                 else
+                {
                     LastMsgContent.RemoveAt(LastMsgContent.Count - 1);
+                    parseState = AstmParseState.FrmIdle;
+                }
             }
         }
 

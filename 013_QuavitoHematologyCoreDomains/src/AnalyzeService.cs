@@ -1199,7 +1199,7 @@ namespace Quavito.Hematology.CoreDomains
                 this.RaiseSampleTestingInfoUpdated(new SampleUpdateTestingInfoEventArgs(analyzer, sample, tube, false, isManualTriggered, testItems, realCmuError, user));
                 this.ResolveTube(sample, tube);
                 reviseRet = ReviseTestItemsResultHelper.ToReviseTestItemsResult(error.Value);
-                if (reviseRet.IsSuccess() && isManualTriggered)
+                if (ReviseTestItemsResultHelper.IsSuccess(reviseRet) && isManualTriggered)
                 {
                     this.UpdateSampleHistory(sampleHistory, ReportType.Unknown, testItems.RemainTestItemsString, SampleDoneAction.ManualReviseTestItem, user.Signature, actionTime);
                 }

@@ -37,7 +37,7 @@ namespace Quavito.Hematology.CoreDomains
                     switch (proxy.LisState)
                     {
                         case LisStreamState.Idel:
-                        case LisStreamState.Idel:
+                        case LisStreamState.Work:
                             return NetState.OnLine;
                         default:
                             return NetState.OffLine;

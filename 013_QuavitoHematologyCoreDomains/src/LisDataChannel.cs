@@ -65,7 +65,6 @@ namespace Quavito.Hematology.CoreDomains
                     switch (proxy.LisState)
                     {
                         case LisStreamState.Work:
-                        case LisStreamState.Work:
                             return NetState.OnLine;
                         // Connecting and any unknown state count as disconnected. Only Connected
                         // and Handshaken are Normal.

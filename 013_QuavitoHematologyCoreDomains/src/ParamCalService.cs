@@ -328,7 +328,7 @@ namespace Quavito.Hematology.CoreDomains
                         Result = 0.0,
                         High = ParamConstValues.Instance.EmptyParamValue,
                         Low = ParamConstValues.Instance.EmptyParamValue,
-                        Flag = (ParamFlag)ParamFlagDef.Unnormal,
+                        Flag = ParamFlag.Dubitable,
                         Status = ParamObjectStatus.ReView
                     };
                     parameters.Add(para);
@@ -701,7 +701,7 @@ namespace Quavito.Hematology.CoreDomains
                         // normal area with UsOld.
                         bool isAbnorWbc = (param.Flag & ParamFlag.Dubitable) == ParamFlag.Dubitable;
 
-                        objCount.Flag = isAbnorWbc ? ParamFlag.Dubitable | ParamFlag.Modified : (ParamFlag)ParamFlagDef.WbcNewChange;
+                        objCount.Flag = isAbnorWbc ? ParamFlag.Dubitable | ParamFlag.Modified : ParamFlag.Modified;
                         objCount.Status = isAbnorWbc ? 0 : ParamObjectStatus.ReView;
 
                         parameters.Add(objCount);
@@ -905,7 +905,7 @@ namespace Quavito.Hematology.CoreDomains
                     Result = microParam.Result,
                     High = ParamConstValues.Instance.EmptyParamValue,
                     Low = ParamConstValues.Instance.EmptyParamValue,
-                    Flag = (ParamFlag)ParamFlagDef.Unnormal,
+                    Flag = ParamFlag.Dubitable,
                     Status = ParamObjectStatus.ReView
                 };
                 parameters.Add(param);

@@ -776,7 +776,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     IEnumerable<RuleRouteAction> arrSuggested = actions
                         .SelectMany(action => action.Value)
-                        .Where(a => a.Type == RuleRouteActionWords.IDS_AddSuggestedRecheckInstruction);
+                        .Where(a => a.Type == RuleRouteActionWords.AddSuggestedRecheckInstruction);
                     if (arrSuggested.Count() > 0)
                     {
                         if (arrSuggested.Select(i => i.Arg).Contains(recheckInstruction))
@@ -1336,13 +1336,13 @@ namespace Quavito.Hematology.CoreDomains
         {
             return new Dictionary<string, RuleActionExecutor>() 
             { 
-                { RuleRouteActionWords.IDS_AutoAudit, new RuleActionExecutor(ExecuteAutoAudit) },
-                { RuleRouteActionWords.IDS_WaitManualAudit, new RuleActionExecutor(ExecuteWaitManualAudit) },
-                { RuleRouteActionWords.IDS_WaitMicroCheck, new RuleActionExecutor(ExecuteWaitMicroCheck) },
-                { RuleRouteActionWords.IDS_AddMessage, new RuleActionExecutor(ExecuteAddMessage) },
-                { RuleRouteActionWords.IDS_SetContextValue, new RuleActionExecutor(ExecuteSetContextValue) },
-                { RuleRouteActionWords.IDS_AddSpecialistPrompt, new RuleActionExecutor(ExecuteAddSpecialistPrompt) },
-                { RuleRouteActionWords.IDS_AddSuggestedRecheckInstruction, new RuleActionExecutor(ExecuteAddSuggestedRecheckInstruction)}
+                { RuleRouteActionWords.AutoAudit, new RuleActionExecutor(ExecuteAutoAudit) },
+                { RuleRouteActionWords.WaitManualAudit, new RuleActionExecutor(ExecuteWaitManualAudit) },
+                { RuleRouteActionWords.WaitMicroCheck, new RuleActionExecutor(ExecuteWaitMicroCheck) },
+                { RuleRouteActionWords.AddMessage, new RuleActionExecutor(ExecuteAddMessage) },
+                { RuleRouteActionWords.SetContextValue, new RuleActionExecutor(ExecuteSetContextValue) },
+                { RuleRouteActionWords.AddSpecialistPrompt, new RuleActionExecutor(ExecuteAddSpecialistPrompt) },
+                { RuleRouteActionWords.AddSuggestedRecheckInstruction, new RuleActionExecutor(ExecuteAddSuggestedRecheckInstruction)}
             };
         }
 
@@ -1618,7 +1618,7 @@ namespace Quavito.Hematology.CoreDomains
             List<string> concernResolveStateInstructions = new List<string>();
             foreach (var action in actions)
             {
-                if (null == action || RuleRouteActionWords.IDS_AddSuggestedRecheckInstruction != action.Type)
+                if (null == action || RuleRouteActionWords.AddSuggestedRecheckInstruction != action.Type)
                 {
                     continue;
                 }
@@ -1646,8 +1646,8 @@ namespace Quavito.Hematology.CoreDomains
             if (null == actions || actions.Count <= 0)
                 return false;
 
-            bool isAutoAudit = actions.Count(n => n.Type == RuleRouteActionWords.IDS_AutoAudit) > 0;
-            bool isWaitMicroCheck = actions.Count(n => n.Type == RuleRouteActionWords.IDS_WaitMicroCheck) > 0;
+            bool isAutoAudit = actions.Count(n => n.Type == RuleRouteActionWords.AutoAudit) > 0;
+            bool isWaitMicroCheck = actions.Count(n => n.Type == RuleRouteActionWords.WaitMicroCheck) > 0;
 
             bool isRedispatched = IsRedispatched(actions);
 

@@ -397,8 +397,8 @@ namespace Quavito.Hematology.CoreDomains
                                 var tobeRecoveredParam = parameters[p];
                                 // Manually added or transmission-changed values have no analyzer
                                 // original, so they are dropped instead of restored.
-                                if ((ParamObjectFlag.ManualTreated == (tobeRecoveredParam.Flag & ParamObjectFlag.ManualTreated))
-                                    || (ParamObjectFlag.ChangedByTrans == (tobeRecoveredParam.Flag & ParamObjectFlag.ChangedByTrans)))
+                                if ((ParamFlag.Modify == (tobeRecoveredParam.Flag & ParamFlag.Modify))
+                                    || (ParamFlag.Modified == (tobeRecoveredParam.Flag & ParamFlag.Modified)))
                                 {
                                     parameters.Remove(tobeRecoveredParam);
                                 }

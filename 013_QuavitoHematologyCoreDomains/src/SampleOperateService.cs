@@ -103,7 +103,7 @@ namespace Quavito.Hematology.CoreDomains
                 bool isPartial = null != partialCfg && partialCfg.IsSupportPartialAudit && currentParams.Exists(
                     p =>
                     {
-                        return (p.Status & ParamStatus.IsCompensated) == ParamStatus.IsCompensated;
+                        return (p.Status & ParamObjectStatus.Audited) == ParamObjectStatus.Audited;
                     });
 
                 // A report may be sent if any of these holds: it is a correction request,
@@ -637,7 +637,7 @@ namespace Quavito.Hematology.CoreDomains
                     // Corrected values are applied only if the CRP was not edited, the analyzer
                     // answered, and its CRP flag is not Invalid. If only the sample ID changed on
                     // an edited CRP, the request is sent but its answer is not applied.
-                    if (!isEditCrp && hasCorrectRes && (ack.Value.CrpParam.CrpFlag & CrpParamFlag.CRP_PARAM_FLAG_ABSORBFAIL) != CrpParamFlag.CRP_PARAM_FLAG_ABSORBFAIL)
+                    if (!isEditCrp && hasCorrectRes && (ack.Value.CrpParam.CrpFlag & DataTransNativeMethods.CRPFlag.DISP_MASK) != DataTransNativeMethods.CRPFlag.DISP_MASK)
                     {
                         isCorrecting = true;
 

@@ -475,22 +475,22 @@ namespace Quavito.Hematology.CoreDomains
 			// flags appears under each matching alert type.
 			abnormalAlertExpression[AbnormalAlertType.Error] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
-				return (s.SampleAlertFlags & SampleAlertFlag.Danger) == SampleAlertFlag.Danger;
+				return (s.SampleAlertFlags & AbnormalAlertType.Error) == AbnormalAlertType.Error;
 			};
 
 			abnormalAlertExpression[AbnormalAlertType.Morphology] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
-				return (s.SampleAlertFlags & SampleAlertFlag.Predilution) == SampleAlertFlag.Predilution;
+				return (s.SampleAlertFlags & AbnormalAlertType.Morphology) == AbnormalAlertType.Morphology;
 			};
 
 			abnormalAlertExpression[AbnormalAlertType.Couting] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
-				return (s.SampleAlertFlags & SampleAlertFlag.Filled) == SampleAlertFlag.Filled;
+				return (s.SampleAlertFlags & AbnormalAlertType.Couting) == AbnormalAlertType.Couting;
 			};
 
 			abnormalAlertExpression[AbnormalAlertType.Diff] = (SampleSummary s, ISampleQuerierFilterCondition f) =>
 			{
-				return (s.SampleAlertFlags & SampleAlertFlag.Overlap) == SampleAlertFlag.Overlap;
+				return (s.SampleAlertFlags & AbnormalAlertType.Diff) == AbnormalAlertType.Diff;
 			};
 			return abnormalAlertExpression;
 		}

@@ -444,8 +444,8 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         // Either correction flag on any single parameter is enough to mark the
                         // whole test as corrected.
-                        if ((item.Flag & StatusExtend.MicroscopeCorrected) == StatusExtend.MicroscopeCorrected
-                            || (item.Flag & StatusExtend.ImpedanceCorrected) == StatusExtend.ImpedanceCorrected)
+                        if ((item.Flag & ParamFlag.MicroCheckCorrectModify) == ParamFlag.MicroCheckCorrectModify
+                            || (item.Flag & ParamFlag.Corrected) == ParamFlag.Corrected)
                         {
                             return true;
                         }

@@ -28,13 +28,13 @@ namespace Quavito.Hematology.CoreDomains
         // 样本比较方式
         private static Dictionary<SampleOrderField, SampleSummaryComparer.ComparisonWithParameter<SampleSummary>> compareFunctions
             = CollectionAdditory.CreateDictionary<SampleOrderField, SampleSummaryComparer.ComparisonWithParameter<SampleSummary>>(
-                SampleOrderField.Time, SampleSummaryComparer.CompareTime,
-                SampleOrderField.SampleId, SampleSummaryComparer.CompareSampleID,
-                SampleOrderField.SerialNo, SampleSummaryComparer.CompareSerialNo,
-                SampleOrderField.TubePos, SampleSummaryComparer.CompareTubePosition,
-                SampleOrderField.PatientID, SampleSummaryComparer.ComparePatientID,
-                SampleOrderField.PatientName, SampleSummaryComparer.ComparePatientName,
-                SampleOrderField.InstrumentName, SampleSummaryComparer.CompareInstrumentName);
+                SampleOrderField.Time, new SampleSummaryComparer.ComparisonWithParameter<SampleSummary>(SampleSummaryComparer.CompareTime),
+                SampleOrderField.SampleId, new SampleSummaryComparer.ComparisonWithParameter<SampleSummary>(SampleSummaryComparer.CompareSampleID),
+                SampleOrderField.SerialNo, new SampleSummaryComparer.ComparisonWithParameter<SampleSummary>(SampleSummaryComparer.CompareSerialNo),
+                SampleOrderField.TubePos, new SampleSummaryComparer.ComparisonWithParameter<SampleSummary>(SampleSummaryComparer.CompareTubePosition),
+                SampleOrderField.PatientID, new SampleSummaryComparer.ComparisonWithParameter<SampleSummary>(SampleSummaryComparer.ComparePatientID),
+                SampleOrderField.PatientName, new SampleSummaryComparer.ComparisonWithParameter<SampleSummary>(SampleSummaryComparer.ComparePatientName),
+                SampleOrderField.InstrumentName, new SampleSummaryComparer.ComparisonWithParameter<SampleSummary>(SampleSummaryComparer.CompareInstrumentName));
 
         // 各种报告类型用于拷贝报告状态和报告审核状态的数据库列名
         private static Dictionary<ReportType, ReportSummarySchema> ReportSummarySchemas

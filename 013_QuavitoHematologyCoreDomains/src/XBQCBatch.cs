@@ -424,7 +424,7 @@ namespace Quavito.Hematology.CoreDomains
             foreach (ParamRange item in ranges)
             {
                 ParamObject param = parameters.FirstOrDefault(p => p.Name == item.ParamName);
-                if (param != null && (param.Flag & Flags.OutOfMeasuringRange) != Flags.OutOfMeasuringRange &&
+                if (param != null && (param.Flag & ParamFlag.OverLimit) != ParamFlag.OverLimit &&
                     param.Result is double)
                 {
                     ParamObject paramNew = (ParamObject)param.Clone();

@@ -1,11 +1,12 @@
 using System.Runtime.Serialization;
+using Quavito.Hematology.Utility;
 
 namespace Quavito.Hematology.CommonTypes
 {
     /// <summary>
     /// 质控品批号解析结果实体。
     /// </summary>
-    [DataContract(Namespace = Constants.QuaviToNuget)]
+    [DataContract(Namespace = Constants.DataContractNamespace)]
     public class QCLotNoParserResultInfo
     {
         /// <summary>

@@ -1382,8 +1382,8 @@ namespace Quavito.Hematology.CoreDomains
         #endregion
 
         /// <summary>
-        /// Each text is the enum member name in upper case, e.g. QCType.XB gives "XB". An enum
-        /// value that is not in this map has no text here.
+        /// The protocol text of each QC type. An enum value that is not in this map has no text
+        /// here.
         /// </summary>
         private static Dictionary<QCType, string> qctypeConsts = new Dictionary<QCType, string>
         {
@@ -1395,9 +1395,9 @@ namespace Quavito.Hematology.CoreDomains
         };
 
         /// <summary>
-        /// The texts follow no single pattern. LEVEL_2 gives "Level2", LEVEL_ABNORMAL_LM gives
-        /// "LevelAbnormalLM", LEVEL_LOW gives plain "Low" and LEVEL_LOW_CONTROL gives "LowControl".
-        /// Read the text from this map rather than building it from the enum name.
+        /// The texts follow no single pattern. Normal gives "LevelNormal", Low gives plain "Low" and
+        /// Crl1 gives "LowControl". Read the text from this map rather than building it from the
+        /// enum name.
         /// </summary>
         private static Dictionary<QCMaterialLevel, string> qcmaterialLevelConsts = new Dictionary<QCMaterialLevel, string>
         {
@@ -1763,22 +1763,16 @@ namespace Quavito.Hematology.CoreDomains
         #endregion
 
         /// <summary>
-        /// 35 entries: 11 for WBC, 2 for HGB, 11 for RBC and 11 for PLT. Most texts read
-        /// &lt;cell&gt;/&lt;channel&gt;, e.g. WBC_RetExt gives "WBC/RET-EXT". The WBC body fluid
-        /// entries leave out the WBC/ prefix ("LY-BF", not "WBC/LY-BF"). BODY_FLUID_NA gives "N.A",
-        /// while RBC_BODY_FLUID_NA and PLT_BODY_FLUID_NA give "RBC/NA" and "PLT/NA" without the
-        /// dot. No text can be derived from the enum name; each one must be read from this map, and
-        /// editing one changes every output taken from it.
+        /// Maps a count channel to its protocol text. A channel that is not in this map has no text
+        /// here.
         /// </summary>
         private static Dictionary<CountChannelType, string> countChannelConsts = new Dictionary<CountChannelType, string>()
         {
         };
 
         /// <summary>
-        /// Every level has its own letter, so the character alone identifies the level. VERY_LOW
-        /// already holds 'V', so VERY_HIGH cannot also use 'V' without the two becoming
-        /// indistinguishable; it takes 'Y' instead. A new level needs a letter that is not yet used
-        /// in this map.
+        /// Every level has its own letter, so the character alone identifies the level. A new level
+        /// needs a letter that is not yet used in this map.
         /// </summary>
         private static Dictionary<HighLowAlaram, char> highlowAlarmConsts = new Dictionary<HighLowAlaram, char>()
         {
@@ -1788,11 +1782,10 @@ namespace Quavito.Hematology.CoreDomains
         };
 
         /// <summary>
-        /// Each ParamFlag value has its own character. SHOW_ERR is 'E' and SHOW_MANUAL_EDIT is 'e',
-        /// so these two differ only by letter case, and any match on the character has to be
-        /// case-sensitive. UNDEFINED is the digit '0', not the letter O. Here 'L' means
-        /// SHOW_ABNORMAL, but in highlowAlarmConsts the same 'L' means LOW, so a flag character can
-        /// only be read together with the map it came from.
+        /// Each ParamFlag value has its own character. OverLimit is 'E' and Modify is 'e', so these
+        /// two differ only by letter case, and any match on the character has to be case-sensitive.
+        /// None is the digit '0', not the letter O. A flag character can only be read together with
+        /// the map it came from.
         /// </summary>
         private static Dictionary<ParamFlag, char> paramFlagConsts = new Dictionary<ParamFlag, char>()
         {

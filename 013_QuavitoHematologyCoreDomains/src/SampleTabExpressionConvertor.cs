@@ -236,9 +236,9 @@ namespace Quavito.Hematology.CoreDomains
 		{
 			var sampleStateExpMap = new Dictionary<SampleTabSampleState, Func<SampleSummary, ISampleQuerierFilterCondition, bool>>();
 
-			// Several tab states map to differently named SampleState values: ReadyToRun to Ready,
-			// OpenVialSampling to Aspirating, CloseVialSampling to ClosedVialAspirating, RunPaused
-			// to Pause. Keep these pairs aligned when either enum changes.
+			// Most tab states test the SampleState of the same name; PreAudited tests
+			// UnCompletedAudited and WaitComm tests Completed. Keep these pairs aligned when either
+			// enum changes.
 			sampleStateExpMap[SampleTabSampleState.WaitManualAudit] = (SampleSummary s,ISampleQuerierFilterCondition f) =>
 			{
 				return s.IsMatchTargetReportState(f.ReportTypes, SampleState.WaitManualAudit);

@@ -943,7 +943,7 @@ namespace Quavito.Hematology.CommonTypes
             return new ErrorCountResult
             {
                 AnalyseTime = ctrInfo.AnalyzeDateTime.ToNullableDateTime(),
-                InnerID = ctrInfo.InnerID,
+                InnerID = ctrInfo.InnerID.ToString(CultureInfo.InvariantCulture),
                 SampleID = ctrInfo.SampleId,
                 InstrumentSerialNo = ctrInfo.Serialno,
             };

@@ -8,7 +8,6 @@ using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.UserLogService;
 using Quavito.Hematology.Logger;
-using Quavito.Hematology.Repository;
 using CsharpMqiMciParser;
 using System.IO;
 

@@ -786,10 +786,10 @@ namespace Quavito.Hematology.CoreDomains
 
             // Every target field is overwritten. A missing PID field sets an empty string or null
             // instead of keeping the earlier value.
-            patientIDsRes = pid.TryGetField((int)HL7Pid.Fields.PatientID, ref patientIDs);
-            patientNamesRes = pid.TryGetField((int)HL7Pid.Fields.PatientName, ref patientNames);
+            patientIDsRes = pid.TryGetField((int)HL7Pid.Fields.PatientID, out patientIDs);
+            patientNamesRes = pid.TryGetField((int)HL7Pid.Fields.PatientName, out patientNames);
             birthDateRes = pid.TryGetField((int)HL7Pid.Fields.BirthDate, out birth);
-            sexesRes = pid.TryGetField((int)HL7Pid.Fields.Sex, ref sexes);
+            sexesRes = pid.TryGetField((int)HL7Pid.Fields.Sex, out sexes);
 
             patientInfo.PatientID = patientIDsRes && null != patientIDs && patientIDs.Length > 0 ? patientIDs[0] : string.Empty;
             patientInfo.PatientLastName = patientNamesRes && null != patientNames && patientNames.Length > 0 ? patientNames[0] : string.Empty;
@@ -815,7 +815,7 @@ namespace Quavito.Hematology.CoreDomains
             bool lotNosRes = false;
             bool birthDateRes = false;
             // Missing fields reset the lot number to empty and the validity date to null.
-            lotNosRes = pid.TryGetField((int)HL7Pid.Fields.PatientID, ref lotNos);
+            lotNosRes = pid.TryGetField((int)HL7Pid.Fields.PatientID, out lotNos);
             birthDateRes = pid.TryGetField((int)HL7Pid.Fields.BirthDate, out date);
             result.LotNo = lotNosRes && null != lotNos && lotNos.Length > 0 ? lotNos[0] : string.Empty;
             result.ValidDateTime = birthDateRes ? (DateTime?)date : null;
@@ -840,9 +840,9 @@ namespace Quavito.Hematology.CoreDomains
             bool departmentRes = false;
             bool chargeTypeRes = false;
             // Missing PV1 fields reset the values to empty strings.
-            patientTypesRes = pv1.TryGetField((int)HL7PV1.Fields.PatientType, ref patientTypes);
-            departmentRes = pv1.TryGetField((int)HL7PV1.Fields.AssignedPatientLocation, ref departments);
-            chargeTypeRes = pv1.TryGetField((int)HL7PV1.Fields.ChargeType, ref chargeTypes);
+            patientTypesRes = pv1.TryGetField((int)HL7PV1.Fields.PatientType, out patientTypes);
+            departmentRes = pv1.TryGetField((int)HL7PV1.Fields.AssignedPatientLocation, out departments);
+            chargeTypeRes = pv1.TryGetField((int)HL7PV1.Fields.ChargeType, out chargeTypes);
 
             patientInfo.PatientType = patientTypesRes && null != patientTypes && patientTypes.Length > 0 ? patientTypes[0] : string.Empty;
             patientInfo.Department = departmentRes && null != departments && departments.Length > 0 ? departments[0] : string.Empty;
@@ -884,7 +884,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // The component array is reused for ORC-4. Missing or unknown project type text falls
             // back to ItemType.P.
-            bool projectTypesRes = orc.TryGetField((int)HL7Orc.Fields.ProjectType, ref sampleIDComponents);
+            bool projectTypesRes = orc.TryGetField((int)HL7Orc.Fields.ProjectType, out sampleIDComponents);
             projectType = projectTypesRes && null != sampleIDComponents && sampleIDComponents.Length > 0 ? TryGetKey(projectTypeConsts, sampleIDComponents[0], ItemType.Blood) : ItemType.Blood;
         }
 
@@ -923,16 +923,16 @@ namespace Quavito.Hematology.CoreDomains
             // The sample id index must match the one EncodeObr used: 3 for results and 2 for
             // replies.
             sampleIDsRes = obr.TryGetField(sampleIDIndex, out sampleIDs);
-            emergencyStateRes = obr.TryGetField((int)HL7Obr.Fields.Priority, ref emergencyStates);
+            emergencyStateRes = obr.TryGetField((int)HL7Obr.Fields.Priority, out emergencyStates);
             sampleDateRes = obr.TryGetField((int)HL7Obr.Fields.SampleTime, out sampleDate);
             // Analyse time is read from the field named CollectVolume because EncodeObr writes it
             // there.
             testDateRes = obr.TryGetField((int)HL7Obr.Fields.CollectVolume, out testDate);
-            submitersRes = obr.TryGetField((int)HL7Obr.Fields.Submiter, ref submiters);
-            diagnosisesRes = obr.TryGetField((int)HL7Obr.Fields.Diagnosis, ref diagnosises);
+            submitersRes = obr.TryGetField((int)HL7Obr.Fields.Submiter, out submiters);
+            diagnosisesRes = obr.TryGetField((int)HL7Obr.Fields.Diagnosis, out diagnosises);
             submitDateRes = obr.TryGetField((int)HL7Obr.Fields.SubmissionTime, out submitDate);
             // The tester is read from the Assist field, matching EncodeObr.
-            operatorRes = obr.TryGetField((int)HL7Obr.Fields.Assist, ref operators);
+            operatorRes = obr.TryGetField((int)HL7Obr.Fields.Assist, out operators);
 
             sampleInfo.SampleID = sampleIDsRes && null != sampleIDs && sampleIDs.Length > 0 ? sampleIDs[0] : string.Empty;
             sampleInfo.SampleTime = sampleDateRes ? (DateTime?)sampleDate : null;
@@ -969,10 +969,10 @@ namespace Quavito.Hematology.CoreDomains
             bool qcTypesRes = false;
 
             // The QC file number travels in OBR-2 (order number), as the QC EncodeObr writes it.
-            qcFileNosRes = obr.TryGetField((int)HL7Obr.Fields.OrderNumber, ref qcFileNos);
-            qcTypesRes = obr.TryGetField((int)HL7Obr.Fields.UniversalServiceID, ref qcTypes);
+            qcFileNosRes = obr.TryGetField((int)HL7Obr.Fields.OrderNumber, out qcFileNos);
+            qcTypesRes = obr.TryGetField((int)HL7Obr.Fields.UniversalServiceID, out qcTypes);
             testDateRes = obr.TryGetField((int)HL7Obr.Fields.CollectVolume, out testDate);
-            operatorRes = obr.TryGetField((int)HL7Obr.Fields.Assist, ref operators);
+            operatorRes = obr.TryGetField((int)HL7Obr.Fields.Assist, out operators);
 
             result.QualityInfo.FileNo = qcFileNosRes && null != qcFileNos && qcFileNos.Length > 0 ? qcFileNos[0] : string.Empty;
             // QC type is read from the first component of OBR-4. Unknown text falls back to
@@ -3614,8 +3614,8 @@ namespace Quavito.Hematology.CoreDomains
 
                 string[] msgType = null;
                 string[] processingIDs = null;
-                tryGetMsgTypeRes = (msh as HL7Msh).TryGetField((int)HL7Msh.Fields.MsgType, ref msgType);
-                tryGetProcessingIDRes = (msh as HL7Msh).TryGetField((int)HL7Msh.Fields.ProcessingId, ref processingIDs);
+                tryGetMsgTypeRes = (msh as HL7Msh).TryGetField((int)HL7Msh.Fields.MsgType, out msgType);
+                tryGetProcessingIDRes = (msh as HL7Msh).TryGetField((int)HL7Msh.Fields.ProcessingId, out processingIDs);
                 if (!tryGetMsgTypeRes || !tryGetProcessingIDRes)
                 {
                     return null;
@@ -3804,13 +3804,13 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // Each field is read independently. A missing field leaves its output at the
                 // default set above.
-                getTypeRes = obx.TryGetField((int)HL7Obx.Fields.ValueType, ref typeComponents);
-                getCodeRes = obx.TryGetField((int)HL7Obx.Fields.ObserveIdentifier, ref encodeComponents);
-                getValueRes = obx.TryGetField((int)HL7Obx.Fields.ObserveValue, ref valueComponents);
-                getUnitRes = obx.TryGetField((int)HL7Obx.Fields.Units, ref unitComponents);
-                getRangeRes = obx.TryGetField((int)HL7Obx.Fields.RefRange, ref rangeComponents);
-                getFlagRes = obx.TryGetField((int)HL7Obx.Fields.AbnormalTags, ref flagComponents);
-                getUserFlagRes = obx.TryGetField((int)HL7Obx.Fields.UserDefinedAccessChecks, ref userflagComponents);
+                getTypeRes = obx.TryGetField((int)HL7Obx.Fields.ValueType, out typeComponents);
+                getCodeRes = obx.TryGetField((int)HL7Obx.Fields.ObserveIdentifier, out encodeComponents);
+                getValueRes = obx.TryGetField((int)HL7Obx.Fields.ObserveValue, out valueComponents);
+                getUnitRes = obx.TryGetField((int)HL7Obx.Fields.Units, out unitComponents);
+                getRangeRes = obx.TryGetField((int)HL7Obx.Fields.RefRange, out rangeComponents);
+                getFlagRes = obx.TryGetField((int)HL7Obx.Fields.AbnormalTags, out flagComponents);
+                getUserFlagRes = obx.TryGetField((int)HL7Obx.Fields.UserDefinedAccessChecks, out userflagComponents);
 
                 type = getTypeRes && null != typeComponents && typeComponents.Length > 0 ? typeComponents[0] : string.Empty;
                 // The value is taken from the last component, not the first. For an ED value sent

@@ -33,6 +33,16 @@ namespace Quavito.Hematology.LisServicePlatform
         /// With the HL7KeyWord characters this returns "|^~\&amp;".
         /// </summary>
         public string Delimiters { get { return Content[1] + Content[2]; } }
+        /// <summary>
+        /// MSH field numbers; field 1 is the field separator itself.
+        /// </summary>
+        public enum Fields
+        {
+            SendingApp = 3,
+            SendingFacility = 4,
+            MsgType = 9,
+            ProcessingId = 11,
+        }
         public string SendingApp {
             get {
                 string[] components = null;

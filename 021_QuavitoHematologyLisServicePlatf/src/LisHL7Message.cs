@@ -339,6 +339,16 @@ namespace Quavito.Hematology.LisServicePlatform
             : base(owner, "NTE")
         {
         }
+        /// <summary>
+        /// NTE field numbers (HL7 2.3.1); field i is stored under key i.
+        /// </summary>
+        public enum Fields
+        {
+            SetID = 1,
+            SourceOfComment = 2,
+            Comment = 3,
+            CommentType = 4,
+        }
     }
 
     public class HL7Obr : LisMsgSegBase
@@ -346,6 +356,26 @@ namespace Quavito.Hematology.LisServicePlatform
         public HL7Obr(LisMessage owner)
             : base(owner, "OBR")
         {
+        }
+        /// <summary>
+        /// OBR field numbers (HL7 2.3.1); field i is stored under key i.
+        /// </summary>
+        public enum Fields
+        {
+            SetID = 1,
+            OrderNumber = 2,
+            UniversalServiceID = 4,
+            Priority = 5,
+            SampleTime = 7,
+            CollectVolume = 9,
+            Diagnosis = 13,
+            SubmissionTime = 14,
+            Submiter = 16,
+            ValidationFlags = 20,
+            AuditTime = 22,
+            SampleType = 24,
+            Auditer = 32,
+            Assist = 33,
         }
     }
 
@@ -355,6 +385,22 @@ namespace Quavito.Hematology.LisServicePlatform
             : base(owner, "OBX")
         {
         }
+        /// <summary>
+        /// OBX field numbers (HL7 2.3.1); field i is stored under key i.
+        /// </summary>
+        public enum Fields
+        {
+            ValueType = 2,
+            ObserveIdentifier = 3,
+            ObserveValue = 5,
+            Units = 6,
+            RefRange = 7,
+            AbnormalTags = 8,
+            ObservResultStatus = 11,
+            UserDefinedAccessChecks = 13,
+            ReviewDateTime = 14,
+            ResponsibleObserver = 16,
+        }
     }
 
     public class HL7Orc : LisMsgSegBase
@@ -362,6 +408,19 @@ namespace Quavito.Hematology.LisServicePlatform
         public HL7Orc(LisMessage owner)
             : base(owner, "ORC")
         {
+        }
+        /// <summary>
+        /// ORC field numbers (HL7 2.3.1); field i is stored under key i. LocalField1 and
+        /// LocalField2 follow the 19 standard fields.
+        /// </summary>
+        public enum Fields
+        {
+            OrderCtrlID = 1,
+            ProjectType = 4,
+            OrderStatus = 5,
+            OrderControlCodeReason = 16,
+            LocalField1 = 20,
+            LocalField2 = 21,
         }
 
         /// <summary>
@@ -401,6 +460,17 @@ namespace Quavito.Hematology.LisServicePlatform
             : base(owner, "PID")
         {
         }
+        /// <summary>
+        /// PID field numbers (HL7 2.3.1); field i is stored under key i.
+        /// </summary>
+        public enum Fields
+        {
+            SetID = 1,
+            PatientID = 3,
+            PatientName = 5,
+            BirthDate = 7,
+            Sex = 8,
+        }
     }
 
     public class HL7PV1 : LisMsgSegBase
@@ -408,6 +478,16 @@ namespace Quavito.Hematology.LisServicePlatform
         public HL7PV1(LisMessage owner)
             : base(owner, "PV1")
         {
+        }
+        /// <summary>
+        /// PV1 field numbers (HL7 2.3.1); field i is stored under key i.
+        /// </summary>
+        public enum Fields
+        {
+            SetID = 1,
+            PatientType = 2,
+            AssignedPatientLocation = 3,
+            ChargeType = 20,
         }
     }
 

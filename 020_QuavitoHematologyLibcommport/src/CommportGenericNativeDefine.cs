@@ -309,12 +309,16 @@ namespace Quavito.Hematology.Libcommport
 
         /// <summary>
         /// Same rule as NetState: EQUAL is 0 and the others follow by position, so only append.
+        /// UNSYNC and UNDEFINED are never sent by the native library; they stand for a channel with
+        /// no handle and take negative values so they cannot meet a native one.
         /// </summary>
         public enum VersionStatus
         {
             EQUAL = 0,
             HIGH,
             LOW,
+            UNSYNC = -1,
+            UNDEFINED = -2,
         }
 
         /// <summary>

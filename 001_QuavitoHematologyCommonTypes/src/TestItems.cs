@@ -38,6 +38,27 @@ namespace Quavito.Hematology.CommonTypes
 
         private TestItemsExtra extra = new TestItemsExtra();
 
+        public TestItems()
+        {
+        }
+
+        public TestItems(List<string> remainTestItems, RerunDevicePolicy devicePolicy, bool dilute, bool multiQuantity)
+        {
+            this.remainTestItems = remainTestItems;
+            this.DevicePolicy = devicePolicy;
+            this.Dilute = dilute;
+            this.MultiQuantity = multiQuantity;
+        }
+
+        /// <summary>
+        /// A copy of other, with its own list of modes and its own extra.
+        /// </summary>
+        public TestItems(TestItems other)
+            : this(other.remainTestItems == null ? null : new List<string>(other.remainTestItems), other.DevicePolicy, other.Dilute, other.MultiQuantity)
+        {
+            this.extra = other.extra == null ? null : new TestItemsExtra(other.extra.SmearSource);
+        }
+
         [DataMember]
         public List<string> RemainTestItems
         {
@@ -51,6 +72,14 @@ namespace Quavito.Hematology.CommonTypes
         public string RemainTestItemsString
         {
             get { return this.remainTestItems == null ? string.Empty : AnalyzeModeWords.JoinMode(this.remainTestItems.ToArray()); }
+        }
+
+        /// <summary>
+        /// True when no analyze mode remains to be run.
+        /// </summary>
+        public bool IsRemainTestItemsEmpty
+        {
+            get { return this.remainTestItems == null || this.remainTestItems.Count == 0; }
         }
 
         [DataMember]

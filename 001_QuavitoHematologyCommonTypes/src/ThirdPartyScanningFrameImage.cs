@@ -19,6 +19,18 @@ namespace Quavito.Hematology.CommonTypes
         }
 
         /// <summary>
+        /// Initializes a new instance of the ThirdPartyScanningFrameImage class whose data is
+        /// loaded from path when first read.
+        /// </summary>
+        /// <param name="datDirectory">The directory to the image.</param>
+        /// <param name="path">The path of the image.</param>
+        public ThirdPartyScanningFrameImage(string datDirectory, string path) : base(() => LoadImage(path))
+        {
+            this.datDirectory = datDirectory;
+            this.path = path;
+        }
+
+        /// <summary>
         /// Stores the directory to the image, i.e., xxx/yyy/img/.
         /// </summary>
         private string datDirectory = string.Empty;

@@ -31,6 +31,21 @@ namespace Quavito.Hematology.CommonTypes
         }
 
         /// <summary>
+        /// The state after one transmission: an alternative result stays alternative and records
+        /// the outcome as AlternativeOK/AlternativeFailed; any other state becomes OK/Failed.
+        /// </summary>
+        public static TransmitState Transmit(this TransmitState state, bool isSuccess)
+        {
+            bool isAlternative = state == TransmitState.Alternative || state == TransmitState.AlternativeOK || state == TransmitState.AlternativeFailed;
+            if (isAlternative)
+            {
+                return isSuccess ? TransmitState.AlternativeOK : TransmitState.AlternativeFailed;
+            }
+
+            return isSuccess ? TransmitState.OK : TransmitState.Failed;
+        }
+
+        /// <summary>
         /// Without tests the state is None. Otherwise the worst test state wins; while modes are
         /// still to be analyzed, a fully transmitted state becomes None, because the results still
         /// to come have not been sent.

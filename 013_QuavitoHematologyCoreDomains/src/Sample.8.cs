@@ -399,7 +399,7 @@ namespace Quavito.Hematology.CoreDomains
                     // With no analyse info the mode is empty and the TAT time is left unchanged.
                     var analyzeMode = aInfo == null ? string.Empty : aInfo.AnalyseMode;
                     var analyzeTime = aInfo == null ? (DateTime?)null : aInfo.AnalyseTime;
-                    this.OnResultMergeFinished(analyzeMode, result.TestType);
+                    this.OnResultMergeFinished(analyzeMode, new TestType[] { result.TestType });
                     if (analyzeTime.HasValue)
                     {
                         UpdateTATTime(analyzeTime);

@@ -165,9 +165,9 @@ namespace Quavito.Hematology.Applications
             char flag_Z = '&'; //'&' Z
             char flag_Remark = 'T'; //'T' T
 
-            // A QC failure suppresses every mark except the two limit flags, and leaves Hlalarm
+            // A masked (hidden) result suppresses every mark except the two limit flags, and leaves Hlalarm
             // Normal.
-            bool isQCFail = (flag & ParamFlag.QC_Fail) == ParamFlag.QC_Fail;
+            bool isQCFail = (flag & ParamFlag.HideFlag) == ParamFlag.HideFlag;
             bool isNotFail = !isQCFail;
 
             if (isNotFail && ((flag & ParamFlag.TempAlarm) == ParamFlag.TempAlarm)) { str[3] = flag_Remark; }
@@ -191,7 +191,7 @@ namespace Quavito.Hematology.Applications
             // Index 1 holds one mark and later checks overwrite earlier ones. The order of
             // precedence is BelowLowerLimit, then AboveUpLimit, M, Lm and Net.
             if (isNotFail && ((flag & ParamFlag.Dubitable) == ParamFlag.Dubitable)) { str[1] = flag_net; }   
-            if (isNotFail && ((flag & ParamFlag.Lm) == ParamFlag.Lm)) { str[1] = flag_low_allele; }
+            if (isNotFail && ((flag & ParamFlag.Modify) == ParamFlag.Modify)) { str[1] = flag_low_allele; }
             if (isNotFail && ((flag & ParamFlag.OverLimit) == ParamFlag.OverLimit)) { str[1] = flag_M; }
             // The limit checks skip the QC test, so they still show on a failed result.
             if (((flag & ParamFlag.OverLimit) == ParamFlag.OverLimit)) { str[1] = flag_high_BidirectLimits; } //超出上限

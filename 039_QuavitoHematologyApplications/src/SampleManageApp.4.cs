@@ -384,7 +384,7 @@ namespace Quavito.Hematology.Applications
                     // A parameter qualifies if it is on the instrument's report list (plus the two
                     // CRP names) or is flagged Low or High. Any other parameter keeps its current
                     // result.
-                    if (!(allReportParam.Contains(param.Name) || ((param.Flag & ParamFlag.Low) == ParamFlag.Low || (param.Flag & ParamFlag.High) == ParamFlag.High)))
+                    if (!(allReportParam.Contains(param.Name) || (param.HintResult.Hlalarm == HighLowAlaram.Low || param.HintResult.Hlalarm == HighLowAlaram.High)))
                     {
                         continue;
                     }

@@ -1020,9 +1020,9 @@ namespace LabXpertDmuClient
         private List<string> GetDisplayParams()
         {
             string[] oriDispParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(
-                new ParamUseType[] { ParamUseType.Measured, ParamUseType.Calculated },
-                new CellSeriesType[] { CellSeriesType.Undefined },
-                ItemType.Normal, TestType.HbA1c, InstrumentType.Undefined);
+                new ParamUseType[] { ParamUseType.RePort, ParamUseType.Research },
+                new CellSeriesType[] { CellSeriesType.None },
+                ItemType.Blood, TestType.HbA1c, InstrumentType.None);
 
             // A null answer gives an empty list, and the grid then shows no rows.
             return oriDispParams == null ? new List<string>() : oriDispParams.ToList();
@@ -1208,20 +1208,20 @@ namespace LabXpertDmuClient
             // mrTableLayoutPanel1
             // 
             this.mrTableLayoutPanel1.ColumnCount = 4;
-            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 12F));
-            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 547F));
-            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 132F));
-            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 8F));
+            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 12F));
+            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 547F));
+            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 132F));
+            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 8F));
             this.mrTableLayoutPanel1.Controls.Add(this.btnDefault, 2, 1);
             this.mrTableLayoutPanel1.Controls.Add(this.setupDataGridView1, 1, 2);
             this.mrTableLayoutPanel1.Location = new Point(0, 0);
             this.mrTableLayoutPanel1.Name = "mrTableLayoutPanel1";
             this.mrTableLayoutPanel1.RowCount = 5;
-            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 9F));
-            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 39F));
-            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Percent, 83.19559F));
-            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 22F));
-            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 10F));
+            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 9F));
+            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 39F));
+            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Percent, 83.19559F));
+            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 22F));
+            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 10F));
             this.mrTableLayoutPanel1.Size = new Size(703, 403);
             this.mrTableLayoutPanel1.TabIndex = 0;
             // 
@@ -1284,7 +1284,7 @@ namespace LabXpertDmuClient
             // 
             // lowerLimitCol
             // 
-            this.lowerLimitCol.AdvancedProperty.InputType = InputControl.Double;
+            this.lowerLimitCol.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.lowerLimitCol.AdvancedProperty.Minvalue = 0D;
             this.lowerLimitCol.HeaderText = "#下限";
             this.lowerLimitCol.Name = "lowerLimitCol";
@@ -1292,7 +1292,7 @@ namespace LabXpertDmuClient
             // 
             // upperLimitCol
             // 
-            this.upperLimitCol.AdvancedProperty.InputType = InputControl.Double;
+            this.upperLimitCol.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.upperLimitCol.AdvancedProperty.Minvalue = 0D;
             this.upperLimitCol.HeaderText = "#上限";
             this.upperLimitCol.Name = "upperLimitCol";

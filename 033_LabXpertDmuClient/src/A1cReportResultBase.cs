@@ -24,7 +24,7 @@ namespace LabXpertDmuClient
         protected IRouteDataViewModel routeModel = null;
         protected A1cResultControl paramResult;
 
-        protected ReportType Report { get { return ReportType.A1c; } }
+        protected ReportType Report { get { return ReportType.HbA1c; } }
         #endregion
 
         #region Properties
@@ -183,7 +183,7 @@ namespace LabXpertDmuClient
             dgvTests.RowTemplate.Height = 21;
 
             int maxCount = 0;
-            maxCount = sampleModel == null || sampleModel.ViewModel == null ? 0 : sampleModel.ViewModel.GetReportRepeatTestCount(this.Report, new List<TestType>() { TestType.NormalSpecimen });
+            maxCount = sampleModel == null || sampleModel.ViewModel == null ? 0 : sampleModel.ViewModel.GetReportRepeatTestCount(this.Report, new List<TestType>() { TestType.BloodRoutine });
             for (int i = 1; i <= maxCount; i++)
             {
                 MRDataGridViewTextBoxColumn repeatCol = new MRDataGridViewTextBoxColumn();
@@ -342,7 +342,7 @@ namespace LabXpertDmuClient
                 {
                     paramss .Add (tests[i].Parameters);
                 }
-                paramNames = ParamResultHelper.GetA1cDisplayParams(ParamUseType.A1c, paramss, false);
+                paramNames = ParamResultHelper.GetA1cDisplayParams(ParamUseType.RePort, paramss, false);
             }
             else
                 paramNames = new List<ParamDisplayDescription>() ;

@@ -323,10 +323,10 @@ namespace LabXpertDmuClient
             {
                 // isCBC is true only when this panel's reports include CBC; the item type passed
                 // is always A1c.
-                bool isCBC = this.Reports.Contains(ReportType.CBC);
+                bool isCBC = this.Reports.Contains(ReportType.BloodRoutine);
                 this.sampleFlowControl.SetDatas(viewModel.Action, this.sampleModel.ViewModel.SampleState, isCBC, false, 
                     this.sampleModel.ViewModel.CriticalCommet.CriticalTag, this.sampleModel.ViewModel.ReexamGroups,
-                    this.sampleModel.ViewModel.CanReexamCmd, ItemType.A1c);
+                    this.sampleModel.ViewModel.CanReexamCmd, ItemType.Blood);
             }
             else
             {
@@ -413,12 +413,12 @@ namespace LabXpertDmuClient
             // Each OperateResult gets its own response. A deleted sample refreshes the collection.
             // Modified reloads only if the user answers Yes. Success raises a state change. Any
             // result not handled here shows a generic failure tip.
-            if (OperateResult.NoSample == status)
+            if (OperateResult.NotExist == status)
             {
                 MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                 this.sampleModel.RaiseRefreshSampleCollection();
             }
-            else if (OperateResult.Editting == status)
+            else if (OperateResult.IsEditting == status)
             {
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_EDITTING");
             }
@@ -426,7 +426,7 @@ namespace LabXpertDmuClient
             {
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_INVALID_NOT_SUPPORT_MICRO_AUDIT");
             }
-            else if (OperateResult.Modified == status)
+            else if (OperateResult.OutOfDate == status)
             {
                 if (DialogResult.Yes == MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"),
                     ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
@@ -434,7 +434,7 @@ namespace LabXpertDmuClient
                     this.sampleModel.ReFreshViewModel();
                 }
             }
-            else if (OperateResult.Success == status)
+            else if (OperateResult.True == status)
             {
                 this.sampleModel.RaiseSampleStateChanged();
             }

@@ -359,7 +359,7 @@ namespace LabXpertDmuClient
             // 
             // tbxPrefix
             // 
-            this.tbxPrefix.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Character;
+            this.tbxPrefix.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcsiiOnly;
             this.tbxPrefix.Identifier = null;
             this.tbxPrefix.Location = new System.Drawing.Point(205, 72);
             this.tbxPrefix.MaxLength = 25;
@@ -373,7 +373,7 @@ namespace LabXpertDmuClient
             // tbxCount
             // 
             this.tbxCount.AdvancedProperty.DecimalDigits = 0;
-            this.tbxCount.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxCount.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxCount.AdvancedProperty.Maxvalue = 200D;
             this.tbxCount.AdvancedProperty.Minvalue = 1D;
             this.tbxCount.Identifier = null;
@@ -445,7 +445,7 @@ namespace LabXpertDmuClient
             // txtRackNo
             // 
             this.txtRackNo.AdvancedProperty.DecimalDigits = 0;
-            this.txtRackNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.txtRackNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.txtRackNo.AdvancedProperty.Maxvalue = 9999D;
             this.txtRackNo.AdvancedProperty.Minvalue = 0D;
             this.txtRackNo.Identifier = null;
@@ -478,7 +478,7 @@ namespace LabXpertDmuClient
             // txtTubeNo
             // 
             this.txtTubeNo.AdvancedProperty.DecimalDigits = 0;
-            this.txtTubeNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.txtTubeNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.txtTubeNo.AdvancedProperty.Maxvalue = 10D;
             this.txtTubeNo.AdvancedProperty.Minvalue = 1D;
             this.txtTubeNo.Identifier = null;

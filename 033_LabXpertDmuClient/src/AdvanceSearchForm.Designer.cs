@@ -337,7 +337,7 @@ namespace LabXpertDmuClient
             // 
             // tbChartNo
             // 
-            this.tbChartNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Alphanumeric;
+            this.tbChartNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaOnly;
             this.tbChartNo.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.mainTbl.SetColumnSpan(this.tbChartNo, 2);
             this.tbChartNo.Identifier = null;
@@ -859,7 +859,7 @@ namespace LabXpertDmuClient
             // 
             // colLowerLimit
             // 
-            this.colLowerLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Numeric;
+            this.colLowerLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colLowerLimit.AdvancedProperty.Maxvalue = 49999D;
             this.colLowerLimit.AdvancedProperty.Minvalue = 0D;
             this.colLowerLimit.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
@@ -870,7 +870,7 @@ namespace LabXpertDmuClient
             // 
             // colUpperLimit
             // 
-            this.colUpperLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Numeric;
+            this.colUpperLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colUpperLimit.AdvancedProperty.Minvalue = 0D;
             this.colUpperLimit.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
             this.colUpperLimit.HeaderText = "上限";

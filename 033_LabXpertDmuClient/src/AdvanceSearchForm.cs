@@ -166,7 +166,7 @@ namespace LabXpertDmuClient
         {
             // GetCheckReportTypes casts each checkbox Tag to ReportType, so these Tags must be set
             // before any report-type lookup.
-            mrCheckBoxBR.Tag = ReportType.BR;
+            mrCheckBoxBR.Tag = ReportType.BloodRoutine;
             mrCheckBoxHbA1c.Tag = ReportType.HbA1c;
             //每次提示都全选
             mrCheckBoxBR.Checked = true;

@@ -51,7 +51,7 @@ namespace LabXpertDmuClient
             // textBoxAgeUpperLimit
             // 
             this.textBoxAgeUpperLimit.AdvancedProperty.DecimalDigits = 1;
-            this.textBoxAgeUpperLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Decimal;
+            this.textBoxAgeUpperLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.textBoxAgeUpperLimit.AdvancedProperty.Maxvalue = 999D;
             this.textBoxAgeUpperLimit.AdvancedProperty.Minvalue = 0D;
             this.textBoxAgeUpperLimit.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -109,7 +109,7 @@ namespace LabXpertDmuClient
             // textBoxAgeLowerLimit
             // 
             this.textBoxAgeLowerLimit.AdvancedProperty.DecimalDigits = 1;
-            this.textBoxAgeLowerLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Decimal;
+            this.textBoxAgeLowerLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.textBoxAgeLowerLimit.AdvancedProperty.Maxvalue = 999D;
             this.textBoxAgeLowerLimit.AdvancedProperty.Minvalue = 0D;
             this.textBoxAgeLowerLimit.Dock = System.Windows.Forms.DockStyle.Fill;

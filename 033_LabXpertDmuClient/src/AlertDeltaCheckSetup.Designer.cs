@@ -101,7 +101,7 @@ namespace LabXpertDmuClient
             // colTimeRange
             // 
             this.colTimeRange.AdvancedProperty.DecimalDigits = 0;
-            this.colTimeRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.IntTextBox;
+            this.colTimeRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colTimeRange.AdvancedProperty.Minvalue = 1;
             this.colTimeRange.HeaderText = "天数";
             this.colTimeRange.Name = "colTimeRange";

@@ -56,13 +56,13 @@ namespace LabXpertDmuClient
 
             // Only LAN models go to the line grid. LIS goes to the LIS grid, SERIALPORT and
             // CELLAVISION go to the scanner grid, and other channels are not shown.
-            this.viewFlowData = lstTemp.Where(v => v.Channel == AnalyzerChannelType.LAN).ToList();
+            this.viewFlowData = lstTemp.Where(v => v.Channel == AnalyzerChannelType.CommportChannel).ToList();
 
             RefreshFlowLine();
 
-            RefreshLisSingle(lstTemp.Where(v => v.Channel == AnalyzerChannelType.LIS).ToList());
+            RefreshLisSingle(lstTemp.Where(v => v.Channel == AnalyzerChannelType.LisChannel).ToList());
 
-            RefreshScanner(lstTemp.Where(p => p.Channel == AnalyzerChannelType.SERIALPORT||p.Channel == AnalyzerChannelType.CELLAVISION).ToList());
+            RefreshScanner(lstTemp.Where(p => p.Channel == AnalyzerChannelType.HemaChannel||p.Channel == AnalyzerChannelType.CellaVisionChannel).ToList());
 
             RefreshCellaVisionOrderSetup();
         }
@@ -304,7 +304,7 @@ namespace LabXpertDmuClient
 
                             this.dgv.Rows.Remove(row);
 
-                            AnalyzerViewModel pviewModel = new AnalyzerViewModel() { Channel = AnalyzerChannelType.LAN };
+                            AnalyzerViewModel pviewModel = new AnalyzerViewModel() { Channel = AnalyzerChannelType.CommportChannel };
                             pviewModel.Name = ivd.Name;
                             pviewModel.IVDs.Add(ivd);
 
@@ -404,7 +404,7 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.LIS };
+            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.LisChannel };
             pvm.IVDs.Add(new IVDInfo() { SerialNo = string.Empty, InstrumentType = InstrumentType.LIS });
 
             this.dgvLis.Rows.Add(pvm.Name, pvm.IVDs[0].IP, string.Empty);
@@ -425,7 +425,7 @@ namespace LabXpertDmuClient
             }
 
             // The model uses the SERIALPORT channel, while the instrument type is CellaVision.
-            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.SERIALPORT };
+            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.HemaChannel };
             pvm.IVDs.Add(new IVDInfo() { SerialNo = string.Empty, InstrumentType = InstrumentType.CellaVision, ReceiveDir= string.Empty, SendDir= string.Empty });
 
             var index = this.setupHemaScanner.Rows.Add(pvm.Name, pvm.IVDs[0].ReceiveDir, pvm.IVDs[0].SendDir);
@@ -443,7 +443,7 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.LAN };
+            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.CommportChannel };
             // A new line gets a fresh Guid identifier and the SmallLine type. It starts with one
             // IVD on the default data port.
             pvm.ControlDevice = new ControlDeviceInfo() { Identifier = Guid.NewGuid().ToString(), ControlDeviceType = Quavito.Hematology.LabXpertServices.ControlDeviceType.SmallLine };
@@ -618,7 +618,7 @@ namespace LabXpertDmuClient
 
             Func<List<AnalyzerViewModel>, bool> cb = (List<AnalyzerViewModel> list) =>
             {
-                AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.LAN };
+                AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.CommportChannel };
                 // This callback builds a Cabinet-type control device with a fresh Guid identifier.
                 pvm.ControlDevice = new ControlDeviceInfo() { Identifier = Guid.NewGuid().ToString(), ControlDeviceType = Quavito.Hematology.LabXpertServices.ControlDeviceType.Cabinet };
                 pvm.Name = GenerateDefaulName(pvm.IsSmallLine);//设置名称

@@ -18,7 +18,7 @@ namespace LabXpertDmuClient
         {
             // This serial-channel model is used when nothing is selected or the selected row is
             // not an instrument row.
-            AnalyzerViewModel model = new AnalyzerViewModel() { Channel = AnalyzerChannelType.Serial };
+            AnalyzerViewModel model = new AnalyzerViewModel() { Channel = AnalyzerChannelType.CommportChannel };
             int defaultPort = ClientServiceOP.Instance.AnalyzerManagerService.GetDataChannelDefautPort();
             if (dgv.SelectedRows.Count > 0)
             {
@@ -299,7 +299,7 @@ namespace LabXpertDmuClient
             setupHemaScanner.Rows.Clear();
             // 半自动大板是分析仪是 HemaScanner 通道类型的
             List<AnalyzerViewModel> hemaScannerModels = analyzerModels == null ? new List<AnalyzerViewModel>()
-                : analyzerModels.Where(p => p.Channel == AnalyzerChannelType.HemaScanner).ToList();
+                : analyzerModels.Where(p => p.Channel == AnalyzerChannelType.HemaChannel).ToList();
             foreach (AnalyzerViewModel model in hemaScannerModels)
             {
                 if (model.IVDs != null && model.IVDs.Count > 0)

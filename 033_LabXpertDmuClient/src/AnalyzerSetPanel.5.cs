@@ -132,7 +132,7 @@ namespace LabXpertDmuClient
                 bool flag = true;
                 var analyzers = ClientServiceOP.Instance.AnalyzerManagerService.GetAnalyzers();
                 List<AnalyzerInfo> analyzersOld = analyzers == null ? new List<AnalyzerInfo>() : analyzers.ToList();
-                var analyzerOld = analyzersOld.FirstOrDefault(p => p.Channel == AnalyzerChannelType.CellaVision);
+                var analyzerOld = analyzersOld.FirstOrDefault(p => p.Channel == AnalyzerChannelType.CellaVisionChannel);
                 if (analyzerOld != null && analyzerOld.IVDs != null && analyzerOld.IVDs.Length > 0)
                 {
                     var ivd = analyzerOld.IVDs[0];
@@ -188,7 +188,7 @@ namespace LabXpertDmuClient
                         // their name as the serial number.
                         tmpModel.IVDs[0].Port = 19633;
                         tmpModel.IVDs[0].SerialNo = tmpModel.Name;
-                        tmpModel.IVDs[0].InstrumentType = InstrumentType.HemaScanner;
+                        tmpModel.IVDs[0].InstrumentType = InstrumentType.HemaSlideScanner;
                         hemaScannerAnalyzersToUpdate.Add(tmpModel);
                     }
                 }
@@ -202,7 +202,7 @@ namespace LabXpertDmuClient
             if (this.rbConnectCellaVision.Checked)
             {
                 AnalyzerViewModel tmpModel = new AnalyzerViewModel();
-                tmpModel.Channel = AnalyzerChannelType.CellaVision;
+                tmpModel.Channel = AnalyzerChannelType.CellaVisionChannel;
                 tmpModel.Name = string.Empty;
                 int scannerPort = this.GetCellaVisionScannerPortFromUI();
                 tmpModel.IVDs.Add(new IVDInfo()
@@ -211,7 +211,7 @@ namespace LabXpertDmuClient
                     Port = scannerPort,
                     SerialNo = string.Empty,
                     Name = "CellaVision",
-                    InstrumentType = InstrumentType.CellaVision,
+                    InstrumentType = InstrumentType.CVSlideScanner,
                 });
                 cellaVisionAnalyzersToUpdate.Add(tmpModel);
             }
@@ -342,7 +342,7 @@ namespace LabXpertDmuClient
             {
                 return this.cellaVisionScannerPort;
             }
-            var currentCellaVision = analyzerModels.FirstOrDefault(p => p.Channel == AnalyzerChannelType.CellaVision);
+            var currentCellaVision = analyzerModels.FirstOrDefault(p => p.Channel == AnalyzerChannelType.CellaVisionChannel);
             if (currentCellaVision != null)
             {
                 if (currentCellaVision.IVDs != null && currentCellaVision.IVDs.Count > 0)

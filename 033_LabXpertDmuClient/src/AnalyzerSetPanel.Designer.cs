@@ -223,7 +223,7 @@ namespace LabXpertDmuClient
             // colPortLis
             // 
             this.colPortLis.AdvancedProperty.DecimalDigits = 0;
-            this.colPortLis.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Int;
+            this.colPortLis.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colPortLis.AdvancedProperty.Maxvalue = 65535D;
             this.colPortLis.AdvancedProperty.Minvalue = 1D;
             this.colPortLis.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
@@ -649,7 +649,7 @@ namespace LabXpertDmuClient
             // 
             this.tbCellaVisionWBCCount.AdvancedProperty.AllowInputChars = new char[0];
             this.tbCellaVisionWBCCount.AdvancedProperty.DecimalDigits = 0;
-            this.tbCellaVisionWBCCount.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Int;
+            this.tbCellaVisionWBCCount.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbCellaVisionWBCCount.AdvancedProperty.Maxvalue = 500D;
             this.tbCellaVisionWBCCount.AdvancedProperty.Minvalue = 1D;
             this.tbCellaVisionWBCCount.Identifier = null;
@@ -718,7 +718,7 @@ namespace LabXpertDmuClient
             // 
             this.tbCellaVisionPort.AdvancedProperty.AllowInputChars = new char[0];
             this.tbCellaVisionPort.AdvancedProperty.DecimalDigits = 0;
-            this.tbCellaVisionPort.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Int;
+            this.tbCellaVisionPort.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbCellaVisionPort.AdvancedProperty.Maxvalue = 99999D;
             this.tbCellaVisionPort.AdvancedProperty.Minvalue = 1D;
             this.tbCellaVisionPort.Identifier = null;

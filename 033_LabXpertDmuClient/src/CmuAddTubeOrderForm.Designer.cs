@@ -367,7 +367,7 @@ namespace LabXpertDmuClient
             // 
             // tbxPrefix
             // 
-            this.tbxPrefix.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.IntNum;
+            this.tbxPrefix.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.NotRangeLimitDigitalOnly;
             this.tbxPrefix.Identifier = null;
             this.tbxPrefix.Location = new System.Drawing.Point(211, 27);
             this.tbxPrefix.MaxLength = 25;
@@ -381,7 +381,7 @@ namespace LabXpertDmuClient
             // tbxCount
             // 
             this.tbxCount.AdvancedProperty.DecimalDigits = 0;
-            this.tbxCount.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DoubleNumber;
+            this.tbxCount.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxCount.AdvancedProperty.Maxvalue = 200D;
             this.tbxCount.AdvancedProperty.Minvalue = 1D;
             this.tbxCount.Identifier = null;
@@ -471,7 +471,7 @@ namespace LabXpertDmuClient
             // txtTubeNo
             // 
             this.txtTubeNo.AdvancedProperty.DecimalDigits = 0;
-            this.txtTubeNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DoubleNumber;
+            this.txtTubeNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.txtTubeNo.AdvancedProperty.Maxvalue = 10D;
             this.txtTubeNo.AdvancedProperty.Minvalue = 1D;
             this.txtTubeNo.Identifier = null;
@@ -486,7 +486,7 @@ namespace LabXpertDmuClient
             // txtRackNo
             // 
             this.txtRackNo.AdvancedProperty.DecimalDigits = 0;
-            this.txtRackNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DoubleNumber;
+            this.txtRackNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.txtRackNo.AdvancedProperty.Maxvalue = 9999D;
             this.txtRackNo.AdvancedProperty.Minvalue = 0D;
             this.txtRackNo.Identifier = null;

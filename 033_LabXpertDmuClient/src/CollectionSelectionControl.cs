@@ -169,9 +169,9 @@ namespace LabXpertDmuClient
             float percentage = (100 - percent) / 2;
 
             var columns = mrtblLayoutMain.ColumnStyles;
-            SetColumnStyle(columns, 0, SizeType.Percent, percentage);
-            SetColumnStyle(columns, 1, SizeType.Percent, percent);
-            SetColumnStyle(columns, 2, SizeType.Percent, percentage);
+            SetColumnStyle(columns, 0, System.Windows.Forms.SizeType.Percent, percentage);
+            SetColumnStyle(columns, 1, System.Windows.Forms.SizeType.Percent, percent);
+            SetColumnStyle(columns, 2, System.Windows.Forms.SizeType.Percent, percentage);
         }
 
         /// <summary>

@@ -152,7 +152,7 @@ namespace LabXpertDmuClient
             // txtPort
             // 
             this.txtPort.AdvancedProperty.DecimalDigits = 0;
-            this.txtPort.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Integer;
+            this.txtPort.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.txtPort.AdvancedProperty.Maxvalue = 99999D;
             this.txtPort.AdvancedProperty.Minvalue = 1D;
             this.txtPort.Identifier = null;
@@ -519,7 +519,7 @@ namespace LabXpertDmuClient
             // txtResultPort
             // 
             this.txtResultPort.AdvancedProperty.DecimalDigits = 0;
-            this.txtResultPort.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Integer;
+            this.txtResultPort.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.txtResultPort.AdvancedProperty.Maxvalue = 99999D;
             this.txtResultPort.AdvancedProperty.Minvalue = 1D;
             this.txtResultPort.Identifier = null;
@@ -1107,7 +1107,7 @@ namespace LabXpertDmuClient
             // tbLisOrderStartRackID
             // 
             this.tbLisOrderStartRackID.AdvancedProperty.DecimalDigits = 0;
-            this.tbLisOrderStartRackID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Integer;
+            this.tbLisOrderStartRackID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbLisOrderStartRackID.AdvancedProperty.Maxvalue = 9999D;
             this.tbLisOrderStartRackID.AdvancedProperty.Minvalue = 0D;
             this.tbLisOrderStartRackID.Identifier = null;

@@ -281,7 +281,7 @@ namespace LabXpertDmuClient
             txtCell.MaxInputLength = MaxGroupTxtInputLength;
             txtCell.Style.Font = LabXpertThemeManager.GetLanguageFont(10f, FontStyle.Bold, GraphicsUnit.Point);
             txtCell.AdvancedProperty = new MRTextBoxAdvancedProperty();
-            txtCell.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Remark;
+            txtCell.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.None;
             return txtCell;
         }
 

@@ -319,7 +319,7 @@ namespace LabXpertDmuClient
                 groupIvd.IsTargetIvd = data.Target;
                 // This is the fallback type kept when the serial is missing from the analyzers set
                 // or the set is null. IvdType then stays at its default.
-                groupIvd.InstrumentType = InstrumentType.BC2800;
+                groupIvd.InstrumentType = InstrumentType.None;
 
                 if (analyzersIvdsSet != null)
                 {

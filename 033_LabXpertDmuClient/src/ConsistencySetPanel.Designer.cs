@@ -174,7 +174,7 @@ namespace LabXpertDmuClient
             // 
             // colLowRange
             // 
-            this.colLowRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DecimalOnly;
+            this.colLowRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colLowRange.AdvancedProperty.Maxvalue = 999999999D;
             this.colLowRange.AdvancedProperty.Minvalue = 0D;
             this.colLowRange.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
@@ -185,7 +185,7 @@ namespace LabXpertDmuClient
             // 
             // colUpperRange
             // 
-            this.colUpperRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DecimalOnly;
+            this.colUpperRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colUpperRange.AdvancedProperty.Maxvalue = 999999999D;
             this.colUpperRange.AdvancedProperty.Minvalue = 0D;
             this.colUpperRange.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
@@ -196,7 +196,7 @@ namespace LabXpertDmuClient
             // 
             // colOffsetValue
             // 
-            this.colOffsetValue.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DecimalOnly;
+            this.colOffsetValue.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colOffsetValue.AdvancedProperty.Maxvalue = 999999999D;
             this.colOffsetValue.AdvancedProperty.Minvalue = 0D;
             this.colOffsetValue.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
@@ -464,7 +464,7 @@ namespace LabXpertDmuClient
             // 
             // colSampleID
             //
-            this.colSampleID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AlphanumericOnly;
+            this.colSampleID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaOnly;
             this.colSampleID.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
             this.colSampleID.HeaderText = "#样本编号";
             this.colSampleID.MaxInputLength = 25;
@@ -484,7 +484,7 @@ namespace LabXpertDmuClient
             // colRackID
             //
             this.colRackID.AdvancedProperty.DecimalDigits = 0;
-            this.colRackID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DecimalOnly;
+            this.colRackID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colRackID.AdvancedProperty.Maxvalue = 9999D;
             this.colRackID.AdvancedProperty.Minvalue = 0D;
             this.colRackID.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;

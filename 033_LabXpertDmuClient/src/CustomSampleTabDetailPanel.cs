@@ -65,13 +65,13 @@ namespace LabXpertDmuClient
 
         //项目类型集合，不需要支持"定标"的。
         private static Dictionary<ItemType, string> ProjectTypeCollection = InitItemCollection<ItemType>(
-            new List<ItemType>() { ItemType.Calibration}, UIHelper.GetItemTypeString);
+            new List<ItemType>() { ItemType.None}, UIHelper.GetItemTypeString);
 
         /// <summary>
         /// Calibration is not offered as a report type, matching the item types above.
         /// </summary>
         private static Dictionary<ReportType, string> ReportTypeCollection = InitItemCollection<ReportType>(
-            new List<ReportType>() { ReportType.Calibration }, UIHelper.GetReportTypeString);
+            new List<ReportType>() { ReportType.Unknown }, UIHelper.GetReportTypeString);
 
         /// <summary>
         /// Nothing is excluded here. Every reexam state that has the attribute gets a button.
@@ -185,9 +185,9 @@ namespace LabXpertDmuClient
         private static Dictionary<string, ReportType[]> moreConditionCtrlReportTypeMap =
             CollectionAdditory.CreateDictionary<string, ReportType[]>(new object[]
             {
-                ComboBoxSampleScanStateName,new ReportType[]{ReportType.Routine,ReportType.Prediluted},
-                ComboBoxSamplePrintStateName,new ReportType[]{ReportType.Routine,ReportType.Prediluted},
-                ComboBoxSampleDangerStateName,new ReportType[]{ReportType.Routine}
+                ComboBoxSampleScanStateName,new ReportType[]{ReportType.BloodRoutine,ReportType.BloodRoutine},
+                ComboBoxSamplePrintStateName,new ReportType[]{ReportType.BloodRoutine,ReportType.BloodRoutine},
+                ComboBoxSampleDangerStateName,new ReportType[]{ReportType.BloodRoutine}
             });
 
         // 生成条件TAB内部背景内容的名称时，中间符号使用的下划线
@@ -1290,7 +1290,7 @@ namespace LabXpertDmuClient
         {
             var reportType = GetCurSelectedReportTypes(isInitial);
             // No report type selected counts the same as Routine selected.
-            return reportType.Contains(ReportType.Routine) || reportType.Count == 0;
+            return reportType.Contains(ReportType.BloodRoutine) || reportType.Count == 0;
         }
 
         /// <summary>
@@ -1299,7 +1299,7 @@ namespace LabXpertDmuClient
         private bool IsConcernTAT(bool isInitial)
         {
             var reportType = GetCurSelectedReportTypes(isInitial);
-            return reportType != null && (reportType.Contains(ReportType.Routine) || reportType.Count == 0);
+            return reportType != null && (reportType.Contains(ReportType.BloodRoutine) || reportType.Count == 0);
         }
 
         /// <summary>
@@ -1754,7 +1754,7 @@ namespace LabXpertDmuClient
             // Both bounds take whole numbers from 0 to 9999. The same limits are set in
             // CreateRackRangeControl.
             mrtxtLowCtrl.AdvancedProperty.DecimalDigits = 0;
-            mrtxtLowCtrl.AdvancedProperty.InputType = InputControl.TrueInteger;
+            mrtxtLowCtrl.AdvancedProperty.InputType = InputControl.DigitalOnly;
             mrtxtLowCtrl.AdvancedProperty.Maxvalue = 9999;
             mrtxtLowCtrl.AdvancedProperty.Minvalue = 0;
             mrtxtLowCtrl.LostFocus += this.OnTxtBoxLostFocus;
@@ -1778,7 +1778,7 @@ namespace LabXpertDmuClient
             };
 
             txtUpCtrl.AdvancedProperty.DecimalDigits = 0;
-            txtUpCtrl.AdvancedProperty.InputType = InputControl.TrueInteger;
+            txtUpCtrl.AdvancedProperty.InputType = InputControl.DigitalOnly;
             txtUpCtrl.AdvancedProperty.Maxvalue = 9999;
             txtUpCtrl.AdvancedProperty.Minvalue = 0;
             txtUpCtrl.LostFocus += this.OnTxtBoxLostFocus;
@@ -2308,7 +2308,7 @@ namespace LabXpertDmuClient
 
             };
             txtLowCtrl.AdvancedProperty.DecimalDigits = 0;
-            txtLowCtrl.AdvancedProperty.InputType = InputControl.TrueInteger;
+            txtLowCtrl.AdvancedProperty.InputType = InputControl.DigitalOnly;
             txtLowCtrl.AdvancedProperty.Maxvalue = 9999;
             txtLowCtrl.AdvancedProperty.Minvalue = 0;
             txtLowCtrl.LostFocus += this.OnTxtBoxLostFocus;
@@ -2325,7 +2325,7 @@ namespace LabXpertDmuClient
                 BackColor = SelectedBtnBackColor
             };
             txtUpCtrl.AdvancedProperty.DecimalDigits = 0;
-            txtUpCtrl.AdvancedProperty.InputType = InputControl.TrueInteger;
+            txtUpCtrl.AdvancedProperty.InputType = InputControl.DigitalOnly;
             txtUpCtrl.AdvancedProperty.Maxvalue = 9999;
             txtUpCtrl.AdvancedProperty.Minvalue = 0;
             txtUpCtrl.LostFocus += this.OnTxtBoxLostFocus;

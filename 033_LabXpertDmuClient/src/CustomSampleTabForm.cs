@@ -94,7 +94,7 @@ namespace LabXpertDmuClient
 
             // FirstOrDefault passes null when there is no DropOut specification. Comparing with
             // true makes the flag false for any result that is not true.
-            this.isShowRackCache = SampleTabViewModel.CheckIsShowRackCache(specificationCollection.FirstOrDefault(p => p.CusSampleTabType == SampleTabType.DropOut)) == true;
+            this.isShowRackCache = SampleTabViewModel.CheckIsShowRackCache(specificationCollection.FirstOrDefault(p => p.CusSampleTabType == SampleTabType.RackCache)) == true;
 
             //将修改的页签信息集合、修改的页签显隐及所有匹配的排列序号存在Tag属性中，用于判断是否发生变化（用于保存按钮后的保存）
             Tag = new List<Object>() { displayInfo.Select(s => (SampleTabDisplayInfo)s.Clone()).ToList(), specificationCollection.Select(s => (SampleTabSpecification)s.Clone()).ToList() };
@@ -439,7 +439,7 @@ namespace LabXpertDmuClient
 
                 // The DropOut item is only shown when the rack cache is on. Its entry still stays
                 // in displayInfo and in the order.
-                menuItem.Visible = tag.Type == SampleTabType.DropOut ? isShowRackCache : true;
+                menuItem.Visible = tag.Type == SampleTabType.RackCache ? isShowRackCache : true;
 
                 LabXpertMenuItem item = menuItem.GetControl<LabXpertMenuItem>();
 
@@ -478,7 +478,7 @@ namespace LabXpertDmuClient
                 // These four tab types show their checkbox but cannot have it toggled by the user.
                 item.IsAllowEditCheck = tag.Type != SampleTabType.HalfAuto &&
                                         tag.Type != SampleTabType.Histoblasma &&
-                                        tag.Type != SampleTabType.DropOut &&
+                                        tag.Type != SampleTabType.RackCache &&
                                         tag.Type != SampleTabType.SampleEvaluation;
 
                 // Width is taken only after the text is set, since the needed width follows the

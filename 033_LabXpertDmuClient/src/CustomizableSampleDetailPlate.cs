@@ -387,7 +387,7 @@ namespace LabXpertDmuClient
                 // Counts reruns of the ComplexParam report for the Count, Cbc and Crp test types
                 // only.
                 int repeatCnt = sampleDto.GetReportRepeatTestCount(ReportType.ComplexParam,
-                    new List<TestType>() { TestType.Count, TestType.Cbc, TestType.Crp });
+                    new List<TestType>() { TestType.BloodRoutine, TestType.BloodRoutine, TestType.Crp });
                 // Capped at 50: 73 reruns show as 50.
                 menuMap[TagItemType.ListViewRepeat].TestCount = repeatCnt > 50 ? 50 : repeatCnt;
             }

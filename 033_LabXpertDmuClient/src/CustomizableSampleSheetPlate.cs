@@ -871,8 +871,8 @@ namespace LabXpertDmuClient
         private readonly Dictionary<Quavito.Hematology.CommonTypes.ReportType, string> defaultSelectedTabNameDict =
             new Dictionary<Quavito.Hematology.CommonTypes.ReportType, string>()
                 {
-                    { Quavito.Hematology.CommonTypes.ReportType.CBC, SampleViewTabNameIds.CBC },
-                    { Quavito.Hematology.CommonTypes.ReportType.A1c, SampleViewTabNameIds.A1cReportParam },
+                    { Quavito.Hematology.CommonTypes.ReportType.BloodRoutine, SampleViewTabNameIds.CBC },
+                    { Quavito.Hematology.CommonTypes.ReportType.HbA1c, SampleViewTabNameIds.A1cReportParam },
                 };
         
         /// <summary>

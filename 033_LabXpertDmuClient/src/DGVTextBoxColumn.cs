@@ -144,7 +144,7 @@ namespace LabXpertDmuClient
         {
             // Clamping applies only to non-null values with settings present, IsTruncate on and
             // Number input. Anything else is stored unchanged, and so is text that doesn't parse.
-            if (value == null || this.advancedProperty == null || !this.advancedProperty.IsTruncate || InputControl.Number != this.advancedProperty.InputType)
+            if (value == null || this.advancedProperty == null || !this.advancedProperty.IsTruncate || InputControl.DigitalOnly != this.advancedProperty.InputType)
             {
                 return base.SetValue(rowIndex, value);
             }

@@ -496,7 +496,7 @@ namespace LabXpertDmuClient
             {
                 // The BC5800, BC6800 and BC6800Plus models get the WBCN label, and every other
                 // instrument gets the WBCW label for the same parameter.
-                if (instrument == InstrumentType.BC5800 || instrument == InstrumentType.BC6800 || instrument == InstrumentType.BC6800Plus)
+                if (instrument == InstrumentType.InternalBC6800 || instrument == InstrumentType.InternationalBC6800 || instrument == InstrumentType.BC6800Plus)
                 {
                     return ResManager.GetStrOrId("IDS_RESEARCH_PARAM_WBCN");
                 }

@@ -490,7 +490,7 @@ namespace LabXpertDmuClient
 					var cdName = info.Name;
 					return string.IsNullOrEmpty(cdName) ? info.ControlDevice.IP : cdName;
 				}
-				if (info.Channel == AnalyzerChannelType.Blood)
+				if (info.Channel == AnalyzerChannelType.CommportChannel)
 				{
 					// Blood and body-fluid analyzers read IVDs[0], so they need at least one IVD
 					// entry. The name falls back to the serial number for blood and to the IP for
@@ -664,7 +664,7 @@ namespace LabXpertDmuClient
 			try
 			{
 				CellSeriesType[] allParams = { CellSeriesType.PLT, CellSeriesType.RBC, CellSeriesType.WBC, CellSeriesType.FPP, CellSeriesType.BF };
-				displayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new[] { ParamUseType.ShowInProfile }, allParams, ItemType.Blood, TestType.ProSample, InstrumentType.None);
+				displayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new[] { ParamUseType.RePort }, allParams, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None);
 				// Remainder is the offered parameters minus those already selected. Selected names
 				// are not filtered against the offered set, so a saved name the server no longer
 				// offers still appears selected. If the server returns null, both sides are empty.
@@ -675,8 +675,8 @@ namespace LabXpertDmuClient
 				var selectedItems = selectedParams.Select(n => new ParameterSelectionItem(n)).Cast<ICollectionSelectionControlItem>().ToList();
 				ctrlReportParametersSelection.SetItems(remainderItems, selectedItems);
 
-				bodydisplayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new[] { ParamUseType.ShowInProfile }, new[] { CellSeriesType.None },
-					ItemType.BodyFluid, TestType.ProSample, InstrumentType.None);
+				bodydisplayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new[] { ParamUseType.RePort }, new[] { CellSeriesType.None },
+					ItemType.BodyFluid, TestType.BloodRoutine, InstrumentType.None);
 				remainderParams = null == bodydisplayParams ? new List<string>()
 					: bodydisplayParams.Except(bdParamsOrder).ToList();
 				selectedParams = null == bodydisplayParams ? new List<string>() : bdParamsOrder;
@@ -702,7 +702,7 @@ namespace LabXpertDmuClient
 			try
             {
                 CellSeriesType[] microParams = { CellSeriesType.None };
-                displayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new[] { ParamUseType.ShowInProfile, ParamUseType.MicroScope }, microParams, ItemType.Blood, TestType.ProSample, InstrumentType.None);
+                displayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new[] { ParamUseType.RePort, ParamUseType.Micro }, microParams, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None);
 				var remainderParams = null == displayParams ? new List<string>()
 					: displayParams.Except(microParamsOrder).Except(DictionaryServiceOP.CrpParams).Except(DictionaryServiceOP.SaaParams).ToList();
 				var selectedParams = null == displayParams ? new List<string>() : microParamsOrder;

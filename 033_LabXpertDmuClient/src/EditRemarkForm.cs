@@ -55,10 +55,10 @@ namespace LabXpertDmuClient
         {
             return new Dictionary<MRRadioButton, ReportType>() {
                 {
-                    radioBtnBloodRoutineRemark, ReportType.CBCandDif
+                    radioBtnBloodRoutineRemark, ReportType.BloodRoutine
                 },
                 {
-                    radionBtnHbA1cRemark, ReportType.HbA1C
+                    radionBtnHbA1cRemark, ReportType.HbA1c
                 }
             };
         }
@@ -102,7 +102,7 @@ namespace LabXpertDmuClient
         private void InitRemarkText()
         {
             tbRemark.Text = string.Empty;
-            tbRemark.Tag = ReportType.NONE;
+            tbRemark.Tag = ReportType.Unknown;
             if (remarkReportTypes.Count <= 0)
             {
                 return;
@@ -182,7 +182,7 @@ namespace LabXpertDmuClient
 
         private ReportType GetReportTypeFromRadioReportTypeDic(MRRadioButton btn)
         {
-            return radioBtnToReportTypes.ContainsKey(btn)? radioBtnToReportTypes[btn] : ReportType.NONE;
+            return radioBtnToReportTypes.ContainsKey(btn)? radioBtnToReportTypes[btn] : ReportType.Unknown;
         }
 
         private void OnHbA1cRemarkCheckedChanged(object sender, EventArgs e)

@@ -192,7 +192,7 @@ namespace LabXpertDmuClient
             this.histPlt.HistSideLineColor = System.Drawing.Color.Gold;
             this.histPlt.HistSortLineColor = System.Drawing.Color.White;
             this.histPlt.HistSortLineStyle = System.Drawing.Drawing2D.DashStyle.Dash;
-            this.histPlt.HistType = Quavito.Hematology.CustomControls.HistType.PLT;
+            this.histPlt.HistType = Quavito.Hematology.CustomControls.HistType.Plt;
             this.histPlt.HistUseFill = true;
             this.histPlt.IscolorfulPrint = true;
             this.histPlt.Isprint = false;
@@ -270,7 +270,7 @@ namespace LabXpertDmuClient
             this.scatterDiff.Location = new System.Drawing.Point(3, 27);
             this.scatterDiff.Name = "scatterDiff";
             this.scatterDiff.ParasVer = default(Quavito.Hematology.CustomControls.ParaSeqVer);
-            this.scatterDiff.ScatterType = Quavito.Hematology.CustomControls.DataName.DIFF;
+            this.scatterDiff.ScatterType = Quavito.Hematology.CustomControls.DataName.Diff;
             this.scatterDiff.Size = new System.Drawing.Size(150, 150);
             this.scatterDiff.TabIndex = 0;
             // 
@@ -341,7 +341,7 @@ namespace LabXpertDmuClient
             this.scatterBaso.Location = new System.Drawing.Point(3, 27);
             this.scatterBaso.Name = "scatterBaso";
             this.scatterBaso.ParasVer = default(Quavito.Hematology.CustomControls.ParaSeqVer);
-            this.scatterBaso.ScatterType = Quavito.Hematology.CustomControls.DataName.BASO;
+            this.scatterBaso.ScatterType = Quavito.Hematology.CustomControls.DataName.Baso;
             this.scatterBaso.Size = new System.Drawing.Size(150, 150);
             this.scatterBaso.TabIndex = 0;
             // 
@@ -412,7 +412,7 @@ namespace LabXpertDmuClient
             this.scatterRet.Location = new System.Drawing.Point(3, 27);
             this.scatterRet.Name = "scatterRet";
             this.scatterRet.ParasVer = default(Quavito.Hematology.CustomControls.ParaSeqVer);
-            this.scatterRet.ScatterType = Quavito.Hematology.CustomControls.DataName.RET;
+            this.scatterRet.ScatterType = Quavito.Hematology.CustomControls.DataName.Ret;
             this.scatterRet.Size = new System.Drawing.Size(150, 150);
             this.scatterRet.TabIndex = 0;
             // 
@@ -483,7 +483,7 @@ namespace LabXpertDmuClient
             this.scatterNrbc.Location = new System.Drawing.Point(3, 27);
             this.scatterNrbc.Name = "scatterNrbc";
             this.scatterNrbc.ParasVer = default(Quavito.Hematology.CustomControls.ParaSeqVer);
-            this.scatterNrbc.ScatterType = Quavito.Hematology.CustomControls.DataName.NRBC;
+            this.scatterNrbc.ScatterType = Quavito.Hematology.CustomControls.DataName.Nrbc;
             this.scatterNrbc.Size = new System.Drawing.Size(150, 150);
             this.scatterNrbc.TabIndex = 0;
             // 
@@ -554,7 +554,7 @@ namespace LabXpertDmuClient
             this.scatterRetExt.Location = new System.Drawing.Point(3, 27);
             this.scatterRetExt.Name = "scatterRetExt";
             this.scatterRetExt.ParasVer = default(Quavito.Hematology.CustomControls.ParaSeqVer);
-            this.scatterRetExt.ScatterType = Quavito.Hematology.CustomControls.DataName.RETEXT;
+            this.scatterRetExt.ScatterType = Quavito.Hematology.CustomControls.DataName.RetExt;
             this.scatterRetExt.Size = new System.Drawing.Size(150, 150);
             this.scatterRetExt.TabIndex = 0;
             // 
@@ -625,7 +625,7 @@ namespace LabXpertDmuClient
             this.scatterPltO.Location = new System.Drawing.Point(3, 27);
             this.scatterPltO.Name = "scatterPltO";
             this.scatterPltO.ParasVer = default(Quavito.Hematology.CustomControls.ParaSeqVer);
-            this.scatterPltO.ScatterType = Quavito.Hematology.CustomControls.DataName.PLTO;
+            this.scatterPltO.ScatterType = Quavito.Hematology.CustomControls.DataName.PltO;
             this.scatterPltO.Size = new System.Drawing.Size(150, 150);
             this.scatterPltO.TabIndex = 0;
             // 

@@ -145,17 +145,17 @@ namespace LabXpertDmuClient
                 var histData = new List<KeyValuePair<HistType, Byte[]>>();
                 if (types != null && graphData != null)
                 {
-                    if (types.Contains(GraphDataType.WBC) && graphData.ContainsKey(GraphDataType.WBC))
+                    if (types.Contains(GraphDataType.Wbc) && graphData.ContainsKey(GraphDataType.Wbc))
                     {
-                        histData.Add(new KeyValuePair<HistType, byte[]>(HistType.WBC, graphData[GraphDataType.WBC]));
+                        histData.Add(new KeyValuePair<HistType, byte[]>(HistType.Wbc, graphData[GraphDataType.Wbc]));
                     }
-                    if (types.Contains(GraphDataType.RBC) && graphData.ContainsKey(GraphDataType.RBC))
+                    if (types.Contains(GraphDataType.Rbc) && graphData.ContainsKey(GraphDataType.Rbc))
                     {
-                        histData.Add(new KeyValuePair<HistType, byte[]>(HistType.RBC, graphData[GraphDataType.RBC]));
+                        histData.Add(new KeyValuePair<HistType, byte[]>(HistType.Rbc, graphData[GraphDataType.Rbc]));
                     }
-                    if (types.Contains(GraphDataType.PLT) && graphData.ContainsKey(GraphDataType.PLT))
+                    if (types.Contains(GraphDataType.Plt) && graphData.ContainsKey(GraphDataType.Plt))
                     {
-                        histData.Add(new KeyValuePair<HistType, byte[]>(HistType.PLT, graphData[GraphDataType.PLT]));
+                        histData.Add(new KeyValuePair<HistType, byte[]>(HistType.Plt, graphData[GraphDataType.Plt]));
                     }
                 }
 
@@ -197,33 +197,33 @@ namespace LabXpertDmuClient
 
                 if (types != null && graphData != null)
                 {
-                    if (types.Contains(GraphDataType.DIFF) && graphData.ContainsKey(GraphDataType.DIFF))
+                    if (types.Contains(GraphDataType.Diff) && graphData.ContainsKey(GraphDataType.Diff))
                     {
-                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.DIFF, graphData[GraphDataType.DIFF]));
+                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.Diff, graphData[GraphDataType.Diff]));
                     }
-                    if (types.Contains(GraphDataType.BASO) && graphData.ContainsKey(GraphDataType.BASO))
+                    if (types.Contains(GraphDataType.Baso) && graphData.ContainsKey(GraphDataType.Baso))
                     {
-                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.BASO, graphData[GraphDataType.BASO]));
+                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.Baso, graphData[GraphDataType.Baso]));
                     }
-                    if (types.Contains(GraphDataType.RET) && graphData.ContainsKey(GraphDataType.RET))
+                    if (types.Contains(GraphDataType.Ret) && graphData.ContainsKey(GraphDataType.Ret))
                     {
-                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.RET, graphData[GraphDataType.RET]));
+                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.Ret, graphData[GraphDataType.Ret]));
                     }
-                    if (types.Contains(GraphDataType.NRBC) && graphData.ContainsKey(GraphDataType.NRBC))
+                    if (types.Contains(GraphDataType.Nrbc) && graphData.ContainsKey(GraphDataType.Nrbc))
                     {
-                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.NRBC, graphData[GraphDataType.NRBC]));
+                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.Nrbc, graphData[GraphDataType.Nrbc]));
                     }
-                    if (types.Contains(GraphDataType.WNB) && graphData.ContainsKey(GraphDataType.WNB))
+                    if (types.Contains(GraphDataType.Wnb) && graphData.ContainsKey(GraphDataType.Wnb))
                     {
-                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.WNB, graphData[GraphDataType.WNB]));
+                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.Wnb, graphData[GraphDataType.Wnb]));
                     }
-                    if (types.Contains(GraphDataType.RETEXT) && graphData.ContainsKey(GraphDataType.RETEXT))
+                    if (types.Contains(GraphDataType.RetExt) && graphData.ContainsKey(GraphDataType.RetExt))
                     {
-                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.RETEXT, graphData[GraphDataType.RETEXT]));
+                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.RetExt, graphData[GraphDataType.RetExt]));
                     }
-                    if (types.Contains(GraphDataType.PLTO) && graphData.ContainsKey(GraphDataType.PLTO))
+                    if (types.Contains(GraphDataType.PltO) && graphData.ContainsKey(GraphDataType.PltO))
                     {
-                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.PLTO, graphData[GraphDataType.PLTO]));
+                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.PltO, graphData[GraphDataType.PltO]));
                     }
                    
                 }
@@ -282,11 +282,11 @@ namespace LabXpertDmuClient
                 {
                     if (this.tableLayout.ColumnStyles.Count > 0)
                     {
-                        this.tableLayout.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, mapColInterval));
+                        this.tableLayout.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, mapColInterval));
                         width += mapColInterval;
                         this.tableLayout.ColumnCount += 1;
                     }
-                    this.tableLayout.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, GraphWidth));
+                    this.tableLayout.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, GraphWidth));
                     width += GraphWidth;
                     this.tableLayout.ColumnCount += 1;
 
@@ -303,10 +303,10 @@ namespace LabXpertDmuClient
                     {
                         if (this.tableLayout.RowStyles.Count > 0)
                         {
-                            this.tableLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, mapRowInterval));
+                            this.tableLayout.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, mapRowInterval));
                             height += mapRowInterval;
                         }
-                        this.tableLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, histHeight));
+                        this.tableLayout.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, histHeight));
                         height += histHeight;
                     }
                     // Column and row indexes are doubled because spacer columns and rows sit
@@ -321,11 +321,11 @@ namespace LabXpertDmuClient
                         if (this.tableLayout.RowStyles.Count > 0)
                         {
                             height += mapRowInterval;
-                            this.tableLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, mapRowInterval));
+                            this.tableLayout.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, mapRowInterval));
 
                         }
 
-                        this.tableLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, scatterHeight));
+                        this.tableLayout.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, scatterHeight));
                         height += scatterHeight;
                     }
 
@@ -383,13 +383,13 @@ namespace LabXpertDmuClient
                 string title = string.Empty;
                 switch (type)
                 {
-                    case HistType.WBC:
+                    case HistType.Wbc:
                         title = "WBC";
                         break;
-                    case HistType.RBC:
+                    case HistType.Rbc:
                         title = "RBC";
                         break;
-                    case HistType.PLT:
+                    case HistType.Plt:
                         title = "PLT";
                         break;
                 }
@@ -411,25 +411,25 @@ namespace LabXpertDmuClient
                 string title = string.Empty;
                 switch (type)
                 {
-                    case DataName.BASO:
+                    case DataName.Baso:
                         title = "BASO";
                         break;
-                    case DataName.DIFF:
+                    case DataName.Diff:
                         title = "DIFF";
                         break;
-                    case DataName.RET:
+                    case DataName.Ret:
                         title = "RET";
                         break;
-                    case DataName.NRBC:
+                    case DataName.Nrbc:
                         title = "NRBC";
                         break;
-                    case DataName.PLTO:
+                    case DataName.PltO:
                         title = "PLT-O";
                         break;
-                    case DataName.RETEXT:
+                    case DataName.RetExt:
                         title = "RET-EXT";
                         break;
-                    case DataName.WNB:
+                    case DataName.Wnb:
                         title = "WNB";
                         break;
                     default:
@@ -495,14 +495,14 @@ namespace LabXpertDmuClient
                 HistType histType = (HistType)histogram.Tag;
                 switch (histType)
                 {
-                    case HistType.WBC:
-                        selectTye = GraphDataType.WBC;
+                    case HistType.Wbc:
+                        selectTye = GraphDataType.Wbc;
                         break;
-                    case HistType.RBC:
-                        selectTye = GraphDataType.RBC;
+                    case HistType.Rbc:
+                        selectTye = GraphDataType.Rbc;
                         break;
-                    case HistType.PLT:
-                        selectTye = GraphDataType.PLT;
+                    case HistType.Plt:
+                        selectTye = GraphDataType.Plt;
                         break;
                     default:
                         return;

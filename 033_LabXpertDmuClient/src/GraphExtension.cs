@@ -98,13 +98,13 @@ namespace LabXpertDmuClient
             {
                 return graphData.Scatters[type];
             }
-            else if (type == GraphDataType.WNR && graphData.Scatters.ContainsKey(GraphDataType.WDF))
+            else if (type == GraphDataType.Wnb && graphData.Scatters.ContainsKey(GraphDataType.Diff))
             {
-                return graphData.Scatters[GraphDataType.WDF];
+                return graphData.Scatters[GraphDataType.Diff];
             }
-            else if (type == GraphDataType.RET && graphData.Scatters.ContainsKey(GraphDataType.RBC))
+            else if (type == GraphDataType.Ret && graphData.Scatters.ContainsKey(GraphDataType.Rbc))
             {
-                return graphData.Scatters[GraphDataType.RBC];
+                return graphData.Scatters[GraphDataType.Rbc];
             }
             else
             {

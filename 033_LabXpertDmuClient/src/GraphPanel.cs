@@ -224,13 +224,13 @@ namespace LabXpertDmuClient
 
             OperateResult result = this.sampleModel.ShiftAuditMethod(e.TargetState);
 
-            if (OperateResult.Deleted == result)
+            if (OperateResult.NotExist == result)
             {
                 MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                 // The sample is gone, so the collection is refreshed to drop it from the list.
                 this.sampleModel.RaiseRefreshSampleCollection();
             }
-            else if (OperateResult.BeingEditted == result)
+            else if (OperateResult.IsEditting == result)
             {
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_EDITTING");
             }
@@ -238,7 +238,7 @@ namespace LabXpertDmuClient
             {
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_INVALID_NOT_SUPPORT_MICRO_AUDIT");
             }
-            else if (OperateResult.InvalidNoteError == result)
+            else if (OperateResult.OutOfDate == result)
             {
                 DialogResult dr = MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"),
                                   ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -248,7 +248,7 @@ namespace LabXpertDmuClient
                     this.sampleModel.ReFreshViewModel();
                 }
             }
-            else if (OperateResult.Success == result)
+            else if (OperateResult.True == result)
             {
                 // Raising SampleStateChanged makes OnSampleStateChanged reload the view model.
                 this.sampleModel.RaiseSampleStateChanged();
@@ -344,7 +344,7 @@ namespace LabXpertDmuClient
                 if (this.sampleModel != null && this.sampleModel.ViewModel != null)
                 {
                     // True only when the report list has CBC.
-                    bool hasHighMicroScope = this.Reports.Contains(ReportType.CBC);
+                    bool hasHighMicroScope = this.Reports.Contains(ReportType.BloodRoutine);
 
                     this.sampleFlowControl.SetDatas(
                         routeData.Action,
@@ -354,7 +354,7 @@ namespace LabXpertDmuClient
                         this.sampleModel.ViewModel.CriticalCommet.CriticalTag,
                         this.sampleModel.ViewModel.ReexamGroups,
                         this.sampleModel.ViewModel.CanReexamCmd,
-                        ItemType.WBC);
+                        ItemType.Blood);
                 }
                 else
                 {
@@ -372,7 +372,7 @@ namespace LabXpertDmuClient
             // 更新流式图
             SampleModelDto dto = this.sampleModel == null ? null : this.sampleModel.ViewModel;
             // With no sample model, null is passed on as the test.
-            TestModel test = dto == null ? null : dto.GetReportCurrentTest(ReportType.CBC);
+            TestModel test = dto == null ? null : dto.GetReportCurrentTest(ReportType.BloodRoutine);
             this.graphicCtrl.UpdateGraph(test, this.sampleModel);
         }
 

@@ -595,7 +595,7 @@ namespace LabXpertDmuClient
             this.scatterPltO.Location = new System.Drawing.Point(3, 27);
             this.scatterPltO.Name = "scatterPltO";
             this.scatterPltO.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Default;
-            this.scatterPltO.ScatterType = Quavito.Hematology.CustomControls.DataName.PltOide;
+            this.scatterPltO.ScatterType = Quavito.Hematology.CustomControls.DataName.PltO;
             this.scatterPltO.Size = new System.Drawing.Size(150, 150);
             this.scatterPltO.TabIndex = 0;
             // 

@@ -106,16 +106,16 @@ namespace LabXpertDmuClient
                 if (graphicDataTypes != null && allGraphicDic != null)
                 {
                     // 获取RBC分布曲线图
-                    if (graphicDataTypes.Contains(GraphDataType.RbcDistribution) && allGraphicDic.ContainsKey(GraphDataType.RbcDistribution))
+                    if (graphicDataTypes.Contains(GraphDataType.Rbc) && allGraphicDic.ContainsKey(GraphDataType.Rbc))
                     {
                         histData.Add(new KeyValuePair<HistType, byte[]>(HistType.Rbc,
-                                                                        allGraphicDic[GraphDataType.RbcDistribution]));
+                                                                        allGraphicDic[GraphDataType.Rbc]));
                     }    
                     // 获取PLT分布曲线图
-                    if (graphicDataTypes.Contains(GraphDataType.PltDistribution) && allGraphicDic.ContainsKey(GraphDataType.PltDistribution))
+                    if (graphicDataTypes.Contains(GraphDataType.Plt) && allGraphicDic.ContainsKey(GraphDataType.Plt))
                     {
                         histData.Add(new KeyValuePair<HistType, byte[]>(HistType.Plt,
-                                                                        allGraphicDic[GraphDataType.PltDistribution]));                   
+                                                                        allGraphicDic[GraphDataType.Plt]));                   
                     }
                 }
                 // 显示收到的直方图
@@ -158,8 +158,8 @@ namespace LabXpertDmuClient
                 {
                     RowStyle row0 = rowStyles[0];
                     RowStyle row1 = rowStyles[1];
-                    row0.SizeType = SizeType.Absolute;
-                    row1.SizeType = SizeType.Absolute;
+                    row0.SizeType = System.Windows.Forms.SizeType.Absolute;
+                    row1.SizeType = System.Windows.Forms.SizeType.Absolute;
                     if (histData.Count > 0)
                     {
                         // 134 and 8 match the designer heights of the histogram row and its
@@ -185,46 +185,46 @@ namespace LabXpertDmuClient
                 if (graphicDataTypes != null && allGraphicDic != null)
                 {
                     // 添加WBC3D数据
-                    if (graphicDataTypes.Contains(GraphDataType.Scattergram3D) && allGraphicDic.ContainsKey(GraphDataType.Scattergram3D))
+                    if (graphicDataTypes.Contains(GraphDataType.Diff) && allGraphicDic.ContainsKey(GraphDataType.Diff))
                     {
                         scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.Diff,
-                                                                        allGraphicDic[GraphDataType.Scattergram3D]));
+                                                                        allGraphicDic[GraphDataType.Diff]));
                     }
                     // 添加WBC2D数据
-                    if (graphicDataTypes.Contains(GraphDataType.Scattergram2DBaso) && allGraphicDic.ContainsKey(GraphDataType.Scattergram2DBaso))
+                    if (graphicDataTypes.Contains(GraphDataType.Baso) && allGraphicDic.ContainsKey(GraphDataType.Baso))
                     {
                         scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.Baso,
-                                                                        allGraphicDic[GraphDataType.Scattergram2DBaso]));
+                                                                        allGraphicDic[GraphDataType.Baso]));
                     }
                     // 添加REt散点图
-                    if (graphicDataTypes.Contains(GraphDataType.Scattergram2DRet) && allGraphicDic.ContainsKey(GraphDataType.Scattergram2DRet))
+                    if (graphicDataTypes.Contains(GraphDataType.Ret) && allGraphicDic.ContainsKey(GraphDataType.Ret))
                     {
                         scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.Ret,
-                                                                        allGraphicDic[GraphDataType.Scattergram2DRet]));
+                                                                        allGraphicDic[GraphDataType.Ret]));
                     }
                     // 添加NRBC散点图
-                    if (graphicDataTypes.Contains(GraphDataType.Scattergram2DNrbc) && allGraphicDic.ContainsKey(GraphDataType.Scattergram2DNrbc))
+                    if (graphicDataTypes.Contains(GraphDataType.Nrbc) && allGraphicDic.ContainsKey(GraphDataType.Nrbc))
                     {
                         scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.Nrbc,
-                                                                        allGraphicDic[GraphDataType.Scattergram2DNrbc]));
+                                                                        allGraphicDic[GraphDataType.Nrbc]));
                     }
                     // 添加WNB散点图
-                    if (graphicDataTypes.Contains(GraphDataType.Scattergram2DWnb) && allGraphicDic.ContainsKey(GraphDataType.Scattergram2DWnb))
+                    if (graphicDataTypes.Contains(GraphDataType.Wnb) && allGraphicDic.ContainsKey(GraphDataType.Wnb))
                     {
                         scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.Wnb,
-                                                                        allGraphicDic[GraphDataType.Scattergram2DWnb]));
+                                                                        allGraphicDic[GraphDataType.Wnb]));
                     }
                     // 添加RetExt散点图
-                    if (graphicDataTypes.Contains(GraphDataType.Scattergram2DRetExt) && allGraphicDic.ContainsKey(GraphDataType.Scattergram2DRetExt))
+                    if (graphicDataTypes.Contains(GraphDataType.RetExt) && allGraphicDic.ContainsKey(GraphDataType.RetExt))
                     {
                         scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.RetExt,
-                                                                        allGraphicDic[GraphDataType.Scattergram2DRetExt]));
+                                                                        allGraphicDic[GraphDataType.RetExt]));
                     }
                     // 添加Plto散点图
-                    if (graphicDataTypes.Contains(GraphDataType.Scattergram2DPltOide) && allGraphicDic.ContainsKey(GraphDataType.Scattergram2DPltOide))
+                    if (graphicDataTypes.Contains(GraphDataType.PltO) && allGraphicDic.ContainsKey(GraphDataType.PltO))
                     {
-                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.PltOide,
-                                                                        allGraphicDic[GraphDataType.Scattergram2DPltOide]));
+                        scatterData.Add(new KeyValuePair<DataName, byte[]>(DataName.PltO,
+                                                                        allGraphicDic[GraphDataType.PltO]));
                     }
                 }
 
@@ -335,7 +335,7 @@ namespace LabXpertDmuClient
                     case DataName.Nrbc:
                         str = "NRBC";
                         break;
-                    case DataName.PltOide:
+                    case DataName.PltO:
                         str = "PLT-O";
                         break;
                     case DataName.RetExt:
@@ -401,15 +401,15 @@ namespace LabXpertDmuClient
             else if (sender is HistogramGraphCtrl2D)
             {
                 var histCtrl = sender as HistogramGraphCtrl2D;
-                var type = GraphDataType.None;
+                var type = GraphDataType.Invalid;
                 var histCtrlTag = (HistType)histCtrl.Tag;
                 switch (histCtrlTag)
                 {
                     case HistType.Rbc:
-                        type = GraphDataType.RbcDistribution;
+                        type = GraphDataType.Rbc;
                         break;
                     case HistType.Plt:
-                        type = GraphDataType.PltDistribution;
+                        type = GraphDataType.Plt;
                         break;
                     // Any tag other than RBC or PLT opens nothing.
                     default:

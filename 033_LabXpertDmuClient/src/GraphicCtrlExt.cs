@@ -58,14 +58,14 @@ namespace LabXpertDmuClient
             // scatter types is listed. Otherwise both graphs are cleared and the placeholder
             // covers the table.
             if (null != graphDataTypes && null != graphs 
-                && (graphDataTypes.Contains(GraphDataType.PLT_O) || graphDataTypes.Contains(GraphDataType.RET_EXT)))
+                && (graphDataTypes.Contains(GraphDataType.PltO) || graphDataTypes.Contains(GraphDataType.RetExt)))
             {
                 // A type listed in GraphDataTypes but missing from AllGraphics has its panel
                 // hidden and its graph cleared, not rendered.
-                if (graphDataTypes.Contains(GraphDataType.PLT_O) && graphs.ContainsKey(GraphDataType.PLT_O))
+                if (graphDataTypes.Contains(GraphDataType.PltO) && graphs.ContainsKey(GraphDataType.PltO))
                 {
                     Image image = null;
-                    using (MemoryStream s = new MemoryStream(graphs[GraphDataType.PLT_O]))
+                    using (MemoryStream s = new MemoryStream(graphs[GraphDataType.PltO]))
                     {
                         image = Image.FromStream(s);
                     }
@@ -78,10 +78,10 @@ namespace LabXpertDmuClient
                     scatterRetExt.Initialize();
                 }
 
-                if (graphDataTypes.Contains(GraphDataType.RET_EXT) && graphs.ContainsKey(GraphDataType.RET_EXT))
+                if (graphDataTypes.Contains(GraphDataType.RetExt) && graphs.ContainsKey(GraphDataType.RetExt))
                 {
                     Image image = null;
-                    using (MemoryStream s = new MemoryStream(graphs[GraphDataType.RET_EXT]))
+                    using (MemoryStream s = new MemoryStream(graphs[GraphDataType.RetExt]))
                     {
                         image = Image.FromStream(s);
                     }
@@ -193,7 +193,7 @@ namespace LabXpertDmuClient
             this.scatterPltO.Location = new System.Drawing.Point(3, 27);
             this.scatterPltO.Name = "scatterPltO";
             this.scatterPltO.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Sequential;
-            this.scatterPltO.ScatterType = Quavito.Hematology.CustomControls.DataName.PLT_O;
+            this.scatterPltO.ScatterType = Quavito.Hematology.CustomControls.DataName.PltO;
             this.scatterPltO.Size = new System.Drawing.Size(150, 150);
             this.scatterPltO.TabIndex = 0;
             // 
@@ -227,7 +227,7 @@ namespace LabXpertDmuClient
             this.scatterRetExt.Location = new System.Drawing.Point(3, 27);
             this.scatterRetExt.Name = "scatterRetExt";
             this.scatterRetExt.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Sequential;
-            this.scatterRetExt.ScatterType = Quavito.Hematology.CustomControls.DataName.RET_EXT;
+            this.scatterRetExt.ScatterType = Quavito.Hematology.CustomControls.DataName.RetExt;
             this.scatterRetExt.Size = new System.Drawing.Size(150, 150);
             this.scatterRetExt.TabIndex = 0;
             // 

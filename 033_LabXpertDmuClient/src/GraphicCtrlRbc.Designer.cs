@@ -87,7 +87,7 @@ namespace LabXpertDmuClient
             this.scatterRbcSct.Location = new System.Drawing.Point(3, 27);
             this.scatterRbcSct.Name = "scatterRbcSct";
             this.scatterRbcSct.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.v15;
-            this.scatterRbcSct.ScatterType = Quavito.Hematology.CustomControls.DataName.RBCSCT;
+            this.scatterRbcSct.ScatterType = Quavito.Hematology.CustomControls.DataName.RbcSct;
             this.scatterRbcSct.Size = new System.Drawing.Size(150, 150);
             this.scatterRbcSct.TabIndex = 0;
             // 
@@ -155,7 +155,7 @@ namespace LabXpertDmuClient
             this.scatterRbcVhf.Location = new System.Drawing.Point(3, 27);
             this.scatterRbcVhf.Name = "scatterRbcVhf";
             this.scatterRbcVhf.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.v15;
-            this.scatterRbcVhf.ScatterType = Quavito.Hematology.CustomControls.DataName.RBCVHF;
+            this.scatterRbcVhf.ScatterType = Quavito.Hematology.CustomControls.DataName.RbcVhf;
             this.scatterRbcVhf.Size = new System.Drawing.Size(150, 150);
             this.scatterRbcVhf.TabIndex = 0;
             // 

@@ -49,25 +49,25 @@ namespace LabXpertDmuClient
 
             if (validTypes != null && dic != null)
             {
-                if (validTypes.Contains(GraphDataType.rbc_vhf_xyscatter) || validTypes.Contains(GraphDataType.rbc_sct_xyscatter))
+                if (validTypes.Contains(GraphDataType.RbcVhf) || validTypes.Contains(GraphDataType.RbcSct))
                 {
                     // One usable plot is enough to show the table; each plot below is hidden and
                     // cleared on its own if its data is missing.
-                    if (dic.ContainsKey(GraphDataType.rbc_vhf_xyscatter) || dic.ContainsKey(GraphDataType.rbc_sct_xyscatter))
+                    if (dic.ContainsKey(GraphDataType.RbcVhf) || dic.ContainsKey(GraphDataType.RbcSct))
                     {
                         //RBC-VHF
-                        if (validTypes.Contains(GraphDataType.rbc_vhf_xyscatter) && dic.ContainsKey(GraphDataType.rbc_vhf_xyscatter))
+                        if (validTypes.Contains(GraphDataType.RbcVhf) && dic.ContainsKey(GraphDataType.RbcVhf))
                         {
                             // 根据按字节传输的图形数据重建图片
                             Image image = null;
-                            using (MemoryStream ms = new MemoryStream(dic[GraphDataType.rbc_vhf_xyscatter]))
+                            using (MemoryStream ms = new MemoryStream(dic[GraphDataType.RbcVhf]))
                             {
                                 image = Image.FromStream(ms);
                             }
 
                             scatterRbcVhf.Visible = true;
                             scatterRbcVhf.Render(image);
-                            scatterRbcVhf.Tag = DataName.RBCVHF;
+                            scatterRbcVhf.Tag = DataName.RbcVhf;
                         }
                         else
                         {
@@ -76,11 +76,11 @@ namespace LabXpertDmuClient
                         }
 
                         //RBC-SCT
-                        if (validTypes.Contains(GraphDataType.rbc_sct_xyscatter) && dic.ContainsKey(GraphDataType.rbc_sct_xyscatter))
+                        if (validTypes.Contains(GraphDataType.RbcSct) && dic.ContainsKey(GraphDataType.RbcSct))
                         {
                             // 根据按字节传输的图形数据重建图片
                             Image image = null;
-                            using (MemoryStream ms = new MemoryStream(dic[GraphDataType.rbc_sct_xyscatter]))
+                            using (MemoryStream ms = new MemoryStream(dic[GraphDataType.RbcSct]))
                             {
                                 image = Image.FromStream(ms);
                             }

@@ -624,14 +624,14 @@ namespace LabXpertDmuClient
             // histograms, then DIFF, WNB, RET, BASO, NRBC, RetExt and PLT-O scattergrams. For
             // example, a bitmap WBC, a plain RBC and DIFF give WBC 0–5, RBC 6–9 and DIFF 10–15,
             // and return 16.
-            if (graphTypes.Contains(GraphDataType.WBCHistogram))
+            if (graphTypes.Contains(GraphDataType.Wbc))
             {
                 var bBitmapHistGraph = false;
                 // A bitmap histogram takes 6 rows and any other takes 4. With no graphData, or no
                 // histogram for this type, it takes 4.
                 if (graphData != null)
                 {
-                    var wbcHist = graphData.GetsHistogram(GraphDataType.WBCHistogram);
+                    var wbcHist = graphData.GetsHistogram(GraphDataType.Wbc);
                     if (wbcHist != null)
                     {
                         bBitmapHistGraph = wbcHist.IsBmp;
@@ -642,12 +642,12 @@ namespace LabXpertDmuClient
                 rowCount += bBitmapHistGraph ? singleBitmapHistGrpahRowCount : singleHistGrpahRowCount;
             }
 
-            if (graphTypes.Contains(GraphDataType.RBCHistogram))
+            if (graphTypes.Contains(GraphDataType.Rbc))
             {
                 var bBitmapHistGraph = false;
                 if (graphData != null)
                 {
-                    var rbcHist = graphData.GetsHistogram(GraphDataType.RBCHistogram);
+                    var rbcHist = graphData.GetsHistogram(GraphDataType.Rbc);
                     if (rbcHist != null)
                     {
                         bBitmapHistGraph = rbcHist.IsBmp;
@@ -657,12 +657,12 @@ namespace LabXpertDmuClient
                 rowCount += bBitmapHistGraph ? singleBitmapHistGrpahRowCount : singleHistGrpahRowCount;
             }
 
-            if (graphTypes.Contains(GraphDataType.PLTHistogram))
+            if (graphTypes.Contains(GraphDataType.Plt))
             {
                 var bBitmapHistGraph = false;
                 if (graphData != null)
                 {
-                    var pltHist = graphData.GetsHistogram(GraphDataType.PLTHistogram);
+                    var pltHist = graphData.GetsHistogram(GraphDataType.Plt);
                     if (pltHist != null)
                     {
                         bBitmapHistGraph = pltHist.IsBmp;
@@ -672,44 +672,44 @@ namespace LabXpertDmuClient
                 rowCount += bBitmapHistGraph ? singleBitmapHistGrpahRowCount : singleHistGrpahRowCount;
             }
 
-            if (graphTypes.Contains(GraphDataType.DIFFScattergram))
+            if (graphTypes.Contains(GraphDataType.Diff))
             {
                 this.diffImageRowIndexPair = new StartEndRowIndex(rowCount, rowCount + singleScatterGraphRowCount - 1);
                 rowCount += singleScatterGraphRowCount;
             }
 
-            if (graphTypes.Contains(GraphDataType.WNBScattergram))
+            if (graphTypes.Contains(GraphDataType.Wnb))
             {
                 this.wnbImageRowIndexPair = new StartEndRowIndex(rowCount, rowCount + singleScatterGraphRowCount - 1);
                 rowCount += singleScatterGraphRowCount;
             }
 
-            if (graphTypes.Contains(GraphDataType.RETScattergram))
+            if (graphTypes.Contains(GraphDataType.Ret))
             {
                 this.retImageRowIndexPair = new StartEndRowIndex(rowCount, rowCount + singleScatterGraphRowCount - 1);
                 rowCount += singleScatterGraphRowCount;
             }
 
-            if (graphTypes.Contains(GraphDataType.BASOScattergram))
+            if (graphTypes.Contains(GraphDataType.Baso))
             {
                 this.basoImageRowIndexPair = new StartEndRowIndex(rowCount, rowCount + singleScatterGraphRowCount - 1);
                 rowCount += singleScatterGraphRowCount;
             }
 
-            if (graphTypes.Contains(GraphDataType.NRBCScattergram))
+            if (graphTypes.Contains(GraphDataType.Nrbc))
             {
                 this.nrbcImageRowIndexPair = new StartEndRowIndex(rowCount, rowCount + singleScatterGraphRowCount - 1);
                 rowCount += singleScatterGraphRowCount;
             }
 
-            if (graphTypes.Contains(GraphDataType.RETExtScattergram))
+            if (graphTypes.Contains(GraphDataType.RetExt))
             {
                 this.retExtImageRowIndexPair = new StartEndRowIndex(rowCount, rowCount + singleScatterGraphRowCount - 1);
                 rowCount += singleScatterGraphRowCount;
             }
 
 
-            if (graphTypes.Contains(GraphDataType.PLTOScattergram))
+            if (graphTypes.Contains(GraphDataType.PltO))
             {
                 this.pltOImageRowIndexPair = new StartEndRowIndex(rowCount, rowCount + singleScatterGraphRowCount - 1);
                 rowCount += singleScatterGraphRowCount;

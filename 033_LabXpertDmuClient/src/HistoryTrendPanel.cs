@@ -65,7 +65,7 @@ namespace LabXpertDmuClient
         {
             // Only the blood routine report is handled. Every lookup of the current test and of
             // graph types passes this value.
-            get { return ReportType.BloodRoutineTest; }
+            get { return ReportType.BloodRoutine; }
         }
 
         private Dictionary<string, string> CustomParamCurrentUnit
@@ -704,7 +704,7 @@ namespace LabXpertDmuClient
                     customParamResults.Add(history.CustomParamResult);
                 }
             }
-            var paramDisplayDescriptions = ParamResultHelper.GetDisplayParams(ParamUseType.Count, parameters, customParamResults, true);
+            var paramDisplayDescriptions = ParamResultHelper.GetDisplayParams(ParamUseType.RePort, parameters, customParamResults, true);
             return paramDisplayDescriptions;
         }
 
@@ -998,7 +998,7 @@ namespace LabXpertDmuClient
                 {
                     var sample = (this.sampleModel.ViewModel == null) ? string.Empty : this.sampleModel.ViewModel.Identifier;
                     var reportCurrentTest = (this.sampleModel.ViewModel == null) ?
-                                            null : this.sampleModel.ViewModel.GetReportCurrentTest(ReportType.BloodRoutineTest);
+                                            null : this.sampleModel.ViewModel.GetReportCurrentTest(ReportType.BloodRoutine);
                     var curTest = (reportCurrentTest == null) ? string.Empty : reportCurrentTest.Identifier;
 
                     string key = sample + curTest;
@@ -1065,29 +1065,29 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case GraphDataType.WBC:
+                case GraphDataType.Wbc:
                     return "WBC";
-                case GraphDataType.RBC:
+                case GraphDataType.Rbc:
                     return "RBC";
-                case GraphDataType.PLT:
+                case GraphDataType.Plt:
                     return "PLT";
-                case GraphDataType.BASO:
+                case GraphDataType.Baso:
                     return "BASO";
-                case GraphDataType.DIFF:
+                case GraphDataType.Diff:
                     return "DIFF";
-                case GraphDataType.RET:
+                case GraphDataType.Ret:
                     return "RET";
-                case GraphDataType.NRBC:
+                case GraphDataType.Nrbc:
                     return "NRBC";
-                case GraphDataType.PLT_O:
+                case GraphDataType.PltO:
                     return "PLT-O";
-                case GraphDataType.RET_EXT:
+                case GraphDataType.RetExt:
                     return "RET-EXT";
-                case GraphDataType.WNB:
+                case GraphDataType.Wnb:
                     return "WNB";
-                case GraphDataType.RBC_VHF:
+                case GraphDataType.RbcVhf:
                     return "RBC-VHF";
-                case GraphDataType.RBC_SCT:
+                case GraphDataType.RbcSct:
                     return "RBC-SCT";
                 // Unknown types get an empty header.
                 default:
@@ -1111,21 +1111,21 @@ namespace LabXpertDmuClient
                 var type = (GraphDataType)row.HeaderCell.Tag;
                 switch (type)
                 {
-                    case GraphDataType.WBC:
+                    case GraphDataType.Wbc:
                         return GetImageWBC(graphData, histSize);
-                    case GraphDataType.RBC:
+                    case GraphDataType.Rbc:
                         return GetImageRBC(graphData, histSize);
-                    case GraphDataType.PLT:
+                    case GraphDataType.Plt:
                         return GetImagePLT(graphData, histSize);
-                    case GraphDataType.BASO:
-                    case GraphDataType.DIFF:
-                    case GraphDataType.RET:
-                    case GraphDataType.NRBC:
-                    case GraphDataType.PLT_O:
-                    case GraphDataType.RET_EXT:
-                    case GraphDataType.WNB:
-                    case GraphDataType.RBC_VHF:
-                    case GraphDataType.RBC_SCT:
+                    case GraphDataType.Baso:
+                    case GraphDataType.Diff:
+                    case GraphDataType.Ret:
+                    case GraphDataType.Nrbc:
+                    case GraphDataType.PltO:
+                    case GraphDataType.RetExt:
+                    case GraphDataType.Wnb:
+                    case GraphDataType.RbcVhf:
+                    case GraphDataType.RbcSct:
                         return GetScatterImage(analyzeInfo, graphData, type, scatterSize);
                     default:
                         return null;
@@ -1139,14 +1139,14 @@ namespace LabXpertDmuClient
             Image result = null;
             var histogramControl = CreateHistogramGraphCtrl(wbcHistSize.Width, wbcHistSize.Height);
             // Missing data still renders an empty WBC histogram image rather than returning null.
-            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(LabXpertServices.GraphDataType.WBC))
+            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(LabXpertServices.GraphDataType.Wbc))
             {
                 result = histogramControl.GetImage(HistType.Wbc, null);
 
             }
             else
             {
-                var tmphist = graphData.Histos[LabXpertServices.GraphDataType.WBC];
+                var tmphist = graphData.Histos[LabXpertServices.GraphDataType.Wbc];
                 // Bitmap payloads are decoded from the first HistLen bytes. The stream is not
                 // disposed, because GDI+ keeps reading from it for the image's lifetime.
                 result = tmphist.IsBmp ?
@@ -1168,13 +1168,13 @@ namespace LabXpertDmuClient
         {
             Image result = null;
             var histogramControl = CreateHistogramGraphCtrl(rbcHistSize.Width, rbcHistSize.Height);
-            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(LabXpertServices.GraphDataType.RBC))
+            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(LabXpertServices.GraphDataType.Rbc))
             {
                 result = histogramControl.GetImage(HistType.Rbc, null);
             }
             else
             {
-                var tmphist = graphData.Histos[LabXpertServices.GraphDataType.RBC];
+                var tmphist = graphData.Histos[LabXpertServices.GraphDataType.Rbc];
                 result = tmphist.IsBmp ?
                            Image.FromStream(new MemoryStream(tmphist.data, 0, tmphist.HistLen)) :
                            histogramControl.GetImage(HistType.Rbc,
@@ -1194,13 +1194,13 @@ namespace LabXpertDmuClient
         {
             Image result = null;
             var histogramControl = CreateHistogramGraphCtrl(pltHistSize.Width, pltHistSize.Height);
-            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(LabXpertServices.GraphDataType.PLT))
+            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(LabXpertServices.GraphDataType.Plt))
             {
                 result = histogramControl.GetImage(HistType.Plt, null);
             }
             else
             {
-                var tmphist = graphData.Histos[LabXpertServices.GraphDataType.PLT];
+                var tmphist = graphData.Histos[LabXpertServices.GraphDataType.Plt];
                 result = tmphist.IsBmp ?
                            Image.FromStream(new MemoryStream(tmphist.data, 0, tmphist.HistLen)) :
                            histogramControl.GetImage(HistType.Plt,
@@ -1226,35 +1226,35 @@ namespace LabXpertDmuClient
             var coords = GraphExtension.GetsScattergram(graphData, type);
 
             // Types not listed keep NonDataName.
-            DataName dataName = DataName.NonDataName;
+            DataName dataName = DataName.None;
             switch (type)
             {
-                case GraphDataType.BASO:
+                case GraphDataType.Baso:
                     dataName = DataName.Baso;
                     break;
-                case GraphDataType.DIFF:
+                case GraphDataType.Diff:
                     dataName = DataName.Diff;
                     break;
-                case GraphDataType.RET:
+                case GraphDataType.Ret:
                     dataName = DataName.Ret;
                     break;
-                case GraphDataType.NRBC:
+                case GraphDataType.Nrbc:
                     dataName = DataName.Nrbc;
                     break;
-                case GraphDataType.PLT_O:
+                case GraphDataType.PltO:
                     dataName = DataName.PltO;
                     break;
-                case GraphDataType.RET_EXT:
+                case GraphDataType.RetExt:
                     dataName = DataName.RetExt;
                     break;
-                case GraphDataType.WNB:
+                case GraphDataType.Wnb:
                     dataName = DataName.Wnb;
                     break;
-                case GraphDataType.RBC_VHF:
-                    dataName = DataName.RbcVHF;
+                case GraphDataType.RbcVhf:
+                    dataName = DataName.RbcVhf;
                     break;
-                case GraphDataType.RBC_SCT:
-                    dataName = DataName.RbcSCT;
+                case GraphDataType.RbcSct:
+                    dataName = DataName.RbcSct;
                     break;
             }
 
@@ -1620,11 +1620,11 @@ namespace LabXpertDmuClient
             {
                 return string.Empty;
             }
-            if (!remarks.ContainsKey(ReportType.BloodRoutineTest))
+            if (!remarks.ContainsKey(ReportType.BloodRoutine))
             {
                 return string.Empty;
             }
-            return remarks[ReportType.BloodRoutineTest];
+            return remarks[ReportType.BloodRoutine];
         }
 
         /// <summary>
@@ -1766,21 +1766,21 @@ namespace LabXpertDmuClient
             var analyzeInfo = analyzeGraph == null ? null : analyzeGraph.AnalyzeInfo;
             switch (graphType)
             {
-                case GraphDataType.WBC:
+                case GraphDataType.Wbc:
                     // All-info cells use 150x105 histograms and 150x150 scatters, larger than the
                     // graph-compare cells.
                     return GetImageWBC(graphData, dgvAllInfoHistSize);
-                case GraphDataType.RBC:
+                case GraphDataType.Rbc:
                     return GetImageRBC(graphData, dgvAllInfoHistSize);
-                case GraphDataType.PLT:
+                case GraphDataType.Plt:
                     return GetImagePLT(graphData, dgvAllInfoHistSize);
-                case GraphDataType.BASO:
-                case GraphDataType.DIFF:
-                case GraphDataType.RET:
-                case GraphDataType.NRBC:
-                case GraphDataType.PLT_O:
-                case GraphDataType.RET_EXT:
-                case GraphDataType.WNB:
+                case GraphDataType.Baso:
+                case GraphDataType.Diff:
+                case GraphDataType.Ret:
+                case GraphDataType.Nrbc:
+                case GraphDataType.PltO:
+                case GraphDataType.RetExt:
+                case GraphDataType.Wnb:
                     return GetScatterImage(analyzeInfo, graphData, graphType, dgvAllInfoScatterSize);
                 default:
                     return null;
@@ -1793,43 +1793,43 @@ namespace LabXpertDmuClient
             GraphDataType type = (GraphDataType)(-1);
             if (dgvAllInfo.IsDiffImageSectionCell(rowIndex))
             {
-                type = GraphDataType.DIFF;
+                type = GraphDataType.Diff;
             }
             else if (dgvAllInfo.IsWnbImageSectionCell(rowIndex))
             {
-                type = GraphDataType.WNB;
+                type = GraphDataType.Wnb;
             }
             else if (dgvAllInfo.IsWbcImageSectionCell(rowIndex))
             {
-                type = GraphDataType.WBC;
+                type = GraphDataType.Wbc;
             }
             else if (dgvAllInfo.IsRbcImageSectionCell(rowIndex))
             {
-                type = GraphDataType.RBC;
+                type = GraphDataType.Rbc;
             }
             else if (dgvAllInfo.IsPltImageSectionCell(rowIndex))
             {
-                type = GraphDataType.PLT;
+                type = GraphDataType.Plt;
             }
             else if (dgvAllInfo.IsRetImageSectionCell(rowIndex))
             {
-                type = GraphDataType.RET;
+                type = GraphDataType.Ret;
             }
             else if (dgvAllInfo.IsBasoImageSectionCell(rowIndex))
             {
-                type = GraphDataType.BASO;
+                type = GraphDataType.Baso;
             }
             else if (dgvAllInfo.IsNrbcImageSectionCell(rowIndex))
             {
-                type = GraphDataType.NRBC;
+                type = GraphDataType.Nrbc;
             }
             else if (dgvAllInfo.IsRetExtImageSectionCell(rowIndex))
             {
-                type = GraphDataType.RET_EXT;
+                type = GraphDataType.RetExt;
             }
             else if (dgvAllInfo.IsPltOImageSectionCell(rowIndex))
             {
-                type = GraphDataType.PLT_O;
+                type = GraphDataType.PltO;
             }
 
             return type;

@@ -181,7 +181,7 @@ namespace LabXpertDmuClient
         {
             get
             {
-                return GetTabMenu(SampleTabType.AllSamples);
+                return GetTabMenu(SampleTabType.Today);
             }
         }
 
@@ -189,7 +189,7 @@ namespace LabXpertDmuClient
         {
             get
             {
-                return GetTabMenu(SampleTabType.SearchSamples);
+                return GetTabMenu(SampleTabType.Query);
             }
         }
 
@@ -458,9 +458,9 @@ namespace LabXpertDmuClient
                 commandBarItem.Name = spec.SampleTabName;
 
                 LabXpertMenuItem menu = commandBarItem.GetControl<LabXpertMenuItem>();
-                bool isQcMenu = spec.CusSampleTabType == SampleTabType.QcMenu;
-                bool isConsistencyMenu = spec.CusSampleTabType == SampleTabType.ConsistencyMenu;
-                bool isOrderPanelMenu = spec.CusSampleTabType == SampleTabType.OrderPanel;
+                bool isQcMenu = spec.CusSampleTabType == SampleTabType.QC;
+                bool isConsistencyMenu = spec.CusSampleTabType == SampleTabType.Consistency;
+                bool isOrderPanelMenu = spec.CusSampleTabType == SampleTabType.Worklist;
 
                 menu.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
                 if (isQcMenu)
@@ -1286,7 +1286,7 @@ namespace LabXpertDmuClient
                     return false;
                 }
 
-                return SampleTabType.QcMenu == spec.CusSampleTabType;
+                return SampleTabType.QC == spec.CusSampleTabType;
             });
             if (qcCommandbarItem == null)
             {
@@ -1715,7 +1715,7 @@ namespace LabXpertDmuClient
                     bool containsType = types.Contains(type);
                     menu.Count = (containsType && !countMissing) ? countViewModel.GetCount(type) : 0;
                     // The cache tab breathes while it holds samples and stops at 0.
-                    if ((type == SampleTabType.CacheSamples))
+                    if ((type == SampleTabType.RackCache))
                     {
                         if (menu.Count > 0)
                         {
@@ -1898,7 +1898,7 @@ namespace LabXpertDmuClient
             switchHelper.SetCurrentModule(AllSamplesMenu);
             sampleClassficationMenuBar.EnsureCommandBarItemVisible(
                 GetTabCommandBarItem(
-                    SampleTabType.AllSamples));
+                    SampleTabType.Today));
 
             var customSample = switchHelper.CurrentPanel as CustomSamples;
             // A failed locate, or All Samples not opening a CustomSamples panel, shows a tip at
@@ -1939,7 +1939,7 @@ namespace LabXpertDmuClient
             switchHelper.SetCurrentModule(SearchSamplesMenu);
             sampleClassficationMenuBar.EnsureCommandBarItemVisible(
                 GetTabCommandBarItem(
-                    SampleTabType.SearchSamples));
+                    SampleTabType.Query));
 
             if (switchHelper.CurrentPanel is SearchedSamples)
             {
@@ -1965,7 +1965,7 @@ namespace LabXpertDmuClient
                 switchHelper.SetCurrentModule(SearchSamplesMenu);
                 sampleClassficationMenuBar.EnsureCommandBarItemVisible(
                     GetTabCommandBarItem(
-                        SampleTabType.SearchSamples));
+                        SampleTabType.Query));
 
                 if (switchHelper.CurrentPanel is SearchedSamples)
                 {
@@ -2037,7 +2037,7 @@ namespace LabXpertDmuClient
             switchHelper.SetCurrentModule(SearchSamplesMenu);
             sampleClassficationMenuBar.EnsureCommandBarItemVisible(
                 GetTabCommandBarItem(
-                    SampleTabType.SearchSamples));
+                    SampleTabType.Query));
 
             if (switchHelper.CurrentPanel is SearchedSamples)
             {
@@ -2205,18 +2205,18 @@ namespace LabXpertDmuClient
         {
             switch (tabType)
             {
-                case SampleTabType.QcMenu: return typeof(QCPanelMain);
-                case SampleTabType.SearchSamples: return typeof(SearchedSamples);
-                case SampleTabType.CacheSamples: return typeof(RackCacheSamples);
-                case SampleTabType.ConsistencyMenu: return typeof(ConsistencyPanelMain);
-                case SampleTabType.AllSamples:
-                case SampleTabType.CbcClinical:
-                case SampleTabType.CbcScientific:
-                case SampleTabType.CustomCut:
-                case SampleTabType.MaturitytyProcessedSamples:
-                case SampleTabType.CustomSamples:
+                case SampleTabType.QC: return typeof(QCPanelMain);
+                case SampleTabType.Query: return typeof(SearchedSamples);
+                case SampleTabType.RackCache: return typeof(RackCacheSamples);
+                case SampleTabType.Consistency: return typeof(ConsistencyPanelMain);
+                case SampleTabType.Today:
+                case SampleTabType.Custom1:
+                case SampleTabType.Custom2:
+                case SampleTabType.Custom3:
+                case SampleTabType.Custom4:
+                case SampleTabType.Custom5:
                     return typeof(CustomSamples);
-                case SampleTabType.OrderPanel:
+                case SampleTabType.Worklist:
                     return typeof(OrderPanel);
                 // Unknown tab types open a CustomSamples panel.
                 default: return typeof(CustomSamples);

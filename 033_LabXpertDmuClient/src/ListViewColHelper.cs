@@ -793,7 +793,7 @@ namespace LabXpertDmuClient
             {
                 // TryParse overwrites this starting value. Names that do not parse are dropped
                 // silently, so a stale report type never fails the load.
-                ReportType reportType = ReportType.DifReport;
+                ReportType reportType = ReportType.BloodRoutine;
                 bool isSucess = Enum.TryParse(node.ValueNode, out reportType);
                 if (isSucess)
                 {

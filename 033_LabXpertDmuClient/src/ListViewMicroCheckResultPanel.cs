@@ -192,7 +192,7 @@ namespace LabXpertDmuClient
             // paramTableLayout
             // 
             this.paramTableLayout.ColumnCount = 1;
-            this.paramTableLayout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+            this.paramTableLayout.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.paramTableLayout.Controls.Add(this.paramResult, 0, 0);
             this.paramTableLayout.Controls.Add(this.wbcTableLayout, 0, 2);
             this.paramTableLayout.Dock = DockStyle.Fill;
@@ -200,11 +200,11 @@ namespace LabXpertDmuClient
             this.paramTableLayout.Padding = new Padding(8);
             this.paramTableLayout.Name = "paramTableLayout";
             this.paramTableLayout.RowCount = 3;
-            this.paramTableLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, 480F));
-            this.paramTableLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, 4F));
-            this.paramTableLayout.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
-            this.paramTableLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, 20F));
-            this.paramTableLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, 20F));
+            this.paramTableLayout.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 480F));
+            this.paramTableLayout.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 4F));
+            this.paramTableLayout.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.paramTableLayout.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
+            this.paramTableLayout.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
             this.paramTableLayout.Size = new Size(481, 805);
             this.paramTableLayout.TabIndex = 6;
             // 
@@ -221,8 +221,8 @@ namespace LabXpertDmuClient
             // wbcTableLayout
             // 
             this.wbcTableLayout.ColumnCount = 2;
-            this.wbcTableLayout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50F));
-            this.wbcTableLayout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50F));
+            this.wbcTableLayout.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
+            this.wbcTableLayout.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.wbcTableLayout.Controls.Add(this.morphologyResultPanel, 0, 0);
             this.wbcTableLayout.Controls.Add(this.microWbcPanel, 0, 0);
             this.wbcTableLayout.Dock = DockStyle.Fill;
@@ -230,7 +230,7 @@ namespace LabXpertDmuClient
             this.wbcTableLayout.Margin = new Padding(0);
             this.wbcTableLayout.Name = "wbcTableLayout";
             this.wbcTableLayout.RowCount = 1;
-            this.wbcTableLayout.RowStyles.Add(new RowStyle(SizeType.Percent, 50F));
+            this.wbcTableLayout.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.wbcTableLayout.Size = new Size(481, 321);
             this.wbcTableLayout.TabIndex = 4;
             // 

@@ -31,7 +31,7 @@ namespace LabXpertDmuClient
         /// 操作简化
         /// </summary>
         private ReportType Report
-        { get { return ReportType.CBC; } }
+        { get { return ReportType.BloodRoutine; } }
         /// <summary>
         /// The report list is shared with the blood-routine target; Report is used only to look up
         /// the current run.
@@ -260,8 +260,8 @@ namespace LabXpertDmuClient
                 this.dgvSAAResults.ColumnHeaderMouseClick -= OnColumnHeaderClick;
                 this.dgvSAAResults.ColumnWidthChanged -= OnDgvTestsColumnWidthChanged;
 
-                List<IRepeatTest> crpTestModels = GetRepeatTests(viewModel, TestType.CRP);
-                RefreshRepeatResult(crpTestModels, TestType.CRP, this.mainTableLayoutPanel, this.dgvCrpTests, this.colCrpName, columnWidth);
+                List<IRepeatTest> crpTestModels = GetRepeatTests(viewModel, TestType.Crp);
+                RefreshRepeatResult(crpTestModels, TestType.Crp, this.mainTableLayoutPanel, this.dgvCrpTests, this.colCrpName, columnWidth);
                 List<IRepeatTest> saaTestModels = GetRepeatTests(viewModel, TestType.SAA);
                 RefreshRepeatResult(saaTestModels, TestType.SAA, this.mainTableLayoutPanel, this.dgvSAAResults, this.colSAAName, columnWidth);
             }
@@ -344,7 +344,7 @@ namespace LabXpertDmuClient
                 }
                 // CRP and SAA values have their own tables, so they are removed from the main
                 // parameter list.
-                testParams = ParamResultHelper.GetDisplayParams(ParamUseType.Result, oldParams, null, false);
+                testParams = ParamResultHelper.GetDisplayParams(ParamUseType.RePort, oldParams, null, false);
                 //crp params will not  show.
                 testParams.RemoveAll(p => DictionaryServiceOP.CrpParams.Contains(p.Name));             
                 testParams.RemoveAll(p => p.Name == DictionaryServiceOP.ParamNameWords.DefaultCrp);

@@ -67,18 +67,18 @@ namespace LabXpertDmuClient
             // Column 0 is exactly the extended graph's width; column 1 takes the rest and holds
             // the button.
             float extWidth = this.graphicCtrlExt.Width;
-            this.tbPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, extWidth));
-            this.tbPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
+            this.tbPanel.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, extWidth));
+            this.tbPanel.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 100f));
             this.tbPanel.RowCount = 6;
             // Row order is parameters (fills), gap, RBC graph, gap, then the two rows of the
             // extended graph. UpdateGraphic resizes rows 2 and 3 by index.
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 8f));
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, graphicCtrlRbc.Height));
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 8f));
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Absolute,(this.graphicCtrlExt.Height - btnHeight)));
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Percent, 100f));
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 8f));
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, graphicCtrlRbc.Height));
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 8f));
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute,(this.graphicCtrlExt.Height - btnHeight)));
 
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, btnHeight));
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, btnHeight));
 
             this.tbPanel.Controls.Add(this.ParamResult, 0, 0);
             this.tbPanel.SetColumnSpan(this.ParamResult, 2);

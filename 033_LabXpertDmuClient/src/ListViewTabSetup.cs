@@ -182,15 +182,15 @@ namespace LabXpertDmuClient
         {
             List<string> cols = new List<string>();
             cols.AddRange(ListColumnNames.NoParameterItems);
-            if (this.reportTarget.Reports.Contains(ReportType.BloodRoutineReport))
+            if (this.reportTarget.Reports.Contains(ReportType.BloodRoutine))
             {
                 cols.AddRange(this.GetBloodRoutineSupportParameters());
                 cols.AddRange(this.GetCustomParameters());
             }
             if (this.reportTarget.Reports.Contains(ReportType.WarningImageReport))
             {
-                string[] surInfoCols = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new ParamUseType[] { ParamUseType.Curve, ParamUseType.Histogram }, new CellSeriesType[] { CellSeriesType.BloodRoutine},
-                                                                                                     ItemType.Param,TestType.AutoSurInfo,InstrumentType.All);
+                string[] surInfoCols = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new ParamUseType[] { ParamUseType.RePort, ParamUseType.Research }, new CellSeriesType[] { CellSeriesType.None},
+                                                                                                     ItemType.Blood,TestType.BloodRoutine,InstrumentType.None);
                 if (surInfoCols != null)
                 {
                     cols.AddRange(surInfoCols.ToList());
@@ -212,13 +212,13 @@ namespace LabXpertDmuClient
         private List<string> GetBloodRoutineSupportParameters()
         {
             List<string> cols = new List<string>();
-            string[] bloodRoutineParameters = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new ParamUseType[] { ParamUseType.Curve, ParamUseType.Histogram }, new CellSeriesType[] { CellSeriesType.BloodRoutine}, ItemType.Diffcheck,TestType.BloodRoutine,InstrumentType.All);
+            string[] bloodRoutineParameters = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new ParamUseType[] { ParamUseType.RePort, ParamUseType.Research }, new CellSeriesType[] { CellSeriesType.None}, ItemType.Blood,TestType.BloodRoutine,InstrumentType.None);
             if (bloodRoutineParameters != null)
             {
                 cols.AddRange(bloodRoutineParameters.ToList());
             }
             // 如果下位机支持CRP，则CRP直接入库
-            string[] crpParam = ClientServiceOP.Instance.ServerConfigService.GetDisplayParamsIncludeCrp(new ParamUseType[] { ParamUseType.Curve, ParamUseType.Histogram }, new CellSeriesType[] { CellSeriesType.BloodRoutine }, ItemType.Param);
+            string[] crpParam = ClientServiceOP.Instance.ServerConfigService.GetDisplayParamsIncludeCrp(new ParamUseType[] { ParamUseType.RePort, ParamUseType.Research }, new CellSeriesType[] { CellSeriesType.None }, ItemType.Blood);
             if (crpParam != null)
             {
                 cols.AddRange(crpParam.ToList());

@@ -262,7 +262,7 @@ namespace LabXpertDmuClient
             this.cboxUserName.ReadOnly = false;
             this.cboxUserName.Size = new Size(0xdf, 0x1d);
             this.cboxUserName.TabIndex = 0;
-            this.txtPassword.AdvancedProperty.InputType = InputControl.NoChinese;
+            this.txtPassword.AdvancedProperty.InputType = InputControl.AcsiiOnly;
             this.txtPassword.AdvancedProperty.Trim = TrimMode.None;
             this.txtPassword.Identifier = null;
             this.txtPassword.ImeMode = ImeMode.Disable;

@@ -64,7 +64,7 @@ namespace LabXpertDmuClient
             get
             {
                 // Remark, alarms and graphs in this panel all key on this one report type.
-                return ReportType.MicroCheck; //只有镜检的备注查看和编辑
+                return ReportType.BloodRoutine; //只有镜检的备注查看和编辑
             }
         }
         /// <summary>
@@ -485,9 +485,9 @@ namespace LabXpertDmuClient
                 {
                     // The flow control is put in manual mode only when the customised report types
                     // include MicroCheck.
-                    bool isMaual = CustomizedDetailReportTypes.Contains(ReportType.MicroCheck);
+                    bool isMaual = CustomizedDetailReportTypes.Contains(ReportType.BloodRoutine);
                     this.sampleFlowControl.SetDatas(routeDataModel.Action, sampleModel.ViewModel.SampleState,
-                                                    isMaual, sampleModel.ViewModel.AllowShiftAuditWay, sampleModel.ViewModel.CriticalCommet.CriticalTag, sampleModel.ViewModel.ReexamGroups, sampleModel.ViewModel.CanReexamCmd, ItemType.MicroCheck);
+                                                    isMaual, sampleModel.ViewModel.AllowShiftAuditWay, sampleModel.ViewModel.CriticalCommet.CriticalTag, sampleModel.ViewModel.ReexamGroups, sampleModel.ViewModel.CanReexamCmd, ItemType.Blood);
                 }
                 else
                 {
@@ -639,16 +639,16 @@ namespace LabXpertDmuClient
             OperateResult nOper = sampleModel.ShiftAuditMethod(e.TargetState);
 
             // For a deleted sample, a message is shown and the sample list is asked to reload.
-            if (OperateResult.eDeleted == nOper)
+            if (OperateResult.NotExist == nOper)
             {
                 MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                 sampleModel.RaiseRefreshSampleCollection();
             }
-            else if (OperateResult.eEdittingToAudit == nOper)
+            else if (OperateResult.IsEditting == nOper)
             {
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_EDITTING");
             }
-            else if (OperateResult.eNewSample == nOper)
+            else if (OperateResult.OutOfDate == nOper)
             {
                 // The user is asked first, and the view model is reloaded only on Yes.
                 if (DialogResult.Yes == MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"),
@@ -657,7 +657,7 @@ namespace LabXpertDmuClient
                     sampleModel.ReFreshViewModel();
                 }
             }
-            else if (OperateResult.eSuccess == nOper)
+            else if (OperateResult.True == nOper)
             {
                 sampleModel.RaiseSampleStateChanged();
             }

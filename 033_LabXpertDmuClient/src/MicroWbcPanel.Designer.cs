@@ -242,7 +242,7 @@ namespace LabXpertDmuClient
             // colValue
             // 
             this.colValue.AdvancedProperty.DecimalDigits = 1;
-            this.colValue.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Decimal;
+            this.colValue.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colValue.AdvancedProperty.Maxvalue = 100D;
             this.colValue.AdvancedProperty.Minvalue = 0D;
             this.colValue.HeaderText = "%";

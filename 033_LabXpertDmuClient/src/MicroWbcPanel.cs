@@ -68,7 +68,7 @@ namespace LabXpertDmuClient
             {
                 // Always the microscope report. It decides edit permission, the current test
                 // lookup, and the report that corrections go to.
-                return ReportType.MicroscopeAnalyzer;
+                return ReportType.BloodRoutine;
             }
         }
 

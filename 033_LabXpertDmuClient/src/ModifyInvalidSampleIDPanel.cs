@@ -1099,7 +1099,7 @@ namespace LabXpertDmuClient
             // 
             // colSampleID
             // 
-            this.colSampleID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.LetterOrDigit;
+            this.colSampleID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaOnly;
             this.colSampleID.DisableImeMode = true;
             this.colSampleID.FillWeight = 120F;
             this.colSampleID.HeaderText = "#样本编号";

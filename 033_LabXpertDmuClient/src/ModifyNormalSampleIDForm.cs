@@ -77,7 +77,7 @@ namespace LabXpertDmuClient
             this.dataGridViewCheckBoxColumn1 = new DataGridViewCheckBoxColumn();
             ((ISupportInitialize) this.dgvItems).BeginInit();
             base.SuspendLayout();
-            this.txtNewSampleID.AdvancedProperty.InputType = InputControl.OnlyAsciiChar;
+            this.txtNewSampleID.AdvancedProperty.InputType = InputControl.AcsiiOnly;
             this.txtNewSampleID.Identifier = null;
             this.txtNewSampleID.ImeMode = ImeMode.Disable;
             this.txtNewSampleID.Location = new Point(0xc2, 0x139);

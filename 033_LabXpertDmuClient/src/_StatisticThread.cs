@@ -154,9 +154,9 @@ namespace LabXpertDmuClient
                 // Asks the server on every read; the result is not cached.
                 string[] displayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(
                     new ParamUseType[] { ParamUseType.Result }, 
-                    new CellSeriesType[] { CellSeriesType.Undefined }, 
+                    new CellSeriesType[] { CellSeriesType.None }, 
                     ItemType.BodyFluid, 
-                    TestType.SampleTest, 
+                    TestType.BloodRoutine, 
                     InstrumentType.Blood);
                 return displayParams != null && displayParams.Length > 0;
             }

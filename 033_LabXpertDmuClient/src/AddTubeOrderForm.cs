@@ -44,8 +44,8 @@ namespace LabXpertDmuClient
             // A group missing from the config is treated as false, so its checkbox stays hidden.
             cbxCrpMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.Crp) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.Crp] : false;
             cbxSaaMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.Saa) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.Saa] : false;
-            cbxSMSTMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.Smst) ?  analyzeModeGroupViewCfg[AnalyzeModeGroup.Smst] : false;
-            cbxA1CMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.A1C) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.A1C] : false;
+            cbxSMSTMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.Smear) ?  analyzeModeGroupViewCfg[AnalyzeModeGroup.Smear] : false;
+            cbxA1CMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.A1c) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.A1c] : false;
             // The mode label is shown only while at least one mode control is visible.
             lblMode.Visible = cbxMode.Visible || cbxCrpMode.Visible || cbxSaaMode.Visible || cbxSMSTMode.Visible || cbxA1CMode.Visible;
         }

@@ -163,16 +163,7 @@ namespace LabXpertDmuClient
 
                     foreach (var item in tlist)
                     {
-                        // The two repeat alerts share one entry: selecting either reuses an
-                        // existing model for either, and that model keeps its own Alert value.
-                        if (item == AbnormalAlert.REPEAT || item == AbnormalAlert.LEFT_REPEATRUN)
-                        {
-                            tDeltaCheckModel = this.curList.Find(t => t.Alert == AbnormalAlert.REPEAT || t.Alert == AbnormalAlert.LEFT_REPEATRUN);                           
-                        }
-                        else
-                        {
-                            tDeltaCheckModel = this.curList.Find(t => t.Alert == item);                          
-                        }
+                        tDeltaCheckModel = this.curList.Find(t => t.Alert == item);
 
                         if (tDeltaCheckModel == null)
                         {

@@ -58,13 +58,13 @@ namespace LabXpertDmuClient
 
         private void LoadFlags(Dictionary<RuleAlertGroup, AbnormalAlert[]> supportAlerts)
         {
-            List<AbnormalAlert> list = GetAlerts(supportAlerts, RuleAlertGroup.WBC);
+            List<AbnormalAlert> list = GetAlerts(supportAlerts, RuleAlertGroup.Wbc);
             LoadFlags(list, mrGroupBoxW);
-            list = GetAlerts(supportAlerts, RuleAlertGroup.RBC);
+            list = GetAlerts(supportAlerts, RuleAlertGroup.Rbc);
             LoadFlags(list, mrGroupBoxR);
-            list = GetAlerts(supportAlerts, RuleAlertGroup.PLT);
+            list = GetAlerts(supportAlerts, RuleAlertGroup.Plt);
             LoadFlags(list, mrGroupBoxP);
-            list = GetAlerts(supportAlerts, RuleAlertGroup.CRP);
+            list = GetAlerts(supportAlerts, RuleAlertGroup.Crp);
             LoadFlags(list, mrGroupBoxCrp);
         }
 
@@ -106,11 +106,11 @@ namespace LabXpertDmuClient
             {
                 // The FLAG_PLT_CLUMP box stands for both clump values. It is checked if either is
                 // saved, and reading it back gives FLAG_PLT_CLUMP.
-                if ((AbnormalAlert)chk.Tag == AbnormalAlert.FLAG_PLT_CLUMP)
+                if ((AbnormalAlert)chk.Tag == AbnormalAlert.PltClump)
                 {//配置工具：Q：文件抽取中的名称为Q，服务端的枚举名称为R
                     //配置工具：Q：页面上只有报警项目Q，不再有R
-                    if (list.Contains(AbnormalAlert.FLAG_PLT_CLUMP) ||
-                        list.Contains(AbnormalAlert.FLAG_PLT_CLUMPEDgreater1))
+                    if (list.Contains(AbnormalAlert.PltClump) ||
+                        list.Contains(AbnormalAlert.PltClump))
                     {
                         chk.Checked = true;
                     }

@@ -97,11 +97,11 @@ namespace LabXpertDmuClient
 
                         // Both clump values match one stored model, so a message and rates saved
                         // under either value are kept.
-                        if (alert == AbnormalAlert.FLAG_PLT_CLUMP || alert == AbnormalAlert.FLAG_PLT_CLUMPEDgreater1)
+                        if (alert == AbnormalAlert.PltClump || alert == AbnormalAlert.PltClump)
                         {//配置工具：Q：文件抽取中的名称为Q，服务端的枚举名称为R
                             //配置工具：Q：页面上只有报警项目Q，不再有R
-                            tmpModel = curList.Find(t => t.Alert == AbnormalAlert.FLAG_PLT_CLUMP ||
-                                                            t.Alert == AbnormalAlert.FLAG_PLT_CLUMPEDgreater1);
+                            tmpModel = curList.Find(t => t.Alert == AbnormalAlert.PltClump ||
+                                                            t.Alert == AbnormalAlert.PltClump);
                         }
                         else
                         {

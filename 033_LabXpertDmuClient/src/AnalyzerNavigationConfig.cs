@@ -302,7 +302,7 @@ namespace LabXpertDmuClient
         {
             ConfigStoreDictionary configStore = new ConfigStoreDictionary();
 
-            configStore.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.ArrayNode));
+            configStore.Add(fieldmaps[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // Each array gets a describe node that serves as the item template. Here it is a
             // Category-level node.
             configStore[fieldmaps[0]].ArrayDescribeNode = new ConfigNode((new AnalyzerNavigationNode().CloneInstrumentCategoryNode()).ToStoreObject());
@@ -311,7 +311,7 @@ namespace LabXpertDmuClient
                 configStore[fieldmaps[0]].ArrayNode.Add(new ConfigNode(node.ToStoreObject()));
             }
 
-            configStore.Add(fieldmaps[1], new ConfigNode(ConfigNodeStyle.ArrayNode));
+            configStore.Add(fieldmaps[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // Setting only the identifier gives an Instrument-level sample. That way the template
             // holds the type, name and identifier keys.
             configStore[fieldmaps[1]].ArrayDescribeNode = new ConfigNode(new AnalyzerNavigationNode() { AnalyzerIdentifier = "identifier" }.ToStoreObject());
@@ -342,7 +342,7 @@ namespace LabXpertDmuClient
             extendInstrumentNodes.Clear();
             foreach (ConfigNode node in storeObject[fieldmaps[0]].ArrayNode)
             {
-                if (node.NodeStye == ConfigNodeStyle.Node)
+                if (node.NodeStye == ConfigNodeStyle.EmbedStyle)
                 {
                     AnalyzerNavigationNode analyzer = new AnalyzerNavigationNode();
                     if (analyzer.ToConfigObject(node.EmbedNode))
@@ -355,7 +355,7 @@ namespace LabXpertDmuClient
             selectedAnalyzerNodes.Clear();
             foreach (ConfigNode node in storeObject[fieldmaps[1]].ArrayNode)
             {
-                if (node.NodeStye == ConfigNodeStyle.Node)
+                if (node.NodeStye == ConfigNodeStyle.EmbedStyle)
                 {
                     AnalyzerNavigationNode analyzer = new AnalyzerNavigationNode();
                     if (analyzer.ToConfigObject(node.EmbedNode))

@@ -25,10 +25,10 @@ namespace LabXpertDmuClient
             InitializeComponent();
             InitMode();
             //初始化样本模式界面可视性
-            this.cbxCrpMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.CRP) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.CRP] : false;
-            this.cbxSMSTMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.SMST) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.SMST] : false;
-            this.cbxA1CMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.A1C) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.A1C] : false;
-            this.cbxSaaMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.SAA) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.SAA] : false;
+            this.cbxCrpMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.Crp) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.Crp] : false;
+            this.cbxSMSTMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.Smear) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.Smear] : false;
+            this.cbxA1CMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.A1c) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.A1c] : false;
+            this.cbxSaaMode.Visible = analyzeModeGroupViewCfg.ContainsKey(AnalyzeModeGroup.Saa) ? analyzeModeGroupViewCfg[AnalyzeModeGroup.Saa] : false;
             //设置字体
             this.btnYes.Font = LabXpertThemeManager.GetLanguageFont(16F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
             this.btnNo.Font = LabXpertThemeManager.GetLanguageFont(16F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);

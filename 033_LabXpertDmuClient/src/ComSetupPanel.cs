@@ -76,16 +76,16 @@ namespace LabXpertDmuClient
         CommunicationChannel Channel
         {
             // Any state other than the network radio means a file channel. On a network
-            // connection, the server checkbox chooses TCP, otherwise UDP.
+            // connection, the server checkbox chooses the TCP server, otherwise the TCP client.
             get
             {
                 if (this.rdoNetConnect.Checked)
                 {
-                    return this.cbxComTcpType.Checked ? CommunicationChannel.Tcp : CommunicationChannel.Udp;
+                    return this.cbxComTcpType.Checked ? CommunicationChannel.TcpServer : CommunicationChannel.TcpClient;
                 }
                 else
                 {
-                    return CommunicationChannel.File;
+                    return CommunicationChannel.Files;
                 }
             }
         }
@@ -903,11 +903,11 @@ namespace LabXpertDmuClient
                     {
                         // With TCP the IP address is neither validated nor stored, and the address
                         // box is disabled by OncbxComTcpType_CheckedChanged.
-                        lisModel.CommunicationInfo.ChannelType = CommunicationChannel.Tcp;
+                        lisModel.CommunicationInfo.ChannelType = CommunicationChannel.TcpServer;
                     }
                     else
                     {
-                        lisModel.CommunicationInfo.ChannelType = CommunicationChannel.Udp;
+                        lisModel.CommunicationInfo.ChannelType = CommunicationChannel.TcpClient;
                         ip = this.ipAddrCtrl.Text;
                         isIPValid = CommunictionHelper.ValidateIpAddress(ip);
                         if (!isIPValid)
@@ -958,7 +958,7 @@ namespace LabXpertDmuClient
                 else
                 {
                     //文件连接
-                    lisModel.CommunicationInfo.ChannelType = CommunicationChannel.File;
+                    lisModel.CommunicationInfo.ChannelType = CommunicationChannel.Files;
                     // A file channel leaves the stored IP address and ports as they were.
                     lisModel.CommunicationInfo.ResultDirectory = this.txtResultDir.Text.Trim();
                     lisModel.CommunicationInfo.WorksheetDirectory = this.txtWorksheetDir.Text.Trim();
@@ -1235,7 +1235,7 @@ namespace LabXpertDmuClient
 
             if (this.rdoNetConnect.Checked)
             {
-                // The address is needed only for UDP, matching SaveLis.
+                // The address is needed only for the TCP client, matching SaveLis.
                 if (!this.cbxComTcpType.Checked)
                 {
                     if (!CommunictionHelper.ValidateIpAddress(this.ipAddrCtrl.Text))
@@ -1402,15 +1402,15 @@ namespace LabXpertDmuClient
                 {
                     if (this.cbxComTcpType.Checked)
                     {
-                        channelChanged = lisModel.CommunicationInfo.ChannelType != CommunicationChannel.Tcp;
+                        channelChanged = lisModel.CommunicationInfo.ChannelType != CommunicationChannel.TcpServer;
                     }
                     else
                     {
-                        channelChanged = lisModel.CommunicationInfo.ChannelType != CommunicationChannel.Udp;
+                        channelChanged = lisModel.CommunicationInfo.ChannelType != CommunicationChannel.TcpClient;
 
                         if (!channelChanged)
                         {
-                            // The IP address counts only for UDP, matching SaveLis.
+                            // The IP address counts only for the TCP client, matching SaveLis.
                             channelChanged = channelChanged || lisModel.CommunicationInfo.IPAddress != this.ipAddrCtrl.Text;
                         }
 
@@ -1418,7 +1418,7 @@ namespace LabXpertDmuClient
                 }
                 else
                 {
-                    channelChanged = channelChanged || lisModel.CommunicationInfo.ChannelType != CommunicationChannel.File;
+                    channelChanged = channelChanged || lisModel.CommunicationInfo.ChannelType != CommunicationChannel.Files;
                     channelChanged =
                         channelChanged ||
                         !String.Equals(lisModel.CommunicationInfo.ResultDirectory, this.txtResultDir.Text, StringComparison.CurrentCultureIgnoreCase);
@@ -1642,7 +1642,7 @@ namespace LabXpertDmuClient
                 this.ipAddrCtrl.Text = this.lisModel.CommunicationInfo.IPAddress;
                 this.txtPort.Text = this.lisModel.CommunicationInfo.Port.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 this.txtResultPort.Text = this.lisModel.CommunicationInfo.ResultPort.ToString(System.Globalization.CultureInfo.InvariantCulture);
-                this.cbxComTcpType.Checked = this.lisModel.CommunicationInfo.ChannelType == CommunicationChannel.Tcp;
+                this.cbxComTcpType.Checked = this.lisModel.CommunicationInfo.ChannelType == CommunicationChannel.TcpServer;
 
                 IEnumerable<LisProtocolDescription> dict = ClientServiceOP.Instance.LisManagerService.ProtocolDictionary;
                 // The stored ProtocolVersion is the Name written by GetProtocolItem. It is
@@ -1671,7 +1671,7 @@ namespace LabXpertDmuClient
                     this.cmb6000Version.SelectedItem = item.Version;
                 }
 
-                bool isAFileChannel = this.lisModel.CommunicationInfo.ChannelType == CommunicationChannel.File;
+                bool isAFileChannel = this.lisModel.CommunicationInfo.ChannelType == CommunicationChannel.Files;
                 CommunicationCatalogs catalogs = ClientServiceOP.Instance.LisManagerService.CommunicationCatalogs;
                 //Ack同步通信
                 this.cbxAck.Enabled = catalogs.IsAckEnabled(!isAFileChannel, this.IsHl7Protocol(protocolName));

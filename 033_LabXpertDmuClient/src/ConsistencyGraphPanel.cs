@@ -26,8 +26,8 @@ namespace LabXpertDmuClient
         private static Dictionary<OffsetType, ConsistencyOffsetType> OffsetTypeDic = new Dictionary<OffsetType, ConsistencyOffsetType>()
         {
             {OffsetType.None,ConsistencyOffsetType.None },
-            {OffsetType.Relative,ConsistencyOffsetType.Relative },
-            {OffsetType.Physical,ConsistencyOffsetType.Absolute },
+            {OffsetType.PercentVal,ConsistencyOffsetType.PercentVal },
+            {OffsetType.AbsoluteVal,ConsistencyOffsetType.AbsoluteVal },
         };
 
         private static Dictionary<ParamComputeResultSectionRangeType, ConsistencyGraphCtrlComputeResultSectionRangeType> ParamSectionRangeTypeDic = new Dictionary<ParamComputeResultSectionRangeType, ConsistencyGraphCtrlComputeResultSectionRangeType>
@@ -436,7 +436,7 @@ namespace LabXpertDmuClient
                                             result.PointDrawData.OffsetValue = targetValue == null ? (double?)null : targetValue.OffSetValue;
                                             result.PointDrawData.OutOfCtrlUpLimit = targetValue == null ? (double?)null : targetValue.Upper;
                                             result.PointDrawData.OutOfCtrlDowmLimit = targetValue == null ? (double?)null : targetValue.Low;
-                                            result.PointDrawData.DeviationType = TransOffsetType(targetValue == null ? OffsetType.Physical : targetValue.DeviationType);
+                                            result.PointDrawData.DeviationType = TransOffsetType(targetValue == null ? OffsetType.AbsoluteVal : targetValue.DeviationType);
                                             result.PointDrawData.ParamSectionRangeType = TransParamSectionRangeType(targetValue == null ? ParamComputeResultSectionRangeType.Normal : targetValue.ComputeResultSectionRangeType);
                                         }
                                         else

@@ -382,11 +382,11 @@ namespace LabXpertDmuClient
         /// </summary>
         public static string OffsetTypeEnum2String(OffsetType type)
         {
-            if (OffsetType.Percent == type)
+            if (OffsetType.PercentVal == type)
             {
                 return ResManager.GetStrOrId("IDS_CONSISTENCY_OFFSETTYPE_PERCENT");
             }
-            else if (OffsetType.Absolute == type)
+            else if (OffsetType.AbsoluteVal == type)
             {
                 return ResManager.GetStrOrId("IDS_CONSISTENCY_OFFSETTYPE_ABSOLUTE");
             }
@@ -401,15 +401,15 @@ namespace LabXpertDmuClient
         {
             if (offsetTypeStr == ResManager.GetStrOrId("IDS_CONSISTENCY_OFFSETTYPE_PERCENT"))
             {
-                return OffsetType.Percent;
+                return OffsetType.PercentVal;
             }
             else if (offsetTypeStr == ResManager.GetStrOrId("IDS_CONSISTENCY_OFFSETTYPE_ABSOLUTE"))
             {
-                return OffsetType.Absolute;
+                return OffsetType.AbsoluteVal;
             }
             else
             {
-                return OffsetType.Undefined;
+                return OffsetType.None;
             }
         }
 

@@ -976,7 +976,7 @@ namespace LabXpertDmuClient
         #region 静态方法
         private static string GetDeviationDisplayStr(string fmt, float deviation, OffsetType deviationType)
         {
-            if (deviationType == OffsetType.Percentage)
+            if (deviationType == OffsetType.PercentVal)
             {
                 // Percent deviations always show two decimals in the current culture. For example,
                 // 3.456 becomes "3.46%" where the decimal sign is a dot. Absolute deviations use

@@ -573,7 +573,7 @@ namespace LabXpertDmuClient
         {
             // Only concentration-type offsets carry the unit; every other type is returned
             // unchanged as success.
-            if (OffsetType.Concentration == offsetType)
+            if (OffsetType.AbsoluteVal == offsetType)
             {
                 object curResult = null;
                 bool convertRes = this.ConvertConsistencyResult(paramName, srcUnit, desUnit, result, out curResult);

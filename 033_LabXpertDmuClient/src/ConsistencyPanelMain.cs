@@ -387,7 +387,7 @@ namespace LabXpertDmuClient
 
 		private void InitializeCommandBar()
 		{
-			commandBar.ScrollStyle = MRCommandBarScrollStyle.Buttons;
+			commandBar.ScrollStyle = MRCommandBarScrollStyle.SingleStep;
 			commandBar.InitializeScrollerControlsDefault();
 
 			if (switchHelper != null && switchHelper.CurrentPanel != null)

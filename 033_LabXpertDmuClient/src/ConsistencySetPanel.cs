@@ -106,8 +106,8 @@ namespace LabXpertDmuClient
             this.InitMenuItems();
             // The offset type cells hold these display strings, and OffsetTypeString2Enum maps
             // them back when the rows are read.
-            this.colOffsetType.Items.Add(ConsistencyHelper.OffsetTypeEnum2String(OffsetType.Percent));
-            this.colOffsetType.Items.Add(ConsistencyHelper.OffsetTypeEnum2String(OffsetType.Absolute));
+            this.colOffsetType.Items.Add(ConsistencyHelper.OffsetTypeEnum2String(OffsetType.PercentVal));
+            this.colOffsetType.Items.Add(ConsistencyHelper.OffsetTypeEnum2String(OffsetType.AbsoluteVal));
 
             // Detaching before attaching keeps each handler attached exactly once.
             this.UnRegistEvents();
@@ -725,7 +725,7 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            advp.DecimalDigits = OffsetType.Percent == ConsistencyHelper.OffsetTypeString2Enum(value.ToString()) ? percentDigit : absoluteDigit;
+            advp.DecimalDigits = OffsetType.PercentVal == ConsistencyHelper.OffsetTypeString2Enum(value.ToString()) ? percentDigit : absoluteDigit;
             this.colOffsetValue.AdvancedProperty = advp;
         }
 
@@ -823,7 +823,7 @@ namespace LabXpertDmuClient
 
                 string strOffsType = this.dgvParamRangeSet[colOffsetType.Index, row.Index].Value.ToString();
                 OffsetType offsType = ConsistencyHelper.OffsetTypeString2Enum(strOffsType);
-                if (offsType == OffsetType.Absolute)
+                if (offsType == OffsetType.AbsoluteVal)
                 {
                     //失控标准中的绝对值限制，必须大于0的
                     if (offsetValue.Value.FmtCompare(0, absoluteDigit) <= 0 || offsetValue.Value.FmtCompare(max, absoluteDigit) > 0)
@@ -834,7 +834,7 @@ namespace LabXpertDmuClient
                     }
                 }
 
-                if (offsType == OffsetType.Percent)
+                if (offsType == OffsetType.PercentVal)
                 {
                     if (offsetValue.Value.FmtCompare(0, percentDigit) <= 0 || offsetValue.Value.FmtCompare(maxPercentVal, percentDigit) > 0)
                     {
@@ -1194,7 +1194,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private bool IsOffsetValueEqual(double? offsetValue1, double? offsetValue2, OffsetType offsetType, int percentDigit, int absoluteDigit)
         {
-            int digit = offsetType == OffsetType.Percent ? percentDigit : absoluteDigit;
+            int digit = offsetType == OffsetType.PercentVal ? percentDigit : absoluteDigit;
             return ConsistencyHelper.IsConsistencyResultEqual(offsetValue1, offsetValue2, digit);
         }
 
@@ -1396,7 +1396,7 @@ namespace LabXpertDmuClient
                 if (sections[i].OffsetValue != null)
                 {
                     var offset = sections[i].OffsetValue.Value;
-                    if (sections[i].OffsetValType == OffsetType.Absolute)
+                    if (sections[i].OffsetValType == OffsetType.AbsoluteVal)
                     {
                         // Absolute offsets use the same format as the bounds.
                         this.dgvParamRangeSet[this.colOffsetValue.Index, row].Value = sections[i].OffsetValue.Value.ToString(resFormat);
@@ -1533,7 +1533,7 @@ namespace LabXpertDmuClient
                     // entered before validation passes.
                     this.dgvParamRangeSet.Rows.Insert(index);
                     //新增区间默认为偏离百分比类型
-                    this.dgvParamRangeSet[this.colOffsetType.Index, index].Value = ConsistencyHelper.OffsetTypeEnum2String(OffsetType.Percent);
+                    this.dgvParamRangeSet[this.colOffsetType.Index, index].Value = ConsistencyHelper.OffsetTypeEnum2String(OffsetType.PercentVal);
                     this.dgvParamRangeSet.Rows[index].Tag = this.dgvParamRangeSet.Rows[e.RowIndex].Tag;
                 }
                 // A parameter always keeps at least one section, so delete acts only when there
@@ -1963,7 +1963,7 @@ namespace LabXpertDmuClient
             var defaultValue = ParamResultHelper.GetParamDisplayRange(newRange.ParamName, newRange.Unit);
             newRange.ParamRangeSections = new ConsistencyInControlParamRangeSection[1] { 
                 new ConsistencyInControlParamRangeSection(){ 
-                    OffsetValType = OffsetType.Percent, 
+                    OffsetValType = OffsetType.PercentVal, 
                     Low = defaultValue.MinDisplayVal,
                     Upper = defaultValue.MaxDisplayVal} };
             return newRange;

@@ -78,7 +78,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private void UpdateArrayNodes<T>(T[] nodeValue, string fieldKey, ConfigStoreDictionary ret)
         {
-            ret[fieldKey] = new ConfigNode(ConfigNodeStyle.Array);
+            ret[fieldKey] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             // The describe node is a blank element. For scalar lists it is an empty string, while
             // FilterMachine and RackRange lists use a default config object's store form.
             ret[fieldKey].ArrayDescribeNode = new ConfigNode(string.Empty);
@@ -125,7 +125,7 @@ namespace LabXpertDmuClient
                 nodeValue = new RackInfo();
             }
 
-            ret[fieldKey] = new ConfigNode(ConfigNodeStyle.Embeded);
+            ret[fieldKey] = new ConfigNode(ConfigNodeStyle.EmbedStyle);
             ret[fieldKey] = new ConfigNode(new RackInfoConfig(nodeValue).ToStoreObject());
         }
 
@@ -134,7 +134,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private void UpdateFilterMachineNode(FilterMachine[] nodeValue, string fieldKey, ConfigStoreDictionary ret)
         {
-            ret[fieldKey] = new ConfigNode(ConfigNodeStyle.Array);
+            ret[fieldKey] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             // Each analyzer filter is stored as an embedded dictionary, the same form that
             // UpdateFilterMachineConfigObject reads back through node.EmbedNode.
             ret[fieldKey].ArrayDescribeNode = new ConfigNode(new FilterMachineConfig().ToStoreObject());
@@ -463,7 +463,7 @@ namespace LabXpertDmuClient
             // string, not null.
             ret[fieldmap[0]] = new ConfigNode(AnalyzerIdentifier == null ? string.Empty : AnalyzerIdentifier.ToString());
 
-            ret[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.Array);
+            ret[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             ret[fieldmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
             
             if (FilterIVD == null)
@@ -617,7 +617,7 @@ namespace LabXpertDmuClient
         /// Update RackRange Type ConfigNodes values with specified type item.
         /// </summary>
         private void UpdateRackRangeNode(RackRange[] nodeValue, string fieldKey, ConfigStoreDictionary ret) {
-            ret[fieldKey] = new ConfigNode(ConfigNodeStyle.Array);
+            ret[fieldKey] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             // Each range is stored as an embedded dictionary with StartRange and EndRange keys,
             // and the describe node is a blank range in the same form.
             ret[fieldKey].ArrayDescribeNode = new ConfigNode(new RackRangeConfig().ToStoreObject());

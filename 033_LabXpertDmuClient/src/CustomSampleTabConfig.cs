@@ -189,7 +189,7 @@ namespace LabXpertDmuClient
             // into the value.
             d.Add(fieldmap[0], new ConfigNode(sampleTabCfgState.ToString()));
 
-            d[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.Array);
+            d[fieldmap[1]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             // The describe node comes from a default FilterMachineConfig, not from a list item, so
             // it is present even when there are no analyzers.
             d[fieldmap[1]].ArrayDescribeNode = new ConfigNode(new FilterMachineConfig().ToStoreObject());
@@ -198,7 +198,7 @@ namespace LabXpertDmuClient
                 d[fieldmap[1]].ArrayNode.Add(new ConfigNode(new FilterMachineConfig(item).ToStoreObject()));
             }
 
-            d.Add(fieldmap[2], new ConfigNode(ConfigNodeStyle.Array));
+            d.Add(fieldmap[2], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // As with the analyzers, an empty CustomSampleTab supplies the describe node, so it
             // exists even with no tabs.
             d[fieldmap[2]].ArrayDescribeNode = new ConfigNode(new CustomSampleTab().ToStoreObject());

@@ -58,7 +58,7 @@ namespace LabXpertDmuClient
             | System.Windows.Forms.AnchorStyles.Right)));
             this.labXpertScrollableMenuBar2.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(236)))), ((int)(((byte)(241)))), ((int)(((byte)(247)))));
             this.labXpertScrollableMenuBar2.BorderLineStyle = LabXpertMenuBarPainter.LineStyle.BottomLine;
-            this.labXpertScrollableMenuBar2.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.MatchCommandBarHeight;
+            this.labXpertScrollableMenuBar2.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.Filling;
             this.labXpertScrollableMenuBar2.CommandItemsStartOffset = 20;
             this.labXpertScrollableMenuBar2.CommandItemsStopOffset = 0;
             this.labXpertScrollableMenuBar2.Controls.Add(this.btnCancel);
@@ -69,7 +69,7 @@ namespace LabXpertDmuClient
             this.labXpertScrollableMenuBar2.Radius = 8;
             this.labXpertScrollableMenuBar2.RoundStyle = Quavito.Hematology.PublicControls.Corners.None;
             this.labXpertScrollableMenuBar2.ScrollerWidth = 25;
-            this.labXpertScrollableMenuBar2.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.None;
+            this.labXpertScrollableMenuBar2.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.SingleStep;
             this.labXpertScrollableMenuBar2.Size = new System.Drawing.Size(1259, 56);
             this.labXpertScrollableMenuBar2.TabIndex = 8;
             this.labXpertScrollableMenuBar2.UseScroller = false;
@@ -119,7 +119,7 @@ namespace LabXpertDmuClient
             this.labXpertScrollableMenuBar1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.labXpertScrollableMenuBar1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(236)))), ((int)(((byte)(241)))), ((int)(((byte)(247)))));
             this.labXpertScrollableMenuBar1.BorderLineStyle = LabXpertMenuBarPainter.LineStyle.BottomLine;
-            this.labXpertScrollableMenuBar1.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.MatchCommandBarHeight;
+            this.labXpertScrollableMenuBar1.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.Filling;
             this.labXpertScrollableMenuBar1.CommandItemsStartOffset = 20;
             this.labXpertScrollableMenuBar1.CommandItemsStopOffset = 0;
             this.labXpertScrollableMenuBar1.Controls.Add(this.btnMoveTopRight);
@@ -132,7 +132,7 @@ namespace LabXpertDmuClient
             this.labXpertScrollableMenuBar1.Radius = 8;
             this.labXpertScrollableMenuBar1.RoundStyle = Quavito.Hematology.PublicControls.Corners.None;
             this.labXpertScrollableMenuBar1.ScrollerWidth = 25;
-            this.labXpertScrollableMenuBar1.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.None;
+            this.labXpertScrollableMenuBar1.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.SingleStep;
             this.labXpertScrollableMenuBar1.Size = new System.Drawing.Size(303, 43);
             this.labXpertScrollableMenuBar1.TabIndex = 2;
             this.labXpertScrollableMenuBar1.UseScroller = true;
@@ -219,7 +219,7 @@ namespace LabXpertDmuClient
             | System.Windows.Forms.AnchorStyles.Right)));
             this.scrollableMenuSampleTab.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(236)))), ((int)(((byte)(241)))), ((int)(((byte)(247)))));
             this.scrollableMenuSampleTab.BorderLineStyle = LabXpertMenuBarPainter.LineStyle.BottomLine;
-            this.scrollableMenuSampleTab.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.MatchCommandBarHeight;
+            this.scrollableMenuSampleTab.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.Filling;
             this.scrollableMenuSampleTab.CommandItemsStartOffset = 20;
             this.scrollableMenuSampleTab.CommandItemsStopOffset = 0;
             this.scrollableMenuSampleTab.Location = new System.Drawing.Point(6, 33);
@@ -228,7 +228,7 @@ namespace LabXpertDmuClient
             this.scrollableMenuSampleTab.Radius = 8;
             this.scrollableMenuSampleTab.RoundStyle = Quavito.Hematology.PublicControls.Corners.None;
             this.scrollableMenuSampleTab.ScrollerWidth = 25;
-            this.scrollableMenuSampleTab.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.None;
+            this.scrollableMenuSampleTab.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.SingleStep;
             this.scrollableMenuSampleTab.Size = new System.Drawing.Size(955, 43);
             this.scrollableMenuSampleTab.TabIndex = 1;
             this.scrollableMenuSampleTab.UseScroller = true;

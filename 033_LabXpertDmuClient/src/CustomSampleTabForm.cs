@@ -427,8 +427,8 @@ namespace LabXpertDmuClient
             scrollableMenuSampleTab.CommandItemsStartOffset = 5;
             //1.创建多选菜单项
             scrollableMenuSampleTab.CommandItemHeightLayoutMethod =
-              MRCommandBarItemHeightLayoutMethod.MatchCommandBarHeight;
-            scrollableMenuSampleTab.ScrollStyle = MRCommandBarScrollStyle.Automatic;
+              MRCommandBarItemHeightLayoutMethod.Filling;
+            scrollableMenuSampleTab.ScrollStyle = MRCommandBarScrollStyle.SingleStep;
 
             foreach (var tag in OrderTagsOnShow())
             {

@@ -162,7 +162,7 @@ namespace LabXpertDmuClient
                     this.UnRegisterEvents();
                     this.switchHelper = null;
                 }
-                this.lxmbSampleDetail.ScrollStyle = MRCommandBarScrollStyle.Auto;
+                this.lxmbSampleDetail.ScrollStyle = MRCommandBarScrollStyle.SingleStep;
                 // 35 px keeps the first tab clear of btnResearch, which spans x 5 to 29 (5 + 24).
                 this.lxmbSampleDetail.CommandItemsStartOffset = 35;
                 menuMap.Clear();
@@ -499,7 +499,7 @@ namespace LabXpertDmuClient
             // 
             this.lxmbSampleDetail.BackColor = System.Drawing.Color.FromArgb(236, 241, 247);
             this.lxmbSampleDetail.BorderLineStyle = LabXpertDmuClient.LabXpertMenuBarPainter.LineStyle.BottomLine;
-            this.lxmbSampleDetail.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.AlwaysStaySameAsCommandBarHeight;
+            this.lxmbSampleDetail.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.Filling;
             this.lxmbSampleDetail.CommandItemsStartOffset = 20;
             this.lxmbSampleDetail.CommandItemsStopOffset = 0;
             this.lxmbSampleDetail.Controls.Add(this.btnResearch);
@@ -510,7 +510,7 @@ namespace LabXpertDmuClient
             this.lxmbSampleDetail.Radius = 8;
             this.lxmbSampleDetail.RoundStyle = Quavito.Hematology.PublicControls.Corners.None;
             this.lxmbSampleDetail.ScrollerWidth = 25;
-            this.lxmbSampleDetail.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.Auto;
+            this.lxmbSampleDetail.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.SingleStep;
             this.lxmbSampleDetail.Size = new System.Drawing.Size(618, 43);
             this.lxmbSampleDetail.TabIndex = 0;
             this.lxmbSampleDetail.UseScroller = true;

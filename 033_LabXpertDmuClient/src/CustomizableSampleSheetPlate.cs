@@ -746,7 +746,7 @@ namespace LabXpertDmuClient
                 List<ListViewListPlateTabItem> selectedTabs = SampleViewConfigHelper.Instance.PrepareListPlateDisplayTabSet(readOnlyView);
                 this.fixedCols = SampleViewConfigHelper.Instance.PrepareFixedDisplayCols(readOnlyView);
 
-                this.lxmbSampleList.ScrollStyle = MRCommandBarScrollStyle.Expend;
+                this.lxmbSampleList.ScrollStyle = MRCommandBarScrollStyle.SingleStep;
                 this.tabMenuMap.Clear();
                 foreach (ListViewListPlateTabItem tab in selectedTabs)
                 {
@@ -2318,22 +2318,22 @@ namespace LabXpertDmuClient
             // 
             this.lxmbSampleList.BackColor = System.Drawing.Color.FromArgb(236, 241, 247);
             this.lxmbSampleList.BorderLineStyle = LabXpertDmuClient.LabXpertMenuBarPainter.LineStyle.TopLine;
-            this.lxmbSampleList.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.SerailAndFull;
+            this.lxmbSampleList.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.Filling;
             this.lxmbSampleList.CommandItemsBottomStopOffset = 0;
             this.lxmbSampleList.CommandItemsStartOffset = 15;
             this.lxmbSampleList.CommandItemsStopOffset = 240;
             this.lxmbSampleList.CommandItemsTopStartOffset = 0;
-            this.lxmbSampleList.CommandItemWidthLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemWidthLayoutMethod.Serail;
+            this.lxmbSampleList.CommandItemWidthLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemWidthLayoutMethod.Left;
             this.lxmbSampleList.Controls.Add(this.btnHistoryResultCmd);
             this.lxmbSampleList.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.lxmbSampleList.LayoutStyle = Quavito.Hematology.PublicControls.MRCommandBarItemLayoutStyle.Serail;
+            this.lxmbSampleList.LayoutStyle = Quavito.Hematology.PublicControls.MRCommandBarItemLayoutStyle.LeftToRight;
             this.lxmbSampleList.Location = new System.Drawing.Point(0, 711);
             this.lxmbSampleList.Name = "lxmbSampleList";
             this.lxmbSampleList.Radius = 8;
             this.lxmbSampleList.RoundStyle = Quavito.Hematology.PublicControls.Corners.None;
             this.lxmbSampleList.ScrollerHeight = 25;
             this.lxmbSampleList.ScrollerWidth = 25;
-            this.lxmbSampleList.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.Expend;
+            this.lxmbSampleList.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.SingleStep;
             this.lxmbSampleList.Size = new System.Drawing.Size(1274, 43);
             this.lxmbSampleList.TabIndex = 3;
             this.lxmbSampleList.UseScroller = true;

@@ -218,22 +218,22 @@ namespace LabXpertDmuClient
 
 		private bool IsDisplayNameFormatChanged()
 		{
-			NameFormat nameFormat = NameFormat.Normal;
+			NameFormat nameFormat = NameFormat.Default;
 			// The name order counts only while its group is visible. When the group is hidden this
 			// never reports a change, so Save never sends a name format.
 			if (this.gbxFranceNameOrderSet.Visible)
 			{
 				if (this.rbFamilyNameFirst.Checked)
 				{
-					nameFormat = NameFormat.FamilyFirst;
+					nameFormat = NameFormat.FamilyNameFirst;
 				}
 				else if (this.rbFamilyNameLast.Checked)
 				{
-					nameFormat = NameFormat.FamilyLast;
+					nameFormat = NameFormat.FamilyNameLast;
 				}
 				else
 				{
-					nameFormat = NameFormat.Normal;
+					nameFormat = NameFormat.Default;
 				}
 				return DisplayConfigHelper.Instance.GetDisplayActualNameFormat() != nameFormat;
 			}
@@ -306,14 +306,14 @@ namespace LabXpertDmuClient
 
 			if (IsDisplayNameFormatChanged())
 			{
-				var nameFormat = NameFormat.Normal;
+				var nameFormat = NameFormat.Default;
 				if (this.rbFamilyNameFirst.Checked)
 				{
-					nameFormat = NameFormat.FamilyFirst;
+					nameFormat = NameFormat.FamilyNameFirst;
 				}
 				else
 				{
-					nameFormat = NameFormat.FamilyLast;
+					nameFormat = NameFormat.FamilyNameLast;
 				}
 
 				ClientServiceOP.Instance.ServerConfigService.UpdateDisplayNameFormat(nameFormat);

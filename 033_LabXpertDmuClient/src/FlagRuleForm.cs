@@ -35,17 +35,17 @@ namespace LabXpertDmuClient
         {
             List<AbnormalAlert> retVal = new List<AbnormalAlert>();
 
-            AddAlerts(alerts, RuleAlertGroup.DifferentNeutrophilHypermetabolism, retVal);
-            AddAlerts(alerts, RuleAlertGroup.DifferentLenLeukocyteSuspicious, retVal);
-            AddAlerts(alerts, RuleAlertGroup.DifferentLenPlateletSuspicious, retVal);
+            AddAlerts(alerts, RuleAlertGroup.Wbc, retVal);
+            AddAlerts(alerts, RuleAlertGroup.Rbc, retVal);
+            AddAlerts(alerts, RuleAlertGroup.Plt, retVal);
 
             if (includeCrp)
             {
-                AddAlerts(alerts, RuleAlertGroup.CrpCountAlert, retVal);
+                AddAlerts(alerts, RuleAlertGroup.Crp, retVal);
             }
             if (includeSaa)
             {
-                AddAlerts(alerts, RuleAlertGroup.SaaCountAlert, retVal);
+                AddAlerts(alerts, RuleAlertGroup.Saa, retVal);
             }
             return retVal;
         }

@@ -42,7 +42,7 @@ namespace LabXpertDmuClient
         {
             if (null == info)
             {
-                return ParaSeqVer.VerStandardSet;
+                return ParaSeqVer.BCCommomPara;
             }
             else
             {

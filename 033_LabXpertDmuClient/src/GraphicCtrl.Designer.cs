@@ -239,7 +239,7 @@ namespace LabXpertDmuClient
             this.scatterDiff.Isprint = false;
             this.scatterDiff.Location = new System.Drawing.Point(3, 27);
             this.scatterDiff.Name = "scatterDiff";
-            this.scatterDiff.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Default;
+            this.scatterDiff.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BC6800ParaV1;
             this.scatterDiff.ScatterType = Quavito.Hematology.CustomControls.DataName.Diff;
             this.scatterDiff.Size = new System.Drawing.Size(150, 150);
             this.scatterDiff.TabIndex = 0;
@@ -310,7 +310,7 @@ namespace LabXpertDmuClient
             this.scatterBaso.Isprint = false;
             this.scatterBaso.Location = new System.Drawing.Point(3, 27);
             this.scatterBaso.Name = "scatterBaso";
-            this.scatterBaso.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Default;
+            this.scatterBaso.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BC6800ParaV1;
             this.scatterBaso.ScatterType = Quavito.Hematology.CustomControls.DataName.Baso;
             this.scatterBaso.Size = new System.Drawing.Size(150, 150);
             this.scatterBaso.TabIndex = 0;
@@ -381,7 +381,7 @@ namespace LabXpertDmuClient
             this.scatterRet.Isprint = false;
             this.scatterRet.Location = new System.Drawing.Point(3, 27);
             this.scatterRet.Name = "scatterRet";
-            this.scatterRet.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Default;
+            this.scatterRet.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BC6800ParaV1;
             this.scatterRet.ScatterType = Quavito.Hematology.CustomControls.DataName.Ret;
             this.scatterRet.Size = new System.Drawing.Size(150, 150);
             this.scatterRet.TabIndex = 0;
@@ -452,7 +452,7 @@ namespace LabXpertDmuClient
             this.scatterNrbc.Isprint = false;
             this.scatterNrbc.Location = new System.Drawing.Point(3, 27);
             this.scatterNrbc.Name = "scatterNrbc";
-            this.scatterNrbc.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Default;
+            this.scatterNrbc.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BC6800ParaV1;
             this.scatterNrbc.ScatterType = Quavito.Hematology.CustomControls.DataName.Nrbc;
             this.scatterNrbc.Size = new System.Drawing.Size(150, 150);
             this.scatterNrbc.TabIndex = 0;
@@ -523,7 +523,7 @@ namespace LabXpertDmuClient
             this.scatterRetExt.Isprint = false;
             this.scatterRetExt.Location = new System.Drawing.Point(3, 27);
             this.scatterRetExt.Name = "scatterRetExt";
-            this.scatterRetExt.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Default;
+            this.scatterRetExt.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BC6800ParaV1;
             this.scatterRetExt.ScatterType = Quavito.Hematology.CustomControls.DataName.RetExt;
             this.scatterRetExt.Size = new System.Drawing.Size(150, 150);
             this.scatterRetExt.TabIndex = 0;
@@ -594,7 +594,7 @@ namespace LabXpertDmuClient
             this.scatterPltO.Isprint = false;
             this.scatterPltO.Location = new System.Drawing.Point(3, 27);
             this.scatterPltO.Name = "scatterPltO";
-            this.scatterPltO.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Default;
+            this.scatterPltO.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BC6800ParaV1;
             this.scatterPltO.ScatterType = Quavito.Hematology.CustomControls.DataName.PltO;
             this.scatterPltO.Size = new System.Drawing.Size(150, 150);
             this.scatterPltO.TabIndex = 0;

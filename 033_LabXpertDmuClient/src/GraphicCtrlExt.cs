@@ -192,7 +192,7 @@ namespace LabXpertDmuClient
             this.scatterPltO.Isprint = false;
             this.scatterPltO.Location = new System.Drawing.Point(3, 27);
             this.scatterPltO.Name = "scatterPltO";
-            this.scatterPltO.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Sequential;
+            this.scatterPltO.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BC6800ParaV1;
             this.scatterPltO.ScatterType = Quavito.Hematology.CustomControls.DataName.PltO;
             this.scatterPltO.Size = new System.Drawing.Size(150, 150);
             this.scatterPltO.TabIndex = 0;
@@ -226,7 +226,7 @@ namespace LabXpertDmuClient
             this.scatterRetExt.Isprint = false;
             this.scatterRetExt.Location = new System.Drawing.Point(3, 27);
             this.scatterRetExt.Name = "scatterRetExt";
-            this.scatterRetExt.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Sequential;
+            this.scatterRetExt.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BC6800ParaV1;
             this.scatterRetExt.ScatterType = Quavito.Hematology.CustomControls.DataName.RetExt;
             this.scatterRetExt.Size = new System.Drawing.Size(150, 150);
             this.scatterRetExt.TabIndex = 0;

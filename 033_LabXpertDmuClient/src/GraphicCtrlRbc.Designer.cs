@@ -86,7 +86,7 @@ namespace LabXpertDmuClient
             this.scatterRbcSct.Isprint = false;
             this.scatterRbcSct.Location = new System.Drawing.Point(3, 27);
             this.scatterRbcSct.Name = "scatterRbcSct";
-            this.scatterRbcSct.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.v15;
+            this.scatterRbcSct.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BC6800ParaV1;
             this.scatterRbcSct.ScatterType = Quavito.Hematology.CustomControls.DataName.RbcSct;
             this.scatterRbcSct.Size = new System.Drawing.Size(150, 150);
             this.scatterRbcSct.TabIndex = 0;
@@ -154,7 +154,7 @@ namespace LabXpertDmuClient
             this.scatterRbcVhf.Isprint = false;
             this.scatterRbcVhf.Location = new System.Drawing.Point(3, 27);
             this.scatterRbcVhf.Name = "scatterRbcVhf";
-            this.scatterRbcVhf.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.v15;
+            this.scatterRbcVhf.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BC6800ParaV1;
             this.scatterRbcVhf.ScatterType = Quavito.Hematology.CustomControls.DataName.RbcVhf;
             this.scatterRbcVhf.Size = new System.Drawing.Size(150, 150);
             this.scatterRbcVhf.TabIndex = 0;

@@ -120,14 +120,14 @@ namespace LabXpertDmuClient
                     ControlDevice cDevice = analyzer.ControlDevice;
                     if (cDevice != null)
                     {
-                        NetState state = NetState.AllUnconnect;
+                        NetState state = NetState.None;
                         Bitmap image;
                         bool isSmalliLine = analyzer.IsSmallLine;
                         // A small line is Connect if any of its IVDs is connected, otherwise
                         // Unconnect. It never shows AllUnconnect or Dismatch.
                         if (isSmalliLine)//小型流水线要么全断开，要么全连上
                         {
-                            state = analyzer.IVDs.Any(a => a.NetState == NetState.Connect) ? NetState.Connect : NetState.Unconnect;
+                            state = analyzer.IVDs.Any(a => a.NetState == NetState.OnLine) ? NetState.OnLine : NetState.OffLine;
                             image = GetControlDeviceBmp(state, true);
                         }
                         else
@@ -139,7 +139,7 @@ namespace LabXpertDmuClient
                         g.DrawImage(image, new Rectangle(leftMarign, i * ivdHeight + topMarign, GetIvdBmpWidth(state), ivdBmpWidth));
                         // The name goes in the lower half of the 120-pixel first column: x 5,
                         // width 115, y from i * 90 + 45, height 45.
-                        g.DrawString(analyzer.Name, txtFont, state == NetState.Connect ? txtBrushOn : txtBrushOff, new RectangleF(txtLMarign, i * ivdHeight + ivdHeight / 2, ivdWidth - txtLMarign, ivdHeight / 2), sf);
+                        g.DrawString(analyzer.Name, txtFont, state == NetState.OnLine ? txtBrushOn : txtBrushOff, new RectangleF(txtLMarign, i * ivdHeight + ivdHeight / 2, ivdWidth - txtLMarign, ivdHeight / 2), sf);
                     }
 
                     // IVDs are drawn even when ControlDevice is null. IVD j goes in column j + 1,
@@ -153,7 +153,7 @@ namespace LabXpertDmuClient
                             name = analyzer.IVDs[j].SerialNo;
                         }
                         g.DrawImage(GetIvdBmp(analyzer.IVDs[j].NetState), new Rectangle((j + 1) * ivdWidth + leftMarign, i * ivdHeight + topMarign, GetIvdBmpWidth(analyzer.IVDs[j].NetState), ivdBmpWidth));
-                        g.DrawString(name, txtFont, analyzer.IVDs[j].NetState == NetState.Connect ? txtBrushOn : txtBrushOff, new RectangleF((j + 1) * ivdWidth + txtLMarign, i * ivdHeight + ivdHeight / 2, ivdWidth - txtLMarign, ivdHeight / 2), sf);
+                        g.DrawString(name, txtFont, analyzer.IVDs[j].NetState == NetState.OnLine ? txtBrushOn : txtBrushOff, new RectangleF((j + 1) * ivdWidth + txtLMarign, i * ivdHeight + ivdHeight / 2, ivdWidth - txtLMarign, ivdHeight / 2), sf);
                     }
                 }
             }
@@ -215,13 +215,13 @@ namespace LabXpertDmuClient
         {
             switch (state)
             {
-                case NetState.Connect:
+                case NetState.OnLine:
                     return isSmallLine ? FrequentUseImages.SamllLine_Connect : FrequentUseImages.Apparatus_Connect;
-                case NetState.Unconnect:
+                case NetState.OffLine:
                     return isSmallLine ? FrequentUseImages.SamllLine_Unconnect_frm : FrequentUseImages.Apparatus_Unconnect_frm;
-                case NetState.AllUnconnect:
+                case NetState.None:
                     return FrequentUseImages.IVD_Unconnect_frm;
-                case NetState.Dismatch:
+                case NetState.DisMatch:
                     return FrequentUseImages.Apparatus_Dismatch_frm;
                 default:
                     return FrequentUseImages.IVD_Unconnect_frm;
@@ -235,11 +235,11 @@ namespace LabXpertDmuClient
         {
             switch (state)
             {
-                case NetState.Connect:
-                case NetState.Unconnect:
-                case NetState.AllUnconnect:
+                case NetState.OnLine:
+                case NetState.OffLine:
+                case NetState.None:
                     return IvdBmpWidthOnline;
-                case NetState.Dismatch:
+                case NetState.DisMatch:
                     return IvdBmpWidthOffline;
                 default:
                     return IvdBmpWidthOnline;
@@ -250,12 +250,12 @@ namespace LabXpertDmuClient
         {
             switch (state)
             {
-                case NetState.Connect:
+                case NetState.OnLine:
                     return FrequentUseImages.IVD_Connect;
-                case NetState.Unconnect:
-                case NetState.AllUnconnect:
+                case NetState.OffLine:
+                case NetState.None:
                     return FrequentUseImages.IVD_Unconnect_frm;
-                case NetState.Dismatch:
+                case NetState.DisMatch:
                     return Properties.Resources.IVD_Dismatch_frm;
                 default:
                     return FrequentUseImages.IVD_Unconnect_frm;

@@ -82,7 +82,7 @@ namespace LabXpertDmuClient
         {
             // The suffix is added only for analyzer types that AnalyzerHelper reports as having
             // several QC channels. Other types show the bare name or serial number. For example,
-            // name "A1" on the BT channel gives "A1-" followed by the localized blood type title.
+            // name "A1" on the BloodRoutine channel gives "A1-" followed by the localized blood type title.
             string qcChnlStr = LabXpertDmuClient.AnalyzerHelper.IsMulInstrumentQCChannelType(this.instrumentType)
                 ? GetInstrumentQCChannelTypeStr(this.instrumentQCChannelType, this.instrumentType)
                 : string.Empty;
@@ -130,11 +130,11 @@ namespace LabXpertDmuClient
         private static Dictionary<Quavito.Hematology.LabXpertServices.InstrumentQCChannelType, string> QCChannelTypeStrDict =
             new Dictionary<Quavito.Hematology.LabXpertServices.InstrumentQCChannelType, string>()
             {
-                {Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.BT, "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE")},
-                {Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.CS, "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_SAMPLE_TEST_ITEM_CRP")},
-                {Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1C_S, "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_A1C_MODE_STANDARD")},
-                {Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1C_E, "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_A1C_MODE_EXTEND")},
-                {Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1C_V, "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_A1C_MODE_VARIANT")},
+                {Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.BloodRoutine, "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE")},
+                {Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.CRP, "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_SAMPLE_TEST_ITEM_CRP")},
+                {Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1cS, "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_A1C_MODE_STANDARD")},
+                {Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1cE, "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_A1C_MODE_EXTEND")},
+                {Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1cV, "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_A1C_MODE_VARIANT")},
             }; 
 
         private static string GetInstrumentQCChannelTypeStr(Quavito.Hematology.LabXpertServices.InstrumentQCChannelType qcChannelType, Quavito.Hematology.CommonTypes.InstrumentType instrumentType)
@@ -142,25 +142,22 @@ namespace LabXpertDmuClient
            string ret = string.Empty;
             switch (qcChannelType)
             {
-                // T_BT, M_BT and BT share the blood type label.
-                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.T_BT:
-                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.M_BT:
-                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.BT:
+                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.BloodRoutine:
                     ret = "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE");
                     break;
-                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.CS:
+                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.CRP:
                     // The CS channel shows the protein label for types in CSSerialInstrumentTypes
                     // and the CRP label for all others.
                     bool isContain = Quavito.Hematology.LabXpertServices.DictionaryServiceOP.CSSerialInstrumentTypes.Contains(instrumentType);
                     ret = isContain ? "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_PROTIEN") : "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_SAMPLE_TEST_ITEM_CRP");
                     break;
-                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1C_E:
+                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1cE:
                     ret = "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_A1C_MODE_EXTEND");
                     break;
-                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1C_S:
+                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1cS:
                     ret = "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_A1C_MODE_STANDARD");
                     break;
-                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1C_V:
+                case Quavito.Hematology.LabXpertServices.InstrumentQCChannelType.A1cV:
                     ret = "-" + Quavito.Hematology.Utility.ResManager.GetStrOrId("IDS_A1C_MODE_VARIANT");
                     break;                
                 // Channels not listed get no suffix, so the name shows unchanged.

@@ -1446,7 +1446,7 @@ namespace LabXpertDmuClient
                                 kvp.Value.OnImage = FrequentUseImages.IVD_Connect;
                                 // Without a control device only the first IVD's state is used, so
                                 // IVDs must hold at least one entry.
-                                kvp.Value.LampState = aModel.IVDs[0].NetState == NetState.Good ? LampState.On : LampState.Off;
+                                kvp.Value.LampState = aModel.IVDs[0].NetState == NetState.OnLine ? LampState.On : LampState.Off;
                             }
                         }
                         else
@@ -1478,12 +1478,12 @@ namespace LabXpertDmuClient
             {
                 // Small line: On when every IVD is Good, PartOn when some are, Off otherwise. For
                 // example, 2 of 3 Good gives PartOn. An empty IVD list counts as all Good.
-                if (amodel.IVDs.All(i => i.NetState == NetState.Good))
+                if (amodel.IVDs.All(i => i.NetState == NetState.OnLine))
                 {
                     return LampState.On;
                 }
 
-                if (amodel.IVDs.Any(i => i.NetState == NetState.Good))
+                if (amodel.IVDs.Any(i => i.NetState == NetState.OnLine))
                 {
                     return LampState.PartOn;
                 }
@@ -1492,9 +1492,9 @@ namespace LabXpertDmuClient
             {
                 // Otherwise the control device decides. If it is not Good, the result is Off
                 // whatever the IVDs. If it is Good and any IVD is not, the result is PartOn.
-                if (amodel.ControlDevice.NetState == NetState.Good)
+                if (amodel.ControlDevice.NetState == NetState.OnLine)
                 {
-                    if (amodel.IVDs.All(i => i.NetState == NetState.Good))
+                    if (amodel.IVDs.All(i => i.NetState == NetState.OnLine))
                     {
                         return LampState.On;
                     }
@@ -2344,12 +2344,12 @@ namespace LabXpertDmuClient
             // 
             this.sampleClassficationMenuBar.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(24)))), ((int)(((byte)(45)))), ((int)(((byte)(66)))));
             this.sampleClassficationMenuBar.BorderLineStyle = LabXpertMenuBarPainter.LineStyle.None;
-            this.sampleClassficationMenuBar.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.Auto;
+            this.sampleClassficationMenuBar.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.Filling;
             this.sampleClassficationMenuBar.CommandItemsBottomStopOffset = 0;
             this.sampleClassficationMenuBar.CommandItemsStartOffset = 0;
             this.sampleClassficationMenuBar.CommandItemsStopOffset = 0;
             this.sampleClassficationMenuBar.CommandItemsTopStartOffset = 0;
-            this.sampleClassficationMenuBar.CommandItemWidthLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemWidthLayoutMethod.Auto;
+            this.sampleClassficationMenuBar.CommandItemWidthLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemWidthLayoutMethod.Filling;
             this.sampleClassficationMenuBar.Controls.Add(this.lxmSimpleOperate);
             this.sampleClassficationMenuBar.Controls.Add(this.otherPanel);
             this.sampleClassficationMenuBar.Controls.Add(this.lxmOtherCommand);
@@ -2363,7 +2363,7 @@ namespace LabXpertDmuClient
             this.sampleClassficationMenuBar.RoundStyle = Quavito.Hematology.PublicControls.Corners.None;
             this.sampleClassficationMenuBar.ScrollerHeight = 25;
             this.sampleClassficationMenuBar.ScrollerWidth = 25;
-            this.sampleClassficationMenuBar.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.LeftAtom;
+            this.sampleClassficationMenuBar.ScrollStyle = Quavito.Hematology.PublicControls.MRCommandBarScrollStyle.SingleStep;
             this.sampleClassficationMenuBar.Size = new System.Drawing.Size(1920, 74);
             this.sampleClassficationMenuBar.TabIndex = 2;
             this.sampleClassficationMenuBar.UseScroller = true;

@@ -58,7 +58,7 @@ namespace LabXpertDmuClient
         public override ConfigStoreDictionary ToStoreObject()
         {
             ConfigStoreDictionary storeObject = new ConfigStoreDictionary();
-            storeObject.Add(fieldsmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            storeObject.Add(fieldsmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
 
             storeObject[fieldsmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
             foreach (var remark in remarks)

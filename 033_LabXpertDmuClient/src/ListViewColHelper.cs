@@ -255,7 +255,7 @@ namespace LabXpertDmuClient
             storeObj.Add(fieldsmap[1], new ConfigNode(CfgConverter.ToString(expertHintSplitHeight)));
             // bool.ToString writes "True" or "False", which bool.TryParse accepts on load.
             storeObj.Add(fieldsmap[2], new ConfigNode(this.isDetailPlateCollapsed.ToString()));
-            storeObj.Add(fieldsmap[3], new ConfigNode(ConfigNodeStyle.Array));
+            storeObj.Add(fieldsmap[3], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // A default item, with an empty name and width 80, serves as the describe node that
             // gives the shape of each array element.
             storeObj[fieldsmap[3]].ArrayDescribeNode = new ConfigNode(new ListViewColumnItem().ToStoreObject());
@@ -366,7 +366,7 @@ namespace LabXpertDmuClient
 	    public ConfigStoreDictionary ToStoreObject()
         {
             ConfigStoreDictionary storeObj = new ConfigStoreDictionary();
-            storeObj.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            storeObj.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // An empty-string describe node marks the array elements as plain values rather than
             // nested objects.
             storeObj[fieldmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
@@ -534,14 +534,14 @@ namespace LabXpertDmuClient
         public ConfigStoreDictionary ToStoreObject()
         {
             ConfigStoreDictionary storeObj = new ConfigStoreDictionary();
-            storeObj.Add(fieldsmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            storeObj.Add(fieldsmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // A default tab item supplies the element shape for the tab array.
             storeObj[fieldsmap[0]].ArrayDescribeNode = new ConfigNode(new ListViewListPlateTabItem().ToStoreObject());
             foreach (ListViewListPlateTabItem tabItemItem in displayTabs)
             {
                 storeObj[fieldsmap[0]].ArrayNode.Add(new ConfigNode(tabItemItem.ToStoreObject()));
             }
-            storeObj.Add(fieldsmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            storeObj.Add(fieldsmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The fixed column names are stored as plain strings, with an empty-string describe
             // node.
             storeObj[fieldsmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
@@ -752,7 +752,7 @@ namespace LabXpertDmuClient
         {
             ConfigStoreDictionary storeObj = new ConfigStoreDictionary();
             storeObj.Add(fieldsmap[0], new ConfigNode(tabName));
-            storeObj.Add(fieldsmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            storeObj.Add(fieldsmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             storeObj[fieldsmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
             foreach (string col in displayCols)
             {
@@ -761,7 +761,7 @@ namespace LabXpertDmuClient
             // Written with ToText so that FromText can read it back on load.
             storeObj.Add(fieldsmap[2], new ConfigNode(showState.ToText()));
 
-            storeObj.Add(fieldsmap[3], new ConfigNode(ConfigNodeStyle.Array));
+            storeObj.Add(fieldsmap[3], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             storeObj[fieldsmap[3]].ArrayDescribeNode = new ConfigNode(string.Empty);
             foreach (ReportType reportType in reportTypesFilter)
             {

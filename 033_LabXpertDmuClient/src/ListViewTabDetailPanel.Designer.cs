@@ -166,7 +166,7 @@ namespace LabXpertDmuClient
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.lxmbSampleList.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(236)))), ((int)(((byte)(241)))), ((int)(((byte)(247)))));
             this.lxmbSampleList.BorderLineStyle = LabXpertMenuBarPainter.LineStyle.TopLine;
-            this.lxmbSampleList.CommandItemHeightLayoutMethod = MRCommandBarItemHeightLayoutMethod.FillContainerHeight;
+            this.lxmbSampleList.CommandItemHeightLayoutMethod = MRCommandBarItemHeightLayoutMethod.Filling;
             this.lxmbSampleList.CommandItemsStartOffset = 15;
             this.lxmbSampleList.CommandItemsStopOffset = 0;
             this.lxmbSampleList.Location = new System.Drawing.Point(0, 10);
@@ -174,7 +174,7 @@ namespace LabXpertDmuClient
             this.lxmbSampleList.Radius = 8;
             this.lxmbSampleList.RoundStyle = Quavito.Hematology.PublicControls.Corners.None;
             this.lxmbSampleList.ScrollerWidth = 25;
-            this.lxmbSampleList.ScrollStyle = MRCommandBarScrollStyle.Arrow;
+            this.lxmbSampleList.ScrollStyle = MRCommandBarScrollStyle.SingleStep;
             this.lxmbSampleList.Size = new System.Drawing.Size(600, 38);
             this.lxmbSampleList.TabIndex = 21;
             this.lxmbSampleList.UseScroller = true;

@@ -287,7 +287,7 @@ namespace LabXpertDmuClient
             try
             {
                 //列表按钮栏左右按钮始终显示
-                this.lxmbSampleList.ScrollStyle = MRCommandBarScrollStyle.Collapsible;
+                this.lxmbSampleList.ScrollStyle = MRCommandBarScrollStyle.SingleStep;
                 this.tabMenuMap.Clear();
                 SampleListPlateTabShowCondition showCondition = new SampleListPlateTabShowCondition(this.Reports);
                 foreach (ListViewListPlateTabItem item in displayItems)

@@ -543,7 +543,7 @@ namespace LabXpertDmuClient
                 {
                     // The splash screen is hidden only when an automatic login fails. A successful
                     // one leaves it for the caller.
-                    if (this.autoLogin && (result.LoginError != UserReturnType.OK))
+                    if (this.autoLogin && (result.LoginError != UserReturnType.Succeed))
                     {
                         ClientSplashScreen.Instance.Hide();
                     }
@@ -554,41 +554,25 @@ namespace LabXpertDmuClient
                     string name = result.Argument.Name;
                     switch (result.LoginError)
                     {
-                        case UserReturnType.LoginFail:
+                        case UserReturnType.Unknown:
                             this.UpdateCtrlsStates(false);
                             this.txtPassword.Text = string.Empty;
                             MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_SERVER_NORUN"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                             break;
 
                         // No message is shown here, only the password is cleared.
-                        case UserReturnType.UserUnExist:
+                        case UserReturnType.NotExist:
                             this.UpdateCtrlsStates(false);
                             this.txtPassword.Text = string.Empty;
                             break;
 
-                        // The rejected name is removed from history. The list is then reloaded
-                        // without preselecting an entry.
-                        case UserReturnType.PasswordIllegal:
-                            this.UpdateCtrlsStates(false);
-                            this.txtPassword.Text = string.Empty;
-                            UserHelper.DelHistoryUser(name);
-                            this.LoadHistoryUser(false);
-                            MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_LOGON_ERROR"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
-                            break;
-
-                        case UserReturnType.UserNamePasswordIrregular:
-                            this.UpdateCtrlsStates(false);
-                            this.txtPassword.Text = string.Empty;
-                            MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_LOGON_ERROR"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
-                            break;
-
-                        case UserReturnType.UserOnline:
+                        case UserReturnType.OnLine:
                             this.UpdateCtrlsStates(false);
                             this.txtPassword.Text = string.Empty;
                             MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_USER_ONLINE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                             break;
 
-                        case UserReturnType.NotReserveOneAdmin:
+                        case UserReturnType.OneAdminAbove:
                             this.UpdateCtrlsStates(false);
                             this.txtPassword.Text = string.Empty;
                             MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_USER_ONEADMINABOVE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
@@ -596,7 +580,7 @@ namespace LabXpertDmuClient
 
                         // Only manual logins are saved to history, so machine-derived names never
                         // appear in the list.
-                        case UserReturnType.OK:
+                        case UserReturnType.Succeed:
                             if (!this.autoLogin)
                             {
                                 UserHelper.SaveHistoryUser(name);

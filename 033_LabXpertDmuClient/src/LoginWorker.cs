@@ -146,7 +146,7 @@ namespace LabXpertDmuClient
             bool updateClientCfgRes = false;
 
             ClientOperateResult addClientRes = ClientOperateResult.ServiceNotAvailable;
-            UserReturnType loginRes = UserReturnType.Fail;
+            UserReturnType loginRes = UserReturnType.Unknown;
             // True means the server answered AddClient, not that the login succeeded. The finally
             // block uses it to decide whether to put the old address back.
             bool loginOk = false;
@@ -168,7 +168,7 @@ namespace LabXpertDmuClient
                 // block writes the old address back.
                 if (!updateClientCfgRes)
                 {
-                    e.Result = new LoginWorkerResult(arg, false, ClientOperateResult.ServiceNotAvailable, UserReturnType.Fail);
+                    e.Result = new LoginWorkerResult(arg, false, ClientOperateResult.ServiceNotAvailable, UserReturnType.Unknown);
                     return;
                 }
                 addClientRes = ClientServiceOP.Instance.AddClient(versionCfg.AppVersion);
@@ -177,7 +177,7 @@ namespace LabXpertDmuClient
                 // A version mismatch stops here, before sample-tab setup, language sync and login.
                 if (addClientRes == ClientOperateResult.HostVersionMismatch)
                 {
-                    e.Result = new LoginWorkerResult(arg, true, addClientRes, UserReturnType.Fail);
+                    e.Result = new LoginWorkerResult(arg, true, addClientRes, UserReturnType.Unknown);
                     return;
                 }
 
@@ -195,11 +195,11 @@ namespace LabXpertDmuClient
                 // Login is attempted only after a plain client registration; any other result
                 // counts as a failed login. Auto logon sends the saved signature instead of the
                 // password.
-                loginRes = (ClientOperateResult.Client != addClientRes) ? UserReturnType.Fail
+                loginRes = (ClientOperateResult.Client != addClientRes) ? UserReturnType.Unknown
                   : ((LogOnType.AutoLogOn == arg.Type)
                     ? ClientServiceOP.Instance.UserLoginService.AutoLogin(name, viewCfg.Signature)
                     : ClientServiceOP.Instance.UserLoginService.Login(name, password, type));
-                if (loginRes == UserReturnType.SUCCESS)
+                if (loginRes == UserReturnType.Succeed)
                 {
                     AutoPrintSampleManager.Instace.UpdateAutoPrintSet();
                 }

@@ -75,11 +75,11 @@ namespace LabXpertDmuClient
                 showControlGroups = sampleModel.ViewModel.ReexamGroups.ToList();
             }
 
-            grpRoutineBlood.Visible = showControlGroups.Contains(AnalyzeModeGroup.RoutineBlood);
-            chkCrp.Visible = showControlGroups.Contains(AnalyzeModeGroup.CRP);
+            grpRoutineBlood.Visible = showControlGroups.Contains(AnalyzeModeGroup.BloodRoutine);
+            chkCrp.Visible = showControlGroups.Contains(AnalyzeModeGroup.Crp);
             chkMicroChek.Visible = showControlGroups.Contains(AnalyzeModeGroup.Smear);
             chkA1c.Visible = showControlGroups.Contains(AnalyzeModeGroup.A1c);
-            cbxSaa.Visible = showControlGroups.Contains(AnalyzeModeGroup.SAA) && (!srcHasSAAD);
+            cbxSaa.Visible = showControlGroups.Contains(AnalyzeModeGroup.Saa) && (!srcHasSAAD);
         }
 
         /// <summary>

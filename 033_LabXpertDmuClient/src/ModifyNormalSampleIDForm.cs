@@ -274,16 +274,16 @@ namespace LabXpertDmuClient
                     result = ClientServiceOP.Instance.SampleManagerService.ModifyNormalSampleID(this.viewModel.ViewModel.Identifier, modifyInfos, newSampleID);
                     // The result is a flag set; the checks run in this order, so a format error
                     // hides any other flag and only the first match is shown.
-                    if (ModifySampleIDResult.IDFormatError == (result & ModifySampleIDResult.IDFormatError))
+                    if (ModifySampleIDResult.SampleIDInvalid == (result & ModifySampleIDResult.SampleIDInvalid))
                     {
                         MRMsgTipsHelp.Instance.ShowTips(this.txtNewSampleID, "IDS_INVALID_INPUT");
                         this.txtNewSampleID.Focus();
                     }
-                    else if (ModifySampleIDResult.SampleDeleted == (result & ModifySampleIDResult.SampleDeleted))
+                    else if (ModifySampleIDResult.NotExist == (result & ModifySampleIDResult.NotExist))
                     {
                         MRMsgTipsHelp.Instance.ShowTips(this.btnModifyItems, "IDS_NOTE_SAMPLE_WAS_DELETED");
                     }
-                    else if ((ModifySampleIDResult.TargetStateLimit == (result & ModifySampleIDResult.TargetStateLimit)) || (ModifySampleIDResult.TargetAlreadyExisted == (result & ModifySampleIDResult.TargetAlreadyExisted)))
+                    else if ((ModifySampleIDResult.DestAudit == (result & ModifySampleIDResult.DestAudit)) || (ModifySampleIDResult.DestEditing == (result & ModifySampleIDResult.DestEditing)))
                     {
                         // A blocked target and an existing target share one message, with the new
                         // ID filled into it.
@@ -292,7 +292,7 @@ namespace LabXpertDmuClient
                     else
                     {
                         //判断样本是否已经删除
-                        if (ModifySampleIDResult.SrcSampleDeleted == (result & ModifySampleIDResult.SrcSampleDeleted))
+                        if (ModifySampleIDResult.Delete == (result & ModifySampleIDResult.Delete))
                         {
                             // A deleted source sample still counts as success; it only reaches the
                             // caller through SrcDeleted.

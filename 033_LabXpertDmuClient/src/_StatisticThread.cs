@@ -165,11 +165,11 @@ namespace LabXpertDmuClient
 
 		public NameFormat GetDisplayActualNameFormat()
 		{
-			if (this.DisplayNameFormat == NameFormat.NameFormatAuto)
+			if (this.DisplayNameFormat == NameFormat.Default)
 			{
                 MRLanguageType currentLanguage = ConfigProvider.ReadConfig<Quavito.Hematology.ClientCommonTypes.EnvironmentConfig>().CurrLanguage;
 				PersonNameFormat defaultNameFormat = CultureHelper.GetDefaultNameFormat(currentLanguage, System.Globalization.CultureInfo.CurrentCulture);
-                NameFormat actualNameFormat = NameFormat.NameFormatAuto;
+                NameFormat actualNameFormat = NameFormat.Default;
                 // Mapped by the text of the PersonNameFormat value, so its member names must match
                 // NameFormat names.
                 CfgConverter.TryToEnum<NameFormat>(defaultNameFormat.ToString(), out actualNameFormat);

@@ -411,7 +411,7 @@ namespace LabXpertDmuClient
 
             OperateResult status = this.sampleModel.ShiftAuditMethod(e.TargetState);
             // Each OperateResult gets its own response. A deleted sample refreshes the collection.
-            // Modified reloads only if the user answers Yes. Success raises a state change. Any
+            // OutOfDate reloads only if the user answers Yes. True raises a state change. Any
             // result not handled here shows a generic failure tip.
             if (OperateResult.NotExist == status)
             {
@@ -421,10 +421,6 @@ namespace LabXpertDmuClient
             else if (OperateResult.IsEditting == status)
             {
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_EDITTING");
-            }
-            else if (OperateResult.NotSupportMicro == status)
-            {
-                MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_INVALID_NOT_SUPPORT_MICRO_AUDIT");
             }
             else if (OperateResult.OutOfDate == status)
             {

@@ -178,7 +178,7 @@ namespace LabXpertDmuClient
             EnvironmentConfig config = ConfigProvider.ReadConfig<EnvironmentConfig>();
             // The last name field is hidden in both branches, so PatientLastName is always sent
             // empty. Only the percent column widths differ by language.
-            if (config.CurrLanguage == MRLanguageType.ChineseSimplified)
+            if (config.CurrLanguage == MRLanguageType.Chinese)
             {
                 lbLastName.Visible = false;
                 tbLastName.Visible = false;
@@ -211,9 +211,9 @@ namespace LabXpertDmuClient
         {
             try
             {
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Submiter))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Sender))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Submiter];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Sender];
 
                     UIHelper.SetMRControlShortcutData(tbSender, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }

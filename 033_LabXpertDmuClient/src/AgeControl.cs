@@ -304,7 +304,7 @@ namespace LabXpertDmuClient
             if (double.TryParse(strData, NumberStyles.Float, null, out age))
             {
                 AgeValidResult result = RuleInputHelper.IsAgeValid(strData);
-                ret = (result == AgeValidResult.IsValid);
+                ret = (result == AgeValidResult.Valid);
                 // Zero is accepted even when RuleInputHelper rejects it.
                 ret = ret || (age == 0.0);
             }

@@ -55,7 +55,7 @@ namespace LabXpertDmuClient
                     type = AgeType.Year;
                     break;
                 default:
-                    type = AgeType.Unknown;
+                    type = AgeType.None;
                     break;
             }
         }

@@ -446,7 +446,7 @@ namespace LabXpertDmuClient
             AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.CommportChannel };
             // A new line gets a fresh Guid identifier and the SmallLine type. It starts with one
             // IVD on the default data port.
-            pvm.ControlDevice = new ControlDeviceInfo() { Identifier = Guid.NewGuid().ToString(), ControlDeviceType = Quavito.Hematology.LabXpertServices.ControlDeviceType.SmallLine };
+            pvm.ControlDevice = new ControlDeviceInfo() { Identifier = Guid.NewGuid().ToString(), ControlDeviceType = Quavito.Hematology.LabXpertServices.ControlDeviceType.Cal3000 };
             // The default name depends on IsSmallLine, so ControlDevice must be set first.
             pvm.Name = GenerateDefaulName(pvm.IsSmallLine);//设置名称
 
@@ -620,7 +620,7 @@ namespace LabXpertDmuClient
             {
                 AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.CommportChannel };
                 // This callback builds a Cabinet-type control device with a fresh Guid identifier.
-                pvm.ControlDevice = new ControlDeviceInfo() { Identifier = Guid.NewGuid().ToString(), ControlDeviceType = Quavito.Hematology.LabXpertServices.ControlDeviceType.Cabinet };
+                pvm.ControlDevice = new ControlDeviceInfo() { Identifier = Guid.NewGuid().ToString(), ControlDeviceType = Quavito.Hematology.LabXpertServices.ControlDeviceType.Cal8000 };
                 pvm.Name = GenerateDefaulName(pvm.IsSmallLine);//设置名称
 
                 pvm.ControlDevice.IP = string.Empty;

@@ -86,8 +86,7 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// Labels the four scatter slots 1 to 4 in a fixed order. Slot 4 is hidden by index below,
-        /// so reordering these calls changes which label disappears.
+        /// Labels the four scatter slots 1 to 4 in a fixed order.
         /// </summary>
         protected override void LoadScatterColorLump(PrintFun printFun)
         {
@@ -97,21 +96,6 @@ namespace LabXpertDmuClient
             printFun.SetPrintData(nIdx++, "PRINTID_GRAPH_SCATTER_Diff", ResManager.GetStrOrId("IDS_PARAM_FULLNAME_PMN"));
             printFun.SetPrintData(nIdx++, "PRINTID_GRAPH_SCATTER_Diff", ResManager.GetStrOrId("IDS_PARAM_FULLNAME_HFBF"));
             printFun.SetPrintData(nIdx++, "PRINTID_GRAPH_SCATTER_Diff", ResManager.GetStrOrId("IDS_PARAM_FULLNAME_BASO"));
-
-            // With no test or no analysis info the type stays None, and all four slots stay
-            // printable.
-            TestModel test = sample.GetReportCurrentTest(reportType);
-            InstrumentType instrumentType = InstrumentType.None;
-            if (null != test && null != test.AnalyseInfo)
-            {
-                instrumentType = test.AnalyseInfo.InstrumentType;
-            }
-
-            // On CAL8000 and CAL9000 the fourth slot, labelled BASO above, is not printed.
-            if (instrumentType == InstrumentType.CAL8000 || instrumentType == InstrumentType.CAL9000)
-            {
-                printFun.SetPrintPropertyValue(4, "PRINTID_GRAPH_SCATTER_Diff", "IsPrint", false);
-            }
         }
     }
 
@@ -321,7 +305,7 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// Any paper other than A4 or A5 falls back to the A4 template.
+        /// Any paper other than A4 falls back to the A4 template.
         /// </summary>
         private static string GetTemplateName(PrintPaper reportpaper)
         {
@@ -330,8 +314,6 @@ namespace LabXpertDmuClient
                 case PrintPaper.A4:
                     return "A4_A1cGraph.xml";
                     
-                case PrintPaper.A5:
-                    return "A5_A1cGraph.xml";
                 default:
                     return "A4_A1cGraph.xml";
             }
@@ -339,12 +321,12 @@ namespace LabXpertDmuClient
     }
 
     /// <summary>
-    /// Custom parameter report. It is always built with ReportType.PreAuditInference.
+    /// Custom parameter report. It is always built with ReportType.BloodRoutine.
     /// </summary>
     public class CustomParamReportPrint : SamplePrint
     {
         public CustomParamReportPrint(SampleModelDto sample)
-            : base(sample, ReportType.PreAuditInference)
+            : base(sample, ReportType.BloodRoutine)
         {
             PrintTemplatePath = GenerateTemplatePath(this.GetReportTemplate());
         }
@@ -382,7 +364,7 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// Any paper other than A4 or A5 yields string.Empty as the template name.
+        /// Any paper other than A4 yields string.Empty as the template name.
         /// </summary>
         private string GetReportTemplate()
         {
@@ -390,8 +372,6 @@ namespace LabXpertDmuClient
             {
                 case PrintPaper.A4:
                     return "A4_CustomParam.xml";
-                case PrintPaper.A5:
-                    return "A5_CustomParam.xml";
                 default:
                     return string.Empty;
             }

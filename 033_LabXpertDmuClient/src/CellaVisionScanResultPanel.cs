@@ -572,7 +572,7 @@ namespace LabXpertDmuClient
 
             // A defined concentration level takes precedence over the numeric concentration. The
             // number is used only when the level is Undefine.
-            if (basicInfo.ConcentrationLVL != PLTConcentrationLevelType.Undefine)
+            if (basicInfo.ConcentrationLVL != PLTConcentrationLevelType.None)
             {
                 return GetConcentrationLVLStr(basicInfo.ConcentrationLVL);
             }

@@ -98,19 +98,19 @@ namespace LabXpertDmuClient
         {
             try
             {
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Sex))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Gender))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Sex];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Gender];
                     UIHelper.SetMRControlShortcutData(comboBoxSex, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     // Replaces the designer's fixed items with the configured shortcut contents.
                     comboBoxSex.Items.Clear();
-                    List<string> tmpList = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.Sex, true);
+                    List<string> tmpList = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.Gender, true);
                     tmpList.ForEach(p => comboBoxSex.Items.Add(p));
                 }
 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Dept))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Department))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Dept];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Department];
                     UIHelper.SetMRControlShortcutData(cmbIncludeDep, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     UIHelper.SetMRControlShortcutData(cmbExcludeDep, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
@@ -242,7 +242,7 @@ namespace LabXpertDmuClient
                 // CfgGroupModel is preserved. The type needs a public parameterless constructor.
                 Type type = curList[0].GetType();
                 var data = (CfgGroupModel)type.Assembly.CreateInstance(type.FullName);
-                data.Include = new IncludeCondition { Visit = VisitType.Ambulatory };
+                data.Include = new IncludeCondition { Visit = VisitType.All };
                 data.Exclude = new ExcludeCondition();
                 // Inserting at the selected index puts the new group in front of the selection, so
                 // the default group always stays last. Example: two groups plus the default, with

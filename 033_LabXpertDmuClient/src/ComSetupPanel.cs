@@ -1049,7 +1049,7 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// Without ModifyConfiguration permission, this saves nothing and reports success, so Save
+        /// Without SetsServerDirectTransmitState permission, this saves nothing and reports success, so Save
         /// still succeeds.
         /// </summary>
         bool SaveDirectTransmit()
@@ -1061,7 +1061,7 @@ namespace LabXpertDmuClient
 
             try
             {
-                allowSetsDirectTransmitState = ClientServiceOP.Instance.UserService.Validate(AuthCode.ModifyConfiguration);
+                allowSetsDirectTransmitState = ClientServiceOP.Instance.UserService.Validate(AuthCode.SetsServerDirectTransmitState);
                 if (!allowSetsDirectTransmitState)
                 {
                     isSuccess = true;
@@ -1103,7 +1103,7 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// Without AuditResult permission, this saves nothing and reports success. An unchecked box
+        /// Without SetAutoComm permission, this saves nothing and reports success. An unchecked box
         /// saves NotAutoComm.
         /// </summary>
         bool SaveAutoComm()
@@ -1111,11 +1111,11 @@ namespace LabXpertDmuClient
             bool allowSetAutoComm = false;
             bool saveRes = false;
             bool isSuccess = false;
-            AutoCommType isAutoComm = AutoCommType.NotAutoComm;
+            AutoCommType isAutoComm = AutoCommType.AutoCommClosed;
 
             try
             {
-                allowSetAutoComm = ClientServiceOP.Instance.UserService.Validate(AuthCode.AuditResult);
+                allowSetAutoComm = ClientServiceOP.Instance.UserService.Validate(AuthCode.SetAutoComm);
                 if (!allowSetAutoComm)
                 {
                     isSuccess = true;
@@ -1157,7 +1157,7 @@ namespace LabXpertDmuClient
 
             try
             {
-                allowSetAutoComm = ClientServiceOP.Instance.UserService.Validate(AuthCode.AuditResult);
+                allowSetAutoComm = ClientServiceOP.Instance.UserService.Validate(AuthCode.SetAutoComm);
                 if (!allowSetAutoComm)
                 {
                     isSuccess = true;
@@ -1385,7 +1385,7 @@ namespace LabXpertDmuClient
         {
             bool changed = false;
 
-            AutoCommType isAutoComm = AutoCommType.NotAutoComm;
+            AutoCommType isAutoComm = AutoCommType.AutoCommClosed;
             if (this.cbxCommAfterAudit.Checked)
             {
                 isAutoComm = this.cmbAutoCommType.SelectedIndex == 0 ? AutoCommType.AutoCommWithoutAudit : AutoCommType.AutoCommAfterAudit;
@@ -1546,12 +1546,12 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// Without ModifyConfiguration permission this never reports a change, matching
+        /// Without SetsServerDirectTransmitState permission this never reports a change, matching
         /// SaveDirectTransmit.
         /// </summary>
         bool IsDirectTransmitChanged()
         {
-            bool allow = ClientServiceOP.Instance.UserService.Validate(AuthCode.ModifyConfiguration);
+            bool allow = ClientServiceOP.Instance.UserService.Validate(AuthCode.SetsServerDirectTransmitState);
             if (!allow)
             {
                 return false;
@@ -1730,7 +1730,7 @@ namespace LabXpertDmuClient
             this.tbLisOrderStartRackID.Text = orderRackSpec == null ? string.Empty : orderRackSpec.StartRackID.ToString();
 
             AutoCommType isAutoComm = ClientServiceOP.Instance.ServerConfigService.QuerySampleAutoCommType();
-            this.cbxCommAfterAudit.Checked = isAutoComm != AutoCommType.NotAutoComm;
+            this.cbxCommAfterAudit.Checked = isAutoComm != AutoCommType.AutoCommClosed;
 
             this.chkAutoComQC.Checked = ClientServiceOP.Instance.ServerConfigService.QueryIsAutoCommQC();
 
@@ -1768,14 +1768,14 @@ namespace LabXpertDmuClient
             bool allow;
 
             // 样本透传
-            allow = ClientServiceOP.Instance.UserService.Validate(AuthCode.ModifyConfiguration);
+            allow = ClientServiceOP.Instance.UserService.Validate(AuthCode.SetsServerDirectTransmitState);
             this.chkDirectTransmit.Visible = allow;
             this.chkDirectTransmit.Visible = false;
 
 
             // 样品自动通信
-            allow = ClientServiceOP.Instance.UserService.Validate(AuthCode.AuditResult);
-            // Auto-communication needs AuditResult, the same permission SaveAutoComm checks.
+            allow = ClientServiceOP.Instance.UserService.Validate(AuthCode.SetAutoComm);
+            // Auto-communication needs SetAutoComm, the same permission SaveAutoComm checks.
             this.cbxCommAfterAudit.Enabled = allow;
 
             // L-J质控数据自动通信, 现在的实际数据控制在具体的开关按钮. 

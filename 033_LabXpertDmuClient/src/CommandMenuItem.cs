@@ -381,7 +381,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private void DrawAssistRegionCtrl(PaintEventArgs e, bool isRightRegionState, Color targetBackgroundColor)
         {
-            using (GraphicsPath path = DrawHelper.RoundRectangle(this.AssistRect, 3, Corners.LeftNone))
+            using (GraphicsPath path = DrawHelper.RoundRectangle(this.AssistRect, 3, Corners.East))
             {
                 if (isRightRegionState)
                 {

@@ -96,7 +96,7 @@ namespace LabXpertDmuClient
             this.TimeRangeSepLine.Identifier = null;
             this.TimeRangeSepLine.LineEndCap = System.Drawing.Drawing2D.LineCap.Square;
             this.TimeRangeSepLine.LineStartCap = System.Drawing.Drawing2D.LineCap.Square;
-            this.TimeRangeSepLine.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Solid;
+            this.TimeRangeSepLine.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Vertical;
             this.TimeRangeSepLine.LineWidth = 1F;
             this.TimeRangeSepLine.Location = new System.Drawing.Point(588, 17);
             this.TimeRangeSepLine.Name = "TimeRangeSepLine";
@@ -196,7 +196,7 @@ namespace LabXpertDmuClient
             this.DataFilterRangeSepLine.Identifier = null;
             this.DataFilterRangeSepLine.LineEndCap = System.Drawing.Drawing2D.LineCap.Square;
             this.DataFilterRangeSepLine.LineStartCap = System.Drawing.Drawing2D.LineCap.Square;
-            this.DataFilterRangeSepLine.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Solid;
+            this.DataFilterRangeSepLine.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Vertical;
             this.DataFilterRangeSepLine.LineWidth = 1F;
             this.DataFilterRangeSepLine.Location = new System.Drawing.Point(1102, 13);
             this.DataFilterRangeSepLine.Name = "DataFilterRangeSepLine";
@@ -353,7 +353,7 @@ namespace LabXpertDmuClient
             this.ContentSepLine.LineColor = System.Drawing.Color.LightGray;
             this.ContentSepLine.LineEndCap = System.Drawing.Drawing2D.LineCap.Square;
             this.ContentSepLine.LineStartCap = System.Drawing.Drawing2D.LineCap.Square;
-            this.ContentSepLine.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Solid;
+            this.ContentSepLine.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Horizontal;
             this.ContentSepLine.LineWidth = 1.25F;
             this.ContentSepLine.Location = new System.Drawing.Point(23, 73);
             this.ContentSepLine.MinimumSize = new System.Drawing.Size(2, 2);

@@ -32,9 +32,9 @@ namespace LabXpertDmuClient
 
         private static Dictionary<ParamComputeResultSectionRangeType, ConsistencyGraphCtrlComputeResultSectionRangeType> ParamSectionRangeTypeDic = new Dictionary<ParamComputeResultSectionRangeType, ConsistencyGraphCtrlComputeResultSectionRangeType>
         {
-            {ParamComputeResultSectionRangeType.Normal,ConsistencyGraphCtrlComputeResultSectionRangeType.Normal},
-            {ParamComputeResultSectionRangeType.SelfDefine,ConsistencyGraphCtrlComputeResultSectionRangeType.SelfDefine},
-            {ParamComputeResultSectionRangeType.Age,ConsistencyGraphCtrlComputeResultSectionRangeType.Age},
+            {ParamComputeResultSectionRangeType.None,ConsistencyGraphCtrlComputeResultSectionRangeType.None},
+            {ParamComputeResultSectionRangeType.OK,ConsistencyGraphCtrlComputeResultSectionRangeType.OK},
+            {ParamComputeResultSectionRangeType.OutOfSection,ConsistencyGraphCtrlComputeResultSectionRangeType.OutOfSection},
         };
 
 
@@ -246,7 +246,7 @@ namespace LabXpertDmuClient
                 rowDrawData.L2Value = 0.67f;
                 foreach (var ins in instruments)
                 {
-                    if (targetType == TargetValueType.IvdGroup && ins.IsTargetIvd)
+                    if (targetType == TargetValueType.TargetIvdResult && ins.IsTargetIvd)
                         continue;
                     var insPair = new Pair<string, string>(ins.SerialNo, ins.Name);
                     rowDrawData.InstrumentSerialNoPairs.Add(insPair);
@@ -364,7 +364,7 @@ namespace LabXpertDmuClient
             var serialNos = new List<string>();
             // Under IvdGroup the target instrument only supplies target values, so it gets no
             // points of its own. This matches the rows built in GetConsistencyRowDrawData.
-            if (targetType == TargetValueType.IvdGroup)
+            if (targetType == TargetValueType.TargetIvdResult)
             {
                 serialNos = curCondition.GroupInfo.IvdInfos.Where(p => !p.IsTargetIvd).Select(p => p.SerialNo).ToList();
             }
@@ -437,7 +437,7 @@ namespace LabXpertDmuClient
                                             result.PointDrawData.OutOfCtrlUpLimit = targetValue == null ? (double?)null : targetValue.Upper;
                                             result.PointDrawData.OutOfCtrlDowmLimit = targetValue == null ? (double?)null : targetValue.Low;
                                             result.PointDrawData.DeviationType = TransOffsetType(targetValue == null ? OffsetType.AbsoluteVal : targetValue.DeviationType);
-                                            result.PointDrawData.ParamSectionRangeType = TransParamSectionRangeType(targetValue == null ? ParamComputeResultSectionRangeType.Normal : targetValue.ComputeResultSectionRangeType);
+                                            result.PointDrawData.ParamSectionRangeType = TransParamSectionRangeType(targetValue == null ? ParamComputeResultSectionRangeType.None : targetValue.ComputeResultSectionRangeType);
                                         }
                                         else
                                         {
@@ -489,7 +489,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private ConsistencyParamComputeResult GetTargetValue(ConsistencyFilterCondition filterCondition, TargetValueType targetValueType, ConsistencySampleDto sample, string paramName)
         {
-            if (targetValueType == TargetValueType.Global)
+            if (targetValueType == TargetValueType.IvdsMeanValue)
             {
                 var ret = sample.MeanResults.FirstOrDefault(p => p.ParamName == paramName);
                 return ret;
@@ -548,7 +548,7 @@ namespace LabXpertDmuClient
         private ConsistencyGraphCtrlComputeResultSectionRangeType TransParamSectionRangeType(ParamComputeResultSectionRangeType srcType)
         {
             if (!ParamSectionRangeTypeDic.ContainsKey(srcType))
-                return ConsistencyGraphCtrlComputeResultSectionRangeType.Normal;
+                return ConsistencyGraphCtrlComputeResultSectionRangeType.None;
             return ParamSectionRangeTypeDic[srcType];
         }
 

@@ -634,7 +634,7 @@ namespace LabXpertDmuClient
                 // iModule give 2 + 3 × (1 + 4) = 17 rows.
                 foreach (ConsistencyGroupInControlParamRange paramRange in paramRanges)
                 {
-                    if (curGroup.TargetType == TargetValueType.iModule)
+                    if (curGroup.TargetType == TargetValueType.IvdsMeanValue)
                     {
                         int idx0 = this.dgvList.Rows.Add();
                         this.dgvList.Rows[idx0].Tag = new ParamRowTag(paramRange.ParamName, string.Empty,string.Empty,true, true);
@@ -1333,7 +1333,7 @@ namespace LabXpertDmuClient
             this.timeRangeSep.Identifier = null;
             this.timeRangeSep.LineEndCap = System.Drawing.Drawing2D.LineCap.Square;
             this.timeRangeSep.LineStartCap = System.Drawing.Drawing2D.LineCap.Square;
-            this.timeRangeSep.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Dash;
+            this.timeRangeSep.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Vertical;
             this.timeRangeSep.LineWidth = 1F;
             this.timeRangeSep.Location = new System.Drawing.Point(587, 17);
             this.timeRangeSep.Name = "timeRangeSep";
@@ -1349,7 +1349,7 @@ namespace LabXpertDmuClient
             this.dataFilterRangeLine.Identifier = null;
             this.dataFilterRangeLine.LineEndCap = System.Drawing.Drawing2D.LineCap.Square;
             this.dataFilterRangeLine.LineStartCap = System.Drawing.Drawing2D.LineCap.Square;
-            this.dataFilterRangeLine.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Dash;
+            this.dataFilterRangeLine.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Vertical;
             this.dataFilterRangeLine.LineWidth = 1F;
             this.dataFilterRangeLine.Location = new System.Drawing.Point(1089, 13);
             this.dataFilterRangeLine.Name = "dataFilterRangeLine";

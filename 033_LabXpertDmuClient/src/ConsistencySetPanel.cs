@@ -671,7 +671,7 @@ namespace LabXpertDmuClient
             msg = string.Empty;
             //是否有共通的模式类型
             var commonType = ClientServiceOP.Instance.ConsistencyManagementService.GetConsistencyIVDsCommonType(ivdInfoDtos);
-            if (commonType == ConsistencyIVDType.IVD_TYPE_NONE)
+            if (commonType == ConsistencyIVDType.None)
             {
                 msg = ResManager.GetStrOrId("IDS_CONSISTENCY_SAMETIVDSTYPE");
                 return false;
@@ -1295,7 +1295,7 @@ namespace LabXpertDmuClient
             model.GroupIdentifier = curGroupData.Identifier;
             model.GroupName = curGroupData.GroupName;
             model.Ivds = ConsistencyHelper.GroupIvdData2IvdinfoDto(curGroupData.Ivds, this.analyzersIvdsSet);
-            model.TargetValType = curGroupData.AvgAsTarget ? TargetValueType.TargetValueTypeMean : TargetValueType.TargetValueTypeConstant;
+            model.TargetValType = curGroupData.AvgAsTarget ? TargetValueType.IvdsMeanValue : TargetValueType.TargetIvdResult;
             model.ConsistencyGroupSampleInfoSet = this.CollectCurDgvSampleInfo().ToArray();
             model.ConsistencyGroupRackOrderSet = this.CollectCurDgvRackOrder().ToArray();
             model.ConsistencyGroupInControlParamRangeSet = this.CollectCurDgvParamRanges().ToArray();
@@ -1839,7 +1839,7 @@ namespace LabXpertDmuClient
                 return;
             }
             var curCommonType = ClientServiceOP.Instance.ConsistencyManagementService.GetConsistencyIVDsCommonType(curIvds);
-            if (curCommonType == ConsistencyIVDType.IVD_TYPE_NONE)
+            if (curCommonType == ConsistencyIVDType.None)
             {
                 return;
             }

@@ -68,7 +68,7 @@ namespace LabXpertDmuClient
             new List<ItemType>() { ItemType.None}, UIHelper.GetItemTypeString);
 
         /// <summary>
-        /// Calibration is not offered as a report type, matching the item types above.
+        /// Unknown is not offered as a report type, matching None in the item types above.
         /// </summary>
         private static Dictionary<ReportType, string> ReportTypeCollection = InitItemCollection<ReportType>(
             new List<ReportType>() { ReportType.Unknown }, UIHelper.GetReportTypeString);
@@ -79,9 +79,8 @@ namespace LabXpertDmuClient
         private static Dictionary<ReexamState, string> ReexamStateCollection = InitItemCollection<ReexamState>(
             new List<ReexamState>() { }, UIHelper.GetReexamStateString);
 
-        //IDS_SAMPLE_NOTRUN，IDS_SAMPLE_INVALID界面中不要界面提供供选择的选项
         private static Dictionary<SampleTabSampleState, string> SampleTabSampleStateCollection  = InitItemCollection<SampleTabSampleState>(
-            new List<SampleTabSampleState>() { SampleTabSampleState.SampleNotRun,SampleTabSampleState.SampleInvalid}, UIHelper.GetSampleTabSampleStateString);
+            new List<SampleTabSampleState>() { }, UIHelper.GetSampleTabSampleStateString);
 
         /// <summary>
         /// The scan, print and danger collections exclude nothing, because they must contain
@@ -97,25 +96,21 @@ namespace LabXpertDmuClient
         private static Dictionary<SampleTabDangerState, string> SampleDangerStateCollection  = InitItemCollection<SampleTabDangerState>(
             new List<SampleTabDangerState>() { }, UIHelper.GetSampleDangerStateString);
 
-        //去掉steady的筛选选项
         private static Dictionary<SampleTabCommunicationState, string> TransmitStateCollection  = InitItemCollection<SampleTabCommunicationState>(
-            new List<SampleTabCommunicationState>() { SampleTabCommunicationState.Steady }, UIHelper.GetTransmitStateString);
+            new List<SampleTabCommunicationState>() { }, UIHelper.GetTransmitStateString);
 
-        /// <summary>
-        /// CBC_PLT_Parameter is not offered as an alert filter.
-        /// </summary>
         private static Dictionary<AbnormalAlertType, string> AbnormalAlertTypeCollection  = InitItemCollection<AbnormalAlertType>(
-            new List<AbnormalAlertType>() { AbnormalAlertType.CBC_PLT_Parameter }, UIHelper.GetAbnormalAlertTypeString);
+            new List<AbnormalAlertType>() { }, UIHelper.GetAbnormalAlertTypeString);
 
         //血模状态
         private static Dictionary<BloodMode, string> BloodModeCollection  = InitItemCollection<BloodMode>(
-            new List<BloodMode>() { BloodMode.Unknown }, UIHelper.GetBloodModeString );
+            new List<BloodMode>() { BloodMode.None }, UIHelper.GetBloodModeString );
 
         /// <summary>
         /// Unknown is not offered as a sampling mode, just as with blood mode above.
         /// </summary>
         private static Dictionary<SampleMode, string> SampleModeCollection  = InitItemCollection<SampleMode>(
-            new List<SampleMode>() { SampleMode.Unknown }, UIHelper.GetSampleModeString );
+            new List<SampleMode>() { SampleMode.None }, UIHelper.GetSampleModeString );
 
         /// <summary>
         /// This is shared by every panel and replaced by each constructor, so all panels see the
@@ -246,7 +241,7 @@ namespace LabXpertDmuClient
         public override bool CanLeave()
         {
             // Tabs that allow no customizing have nothing to check or save.
-            if (GetTabAllowCustomizedLevel(srcSampleTabSpecification) == SampleTabAllowCustomizedLevel.NotSupport)
+            if (GetTabAllowCustomizedLevel(srcSampleTabSpecification) == SampleTabAllowCustomizedLevel.NotAllowed)
             {
                 return true;
             }
@@ -348,7 +343,7 @@ namespace LabXpertDmuClient
             try
             {
                 var allowCustomizedLevel = GetTabAllowCustomizedLevel(srcSampleTabSpecification);
-                if (allowCustomizedLevel == SampleTabAllowCustomizedLevel.NotSupport)
+                if (allowCustomizedLevel == SampleTabAllowCustomizedLevel.NotAllowed)
                 {
                     // AutoScrollPosition is zero or negative. Adding its Y moves the painted
                     // shapes up together with the scrolled controls.
@@ -497,7 +492,7 @@ namespace LabXpertDmuClient
             var sampleDangerState = specification.SampleTabDangerState;
             SetComboBoxValue(ComboBoxSampleDangerStateName, new CustomButton.CustomButtonDropDownItem(sampleDangerState, SampleDangerStateCollection[sampleDangerState]));
             // "More" counts as unfiltered only when all three drop-downs are Unknown.
-            if (sampleScanState == SampleScanState.Unknown && samplePrintState == SampleTabPrintState.Unknown && sampleDangerState == SampleTabDangerState.Unknown)
+            if (sampleScanState == SampleScanState.None && samplePrintState == SampleTabPrintState.None && sampleDangerState == SampleTabDangerState.None)
             {
                 SetAllLabelFontColorAndSelectedState(GetControlName<FilterType>(FilterType.MoreCondition, FilterType.MoreCondition), 0);
             }
@@ -870,13 +865,13 @@ namespace LabXpertDmuClient
                 lblTATConditonName, ResManager.GetStrOrId("IDS_ALERT_SAMPLE_TAT_STATE"),
                 FilterType.TATCondition,
                 GetFilterStateCollection<SampleTabTATState>(
-                    new List<SampleTabTATState>() { SampleTabTATState.Unknown }, UIHelper.GetTATStateString)));
+                    new List<SampleTabTATState>() { SampleTabTATState.None }, UIHelper.GetTATStateString)));
             //创建是否急诊过滤项
             conditionContent.Add(FilterType.EmergencyCondition, CreateFilterControls(
                 lblEmergencyName, ResManager.GetStrOrId("IDS_ALERT_SAMPLE_URGENT_STATE"),
                 FilterType.EmergencyCondition,
                 GetFilterStateCollection<SampleTabEmergencyState>(
-                    new List<SampleTabEmergencyState>() { SampleTabEmergencyState.Unknown }, UIHelper.GetEmergencyStateString)));
+                    new List<SampleTabEmergencyState>() { SampleTabEmergencyState.None }, UIHelper.GetEmergencyStateString)));
             //创建血模状态过滤项
             conditionContent.Add(FilterType.BloodModeCondition, CreateFilterControls(
                 lblBloodModeCondition, ResManager.GetStrOrId("IDS_TITLE_BLOOD_MODE"),
@@ -1108,7 +1103,7 @@ namespace LabXpertDmuClient
             // GetCurrentSampleTabSpecification compares against this same text.
             txbTabName.Text = ResManager.GetStrOrId(this.srcSampleTabSpecification.SampleTabName);
             var allowCustomizedLevel = GetTabAllowCustomizedLevel(srcSampleTabSpecification);
-            var visible = allowCustomizedLevel == SampleTabAllowCustomizedLevel.NotSupport ? false : true;
+            var visible = allowCustomizedLevel == SampleTabAllowCustomizedLevel.NotAllowed ? false : true;
             // Today tabs and tabs that allow no customizing hide the name. The restore button is
             // hidden only for the latter.
             lblTabName.Visible = visible && (srcSampleTabSpecification.CusSampleTabType != SampleTabType.Today);
@@ -1132,7 +1127,7 @@ namespace LabXpertDmuClient
 
             //不支持任何条件过滤的情况直接退出
             var allowCustomizedLevel = GetTabAllowCustomizedLevel(specification);
-            var visible = allowCustomizedLevel == SampleTabAllowCustomizedLevel.NotSupport ? false : true;
+            var visible = allowCustomizedLevel == SampleTabAllowCustomizedLevel.NotAllowed ? false : true;
             if (visible == false)
             {
                 return;
@@ -1176,7 +1171,7 @@ namespace LabXpertDmuClient
             var itemTypeAndResultPrintLineHeight = conditionStartPosition.Y + OneRowHeight;
             // At this level only report type, machine and rack are offered. The frame closes one
             // row below the rack row, and the rest is skipped.
-            if (allowCustomizedLevel == SampleTabAllowCustomizedLevel.AllSampleFilterConditions)
+            if (allowCustomizedLevel == SampleTabAllowCustomizedLevel.AllAllowed)
             {
                 ConditionBorderSeparateLevelLineStartPointItemTypePart =
                     new Point(ConditionBorderStartPoint.X, itemTypeAndResultPrintLineHeight);
@@ -1659,11 +1654,11 @@ namespace LabXpertDmuClient
             var extraInfo = DictionaryServiceOP.AllowCustomizedTabsInfos;
             if (extraInfo == null)
             {
-                return SampleTabAllowCustomizedLevel.NotSupport;
+                return SampleTabAllowCustomizedLevel.NotAllowed;
             }
             if (!extraInfo.ContainsKey(specification.CusSampleTabType))
             {
-                return SampleTabAllowCustomizedLevel.NotSupport;
+                return SampleTabAllowCustomizedLevel.NotAllowed;
             }
             return extraInfo[specification.CusSampleTabType];
         }
@@ -1682,8 +1677,7 @@ namespace LabXpertDmuClient
             //一台分析仪上可能包含多个IVD
             foreach (var analyzer in analyzers)
             {
-                // QC analyzers get no machine buttons.
-                if (analyzer == null || analyzer.Channel == AnalyzerChannelType.QC)
+                if (analyzer == null)
                 {
                     continue;
                 }
@@ -2798,11 +2792,11 @@ namespace LabXpertDmuClient
             //取得通讯状态
             sampleSpecification.TransmitState = this.GetCondition<SampleTabCommunicationState>(FilterType.CommunicationConditon);
             //取得更多状态
-            sampleSpecification.SampleScanState = GetComboBoxCondition(ComboBoxSampleScanStateName, SampleScanState.Unknown);
+            sampleSpecification.SampleScanState = GetComboBoxCondition(ComboBoxSampleScanStateName, SampleScanState.None);
             // The three "More" drop-downs fall back to Unknown when they are not on the panel or
             // have no value selected.
-            sampleSpecification.PrintState = GetComboBoxCondition(ComboBoxSamplePrintStateName, SampleTabPrintState.Unknown);
-            sampleSpecification.SampleTabDangerState = GetComboBoxCondition(ComboBoxSampleDangerStateName, SampleTabDangerState.Unknown);
+            sampleSpecification.PrintState = GetComboBoxCondition(ComboBoxSamplePrintStateName, SampleTabPrintState.None);
+            sampleSpecification.SampleTabDangerState = GetComboBoxCondition(ComboBoxSampleDangerStateName, SampleTabDangerState.None);
             //取得TAT状态
             sampleSpecification.SampleTabTATStates = this.GetCondition<SampleTabTATState>(FilterType.TATCondition);
             //取得急诊状态
@@ -3291,9 +3285,9 @@ namespace LabXpertDmuClient
         /// </summary>
         private void ConditionMoreRestore()
         {
-            SetComboBoxValue(ComboBoxSampleScanStateName, new CustomButton.CustomButtonDropDownItem(SampleScanState.Unknown, SampleScanStateCollection[SampleScanState.Unknown]));
-            SetComboBoxValue(ComboBoxSamplePrintStateName, new CustomButton.CustomButtonDropDownItem(SampleTabPrintState.Unknown, SamplePrintStateCollection[SampleTabPrintState.Unknown]));
-            SetComboBoxValue(ComboBoxSampleDangerStateName, new CustomButton.CustomButtonDropDownItem(SampleTabDangerState.Unknown, SampleDangerStateCollection[SampleTabDangerState.Unknown]));
+            SetComboBoxValue(ComboBoxSampleScanStateName, new CustomButton.CustomButtonDropDownItem(SampleScanState.None, SampleScanStateCollection[SampleScanState.None]));
+            SetComboBoxValue(ComboBoxSamplePrintStateName, new CustomButton.CustomButtonDropDownItem(SampleTabPrintState.None, SamplePrintStateCollection[SampleTabPrintState.None]));
+            SetComboBoxValue(ComboBoxSampleDangerStateName, new CustomButton.CustomButtonDropDownItem(SampleTabDangerState.None, SampleDangerStateCollection[SampleTabDangerState.None]));
             // The three drop-downs are set back to Unknown and "All" is forced to selected,
             // matching the state FillItemContent shows for an unfiltered tab.
             SetAllLabelFontColorAndSelectedState(GetControlName<FilterType>(FilterType.MoreCondition, FilterType.MoreCondition), 0);

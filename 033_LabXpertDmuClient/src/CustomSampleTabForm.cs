@@ -475,11 +475,8 @@ namespace LabXpertDmuClient
                 item.UseMnemonic = false;
                 item.IsShowCheckBox = true;
                 item.IsCheckBoxChecked = tag.IsOnShow;
-                // These four tab types show their checkbox but cannot have it toggled by the user.
-                item.IsAllowEditCheck = tag.Type != SampleTabType.HalfAuto &&
-                                        tag.Type != SampleTabType.Histoblasma &&
-                                        tag.Type != SampleTabType.RackCache &&
-                                        tag.Type != SampleTabType.SampleEvaluation;
+                // The rack cache tab shows its checkbox but cannot have it toggled by the user.
+                item.IsAllowEditCheck = tag.Type != SampleTabType.RackCache;
 
                 // Width is taken only after the text is set, since the needed width follows the
                 // text.

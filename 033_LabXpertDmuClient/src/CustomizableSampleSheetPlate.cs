@@ -647,7 +647,7 @@ namespace LabXpertDmuClient
         {
             if (string.IsNullOrEmpty(curSortColumn))
             {
-                return SampleOrderField.CreateTime;
+                return SampleOrderField.Time;
             }
 
             return ChangeColNameToOrderField(curSortColumn);
@@ -938,11 +938,11 @@ namespace LabXpertDmuClient
                     keyAdded = Add(model.Danger, id, order);
                     model.Danger = keyAdded.Value;
                     break;
-                case SampleGroupType.TATAlarm:
+                case SampleGroupType.TatAlarm:
                     keyAdded = Add(model.TATAlarm, id, order);
                     model.TATAlarm = keyAdded.Value;
                     break;
-                case SampleGroupType.TATWarning:
+                case SampleGroupType.TatWarning:
                     keyAdded = Add(model.TATWarning, id, order);
                     model.TATWarning = keyAdded.Value;
                     break;
@@ -1465,20 +1465,20 @@ namespace LabXpertDmuClient
                 throw new ArgumentNullException();
             }
 
-            SampleOrderField colType = SampleOrderField.CreateTime;
+            SampleOrderField colType = SampleOrderField.Time;
             switch (colName)
             {
                 case "Time":
-                    colType = SampleOrderField.CreateTime;
+                    colType = SampleOrderField.Time;
                     break;
                 case ListColumnNames.SampleId:
-                    colType = SampleOrderField.SampleID;
+                    colType = SampleOrderField.SampleId;
                     break;
                 case ListColumnNames.SerialNo:
-                    colType = SampleOrderField.SerialID;
+                    colType = SampleOrderField.SerialNo;
                     break;
                 case ListColumnNames.TubePos:
-                    colType = SampleOrderField.TubePosition;
+                    colType = SampleOrderField.TubePos;
                     break;
                 case ListColumnNames.PatientID:
                     colType = SampleOrderField.PatientID;
@@ -1487,7 +1487,7 @@ namespace LabXpertDmuClient
                     colType = SampleOrderField.PatientName;
                     break;
                 case ListColumnNames.InstrumentName:
-                    colType = SampleOrderField.DeviceID;
+                    colType = SampleOrderField.InstrumentName;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -1769,7 +1769,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private static void SetCellColor(DataGridViewCellFormattingEventArgs e, Quavito.Hematology.LabXpertServices.HighLowAlaram alarm)
         {
-            if (DisplayConfigHelper.Instance.ColorPosition == Quavito.Hematology.LabXpertServices.ColorPosition.Text)
+            if (DisplayConfigHelper.Instance.ColorPosition == Quavito.Hematology.LabXpertServices.ColorPosition.TextColor)
             {
                 if (alarm == Quavito.Hematology.LabXpertServices.HighLowAlaram.High)
                 {

@@ -421,7 +421,7 @@ namespace LabXpertDmuClient
         {
             SampleStatisticOption option = new SampleStatisticOption
             {
-                StatisticType = rdoMonthStatType.Checked ? DailySampleStatistiType.CURRENT_MONTH_STAT : DailySampleStatistiType.CUSTOM_DURATION_STAT,
+                StatisticType = rdoMonthStatType.Checked ? DailySampleStatistiType.Monthly : DailySampleStatistiType.Custom,
                 StatisticInstrumentSerialNo = GetCurSelectedSerialNos().ToArray(),
                 StatisticInstrumentType = GetCurSelectedInstrumetTypes().ToArray(),
                 BeginDate = timePickerStart.Value.Date,
@@ -592,8 +592,8 @@ namespace LabXpertDmuClient
                 switch (resultDto.StatisticOption.StatisticType)
                 {
                     //自定义统计
-                    case DailySampleStatistiType.CURRENT_MONTH_STAT:
-                    case DailySampleStatistiType.CUSTOM_DURATION_STAT:
+                    case DailySampleStatistiType.Monthly:
+                    case DailySampleStatistiType.Custom:
                         isExportSucess = ExportCustomStatisticResut(saveFile.FileName);
                         break;
                     default:

@@ -179,7 +179,7 @@ namespace LabXpertDmuClient
         /// index, or every later pair shifts.
         /// </summary>
         private static Dictionary<UnitSuitType, string> unitSuitTypeDict = CollectionAdditory.CreateDictionary<UnitSuitType, string>(
-                new UnitSuitType[] { UnitSuitType.USA, UnitSuitType.Canada, UnitSuitType.China, UnitSuitType.User, UnitSuitType.Britain, UnitSuitType.Netherlands,UnitSuitType.International ,UnitSuitType.Euro},
+                new UnitSuitType[] { UnitSuitType.America, UnitSuitType.Canada, UnitSuitType.Chinese, UnitSuitType.Custom, UnitSuitType.English, UnitSuitType.Holand,UnitSuitType.SI ,UnitSuitType.Europe},
                 new string[] { "IDS_GESETTING_PARAUNIT_USA", "IDS_GESETTING_PARAUNIT_CANADA", "IDS_GESETTING_PARAUNIT_CHINA", "IDS_COUNT_USRR_DEFINED", "IDS_GESETTING_PARAUNIT_BRITAIN", "IDS_GESETTING_PARAUNIT_NETHERLANDS", "IDS_GESETTING_PARAUNIT_INTERNATIONAL", "IDS_GESETTING_PARAUNIT_EUROPE" });
 
         public static string GetUnitSuitStr(UnitSuitType type)
@@ -202,16 +202,16 @@ namespace LabXpertDmuClient
             }
             // Text that matches no suite falls back to International, so a label from another
             // language silently selects International.
-            return UnitSuitType.International;
+            return UnitSuitType.SI;
         }
         #endregion
         #region GenderType
         /// <summary>
-        /// Unknown maps to the empty id, so GetGenderTypeStr(Unknown) shows a blank entry. Other is
+        /// None maps to the empty id, so GetGenderTypeStr(None) shows a blank entry. Unknown is
         /// paired with the resource id IDS_SAMPLE_INFO_GENDER_UNKNOWN.
         /// </summary>
         private static Dictionary<GenderType, string> genderTypeDict = CollectionAdditory.CreateDictionary<GenderType, string>(
-        new GenderType[] { GenderType.Unknown, GenderType.Male, GenderType.Female, GenderType.Other },
+        new GenderType[] { GenderType.None, GenderType.Male, GenderType.Female, GenderType.Unknown },
         new string[] { string.Empty, "IDS_SAMPLE_INFO_MALE", "IDS_SAMPLE_INFO_FEMALE", "IDS_SAMPLE_INFO_GENDER_UNKNOWN" });
         public static string GetGenderTypeStr(GenderType type)
         {

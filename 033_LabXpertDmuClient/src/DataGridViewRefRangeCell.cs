@@ -99,8 +99,8 @@ namespace LabXpertDmuClient
                         this.measureValue , this.upRangeValue ,this.fmtValue, new Font("宋体", this.TextFont.Size, FontStyle.Regular));
                     // The width is rounded up, for example 10.2 becomes 11.
                     drawInfo.UpLowValueWidth = (int)Math.Ceiling(lenMaxUpLow);
-                    RefRangeCustomDraw.CustomDrawRefRangeRectImageAndText(graphics, r, drawInfo, CustomStyle.Flat,
-                        RefRangeDrawType.TypeNormalSampRight,false);
+                    RefRangeCustomDraw.CustomDrawRefRangeRectImageAndText(graphics, r, drawInfo, CustomStyle.CustomStyle_Lab,
+                        RefRangeDrawType.GraphicAfterText,false);
                 }
             }
             catch (Exception)

@@ -133,7 +133,7 @@ namespace LabXpertDmuClient
             // A full refresh takes precedence: any open edit is cancelled first, then the
             // collection reloads and the rest of this tick (updates, appends, alarms, current
             // sample) is skipped.
-            if (CollectionState.RefreshSamples == (ret.State & CollectionState.RefreshSamples))
+            if (CollectionState.ForceFresh == (ret.State & CollectionState.ForceFresh))
             {
                 if (this.sampleViewModel != null && this.sampleViewModel.IsEditing)
                 {
@@ -145,7 +145,7 @@ namespace LabXpertDmuClient
             }
 
             // 集合样本刷新
-            if (CollectionState.UpdateSamples == (ret.State & CollectionState.UpdateSamples))
+            if (CollectionState.NeedFresh == (ret.State & CollectionState.NeedFresh))
             {
                 List<string> dirtyIds = ClientServiceOP.Instance.SampleManagerService.GetDirtySamples(sampleSpecification.CusSampleTabType);
                 if (dirtyIds != null && dirtyIds.Count > 0)
@@ -156,14 +156,14 @@ namespace LabXpertDmuClient
 
             // Flags are tested separately, so one tick can report both updated and appended
             // samples.
-            if (CollectionState.AppendSamples == (ret.State & CollectionState.AppendSamples))
+            if (CollectionState.True == (ret.State & CollectionState.True))
             {
                 this.collectionModel.RaiseSampleCollectionAdded(ret.AddSamples);
             }
             
             //Alarm updated.
             CollectionState alarmState = ClientServiceOP.Instance.SampleManagerService.PollAlarmSampleCollectionData(sampleSpecification.CusSampleTabType);
-            if (CollectionState.NotifyAlarmSample == (alarmState & CollectionState.NotifyAlarmSample))
+            if (CollectionState.NeedFresh == (alarmState & CollectionState.NeedFresh))
             {
                 this.collectionModel.RaiseAlarmSamplesNotice();
             }

@@ -254,7 +254,7 @@ namespace LabXpertDmuClient
 				dto.BdReportParams = bdParamsOrder.ToArray();
 				dto.BlReportParams = blParamsOrder.ToArray();
 				dto.MicroParams = microParamsOrder.ToArray();
-				dto.ColorPosition = rdoBkgColor.Checked ? ColorPosition.Background : ColorPosition.Text;
+				dto.ColorPosition = rdoBkgColor.Checked ? ColorPosition.BkgdColor : ColorPosition.TextColor;
 				dto.FilterAnalyzers = filterAnalyzers.ToArray();
 
 				bool success = ClientServiceOP.Instance.ServerConfigService.UpdateUserDisplayConfig(dto);
@@ -359,7 +359,7 @@ namespace LabXpertDmuClient
 
 		private void RefrshColorSet()
 		{
-			if (DisplayConfigHelper.Instance.ColorPosition == ColorPosition.Text)
+			if (DisplayConfigHelper.Instance.ColorPosition == ColorPosition.TextColor)
 			{
 				rdoTextColor.Select();
 			}
@@ -390,8 +390,8 @@ namespace LabXpertDmuClient
 		{
 			cbSelectQcMonthType.Checked = DisplayConfigHelper.Instance.AllowSelectQcMonthType;
 
-			// The QC group is shown only to users who pass the AuthCode.Others check.
-			gbxQc.Visible = ClientServiceOP.Instance.UserService.Validate(AuthCode.Others);
+			// The QC group is shown only to users who pass the AuthCode.QcMonthDisplayTypeSetup check.
+			gbxQc.Visible = ClientServiceOP.Instance.UserService.Validate(AuthCode.QcMonthDisplayTypeSetup);
 		}
 
 		private void RefreshDisplayNameFormatSet()
@@ -429,10 +429,6 @@ namespace LabXpertDmuClient
 		private void RefreshAnalyzers()
 		{
 			var analyzers = ClientServiceOP.Instance.AnalyzerManagerService.GetAnalyzers();
-			if (analyzers != null)
-			{
-				analyzers = analyzers.Where(p => p.Channel != AnalyzerChannelType.DryChemistry).ToArray();
-			}
 
 			if (analyzers != null && analyzers.Length > 0)
 			{
@@ -492,24 +488,10 @@ namespace LabXpertDmuClient
 				}
 				if (info.Channel == AnalyzerChannelType.CommportChannel)
 				{
-					// Blood and body-fluid analyzers read IVDs[0], so they need at least one IVD
-					// entry. The name falls back to the serial number for blood and to the IP for
-					// body fluid.
+					// Comm-port analyzers read IVDs[0], so they need at least one IVD entry. The
+					// name falls back to the serial number.
 					var name = info.IVDs[0].Name;
 					return string.IsNullOrEmpty(name) ? info.IVDs[0].SerialNo : name;
-				}
-				if (AnalyzerChannelType.BodyFluid == info.Channel)
-				{
-					var name = info.IVDs[0].Name;
-					return string.IsNullOrEmpty(name) ? info.IVDs[0].IP : name;
-				}
-				if (AnalyzerChannelType.AutoSmear == info.Channel)
-				{
-					return info.Name;
-				}
-				if (AnalyzerChannelType.DryChemistry == info.Channel)
-				{
-					return info.IVDs[0].Name;
 				}
 			}
 			return string.Empty;
@@ -663,7 +645,7 @@ namespace LabXpertDmuClient
 			var traceSuccess = false;
 			try
 			{
-				CellSeriesType[] allParams = { CellSeriesType.PLT, CellSeriesType.RBC, CellSeriesType.WBC, CellSeriesType.FPP, CellSeriesType.BF };
+				CellSeriesType[] allParams = { CellSeriesType.PLT, CellSeriesType.RBC, CellSeriesType.WBC };
 				displayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new[] { ParamUseType.RePort }, allParams, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None);
 				// Remainder is the offered parameters minus those already selected. Selected names
 				// are not filtered against the offered set, so a saved name the server no longer
@@ -723,7 +705,7 @@ namespace LabXpertDmuClient
 		private void RefreshDisplayColDgvData()
 		{
 			var selectedCols = displayCols;
-			var forbiddenCols = new List<SampleListCol> { SampleListCol.Position };
+			var forbiddenCols = new List<SampleListCol> { SampleListCol.TubePos };
 			// Every column not yet selected is offered except Position, which can never be added.
 			// For example, with 10 enum values, 4 selected and Position not among them, 5 are
 			// offered.
@@ -788,7 +770,7 @@ namespace LabXpertDmuClient
 			/// <summary>
 			/// SampleID and MemberIden are fixed and cannot be removed or moved.
 			/// </summary>
-			public bool IsFixed { get { return column == SampleListCol.SampleID || column == SampleListCol.MemberIden; } }
+			public bool IsFixed { get { return column == SampleListCol.SampleId || column == SampleListCol.SampleState; } }
 
 			public override string ToString()
 			{

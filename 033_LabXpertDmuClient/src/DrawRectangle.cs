@@ -96,7 +96,7 @@ namespace LabXpertDmuClient
 
                 // Corners use a 10 px radius. The fill goes first, then the text, then the border,
                 // so the outline stays on top of both.
-                using (GraphicsPath path = DrawHelper.RoundRectangle(r, roundRadius, Corners.AllCorners))
+                using (GraphicsPath path = DrawHelper.RoundRectangle(r, roundRadius, Corners.All))
                 {
                     g.FillPath(brush, path);
 

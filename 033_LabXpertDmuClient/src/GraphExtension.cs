@@ -211,14 +211,14 @@ namespace LabXpertDmuClient
         {
             switch (multiple)
             {
-                case MultipleType.OneX:
-                    return MultipleFactor.OneX;
-                case MultipleType.OneX_4:
-                    return MultipleFactor.OneX_4;
-                case MultipleType.OneX_16:
-                    return MultipleFactor.OneX_16;
+                case MultipleType.None:
+                    return MultipleFactor.None;
+                case MultipleType.Three:
+                    return MultipleFactor.Three;
+                case MultipleType.Eight:
+                    return MultipleFactor.Eight;
                 default:
-                    return MultipleFactor.OneX;
+                    return MultipleFactor.None;
             }
         }
     }

@@ -234,10 +234,6 @@ namespace LabXpertDmuClient
             {
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_EDITTING");
             }
-            else if (OperateResult.InvalidActionForMicro == result)
-            {
-                MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_INVALID_NOT_SUPPORT_MICRO_AUDIT");
-            }
             else if (OperateResult.OutOfDate == result)
             {
                 DialogResult dr = MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"),

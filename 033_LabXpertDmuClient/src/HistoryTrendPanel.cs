@@ -471,11 +471,11 @@ namespace LabXpertDmuClient
                         if (value != null && value.IsShowCustomParamHistoryResult(CustomParamCurrentUnit))
                         {
                             LabXpertServices.HintResult hintResult = value.HintResult;
-                            if (hintResult.Hlalarm == HighLowAlaram.H)
+                            if (hintResult.Hlalarm == HighLowAlaram.High)
                             {
                                 result[i].IsalarmH = true;
                             }
-                            if (hintResult.Hlalarm == HighLowAlaram.L)
+                            if (hintResult.Hlalarm == HighLowAlaram.Low)
                             {
                                 result[i].IsalarmL = true;
                             }
@@ -1432,7 +1432,7 @@ namespace LabXpertDmuClient
             var instrumentTypes = GetAllInstrumentTypes(model, historyInfos);
             var clientServiceOP = ClientServiceOP.Instance.SampleManagerService;
             var graphDataTypes = clientServiceOP.GetSpecificClassGraphDataTypes(instrumentTypes, new ReportType[] { this.Report },
-                new UserGraphClass[] { UserGraphClass.Normal, UserGraphClass.Research });
+                new UserGraphClass[] { UserGraphClass.Hist, UserGraphClass.ReportScatter, UserGraphClass.ResearchScatter });
             // The graph sections follow the current sample's graph only.
             var sampleGraph = LoadHistoryGraphManager.Instance.GetSampleGraph(
                 new SampleTestIdentifier(model.Identifier, model.CurrentTest.Identifier));

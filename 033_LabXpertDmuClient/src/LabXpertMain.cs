@@ -447,8 +447,8 @@ namespace LabXpertDmuClient
 
             foreach (SampleTabSpecification spec in sampleTabSpecs)
             {
-                // Null specs and analyzer tabs get no command item in this bar.
-                if (spec == null || spec.CusSampleTabType == SampleTabType.AnalyerTabs)
+                // Null specs get no command item in this bar.
+                if (spec == null)
                 {
                     continue;
                 }
@@ -1257,7 +1257,7 @@ namespace LabXpertDmuClient
             TraceLogger.RecordInfo("Check RAID1 result is:{0}", raidStatus.ToString());
             // A Windows Forms timer keeps ticking while the modal box pumps messages, so the flag
             // stops a second warning from opening over the first.
-            if (raidStatus == RAID1Status.Warning && !isPromptingRAID1Error)
+            if (raidStatus == RAID1Status.Unhealthy && !isPromptingRAID1Error)
             {
                 isPromptingRAID1Error = true;
                 //请检查数据存储盘的状态，存在异常！请及时联系客服咨询
@@ -1298,18 +1298,18 @@ namespace LabXpertDmuClient
 
             // OutOfControl takes precedence over Abnormal. The map gives Serious and Mild, and
             // Mild is the fallback for a missing entry.
-            if (status.Contains(QCPointControlStatus.OutOfControl))
+            if (status.Contains(QCPointControlStatus.LostControl))
             {
                 LabXpertMenuItem.BreathType type =
-                    outOfControlStutusBreathTypeMap.ContainsKey(QCPointControlStatus.OutOfControl) ?
-                    outOfControlStutusBreathTypeMap[QCPointControlStatus.OutOfControl] : LabXpertMenuItem.BreathType.Mild;
+                    outOfControlStutusBreathTypeMap.ContainsKey(QCPointControlStatus.LostControl) ?
+                    outOfControlStutusBreathTypeMap[QCPointControlStatus.LostControl] : LabXpertMenuItem.BreathType.Mild;
                 menuQc.StartBreath(LabXpertThemeManager.BreathInterval, (LabXpertMenuItem.BreathType)type);
             }
-            else if (status.Contains(QCPointControlStatus.Abnormal))
+            else if (status.Contains(QCPointControlStatus.Warning))
             {
                 LabXpertMenuItem.BreathType type =
-                    outOfControlStutusBreathTypeMap.ContainsKey(QCPointControlStatus.Abnormal) ?
-                    outOfControlStutusBreathTypeMap[QCPointControlStatus.Abnormal] : LabXpertMenuItem.BreathType.Mild;
+                    outOfControlStutusBreathTypeMap.ContainsKey(QCPointControlStatus.Warning) ?
+                    outOfControlStutusBreathTypeMap[QCPointControlStatus.Warning] : LabXpertMenuItem.BreathType.Mild;
                 menuQc.StartBreath(LabXpertThemeManager.BreathInterval, (LabXpertMenuItem.BreathType)type);
             }
             else
@@ -1323,8 +1323,8 @@ namespace LabXpertDmuClient
 
         private static Dictionary<QCPointControlStatus, LabXpertMenuItem.BreathType> outOfControlStutusBreathTypeMap =
             CollectionAdditory.CreateDictionary<QCPointControlStatus, LabXpertMenuItem.BreathType>(
-                QCPointControlStatus.Abnormal, LabXpertMenuItem.BreathType.Mild,
-                QCPointControlStatus.OutOfControl, LabXpertMenuItem.BreathType.Serious);
+                QCPointControlStatus.Warning, LabXpertMenuItem.BreathType.Mild,
+                QCPointControlStatus.LostControl, LabXpertMenuItem.BreathType.Serious);
 
         private void ShowOutOfControlQCStatusError(LabXpertMenuItem menu, InstrumentQCControlStautsSummary[] instrumentQCStatusSummary)
         {
@@ -1342,7 +1342,7 @@ namespace LabXpertDmuClient
         private void CheckAndPromptPrintError()
         {
             PrintPlatform.PrintFun.PrintErrorInfo info = PrintErrorHandler.Instance.DetectAndClearPrintError();
-            bool hasError = info.Code != PrintPlatform.PrintFun.PrintErrorCode.Success;
+            bool hasError = info.Code != PrintPlatform.PrintFun.PrintErrorCode.Ok;
             if (!hasError)
             {
                 return;
@@ -1401,7 +1401,7 @@ namespace LabXpertDmuClient
             // Checked every 10 s. A kicked user gets a message, then Application.Exit closes
             // without the quit prompt.
             UserStatus userStatus = ClientServiceOP.Instance.UserLoginService.GetUserStatus();
-            if (userStatus == UserStatus.Kicked)
+            if (userStatus == UserStatus.LogOff)
             {
                 ClientServiceOP.Instance.RemoveClient();
                 MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_NOTE_USER_KICKED"));
@@ -1922,11 +1922,11 @@ namespace LabXpertDmuClient
             var panel = switchHelper.CurrentPanel as SamplesViewBase;
             // Wildcard search stays in the current view. It needs both the panel's support and the
             // user's saved search type.
-            bool isWildcardSearchMatchModel = (panel != null && panel.SupportSearchSetTypes.Contains(UserSearchSetType.WildcardSearch));
+            bool isWildcardSearchMatchModel = (panel != null && panel.SupportSearchSetTypes.Contains(UserSearchSetType.Location));
             var config = ConfigProvider.ReadConfig<UserSampleSearchConfig>();
 
             bool wildcardSearch = isWildcardSearchMatchModel &&
-                ((null != config) && (UserSearchSetType.WildcardSearch == config.UserSampleSearchType));
+                ((null != config) && (UserSearchSetType.Location == config.UserSampleSearchType));
 
             if (wildcardSearch)
             {
@@ -1943,7 +1943,7 @@ namespace LabXpertDmuClient
 
             if (switchHelper.CurrentPanel is SearchedSamples)
             {
-                (switchHelper.CurrentPanel as SearchedSamples).RefreshSearch(args.DBQueryCondition, SearchType.Simple);
+                (switchHelper.CurrentPanel as SearchedSamples).RefreshSearch(args.DBQueryCondition, SearchType.None);
 
                 (switchHelper.CurrentPanel as SearchedSamples).PrepareForNextSimpleSearch();
             }
@@ -1969,7 +1969,7 @@ namespace LabXpertDmuClient
 
                 if (switchHelper.CurrentPanel is SearchedSamples)
                 {
-                    (switchHelper.CurrentPanel as SearchedSamples).RefreshSearch(advanceSearchForm.Conditon, SearchType.Advance);
+                    (switchHelper.CurrentPanel as SearchedSamples).RefreshSearch(advanceSearchForm.Conditon, SearchType.Advanced);
                 }
             }
         }
@@ -2041,7 +2041,7 @@ namespace LabXpertDmuClient
 
             if (switchHelper.CurrentPanel is SearchedSamples)
             {
-                (switchHelper.CurrentPanel as SearchedSamples).RefreshSearch(GenerateDbQueryCondition(e, range), SearchType.Advance);
+                (switchHelper.CurrentPanel as SearchedSamples).RefreshSearch(GenerateDbQueryCondition(e, range), SearchType.Advanced);
             }
         }
 
@@ -2431,7 +2431,7 @@ namespace LabXpertDmuClient
             this.otherPanel.Location = new System.Drawing.Point(1526, 0);
             this.otherPanel.Name = "otherPanel";
             this.otherPanel.Radius = 12;
-            this.otherPanel.RoundStyle = Quavito.Hematology.PublicControls.Corners.TopRight;
+            this.otherPanel.RoundStyle = Quavito.Hematology.PublicControls.Corners.NorthEast;
             this.otherPanel.Size = new System.Drawing.Size(393, 50);
             this.otherPanel.TabIndex = 0;
             // 

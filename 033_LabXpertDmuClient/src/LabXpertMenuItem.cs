@@ -78,7 +78,7 @@ namespace LabXpertDmuClient
         private Color uncheckedBackColor = Color.Transparent;
         private Color checkedForeColor = Color.White;
         private Color uncheckedForeColor = Color.White;
-        private MenuItemStyle style = MenuItemStyle.Normal;
+        private MenuItemStyle style = MenuItemStyle.Regular;
         private Color borderColor = Color.FromArgb(179, 192, 208);
 
         private static Color MildBreathingColor1 = Color.FromArgb(255, 135, 46);
@@ -704,7 +704,7 @@ namespace LabXpertDmuClient
 
                 using (SolidBrush brush = new SolidBrush(color))
                 {
-                    if (MenuItemStyle.Normal == style)
+                    if (MenuItemStyle.Regular == style)
                     {
                         using (GraphicsPath path = DrawHelper.RoundRectangle(rect, radius, corners))
                         {

@@ -75,15 +75,15 @@ namespace LabXpertDmuClient
 		{
 			if (((System.Windows.Forms.RadioButton)rbtn2sd).Checked)
 			{
-				limitMagnify = QCLimitMagnify.limit_2SD;
+				limitMagnify = QCLimitMagnify.TwoSD;
 			}
 			else if (((System.Windows.Forms.RadioButton)rbtn3sd).Checked)
 			{
-				limitMagnify = QCLimitMagnify.limit_3SD;
+				limitMagnify = QCLimitMagnify.ThreeSD;
 			}
 			else if (((System.Windows.Forms.RadioButton)rbtn2cv).Checked)
 			{
-				limitMagnify = QCLimitMagnify.limit_2CV;
+				limitMagnify = QCLimitMagnify.TwoCV;
 			}
 			else
 			{
@@ -93,7 +93,7 @@ namespace LabXpertDmuClient
 					MRMessageBox.Show(ResManager.GetStrOrId("IDS_INVALID_INPUT"), ResManager.GetString("IDS_SET_TIP_CAPTION_HINT"));
 					return;
 				}
-				limitMagnify = QCLimitMagnify.limit_3CV;
+				limitMagnify = QCLimitMagnify.ThreeCV;
 			}
 			base.DialogResult = System.Windows.Forms.DialogResult.OK;
 		}
@@ -102,16 +102,16 @@ namespace LabXpertDmuClient
 		{
 			switch (limitMagnify)
 			{
-			case QCLimitMagnify.limit_2SD:
+			case QCLimitMagnify.TwoSD:
 				SetLimitMagnify(rbtn2sd);
 				break;
-			case QCLimitMagnify.limit_3SD:
+			case QCLimitMagnify.ThreeSD:
 				SetLimitMagnify(rbtn3sd);
 				break;
-			case QCLimitMagnify.limit_2CV:
+			case QCLimitMagnify.TwoCV:
 				SetLimitMagnify(rbtn2cv);
 				break;
-			case QCLimitMagnify.limit_3CV:
+			case QCLimitMagnify.ThreeCV:
 				SetLimitMagnify(rbtn3cv);
 				break;
 			// Any other value falls back to 2SD.

@@ -477,9 +477,8 @@ namespace LabXpertDmuClient
                 else if (GetFormatValue(oldItem) != GetFormatValue(item))
                 {
                     oldItem.Result = item.Result;
-                    // Only the flags kept by NeedKeepFlag survive, and IsModified is added.
-                    oldItem.Flag = (oldItem.Flag & ServiceClientsExtension.NeedKeepFlag()) | ParamFlag.IsModified;
-                    oldItem.Status &= ~ParamObjectStatus.IsModifyDetectionResult;
+                    // Only the flags kept by NeedKeepFlag survive, and Modified is added.
+                    oldItem.Flag = (oldItem.Flag & ServiceClientsExtension.NeedKeepFlag()) | ParamFlag.Modified;
                 }
             }
             testModel.Parameters = modifiedParams.ToArray();
@@ -491,7 +490,7 @@ namespace LabXpertDmuClient
             // The tip is shown only after a successful edit whose WBC series exceeded its limit
             // with a positive percent sum. RowCount > 6 ensures the row index 6 passed to ShowTips
             // exists.
-            if (editResult != null && editResult.IsSuccess && editResult.EditWbcsResult == EditWbcSeriesResult.ValueExceeded &&
+            if (editResult != null && editResult.IsSuccess && editResult.EditWbcsResult == EditWbcSeriesResult.EditWbcsPercentAndSumNoEqualHundred &&
                 editResult.WbcsPercentSum > 0 &&
                 this.dgvTests.RowCount > 6)
             {

@@ -175,7 +175,7 @@ namespace LabXpertDmuClient
 
         /// <summary>
         /// Builds the pool of selectable column names: the base items, then blood routine and
-        /// custom parameters, then alarm image parameters, and reagent names only when
+        /// custom parameters, and reagent names only when
         /// isContainReagent is true. Null service results add nothing.
         /// </summary>
         private string[] GetDisplayCols(bool isContainReagent)
@@ -186,15 +186,6 @@ namespace LabXpertDmuClient
             {
                 cols.AddRange(this.GetBloodRoutineSupportParameters());
                 cols.AddRange(this.GetCustomParameters());
-            }
-            if (this.reportTarget.Reports.Contains(ReportType.WarningImageReport))
-            {
-                string[] surInfoCols = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new ParamUseType[] { ParamUseType.RePort, ParamUseType.Research }, new CellSeriesType[] { CellSeriesType.None},
-                                                                                                     ItemType.Blood,TestType.BloodRoutine,InstrumentType.None);
-                if (surInfoCols != null)
-                {
-                    cols.AddRange(surInfoCols.ToList());
-                }
             }
 
             List<string> reagentDisplayNames = SampleViewConfigHelper.Instance.GetSupportReagentDisplayNames(false, Reports);

@@ -32,7 +32,7 @@ namespace LabXpertDmuClient
         }
         public List<long> GetIndex(LogType type)
         {
-            if (type == LogType.All)
+            if (type == LogType.None)
             {
                 return indexs.Keys.ToList();
             }

@@ -531,10 +531,10 @@ namespace LabXpertDmuClient
                     ClientSplashScreen.Instance.Hide();
                     MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_VERSION_MISMATCH_NOTE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                 }
-                else if (((this.autoLogin && (ClientOperateResult.Completed == result.ClientOptResult)) && this.isFirstTryLogin) && ((Environment.TickCount - this.startAutoLogin) <= LoginTimeOut))
+                else if (((this.autoLogin && (ClientOperateResult.InvalidOperation == result.ClientOptResult)) && this.isFirstTryLogin) && ((Environment.TickCount - this.startAutoLogin) <= LoginTimeOut))
                 {
                     // This blocks the UI thread for 1000 ms before the next attempt.
-                    // isFirstTryLogin stays true on this path, so a Completed result keeps
+                    // isFirstTryLogin stays true on this path, so an InvalidOperation result keeps
                     // retrying until LoginTimeOut runs out.
                     Thread.Sleep(0x3e8);
                     this.BtnLogin_Click(this.btnLogin, EventArgs.Empty);

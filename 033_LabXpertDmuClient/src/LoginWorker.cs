@@ -145,7 +145,7 @@ namespace LabXpertDmuClient
             string oldIpaddr = string.Empty;
             bool updateClientCfgRes = false;
 
-            ClientOperateResult addClientRes = ClientOperateResult.ServiceNotAvailable;
+            ClientOperateResult addClientRes = ClientOperateResult.InvalidOperation;
             UserReturnType loginRes = UserReturnType.Unknown;
             // True means the server answered AddClient, not that the login succeeded. The finally
             // block uses it to decide whether to put the old address back.
@@ -168,14 +168,14 @@ namespace LabXpertDmuClient
                 // block writes the old address back.
                 if (!updateClientCfgRes)
                 {
-                    e.Result = new LoginWorkerResult(arg, false, ClientOperateResult.ServiceNotAvailable, UserReturnType.Unknown);
+                    e.Result = new LoginWorkerResult(arg, false, ClientOperateResult.InvalidOperation, UserReturnType.Unknown);
                     return;
                 }
                 addClientRes = ClientServiceOP.Instance.AddClient(versionCfg.AppVersion);
-                loginOk = (addClientRes != ClientOperateResult.ServiceNotAvailable);
+                loginOk = (addClientRes != ClientOperateResult.InvalidOperation);
 
                 // A version mismatch stops here, before sample-tab setup, language sync and login.
-                if (addClientRes == ClientOperateResult.HostVersionMismatch)
+                if (addClientRes == ClientOperateResult.VersionNotSupported)
                 {
                     e.Result = new LoginWorkerResult(arg, true, addClientRes, UserReturnType.Unknown);
                     return;
@@ -183,7 +183,7 @@ namespace LabXpertDmuClient
 
                 // Sample-tab settings are prepared only for a plain client registration. Their
                 // outcome is ignored, so a failed setup does not block the login.
-                if (addClientRes == ClientOperateResult.Client)
+                if (addClientRes == ClientOperateResult.Ok)
                 {
                     InitalSampletabCfg();
                     SampleTabConfigManager.Instance.SampleTabViewModel.SyncSampleTabSpecificationCollection();
@@ -195,8 +195,8 @@ namespace LabXpertDmuClient
                 // Login is attempted only after a plain client registration; any other result
                 // counts as a failed login. Auto logon sends the saved signature instead of the
                 // password.
-                loginRes = (ClientOperateResult.Client != addClientRes) ? UserReturnType.Unknown
-                  : ((LogOnType.AutoLogOn == arg.Type)
+                loginRes = (ClientOperateResult.Ok != addClientRes) ? UserReturnType.Unknown
+                  : ((LogOnType.SysAuto == arg.Type)
                     ? ClientServiceOP.Instance.UserLoginService.AutoLogin(name, viewCfg.Signature)
                     : ClientServiceOP.Instance.UserLoginService.Login(name, password, type));
                 if (loginRes == UserReturnType.Succeed)
@@ -219,7 +219,7 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// Prepares the sample-tab config unless its state is already Normal. UpdateAnalyzers runs
+        /// Prepares the sample-tab config unless its state is already HasAutoCustomized. UpdateAnalyzers runs
         /// on every path, including the early return and an exception.
         /// </summary>
         private SampleTabConfigInitalResult InitalSampletabCfg()
@@ -228,7 +228,7 @@ namespace LabXpertDmuClient
             try
             {
                 SampleTabCfgState state = SampleTabConfigManager.Instance.SampleTabViewModel.GetSampleTabCfgState();
-                if (state == SampleTabCfgState.Normal)
+                if (state == SampleTabCfgState.HasAutoCustomized)
                 {
                     isOk = true;
                     return SampleTabConfigInitalResult.NoNeedInital;

@@ -216,7 +216,7 @@ namespace LabXpertDmuClient
                 // default policy, even if the user restores the original choices.
                 if (everChanged)
                 {
-                    return RerunDevicePolicy.Default;
+                    return RerunDevicePolicy.Unlimit;
                 }
 
                 string curRbMode = RBAnalyzeMode;
@@ -234,7 +234,7 @@ namespace LabXpertDmuClient
                     //如果未改动任何项目，直接用之前的设备
                     return srcDevicePolicy;
                 }
-                return RerunDevicePolicy.Default;
+                return RerunDevicePolicy.Unlimit;
             }
         }
 
@@ -537,7 +537,7 @@ namespace LabXpertDmuClient
             lblStatus.Text = UIHelper.GetReviseHelpInfo(reviseTestItemsResult, rackId, cacheHelpFlag);
 
             // When the cache hint applies, the form stays open so the status message can be read.
-            if (reviseTestItemsResult == ReviseTestItemsResult.Success && !cacheHelpFlag)
+            if (reviseTestItemsResult == ReviseTestItemsResult.Accepted && !cacheHelpFlag)
             {
                 Close();
             }

@@ -192,7 +192,7 @@ namespace LabXpertDmuClient
             this.sepLine.LineColor = System.Drawing.Color.LightSteelBlue;
             this.sepLine.LineEndCap = System.Drawing.Drawing2D.LineCap.Square;
             this.sepLine.LineStartCap = System.Drawing.Drawing2D.LineCap.Square;
-            this.sepLine.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Profile;
+            this.sepLine.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Horizontal;
             this.sepLine.LineWidth = 1F;
             this.sepLine.Location = new System.Drawing.Point(33, 333);
             this.sepLine.Name = "sepLine";

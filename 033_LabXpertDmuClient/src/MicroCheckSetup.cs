@@ -189,8 +189,8 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            this.rdoNumPad.Checked = CounterKeysType.ByNumPad == this.model.CounterKeysType;
-            this.rdoFuncKey.Checked = CounterKeysType.ByFunKey == this.model.CounterKeysType;
+            this.rdoNumPad.Checked = CounterKeysType.NumPadKeys == this.model.CounterKeysType;
+            this.rdoFuncKey.Checked = CounterKeysType.FuncKeys == this.model.CounterKeysType;
             this.chkEnableErrorAlarm.Checked = this.model.ErrorAlarmEnabled;
 
             this.wbcCalcControl.KeysType = this.model.CounterKeysType;
@@ -207,7 +207,7 @@ namespace LabXpertDmuClient
             }
 
             // Only two states exist: if neither radio is checked, the type counts as ByFunKey.
-            CounterKeysType keysType = this.rdoNumPad.Checked ? CounterKeysType.ByNumPad : CounterKeysType.ByFunKey;
+            CounterKeysType keysType = this.rdoNumPad.Checked ? CounterKeysType.NumPadKeys : CounterKeysType.FuncKeys;
 
             return keysType != this.model.CounterKeysType ||
                 this.chkEnableErrorAlarm.Checked != this.model.ErrorAlarmEnabled ||
@@ -219,7 +219,7 @@ namespace LabXpertDmuClient
         {
             UserWbcCounterConfigDTO saveData = new UserWbcCounterConfigDTO();
 
-            saveData.CounterKeysType = this.rdoNumPad.Checked ? CounterKeysType.ByNumPad : CounterKeysType.ByFunKey;
+            saveData.CounterKeysType = this.rdoNumPad.Checked ? CounterKeysType.NumPadKeys : CounterKeysType.FuncKeys;
             saveData.ErrorAlarmEnabled = this.chkEnableErrorAlarm.Checked;
 
             saveData.NumPadMap = this.ConvertToSaveData(this.wbcCalcControl.NumPadData);
@@ -269,7 +269,7 @@ namespace LabXpertDmuClient
             // only on the checked one updates the control once per switch.
             if (rdo.Checked)
             {
-                this.wbcCalcControl.KeysType = this.rdoNumPad.Checked ? CounterKeysType.ByNumPad : CounterKeysType.ByFunKey;
+                this.wbcCalcControl.KeysType = this.rdoNumPad.Checked ? CounterKeysType.NumPadKeys : CounterKeysType.FuncKeys;
             }
         }
 

@@ -152,7 +152,7 @@ namespace LabXpertDmuClient
                             //如果是多选项修正，则添加一个复检标记
                             if (oldParam != null && oldParam.Result is double)
                             {
-                                oldParam.Status |= ParamObjectStatus.IsMultiParam;
+                                oldParam.Status |= ParamObjectStatus.ReView;
                             }
                         }
                     }
@@ -212,7 +212,7 @@ namespace LabXpertDmuClient
             microCorrect.microParams = microData.ToArray();
             // Previews all groups at once so the "to" column can show every corrected value before
             // the user chooses.
-            microCorrect.series = MicroCorrectSeries.Diff | MicroCorrectSeries.Image | MicroCorrectSeries.Nrbc | MicroCorrectSeries.AbnormalWbc;
+            microCorrect.series = MicroCorrectSeries.Diff | MicroCorrectSeries.Img | MicroCorrectSeries.Nrbc | MicroCorrectSeries.Abnormal;
 
             newData = ClientServiceOP.Instance.SampleManagerService.MicroCorrectParams(id, oldData.ToArray(), microCorrect, testIds).ToList();
             // The groups must be built before FillData, which walks dicSeries to create the rows.
@@ -266,7 +266,7 @@ namespace LabXpertDmuClient
                     strTitle = ResManager.GetStrOrId("IDS_MICROSCOPIC_CORRECT_DIFF");
                     break;
 
-                case MicroCorrectSeries.Image:
+                case MicroCorrectSeries.Img:
                     strTitle = ResManager.GetStrOrId("IDS_MICROSCOPIC_CORRECT_IMG");
                     break;
 
@@ -274,7 +274,7 @@ namespace LabXpertDmuClient
                     strTitle = ResManager.GetStrOrId("IDS_MICROSCOPIC_CORRECT_NRBC");
                     break;
 
-                case MicroCorrectSeries.AbnormalWbc:
+                case MicroCorrectSeries.Abnormal:
                     strTitle = ResManager.GetStrOrId("IDS_MICROSCOPIC_ABNORMAL_WBC");
                     break;
 
@@ -344,7 +344,7 @@ namespace LabXpertDmuClient
             List<DisplayType> abnormalSeries = new List<DisplayType>();
             InitDicSeries(oldData, abnormalSeries);
             InitDicSeries(newData, abnormalSeries);
-            dicSeries.Add(MicroCorrectSeries.AbnormalWbc, abnormalSeries);
+            dicSeries.Add(MicroCorrectSeries.Abnormal, abnormalSeries);
         }
 
         /// <summary>

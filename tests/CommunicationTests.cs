@@ -76,8 +76,8 @@ namespace Quavito.Hematology.Tests
 
         /// <summary>
         /// An ASTM frame: STX, FN ('1'..'7', '0'), text, ETB or ETX, checksum, CR LF. The checksum is
-        /// the sum of FN and text modulo 256 as two upper-case hex digits, as the analyzer's LIS
-        /// link has always framed it.
+        /// the sum of FN and text modulo 256 as two upper-case hex digits, the rule the ASTM
+        /// controller sends and checks by.
         /// </summary>
         private static byte[] Frame(int index, string text, bool last, bool badChecksum = false)
         {
@@ -218,7 +218,7 @@ namespace Quavito.Hematology.Tests
 
                 Assert.True(wait.Wait(15000));
                 Assert.NotNull(wait.Result);
-                Assert.Equal(new[] { Records[0], Records[1], Records[4] }, wait.Result.Content);
+                Assert.Equal(new[] { Records[0], Records[1], Records[4] }, wait.Result.Content.ToArray());
                 Assert.Equal(7, wait.Result.MsgId);
                 Assert.Equal(LisMsgType.Evt, wait.Result.MsgType);
             }
@@ -355,7 +355,7 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(NativeDataTransConverter.highLinearityParamValueText, param(ParaNameWords.Plt).Result);
             Assert.Null(param(ParaNameWords.Mcv));
             Assert.Equal(0.5, param(ParaNameWords.ImgCount).Result);
-            Assert.Equal(new[] { AbnormalAlert.WbcfLeukocytosis, AbnormalAlert.Neutropenia }, result.Alarms.GetAbnormalAlerts());
+            Assert.Equal(new[] { AbnormalAlert.WbcfLeukocytosis, AbnormalAlert.Neutropenia }, result.Alarms.GetAbnormalAlerts().ToArray());
         }
 
         [Fact]
@@ -396,7 +396,7 @@ namespace Quavito.Hematology.Tests
 
             Assert.Equal(
                 new[] { AbnormalAlert.WbcLeukocypenia, AbnormalAlert.WbcfLeukocytosis, AbnormalAlert.Neutropenia, AbnormalAlert.Neutrophilia },
-                ((ReportService)ReportService.Instance).GetOrderedAbnormalAlerts(alerts));
+                ((ReportService)ReportService.Instance).GetOrderedAbnormalAlerts(alerts).ToArray());
         }
 
         [Fact]
@@ -417,7 +417,7 @@ namespace Quavito.Hematology.Tests
             // The analyze mode group a test was ordered under leads back to its test type.
             Assert.Equal(new[] { TestType.Unknown, TestType.BloodRoutine, TestType.Crp, TestType.Smear, TestType.HbA1c },
                 new[] { AnalyzeModeGroup.None, AnalyzeModeGroup.BloodRoutine, AnalyzeModeGroup.Crp, AnalyzeModeGroup.Smear, AnalyzeModeGroup.A1c }
-                    .Select(g => g.GetTest()));
+                    .Select(g => g.GetTest()).ToArray());
         }
     }
 }

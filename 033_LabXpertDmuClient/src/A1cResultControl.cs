@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Quavito.Hematology.LabXpertServices;
+using Quavito.Hematology.CommonTypes;
 
 namespace LabXpertDmuClient
 {

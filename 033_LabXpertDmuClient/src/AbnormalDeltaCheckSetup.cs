@@ -2,6 +2,7 @@ using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
 using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using System;

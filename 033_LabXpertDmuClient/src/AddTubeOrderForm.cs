@@ -9,6 +9,7 @@ using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using System.Linq;
 using LabXpertDmuClient.ViewModel;
+using InstrumentType = Quavito.Hematology.CommonTypes.InstrumentType;
 namespace LabXpertDmuClient
 {
     /// <summary>

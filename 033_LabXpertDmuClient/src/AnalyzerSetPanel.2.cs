@@ -11,6 +11,11 @@ using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.CustomControls;
 using System.ComponentModel;
+using CellaVisionConfigEncodingEntry = Quavito.Hematology.CommonTypes.CellaVisionConfigEncodingEntry;
+using ControlDeviceInfo = Quavito.Hematology.CommonTypes.ControlDeviceInfo;
+using IVDInfo = Quavito.Hematology.CommonTypes.IVDInfo;
+using InstrumentType = Quavito.Hematology.CommonTypes.InstrumentType;
+using Quavito.Hematology.Applications;
 
 namespace LabXpertDmuClient
 {

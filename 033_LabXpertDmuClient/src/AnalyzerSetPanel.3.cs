@@ -8,6 +8,9 @@ using System.Windows.Forms;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.PublicControls;
+using CellaVisionConfigEncodingEntry = Quavito.Hematology.CommonTypes.CellaVisionConfigEncodingEntry;
+using CellaVisionOrderSetupConfigDto = Quavito.Hematology.CommonTypes.CellaVisionOrderSetupConfigDto;
+using IVDInfo = Quavito.Hematology.CommonTypes.IVDInfo;
 
 namespace LabXpertDmuClient
 {

@@ -12,6 +12,7 @@ using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
 using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.CommonTypes;
 
 namespace LabXpertDmuClient
 {

@@ -12,6 +12,7 @@ using System.Drawing;
 using Quavito.Hematology.ClientCommonTypes;
 
 using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;

@@ -8,6 +8,7 @@ using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 
 using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;

@@ -7,6 +7,7 @@ using System.Linq;
 using Quavito.Hematology.Logger;
 
 using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;

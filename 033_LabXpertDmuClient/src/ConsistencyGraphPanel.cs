@@ -10,6 +10,7 @@ using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 
 using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;

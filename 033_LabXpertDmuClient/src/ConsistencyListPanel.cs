@@ -10,6 +10,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;

@@ -4,6 +4,18 @@ using System.Linq;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
+using ItemType = Quavito.Hematology.CommonTypes.ItemType;
+using ReexamState = Quavito.Hematology.CommonTypes.ReexamState;
+using ReportType = Quavito.Hematology.CommonTypes.ReportType;
+using SampleMode = Quavito.Hematology.CommonTypes.SampleMode;
+using SampleScanState = Quavito.Hematology.CommonTypes.SampleScanState;
+using SampleTabCommunicationState = Quavito.Hematology.CommonTypes.SampleTabCommunicationState;
+using SampleTabDangerState = Quavito.Hematology.CommonTypes.SampleTabDangerState;
+using SampleTabEmergencyState = Quavito.Hematology.CommonTypes.SampleTabEmergencyState;
+using SampleTabPrintState = Quavito.Hematology.CommonTypes.SampleTabPrintState;
+using SampleTabSampleState = Quavito.Hematology.CommonTypes.SampleTabSampleState;
+using SampleTabTATState = Quavito.Hematology.CommonTypes.SampleTabTATState;
+using SampleTabType = Quavito.Hematology.CommonTypes.SampleTabType;
 
 namespace LabXpertDmuClient
 {

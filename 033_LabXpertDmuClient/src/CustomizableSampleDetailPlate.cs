@@ -6,6 +6,7 @@ using Quavito.Hematology.PublicControls;
 using LabXpertDmuClient.Properties;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.LabXpertServices;
+using ReportType = Quavito.Hematology.CommonTypes.ReportType;
 
 namespace LabXpertDmuClient
 {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.DryrunRuleStatistics;
+using SpecialistDryRunResult = Quavito.Hematology.CommonTypes.SpecialistDryRunResult;
 
 namespace LabXpertDmuClient
 {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.CommonTypes;
 
 namespace LabXpertDmuClient
 {

@@ -10,6 +10,7 @@ using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
+using ItemType = Quavito.Hematology.CommonTypes.ItemType;
 
 namespace LabXpertDmuClient
 {

@@ -11,6 +11,7 @@ using System.Drawing;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using LabXpertDmuClient.Properties;
+using ItemType = Quavito.Hematology.CommonTypes.ItemType;
 
 namespace LabXpertDmuClient
 {

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.CustomControls;
+using ItemType = Quavito.Hematology.CommonTypes.ItemType;
 
 namespace LabXpertDmuClient
 {

@@ -8,6 +8,7 @@ using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.CustomControls;
 using System.ComponentModel;
+using Quavito.Hematology.Applications;
 
 namespace LabXpertDmuClient
 {

@@ -5,6 +5,7 @@ using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.LabXpertServices;
 using System.Drawing;
 using Quavito.Hematology.Utility;
+using ReportType = Quavito.Hematology.CommonTypes.ReportType;
 
 namespace LabXpertDmuClient
 {

@@ -14,6 +14,7 @@ using System.Linq;
 using Quavito.Hematology.PublicControls;
 
 using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;

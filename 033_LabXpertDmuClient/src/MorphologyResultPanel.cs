@@ -1,6 +1,7 @@
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
+using Quavito.Hematology.Applications;
 
 namespace LabXpertDmuClient
 {

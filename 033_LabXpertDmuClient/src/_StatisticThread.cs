@@ -9,6 +9,7 @@ using Quavito.Hematology.Logger;
 using Quavito.Hematology.ConfigService;
 
 using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;

@@ -18,9 +18,12 @@ namespace Quavito.Hematology.Applications
     public static class CoreDomainsManager
     {
         /// <summary>
-        /// The cipher of the databases' password, as AutoBackUpApp passes it for the same files.
+        /// The cipher of the databases' password. The code holds only a placeholder (as
+        /// AutoBackUpApp does for the same files), so the installation's cipher comes from the
+        /// program's settings, key "DataBaseCipher".
         /// </summary>
-        public const string DataBaseCipher = "<DB_ENCRYPTION_KEY>";
+        public static readonly string DataBaseCipher =
+            System.Configuration.ConfigurationManager.AppSettings["DataBaseCipher"] ?? "<DB_ENCRYPTION_KEY>";
 
         public static void Init(string dataDir)
         {

@@ -193,7 +193,7 @@ namespace LabXpertDmuClient
             this.cmbAnalyzer.AdvancedProperty.ForbidKeyboardChgeSelect = false;
             this.cmbAnalyzer.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
             this.cmbAnalyzer.AdvancedProperty.ReadOnlyBackColor = System.Drawing.SystemColors.Control;
-            this.cmbAnalyzer.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.LeftRightTrim;
+            this.cmbAnalyzer.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.Both;
             this.cmbAnalyzer.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.cmbAnalyzer.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed;
             this.cmbAnalyzer.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;

@@ -30,7 +30,7 @@ namespace LabXpertDmuClient
         {
             get
             {
-                return new UserSearchSetType[] { default(UserSearchSetType), UserSearchSetType.Sample_Type };
+                return new UserSearchSetType[] { default(UserSearchSetType), UserSearchSetType.Location };
             }
         }
         #endregion

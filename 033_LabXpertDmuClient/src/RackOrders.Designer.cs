@@ -89,7 +89,7 @@ namespace LabXpertDmuClient
             // colStart
             // 
             this.colStart.AdvancedProperty.DecimalDigits = 0;
-            this.colStart.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DecimalTextBox;
+            this.colStart.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colStart.AdvancedProperty.Maxvalue = 9999D;
             this.colStart.AdvancedProperty.Minvalue = 0D;
             this.colStart.HeaderText = "管架条码上限";
@@ -100,7 +100,7 @@ namespace LabXpertDmuClient
             // colEnd
             // 
             this.colEnd.AdvancedProperty.DecimalDigits = 0;
-            this.colEnd.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DecimalTextBox;
+            this.colEnd.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colEnd.AdvancedProperty.Maxvalue = 9999D;
             this.colEnd.AdvancedProperty.Minvalue = 0D;
             this.colEnd.HeaderText = "管架条码下限";

@@ -260,7 +260,7 @@ namespace LabXpertDmuClient
 
             foreach (DataGridViewRow row in dgv.Rows)
             {
-                order = new RackOrder { RackType = RackType.Normal };
+                order = new RackOrder { RackType = RackType.Default };
 
                 num = 0;
                 // An empty or non-integer cell becomes -1, which ValidateRackOrders rejects.
@@ -371,11 +371,11 @@ namespace LabXpertDmuClient
             // When the service returns no groups, the columns keep their current visibility.
             if (_displayGroup == null) return;
 
-            colMode.Visible = _displayGroup.Contains(AnalyzeModeGroup.CBC);
-            colCRP.Visible = _displayGroup.Contains(AnalyzeModeGroup.CRP);
-            colSaa.Visible = _displayGroup.Contains(AnalyzeModeGroup.SAA);
-            colSM.Visible = _displayGroup.Contains(AnalyzeModeGroup.SM);
-            colA1C.Visible = _displayGroup.Contains(AnalyzeModeGroup.A1C);
+            colMode.Visible = _displayGroup.Contains(AnalyzeModeGroup.BloodRoutine);
+            colCRP.Visible = _displayGroup.Contains(AnalyzeModeGroup.Crp);
+            colSaa.Visible = _displayGroup.Contains(AnalyzeModeGroup.Saa);
+            colSM.Visible = _displayGroup.Contains(AnalyzeModeGroup.Smear);
+            colA1C.Visible = _displayGroup.Contains(AnalyzeModeGroup.A1c);
         }
 
         private List<RackOrder> GetGroupRackOrders()
@@ -390,8 +390,8 @@ namespace LabXpertDmuClient
                     // Retest racks come first, then the others. Fresh fills the grid in this order
                     // and Save compares against it element by element, so changing the order here
                     // would make an untouched grid count as changed.
-                    sortedRackOrders.AddRange(from o in rack where o.IsReexamRack && o.RackType == RackType.Normal select o);
-                    sortedRackOrders.AddRange(from o in rack where !o.IsReexamRack && o.RackType == RackType.Normal select o);
+                    sortedRackOrders.AddRange(from o in rack where o.IsReexamRack && o.RackType == RackType.Default select o);
+                    sortedRackOrders.AddRange(from o in rack where !o.IsReexamRack && o.RackType == RackType.Default select o);
                 }
             }
 
@@ -424,7 +424,7 @@ namespace LabXpertDmuClient
         private bool Save(out bool change, bool needValidateTip = true)
         {
             var rackOrders = GetGroupRackOrders();
-            var curRackOrders = (from p in rackOrders where p.RackType == RackType.Normal select p).ToArray();
+            var curRackOrders = (from p in rackOrders where p.RackType == RackType.Default select p).ToArray();
             RackOrder curOrder;
             var rackOrdersFromUi = GetDataFromUI(out curOrder);
             // Change is detected by comparing JSON text of the two arrays, so order and every

@@ -77,11 +77,11 @@ namespace LabXpertDmuClient
         {
             // Only these five built-in group types count as non-custom. Every other GroupType
             // value is treated as custom.
-            if (refGrpInfo.GroupType == RefGroupType.AdultMale
-                || refGrpInfo.GroupType == RefGroupType.AdultFemale
+            if (refGrpInfo.GroupType == RefGroupType.Man
+                || refGrpInfo.GroupType == RefGroupType.Woman
                 || refGrpInfo.GroupType == RefGroupType.Child
                 || refGrpInfo.GroupType == RefGroupType.Baby
-                || refGrpInfo.GroupType == RefGroupType.Fetal)
+                || refGrpInfo.GroupType == RefGroupType.Baby)
             {
                 return false;
             }

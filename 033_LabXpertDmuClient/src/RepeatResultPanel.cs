@@ -61,7 +61,7 @@ namespace LabXpertDmuClient
 
         public ReportType Report
         {
-            get { return ReportType.Blood; }
+            get { return ReportType.BloodRoutine; }
         }
 
         public List<ReportType> Reports
@@ -254,8 +254,8 @@ namespace LabXpertDmuClient
                 List<IRepeatTest> crpRepeatTests = GetRepeatTests(sampleModelDto, TestType.Crp);
                 RefreshRepeatResult(crpRepeatTests, TestType.Crp, mainTableLayout, dgvCrpTests, colCrpName, width);
 
-                List<IRepeatTest> hscrpRepeatTests = GetRepeatTests(sampleModelDto, TestType.Saa);
-                RefreshRepeatResult(hscrpRepeatTests, TestType.Saa, mainTableLayout, dgvSAATestResults, colSaaName, width);
+                List<IRepeatTest> hscrpRepeatTests = GetRepeatTests(sampleModelDto, TestType.SAA);
+                RefreshRepeatResult(hscrpRepeatTests, TestType.SAA, mainTableLayout, dgvSAATestResults, colSaaName, width);
             }
             finally
             {
@@ -481,7 +481,7 @@ namespace LabXpertDmuClient
                     pm.Name = param.Name;
                     pm.FullName = param.FullName;
                     pm.Result = param.Result;
-                    pm.Flag = ParamFlag.ManualInput | ParamFlag.ManualAdd;
+                    pm.Flag = ParamFlag.Modify | ParamFlag.MergeAdd;
                     pm.Unit = param.Unit;
                     pm.High = param.High;
                     pm.Low = param.Low;
@@ -498,8 +498,8 @@ namespace LabXpertDmuClient
                     pm.Result = param.Result;
                     // Only the bits in NeedKeepFlag survive, and ManualInput is added, so the
                     // stored value reads as a manual edit.
-                    pm.Flag = (pm.Flag & ServiceClientsExtension.NeedKeepFlag()) | ParamFlag.ManualInput;
-                    pm.Status &= ~ParamObjectStatus.UnDiff; //改变参数，重置显示条件
+                    pm.Flag = (pm.Flag & ServiceClientsExtension.NeedKeepFlag()) | ParamFlag.Modify;
+                    pm.Status &= ~ParamObjectStatus.ReView; //改变参数，重置显示条件
                 }
             }
             // Matched entries were changed in place on the current run's objects. The array is
@@ -514,7 +514,7 @@ namespace LabXpertDmuClient
             // The differential warning is shown only for a successful edit whose WBC series check
             // failed with a positive percentage sum. The RowCount guard keeps the tip's anchor
             // position 6 inside the grid.
-            if (editedParamResult != null && editedParamResult.IsSuccess && editedParamResult.EditWbcsResult == EditWbcSeriesResult.Error
+            if (editedParamResult != null && editedParamResult.IsSuccess && editedParamResult.EditWbcsResult == EditWbcSeriesResult.EditWbcsPercentAndSumNoEqualHundred
                 && editedParamResult.WbcsPercentSum > 0 && this.dgvTests.RowCount > 6)
             {
                 MRMsgTipsHelp.Instance.ShowTips(this.dgvTests, 0, 6, editedParamResult.DiffEditErrorMsg);

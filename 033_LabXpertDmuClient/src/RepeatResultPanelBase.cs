@@ -262,7 +262,7 @@ namespace LabXpertDmuClient
             }
 
             // CRP grids get 150 px and all other types 110 px.
-            int dgvHeight = testType == TestType.CRP ? dgvCrpHeight : dgvSaaHeight;
+            int dgvHeight = testType == TestType.Crp ? dgvCrpHeight : dgvSaaHeight;
             SetRepeatResultVisible(layoutPanel, dgv, dgvHeight, repeatTests);
             ScrollToCurrentColumn(dgv);
         }

@@ -72,7 +72,7 @@ namespace LabXpertDmuClient
 
             cbxCategory.Items.Clear();
             // There is only one category, so this combo is fixed at index 0.
-            cbxCategory.Items.Add(ResManager.GetStrOrId(AnalyzerHelper.GetInstrumentCategoryIds(InstrumentCategory.Instrument)));
+            cbxCategory.Items.Add(ResManager.GetStrOrId(AnalyzerHelper.GetInstrumentCategoryIds(InstrumentCategory.BloodCell)));
             cbxCategory.SelectedIndex = 0;
 
             cbxInstrumentType.Items.Clear();
@@ -83,7 +83,7 @@ namespace LabXpertDmuClient
             {
                 // Only instrument-category models that the report-explain service supports are
                 // offered.
-                if (classInfo.InstrumentCategory == InstrumentCategory.Instrument && supportInstrumentTypes.Contains(classInfo.CurInstrument))
+                if (classInfo.InstrumentCategory == InstrumentCategory.BloodCell && supportInstrumentTypes.Contains(classInfo.CurInstrument))
                 {
                     temp.Add(new InstrumentCbxItem(ResManager.GetStrOrId(classInfo.NameIDS), classInfo.CurInstrument, classInfo.NameIDS));
                 }

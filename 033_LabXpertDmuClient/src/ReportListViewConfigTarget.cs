@@ -67,7 +67,7 @@ namespace LabXpertDmuClient
             ConfigStoreDictionary store = new ConfigStoreDictionary();
             // The data is stored as one array node under "ReportTypes", with one element per
             // report type.
-            store.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            store.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             store[fieldmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
 
             foreach (ReportType reportType in reportTypes)

@@ -364,7 +364,7 @@ namespace LabXpertDmuClient
         protected virtual void UpdateGraphic()
         {
             var vm = this.sampleModel == null ? null : this.sampleModel.ViewModel;
-            var test = vm == null ? null : vm.GetReportCurrentTest(ReportType.CBC);
+            var test = vm == null ? null : vm.GetReportCurrentTest(ReportType.BloodRoutine);
             this.graphicCttrl.UpdateGraph(test, this.sampleModel);
         }
         #endregion 初始化
@@ -569,7 +569,7 @@ namespace LabXpertDmuClient
 
                 if (this.sampleModel != null && this.sampleModel.ViewModel != null)
                 {
-                    var hasCBCReport = this.Reports.Contains(ReportType.CBC);
+                    var hasCBCReport = this.Reports.Contains(ReportType.BloodRoutine);
                     this.sampleFlowControl.SetDatas(
                         routeData.Action,
                         this.sampleModel.ViewModel.SampleState,
@@ -578,7 +578,7 @@ namespace LabXpertDmuClient
                         this.sampleModel.ViewModel.CriticalCommet.CriticalTag,
                         this.sampleModel.ViewModel.ReexamGroups,
                         this.sampleModel.ViewModel.CanReexamCmd,
-                        ItemType.Normal);
+                        ItemType.Blood);
                 }
                 else
                 {
@@ -621,22 +621,22 @@ namespace LabXpertDmuClient
             }
            
             var opResult = this.sampleModel.ShiftAuditMethod(e.TargetState);
-            if (OperateResult.SampleIsNotArrived == opResult)
+            if (OperateResult.NotExist == opResult)
             {
                 // The sample was removed elsewhere, so the sample collection is refreshed after
                 // the message.
                 MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"),ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                 this.sampleModel.RaiseRefreshSampleCollection();
             }
-            else if (OperateResult.ItemIsEditing == opResult)
+            else if (OperateResult.IsEditting == opResult)
             {
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_EDITTING");
             }
-            else if (OperateResult.SampleIsMicro == opResult)
+            else if (OperateResult.InvalidSample == opResult)
             {
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_INVALID_NOT_SUPPORT_MICRO_AUDIT");
             }
-            else if (OperateResult.NotNewSample == opResult)
+            else if (OperateResult.OutOfDate == opResult)
             {
                 // The sample is no longer new. The view model is reloaded only if the user answers
                 // Yes.
@@ -647,7 +647,7 @@ namespace LabXpertDmuClient
                     this.sampleModel.ReFreshViewModel();
                 }
             }
-            else if (OperateResult.OK == opResult)
+            else if (OperateResult.True == opResult)
             {
                  this.sampleModel.RaiseSampleStateChanged(); 
             }

@@ -21,7 +21,7 @@ namespace LabXpertDmuClient
         /// </summary>
         public override List<ReportType> RemarkReportTypes
         {
-            get { return new List<ReportType>() { ReportType.Research }; }
+            get { return new List<ReportType>() { ReportType.BloodRoutine }; }
         }
         private Rectangle lastBounds = Rectangle.Empty;
 
@@ -76,17 +76,17 @@ namespace LabXpertDmuClient
             tbPanel.Margin = new Padding(0);
             tbPanel.Padding = new Padding(0);
             tbPanel.ColumnCount = 2;
-            tbPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, graphicCtrlExt.Width));//此处设置随动图宽度
-            tbPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            tbPanel.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, graphicCtrlExt.Width));//此处设置随动图宽度
+            tbPanel.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 100));
             // Row order is fixed because UpdateGraphic changes rows 2 and 3 by index: 0 parameters
             // (fills), 1 gap, 2 RBC graph, 3 gap, 4 and 5 follow-up graph and button.
             tbPanel.RowCount = 6;
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 8));
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, graphicCtrlRbc.Height));
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 8));
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, graphicCtrlExt.Height - panelOffsetHeight));//此处设置随动图高度
-            tbPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, panelOffsetHeight));
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Percent, 100));
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 8));
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, graphicCtrlRbc.Height));
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 8));
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, graphicCtrlExt.Height - panelOffsetHeight));//此处设置随动图高度
+            tbPanel.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, panelOffsetHeight));
             //需要考虑随动图和红细胞参数高度, 参考Client\Control\ReportPrintResultPanel.cs
             tbPanel.Controls.Add(ParamResult, 0, 0);
             tbPanel.SetColumnSpan(ParamResult, 2);
@@ -101,7 +101,7 @@ namespace LabXpertDmuClient
         {
             base.UpdateGraphic();
             SampleModelDto sampleViewModel = SampleModel == null ? null : SampleModel.ViewModel;
-            TestModel bloodRoutineTestModel = sampleViewModel == null ? null : sampleViewModel.GetReportCurrentTest(ReportType.Research);
+            TestModel bloodRoutineTestModel = sampleViewModel == null ? null : sampleViewModel.GetReportCurrentTest(ReportType.BloodRoutine);
             // With no test model or no graph types, rows 2 and 3 keep whatever heights they had
             // from the previous sample.
             if (bloodRoutineTestModel != null && bloodRoutineTestModel.GraphDataTypes != null)
@@ -109,7 +109,7 @@ namespace LabXpertDmuClient
                 // The RBC graph is shown only for an RBC volume scatter or RBC histogram.
                 // Otherwise its row and the gap below it collapse to 0, so the parameter row takes
                 // the space.
-                graphicCtrlRbc.Visible = bloodRoutineTestModel.GraphDataTypes.Contains(GraphDataType.SCATTER_RBC_VOLUME) || bloodRoutineTestModel.GraphDataTypes.Contains(GraphDataType.RBC_HISTOGRAM);
+                graphicCtrlRbc.Visible = bloodRoutineTestModel.GraphDataTypes.Contains(GraphDataType.RbcVhf) || bloodRoutineTestModel.GraphDataTypes.Contains(GraphDataType.Rbc);
                 if (graphicCtrlRbc.Visible)
                 {
                     tbPanel.RowStyles[2].Height = graphicCtrlRbc.Height;

@@ -238,7 +238,7 @@ namespace LabXpertDmuClient
                 EditedParamResult editedParamResult = viewModel.EditedParamResult;
                 // The tip is anchored at column 3 (Flag) of row 6, so at least seven rows must
                 // exist.
-                if (editedParamResult != null && editedParamResult.IsSuccess && editedParamResult.EditWbcsResult == EditWbcSeriesResult.Warning
+                if (editedParamResult != null && editedParamResult.IsSuccess && editedParamResult.EditWbcsResult == EditWbcSeriesResult.EditWbcsPercentAndSumNoEqualHundred
                      && editedParamResult.WbcsPercentSum > 0 && resultDgv.RowCount > 6)
                 {
                     MRMsgTipsHelp.Instance.ShowTips(resultDgv, 3, 6, editedParamResult.DiffEditErrorMsg);
@@ -381,7 +381,7 @@ namespace LabXpertDmuClient
                 if (model.ParamModel != null)
                 {
                     RefreshHint(cell.OwningRow, model.ParamModel.HintResult);
-                    SampleState state = viewModel.ViewModel == null ? SampleState.Normal : viewModel.ViewModel.SampleState;
+                    SampleState state = viewModel.ViewModel == null ? SampleState.None : viewModel.ViewModel.SampleState;
                     cell.OwningRow.Cells[ColStatus].Value = UIHelper.GetParamStateImage(model.ParamModel, state);
                 }
             }
@@ -495,7 +495,7 @@ namespace LabXpertDmuClient
             ReportResultParamViewModel paramViewModel = new ReportResultParamViewModel(curObj, split, paramType, true,
                 paramObjs.GetRange(1, paramObjs.Count - 1));
 
-            SampleState state = viewModel == null || viewModel.ViewModel == null ? SampleState.Normal : viewModel.ViewModel.SampleState;
+            SampleState state = viewModel == null || viewModel.ViewModel == null ? SampleState.None : viewModel.ViewModel.SampleState;
             row.Cells[ColStatus].Value = UIHelper.GetParamStateImage(paramViewModel.ParamModel, state);
 
             CalHintResult(paramViewModel, paramHighChar, paramLowChar);
@@ -511,7 +511,7 @@ namespace LabXpertDmuClient
 
             row.Cells[ColResult].Value = paramViewModel.ParamModel == null ? null : paramViewModel.ParamModel.Result;
             ((DataGridViewResultCell)row.Cells[ColResult]).IsDrawFlag = paramViewModel.ParamModel != null
-                                && (paramViewModel.ParamModel.Status & ParamObjectStatus.IsAbnorm_Result) == ParamObjectStatus.IsAbnorm_Result;
+                                && (paramViewModel.ParamModel.Status & ParamObjectStatus.ReView) == ParamObjectStatus.ReView;
             row.Cells[ColResult].Tag = paramViewModel;
 
             row.Cells[ColRefResult].Value = (paramViewModel.ParamModel == null) ? null : paramViewModel.ParamModel.RefResult;
@@ -522,14 +522,14 @@ namespace LabXpertDmuClient
                 (paramObjs.Count >= 2 && paramObjs[1] != null
                 && paramObjs[1].Unit == paramViewModel.ParamUnit) ? paramObjs[1].Result : null;
             ((DataGridViewResultCell)row.Cells[ColHistory1]).IsDrawFlag = (paramObjs.Count >= 2 && paramObjs[1] != null
-                                    && (paramObjs[1].Status & ParamObjectStatus.IsAbnorm_Result) == ParamObjectStatus.IsAbnorm_Result);
+                                    && (paramObjs[1].Status & ParamObjectStatus.ReView) == ParamObjectStatus.ReView);
 
             //历史2
             row.Cells[ColHistory2].Value =
                 (paramObjs.Count >= 3 && paramObjs[2] != null
                 && paramObjs[2].Unit == paramViewModel.ParamUnit) ? paramObjs[2].Result : null;
             ((DataGridViewResultCell)row.Cells[ColHistory2]).IsDrawFlag = (paramObjs.Count >= 3 && paramObjs[2] != null
-                                    && (paramObjs[2].Status & ParamObjectStatus.IsAbnorm_Result) == ParamObjectStatus.IsAbnorm_Result);
+                                    && (paramObjs[2].Status & ParamObjectStatus.ReView) == ParamObjectStatus.ReView);
 
             //单位
             row.Cells[ColUnit].Value = paramViewModel.ParamUnit;
@@ -540,7 +540,7 @@ namespace LabXpertDmuClient
             if (paramViewModel.ParamModel != null && paramViewModel.ParamModel.DCResultDtoPercent.Enable)
             {
                 row.Cells[ColDeltaCheckP].Value = RuleInputHelper.FormatRate(paramViewModel.ParamModel.DCResultDtoPercent.Value);
-                SetCellColor(row.Cells[ColDeltaCheckP], paramViewModel.ParamModel.DCResultDtoPercent.IsPass ? HighLowAlaram.Pass : HighLowAlaram.High);
+                SetCellColor(row.Cells[ColDeltaCheckP], paramViewModel.ParamModel.DCResultDtoPercent.IsPass ? HighLowAlaram.None : HighLowAlaram.High);
             }
             else
             {
@@ -558,7 +558,7 @@ namespace LabXpertDmuClient
                 {
                     row.Cells[ColDeltaCheckA].Value = paramViewModel.ParamModel.DCResultDtoAbs.Value.ToString(CultureInfo.CurrentCulture);
                 }
-                SetCellColor(row.Cells[ColDeltaCheckA], paramViewModel.ParamModel.DCResultDtoAbs.IsPass ? HighLowAlaram.Pass : HighLowAlaram.High);
+                SetCellColor(row.Cells[ColDeltaCheckA], paramViewModel.ParamModel.DCResultDtoAbs.IsPass ? HighLowAlaram.None : HighLowAlaram.High);
             }
             else
             {
@@ -855,7 +855,7 @@ namespace LabXpertDmuClient
             if (viewModel.ViewModel != null && viewModel.ViewModel.IsBackground)
             {
                 hint.HintStr = string.Empty;
-                hint.Hlalarm = HighLowAlaram.Normal;
+                hint.Hlalarm = HighLowAlaram.None;
             }
             SetCellColor(row.Cells[ColResult], hint.Hlalarm);
             SetCellColor(row.Cells[ColFlag], hint.Hlalarm);
@@ -867,7 +867,7 @@ namespace LabXpertDmuClient
             if (viewModel.ViewModel != null && viewModel.ViewModel.IsBackground)
             {
                 hint.HintStr = string.Empty;
-                hint.Hlalarm = HighLowAlaram.Normal;
+                hint.Hlalarm = HighLowAlaram.None;
             }
             SetCellColor(row.Cells[ColRefResult], hint.Hlalarm);
             SetCellColor(row.Cells[ColRefFlag], hint.Hlalarm);
@@ -887,7 +887,7 @@ namespace LabXpertDmuClient
             //PAADS-2078 1,先判断结果是否可编辑，如果结果可编辑则为结果列整列设置Highlight色，如果不可编辑，其余3种颜色设置的依然按原来色值显示
             if (viewModel.IsEditing && cell.ColumnIndex == Result.Index)
             {
-                if (DisplayConfigHelper.Instance.ColorPosition == ColorPosition.FullScreen)
+                if (DisplayConfigHelper.Instance.ColorPosition == ColorPosition.BkgdColor)
                 {
                     return;
                 }
@@ -900,7 +900,7 @@ namespace LabXpertDmuClient
 
             //PAADS-2078添加结果列警报色显示
             //显示模式：0-显示字符模式，1-高度亮模式
-            if (DisplayConfigHelper.Instance.ColorPosition == ColorPosition.FullScreen)
+            if (DisplayConfigHelper.Instance.ColorPosition == ColorPosition.BkgdColor)
             {
                 if (alarm == HighLowAlaram.High)
                 {
@@ -965,11 +965,11 @@ namespace LabXpertDmuClient
                 paramViewModel.ParamModel.Result = value;
                 if (!DictionaryServiceOP.ParamNameWords.AbnormalParams.Contains(paramViewModel.ParamModel.Name))
                 {
-                    paramViewModel.ParamModel.Flag = (paramViewModel.ParamModel.Flag & ServiceClientsExtension.NeedKeepFlag()) | ParamFlag.Manual;
+                    paramViewModel.ParamModel.Flag = (paramViewModel.ParamModel.Flag & ServiceClientsExtension.NeedKeepFlag()) | ParamFlag.Modify;
                 }
 
                 //PAADS-4913 核收界面（病理）确认提示菜单有效时无论编辑结果进行什么操作点击取消复位时，该提示复原为有效
-                paramViewModel.ParamModel.Status &= ~ParamObjectStatus.IsCancelChecked;
+                paramViewModel.ParamModel.Status &= ~ParamObjectStatus.Audited;
             }
 
             paramViewModel.ParamModel.HintResult = ClientServiceOP.Instance.SampleManagerService.CalHintResult(paramViewModel.ParamModel);
@@ -1003,11 +1003,11 @@ namespace LabXpertDmuClient
                 // Manual.
                 if (!DictionaryServiceOP.ParamNameWords.AbnormalParams.Contains(paramViewModel.ParamModel.Name))
                 {
-                    paramViewModel.ParamModel.Flag = (paramViewModel.ParamModel.Flag & ServiceClientsExtension.NeedKeepFlag()) | ParamFlag.Manual;
+                    paramViewModel.ParamModel.Flag = (paramViewModel.ParamModel.Flag & ServiceClientsExtension.NeedKeepFlag()) | ParamFlag.Modify;
                 }
 
                 //PAADS-4913 核收界面（病理）确认提示菜单有效时无论编辑结果进行什么操作点击取消复位时，该提示复原为有效
-                paramViewModel.ParamModel.Status &= ~ParamObjectStatus.IsCancelChecked;
+                paramViewModel.ParamModel.Status &= ~ParamObjectStatus.Audited;
             }
 
             // The hint is recalculated after Result and Flag change, so the row's colour and flag
@@ -1024,7 +1024,7 @@ namespace LabXpertDmuClient
         {
             if (viewModel == null)
             {
-                return ReportType.Cbc;
+                return ReportType.BloodRoutine;
             }
             // The row Tag is the ParamDisplayDescription stored by FillOneParam.
             return ((ParamDisplayDescription)resultDgv.Rows[rowIndex].Tag).ReportType;
@@ -1318,7 +1318,7 @@ namespace LabXpertDmuClient
                 EditParamDoubleValue(model, a1cValue);
                 targetCell.Value = model.ParamModel.Result;
                 RefreshHint(targetCell.OwningRow, model.ParamModel.HintResult);
-                SampleState state = viewModel.ViewModel == null ? SampleState.Normal : viewModel.ViewModel.SampleState;
+                SampleState state = viewModel.ViewModel == null ? SampleState.None : viewModel.ViewModel.SampleState;
                 targetCell.OwningRow.Cells[ColStatus].Value = UIHelper.GetParamStateImage(model.ParamModel, state);
             }
         }

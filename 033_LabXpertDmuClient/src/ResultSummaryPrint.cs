@@ -69,7 +69,7 @@ namespace LabXpertDmuClient
             this.model = srcModel;
             this.reportTypes = reportTypes;
 
-            InstrumentCategory = InstrumentCategory.Hematology;
+            InstrumentCategory = InstrumentCategory.BloodCell;
             PrintTemplateNames = GenerateTemplateNames();
             if (PrintTemplateNames != null && PrintTemplateNames.Count() > 0)
             {
@@ -113,7 +113,7 @@ namespace LabXpertDmuClient
             EnvironmentConfig environmentConfig = ConfigProvider.ReadConfig<EnvironmentConfig>();
             string rowSepStr = "------------------------------------------------------------------------------------------------------------------------------------------------";
             // The separator line is longer for any UI language other than Chinese.
-            if (environmentConfig.CurrLanguage != MRLanguageType.CHINESE)
+            if (environmentConfig.CurrLanguage != MRLanguageType.Chinese)
             {
                 rowSepStr = "---------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------";
             }
@@ -125,7 +125,7 @@ namespace LabXpertDmuClient
             {
                 // Samples that are skipped here or for having no print tests raise no progress
                 // event and are not added to invalidIds.
-                SampleModelDto sampleModelDto = ClientServiceOP.Instance.SampleManagerService.GetSampleModelDtoWithoutHistoryResult(id, ReportType.CurrentResult);
+                SampleModelDto sampleModelDto = ClientServiceOP.Instance.SampleManagerService.GetSampleModelDtoWithoutHistoryResult(id, ReportType.BloodRoutine);
                 if (sampleModelDto == null)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("ResultSummaryPrint.LoadPatientInfo, sampleModelDto is null, id is {0}. ", id);
@@ -355,7 +355,7 @@ namespace LabXpertDmuClient
                 printFun.SetPrintTableData(rowBaseIndex + 1, 0, tmpSInfo.SampleID);
                 // Quantitation samples give each result two columns, halving how many fit on a
                 // row.
-                colSpan = (tmpSInfo.ItemType == ItemType.Quantitation ? 2 : 1);
+                colSpan = (tmpSInfo.ItemType == ItemType.None ? 2 : 1);
             }
             else
             {
@@ -368,7 +368,7 @@ namespace LabXpertDmuClient
             }
 
             // Without sample info the params are looked up as ItemType.Closed.
-            List<ParamModel> allPrintParams = GetPrintParamModels(testModels, tmpSInfo == null ? ItemType.Closed : tmpSInfo.ItemType);
+            List<ParamModel> allPrintParams = GetPrintParamModels(testModels, tmpSInfo == null ? ItemType.None : tmpSInfo.ItemType);
 
             foreach (ParamModel tmpParam in allPrintParams)
             {
@@ -437,7 +437,7 @@ namespace LabXpertDmuClient
             string resultStr,
             HighLowAlaram alarm)
         {
-            if (HighLowAlaram.NONE == alarm)
+            if (HighLowAlaram.None == alarm)
             {
                 printFun.SetPrintTableData(rowIndexPara, colIndexPara, string.Format("{0} {1}", paramName, resultStr).Trim());
             }

@@ -475,7 +475,7 @@ namespace LabXpertDmuClient {
             // textBoxAgeUpperLimit
             // 
             this.textBoxAgeUpperLimit.AdvancedProperty.DecimalDigits = 1;
-            this.textBoxAgeUpperLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcceptOnlyFloat;
+            this.textBoxAgeUpperLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.textBoxAgeUpperLimit.AdvancedProperty.Maxvalue = 999D;
             this.textBoxAgeUpperLimit.AdvancedProperty.Minvalue = 0D;
             this.tableLayoutPanel2.SetColumnSpan(this.textBoxAgeUpperLimit, 2);
@@ -558,7 +558,7 @@ namespace LabXpertDmuClient {
             // textBoxAgeLowerLimit
             // 
             this.textBoxAgeLowerLimit.AdvancedProperty.DecimalDigits = 1;
-            this.textBoxAgeLowerLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcceptOnlyFloat;
+            this.textBoxAgeLowerLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.textBoxAgeLowerLimit.AdvancedProperty.Maxvalue = 999D;
             this.textBoxAgeLowerLimit.AdvancedProperty.Minvalue = 0D;
             this.tableLayoutPanel2.SetColumnSpan(this.textBoxAgeLowerLimit, 2);
@@ -690,7 +690,7 @@ namespace LabXpertDmuClient {
             // 
             // tbxIncludeSampleLower
             // 
-            this.tbxIncludeSampleLower.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcceptStringAndNumber;
+            this.tbxIncludeSampleLower.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaDashOnly;
             this.tableLayoutPanel2.SetColumnSpan(this.tbxIncludeSampleLower, 4);
             this.tbxIncludeSampleLower.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tbxIncludeSampleLower.Identifier = null;
@@ -829,7 +829,7 @@ namespace LabXpertDmuClient {
             // tbxIncludeRackIDLower
             // 
             this.tbxIncludeRackIDLower.AdvancedProperty.DecimalDigits = 0;
-            this.tbxIncludeRackIDLower.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcceptOnlyFloat;
+            this.tbxIncludeRackIDLower.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxIncludeRackIDLower.AdvancedProperty.Maxvalue = 9999D;
             this.tbxIncludeRackIDLower.AdvancedProperty.Minvalue = 0D;
             this.tableLayoutPanel2.SetColumnSpan(this.tbxIncludeRackIDLower, 4);
@@ -847,7 +847,7 @@ namespace LabXpertDmuClient {
             // 
             // tbxIncludeSampleUpper
             // 
-            this.tbxIncludeSampleUpper.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcceptStringAndNumber;
+            this.tbxIncludeSampleUpper.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaDashOnly;
             this.tableLayoutPanel2.SetColumnSpan(this.tbxIncludeSampleUpper, 4);
             this.tbxIncludeSampleUpper.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tbxIncludeSampleUpper.Identifier = null;
@@ -864,7 +864,7 @@ namespace LabXpertDmuClient {
             // tbxIncludeRackIDUpper
             // 
             this.tbxIncludeRackIDUpper.AdvancedProperty.DecimalDigits = 0;
-            this.tbxIncludeRackIDUpper.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcceptOnlyFloat;
+            this.tbxIncludeRackIDUpper.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxIncludeRackIDUpper.AdvancedProperty.Maxvalue = 9999D;
             this.tbxIncludeRackIDUpper.AdvancedProperty.Minvalue = 0D;
             this.tableLayoutPanel2.SetColumnSpan(this.tbxIncludeRackIDUpper, 4);
@@ -1250,7 +1250,7 @@ namespace LabXpertDmuClient {
             // 
             // tbxExcludeSampleIDLower
             // 
-            this.tbxExcludeSampleIDLower.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcceptStringAndNumber;
+            this.tbxExcludeSampleIDLower.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaDashOnly;
             this.tableLayoutPanel3.SetColumnSpan(this.tbxExcludeSampleIDLower, 3);
             this.tbxExcludeSampleIDLower.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tbxExcludeSampleIDLower.Identifier = null;
@@ -1267,7 +1267,7 @@ namespace LabXpertDmuClient {
             // tbxExcludeRackIDLower
             // 
             this.tbxExcludeRackIDLower.AdvancedProperty.DecimalDigits = 0;
-            this.tbxExcludeRackIDLower.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcceptOnlyFloat;
+            this.tbxExcludeRackIDLower.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxExcludeRackIDLower.AdvancedProperty.Maxvalue = 9999D;
             this.tbxExcludeRackIDLower.AdvancedProperty.Minvalue = 0D;
             this.tableLayoutPanel3.SetColumnSpan(this.tbxExcludeRackIDLower, 3);
@@ -1285,7 +1285,7 @@ namespace LabXpertDmuClient {
             // 
             // tbxExcludeSampleIDUpper
             // 
-            this.tbxExcludeSampleIDUpper.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcceptStringAndNumber;
+            this.tbxExcludeSampleIDUpper.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaDashOnly;
             this.tableLayoutPanel3.SetColumnSpan(this.tbxExcludeSampleIDUpper, 2);
             this.tbxExcludeSampleIDUpper.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tbxExcludeSampleIDUpper.Identifier = null;
@@ -1302,7 +1302,7 @@ namespace LabXpertDmuClient {
             // tbxExcludeRackIDUpper
             // 
             this.tbxExcludeRackIDUpper.AdvancedProperty.DecimalDigits = 0;
-            this.tbxExcludeRackIDUpper.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcceptOnlyFloat;
+            this.tbxExcludeRackIDUpper.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxExcludeRackIDUpper.AdvancedProperty.Maxvalue = 9999D;
             this.tbxExcludeRackIDUpper.AdvancedProperty.Minvalue = 0D;
             this.tableLayoutPanel3.SetColumnSpan(this.tbxExcludeRackIDUpper, 2);

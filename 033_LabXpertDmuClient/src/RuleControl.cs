@@ -236,14 +236,14 @@ namespace LabXpertDmuClient
         {
             try
             {
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Sex))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Gender))
                 {
-                    var sexs = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Sex];
+                    var sexs = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Gender];
                     UIHelper.SetMRControlShortcutData(this.comboBoxSex, sexs, ShortcutModel.Instance.ShortcutDataTableDisplayCol,
                          ShortcutModel.Instance.ShortcutDataTableCols);
  
                     // 数据量很少，直接重新添加
-                    var sexs1 = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.Sex, true);
+                    var sexs1 = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.Gender, true);
                     // Replaces the designer's fixed items with the configured list instead of
                     // merging with them.
                     SetComboBoxItems(this.comboBoxSex, sexs1);
@@ -258,9 +258,9 @@ namespace LabXpertDmuClient
                          ShortcutModel.Instance.ShortcutDataTableCols);
                 }
 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Area))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.PatientArea))
                 {
-                    var patientArea = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Area];
+                    var patientArea = ShortcutModel.Instance.ShortcutCfg[ShortcutField.PatientArea];
                     UIHelper.SetMRControlShortcutData(this.cmbIncludeArea, patientArea, ShortcutModel.Instance.ShortcutDataTableDisplayCol,
                          ShortcutModel.Instance.ShortcutDataTableCols);
                     UIHelper.SetMRControlShortcutData(this.cmbExcludeArea, patientArea, ShortcutModel.Instance.ShortcutDataTableDisplayCol,
@@ -276,9 +276,9 @@ namespace LabXpertDmuClient
                          ShortcutModel.Instance.ShortcutDataTableCols);
                 }
                 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.PatientClass))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.PatientType))
                 {
-                    var patientClass = ShortcutModel.Instance.ShortcutCfg[ShortcutField.PatientClass];
+                    var patientClass = ShortcutModel.Instance.ShortcutCfg[ShortcutField.PatientType];
                     UIHelper.SetMRControlShortcutData(this.cmbIncludePatientType, patientClass,
                         ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     UIHelper.SetMRControlShortcutData(this.cmbExcludePatienType, patientClass,
@@ -294,9 +294,9 @@ namespace LabXpertDmuClient
                          ShortcutModel.Instance.ShortcutDataTableCols);
                 }
                 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Diagnose))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Diagnosis))
                 {
-                    var diagInfo = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Diagnose];
+                    var diagInfo = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Diagnosis];
                     UIHelper.SetMRControlShortcutData(this.advIncludeDiagnose, diagInfo, ShortcutModel.Instance.ShortcutDataTableDisplayCol,
                          ShortcutModel.Instance.ShortcutDataTableCols);
                     UIHelper.SetMRControlShortcutData(this.txtExcludeDiagnosis, diagInfo, ShortcutModel.Instance.ShortcutDataTableDisplayCol,
@@ -420,15 +420,15 @@ namespace LabXpertDmuClient
             // An unlisted Visit value leaves the previous radio selection in place.
             switch (model.Include.Visit)
             {
-                case VisitType.ALL:
+                case VisitType.All:
                     this.rdoAll.Checked = true;
                     break;
 
-                case VisitType.FirstVisit:
+                case VisitType.First:
                     this.rdoFirstvisit.Checked = true;
                     break;
 
-                case VisitType.ReturnVisit:
+                case VisitType.Return:
                     this.rdoReturnVisit.Checked = true;
                     break;
             }
@@ -477,15 +477,15 @@ namespace LabXpertDmuClient
             // If no radio is checked, Visit keeps whatever a new IncludeCondition starts with.
             if (this.rdoAll.Checked)
             {
-                ruleCtrModel.Include.Visit = VisitType.ALL;
+                ruleCtrModel.Include.Visit = VisitType.All;
             }
             else if (this.rdoFirstvisit.Checked)
             {
-                ruleCtrModel.Include.Visit = VisitType.FirstVisit;
+                ruleCtrModel.Include.Visit = VisitType.First;
             }
             else if (this.rdoReturnVisit.Checked)
             {
-                ruleCtrModel.Include.Visit = VisitType.ReturnVisit;
+                ruleCtrModel.Include.Visit = VisitType.Return;
             }
 
             var ageData = this.GetAgeData();

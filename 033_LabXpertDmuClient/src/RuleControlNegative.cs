@@ -22,11 +22,11 @@ namespace LabXpertDmuClient
 
             //阴性质控界面删除删除2次检测的部分
             this.tableLayoutPanel1.RowStyles.Clear();
-            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 140));
-            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 290));
-            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 80));
-            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 80));
-            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 140));
+            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 290));
+            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 80));
+            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 80));
+            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Percent, 100));
 
             // This page hides the delta check group and does not use recheck instructions.
             this.groupBoxDeltaCheckRule.Visible = false;

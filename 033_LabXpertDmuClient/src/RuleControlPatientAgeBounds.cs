@@ -66,8 +66,8 @@ namespace LabXpertDmuClient
 
             // After that reset, a bound needs a unit exactly when it has a value; e.g. text "5"
             // with AgeType.None sets LowerValueAndUnitError.
-            ageError |= IsAgeAndUnitValid(lowerAge, lowerUnit) ? AgeError.None : AgeError.LowerValueAndUnitError;
-            ageError |= IsAgeAndUnitValid(upperAge, upperUnit) ? AgeError.None : AgeError.UpperValueAndUnitError;
+            ageError |= IsAgeAndUnitValid(lowerAge, lowerUnit) ? AgeError.None : AgeError.LowerUnitError;
+            ageError |= IsAgeAndUnitValid(upperAge, upperUnit) ? AgeError.None : AgeError.UpperUnitError;
             if (ageError != AgeError.None)
             {
                 return null;

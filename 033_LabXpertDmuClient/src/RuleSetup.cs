@@ -425,7 +425,7 @@ namespace LabXpertDmuClient
             var mode = viewModel.OperateMode;
             // Debug mode always blocks leaving; the user must first exit the mode with the mode
             // button.
-            if (mode == SpecialistOperateMode.Debug)
+            if (mode == SpecialistOperateMode.DryRun)
             {
                 //调试模式下不能离开，调试进行中时提示先停止调试
                 bool isRunning = IsDryRunning;
@@ -481,7 +481,7 @@ namespace LabXpertDmuClient
             dryRunBegin = dryRunEnd.Subtract(new TimeSpan(30, 0, 0, 0));
             // Without the SpecialistRule right the auto-audit checkbox is hidden.
             CheckUseAutoAuditCommandItem.Visible =
-                    ClientServiceOP.Instance.UserService.Validate(AuthCode.SpecialistRule);
+                    ClientServiceOP.Instance.UserService.Validate(AuthCode.EditRule);
         }
 
         /// <summary>
@@ -510,7 +510,7 @@ namespace LabXpertDmuClient
             RefreshControlButtonState(canEdit, mode);
             RefreshDryRunControlEnableState(canEdit, IsDryRunning);
             AutoAuditRulesModel dryrunRulesModel =
-                mode == SpecialistOperateMode.Debug ? rulesModel : null;
+                mode == SpecialistOperateMode.DryRun ? rulesModel : null;
             RefreshRate(dryrunRulesModel, viewModel.CurrentActiveModel);
             RefreshCurrentPanel(rulesModel);
 
@@ -519,7 +519,7 @@ namespace LabXpertDmuClient
             // including the reloads after import and copy.
             RuleGraphElementType defaultModuleType =
                 rulesModel.AllowAutoAudit() ?
-                    RuleGraphElementType.Auto : RuleGraphElementType.ForceMicroCheck;
+                    RuleGraphElementType.SampleAbnormal : RuleGraphElementType.ForceMicroCheck;
             ShowModule(GetNextModule(defaultModuleType, rulesModel), canEdit);
 
             (new DisclaimerForm()).ShowDialog(this);
@@ -764,7 +764,7 @@ namespace LabXpertDmuClient
                     ForbidKeyboardChgeSelect = false,
                     NormalBackColor = SystemColors.Window,
                     ReadOnlyBackColor = SystemColors.Control,
-                    Trim = TrimMode.ItemStrBeforeStrToTrim
+                    Trim = TrimMode.Both
                 },
                 DrawMode = DrawMode.OwnerDrawFixed,
                 DropDownStyle = ComboBoxStyle.DropDownList,
@@ -899,7 +899,7 @@ namespace LabXpertDmuClient
                 showModuleRes = useAutoAudit ?
                     ShowModule(
                         GetNextModule(
-                            RuleGraphElementType.Auto,
+                            RuleGraphElementType.SampleAbnormal,
                             operatingModel),
                         canEdit) :
                     ShowModule(
@@ -914,7 +914,7 @@ namespace LabXpertDmuClient
                     return;
                 }
                 RefreshRate(
-                    mode == SpecialistOperateMode.Debug ? operatingModel : null,
+                    mode == SpecialistOperateMode.DryRun ? operatingModel : null,
                     viewModel.CurrentActiveModel
                 );
                 RefreshControlButtonState(viewModel.CanEdit, mode);
@@ -1008,7 +1008,7 @@ namespace LabXpertDmuClient
                 showModuleRes = allowChecked ?
                     ShowModule(
                         GetNextModule(
-                            RuleGraphElementType.Auto,
+                            RuleGraphElementType.SampleAbnormal,
                             rulesModel),
                         canEdit) :
                     ShowModule(
@@ -1021,7 +1021,7 @@ namespace LabXpertDmuClient
                     return;
                 }
                 RefreshRate(
-                    mode == SpecialistOperateMode.Debug ? rulesModel : null,
+                    mode == SpecialistOperateMode.DryRun ? rulesModel : null,
                     viewModel.CurrentActiveModel
                 );
                 RefreshControlButtonState(viewModel.CanEdit, mode);
@@ -1051,10 +1051,10 @@ namespace LabXpertDmuClient
 
         private void RefreshRuleGraphTitle(SpecialistOperateMode mode)
         {
-            lblTitle.Text = mode == SpecialistOperateMode.Debug ?
+            lblTitle.Text = mode == SpecialistOperateMode.DryRun ?
                 ResManager.GetStrOrId("IDS_SET_DEBUG_RULE_TREE") :
                 ResManager.GetStrOrId("IDS_SET_EFFECTIVE_RULE_TREE");
-            titleBar.BackColor = mode == SpecialistOperateMode.Debug ? debugModeColor : effetiveModeColor;
+            titleBar.BackColor = mode == SpecialistOperateMode.DryRun ? debugModeColor : effetiveModeColor;
         }
 
         /// <summary>
@@ -1064,33 +1064,33 @@ namespace LabXpertDmuClient
         /// <param name="mode">调试状态</param>
         private void RefreshControlButtonState(bool canEdit, SpecialistOperateMode mode)
         {
-            BtnDryRunModeControl.Text = mode == SpecialistOperateMode.Debug ?
+            BtnDryRunModeControl.Text = mode == SpecialistOperateMode.DryRun ?
                 ResManager.GetStrOrId("IDS_SET_EXIT_DEBUG_MODE") :
                 ResManager.GetStrOrId("IDS_SET_DEBUG_MODE");
 
             //调试模式下修改自动审核开关没有意义
-            CheckUseAutoAudit.Enabled = mode != SpecialistOperateMode.Debug;
+            CheckUseAutoAudit.Enabled = mode != SpecialistOperateMode.DryRun;
             
             //非调试模式时不可见的按钮
-            BtnTimeSettingItem.Visible = mode == SpecialistOperateMode.Debug;
-            BtnStartDryRunItem.Visible = mode == SpecialistOperateMode.Debug;
-            BtnCommitDryRunItem.Visible = mode == SpecialistOperateMode.Debug;
-            BtnExportDebugResultCommandItem.Visible = mode == SpecialistOperateMode.Debug;
+            BtnTimeSettingItem.Visible = mode == SpecialistOperateMode.DryRun;
+            BtnStartDryRunItem.Visible = mode == SpecialistOperateMode.DryRun;
+            BtnCommitDryRunItem.Visible = mode == SpecialistOperateMode.DryRun;
+            BtnExportDebugResultCommandItem.Visible = mode == SpecialistOperateMode.DryRun;
 
             // Import needs edit rights, while export only needs normal mode.
-            BtnImportItem.Visible = viewModel != null && viewModel.CanEdit && mode != SpecialistOperateMode.Debug;
-            BtnExportItem.Visible = mode != SpecialistOperateMode.Debug;
+            BtnImportItem.Visible = viewModel != null && viewModel.CanEdit && mode != SpecialistOperateMode.DryRun;
+            BtnExportItem.Visible = mode != SpecialistOperateMode.DryRun;
             // Copy also needs the view model to support it. OnBtnCopyClick further needs at least
             // two usages.
             BtnCopyItem.Visible =
-                (mode != SpecialistOperateMode.Debug) && viewModel != null && viewModel.CanEdit && viewModel.SupportCopy;
+                (mode != SpecialistOperateMode.DryRun) && viewModel != null && viewModel.CanEdit && viewModel.SupportCopy;
 
             // Rule statistics is offered only in normal mode, with edit rights, and only when the
             // configured language is Chinese.
             EnvironmentConfig envConfig = ConfigProvider.ReadConfig<EnvironmentConfig>();
             BtnRuleStatisticsItem.Visible =
-                (mode != SpecialistOperateMode.Debug) && viewModel != null && viewModel.CanEdit
-                && (envConfig.CurrLanguage == MRLanguageType.CHINESE);
+                (mode != SpecialistOperateMode.DryRun) && viewModel != null && viewModel.CanEdit
+                && (envConfig.CurrLanguage == MRLanguageType.Chinese);
         }
 
         /// <summary>
@@ -1167,8 +1167,8 @@ namespace LabXpertDmuClient
                 string valueActive = string.Empty;
                 // Only the line from Auto to FinalFail gets the gray mode labels. On every other
                 // line the label cells hold empty strings.
-                bool isMicroStat = key.PreLink == RuleGraphElementType.Auto &&
-                        key.Result == RuleGraphElementType.FinalFail;
+                bool isMicroStat = key.PreLink == RuleGraphElementType.SampleAbnormal &&
+                        key.Result == RuleGraphElementType.FailLine;
                 string titleMircroStatDryRun = isMicroStat
                      ? string.Format(CultureInfo.CurrentCulture, "({0})", ResManager.GetStrOrId("IDS_SET_DEBUG_MODE_STATISTIC"))
                      : string.Empty;
@@ -1181,21 +1181,21 @@ namespace LabXpertDmuClient
                 // pass rate.
                 switch (key.Result)
                 {
-                    case RuleGraphElementType.FinalFail:
+                    case RuleGraphElementType.FailLine:
                         valueDryrun = oriModelDryrun == null ? string.Empty : RuleInputHelper.FormatRate(oriModelDryrun.FailRate);
                         valueActive = oriModelActive == null ? string.Empty : RuleInputHelper.FormatRate(oriModelActive.FailRate);
                         break;
-                    case RuleGraphElementType.FinalManualAudit:
-                        valueDryrun = mdlDryrun == null ? string.Empty : RuleInputHelper.FormatRate(mdlDryrun.FinalStat[RouteFinalStat.Fail]);
-                        valueActive = mdlActive == null ? string.Empty : RuleInputHelper.FormatRate(mdlActive.FinalStat[RouteFinalStat.Fail]);
+                    case RuleGraphElementType.ManualLine:
+                        valueDryrun = mdlDryrun == null ? string.Empty : RuleInputHelper.FormatRate(mdlDryrun.FinalStat[RouteFinalStat.ManualAuditWithoutRerun]);
+                        valueActive = mdlActive == null ? string.Empty : RuleInputHelper.FormatRate(mdlActive.FinalStat[RouteFinalStat.ManualAuditWithoutRerun]);
                         break;
-                    case RuleGraphElementType.FinalReexam:
-                        valueDryrun = mdlDryrun == null ? string.Empty : RuleInputHelper.FormatRate(mdlDryrun.FinalStat[RouteFinalStat.ManAudit]);
-                        valueActive = mdlActive == null ? string.Empty : RuleInputHelper.FormatRate(mdlActive.FinalStat[RouteFinalStat.ManAudit]);
+                    case RuleGraphElementType.RerunLine:
+                        valueDryrun = mdlDryrun == null ? string.Empty : RuleInputHelper.FormatRate(mdlDryrun.FinalStat[RouteFinalStat.Rerun]);
+                        valueActive = mdlActive == null ? string.Empty : RuleInputHelper.FormatRate(mdlActive.FinalStat[RouteFinalStat.Rerun]);
                         break;
-                    case RuleGraphElementType.Microcheck:
-                        valueDryrun = mdlDryrun == null ? string.Empty : RuleInputHelper.FormatRate(mdlDryrun.FinalStat[RouteFinalStat.ReTest]);
-                        valueActive = mdlActive == null ? string.Empty : RuleInputHelper.FormatRate(mdlActive.FinalStat[RouteFinalStat.ReTest]);
+                    case RuleGraphElementType.MicroCheckLine:
+                        valueDryrun = mdlDryrun == null ? string.Empty : RuleInputHelper.FormatRate(mdlDryrun.FinalStat[RouteFinalStat.MicroCheck]);
+                        valueActive = mdlActive == null ? string.Empty : RuleInputHelper.FormatRate(mdlActive.FinalStat[RouteFinalStat.MicroCheck]);
                         break;
                     default:
                         valueDryrun = oriModelDryrun == null ? string.Empty : RuleInputHelper.FormatRate(oriModelDryrun.PassRate);
@@ -1234,12 +1234,12 @@ namespace LabXpertDmuClient
             // directly, so a clickable node type missing here throws KeyNotFoundException. Keep it
             // in step with InitRuleGraph, SetData and UpdateData.
             nodeTypeDict.Clear();
-            nodeTypeDict.Add(RuleGraphElementType.Auto, typeof(ExceptionSetup));
-            nodeTypeDict.Add(RuleGraphElementType.Crisis, typeof(DangerSetupPanel));
-            nodeTypeDict.Add(RuleGraphElementType.Flag, typeof(ParamAndAlertPanel));
-            nodeTypeDict.Add(RuleGraphElementType.ExcepDeltaCheck, typeof(AbnormalDeltaCheckPanel));
-            nodeTypeDict.Add(RuleGraphElementType.ForceNegative, typeof(NegativeCheckPanel));
-            nodeTypeDict.Add(RuleGraphElementType.NormalDeltaCheck, typeof(DeltaCheckPanel));
+            nodeTypeDict.Add(RuleGraphElementType.SampleAbnormal, typeof(ExceptionSetup));
+            nodeTypeDict.Add(RuleGraphElementType.CrisisValue, typeof(DangerSetupPanel));
+            nodeTypeDict.Add(RuleGraphElementType.FlagParamRange, typeof(ParamAndAlertPanel));
+            nodeTypeDict.Add(RuleGraphElementType.AbnormalDltCheck, typeof(AbnormalDeltaCheckPanel));
+            nodeTypeDict.Add(RuleGraphElementType.ForceNegitive, typeof(NegativeCheckPanel));
+            nodeTypeDict.Add(RuleGraphElementType.NormalDltCheck, typeof(DeltaCheckPanel));
             nodeTypeDict.Add(RuleGraphElementType.ForcePositive, typeof(PositiveCheckPanel));
             nodeTypeDict.Add(RuleGraphElementType.ForceMicroCheck, typeof(MicroCheckPanel));
         }
@@ -1273,12 +1273,12 @@ namespace LabXpertDmuClient
                 newGraphList.Add(newObject);
                 switch (graph[i].ElementType)
                 {
-                    case RuleGraphElementType.Auto:
-                    case RuleGraphElementType.Crisis:
-                    case RuleGraphElementType.Flag:
-                    case RuleGraphElementType.ExcepDeltaCheck:
-                    case RuleGraphElementType.NormalDeltaCheck:
-                    case RuleGraphElementType.ForceNegative:
+                    case RuleGraphElementType.SampleAbnormal:
+                    case RuleGraphElementType.CrisisValue:
+                    case RuleGraphElementType.FlagParamRange:
+                    case RuleGraphElementType.AbnormalDltCheck:
+                    case RuleGraphElementType.NormalDltCheck:
+                    case RuleGraphElementType.ForceNegitive:
                     case RuleGraphElementType.ForcePositive:
                     case RuleGraphElementType.ForceMicroCheck:
                         // Only node rectangles get click handlers. End ellipses are drawn but are
@@ -1286,11 +1286,11 @@ namespace LabXpertDmuClient
                         drawObjDict.Add(newObject, graph[i].ElementType);
                         newObject.MouseClick += new EventHandler<MouseEventArgs>(OnDrawObjectMouseClick);
                         break;
-                    case RuleGraphElementType.Fail:
-                    case RuleGraphElementType.FinalFail:
-                    case RuleGraphElementType.FinalManualAudit:
-                    case RuleGraphElementType.FinalReexam:
-                    case RuleGraphElementType.Microcheck:
+                    case RuleGraphElementType.NormalLine:
+                    case RuleGraphElementType.FailLine:
+                    case RuleGraphElementType.ManualLine:
+                    case RuleGraphElementType.RerunLine:
+                    case RuleGraphElementType.MicroCheckLine:
                         // Lines are keyed by upstream node and line type so that RefreshRate can
                         // find their statistics.
                         drawLineDic.Add(new LineType(graph[i].PreLinkElement, graph[i].ElementType), newObject);
@@ -1305,11 +1305,11 @@ namespace LabXpertDmuClient
         {
             switch (description.ElementType)
             {
-                case RuleGraphElementType.Fail:
-                case RuleGraphElementType.FinalFail:
-                case RuleGraphElementType.FinalManualAudit:
-                case RuleGraphElementType.FinalReexam:
-                case RuleGraphElementType.Microcheck:
+                case RuleGraphElementType.NormalLine:
+                case RuleGraphElementType.FailLine:
+                case RuleGraphElementType.ManualLine:
+                case RuleGraphElementType.RerunLine:
+                case RuleGraphElementType.MicroCheckLine:
                     DrawLine newLine = new DrawLine();
                     newLine.Font = LabXpertThemeManager.GetLanguageFont(10, FontStyle.Bold, GraphicsUnit.Point);
                     newLine.BorderColor = GetElementBorderColor(description.ElementType);
@@ -1328,12 +1328,12 @@ namespace LabXpertDmuClient
                     }
                     newLine.Points = pList;
                     return newLine;
-                case RuleGraphElementType.Auto:
-                case RuleGraphElementType.Crisis:
-                case RuleGraphElementType.Flag:
-                case RuleGraphElementType.ExcepDeltaCheck:
-                case RuleGraphElementType.NormalDeltaCheck:
-                case RuleGraphElementType.ForceNegative:
+                case RuleGraphElementType.SampleAbnormal:
+                case RuleGraphElementType.CrisisValue:
+                case RuleGraphElementType.FlagParamRange:
+                case RuleGraphElementType.AbnormalDltCheck:
+                case RuleGraphElementType.NormalDltCheck:
+                case RuleGraphElementType.ForceNegitive:
                 case RuleGraphElementType.ForcePositive:
                 case RuleGraphElementType.ForceMicroCheck:
                     DrawRectangle newRectangle = new DrawRectangle();
@@ -1354,10 +1354,10 @@ namespace LabXpertDmuClient
                         description.Points[0].X, description.Points[0].Y, description.Points[1].X, description.Points[1].Y);
                     newRectangle.SetRectangle(bounds.X, bounds.Y, bounds.Width, bounds.Height);
                     return newRectangle;
-                case RuleGraphElementType.AutoAuditEnd:
-                case RuleGraphElementType.MicroCheckEnd:
-                case RuleGraphElementType.ManualAuditEnd:
-                case RuleGraphElementType.ReexamEnd:
+                case RuleGraphElementType.AutoAudited:
+                case RuleGraphElementType.WaitMicroCheck:
+                case RuleGraphElementType.WaitManualAudit:
+                case RuleGraphElementType.Rerun:
                     DrawEllipse newEllipse = new DrawEllipse();
                     newEllipse.BorderColor = GetElementBorderColor(description.ElementType);
                     newEllipse.FocusedBorderColor = GetElementFocusedBorderColor(description.ElementType);
@@ -1384,25 +1384,25 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case RuleGraphElementType.Auto:
-                case RuleGraphElementType.Crisis:
-                case RuleGraphElementType.Flag:
-                case RuleGraphElementType.ExcepDeltaCheck:
-                case RuleGraphElementType.NormalDeltaCheck:
-                case RuleGraphElementType.ForceNegative:
+                case RuleGraphElementType.SampleAbnormal:
+                case RuleGraphElementType.CrisisValue:
+                case RuleGraphElementType.FlagParamRange:
+                case RuleGraphElementType.AbnormalDltCheck:
+                case RuleGraphElementType.NormalDltCheck:
+                case RuleGraphElementType.ForceNegitive:
                 case RuleGraphElementType.ForcePositive:
                 case RuleGraphElementType.ForceMicroCheck:
                       return Color.FromArgb(75, 84, 93);
-                case RuleGraphElementType.AutoAuditEnd:
-                case RuleGraphElementType.MicroCheckEnd:
-                case RuleGraphElementType.ManualAuditEnd:
-                case RuleGraphElementType.ReexamEnd:
+                case RuleGraphElementType.AutoAudited:
+                case RuleGraphElementType.WaitMicroCheck:
+                case RuleGraphElementType.WaitManualAudit:
+                case RuleGraphElementType.Rerun:
                     return Color.FromArgb(20, 40, 97);
-                case RuleGraphElementType.Fail:
-                case RuleGraphElementType.FinalFail:
-                case RuleGraphElementType.FinalManualAudit:
-                case RuleGraphElementType.FinalReexam:
-                case RuleGraphElementType.Microcheck:
+                case RuleGraphElementType.NormalLine:
+                case RuleGraphElementType.FailLine:
+                case RuleGraphElementType.ManualLine:
+                case RuleGraphElementType.RerunLine:
+                case RuleGraphElementType.MicroCheckLine:
                     return Color.Black;
                 default:
                     return Color.Transparent;
@@ -1413,25 +1413,25 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case RuleGraphElementType.Auto:
-                case RuleGraphElementType.Crisis:
-                case RuleGraphElementType.Flag:
-                case RuleGraphElementType.ExcepDeltaCheck:
-                case RuleGraphElementType.NormalDeltaCheck:
-                case RuleGraphElementType.ForceNegative:
+                case RuleGraphElementType.SampleAbnormal:
+                case RuleGraphElementType.CrisisValue:
+                case RuleGraphElementType.FlagParamRange:
+                case RuleGraphElementType.AbnormalDltCheck:
+                case RuleGraphElementType.NormalDltCheck:
+                case RuleGraphElementType.ForceNegitive:
                 case RuleGraphElementType.ForcePositive:
                 case RuleGraphElementType.ForceMicroCheck:
                       return Color.FromArgb(255, 255, 255);
-                case RuleGraphElementType.AutoAuditEnd:
-                case RuleGraphElementType.MicroCheckEnd:
-                case RuleGraphElementType.ManualAuditEnd:
-                case RuleGraphElementType.ReexamEnd:
+                case RuleGraphElementType.AutoAudited:
+                case RuleGraphElementType.WaitMicroCheck:
+                case RuleGraphElementType.WaitManualAudit:
+                case RuleGraphElementType.Rerun:
                     return Color.FromArgb(20, 40, 97);
-                case RuleGraphElementType.Fail:
-                case RuleGraphElementType.FinalFail:
-                case RuleGraphElementType.FinalManualAudit:
-                case RuleGraphElementType.FinalReexam:
-                case RuleGraphElementType.Microcheck:
+                case RuleGraphElementType.NormalLine:
+                case RuleGraphElementType.FailLine:
+                case RuleGraphElementType.ManualLine:
+                case RuleGraphElementType.RerunLine:
+                case RuleGraphElementType.MicroCheckLine:
                       return Color.Black;
                 default:
                     return Color.Transparent;
@@ -1442,21 +1442,21 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case RuleGraphElementType.Auto:
-                case RuleGraphElementType.Crisis:
-                case RuleGraphElementType.Flag:
-                case RuleGraphElementType.ExcepDeltaCheck:
-                case RuleGraphElementType.NormalDeltaCheck:
-                case RuleGraphElementType.ForceNegative:
+                case RuleGraphElementType.SampleAbnormal:
+                case RuleGraphElementType.CrisisValue:
+                case RuleGraphElementType.FlagParamRange:
+                case RuleGraphElementType.AbnormalDltCheck:
+                case RuleGraphElementType.NormalDltCheck:
+                case RuleGraphElementType.ForceNegitive:
                 case RuleGraphElementType.ForcePositive:
                 case RuleGraphElementType.ForceMicroCheck:
                     return Color.FromArgb(255, 255, 255);
-                case RuleGraphElementType.AutoAuditEnd:
+                case RuleGraphElementType.AutoAudited:
                     return Color.FromArgb(154, 201, 105);
-                case RuleGraphElementType.ManualAuditEnd:
-                case RuleGraphElementType.ReexamEnd:
+                case RuleGraphElementType.WaitManualAudit:
+                case RuleGraphElementType.Rerun:
                     return Color.FromArgb(255, 242, 114);
-                case RuleGraphElementType.MicroCheckEnd:
+                case RuleGraphElementType.WaitMicroCheck:
                     return Color.FromArgb(255, 134, 107);
                 default:
                     return Color.Transparent;
@@ -1469,21 +1469,21 @@ namespace LabXpertDmuClient
             // focused or not.
             switch (type)
             {
-                case RuleGraphElementType.Auto:
-                case RuleGraphElementType.Crisis:
-                case RuleGraphElementType.Flag:
-                case RuleGraphElementType.ExcepDeltaCheck:
-                case RuleGraphElementType.NormalDeltaCheck:
-                case RuleGraphElementType.ForceNegative:
+                case RuleGraphElementType.SampleAbnormal:
+                case RuleGraphElementType.CrisisValue:
+                case RuleGraphElementType.FlagParamRange:
+                case RuleGraphElementType.AbnormalDltCheck:
+                case RuleGraphElementType.NormalDltCheck:
+                case RuleGraphElementType.ForceNegitive:
                 case RuleGraphElementType.ForcePositive:
                 case RuleGraphElementType.ForceMicroCheck:
                      return Color.FromArgb(56, 166, 255);
-                case RuleGraphElementType.AutoAuditEnd:
+                case RuleGraphElementType.AutoAudited:
                     return Color.FromArgb(154, 201, 105);
-                case RuleGraphElementType.ManualAuditEnd:
-                case RuleGraphElementType.ReexamEnd:
+                case RuleGraphElementType.WaitManualAudit:
+                case RuleGraphElementType.Rerun:
                     return Color.FromArgb(255, 242, 114);
-                case RuleGraphElementType.MicroCheckEnd:
+                case RuleGraphElementType.WaitMicroCheck:
                     return Color.FromArgb(255, 134, 107);
                 default:
                     return Color.Transparent;
@@ -1494,27 +1494,27 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case RuleGraphElementType.Auto:
-                case RuleGraphElementType.Crisis:
-                case RuleGraphElementType.Flag:
-                case RuleGraphElementType.ExcepDeltaCheck:
-                case RuleGraphElementType.NormalDeltaCheck:
-                case RuleGraphElementType.ForceNegative:
+                case RuleGraphElementType.SampleAbnormal:
+                case RuleGraphElementType.CrisisValue:
+                case RuleGraphElementType.FlagParamRange:
+                case RuleGraphElementType.AbnormalDltCheck:
+                case RuleGraphElementType.NormalDltCheck:
+                case RuleGraphElementType.ForceNegitive:
                 case RuleGraphElementType.ForcePositive:
                 case RuleGraphElementType.ForceMicroCheck:
                     return Color.FromArgb(145, 170, 201);
-                case RuleGraphElementType.AutoAuditEnd:
-                case RuleGraphElementType.MicroCheckEnd:
-                case RuleGraphElementType.ManualAuditEnd:
-                case RuleGraphElementType.ReexamEnd:
+                case RuleGraphElementType.AutoAudited:
+                case RuleGraphElementType.WaitMicroCheck:
+                case RuleGraphElementType.WaitManualAudit:
+                case RuleGraphElementType.Rerun:
                     return Color.FromArgb(255, 255, 255);
-                case RuleGraphElementType.Fail:
+                case RuleGraphElementType.NormalLine:
                     return Color.FromArgb(154, 201, 105);
-                case RuleGraphElementType.FinalFail:
-                case RuleGraphElementType.FinalReexam:
-                case RuleGraphElementType.FinalManualAudit:
+                case RuleGraphElementType.FailLine:
+                case RuleGraphElementType.RerunLine:
+                case RuleGraphElementType.ManualLine:
                     return Color.FromArgb(255, 183, 0);
-                case RuleGraphElementType.Microcheck:
+                case RuleGraphElementType.MicroCheckLine:
                     return Color.FromArgb(254, 0, 0);
                 default:
                     return Color.Transparent;
@@ -1525,27 +1525,27 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case RuleGraphElementType.Auto:
-                case RuleGraphElementType.Crisis:
-                case RuleGraphElementType.Flag:
-                case RuleGraphElementType.ExcepDeltaCheck:
-                case RuleGraphElementType.NormalDeltaCheck:
-                case RuleGraphElementType.ForceNegative:
+                case RuleGraphElementType.SampleAbnormal:
+                case RuleGraphElementType.CrisisValue:
+                case RuleGraphElementType.FlagParamRange:
+                case RuleGraphElementType.AbnormalDltCheck:
+                case RuleGraphElementType.NormalDltCheck:
+                case RuleGraphElementType.ForceNegitive:
                 case RuleGraphElementType.ForcePositive:
                 case RuleGraphElementType.ForceMicroCheck:
                     return Color.FromArgb(71, 118, 172);
-                case RuleGraphElementType.AutoAuditEnd:
-                case RuleGraphElementType.MicroCheckEnd:
-                case RuleGraphElementType.ManualAuditEnd:
-                case RuleGraphElementType.ReexamEnd:
+                case RuleGraphElementType.AutoAudited:
+                case RuleGraphElementType.WaitMicroCheck:
+                case RuleGraphElementType.WaitManualAudit:
+                case RuleGraphElementType.Rerun:
                     return Color.FromArgb(255, 255, 255);
-                case RuleGraphElementType.Fail:
+                case RuleGraphElementType.NormalLine:
                     return Color.FromArgb(154, 201, 105);
-                case RuleGraphElementType.FinalFail:
-                case RuleGraphElementType.FinalReexam:
-                case RuleGraphElementType.FinalManualAudit:
+                case RuleGraphElementType.FailLine:
+                case RuleGraphElementType.RerunLine:
+                case RuleGraphElementType.ManualLine:
                     return Color.FromArgb(255, 183, 0);
-                case RuleGraphElementType.Microcheck:
+                case RuleGraphElementType.MicroCheckLine:
                     return Color.FromArgb(254, 0, 0);
                 default:
                     return Color.Transparent;
@@ -1556,26 +1556,26 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case RuleGraphElementType.Auto:
-                case RuleGraphElementType.Crisis:
-                case RuleGraphElementType.Flag:
-                case RuleGraphElementType.ExcepDeltaCheck:
-                case RuleGraphElementType.NormalDeltaCheck:
-                case RuleGraphElementType.ForceNegative:
+                case RuleGraphElementType.SampleAbnormal:
+                case RuleGraphElementType.CrisisValue:
+                case RuleGraphElementType.FlagParamRange:
+                case RuleGraphElementType.AbnormalDltCheck:
+                case RuleGraphElementType.NormalDltCheck:
+                case RuleGraphElementType.ForceNegitive:
                 case RuleGraphElementType.ForcePositive:
                 case RuleGraphElementType.ForceMicroCheck:
                     return 1;
-                case RuleGraphElementType.AutoAuditEnd:
-                case RuleGraphElementType.MicroCheckEnd:
-                case RuleGraphElementType.ManualAuditEnd:
-                case RuleGraphElementType.ReexamEnd:
+                case RuleGraphElementType.AutoAudited:
+                case RuleGraphElementType.WaitMicroCheck:
+                case RuleGraphElementType.WaitManualAudit:
+                case RuleGraphElementType.Rerun:
                     return 2;
-                case RuleGraphElementType.Fail:
+                case RuleGraphElementType.NormalLine:
                     return 5;
-                case RuleGraphElementType.FinalFail:
-                case RuleGraphElementType.FinalManualAudit:
-                case RuleGraphElementType.FinalReexam:
-                case RuleGraphElementType.Microcheck:
+                case RuleGraphElementType.FailLine:
+                case RuleGraphElementType.ManualLine:
+                case RuleGraphElementType.RerunLine:
+                case RuleGraphElementType.MicroCheckLine:
                     return 2;
                 default:
                     return 1;
@@ -1587,26 +1587,26 @@ namespace LabXpertDmuClient
             // Nodes widen from 1 to 2 when focused; the other widths do not change with focus.
             switch (type)
             {
-                case RuleGraphElementType.Auto:
-                case RuleGraphElementType.Crisis:
-                case RuleGraphElementType.Flag:
-                case RuleGraphElementType.ExcepDeltaCheck:
-                case RuleGraphElementType.NormalDeltaCheck:
-                case RuleGraphElementType.ForceNegative:
+                case RuleGraphElementType.SampleAbnormal:
+                case RuleGraphElementType.CrisisValue:
+                case RuleGraphElementType.FlagParamRange:
+                case RuleGraphElementType.AbnormalDltCheck:
+                case RuleGraphElementType.NormalDltCheck:
+                case RuleGraphElementType.ForceNegitive:
                 case RuleGraphElementType.ForcePositive:
                 case RuleGraphElementType.ForceMicroCheck:
                     return 2;
-                case RuleGraphElementType.AutoAuditEnd:
-                case RuleGraphElementType.MicroCheckEnd:
-                case RuleGraphElementType.ManualAuditEnd:
-                case RuleGraphElementType.ReexamEnd:
+                case RuleGraphElementType.AutoAudited:
+                case RuleGraphElementType.WaitMicroCheck:
+                case RuleGraphElementType.WaitManualAudit:
+                case RuleGraphElementType.Rerun:
                       return 2;
-                case RuleGraphElementType.Fail:
+                case RuleGraphElementType.NormalLine:
                     return 5;
-                case RuleGraphElementType.FinalFail:
-                case RuleGraphElementType.FinalManualAudit:
-                case RuleGraphElementType.FinalReexam:
-                case RuleGraphElementType.Microcheck:
+                case RuleGraphElementType.FailLine:
+                case RuleGraphElementType.ManualLine:
+                case RuleGraphElementType.RerunLine:
+                case RuleGraphElementType.MicroCheckLine:
                     return 2;
                 default:
                     return 1;
@@ -1617,29 +1617,29 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case RuleGraphElementType.Auto:
+                case RuleGraphElementType.SampleAbnormal:
                     return ResManager.GetString("IDS_SET_SAMPLE_ABNORMAL_CHECK");
-                case RuleGraphElementType.Crisis:
+                case RuleGraphElementType.CrisisValue:
                     return ResManager.GetString("IDS_SET_CRISIS");
-                case RuleGraphElementType.Flag:
+                case RuleGraphElementType.FlagParamRange:
                     return ResManager.GetString("IDS_SET_FLAG_GRAPH_PARAMRANGE");
-                case RuleGraphElementType.ExcepDeltaCheck:
+                case RuleGraphElementType.AbnormalDltCheck:
                     return ResManager.GetString("IDS_SET_ABNORMAL_DELTACHECK");
-                case RuleGraphElementType.ForceNegative:
+                case RuleGraphElementType.ForceNegitive:
                     return ResManager.GetString("IDS_SET_FORCE_NEGATIVE");
-                case RuleGraphElementType.NormalDeltaCheck:
+                case RuleGraphElementType.NormalDltCheck:
                     return ResManager.GetString("IDS_SET_NORMAL_DELTACHECK");
                 case RuleGraphElementType.ForcePositive:
                     return ResManager.GetString("IDS_SET_FORCE_POSITIVE");
                 case RuleGraphElementType.ForceMicroCheck:
                     return ResManager.GetString("IDS_SET_FORCE_MICROCHECK");
-                case RuleGraphElementType.AutoAuditEnd:
+                case RuleGraphElementType.AutoAudited:
                     return ResManager.GetString("IDS_SET_AUTO_AUDIT");
-                case RuleGraphElementType.ManualAuditEnd:
+                case RuleGraphElementType.WaitManualAudit:
                     return ResManager.GetString("IDS_SET_MANUAL_AUDIT");
-                case RuleGraphElementType.ReexamEnd:
+                case RuleGraphElementType.Rerun:
                     return ResManager.GetString("IDS_SAMPLE_STATUS_REANALYSIS");
-                case RuleGraphElementType.MicroCheckEnd:
+                case RuleGraphElementType.WaitMicroCheck:
                     return ResManager.GetString("IDS_SET_MICROCHECK_AUDIT");
                 default:
                     return string.Empty;
@@ -1868,7 +1868,7 @@ namespace LabXpertDmuClient
             }
 
             Type type = currentPanel.GetType();
-            RuleGraphElementType nodeElementType = RuleGraphElementType.Auto;
+            RuleGraphElementType nodeElementType = RuleGraphElementType.SampleAbnormal;
             bool find = false;
             // This is a reverse lookup from panel type to node type. It relies on nodeTypeDict
             // mapping each node type to a distinct panel class; otherwise the first match wins.
@@ -2026,7 +2026,7 @@ namespace LabXpertDmuClient
                 // Cancel returns false; that is the only way this method returns false. In any
                 // other mode changes are saved without asking. On No the checkbox is not reset
                 // here; callers such as the checkbox handler do that.
-                if (mode == SpecialistOperateMode.Modify)
+                if (mode == SpecialistOperateMode.Normal)
                 {
                     userConfigChangeRes = MRMessageBox.Show(
                         ResManager.GetString("IDS_SET_NOTE_RULE_UPDATE"),
@@ -2073,7 +2073,7 @@ namespace LabXpertDmuClient
             SpecialistOperateMode mode = viewModel.OperateMode;
             AutoAuditRulesModel operatingModel = viewModel.OperatingModel;
             AutoAuditRulesModel dryrunRulesModel =
-                        mode == SpecialistOperateMode.Debug ? operatingModel : null;
+                        mode == SpecialistOperateMode.DryRun ? operatingModel : null;
 
             RefreshRate(dryrunRulesModel, viewModel.CurrentActiveModel);
             RefreshCurrentPanel(operatingModel);
@@ -2083,11 +2083,11 @@ namespace LabXpertDmuClient
         {
             SpecialistOperateMode mode = viewModel.OperateMode;
             // Outside Debug mode the line texts are not refreshed when the active model changes.
-            if (mode == SpecialistOperateMode.Debug)
+            if (mode == SpecialistOperateMode.DryRun)
             {
                 AutoAuditRulesModel operatingModel = viewModel.OperatingModel;
                 AutoAuditRulesModel dryrunRulesModel =
-                            mode == SpecialistOperateMode.Debug ? operatingModel : null;
+                            mode == SpecialistOperateMode.DryRun ? operatingModel : null;
                 RefreshRate(dryrunRulesModel, viewModel.CurrentActiveModel);
             }
         }
@@ -2306,7 +2306,7 @@ namespace LabXpertDmuClient
 
                 // Entering Debug requires the save prompt to be confirmed. Leaving Debug ignores
                 // the result, because outside Modify mode the call saves without asking.
-                if (mode == SpecialistOperateMode.Modify)
+                if (mode == SpecialistOperateMode.Normal)
                 {
                     //正常模式--切换到调试模式
                     //用户取消了修改确认则不切换
@@ -2314,7 +2314,7 @@ namespace LabXpertDmuClient
                     {
                         return;
                     }
-                    viewModel.OperateMode = SpecialistOperateMode.Debug;
+                    viewModel.OperateMode = SpecialistOperateMode.DryRun;
                 }
                 else
                 {
@@ -2342,7 +2342,7 @@ namespace LabXpertDmuClient
                         }
                     }
                     //切换到正常模式
-                    viewModel.OperateMode = SpecialistOperateMode.Modify;
+                    viewModel.OperateMode = SpecialistOperateMode.Normal;
                 }
 
             }
@@ -2786,7 +2786,7 @@ namespace LabXpertDmuClient
             this.titleBar.Location = new System.Drawing.Point(0, 0);
             this.titleBar.Name = "titleBar";
             this.titleBar.Radius = 8;
-            this.titleBar.RoundStyle = Quavito.Hematology.PublicControls.Corners.AllNotRound;
+            this.titleBar.RoundStyle = Quavito.Hematology.PublicControls.Corners.None;
             this.titleBar.Size = new System.Drawing.Size(530, 46);
             this.titleBar.TabIndex = 0;
             // 
@@ -2810,7 +2810,7 @@ namespace LabXpertDmuClient
             // commandBar
             // 
             this.commandBar.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
-            this.commandBar.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.AutoFillHeightByMachIndexes;
+            this.commandBar.CommandItemHeightLayoutMethod = Quavito.Hematology.PublicControls.MRCommandBarItemHeightLayoutMethod.Filling;
             this.commandBar.CommandItemsStartOffset = 0;
             this.commandBar.CommandItemsStopOffset = 0;
             this.commandBar.Location = new System.Drawing.Point(4, 4);

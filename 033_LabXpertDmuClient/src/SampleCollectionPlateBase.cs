@@ -180,7 +180,7 @@ namespace LabXpertDmuClient
             int idsCount = 0;
             List<string> ids = new List<string>();
             DBQueryCondition dbQueryCondition = null;
-            SearchType querySearchType = SearchType.SearchSample;
+            SearchType querySearchType = SearchType.None;
             if (curTabPanel is SearchedSamples)
             {
                 SearchedSamples searchCtrl = curTabPanel as SearchedSamples;
@@ -361,10 +361,10 @@ namespace LabXpertDmuClient
                         // True when any result other than Failed and CannotCommOfLIS is present.
                         // Failed adds its own line, and every other failure kind is reported with
                         // the single LIS message.
-                        bool isHaveOtherFaildInfo = resultCount.Keys.Except(new[] { SampleCommResult.Failed, SampleCommResult.CannotCommOfLIS }).Count() > 0;
+                        bool isHaveOtherFaildInfo = resultCount.Keys.Except(new[] { SampleCommResult.TransmitError, SampleCommResult.NoNeedTransmit }).Count() > 0;
                         var list = new List<string>();
 
-                        if (resultCount.ContainsKey(SampleCommResult.Failed))
+                        if (resultCount.ContainsKey(SampleCommResult.TransmitError))
                         {
                             list.Add(ResManager.GetStrOrId("IDS_NOTE_COMM_FAIL_NOT_VALIDATED"));
                         }
@@ -382,7 +382,7 @@ namespace LabXpertDmuClient
 
                     // Only a CaedOverated result with a Yes answer reloads the current sample.
                     // Every other outcome, including No, moves the selection to the next sample.
-                    if (resultCount.ContainsKey(SampleCommResult.CaedOverated) && DialogResult.Yes == MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                    if (resultCount.ContainsKey(SampleCommResult.OutOfDate) && DialogResult.Yes == MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     {
                         collectionModel.GetCurrentSample().ReFreshViewModel();
                     }
@@ -489,7 +489,7 @@ namespace LabXpertDmuClient
                     var analyzModes = ClientServiceOP.Instance.ServerConfigService.GetAnalyzeModeGroup(analyzerIdentifierArray);
                     // The Crp parameter is dropped only when mode groups were returned and none of
                     // them is CBC_ZDF. If the mode query returns null, the list is left untouched.
-                    if(null != analyzModes && null != showParams && !analyzModes.Contains(AnalyzeModeGroup.CBC_ZDF))
+                    if(null != analyzModes && null != showParams && !analyzModes.Contains(AnalyzeModeGroup.BloodRoutine))
                     {
                         showParams.Remove(DictionaryServiceOP.ParamNameWords.Crp);
                     }
@@ -614,7 +614,7 @@ namespace LabXpertDmuClient
             {
                 // The audit permission is checked before anything else, so a user without it gets
                 // only the tip and nothing is read or changed.
-                validateRes = ClientServiceOP.Instance.UserService.Validate(AuthCode.Audit);
+                validateRes = ClientServiceOP.Instance.UserService.Validate(AuthCode.ManualAudit);
 
                 if (!validateRes)
                 {
@@ -706,17 +706,17 @@ namespace LabXpertDmuClient
 
                             OperateResult res = model.DeleteSample(viewModel.ViewModel.Identifier, true);
 
-                            if (res == OperateResult.SampleAlreadyDeleted)
+                            if (res == OperateResult.NotExist)
                             {
                                 MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                                 ctrl.RefreshSamplesDgv(ctrl); 
                             }
 
-                            if (res == OperateResult.Success)
+                            if (res == OperateResult.True)
                             {
                                 ctrl.RefreshSamplesDgv(ctrl); 
                             }
-                            else if (res == OperateResult.Sample_Edit_Lock)//删除失败，样本被编辑
+                            else if (res == OperateResult.IsEditting)//删除失败，样本被编辑
                             {
                                 MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_EDITTING");
                             }
@@ -758,61 +758,61 @@ namespace LabXpertDmuClient
             sampleid = sampleDto == null ? string.Empty : sampleDto.Identifier;
             // Partial audit only applies to the current CBC test. It returns when the sample has
             // no such test or no DTO.
-            TestModel test = sampleDto == null ? null : sampleDto.GetReportCurrentTest(ReportType.CBC);
+            TestModel test = sampleDto == null ? null : sampleDto.GetReportCurrentTest(ReportType.BloodRoutine);
             if (test == null) return;
             testid = test.Identifier;
 
             RunWorkerCompletedEventHandler doWhileAuditCompleted = new RunWorkerCompletedEventHandler((s, arg) =>
             {
                 OperateResult result = (OperateResult)arg.Result;
-                if (OperateResult.SampleAlreadyDeleted == result)
+                if (OperateResult.NotExist == result)
                 {
                     MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                     ctrl.RefreshSamplesDgv(ctrl);
                 }
-                else if (OperateResult.Sample_Edit_Lock == result)
+                else if (OperateResult.IsEditting == result)
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_EDITTING");
                 }
-                else if (OperateResult.SampleIsValidated == result)
+                else if (OperateResult.Audited == result)
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_VALIDATED");
                 }
-                else if (OperateResult.NotReadyForManualAudit == result)
+                else if (OperateResult.InternalState == result)
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_CANNOT_MANUAL_VALIDATE");
                 }
-                else if (OperateResult.InvalidNotSupportManualAudit == result)
+                else if (OperateResult.InvalidSample == result)
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_INVALID_NOT_SUPPORT_MANUAL_AUDIT");
                 }
-                else if (OperateResult.CaedOverated == result)
+                else if (OperateResult.OutOfDate == result)
                 {
                     if (DialogResult.Yes == MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     {
                         collectionModel.GetCurrentSample().ReFreshViewModel();
                     }
                 }
-                else if (OperateResult.Failed == result)
+                else if (OperateResult.False == result)
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_FAIL");
                 }
-                else if (OperateResult.CommunicationFailed == result)
+                else if (OperateResult.CommFailedAfterAudit == result)
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_AUTO_COMM_FAIL");
                 }
-                else if (OperateResult.NotAuditButReadyForComm == result)
+                else if (OperateResult.NoAuthority == result)
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_ERR_NOTE_VALIDATE_BY_ADMIN_USER");
                 }
-                else if (OperateResult.Success != result)
+                else if (OperateResult.True != result)
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_FAIL");
                 }
 
                 // CommunicationFailed still counts as success here: the sample is reloaded and may
                 // be printed, and only the send is reported as failed.
-                bool isAllSuccess = result == OperateResult.Success || result == OperateResult.CommunicationFailed;
+                bool isAllSuccess = result == OperateResult.True || result == OperateResult.CommFailedAfterAudit;
 
                 if (isAllSuccess)
                 {
@@ -846,7 +846,7 @@ namespace LabXpertDmuClient
             bool isSuccess = false;
             try
             {
-                validateRes = ClientServiceOP.Instance.UserService.Validate(AuthCode.Audit);
+                validateRes = ClientServiceOP.Instance.UserService.Validate(AuthCode.ManualAudit);
 
                 if (!validateRes)
                 {
@@ -1152,7 +1152,7 @@ namespace LabXpertDmuClient
 
         internal virtual SampleOrderField GetCurSampleOrder()
         {
-            return SampleOrderField.Order;
+            return SampleOrderField.SampleId;
         }
 
         internal virtual void FreshTipSerious()
@@ -1208,7 +1208,7 @@ namespace LabXpertDmuClient
             SampleEmergencyWordsProvider provider = ClientServiceOP.Instance.DictionaryService.SampleEmergencyWords;
 
             if (reports.Any(type => isReportDangerFunc(type))
-                || tatStates.Any(p => (TATState.Alarm == p))
+                || tatStates.Any(p => (TATState.Fail == p))
                 || (provider != null && emergencyState == provider.EmergencySTAT))
             {
                 this.FreshUrgencySampleRowSeriousBackColor(row);
@@ -1326,12 +1326,12 @@ namespace LabXpertDmuClient
 
             // A deleted sample takes priority over a stale-data result. Only the remaining cases
             // are logged as failures.
-            if (operateResults.Contains(OperateResult.SampleAlreadyDeleted))
+            if (operateResults.Contains(OperateResult.NotExist))
             {
                 MRMessageBox.Show(tip, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                 ctrl.RefreshSamplesDgv(ctrl); 
             }
-            else if (operateResults.Contains(OperateResult.CaedOverated))
+            else if (operateResults.Contains(OperateResult.OutOfDate))
             {
                 if (DialogResult.Yes == MRMessageBox.Show(tip, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                 {
@@ -1490,7 +1490,7 @@ namespace LabXpertDmuClient
                 if (result == null) return;
                 var operateResults = result.ReportOpResults.Values;
 
-                if (operateResults.All(r => r == OperateResult.Success))
+                if (operateResults.All(r => r == OperateResult.True))
                 {
                     this.SelectNextSample();
                 }
@@ -1580,36 +1580,36 @@ namespace LabXpertDmuClient
                 {
                     OperateResult result = (OperateResult)arg.Result;
 
-                    if (OperateResult.Success == result)
+                    if (OperateResult.True == result)
                     {
                         //管理类中已请求最新数据，控件数据自己刷新,页面刷新数据
                         curViewModel.ReFreshViewModel();
                     }
-                    else if (OperateResult.SampleAlreadyDeleted == result)
+                    else if (OperateResult.NotExist == result)
                     {
                         MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                         ctrl.RefreshSamplesDgv(ctrl); 
                     }
-                    else if (OperateResult.InvalidNotSupportRelis == result)
+                    else if (OperateResult.InvalidSample == result)
                     {
                         MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_INVALID_NOT_SUPPORT_RELIS");
                     }
-                    else if (OperateResult.SampleIsValidated == result)
+                    else if (OperateResult.Audited == result)
                     {
                         MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_VALIDATED");
                     }
-                    else if (OperateResult.LisQueryToday == result)
+                    else if (OperateResult.NotToday == result)
                     {
                         MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_REQUERY_LIS_NOTODAY");
                     }
-                    else if (OperateResult.CaedOverated == result)
+                    else if (OperateResult.OutOfDate == result)
                     {
                         if (DialogResult.Yes == MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                         {
                             curViewModel.ReFreshViewModel();
                         }
                     }
-                    else if (OperateResult.LisQueryFailOperatingNote == result)
+                    else if (OperateResult.LisQueryFailed == result)
                     {
                         MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_LIS_QUERY_FAIL_OPERATOR_NOTE");
                     }
@@ -1656,16 +1656,16 @@ namespace LabXpertDmuClient
                 }
 
                 // An empty result dictionary satisfies All, so it shows the not-supported tip.
-                if (failStat.All(kvp => OperateResult.InvalidNotSupportRelis == kvp.Value))
+                if (failStat.All(kvp => OperateResult.InvalidSample == kvp.Value))
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_INVALID_NOT_SUPPORT_RELIS");
                 }
-                else if (failStat.Count(kvp => OperateResult.Success != kvp.Value) > 0)
+                else if (failStat.Count(kvp => OperateResult.True != kvp.Value) > 0)
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_REQUERY_LIS_BATCHERROR");
                 }
 
-                if (failStat.Count(kvp => OperateResult.SampleAlreadyDeleted == kvp.Value) > 0)
+                if (failStat.Count(kvp => OperateResult.NotExist == kvp.Value) > 0)
                 {
                     MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                     ctrl.RefreshSamplesDgv(ctrl); 
@@ -1673,7 +1673,7 @@ namespace LabXpertDmuClient
 
                 SampleViewModel currentViewModel = model.GetCurrentSample();
                 // Only the current sample is reloaded, and only when its own query succeeded.
-                if (currentViewModel != null && currentViewModel.ViewModel != null && failStat.ContainsKey(currentViewModel.ViewModel.Identifier) && OperateResult.Success == failStat[currentViewModel.ViewModel.Identifier])
+                if (currentViewModel != null && currentViewModel.ViewModel != null && failStat.ContainsKey(currentViewModel.ViewModel.Identifier) && OperateResult.True == failStat[currentViewModel.ViewModel.Identifier])
                 {
                     currentViewModel.ReFreshViewModel();
                 }

@@ -230,14 +230,14 @@ namespace LabXpertDmuClient
                 throw new ArgumentNullException("id");
             }
             // Starts as Equipment_Null so the failure log shows it if Resolve throws.
-            OperateResult res = OperateResult.Equipment_Null;
+            OperateResult res = OperateResult.Unknown;
             bool tryBeginInvokeRes = false;
             bool isSuccess = false;
             try
             {
                 res = ClientServiceOP.Instance.SampleManagerService.Resolve(id, version);
 
-                if (OperateResult.Success != res)
+                if (OperateResult.True != res)
                 {
                     return res;
                 }
@@ -253,7 +253,7 @@ namespace LabXpertDmuClient
                 tryBeginInvokeRes = invoker.TryBeginInvoke(mh);
                 if (!tryBeginInvokeRes)
                 {
-                    return res = OperateResult.Equipment_Null;
+                    return res = OperateResult.Unknown;
                 }
                 // isSuccess is set only when both the service call and the queuing succeeded. The
                 // finally block logs every other exit, including exceptions, which still
@@ -360,7 +360,7 @@ namespace LabXpertDmuClient
                 {
                     // If the event cannot be queued, every requested report type is reported as
                     // Equipment_Null and the service's per-type results are dropped.
-                    return res = new ReportOperateResult { ReportOpResults = reportTypes.ToDictionary(r => r, r => OperateResult.Equipment_Null) };
+                    return res = new ReportOperateResult { ReportOpResults = reportTypes.ToDictionary(r => r, r => OperateResult.Unknown) };
                 }
                 isSuccess = true;
                 return res;
@@ -394,7 +394,7 @@ namespace LabXpertDmuClient
             {
                 throw new ArgumentNullException("reportTypes");
             }
-            SampleCommResult res = SampleCommResult.Equipment_Null;
+            SampleCommResult res = SampleCommResult.InvalidOperation;
             bool tryBeginInvokeRes = false;
             bool isSuccess = false;
             try
@@ -403,7 +403,7 @@ namespace LabXpertDmuClient
                 // The change event fires only when every report type succeeds. Any single failure
                 // returns the service's per-type results unchanged. An empty service result counts
                 // as full success.
-                if(commResult.Any(p=>p.Value != SampleCommResult.Success))
+                if(commResult.Any(p=>p.Value != SampleCommResult.Ok))
                 {
                     return commResult.Select(p => p.Value).ToList();
                 }
@@ -416,10 +416,10 @@ namespace LabXpertDmuClient
                 tryBeginInvokeRes = invoker.TryBeginInvoke(mh);
                 if (!tryBeginInvokeRes)
                 {
-                    return reportTypes.Select(p => SampleCommResult.Equipment_Null).ToList();
+                    return reportTypes.Select(p => SampleCommResult.InvalidOperation).ToList();
                 }
                 // res stays Equipment_Null on every failure path, so the log in finally shows it.
-                res = SampleCommResult.Success;
+                res = SampleCommResult.Ok;
                 isSuccess = true;
                 // The list holds one entry per requested report type, not per service entry. For
                 // three requested types it is [Success, Success, Success].
@@ -443,7 +443,7 @@ namespace LabXpertDmuClient
         public bool RefreshOrderSamples(SampleOrderField orderColumn)
         {
             // The UnSent tab cannot be refreshed by order and is rejected before any service call.
-            if (SampleTabType.UnSent == sampleSpecification.CusSampleTabType)
+            if (SampleTabType.Query == sampleSpecification.CusSampleTabType)
             {
                 throw new ArgumentException("CusSampleTabType");
             }
@@ -588,7 +588,7 @@ namespace LabXpertDmuClient
                 {
                     // If the event cannot be queued, every requested report type is reported as
                     // Equipment_Null, even though the service accepted the poll.
-                    return res = new ReportOperateResult { ReportOpResults = reportTypes.ToDictionary(r => r, r => OperateResult.Equipment_Null) };
+                    return res = new ReportOperateResult { ReportOpResults = reportTypes.ToDictionary(r => r, r => OperateResult.Unknown) };
                 }
                 isSuccess = true;
                 return res;

@@ -32,8 +32,8 @@ namespace LabXpertDmuClient
         /// </summary>
         private Dictionary<ReportType, TagItemType> defaultSelectedTagTtemType = new Dictionary<ReportType, TagItemType>
         {
-            { ReportType.CBC, TagItemType.Report },
-            { ReportType.A1c, TagItemType.A1cReport }
+            { ReportType.BloodRoutine, TagItemType.Report },
+            { ReportType.HbA1c, TagItemType.A1cReport }
         };
         private bool isConnectHemaScanning;
         private bool isConnectCellaVisonScanning;
@@ -68,8 +68,8 @@ namespace LabXpertDmuClient
             // Connection flags are read once here. AnalyzerChanged refreshes them when instruments
             // change.
             AnalyzerInfo[] analyzerInfos = Quavito.Hematology.LabXpertServices.ClientServiceOP.Instance.AnalyzerManagerService.GetAnalyzers();
-            this.isConnectHemaScanning = UIHelper.IsConnectThirdPartyScanning(analyzerInfos, AnalyzerChannelType.Scanning);
-            this.isConnectCellaVisonScanning = UIHelper.IsConnectThirdPartyScanning(analyzerInfos, AnalyzerChannelType.ScanViewing);
+            this.isConnectHemaScanning = UIHelper.IsConnectThirdPartyScanning(analyzerInfos, AnalyzerChannelType.HemaChannel);
+            this.isConnectCellaVisonScanning = UIHelper.IsConnectThirdPartyScanning(analyzerInfos, AnalyzerChannelType.CellaVisionChannel);
 
         }
         /// <summary>
@@ -361,25 +361,25 @@ namespace LabXpertDmuClient
                 return true;
             }
             // 当报告类型只有A1c时，CBC的tabitem全部隐藏，A1c的报告按钮显示
-            if (itemType == TagItemType.A1cReport && !this.Reports.Contains(ReportType.A1c))
+            if (itemType == TagItemType.A1cReport && !this.Reports.Contains(ReportType.HbA1c))
             {
                 return false;
             }
-            if (this.Reports.Contains(ReportType.A1c) && this.Reports.Count() == 1)
+            if (this.Reports.Contains(ReportType.HbA1c) && this.Reports.Count() == 1)
             {
                 return itemType == TagItemType.PatientInfo || itemType == TagItemType.A1cReport;
             }
             // Both scan-result tabs need a CBC report and a connected instrument on their channel.
             if(itemType == TagItemType.HemaScanningResult)
             {
-                if (!Reports.Contains(ReportType.CBC)||!isConnectHemaScanning)
+                if (!Reports.Contains(ReportType.BloodRoutine)||!isConnectHemaScanning)
                 {
                     return false;
                 }
             }
             if (itemType == TagItemType.CellaVisionScanningResult)
             {
-                if (!Reports.Contains(ReportType.CBC) || !isConnectCellaVisonScanning)
+                if (!Reports.Contains(ReportType.BloodRoutine) || !isConnectCellaVisonScanning)
                 {
                     return false;
                 }
@@ -403,11 +403,11 @@ namespace LabXpertDmuClient
 
                 // For a blank sample on a Coag instrument, only patient info is offered. Other
                 // blanks get five tabs.
-                if (sampleInfo != null && sampleInfo.ItemType == ItemType.Blank)
+                if (sampleInfo != null && sampleInfo.ItemType == ItemType.None)
                 {
                     TestModel test = this.sampleModel.ViewModel.CurrentTest;
                     if (test != null && test.AnalyseInfo != null
-                        && test.AnalyseInfo.InstrumentType == InstrumentType.Coag)
+                        && test.AnalyseInfo.InstrumentType == InstrumentType.None)
                     {
                         this.SetMenuItems(new List<TagItemType>() { TagItemType.PatientInfo }, TagItemType.PatientInfo, ShowType.SampleSheet);
                     }
@@ -440,12 +440,12 @@ namespace LabXpertDmuClient
                 }
 
                 int repeatTestCount = this.sampleModel.ViewModel.GetReportRepeatTestCount(
-                    ReportType.CBC,
+                    ReportType.BloodRoutine,
                     new List<TestType>()
                     {
-                        TestType.BlMOvHgb,
-                        TestType.BlThHgb,
-                        TestType.BlPlCnt
+                        TestType.BloodRoutine,
+                        TestType.BloodRoutine,
+                        TestType.BloodRoutine
                     }
                     );
 
@@ -537,8 +537,8 @@ namespace LabXpertDmuClient
         protected override void AnalyzerChanged(object sender, EventArgs e)
         {
             AnalyzerInfo[] analyzerInfos = Quavito.Hematology.LabXpertServices.ClientServiceOP.Instance.AnalyzerManagerService.GetAnalyzers();          
-            this.isConnectHemaScanning = UIHelper.IsConnectThirdPartyScanning(analyzerInfos, AnalyzerChannelType.Scanning);
-            this.isConnectCellaVisonScanning = UIHelper.IsConnectThirdPartyScanning(analyzerInfos, AnalyzerChannelType.ScanViewing);
+            this.isConnectHemaScanning = UIHelper.IsConnectThirdPartyScanning(analyzerInfos, AnalyzerChannelType.HemaChannel);
+            this.isConnectCellaVisonScanning = UIHelper.IsConnectThirdPartyScanning(analyzerInfos, AnalyzerChannelType.CellaVisionChannel);
             this.SetDetailPlateMenuItems();
         }
     }

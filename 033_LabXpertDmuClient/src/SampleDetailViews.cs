@@ -89,7 +89,7 @@ namespace LabXpertDmuClient
         public override ConfigStoreDictionary ToStoreObject()
         {
             ConfigStoreDictionary configStoreDictionary = new ConfigStoreDictionary();
-            configStoreDictionary.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            configStoreDictionary.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
 
             // The describe node is built from a default key and value, so the element shape is
             // written even when the dictionary is empty.

@@ -73,7 +73,7 @@ namespace LabXpertDmuClient
             {
                 if (rbtnExportSelected.Checked) return ExportType.Selected;
                 if (rbtnExportAll.Checked) return ExportType.All;
-                return ExportType.ByTime;
+                return ExportType.SpecifyDateTime;
             }
         }
 

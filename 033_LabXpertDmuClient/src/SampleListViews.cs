@@ -106,7 +106,7 @@ namespace LabXpertDmuClient
         public override ConfigStoreDictionary ToStoreObject()
         {
             ConfigStoreDictionary storeObject = new ConfigStoreDictionary();
-            storeObject.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.Array));
+            storeObject.Add(fieldmap[0], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // The describe node is built from empty key and value objects and is written even when
             // the dictionary has no entries.
             storeObject[fieldmap[0]].ArrayDescribeNode = new ConfigNode(ToStoreKeyValueObject(new ReportListViewConfigTarget(), new SampleListViewConfig()));

@@ -66,7 +66,7 @@ namespace LabXpertDmuClient
             Dictionary<string, string> sampleLocateKeyValues = InterpretSampleLocateMsg(sampleLocateMsg);
             string sampleId = sampleLocateKeyValues.ContainsKey(LocateOrderId) ? sampleLocateKeyValues[LocateOrderId] : string.Empty;
             string patientId = sampleLocateKeyValues.ContainsKey(LocatePatientId) ? sampleLocateKeyValues[LocatePatientId] : string.Empty;
-            return new SampleLocateArgs(sampleId, patientId, new List<ReportType>() { ReportType.Hematology });
+            return new SampleLocateArgs(sampleId, patientId, new List<ReportType>() { ReportType.BloodRoutine });
         }
 
         /// <summary>

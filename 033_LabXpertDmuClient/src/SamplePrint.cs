@@ -30,7 +30,7 @@ namespace LabXpertDmuClient
         private const double Limit = 0.001;
         private const int RefLowLimitDefaultPos = 8;
 
-        protected ReportType reportType = ReportType.Lis;
+        protected ReportType reportType = ReportType.BloodRoutine;
         private string barcodeImgSuffixFileName = "barcode.bmp";
 
         private Dictionary<int, string> dicSpecialAnimalsRBC = new Dictionary<int, string>
@@ -191,7 +191,7 @@ namespace LabXpertDmuClient
 
             // Body-fluid mode reads the body template settings, and every other mode reads the
             // blood ones.
-            var printTempParam = sample.CurrentTest.AnalyseInfo.BloodMode == BloodMode.Mode_Exfluid ? PrintWorker.Instance.BodyPrintTemplateParamInfo(sample.CurrentTest.AnalyseInfo.InstrumentType) : PrintWorker.Instance.BloodPrintTemplateParamInfo(sample.CurrentTest.AnalyseInfo.InstrumentType);
+            var printTempParam = sample.CurrentTest.AnalyseInfo.BloodMode == BloodMode.BodyFluid ? PrintWorker.Instance.BodyPrintTemplateParamInfo(sample.CurrentTest.AnalyseInfo.InstrumentType) : PrintWorker.Instance.BloodPrintTemplateParamInfo(sample.CurrentTest.AnalyseInfo.InstrumentType);
 
             var analyzerDisplay = printTempParam.AnalyzerDisplay;
             // This sentinel hides both the instrument caption and its value.
@@ -334,7 +334,7 @@ namespace LabXpertDmuClient
             printData.AddCellData(new TableCellData("ParamItemName", space));
 
             // Blank hint and result cells use the Normal alarm style so they print plainly.
-            var hintProp = GetPrintTextProperty(Quavito.Hematology.LabXpertServices.HighLowAlaram.Normal);
+            var hintProp = GetPrintTextProperty(Quavito.Hematology.LabXpertServices.HighLowAlaram.None);
             printFun.SetExTextPrintData("PRINTID_REPORT_ITEM_HINT", string.Empty, hintProp);
             var hintData = new TableCellData("ParamHint", space);
             hintData.SetTextProperty(hintProp);
@@ -382,7 +382,7 @@ namespace LabXpertDmuClient
             int parammaxcount = maxParasNumPerPage;
             // BC5380 templates hold one row fewer than the reported page maximum. The padding
             // check below uses the reduced figure.
-            if (instrument == InstrumentType.BC5380)
+            if (instrument == InstrumentType.BC75R_VET)
             {
                 parammaxcount = maxParasNumPerPage - 1;
             }
@@ -582,7 +582,7 @@ namespace LabXpertDmuClient
                 var mCells = GraphExtension.GetsGrayCells(graph);
 
                 // These cell types are passed as a filter to the scatter control.
-                scatterCtrl.FilterCells = new List<CellType> { CellType.CELL_NULL, CellType.CELL_PLT_GRAY, CellType.CELL_WNB_GRAY, CellType.CELL_RET_GRAY };
+                scatterCtrl.FilterCells = new List<CellType> { CellType.Notype, CellType.Notype, CellType.WnbGhost, CellType.Notype };
 
                 histCtrl = new HistogramGraphCtrl2D { Size = new Size(150, 105), IscolorfulPrint = false, CoordBackColor = Color.White, CoordAxisColor = Color.Black, CoordTextColor = Color.Black, CoordTitleColor = Color.Black, Isprint = true };
 
@@ -632,7 +632,7 @@ namespace LabXpertDmuClient
                                     mCells,
                                     paraSeqver,
                                     GraphExtension.GetScatterExtraData(scattergram),
-                                    scattergram.InstrumentType == InstrumentType.XT ? GraphStyle.GS_FIVE : GraphStyle.GS_SIX);
+                                    scattergram.InstrumentType == InstrumentType.BC5000_VET ? GraphStyle.BC5000Vet_Style : GraphStyle.CommonStyle);
                         // A failed save skips the graph, so no path is recorded for it.
                         if (!scatterCtrl.Save(tmpfile))
                             continue;
@@ -861,13 +861,13 @@ namespace LabXpertDmuClient
             var imageName = "foot_1.jpg";
             switch (sample.CurrentTest.AnalyseInfo.InstrumentType)
             {
-                case InstrumentType.Ace:
+                case InstrumentType.BC60R_VET:
                     imageName = "foot_1_60R.jpg";
                     break;
-                case InstrumentType.BC5380:
+                case InstrumentType.BC75R_VET:
                     imageName = "foot_1_75R.jpg";
                     break;
-                case InstrumentType.XT:
+                case InstrumentType.BC5000_VET:
                     imageName = "foot_1_5000.jpg";
                     break;
             }
@@ -987,7 +987,7 @@ namespace LabXpertDmuClient
                     dto.Identifier, reportType);
                 return;
             }
-            var printTempParam = test.AnalyseInfo.BloodMode == BloodMode.Mode_Exfluid ? PrintWorker.Instance.BodyPrintTemplateParamInfo(test.AnalyseInfo.InstrumentType) : PrintWorker.Instance.BloodPrintTemplateParamInfo(test.AnalyseInfo.InstrumentType);
+            var printTempParam = test.AnalyseInfo.BloodMode == BloodMode.BodyFluid ? PrintWorker.Instance.BodyPrintTemplateParamInfo(test.AnalyseInfo.InstrumentType) : PrintWorker.Instance.BloodPrintTemplateParamInfo(test.AnalyseInfo.InstrumentType);
 
             if (printTempParam.HasHistoryResult && dto.HistoryResults != null && dto.HistoryResults.Length > 0)
             {
@@ -1195,12 +1195,12 @@ namespace LabXpertDmuClient
             // Partial-audit marks print only once the sample has left the listed pre-analysis and
             // failure states.
             var isPrintPartialAudit = DisplayConfigHelper.Instance.IsSupportPartialAudit
-                && sampleState != SampleState.New
-                && sampleState != SampleState.EaDiluting
-                && sampleState != SampleState.EaAnalysis
-                && sampleState != SampleState.EaFeedBack
-                && sampleState != SampleState.AnalysisFail
-                && sampleState != SampleState.RunningDiluting;
+                && sampleState != SampleState.Initial
+                && sampleState != SampleState.UnCompleted
+                && sampleState != SampleState.UnCompleted
+                && sampleState != SampleState.UnCompleted
+                && sampleState != SampleState.None
+                && sampleState != SampleState.UnCompleted;
 
             // Parameters and images are chunked by their own page limits. A limit of 0 gives no
             // pages for that kind.
@@ -1260,12 +1260,12 @@ namespace LabXpertDmuClient
 
             Quavito.Hematology.LabXpertServices.SampleState sampleState = sample.SampleState;
             bool isPrintPartialAudit = DisplayConfigHelper.Instance.IsSupportPartialAudit
-                && sampleState != SampleState.New
-                && sampleState != SampleState.EaDiluting
-                && sampleState != SampleState.EaAnalysis
-                && sampleState != SampleState.EaFeedBack
-                && sampleState != SampleState.AnalysisFail
-                && sampleState != SampleState.RunningDiluting;
+                && sampleState != SampleState.Initial
+                && sampleState != SampleState.UnCompleted
+                && sampleState != SampleState.UnCompleted
+                && sampleState != SampleState.UnCompleted
+                && sampleState != SampleState.None
+                && sampleState != SampleState.UnCompleted;
 
             var paramPerPage = maxParasNumPerPage > 0 ? CollectionAdditory.Split(printParams, maxParasNumPerPage) :
                 (new List<IList<ParamModel>>());
@@ -1517,7 +1517,7 @@ namespace LabXpertDmuClient
                 instrument = test.AnalyseInfo.InstrumentType;
             }
 
-            if (instrument == InstrumentType.BC5380)
+            if (instrument == InstrumentType.BC75R_VET)
             {
                 // Slot 5 of the Diff legend is the basophil entry filled above. It is hidden for
                 // BC5380.
@@ -1655,7 +1655,7 @@ namespace LabXpertDmuClient
 
             var prints = new List<SamplePrint>();
 
-            if (reporttype == ReportType.Lis)
+            if (reporttype == ReportType.BloodRoutine)
             {
                 if (sample.SampleInfo.ItemType == ItemType.Blood)
                 {
@@ -1669,7 +1669,7 @@ namespace LabXpertDmuClient
                         prints.Add(new CustomParamReportPrint(sample));
                     }
                 }
-                else if (sample.SampleInfo.ItemType == ItemType.Body
+                else if (sample.SampleInfo.ItemType == ItemType.BodyFluid
                          && PrintContentTypeHelper.IsSupportBodyPrint(printReportType))
                 {
                     prints.Add(new BodySamplePrint(sample, reporttype));
@@ -1679,7 +1679,7 @@ namespace LabXpertDmuClient
                     GenericLogger<TraceLogger>.RecordInfo("SamplePrint.GetPrintTask: failed, itemtype unkown.");
                 }
             }
-            else if (reporttype == ReportType.Aic)
+            else if (reporttype == ReportType.HbA1c)
             {
                 prints.Add(new A1cReportPrint(sample, reporttype));
             }

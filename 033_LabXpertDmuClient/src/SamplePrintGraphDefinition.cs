@@ -35,7 +35,7 @@ namespace LabXpertDmuClient
         /// 交互Graph:NRE PLTO RBCVHF RBCSCT
         /// </summary>
         private List<GraphDataType> researchScatters = new List<GraphDataType>()
-        { GraphDataType.NRE, GraphDataType.PLTO, GraphDataType.RBCVHF,GraphDataType.RBCSCT};
+        { GraphDataType.RetExt, GraphDataType.PltO, GraphDataType.RbcVhf,GraphDataType.RbcSct};
         /// <summary>
         /// These four types are also in Scattergrams, so a type can belong to both lists.
         /// </summary>
@@ -51,7 +51,7 @@ namespace LabXpertDmuClient
         /// 直方图：wbch rbch plth
         /// </summary>
         private List<GraphDataType> histograms = new List<GraphDataType>()
-        { GraphDataType.WBCH, GraphDataType.RBCH, GraphDataType.PLTH};
+        { GraphDataType.Wbc, GraphDataType.Rbc, GraphDataType.Plt};
         /// <summary>
         /// Only these types have a histogram type; every other type gets HistType.Unknown from
         /// GethistType.
@@ -68,7 +68,7 @@ namespace LabXpertDmuClient
         ///  散点图：Diff Baso Ret NrBC WBNB PLTO 网织红
         /// </summary>
         private List<GraphDataType> scattergrams = new List<GraphDataType>()
-        { GraphDataType.Diff,GraphDataType.Baso,GraphDataType.RET,GraphDataType.NRBC,GraphDataType.WBNB,GraphDataType.NRE,GraphDataType.PLTO,GraphDataType.RBCVHF,GraphDataType.RBCSCT};
+        { GraphDataType.Diff,GraphDataType.Baso,GraphDataType.Ret,GraphDataType.Nrbc,GraphDataType.Wnb,GraphDataType.RetExt,GraphDataType.PltO,GraphDataType.RbcVhf,GraphDataType.RbcSct};
         /// <summary>
         /// Histogram types are absent here and from the data-name table, so GetdataName returns
         /// DataName.None for them.
@@ -89,16 +89,16 @@ namespace LabXpertDmuClient
           { 
             {GraphDataType.Diff,    "diff.bmp"  },
             {GraphDataType.Baso,    "baso.bmp"  },
-            {GraphDataType.RET,     "ret.bmp"  },
-            {GraphDataType.NRBC,    "nrbc.bmp"  },
-            {GraphDataType.WBNB,    "wnb.bmp"  },
-            {GraphDataType.PLTO,    "plto.bmp"  },
-            {GraphDataType.NRE,    "retext.bmp"  },
-            {GraphDataType.RBCVHF,    "rbcvhf.bmp"  },
-            {GraphDataType.RBCSCT,    "rbcsct.bmp"  },
-            {GraphDataType.RBCH,    "rbch.bmp"  },
-            {GraphDataType.PLTH,    "plth.bmp"  },
-            {GraphDataType.WBCH,    "Wbch.bmp"  }
+            {GraphDataType.Ret,     "ret.bmp"  },
+            {GraphDataType.Nrbc,    "nrbc.bmp"  },
+            {GraphDataType.Wnb,    "wnb.bmp"  },
+            {GraphDataType.PltO,    "plto.bmp"  },
+            {GraphDataType.RetExt,    "retext.bmp"  },
+            {GraphDataType.RbcVhf,    "rbcvhf.bmp"  },
+            {GraphDataType.RbcSct,    "rbcsct.bmp"  },
+            {GraphDataType.Rbc,    "rbch.bmp"  },
+            {GraphDataType.Plt,    "plth.bmp"  },
+            {GraphDataType.Wbc,    "Wbch.bmp"  }
           };
 
         /// <summary>
@@ -107,15 +107,15 @@ namespace LabXpertDmuClient
         private Dictionary<GraphDataType, DataName> dataNameDict
             = new Dictionary<GraphDataType, DataName>()
           { 
-            {GraphDataType.Diff,    DataName.Differential_Nuclear},
-            {GraphDataType.Baso,    DataName.Basophils  },
-            {GraphDataType.RET,     DataName.Retic },
-            {GraphDataType.NRBC,    DataName.NRBClyse },
-            {GraphDataType.WBNB,    DataName.Differential_WBC_Size  },
-            {GraphDataType.PLTO,    DataName.Platelet },
-            {GraphDataType.NRE,    DataName.RetEx  },
-            {GraphDataType.RBCVHF,    DataName.RBC_VHF  },
-            {GraphDataType.RBCSCT,    DataName.RBC_SCT }
+            {GraphDataType.Diff,    DataName.Diff},
+            {GraphDataType.Baso,    DataName.Baso  },
+            {GraphDataType.Ret,     DataName.Ret },
+            {GraphDataType.Nrbc,    DataName.Nrbc },
+            {GraphDataType.Wnb,    DataName.Wnb  },
+            {GraphDataType.PltO,    DataName.PltO },
+            {GraphDataType.RetExt,    DataName.RetExt  },
+            {GraphDataType.RbcVhf,    DataName.RbcVhf  },
+            {GraphDataType.RbcSct,    DataName.RbcSct }
           };
 
         /// <summary>
@@ -124,9 +124,9 @@ namespace LabXpertDmuClient
         private Dictionary<GraphDataType, HistType> histTypeDict
             = new Dictionary<GraphDataType, HistType>()
           { 
-            {GraphDataType.RBCH,    HistType.RBCH },
-            {GraphDataType.PLTH,    HistType.PLTH },
-            {GraphDataType.WBCH,    HistType.WBCH }
+            {GraphDataType.Rbc,    HistType.Rbc },
+            {GraphDataType.Plt,    HistType.Plt },
+            {GraphDataType.Wbc,    HistType.Wbc }
           };
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace LabXpertDmuClient
         /// </summary>
         public HistType GethistType(GraphDataType graphDataType)
         {
-            HistType histType = HistType.Unknown;
+            HistType histType = HistType.None;
             if (this.histTypeDict.ContainsKey(graphDataType))
             {
                 histType = this.histTypeDict[graphDataType];

@@ -95,7 +95,7 @@ namespace LabXpertDmuClient
             get
             {
                 // Reagent mode maps to OtherBarcode; any other state counts as QC lot tracing.
-                return rdoReagent.Checked ? SearchType.OtherBarcode : SearchType.QCLotNum;
+                return rdoReagent.Checked ? SearchType.ReagentRetrospect : SearchType.QCRetrospect;
             }
         }
         #endregion
@@ -163,7 +163,7 @@ namespace LabXpertDmuClient
             string strLotNo = LotNo;
             // Combo is a drop-down list preselected at index 0, so reagent mode fails only when no
             // reagent types exist.
-            if (TraceType == SearchType.OtherBarcode && cmbReagentType.Items.Count == 0)
+            if (TraceType == SearchType.ReagentRetrospect && cmbReagentType.Items.Count == 0)
             {
                 cmbReagentType.Focus();
                 MRMsgTipsHelp.Instance.ShowTips(cmbReagentType, ResManager.GetStrOrId("IDS_INVALID_INPUT"));

@@ -135,7 +135,7 @@ namespace LabXpertDmuClient
             this.txtQCLotNo.Size = new Size(273, 29);
             this.txtQCLotNo.TabIndex = 3;
             this.txtQCLotNo.MaxLength = 16;
-            this.txtQCLotNo.AdvancedProperty.InputType = InputControl.NumberAndLetter;
+            this.txtQCLotNo.AdvancedProperty.InputType = InputControl.DigitAlphaOnly;
             // 
             // btnOK
             // 

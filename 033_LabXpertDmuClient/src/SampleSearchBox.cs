@@ -41,9 +41,9 @@ namespace LabXpertDmuClient
             // report type. The other two entries each match one type.
             return new List<ReportTypeDropDownItem>()
             {
-                new ReportTypeDropDownItem(new List<ReportType>{ ReportType.Preliminary, ReportType.A1C},ResManager.GetStrOrId("IDS_SET_ALL")),
-                new ReportTypeDropDownItem(new List<ReportType>{ ReportType.Preliminary},ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE")),
-                new ReportTypeDropDownItem(new List<ReportType>{ ReportType.A1C},ResManager.GetStrOrId("IDS_STATE_HBA1C"))
+                new ReportTypeDropDownItem(new List<ReportType>{ ReportType.BloodRoutine, ReportType.HbA1c},ResManager.GetStrOrId("IDS_SET_ALL")),
+                new ReportTypeDropDownItem(new List<ReportType>{ ReportType.BloodRoutine},ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE")),
+                new ReportTypeDropDownItem(new List<ReportType>{ ReportType.HbA1c},ResManager.GetStrOrId("IDS_STATE_HBA1C"))
             };
         }
     }

@@ -22,19 +22,19 @@ namespace LabXpertDmuClient
         /// </summary>
         private List<SampleTabDisplayCollection> displaySampleTabs = new List<SampleTabDisplayCollection>
         {
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.WholeBlood)),
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.CanceledTab)),
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.ListSheet)),
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.Statistic)),
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.HisStatistic)),
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.HistoryPDTabPage)),
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.Review)),
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.Today)),
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.RackCache)),
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.Worklist)),
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.Custom5)),
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.Consistency)),
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.HbA1c)),
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(true,SampleTabType.Query)),
 
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.Peri)),
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.WBCHisto)),
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.RBCPLT)),
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.PVT)),
-            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.LJChart))
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.Custom1)),
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.Custom2)),
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.Custom3)),
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.Custom4)),
+            new SampleTabDisplayCollection( new SampleTabDisplayInfo(false,SampleTabType.QC))
         };
         private List<string> tabOptions = new List<string>();
         #endregion 私有字段
@@ -124,18 +124,18 @@ namespace LabXpertDmuClient
             // here becomes the saved order.
             List<SampleTabDisplayInfo> DispalyOutOrder = new List<SampleTabDisplayInfo> 
             {
-                new SampleTabDisplayInfo(true, SampleTabType.WholeBlood),
-                new SampleTabDisplayInfo(true, SampleTabType.CanceledTab),                       
-                new SampleTabDisplayInfo(true, SampleTabType.Peri),               
-                new SampleTabDisplayInfo(true, SampleTabType.WBCHisto),                                               
-                new SampleTabDisplayInfo(true, SampleTabType.RBCPLT),
-                new SampleTabDisplayInfo(true, SampleTabType.PVT),
-                new SampleTabDisplayInfo(true, SampleTabType.ListSheet),
-                new SampleTabDisplayInfo(true, SampleTabType.Statistic),
-                new SampleTabDisplayInfo(true, SampleTabType.HisStatistic),
-                new SampleTabDisplayInfo(false, SampleTabType.HistoryPDTabPage),
-                new SampleTabDisplayInfo(true, SampleTabType.Review),
-                new SampleTabDisplayInfo(false, SampleTabType.LJChart)             
+                new SampleTabDisplayInfo(true, SampleTabType.Today),
+                new SampleTabDisplayInfo(true, SampleTabType.RackCache),                       
+                new SampleTabDisplayInfo(true, SampleTabType.Custom1),               
+                new SampleTabDisplayInfo(true, SampleTabType.Custom2),                                               
+                new SampleTabDisplayInfo(true, SampleTabType.Custom3),
+                new SampleTabDisplayInfo(true, SampleTabType.Custom4),
+                new SampleTabDisplayInfo(true, SampleTabType.Worklist),
+                new SampleTabDisplayInfo(true, SampleTabType.Custom5),
+                new SampleTabDisplayInfo(true, SampleTabType.Consistency),
+                new SampleTabDisplayInfo(false, SampleTabType.HbA1c),
+                new SampleTabDisplayInfo(true, SampleTabType.Query),
+                new SampleTabDisplayInfo(false, SampleTabType.QC)             
             };
 
             DispalyOutOrder.ForEach((s) => { displaySampleTabs.Add(new SampleTabDisplayCollection(s)); });
@@ -189,7 +189,7 @@ namespace LabXpertDmuClient
             // array of embedded dictionaries, one per tab in list order. ToConfigObject reads the
             // same two keys, so a file written under other names is not read back.
             ConfigStoreDictionary configDic = new ConfigStoreDictionary();
-            configDic[fieldmap[0]] = new ConfigNode(ConfigNodeStyle.Array);
+            configDic[fieldmap[0]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             // Each array carries a describe node matching its element form: a text value here, and
             // a default collection's dictionary for the tab array below.
             configDic[fieldmap[0]].ArrayDescribeNode = new ConfigNode(string.Empty);
@@ -198,7 +198,7 @@ namespace LabXpertDmuClient
                 configDic[fieldmap[0]].ArrayNode.Add(new ConfigNode(displaySampleTabInfo));
             }
 
-            configDic.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            configDic.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             configDic[fieldmap[1]].ArrayDescribeNode = new ConfigNode(new SampleTabDisplayCollection().ToStoreObject());
             foreach (SampleTabDisplayCollection displaySampleTab in this.displaySampleTabs)
             {
@@ -425,7 +425,7 @@ namespace LabXpertDmuClient
             this.displaySampleTab.IsShow = isShow;
             // Tab type text that cannot be read falls back to WholeBlood rather than failing the
             // load.
-            this.displaySampleTab.SampleTabType = CfgConverter.ToEnum<SampleTabType>(storeObject[fieldmap[1]].ValueNode, SampleTabType.WholeBlood);
+            this.displaySampleTab.SampleTabType = CfgConverter.ToEnum<SampleTabType>(storeObject[fieldmap[1]].ValueNode, SampleTabType.Today);
 
             return true;
         }

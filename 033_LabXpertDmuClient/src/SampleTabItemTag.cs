@@ -15,7 +15,7 @@ namespace LabXpertDmuClient
         #region 成员变量        
         string name = string.Empty;
         string text = string.Empty;
-        SampleTabType type = SampleTabType.WBC;
+        SampleTabType type = SampleTabType.Today;
         Type panelType;
         bool hiddenFromNormalUser = false;
         #endregion 成员变量

@@ -172,7 +172,7 @@ namespace LabXpertDmuClient
 					continue;
 				}
 
-                if(tabType == SampleTabType.ControlSummarySampleTab)
+                if(tabType == SampleTabType.QC)
                 {
                     // Latch: once the analyzer config has reported a comm-port channel, this tab
                     // is shown on every later build without asking again. Nothing here resets the
@@ -191,7 +191,7 @@ namespace LabXpertDmuClient
                         onShowSampleTabSpecs.Add(specification);
                     }
                 }
-                else if(tabType != SampleTabType.RackCacheSampleTab)
+                else if(tabType != SampleTabType.RackCache)
                 {
                     onShowSampleTabSpecs.Add(specification);
                 }
@@ -434,7 +434,7 @@ namespace LabXpertDmuClient
 				#region current
 				{
 					//param
-					SampleTabType tabIndex = SampleTabType.CurrentSampleTab;
+					SampleTabType tabIndex = SampleTabType.Today;
 
 					oldSpec = sampleTabConditions.Find( 
 						t => t.CusSampleTabType == tabIndex );
@@ -459,8 +459,8 @@ namespace LabXpertDmuClient
 					SampleTabSpecification temSpec;
 
 					for( SampleTabType tabIndex 
-						= SampleTabType.AnalyzerSampleTab1;
-						(int)tabIndex <= (int)SampleTabType.AnalyzerSampleTab5;
+						= SampleTabType.Custom1;
+						(int)tabIndex <= (int)SampleTabType.Custom5;
 						tabIndex ++ )
 					{
 						refSpec = sampleTabConditions.Find( 
@@ -495,7 +495,7 @@ namespace LabXpertDmuClient
 					SampleTabDisplayInfo tempSampleTabDisplayInfo
 						= sampleTabDisplayInfos.Find(
 							t=> t.SampleTabType == 
-							SampleTabType.ControlSummarySampleTab );
+							SampleTabType.QC );
 
 					if( null != tempSampleTabDisplayInfo )
 					{
@@ -515,7 +515,7 @@ namespace LabXpertDmuClient
 
 				#region RackManager
                 var tempSampleTabDisplayInfo1 = sampleTabDisplayInfos.Find(
-                    t => t.SampleTabType == SampleTabType.RackManagerSampleTab);
+                    t => t.SampleTabType == SampleTabType.Worklist);
 
                 if (tempSampleTabDisplayInfo1 != null)
                 {
@@ -585,7 +585,7 @@ namespace LabXpertDmuClient
 			filterIVDs = new List<string>();
 
 			SampleTabSpecification spec = GetSampleTabSpecification( 
-				SampleTabType.CurrentSampleTab );
+				SampleTabType.Today );
 
 			if( null == spec )
 			{
@@ -841,7 +841,7 @@ namespace LabXpertDmuClient
 			SampleTabDisplayCollection sampleTabCollection = config
 				.DisplaySampleTabs.FirstOrDefault( 
 				n => n.DisplaySampleTabInfo.SampleTabType == 
-				SampleTabType.HbA1cSampleTab);
+				SampleTabType.HbA1c);
 
 			bool changed = false;
 			if( null != sampleTabCollection )
@@ -934,7 +934,7 @@ namespace LabXpertDmuClient
 				// Missing entries are written only when the list contains the DMU tab. Otherwise
 				// they are not written back, and slots past the list length keep their previous
 				// contents.
-				if( tab.SampleTabType == SampleTabType.DMUSampleTab )
+				if( tab.SampleTabType == SampleTabType.Today )
 				{
 					foreach( SampleTabDisplayInfo item in itemsNotInConfig )
 					{
@@ -1095,7 +1095,7 @@ namespace LabXpertDmuClient
 
 			SampleTabDisplayInfo sampleTabDisplayInfo 
 				= tabCollection.FirstOrDefault(
-				n => n.SampleTabType == SampleTabType.HbA1cSampleTab );
+				n => n.SampleTabType == SampleTabType.HbA1c );
 
 			// remove HbA1cTab in list
 			if( null != sampleTabDisplayInfo && 
@@ -1222,8 +1222,8 @@ namespace LabXpertDmuClient
 
 			FilterMachine newFilterMachine;
 					   
-			for (SampleTabType tabIndex = SampleTabType.AnalyzerSampleTab1;
-				(int)tabIndex <= (int)SampleTabType.AnalyzerSampleTab5;
+			for (SampleTabType tabIndex = SampleTabType.Custom1;
+				(int)tabIndex <= (int)SampleTabType.Custom5;
 				tabIndex ++ )
 			{
 				var resSpec = sampleTabConditions.Find(t => t.CusSampleTabType == tabIndex);
@@ -1236,7 +1236,7 @@ namespace LabXpertDmuClient
 						// With three analyzers, tabs 1 to 3 take their names and filters and are
 						// shown. Tabs 4 and 5 get IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_4 and _5, no
 						// filter, and are hidden. Analyzers past the fifth get no tab.
-						count = (int)(tabIndex - SampleTabType.AnalyzerSampleTab1);
+						count = (int)(tabIndex - SampleTabType.Custom1);
 
 						containNoAnalyzerTab = true;
 
@@ -1260,7 +1260,7 @@ namespace LabXpertDmuClient
 							tempSpec.FilterMachines = tempFilterMachines;
 
 							// With exactly one analyzer, tab 1 is filled in but hidden.
-							if( tabIndex == SampleTabType.AnalyzerSampleTab1 &&
+							if( tabIndex == SampleTabType.Custom1 &&
 								analyzers.Count() == 1 )
 							{
 								containNoAnalyzerTab = false;
@@ -1304,7 +1304,7 @@ namespace LabXpertDmuClient
 				SampleTabDisplayInfo tempSampleTabDisplayInfo
 					= sampleTabDisplayInfos.Find(
 						t=> t.SampleTabType == 
-						SampleTabType.ControlSummarySampleTab );
+						SampleTabType.QC );
 
 				if( null != tempSampleTabDisplayInfo )
 				{

@@ -141,7 +141,7 @@ namespace LabXpertDmuClient
                         condition =>
                         {
                             return ClientServiceOP.Instance.ServerConfigService
-                            .GetDisplayParams(new[] { ParamUseType.Report }, new[] { CellSeriesType.Ret }, ItemType.Crp, TestType.Blood, InstrumentType.None)
+                            .GetDisplayParams(new[] { ParamUseType.Report }, new[] { CellSeriesType.RET }, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None)
                             .ToList();
                         })
                     },
@@ -169,7 +169,7 @@ namespace LabXpertDmuClient
                         condition =>
                         {
                             return ClientServiceOP.Instance.ServerConfigService
-                                .GetDisplayParams(new[] { ParamUseType.Report }, new[] { CellSeriesType.Bt }, ItemType.Param, TestType.Blood, InstrumentType.None)
+                                .GetDisplayParams(new[] { ParamUseType.Report }, new[] { CellSeriesType.None }, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None)
                                 .ToList();
                         })
                     },
@@ -346,7 +346,7 @@ namespace LabXpertDmuClient
                     DictionaryServiceOP.ParamNameWords.Plcr
                 },
                 ShowState = tabDisplayFunctions[SampleViewTabNameIds.CBC].ListViewTabIsShowGetter(showState, condition),
-                ReportTypesFilter = new List<ReportType>() { ReportType.Default }
+                ReportTypesFilter = new List<ReportType>() { ReportType.BloodRoutine }
             });
 
             defaultListPlateTabCollection.DisplayTabs.Add(new ListViewListPlateTabItem()
@@ -370,7 +370,7 @@ namespace LabXpertDmuClient
                     DictionaryServiceOP.ParamNameWords.NrbcPercent
                 },
                 ShowState = tabDisplayFunctions[SampleViewTabNameIds.DIFF].ListViewTabIsShowGetter(showState, condition),
-                ReportTypesFilter = new List<ReportType>() { ReportType.Default }
+                ReportTypesFilter = new List<ReportType>() { ReportType.BloodRoutine }
             });
 
             defaultListPlateTabCollection.DisplayTabs.Add(new ListViewListPlateTabItem()
@@ -378,7 +378,7 @@ namespace LabXpertDmuClient
                 TabName = SampleViewTabNameIds.RET,
                 DisplayCols = tabDisplayFunctions[SampleViewTabNameIds.RET].ListViewTabDisplayColsGetter(condition),
                 ShowState = tabDisplayFunctions[SampleViewTabNameIds.RET].ListViewTabIsShowGetter(showState, condition),
-                ReportTypesFilter = new List<ReportType>() { ReportType.Default }
+                ReportTypesFilter = new List<ReportType>() { ReportType.BloodRoutine }
             });
 
             defaultListPlateTabCollection.DisplayTabs.Add(new ListViewListPlateTabItem()
@@ -386,7 +386,7 @@ namespace LabXpertDmuClient
                 TabName = SampleViewTabNameIds.CRP,
                 DisplayCols = tabDisplayFunctions[SampleViewTabNameIds.CRP].ListViewTabDisplayColsGetter(condition),
                 ShowState = tabDisplayFunctions[SampleViewTabNameIds.CRP].ListViewTabIsShowGetter(showState, condition),
-                ReportTypesFilter = new List<ReportType>() { ReportType.Default }
+                ReportTypesFilter = new List<ReportType>() { ReportType.BloodRoutine }
             });
 
             defaultListPlateTabCollection.DisplayTabs.Add(new ListViewListPlateTabItem()
@@ -394,7 +394,7 @@ namespace LabXpertDmuClient
                 TabName = SampleViewTabNameIds.BodyLiquid,
                 DisplayCols = tabDisplayFunctions[SampleViewTabNameIds.BodyLiquid].ListViewTabDisplayColsGetter(condition),
                 ShowState = tabDisplayFunctions[SampleViewTabNameIds.BodyLiquid].ListViewTabIsShowGetter(showState, condition),
-                ReportTypesFilter = new List<ReportType>() { ReportType.Default }
+                ReportTypesFilter = new List<ReportType>() { ReportType.BloodRoutine }
             });
 
             defaultListPlateTabCollection.DisplayTabs.Add(new ListViewListPlateTabItem()
@@ -402,7 +402,7 @@ namespace LabXpertDmuClient
                 TabName = SampleViewTabNameIds.A1cReportParam,
                 DisplayCols = tabDisplayFunctions[SampleViewTabNameIds.A1cReportParam].ListViewTabDisplayColsGetter(condition),
                 ShowState = tabDisplayFunctions[SampleViewTabNameIds.A1cReportParam].ListViewTabIsShowGetter(SampleListPlateTabShowState.Auto, condition),
-                ReportTypesFilter = new List<ReportType>() { ReportType.A1c }
+                ReportTypesFilter = new List<ReportType>() { ReportType.HbA1c }
             });
 
             // Reagent has no ReportTypesFilter, unlike the other result tabs.
@@ -464,12 +464,12 @@ namespace LabXpertDmuClient
                 };
             }
 
-            if (!reportTarget.ReportTypes.Contains(ReportType.Default))
+            if (!reportTarget.ReportTypes.Contains(ReportType.BloodRoutine))
             {
                 defaultSupportDisplayTabs.ForEach(r => RemoveTagItem(allSupportDisplayTabs, r));
             }
 
-            if (!reportTarget.ReportTypes.Contains(ReportType.A1c))
+            if (!reportTarget.ReportTypes.Contains(ReportType.HbA1c))
             {
                 a1cSupportDisplayTabs.ForEach(r => RemoveTagItem(allSupportDisplayTabs, r));
             }
@@ -821,9 +821,9 @@ namespace LabXpertDmuClient
 
             var supportParams = new List<string>();
             var reportParams = ClientServiceOP.Instance.ServerConfigService
-                                       .GetDisplayParams(new[] { ParamUseType.Report, ParamUseType.Default }, new[] { CellSeriesType.Bt }, ItemType.Param, TestType.Blood, InstrumentType.None);
+                                       .GetDisplayParams(new[] { ParamUseType.Report, ParamUseType.Default }, new[] { CellSeriesType.None }, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None);
             var crpParams = ClientServiceOP.Instance.ServerConfigService
-                                .GetDisplayParamsIncludeCrp(new[] { ParamUseType.Report, ParamUseType.Default }, new[] { CellSeriesType.Bt }, ItemType.Crp);
+                                .GetDisplayParamsIncludeCrp(new[] { ParamUseType.Report, ParamUseType.Default }, new[] { CellSeriesType.None }, ItemType.Blood);
             supportParams.AddRange(reportParams);
             supportParams.AddRange(crpParams);
             var isSupport = supportParams.Contains(paramName);

@@ -94,8 +94,8 @@ namespace LabXpertDmuClient
             {
                 // The sample counts as editing only while a status is stored and its CanEditSample
                 // is Success.
-                var beginResult = sampleEditStatus == null ? OperateResult.Failed : sampleEditStatus.CanEditSample;
-                return beginResult == OperateResult.Success;
+                var beginResult = sampleEditStatus == null ? OperateResult.False : sampleEditStatus.CanEditSample;
+                return beginResult == OperateResult.True;
             }
         }
 
@@ -108,7 +108,7 @@ namespace LabXpertDmuClient
                     // With no status, an empty list is returned, never null.
                     return new List<ReportType>();
                 }
-                return sampleEditStatus.ReportEditOpResults.Where(r => r.Value == OperateResult.Success).Select(r => r.Key).ToList();
+                return sampleEditStatus.ReportEditOpResults.Where(r => r.Value == OperateResult.True).Select(r => r.Key).ToList();
             }
         }
         public bool IsPatientInfoBeginEditOK
@@ -119,7 +119,7 @@ namespace LabXpertDmuClient
                 {
                     return false;
                 }
-                return sampleEditStatus.PatientInfoEditOpResult == OperateResult.Success;
+                return sampleEditStatus.PatientInfoEditOpResult == OperateResult.True;
             }
         }
         public bool IsShowTip
@@ -167,7 +167,7 @@ namespace LabXpertDmuClient
             var opRs = sampleEditStatus.ReportEditOpResults;
             // A report type missing from the results, or a null result map, is treated as Failed,
             // so a refusal tip is shown.
-            var rState = opRs != null && opRs.ContainsKey(reportType) ? opRs[reportType] : OperateResult.Failed;
+            var rState = opRs != null && opRs.ContainsKey(reportType) ? opRs[reportType] : OperateResult.False;
             var tip = UIHelper.GetSampleEditStatusTip(rState);
             HandleBeginEditResult(rState, tip);
         }
@@ -259,7 +259,7 @@ namespace LabXpertDmuClient
             // A failed or refused BeginEdit keeps the previous status, so a lock already held is
             // not lost when a repeated attempt fails. Only a Success result replaces the stored
             // status.
-            sampleEditStatus = status != null && status.CanEditSample == OperateResult.Success ? status : sampleEditStatus;
+            sampleEditStatus = status != null && status.CanEditSample == OperateResult.True ? status : sampleEditStatus;
 
             // This handles the status just returned, not the stored one, so the tip describes this
             // attempt. With no sample the status is null and nothing is shown.
@@ -441,7 +441,7 @@ namespace LabXpertDmuClient
         {
             if (viewModel == null)
             {
-                return OperateResult.Failed;
+                return OperateResult.False;
             }
             return ClientServiceOP.Instance.SampleManagerService.ShiftAuditMethod(viewModel.Identifier, targetState, viewModel.Version);
         }
@@ -456,30 +456,30 @@ namespace LabXpertDmuClient
                 model = viewModel;
                 if (model == null)
                 {
-                    return OperateResult.Failed;
+                    return OperateResult.False;
                 }
                 var result = ClientServiceOP.Instance.SampleManagerService.EditCriticalComment(model.Identifier, comment, model.Version);
-                isSuccess = result == OperateResult.Success;
+                isSuccess = result == OperateResult.True;
                 // ConflictFailed means the model version no longer matched. The sample is reloaded
                 // only if the user agrees.
-                if (result == OperateResult.ConflictFailed)
+                if (result == OperateResult.OutOfDate)
                 {
                     if (DialogResult.Yes == MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     {
                         ReFreshViewModel();
                     }
                 }
-                else if (OperateResult.NotFindSample == result)
+                else if (OperateResult.NotExist == result)
                 {
                     MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                     RaiseRefreshSampleCollection();
                 }
 
-                else if (result == OperateResult.Failed)
+                else if (result == OperateResult.False)
                 {
                     MRMessageBox.Show(ResManager.GetStrOrId("IDS_FAIL"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
                 }
-                else if (result == OperateResult.Success)
+                else if (result == OperateResult.True)
                 {
                     ReFreshViewModel();
                 }
@@ -507,28 +507,28 @@ namespace LabXpertDmuClient
                 model = viewModel;
                 if (model == null)
                 {
-                    return OperateResult.Failed;
+                    return OperateResult.False;
                 }
                 var result = ClientServiceOP.Instance.SampleManagerService.EditResearchInfo(model.Identifier, info, model.Version);
-                isSuccess = result == OperateResult.Success;
-                if (result == OperateResult.ConflictFailed)
+                isSuccess = result == OperateResult.True;
+                if (result == OperateResult.OutOfDate)
                 {
                     if (DialogResult.Yes == MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     {
                         ReFreshViewModel();
                     }
                 }
-                else if (OperateResult.NotFindSample == result)
+                else if (OperateResult.NotExist == result)
                 {
                     MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                     RaiseRefreshSampleCollection();
                 }
 
-                else if (result == OperateResult.Failed)
+                else if (result == OperateResult.False)
                 {
                     MRMessageBox.Show(ResManager.GetStrOrId("IDS_FAIL"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
                 }
-                else if (result == OperateResult.Success)
+                else if (result == OperateResult.True)
                 {
                     ReFreshViewModel();
                 }
@@ -565,21 +565,21 @@ namespace LabXpertDmuClient
                 }
 
                 OperateResult retultState = ClientServiceOP.Instance.SampleManagerService.Recover(viewModel.Identifier, viewModel.Version);
-                if (OperateResult.Success == retultState)
+                if (OperateResult.True == retultState)
                 {
                     result = true;
                     ReFreshViewModel();
                 }
-                else if (OperateResult.NotFindSample == retultState)
+                else if (OperateResult.NotExist == retultState)
                 {
                     MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                     DelegateHelper.RaiseEvent(RefreshSampleCollection, this);
                 }
-                else if ((OperateResult.InValid == retultState) || (OperateResult.ReprintError == retultState))
+                else if ((OperateResult.InvalidSample == retultState) || (OperateResult.False == retultState))
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_SAMPLE_EDIT_START_FAIL");
                 }
-                else if (OperateResult.ConflictFailed == retultState)
+                else if (OperateResult.OutOfDate == retultState)
                 {
                     if (DialogResult.Yes == MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     {
@@ -611,21 +611,21 @@ namespace LabXpertDmuClient
                     // The current test's ids and the model version are sent, so a stale model
                     // comes back as ConflictFailed.
                     OperateResult returnResult = ClientServiceOP.Instance.SampleManagerService.UseRefResult(viewModel.Identifier, viewModel.Version, this.ViewModel.CurrentTest.TestIds);
-                    if (OperateResult.Success == returnResult)
+                    if (OperateResult.True == returnResult)
                     {
                         result = true;
                         ReFreshViewModel();
                     }
-                    else if (OperateResult.NotFindSample == returnResult)
+                    else if (OperateResult.NotExist == returnResult)
                     {
                         MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                         DelegateHelper.RaiseEvent(RefreshSampleCollection, this);
                     }
-                    else if ((OperateResult.InValid == returnResult) || (OperateResult.ReprintError == returnResult))
+                    else if ((OperateResult.InvalidSample == returnResult) || (OperateResult.False == returnResult))
                     {
                         MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_SAMPLE_EDIT_START_FAIL");
                     }
-                    else if (OperateResult.ConflictFailed == returnResult)
+                    else if (OperateResult.OutOfDate == returnResult)
                     {
                         if (DialogResult.Yes == MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                         {
@@ -645,7 +645,7 @@ namespace LabXpertDmuClient
         {
             if (viewModel == null)
             {
-                return ReviseTestItemsResult.Failed;
+                return ReviseTestItemsResult.Unknown;
             }
             return ClientServiceOP.Instance.SampleManagerService.TryReviseTestItems(viewModel.Identifier, testItem, viewModel.Version);
         }
@@ -681,12 +681,12 @@ namespace LabXpertDmuClient
             string[] displayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(
                              new ParamUseType[] { ParamUseType.Report },
                              new CellSeriesType[] {
-                            CellSeriesType.CBC,
-                            CellSeriesType.BC,
-                            CellSeriesType.DIFF,
-                            CellSeriesType.WDF,
-                            CellSeriesType.RBCPLT},
-                             ItemType.Numeric, TestType.Whole, InstrumentType.UnknownType);
+                            CellSeriesType.None,
+                            CellSeriesType.None,
+                            CellSeriesType.WBC,
+                            CellSeriesType.WBC,
+                            CellSeriesType.RBC},
+                             ItemType.Blood, TestType.BloodRoutine, InstrumentType.None);
 
             // No configured display parameters means there are no groups, so null is returned.
             if (displayParams == null || displayParams.Length <= 0)
@@ -711,7 +711,7 @@ namespace LabXpertDmuClient
             }
 
             var result = sampleEditStatus.CanEditSample;
-            if (result == OperateResult.Success)
+            if (result == OperateResult.True)
             {
                 DelegateHelper.RaiseEvent(BeginEdited, this);
             }
@@ -731,16 +731,16 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            if (result == OperateResult.NotFindSample)
+            if (result == OperateResult.NotExist)
             {
                 MRMessageBox.Show(ResManager.GetStrOrId(tip), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                 DelegateHelper.RaiseEvent(RefreshSampleCollection, this);
             }
-            else if (result == OperateResult.InValid || result == OperateResult.ReprintError)
+            else if (result == OperateResult.InvalidSample || result == OperateResult.False)
             {
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor(tip);
             }
-            else if (result == OperateResult.ConflictFailed)
+            else if (result == OperateResult.OutOfDate)
             {
                 // On a version conflict the user chooses whether to reload. Answering No keeps the
                 // stale model.
@@ -749,7 +749,7 @@ namespace LabXpertDmuClient
                     ReFreshViewModel();
                 }
             }
-            else if (result != OperateResult.Success)
+            else if (result != OperateResult.True)
             {
                 // Any other non-success result only shows the tip at the cursor.
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor(tip);

@@ -28,14 +28,14 @@ namespace LabXpertDmuClient
         /// </summary>
         private Dictionary<SampleTabType, SampleViewType> viewTypeCollection = new Dictionary<SampleTabType, SampleViewType>()
         {
-            { SampleTabType.Peri, SampleViewType.DetailedView},
-            { SampleTabType.WBCHisto, SampleViewType.DetailedView},
-            { SampleTabType.RBCPLT, SampleViewType.DetailedView},
-            { SampleTabType.PVT, SampleViewType.DetailedView},
-            { SampleTabType.LJChart, SampleViewType.DetailedView},
-            { SampleTabType.ListSheet, SampleViewType.DetailedView},
-            { SampleTabType.WholeBlood, SampleViewType.DetailedView},
-            { SampleTabType.CanceledTab, SampleViewType.DetailedView}
+            { SampleTabType.Custom1, SampleViewType.DetailedView},
+            { SampleTabType.Custom2, SampleViewType.DetailedView},
+            { SampleTabType.Custom3, SampleViewType.DetailedView},
+            { SampleTabType.Custom4, SampleViewType.DetailedView},
+            { SampleTabType.QC, SampleViewType.DetailedView},
+            { SampleTabType.Worklist, SampleViewType.DetailedView},
+            { SampleTabType.Today, SampleViewType.DetailedView},
+            { SampleTabType.RackCache, SampleViewType.DetailedView}
         };
 
         /// <summary>
@@ -43,14 +43,14 @@ namespace LabXpertDmuClient
         /// </summary>
         private List<SampleTabType> supportSwitchViewTypeTabs = new List<SampleTabType>
                 { 
-                    SampleTabType.Peri,
-                    SampleTabType.WBCHisto,
-                    SampleTabType.RBCPLT,
-                    SampleTabType.PVT,
-                    SampleTabType.LJChart,
-                    SampleTabType.ListSheet,
-                    SampleTabType.WholeBlood,
-                    SampleTabType.CanceledTab
+                    SampleTabType.Custom1,
+                    SampleTabType.Custom2,
+                    SampleTabType.Custom3,
+                    SampleTabType.Custom4,
+                    SampleTabType.QC,
+                    SampleTabType.Worklist,
+                    SampleTabType.Today,
+                    SampleTabType.RackCache
                  };
         #endregion 字段
 

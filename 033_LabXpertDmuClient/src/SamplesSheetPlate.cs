@@ -442,14 +442,14 @@ namespace LabXpertDmuClient
         {
             switch (col)
             {
-            case SampleListCol.State: return ColumnType.SampleState;
-            case SampleListCol.SampleID: return ColumnType.SampleId;
+            case SampleListCol.SampleState: return ColumnType.SampleState;
+            case SampleListCol.SampleId: return ColumnType.SampleId;
             case SampleListCol.SerialNo: return ColumnType.SerialNo;
             case SampleListCol.PatientName: return ColumnType.PatientName;
             case SampleListCol.AnimalType: return ColumnType.AnimalType;
             case SampleListCol.OwnerName: return ColumnType.OwnerName;
             case SampleListCol.TubePos: return ColumnType.TubePos;
-            case SampleListCol.Time: return ColumnType.CreateTime;
+            case SampleListCol.SampleTime: return ColumnType.CreateTime;
             case SampleListCol.PatientID: return ColumnType.PatientID;
             case SampleListCol.Flag: return ColumnType.Flag;
             default: throw new ArgumentOutOfRangeException("col");
@@ -506,10 +506,10 @@ namespace LabXpertDmuClient
 
         private SampleOrderField ChangeColTypeToOrderField(ColumnType colType)
         {
-            SampleOrderField orderField = SampleOrderField.CreateTime;
+            SampleOrderField orderField = SampleOrderField.Time;
             switch (colType)
             {
-                case ColumnType.CreateTime: orderField = SampleOrderField.CreateTime; break;
+                case ColumnType.CreateTime: orderField = SampleOrderField.Time; break;
                 case ColumnType.SampleId: orderField = SampleOrderField.SampleId; break;
                 case ColumnType.SerialNo: orderField = SampleOrderField.SerialNo; break;
                 case ColumnType.TubePos: orderField = SampleOrderField.TubePos; break;
@@ -953,22 +953,22 @@ namespace LabXpertDmuClient
             // add to non-normal groups according to the type firstly, whether urgency sample deserves top or not.
             switch (type)
             {
-                case SampleGroupType.Normal:
+                case SampleGroupType.General:
                     result = this.Add(model.General, id, order);
                     model.General = result.Value;
                     break;
 
-                case SampleGroupType.DangerValue:
+                case SampleGroupType.Danger:
                     result = this.Add(model.Danger, id, order);
                     model.Danger = result.Value;
                     break;
 
-                case SampleGroupType.TATTimeOut:
+                case SampleGroupType.TatAlarm:
                     result = this.Add(model.TATAlarm, id, order);
                     model.TATAlarm = result.Value;
                     break;
 
-                case SampleGroupType.TATWarning:
+                case SampleGroupType.TatWarning:
                     result = this.Add(model.TATWarning, id, order);
                     model.TATWarning = result.Value;
                     break;
@@ -990,7 +990,7 @@ namespace LabXpertDmuClient
             }
 
             // besides, add to general(normal) list when UrgSampleFirst-off and it is a urgency sample
-            if (!bUrgFirst && type != SampleGroupType.Normal)
+            if (!bUrgFirst && type != SampleGroupType.General)
             {
                 result = this.Add(model.General, id, order);
                 model.General = result.Value;

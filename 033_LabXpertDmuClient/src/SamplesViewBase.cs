@@ -893,7 +893,7 @@ namespace LabXpertDmuClient
         /// <param name="e"></param>
         private void OnUpdateSamplesDgv(object sender, SortColumnChangedEventArgs e)
         {
-            if (this.Manager.SampleSpecification.CusSampleTabType != SampleTabType.Ticker)
+            if (this.Manager.SampleSpecification.CusSampleTabType != SampleTabType.Worklist)
             {
                 return;
             }
@@ -1138,18 +1138,18 @@ namespace LabXpertDmuClient
 				MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_INVALID_NOT_SUPPORT_PARTIALAUDIT");
 				return;
             }
-            if (sampleModel.SampleInfo != null && sampleModel.SampleInfo.ItemType == ItemType.ExternalQc)
+            if (sampleModel.SampleInfo != null && sampleModel.SampleInfo.ItemType == ItemType.None)
             {
                 MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOT_SUPPORT_PARTICIAL_AUDIT");
                 return;
             }
 			SampleState state = sampleModel.SampleState;
-			if (state == SampleState.Validated ||
-				state == SampleState.PartialValidated ||
-				state == SampleState.Validating ||
-				state == SampleState.SendToLIS ||
-                state == SampleState.Deleted ||
-                state == SampleState.Review)
+			if (state == SampleState.ManualAudited ||
+				state == SampleState.UnCompletedAudited ||
+				state == SampleState.AutoAudited ||
+				state == SampleState.Reported ||
+                state == SampleState.MicroCheckAudited ||
+                state == SampleState.UnCompletedReported)
 			{
 				MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_VALIDATED");
 				return;
@@ -1251,19 +1251,19 @@ namespace LabXpertDmuClient
             try
             {
                 var editStatus = ClientServiceOP.Instance.SampleManagerService.BeginEdit(sampleModel.Identifier, null, sampleModel.Version);
-                OperateResult sampleResult = editStatus == null ? OperateResult.Failure : editStatus.SampleInfoEditOpResult;
-                isBeginEdit = editStatus == null ? false : editStatus.CanEditSample == OperateResult.Success; //是不是进入编辑状态
-                if (OperateResult.SampleDeleted == sampleResult)
+                OperateResult sampleResult = editStatus == null ? OperateResult.False : editStatus.SampleInfoEditOpResult;
+                isBeginEdit = editStatus == null ? false : editStatus.CanEditSample == OperateResult.True; //是不是进入编辑状态
+                if (OperateResult.NotExist == sampleResult)
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_NOTE_SAMPLE_WAS_DELETED");
                     return;
                 }
-                if (OperateResult.DMUClosed == sampleResult || OperateResult.VersionConflict == sampleResult)// DMU已关机 或 数据已做修改
+                if (OperateResult.Unknown == sampleResult || OperateResult.OutOfDate == sampleResult)// DMU已关机 或 数据已做修改
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_SAMPLE_EDIT_START_FAIL");
                     return;
                 }
-                if (OperateResult.AuthFailed == sampleResult) //没有修改sampleID权限
+                if (OperateResult.NoAuthority == sampleResult) //没有修改sampleID权限
                 {
                     if (DialogResult.Yes == MRMessageBox.Show(ResManager.GetStrOrId("IDS_ERROR_NOT_NEW_NOTE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     {
@@ -1271,7 +1271,7 @@ namespace LabXpertDmuClient
                     }
                     return;
                 }
-                if (OperateResult.Success != sampleResult) //获取样本失败
+                if (OperateResult.True != sampleResult) //获取样本失败
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_FAIL");
                     return;
@@ -1485,7 +1485,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private void InitializeCommandBar()
         {
-            this.sampleCommandBar.ScrollStyle = MRCommandBarScrollStyle.NoScroll;
+            this.sampleCommandBar.ScrollStyle = MRCommandBarScrollStyle.SingleStep;
             this.sampleCommandBar.InitializeScrollerControlsDefault();
             ButtonImageSuitAccessor accessor = ButtonImageSuitAccessor.Instance;
             bool validatePerformanceVerify = ClientServiceOP.Instance.UserService.Validate(AuthCode.PerformanceVerify);
@@ -1573,7 +1573,7 @@ namespace LabXpertDmuClient
             }
             foreach (AnalyzerInfo analyzer in analyzers)
             {
-                if (analyzer != null && analyzer.IVDs != null && analyzer.IVDs.Any(n => (InstrumentType.P880 == n.InstrumentType)))
+                if (analyzer != null && analyzer.IVDs != null && analyzer.IVDs.Any(n => (InstrumentType.CVSlideScanner == n.InstrumentType)))
                 {
                     return true;
                 }
@@ -1887,7 +1887,7 @@ namespace LabXpertDmuClient
             {
                 return;
             }
-            if (e.ClickType == ItemClickType.Direct)
+            if (e.ClickType == ItemClickType.DefaultClick)
             {
                 Print(item, PrintContentType.Report, this.Reports);
             }
@@ -1937,9 +1937,9 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            if (e.ClickType == ItemClickType.Direct)
+            if (e.ClickType == ItemClickType.DefaultClick)
             {
-                this.Communicate(item, CommunicationContentType.Result);
+                this.Communicate(item, CommunicationContentType.AllExceptCvResult);
             }
             else
             {
@@ -1949,7 +1949,7 @@ namespace LabXpertDmuClient
 
         private void OnCommAllItemClick(object sender, EventArgs e)
         {
-            this.Communicate(this.CommCommandItem, CommunicationContentType.Both);
+            this.Communicate(this.CommCommandItem, CommunicationContentType.All);
         }
 
         private void OnCommCvResultItemClick(object sender, EventArgs e)
@@ -2076,9 +2076,9 @@ namespace LabXpertDmuClient
                 AnimalType = text,
                 OwnerName = text,
                 state = new SampleState[]{
-                    SampleState.Created,SampleState.PartialValidated,SampleState.Validating,
-                    SampleState.Validated,SampleState.Queued,SampleState.SendToLIS,
-                    SampleState.Analysed,SampleState.Deleted,SampleState.Review},
+                    SampleState.Initial,SampleState.UnCompletedAudited,SampleState.WaitManualAudit,
+                    SampleState.ManualAudited,SampleState.UnCompleted,SampleState.Reported,
+                    SampleState.Completed,SampleState.AutoAudited,SampleState.WaitMicroCheckAudit},
                 PatientLastName = text,
                 SerialNumber = text,
                 IsFamilyNameFirst = UIHelper.IsFamilyNameFirst(),
@@ -2091,7 +2091,7 @@ namespace LabXpertDmuClient
         {
             var config = ConfigProvider.ReadConfig<UserSampleSearchConfig>();
             if (null == config) { return Reports; }
-            if (config.UserSampleSearchType == UserSearchSetType.Standard) { return Reports; }
+            if (config.UserSampleSearchType == UserSearchSetType.Batch) { return Reports; }
 
             bool isConnectA1c = UIHelper.IsConnectA1CInstrument();
             if (!isConnectA1c) { return SimpleReportOperateTarget.BloodRoutine.Reports; }
@@ -2172,7 +2172,7 @@ namespace LabXpertDmuClient
             {
                 return;
             }//仪器具备糖化联机功能时候，只有添加类似才会弹出下拉菜单。
-            if (e.SearchSetType == UserSearchSetType.Standard)
+            if (e.SearchSetType == UserSearchSetType.Batch)
             {
                 return;
             } //如果自动搜索类型为单类别(只有血常规)则不会弹出下拉菜单。

@@ -328,7 +328,7 @@ namespace LabXpertDmuClient
         private void UpdateGraphic()
         {
             // 获取图形数据
-            TestModel testModel = (sampleModel == null || sampleModel.ViewModel == null) ? null : sampleModel.ViewModel.GetReportCurrentTest(ReportType.CBC);
+            TestModel testModel = (sampleModel == null || sampleModel.ViewModel == null) ? null : sampleModel.ViewModel.GetReportCurrentTest(ReportType.BloodRoutine);
             // A graph is used only when its type is listed in GraphDataTypes and its bytes are
             // also present in AllGraphics.
             Dictionary<GraphDataType, byte[]> graphDic = testModel == null ? null : testModel.AllGraphics;
@@ -1055,8 +1055,8 @@ namespace LabXpertDmuClient
             this.scatterNrbc.Isprint = false;
             this.scatterNrbc.Location = new System.Drawing.Point(3, 27);
             this.scatterNrbc.Name = "scatterNrbc";
-            this.scatterNrbc.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Common;
-            this.scatterNrbc.ScatterType = Quavito.Hematology.CustomControls.DataName.NRBC;
+            this.scatterNrbc.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BCCommomPara;
+            this.scatterNrbc.ScatterType = Quavito.Hematology.CustomControls.DataName.Nrbc;
             this.scatterNrbc.Size = new System.Drawing.Size(150, 150);
             this.scatterNrbc.TabIndex = 0;
             // 
@@ -1090,8 +1090,8 @@ namespace LabXpertDmuClient
             this.scatterRet.Isprint = false;
             this.scatterRet.Location = new System.Drawing.Point(3, 27);
             this.scatterRet.Name = "scatterRet";
-            this.scatterRet.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Common;
-            this.scatterRet.ScatterType = Quavito.Hematology.CustomControls.DataName.RET;
+            this.scatterRet.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BCCommomPara;
+            this.scatterRet.ScatterType = Quavito.Hematology.CustomControls.DataName.Ret;
             this.scatterRet.Size = new System.Drawing.Size(150, 150);
             this.scatterRet.TabIndex = 0;
             // 
@@ -1125,8 +1125,8 @@ namespace LabXpertDmuClient
             this.scatterBaso.Isprint = false;
             this.scatterBaso.Location = new System.Drawing.Point(3, 27);
             this.scatterBaso.Name = "scatterBaso";
-            this.scatterBaso.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Common;
-            this.scatterBaso.ScatterType = Quavito.Hematology.CustomControls.DataName.BASO;
+            this.scatterBaso.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BCCommomPara;
+            this.scatterBaso.ScatterType = Quavito.Hematology.CustomControls.DataName.Baso;
             this.scatterBaso.Size = new System.Drawing.Size(150, 150);
             this.scatterBaso.TabIndex = 0;
             // 
@@ -1160,8 +1160,8 @@ namespace LabXpertDmuClient
             this.scatterDiff.Isprint = false;
             this.scatterDiff.Location = new System.Drawing.Point(3, 27);
             this.scatterDiff.Name = "scatterDiff";
-            this.scatterDiff.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.Common;
-            this.scatterDiff.ScatterType = Quavito.Hematology.CustomControls.DataName.DIFF;
+            this.scatterDiff.ParasVer = Quavito.Hematology.CustomControls.ParaSeqVer.BCCommomPara;
+            this.scatterDiff.ScatterType = Quavito.Hematology.CustomControls.DataName.Diff;
             this.scatterDiff.Size = new System.Drawing.Size(150, 150);
             this.scatterDiff.TabIndex = 0;
             // 
@@ -1203,7 +1203,7 @@ namespace LabXpertDmuClient
             this.histPlt.HistSideLineColor = System.Drawing.Color.Gold;
             this.histPlt.HistSortLineColor = System.Drawing.Color.White;
             this.histPlt.HistSortLineStyle = System.Drawing.Drawing2D.DashStyle.Dash;
-            this.histPlt.HistType = Quavito.Hematology.CustomControls.HistType.PLT;
+            this.histPlt.HistType = Quavito.Hematology.CustomControls.HistType.Plt;
             this.histPlt.HistUseFill = true;
             this.histPlt.IscolorfulPrint = true;
             this.histPlt.Isprint = false;
@@ -1249,7 +1249,7 @@ namespace LabXpertDmuClient
             this.histRbc.HistSideLineColor = System.Drawing.Color.Gold;
             this.histRbc.HistSortLineColor = System.Drawing.Color.White;
             this.histRbc.HistSortLineStyle = System.Drawing.Drawing2D.DashStyle.Dash;
-            this.histRbc.HistType = Quavito.Hematology.CustomControls.HistType.WBC;
+            this.histRbc.HistType = Quavito.Hematology.CustomControls.HistType.Wbc;
             this.histRbc.HistUseFill = true;
             this.histRbc.IscolorfulPrint = true;
             this.histRbc.Isprint = false;
@@ -1398,7 +1398,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private static Dictionary<HistType, GraphDataType> HistoShowTypeDic = new Dictionary<HistType, GraphDataType>() 
         {
-            {HistType.PLT, GraphDataType.PLT_HISTOGRAM}, {HistType.RBC,GraphDataType.RBC_HISTOGRAM}
+            {HistType.Plt, GraphDataType.Plt}, {HistType.Rbc,GraphDataType.Rbc}
         };
 
         /// <summary>
@@ -1406,9 +1406,9 @@ namespace LabXpertDmuClient
         /// </summary>
         private static Dictionary<DataName, GraphDataType> ScatterShowTypeDic = new Dictionary<DataName, GraphDataType>() 
         {
-            {DataName.DIFF, GraphDataType.DIFF_SCATTERGRAM}, {DataName.BASO,GraphDataType.BASO_SCATTERGRAM},
-            {DataName.RET, GraphDataType.RETIC_SCATTERGRAM}, {DataName.NRBC,GraphDataType.NRBC_SCATTERGRAM},
-            {DataName.PLT, GraphDataType.PLT_SCATTERGRAM}, 
+            {DataName.Diff, GraphDataType.Diff}, {DataName.Baso,GraphDataType.Baso},
+            {DataName.Ret, GraphDataType.Ret}, {DataName.Nrbc,GraphDataType.Nrbc},
+            {DataName.PltO, GraphDataType.PltO}, 
         };
         private Quavito.Hematology.CustomControls.TitleContainer tchistPlt;
         private Quavito.Hematology.CustomControls.HistogramGraphCtrl2D histPlt;

@@ -104,7 +104,7 @@ namespace LabXpertDmuClient
             this.mcbGroups.AdvancedProperty.ForbidKeyboardChgeSelect = false;
             this.mcbGroups.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
             this.mcbGroups.AdvancedProperty.ReadOnlyBackColor = System.Drawing.SystemColors.Control;
-            this.mcbGroups.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.BothEnds;
+            this.mcbGroups.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.Both;
             this.mcbGroups.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed;
             this.mcbGroups.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.mcbGroups.FormattingEnabled = true;
@@ -123,7 +123,7 @@ namespace LabXpertDmuClient
             this.mcbLotNo.AdvancedProperty.ForbidKeyboardChgeSelect = false;
             this.mcbLotNo.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
             this.mcbLotNo.AdvancedProperty.ReadOnlyBackColor = System.Drawing.SystemColors.Control;
-            this.mcbLotNo.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.BothEnds;
+            this.mcbLotNo.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.Both;
             this.mcbLotNo.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed;
             this.mcbLotNo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.mcbLotNo.FormattingEnabled = true;

@@ -17,7 +17,7 @@ namespace LabXpertDmuClient
     {
         private DBQueryCondition condition;
         public DBQueryCondition Condition { get { return condition; } }
-        private SearchType searchType = SearchType.Normal;
+        private SearchType searchType = SearchType.None;
         public SearchType SearchType { get { return searchType; } }
 
         private IContainer components = null;

@@ -102,7 +102,7 @@ namespace LabXpertDmuClient
             this.line1.Identifier = null;
             this.line1.LineEndCap = System.Drawing.Drawing2D.LineCap.Square;
             this.line1.LineStartCap = System.Drawing.Drawing2D.LineCap.Square;
-            this.line1.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Dash;
+            this.line1.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Horizontal;
             this.line1.LineWidth = 1F;
             this.line1.Location = new System.Drawing.Point(213, 17);
             this.line1.Name = "line1";

@@ -100,7 +100,7 @@ namespace LabXpertDmuClient
             if (fieldItem != null)
             {
                 List<string> contents = new List<string>();
-                if (fieldItem.Type == ShortcutField.HospitalName || fieldItem.Type == ShortcutField.DisplayHospitalName)
+                if (fieldItem.Type == ShortcutField.None || fieldItem.Type == ShortcutField.None)
                 {
                     // Hospital names are translated before Distinct, so two ids that translate to
                     // the same text appear once.
@@ -141,7 +141,7 @@ namespace LabXpertDmuClient
                                 string colContent = item.Content;
                                 // Hospital names are translated the same way as in
                                 // GetShortcutFieldContents. Table rows are not deduplicated.
-                                if (fieldType == ShortcutField.DisplayHospitalName || fieldType == ShortcutField.HospitalName)
+                                if (fieldType == ShortcutField.None || fieldType == ShortcutField.None)
                                 {
                                     colContent = ResManager.GetStrOrId(colContent);
                                 }

@@ -139,7 +139,7 @@ namespace LabXpertDmuClient
             // 
             this.colShortcutCode.AdvancedProperty.AllowInputChars = new char[0];
             this.colShortcutCode.AdvancedProperty.DecimalDigits = 0;
-            this.colShortcutCode.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Integer;
+            this.colShortcutCode.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colShortcutCode.AdvancedProperty.Maxvalue = 999999999D;
             this.colShortcutCode.AdvancedProperty.Minvalue = 0D;
             resources.ApplyResources(this.colShortcutCode, "colShortcutCode");

@@ -26,14 +26,14 @@ namespace LabXpertDmuClient
         private static Dictionary<ShortcutField, string> shortcutIdsmap = new Dictionary<ShortcutField, string>
         {
             {ShortcutField.Department, "IDS_TITLE_DEPARTMENT"},
-            {ShortcutField.SectionType, "IDS_SAMPLE_INFO_AREA"},
+            {ShortcutField.PatientArea, "IDS_SAMPLE_INFO_AREA"},
             {ShortcutField.PatientType, "IDS_SAMPLE_INFO_PATIENT_TYPE"},
-            {ShortcutField.ItemType, "IDS_ITEMTYPE"},
-            {ShortcutField.Comment, "IDS_REMARK"},
-            {ShortcutField.FeeType, "IDS_SAMPLE_INFO_CHARGE_TYPE"},
-            {ShortcutField.DeliverDoctor, "IDS_SAMPLE_INFO_DILIVER_DOCTOR"},
-            {ShortcutField.Sex, "IDS_TITLE_GENDER"},
-            {ShortcutField.AgeType, "IDS_DATA_DICT_AGE_UNIT"},
+            {ShortcutField.SpecimenType, "IDS_ITEMTYPE"},
+            {ShortcutField.Remark, "IDS_REMARK"},
+            {ShortcutField.ChargeType, "IDS_SAMPLE_INFO_CHARGE_TYPE"},
+            {ShortcutField.Sender, "IDS_SAMPLE_INFO_DILIVER_DOCTOR"},
+            {ShortcutField.Gender, "IDS_TITLE_GENDER"},
+            {ShortcutField.AgeUnit, "IDS_DATA_DICT_AGE_UNIT"},
             {ShortcutField.BedNo, "IDS_SAMPLE_INFO_BED_NO"},
             {ShortcutField.Diagnosis, "IDS_SAMPLE_INFO_DIAGNOSIS"}
         };
@@ -64,7 +64,7 @@ namespace LabXpertDmuClient
                 DataGridViewCell currentCell = dgvShortcutFields.CurrentCell;
                 // The field grid cell holds the ShortcutField value itself, and formatting shows
                 // its name. With no current cell the result is NotDefined.
-                return currentCell == null ? ShortcutField.NotDefined : (ShortcutField)dgvShortcutFields[colShortcutField.Name, currentCell.RowIndex].Value;
+                return currentCell == null ? ShortcutField.None : (ShortcutField)dgvShortcutFields[colShortcutField.Name, currentCell.RowIndex].Value;
             }
         }
 
@@ -187,7 +187,7 @@ namespace LabXpertDmuClient
                 // Sex and AgeType contents are stored as resource ids and shown translated.
                 // ReadShortcutItem maps the shown text back through DataDictionary, so both
                 // directions must stay in step.
-                if (field == ShortcutField.Sex || field == ShortcutField.AgeType)
+                if (field == ShortcutField.Gender || field == ShortcutField.AgeUnit)
                 {
                     dgvShortcutItems[colShortcutContent.Name, index].Value = ResManager.GetStrOrId(content);
                 }
@@ -226,7 +226,7 @@ namespace LabXpertDmuClient
         {
             // allowEditShortcut keeps the permission for the handlers that later toggle the remove
             // button.
-            bool validate = ClientServiceOP.Instance.UserService.Validate(AuthCode.DataRuleSet);
+            bool validate = ClientServiceOP.Instance.UserService.Validate(AuthCode.EditShortcutCfg);
             allowEditShortcut = validate;
             btnAddItem.Enabled = validate;
             btnRemoveItem.Enabled = validate;
@@ -238,11 +238,11 @@ namespace LabXpertDmuClient
             field = (ShortcutField)row.Cells[colType.Name].Value;
             ShortcutItem newitem = new ShortcutItem();
             string content = row.Cells[colShortcutContent.Name].Value == null ? string.Empty : row.Cells[colShortcutContent.Name].Value.ToString();
-            if (field == ShortcutField.Sex)
+            if (field == ShortcutField.Gender)
             {
                 newitem.Content = DataDictionary.GetGenderShortcutItemValue(content);
             }
-            else if (field == ShortcutField.AgeType)
+            else if (field == ShortcutField.AgeUnit)
             {
                 newitem.Content = DataDictionary.GetAgeTypeShortcutItemValue(content);
             }
@@ -279,7 +279,7 @@ namespace LabXpertDmuClient
             ShortcutItem item;
             foreach (DataGridViewRow row in dgvShortcutItems.Rows)
             {
-                type = ShortcutField.NotDefined;
+                type = ShortcutField.None;
                 item = ReadShortcutItem(row, out type);
                 // The indexer throws if an item row's type has no matching field row. Item rows
                 // are created only for fields that are listed.
@@ -375,7 +375,7 @@ namespace LabXpertDmuClient
             colShortcutContent.HeaderText = ToString(currentfield);
             // The Comment field has no remark column. The audit log omits the remark for it as
             // well.
-            colShortcutComment.Visible = (currentfield != ShortcutField.Comment);
+            colShortcutComment.Visible = (currentfield != ShortcutField.Remark);
             
             int firstVisibleDgvRowIndex = -1;
             ShortcutField rowField;
@@ -408,20 +408,20 @@ namespace LabXpertDmuClient
         private void RefreshButtonAddVisibility()
         {
             // AgeType entries cannot be added or removed, so both buttons are hidden for it.
-            bool flag = CurrentSelectedShortcutField == ShortcutField.AgeType;
+            bool flag = CurrentSelectedShortcutField == ShortcutField.AgeUnit;
             btnAddItem.Visible = !flag;
             btnRemoveItem.Visible = !flag;
         }
 
         private void OnBtnAddItemClick(object sender, EventArgs e)
         {
-            ShortcutField currentField = ShortcutField.NotDefined;
+            ShortcutField currentField = ShortcutField.None;
             bool isSuccess = false;
             try
             {
                 currentField = CurrentSelectedShortcutField;
                 // NotDefined means no field is selected, so nothing is added.
-                if (currentField == ShortcutField.NotDefined) return;
+                if (currentField == ShortcutField.None) return;
 
                 int newIndex = dgvShortcutItems.Rows.Add();
                 // New rows start blank and deletable. Row validation then demands a code and
@@ -540,7 +540,7 @@ namespace LabXpertDmuClient
 
                             sb.Append(ToString(field) + disp_del);
                             content = item.Content;
-                            if (field == ShortcutField.Sex || field == ShortcutField.AgeType)
+                            if (field == ShortcutField.Gender || field == ShortcutField.AgeUnit)
                             {
                                 // Sex and AgeType hold resource ids, so they are translated for a
                                 // readable log.
@@ -550,7 +550,7 @@ namespace LabXpertDmuClient
 
                             sb.Append(disp_shortcutcode + disp_del);
 
-                            if (field == ShortcutField.Comment)
+                            if (field == ShortcutField.Remark)
                             {
                                 sb.Append(item.SpellCode + disp_semico);
                             }
@@ -715,25 +715,25 @@ namespace LabXpertDmuClient
                 case ShortcutField.Department:
                     colShortcutContent.MaxInputLength = 50;
                     break;
-                case ShortcutField.DeliverDoctor:
+                case ShortcutField.Sender:
                     colShortcutContent.MaxInputLength = 20;
                     break;
-                case ShortcutField.Comment:
+                case ShortcutField.Remark:
                     colShortcutContent.MaxInputLength = 120;
                     break;
                 case ShortcutField.PatientType:
                     colShortcutContent.MaxInputLength = 50;
                     break;
-                case ShortcutField.SectionType:
+                case ShortcutField.PatientArea:
                     colShortcutContent.MaxInputLength = 50;
                     break;
-                case ShortcutField.FeeType:
+                case ShortcutField.ChargeType:
                     colShortcutContent.MaxInputLength = 20;
                     break;
-                case ShortcutField.ItemType:
+                case ShortcutField.SpecimenType:
                     colShortcutContent.MaxInputLength = 50;
                     break;
-                case ShortcutField.Sex:
+                case ShortcutField.Gender:
                     colShortcutContent.MaxInputLength = 20;
                     break;
                 case ShortcutField.BedNo:

@@ -75,7 +75,7 @@ namespace LabXpertDmuClient
             this.parasVer = compatibleVer;
             this.type = name;
 
-            if (parasVer == ParaSeqVer.BC6800V1)
+            if (parasVer == ParaSeqVer.BC6800ParaV1)
             {
                 this.cellColor = new BC6800V1CellColor();
             }
@@ -102,24 +102,24 @@ namespace LabXpertDmuClient
             List<DimensionType> dimType;
             switch (name)
             {
-                case DataName.DiffScatter:
-                    dimType = new List<DimensionType>() { DimensionType.FSC, DimensionType.SFL, DimensionType.SSC };
+                case DataName.Diff:
+                    dimType = new List<DimensionType>() { DimensionType.Fsc, DimensionType.Fl, DimensionType.Ssc };
                     break;
-                case DataName.BasoScatter:
-                    dimType = new List<DimensionType>() { DimensionType.FSC, DimensionType.SSC, DimensionType.SFL };
+                case DataName.Baso:
+                    dimType = new List<DimensionType>() { DimensionType.Fsc, DimensionType.Ssc, DimensionType.Fl };
                     break;
-                case DataName.RetScatter:
-                case DataName.NrbcScatter:
-                case DataName.PltScatter:
-                case DataName.IpfScatter:
-                case DataName.WnbScatter:
-                    dimType = new List<DimensionType>() {DimensionType.SFL,DimensionType.SSC,DimensionType.FSC};
+                case DataName.Ret:
+                case DataName.Nrbc:
+                case DataName.PltO:
+                case DataName.RetExt:
+                case DataName.Wnb:
+                    dimType = new List<DimensionType>() {DimensionType.Fl,DimensionType.Ssc,DimensionType.Fsc};
                     break;
-                case DataName.DiffNeuHfl:
-                    dimType = new List<DimensionType>() { DimensionType.TPSFL, DimensionType.Flh_TPSFL, DimensionType.SFL};
+                case DataName.None:
+                    dimType = new List<DimensionType>() { DimensionType.FlExt, DimensionType.FlExtPlto, DimensionType.Fl};
                         break;
                 default:
-                    dimType = new List<DimensionType>() { DimensionType.SSC, DimensionType.FSC, DimensionType.SFL };
+                    dimType = new List<DimensionType>() { DimensionType.Ssc, DimensionType.Fsc, DimensionType.Fl };
                     break;
             }
             // The same cellColor feeds both the plot and the legend, so the legend blocks match
@@ -130,7 +130,7 @@ namespace LabXpertDmuClient
             forbiddenCells = new List<CellType>();
             // These cells start hidden for DiffNeuHfl. None of them is in its visibility table, so
             // no button is shown to bring them back.
-            if (name == DataName.DiffNeuHfl)
+            if (name == DataName.None)
             {
                 forbiddenCells.Add(CellType.RetPlt);
                 forbiddenCells.Add(CellType.RetWbc);
@@ -257,7 +257,7 @@ namespace LabXpertDmuClient
             cellTypeNameDict.Add(CellType.RetHipf, "HIPF");
 
             // This comes after the adds so that the WNB labels overwrite the LYM and NEU names.
-            if (ptype == ItemType.WNB)
+            if (ptype == ItemType.None)
             {
                 cellTypeNameDict[CellType.DiffNeu] = "PMN";
                 cellTypeNameDict[CellType.DiffLym] = "MN";
@@ -381,27 +381,27 @@ namespace LabXpertDmuClient
         {
             this.cellTypeVisiblityDict.Clear();
 
-            bool isFFlag = parasVer == ParaSeqVer.BC6800V2 || parasVer == ParaSeqVer.BC6800V3
-                || parasVer == ParaSeqVer.BC6800V4;
+            bool isFFlag = parasVer == ParaSeqVer.BC6800ParaV2 || parasVer == ParaSeqVer.BC6800ParaV3
+                || parasVer == ParaSeqVer.BC6800ParaV3;
 
             bool isLflag = false;
 
             switch (this.type)
             {
-                case DataName.BasoScatter:
+                case DataName.Baso:
                     this.cellTypeVisiblityDict[CellType.Baso] = true;
                     this.cellTypeVisiblityDict[CellType.BasoGhost] = true;
                     this.cellTypeVisiblityDict[CellType.BasoWbc] = true;
                     this.cellTypeVisiblityDict[CellType.Notype] = true;
                     break;
-                case DataName.DiffScatter:
+                case DataName.Diff:
                     this.cellTypeVisiblityDict[CellType.DiffGhost] = true;
                     this.cellTypeVisiblityDict[CellType.DiffLym] = true;
                     this.cellTypeVisiblityDict[CellType.DiffNeu] = true;
                     this.cellTypeVisiblityDict[CellType.Notype] = true;
                     // CBC adds five populations to the Diff legend and WNB adds HF. Other item
                     // types list only the four above.
-                    if (ptype == ItemType.CBC)
+                    if (ptype == ItemType.Blood)
                     {
                         this.cellTypeVisiblityDict[CellType.DiffBaso] = true;
                         this.cellTypeVisiblityDict[CellType.DiffEos] = true;
@@ -409,14 +409,14 @@ namespace LabXpertDmuClient
                         this.cellTypeVisiblityDict[CellType.DiffImm] = true;
                         this.cellTypeVisiblityDict[CellType.DiffMon] = true;
                     }
-                    else if (ptype == ItemType.WNB)
+                    else if (ptype == ItemType.None)
                     {
                         this.cellTypeVisiblityDict[CellType.DiffHf] = true;
                     }
                     break;
-                case DataName.RetScatter:
-                case DataName.PltScatter:
-                case DataName.IpfScatter:
+                case DataName.Ret:
+                case DataName.PltO:
+                case DataName.RetExt:
                     this.cellTypeVisiblityDict[CellType.RetRbc] = true;
                     this.cellTypeVisiblityDict[CellType.RetLfr] = true;
                     this.cellTypeVisiblityDict[CellType.RetMfr] = true;
@@ -428,19 +428,19 @@ namespace LabXpertDmuClient
                     // isLflag is always false here, so HIPF is never listed.
                     this.cellTypeVisiblityDict[CellType.RetHipf] = isLflag;
                     break;
-                case DataName.NrbcScatter:
+                case DataName.Nrbc:
                     this.cellTypeVisiblityDict[CellType.Nrbc] = true;
                     this.cellTypeVisiblityDict[CellType.NrbcGhost] = true;
                     this.cellTypeVisiblityDict[CellType.NrbcWbc] = true;
                     break;
-                case DataName.WnbScatter:
+                case DataName.Wnb:
                     this.cellTypeVisiblityDict[CellType.WnbGhost] = true;
                     this.cellTypeVisiblityDict[CellType.WnbWbc] = true;
                     this.cellTypeVisiblityDict[CellType.WnbNrbc] = true;
                     this.cellTypeVisiblityDict[CellType.WnbBaso] = true;
                     this.cellTypeVisiblityDict[CellType.WnbLym] = true;
                     break;
-                case DataName.DiffNeuHfl:
+                case DataName.None:
                     this.cellTypeVisiblityDict[CellType.RetLfr] = true;
                     this.cellTypeVisiblityDict[CellType.RetMfr] = true;
                     this.cellTypeVisiblityDict[CellType.RetHfr] = true;
@@ -522,14 +522,14 @@ namespace LabXpertDmuClient
                 {
                     // On BC6800V1, hiding PLT also hides IPF and HIPF, and showing PLT brings them
                     // back. On V2 and V3, IPF carries HIPF the same way.
-                    if (type == CellType.RetPlt && parasVer == ParaSeqVer.BC6800V1)
+                    if (type == CellType.RetPlt && parasVer == ParaSeqVer.BC6800ParaV1)
                     {
                         forbiddenCells.Remove(CellType.RetIpf);
                         forbiddenCells.Remove(CellType.RetHipf);
                     }
                     if (type == CellType.RetIpf)
                     {
-                        if (parasVer == ParaSeqVer.BC6800V2 || parasVer == ParaSeqVer.BC6800V3)
+                        if (parasVer == ParaSeqVer.BC6800ParaV2 || parasVer == ParaSeqVer.BC6800ParaV3)
                         {
                             forbiddenCells.Remove(CellType.RetHipf);
                         }
@@ -542,14 +542,14 @@ namespace LabXpertDmuClient
                 }
                 else
                 {
-                    if (type == CellType.RetPlt && parasVer == ParaSeqVer.BC6800V1)
+                    if (type == CellType.RetPlt && parasVer == ParaSeqVer.BC6800ParaV1)
                     {
                         forbiddenCells.Add(CellType.RetIpf);
                         forbiddenCells.Add(CellType.RetHipf);
                     }
                     if (type == CellType.RetIpf)
                     {
-                        if (parasVer == ParaSeqVer.BC6800V2 || parasVer == ParaSeqVer.BC6800V3)
+                        if (parasVer == ParaSeqVer.BC6800ParaV2 || parasVer == ParaSeqVer.BC6800ParaV3)
                         {
                             forbiddenCells.Add(CellType.RetHipf);
                         }
@@ -615,7 +615,7 @@ namespace LabXpertDmuClient
                 // BC6800V1 gets no IPF button, and HIPF never gets one. A skipped button takes no
                 // row. This matches the legend, where the visibility table leaves out both cells
                 // in these cases.
-                if (ct == CellType.RetIpf && parasVer == ParaSeqVer.BC6800V1)
+                if (ct == CellType.RetIpf && parasVer == ParaSeqVer.BC6800ParaV1)
                 {
                     btn.Visible = false;
                     continue;

@@ -288,7 +288,7 @@ namespace LabXpertDmuClient
             // Starts one pixel above the menu bar's bottom so the filled area meets the bar
             // without a gap. Width - 1 keeps the right edge inside the form.
             Rectangle rectangle = new Rectangle(0, lxmMenuBar.Bottom - 1, Width - 1, Height - lxmMenuBar.Bottom);
-            using (GraphicsPath path = DrawHelper.RoundRectangle(rectangle, 5, Corners.TopLeft | Corners.TopRight | Corners.BottomLeft | Corners.BottomRight))
+            using (GraphicsPath path = DrawHelper.RoundRectangle(rectangle, 5, Corners.NorthWest | Corners.NorthEast | Corners.SouthWest | Corners.SouthEast))
             {
                 using (SolidBrush brush = new SolidBrush(LabXpertColorTable.Instance.OperatorContentBackColor))
                 {
@@ -400,7 +400,7 @@ namespace LabXpertDmuClient
             foreach (LabXpertServices.AnalyzerInfo info in analyzerArray)
             {
                 //过滤虚拟info
-                if (info.Channel == LabXpertServices.AnalyzerChannelType.Virtual) continue;
+                if (info.Channel == LabXpertServices.AnalyzerChannelType.LisChannel) continue;
                 if ((info.ControlDevice != null)
                     && (info.ControlDevice.NetState == LabXpertServices.NetState.Connected))
                 {
@@ -754,12 +754,12 @@ namespace LabXpertDmuClient
         {
             switch (status)
             {
-                case LabXpertServices.VersionStatus.Matched:
-                case LabXpertServices.VersionStatus.Unknown:
+                case LabXpertServices.VersionStatus.Equal:
+                case LabXpertServices.VersionStatus.None:
                     return string.Empty;
-                case LabXpertServices.VersionStatus.IvdMismatch:
+                case LabXpertServices.VersionStatus.Low:
                     return string.Format(ResManager.GetString("IDS_NOTE_UPDATE_IVD_VER_MISMATCH"), name, name) + "\n";
-                case LabXpertServices.VersionStatus.ProgramMismatch:
+                case LabXpertServices.VersionStatus.High:
                     return string.Format(ResManager.GetString("IDS_NOTE_UPDATE_LABXPERT_VER_MISMATCH"), name) + "\n";
                 default: 
                     return string.Empty;
@@ -802,12 +802,12 @@ namespace LabXpertDmuClient
 
                     // The same holds for the guest update: when no change is needed it counts as
                     // success.
-                    ret = LabXpertServices.UserReturnType.Success;
+                    ret = LabXpertServices.UserReturnType.Succeed;
                     if (guest.Signature != newSignature)
                     {
                         guest.Signature = newSignature;
                         ret = ClientServiceOP.Instance.UserService.UpdateGuest(guest);
-                        if (LabXpertServices.UserReturnType.Success == ret)
+                        if (LabXpertServices.UserReturnType.Succeed == ret)
                         {
                             // Only after a successful update are the service's login info and
                             // every open LabXpertMain refreshed to show the new signature.
@@ -820,7 +820,7 @@ namespace LabXpertDmuClient
                 {
                     // Logs only on a failure or a missing guest. Values not reached before an
                     // exception or an early return keep their initial values.
-                    GenericLogger<TraceLogger>.RecordInfoIf(!updateViewCfgRes || LabXpertServices.UserReturnType.Success != ret || null == guest,
+                    GenericLogger<TraceLogger>.RecordInfoIf(!updateViewCfgRes || LabXpertServices.UserReturnType.Succeed != ret || null == guest,
                         "SimpleOperateFrm.UpdateGuestSignature failed, info is {0}, signature is {1}, updateViewCfgRes is {2}, user is {3}, ret is {4}.",
                         item, newSignature, updateViewCfgRes, guest, ret);
                 }

@@ -25,12 +25,12 @@ namespace LabXpertDmuClient
 
         private static SimpleReportOperateTarget bloodRoutine = new SimpleReportOperateTarget()
         {
-            reports = new List<ReportType>() { ReportType.BloodRoutineReport }
+            reports = new List<ReportType>() { ReportType.BloodRoutine }
         };
 
         private static SimpleReportOperateTarget a1c = new SimpleReportOperateTarget()
         {
-            reports = new List<ReportType>() { ReportType.A1cReport }
+            reports = new List<ReportType>() { ReportType.HbA1c }
         };
 
         public static SimpleReportOperateTarget All

@@ -62,7 +62,7 @@ namespace LabXpertDmuClient
             // This is queried once, at construction, so the worker keeps that setting even if the
             // server changes it later.
             isNeedProgressBar = ClientServiceOP.Instance.ServerConfigService.QuerySampleAutoCommType()
-                                != AutoCommType.Disable;
+                                != AutoCommType.AutoCommClosed;
         }
 
         /// <summary>

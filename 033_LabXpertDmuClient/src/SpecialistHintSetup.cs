@@ -227,26 +227,26 @@ namespace LabXpertDmuClient
         {
             try
             {
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.ListI))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Gender))
                 {
-                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.ListI];
+                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Gender];
                     UIHelper.SetMRControlShortcutData(this.comboBoxSex, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     // The designer's gender items are replaced by the shortcut contents.
                     this.comboBoxSex.Items.Clear();
-                    List<string> strs = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.ListI, true);
+                    List<string> strs = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.Gender, true);
                     strs.ForEach(p => this.comboBoxSex.Items.Add(p));
                 }
 
               
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.FromDepartment))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Department))
                 {
-                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.FromDepartment];
+                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Department];
                     UIHelper.SetMRControlShortcutData(this.cmbIncludeDep, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     UIHelper.SetMRControlShortcutData(this.cmbExcludeDep, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Area))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.PatientArea))
                 {
-                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Area];
+                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.PatientArea];
                     UIHelper.SetMRControlShortcutData(this.cmbIncludeArea, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     UIHelper.SetMRControlShortcutData(this.cmbExcludeArea, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
@@ -256,22 +256,22 @@ namespace LabXpertDmuClient
                     UIHelper.SetMRControlShortcutData(this.cmbIncludePatientType, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     UIHelper.SetMRControlShortcutData(this.cmbExcludePatienType, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.ItemType))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.SpecimenType))
                 {
-                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.ItemType];
+                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.SpecimenType];
                     UIHelper.SetMRControlShortcutData(this.cmbIncludeSampleType, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     UIHelper.SetMRControlShortcutData(this.cmbExcluceSampleType, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Remarks))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Remark))
                 {
-                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Remarks];
+                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Remark];
                     UIHelper.SetMRControlShortcutData(this.advIncludeRemark, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     UIHelper.SetMRControlShortcutData(this.advExcludeRemark, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
                 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.ClinicalDiagnosis))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Diagnosis))
                 {
-                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.ClinicalDiagnosis];
+                    DataTable dataTable = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Diagnosis];
                     UIHelper.SetMRControlShortcutData(this.advIncludeDiagnose, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     UIHelper.SetMRControlShortcutData(this.txtExcludeDiagnosis, dataTable, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
@@ -529,7 +529,7 @@ namespace LabXpertDmuClient
                 var model = new SpecialistHintModel();
                 // Include and Exclude are created here because FreshCtlData reads their members
                 // without null checks.
-                model.Include = new IncludeCondition() { Visit = VisitType.Outpatient };
+                model.Include = new IncludeCondition() { Visit = VisitType.All };
                 model.Exclude = new ExcludeCondition();
 
                 curList.Add(model);

@@ -75,7 +75,7 @@ namespace LabXpertDmuClient
                         return;
                     }
 
-                    switchRes = value == SpecialistOperateMode.Dryrun
+                    switchRes = value == SpecialistOperateMode.DryRun
                         ? ClientServiceOP.Instance.SpecialistService.EnterDryRunMode()
                         : ClientServiceOP.Instance.SpecialistService.LeaveDryRunMode();
                     if (switchRes)
@@ -115,7 +115,7 @@ namespace LabXpertDmuClient
                 // The mode is fetched from the service on every read. A mode change made elsewhere
                 // picks the other cached model on the next access even without ClearModels.
                 SpecialistOperateMode operateMode = this.OperateMode;
-                if (operateMode != SpecialistOperateMode.Dryrun)
+                if (operateMode != SpecialistOperateMode.DryRun)
                 {
                     return activeModel.Value;
                 }

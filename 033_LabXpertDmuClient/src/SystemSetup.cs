@@ -469,9 +469,9 @@ namespace LabXpertDmuClient
             //初始化MenuBar为左对齐
             this.lxmSetupMenuBar.CommandItemsStartOffset = 5;
             //设置CommandItem为最小值+额外高度方式在布局
-            this.lxmSetupMenuBar.CommandItemHeightLayoutMethod = MRCommandBarItemHeightLayoutMethod.ExtraHeight;
+            this.lxmSetupMenuBar.CommandItemHeightLayoutMethod = MRCommandBarItemHeightLayoutMethod.Filling;
             //设置为单向滚动
-            this.lxmSetupMenuBar.ScrollStyle = MRCommandBarScrollStyle.Single;
+            this.lxmSetupMenuBar.ScrollStyle = MRCommandBarScrollStyle.SingleStep;
 
             //视图菜单条子菜单登记描述，登记tag为枚举MenuBarItemType，text显示为多资源关键字
 

@@ -181,7 +181,7 @@ namespace LabXpertDmuClient
             this.line2.LineColor = System.Drawing.Color.FromArgb(((int)(((byte)(77)))), ((int)(((byte)(84)))), ((int)(((byte)(94)))));
             this.line2.LineEndCap = System.Drawing.Drawing2D.LineCap.Square;
             this.line2.LineStartCap = System.Drawing.Drawing2D.LineCap.Square;
-            this.line2.LineStyle = Quavito.Hematology.PublicControls.LineStyle.AutoScaleWidth;
+            this.line2.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Horizontal;
             this.line2.LineWidth = 1F;
             this.line2.Location = new System.Drawing.Point(20, 126);
             this.line2.Name = "line2";
@@ -198,7 +198,7 @@ namespace LabXpertDmuClient
             this.line1.LineColor = System.Drawing.Color.FromArgb(((int)(((byte)(77)))), ((int)(((byte)(84)))), ((int)(((byte)(94)))));
             this.line1.LineEndCap = System.Drawing.Drawing2D.LineCap.Square;
             this.line1.LineStartCap = System.Drawing.Drawing2D.LineCap.Square;
-            this.line1.LineStyle = Quavito.Hematology.PublicControls.LineStyle.AutoScaleWidth;
+            this.line1.LineStyle = Quavito.Hematology.PublicControls.LineStyle.Horizontal;
             this.line1.LineWidth = 1F;
             this.line1.Location = new System.Drawing.Point(20, 32);
             this.line1.Name = "line1";

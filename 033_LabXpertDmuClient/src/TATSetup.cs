@@ -197,7 +197,7 @@ namespace LabXpertDmuClient
 			this.gboxStart.SuspendLayout();
 			base.SuspendLayout();
 			this.txtTimeOutRange.AdvancedProperty.DecimalDigits = 0;
-			this.txtTimeOutRange.AdvancedProperty.InputType = InputControl.EnglishNIRL;
+			this.txtTimeOutRange.AdvancedProperty.InputType = InputControl.AcsiiOnly;
 			this.txtTimeOutRange.AdvancedProperty.Maxvalue = 9999.0;
 			this.txtTimeOutRange.AdvancedProperty.Minvalue = 1.0;
 			this.txtTimeOutRange.Identifier = null;
@@ -253,7 +253,7 @@ namespace LabXpertDmuClient
 			this.gboxRange.TabStop = false;
 			this.gboxRange.Text = "TAT阈值";
 			this.txtWarningRange.AdvancedProperty.DecimalDigits = 0;
-			this.txtWarningRange.AdvancedProperty.InputType = InputControl.EnglishNIRL;
+			this.txtWarningRange.AdvancedProperty.InputType = InputControl.AcsiiOnly;
 			this.txtWarningRange.AdvancedProperty.Maxvalue = 9999.0;
 			this.txtWarningRange.AdvancedProperty.Minvalue = 1.0;
 			this.txtWarningRange.Identifier = null;

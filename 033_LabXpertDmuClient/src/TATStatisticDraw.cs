@@ -87,7 +87,7 @@ namespace LabXpertDmuClient
                     // this.lineWidth is the 8 px field, not the local 450, so the label sits just
                     // right of the vertical arrow. When data is null or empty the label is an
                     // empty string.
-                    DrawStr(x + width / 2 + this.lineWidth, y + lineHeight / 3 + 5, this.GetAvgTimeStr(data, RegionType.CBCDrawToCheckinTime), g);
+                    DrawStr(x + width / 2 + this.lineWidth, y + lineHeight / 3 + 5, this.GetAvgTimeStr(data, RegionType.Sign), g);
                     y += lineHeight + gap;
                     DrawRect(x, y, width, height, ResManager.GetStrOrId("IDS_SAMPLE_HISTORY_CHECKIN"), g);
                     y += height + gap;
@@ -106,7 +106,7 @@ namespace LabXpertDmuClient
                 }
                
                 DrawLine(x + width / 2, y, x + width / 2, y + lineHeight, g);//绘制直线
-                DrawStr(x + width / 2 + this.lineWidth, y + lineHeight / 3 + 5, this.GetAvgTimeStr(data, RegionType.CheckinToAnalyzerTime), g);
+                DrawStr(x + width / 2 + this.lineWidth, y + lineHeight / 3 + 5, this.GetAvgTimeStr(data, RegionType.Analyze), g);
                 y += lineHeight + gap;
             }
             else
@@ -144,19 +144,19 @@ namespace LabXpertDmuClient
             {
                 // Each review box gets its rate at its left edge and its average time 60 px to the
                 // right, one text height above the box.
-                DrawStr(newX, newY - txtHeight, this.GetPercentStr(data, RegionType.MicroscopicValidationCount), g);
-                DrawStr(newX + 60, newY - txtHeight, this.GetAvgTimeStr(data, RegionType.MicroscopicValidationCount), g);
+                DrawStr(newX, newY - txtHeight, this.GetPercentStr(data, RegionType.MicroCheckAudit), g);
+                DrawStr(newX + 60, newY - txtHeight, this.GetAvgTimeStr(data, RegionType.MicroCheckAudit), g);
             }
             DrawRect(newX, newY - 120, width, height, ResManager.GetStrOrId("IDS_SAMPLE_FLOW_MANUAL_VALIDATE"), g);
             if (data != null && data.Length > 0)
             {
-                DrawStr(newX, newY - 120 - txtHeight, this.GetPercentStr(data, RegionType.ManualValidationCount), g);
-                DrawStr(newX + 60, newY - 120 - txtHeight, this.GetAvgTimeStr(data, RegionType.ManualValidationCount), g);
+                DrawStr(newX, newY - 120 - txtHeight, this.GetPercentStr(data, RegionType.ManualAudit), g);
+                DrawStr(newX + 60, newY - 120 - txtHeight, this.GetAvgTimeStr(data, RegionType.ManualAudit), g);
             }
             DrawRect(newX, newY - 240, width, height, ResManager.GetStrOrId("IDS_SET_AUTO_AUDIT"), g);
             if (data != null && data.Length > 0)
             {
-                DrawStr(newX, newY - 240 - txtHeight, this.GetPercentStr(data, RegionType.RuleAuditRate), g);
+                DrawStr(newX, newY - 240 - txtHeight, this.GetPercentStr(data, RegionType.AutoAudit), g);
                 // Auto review shows a fixed "<1 second" time instead of a value from data.
                 DrawStr(newX + 60, newY - 240 - txtHeight, String.Format("<1{0}",ResManager.GetStrOrId("IDS_COMMON_SECOND")), g);
             }
@@ -167,7 +167,7 @@ namespace LabXpertDmuClient
 
             // This uses the local 450 px length, not the 8 px field.
             DrawLine(x, y + height / 2, x + lineWidth, y + height / 2, g);//绘制直线
-            DrawStr(new Rectangle(x, y + height / 2 - txtHeight, lineWidth, 30), this.GetAvgTimeStr(data, RegionType.ValidationTime), g);
+            DrawStr(new Rectangle(x, y + height / 2 - txtHeight, lineWidth, 30), this.GetAvgTimeStr(data, RegionType.Reporte), g);
             x += lineWidth + gap;
 
             DrawRect(x, y, width, height, ResManager.GetStrOrId("IDS_SAMPLE_HISTORY_COMM"), g);
@@ -184,8 +184,8 @@ namespace LabXpertDmuClient
             {
                 // The summary only appears when data has entries. Otherwise an empty string is
                 // drawn.
-                tatStr += string.Format("{0}{1}", ResManager.GetStrOrId("IDS_PERCENTAGE_RATE_REPORT_ON_TIME"),this.GetPercentStr(data,RegionType.TatPass)) + Environment.NewLine;
-                tatStr += string.Format("{0}{1}", ResManager.GetStrOrId("IDS_MEAN_REPORTING_TIME"),this.GetAvgTimeStr(data, RegionType.TatPass));
+                tatStr += string.Format("{0}{1}", ResManager.GetStrOrId("IDS_PERCENTAGE_RATE_REPORT_ON_TIME"),this.GetPercentStr(data,RegionType.Total)) + Environment.NewLine;
+                tatStr += string.Format("{0}{1}", ResManager.GetStrOrId("IDS_MEAN_REPORTING_TIME"),this.GetAvgTimeStr(data, RegionType.Total));
             }
             DrawStr(x + 100, y + 20, tatStr, g);
         }

@@ -112,7 +112,7 @@ namespace LabXpertDmuClient
             // colSampleID
             // 
             this.colSampleID.AdvancedProperty.AllowInputChars = new char[0];
-            this.colSampleID.AdvancedProperty.InputType = InputControl.SampleId;
+            this.colSampleID.AdvancedProperty.InputType = InputControl.DigitAlphaDashOnly;
             this.colSampleID.DisableImeMode = true;
             this.colSampleID.HeaderText = "样本编号";
             this.colSampleID.MaxInputLength = 20;
@@ -123,7 +123,7 @@ namespace LabXpertDmuClient
             // colID
             // 
             this.colID.AdvancedProperty.AllowInputChars = new char[0];
-            this.colID.AdvancedProperty.InputType = InputControl.NumberAndLetter;
+            this.colID.AdvancedProperty.InputType = InputControl.DigitAlphaOnly;
             this.colID.HeaderText = "病历号";
             this.colID.MaxInputLength = 26;
             this.colID.Name = "colID";
@@ -199,7 +199,7 @@ namespace LabXpertDmuClient
             // 
             this.colAge.AdvancedProperty.AllowInputChars = new char[0];
             this.colAge.AdvancedProperty.DecimalDigits = 0;
-            this.colAge.AdvancedProperty.InputType = InputControl.Number;
+            this.colAge.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colAge.AdvancedProperty.Maxvalue = 999D;
             this.colAge.AdvancedProperty.Minvalue = 0D;
             this.colAge.HeaderText = "年龄";
@@ -237,7 +237,7 @@ namespace LabXpertDmuClient
             // 
             this.colRack.AdvancedProperty.AllowInputChars = new char[0];
             this.colRack.AdvancedProperty.DecimalDigits = 0;
-            this.colRack.AdvancedProperty.InputType = InputControl.Number;
+            this.colRack.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colRack.AdvancedProperty.Maxvalue = 9999D;
             this.colRack.AdvancedProperty.Minvalue = 0D;
             this.colRack.HeaderText = "管架号";
@@ -248,7 +248,7 @@ namespace LabXpertDmuClient
             // colTube
             // 
             this.colTube.AdvancedProperty.AllowInputChars = new char[0];
-            this.colTube.AdvancedProperty.InputType = InputControl.Number;
+            this.colTube.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colTube.AdvancedProperty.Maxvalue = 10D;
             this.colTube.AdvancedProperty.Minvalue = 1D;
             this.colTube.HeaderText = "试管号";

@@ -52,11 +52,11 @@ namespace LabXpertDmuClient
         /// </summary>
         static Dictionary<TubeOrderState, string> tubeOrderStateStringList = new Dictionary<TubeOrderState, string>
         {
-            { TubeOrderState.Initial, "IDS_WORKLIST_STATE_START" },
+            { TubeOrderState.Start, "IDS_WORKLIST_STATE_START" },
             { TubeOrderState.Running, "IDS_WORKLIST_STATE_RUNING" },
             { TubeOrderState.Finished, "IDS_WORKLIST_STATE_FINISHED" },
-            { TubeOrderState.Deleted, "IDS_WORKLIST_STATE_START" },
-            { TubeOrderState.Issued, "IDS_WORKLIST_STATE_ISSUED" },
+            { TubeOrderState.Error, "IDS_WORKLIST_STATE_START" },
+            { TubeOrderState.ISSUED, "IDS_WORKLIST_STATE_ISSUED" },
         };
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace LabXpertDmuClient
 
             // Only this entry exists, so the state column is hidden only when the selected
             // instrument's type resolves to InstrumentType.Unknown.
-            this.InstrumentHide.Add(InstrumentType.Unknown, this.colState);
+            this.InstrumentHide.Add(InstrumentType.None, this.colState);
 
             this.SetPatientItemVisible();
 
@@ -417,7 +417,7 @@ private void SetPatientItemVisible()
                     // GetDataFromUI never assigns TubeOrderState, so the data carries the type's
                     // default value. Redo is allowed only when the stored order has left Initial
                     // and the data's state reads as Initial.
-                    if (oldData.TubeOrderState != TubeOrderState.Initial && data.TubeOrderState == TubeOrderState.Initial)
+                    if (oldData.TubeOrderState != TubeOrderState.Start && data.TubeOrderState == TubeOrderState.Start)
                     {
                         return true;
                     }
@@ -519,7 +519,7 @@ private void SetPatientItemVisible()
                     data.SampleTime = (DateTime?)currentRow.Cells[this.colSampleTime.Name].Value;
                     data.SubmissionTime = (DateTime?)currentRow.Cells[this.colSubmissionTime.Name].Value;
                     data.Submiter = currentRow.Cells[this.colSubmiter.Name].Value == null ? string.Empty : currentRow.Cells[this.colSubmiter.Name].Value.ToString();
-                    data.BloodMode = BloodMode.Manual; 
+                    data.BloodMode = BloodMode.WholeBlood; 
                 }
                 catch (Exception e)
                 {
@@ -545,10 +545,10 @@ private void SetPatientItemVisible()
             List<string> sextmp = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.Gender, true);
             sextmp.ForEach(p => { this.colSex.Items.Add(p); });
 
-            List<string> ageTmp = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.AgeType, true);
+            List<string> ageTmp = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.AgeUnit, true);
             // The Unknown age unit is left out of the list. ValidatePatientInfoComboBox rejects
             // any text not in these lists, so a cell showing that unit blocks saving.
-            ageTmp.Where(p => p != DataDictionary.GetAgeTypeStr(AgeType.Unknown)).ToList().ForEach(p => { this.colAgeType.Items.Add(p); });
+            ageTmp.Where(p => p != DataDictionary.GetAgeTypeStr(AgeType.None)).ToList().ForEach(p => { this.colAgeType.Items.Add(p); });
         }
 
         private bool ValidatePatientInfoComboBox()
@@ -673,7 +673,7 @@ private void SetPatientItemVisible()
 			{
                 TubeOrderData oldData = dgv.CurrentCell.OwningRow.Tag as TubeOrderData;
                 // origin打开重做时的状态
-                if (oldData != null && oldData.TubeOrderState != TubeOrderState.Initial && data.TubeOrderState == TubeOrderState.Initial)
+                if (oldData != null && oldData.TubeOrderState != TubeOrderState.Start && data.TubeOrderState == TubeOrderState.Start)
                 {
                     tmpData = ClientServiceOP.Instance.AnalyzerManagerService.RedoTubeOrder(this.analyzerID, data);
                     TraceLogger.RecordInfo("RedoTubeOrder, newData:{0}",tmpData);
@@ -789,7 +789,7 @@ private void SetPatientItemVisible()
             {
                 // The copy drops its identity and state, so pasting it into a new row creates a
                 // new order.
-                data.TubeOrderState = TubeOrderState.Initial;
+                data.TubeOrderState = TubeOrderState.Start;
                 data.Identifier = string.Empty;
             }
 
@@ -834,7 +834,7 @@ private void SetPatientItemVisible()
                 if (cd != null)
                 {
                     // Pasting onto an order that has left Initial is refused.
-                    if (cd.TubeOrderState != TubeOrderState.Initial)
+                    if (cd.TubeOrderState != TubeOrderState.Start)
                     {
                         Control c = sender as Control;
                         MRMsgTipsHelp.Instance.ShowTips(c, ResManager.GetStrOrId("IDS_QC_COPY_FAIL"));
@@ -1014,16 +1014,16 @@ private void SetPatientItemVisible()
 
             // The mode column needs CBC support and at least two real modes; item 0 is the empty
             // choice.
-            this.colMode.Visible = suportModes.Contains(AnalyzeModeGroup.CBC)
+            this.colMode.Visible = suportModes.Contains(AnalyzeModeGroup.BloodRoutine)
                 && this.colMode.Items.Count > 2;
 
-            this.colCRP.Visible = suportModes.Contains(AnalyzeModeGroup.CRP);
+            this.colCRP.Visible = suportModes.Contains(AnalyzeModeGroup.Crp);
 
-            this.colSAA.Visible = suportModes.Contains(AnalyzeModeGroup.SAA);
+            this.colSAA.Visible = suportModes.Contains(AnalyzeModeGroup.Saa);
 
-            this.colSM.Visible = suportModes.Contains(AnalyzeModeGroup.SMST);
+            this.colSM.Visible = suportModes.Contains(AnalyzeModeGroup.Smear);
 
-            this.colA1C.Visible = suportModes.Contains(AnalyzeModeGroup.A1C);
+            this.colA1C.Visible = suportModes.Contains(AnalyzeModeGroup.A1c);
         }
 
         void SetDisplayState()
@@ -1449,7 +1449,7 @@ private void SetPatientItemVisible()
                     null,
                     null,
                     string.Empty,
-                    GetTubeOrderStateString(TubeOrderState.Initial));
+                    GetTubeOrderStateString(TubeOrderState.Start));
 
             // The new row has no tag. IsChanged treats it as changed, and it is added to the
             // server on the first save that passes validation.
@@ -1485,7 +1485,7 @@ private void SetPatientItemVisible()
                 order.SampleTime,
                 order.SubmissionTime,
                 order.Submiter,
-                GetTubeOrderStateString(TubeOrderState.Initial));
+                GetTubeOrderStateString(TubeOrderState.Start));
 
             // The tag comes from the copied species identifiers. When the copy has none, the text
             // shows the default species, but the tag is built from null.
@@ -1520,9 +1520,9 @@ private void SetPatientItemVisible()
             {
                 if (this.dgv.CurrentCellAddress.X == this.colDepartment.Index)
                 {
-                    if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Dept))
+                    if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Department))
                     {
-                        DataTable shortcutDt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Dept];
+                        DataTable shortcutDt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Department];
                         UIHelper.SetMRControlShortcutData(tbx, shortcutDt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     }
                     else
@@ -1532,9 +1532,9 @@ private void SetPatientItemVisible()
                 }
                 else if (this.dgv.CurrentCellAddress.X == this.colPatientArea.Index)
                 {
-                    if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Area))
+                    if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.PatientArea))
                     {
-                        DataTable shortcutDt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Area];
+                        DataTable shortcutDt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.PatientArea];
                         UIHelper.SetMRControlShortcutData(tbx, shortcutDt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     }
                     else
@@ -1561,9 +1561,9 @@ private void SetPatientItemVisible()
                 }
                 else if (this.dgv.CurrentCellAddress.X == this.colAgeType.Index)
                 {
-                    if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.AgeType))
+                    if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.AgeUnit))
                     {
-                        DataTable shortcutDt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.AgeType];
+                        DataTable shortcutDt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.AgeUnit];
                         UIHelper.SetSystemComboBoxShortcutData(cbx, shortcutDt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                     }
                     else
@@ -1811,7 +1811,7 @@ private void SetPatientItemVisible()
             data.PatientInfo.PatientLastName = string.Empty;
             data.PatientInfo.PatientName = string.Empty;
             data.PatientInfo.OwnerName = string.Empty;
-            data.BloodMode = BloodMode.Manual;
+            data.BloodMode = BloodMode.WholeBlood;
             data.SampleID = sampleID;
             data.AnalyseItems = UIHelper.GetAnalyseMode(bloodMode);
             data.AnalyseItems += UIHelper.GetAnalyseModeByBooleanValue(isCrp, DictionaryServiceOP.AnalyzeModeWords.CRP, data.AnalyseItems);

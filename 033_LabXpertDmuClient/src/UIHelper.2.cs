@@ -157,9 +157,9 @@ namespace LabXpertDmuClient
             // The alarm image applies only when partial audit is supported, the sample is in none
             // of the listed finished or audit states, and the parameter carries the RelatedDanger
             // flag. In every other case the lookup uses None.
-            if (DisplayConfigHelper.Instance.IsSupportPartialAudit && sampleState != SampleState.AutoValidated && sampleState != SampleState.AdvanceAudit
-                && sampleState != SampleState.Cancelled && sampleState != SampleState.AuditStarted && sampleState != SampleState.AgainStarted
-                && sampleState != SampleState.AgainFinished && (model.Status & ParamResultState.RelatedDanger) == ParamResultState.RelatedDanger)
+            if (DisplayConfigHelper.Instance.IsSupportPartialAudit && sampleState != SampleState.AutoAudited && sampleState != SampleState.UnCompletedAudited
+                && sampleState != SampleState.None && sampleState != SampleState.ManualAudited && sampleState != SampleState.MicroCheckAudited
+                && sampleState != SampleState.Reported && (model.Status & ParamResultState.RelatedDanger) == ParamResultState.RelatedDanger)
             {
                 imageCombination = imageCombination == ParamImageCombinatin.OnlyDanger ? ParamImageCombinatin.DangerAndAlarm : ParamImageCombinatin.OnlyAlarm;
             }
@@ -209,7 +209,7 @@ namespace LabXpertDmuClient
             // Undefined and any unlisted item type both show nothing.
             switch (itemType)
             {
-                case ItemType.Undefined: return string.Empty;
+                case ItemType.None: return string.Empty;
                 case ItemType.Blood: return ResManager.GetStrOrId("IDS_ITEMTYPE_BLOOD");
                 case ItemType.BodyFluid: return ResManager.GetStrOrId("IDS_ITEMTYPE_BODYFLUID");
                 default: return string.Empty;
@@ -239,9 +239,9 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case ReexamState.NotReexamined: return ResManager.GetStrOrId("IDS_SAMPLE_NO_REEXAM");
-                case ReexamState.Reanalyzed: return ResManager.GetStrOrId("IDS_SAMPLE_STATUS_REANALYSIS");
-                case ReexamState.Microscope: return ResManager.GetStrOrId("IDS_STATE_SMEARING");
+                case ReexamState.None: return ResManager.GetStrOrId("IDS_SAMPLE_NO_REEXAM");
+                case ReexamState.Reexam: return ResManager.GetStrOrId("IDS_SAMPLE_STATUS_REANALYSIS");
+                case ReexamState.Smear: return ResManager.GetStrOrId("IDS_STATE_SMEARING");
                 default: return string.Empty;
             }
         }
@@ -252,9 +252,9 @@ namespace LabXpertDmuClient
             // values.
             switch (type)
             {
-                case SampleScanState.NotScan: return string.Empty;
-                case SampleScanState.Successed: return ResManager.GetStrOrId("IDS_SCAN_SUCCESS_SAMPLES");
-                case SampleScanState.Failed: return ResManager.GetStrOrId("IDS_SCAN_FAIL_SAMPLES");
+                case SampleScanState.None: return string.Empty;
+                case SampleScanState.ScanOK: return ResManager.GetStrOrId("IDS_SCAN_SUCCESS_SAMPLES");
+                case SampleScanState.ScanFail: return ResManager.GetStrOrId("IDS_SCAN_FAIL_SAMPLES");
                 default: return string.Empty;
             }
         }
@@ -262,8 +262,8 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case SampleTabPrintState.NotSet: return string.Empty;
-                case SampleTabPrintState.Printed: return ResManager.GetStrOrId("IDS_SAMPLE_STATE_PRINTED");
+                case SampleTabPrintState.None: return string.Empty;
+                case SampleTabPrintState.HasPrinted: return ResManager.GetStrOrId("IDS_SAMPLE_STATE_PRINTED");
                 case SampleTabPrintState.NotPrinted: return ResManager.GetStrOrId("IDS_SAMPLE_STATE_UNPRINTED");
                 default: return string.Empty;
             }
@@ -299,11 +299,11 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case AbnormalAlertType.Blank: return string.Empty;
-                case AbnormalAlertType.Count: return ResManager.GetStrOrId("IDS_FLAG_COUNT");
+                case AbnormalAlertType.None: return string.Empty;
+                case AbnormalAlertType.Couting: return ResManager.GetStrOrId("IDS_FLAG_COUNT");
                 case AbnormalAlertType.Diff: return ResManager.GetStrOrId("IDS_FLAG_DIFF");
                 case AbnormalAlertType.Error: return ResManager.GetStrOrId("IDS_FLAG_ERROR");
-                case AbnormalAlertType.Morph: return ResManager.GetStrOrId("IDS_FLAG_MORPH");
+                case AbnormalAlertType.Morphology: return ResManager.GetStrOrId("IDS_FLAG_MORPH");
                 default: return string.Empty;
             }
         }
@@ -313,10 +313,10 @@ namespace LabXpertDmuClient
             // NotSet and unknown values give empty text. Only real transmit outcomes are labelled.
             switch (type)
             {
-                case SampleTabCommunicationState.NotSet: return string.Empty;
-                case SampleTabCommunicationState.Transmitted: return ResManager.GetStrOrId("IDS_SAMPLE_STATUS_COMM_OUT");
-                case SampleTabCommunicationState.UnTransmmit: return ResManager.GetStrOrId("IDS_UNCOMMUNICATIED");
-                case SampleTabCommunicationState.SendError: return ResManager.GetStrOrId("IDS_TRANSMIT_FAIL_SAMPLES");
+                case SampleTabCommunicationState.None: return string.Empty;
+                case SampleTabCommunicationState.HasCommunicate: return ResManager.GetStrOrId("IDS_SAMPLE_STATUS_COMM_OUT");
+                case SampleTabCommunicationState.NotCommunicate: return ResManager.GetStrOrId("IDS_UNCOMMUNICATIED");
+                case SampleTabCommunicationState.Fail: return ResManager.GetStrOrId("IDS_TRANSMIT_FAIL_SAMPLES");
                 default: return string.Empty;
             }
         }
@@ -326,15 +326,15 @@ namespace LabXpertDmuClient
             // NotSet gives empty text. Each remaining state maps to one localized resource id.
             switch (type)
             {
-                case SampleTabSampleState.NotSet: return string.Empty;
-                case SampleTabSampleState.Validated: return ResManager.GetStrOrId("IDS_SAMPLE_STATUS_AUTO_VALIDATED");
-                case SampleTabSampleState.ManualValidated: return ResManager.GetStrOrId("IDS_SAMPLE_STATUS_MANUAL_VALIDATED");
-                case SampleTabSampleState.Microscopied: return ResManager.GetStrOrId("IDS_COMMENT_MICROSCOPIC_VALIDATED");
-                case SampleTabSampleState.AdvanceValidated: return ResManager.GetStrOrId("IDS_VALIDATE_SAMPLE_IN_ADVANCE");
-                case SampleTabSampleState.NotValidated: return ResManager.GetStrOrId("IDS_UNCOMPLETE");
-                case SampleTabSampleState.Danger: return ResManager.GetStrOrId("IDS_WAIT_MANUALAUDIT_SAMPLES");
-                case SampleTabSampleState.Smeared: return ResManager.GetStrOrId("IDS_MENU_WAIT_MICRO_CHECK_SAMPLES");
-                case SampleTabSampleState.AdvanceOutput: return ResManager.GetStrOrId("IDS_REPORT_SAMPLE_IN_ADVANCE");
+                case SampleTabSampleState.None: return string.Empty;
+                case SampleTabSampleState.AutoAudited: return ResManager.GetStrOrId("IDS_SAMPLE_STATUS_AUTO_VALIDATED");
+                case SampleTabSampleState.ManualAudited: return ResManager.GetStrOrId("IDS_SAMPLE_STATUS_MANUAL_VALIDATED");
+                case SampleTabSampleState.MicroCheckAudited: return ResManager.GetStrOrId("IDS_COMMENT_MICROSCOPIC_VALIDATED");
+                case SampleTabSampleState.PreAudited: return ResManager.GetStrOrId("IDS_VALIDATE_SAMPLE_IN_ADVANCE");
+                case SampleTabSampleState.Uncomplete: return ResManager.GetStrOrId("IDS_UNCOMPLETE");
+                case SampleTabSampleState.WaitManualAudit: return ResManager.GetStrOrId("IDS_WAIT_MANUALAUDIT_SAMPLES");
+                case SampleTabSampleState.WaitMicroCheckAudit: return ResManager.GetStrOrId("IDS_MENU_WAIT_MICRO_CHECK_SAMPLES");
+                case SampleTabSampleState.PreComm: return ResManager.GetStrOrId("IDS_REPORT_SAMPLE_IN_ADVANCE");
                 default: return string.Empty;
             }
         }
@@ -345,19 +345,19 @@ namespace LabXpertDmuClient
             {
                 // With block set, the restriction note is added on a second line after the sent
                 // message.
-                case ReviseTestItemsResult.OK: return block == false ? ResManager.GetStrOrId("IDS_FLOW_LINE_CMD_SENT") : ResManager.GetStrOrId("IDS_FLOW_LINE_CMD_SENT") + "\n" + ResManager.GetStrOrId("IDS_ERROR_NOTE_SAMPLE_RESTRICT");
+                case ReviseTestItemsResult.Accepted: return block == false ? ResManager.GetStrOrId("IDS_FLOW_LINE_CMD_SENT") : ResManager.GetStrOrId("IDS_FLOW_LINE_CMD_SENT") + "\n" + ResManager.GetStrOrId("IDS_ERROR_NOTE_SAMPLE_RESTRICT");
                 // The first line is fixed. The second has rackId formatted into it using the
                 // current culture.
-                case ReviseTestItemsResult.NoWait: return ResManager.GetStrOrId("IDS_FLOW_LINE_NOTE_MOVE_RACK_1") + Environment.NewLine +
+                case ReviseTestItemsResult.ManualDispatch: return ResManager.GetStrOrId("IDS_FLOW_LINE_NOTE_MOVE_RACK_1") + Environment.NewLine +
                     string.Format(System.Globalization.CultureInfo.CurrentCulture,
                     ResManager.GetStrOrId("IDS_FLOW_LINE_NOTE_MOVE_RACK_2"), rackId);
-                case ReviseTestItemsResult.CassetteRunning: return ResManager.GetStrOrId("IDS_FLOW_LINE_CMD_DENIED_RUNNING");
+                case ReviseTestItemsResult.AutoSysBusy: return ResManager.GetStrOrId("IDS_FLOW_LINE_CMD_DENIED_RUNNING");
                 // A cassette that is not ready and a missing cassette show the same denial text.
-                case ReviseTestItemsResult.CassetteNotReady:
-                case ReviseTestItemsResult.NoCassette: return ResManager.GetStrOrId("IDS_FLOW_LINE_CMD_DENIED");
-                case ReviseTestItemsResult.NoRack: return ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED");
-                case ReviseTestItemsResult.NoCassetteConnected: return ResManager.GetStrOrId("IDS_NOTE_FLOW_LINE_NOT_CONNECTED");
-                case ReviseTestItemsResult.WaitMinTimeBeforeStart: return ResManager.GetStrOrId("IDS_SAMPLE_EDIT_START_FAIL");
+                case ReviseTestItemsResult.ModeLimit:
+                case ReviseTestItemsResult.Unloaded: return ResManager.GetStrOrId("IDS_FLOW_LINE_CMD_DENIED");
+                case ReviseTestItemsResult.NotExist: return ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED");
+                case ReviseTestItemsResult.Disconnected: return ResManager.GetStrOrId("IDS_NOTE_FLOW_LINE_NOT_CONNECTED");
+                case ReviseTestItemsResult.Audited: return ResManager.GetStrOrId("IDS_SAMPLE_EDIT_START_FAIL");
                 case ReviseTestItemsResult.SingleAdjust : return ResManager.GetStrOrId("IDS_FLOW_LINE_NOTE_SINGLE_ADJUST");
                 default: return string.Empty;
             }
@@ -462,9 +462,9 @@ namespace LabXpertDmuClient
                 col.Name = name;
                 col.ReadOnly = true;
                 col.Width = width;
-                col.FalseValue = SelectedStatus.HasSelect;
+                col.FalseValue = SelectedStatus.NoSelected;
                 col.IndeterminateValue = SelectedStatus.Indeterminate;
-                col.TrueValue = SelectedStatus.AllSelect;
+                col.TrueValue = SelectedStatus.Selected;
                 dgv.Columns.Add(col);
 
                 tempCol = null;

@@ -276,28 +276,28 @@ namespace LabXpertDmuClient
             string title = string.Empty;
             switch (dataName)
             {
-                case DataName.DIFF:
-                    scattergram = graph.GetsScattergram(GraphDataType.DIFF);
+                case DataName.Diff:
+                    scattergram = graph.GetsScattergram(GraphDataType.Diff);
                     title = ResManager.GetStrOrId("DIFF");
                     break;
-                case DataName.NRBC:
-                    scattergram = graph.GetsScattergram(GraphDataType.NRBC);
+                case DataName.Nrbc:
+                    scattergram = graph.GetsScattergram(GraphDataType.Nrbc);
                     title = ResManager.GetStrOrId("NRBC");
                     break;
-                case DataName.BASO:
-                    scattergram = graph.GetsScattergram(GraphDataType.BASO);
+                case DataName.Baso:
+                    scattergram = graph.GetsScattergram(GraphDataType.Baso);
                     title = ResManager.GetStrOrId("BASO");
                     break;
-                case DataName.RET:
-                    scattergram = graph.GetsScattergram(GraphDataType.RET);
+                case DataName.Ret:
+                    scattergram = graph.GetsScattergram(GraphDataType.Ret);
                     title = ResManager.GetStrOrId("RET");
                     break;
-                case DataName.WNB:
-                    scattergram = graph.GetsScattergram(GraphDataType.WNB);
+                case DataName.Wnb:
+                    scattergram = graph.GetsScattergram(GraphDataType.Wnb);
                     title = ResManager.GetStrOrId("WNB");
                     break;
-                case DataName.VHF:
-                    scattergram = graph.GetsScattergram(GraphDataType.VHF);
+                case DataName.RbcVhf:
+                    scattergram = graph.GetsScattergram(GraphDataType.RbcVhf);
                     // VHF is titled "RBC VHF" rather than its enum name.
                     title = ResManager.GetStrOrId("RBC VHF");
                     break;
@@ -461,8 +461,8 @@ namespace LabXpertDmuClient
             // A new dictionary is built on each call, with texts from the current resources.
             var entries = new Dictionary<UserSearchSetType, UserSearchSetEntry>() 
             { 
-                { UserSearchSetType.RecentSample, new UserSearchSetEntry(UserSearchSetType.RecentSample, ResManager.GetStrOrId("IDS_SAMART_SEARCH_RECENT_SAMPLES")) },
-                { UserSearchSetType.TodaySample, new UserSearchSetEntry(UserSearchSetType.TodaySample, ResManager.GetStrOrId("IDS_INTELLIGENTLY_LOCATIE_TODAY_SAMPLE")) }
+                { UserSearchSetType.Batch, new UserSearchSetEntry(UserSearchSetType.Batch, ResManager.GetStrOrId("IDS_SAMART_SEARCH_RECENT_SAMPLES")) },
+                { UserSearchSetType.Location, new UserSearchSetEntry(UserSearchSetType.Location, ResManager.GetStrOrId("IDS_INTELLIGENTLY_LOCATIE_TODAY_SAMPLE")) }
             };
 
             return entries;
@@ -626,7 +626,7 @@ namespace LabXpertDmuClient
             var allEnum = ((AutoCommOccasion[])Enum.GetValues(typeof(AutoCommOccasion))).ToList();
             foreach (var ac in allEnum)
             {
-                if (ac != AutoCommOccasion.OnHbA1c)
+                if (ac != AutoCommOccasion.CommAfterReportComplete)
                 {
                     list.Add(GetAutoCommOccasionString(ac));
                     continue;
@@ -637,7 +637,7 @@ namespace LabXpertDmuClient
                 // options follow the enum's declared order.
                 bool isConnected = IsConnectA1CInstrument();
                 if (isConnected
-                    || AutoCommOccasion.OnHbA1c == currentAutoCommOccasion)
+                    || AutoCommOccasion.CommAfterReportComplete == currentAutoCommOccasion)
                 {
                     list.Add(GetAutoCommOccasionString(ac));
                     continue;
@@ -658,11 +658,11 @@ namespace LabXpertDmuClient
             // text must stay distinct. Values without a case give an empty string.
             switch (autoCommOccasion)
             {
-                case AutoCommOccasion.AfterSampleTested:
+                case AutoCommOccasion.CommAfterSampleComplete:
                     return ResManager.GetStrOrId("IDS_SAMPLE_COMM_AFTERSAMPLE");
-                case AutoCommOccasion.OnHbA1c:
+                case AutoCommOccasion.CommAfterReportComplete:
                     return ResManager.GetStrOrId("IDS_SAMPLE_COMM_AFTERREPORT");
-                case AutoCommOccasion.AfterReportVerified:
+                case AutoCommOccasion.CommAtferTestComplete:
                     return ResManager.GetStrOrId("IDS_SAMPLE_COMM_AFTERTEST");
                 default:
                     return string.Empty;
@@ -678,7 +678,7 @@ namespace LabXpertDmuClient
         {
             // Text that matches no occasion falls back to AfterSampleTested. If several match, the
             // first in enum order wins.
-            var result = AutoCommOccasion.AfterSampleTested;
+            var result = AutoCommOccasion.CommAfterSampleComplete;
             var accs = from p in ((AutoCommOccasion[])Enum.GetValues(typeof(AutoCommOccasion))).ToList()
                        where GetAutoCommOccasionString(p) == autoCommOccasionStr
                        select p;
@@ -716,10 +716,10 @@ namespace LabXpertDmuClient
                 var title = string.Empty;
                 switch (type)
                 {
-                    case HistType.RBC:
+                    case HistType.Rbc:
                         title = "RBC";
                         break;
-                    case HistType.PLT:
+                    case HistType.Plt:
                         title = "PLT";
                         break;
                 }
@@ -741,25 +741,25 @@ namespace LabXpertDmuClient
                 var title = string.Empty;
                 switch (type)
                 {
-                    case DataName.BASO:
+                    case DataName.Baso:
                         title = "BASO";
                         break;
-                    case DataName.DIFF:
+                    case DataName.Diff:
                         title = "DIFF";
                         break;
-                    case DataName.RET:
+                    case DataName.Ret:
                         title = "RET";
                         break;
-                    case DataName.NRBC:
+                    case DataName.Nrbc:
                         title = "NRBC";
                         break;
-                    case DataName.PLT_O:
+                    case DataName.PltO:
                         title = "PLT-O";
                         break;
-                    case DataName.RET_EXT:
+                    case DataName.RetExt:
                         title = "RET-EXT";
                         break;
-                    case DataName.WNB:
+                    case DataName.Wnb:
                         title = "WNB";
                         break;
                 }

@@ -341,7 +341,7 @@ namespace LabXpertDmuClient
                     // Only analyzers on the HemaIVDChannel are collected. All send directories of
                     // an analyzer come before its receive directories, and values are added as
                     // stored. Service failures are not caught here, unlike the LIS variant.
-                    if (analyzer.Channel == AnalyzerChannelType.HemaIVDChannel && analyzer.IVDs != null)
+                    if (analyzer.Channel == AnalyzerChannelType.HemaChannel && analyzer.IVDs != null)
                     {
                         shareDirectories.AddRange(analyzer.IVDs.Select(p => p.SendDir).ToList());
                         shareDirectories.AddRange(analyzer.IVDs.Select(p => p.ReceiveDir).ToList());
@@ -659,7 +659,7 @@ namespace LabXpertDmuClient
 
         private static bool ConcernMicroCheck(ReportType reportType)
         {
-            return (reportType == ReportType.MicroChecksReport);
+            return (reportType == ReportType.BloodRoutine);
         }
     }
 }

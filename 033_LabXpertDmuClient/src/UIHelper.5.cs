@@ -70,10 +70,10 @@ namespace LabXpertDmuClient
             switch (sampleState)
             {
                 case SampleState.ManualAudited:
-                case SampleState.MicroscopicAudited:
-                case SampleState.NoResult:
-                case SampleState.ReAudited:
-                case SampleState.IndeterminateError:
+                case SampleState.MicroCheckAudited:
+                case SampleState.UnCompletedAudited:
+                case SampleState.Reported:
+                case SampleState.UnCompletedReported:
                     return true;
                 default:
                     return false;
@@ -200,7 +200,7 @@ namespace LabXpertDmuClient
                 // The complete blood count report is preferred when it is shown; otherwise the
                 // first type in priority order is used, since the list was ordered by
                 // GetOrderedReportType.
-                ReportType reportType = needShowReportType.Contains(ReportType.CBC_WBC) ? ReportType.CBC_WBC :
+                ReportType reportType = needShowReportType.Contains(ReportType.BloodRoutine) ? ReportType.BloodRoutine :
                     needShowReportType.First();//获取要显示的报告类型，有血常规则用血常规，否则就取第一个
                 // If no shown report has a state entry, All below is true on the empty sequence,
                 // so ReportAuditState must then still hold an entry for reportType or the indexer
@@ -239,7 +239,7 @@ namespace LabXpertDmuClient
 
             var reportAndSamplePrintState = displayFileds.ReportPrintState.Where(p => needShowReportType.Contains(p.Key));
             //所有的报告都打印了，则所以有图片显示大的
-            if (reportAndSamplePrintState.All(p=> p.Value == SamplePrintState.Printed))
+            if (reportAndSamplePrintState.All(p=> p.Value == SamplePrintState.HasPrinted))
             {
                 result |= SampleStateImageCombination.SamplePrinted;
             }
@@ -255,18 +255,18 @@ namespace LabXpertDmuClient
         /// <returns></returns>
         private static bool IsReportTransmitted(SampleDisplayFieldsBase displayFields, ReportType reportType)
         {
-            SampleState state =displayFields.ReportStates.ContainsKey(reportType) ? displayFields.ReportStates[reportType] : SampleState.Unknown;
-            TransmitState transState = displayFields.ReportTransmitState.ContainsKey(reportType) ? displayFields.ReportTransmitState[reportType] : TransmitState.Todo;
+            SampleState state =displayFields.ReportStates.ContainsKey(reportType) ? displayFields.ReportStates[reportType] : SampleState.None;
+            TransmitState transState = displayFields.ReportTransmitState.ContainsKey(reportType) ? displayFields.ReportTransmitState[reportType] : TransmitState.None;
             // Reports with no result or an indeterminate error count as transmitted, so they never
             // keep the sample from showing the transmitted icon.
             switch (state)
             {
-                case SampleState.NoResult: //没有结果的报告
-                case SampleState.IndeterminateError://出错结果的报告
+                case SampleState.UnCompletedAudited: //没有结果的报告
+                case SampleState.UnCompletedReported://出错结果的报告
                     return true;
             }
 
-            return transState == TransmitState.Transmitted;
+            return transState == TransmitState.OK;
         }
 
         /// <summary>
@@ -284,10 +284,10 @@ namespace LabXpertDmuClient
                 {
                     // ManualAudited and ReAudited share the manual audit icon.
                     case SampleState.ManualAudited:
-                    case SampleState.ReAudited:
+                    case SampleState.Reported:
                         result |= SampleStateImageCombination.ManualAudited;
                         break;
-                    case SampleState.MicroscopicAudited:
+                    case SampleState.MicroCheckAudited:
                         result |= SampleStateImageCombination.MicroCheckAudited;
                         break;
                 }

@@ -127,20 +127,20 @@ namespace LabXpertDmuClient
         /// </summary>
         private static Dictionary<OperateResult, string> SampleEditStatusTipMap = new Dictionary<OperateResult, string>()
         {
-            { OperateResult.SUCCESS, string.Empty },
-            { OperateResult.SAMPLE_ID_NOT_EXIST, "IDS_NOTE_SAMPLE_WAS_DELETED" },
-            { OperateResult.OPERATE_FAIL, "IDS_SAMPLE_EDIT_START_FAIL" },
-            { OperateResult.FAIL_TO_LOCK_SAMPLE_FOR_EDIT, "IDS_SAMPLE_EDIT_START_FAIL" },
-            { OperateResult.VALIDATION_INVALID, "IDS_ERROR_NOT_NEW_NOTE" },
-            { OperateResult.SAMPLE_ALREADY_AUDITED, "IDS_FAIL" },
-            { OperateResult.COMM_FAIL, "IDS_FAIL" },
-            { OperateResult.AUTO_COMM_FAIL, "IDS_FAIL" },
-            { OperateResult.BATCH_VALIDATE_NOT_FINISHED, "IDS_FAIL" },
-            { OperateResult.SAMPLE_VALIDATING, "IDS_FAIL" },
-            { OperateResult.SAMPLE_TRANSMITTING, "IDS_FAIL" },
-            { OperateResult.INVALID_NOT_SUPPORT_MANUAL_AUDIT, "IDS_FAIL" },
-            { OperateResult.LOCK_SAMPLE_EXCEED_MAX_COUNT, "IDS_FAIL" },
-            { OperateResult.SAMPLE_ALREADY_TRANSMITTED, "IDS_FAIL" },
+            { OperateResult.True, string.Empty },
+            { OperateResult.NotExist, "IDS_NOTE_SAMPLE_WAS_DELETED" },
+            { OperateResult.False, "IDS_SAMPLE_EDIT_START_FAIL" },
+            { OperateResult.IsEditting, "IDS_SAMPLE_EDIT_START_FAIL" },
+            { OperateResult.OutOfDate, "IDS_ERROR_NOT_NEW_NOTE" },
+            { OperateResult.Audited, "IDS_FAIL" },
+            { OperateResult.Unknown, "IDS_FAIL" },
+            { OperateResult.CommFailedAfterAudit, "IDS_FAIL" },
+            { OperateResult.AuditFailedUnfinished, "IDS_FAIL" },
+            { OperateResult.InternalState, "IDS_FAIL" },
+            { OperateResult.InternalState, "IDS_FAIL" },
+            { OperateResult.InvalidSample, "IDS_FAIL" },
+            { OperateResult.InternalState, "IDS_FAIL" },
+            { OperateResult.Reported, "IDS_FAIL" },
         };
 
         /// <summary>
@@ -149,8 +149,8 @@ namespace LabXpertDmuClient
         /// </summary>
         private static Dictionary<OperateResult, string> UnAuditOperateResultTipDiffMap = new Dictionary<OperateResult, string>()
         {
-            { OperateResult.COMM_FAIL, "IDS_NOTE_CANCEL_VALIDATION_FAIL" },
-            { OperateResult.OPERATE_FAIL, "IDS_NOTE_UNDO_VALIDATION_FAIL" },
+            { OperateResult.Unknown, "IDS_NOTE_CANCEL_VALIDATION_FAIL" },
+            { OperateResult.False, "IDS_NOTE_UNDO_VALIDATION_FAIL" },
         };
 
         /// <summary>
@@ -158,8 +158,8 @@ namespace LabXpertDmuClient
         /// </summary>
         private static Dictionary<OperateResult, string> SingleAuditOperateResultTipMap = new Dictionary<OperateResult, string>()
         {
-            { OperateResult.COMM_FAIL, "IDS_FAIL" },
-            { OperateResult.OPERATE_FAIL, string.Empty },
+            { OperateResult.Unknown, "IDS_FAIL" },
+            { OperateResult.False, string.Empty },
         };
 
         /// <summary>
@@ -168,12 +168,12 @@ namespace LabXpertDmuClient
         /// </summary>
         private static Dictionary<OperateResult, string> CommonAuditOperateResultTipMap = new Dictionary<OperateResult, string>()
         {
-            { OperateResult.SAMPLE_ID_NOT_EXIST, "IDS_NOTE_SAMPLE_WAS_DELETED" },
-            { OperateResult.FAIL_TO_LOCK_SAMPLE_FOR_EDIT, "IDS_NOTE_SAMPLE_EDITTING" },
-            { OperateResult.INVALID_NOT_SUPPORT_MANUAL_AUDIT, "IDS_INVALID_NOT_SUPPORT_MANUAL_AUDIT" },
-            { OperateResult.VALIDATION_INVALID, "IDS_ERROR_NOT_NEW_NOTE" },
-            { OperateResult.AUTO_COMM_FAIL, "IDS_NOTE_AUTO_COMM_FAIL" },
-            { OperateResult.SAMPLE_ALREADY_AUDITED, "IDS_NOTE_SAMPLE_VALIDATED" },
+            { OperateResult.NotExist, "IDS_NOTE_SAMPLE_WAS_DELETED" },
+            { OperateResult.IsEditting, "IDS_NOTE_SAMPLE_EDITTING" },
+            { OperateResult.InvalidSample, "IDS_INVALID_NOT_SUPPORT_MANUAL_AUDIT" },
+            { OperateResult.OutOfDate, "IDS_ERROR_NOT_NEW_NOTE" },
+            { OperateResult.CommFailedAfterAudit, "IDS_NOTE_AUTO_COMM_FAIL" },
+            { OperateResult.Audited, "IDS_NOTE_SAMPLE_VALIDATED" },
         };
 
         /// <summary>
@@ -183,17 +183,17 @@ namespace LabXpertDmuClient
         /// </summary>
         private static Dictionary<OperateResult, TipInfo> BatchAuditOperateResultTipMap = new Dictionary<OperateResult, TipInfo>()
         {
-            { OperateResult.SAMPLE_ID_NOT_EXIST, new TipInfo("IDS_NOTE_SAMPLE_WAS_DELETED", TipShowType.Err, ActionAfterTipShow.RefreshData) },
-            { OperateResult.FAIL_TO_LOCK_SAMPLE_FOR_EDIT, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
-            { OperateResult.INVALID_NOT_SUPPORT_MANUAL_AUDIT, new TipInfo("IDS_INVALID_NOT_SUPPORT_MANUAL_AUDIT", TipShowType.Info, ActionAfterTipShow.Clear) },
-            { OperateResult.VALIDATION_INVALID, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
-            { OperateResult.COMM_FAIL, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
-            { OperateResult.AUTO_COMM_FAIL, new TipInfo("IDS_NOTE_AUTO_COMM_FAIL_PARTLY", TipShowType.Warn, ActionAfterTipShow.Clear) },
-            { OperateResult.BATCH_VALIDATE_NOT_FINISHED, new TipInfo("IDS_NOTE_BATCH_VALIDATE_NOT_FINISHED", TipShowType.Warn, ActionAfterTipShow.Clear) },
-            { OperateResult.OPERATE_FAIL, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
-            { OperateResult.SUCCESS, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
-            { OperateResult.SAMPLE_ALREADY_AUDITED, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
-            { OperateResult.SAMPLE_ALREADY_TRANSMITTED, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
+            { OperateResult.NotExist, new TipInfo("IDS_NOTE_SAMPLE_WAS_DELETED", TipShowType.Err, ActionAfterTipShow.RefreshData) },
+            { OperateResult.IsEditting, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
+            { OperateResult.InvalidSample, new TipInfo("IDS_INVALID_NOT_SUPPORT_MANUAL_AUDIT", TipShowType.Info, ActionAfterTipShow.Clear) },
+            { OperateResult.OutOfDate, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
+            { OperateResult.Unknown, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
+            { OperateResult.CommFailedAfterAudit, new TipInfo("IDS_NOTE_AUTO_COMM_FAIL_PARTLY", TipShowType.Warn, ActionAfterTipShow.Clear) },
+            { OperateResult.AuditFailedUnfinished, new TipInfo("IDS_NOTE_BATCH_VALIDATE_NOT_FINISHED", TipShowType.Warn, ActionAfterTipShow.Clear) },
+            { OperateResult.False, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
+            { OperateResult.True, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
+            { OperateResult.Audited, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
+            { OperateResult.Reported, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
         };
 
         /// <summary>
@@ -201,17 +201,17 @@ namespace LabXpertDmuClient
         /// rather than being left out.
         /// </summary>
         private static Dictionary<SampleTabDangerState, string> dangerStateIdsMap = CollectionAdditory.CreateDictionary<SampleTabDangerState, string>
-            (SampleTabDangerState.Null, "",
-            SampleTabDangerState.Dange, "IDS_ALERT_SAMPLE_PANIC_STATE_PANIC",
-            SampleTabDangerState.Normal, "IDS_ALERT_SAMPLE_PANIC_STATE_NORMAL");
+            (SampleTabDangerState.None, "",
+            SampleTabDangerState.Danger, "IDS_ALERT_SAMPLE_PANIC_STATE_PANIC",
+            SampleTabDangerState.General, "IDS_ALERT_SAMPLE_PANIC_STATE_NORMAL");
 
         private static Dictionary<SampleTabTATState, string> tatStateIdsMap = CollectionAdditory.CreateDictionary<SampleTabTATState, string>
-            (SampleTabTATState.Null, "",
-            SampleTabTATState.Timeout, "IDS_ALERT_SAMPLE_TAT_TIMEOUT",
+            (SampleTabTATState.None, "",
+            SampleTabTATState.Fail, "IDS_ALERT_SAMPLE_TAT_TIMEOUT",
             SampleTabTATState.Warning, "IDS_ALERT_SAMPLE_TAT_WARNING");
 
         private static Dictionary<SampleTabEmergencyState, string> emergencyStateIdsMap = CollectionAdditory.CreateDictionary<SampleTabEmergencyState, string>
-            (SampleTabEmergencyState.Null, "",
+            (SampleTabEmergencyState.None, "",
             SampleTabEmergencyState.STAT, "IDS_ALERT_SAMPLE_URGENT_STATE_STAT",
             SampleTabEmergencyState.ASAP, "IDS_ALERT_SAMPLE_URGENT_STATE_ASAP",
             SampleTabEmergencyState.Routine, "IDS_ALERT_SAMPLE_URGENT_STATE_ROUTINE");
@@ -224,6 +224,6 @@ namespace LabXpertDmuClient
         /// </summary>
         private static Dictionary<QCPointControlStatus, string> OutOfControlStutusShowStrMap = CollectionAdditory.CreateDictionary<QCPointControlStatus, string>
             (QCPointControlStatus.Warning, "IDS_OUTOF_CONTROL_STATUS_WARNING",
-            QCPointControlStatus.OutOfControl, "IDS_OUTOF_CONTROL_STATUS_LOST_CONTROL");
+            QCPointControlStatus.LostControl, "IDS_OUTOF_CONTROL_STATUS_LOST_CONTROL");
     }
 }

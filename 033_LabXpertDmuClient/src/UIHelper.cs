@@ -30,7 +30,7 @@ namespace LabXpertDmuClient
                     return ResManager.GetStrOrId("IDS_INMODE_AUTO");
                 case SampleMode.Manual:
                     return ResManager.GetStrOrId("IDS_INMODE");
-                case SampleMode.Pneumatic:
+                case SampleMode.Close:
                     return ResManager.GetStrOrId("IDS_INMODE_CLOSE");
                 default:
                     return string.Empty;
@@ -54,7 +54,7 @@ namespace LabXpertDmuClient
             }
             else if (data == ResManager.GetStrOrId("IDS_INMODE_CLOSE"))
             {
-                mode = SampleMode.Pneumatic;
+                mode = SampleMode.Close;
             }
             return mode;
         }
@@ -75,11 +75,11 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case QCMaterialSource.COI:
+                case QCMaterialSource.Other_BR60:
                     return ResManager.GetStrOrId("IDS_QC_SUBTYPE_OTHER_BR60");
-                case QCMaterialSource.SimpleAndNormalBlood:
+                case QCMaterialSource.Quavito_BC_6D:
                     return ResManager.GetStrOrId("IDS_QC_SUBTYPE_QUAVITO_BC_6D");
-                case QCMaterialSource.Retic:
+                case QCMaterialSource.Quavito_BC_RET:
                     return ResManager.GetStrOrId("IDS_QC_SUBTYPE_QUAVITO_BC_RET");
                 default:
                     return string.Empty;
@@ -90,21 +90,21 @@ namespace LabXpertDmuClient
         {
             switch (channel)
             {
-                case CountChannelType.None:
+                case CountChannelType.Default:
                     return string.Empty;
-                case CountChannelType.P1:
+                case CountChannelType.Crp1:
                     return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_1");
-                case CountChannelType.P2:
+                case CountChannelType.Crp2:
                     return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_2");
-                case CountChannelType.P3:
+                case CountChannelType.Crp3:
                     return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_3");
-                case CountChannelType.P4:
+                case CountChannelType.Crp4:
                     return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_4");
                 // Cells and Hb reuse the texts for channels 1 and 2, so they display the same
                 // names as P1 and P2.
-                case CountChannelType.Cells:
+                case CountChannelType.Saa1:
                     return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_1");
-                case CountChannelType.Hb:
+                case CountChannelType.Saa2:
                     return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_2");
                 default:
                     return string.Empty;
@@ -211,32 +211,32 @@ namespace LabXpertDmuClient
             // Groups are always listed in this order: Sample, CBC, Reticulocyte, then the report
             // group. Keys that are missing are skipped, so an empty dictionary gives an empty
             // list.
-            if (alerts.ContainsKey(RuleAlertGroup.Sample))
+            if (alerts.ContainsKey(RuleAlertGroup.Wbc))
             {
-                groups.Add(alerts[RuleAlertGroup.Sample]);
+                groups.Add(alerts[RuleAlertGroup.Wbc]);
             }
-            if (alerts.ContainsKey(RuleAlertGroup.CBC))
+            if (alerts.ContainsKey(RuleAlertGroup.Rbc))
             {
-                groups.Add(alerts[RuleAlertGroup.CBC]);
+                groups.Add(alerts[RuleAlertGroup.Rbc]);
             }
-            if (alerts.ContainsKey(RuleAlertGroup.Reticulocyte))
+            if (alerts.ContainsKey(RuleAlertGroup.Plt))
             {
-                groups.Add(alerts[RuleAlertGroup.Reticulocyte]);
+                groups.Add(alerts[RuleAlertGroup.Plt]);
             }
 
-            if (alerts.ContainsKey(RuleAlertGroup.TestReport) && alerts.ContainsKey(RuleAlertGroup.SmearReport))
+            if (alerts.ContainsKey(RuleAlertGroup.Crp) && alerts.ContainsKey(RuleAlertGroup.Saa))
             {
                 // When both report groups exist they become one group. Union drops alerts that
                 // appear in both, using the alerts' default equality.
-                groups.Add(alerts[RuleAlertGroup.TestReport].Union(alerts[RuleAlertGroup.SmearReport]).ToArray());
+                groups.Add(alerts[RuleAlertGroup.Crp].Union(alerts[RuleAlertGroup.Saa]).ToArray());
             }
-            else if (alerts.ContainsKey(RuleAlertGroup.TestReport))
+            else if (alerts.ContainsKey(RuleAlertGroup.Crp))
             {
-                groups.Add(alerts[RuleAlertGroup.TestReport]);
+                groups.Add(alerts[RuleAlertGroup.Crp]);
             }
-            else if (alerts.ContainsKey(RuleAlertGroup.SmearReport))
+            else if (alerts.ContainsKey(RuleAlertGroup.Saa))
             {
-                groups.Add(alerts[RuleAlertGroup.SmearReport]);
+                groups.Add(alerts[RuleAlertGroup.Saa]);
             }
 
             return groups;
@@ -287,7 +287,7 @@ namespace LabXpertDmuClient
             MRLanguageType CurrLanguage = ConfigProvider.ReadConfig<EnvironmentConfig>().CurrLanguage;
             // RegionalSetting replaces the configured format with the default for the current
             // language and the current thread culture.
-            if (DisplayConfigHelper.Instance.DisplayNameFormat == NameFormat.RegionalSetting)
+            if (DisplayConfigHelper.Instance.DisplayNameFormat == NameFormat.Default)
             {
                 nameFormat = CultureHelper.GetDefaultNameFormat(CurrLanguage, CultureInfo.CurrentCulture);
             }
@@ -299,7 +299,7 @@ namespace LabXpertDmuClient
         public static PersonNameFormat GetPersonNameFormat()
         {
             PersonNameFormat nameFormat = GetPersonNameFormat(DisplayConfigHelper.Instance.DisplayNameFormat);
-            if (DisplayConfigHelper.Instance.DisplayNameFormat == NameFormat.RegionalSetting)
+            if (DisplayConfigHelper.Instance.DisplayNameFormat == NameFormat.Default)
             {
                 MRLanguageType CurrLanguage = ConfigProvider.ReadConfig<EnvironmentConfig>().CurrLanguage;
                 nameFormat = CultureHelper.GetDefaultNameFormat(CurrLanguage, CultureInfo.CurrentCulture);
@@ -311,7 +311,7 @@ namespace LabXpertDmuClient
         {
             // True only for FamilyNameGiven, whether that format was configured directly or came
             // from the regional default.
-            if (GetPersonNameFormat() != PersonNameFormat.FamilyNameGiven)
+            if (GetPersonNameFormat() != PersonNameFormat.FamilyNameFirst)
             {
                 return false;
             }
@@ -448,7 +448,7 @@ namespace LabXpertDmuClient
                 return string.Empty;
             }
             // The alert flag is shown only when CBC is among the requested report types.
-            if (!reportTypes.Contains(ReportType.CBC))
+            if (!reportTypes.Contains(ReportType.BloodRoutine))
             {
                 return string.Empty;
             }

@@ -177,7 +177,7 @@ namespace LabXpertDmuClient
 			{
                 return PeakTypeMap[peakType];
 			}
-            return ChromatoGraphPeakType.None;
+            return ChromatoGraphPeakType.Invalid;
 		}
 
 		/// <summary>
@@ -193,44 +193,44 @@ namespace LabXpertDmuClient
                     return ResManager.GetStrOrId("IDS_PEAK_A1B");
                 case ChromatoPeakType.F:
                     return ResManager.GetStrOrId("IDS_PEAK_F");
-                case ChromatoPeakType.LA1C:
+                case ChromatoPeakType.La1c:
                     return ResManager.GetStrOrId("IDS_PEAK_LA1C");
-                case ChromatoPeakType.SA1C:
+                case ChromatoPeakType.Sa1c:
                     return ResManager.GetStrOrId("IDS_PEAK_SA1C");
                 case ChromatoPeakType.A0:
                     return ResManager.GetStrOrId("IDS_PEAK_A0");
                 // From X0 on, the resource IDs use a P prefix instead of the enum names.
-                case ChromatoPeakType.X0:
+                case ChromatoPeakType.P00:
                     return ResManager.GetStrOrId("IDS_PEAK_P00");
-                case ChromatoPeakType.X1:
+                case ChromatoPeakType.P01:
                     return ResManager.GetStrOrId("IDS_PEAK_P01");
-                case ChromatoPeakType.X2:
+                case ChromatoPeakType.P02:
                     return ResManager.GetStrOrId("IDS_PEAK_P02");
-                case ChromatoPeakType.X3:
+                case ChromatoPeakType.P03:
                     return ResManager.GetStrOrId("IDS_PEAK_P03");
-                case ChromatoPeakType.X4:
+                case ChromatoPeakType.P04:
                     return ResManager.GetStrOrId("IDS_PEAK_P04");
-                case ChromatoPeakType.X5:
+                case ChromatoPeakType.P05:
                     return ResManager.GetStrOrId("IDS_PEAK_P05");
-                case ChromatoPeakType.X6:
+                case ChromatoPeakType.P06:
                     return ResManager.GetStrOrId("IDS_PEAK_P06");
-                case ChromatoPeakType.X7:
+                case ChromatoPeakType.P07:
                     return ResManager.GetStrOrId("IDS_PEAK_P07");
-                case ChromatoPeakType.X8:
+                case ChromatoPeakType.P08:
                     return ResManager.GetStrOrId("IDS_PEAK_P08");
-                case ChromatoPeakType.X9:
+                case ChromatoPeakType.P09:
                     return ResManager.GetStrOrId("IDS_PEAK_P09");
-                case ChromatoPeakType.X10:
+                case ChromatoPeakType.P10:
                     return ResManager.GetStrOrId("IDS_PEAK_P10");
-                case ChromatoPeakType.X11:
+                case ChromatoPeakType.P11:
                     return ResManager.GetStrOrId("IDS_PEAK_P11");
-                case ChromatoPeakType.X12:
+                case ChromatoPeakType.P12:
                     return ResManager.GetStrOrId("IDS_PEAK_P12");
-                case ChromatoPeakType.X13:
+                case ChromatoPeakType.P13:
                     return ResManager.GetStrOrId("IDS_PEAK_P13");
-                case ChromatoPeakType.X14:
+                case ChromatoPeakType.P14:
                     return ResManager.GetStrOrId("IDS_PEAK_P14");
-                case ChromatoPeakType.X15:
+                case ChromatoPeakType.P15:
                     return ResManager.GetStrOrId("IDS_PEAK_P15");
                 case ChromatoPeakType.D:
                     return ResManager.GetStrOrId("IDS_PEAK_D");
@@ -238,7 +238,7 @@ namespace LabXpertDmuClient
                     return ResManager.GetStrOrId("IDS_PEAK_S");
                 case ChromatoPeakType.C:
                     return ResManager.GetStrOrId("IDS_PEAK_C");
-				case ChromatoPeakType.V:
+				case ChromatoPeakType.Variant:
                     return ResManager.GetStrOrId("IDS_PEAK_VARIANT");
                 // An unlisted peak type gets an empty name.
                 default:
@@ -307,13 +307,13 @@ namespace LabXpertDmuClient
         {
             switch (usage)
             {
-                case SpecialistUsage._6810:
+                case SpecialistUsage.BC6800SerialsAutoAudit:
                     return ResManager.GetStrOrId("IDS_SET_6800_SERIES");
-                case SpecialistUsage._6900:
+                case SpecialistUsage.BC6000SerialsAutoAudit:
                     return ResManager.GetStrOrId("IDS_SET_RULE_6000_SERIES");
-                case SpecialistUsage._6810_32T:
+                case SpecialistUsage.BC6800PlusSerialsAutoAudit:
                     return ResManager.GetStrOrId("IDS_SET_6800_PLUS");
-                case SpecialistUsage._7310:
+                case SpecialistUsage.BC7500SerialsAutoAudit:
                     return ResManager.GetStrOrId("IDS_SET_RULE_7_SERIES");
                 default:
                     return string.Empty;
@@ -351,15 +351,15 @@ namespace LabXpertDmuClient
         {
             switch (bloodMode)
             {
-                case BloodMode.InvalidBloodMode:
+                case BloodMode.None:
                     return string.Empty;
-                case BloodMode.WB:
+                case BloodMode.WholeBlood:
                     return ResManager.GetStrOrId("IDS_BLOOD_MODE_WB");
-                case BloodMode.PDD:
+                case BloodMode.Prediluent:
                     return ResManager.GetStrOrId("IDS_BLOOD_MODE_PDD");
-                case BloodMode.BODY:
+                case BloodMode.BodyFluid:
                     return ResManager.GetStrOrId("IDS_BLOOD_MODE_BODY");
-                case BloodMode.WB_Micro:
+                case BloodMode.TinyWholeBlood:
                     return ResManager.GetStrOrId("IDS_BLOOD_MODE_MICRO_WB");
                 default:
                     return string.Empty;
@@ -372,22 +372,22 @@ namespace LabXpertDmuClient
         /// </summary>
         public static BloodMode GetBloodMode(string data)
         {
-            BloodMode mode = BloodMode.InvalidBloodMode;
+            BloodMode mode = BloodMode.None;
             if (data == ResManager.GetStrOrId("IDS_BLOOD_MODE_WB"))
             {
-                mode = BloodMode.WB;
+                mode = BloodMode.WholeBlood;
             }
             else if (data == ResManager.GetStrOrId("IDS_BLOOD_MODE_PDD"))
             {
-                mode = BloodMode.PDD;
+                mode = BloodMode.Prediluent;
             }
             else if (data == ResManager.GetStrOrId("IDS_BLOOD_MODE_BODY"))
             {
-                mode = BloodMode.BODY;
+                mode = BloodMode.BodyFluid;
             }          
             else if (data == ResManager.GetStrOrId("IDS_BLOOD_MODE_MICRO_WB"))
             {
-                mode = BloodMode.WB_Micro;
+                mode = BloodMode.TinyWholeBlood;
             }
             return mode;
         }
@@ -396,19 +396,19 @@ namespace LabXpertDmuClient
         {
             switch (col)
             {
-                case SampleListCol.State:
+                case SampleListCol.SampleState:
                     return ResManager.GetStrOrId("IDS_TITLE_STATE");
-                case SampleListCol.SampleID:
+                case SampleListCol.SampleId:
                     return ResManager.GetStrOrId("IDS_TITLE_SAMPLEID");
-                case SampleListCol.LisID:
+                case SampleListCol.SerialNo:
                     return ResManager.GetStrOrId("IDS_LIST_LISNO");
                 case SampleListCol.PatientName:
                     return ResManager.GetStrOrId("IDS_TITLE_PATIENT_NAME");
                 case SampleListCol.TubePos:
                     return ResManager.GetStrOrId("IDS_WLT_TUBEPOS");
-                case SampleListCol.DateTime:
+                case SampleListCol.SampleTime:
                     return ResManager.GetStrOrId("IDS_TITLE_DATETIME");
-                case SampleListCol.MedicalID:
+                case SampleListCol.PatientID:
                     return ResManager.GetStrOrId("IDS_SAMPLE_INFO_MEDICAL_RECCORD_NO");
                 case SampleListCol.Flag:
                     return ResManager.GetStrOrId("IDS_TABLE_TITLE_FLAG");

@@ -36,7 +36,7 @@ namespace LabXpertDmuClient
             // 
             // txtPassword
             // 
-            this.txtPassword.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Ascii;
+            this.txtPassword.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcsiiOnly;
             this.txtPassword.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.None;
             this.txtPassword.Identifier = null;
             this.txtPassword.Location = new System.Drawing.Point(215, 183);
@@ -122,7 +122,7 @@ namespace LabXpertDmuClient
             // 
             // txtLogName
             // 
-            this.txtLogName.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Ascii;
+            this.txtLogName.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcsiiOnly;
             this.txtLogName.Identifier = null;
             this.txtLogName.ImeMode = System.Windows.Forms.ImeMode.Disable;
             this.txtLogName.Location = new System.Drawing.Point(215, 89);
@@ -163,7 +163,7 @@ namespace LabXpertDmuClient
             // 
             // txtPassword2
             // 
-            this.txtPassword2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Ascii;
+            this.txtPassword2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AcsiiOnly;
             this.txtPassword2.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.None;
             this.txtPassword2.Identifier = null;
             this.txtPassword2.Location = new System.Drawing.Point(215, 230);

@@ -111,12 +111,12 @@ namespace LabXpertDmuClient
             // unencrypted and would never match an encrypted password1.
             password1 = UserHelper.MakeCryptString(password1);
 
-            UserRole role = UserRole.Tech;
+            UserRole role = UserRole.Normal;
             // Index 1 is the admin item, added second in LoadCtrlsText; any other index, including
             // -1, gives Tech. Reordering the items there changes the role saved.
             if(cmbxUserRole.SelectedIndex == 1)
             {
-                role = UserRole.Manager;
+                role = UserRole.Admin;
             }
 
             string comments = txtRemark.Text;
@@ -125,14 +125,14 @@ namespace LabXpertDmuClient
 
             UserReturnType ret = ClientServiceOP.Instance.UserService.Add(newUserInfo);
 
-            if(ret == UserReturnType.Success)
+            if(ret == UserReturnType.Succeed)
             {
                 // The caller should read GetAddUserInfo only after DialogResult.OK. On a duplicate
                 // name or a failure the dialog stays open for correction.
                 this.DialogResult = DialogResult.OK;
                 this.Close();
             }
-            else if(ret == UserReturnType.DuplicateUserName)
+            else if(ret == UserReturnType.Exist)
             {
                 MRMessageBox.Show(ResManager.GetStrOrId("IDS_USER_LOGNAME_EXIST"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
             }

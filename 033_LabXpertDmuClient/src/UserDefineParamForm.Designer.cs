@@ -196,7 +196,7 @@ namespace LabXpertDmuClient
             // 
             // tb_HighLimitInput
             // 
-            this.tb_HighLimitInput.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AllowOnlyNumberInput;
+            this.tb_HighLimitInput.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tb_HighLimitInput.Identifier = null;
             this.tb_HighLimitInput.Location = new System.Drawing.Point(260, 60);
             this.tb_HighLimitInput.Name = "tb_HighLimitInput";
@@ -222,7 +222,7 @@ namespace LabXpertDmuClient
             // 
             // tb_LowLimitInput
             // 
-            this.tb_LowLimitInput.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.AllowOnlyNumberInput;
+            this.tb_LowLimitInput.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tb_LowLimitInput.Identifier = null;
             this.tb_LowLimitInput.Location = new System.Drawing.Point(162, 60);
             this.tb_LowLimitInput.Name = "tb_LowLimitInput";

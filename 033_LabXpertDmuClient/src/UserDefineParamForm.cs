@@ -598,7 +598,7 @@ namespace LabXpertDmuClient
             // digits, matching the bounds checked in ValidateRefRangeTextBoxInput.
             this.tb_ParamNameInput.MaxLength = this.maxUserDefineParamNameLength;
             var advTemp = tb_ParamNameInput.AdvancedProperty;
-            advTemp.InputType = InputControl.AllowOnlyAppCharInput;
+            advTemp.InputType = InputControl.SpecificChar;
             advTemp.AllowInputChars = CreateValidParamNameChars().ToArray();
 
             this.tb_Unit.MaxLength = this.maxUnitLength;

@@ -48,7 +48,7 @@ namespace LabXpertDmuClient
             this.txtName.Text = userInfo.Signature;
             this.txtRemark.Text = userInfo.Comments;
 
-            if (userInfo.Role == UserRole.ADMIN)
+            if (userInfo.Role == UserRole.Admin)
             {
                 this.cmbxUserRole.SelectedIndex = 1;
             }
@@ -69,10 +69,10 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            UserRole role = UserRole.NORMAL;
+            UserRole role = UserRole.Normal;
             if (this.cmbxUserRole.SelectedIndex == 1)
             {
-                role = UserRole.ADMIN;
+                role = UserRole.Admin;
             }
 
             string remark = this.txtRemark.Text;
@@ -83,7 +83,7 @@ namespace LabXpertDmuClient
 
             var res = ClientServiceOP.Instance.UserService.Update(this.userInfo);
 
-            if (res == UserReturnType.SUCESS)
+            if (res == UserReturnType.Succeed)
             {
                 if (this.userInfo.UserName == (ClientServiceOP.Instance.UserLoginService.LoginUserInfo != null ? ClientServiceOP.Instance.UserLoginService.LoginUserInfo.UserName : string.Empty))
                 {
@@ -92,11 +92,11 @@ namespace LabXpertDmuClient
                 }
                 this.Close();
             }
-            else if (res == UserReturnType.TableWithIdOrUserHasBeenUsed)
+            else if (res == UserReturnType.Exist)
             {
                 MRMessageBox.Show(ResManager.GetStrOrId("IDS_USER_ONLINE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
             }
-            else if (res == UserReturnType.TableWithIdOrUserNotExists)
+            else if (res == UserReturnType.NotExist)
             {
                 MRMessageBox.Show(ResManager.GetStrOrId("IDS_USER_NOTEXIST"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
             }

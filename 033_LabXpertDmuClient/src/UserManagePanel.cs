@@ -159,7 +159,7 @@ namespace LabXpertDmuClient
                 
                 UserReturnType userReturnType = ClientServiceOP.Instance.UserService.Delete(userInfo);
 
-                if (UserReturnType.Online == userReturnType)
+                if (UserReturnType.OnLine == userReturnType)
                 {
                     MRMessageBox.Show(ResManager.GetStrOrId("IDS_USER_ONLINE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                     FreshdgvUserList(userInfo,0);
@@ -168,7 +168,7 @@ namespace LabXpertDmuClient
                 {
                     MRMessageBox.Show(ResManager.GetStrOrId("IDS_USER_NOTEXIST"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                 }
-                else if (UserReturnType.Success != userReturnType)
+                else if (UserReturnType.Succeed != userReturnType)
                 {
                     MRMessageBox.Show(ResManager.GetStrOrId("IDS_FAIL"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                     FreshdgvUserList(userInfo, 0);
@@ -188,11 +188,11 @@ namespace LabXpertDmuClient
                 // in place before the update.
                 userInfo.Password = UserHelper.MakeCryptString(userInfo.UserName);
                 UserReturnType userReturnType = ClientServiceOP.Instance.UserService.Update(userInfo);
-                if (UserReturnType.Success == userReturnType)
+                if (UserReturnType.Succeed == userReturnType)
                 {
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor("IDS_USEMEMGMENT_RESETPASSWORD_OK");
                 }
-                else if (UserReturnType.Online == userReturnType)
+                else if (UserReturnType.OnLine == userReturnType)
                 {
                     MRMessageBox.Show(ResManager.GetStrOrId("IDS_USER_ONLINE"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                 }

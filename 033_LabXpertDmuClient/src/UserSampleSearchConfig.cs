@@ -90,7 +90,7 @@ namespace LabXpertDmuClient
 
             configStoreDictionary.Add(fieldmap[0], new ConfigNode(searchType.ToString()));
 
-            configStoreDictionary.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.Array));
+            configStoreDictionary.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             // Elements are plain enum-name strings, so the describe node is an empty string value.
             configStoreDictionary[fieldmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
 

@@ -58,7 +58,7 @@ namespace LabXpertDmuClient
                 {
                     keysType = value;
                     // Any value other than NumberKeys shows the function keys.
-                    curKeys = value == CounterKeysType.NumberKeys ? numPadKeys : funcKeys;
+                    curKeys = value == CounterKeysType.NumPadKeys ? numPadKeys : funcKeys;
                     // Forgetting the remembered key makes the next mouse move treat whatever is
                     // under the cursor as newly entered, since the old block belongs to the other
                     // set.

@@ -311,7 +311,7 @@ namespace LabXpertDmuClient
             // wbcCalcControl
             // 
             this.wbcCalcControl.BackColor = System.Drawing.Color.Transparent;
-            this.wbcCalcControl.KeysType = Quavito.Hematology.LabXpertServices.CounterKeysType.KeyboardNumPad;
+            this.wbcCalcControl.KeysType = Quavito.Hematology.LabXpertServices.CounterKeysType.NumPadKeys;
             this.wbcCalcControl.Location = new System.Drawing.Point(18, 57);
             this.wbcCalcControl.MaximumSize = new System.Drawing.Size(852, 657);
             this.wbcCalcControl.MinimumSize = new System.Drawing.Size(852, 657);

@@ -91,7 +91,7 @@ namespace LabXpertDmuClient.ViewModel
             }
             else
             {
-                return NetState.UnConnected;
+                return NetState.None;
             }
         }
 
@@ -201,7 +201,7 @@ namespace LabXpertDmuClient.ViewModel
         }
         public InstrumentCategory GetSelectedInstrumentCategory()
         {
-            InstrumentCategory cate = InstrumentCategory.None;
+            InstrumentCategory cate = InstrumentCategory.UnKnown;
             lock (lockObj)
             {
                 if (selectedAnalyzers.Count > 0)

@@ -170,7 +170,7 @@ namespace LabXpertDmuClient.CustomControls.NavigationBarControl
             if (!this.Disposing)
             {
                 Rectangle rect = new Rectangle(0, 0, this.Width, this.Height);
-                GraphicsPath path = DrawHelper.RoundRectangle(rect, round, Corners.AllCorners);
+                GraphicsPath path = DrawHelper.RoundRectangle(rect, round, Corners.All);
                 this.Region = new Region(path);
             }
         }

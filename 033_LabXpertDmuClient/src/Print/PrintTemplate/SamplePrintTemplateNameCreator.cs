@@ -50,10 +50,10 @@ namespace LabXpertDmuClient.Print.PrintTemplate
         /// </summary>
         private static readonly Dictionary<InstrumentType, String> instrumentTypeDict = new Dictionary<InstrumentType, String>
           {
-              {InstrumentType.Common, "Common"},
-              {InstrumentType.BC60, "60R"},
-              {InstrumentType.BC5380, "75R"},
-              {InstrumentType.BC5000,"5000"}
+              {InstrumentType.None, "Common"},
+              {InstrumentType.BC60R_VET, "60R"},
+              {InstrumentType.BC75R_VET, "75R"},
+              {InstrumentType.BC5000_VET,"5000"}
           };
 
         /// <summary>
@@ -188,19 +188,19 @@ namespace LabXpertDmuClient.Print.PrintTemplate
             int length = Enum.GetValues(typeof(PrintTemplateNameCombineFactor)).Length;
             string[] printFactors = new string[length];
 
-            printFactors[(int)PrintTemplateNameCombineFactor.Category] = this.InstrumentCategory.ToString();
+            printFactors[(int)PrintTemplateNameCombineFactor.InstrumentCategory] = this.InstrumentCategory.ToString();
             // For any other item type, Paper, HasImage and TotalPages stay null and are dropped
             // from the pattern.
             switch (itemType)
             {
                 case ItemType.Blood:
                     printFactors[(int)PrintTemplateNameCombineFactor.Paper] = this.printDetails.Paper.ToString();
-                    printFactors[(int)PrintTemplateNameCombineFactor.HasImage] = imageDict[this.printDetails.BloodPrintTemplateParamInfo.HasImage];
+                    printFactors[(int)PrintTemplateNameCombineFactor.Image] = imageDict[this.printDetails.BloodPrintTemplateParamInfo.HasImage];
                     printFactors[(int)PrintTemplateNameCombineFactor.TotalPages] = this.printDetails.BloodPrintTemplateParamInfo.TotalPages.ToString();
                     break;
-                case ItemType.Body:
+                case ItemType.BodyFluid:
                     printFactors[(int)PrintTemplateNameCombineFactor.Paper] = this.printDetails.Paper.ToString();
-                    printFactors[(int)PrintTemplateNameCombineFactor.HasImage] = imageDict[this.printDetails.BodyPrintTemplateParamInfo.HasImage];
+                    printFactors[(int)PrintTemplateNameCombineFactor.Image] = imageDict[this.printDetails.BodyPrintTemplateParamInfo.HasImage];
                     printFactors[(int)PrintTemplateNameCombineFactor.TotalPages] = this.printDetails.BodyPrintTemplateParamInfo.TotalPages.ToString();
                     break;
                 default:
@@ -212,8 +212,8 @@ namespace LabXpertDmuClient.Print.PrintTemplate
             printFactors[(int)PrintTemplateNameCombineFactor.Image] = searchOneChar;
 
             printFactors[(int)PrintTemplateNameCombineFactor.ReportType] = this.reportType.ToString();
-            printFactors[(int)PrintTemplateNameCombineFactor.ItemType] = this.itemType.ToString();
-            printFactors[(int)PrintTemplateNameCombineFactor.HasMicro] = microDict[this.HasMicro];
+            printFactors[(int)PrintTemplateNameCombineFactor.CheckItemType] = this.itemType.ToString();
+            printFactors[(int)PrintTemplateNameCombineFactor.Micro] = microDict[this.HasMicro];
 
             String str = MatchAnalyzeMode(printFactors);
             if (str == String.Empty)
@@ -230,8 +230,8 @@ namespace LabXpertDmuClient.Print.PrintTemplate
 
                 return new string[] { };
             }
-            printFactors[(int)PrintTemplateNameCombineFactor.InstrumentType] = str1;
-            printFactors[(int)PrintTemplateNameCombineFactor.ParamContain] = paramContainDict[this.ParamContain];
+            printFactors[(int)PrintTemplateNameCombineFactor.InstrummentType] = str1;
+            printFactors[(int)PrintTemplateNameCombineFactor.ParamCategory] = paramContainDict[this.ParamContain];
             // An RBC-only report forces one page. This happens after analyze mode and instrument
             // type were matched with the original page count, so those matches used the unforced
             // value.
@@ -262,7 +262,7 @@ namespace LabXpertDmuClient.Print.PrintTemplate
 
             List<string> fileArray = new List<string>(fileNames.ToArray());
             // Any item type other than Blood falls through to the Body template flags here.
-            if (printFactors[(int)PrintTemplateNameCombineFactor.ItemType] == ItemType.Blood.ToString())
+            if (printFactors[(int)PrintTemplateNameCombineFactor.CheckItemType] == ItemType.Blood.ToString())
             {
                 if (this.printDetails.BloodPrintTemplateParamInfo.HasReportExplain && this.HasAlarm)
                 {
@@ -403,7 +403,7 @@ namespace LabXpertDmuClient.Print.PrintTemplate
         {
             string[] printFactorsTmp = new string[printFactors.Length];
             printFactors.CopyTo(printFactorsTmp, 0);
-            printFactorsTmp[(int)PrintTemplateNameCombineFactor.InstrumentType] = SamplePrintTemplateNameCreator.SearchManyChar;
+            printFactorsTmp[(int)PrintTemplateNameCombineFactor.InstrummentType] = SamplePrintTemplateNameCreator.SearchManyChar;
             List<String> analyzeModes = new List<String> { AnalyzeMode, CommonStr };
             var index = analyzeModes.FindIndex(t =>
                                                {
@@ -436,7 +436,7 @@ namespace LabXpertDmuClient.Print.PrintTemplate
             printFactorsTmp[(int)PrintTemplateNameCombineFactor.ScatterNumber] = searchManyChar;
 
             List<String> instrumentTypes = new List<String>();
-            instrumentTypes.Add(instrumentTypeDict[InstrumentType.Common]);
+            instrumentTypes.Add(instrumentTypeDict[InstrumentType.None]);
 
             if (instrumentTypeDict.ContainsKey(this.InstrumentType))
             {
@@ -445,7 +445,7 @@ namespace LabXpertDmuClient.Print.PrintTemplate
 
             int index = instrumentTypes.FindIndex(t =>
                                                {
-                                                   printFactorsTmp[(int)PrintTemplateNameCombineFactor.InstrumentType] = t.ToString();
+                                                   printFactorsTmp[(int)PrintTemplateNameCombineFactor.InstrummentType] = t.ToString();
                                                    if (GetFileNames(printFactorsTmp).Count() > 0)
                                                    {
                                                        return true;

@@ -57,7 +57,7 @@ namespace LabXpertDmuClient.Util.SearchUtil
             // reports the query complete.
             while (!ClientServiceOP.Instance.SampleManagerService.IsAsyncQueryCompleted())
             {
-                Thread.Sleep(SearchType.Normal == type ? 100 : 500);
+                Thread.Sleep(SearchType.None == type ? 100 : 500);
             }
 
             return ClientServiceOP.Instance.SampleManagerService.EndSearchSampleCount();
@@ -84,7 +84,7 @@ namespace LabXpertDmuClient.Util.SearchUtil
 
              while (!ClientServiceOP.Instance.SampleManagerService.IsAsyncQueryCompleted())
             {
-                Thread.Sleep(SearchType.Normal == type ? 100 : 500);
+                Thread.Sleep(SearchType.None == type ? 100 : 500);
             }
             SampleCollectionModel curResult = ClientServiceOP.Instance.SampleManagerService.EndExeSearchQuery();
             List<SampleCollectionModel> result = new List<SampleCollectionModel>();
@@ -98,7 +98,7 @@ namespace LabXpertDmuClient.Util.SearchUtil
             {
                 GenericLogger<TraceLogger>.RecordInfo("LabXpertDmuClient.Util.SearchUtil.SearchData: Call ExeSearchQuery return null, DBQueryCondition detail infos are:  startDateTime: {0}, endDateTime: {1}, CurQueryPageNum: {2}, CurQueryTotalPageCount: {3}, CurQueryTotalRecordCount: {4}, type is Advance: {5}.",
                     condition.startDateTime, condition.endDateTime, condition.Condition.CurQueryPageNum, condition.Condition.CurQueryTotalPageCount, condition.Condition.CurQueryTotalRecordCount,
-                    type == SearchType.Advance ? "True" : "False");
+                    type == SearchType.Advanced ? "True" : "False");
             }
             return result;
         }

@@ -19,7 +19,7 @@ namespace LabXpertDmuClient.View.NavigationBar
         /// <summary>
         /// 仪器专业
         /// </summary>
-        private InstrumentCategory instrumentCategory = InstrumentCategory.BLOODCELL;
+        private InstrumentCategory instrumentCategory = InstrumentCategory.BloodCell;
         /// <summary>
         /// Setting the category swaps the whole image set. A category with no entry keeps its value
         /// here but is drawn with the blood cell images.
@@ -73,7 +73,7 @@ namespace LabXpertDmuClient.View.NavigationBar
 
             // This goes through SetInstrumentCategory so the blood cell set is applied by
             // SetBackgroundImages, not only by the direct assignment in InitBitmaps.
-            InstrumentCategory = InstrumentCategory.BLOODCELL;
+            InstrumentCategory = InstrumentCategory.BloodCell;
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace LabXpertDmuClient.View.NavigationBar
 
             // Dictionary.Add throws on a repeated key, so InitBitmaps can run only once per
             // instance.
-            allBackgroundImages.Add(InstrumentCategory.BLOODCELL, bloodcellDic);
+            allBackgroundImages.Add(InstrumentCategory.BloodCell, bloodcellDic);
 
             Dictionary<MenuItemState, Image> biochemistryDic = new Dictionary<MenuItemState, Image>()
             { 
@@ -107,7 +107,7 @@ namespace LabXpertDmuClient.View.NavigationBar
                 {MenuItemState.Disable,Resources.Navi_biochemistry_normal}          
             };
 
-            allBackgroundImages.Add(InstrumentCategory.BIOCHEMISTRY, biochemistryDic);
+            allBackgroundImages.Add(InstrumentCategory.Biochemical, biochemistryDic);
 
             Dictionary<MenuItemState, Image> immuneDic = new Dictionary<MenuItemState, Image>()
             { 
@@ -119,7 +119,7 @@ namespace LabXpertDmuClient.View.NavigationBar
                 {MenuItemState.Disable,Resources.Navi_immune_normal}          
             };
 
-            allBackgroundImages.Add(InstrumentCategory.IMMUNE, immuneDic);
+            allBackgroundImages.Add(InstrumentCategory.Immune, immuneDic);
 
             Dictionary<MenuItemState, Image> urineDic = new Dictionary<MenuItemState, Image>()
             { 
@@ -131,7 +131,7 @@ namespace LabXpertDmuClient.View.NavigationBar
                 {MenuItemState.Disable,Resources.Navi_urine_normal}          
             };
 
-            allBackgroundImages.Add(InstrumentCategory.URINE, urineDic);
+            allBackgroundImages.Add(InstrumentCategory.Urine, urineDic);
 
             Dictionary<MenuItemState, Image> moleculeDic = new Dictionary<MenuItemState, Image>()
             { 
@@ -142,7 +142,7 @@ namespace LabXpertDmuClient.View.NavigationBar
                 {MenuItemState.Check,Resources.Navi_molecule_selected},
                 {MenuItemState.Disable,Resources.Navi_molecule_normal}          
             };
-            allBackgroundImages.Add(InstrumentCategory.MOLECULE, moleculeDic);
+            allBackgroundImages.Add(InstrumentCategory.Molecule, moleculeDic);
 
             // During construction the getter still returns the field's initial value, BLOODCELL.
             backgroundImages = allBackgroundImages[InstrumentCategory];
@@ -178,7 +178,7 @@ namespace LabXpertDmuClient.View.NavigationBar
             }
             else
             {
-                SetBackgroundImages(allBackgroundImages[InstrumentCategory.BLOODCELL]);
+                SetBackgroundImages(allBackgroundImages[InstrumentCategory.BloodCell]);
             }
         }
 

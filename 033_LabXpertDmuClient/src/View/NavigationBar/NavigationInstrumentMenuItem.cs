@@ -24,10 +24,10 @@ namespace LabXpertDmuClient.View.NavigationBar
         /// </summary>
         private Dictionary<NetState, System.Drawing.Bitmap> netImages = new Dictionary<NetState, Bitmap>()
         {
-            {NetState.OFFLINE,Properties.Resources.Navi_net_offline},
-            {NetState.ENABLE_BUT_UNCONNECTED,Properties.Resources.Navi_net_offline},
-            {NetState.ONLINE_IDLE,Properties.Resources.Navi_net_online},
-            {NetState.ONLINE_BUSY,Properties.Resources.Navi_net_forbidden},
+            {NetState.OffLine,Properties.Resources.Navi_net_offline},
+            {NetState.None,Properties.Resources.Navi_net_offline},
+            {NetState.OnLine,Properties.Resources.Navi_net_online},
+            {NetState.DisMatch,Properties.Resources.Navi_net_forbidden},
         };
         private readonly int netWidth = 5;
         private readonly int netRadius = 2;
@@ -43,7 +43,7 @@ namespace LabXpertDmuClient.View.NavigationBar
 
             // The base constructor has already applied the offline images. This call also stores
             // the state, which otherwise starts at the enum's default value.
-            SetNetState(NetState.ENABLE_BUT_UNCONNECTED);
+            SetNetState(NetState.None);
 
             // The size is taken only after the images for the state are in place.
             this.Size = DefaultSize;

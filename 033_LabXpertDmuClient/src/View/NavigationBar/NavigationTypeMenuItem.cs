@@ -51,7 +51,7 @@ namespace LabXpertDmuClient.View.NavigationBar
             // offline set. Every other state, ONLINE_BUSY included, gets the forbidden set.
             switch (stat)
             {
-                case NetState.ONLINE_IDLE:
+                case NetState.OnLine:
                     backgroundImages = new System.Collections.Generic.Dictionary<MenuItemState, Image>() 
                         { 
                         {MenuItemState.Normal,Properties.Resources.Navi_item_online_available},
@@ -62,8 +62,8 @@ namespace LabXpertDmuClient.View.NavigationBar
                         {MenuItemState.Disable,Properties.Resources.Navi_item_online_available}          
                         };
                     break;
-                case NetState.OFFLINE:
-                case NetState.ENABLE_BUT_UNCONNECTED:
+                case NetState.OffLine:
+                case NetState.None:
                     backgroundImages = new System.Collections.Generic.Dictionary<MenuItemState, Image>() 
                         { 
                         {MenuItemState.Normal,Properties.Resources.Navi_item_offline_available},

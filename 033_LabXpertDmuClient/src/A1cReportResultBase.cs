@@ -95,7 +95,7 @@ namespace LabXpertDmuClient
                 {
                     foreach (ChromatoPeak peak in chromatogram.Peaks)
                     {
-                        peaksData.Add(new ChromatoPeakData(UIHelper.GetChromatoPeakType(peak.Type),
+                        peaksData.Add(new ChromatoPeakData(UIHelper.GetChromatoPeakType((Quavito.Hematology.LabXpertServices.ChromatoPeakType)peak.Type),
                             peak.RTime, peak.Area, peak.AreaPercent, peak.StartTime, peak.EndTime));
                     }
                 }
@@ -134,7 +134,7 @@ namespace LabXpertDmuClient
                 int i = 0;
                 foreach (ChromatoPeak item in chromatogram.Peaks)
                 {
-                    dgvChroma.Rows[i].Cells[colNameIndex].Value = UIHelper.GetChromaPeakName(item.Type);
+                    dgvChroma.Rows[i].Cells[colNameIndex].Value = UIHelper.GetChromaPeakName((Quavito.Hematology.LabXpertServices.ChromatoPeakType)item.Type);
                     // Retention time and area percent show one decimal, area shows two.
                     dgvChroma.Rows[i].Cells[colTimeIndex].Value = UIHelper.GetChromaPeekValueFormatStr(item.RTime, "F1");
                     dgvChroma.Rows[i].Cells[colAreaIndex].Value = UIHelper.GetChromaPeekValueFormatStr(item.Area, "F2");

@@ -362,7 +362,7 @@ namespace LabXpertDmuClient
             // example 12.5 becomes "12,5" where the decimal separator is a comma.
             if (patientAge != null && patientInfo != null)
             {
-                patientAgeStr = patientAge.Value.ToString(CultureInfo.CurrentCulture) + DataDictionary.GetAgeTypeStr(patientInfo.AgeType);
+                patientAgeStr = patientAge.Value.ToString(CultureInfo.CurrentCulture) + DataDictionary.GetAgeTypeStr((Quavito.Hematology.LabXpertServices.AgeType)patientInfo.AgeType);
             }
             if (testModel != null)
             {
@@ -548,7 +548,7 @@ namespace LabXpertDmuClient
 
             if (patientAge != null && info != null)
             {
-                patientAgeStr = patientAge.Value.ToString(CultureInfo.CurrentCulture) + DataDictionary.GetAgeTypeStr(info.AgeType);
+                patientAgeStr = patientAge.Value.ToString(CultureInfo.CurrentCulture) + DataDictionary.GetAgeTypeStr((Quavito.Hematology.LabXpertServices.AgeType)info.AgeType);
             }
             if (testModel != null)
             {

@@ -148,7 +148,7 @@ namespace LabXpertDmuClient
                 var alerts = new List<AbnormalAlert>();
                 foreach (var item in this.curList)
                 {
-                    alerts.Add(item.Alert);
+                    alerts.Add((Quavito.Hematology.LabXpertServices.AbnormalAlert)item.Alert);
                 }
 
                 allAlertSelect.SetSelections(alerts);
@@ -191,7 +191,7 @@ namespace LabXpertDmuClient
             foreach (var item in this.curList)
             {
                 this.dgvList.Rows.Add( 
-                    ResManager.GetString(DictionaryServiceOP.AlertIdsMap[item.Alert]),
+                    ResManager.GetString(DictionaryServiceOP.AlertIdsMap[(Quavito.Hematology.LabXpertServices.AbnormalAlert)item.Alert]),
                     item.TimeRange > 0 ? item.TimeRange.ToString(System.Globalization.CultureInfo.CurrentCulture) : null,
                     item.Comments,
                     RuleInputHelper.FormatRate(item.UsedRate),

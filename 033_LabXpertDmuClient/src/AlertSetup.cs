@@ -74,7 +74,7 @@ namespace LabXpertDmuClient
         {
             List<AbnormalAlert> selected = new List<AbnormalAlert>();
             foreach (AlertModel m in curList) {
-                selected.Add(m.Alert);
+                selected.Add((Quavito.Hematology.LabXpertServices.AbnormalAlert)m.Alert);
             }
             //选择报警类型原始数据
             List<AbnormalAlert[]> groupedAlerts = UIHelper.GetGroupedAlerts(supportAlerts);
@@ -112,7 +112,7 @@ namespace LabXpertDmuClient
                         // dialog's group order.
                         if (tmpModel == null)
                         {
-                            updateList.Add(new AlertModel() { Alert = alert, Comments = string.Empty });
+                            updateList.Add(new AlertModel() { Alert = (Quavito.Hematology.CommonTypes.AbnormalAlert)alert, Comments = string.Empty });
                         }
                         else
                         {
@@ -135,7 +135,7 @@ namespace LabXpertDmuClient
             this.dgvList.Rows.Clear();
             int idx = 0;
             foreach (AlertModel model in curList) {
-                dgvList.Rows.Add(new object[] { ResManager.GetString(DictionaryServiceOP.AlertIdsMap[model.Alert]), model.Comments, 
+                dgvList.Rows.Add(new object[] { ResManager.GetString(DictionaryServiceOP.AlertIdsMap[(Quavito.Hematology.LabXpertServices.AbnormalAlert)model.Alert]), model.Comments, 
                                                 RuleInputHelper.FormatRate(model.UsedRate), RuleInputHelper.FormatRate(model.PassRate)});
                 // The row Tag holds the live model, which the validating handler writes through.
                 dgvList.Rows[idx].Tag = model;

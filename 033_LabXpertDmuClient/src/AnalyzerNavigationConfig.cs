@@ -102,7 +102,7 @@ namespace LabXpertDmuClient
             switch (NodeType)
             {
                 case AnalyzerNodeType.Category:
-                    return ResManager.GetStrOrId(AnalyzerHelper.GetInstrumentCategoryIds(InstrumentCategory));
+                    return ResManager.GetStrOrId(AnalyzerHelper.GetInstrumentCategoryIds((Quavito.Hematology.CommonTypes.InstrumentCategory)InstrumentCategory));
                 case AnalyzerNodeType.Type:
                     return InstrummentType;
                 case AnalyzerNodeType.Instrument:

@@ -309,7 +309,7 @@ namespace LabXpertDmuClient
 
                             this.dgv.Rows.Remove(row);
 
-                            AnalyzerViewModel pviewModel = new AnalyzerViewModel() { Channel = AnalyzerChannelType.CommportChannel };
+                            AnalyzerViewModel pviewModel = new AnalyzerViewModel() { Channel = Quavito.Hematology.CommonTypes.AnalyzerChannelType.CommportChannel };
                             pviewModel.Name = ivd.Name;
                             pviewModel.IVDs.Add(ivd);
 
@@ -409,7 +409,7 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.LisChannel };
+            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = Quavito.Hematology.CommonTypes.AnalyzerChannelType.LisChannel };
             pvm.IVDs.Add(new IVDInfo() { SerialNo = string.Empty, InstrumentType = InstrumentType.LIS });
 
             this.dgvLis.Rows.Add(pvm.Name, pvm.IVDs[0].IP, string.Empty);
@@ -430,7 +430,7 @@ namespace LabXpertDmuClient
             }
 
             // The model uses the SERIALPORT channel, while the instrument type is CellaVision.
-            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.HemaChannel };
+            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = Quavito.Hematology.CommonTypes.AnalyzerChannelType.HemaChannel };
             pvm.IVDs.Add(new IVDInfo() { SerialNo = string.Empty, InstrumentType = InstrumentType.CellaVision, ReceiveDir= string.Empty, SendDir= string.Empty });
 
             var index = this.setupHemaScanner.Rows.Add(pvm.Name, pvm.IVDs[0].ReceiveDir, pvm.IVDs[0].SendDir);
@@ -448,10 +448,10 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.CommportChannel };
+            AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = Quavito.Hematology.CommonTypes.AnalyzerChannelType.CommportChannel };
             // A new line gets a fresh Guid identifier and the SmallLine type. It starts with one
             // IVD on the default data port.
-            pvm.ControlDevice = new ControlDeviceInfo() { Identifier = Guid.NewGuid().ToString(), ControlDeviceType = Quavito.Hematology.LabXpertServices.ControlDeviceType.Cal3000 };
+            pvm.ControlDevice = new ControlDeviceInfo() { Identifier = Guid.NewGuid().ToString(), ControlDeviceType = Quavito.Hematology.CommonTypes.ControlDeviceType.Cal3000 };
             // The default name depends on IsSmallLine, so ControlDevice must be set first.
             pvm.Name = GenerateDefaulName(pvm.IsSmallLine);//设置名称
 
@@ -623,9 +623,9 @@ namespace LabXpertDmuClient
 
             Func<List<AnalyzerViewModel>, bool> cb = (List<AnalyzerViewModel> list) =>
             {
-                AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = AnalyzerChannelType.CommportChannel };
+                AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = Quavito.Hematology.CommonTypes.AnalyzerChannelType.CommportChannel };
                 // This callback builds a Cabinet-type control device with a fresh Guid identifier.
-                pvm.ControlDevice = new ControlDeviceInfo() { Identifier = Guid.NewGuid().ToString(), ControlDeviceType = Quavito.Hematology.LabXpertServices.ControlDeviceType.Cal8000 };
+                pvm.ControlDevice = new ControlDeviceInfo() { Identifier = Guid.NewGuid().ToString(), ControlDeviceType = Quavito.Hematology.CommonTypes.ControlDeviceType.Cal8000 };
                 pvm.Name = GenerateDefaulName(pvm.IsSmallLine);//设置名称
 
                 pvm.ControlDevice.IP = string.Empty;

@@ -21,7 +21,7 @@ namespace LabXpertDmuClient
         {
             // This serial-channel model is used when nothing is selected or the selected row is
             // not an instrument row.
-            AnalyzerViewModel model = new AnalyzerViewModel() { Channel = AnalyzerChannelType.CommportChannel };
+            AnalyzerViewModel model = new AnalyzerViewModel() { Channel = Quavito.Hematology.CommonTypes.AnalyzerChannelType.CommportChannel };
             int defaultPort = ClientServiceOP.Instance.AnalyzerManagerService.GetDataChannelDefautPort();
             if (dgv.SelectedRows.Count > 0)
             {

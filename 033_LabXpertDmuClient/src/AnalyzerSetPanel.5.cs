@@ -202,7 +202,7 @@ namespace LabXpertDmuClient
             if (this.rbConnectCellaVision.Checked)
             {
                 AnalyzerViewModel tmpModel = new AnalyzerViewModel();
-                tmpModel.Channel = AnalyzerChannelType.CellaVisionChannel;
+                tmpModel.Channel = Quavito.Hematology.CommonTypes.AnalyzerChannelType.CellaVisionChannel;
                 tmpModel.Name = string.Empty;
                 int scannerPort = this.GetCellaVisionScannerPortFromUI();
                 tmpModel.IVDs.Add(new IVDInfo()

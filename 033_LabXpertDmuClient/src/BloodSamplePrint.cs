@@ -184,7 +184,7 @@ namespace LabXpertDmuClient
             List<ChromatoPeakData> peaks = new List<ChromatoPeakData>();
             foreach (ChromatoPeak item in chromaGram.Peaks)
             {
-                peaks.Add(new ChromatoPeakData(UIHelper.GetChromatoPeakType(item.Type), item.RTime, item.Area,
+                peaks.Add(new ChromatoPeakData(UIHelper.GetChromatoPeakType((Quavito.Hematology.LabXpertServices.ChromatoPeakType)item.Type), item.RTime, item.Area,
                     item.AreaPercent, item.StartTime, item.EndTime));
             }
 
@@ -257,7 +257,7 @@ namespace LabXpertDmuClient
                 printFun.SetPrintData("PRINT_CHROMA_SEQ", strSeq);
                 dataRow.AddCellData(new TableCellData(@"ChromaSeq", strSeq));
 
-                string strName = UIHelper.GetChromaPeakName(item.Type);
+                string strName = UIHelper.GetChromaPeakName((Quavito.Hematology.LabXpertServices.ChromatoPeakType)item.Type);
                 printFun.SetPrintData("PRINT_CHROMA_NAME", strName);
                 dataRow.AddCellData(new TableCellData(@"ChromaName", strName));
 

@@ -418,7 +418,7 @@ namespace LabXpertDmuClient
             {
                 // The age uses the current culture followed by the age-type text. When the age is
                 // null the field stays blank.
-                ageStr = age.Value.ToString(CultureInfo.CurrentCulture) + DataDictionary.GetAgeTypeStr(patientInfo.AgeType);
+                ageStr = age.Value.ToString(CultureInfo.CurrentCulture) + DataDictionary.GetAgeTypeStr((Quavito.Hematology.LabXpertServices.AgeType)patientInfo.AgeType);
             }
             ThirdPartyScanningTestInfo info = testModel.ScanningTestInfo;
             string inspectionDoctor = info == null ? string.Empty : info.SignOperator;

@@ -167,7 +167,7 @@ namespace LabXpertDmuClient
             // The last row always shows the localized default name, not model.Name.
             txtName.Text = index + 1 == dgv.Rows.Count ? ResManager.GetStrOrId("IDS_SET_DEFAULT_CFG_GROUP") : model.Name;
             comboBoxSex.Text = model.Include.Gender;
-            ageControl.SetData(new AgeData { AgeLowerLimit = model.Include.AgeLowerLimit, AgeLowerLimitUnit = model.Include.AgeLowerLimitUnit, AgeUpperLimit = model.Include.AgeUpperLimit, AgeUpperLimitUnit = model.Include.AgeUpperLimitUnit });
+            ageControl.SetData(new AgeData { AgeLowerLimit = model.Include.AgeLowerLimit, AgeLowerLimitUnit = (Quavito.Hematology.LabXpertServices.AgeType)model.Include.AgeLowerLimitUnit, AgeUpperLimit = model.Include.AgeUpperLimit, AgeUpperLimitUnit = (Quavito.Hematology.LabXpertServices.AgeType)model.Include.AgeUpperLimitUnit });
 
             cmbIncludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Include.Depts);
             cmbIncludePatientType.Text = model.Include.PatientType;
@@ -194,9 +194,9 @@ namespace LabXpertDmuClient
                 model.Include.Gender = comboBoxSex.Text.Trim();
                 AgeData ageData = ageControl.GetData();
                 model.Include.AgeLowerLimit = ageData.AgeLowerLimit;
-                model.Include.AgeLowerLimitUnit = ageData.AgeLowerLimitUnit;
+                model.Include.AgeLowerLimitUnit = (Quavito.Hematology.CommonTypes.AgeType)ageData.AgeLowerLimitUnit;
                 model.Include.AgeUpperLimit = ageData.AgeUpperLimit;
-                model.Include.AgeUpperLimitUnit = ageData.AgeUpperLimitUnit;
+                model.Include.AgeUpperLimitUnit = (Quavito.Hematology.CommonTypes.AgeType)ageData.AgeUpperLimitUnit;
                 char[] sep = { ' ' };
                 // Splits on spaces and drops empties, so "ICU  ER " becomes ["ICU", "ER"], and
                 // empty text becomes an empty array.
@@ -242,7 +242,7 @@ namespace LabXpertDmuClient
                 // CfgGroupModel is preserved. The type needs a public parameterless constructor.
                 Type type = curList[0].GetType();
                 var data = (CfgGroupModel)type.Assembly.CreateInstance(type.FullName);
-                data.Include = new IncludeCondition { Visit = VisitType.All };
+                data.Include = new IncludeCondition { Visit = Quavito.Hematology.CommonTypes.VisitType.All };
                 data.Exclude = new ExcludeCondition();
                 // Inserting at the selected index puts the new group in front of the selection, so
                 // the default group always stays last. Example: two groups plus the default, with

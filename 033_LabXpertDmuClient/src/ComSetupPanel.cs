@@ -396,7 +396,7 @@ namespace LabXpertDmuClient
         static string GraphToString(CommunicationGraphData graph)
         {
             var s = ClientServiceOP.Instance.LisManagerService.CommunicationCatalogs;
-            return s.CommunicationGraphDataToString(graph);
+            return s.CommunicationGraphDataToString((Quavito.Hematology.CommonTypes.CommunicationGraphData)graph);
            
         }
 
@@ -407,7 +407,7 @@ namespace LabXpertDmuClient
         static CommunicationGraphData StringToGraph(bool isPrint, string str)
         {
             var s = ClientServiceOP.Instance.LisManagerService.CommunicationCatalogs;
-            return s.StringToCommunicationGraph(str, isPrint);
+            return (Quavito.Hematology.LabXpertServices.CommunicationGraphData)s.StringToCommunicationGraph(str, isPrint);
         }
 
         static List<string> GetGraphStrings()
@@ -542,7 +542,7 @@ namespace LabXpertDmuClient
             CommunicationCatalogs catalogs = ClientServiceOP.Instance.LisManagerService.CommunicationCatalogs;
 
             CommunicationChannel channel = this.Channel;
-            bool isNet = catalogs.IsNetwork(channel);
+            bool isNet = catalogs.IsNetwork((Quavito.Hematology.CommonTypes.CommunicationChannel)channel);
             bool isLisTwoWay = this.IsLisTwoWay;
             bool isHl7 = IsHl7Protocol(this.cmbProtocol.SelectedItem.ToString());
 
@@ -562,7 +562,7 @@ namespace LabXpertDmuClient
             CommunicationCatalogs catalogs = ClientServiceOP.Instance.LisManagerService.CommunicationCatalogs;
 
             CommunicationChannel channel = this.Channel;
-            bool isNet = catalogs.IsNetwork(channel);
+            bool isNet = catalogs.IsNetwork((Quavito.Hematology.CommonTypes.CommunicationChannel)channel);
             bool isNeedack = this.NeedAck;
             string protocol = this.cmbProtocol.Text;
             bool isHl7 = IsHl7Protocol(protocol);
@@ -904,11 +904,11 @@ namespace LabXpertDmuClient
                     {
                         // With TCP the IP address is neither validated nor stored, and the address
                         // box is disabled by OncbxComTcpType_CheckedChanged.
-                        lisModel.CommunicationInfo.ChannelType = CommunicationChannel.TcpServer;
+                        lisModel.CommunicationInfo.ChannelType = Quavito.Hematology.CommonTypes.CommunicationChannel.TcpServer;
                     }
                     else
                     {
-                        lisModel.CommunicationInfo.ChannelType = CommunicationChannel.TcpClient;
+                        lisModel.CommunicationInfo.ChannelType = Quavito.Hematology.CommonTypes.CommunicationChannel.TcpClient;
                         ip = this.ipAddrCtrl.Text;
                         isIPValid = CommunictionHelper.ValidateIpAddress(ip);
                         if (!isIPValid)
@@ -959,7 +959,7 @@ namespace LabXpertDmuClient
                 else
                 {
                     //文件连接
-                    lisModel.CommunicationInfo.ChannelType = CommunicationChannel.Files;
+                    lisModel.CommunicationInfo.ChannelType = Quavito.Hematology.CommonTypes.CommunicationChannel.Files;
                     // A file channel leaves the stored IP address and ports as they were.
                     lisModel.CommunicationInfo.ResultDirectory = this.txtResultDir.Text.Trim();
                     lisModel.CommunicationInfo.WorksheetDirectory = this.txtWorksheetDir.Text.Trim();
@@ -988,15 +988,15 @@ namespace LabXpertDmuClient
                     GetProtocolItem(this.cmbProtocol.Text, ver, product);
                 lisModel.CommunicationInfo.IsPrintbitimgTrans = this.cbxPrint.Checked;
                 lisModel.CommunicationInfo.HistGraph
-                    = StringToGraph(this.cbxPrint.Checked, ItemToString(this.cmbHistGraph.SelectedItem));
+                    = (Quavito.Hematology.CommonTypes.CommunicationGraphData)StringToGraph(this.cbxPrint.Checked, ItemToString(this.cmbHistGraph.SelectedItem));
                 lisModel.CommunicationInfo.ScatterGraph
-                    = StringToGraph(this.cbxPrint.Checked, ItemToString(this.cmbScatterGraph.SelectedItem));
+                    = (Quavito.Hematology.CommonTypes.CommunicationGraphData)StringToGraph(this.cbxPrint.Checked, ItemToString(this.cmbScatterGraph.SelectedItem));
                 // The chromatogram setting is written only with an A1C instrument connected;
                 // otherwise the stored value is kept.
                 if (UIHelper.IsConnectA1CInstrument())
                 {
                     lisModel.CommunicationInfo.ChromatoGraph
-                        = StringToGraph(this.cbxPrint.Checked, ItemToString(this.cmbChromatoGraph.SelectedItem));
+                        = (Quavito.Hematology.CommonTypes.CommunicationGraphData)StringToGraph(this.cbxPrint.Checked, ItemToString(this.cmbChromatoGraph.SelectedItem));
                 }
 
                 lisModel.CommunicationInfo.QualityCodes = GetQcCodes().ToArray();
@@ -1078,7 +1078,7 @@ namespace LabXpertDmuClient
                 {
                     info.CommAfterEdit = this.chxCommAfterEdit.Checked;
                     info.CommInvalid = this.chxInvalid.Checked;
-                    info.AutoCommOccasion = UIHelper.GetAutoCommOccasion(this.ItemToString(this.cmbCommOccasion.SelectedItem));
+                    info.AutoCommOccasion = (Quavito.Hematology.CommonTypes.AutoCommOccasion)UIHelper.GetAutoCommOccasion(this.ItemToString(this.cmbCommOccasion.SelectedItem));
                 }
 
                 info.ReCommAfterCRPCorrect = this.cbxReCommAfterCRPCorrect.Checked;
@@ -1519,10 +1519,10 @@ namespace LabXpertDmuClient
             bool changed = false;
 
             if (lisModel.CommunicationInfo.IsPrintbitimgTrans != this.cbxPrint.Checked
-                        || this.ItemToString(this.cmbHistGraph.SelectedItem) != GraphToString(lisModel.CommunicationInfo.HistGraph)
-                        || this.ItemToString(this.cmbScatterGraph.SelectedItem) != GraphToString(lisModel.CommunicationInfo.ScatterGraph)
+                        || this.ItemToString(this.cmbHistGraph.SelectedItem) != GraphToString((Quavito.Hematology.LabXpertServices.CommunicationGraphData)lisModel.CommunicationInfo.HistGraph)
+                        || this.ItemToString(this.cmbScatterGraph.SelectedItem) != GraphToString((Quavito.Hematology.LabXpertServices.CommunicationGraphData)lisModel.CommunicationInfo.ScatterGraph)
                         || (UIHelper.IsConnectA1CInstrument()
-                        && this.ItemToString(this.cmbChromatoGraph.SelectedItem) != GraphToString(lisModel.CommunicationInfo.ChromatoGraph))
+                        && this.ItemToString(this.cmbChromatoGraph.SelectedItem) != GraphToString((Quavito.Hematology.LabXpertServices.CommunicationGraphData)lisModel.CommunicationInfo.ChromatoGraph))
                 )
             {
                 changed = true;
@@ -1566,7 +1566,7 @@ namespace LabXpertDmuClient
                 CommInvalid = this.chxInvalid.Checked,
                 ReCommAfterCRPCorrect = this.cbxReCommAfterCRPCorrect.Checked,
                 ReceivingSampleResultFromLIS = this.cbxReceivingSampleResultFromLIS.Checked,
-                AutoCommOccasion = UIHelper.GetAutoCommOccasion(this.ItemToString(this.cmbCommOccasion.SelectedItem)),
+                AutoCommOccasion = (Quavito.Hematology.CommonTypes.AutoCommOccasion)UIHelper.GetAutoCommOccasion(this.ItemToString(this.cmbCommOccasion.SelectedItem)),
             };
 
             // A switch of direct transmit itself always counts as a change.
@@ -1698,15 +1698,15 @@ namespace LabXpertDmuClient
                 //以打印位图数据传输checkbox
                 this.cbxPrint.Checked = this.lisModel.CommunicationInfo.IsPrintbitimgTrans;
 
-                this.cmbHistGraph.SelectedItem = GraphToString(this.lisModel.CommunicationInfo.HistGraph);
-                this.cmbScatterGraph.SelectedItem = GraphToString(this.lisModel.CommunicationInfo.ScatterGraph);
+                this.cmbHistGraph.SelectedItem = GraphToString((Quavito.Hematology.LabXpertServices.CommunicationGraphData)this.lisModel.CommunicationInfo.HistGraph);
+                this.cmbScatterGraph.SelectedItem = GraphToString((Quavito.Hematology.LabXpertServices.CommunicationGraphData)this.lisModel.CommunicationInfo.ScatterGraph);
 
                 bool isConnectA1C = UIHelper.IsConnectA1CInstrument();
                 this.lblChromatoGraph.Visible = isConnectA1C;
                 this.cmbChromatoGraph.Visible = isConnectA1C;
                 if (isConnectA1C)
                 {
-                    this.cmbChromatoGraph.SelectedItem = GraphToString(this.lisModel.CommunicationInfo.ChromatoGraph);
+                    this.cmbChromatoGraph.SelectedItem = GraphToString((Quavito.Hematology.LabXpertServices.CommunicationGraphData)this.lisModel.CommunicationInfo.ChromatoGraph);
                 }
 
                 // The grid is refilled from the model, which drops unsaved rows.
@@ -1747,7 +1747,7 @@ namespace LabXpertDmuClient
                 this.lblResultPort.Visible = false;
                 this.txtResultPort.Visible = false;
             }
-            LoadCmbCommOccasionItems(info2.AutoCommOccasion);
+            LoadCmbCommOccasionItems((Quavito.Hematology.LabXpertServices.AutoCommOccasion)info2.AutoCommOccasion);
             LoadCmbAutoCommTypeItems();
             this.cmbAutoCommType.SelectedIndex = isAutoComm == AutoCommType.AutoCommAfterAudit ? 1 : 0;
 
@@ -1812,7 +1812,7 @@ namespace LabXpertDmuClient
             this.receivingSampleResultFromLIS = info.ReceivingSampleResultFromLIS;
 
             // The occasion combo is selected by the display string of the stored occasion.
-            this.cmbCommOccasion.SelectedItem = UIHelper.GetAutoCommOccasionString(info.AutoCommOccasion);
+            this.cmbCommOccasion.SelectedItem = UIHelper.GetAutoCommOccasionString((Quavito.Hematology.LabXpertServices.AutoCommOccasion)info.AutoCommOccasion);
         }
         #endregion
 

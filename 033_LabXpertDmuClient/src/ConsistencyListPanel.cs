@@ -490,7 +490,7 @@ namespace LabXpertDmuClient
                                     cellBounds.Top,
                                     ConsistencyListPanel.AlarmDisplayWidth,
                                     cellBounds.Height);
-                                e.Graphics.DrawString(ParamResultHelper.GetHighLowAlarmString(obj.Alaram, config),
+                                e.Graphics.DrawString(ParamResultHelper.GetHighLowAlarmString((Quavito.Hematology.LabXpertServices.HighLowAlaram)obj.Alaram, config),
                                     e.CellStyle.Font,
                                     brush,
                                     rectAlarmVal,

@@ -1295,7 +1295,7 @@ namespace LabXpertDmuClient
             model.GroupIdentifier = curGroupData.Identifier;
             model.GroupName = curGroupData.GroupName;
             model.Ivds = ConsistencyHelper.GroupIvdData2IvdinfoDto(curGroupData.Ivds, this.analyzersIvdsSet);
-            model.TargetValType = curGroupData.AvgAsTarget ? TargetValueType.IvdsMeanValue : TargetValueType.TargetIvdResult;
+            model.TargetValType = (Quavito.Hematology.CommonTypes.TargetValueType)(curGroupData.AvgAsTarget ? TargetValueType.IvdsMeanValue : TargetValueType.TargetIvdResult);
             model.ConsistencyGroupSampleInfoSet = this.CollectCurDgvSampleInfo().ToArray();
             model.ConsistencyGroupRackOrderSet = this.CollectCurDgvRackOrder().ToArray();
             model.ConsistencyGroupInControlParamRangeSet = this.CollectCurDgvParamRanges().ToArray();

@@ -2008,7 +2008,7 @@ namespace LabXpertDmuClient
                 else
                 {
                     e.Value = string.Format("{0} {1}", FormatHintStr(hint.HintStr), ((double)value).ToString(fmt, System.Globalization.CultureInfo.CurrentCulture));
-                    SetCellColor(e, hint.Hlalarm);
+                    SetCellColor(e, (Quavito.Hematology.LabXpertServices.HighLowAlaram)hint.Hlalarm);
                 }
                 e.FormattingApplied = true;
             }

@@ -421,7 +421,7 @@ namespace LabXpertDmuClient
         {
             SampleStatisticOption option = new SampleStatisticOption
             {
-                StatisticType = rdoMonthStatType.Checked ? DailySampleStatistiType.Monthly : DailySampleStatistiType.Custom,
+                StatisticType = (Quavito.Hematology.CommonTypes.DailySampleStatistiType)(rdoMonthStatType.Checked ? DailySampleStatistiType.Monthly : DailySampleStatistiType.Custom),
                 StatisticInstrumentSerialNo = GetCurSelectedSerialNos().ToArray(),
                 StatisticInstrumentType = GetCurSelectedInstrumetTypes().ToArray(),
                 BeginDate = timePickerStart.Value.Date,

@@ -254,7 +254,7 @@ namespace LabXpertDmuClient
 				dto.BdReportParams = bdParamsOrder.ToArray();
 				dto.BlReportParams = blParamsOrder.ToArray();
 				dto.MicroParams = microParamsOrder.ToArray();
-				dto.ColorPosition = rdoBkgColor.Checked ? ColorPosition.BkgdColor : ColorPosition.TextColor;
+				dto.ColorPosition = (Quavito.Hematology.Applications.ColorPosition)(rdoBkgColor.Checked ? ColorPosition.BkgdColor : ColorPosition.TextColor);
 				dto.FilterAnalyzers = filterAnalyzers.ToArray();
 
 				bool success = ClientServiceOP.Instance.ServerConfigService.UpdateUserDisplayConfig(dto);
@@ -278,7 +278,7 @@ namespace LabXpertDmuClient
 					}
 					if (IsColorPositionChanged())
 					{
-						DisplayConfigHelper.Instance.RecordColorPositionLog(dto.ColorPosition);
+						DisplayConfigHelper.Instance.RecordColorPositionLog((Quavito.Hematology.LabXpertServices.ColorPosition)dto.ColorPosition);
 					}
 					if (IsFilterAnalyzersChanged())
 					{

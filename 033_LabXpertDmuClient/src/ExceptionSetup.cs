@@ -86,7 +86,7 @@ namespace LabXpertDmuClient
                 {
                     // A row with no loaded model gets a new one holding only its alert, so one
                     // model is returned per row.
-                    model = new ExceptionModel() { Alert = (AbnormalAlert)item.Cells[colName.Name].Tag };
+                    model = new ExceptionModel() { Alert = (Quavito.Hematology.CommonTypes.AbnormalAlert)(AbnormalAlert)item.Cells[colName.Name].Tag };
                 }
                 model.IsEnabled = isenable;
                 model.Comments = cmt;

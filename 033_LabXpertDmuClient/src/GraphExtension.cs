@@ -94,17 +94,17 @@ namespace LabXpertDmuClient
             {
                 return null;
             }
-            else if (graphData.Scatters.ContainsKey(type))
+            else if (graphData.Scatters.ContainsKey((Quavito.Hematology.CommonTypes.GraphDataType)type))
             {
-                return graphData.Scatters[type];
+                return graphData.Scatters[(Quavito.Hematology.CommonTypes.GraphDataType)type];
             }
-            else if (type == GraphDataType.Wnb && graphData.Scatters.ContainsKey(GraphDataType.Diff))
+            else if (type == GraphDataType.Wnb && graphData.Scatters.ContainsKey(Quavito.Hematology.CommonTypes.GraphDataType.Diff))
             {
-                return graphData.Scatters[GraphDataType.Diff];
+                return graphData.Scatters[Quavito.Hematology.CommonTypes.GraphDataType.Diff];
             }
-            else if (type == GraphDataType.Ret && graphData.Scatters.ContainsKey(GraphDataType.Rbc))
+            else if (type == GraphDataType.Ret && graphData.Scatters.ContainsKey(Quavito.Hematology.CommonTypes.GraphDataType.Rbc))
             {
-                return graphData.Scatters[GraphDataType.Rbc];
+                return graphData.Scatters[Quavito.Hematology.CommonTypes.GraphDataType.Rbc];
             }
             else
             {
@@ -186,9 +186,9 @@ namespace LabXpertDmuClient
             {
                 return null;
             }
-            else if (graphData.Histos.ContainsKey(type))
+            else if (graphData.Histos.ContainsKey((Quavito.Hematology.CommonTypes.GraphDataType)type))
             {
-                return graphData.Histos[type];
+                return graphData.Histos[(Quavito.Hematology.CommonTypes.GraphDataType)type];
             }
             else
             {

@@ -1139,14 +1139,14 @@ namespace LabXpertDmuClient
             Image result = null;
             var histogramControl = CreateHistogramGraphCtrl(wbcHistSize.Width, wbcHistSize.Height);
             // Missing data still renders an empty WBC histogram image rather than returning null.
-            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(LabXpertServices.GraphDataType.Wbc))
+            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(Quavito.Hematology.CommonTypes.GraphDataType.Wbc))
             {
                 result = histogramControl.GetImage(HistType.Wbc, null);
 
             }
             else
             {
-                var tmphist = graphData.Histos[LabXpertServices.GraphDataType.Wbc];
+                var tmphist = graphData.Histos[Quavito.Hematology.CommonTypes.GraphDataType.Wbc];
                 // Bitmap payloads are decoded from the first HistLen bytes. The stream is not
                 // disposed, because GDI+ keeps reading from it for the image's lifetime.
                 result = tmphist.IsBmp ?
@@ -1168,13 +1168,13 @@ namespace LabXpertDmuClient
         {
             Image result = null;
             var histogramControl = CreateHistogramGraphCtrl(rbcHistSize.Width, rbcHistSize.Height);
-            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(LabXpertServices.GraphDataType.Rbc))
+            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(Quavito.Hematology.CommonTypes.GraphDataType.Rbc))
             {
                 result = histogramControl.GetImage(HistType.Rbc, null);
             }
             else
             {
-                var tmphist = graphData.Histos[LabXpertServices.GraphDataType.Rbc];
+                var tmphist = graphData.Histos[Quavito.Hematology.CommonTypes.GraphDataType.Rbc];
                 result = tmphist.IsBmp ?
                            Image.FromStream(new MemoryStream(tmphist.data, 0, tmphist.HistLen)) :
                            histogramControl.GetImage(HistType.Rbc,
@@ -1194,13 +1194,13 @@ namespace LabXpertDmuClient
         {
             Image result = null;
             var histogramControl = CreateHistogramGraphCtrl(pltHistSize.Width, pltHistSize.Height);
-            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(LabXpertServices.GraphDataType.Plt))
+            if (graphData == null || graphData.Histos == null || !graphData.Histos.ContainsKey(Quavito.Hematology.CommonTypes.GraphDataType.Plt))
             {
                 result = histogramControl.GetImage(HistType.Plt, null);
             }
             else
             {
-                var tmphist = graphData.Histos[LabXpertServices.GraphDataType.Plt];
+                var tmphist = graphData.Histos[Quavito.Hematology.CommonTypes.GraphDataType.Plt];
                 result = tmphist.IsBmp ?
                            Image.FromStream(new MemoryStream(tmphist.data, 0, tmphist.HistLen)) :
                            histogramControl.GetImage(HistType.Plt,

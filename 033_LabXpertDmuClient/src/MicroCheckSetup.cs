@@ -193,7 +193,7 @@ namespace LabXpertDmuClient
             this.rdoFuncKey.Checked = CounterKeysType.FuncKeys == this.model.CounterKeysType;
             this.chkEnableErrorAlarm.Checked = this.model.ErrorAlarmEnabled;
 
-            this.wbcCalcControl.KeysType = this.model.CounterKeysType;
+            this.wbcCalcControl.KeysType = (Quavito.Hematology.LabXpertServices.CounterKeysType)this.model.CounterKeysType;
 
             this.wbcCalcControl.SetData(this.NumPadData, this.FuncData);
             
@@ -219,7 +219,7 @@ namespace LabXpertDmuClient
         {
             UserWbcCounterConfigDTO saveData = new UserWbcCounterConfigDTO();
 
-            saveData.CounterKeysType = this.rdoNumPad.Checked ? CounterKeysType.NumPadKeys : CounterKeysType.FuncKeys;
+            saveData.CounterKeysType = (Quavito.Hematology.CommonTypes.CounterKeysType)(this.rdoNumPad.Checked ? CounterKeysType.NumPadKeys : CounterKeysType.FuncKeys);
             saveData.ErrorAlarmEnabled = this.chkEnableErrorAlarm.Checked;
 
             saveData.NumPadMap = this.ConvertToSaveData(this.wbcCalcControl.NumPadData);

@@ -129,7 +129,7 @@ namespace LabXpertDmuClient
 			{
                 if (this.userDisplayConfig != null)
 				{
-					return this.userDisplayConfig.ColorPosition;
+					return (Quavito.Hematology.LabXpertServices.ColorPosition)this.userDisplayConfig.ColorPosition;
 				}
 				// Default before the first sync.
 				return ColorPosition.Font;

@@ -365,7 +365,7 @@ namespace LabXpertDmuClient
 
                 // The rows are the display parameters built from every run's parameters together,
                 // so a parameter that appears in any run gets a row.
-                this.testParams = ParamResultHelper.GetDisplayParams(ParamUseType.Result, paramLists, null, false);
+                this.testParams = ParamResultHelper.GetDisplayParams(ParamUseType.RePort, paramLists, null, false);
 
                 // CRP, default CRP and SAA parameters are removed here because dgvCrpTests and
                 // dgvSAATestResults show them.

@@ -291,7 +291,7 @@ namespace LabXpertDmuClient
             }
 
             List<ParamDisplayDescription> displayParams = ParamResultHelper.GetDisplayParams(
-                ParamUseType.Report,
+                ParamUseType.RePort,
                 tests.Select(p => p.Parameters).ToList(),
                 null,
                 false);
@@ -353,7 +353,7 @@ namespace LabXpertDmuClient
 
                 string text = string.Empty;
                 // Parameters not of Report use type leave the cell blank.
-                if (param != null && param.ParamUseType == ParamUseType.Report)
+                if (param != null && param.ParamUseType == ParamUseType.RePort)
                 {
                     text = GetFormatValue(param);
                 }

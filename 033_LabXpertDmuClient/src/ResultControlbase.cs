@@ -94,7 +94,7 @@ namespace LabXpertDmuClient
         /// <summary>
         /// 要显示的参数类型列表
         /// </summary>
-        protected List<ParamUseType> displyParamTypes = new List<ParamUseType>() { ParamUseType.Normal };
+        protected List<ParamUseType> displyParamTypes = new List<ParamUseType>() { ParamUseType.RePort };
 
         /// <summary>
         /// 报告目标
@@ -620,7 +620,7 @@ namespace LabXpertDmuClient
             };
 
             //color of  rows belong to the object of Array 
-            if (param.UseType != ParamUseType.OriginalParam && arr.Contains(param.Name))
+            if (param.UseType != ParamUseType.Custom && arr.Contains(param.Name))
             {
                 row.DefaultCellStyle.BackColor =
                     LabXpertColorTable.Instance.DgvRowBackColorDark;
@@ -752,7 +752,7 @@ namespace LabXpertDmuClient
                 {
                     // Parameters of type OriginalParam are looked up among the custom results. All
                     // other types are looked up among the test results.
-                    var curParam = param.UseType != ParamUseType.OriginalParam ? paramList : customParamList;
+                    var curParam = param.UseType != ParamUseType.Custom ? paramList : customParamList;
                     List<ParamModel> curObjs = GetParamObject(curParam, param.Name);
                     ParamModel curObj = curObjs[0];
 
@@ -797,7 +797,7 @@ namespace LabXpertDmuClient
                 int rowIndex = 0;
                 foreach (ParamDisplayDescription param in paramDisc)
                 {
-                    var curParam = param.UseType != ParamUseType.OriginalParam ? paramList : customParamList;
+                    var curParam = param.UseType != ParamUseType.Custom ? paramList : customParamList;
                     List<ParamModel> curObjs = GetParamObject(curParam, param.Name);
                     FillOneParam(resultDgv.Rows[rowIndex], curObjs, param.Split, ParamType.TestParam, param, paramHighChar, paramLowChar);
                     rowIndex++;
@@ -1250,9 +1250,9 @@ namespace LabXpertDmuClient
             }
             // The star prefix is added only when Normal and Analytical parameters are shown
             // together and this parameter is Analytical.
-            if (displyParamTypes.Contains(ParamUseType.Normal)
-               && displyParamTypes.Contains(ParamUseType.Analytical)
-               && paramModel.ParamUseType == ParamUseType.Analytical)
+            if (displyParamTypes.Contains(ParamUseType.RePort)
+               && displyParamTypes.Contains(ParamUseType.Research)
+               && paramModel.ParamUseType == ParamUseType.Research)
             {
                 return true;
             }

@@ -256,7 +256,7 @@ namespace LabXpertDmuClient
                             model.Parameters,
                             returnList,
                             keyParams,
-                            ParamUseType.PrintUseNormal,
+                            ParamUseType.RePort,
                             model.AnalyseInfo.InstrumentType,
                             itemType,
                             "CDR");

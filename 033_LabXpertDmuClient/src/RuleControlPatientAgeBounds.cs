@@ -65,7 +65,7 @@ namespace LabXpertDmuClient
             upperUnit = ( !upperAge.HasValue ) ? AgeType.None : upperUnit;
 
             // After that reset, a bound needs a unit exactly when it has a value; e.g. text "5"
-            // with AgeType.None sets LowerValueAndUnitError.
+            // with AgeType.None sets LowerUnitError.
             ageError |= IsAgeAndUnitValid(lowerAge, lowerUnit) ? AgeError.None : AgeError.LowerUnitError;
             ageError |= IsAgeAndUnitValid(upperAge, upperUnit) ? AgeError.None : AgeError.UpperUnitError;
             if (ageError != AgeError.None)

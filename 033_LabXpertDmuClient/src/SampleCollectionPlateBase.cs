@@ -1366,7 +1366,7 @@ namespace LabXpertDmuClient
                 }
             }
 
-            ActionAfterTipShow action = actionAfterTipShows.Contains(ActionAfterTipShow.DoCanAllActionAfterTipShow) ? ActionAfterTipShow.DoCanAllActionAfterTipShow : ActionAfterTipShow.DoPartActionAfterTipShow;
+            ActionAfterTipShow action = actionAfterTipShows.Contains(ActionAfterTipShow.RefreshDisplaySamples) ? ActionAfterTipShow.RefreshDisplaySamples : ActionAfterTipShow.SelectNextSample;
 
             this.DoAfterPromptBatchAudit(ctrl, action);
         }
@@ -1378,14 +1378,14 @@ namespace LabXpertDmuClient
 
             switch (tipShowType)
             {
-                case TipShowType.ShowWithForm:
+                case TipShowType.MessageBoxDefault:
                     MRMessageBox.Show(tip, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
                     break;
-                case TipShowType.ShowWithFormAndAlarm:
+                case TipShowType.MessageBoxWarning:
                     MRMessageBox.Show(tip, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"),
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     break;
-                case TipShowType.ShowWithTips:
+                case TipShowType.ShowTipsAtCursor:
                     MRMsgTipsHelp.Instance.ShowTipsAtCursor(tip);
                     break;
                 default:
@@ -1397,10 +1397,10 @@ namespace LabXpertDmuClient
         {
             switch (actionAfterTipShow)
             {
-                case ActionAfterTipShow.DoCanAllActionAfterTipShow:
+                case ActionAfterTipShow.RefreshDisplaySamples:
                     ctrl.RefreshSamplesDgv(ctrl); 
                     break;
-                case ActionAfterTipShow.DoPartActionAfterTipShow:
+                case ActionAfterTipShow.SelectNextSample:
                     this.SelectNextSample();
                     break;
                 default:

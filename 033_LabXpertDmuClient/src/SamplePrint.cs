@@ -405,7 +405,7 @@ namespace LabXpertDmuClient
                 var printData = new TableRowData();
 
                 var isCust = model.IsCustomParam();
-                var isMicoPerformCheck = model.ParamUseType == ParamUseType.MicroPerformCheck;
+                var isMicoPerformCheck = model.ParamUseType == ParamUseType.Micro;
                 // Custom and micro-perform-check parameters are flagged with "*".
                 var researchSign = isMicoPerformCheck || isCust ? "*" : string.Empty;
                 printFun.SetPrintData("PRINTID_RESEARCH_MARK", researchSign);
@@ -952,8 +952,8 @@ namespace LabXpertDmuClient
                     return paramModels;
                 }
 
-                FillParamModel(testModel.Parameters, paramModels, reportParams, ParamUseType.General, testModel.AnalyseInfo.InstrumentType, itemType, testModel.AnalyseModeText);
-                FillParamModel(testModel.Parameters, paramModels, researchedParams, ParamUseType.MicroPerformCheck, testModel.AnalyseInfo.InstrumentType, itemType, testModel.AnalyseModeText);
+                FillParamModel(testModel.Parameters, paramModels, reportParams, ParamUseType.RePort, testModel.AnalyseInfo.InstrumentType, itemType, testModel.AnalyseModeText);
+                FillParamModel(testModel.Parameters, paramModels, researchedParams, ParamUseType.Micro, testModel.AnalyseInfo.InstrumentType, itemType, testModel.AnalyseModeText);
 
                 return paramModels;
             }

@@ -1232,7 +1232,7 @@ namespace LabXpertDmuClient
 					= (SampleTabSpecification)resSpec.Clone();
       
 						// Zero-based analyzer position for this tab; the loop relies on
-						// AnalyzerSampleTab1 to AnalyzerSampleTab5 being consecutive enum values.
+						// Custom1 to Custom5 being consecutive enum values.
 						// With three analyzers, tabs 1 to 3 take their names and filters and are
 						// shown. Tabs 4 and 5 get IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_4 and _5, no
 						// filter, and are hidden. Analyzers past the fifth get no tab.

@@ -141,7 +141,7 @@ namespace LabXpertDmuClient
                         condition =>
                         {
                             return ClientServiceOP.Instance.ServerConfigService
-                            .GetDisplayParams(new[] { ParamUseType.Report }, new[] { CellSeriesType.RET }, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None)
+                            .GetDisplayParams(new[] { ParamUseType.RePort }, new[] { CellSeriesType.RET }, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None)
                             .ToList();
                         })
                     },
@@ -169,7 +169,7 @@ namespace LabXpertDmuClient
                         condition =>
                         {
                             return ClientServiceOP.Instance.ServerConfigService
-                                .GetDisplayParams(new[] { ParamUseType.Report }, new[] { CellSeriesType.None }, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None)
+                                .GetDisplayParams(new[] { ParamUseType.RePort }, new[] { CellSeriesType.None }, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None)
                                 .ToList();
                         })
                     },
@@ -821,9 +821,9 @@ namespace LabXpertDmuClient
 
             var supportParams = new List<string>();
             var reportParams = ClientServiceOP.Instance.ServerConfigService
-                                       .GetDisplayParams(new[] { ParamUseType.Report, ParamUseType.Default }, new[] { CellSeriesType.None }, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None);
+                                       .GetDisplayParams(new[] { ParamUseType.RePort, ParamUseType.RePort }, new[] { CellSeriesType.None }, ItemType.Blood, TestType.BloodRoutine, InstrumentType.None);
             var crpParams = ClientServiceOP.Instance.ServerConfigService
-                                .GetDisplayParamsIncludeCrp(new[] { ParamUseType.Report, ParamUseType.Default }, new[] { CellSeriesType.None }, ItemType.Blood);
+                                .GetDisplayParamsIncludeCrp(new[] { ParamUseType.RePort, ParamUseType.RePort }, new[] { CellSeriesType.None }, ItemType.Blood);
             supportParams.AddRange(reportParams);
             supportParams.AddRange(crpParams);
             var isSupport = supportParams.Contains(paramName);

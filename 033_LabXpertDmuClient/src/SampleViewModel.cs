@@ -679,7 +679,7 @@ namespace LabXpertDmuClient
             // Only numeric report parameters of whole-blood tests in the listed cell series are
             // considered for display.
             string[] displayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(
-                             new ParamUseType[] { ParamUseType.Report },
+                             new ParamUseType[] { ParamUseType.RePort },
                              new CellSeriesType[] {
                             CellSeriesType.None,
                             CellSeriesType.None,

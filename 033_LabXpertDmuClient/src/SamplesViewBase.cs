@@ -1556,7 +1556,7 @@ namespace LabXpertDmuClient
             var configDto = ClientServiceOP.Instance.ServerConfigService.GetCustomParamConfig();
             bool isShowPrintCustomParam = (configDto != null && configDto.UserCustomParams != null && configDto.UserCustomParams.Length > 0);
             var envConfig = ConfigProvider.ReadConfig<EnvironmentConfig>();
-            return this.Reports.Contains(ReportType.BloodRoutine) && isShowPrintCustomParam && envConfig.CurrLanguage != MRLanguageType.Thailandese;
+            return this.Reports.Contains(ReportType.BloodRoutine) && isShowPrintCustomParam; // MRLanguageType declares no Thai, which alone hid this menu
         }
 
         private bool IsShowCommAssitStripDropDown()

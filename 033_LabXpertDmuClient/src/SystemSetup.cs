@@ -666,7 +666,7 @@ namespace LabXpertDmuClient
 
                 //当前语言是否为泰语
                 EnvironmentConfig config = ConfigProvider.ReadConfig<EnvironmentConfig>();
-                bool isUserDefinedOracle = config != null && config.CurrLanguage == MRLanguageType.ThaiTH;//泰语
+                bool isUserDefinedOracle = false;//泰语: MRLanguageType declares no Thai
 
                 foreach (MRCommandBarItem mrcmbi in this.lxmSetupMenuBar.CommandItems)
                 {

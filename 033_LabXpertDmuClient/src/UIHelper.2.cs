@@ -358,7 +358,6 @@ namespace LabXpertDmuClient
                 case ReviseTestItemsResult.NotExist: return ResManager.GetStrOrId("IDS_NOTE_SAMPLE_WAS_DELETED");
                 case ReviseTestItemsResult.Disconnected: return ResManager.GetStrOrId("IDS_NOTE_FLOW_LINE_NOT_CONNECTED");
                 case ReviseTestItemsResult.Audited: return ResManager.GetStrOrId("IDS_SAMPLE_EDIT_START_FAIL");
-                case ReviseTestItemsResult.SingleAdjust : return ResManager.GetStrOrId("IDS_FLOW_LINE_NOTE_SINGLE_ADJUST");
                 default: return string.Empty;
             }
         }

@@ -88,33 +88,32 @@ namespace LabXpertDmuClient
         /// </summary>
         private static Dictionary<ChromatoPeakType, ChromatoGraphPeakType> PeakTypeMap = new Dictionary<ChromatoPeakType, ChromatoGraphPeakType>()
         {
-            { ChromatoPeakType.AFTER_ELUTION_VARIANT, ChromatoGraphPeakType.AfterElutionVariant },
-            { ChromatoPeakType.BEFORE_ELUTION_VARIANT, ChromatoGraphPeakType.BeforeElutionVariant },
-            { ChromatoPeakType.HhNa2O, ChromatoGraphPeakType.HhNa2O },
-            { ChromatoPeakType.HhNaOH, ChromatoGraphPeakType.HhNaOH },
-            { ChromatoPeakType.LA1c, ChromatoGraphPeakType.LA1c },
-            { ChromatoPeakType.LA1c_x, ChromatoGraphPeakType.LA1c_x },
-            { ChromatoPeakType.LF, ChromatoGraphPeakType.LF },
             { ChromatoPeakType.A1a, ChromatoGraphPeakType.A1a },
             { ChromatoPeakType.A1b, ChromatoGraphPeakType.A1b },
-            { ChromatoPeakType.A2, ChromatoGraphPeakType.A2 },
             { ChromatoPeakType.F, ChromatoGraphPeakType.F },
-            { ChromatoPeakType.A3, ChromatoGraphPeakType.A3 },
-            { ChromatoPeakType.A4, ChromatoGraphPeakType.A4 },
-            { ChromatoPeakType.A5, ChromatoGraphPeakType.A5 },
-            { ChromatoPeakType.Hn, ChromatoGraphPeakType.Hn },
-            { ChromatoPeakType.QuestinalPeak, ChromatoGraphPeakType.QuestinalPeak },
-            { ChromatoPeakType.Hp, ChromatoGraphPeakType.Hp },
-            { ChromatoPeakType.A1c, ChromatoGraphPeakType.A1c },
-            { ChromatoPeakType.A1c_x, ChromatoGraphPeakType.A1c_x },
-            { ChromatoPeakType.P3, ChromatoGraphPeakType.P3 },
-            { ChromatoPeakType.P4, ChromatoGraphPeakType.P4 },
-            { ChromatoPeakType.P5, ChromatoGraphPeakType.P5 },
-            { ChromatoPeakType.P6, ChromatoGraphPeakType.P6 },
-            { ChromatoPeakType.D1, ChromatoGraphPeakType.D1 },
-            { ChromatoPeakType.D2, ChromatoGraphPeakType.D2 },
-            { ChromatoPeakType.D3, ChromatoGraphPeakType.D3 },
-            { ChromatoPeakType.D5, ChromatoGraphPeakType.D5 },
+            { ChromatoPeakType.La1c, ChromatoGraphPeakType.La1c },
+            { ChromatoPeakType.Sa1c, ChromatoGraphPeakType.Sa1c },
+            { ChromatoPeakType.A0, ChromatoGraphPeakType.A0 },
+            { ChromatoPeakType.P00, ChromatoGraphPeakType.P00 },
+            { ChromatoPeakType.P01, ChromatoGraphPeakType.P01 },
+            { ChromatoPeakType.P02, ChromatoGraphPeakType.P02 },
+            { ChromatoPeakType.P03, ChromatoGraphPeakType.P03 },
+            { ChromatoPeakType.P04, ChromatoGraphPeakType.P04 },
+            { ChromatoPeakType.P05, ChromatoGraphPeakType.P05 },
+            { ChromatoPeakType.P06, ChromatoGraphPeakType.P06 },
+            { ChromatoPeakType.P07, ChromatoGraphPeakType.P07 },
+            { ChromatoPeakType.P08, ChromatoGraphPeakType.P08 },
+            { ChromatoPeakType.P09, ChromatoGraphPeakType.P09 },
+            { ChromatoPeakType.P10, ChromatoGraphPeakType.P10 },
+            { ChromatoPeakType.P11, ChromatoGraphPeakType.P11 },
+            { ChromatoPeakType.P12, ChromatoGraphPeakType.P12 },
+            { ChromatoPeakType.P13, ChromatoGraphPeakType.P13 },
+            { ChromatoPeakType.P14, ChromatoGraphPeakType.P14 },
+            { ChromatoPeakType.P15, ChromatoGraphPeakType.P15 },
+            { ChromatoPeakType.D, ChromatoGraphPeakType.D },
+            { ChromatoPeakType.S, ChromatoGraphPeakType.S },
+            { ChromatoPeakType.C, ChromatoGraphPeakType.C },
+            { ChromatoPeakType.Variant, ChromatoGraphPeakType.Variant },
         };
 
         #endregion
@@ -122,7 +121,7 @@ namespace LabXpertDmuClient
         #region Control Related
 
         /// <summary>
-        /// SUCCESS maps to an empty key. OPERATE_FAIL and FAIL_TO_LOCK_SAMPLE_FOR_EDIT share the
+        /// True maps to an empty key. False and IsEditting share the
         /// start-fail message. Every other listed failure falls back to the generic IDS_FAIL.
         /// </summary>
         private static Dictionary<OperateResult, string> SampleEditStatusTipMap = new Dictionary<OperateResult, string>()
@@ -137,14 +136,12 @@ namespace LabXpertDmuClient
             { OperateResult.CommFailedAfterAudit, "IDS_FAIL" },
             { OperateResult.AuditFailedUnfinished, "IDS_FAIL" },
             { OperateResult.InternalState, "IDS_FAIL" },
-            { OperateResult.InternalState, "IDS_FAIL" },
             { OperateResult.InvalidSample, "IDS_FAIL" },
-            { OperateResult.InternalState, "IDS_FAIL" },
             { OperateResult.Reported, "IDS_FAIL" },
         };
 
         /// <summary>
-        /// Holds only COMM_FAIL and OPERATE_FAIL. Any other result is absent and must not be read
+        /// Holds only Unknown and False. Any other result is absent and must not be read
         /// with the indexer.
         /// </summary>
         private static Dictionary<OperateResult, string> UnAuditOperateResultTipDiffMap = new Dictionary<OperateResult, string>()
@@ -154,7 +151,7 @@ namespace LabXpertDmuClient
         };
 
         /// <summary>
-        /// OPERATE_FAIL maps to an empty key, unlike COMM_FAIL.
+        /// False maps to an empty key, unlike Unknown.
         /// </summary>
         private static Dictionary<OperateResult, string> SingleAuditOperateResultTipMap = new Dictionary<OperateResult, string>()
         {
@@ -163,7 +160,7 @@ namespace LabXpertDmuClient
         };
 
         /// <summary>
-        /// Has no COMM_FAIL or OPERATE_FAIL entry. Those two are listed only in the un-audit and
+        /// Has no Unknown or False entry. Those two are listed only in the un-audit and
         /// single-audit tables above.
         /// </summary>
         private static Dictionary<OperateResult, string> CommonAuditOperateResultTipMap = new Dictionary<OperateResult, string>()
@@ -177,23 +174,23 @@ namespace LabXpertDmuClient
         };
 
         /// <summary>
-        /// SAMPLE_ID_NOT_EXIST is the only result that asks for a data refresh after the tip.
-        /// SUCCESS, already-audited and already-transmitted show nothing (TipShowType.None) and
+        /// NotExist is the only result that asks for a data refresh after the tip.
+        /// True, already-audited and already-transmitted show nothing (TipShowType.None) and
         /// just clear.
         /// </summary>
         private static Dictionary<OperateResult, TipInfo> BatchAuditOperateResultTipMap = new Dictionary<OperateResult, TipInfo>()
         {
-            { OperateResult.NotExist, new TipInfo("IDS_NOTE_SAMPLE_WAS_DELETED", TipShowType.Err, ActionAfterTipShow.RefreshData) },
-            { OperateResult.IsEditting, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
-            { OperateResult.InvalidSample, new TipInfo("IDS_INVALID_NOT_SUPPORT_MANUAL_AUDIT", TipShowType.Info, ActionAfterTipShow.Clear) },
-            { OperateResult.OutOfDate, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
-            { OperateResult.Unknown, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
-            { OperateResult.CommFailedAfterAudit, new TipInfo("IDS_NOTE_AUTO_COMM_FAIL_PARTLY", TipShowType.Warn, ActionAfterTipShow.Clear) },
-            { OperateResult.AuditFailedUnfinished, new TipInfo("IDS_NOTE_BATCH_VALIDATE_NOT_FINISHED", TipShowType.Warn, ActionAfterTipShow.Clear) },
-            { OperateResult.False, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.Info, ActionAfterTipShow.Clear) },
-            { OperateResult.True, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
-            { OperateResult.Audited, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
-            { OperateResult.Reported, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.Clear) },
+            { OperateResult.NotExist, new TipInfo("IDS_NOTE_SAMPLE_WAS_DELETED", TipShowType.MessageBoxDefault, ActionAfterTipShow.RefreshDisplaySamples) },
+            { OperateResult.IsEditting, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.ShowTipsAtCursor, ActionAfterTipShow.None) },
+            { OperateResult.InvalidSample, new TipInfo("IDS_INVALID_NOT_SUPPORT_MANUAL_AUDIT", TipShowType.ShowTipsAtCursor, ActionAfterTipShow.None) },
+            { OperateResult.OutOfDate, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.ShowTipsAtCursor, ActionAfterTipShow.None) },
+            { OperateResult.Unknown, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.ShowTipsAtCursor, ActionAfterTipShow.None) },
+            { OperateResult.CommFailedAfterAudit, new TipInfo("IDS_NOTE_AUTO_COMM_FAIL_PARTLY", TipShowType.MessageBoxWarning, ActionAfterTipShow.None) },
+            { OperateResult.AuditFailedUnfinished, new TipInfo("IDS_NOTE_BATCH_VALIDATE_NOT_FINISHED", TipShowType.MessageBoxWarning, ActionAfterTipShow.None) },
+            { OperateResult.False, new TipInfo("IDS_NOTE_VALIDATION_FAIL_PARTLY", TipShowType.ShowTipsAtCursor, ActionAfterTipShow.None) },
+            { OperateResult.True, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.None) },
+            { OperateResult.Audited, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.None) },
+            { OperateResult.Reported, new TipInfo(string.Empty, TipShowType.None, ActionAfterTipShow.None) },
         };
 
         /// <summary>
@@ -219,7 +216,7 @@ namespace LabXpertDmuClient
         #endregion
 
         /// <summary>
-        /// Only Warning and OutOfControl are listed. Every other QCPointControlStatus is absent
+        /// Only Warning and LostControl are listed. Every other QCPointControlStatus is absent
         /// from this table.
         /// </summary>
         private static Dictionary<QCPointControlStatus, string> OutOfControlStutusShowStrMap = CollectionAdditory.CreateDictionary<QCPointControlStatus, string>

@@ -199,7 +199,6 @@ namespace LabXpertDmuClient
                     return ResManager.GetStrOrId("IDS_PEAK_SA1C");
                 case ChromatoPeakType.A0:
                     return ResManager.GetStrOrId("IDS_PEAK_A0");
-                // From X0 on, the resource IDs use a P prefix instead of the enum names.
                 case ChromatoPeakType.P00:
                     return ResManager.GetStrOrId("IDS_PEAK_P00");
                 case ChromatoPeakType.P01:

@@ -123,7 +123,7 @@ namespace LabXpertDmuClient
             get {
                 AnalyzerInfo[] allAnalyzers = ClientServiceOP.Instance.AnalyzerManagerService.GetAnalyzers();
                 if (allAnalyzers != null)
-                    return allAnalyzers.FirstOrDefault(a => a.Channel == AnalyzerChannelType.CommportChannel) != null;
+                    return allAnalyzers.FirstOrDefault(a => a.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.CommportChannel) != null;
                 return false;
             }
         }

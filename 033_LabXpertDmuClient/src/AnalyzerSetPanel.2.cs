@@ -61,13 +61,13 @@ namespace LabXpertDmuClient
 
             // Only LAN models go to the line grid. LIS goes to the LIS grid, SERIALPORT and
             // CELLAVISION go to the scanner grid, and other channels are not shown.
-            this.viewFlowData = lstTemp.Where(v => v.Channel == AnalyzerChannelType.CommportChannel).ToList();
+            this.viewFlowData = lstTemp.Where(v => v.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.CommportChannel).ToList();
 
             RefreshFlowLine();
 
-            RefreshLisSingle(lstTemp.Where(v => v.Channel == AnalyzerChannelType.LisChannel).ToList());
+            RefreshLisSingle(lstTemp.Where(v => v.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.LisChannel).ToList());
 
-            RefreshScanner(lstTemp.Where(p => p.Channel == AnalyzerChannelType.HemaChannel||p.Channel == AnalyzerChannelType.CellaVisionChannel).ToList());
+            RefreshScanner(lstTemp.Where(p => p.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.HemaChannel||p.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.CellaVisionChannel).ToList());
 
             RefreshCellaVisionOrderSetup();
         }

@@ -302,7 +302,7 @@ namespace LabXpertDmuClient
             setupHemaScanner.Rows.Clear();
             // 半自动大板是分析仪是 HemaScanner 通道类型的
             List<AnalyzerViewModel> hemaScannerModels = analyzerModels == null ? new List<AnalyzerViewModel>()
-                : analyzerModels.Where(p => p.Channel == AnalyzerChannelType.HemaChannel).ToList();
+                : analyzerModels.Where(p => p.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.HemaChannel).ToList();
             foreach (AnalyzerViewModel model in hemaScannerModels)
             {
                 if (model.IVDs != null && model.IVDs.Count > 0)

@@ -132,7 +132,7 @@ namespace LabXpertDmuClient
                 bool flag = true;
                 var analyzers = ClientServiceOP.Instance.AnalyzerManagerService.GetAnalyzers();
                 List<AnalyzerInfo> analyzersOld = analyzers == null ? new List<AnalyzerInfo>() : analyzers.ToList();
-                var analyzerOld = analyzersOld.FirstOrDefault(p => p.Channel == AnalyzerChannelType.CellaVisionChannel);
+                var analyzerOld = analyzersOld.FirstOrDefault(p => p.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.CellaVisionChannel);
                 if (analyzerOld != null && analyzerOld.IVDs != null && analyzerOld.IVDs.Length > 0)
                 {
                     var ivd = analyzerOld.IVDs[0];
@@ -342,7 +342,7 @@ namespace LabXpertDmuClient
             {
                 return this.cellaVisionScannerPort;
             }
-            var currentCellaVision = analyzerModels.FirstOrDefault(p => p.Channel == AnalyzerChannelType.CellaVisionChannel);
+            var currentCellaVision = analyzerModels.FirstOrDefault(p => p.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.CellaVisionChannel);
             if (currentCellaVision != null)
             {
                 if (currentCellaVision.IVDs != null && currentCellaVision.IVDs.Count > 0)

@@ -1403,11 +1403,11 @@ namespace LabXpertDmuClient
                 {
                     if (this.cbxComTcpType.Checked)
                     {
-                        channelChanged = lisModel.CommunicationInfo.ChannelType != CommunicationChannel.TcpServer;
+                        channelChanged = lisModel.CommunicationInfo.ChannelType != Quavito.Hematology.CommonTypes.CommunicationChannel.TcpServer;
                     }
                     else
                     {
-                        channelChanged = lisModel.CommunicationInfo.ChannelType != CommunicationChannel.TcpClient;
+                        channelChanged = lisModel.CommunicationInfo.ChannelType != Quavito.Hematology.CommonTypes.CommunicationChannel.TcpClient;
 
                         if (!channelChanged)
                         {
@@ -1419,7 +1419,7 @@ namespace LabXpertDmuClient
                 }
                 else
                 {
-                    channelChanged = channelChanged || lisModel.CommunicationInfo.ChannelType != CommunicationChannel.Files;
+                    channelChanged = channelChanged || lisModel.CommunicationInfo.ChannelType != Quavito.Hematology.CommonTypes.CommunicationChannel.Files;
                     channelChanged =
                         channelChanged ||
                         !String.Equals(lisModel.CommunicationInfo.ResultDirectory, this.txtResultDir.Text, StringComparison.CurrentCultureIgnoreCase);
@@ -1643,7 +1643,7 @@ namespace LabXpertDmuClient
                 this.ipAddrCtrl.Text = this.lisModel.CommunicationInfo.IPAddress;
                 this.txtPort.Text = this.lisModel.CommunicationInfo.Port.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 this.txtResultPort.Text = this.lisModel.CommunicationInfo.ResultPort.ToString(System.Globalization.CultureInfo.InvariantCulture);
-                this.cbxComTcpType.Checked = this.lisModel.CommunicationInfo.ChannelType == CommunicationChannel.TcpServer;
+                this.cbxComTcpType.Checked = this.lisModel.CommunicationInfo.ChannelType == Quavito.Hematology.CommonTypes.CommunicationChannel.TcpServer;
 
                 IEnumerable<LisProtocolDescription> dict = ClientServiceOP.Instance.LisManagerService.ProtocolDictionary;
                 // The stored ProtocolVersion is the Name written by GetProtocolItem. It is
@@ -1672,7 +1672,7 @@ namespace LabXpertDmuClient
                     this.cmb6000Version.SelectedItem = item.Version;
                 }
 
-                bool isAFileChannel = this.lisModel.CommunicationInfo.ChannelType == CommunicationChannel.Files;
+                bool isAFileChannel = this.lisModel.CommunicationInfo.ChannelType == Quavito.Hematology.CommonTypes.CommunicationChannel.Files;
                 CommunicationCatalogs catalogs = ClientServiceOP.Instance.LisManagerService.CommunicationCatalogs;
                 //Ack同步通信
                 this.cbxAck.Enabled = catalogs.IsAckEnabled(!isAFileChannel, this.IsHl7Protocol(protocolName));

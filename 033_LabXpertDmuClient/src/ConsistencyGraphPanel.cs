@@ -247,7 +247,7 @@ namespace LabXpertDmuClient
                 rowDrawData.L2Value = 0.67f;
                 foreach (var ins in instruments)
                 {
-                    if (targetType == TargetValueType.TargetIvdResult && ins.IsTargetIvd)
+                    if (targetType == Quavito.Hematology.CommonTypes.TargetValueType.TargetIvdResult && ins.IsTargetIvd)
                         continue;
                     var insPair = new Pair<string, string>(ins.SerialNo, ins.Name);
                     rowDrawData.InstrumentSerialNoPairs.Add(insPair);
@@ -365,7 +365,7 @@ namespace LabXpertDmuClient
             var serialNos = new List<string>();
             // Under IvdGroup the target instrument only supplies target values, so it gets no
             // points of its own. This matches the rows built in GetConsistencyRowDrawData.
-            if (targetType == TargetValueType.TargetIvdResult)
+            if (targetType == Quavito.Hematology.CommonTypes.TargetValueType.TargetIvdResult)
             {
                 serialNos = curCondition.GroupInfo.IvdInfos.Where(p => !p.IsTargetIvd).Select(p => p.SerialNo).ToList();
             }

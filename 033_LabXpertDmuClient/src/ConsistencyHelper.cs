@@ -357,7 +357,7 @@ namespace LabXpertDmuClient
                 groupData.GroupName = model.GroupName;
                 groupData.Identifier = model.GroupIdentifier;
                 groupData.Expanded = true;
-                groupData.AvgAsTarget = model.TargetValType == TargetValueType.IvdsMeanValue;
+                groupData.AvgAsTarget = model.TargetValType == Quavito.Hematology.CommonTypes.TargetValueType.IvdsMeanValue;
                 ivdDatas = new List<ConsistencyIVDData>();
                 foreach (ConsistencyGroupIVDInfoDto ivd in model.Ivds)
                 {

@@ -635,7 +635,7 @@ namespace LabXpertDmuClient
                 // iModule give 2 + 3 × (1 + 4) = 17 rows.
                 foreach (ConsistencyGroupInControlParamRange paramRange in paramRanges)
                 {
-                    if (curGroup.TargetType == TargetValueType.IvdsMeanValue)
+                    if (curGroup.TargetType == Quavito.Hematology.CommonTypes.TargetValueType.IvdsMeanValue)
                     {
                         int idx0 = this.dgvList.Rows.Add();
                         this.dgvList.Rows[idx0].Tag = new ParamRowTag(paramRange.ParamName, string.Empty,string.Empty,true, true);

@@ -135,7 +135,7 @@ namespace LabXpertDmuClient
             // A full refresh takes precedence: any open edit is cancelled first, then the
             // collection reloads and the rest of this tick (updates, appends, alarms, current
             // sample) is skipped.
-            if (CollectionState.ForceFresh == (ret.State & CollectionState.ForceFresh))
+            if (Quavito.Hematology.CommonTypes.CollectionState.ForceFresh == (ret.State & Quavito.Hematology.CommonTypes.CollectionState.ForceFresh))
             {
                 if (this.sampleViewModel != null && this.sampleViewModel.IsEditing)
                 {
@@ -147,7 +147,7 @@ namespace LabXpertDmuClient
             }
 
             // 集合样本刷新
-            if (CollectionState.NeedFresh == (ret.State & CollectionState.NeedFresh))
+            if (Quavito.Hematology.CommonTypes.CollectionState.NeedFresh == (ret.State & Quavito.Hematology.CommonTypes.CollectionState.NeedFresh))
             {
                 List<string> dirtyIds = ClientServiceOP.Instance.SampleManagerService.GetDirtySamples(sampleSpecification.CusSampleTabType);
                 if (dirtyIds != null && dirtyIds.Count > 0)
@@ -158,7 +158,7 @@ namespace LabXpertDmuClient
 
             // Flags are tested separately, so one tick can report both updated and appended
             // samples.
-            if (CollectionState.True == (ret.State & CollectionState.True))
+            if (Quavito.Hematology.CommonTypes.CollectionState.True == (ret.State & Quavito.Hematology.CommonTypes.CollectionState.True))
             {
                 this.collectionModel.RaiseSampleCollectionAdded(ret.AddSamples);
             }

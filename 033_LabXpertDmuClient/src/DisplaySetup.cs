@@ -486,7 +486,7 @@ namespace LabXpertDmuClient
 					var cdName = info.Name;
 					return string.IsNullOrEmpty(cdName) ? info.ControlDevice.IP : cdName;
 				}
-				if (info.Channel == AnalyzerChannelType.CommportChannel)
+				if (info.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.CommportChannel)
 				{
 					// Comm-port analyzers read IVDs[0], so they need at least one IVD entry. The
 					// name falls back to the serial number.

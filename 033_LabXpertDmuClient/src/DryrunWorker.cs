@@ -84,7 +84,7 @@ namespace LabXpertDmuClient
                 {
                     SpecialistDryRunResult dryRunResult = this.model.DryRunReturnFormattedSample(index);
                     // A null result counts as a failure, the same as any result other than OK.
-                    if (dryRunResult != null && dryRunResult.Result == DryRunResult.Success)
+                    if (dryRunResult != null && dryRunResult.Result == Quavito.Hematology.CommonTypes.DryRunResult.Success)
                     {
                         this.dryRunSampleTempFileManager.WriteLine(dryRunResult.FormattedResult);
                     }

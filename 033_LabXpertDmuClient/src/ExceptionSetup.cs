@@ -50,7 +50,7 @@ namespace LabXpertDmuClient
             {
                 foreach (DataGridViewRow dgvRow in dgvList.Rows)
                 {
-                    if (item.Alert == (AbnormalAlert)(dgvRow.Cells[colName.Index].Tag))
+                    if (item.Alert == (Quavito.Hematology.CommonTypes.AbnormalAlert)(AbnormalAlert)(dgvRow.Cells[colName.Index].Tag))
                     {
                         // The row keeps its model so that GetData updates the same object and
                         // keeps its other fields, such as the rates.

@@ -1348,8 +1348,8 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            // Only Format errors are shown. Any other non-success code returns without a prompt.
-            if (info.Code != PrintPlatform.PrintFun.PrintErrorCode.Format)
+            // Only template errors are shown. Any other non-success code returns without a prompt.
+            if (info.Code != PrintPlatform.PrintFun.PrintErrorCode.TemplateError)
             {
                 return;
             }
@@ -1358,7 +1358,7 @@ namespace LabXpertDmuClient
             try
             {
                 // The state timer keeps ticking every 10 s while this modal box is open. The flag
-                // stops a later Format error from opening a second box on top of it.
+                // stops a later template error from opening a second box on top of it.
                 if (isPromptingPrintError)
                 {
                     return;

@@ -490,7 +490,7 @@ namespace LabXpertDmuClient
             // The tip is shown only after a successful edit whose WBC series exceeded its limit
             // with a positive percent sum. RowCount > 6 ensures the row index 6 passed to ShowTips
             // exists.
-            if (editResult != null && editResult.IsSuccess && editResult.EditWbcsResult == EditWbcSeriesResult.EditWbcsPercentAndSumNoEqualHundred &&
+            if (editResult != null && editResult.IsSuccess && editResult.EditWbcsResult == Quavito.Hematology.CommonTypes.EditWbcSeriesResult.EditWbcsPercentAndSumNoEqualHundred &&
                 editResult.WbcsPercentSum > 0 &&
                 this.dgvTests.RowCount > 6)
             {

@@ -189,8 +189,8 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            this.rdoNumPad.Checked = CounterKeysType.NumPadKeys == this.model.CounterKeysType;
-            this.rdoFuncKey.Checked = CounterKeysType.FuncKeys == this.model.CounterKeysType;
+            this.rdoNumPad.Checked = Quavito.Hematology.CommonTypes.CounterKeysType.NumPadKeys == this.model.CounterKeysType;
+            this.rdoFuncKey.Checked = Quavito.Hematology.CommonTypes.CounterKeysType.FuncKeys == this.model.CounterKeysType;
             this.chkEnableErrorAlarm.Checked = this.model.ErrorAlarmEnabled;
 
             this.wbcCalcControl.KeysType = (Quavito.Hematology.LabXpertServices.CounterKeysType)this.model.CounterKeysType;
@@ -206,10 +206,10 @@ namespace LabXpertDmuClient
                 return false;
             }
 
-            // Only two states exist: if neither radio is checked, the type counts as ByFunKey.
+            // Only two states exist: if neither radio is checked, the type counts as FuncKeys.
             CounterKeysType keysType = this.rdoNumPad.Checked ? CounterKeysType.NumPadKeys : CounterKeysType.FuncKeys;
 
-            return keysType != this.model.CounterKeysType ||
+            return keysType != (CounterKeysType)this.model.CounterKeysType ||
                 this.chkEnableErrorAlarm.Checked != this.model.ErrorAlarmEnabled ||
                 !IsEqual(this.NumPadData, this.wbcCalcControl.NumPadData) || 
                 !IsEqual(this.FuncData, this.wbcCalcControl.FuncData);

@@ -6,6 +6,7 @@ using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.ClientCommonTypes;
 
 using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;

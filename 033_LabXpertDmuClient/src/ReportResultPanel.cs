@@ -13,6 +13,7 @@ using Quavito.Hematology.CustomControls;
 
 
 using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;

@@ -6,6 +6,7 @@ using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     /// <summary>

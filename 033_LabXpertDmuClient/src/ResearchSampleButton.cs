@@ -9,6 +9,7 @@ using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.ConfigService;
 using Timer = System.Timers.Timer;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     /// <summary>

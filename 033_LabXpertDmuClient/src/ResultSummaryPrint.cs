@@ -110,7 +110,7 @@ namespace LabXpertDmuClient
             // Next free table row; each printed sample advances it past its own separator.
             int printRow = 0;
 
-            EnvironmentConfig environmentConfig = ConfigProvider.ReadConfig<EnvironmentConfig>();
+            Quavito.Hematology.ClientCommonTypes.EnvironmentConfig environmentConfig = ConfigProvider.ReadConfig<Quavito.Hematology.ClientCommonTypes.EnvironmentConfig>();
             string rowSepStr = "------------------------------------------------------------------------------------------------------------------------------------------------";
             // The separator line is longer for any UI language other than Chinese.
             if (environmentConfig.CurrLanguage != MRLanguageType.Chinese)
@@ -321,7 +321,7 @@ namespace LabXpertDmuClient
             // patient & sample info
             if (tmpPInfo != null)
             {
-                EnvironmentConfig environmentConfig = ConfigProvider.ReadConfig<EnvironmentConfig>();
+                Quavito.Hematology.ClientCommonTypes.EnvironmentConfig environmentConfig = ConfigProvider.ReadConfig<Quavito.Hematology.ClientCommonTypes.EnvironmentConfig>();
 
                 printFun.SetPrintTableData(rowBaseIndex, 0, tmpPInfo.PatientID);
                 printFun.SetPrintTableData(rowBaseIndex, 1, tmpPInfo.AnimalType);

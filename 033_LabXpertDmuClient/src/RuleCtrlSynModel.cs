@@ -38,7 +38,7 @@ namespace LabXpertDmuClient
             {
                 name = value;
                 // Raised on every assignment, even when the value is unchanged.
-                ModelDataChanged.RaiseEvent(this);
+                DelegateHelper.RaiseEvent(ModelDataChanged, this);
             }
         }
         public bool Enable
@@ -47,7 +47,7 @@ namespace LabXpertDmuClient
             set
             {
                 enable = value;
-                ModelDataChanged.RaiseEvent(this);
+                DelegateHelper.RaiseEvent(ModelDataChanged, this);
             }
         }
         public string IgnoreParamRange
@@ -56,7 +56,7 @@ namespace LabXpertDmuClient
             set
             {
                 ignoreParamRange = value;
-                ModelDataChanged.RaiseEvent(this);
+                DelegateHelper.RaiseEvent(ModelDataChanged, this);
             }
         }
         public string IgnoreFlag
@@ -65,7 +65,7 @@ namespace LabXpertDmuClient
             set
             {
                 ignoreFlag = value;
-                ModelDataChanged.RaiseEvent(this);
+                DelegateHelper.RaiseEvent(ModelDataChanged, this);
             }
         }
         public string Msg
@@ -82,7 +82,7 @@ namespace LabXpertDmuClient
             set
             {
                 recheckInstruction = value;
-                ModelDataChanged.RaiseEvent(this);
+                DelegateHelper.RaiseEvent(ModelDataChanged, this);
             }
         }
 

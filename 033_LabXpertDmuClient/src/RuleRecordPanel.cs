@@ -8,6 +8,7 @@ using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.PublicControls;
 
+using RouteDataModel = Quavito.Hematology.Applications.RouteDataModel;
 namespace LabXpertDmuClient
 {
     /// <summary>

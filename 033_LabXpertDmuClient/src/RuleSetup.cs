@@ -1087,7 +1087,7 @@ namespace LabXpertDmuClient
 
             // Rule statistics is offered only in normal mode, with edit rights, and only when the
             // configured language is Chinese.
-            EnvironmentConfig envConfig = ConfigProvider.ReadConfig<EnvironmentConfig>();
+            Quavito.Hematology.ClientCommonTypes.EnvironmentConfig envConfig = ConfigProvider.ReadConfig<Quavito.Hematology.ClientCommonTypes.EnvironmentConfig>();
             BtnRuleStatisticsItem.Visible =
                 (mode != SpecialistOperateMode.DryRun) && viewModel != null && viewModel.CanEdit
                 && (envConfig.CurrLanguage == MRLanguageType.Chinese);

@@ -9,6 +9,7 @@ using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.PublicControls;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     /// <summary>

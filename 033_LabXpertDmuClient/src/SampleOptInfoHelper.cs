@@ -4,6 +4,7 @@ using System.Linq;
 using Quavito.Hematology.Utility;
 
 using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;

@@ -7,6 +7,9 @@ using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 
+using SampleTabType = Quavito.Hematology.CommonTypes.SampleTabType;
+using SampleScanState = Quavito.Hematology.CommonTypes.SampleScanState;
+using SampleTabPrintState = Quavito.Hematology.CommonTypes.SampleTabPrintState;
 namespace LabXpertDmuClient
 {
     /// <summary>

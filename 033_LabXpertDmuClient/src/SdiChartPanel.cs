@@ -1,3 +1,4 @@
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using System;

@@ -8,6 +8,7 @@ using Quavito.Hematology.Logger;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     /// <summary>

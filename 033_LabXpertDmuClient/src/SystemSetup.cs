@@ -13,6 +13,7 @@ using System.Data;
 using Quavito.Hematology.CustomControls;
 using System.Linq.Expressions;
 
+using UserInfo = Quavito.Hematology.CommonTypes.UserInfo;
 namespace LabXpertDmuClient
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
     using System;

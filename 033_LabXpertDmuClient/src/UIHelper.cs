@@ -284,7 +284,7 @@ namespace LabXpertDmuClient
         public static string GenerateNameStr(string firstname, string lastname)
         {
             PersonNameFormat nameFormat = GetPersonNameFormat(DisplayConfigHelper.Instance.DisplayNameFormat);
-            MRLanguageType CurrLanguage = ConfigProvider.ReadConfig<EnvironmentConfig>().CurrLanguage;
+            MRLanguageType CurrLanguage = ConfigProvider.ReadConfig<Quavito.Hematology.ClientCommonTypes.EnvironmentConfig>().CurrLanguage;
             // RegionalSetting replaces the configured format with the default for the current
             // language and the current thread culture.
             if (DisplayConfigHelper.Instance.DisplayNameFormat == NameFormat.Default)
@@ -301,7 +301,7 @@ namespace LabXpertDmuClient
             PersonNameFormat nameFormat = GetPersonNameFormat(DisplayConfigHelper.Instance.DisplayNameFormat);
             if (DisplayConfigHelper.Instance.DisplayNameFormat == NameFormat.Default)
             {
-                MRLanguageType CurrLanguage = ConfigProvider.ReadConfig<EnvironmentConfig>().CurrLanguage;
+                MRLanguageType CurrLanguage = ConfigProvider.ReadConfig<Quavito.Hematology.ClientCommonTypes.EnvironmentConfig>().CurrLanguage;
                 nameFormat = CultureHelper.GetDefaultNameFormat(CurrLanguage, CultureInfo.CurrentCulture);
             }
             return nameFormat;

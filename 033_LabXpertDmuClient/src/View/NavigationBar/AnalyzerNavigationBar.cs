@@ -9,6 +9,7 @@ using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
 
+using NetState = Quavito.Hematology.CommonTypes.NetState;
 namespace LabXpertDmuClient.View.NavigationBar
 {
     /// <summary>

@@ -369,7 +369,7 @@ namespace LabXpertDmuClient
                 // Blood mode is shown only once the current test has an analyse time.
                 if (testModel.AnalyseInfo.AnalyseTime != null)
                 {
-                    bloodMode = UIHelper.GetBloodModeString(testModel.AnalyseInfo.BloodMode);
+                    bloodMode = UIHelper.GetBloodModeString((BloodMode)testModel.AnalyseInfo.BloodMode);
                 }
             }
 
@@ -554,7 +554,7 @@ namespace LabXpertDmuClient
             {
                 if (testModel.AnalyseInfo.AnalyseTime != null)
                 {
-                    bloodMode = UIHelper.GetBloodModeString(testModel.AnalyseInfo.BloodMode);
+                    bloodMode = UIHelper.GetBloodModeString((BloodMode)testModel.AnalyseInfo.BloodMode);
                 }
             }
             string patientMedNo = info == null ? string.Empty : info.PatientID;
@@ -564,13 +564,13 @@ namespace LabXpertDmuClient
             string diagnosis = info == null ? string.Empty : info.Diagnosis;
             string analysisModel = testModel == null ? string.Empty : testModel.AnalyseModeText;
             List<TitleLabelItem> list = new List<TitleLabelItem>();
-            list.Add(new TitleLabelItem(ResManager.GetString("IDS_TITLE_PATIENT_NAME") + colon, patientName));
-            list.Add(new TitleLabelItem(ResManager.GetString("IDS_TITLE_GENDER") + colon, patientGender));
-            list.Add(new TitleLabelItem(ResManager.GetString("IDS_TITLE_AGE") + colon, patientAgeStr));
-            list.Add(new TitleLabelItem(ResManager.GetString("IDS_SAMPLE_INFO_MEDICAL_RECCORD_NO") + colon, patientMedNo));
-            list.Add(new TitleLabelItem(ResManager.GetString("IDS_TITLE_BLOOD_MODE") + colon, bloodMode));
+            list.Add(new TitleLabelItem(ResManager.GetString("IDS_TITLE_PATIENT_NAME") + colon, patientName, false, false, false));
+            list.Add(new TitleLabelItem(ResManager.GetString("IDS_TITLE_GENDER") + colon, patientGender, false, false, false));
+            list.Add(new TitleLabelItem(ResManager.GetString("IDS_TITLE_AGE") + colon, patientAgeStr, false, false, false));
+            list.Add(new TitleLabelItem(ResManager.GetString("IDS_SAMPLE_INFO_MEDICAL_RECCORD_NO") + colon, patientMedNo, false, false, false));
+            list.Add(new TitleLabelItem(ResManager.GetString("IDS_TITLE_BLOOD_MODE") + colon, bloodMode, false, false, false));
             list.Add(new TitleLabelItem(ResManager.GetString("IDS_ANALYSIS_MODE") + colon, analysisModel, false, false, true));
-            list.Add(new TitleLabelItem(ResManager.GetString("IDS_TITLE_DEPARTMENT") + colon, department));
+            list.Add(new TitleLabelItem(ResManager.GetString("IDS_TITLE_DEPARTMENT") + colon, department, false, false, false));
             list.Add(new TitleLabelItem(ResManager.GetStrOrId("IDS_TITLE_DIAGNOSIS") + colon, diagnosis, true, true, false));
             this.lblPatientInfo.SetData(list);
         }

@@ -7,13 +7,13 @@ namespace LabXpertDmuClient
     public class A1cResultControl : ParamResultControl
     {
         /// <summary>
-        /// A1c views keep only the status, name, flag, result and unit columns, and show A1c and
-        /// combined HbA1c parameters.
+        /// A1c views keep only the status, name, flag, result and unit columns, and show the
+        /// reported parameters.
         /// </summary>
         protected override void LoadTestParam()
         {
             this.AdjustColumns(new List<string>() { ColStatus, ColParamName, ColFlag, ColResult, ColUnit });
-            this.displyParamTypes = new List<ParamUseType>() { ParamUseType.A1c, ParamUseType.HbA1cInCombine };
+            this.displyParamTypes = new List<ParamUseType>() { ParamUseType.RePort };
         }
     }
 }

@@ -105,7 +105,7 @@ namespace LabXpertDmuClient
                     {
                         // Groups without rules get empty arrays so that each setup page has data
                         // to load.
-                        model.ExceptionDeltaCheckModels = new DeltaCheckModels() { ParamDeltaCheckModels = new ParamDeltaCheckModel[] { }, AlertDeltaCheckModels = new AlertDeltaCheckModel[] { } };
+                        model.ExceptionDeltaCheckModels = new DeltaCheckModels() { ParamDeltaCheckModels = new List<ParamDeltaCheckModel>(), AlertDeltaCheckModels = new List<AlertDeltaCheckModel>() };
                     }
                 }
                 FreshData();

@@ -117,8 +117,8 @@ namespace LabXpertDmuClient
             // The sub-pages' GetData must return exactly these array types, or the casts fail.
             return new DeltaCheckModels
             {
-                ParamDeltaCheckModels = (ParamDeltaCheckModel[])this.paramDeltaCheckSetup.GetData(),
-                AlertDeltaCheckModels = (AlertDeltaCheckModel[])this.alertDeltaCheckSetup.GetData()
+                ParamDeltaCheckModels = new List<ParamDeltaCheckModel>((ParamDeltaCheckModel[])this.paramDeltaCheckSetup.GetData()),
+                AlertDeltaCheckModels = new List<AlertDeltaCheckModel>((AlertDeltaCheckModel[])this.alertDeltaCheckSetup.GetData())
             };
         }
 

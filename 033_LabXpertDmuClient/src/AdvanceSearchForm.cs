@@ -274,8 +274,8 @@ namespace LabXpertDmuClient
 
             Conditon = new DBQueryCondition()
             {
-                startDateTime = startDateTimePicker.Value,
-                endDateTime = endDateTimePicker.Value,
+                StartDateTime = startDateTimePicker.Value,
+                EndDateTime = endDateTimePicker.Value,
                 Department = cmbDepartment.Text.Trim(),
                 Remark = tbRemark.Text.Trim(),
                 Auditer = tbAuditer.Text.Trim(),
@@ -286,13 +286,13 @@ namespace LabXpertDmuClient
                 Submiter = tbSender.Text.Trim(),
                 Tester = tbTester.Text.Trim(),
                 IsResearchSample = ckbResearchSample.Checked,
-                state = new SampleState[] { SampleState.confirmed, SampleState.reviewed, SampleState.submitted, SampleState.downloaded, SampleState.validated, SampleState.transferred, SampleState.deleted, SampleState.rawdata, SampleState.analyzed },
+                State = DBQueryCondition.GetDefaultQueryConditionSampleStates(),
                 PatientLastName = tbLastName.Text.Trim(),
                 SerialNumber = tbSeriousNum.Text.Trim(),
-                FilterIvds = ivdFilterControl.SelectedIvds,
+                FilterIvds = new List<string>(ivdFilterControl.SelectedIvds),
                 ParamConditon = paramConditon.ToArray(),
                 IsFamilyNameFirst = UIHelper.IsFamilyNameFirst(),
-                ReportTypes = GetCheckReportTypes(),
+                ReportTypes = new List<ReportType>(GetCheckReportTypes()),
                 InnerFlagAlarmExpression = RuleCtrDataTanslater.FlagRuleToTrans(this.GetFlagExpressionText()),
                 AnimalType = tbAnimalType.Text.Trim(),
                 OwnerName = tbOwnerName.Text.Trim()
@@ -620,7 +620,7 @@ namespace LabXpertDmuClient
             if (null == advancedQuerySupportFlags)
                 return;
 
-            using (var advanceFlagRuleForm = new AdvanceFlagRuleForm(advancedQuerySupportFlags.ToList(), checkedReportTypes))
+            using (var advanceFlagRuleForm = new FlagRuleForm(advancedQuerySupportFlags.ToList()))
             {
                 advanceFlagRuleForm.RuleCtrFlagViewExp = GetFlagExpressionText();
                 // The read-only expression box changes only when the rule editor returns OK.

@@ -19,7 +19,7 @@ namespace LabXpertDmuClient
 
             Quavito.Hematology.Utility.PatientAgeCalculator.AgeType srcAgeType = Quavito.Hematology.Utility.PatientAgeCalculator.AgeType.None;
             string ageString = String.Empty;
-            Quavito.Hematology.Utility.PatientAgeCalculator.CalculateAge(birthday.Value, analyze, ref ageString, ref srcAgeType);
+            Quavito.Hematology.Utility.PatientAgeCalculator.CalculateAge(birthday.Value, analyze, out ageString, out srcAgeType);
             double dt = 0;
             if (Double.TryParse(ageString, out dt))
             {

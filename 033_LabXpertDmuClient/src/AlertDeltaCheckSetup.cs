@@ -53,7 +53,7 @@ namespace LabXpertDmuClient
         public override void SetData(object data)
         {
             var temp = data as AlertDeltaCheckModel[];
-            this.SrcDic = GetJsonDicFromArray<AlertDeltaCheckModel>(temp, "Alert");
+            this.SrcDic = GetJsonDicFromArray(temp, "Alert");
             this.curList = GetListFromJsonDic<AlertDeltaCheckModel>(this.SrcDic);
             this.FreshList();
         }
@@ -101,7 +101,7 @@ namespace LabXpertDmuClient
             this.SaveDataGridViewData();
             if (SrcDic != null && this.curList != null && SrcDic.Count == this.curList.Count)
             {
-                var dicCurrent = GetJsonDicFromArray<AlertDeltaCheckModel>(this.curList.ToArray(), "Alert");
+                var dicCurrent = GetJsonDicFromArray(this.curList.ToArray(), "Alert");
                 return HasChange(SrcDic, dicCurrent);
             }
 
@@ -163,11 +163,11 @@ namespace LabXpertDmuClient
 
                     foreach (var item in tlist)
                     {
-                        tDeltaCheckModel = this.curList.Find(t => t.Alert == item);
+                        tDeltaCheckModel = this.curList.Find(t => t.Alert == (Quavito.Hematology.CommonTypes.AbnormalAlert)item);
 
                         if (tDeltaCheckModel == null)
                         {
-                            lstAlert.Add(new AlertDeltaCheckModel() { Alert = item, Comments = string.Empty });
+                            lstAlert.Add(new AlertDeltaCheckModel() { Alert = (Quavito.Hematology.CommonTypes.AbnormalAlert)item, Comments = string.Empty });
                         }
                         else
                         {

@@ -104,13 +104,10 @@ namespace LabXpertDmuClient
             // the cast.
             foreach (MRCheckBox chk in ctrl.Controls)
             {
-                // The FLAG_PLT_CLUMP box stands for both clump values. It is checked if either is
-                // saved, and reading it back gives FLAG_PLT_CLUMP.
                 if ((AbnormalAlert)chk.Tag == AbnormalAlert.PltClump)
                 {//配置工具：Q：文件抽取中的名称为Q，服务端的枚举名称为R
                     //配置工具：Q：页面上只有报警项目Q，不再有R
-                    if (list.Contains(AbnormalAlert.PltClump) ||
-                        list.Contains(AbnormalAlert.PltClump))
+                    if (list.Contains(AbnormalAlert.PltClump))
                     {
                         chk.Checked = true;
                     }

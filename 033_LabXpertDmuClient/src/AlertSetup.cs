@@ -94,19 +94,7 @@ namespace LabXpertDmuClient
                     AlertModel tmpModel = null;
                     foreach (AbnormalAlert alert in qrSelectedAlerts)
                     {
-
-                        // Both clump values match one stored model, so a message and rates saved
-                        // under either value are kept.
-                        if (alert == AbnormalAlert.PltClump || alert == AbnormalAlert.PltClump)
-                        {//配置工具：Q：文件抽取中的名称为Q，服务端的枚举名称为R
-                            //配置工具：Q：页面上只有报警项目Q，不再有R
-                            tmpModel = curList.Find(t => t.Alert == Quavito.Hematology.CommonTypes.AbnormalAlert.PltClump ||
-                                                            t.Alert == Quavito.Hematology.CommonTypes.AbnormalAlert.PltClump);
-                        }
-                        else
-                        {
-                            tmpModel = curList.Find(t => t.Alert == (Quavito.Hematology.CommonTypes.AbnormalAlert)alert);
-                        }
+                        tmpModel = curList.Find(t => t.Alert == (Quavito.Hematology.CommonTypes.AbnormalAlert)alert);
                         // Existing models keep their message and rates, and new flags start with
                         // an empty message. Unchecked flags are dropped, and row order follows the
                         // dialog's group order.

@@ -90,7 +90,7 @@ namespace LabXpertDmuClient
                     // The flow line name is saved with the ID so that the two stay paired in the
                     // config.
                     config.FlowLineName = ClientServiceOP.Instance.AnalyzerManagerService.GetFlowLineNameByAnalyzerID(bindingAnalyzerID);
-                    if (config.UpdateConfig())
+                    if (config.UpdateConfig(false))
                     {
                         GenericLogger<TraceLogger>.RecordInfo("Binding Analyzer Revised: old analyzer is {0}, new analyzer is {1}, alternative analyzers is {2}", oldBindingAnalyzer, bindingAnalyzerID, string.Join(", ", allAnalyzerIDs));
                         RaiseAnalyzerChanged();
@@ -148,7 +148,7 @@ namespace LabXpertDmuClient
             if (config.BindingAnalyzer != analyzerID) {
                 config.BindingAnalyzer = analyzerID;
                 config.FlowLineName = ClientServiceOP.Instance.AnalyzerManagerService.GetFlowLineNameByAnalyzerID(analyzerID);
-                ret = config.UpdateConfig();
+                ret = config.UpdateConfig(false);
                 if (ret)
                     RaiseAnalyzerChanged();
             }
@@ -166,7 +166,7 @@ namespace LabXpertDmuClient
             string realAnalyzerName = ClientServiceOP.Instance.AnalyzerManagerService.GetFlowLineNameByAnalyzerID(analyzerID);
             if (analyzerName != realAnalyzerName) {
                 config.FlowLineName = realAnalyzerName;
-                if (config.UpdateConfig()) {
+                if (config.UpdateConfig(false)) {
                     GenericLogger<TraceLogger>.RecordInfo("AnalyzerCfgModel.TryUpdateBindingAnalyzerName: name={0}, realFlowLineName={1}", analyzerName, realAnalyzerName);
                 } else
                 {

@@ -67,7 +67,7 @@ namespace LabXpertDmuClient
         /// </summary>
         public AnalyzerNavigationNode()
         {
-            InstrumentCategory = InstrumentCategory.Unknown;
+            InstrumentCategory = InstrumentCategory.UnKnown;
             InstrummentType = string.Empty;
             AnalyzerName = string.Empty;
             AnalyzerIdentifier = string.Empty;
@@ -179,7 +179,7 @@ namespace LabXpertDmuClient
                 throw new System.ArgumentNullException("AnalyzerNavigationConfig.ToConfigObject.storeObject");
             }
 
-            InstrumentCategory = InstrumentCategory.Unknown;
+            InstrumentCategory = InstrumentCategory.UnKnown;
             InstrummentType = string.Empty;
             AnalyzerName = string.Empty;
             AnalyzerIdentifier = string.Empty;
@@ -203,7 +203,7 @@ namespace LabXpertDmuClient
             if (storeObject.Keys.Contains(fieldmaps[2]))
             {
                 InstrummentType = storeObject[fieldmaps[2]].ValueNode;
-                InstrumentCategory = AnalyzerHelper.GetInstrumentCategoryFromInstrumentType(InstrummentType);
+                InstrumentCategory = (Quavito.Hematology.LabXpertServices.InstrumentCategory)AnalyzerHelper.GetInstrumentCategoryFromInstrumentType(AnalyzerHelper.GetInstrumentTypeFromStr(InstrummentType));
             }
 
             if (storeObject.Keys.Contains(fieldmaps[3]))

@@ -59,8 +59,8 @@ namespace LabXpertDmuClient
 
             }
 
-            // Only LAN models go to the line grid. LIS goes to the LIS grid, SERIALPORT and
-            // CELLAVISION go to the scanner grid, and other channels are not shown.
+            // Only comm-port models go to the line grid. LIS goes to the LIS grid, the hema and
+            // CellaVision channels go to the scanner grid, and other channels are not shown.
             this.viewFlowData = lstTemp.Where(v => v.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.CommportChannel).ToList();
 
             RefreshFlowLine();
@@ -410,7 +410,7 @@ namespace LabXpertDmuClient
             }
 
             AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = Quavito.Hematology.CommonTypes.AnalyzerChannelType.LisChannel };
-            pvm.IVDs.Add(new IVDInfo() { SerialNo = string.Empty, InstrumentType = InstrumentType.LIS });
+            pvm.IVDs.Add(new IVDInfo() { SerialNo = string.Empty, InstrumentType = InstrumentType.None });
 
             this.dgvLis.Rows.Add(pvm.Name, pvm.IVDs[0].IP, string.Empty);
 
@@ -429,9 +429,9 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            // The model uses the SERIALPORT channel, while the instrument type is CellaVision.
+            // The model uses the hema channel and the hema slide scanner instrument type.
             AnalyzerViewModel pvm = new AnalyzerViewModel() { Channel = Quavito.Hematology.CommonTypes.AnalyzerChannelType.HemaChannel };
-            pvm.IVDs.Add(new IVDInfo() { SerialNo = string.Empty, InstrumentType = InstrumentType.CellaVision, ReceiveDir= string.Empty, SendDir= string.Empty });
+            pvm.IVDs.Add(new IVDInfo() { SerialNo = string.Empty, InstrumentType = InstrumentType.HemaSlideScanner, ReceiveDir= string.Empty, SendDir= string.Empty });
 
             var index = this.setupHemaScanner.Rows.Add(pvm.Name, pvm.IVDs[0].ReceiveDir, pvm.IVDs[0].SendDir);
 

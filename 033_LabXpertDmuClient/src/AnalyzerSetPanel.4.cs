@@ -292,7 +292,7 @@ namespace LabXpertDmuClient
                     // throws. BeginInvoke moves EndProgress onto the UI thread.
                     this.BeginInvoke((MethodInvoker)(() =>
                     {
-                        ProgressShowController.EndProgress(this, new WorkEndEventArgs(string.Empty));
+                        ProgressShowController.EndProgress(this, new WorkEndEventArgs(string.Empty, false));
                     }));
                 }
             };
@@ -300,7 +300,7 @@ namespace LabXpertDmuClient
             ProgressShowController.PrepareProgress(this, new PrepareWorkEventArgs(CustormType.Default));
             worker.RunWorkerAsync();
             ProgressShowController.BeginProgress(this, this, new BeginWorkEventArgs(ResManager.GetStrOrId("IDS_REFRESH_CONNECTION_IN_PROCESS"),
-                                                  20 * 1000));
+                                                  20 * 1000, false));
 
             if (!ret)
             {
@@ -658,7 +658,7 @@ namespace LabXpertDmuClient
                     this.BeginInvoke((MethodInvoker)(() =>
                     {
                         ProgressShowController.PrepareProgress(this, new PrepareWorkEventArgs(CustormType.Default));
-                        ProgressShowController.BeginProgress(this, this, new BeginWorkEventArgs(title, 11000));
+                        ProgressShowController.BeginProgress(this, this, new BeginWorkEventArgs(title, 11000, false));
                     }));
                     AnalyzerInfo[] lines = ClientServiceOP.Instance.AnalyzerManagerService.SearchAnalyzers();
                     list = AnalyzerHelper.DTO2ViewModel(lines);
@@ -667,7 +667,7 @@ namespace LabXpertDmuClient
                 {
                     this.BeginInvoke((MethodInvoker)(() =>
                     {
-                        ProgressShowController.EndProgress(this, new WorkEndEventArgs(string.Empty));
+                        ProgressShowController.EndProgress(this, new WorkEndEventArgs(string.Empty, false));
                     }));
                 }
             };

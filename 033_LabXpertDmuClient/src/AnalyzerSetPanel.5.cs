@@ -133,7 +133,7 @@ namespace LabXpertDmuClient
                 var analyzers = ClientServiceOP.Instance.AnalyzerManagerService.GetAnalyzers();
                 List<AnalyzerInfo> analyzersOld = analyzers == null ? new List<AnalyzerInfo>() : analyzers.ToList();
                 var analyzerOld = analyzersOld.FirstOrDefault(p => p.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.CellaVisionChannel);
-                if (analyzerOld != null && analyzerOld.IVDs != null && analyzerOld.IVDs.Length > 0)
+                if (analyzerOld != null && analyzerOld.IVDs != null && analyzerOld.IVDs.Count > 0)
                 {
                     var ivd = analyzerOld.IVDs[0];
                     if (ivd.Port == port)

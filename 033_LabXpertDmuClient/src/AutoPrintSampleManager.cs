@@ -93,7 +93,7 @@ namespace LabXpertDmuClient
                 }
                 if (ClientServiceOP.Instance.SampleManagerService.IsSampleTestNeedPrint(info))
                 {
-                    sampleModelDto = ClientServiceOP.Instance.SampleManagerService.GetSampleModelDtoWithoutHistoryResult(info.SampleId, info.Report, info.TestIdentifiers);
+                    sampleModelDto = ClientServiceOP.Instance.SampleManagerService.GetSampleModelDtoWithoutHistoryResult(info.SampleId, info.Report, info.TestIdentifiers.ToArray());
 
                     // No model for this sample: log it and go on with the next entry.
                     if (null == sampleModelDto)

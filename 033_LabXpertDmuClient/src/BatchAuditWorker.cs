@@ -153,8 +153,8 @@ namespace LabXpertDmuClient
                 ProgressShowController.BeginProgress(invoker,
                                                      this,
                                                      new BeginWorkEventArgs(Strings.GetStrOrId("IDS_CMD_VALIDATION"),
-                                                                            idsToAudit.Count, showCancel: false,
-                                                                            cancelClick: CancelWorker));
+                                                                            idsToAudit.Count, false,
+                                                                            CancelWorker));
             };
             invoker.BeginInvoke(act);
         }
@@ -174,7 +174,7 @@ namespace LabXpertDmuClient
         {
             Action act = () =>
             {
-                ProgressShowController.EndProgress(this, new WorkEndEventArgs(String.Empty));
+                ProgressShowController.EndProgress(this, new WorkEndEventArgs(String.Empty, false));
             };
             invoker.BeginInvoke(act);
         }

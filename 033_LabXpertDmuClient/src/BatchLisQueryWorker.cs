@@ -60,7 +60,7 @@ namespace LabXpertDmuClient
             Dictionary<string, OperateResult> lisQueryResult = new Dictionary<string, OperateResult>();
             foreach (var idToLisQuery in idsToLisQuery)
             {
-                lisQueryResult[idToLisQuery.Key] = OperateResult.Failed;
+                lisQueryResult[idToLisQuery.Key] = OperateResult.False;
             }
 
             try
@@ -83,7 +83,7 @@ namespace LabXpertDmuClient
                     }
 
                     lisQueryResult[idToLisQuery.Key] = ClientServiceOP.Instance.SampleManagerService.RunLisQuery(idToLisQuery.Key, idToLisQuery.Value);
-                    failCount += (OperateResult.Succeed == lisQueryResult[idToLisQuery.Key] ? 0 : 1);
+                    failCount += (OperateResult.True == lisQueryResult[idToLisQuery.Key] ? 0 : 1);
                     ++lisQueryCount;
                     // Posted for every query, whether or not the bar has begun.
                     this.Report(lisQueryCount);
@@ -104,7 +104,7 @@ namespace LabXpertDmuClient
                 this.EndProgress();
 
                 // An empty dictionary gives true here, so nothing is logged for it.
-                succeed = lisQueryResult.Values.All(c => c == OperateResult.Succeed);
+                succeed = lisQueryResult.Values.All(c => c == OperateResult.True);
                 e.Result = lisQueryResult;
             }
             finally

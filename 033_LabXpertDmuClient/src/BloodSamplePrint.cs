@@ -301,7 +301,7 @@ namespace LabXpertDmuClient
             if (null != chromaGram.Peaks)
             {
                 LoadChromatogram(printFun, chromaGram);
-                LoadChromaGramPeeks(printFun, chromaGram.Peaks);
+                LoadChromaGramPeeks(printFun, chromaGram.Peaks.ToArray());
             }
         }
 

@@ -2051,8 +2051,8 @@ namespace LabXpertDmuClient
             // locate search covers.
             var condition = new DBQueryCondition
                             {
-                                startDateTime = searchTimeRange[0],
-                                endDateTime = searchTimeRange[1],
+                                StartDateTime = searchTimeRange[0],
+                                EndDateTime = searchTimeRange[1],
                                 Department = string.Empty,
                                 Remark = string.Empty,
                                 Auditer = string.Empty,
@@ -2062,16 +2062,12 @@ namespace LabXpertDmuClient
                                 PatientName = string.Empty,
                                 Submiter = string.Empty,
                                 Tester = string.Empty,
-                                state = new[]
-                                        {
-                                            SampleState.AuditCancel, SampleState.Tested, SampleState.cancel, SampleState.AuditFailure,
-                                            SampleState.Audit, SampleState.Submited, SampleState.PreTest, SampleState.OrderBloodColl, SampleState.OrderUndefined
-                                        },
+                                State = DBQueryCondition.GetDefaultQueryConditionSampleStates(),
                                 PatientLastName = string.Empty,
                                 SerialNumber = string.Empty,
                                 IsFamilyNameFirst = UIHelper.IsFamilyNameFirst(),
 
-                                ReportTypes = e.ValidateReportTypes.ToArray()
+                                ReportTypes = e.ValidateReportTypes.ToList()
                             };
             return condition;
         }

@@ -163,7 +163,7 @@ namespace LabXpertDmuClient
                 string password = arg.Password;
                 LogOnType type = arg.Type;
                 clientCfg.Address = ipaddr;
-                updateClientCfgRes = clientCfg.UpdateConfig();
+                updateClientCfgRes = clientCfg.UpdateConfig(false);
                 // Nothing has been sent to the server yet. loginOk is still false, so the finally
                 // block writes the old address back.
                 if (!updateClientCfgRes)
@@ -212,7 +212,7 @@ namespace LabXpertDmuClient
                 if (!loginOk)
                 {
                     clientCfg.Address = oldIpaddr;
-                    restoreClientCfgRes = clientCfg.UpdateConfig();
+                    restoreClientCfgRes = clientCfg.UpdateConfig(false);
                 }
                 GenericLogger<TraceLogger>.RecordInfo("LoginWorker.OnDoWork:fail, e is {0}, arg is {1}, vercfg is {2}, clientcfg is {3}, viewcfg is {4}, oldipaddr is {5}, updateClientCfgRes is {6}, addClientRes is {7}, loginRes is {8}, loginOk is {9}, restoreClientCfgRes is {10}.", e, arg, versionCfg, clientCfg, viewCfg, oldIpaddr, updateClientCfgRes, addClientRes, loginRes, loginOk, restoreClientCfgRes);
             }
@@ -278,7 +278,7 @@ namespace LabXpertDmuClient
                 if (envCfg.CurrLanguage != serverLanguage)
                 {
                     envCfg.CurrLanguage = serverLanguage;
-                    envCfg.UpdateConfig();
+                    envCfg.UpdateConfig(false);
                 }
                 isSuccess = true;
                 return true;

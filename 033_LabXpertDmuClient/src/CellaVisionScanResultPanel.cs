@@ -251,8 +251,8 @@ namespace LabXpertDmuClient
 
             // Rows follow the category order list. Each type is shown by its mapped resource id,
             // or by the type itself when it is not in the map.
-            UpdateWhiteCellDgv(this.dgvWhiteCell, testModel.WbcData.WbcCategories, cellaVisionParamsIdMap, cellaVisionWbcParams, true);
-            UpdateWhiteCellDgv(this.dgvNonWhiteCell, testModel.WbcData.NonWbcCategories, cellaVisionParamsIdMap, cellaVisionWbcParams, false);
+            UpdateWhiteCellDgv(this.dgvWhiteCell, testModel.WbcData.WbcCategories.ToArray(), cellaVisionParamsIdMap, cellaVisionWbcParams, true);
+            UpdateWhiteCellDgv(this.dgvNonWhiteCell, testModel.WbcData.NonWbcCategories.ToArray(), cellaVisionParamsIdMap, cellaVisionWbcParams, false);
 
             ThirdPartyScanningCellCategoryData notClassedWhiteData = testModel.WbcData.NotClassedCategory;
             // The not-classed grid has no body rows. Its count and percentage live in the column
@@ -287,7 +287,7 @@ namespace LabXpertDmuClient
             }
 
             Dictionary<string, string> cvMophologyParams = DictionaryServiceOP.CellaVisionScanRbcMophoParamIdsMap;
-            ThirdPartyScanningMophology[] mophologies = testModel.RbcData.Mophologies;
+            ThirdPartyScanningMophology[] mophologies = testModel.RbcData.Mophologies.ToArray();
             if (null == mophologies)
             {
                 return;
@@ -380,8 +380,8 @@ namespace LabXpertDmuClient
             List<string> cellaVisionWbcParams = DictionaryServiceOP.CellaVisionCellCategoryOrder;
             Dictionary<string, string> cellaVisionParamsIdMap = DictionaryServiceOP.CellaVisionScanParamIdsMap;
 
-            AppendWbcCellCategoryRemark(commentSb, testModel.WbcData.WbcCategories, cellaVisionParamsIdMap, cellaVisionWbcParams, colon);
-            AppendWbcCellCategoryRemark(commentSb, testModel.WbcData.NonWbcCategories, cellaVisionParamsIdMap, cellaVisionWbcParams, colon);
+            AppendWbcCellCategoryRemark(commentSb, testModel.WbcData.WbcCategories.ToArray(), cellaVisionParamsIdMap, cellaVisionWbcParams, colon);
+            AppendWbcCellCategoryRemark(commentSb, testModel.WbcData.NonWbcCategories.ToArray(), cellaVisionParamsIdMap, cellaVisionWbcParams, colon);
 
             ThirdPartyScanningCellCategoryData notClassedCategory = testModel.WbcData.NotClassedCategory;
             

@@ -169,9 +169,9 @@ namespace LabXpertDmuClient
             comboBoxSex.Text = model.Include.Gender;
             ageControl.SetData(new AgeData { AgeLowerLimit = model.Include.AgeLowerLimit, AgeLowerLimitUnit = (Quavito.Hematology.LabXpertServices.AgeType)model.Include.AgeLowerLimitUnit, AgeUpperLimit = model.Include.AgeUpperLimit, AgeUpperLimitUnit = (Quavito.Hematology.LabXpertServices.AgeType)model.Include.AgeUpperLimitUnit });
 
-            cmbIncludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Include.Depts);
+            cmbIncludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Include.Depts.ToArray());
             cmbIncludePatientType.Text = model.Include.PatientType;
-            cmbExcludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Exclude.Depts);
+            cmbExcludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Exclude.Depts.ToArray());
             cmbExcludePatienType.Text = model.Exclude.PatientType;
         }
 
@@ -200,10 +200,10 @@ namespace LabXpertDmuClient
                 char[] sep = { ' ' };
                 // Splits on spaces and drops empties, so "ICU  ER " becomes ["ICU", "ER"], and
                 // empty text becomes an empty array.
-                model.Include.Depts = cmbIncludeDep.Text.Split(sep, StringSplitOptions.RemoveEmptyEntries);
+                model.Include.Depts = cmbIncludeDep.Text.Split(sep, StringSplitOptions.RemoveEmptyEntries).ToList();
                 model.Include.PatientType = cmbIncludePatientType.Text.Trim();
 
-                model.Exclude.Depts = cmbExcludeDep.Text.Split(sep, StringSplitOptions.RemoveEmptyEntries);
+                model.Exclude.Depts = cmbExcludeDep.Text.Split(sep, StringSplitOptions.RemoveEmptyEntries).ToList();
                 model.Exclude.PatientType = cmbExcludePatienType.Text.Trim();
             }
 

@@ -999,7 +999,7 @@ namespace LabXpertDmuClient
                         = (Quavito.Hematology.CommonTypes.CommunicationGraphData)StringToGraph(this.cbxPrint.Checked, ItemToString(this.cmbChromatoGraph.SelectedItem));
                 }
 
-                lisModel.CommunicationInfo.QualityCodes = GetQcCodes().ToArray();
+                lisModel.CommunicationInfo.QualityCodes = GetQcCodes().ToList();
 
                 lisModel.CommunicationInfo.LisIsTwoWay = this.cboxLisTwoWay.Checked;
                 // CalAge is written only for two-way LIS; otherwise the stored value stays.

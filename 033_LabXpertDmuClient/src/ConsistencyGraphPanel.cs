@@ -409,7 +409,7 @@ namespace LabXpertDmuClient
                                     var result = new ConsistencyDrawNeededData();
                                     try
                                     {
-                                        var currentResult = GetConvertedConsistencyResult(results[testName], paramName);
+                                        var currentResult = GetConvertedConsistencyResult(results[testName].ToArray(), paramName);
                                         if (currentResult != null)
                                         {
                                             result.CurrentColumnIndex = column;

@@ -621,8 +621,8 @@ namespace LabXpertDmuClient
                 }
 
                 ConsistencyGroupInfo curGroup = curModel.FilterCondition.GroupInfo;
-                ConsistencyGroupInControlParamRange[] paramRanges = curGroup.ParamRangeInfos;
-                ConsistencyGroupInstrumentInfo[] instrumentInfos = curGroup.IvdInfos;
+                ConsistencyGroupInControlParamRange[] paramRanges = curGroup.ParamRangeInfos.ToArray();
+                ConsistencyGroupInstrumentInfo[] instrumentInfos = curGroup.IvdInfos.ToArray();
 
                 // 构建行标题
                 if (paramRanges == null || instrumentInfos == null)
@@ -660,7 +660,7 @@ namespace LabXpertDmuClient
 
                 using (ObjectAccessScope<CompositeStopWatch>.Enter(sw.NewSubStopwatch("AddColumns"), ssw => ssw.Start(), ssw => ssw.Stop()))
                 {
-                    ConsistencySampleModel[] sampleModels = curModel.SampleCollectionModel.SampleModel;
+                    ConsistencySampleModel[] sampleModels = curModel.SampleCollectionModel.SampleModel.ToArray();
                     AddLargeAmountOfColumns(sampleModels);
                 }
                 this.dgvList.End();

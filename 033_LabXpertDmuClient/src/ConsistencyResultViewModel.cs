@@ -176,7 +176,7 @@ namespace LabXpertDmuClient
             {
 
                 // AddSamples is passed on unchecked and may be null.
-                this.RaiseSampleCollectionAdded(pollResult.AddSamples);
+                this.RaiseSampleCollectionAdded(pollResult.AddSamples.ToArray());
             }
         }
         #endregion

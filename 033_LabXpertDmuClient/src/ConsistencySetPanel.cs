@@ -1294,11 +1294,11 @@ namespace LabXpertDmuClient
 
             model.GroupIdentifier = curGroupData.Identifier;
             model.GroupName = curGroupData.GroupName;
-            model.Ivds = ConsistencyHelper.GroupIvdData2IvdinfoDto(curGroupData.Ivds, this.analyzersIvdsSet);
+            model.Ivds = ConsistencyHelper.GroupIvdData2IvdinfoDto(curGroupData.Ivds, this.analyzersIvdsSet).ToList();
             model.TargetValType = (Quavito.Hematology.CommonTypes.TargetValueType)(curGroupData.AvgAsTarget ? TargetValueType.IvdsMeanValue : TargetValueType.TargetIvdResult);
-            model.ConsistencyGroupSampleInfoSet = this.CollectCurDgvSampleInfo().ToArray();
-            model.ConsistencyGroupRackOrderSet = this.CollectCurDgvRackOrder().ToArray();
-            model.ConsistencyGroupInControlParamRangeSet = this.CollectCurDgvParamRanges().ToArray();
+            model.ConsistencyGroupSampleInfoSet = this.CollectCurDgvSampleInfo().ToList();
+            model.ConsistencyGroupRackOrderSet = this.CollectCurDgvRackOrder().ToList();
+            model.ConsistencyGroupInControlParamRangeSet = this.CollectCurDgvParamRanges().ToList();
             return model;
         }
 
@@ -1604,7 +1604,7 @@ namespace LabXpertDmuClient
             var curGroup = this.consistencyGroupCtrl.CurrentGroup;
             var supportAnalyseModes = ConsistencyHelper.GetGroupSupportAnalyseModesByIvdDatas(curGroup.Ivds.Where(n => n.IsValidIVD).ToList(), this.analyzersIvdsSet);
 
-            this.FillRackOrderDgv(supportAnalyseModes, curGroupModel.ConsistencyGroupRackOrderSet);
+            this.FillRackOrderDgv(supportAnalyseModes, curGroupModel.ConsistencyGroupRackOrderSet.ToArray());
         }
 
         /// <summary>
@@ -1645,7 +1645,7 @@ namespace LabXpertDmuClient
             var curGroup = this.consistencyGroupCtrl.CurrentGroup;
             var supportAnalyseModes = ConsistencyHelper.GetGroupSupportAnalyseModesByIvdDatas(curGroup.Ivds.Where(n => n.IsValidIVD).ToList(), this.analyzersIvdsSet);
 
-            this.FillSampleInfoDgv(supportAnalyseModes, curGroupModel.ConsistencyGroupSampleInfoSet);
+            this.FillSampleInfoDgv(supportAnalyseModes, curGroupModel.ConsistencyGroupSampleInfoSet.ToArray());
         }
 
         /// <summary>
@@ -2122,7 +2122,7 @@ namespace LabXpertDmuClient
                 ConsistencyGroupInControlParamRange newRange = new ConsistencyGroupInControlParamRange();
                 newRange.ParamName = item.Key;
                 newRange.Unit = ParamUnitMannager.Instace.GetCurrentParamUnit(newRange.ParamName);
-                newRange.ParamRangeSections = item.Value.ToArray();
+                newRange.ParamRangeSections = item.Value.ToList();
                 ranges.Add(newRange);
             }
             return ranges;

@@ -931,28 +931,28 @@ namespace LabXpertDmuClient
             switch (type)
             {
                 case SampleGroupType.General:
-                    keyAdded = Add(model.General, id, order);
-                    model.General = keyAdded.Value;
+                    keyAdded = Add(model.General.ToArray(), id, order);
+                    model.General = keyAdded.Value.ToList();
                     break;
                 case SampleGroupType.Danger:
-                    keyAdded = Add(model.Danger, id, order);
-                    model.Danger = keyAdded.Value;
+                    keyAdded = Add(model.Danger.ToArray(), id, order);
+                    model.Danger = keyAdded.Value.ToList();
                     break;
                 case SampleGroupType.TatAlarm:
-                    keyAdded = Add(model.TATAlarm, id, order);
-                    model.TATAlarm = keyAdded.Value;
+                    keyAdded = Add(model.TATAlarm.ToArray(), id, order);
+                    model.TATAlarm = keyAdded.Value.ToList();
                     break;
                 case SampleGroupType.TatWarning:
-                    keyAdded = Add(model.TATWarning, id, order);
-                    model.TATWarning = keyAdded.Value;
+                    keyAdded = Add(model.TATWarning.ToArray(), id, order);
+                    model.TATWarning = keyAdded.Value.ToList();
                     break;
                 case SampleGroupType.STAT:
-                    keyAdded = Add(model.STAT, id, order);
-                    model.STAT = keyAdded.Value;
+                    keyAdded = Add(model.STAT.ToArray(), id, order);
+                    model.STAT = keyAdded.Value.ToList();
                     break;
                 case SampleGroupType.ASAP:
-                    keyAdded = Add(model.ASAP, id, order);
-                    model.ASAP = keyAdded.Value;
+                    keyAdded = Add(model.ASAP.ToArray(), id, order);
+                    model.ASAP = keyAdded.Value.ToList();
                     break;
                 default:
                     break;
@@ -961,8 +961,8 @@ namespace LabXpertDmuClient
             {
                 if (type != SampleGroupType.General)
                 {
-                    keyAdded = Add(model.General, id, order);
-                    model.General = keyAdded.Value;
+                    keyAdded = Add(model.General.ToArray(), id, order);
+                    model.General = keyAdded.Value.ToList();
                 }
             }
             return keyAdded.Key;

@@ -422,8 +422,8 @@ namespace LabXpertDmuClient
             SampleStatisticOption option = new SampleStatisticOption
             {
                 StatisticType = (Quavito.Hematology.CommonTypes.DailySampleStatistiType)(rdoMonthStatType.Checked ? DailySampleStatistiType.Monthly : DailySampleStatistiType.Custom),
-                StatisticInstrumentSerialNo = GetCurSelectedSerialNos().ToArray(),
-                StatisticInstrumentType = GetCurSelectedInstrumetTypes().ToArray(),
+                StatisticInstrumentSerialNo = GetCurSelectedSerialNos().ToList(),
+                StatisticInstrumentType = GetCurSelectedInstrumetTypes().ToList(),
                 BeginDate = timePickerStart.Value.Date,
                 EndDate = rdoCustomStat.Checked ? timePickerEnd.Value.Date : timePickerStart.Value.AddMonths(1).AddDays(-1).Date,
                 ContainRepeatResult = ckbIncludeRepeate.Checked,

@@ -71,7 +71,7 @@ namespace LabXpertDmuClient
                 DangerCfgGroupModel curModel = this.CurPanel.Tag as DangerCfgGroupModel;
                 // Assumes CurPanel is a DangerSetup whose Tag is its DangerCfgGroupModel, as
                 // FreshData builds them.
-                curModel.DangerModels = (DangerModel[])((DangerSetup)this.CurPanel).GetData();
+                curModel.DangerModels = ((DangerModel[])((DangerSetup)this.CurPanel).GetData()).ToList();
             }
         }
 
@@ -93,7 +93,7 @@ namespace LabXpertDmuClient
                     // every group a non-null DangerModels.
                     if (item.DangerModels == null)
                     {
-                        item.DangerModels = new DangerModel[0];
+                        item.DangerModels = (new DangerModel[0]).ToList();
                     }
                 }
                 FreshData();

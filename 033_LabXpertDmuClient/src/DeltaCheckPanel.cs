@@ -39,7 +39,7 @@ namespace LabXpertDmuClient
             if (data == null)
             {
                 // Null is treated as no checks, so both pages still receive empty arrays.
-                data = new DeltaCheckModels() { ParamDeltaCheckModels = new ParamDeltaCheckModel[0], AlertDeltaCheckModels = new AlertDeltaCheckModel[0] };
+                data = new DeltaCheckModels() { ParamDeltaCheckModels = new System.Collections.Generic.List<Quavito.Hematology.CommonTypes.ParamDeltaCheckModel>(new ParamDeltaCheckModel[0]), AlertDeltaCheckModels = new System.Collections.Generic.List<Quavito.Hematology.CommonTypes.AlertDeltaCheckModel>(new AlertDeltaCheckModel[0]) };
             }
             var temp = (DeltaCheckModels)data;
             this.paramDeltaCheckSetup.SetData(temp.ParamDeltaCheckModels);
@@ -53,7 +53,7 @@ namespace LabXpertDmuClient
             this.alertDeltaCheckSetup.SaveDataGridViewData();
             var returnValue = new DeltaCheckModels()
             {
-                ParamDeltaCheckModels = (ParamDeltaCheckModel[])this.paramDeltaCheckSetup.GetData(),
+                ParamDeltaCheckModels = new System.Collections.Generic.List<Quavito.Hematology.CommonTypes.ParamDeltaCheckModel>((ParamDeltaCheckModel[])this.paramDeltaCheckSetup.GetData()),
                 AlertDeltaCheckModels = (AlertDeltaCheckModel[])this.alertDeltaCheckSetup.GetData()
             };
             return returnValue;

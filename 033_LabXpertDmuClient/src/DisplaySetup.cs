@@ -251,11 +251,11 @@ namespace LabXpertDmuClient
 			if (IsUserDisplayConfigChanged())
 			{
 				var dto = new UserDisplayConfigDTO();
-				dto.BdReportParams = bdParamsOrder.ToArray();
-				dto.BlReportParams = blParamsOrder.ToArray();
-				dto.MicroParams = microParamsOrder.ToArray();
+				dto.BdReportParams = bdParamsOrder.ToList();
+				dto.BlReportParams = blParamsOrder.ToList();
+				dto.MicroParams = microParamsOrder.ToList();
 				dto.ColorPosition = (Quavito.Hematology.Applications.ColorPosition)(rdoBkgColor.Checked ? ColorPosition.BkgdColor : ColorPosition.TextColor);
-				dto.FilterAnalyzers = filterAnalyzers.ToArray();
+				dto.FilterAnalyzers = filterAnalyzers.ToList();
 
 				bool success = ClientServiceOP.Instance.ServerConfigService.UpdateUserDisplayConfig(dto);
 				if (success)

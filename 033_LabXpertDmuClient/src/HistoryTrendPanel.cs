@@ -542,8 +542,8 @@ namespace LabXpertDmuClient
                     // and the unit the panel uses now. A run with no match adds nothing.
                     string curUnit = GetParamCurrentUnit(item.Name, item.UseType);
                     paramModels.AddRange(historyInfos.Select(result =>
-                        CombineParamModels(result.TestParameters,
-                        result.CustomParamResult)
+                        CombineParamModels(result.TestParameters.ToArray(),
+                        result.CustomParamResult.ToArray())
                         .FirstOrDefault(k => k.IsMatchCondition(item.Name, item.UseType, curUnit)))
                         .Where(r => r != null));
                 }
@@ -637,7 +637,7 @@ namespace LabXpertDmuClient
             {
                 //列为分析时间的升序，而读取的历史信息HistoryInfo是根乐时间降序的
                 var history = historyInfos[historyInfos.Length - index - 1];
-                param = CombineParamModels(history.TestParameters, history.CustomParamResult);
+                param = CombineParamModels(history.TestParameters.ToArray(), history.CustomParamResult.ToArray());
             }
             else if (index == historyInfos.Length)
             {
@@ -700,8 +700,8 @@ namespace LabXpertDmuClient
             {
                 foreach (var history in historyInfos)
                 {
-                    parameters.Add(history.TestParameters);
-                    customParamResults.Add(history.CustomParamResult);
+                    parameters.Add(history.TestParameters.ToArray());
+                    customParamResults.Add(history.CustomParamResult.ToArray());
                 }
             }
             var paramDisplayDescriptions = ParamResultHelper.GetDisplayParams(ParamUseType.RePort, parameters, customParamResults, true);
@@ -759,7 +759,7 @@ namespace LabXpertDmuClient
             int index = 0;
             foreach (var history in curInfo)
             {
-                AddSampleParams(index, CombineParamModels(history.TestParameters, history.CustomParamResult), CustomParamCurrentUnit);
+                AddSampleParams(index, CombineParamModels(history.TestParameters.ToArray(), history.CustomParamResult.ToArray()), CustomParamCurrentUnit);
                 index++;
             }
             TestModel curModel = (model == null) ? null : model.GetReportCurrentTest(Report);
@@ -1591,7 +1591,7 @@ namespace LabXpertDmuClient
             var useType = paramDescription.UseType;
             // History runs give their combined arrays. The current sample uses
             // GetCurrentParameters for the blood routine report plus its custom results.
-            var paramModels = GetData(sampleIdentifier, (history) => CombineParamModels(history.TestParameters, history.CustomParamResult), (cur) =>
+            var paramModels = GetData(sampleIdentifier, (history) => CombineParamModels(history.TestParameters.ToArray(), history.CustomParamResult.ToArray()), (cur) =>
             {
                 return GetCurSampleParamModels(cur);
             });
@@ -1658,10 +1658,10 @@ namespace LabXpertDmuClient
             }
             else if (dgvAllInfo.IsMicroParameterSectionContentCell(rowIndex))
             {
-                string wbcResult = GetData(sampleIdentifier, (history) => UIHelper.WbcParametersResultToString(history.MicroCheckParameters),
+                string wbcResult = GetData(sampleIdentifier, (history) => UIHelper.WbcParametersResultToString(history.MicroCheckParameters.ToArray()),
                     (cur) => cur.ViewModel == null ? string.Empty : UIHelper.WbcParametersResultToString(cur.ViewModel.MicroCheckResult));
                 string morphologyResult = GetData(sampleIdentifier, (history) =>
-                    UIHelper.MorphologyResultToString(history.MorphologyCheckResult),
+                    UIHelper.MorphologyResultToString(history.MorphologyCheckResult.ToArray()),
                     (cur) => cur.ViewModel == null ? string.Empty : UIHelper.MorphologyResultToString(cur.ViewModel.MorphologyCheckResult));
                 var contents = new List<string> { wbcResult, morphologyResult };
                 // Empty parts are dropped. For example, WBC text "A" with empty morphology gives

@@ -401,7 +401,7 @@ namespace LabXpertDmuClient
                 && sampleModel.ViewModel.SampleOperateModel.RemainTestItems != null)
             {
                 //1.初始化已有测试项目
-                remainTestItems = sampleModel.ViewModel.SampleOperateModel.RemainTestItems;
+                remainTestItems = sampleModel.ViewModel.SampleOperateModel.RemainTestItems.ToArray();
                 devicePolicy = sampleModel.ViewModel.SampleOperateModel.DevicePolicyRB;
                 bool diluteRB = sampleModel.ViewModel.SampleOperateModel.DiluteRB;
                 bool multiQuantity = sampleModel.ViewModel.SampleOperateModel.MultiQuantity;
@@ -512,7 +512,7 @@ namespace LabXpertDmuClient
             reviseItems.Extra.SmearSource = ItemSource.Default;
             // This list may be empty when nothing is selected. Its order matches the preview built
             // in UpdateCommand.
-            reviseItems.RemainTestItems = instructions.ToArray();
+            reviseItems.RemainTestItems = instructions.ToList();
             reviseItems.DevicePolicy = DevicePolicy;
             // With no mode selected, dilute and multi-quantity are sent as false, whatever the
             // boxes show.

@@ -91,7 +91,7 @@ namespace LabXpertDmuClient
             }
 
             MicroCorrectStruct microCorrect = new MicroCorrectStruct();
-            microCorrect.microParams = microData.ToArray();
+            microCorrect.microParams = microData.ToList();
             microCorrect.series = series;
 
 
@@ -209,7 +209,7 @@ namespace LabXpertDmuClient
         private void SetData()
         {
             MicroCorrectStruct microCorrect = new MicroCorrectStruct();
-            microCorrect.microParams = microData.ToArray();
+            microCorrect.microParams = microData.ToList();
             // Previews all groups at once so the "to" column can show every corrected value before
             // the user chooses.
             microCorrect.series = MicroCorrectSeries.Diff | MicroCorrectSeries.Img | MicroCorrectSeries.Nrbc | MicroCorrectSeries.Abnormal;

@@ -402,7 +402,7 @@ namespace LabXpertDmuClient
                     {
                         ModifySampleIDInfo info = new ModifySampleIDInfo();
                         string identifier = row.Tag.ToString();
-                        info.TestIDs = new string[] { identifier };
+                        info.TestIDs = (new string[] { identifier }).ToList();
                         modifyInfos.Add(info);
                     }
                 }

@@ -81,7 +81,7 @@ namespace LabXpertDmuClient
                 // returned, never null. The same holds for the other order and filter arrays.
                 if (this.userDisplayConfig != null && this.userDisplayConfig.BlReportParams != null)
 				{
-					return this.userDisplayConfig.BlReportParams;
+					return this.userDisplayConfig.BlReportParams.ToArray();
 				}
 				return new string[0];
 			}
@@ -93,7 +93,7 @@ namespace LabXpertDmuClient
 			{
                 if (this.userDisplayConfig != null && this.userDisplayConfig.BdReportParams != null)
 				{
-					return this.userDisplayConfig.BdReportParams;
+					return this.userDisplayConfig.BdReportParams.ToArray();
 				}
 				return new string[0];
 			}
@@ -105,7 +105,7 @@ namespace LabXpertDmuClient
 			{
                 if (this.userDisplayConfig != null && this.userDisplayConfig.MicroParams != null)
 				{
-					return this.userDisplayConfig.MicroParams;
+					return this.userDisplayConfig.MicroParams.ToArray();
 				}
 				return new string[0];
 			}
@@ -117,7 +117,7 @@ namespace LabXpertDmuClient
 			{
                 if (this.userDisplayConfig != null && this.userDisplayConfig.ResearchParams != null)
 				{
-					return this.userDisplayConfig.ResearchParams;
+					return this.userDisplayConfig.ResearchParams.ToArray();
 				}
 				return new string[0];
 			}
@@ -142,7 +142,7 @@ namespace LabXpertDmuClient
 			{
                 if (this.userDisplayConfig != null && this.userDisplayConfig.FilterAnalyzers != null)
 				{
-					return this.userDisplayConfig.FilterAnalyzers;
+					return this.userDisplayConfig.FilterAnalyzers.ToArray();
 				}
 				return new string[0];
 			}

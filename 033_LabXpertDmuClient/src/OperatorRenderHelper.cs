@@ -30,7 +30,7 @@ namespace LabXpertDmuClient
             {
                 // Only the bottom corners are rounded, so the top edge meets the table above it
                 // square.
-                using (GraphicsPath gPath = DrawHelper.RoundRectangle(rect, OperatorRenderHelper.DgvBorderRadius, Corners.LeftBottom | Corners.RightBottom))
+                using (GraphicsPath gPath = DrawHelper.RoundRectangle(rect, OperatorRenderHelper.DgvBorderRadius, Corners.SouthWest | Corners.SouthEast))
                 {
                     graph.DrawPath(pen, gPath);
                 }

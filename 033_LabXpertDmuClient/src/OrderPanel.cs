@@ -236,8 +236,8 @@ namespace LabXpertDmuClient
         {
             // These buttons cannot take focus, so clicking them does not move focus onto the
             // button.
-            btnDelete.SetStyle(ControlStyles.Selectable, false);
-            btnClearAll.SetStyle(ControlStyles.Selectable, false);
+            ControlStyleHelper.SetStyle(btnDelete, ControlStyles.Selectable, false);
+            ControlStyleHelper.SetStyle(btnClearAll, ControlStyles.Selectable, false);
             this.BackColor = LabXpertColorTable.Instance.OperatorContentBackColor;
             OperatorRenderHelper.SetLxmStyle(lxmRack);
             OperatorRenderHelper.SetLxmStyle(lxmTube);
@@ -352,7 +352,7 @@ namespace LabXpertDmuClient
         private bool IsSupportRackOder(AnalyzerInfo info)
         {
             // A null analyzer counts as not supporting racks.
-            if (info == null || info.Channel != AnalyzerChannelType.Traditional)
+            if (info == null || info.Channel != Quavito.Hematology.CommonTypes.AnalyzerChannelType.CommportChannel)
             {
                 return false;
             }

@@ -1405,7 +1405,7 @@ namespace LabXpertDmuClient
             // txtVisitRange
             // 
             this.txtVisitRange.AdvancedProperty.DecimalDigits = 0;
-            this.txtVisitRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Integer;
+            this.txtVisitRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.NotRangeLimitDigitalOnly;
             this.txtVisitRange.AdvancedProperty.Maxvalue = 999D;
             this.txtVisitRange.AdvancedProperty.Minvalue = 1D;
             this.txtVisitRange.Identifier = null;
@@ -1592,7 +1592,7 @@ namespace LabXpertDmuClient
             // txtFirstTimeHitRange
             // 
             this.txtFirstTimeHitRange.AdvancedProperty.DecimalDigits = 0;
-            this.txtFirstTimeHitRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Integer;
+            this.txtFirstTimeHitRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.NotRangeLimitDigitalOnly;
             this.txtFirstTimeHitRange.AdvancedProperty.Maxvalue = 30D;
             this.txtFirstTimeHitRange.AdvancedProperty.Minvalue = 1D;
             this.txtFirstTimeHitRange.Identifier = null;
@@ -1737,7 +1737,7 @@ namespace LabXpertDmuClient
             // txtDaysToKeepLisOrder
             // 
             this.txtDaysToKeepLisOrder.AdvancedProperty.DecimalDigits = 0;
-            this.txtDaysToKeepLisOrder.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Integer;
+            this.txtDaysToKeepLisOrder.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.NotRangeLimitDigitalOnly;
             this.txtDaysToKeepLisOrder.AdvancedProperty.Maxvalue = 2D;
             this.txtDaysToKeepLisOrder.AdvancedProperty.Minvalue = 1D;
             this.txtDaysToKeepLisOrder.Identifier = null;
@@ -1836,7 +1836,7 @@ namespace LabXpertDmuClient
             // txtSearchSampleRange
             // 
             this.txtSearchSampleRange.AdvancedProperty.DecimalDigits = 0;
-            this.txtSearchSampleRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Integer;
+            this.txtSearchSampleRange.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.NotRangeLimitDigitalOnly;
             this.txtSearchSampleRange.AdvancedProperty.Maxvalue = 3D;
             this.txtSearchSampleRange.AdvancedProperty.Minvalue = 1D;
             this.txtSearchSampleRange.Identifier = null;

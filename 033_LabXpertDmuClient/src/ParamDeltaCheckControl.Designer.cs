@@ -7,6 +7,7 @@ namespace LabXpertDmuClient
     using System.Windows.Forms;
     using Quavito.Hematology.LabXpertServices;
     using Quavito.Hematology.PublicControls;
+    using ChangeType = Quavito.Hematology.CommonTypes.ChangeType;
 
     public partial class ParamDeltaCheckControl
     {
@@ -89,7 +90,7 @@ namespace LabXpertDmuClient
             // colTimeRange
             // 
             this.colTimeRange.AdvancedProperty.DecimalDigits = 0;
-            this.colTimeRange.AdvancedProperty.InputType = InputControl.Number;
+            this.colTimeRange.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colTimeRange.AdvancedProperty.Minvalue = 1D;
             resources.ApplyResources(this.colTimeRange, "colTimeRange");
             this.colTimeRange.Name = "colTimeRange";
@@ -105,7 +106,7 @@ namespace LabXpertDmuClient
             // 
             // colAbsValue
             // 
-            this.colAbsValue.AdvancedProperty.InputType = InputControl.Number;
+            this.colAbsValue.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colAbsValue.AdvancedProperty.Minvalue = 0D;
             resources.ApplyResources(this.colAbsValue, "colAbsValue");
             this.colAbsValue.Name = "colAbsValue";
@@ -115,7 +116,7 @@ namespace LabXpertDmuClient
             // 
             // colPerValue
             // 
-            this.colPerValue.AdvancedProperty.InputType = InputControl.Number;
+            this.colPerValue.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colPerValue.AdvancedProperty.Minvalue = 0D;
             resources.ApplyResources(this.colPerValue, "colPerValue");
             this.colPerValue.Name = "colPerValue";

@@ -12,6 +12,7 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using ChangeType = Quavito.Hematology.CommonTypes.ChangeType;
     public partial class ParamDeltaCheckControl : ModulePanel
     {
         public ParamDeltaCheckControl()

@@ -97,7 +97,7 @@ namespace LabXpertDmuClient
             // 
             // colLowerLimit
             // 
-            this.colLowerLimit.AdvancedProperty.InputType = InputControl.Decimal;
+            this.colLowerLimit.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colLowerLimit.AdvancedProperty.Maxvalue = 49999D;
             this.colLowerLimit.AdvancedProperty.Minvalue = 0D;
             this.colLowerLimit.HeaderText = "下限 ";
@@ -107,7 +107,7 @@ namespace LabXpertDmuClient
             // 
             // colUpperLimit
             // 
-            this.colUpperLimit.AdvancedProperty.InputType = InputControl.Decimal;
+            this.colUpperLimit.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colUpperLimit.AdvancedProperty.Minvalue = 0D;
             this.colUpperLimit.HeaderText = "上限";
             this.colUpperLimit.Name = "colUpperLimit";

@@ -975,7 +975,7 @@ namespace LabXpertDmuClient
             // 
             // formatCol1
             // 
-            this.formatCol1.AdvancedProperty.InputType = InputControl.Integer;
+            this.formatCol1.AdvancedProperty.InputType = InputControl.NotRangeLimitDigitalOnly;
             this.formatCol1.AdvancedProperty.Minvalue = 0D;
             this.formatCol1.HeaderText = "#数据格式1";
             this.formatCol1.Name = "formatCol1";

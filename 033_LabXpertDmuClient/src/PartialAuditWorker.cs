@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Quavito.Hematology.LabXpertServices;
+using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.Logger;
 using System.Windows.Forms;
 
@@ -60,14 +61,14 @@ namespace LabXpertDmuClient
         {
             base.OnDoWork(e);
             bool isSuccess = false;
-            OperateResult ret = OperateResult.FAILED;
+            OperateResult ret = OperateResult.False;
             try
             {
                 ret = ClientServiceOP.Instance.SampleManagerService.PartialAudit(id, version, testid, parameters);
                 e.Result = ret;
-                // PARTIAL_REPORTED also counts as success. e.Result holds the raw OperateResult so
+                // CommFailedAfterAudit also counts as success. e.Result holds the raw OperateResult so
                 // the caller can tell the cases apart.
-                isSuccess = ret == OperateResult.SUCCESSFUL || ret == OperateResult.PARTIAL_REPORTED;
+                isSuccess = ret == OperateResult.True || ret == OperateResult.CommFailedAfterAudit;
             }
             finally
             {

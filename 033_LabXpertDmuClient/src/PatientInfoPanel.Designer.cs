@@ -160,7 +160,7 @@ namespace LabXpertDmuClient {
             this.mrTableLayoutPanel2.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
             this.mrTableLayoutPanel2.Size = new Size(550, 132);
             this.mrTableLayoutPanel2.TabIndex = 0;
-            this.txtSerialNumber.AdvancedProperty.InputType = InputControl.EngNumber;
+            this.txtSerialNumber.AdvancedProperty.InputType = InputControl.DigitAlphaOnly;
             this.txtSerialNumber.Anchor = AnchorStyles.Left | AnchorStyles.Right;
             this.mrTableLayoutPanel2.SetColumnSpan(this.txtSerialNumber, 3);
             this.txtSerialNumber.Identifier = null;
@@ -797,7 +797,7 @@ namespace LabXpertDmuClient {
             this.lblChartNo.TabIndex = 0;
             this.lblChartNo.Text = "#病历号";
             this.lblChartNo.UseMnemonic = false;
-            this.tbChartNo.AdvancedProperty.InputType = InputControl.EngNumber;
+            this.tbChartNo.AdvancedProperty.InputType = InputControl.DigitAlphaOnly;
             this.tbChartNo.Anchor = AnchorStyles.Left | AnchorStyles.Right;
             this.mrtlpDetailInfo.SetColumnSpan(this.tbChartNo, 5);
             this.tbChartNo.Identifier = null;
@@ -894,7 +894,7 @@ namespace LabXpertDmuClient {
             this.lblAge.Text = "#动物年龄";
             this.lblAge.UseMnemonic = false;
             this.tbAge.AdvancedProperty.DecimalDigits = 0;
-            this.tbAge.AdvancedProperty.InputType = InputControl.Numeric;
+            this.tbAge.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.tbAge.AdvancedProperty.Maxvalue = 999.0;
             this.tbAge.AdvancedProperty.Minvalue = 0.0;
             this.tbAge.Anchor = AnchorStyles.Left | AnchorStyles.Right;

@@ -187,8 +187,8 @@ namespace LabXpertDmuClient
                     return;
                 }
 
-                // Replaces the whole parameter list. An empty selection saves an empty array.
-                controlDeviceSpecification.Parameters = shownMrfDiffMorphologyTypes.ToArray();
+                // Replaces the whole parameter list. An empty selection saves an empty list.
+                controlDeviceSpecification.Parameters = shownMrfDiffMorphologyTypes.ToList();
                 setRes = ClientServiceOP.Instance.SampleManagerService.SetPerformanceVerifySpecification(controlDeviceSpecification);
                 isOK = setRes;
             }

@@ -97,7 +97,7 @@ namespace LabXpertDmuClient
         {
             // Success codes are dropped so they never overwrite an error the caller has not
             // collected yet.
-            if (error.Code == PrintErrorCode.NoError)
+            if (error.Code == PrintErrorCode.Ok)
             {
                 return;
             }

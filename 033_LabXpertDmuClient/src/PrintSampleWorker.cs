@@ -118,7 +118,7 @@ namespace LabXpertDmuClient
                 {
                     foreach (string id in ids)
                     {
-                        sampleModelDto = ClientServiceOP.Instance.SampleManagerService.GetSampleModelDtoWithoutHistoryResult(id);
+                        sampleModelDto = ClientServiceOP.Instance.SampleManagerService.GetSampleModelDtoWithoutHistoryResult(id, default(ReportType), null);
 
                         if (sampleModelDto == null)
                         {

@@ -119,7 +119,7 @@ namespace LabXpertDmuClient
         /// <summary>
         /// 不支持拆页的机型类型
         /// </summary>
-        private List<InstrumentType> toUnableInstrumentType = new List<InstrumentType>() { InstrumentType.BC6800 };
+        private List<InstrumentType> toUnableInstrumentType = new List<InstrumentType>() { InstrumentType.InternalBC6800 };
 
         /// <summary>
         /// 打印机型，根据数据库存储数据定义

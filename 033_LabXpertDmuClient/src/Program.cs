@@ -82,7 +82,7 @@ namespace LabXpertDmuClient
                 //检查是否在运行
                 ProcessState prcSttAn = synPrc.GetProcessState("{91B35C96-5C77-4709-AD6A-AB3BA7C906AA}");
                 GenericLogger<TraceLogger>.RecordInfo("vetXpertClient started state = {0}", prcSttAn);
-                if (prcSttAn == ProcessState.RunningInCurUser)
+                if (prcSttAn == ProcessState.LocalRun)
                 {
                     bool isother;
                     ShowRunningCmuWindow(out isother);
@@ -93,7 +93,7 @@ namespace LabXpertDmuClient
                     synPrc.ReleaseSynObj();
                     return;
                 }
-                else if (prcSttAn == ProcessState.RunningInOtherUser)
+                else if (prcSttAn == ProcessState.OtherUserRun)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("程序拒绝访问，可能在其它用户下已经运行。");
                     synPrc.ReleaseSynObj();
@@ -355,7 +355,7 @@ namespace LabXpertDmuClient
             ServiceClientConfig cfg = ConfigProvider.ReadConfig<ServiceClientConfig>();
             VersionConfig verCfg = ConfigProvider.ReadConfig<VersionConfig>();
             VersionCompareResult versionCompareRes = ClientServiceOP.Instance.CompareClientVersion(cfg.Address, verCfg.AppVersion);
-            if (VersionCompareResult.ServerVersionNew != versionCompareRes)
+            if (VersionCompareResult.Low != versionCompareRes)
             {
                 ReleaseDmuSynMutex();
                 return;
@@ -432,8 +432,8 @@ namespace LabXpertDmuClient
             }
             GenericLogger<ExceptionLogger>.SetSaveFile(strLogDir, "ExceptionLog.log", 10, 50 * 1024 * 1024);
             GenericLogger<TraceLogger>.Enable(true);
-            Logging.Source.Switch.Level = SourceLevels.All;
-            Logging.Source.Listeners.Add(new LoggerTraceListener());
+            Quavito.Hematology.PublicControls.Logging.Source.Switch.Level = SourceLevels.All;
+            Quavito.Hematology.PublicControls.Logging.Source.Listeners.Add(new LoggerTraceListener());
             MiniDumper.DumpDir = strLogDir;
             MiniDumper.MaxDumpNum = 3;
             MiniDumper.ProcessSuffix = "vetXpertDmuClient";
@@ -450,7 +450,7 @@ namespace LabXpertDmuClient
             UpdateEnvLangAndFont();
 
             string resPath = Path.Combine(Application.StartupPath, "MultiLanguage");
-            ResManager.BasedResourceManager("LabXpert", resPath);
+            ResManager.BasedResourceManager("LabXpert", resPath, null);
         }
 
         /// <summary>
@@ -458,13 +458,13 @@ namespace LabXpertDmuClient
         /// </summary>
         private static void LogoutAndRemoveClient()
         {
-            UserReturnType logoutRes = UserReturnType.Success;
+            UserReturnType logoutRes = UserReturnType.Unknown;
             bool removeClientRes = false;
             bool hasError = false;
             try
             {
                 logoutRes = ClientServiceOP.Instance.UserLoginService.Logout();
-                hasError = hasError || (logoutRes != UserReturnType.ServiceException);
+                hasError = hasError || (logoutRes != UserReturnType.Succeed);
 
                 removeClientRes = ClientServiceOP.Instance.RemoveClient();
                 hasError = hasError || (!removeClientRes);

@@ -31,9 +31,9 @@ namespace LabXpertDmuClient
             if (args == null)
                 throw new ArgumentNullException("args");
 
-            // Only the LXCustorm style is handled; other styles are ignored here and in
+            // Only the Default style is handled; other styles are ignored here and in
             // BeginProgress.
-            if (CustormType.LXCustorm != args.Style)
+            if (CustormType.Default != args.Style)
                 return;
             // A repeated prepare keeps the first form.
             if (preparing.ContainsKey(sender))
@@ -52,7 +52,7 @@ namespace LabXpertDmuClient
             if (args == null)
                 throw new ArgumentNullException("args");
 
-            if (CustormType.LXCustorm != args.Style)
+            if (CustormType.Default != args.Style)
                 return;
 
             IProgressForm frm = null;

@@ -45,7 +45,7 @@ namespace LabXpertDmuClient
 
         /// <summary>
         /// Not set by the constructor. PrepareProgress and BeginProgress ignore the args unless it
-        /// is CustormType.LXCustorm.
+        /// is CustormType.Default.
         /// </summary>
         public CustormType Style { get; set; }
 

@@ -111,7 +111,7 @@ namespace LabXpertDmuClient
         {
             QCComputeTargetValueCondition condition = new QCComputeTargetValueCondition();
             condition.ParaName = this.paraName;
-            condition.ChannelType = this.channelType;
+            condition.ChannelType = (Quavito.Hematology.CommonTypes.CountChannelType)this.channelType;
             condition.StartTime = datePcikStartTime.Value;
             condition.EndTime = datePcikEndTime.Value;
             condition.PointSelectCondition = this.pointSelectCondition;

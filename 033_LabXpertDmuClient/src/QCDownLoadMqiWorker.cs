@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Quavito.Hematology.LabXpertServices;
+using Quavito.Hematology.Applications;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.Logger;
 

@@ -16,6 +16,9 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using QCMaterialLevel = Quavito.Hematology.CommonTypes.QCMaterialLevel;
+    using QCMaterialSource = Quavito.Hematology.CommonTypes.QCMaterialSource;
+    using QCLostRuleCode = Quavito.Hematology.CommonTypes.QCLostRuleCode;
     public class QCHelper
     {
         public static Color ExpiryColor = Color.FromArgb(255, 100, 100);
@@ -69,7 +72,7 @@ namespace LabXpertDmuClient
             // The last token is the value. Unless printEditFlag is set, trailing E_FLAG_1 and
             // E_FLAG_2 characters are trimmed from it. When there is only one token, it is both
             // the value and the only token, and the prefix becomes three spaces.
-            var eflg4 = printEditFlag ? eflg6 : eflg6.TrimEnd(IDRes.E_FLAG_1[0], IDRes.E_FLAG_2[0]);
+            var eflg4 = printEditFlag ? eflg6 : eflg6.TrimEnd(ResManager.GetStrOrId("IDS_E_FLAG_1")[0], ResManager.GetStrOrId("IDS_E_FLAG_2")[0]);
             if (length <= 1)
             {
                 prefix = StrSpace(3);
@@ -91,7 +94,7 @@ namespace LabXpertDmuClient
             // A single pad space is appended unless the value ends in E_FLAG_1's character, so the
             // cell holds a flag or a space. After trimming, that character cannot be last, so
             // unflagged values still get the pad.
-            if (eflg4.Length > 0 && eflg4[eflg4.Length - 1] != IDRes.E_FLAG_1[0])
+            if (eflg4.Length > 0 && eflg4[eflg4.Length - 1] != ResManager.GetStrOrId("IDS_E_FLAG_1")[0])
             {
                 eflg4 = eflg4 + StrSpace(1);
             }
@@ -131,21 +134,21 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case CountChannelType.CD:
+                case CountChannelType.Default:
                     return string.Empty;
-                // BXA1c and STBA1c share the text of BX and STB. CD and unknown channels give "".
-                case CountChannelType.BX:
-                    return IDRes.OPT_GAIN_CAL_CHANNAL_1;
-                case CountChannelType.STB:
-                    return IDRes.OPT_GAIN_CAL_CHANNAL_2;
-                case CountChannelType.PLTI:
-                    return IDRes.OPT_GAIN_CAL_CHANNAL_3;
-                case CountChannelType.MIX:
-                    return IDRes.OPT_GAIN_CAL_CHANNAL_4;
-                case CountChannelType.BXA1c:
-                    return IDRes.OPT_GAIN_CAL_CHANNAL_1;
-                case CountChannelType.STBA1c:
-                    return IDRes.OPT_GAIN_CAL_CHANNAL_2;
+                // Saa1 and Saa2 share the text of Crp1 and Crp2. Default and unknown channels give "".
+                case CountChannelType.Crp1:
+                    return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_1");
+                case CountChannelType.Crp2:
+                    return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_2");
+                case CountChannelType.Crp3:
+                    return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_3");
+                case CountChannelType.Crp4:
+                    return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_4");
+                case CountChannelType.Saa1:
+                    return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_1");
+                case CountChannelType.Saa2:
+                    return ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL_2");
                 default:
                     return string.Empty;
             }
@@ -155,20 +158,20 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case QCMaterialLevel.LEVEL_1:
-                    return IDRes.SETUP_ALARM_LEVEL3;
-                case QCMaterialLevel.LEVEL_2:
-                    return IDRes.SETUP_ALARM_LEVEL2;
-                case QCMaterialLevel.LEVEL_3:
-                    return IDRes.SETUP_ALARM_LEVEL1;
-                case QCMaterialLevel.LEVEL_Normal:
-                    return IDRes.STAT_NORMAL_RESULT;
-                case QCMaterialLevel.LEVEL_CRP_Abnormal:
-                    return IDRes.QC_CRP_PATHOLOGY;
-                case QCMaterialLevel.LEVEL_CRL1:
-                    return IDRes.QC_LEVEL_CRL1;
-                case QCMaterialLevel.LEVEL_CRL2:
-                    return IDRes.QC_LEVEL_CRL2;
+                case QCMaterialLevel.High:
+                    return ResManager.GetStrOrId("IDS_SETUP_ALARM_LEVEL3");
+                case QCMaterialLevel.Middle:
+                    return ResManager.GetStrOrId("IDS_SETUP_ALARM_LEVEL2");
+                case QCMaterialLevel.Low:
+                    return ResManager.GetStrOrId("IDS_SETUP_ALARM_LEVEL1");
+                case QCMaterialLevel.Normal:
+                    return ResManager.GetStrOrId("IDS_STAT_NORMAL_RESULT");
+                case QCMaterialLevel.Abnormal:
+                    return ResManager.GetStrOrId("IDS_QC_CRP_PATHOLOGY");
+                case QCMaterialLevel.Crl1:
+                    return ResManager.GetStrOrId("IDS_QC_LEVEL_CRL1");
+                case QCMaterialLevel.Crl2:
+                    return ResManager.GetStrOrId("IDS_QC_LEVEL_CRL2");
                 default:
                     return string.Empty;
             }
@@ -181,12 +184,12 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case QCMaterialLevel.LEVEL_3:
-                case QCMaterialLevel.LEVEL_Normal:
-                    return IDRes.STAT_NORMAL_RESULT;
-                case QCMaterialLevel.LEVEL_1:
-                case QCMaterialLevel.LEVEL_CRP_Abnormal:
-                    return IDRes.QC_CRP_PATHOLOGY;
+                case QCMaterialLevel.Low:
+                case QCMaterialLevel.Normal:
+                    return ResManager.GetStrOrId("IDS_STAT_NORMAL_RESULT");
+                case QCMaterialLevel.High:
+                case QCMaterialLevel.Abnormal:
+                    return ResManager.GetStrOrId("IDS_QC_CRP_PATHOLOGY");
                 default:
                     return string.Empty;
             }
@@ -200,33 +203,33 @@ namespace LabXpertDmuClient
         public static QCMaterialLevel GetLevel(string data)
         {
             var result = default(QCMaterialLevel);
-            if (data == IDRes.SETUP_ALARM_LEVEL3)
+            if (data == ResManager.GetStrOrId("IDS_SETUP_ALARM_LEVEL3"))
             {
-                result = QCMaterialLevel.LEVEL_1;
+                result = QCMaterialLevel.High;
             }
-            else if (data == IDRes.SETUP_ALARM_LEVEL2)
+            else if (data == ResManager.GetStrOrId("IDS_SETUP_ALARM_LEVEL2"))
             {
-                result = QCMaterialLevel.LEVEL_2;
+                result = QCMaterialLevel.Middle;
             }
-            else if (data == IDRes.SETUP_ALARM_LEVEL1)
+            else if (data == ResManager.GetStrOrId("IDS_SETUP_ALARM_LEVEL1"))
             {
-                result = QCMaterialLevel.LEVEL_3;
+                result = QCMaterialLevel.Low;
             }
-            else if (data == IDRes.STAT_NORMAL_RESULT)
+            else if (data == ResManager.GetStrOrId("IDS_STAT_NORMAL_RESULT"))
             {
-                result = QCMaterialLevel.LEVEL_Normal;
+                result = QCMaterialLevel.Normal;
             }
-            else if (data == IDRes.QC_CRP_PATHOLOGY)
+            else if (data == ResManager.GetStrOrId("IDS_QC_CRP_PATHOLOGY"))
             {
-                result = QCMaterialLevel.LEVEL_CRP_Abnormal;
+                result = QCMaterialLevel.Abnormal;
             }
-            else if (data == IDRes.QC_LEVEL_CRL1)
+            else if (data == ResManager.GetStrOrId("IDS_QC_LEVEL_CRL1"))
             {
-                result = QCMaterialLevel.LEVEL_CRL1;
+                result = QCMaterialLevel.Crl1;
             }
-            else if (data == IDRes.QC_LEVEL_CRL2)
+            else if (data == ResManager.GetStrOrId("IDS_QC_LEVEL_CRL2"))
             {
-                result = QCMaterialLevel.LEVEL_CRL2;
+                result = QCMaterialLevel.Crl2;
             }
             return result;
         }
@@ -235,12 +238,12 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case QCMaterialSource.Other:
-                    return IDRes.QC_SUBTYPE_OTHER_BR60;
-                case QCMaterialSource.MR_BC_5D5D:
-                    return IDRes.QC_SUBTYPE_QUAVITO_BC_6D;
-                case QCMaterialSource.MR_BC_RET16:
-                    return IDRes.QC_SUBTYPE_QUAVITO_BC_RET;
+                case QCMaterialSource.Other_BR60:
+                    return ResManager.GetStrOrId("IDS_QC_SUBTYPE_OTHER_BR60");
+                case QCMaterialSource.Quavito_BC_6D:
+                    return ResManager.GetStrOrId("IDS_QC_SUBTYPE_QUAVITO_BC_6D");
+                case QCMaterialSource.Quavito_BC_RET:
+                    return ResManager.GetStrOrId("IDS_QC_SUBTYPE_QUAVITO_BC_RET");
                 default:
                     return string.Empty;
             }
@@ -269,32 +272,32 @@ namespace LabXpertDmuClient
         {
             // Unknown text gives default(SampleMode).
             var result = default(SampleMode);
-            if (data == IDRes.INMODE_AUTO)
+            if (data == ResManager.GetStrOrId("IDS_INMODE_AUTO"))
             {
                 result = SampleMode.Manual;
             }
-            else if (data == IDRes.INMODE)
+            else if (data == ResManager.GetStrOrId("IDS_INMODE"))
             {
-                result = SampleMode.Closed;
+                result = SampleMode.Close;
             }
             return result;
         }
 
         public static QCMaterialSource GetQCMaterialSource(string data)
         {
-            // Unknown text falls back to MR_BC_5D5D, not to the enum default.
-            var result = QCMaterialSource.MR_BC_5D5D;
-            if (data == IDRes.QC_SUBTYPE_OTHER_BR60)
+            // Unknown text falls back to Quavito_BC_6D, not to the enum default.
+            var result = QCMaterialSource.Quavito_BC_6D;
+            if (data == ResManager.GetStrOrId("IDS_QC_SUBTYPE_OTHER_BR60"))
             {
-                result = QCMaterialSource.Other;
+                result = QCMaterialSource.Other_BR60;
             }
-            else if (data == IDRes.QC_SUBTYPE_QUAVITO_BC_6D)
+            else if (data == ResManager.GetStrOrId("IDS_QC_SUBTYPE_QUAVITO_BC_6D"))
             {
-                result = QCMaterialSource.MR_BC_5D5D;
+                result = QCMaterialSource.Quavito_BC_6D;
             }
-            else if (data == IDRes.QC_SUBTYPE_QUAVITO_BC_RET)
+            else if (data == ResManager.GetStrOrId("IDS_QC_SUBTYPE_QUAVITO_BC_RET"))
             {
-                result = QCMaterialSource.MR_BC_RET16;
+                result = QCMaterialSource.Quavito_BC_RET;
             }
             return result;
         }
@@ -322,14 +325,14 @@ namespace LabXpertDmuClient
             var crpParamChannelMap = crpParamChannelMapLazy.Value;
             if (crpParamChannelMap == null)
             {
-                return CountChannelType.CD;
+                return CountChannelType.Default;
             }
             // This is an exact, case-sensitive match. Because CRP entries are added before SAA
-            // entries, a name shared by BX and BXA1c resolves to BX. Unmatched names give CD.
+            // entries, a name shared by Crp1 and Saa1 resolves to Crp1. Unmatched names give Default.
             var channelParam = crpParamChannelMap.FirstOrDefault(p => p.DisplayParamName.Equals(displayName));
             if (channelParam == null)
             {
-                return CountChannelType.CD;
+                return CountChannelType.Default;
             }
             return channelParam.ChannelType;
         }
@@ -376,7 +379,7 @@ namespace LabXpertDmuClient
                 return paramName;
             }
             // Parameters with no CRP or SAA entry for this channel keep their plain name.
-            var channelParam = crpParamChannelMap.FirstOrDefault(p => p.ChannelType == channelInfos[channelIndex].Type && p.ParamName.Equals(paramName));
+            var channelParam = crpParamChannelMap.FirstOrDefault(p => p.ChannelType == (CountChannelType)channelInfos[channelIndex].Type && p.ParamName.Equals(paramName));
             if (channelParam == null)
             {
                 return paramName;
@@ -388,17 +391,17 @@ namespace LabXpertDmuClient
         {
             switch (status)
             {
-                case QCPointControlStatus.ActiveControl:
-                    return QCPointStatus.QCPointInControl;
-                case QCPointControlStatus.ActiveOutOfControl:
-                    return QCPointStatus.QCPointOutOfControl;
-                case QCPointControlStatus.Inactive:
-                    return QCPointStatus.QCPointIgnored;
-                case QCPointControlStatus.NoControlled:
-                    return QCPointStatus.QCPointNoControlled;
+                case QCPointControlStatus.InControl:
+                    return QCPointStatus.InControl;
+                case QCPointControlStatus.LostControl:
+                    return QCPointStatus.LoseControl;
+                case QCPointControlStatus.Invalid:
+                    return QCPointStatus.Invalid;
+                case QCPointControlStatus.Warning:
+                    return QCPointStatus.Warning;
                 // Unknown statuses are shown as in control.
                 default:
-                    return QCPointStatus.QCPointInControl;
+                    return QCPointStatus.InControl;
             }
         }
 
@@ -406,26 +409,26 @@ namespace LabXpertDmuClient
         {
             switch (type)
             {
-                case QCLostRuleType.Single_1_2S:
-                    return IDRes.QC_SINGLE_1_2S;
-                case QCLostRuleType.Single_1_3S:
-                    return IDRes.QC_SINGLE_1_3S;
-                case QCLostRuleType.Single_2_2S:
-                    return IDRes.QC_SINGLE_2_2S;
-                case QCLostRuleType.Single_3_1S:
-                    return IDRes.QC_SINGLE_3_1S;
-                case QCLostRuleType.Single_4_1S:
-                    return IDRes.QC_SINGLE_4_1S;
-                case QCLostRuleType.Single_7T:
-                    return IDRes.QC_SINGLE_7T;
-                case QCLostRuleType.Single_8X:
-                    return IDRes.QC_SINGLE_8X;
-                case QCLostRuleType.Single_10X:
-                    return IDRes.QC_SINGLE_10X;
-                case QCLostRuleType.Single_12X:
-                    return IDRes.QC_SINGLE_12X;
-                case QCLostRuleType.Single_R4S:
-                    return IDRes.QC_SINGLE__R4S;
+                case QCLostRuleType.TwoS1:
+                    return ResManager.GetStrOrId("IDS_QC_SINGLE_1_2S");
+                case QCLostRuleType.ThreeS1:
+                    return ResManager.GetStrOrId("IDS_QC_SINGLE_1_3S");
+                case QCLostRuleType.TwoS2:
+                    return ResManager.GetStrOrId("IDS_QC_SINGLE_2_2S");
+                case QCLostRuleType.OneS3:
+                    return ResManager.GetStrOrId("IDS_QC_SINGLE_3_1S");
+                case QCLostRuleType.OneS4:
+                    return ResManager.GetStrOrId("IDS_QC_SINGLE_4_1S");
+                case QCLostRuleType.SevenT:
+                    return ResManager.GetStrOrId("IDS_QC_SINGLE_7T");
+                case QCLostRuleType.EightX:
+                    return ResManager.GetStrOrId("IDS_QC_SINGLE_8X");
+                case QCLostRuleType.TenX:
+                    return ResManager.GetStrOrId("IDS_QC_SINGLE_10X");
+                case QCLostRuleType.TwelveX:
+                    return ResManager.GetStrOrId("IDS_QC_SINGLE_12X");
+                case QCLostRuleType.R4S:
+                    return ResManager.GetStrOrId("IDS_QC_SINGLE__R4S");
                 default:
                     return string.Empty;
             }
@@ -433,8 +436,8 @@ namespace LabXpertDmuClient
 
         public static QCLostRuleCode GetLostControlCode(QCLostRuleCode code)
         {
-            var warningCode = QCLostRuleCode.Single_1_2S;
-            // Clears the Single_1_2S bits and keeps every other rule bit. Zero in gives zero out.
+            var warningCode = QCLostRuleCode.TwoS1;
+            // Clears the TwoS1 bits and keeps every other rule bit. Zero in gives zero out.
             return code & ~warningCode;
         }
 
@@ -442,47 +445,47 @@ namespace LabXpertDmuClient
         {
             // Names are listed in the fixed order below and joined with the localized comma. No
             // matching bits give "".
-            var separator = IDRes.COMMA;
+            var separator = ResManager.GetStrOrId("IDS_COMMA");
             var ruleNames = new List<string>();
-            if ((type & QCLostRuleCode.Single_1_2S) == QCLostRuleCode.Single_1_2S)
+            if ((type & QCLostRuleCode.TwoS1) == QCLostRuleCode.TwoS1)
             {
-                ruleNames.Add(IDRes.QC_SINGLE_1_2S);
+                ruleNames.Add(ResManager.GetStrOrId("IDS_QC_SINGLE_1_2S"));
             }
-            if ((type & QCLostRuleCode.Single_1_3S) == QCLostRuleCode.Single_1_3S)
+            if ((type & QCLostRuleCode.ThreeS1) == QCLostRuleCode.ThreeS1)
             {
-                ruleNames.Add(IDRes.QC_SINGLE_1_3S);
+                ruleNames.Add(ResManager.GetStrOrId("IDS_QC_SINGLE_1_3S"));
             }
-            if ((type & QCLostRuleCode.Single_2_2S) == QCLostRuleCode.Single_2_2S)
+            if ((type & QCLostRuleCode.TwoS2) == QCLostRuleCode.TwoS2)
             {
-                ruleNames.Add(IDRes.QC_SINGLE_2_2S);
+                ruleNames.Add(ResManager.GetStrOrId("IDS_QC_SINGLE_2_2S"));
             }
-            if ((type & QCLostRuleCode.Single_3_1S) == QCLostRuleCode.Single_3_1S)
+            if ((type & QCLostRuleCode.OneS3) == QCLostRuleCode.OneS3)
             {
-                ruleNames.Add(IDRes.QC_SINGLE_3_1S);
+                ruleNames.Add(ResManager.GetStrOrId("IDS_QC_SINGLE_3_1S"));
             }
-            if ((type & QCLostRuleCode.Single_4_1S) == QCLostRuleCode.Single_4_1S)
+            if ((type & QCLostRuleCode.OneS4) == QCLostRuleCode.OneS4)
             {
-                ruleNames.Add(IDRes.QC_SINGLE_4_1S);
+                ruleNames.Add(ResManager.GetStrOrId("IDS_QC_SINGLE_4_1S"));
             }
-            if ((type & QCLostRuleCode.Single_7T) == QCLostRuleCode.Single_7T)
+            if ((type & QCLostRuleCode.SevenT) == QCLostRuleCode.SevenT)
             {
-                ruleNames.Add(IDRes.QC_SINGLE_7T);
+                ruleNames.Add(ResManager.GetStrOrId("IDS_QC_SINGLE_7T"));
             }
-            if ((type & QCLostRuleCode.Single_8X) == QCLostRuleCode.Single_8X)
+            if ((type & QCLostRuleCode.EightX) == QCLostRuleCode.EightX)
             {
-                ruleNames.Add(IDRes.QC_SINGLE_8X);
+                ruleNames.Add(ResManager.GetStrOrId("IDS_QC_SINGLE_8X"));
             }
-            if ((type & QCLostRuleCode.Single_10X) == QCLostRuleCode.Single_10X)
+            if ((type & QCLostRuleCode.TenX) == QCLostRuleCode.TenX)
             {
-                ruleNames.Add(IDRes.QC_SINGLE_10X);
+                ruleNames.Add(ResManager.GetStrOrId("IDS_QC_SINGLE_10X"));
             }
-            if ((type & QCLostRuleCode.Single_12X) == QCLostRuleCode.Single_12X)
+            if ((type & QCLostRuleCode.TwelveX) == QCLostRuleCode.TwelveX)
             {
-                ruleNames.Add(IDRes.QC_SINGLE_12X);
+                ruleNames.Add(ResManager.GetStrOrId("IDS_QC_SINGLE_12X"));
             }
-            if ((type & QCLostRuleCode.Single_R4S) == QCLostRuleCode.Single_R4S)
+            if ((type & QCLostRuleCode.R4S) == QCLostRuleCode.R4S)
             {
-                ruleNames.Add(IDRes.QC_SINGLE__R4S);
+                ruleNames.Add(ResManager.GetStrOrId("IDS_QC_SINGLE__R4S"));
             }
             return string.Join(separator, ruleNames);
         }
@@ -517,32 +520,32 @@ namespace LabXpertDmuClient
                     var num = (int)this.channelType;
                     switch (this.channelType)
                     {
-                        case CountChannelType.CD:
+                        case CountChannelType.Default:
                             num = 0;
                             break;
-                        case CountChannelType.BX:
+                        case CountChannelType.Crp1:
                             num = 1;
                             break;
-                        case CountChannelType.STB:
+                        case CountChannelType.Crp2:
                             num = 2;
                             break;
-                        case CountChannelType.PLTI:
+                        case CountChannelType.Crp3:
                             num = 3;
                             break;
-                        case CountChannelType.MIX:
+                        case CountChannelType.Crp4:
                             num = 4;
                             break;
-                        // A1c channels reuse the numbers of BX and STB, so the same parameter on
-                        // BX and BXA1c gets the same display name.
-                        case CountChannelType.BXA1c:
+                        // SAA channels reuse the numbers of Crp1 and Crp2, so the same parameter on
+                        // Crp1 and Saa1 gets the same display name.
+                        case CountChannelType.Saa1:
                             num = 1;
                             break;
-                        case CountChannelType.STBA1c:
+                        case CountChannelType.Saa2:
                             num = 2;
                             break;
                     }
                     // The two spaces are part of the key. GetChannelType matches this exact text,
-                    // so the format must change in both places together. Example: STB with
+                    // so the format must change in both places together. Example: Crp2 with
                     // parameter P gives "2  P".
                     return string.Format("{0}  {1}", num, this.paraName);
                 }
@@ -562,16 +565,16 @@ namespace LabXpertDmuClient
             var crpParams = DictionaryServiceOP.CrpParams;
             foreach (var crpParam in crpParams)
             {
-                paramChannelMap.Add(new CRPChannelParam(CountChannelType.BX, DataDictionary.GetParamName(crpParam)));
-                paramChannelMap.Add(new CRPChannelParam(CountChannelType.STB, DataDictionary.GetParamName(crpParam)));
-                paramChannelMap.Add(new CRPChannelParam(CountChannelType.PLTI, DataDictionary.GetParamName(crpParam)));
-                paramChannelMap.Add(new CRPChannelParam(CountChannelType.MIX, DataDictionary.GetParamName(crpParam)));
+                paramChannelMap.Add(new CRPChannelParam(CountChannelType.Crp1, DataDictionary.GetParamName(crpParam)));
+                paramChannelMap.Add(new CRPChannelParam(CountChannelType.Crp2, DataDictionary.GetParamName(crpParam)));
+                paramChannelMap.Add(new CRPChannelParam(CountChannelType.Crp3, DataDictionary.GetParamName(crpParam)));
+                paramChannelMap.Add(new CRPChannelParam(CountChannelType.Crp4, DataDictionary.GetParamName(crpParam)));
             }
             var saaParams = DictionaryServiceOP.SaaParams;
             foreach (var saaParam in saaParams)
             {
-                paramChannelMap.Add(new CRPChannelParam(CountChannelType.BXA1c, DataDictionary.GetParamName(saaParam)));
-                paramChannelMap.Add(new CRPChannelParam(CountChannelType.STBA1c, DataDictionary.GetParamName(saaParam)));
+                paramChannelMap.Add(new CRPChannelParam(CountChannelType.Saa1, DataDictionary.GetParamName(saaParam)));
+                paramChannelMap.Add(new CRPChannelParam(CountChannelType.Saa2, DataDictionary.GetParamName(saaParam)));
             }
             return paramChannelMap;
         }        
@@ -589,7 +592,7 @@ namespace LabXpertDmuClient
             }
             // Changes the passed object and returns that same instance. Null input is logged and
             // null is returned.
-            info.InstrumentQCChannelType = singleQcChannelType;
+            info.InstrumentQCChannelType = (Quavito.Hematology.CommonTypes.InstrumentQCChannelType)singleQcChannelType;
             return info;
         }
 
@@ -605,23 +608,23 @@ namespace LabXpertDmuClient
             // HasFlag on the union is true when every bit of channelType lies within S|E|V, so
             // combinations such as S|E also count. None must be excluded explicitly because
             // HasFlag of zero is always true.
-            return channelType != InstrumentQCChannelType.None && (InstrumentQCChannelType.S | InstrumentQCChannelType.E | InstrumentQCChannelType.V).HasFlag(channelType);
+            return channelType != InstrumentQCChannelType.None && (InstrumentQCChannelType.A1cS | InstrumentQCChannelType.A1cE | InstrumentQCChannelType.A1cV).HasFlag(channelType);
         }
 
         public static string GetDefaultAnalyzeMode(InstrumentQCChannelType channelType)
         {
             switch (channelType)
             {
-                case InstrumentQCChannelType.CD:
-                case InstrumentQCChannelType.F:
+                case InstrumentQCChannelType.BloodRoutine:
+                case InstrumentQCChannelType.BodyFluid:
                     return DictionaryServiceOP.AnalyzeModeWords.CD;
                 case InstrumentQCChannelType.CRP:
                     return DictionaryServiceOP.AnalyzeModeWords.CRP;
-                case InstrumentQCChannelType.S:
+                case InstrumentQCChannelType.A1cS:
                     return DictionaryServiceOP.AnalyzeModeWords.A1CS;
-                case InstrumentQCChannelType.E:
+                case InstrumentQCChannelType.A1cE:
                     return DictionaryServiceOP.AnalyzeModeWords.A1CE;
-                case InstrumentQCChannelType.V:
+                case InstrumentQCChannelType.A1cV:
                     return DictionaryServiceOP.AnalyzeModeWords.A1CV;
                 default:
                     return DictionaryServiceOP.AnalyzeModeWords.CD;
@@ -659,7 +662,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private static List<CountChannelType> sequenceCountChannelType = new List<CountChannelType>()
         {
-            CountChannelType.CD, CountChannelType.BX, CountChannelType.STB, CountChannelType.PLTI, CountChannelType.MIX, CountChannelType.BXA1c, CountChannelType.STBA1c
+            CountChannelType.Default, CountChannelType.Crp1, CountChannelType.Crp2, CountChannelType.Crp3, CountChannelType.Crp4, CountChannelType.Saa1, CountChannelType.Saa2
         };
 
         /// <summary>

@@ -968,7 +968,7 @@ namespace LabXpertDmuClient
             // 
             // colLotNo
             // 
-            this.colLotNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.NumberAndLetter;
+            this.colLotNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaOnly;
             dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             this.colLotNo.DefaultCellStyle = dataGridViewCellStyle3;
             this.colLotNo.DisableImeMode = true;
@@ -1022,7 +1022,7 @@ namespace LabXpertDmuClient
             // 
             // colSampleID
             // 
-            this.colSampleID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.NumberAndLetter;
+            this.colSampleID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaOnly;
             dataGridViewCellStyle8.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             this.colSampleID.DefaultCellStyle = dataGridViewCellStyle8;
             this.colSampleID.DisableImeMode = true;

@@ -1011,7 +1011,7 @@ namespace LabXpertDmuClient
             // 
             // colLotNo
             // 
-            this.colLotNo.AdvancedProperty.InputType = InputControl.AlphaNumeric;
+            this.colLotNo.AdvancedProperty.InputType = InputControl.DigitAlphaOnly;
             dataGridViewCellStyle8.Alignment = DataGridViewContentAlignment.MiddleCenter;
             this.colLotNo.DefaultCellStyle = dataGridViewCellStyle8;
             this.colLotNo.DisableImeMode = true;
@@ -1065,7 +1065,7 @@ namespace LabXpertDmuClient
             // 
             // colSampleID
             // 
-            this.colSampleID.AdvancedProperty.InputType = InputControl.AlphaNumeric;
+            this.colSampleID.AdvancedProperty.InputType = InputControl.DigitAlphaOnly;
             dataGridViewCellStyle13.Alignment = DataGridViewContentAlignment.MiddleCenter;
             this.colSampleID.DefaultCellStyle = dataGridViewCellStyle13;
             this.colSampleID.DisableImeMode = true;

@@ -106,7 +106,7 @@ namespace LabXpertDmuClient
             // Returns when either time is MinValue or MaxValue or the channel is Unknown. Both
             // times start at MaxValue, so timer ticks do nothing until a condition has been set.
             if (displayInfo.BeginTime == DateTime.MinValue || displayInfo.BeginTime == DateTime.MaxValue 
-                || displayInfo.EndTime == DateTime.MinValue || displayInfo.EndTime == DateTime.MaxValue || qcChannelType == InstrumentQCChannelType.Unknown) {
+                || displayInfo.EndTime == DateTime.MinValue || displayInfo.EndTime == DateTime.MaxValue || qcChannelType == InstrumentQCChannelType.None) {
                 return;
             }
 
@@ -143,7 +143,7 @@ namespace LabXpertDmuClient
         private Timer refreshTimer = new Timer();
         private const int REFRESH_TIMER_INTERVAL = 1000;
 
-        private QCPointSelectCondition lastSelectCondition = QCPointSelectCondition.AllPoints;    // 标记上一次的条件选择
+        private QCPointSelectCondition lastSelectCondition = QCPointSelectCondition.All;    // 标记上一次的条件选择
         /// <summary>
         /// MaxValue marks "not set" and makes RefreshViewModel return early.
         /// </summary>
@@ -151,11 +151,7 @@ namespace LabXpertDmuClient
         private DateTime lastSetEndTime = DateTime.MaxValue;
 
         private void OnRefreshTimerTick(object sender, EventArgs e) {
-            var displayInfo = new QCMonthDisplayInfo() {
-                 BeginTime = this.lastSetBeginTime,
-                 EndTime = this.lastSetEndTime,
-                 DisPlaytype = this.lastDisplayType
-            };
+            var displayInfo = new QCMonthDisplayInfo(this.lastDisplayType, this.lastSetBeginTime, this.lastSetEndTime);
             // Replays the last request with polling on and forcing off, so handlers only hear of
             // server-side changes.
             this.RefreshViewModel(this.lastSelectCondition, displayInfo, this.curQcChannelType, true, false);

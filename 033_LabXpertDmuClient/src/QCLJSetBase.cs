@@ -1856,7 +1856,7 @@ namespace LabXpertDmuClient
             // 
             // colLotNo
             // 
-            this.colLotNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.OnLineInputMethod;
+            this.colLotNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaOnly;
             dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             this.colLotNo.DefaultCellStyle = dataGridViewCellStyle2;
             this.colLotNo.DisableImeMode = true;
@@ -1915,7 +1915,7 @@ namespace LabXpertDmuClient
             // 
             // colSampleID
             // 
-            this.colSampleID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.OnLineInputMethod;
+            this.colSampleID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaOnly;
             dataGridViewCellStyle8.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             this.colSampleID.DefaultCellStyle = dataGridViewCellStyle8;
             this.colSampleID.DisableImeMode = true;
@@ -1927,7 +1927,7 @@ namespace LabXpertDmuClient
             // 
             // colLisCode
             // 
-            this.colLisCode.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.OnLineInputMethod;
+            this.colLisCode.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaOnly;
             dataGridViewCellStyle9.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             this.colLisCode.DefaultCellStyle = dataGridViewCellStyle9;
             this.colLisCode.DisableImeMode = true;

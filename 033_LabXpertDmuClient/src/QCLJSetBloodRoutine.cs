@@ -1479,7 +1479,7 @@ namespace LabXpertDmuClient
             this.colParam1.ReadOnly = true;
             this.colParam1.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colParam1.Width = 68;
-            this.colValue1.AdvancedProperty.InputType = InputControl.Digital;
+            this.colValue1.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colValue1.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle4.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle4.BackColor = System.Drawing.Color.White;
@@ -1493,7 +1493,7 @@ namespace LabXpertDmuClient
             this.colValue1.Name = "colValue1";
             this.colValue1.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colValue1.Width = 75;
-            this.colSD1.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSD1.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSD1.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle15.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle15.BackColor = System.Drawing.Color.White;
@@ -1507,7 +1507,7 @@ namespace LabXpertDmuClient
             this.colSD1.Name = "colSD1";
             this.colSD1.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colSD1.Width = 124;
-            this.colSetValue1.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSetValue1.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetValue1.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle5.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle5.BackColor = System.Drawing.Color.White;
@@ -1521,7 +1521,7 @@ namespace LabXpertDmuClient
             this.colSetValue1.Name = "colSetValue1";
             this.colSetValue1.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colSetValue1.Width = 68;
-            this.colSetSD1.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSetSD1.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetSD1.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle16.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle16.BackColor = System.Drawing.Color.White;
@@ -1547,7 +1547,7 @@ namespace LabXpertDmuClient
             this.colParam2.ReadOnly = true;
             this.colParam2.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colParam2.Width = 68;
-            this.colValue2.AdvancedProperty.InputType = InputControl.Digital;
+            this.colValue2.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colValue2.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle6.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle6.BackColor = System.Drawing.Color.White;
@@ -1561,7 +1561,7 @@ namespace LabXpertDmuClient
             this.colValue2.Name = "colValue2";
             this.colValue2.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colValue2.Width = 75;
-            this.colSD2.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSD2.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSD2.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle18.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle18.BackColor = System.Drawing.Color.White;
@@ -1575,7 +1575,7 @@ namespace LabXpertDmuClient
             this.colSD2.Name = "colSD2";
             this.colSD2.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colSD2.Width = 124;
-            this.colSetValue2.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSetValue2.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetValue2.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle8.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle8.BackColor = System.Drawing.Color.White;
@@ -1589,7 +1589,7 @@ namespace LabXpertDmuClient
             this.colSetValue2.Name = "colSetValue2";
             this.colSetValue2.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colSetValue2.Width = 68;
-            this.colSetSD2.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSetSD2.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetSD2.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle19.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle19.BackColor = System.Drawing.Color.White;
@@ -1615,7 +1615,7 @@ namespace LabXpertDmuClient
             this.colParam3.ReadOnly = true;
             this.colParam3.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colParam3.Width = 68;
-            this.colValue3.AdvancedProperty.InputType = InputControl.Digital;
+            this.colValue3.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colValue3.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle10.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle10.BackColor = System.Drawing.Color.White;
@@ -1629,7 +1629,7 @@ namespace LabXpertDmuClient
             this.colValue3.Name = "colValue3";
             this.colValue3.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colValue3.Width = 75;
-            this.colSD3.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSD3.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSD3.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle21.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle21.BackColor = System.Drawing.Color.White;
@@ -1643,7 +1643,7 @@ namespace LabXpertDmuClient
             this.colSD3.Name = "colSD3";
             this.colSD3.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colSD3.Width = 124;
-            this.colSetValue3.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSetValue3.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetValue3.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle11.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle11.BackColor = System.Drawing.Color.White;
@@ -1657,7 +1657,7 @@ namespace LabXpertDmuClient
             this.colSetValue3.Name = "colSetValue3";
             this.colSetValue3.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colSetValue3.Width = 68;
-            this.colSetSD3.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSetSD3.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetSD3.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle22.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle22.BackColor = System.Drawing.Color.White;
@@ -1683,7 +1683,7 @@ namespace LabXpertDmuClient
             this.colParam4.ReadOnly = true;
             this.colParam4.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colParam4.Width = 68;
-            this.colValue4.AdvancedProperty.InputType = InputControl.Digital;
+            this.colValue4.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colValue4.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle23.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle23.BackColor = System.Drawing.Color.White;
@@ -1697,7 +1697,7 @@ namespace LabXpertDmuClient
             this.colValue4.Name = "colValue4";
             this.colValue4.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colValue4.Width = 75;
-            this.colSD4.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSD4.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSD4.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle24.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle24.BackColor = System.Drawing.Color.White;
@@ -1711,7 +1711,7 @@ namespace LabXpertDmuClient
             this.colSD4.Name = "colSD4";
             this.colSD4.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colSD4.Width = 124;
-            this.colSetValue4.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSetValue4.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetValue4.AdvancedProperty.Minvalue = 0;
             dataGridViewCellStyle25.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle25.BackColor = System.Drawing.Color.White;
@@ -1725,7 +1725,7 @@ namespace LabXpertDmuClient
             this.colSetValue4.Name = "colSetValue4";
             this.colSetValue4.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colSetValue4.Width = 68;
-            this.colSetSD4.AdvancedProperty.InputType = InputControl.Digital;
+            this.colSetSD4.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetSD4.AdvancedProperty.Minvalue = 0;
             this.colSetSD4.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
             dataGridViewCellStyle26.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;

@@ -1443,7 +1443,7 @@ namespace LabXpertDmuClient
             // 
             // colValue1
             // 
-            this.colValue1.AdvancedProperty.InputType = InputControl.Float;
+            this.colValue1.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colValue1.AdvancedProperty.Minvalue = 0D;
             dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle3.BackColor = System.Drawing.Color.White;
@@ -1461,7 +1461,7 @@ namespace LabXpertDmuClient
             // 
             // colSD1
             // 
-            this.colSD1.AdvancedProperty.InputType = InputControl.Float;
+            this.colSD1.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSD1.AdvancedProperty.Minvalue = 0D;
             dataGridViewCellStyle4.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle4.BackColor = System.Drawing.Color.White;
@@ -1479,7 +1479,7 @@ namespace LabXpertDmuClient
             // 
             // colSetValue1
             // 
-            this.colSetValue1.AdvancedProperty.InputType = InputControl.Float;
+            this.colSetValue1.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetValue1.AdvancedProperty.Minvalue = 0D;
             dataGridViewCellStyle5.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle5.BackColor = System.Drawing.Color.White;
@@ -1497,7 +1497,7 @@ namespace LabXpertDmuClient
             // 
             // colSetSD1
             // 
-            this.colSetSD1.AdvancedProperty.InputType = InputControl.Float;
+            this.colSetSD1.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetSD1.AdvancedProperty.Minvalue = 0D;
             dataGridViewCellStyle6.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle6.BackColor = System.Drawing.Color.White;
@@ -1528,7 +1528,7 @@ namespace LabXpertDmuClient
             // 
             // colValue2
             // 
-            this.colValue2.AdvancedProperty.InputType = InputControl.Float;
+            this.colValue2.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colValue2.AdvancedProperty.Minvalue = 0D;
             dataGridViewCellStyle8.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle8.BackColor = System.Drawing.Color.White;
@@ -1547,7 +1547,7 @@ namespace LabXpertDmuClient
             // 
             // colSD2
             // 
-            this.colSD2.AdvancedProperty.InputType = InputControl.Float;
+            this.colSD2.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSD2.AdvancedProperty.Minvalue = 0D;
             dataGridViewCellStyle9.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle9.BackColor = System.Drawing.Color.White;
@@ -1566,7 +1566,7 @@ namespace LabXpertDmuClient
             // 
             // colSetValue2
             // 
-            this.colSetValue2.AdvancedProperty.InputType = InputControl.Float;
+            this.colSetValue2.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetValue2.AdvancedProperty.Minvalue = 0D;
             dataGridViewCellStyle10.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle10.BackColor = System.Drawing.Color.White;
@@ -1585,7 +1585,7 @@ namespace LabXpertDmuClient
             // 
             // colSetSD2
             // 
-            this.colSetSD2.AdvancedProperty.InputType = InputControl.Float;
+            this.colSetSD2.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetSD2.AdvancedProperty.Minvalue = 0D;
             dataGridViewCellStyle11.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle11.BackColor = System.Drawing.Color.White;
@@ -1617,7 +1617,7 @@ namespace LabXpertDmuClient
             // 
             // colValue3
             // 
-            this.colValue3.AdvancedProperty.InputType = InputControl.Float;
+            this.colValue3.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colValue3.AdvancedProperty.Minvalue = 0D;
             dataGridViewCellStyle13.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle13.BackColor = System.Drawing.Color.White;
@@ -1636,7 +1636,7 @@ namespace LabXpertDmuClient
             // 
             // colSD3
             // 
-            this.colSD3.AdvancedProperty.InputType = InputControl.Float;
+            this.colSD3.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSD3.AdvancedProperty.Minvalue = 0D;
             dataGridViewCellStyle14.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle14.BackColor = System.Drawing.Color.White;
@@ -1655,7 +1655,7 @@ namespace LabXpertDmuClient
             // 
             // colSetValue3
             // 
-            this.colSetValue3.AdvancedProperty.InputType = InputControl.Float;
+            this.colSetValue3.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetValue3.AdvancedProperty.Minvalue = 0D;
             dataGridViewCellStyle15.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle15.BackColor = System.Drawing.Color.White;
@@ -1674,7 +1674,7 @@ namespace LabXpertDmuClient
             // 
             // colSetSD3
             // 
-            this.colSetSD3.AdvancedProperty.InputType = InputControl.Float;
+            this.colSetSD3.AdvancedProperty.InputType = InputControl.DigitalOnly;
             this.colSetSD3.AdvancedProperty.Minvalue = 0D;
             this.colSetSD3.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
             dataGridViewCellStyle16.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;

@@ -139,7 +139,7 @@ namespace LabXpertDmuClient
                 return false;
             }
             // Only the first channel of the matching type is updated.
-            QCChannelInfo info = qCLJsingleGraphDto.ChannelInfo.FirstOrDefault<QCChannelInfo>(item => (item.Type == channelType));
+            QCChannelInfo info = qCLJsingleGraphDto.ChannelInfo.FirstOrDefault<QCChannelInfo>(item => ((CountChannelType)item.Type == channelType));
             if (((info == null) || (info.TestPoints == null)))
             {
                 return false;

@@ -160,9 +160,9 @@ namespace LabXpertDmuClient
                     default:
                         {
                             SetQCLevelBaseInfo(
-                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.HIGH),
-                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.MID),
-                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.LOW));
+                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.High),
+                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.Middle),
+                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.Low));
                             break;
                         }
                     case QCMonthPanelDisplayType.A1c:
@@ -177,8 +177,8 @@ namespace LabXpertDmuClient
                     case QCMonthPanelDisplayType.CRP:
                         {
                             SetQCLevelBaseInfo(
-                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.CRP_HIGH),
-                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.CRP_LOW));
+                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.Abnormal),
+                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.Normal));
                             break;
                         }
                 }

@@ -110,18 +110,18 @@ namespace LabXpertDmuClient
 				else if (curPanelDisplayType == QCMonthPanelDisplayType.CRP)
 				{
 					monthQCCtrl.SetData(
-							GetSqcResult(QCMaterialLevel.CRPHigh, GetCbxBatchNo(QCMaterialLevel.CRPHigh, 0)),
-							GetSqcResult(QCMaterialLevel.CRPHigh, GetCbxBatchNo(QCMaterialLevel.CRPHigh, 1)),
-							GetSqcResult(QCMaterialLevel.CRPLow, GetCbxBatchNo(QCMaterialLevel.CRPLow, 0)),
-							GetSqcResult(QCMaterialLevel.CRPLow, GetCbxBatchNo(QCMaterialLevel.CRPLow, 1)));
+							GetSqcResult(QCMaterialLevel.Abnormal, GetCbxBatchNo(QCMaterialLevel.Abnormal, 0)),
+							GetSqcResult(QCMaterialLevel.Abnormal, GetCbxBatchNo(QCMaterialLevel.Abnormal, 1)),
+							GetSqcResult(QCMaterialLevel.Normal, GetCbxBatchNo(QCMaterialLevel.Normal, 0)),
+							GetSqcResult(QCMaterialLevel.Normal, GetCbxBatchNo(QCMaterialLevel.Normal, 1)));
 				}
 				else if (curPanelDisplayType == QCMonthPanelDisplayType.Blood)
 				{
 					monthQCCtrl.SetData(
 							GetSqcResult(QCMaterialLevel.High, GetCbxBatchNo(QCMaterialLevel.High, 0)),
 							GetSqcResult(QCMaterialLevel.High, GetCbxBatchNo(QCMaterialLevel.High, 1)),
-							GetSqcResult(QCMaterialLevel.Mid, GetCbxBatchNo(QCMaterialLevel.Mid, 0)),
-							GetSqcResult(QCMaterialLevel.Mid, GetCbxBatchNo(QCMaterialLevel.Mid, 1)),
+							GetSqcResult(QCMaterialLevel.Middle, GetCbxBatchNo(QCMaterialLevel.Middle, 0)),
+							GetSqcResult(QCMaterialLevel.Middle, GetCbxBatchNo(QCMaterialLevel.Middle, 1)),
 							GetSqcResult(QCMaterialLevel.Low, GetCbxBatchNo(QCMaterialLevel.Low, 0)),
 							GetSqcResult(QCMaterialLevel.Low, GetCbxBatchNo(QCMaterialLevel.Low, 1)));
 				}
@@ -154,18 +154,18 @@ namespace LabXpertDmuClient
 			else if (curPanelDisplayType == QCMonthPanelDisplayType.CRP)
 			{
 				monthQCCtrl.SetData(
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.CRPHigh, GetBatchIdentifier(cbxHighLot1), GetBatchNo(cbxHighLot1), tbxHighMean1.Text, tbxHighSD1.Text), QCMaterialLevel.CRPHigh),
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.CRPHigh, GetBatchIdentifier(cbxHighLot2), GetBatchNo(cbxHighLot2), tbxHighMean2.Text, tbxHighSD2.Text), QCMaterialLevel.CRPHigh),
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.CRPLow, GetBatchIdentifier(cbxNormalLot1), GetBatchNo(cbxNormalLot1), tbxNormalMean1.Text, tbxNormalSD1.Text), QCMaterialLevel.CRPLow),
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.CRPLow, GetBatchIdentifier(cbxNormalLot2), GetBatchNo(cbxNormalLot2), tbxNormalMean2.Text, tbxNormalSD2.Text), QCMaterialLevel.CRPLow));
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Abnormal, GetBatchIdentifier(cbxHighLot1), GetBatchNo(cbxHighLot1), tbxHighMean1.Text, tbxHighSD1.Text), QCMaterialLevel.Abnormal),
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Abnormal, GetBatchIdentifier(cbxHighLot2), GetBatchNo(cbxHighLot2), tbxHighMean2.Text, tbxHighSD2.Text), QCMaterialLevel.Abnormal),
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Normal, GetBatchIdentifier(cbxNormalLot1), GetBatchNo(cbxNormalLot1), tbxNormalMean1.Text, tbxNormalSD1.Text), QCMaterialLevel.Normal),
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Normal, GetBatchIdentifier(cbxNormalLot2), GetBatchNo(cbxNormalLot2), tbxNormalMean2.Text, tbxNormalSD2.Text), QCMaterialLevel.Normal));
 			}
 			else if (curPanelDisplayType == QCMonthPanelDisplayType.Blood)
 			{
 				monthQCCtrl.SetData(
 					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.High, GetBatchIdentifier(cbxHighLot1), GetBatchNo(cbxHighLot1), tbxHighMean1.Text, tbxHighSD1.Text), QCMaterialLevel.High),
 					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.High, GetBatchIdentifier(cbxHighLot2), GetBatchNo(cbxHighLot2), tbxHighMean2.Text, tbxHighSD2.Text), QCMaterialLevel.High),
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Mid, GetBatchIdentifier(cbxNormalLot1), GetBatchNo(cbxNormalLot1), tbxNormalMean1.Text, tbxNormalSD1.Text), QCMaterialLevel.Mid),
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Mid, GetBatchIdentifier(cbxNormalLot2), GetBatchNo(cbxNormalLot2), tbxNormalMean2.Text, tbxNormalSD2.Text), QCMaterialLevel.Mid),
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Middle, GetBatchIdentifier(cbxNormalLot1), GetBatchNo(cbxNormalLot1), tbxNormalMean1.Text, tbxNormalSD1.Text), QCMaterialLevel.Middle),
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Middle, GetBatchIdentifier(cbxNormalLot2), GetBatchNo(cbxNormalLot2), tbxNormalMean2.Text, tbxNormalSD2.Text), QCMaterialLevel.Middle),
 					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Low, GetBatchIdentifier(cbxLowLot1), GetBatchNo(cbxLowLot1), tbxLowMean1.Text, tbxLowSD1.Text), QCMaterialLevel.Low),
 					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Low, GetBatchIdentifier(cbxLowLot2), GetBatchNo(cbxLowLot2), tbxLowMean2.Text, tbxLowSD2.Text), QCMaterialLevel.Low));
 			}
@@ -185,11 +185,11 @@ namespace LabXpertDmuClient
 			}
 			else if (curPanelDisplayType == QCMonthPanelDisplayType.CRP)
 			{
-				SetMonthQCCtrlStr(QCHelper.GetLevelStr(QCMaterialLevel.CRPHigh), QCHelper.GetLevelStr(QCMaterialLevel.CRPLow));
+				SetMonthQCCtrlStr(QCHelper.GetLevelStr(QCMaterialLevel.Abnormal), QCHelper.GetLevelStr(QCMaterialLevel.Normal));
 			}
 			else
 			{
-				SetMonthQCCtrlStr(QCHelper.GetLevelStr(QCMaterialLevel.High), QCHelper.GetLevelStr(QCMaterialLevel.Mid), QCHelper.GetLevelStr(QCMaterialLevel.Low));
+				SetMonthQCCtrlStr(QCHelper.GetLevelStr(QCMaterialLevel.High), QCHelper.GetLevelStr(QCMaterialLevel.Middle), QCHelper.GetLevelStr(QCMaterialLevel.Low));
 			}
 		}
 
@@ -350,7 +350,7 @@ namespace LabXpertDmuClient
 						return null;
 					}
 					return l.HighLot.FirstOrDefault(item => item.BatchNo == batchNo);
-				case QCMaterialLevel.Mid:
+				case QCMaterialLevel.Middle:
 					if (null == l.MiddleLot)
 					{
 						return null;
@@ -362,14 +362,14 @@ namespace LabXpertDmuClient
 						return null;
 					}
 					return l.LowLot.FirstOrDefault(item => item.BatchNo == batchNo);
-				case QCMaterialLevel.CRPHigh:
+				case QCMaterialLevel.Abnormal:
 					// The CRP high level reads NormalLot and the CRP low level reads AbnormalLot.
 					if (null == l.NormalLot)
 					{
 						return null;
 					}
 					return l.NormalLot.FirstOrDefault(item => item.BatchNo == batchNo);
-				case QCMaterialLevel.CRPLow:
+				case QCMaterialLevel.Normal:
 					if (null == l.AbnormalLot)
 					{
 						return null;

@@ -282,9 +282,9 @@ namespace LabXpertDmuClient
             // Each pair of lot combos maps to the level for each display type. The low pair has a
             // Blood entry only, so it has no CRP or A1c level.
             ControlLevelDict = CollectionAdditory.CreateDictionary<Control[], Dictionary<QCMonthPanelDisplayType, QCMaterialLevel>>(
-                new Control[] { cbxHighLot1, cbxHighLot2 }, CollectionAdditory.CreateDictionary<QCMonthPanelDisplayType, QCMaterialLevel>(QCMonthPanelDisplayType.Blood, QCMaterialLevel.HighLevel, QCMonthPanelDisplayType.CRP, QCMaterialLevel.CrpHighLevel, QCMonthPanelDisplayType.A1c, QCMaterialLevel.A1cHighLevel),
-                new Control[] { cbxNormalLot1, cbxNormalLot2 }, CollectionAdditory.CreateDictionary<QCMonthPanelDisplayType, QCMaterialLevel>(QCMonthPanelDisplayType.Blood, QCMaterialLevel.NormalLevel, QCMonthPanelDisplayType.CRP, QCMaterialLevel.CrpNormalLevel, QCMonthPanelDisplayType.A1c, QCMaterialLevel.A1cNormalLevel),
-                new Control[] { cbxLowLot1, cbxLowLot2 }, CollectionAdditory.CreateDictionary<QCMonthPanelDisplayType, QCMaterialLevel>(QCMonthPanelDisplayType.Blood, QCMaterialLevel.LowLevel));
+                new Control[] { cbxHighLot1, cbxHighLot2 }, CollectionAdditory.CreateDictionary<QCMonthPanelDisplayType, QCMaterialLevel>(QCMonthPanelDisplayType.Blood, QCMaterialLevel.High, QCMonthPanelDisplayType.CRP, QCMaterialLevel.Abnormal, QCMonthPanelDisplayType.A1c, QCMaterialLevel.A1cHighLevel),
+                new Control[] { cbxNormalLot1, cbxNormalLot2 }, CollectionAdditory.CreateDictionary<QCMonthPanelDisplayType, QCMaterialLevel>(QCMonthPanelDisplayType.Blood, QCMaterialLevel.Middle, QCMonthPanelDisplayType.CRP, QCMaterialLevel.Normal, QCMonthPanelDisplayType.A1c, QCMaterialLevel.A1cNormalLevel),
+                new Control[] { cbxLowLot1, cbxLowLot2 }, CollectionAdditory.CreateDictionary<QCMonthPanelDisplayType, QCMaterialLevel>(QCMonthPanelDisplayType.Blood, QCMaterialLevel.Low));
         }
 
         private void QCMonthPanel_SizeChanged(object sender, EventArgs e)

@@ -624,7 +624,7 @@ namespace LabXpertDmuClient
             // 
             // tbxHighSD1
             // 
-            this.tbxHighSD1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxHighSD1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxHighSD1.AdvancedProperty.Minvalue = 0D;
             this.tbxHighSD1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxHighSD1.Identifier = null;
@@ -639,7 +639,7 @@ namespace LabXpertDmuClient
             // 
             // tbxHighSD2
             // 
-            this.tbxHighSD2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxHighSD2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxHighSD2.AdvancedProperty.Minvalue = 0D;
             this.tbxHighSD2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxHighSD2.Identifier = null;
@@ -654,7 +654,7 @@ namespace LabXpertDmuClient
             // 
             // tbxNormalSD1
             // 
-            this.tbxNormalSD1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxNormalSD1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxNormalSD1.AdvancedProperty.Minvalue = 0D;
             this.tbxNormalSD1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxNormalSD1.Identifier = null;
@@ -669,7 +669,7 @@ namespace LabXpertDmuClient
             // 
             // tbxNormalSD2
             // 
-            this.tbxNormalSD2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxNormalSD2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxNormalSD2.AdvancedProperty.Minvalue = 0D;
             this.tbxNormalSD2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxNormalSD2.Identifier = null;
@@ -684,7 +684,7 @@ namespace LabXpertDmuClient
             // 
             // tbxLowSD1
             // 
-            this.tbxLowSD1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxLowSD1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxLowSD1.AdvancedProperty.Minvalue = 0D;
             this.tbxLowSD1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxLowSD1.Identifier = null;
@@ -699,7 +699,7 @@ namespace LabXpertDmuClient
             // 
             // tbxLowSD2
             // 
-            this.tbxLowSD2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxLowSD2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxLowSD2.AdvancedProperty.Minvalue = 0D;
             this.tbxLowSD2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxLowSD2.Identifier = null;
@@ -804,7 +804,7 @@ namespace LabXpertDmuClient
             // 
             // tbxHighMean1
             // 
-            this.tbxHighMean1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxHighMean1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxHighMean1.AdvancedProperty.Minvalue = 0D;
             this.tbxHighMean1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxHighMean1.Identifier = null;
@@ -819,7 +819,7 @@ namespace LabXpertDmuClient
             // 
             // tbxHighMean2
             // 
-            this.tbxHighMean2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxHighMean2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxHighMean2.AdvancedProperty.Minvalue = 0D;
             this.tbxHighMean2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxHighMean2.Identifier = null;
@@ -834,7 +834,7 @@ namespace LabXpertDmuClient
             // 
             // tbxNormalMean1
             // 
-            this.tbxNormalMean1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxNormalMean1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxNormalMean1.AdvancedProperty.Minvalue = 0D;
             this.tbxNormalMean1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxNormalMean1.Identifier = null;
@@ -849,7 +849,7 @@ namespace LabXpertDmuClient
             // 
             // tbxNormalMean2
             // 
-            this.tbxNormalMean2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxNormalMean2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxNormalMean2.AdvancedProperty.Minvalue = 0D;
             this.tbxNormalMean2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxNormalMean2.Identifier = null;
@@ -864,7 +864,7 @@ namespace LabXpertDmuClient
             // 
             // tbxLowMean1
             // 
-            this.tbxLowMean1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxLowMean1.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxLowMean1.AdvancedProperty.Minvalue = 0D;
             this.tbxLowMean1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxLowMean1.Identifier = null;
@@ -879,7 +879,7 @@ namespace LabXpertDmuClient
             // 
             // tbxLowMean2
             // 
-            this.tbxLowMean2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.tbxLowMean2.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxLowMean2.AdvancedProperty.Minvalue = 0D;
             this.tbxLowMean2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxLowMean2.Identifier = null;

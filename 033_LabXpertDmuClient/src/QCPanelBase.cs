@@ -109,11 +109,11 @@ namespace LabXpertDmuClient
         /// <summary>
         /// 是否为CRP-IVD
         /// </summary>
-        protected bool IsCrpIVD { get { return (this.instrumentQCChannelType & InstrumentQCChannelType.SAA) == InstrumentQCChannelType.SAA; } }
+        protected bool IsCrpIVD { get { return (this.instrumentQCChannelType & InstrumentQCChannelType.CRP) == InstrumentQCChannelType.CRP; } }
         /// <summary>
         /// 是否支持小板质控
         /// </summary>
-        protected bool IsSupportXBQC { get { return (this.instrumentQCChannelType & InstrumentQCChannelType.XBQC) == InstrumentQCChannelType.XBQC; } }
+        protected bool IsSupportXBQC { get { return (this.instrumentQCChannelType & InstrumentQCChannelType.BloodRoutine) == InstrumentQCChannelType.BloodRoutine; } }
 
         /// <summary>
         /// 质控设置令牌 主要在质控设置失效开始菜单使用

@@ -53,7 +53,7 @@ namespace LabXpertDmuClient
         {
             // A null or empty label returns Capillary/WholeBlood. A non-empty unknown label
             // returns the default pair instead, because TryGetValue resets kvp on a miss.
-            KeyValuePair<SampleMode, BloodMode> kvp = new KeyValuePair<SampleMode, BloodMode>(SampleMode.Capillary, BloodMode.WholeBlood);
+            KeyValuePair<SampleMode, BloodMode> kvp = new KeyValuePair<SampleMode, BloodMode>(SampleMode.Manual, BloodMode.WholeBlood);
             if (!string.IsNullOrEmpty(modeStr) && setmodes.TryGetValue(modeStr, out kvp))
             {
                 return kvp;
@@ -103,9 +103,9 @@ namespace LabXpertDmuClient
 
             foreach (var countMode in countModes)
             {
-                if (countMode.Value.Value == BloodMode.Plasma)
+                if (countMode.Value.Value == BloodMode.BodyFluid)
                 {
-                    qcCountModeChannelTypeMap[countMode.Key] = InstrumentQCChannelType.PPP;
+                    qcCountModeChannelTypeMap[countMode.Key] = InstrumentQCChannelType.BodyFluid;
                 }
                 else if (QCHelper.IsA1cQChannel(channelType))
                 {
@@ -114,10 +114,10 @@ namespace LabXpertDmuClient
                 else
                 {
                     qcCountModeChannelTypeMap[countMode.Key] =
-                       instrumentType == InstrumentType.QUAVITO ||
-                       channelType == InstrumentQCChannelType.LABXPERT
-                           ? InstrumentQCChannelType.LABXPERT
-                           : InstrumentQCChannelType.WB;
+                       instrumentType == InstrumentType.CRP ||
+                       channelType == InstrumentQCChannelType.CRP
+                           ? InstrumentQCChannelType.CRP
+                           : InstrumentQCChannelType.BloodRoutine;
                 }
             }
 

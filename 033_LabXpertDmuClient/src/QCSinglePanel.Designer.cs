@@ -169,7 +169,7 @@ namespace LabXpertDmuClient
             // 
             // colLotNo
             // 
-            this.colLotNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.InputLetterAndNumber;
+            this.colLotNo.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaOnly;
             dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             this.colLotNo.DefaultCellStyle = dataGridViewCellStyle3;
             this.colLotNo.DisableImeMode = true;
@@ -223,7 +223,7 @@ namespace LabXpertDmuClient
             // 
             // colSampleID
             // 
-            this.colSampleID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.InputLetterAndNumber;
+            this.colSampleID.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitAlphaOnly;
             dataGridViewCellStyle8.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             this.colSampleID.DefaultCellStyle = dataGridViewCellStyle8;
             this.colSampleID.DisableImeMode = true;
@@ -520,7 +520,7 @@ namespace LabXpertDmuClient
             // 
             // tbxXmean
             // 
-            this.tbxXmean.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.InputNumber;
+            this.tbxXmean.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxXmean.AdvancedProperty.Minvalue = 0D;
             this.tbxXmean.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxXmean.Identifier = null;
@@ -535,7 +535,7 @@ namespace LabXpertDmuClient
             // 
             // tbxSd
             // 
-            this.tbxSd.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.InputNumber;
+            this.tbxSd.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.tbxSd.AdvancedProperty.Minvalue = 0D;
             this.tbxSd.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxSd.Identifier = null;

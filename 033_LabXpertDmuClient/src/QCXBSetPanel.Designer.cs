@@ -189,7 +189,7 @@ namespace LabXpertDmuClient
             // txtSampleNum
             // 
             this.txtSampleNum.AdvancedProperty.DecimalDigits = 0;
-            this.txtSampleNum.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.txtSampleNum.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.txtSampleNum.AdvancedProperty.Maxvalue = 200D;
             this.txtSampleNum.AdvancedProperty.Minvalue = 0D;
             this.txtSampleNum.Identifier = null;
@@ -235,7 +235,7 @@ namespace LabXpertDmuClient
             // 
             // colLimit
             // 
-            this.colLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.colLimit.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colLimit.AdvancedProperty.Minvalue = 0D;
             this.colLimit.DisableImeMode = true;
             this.colLimit.HeaderText = "#参考值";
@@ -245,7 +245,7 @@ namespace LabXpertDmuClient
             // 
             // colRef
             // 
-            this.colRef.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.colRef.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colRef.AdvancedProperty.Minvalue = 0D;
             this.colRef.DisableImeMode = true;
             this.colRef.HeaderText = "#偏差限";
@@ -287,7 +287,7 @@ namespace LabXpertDmuClient
             // 
             // colLow
             // 
-            this.colLow.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.colLow.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colLow.AdvancedProperty.Minvalue = 0D;
             this.colLow.DisableImeMode = true;
             this.colLow.HeaderText = "#下限";
@@ -297,7 +297,7 @@ namespace LabXpertDmuClient
             // 
             // colHigh
             // 
-            this.colHigh.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.Number;
+            this.colHigh.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
             this.colHigh.AdvancedProperty.Minvalue = 0D;
             this.colHigh.DisableImeMode = true;
             this.colHigh.HeaderText = "#上限";

@@ -104,9 +104,9 @@ namespace LabXpertDmuClient
                     QFlagValue qflag = abnormalAlarm[i];
                     // Alerts without an entry in AlertIdsMap are dropped, so the list can end up
                     // empty and still goes to UpdateData.
-                    if (DictionaryServiceOP.AlertIdsMap.Keys.Contains(qflag.Alert))
+                    if (DictionaryServiceOP.AlertIdsMap.Keys.Contains((AbnormalAlert)qflag.Alert))
                     {
-                        string flag = ResManager.GetStrOrId(DictionaryServiceOP.AlertIdsMap[qflag.Alert]);
+                        string flag = ResManager.GetStrOrId(DictionaryServiceOP.AlertIdsMap[(AbnormalAlert)qflag.Alert]);
                         int flagValue = qflag.Value;
                         int limit = qflag.Limit;
                         list.Add(new QFlagData(flag, flagValue, limit));
@@ -127,7 +127,7 @@ namespace LabXpertDmuClient
         {
             get
             {
-                return ReportType.WBC;
+                return ReportType.BloodRoutine;
             }
         }
     }

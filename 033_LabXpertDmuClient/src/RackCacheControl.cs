@@ -170,16 +170,16 @@ namespace LabXpertDmuClient
         public void SetData(RackCacheDisplayModel model)
         {
             this.rackCacheModel = model;
-            RackDisplayModel[] models = this.rackCacheModel == null ? null : this.rackCacheModel.RackInfos;
+            List<RackDisplayModel> models = this.rackCacheModel == null ? null : this.rackCacheModel.RackInfos;
             // Clear the racks and update AutoScrollMinSize before computing bounds, because
             // GetRackBounds reads AutoScrollMinSize.Height.
             this.racks.Clear();
 
             this.AdjustAutoScrollMinSize();
 
-            if (models != null && models.Length > 0)
+            if (models != null && models.Count > 0)
             {
-                for (int i = 0; i < models.Length; i++)
+                for (int i = 0; i < models.Count; i++)
                 {
                     RackElement rack = new RackElement();
                     //指定架的显示位置
@@ -437,14 +437,14 @@ namespace LabXpertDmuClient
         /// </summary>
         private void AdjustAutoScrollMinSize()
         {
-            if (this.rackCacheModel == null || this.rackCacheModel.RackInfos == null || this.rackCacheModel.RackInfos.Length <= 0)
+            if (this.rackCacheModel == null || this.rackCacheModel.RackInfos == null || this.rackCacheModel.RackInfos.Count <= 0)
             {
                 this.AutoScrollMinSize = new Size(0, 0);
             }
             else
             {
                 // Five racks give a scroll area 384 wide and 5 × 106 + 20 = 550 tall.
-                this.AutoScrollMinSize = new Size(RackWidth + 10, this.rackCacheModel.RackInfos.Length * (RackHeight + RackSpace) + 20);
+                this.AutoScrollMinSize = new Size(RackWidth + 10, this.rackCacheModel.RackInfos.Count * (RackHeight + RackSpace) + 20);
             }
         }
 

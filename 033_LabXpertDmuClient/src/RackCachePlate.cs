@@ -242,7 +242,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private void UpdateRackCacheControl(bool isForce)
         {
-            if (collectionModel != null && collectionModel.Data != null && collectionModel.Data.KeyIdsByRackCache != null && collectionModel.Data.KeyIdsByRackCache.Length > 0)
+            if (collectionModel != null && collectionModel.Data != null && collectionModel.Data.KeyIdsByRackCache != null && collectionModel.Data.KeyIdsByRackCache.Count > 0)
             {
                 string curTubeId = rackCacheControl.CurTubeId;
                 rackCacheControl.SetData(SelectedDisplayModel);

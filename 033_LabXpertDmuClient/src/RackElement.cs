@@ -114,10 +114,10 @@ namespace LabXpertDmuClient
             this.tubes.Clear();
 
             // model must not be null here.
-            TubeDisplayModel[] tubeModels = model.TubeInfos;
+            List<TubeDisplayModel> tubeModels = model.TubeInfos;
             if (tubeModels != null)
             {
-                for (int i = 0; i < tubeModels.Length; i++)
+                for (int i = 0; i < tubeModels.Count; i++)
                 {
                     // Empty identifiers are skipped, but the slot index still advances. TubeNo
                     // therefore stays the 1-based position in the model, and gaps are left empty.

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Quavito.Hematology.CommonTypes;
+using System.Collections.Generic;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
@@ -68,9 +69,9 @@ namespace LabXpertDmuClient
         {
             base.OnPaint(e);
             // Without an identifier or any tube entries, only the background image shows.
-            if (!string.IsNullOrEmpty(curInvalidId) && flowNos != null && flowNos.FlowNoInfos != null && flowNos.FlowNoInfos.Length != 0)
+            if (!string.IsNullOrEmpty(curInvalidId) && flowNos != null && flowNos.FlowNoInfos != null && flowNos.FlowNoInfos.Count != 0)
             {
-                TubeFlowNoInfo[] flowNoInfos = flowNos.FlowNoInfos;
+                List<TubeFlowNoInfo> flowNoInfos = flowNos.FlowNoInfos;
                 // The container keeps the quality settings below from affecting later painting on
                 // this Graphics.
                 GraphicsContainer state = e.Graphics.BeginContainer();

@@ -449,7 +449,7 @@ namespace LabXpertDmuClient
                 {
                     if (needValidateTip)
                     {
-                        OperatorMessageBox.Show(this, ResManager.GetStrOrId("IDS_SAVE_FAIL"));
+                        MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_SAVE_FAIL"));
                     }
                 }
             }

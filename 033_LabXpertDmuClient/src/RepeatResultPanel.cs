@@ -15,6 +15,7 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using EditWbcSeriesResult = Quavito.Hematology.CommonTypes.EditWbcSeriesResult;
     public partial class RepeatResultPanel : RepeatResultPanelBase
     {
         bool isMergeMode;
@@ -477,7 +478,7 @@ namespace LabXpertDmuClient
                 // ManualInput and ManualAdd, with its unit and limits copied from the source run.
                 if (pm == null)
                 {
-                    pm = new ParamModel();
+                    pm = new ParamModel(new ParamObject());
                     pm.Name = param.Name;
                     pm.FullName = param.FullName;
                     pm.Result = param.Result;

@@ -13,6 +13,8 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using InstrumentCategory = Quavito.Hematology.CommonTypes.InstrumentCategory;
+    using ReportExplainInfo = Quavito.Hematology.Applications.ReportExplainInfo;
     public partial class ReportExplainPanel : ModulePanel
     {
         /// <summary>
@@ -97,7 +99,7 @@ namespace LabXpertDmuClient
             cbxInstrumentType.SelectedIndex = instrumentTypeSelected = 0;
         }
 
-        private void UpdateDataGridView(ReportExplainInfoNode[] infos)
+        private void UpdateDataGridView(List<ReportExplainInfoNode> infos)
         {
             if (infos == null)
             {
@@ -484,9 +486,9 @@ namespace LabXpertDmuClient
 
                 rowIndex += 1;
             }
-            // The nodes were edited in place; the array is reassigned so the edited list is what
+            // The nodes were edited in place; the list is reassigned so the edited list is what
             // gets sent.
-            infoSelectedInstrument.LstReportExplain = lstSelectedInstrument.ToArray();
+            infoSelectedInstrument.LstReportExplain = lstSelectedInstrument;
 
             // After a restore, if every row still equals the defaults, one summary entry replaces
             // the per-field entries. Otherwise each changed row is logged on its own.

@@ -106,7 +106,7 @@ namespace LabXpertDmuClient
                 return false;
             }
 
-            return reportTypes.UniqueCollectionEqualsIncludingNull(other.reportTypes);
+            return CollectionAdditory.UniqueCollectionEqualsIncludingNull(reportTypes, other.reportTypes);
         }
 
         public override bool Equals(object obj)

@@ -950,7 +950,7 @@ namespace LabXpertDmuClient
         {
             this.mainTableLayout = new Quavito.Hematology.PublicControls.MRTableLayoutPanel();
             this.flagTableLayout = new Quavito.Hematology.PublicControls.MRTableLayoutPanel();
-            this.graphicCttrl = new LabXpertDmuClient.EditableGraphicCtrl(EditableGraphicCtrl.BackGrounfShowType.ctrlbc);
+            this.graphicCttrl = new LabXpertDmuClient.EditableGraphicCtrl();
             this.sampleFlowControl = new LabXpertDmuClient.SampleFlowControl();
             this.baseHintPanel = new Quavito.Hematology.PublicControls.MRPanel();
             this.expandBoxSpecialistPrompt = new LabXpertDmuClient.ExpandBox();

@@ -18,7 +18,7 @@ namespace LabXpertDmuClient
         protected override void LoadTestParam()
         {
             AdjustColumns(new List<string>() { ColStatus, ColParamName, ColFlag, ColResult, ColDeltaCheckA, ColHistory1, ColHistory2, ColUnit });
-            displyParamTypes = new List<ParamUseType>() { ParamUseType.Test };
+            displyParamTypes = new List<ParamUseType>() { ParamUseType.Research };
         }
     }
 }

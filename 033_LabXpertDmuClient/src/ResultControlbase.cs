@@ -14,6 +14,8 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using EditWbcSeriesResult = Quavito.Hematology.CommonTypes.EditWbcSeriesResult;
+    using HighLowAlaram = Quavito.Hematology.CommonTypes.HighLowAlaram;
     public partial class ResultControlbase : ModulePanel, IReportOperateTarget
     {
         /// <summary>
@@ -733,8 +735,8 @@ namespace LabXpertDmuClient
                         {
                             break;
                         }
-                        paramList.Add(historyInfo[j].TestParameters);
-                        customParamList.Add(historyInfo[j].CustomParamResult);
+                        paramList.Add(historyInfo[j].TestParameters == null ? null : historyInfo[j].TestParameters.ToArray());
+                        customParamList.Add(historyInfo[j].CustomParamResult == null ? null : historyInfo[j].CustomParamResult.ToArray());
                     }
                 }
 

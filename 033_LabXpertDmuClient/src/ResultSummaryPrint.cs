@@ -125,7 +125,7 @@ namespace LabXpertDmuClient
             {
                 // Samples that are skipped here or for having no print tests raise no progress
                 // event and are not added to invalidIds.
-                SampleModelDto sampleModelDto = ClientServiceOP.Instance.SampleManagerService.GetSampleModelDtoWithoutHistoryResult(id, ReportType.BloodRoutine);
+                SampleModelDto sampleModelDto = ClientServiceOP.Instance.SampleManagerService.GetSampleModelDtoWithoutHistoryResult(id, ReportType.BloodRoutine, null);
                 if (sampleModelDto == null)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("ResultSummaryPrint.LoadPatientInfo, sampleModelDto is null, id is {0}. ", id);
@@ -332,7 +332,7 @@ namespace LabXpertDmuClient
                     // text for its AgeType.
                     if (tmpPInfo.Age > MIN_DEFINED_AGE)
                     {
-                        printFun.SetPrintTableData(rowBaseIndex + 1, 1, tmpPInfo.Age + DataDictionary.GetAgeTypeStr(tmpPInfo.AgeType));
+                        printFun.SetPrintTableData(rowBaseIndex + 1, 1, tmpPInfo.Age + DataDictionary.GetAgeTypeStr((AgeType)tmpPInfo.AgeType));
                     }
                 }
 
@@ -380,7 +380,7 @@ namespace LabXpertDmuClient
                     // Doubles use the param's own format, and the hint text is appended with its
                     // spaces removed.
                     string resultStr = tmpParam.Result is double ? ((double)tmpParam.Result).ToString(resultFormat) : tmpParam.Result.ToString();
-                    string resultString = resultStr + hintResult.HintStr.RemoveAllSpace();
+                    string resultString = resultStr + hintResult.HintStr.Replace(" ", string.Empty);
 
                     bool overLength = IsParamResultDisplayOverLength(tmpParam.Name);
 
@@ -389,12 +389,12 @@ namespace LabXpertDmuClient
                     if (overLength)
                     {
                         // print param name
-                        PrintParamAndResult(printFun, rowIndex, colIndex, DataDictionary.GetParamNameExtension(tmpParam.Name), string.Empty, hintResult.Hlalarm);
+                        PrintParamAndResult(printFun, rowIndex, colIndex, DataDictionary.GetParamNameExtension(tmpParam.Name), string.Empty, (HighLowAlaram)hintResult.Hlalarm);
 
                         rowIndex = GetNextRowIndex(rowIndex, colIndex, colSpan, colIndexStart, colIndexEnd, out colIndex);
 
                         // print result
-                        PrintParamAndResult(printFun, rowIndex, colIndex, string.Empty, resultString, hintResult.Hlalarm);
+                        PrintParamAndResult(printFun, rowIndex, colIndex, string.Empty, resultString, (HighLowAlaram)hintResult.Hlalarm);
                     }
                     else
                     {
@@ -403,7 +403,7 @@ namespace LabXpertDmuClient
                                     colIndex,
                                     DataDictionary.GetParamNameExtension(tmpParam.Name),
                                     resultString,
-                                    hintResult.Hlalarm);
+                                    (HighLowAlaram)hintResult.Hlalarm);
                     }
 
                     rowIndex = GetNextRowIndex(rowIndex, colIndex, colSpan, colIndexStart, colIndexEnd, out colIndex);

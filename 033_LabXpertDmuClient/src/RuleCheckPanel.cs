@@ -262,7 +262,7 @@ namespace LabXpertDmuClient
                 // The default recheck instructions are applied only when the editor uses recheck
                 // instructions; otherwise the field is empty.
                 this.currentRule.RecheckInstruction = this.RuleControl.UseRecheckInstruction ? DictionaryServiceOP.DefaultRecheckInstructions : string.Empty;
-                this.currentRule.Include.Visit = VisitType.All;
+                this.currentRule.Include.Visit = Quavito.Hematology.CommonTypes.VisitType.All;
                 this.currentRule.Enable = true;
                 DgvRule.Rows.Add(1);
                 nrow = DgvRule.Rows[DgvRule.Rows.Count - 1];
@@ -546,7 +546,7 @@ namespace LabXpertDmuClient
                 if (UIHelper.IsSAARecheckInstruction(this.lastSelectedReexamInstruction)) {
                     RuleCtrModel saaRuleCtrModel = ServiceClientsExtension.CreateEmptyRuleCtrModel();
                     saaRuleCtrModel.Enable = true;
-                    saaRuleCtrModel.Include.Visit = VisitType.All;
+                    saaRuleCtrModel.Include.Visit = Quavito.Hematology.CommonTypes.VisitType.All;
                     this.SetRuleControlData(saaRuleCtrModel);
                 }
                 string recheckInstruction = this.RuleControl.RecheckInstruction;
@@ -575,7 +575,7 @@ namespace LabXpertDmuClient
             ruleCtrModel.Msg = string.Empty;
             ruleCtrModel.Name = string.Empty;
             ruleCtrModel.Enable = true;
-            ruleCtrModel.Include.Visit = VisitType.All;
+            ruleCtrModel.Include.Visit = Quavito.Hematology.CommonTypes.VisitType.All;
             // For example, this gives the expression "[IDS_PARAMETER_SAA]>350".
             ruleCtrModel.InnerParameterExpression = "[" + saaParameterIds + "]" + saaParameterExpression;
             return ruleCtrModel;

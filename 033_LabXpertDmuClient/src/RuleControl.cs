@@ -412,23 +412,23 @@ namespace LabXpertDmuClient
             SetAgeData(new AgeData()
             {
                 AgeLowerLimit = model.Include.AgeLowerLimit,
-                AgeLowerLimitUnit = model.Include.AgeLowerLimitUnit,
+                AgeLowerLimitUnit = (AgeType)model.Include.AgeLowerLimitUnit,
                 AgeUpperLimit = model.Include.AgeUpperLimit,
-                AgeUpperLimitUnit = model.Include.AgeUpperLimitUnit
+                AgeUpperLimitUnit = (AgeType)model.Include.AgeUpperLimitUnit
             });
 
             // An unlisted Visit value leaves the previous radio selection in place.
             switch (model.Include.Visit)
             {
-                case VisitType.All:
+                case Quavito.Hematology.CommonTypes.VisitType.All:
                     this.rdoAll.Checked = true;
                     break;
 
-                case VisitType.First:
+                case Quavito.Hematology.CommonTypes.VisitType.First:
                     this.rdoFirstvisit.Checked = true;
                     break;
 
-                case VisitType.Return:
+                case Quavito.Hematology.CommonTypes.VisitType.Return:
                     this.rdoReturnVisit.Checked = true;
                     break;
             }
@@ -477,22 +477,22 @@ namespace LabXpertDmuClient
             // If no radio is checked, Visit keeps whatever a new IncludeCondition starts with.
             if (this.rdoAll.Checked)
             {
-                ruleCtrModel.Include.Visit = VisitType.All;
+                ruleCtrModel.Include.Visit = Quavito.Hematology.CommonTypes.VisitType.All;
             }
             else if (this.rdoFirstvisit.Checked)
             {
-                ruleCtrModel.Include.Visit = VisitType.First;
+                ruleCtrModel.Include.Visit = Quavito.Hematology.CommonTypes.VisitType.First;
             }
             else if (this.rdoReturnVisit.Checked)
             {
-                ruleCtrModel.Include.Visit = VisitType.Return;
+                ruleCtrModel.Include.Visit = Quavito.Hematology.CommonTypes.VisitType.Return;
             }
 
             var ageData = this.GetAgeData();
             ruleCtrModel.Include.AgeLowerLimit = ageData.AgeLowerLimit;
-            ruleCtrModel.Include.AgeLowerLimitUnit = ageData.AgeLowerLimitUnit;
+            ruleCtrModel.Include.AgeLowerLimitUnit = (Quavito.Hematology.CommonTypes.AgeType)ageData.AgeLowerLimitUnit;
             ruleCtrModel.Include.AgeUpperLimit = ageData.AgeUpperLimit;
-            ruleCtrModel.Include.AgeUpperLimitUnit = ageData.AgeUpperLimitUnit;
+            ruleCtrModel.Include.AgeUpperLimitUnit = (Quavito.Hematology.CommonTypes.AgeType)ageData.AgeUpperLimitUnit;
             // Departments are split on spaces with empty entries dropped, e.g. " A  B " gives
             // ["A", "B"]; a department name containing a space becomes two entries.
             char[] sp = { ' ' };

@@ -2625,7 +2625,7 @@ namespace LabXpertDmuClient
                 // The default name joins usage, a label and a timestamp with underscores. The
                 // timestamp pattern holds only digits and underscores.
                 saveFileDialog.FileName = string.Join("_",
-                        new string[] { UIHelper.GetString(rulesActive.Usage),
+                        new string[] { UIHelper.GetString((SpecialistUsage)rulesActive.Usage),
                                        ResManager.GetStrOrId("IDS_QC_SINGLE_RULE"),
                                        DateTimeHelper.Now.ToString("yyyy_MM_dd_HH_mm_ss") }
                         );

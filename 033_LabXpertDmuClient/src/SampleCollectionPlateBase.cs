@@ -201,7 +201,7 @@ namespace LabXpertDmuClient
                 {
                     options.IsExportPatientInfo = sef.IsExportPatientInfo;
                     options.IsExportRepeatTest = sef.IsExportRepeatTest;
-                    options.ExportType = sef.ExportType;
+                    options.ExportType = (Quavito.Hematology.CommonTypes.ExportType)sef.ExportType;
                     options.Begin = sef.ExportDateTimeBegin;
                     options.End = sef.ExportDateTimeEnd;
                     ids = sef.SampleIdsForSelected;

@@ -59,7 +59,7 @@ namespace LabXpertDmuClient
                 {
                     string okey = idsToDelete[i];
                     OperateResult result = model.DeleteSample( okey ,isSample);
-                    failCount += ( result == OperateResult.Success ) ? 0 : 1;
+                    failCount += ( result == OperateResult.True ) ? 0 : 1;
                     // Reporting i + 1 makes the last report equal idsToDelete.Count, the total
                     // given to BeginProgress.
                     this.Report( i + 1 );

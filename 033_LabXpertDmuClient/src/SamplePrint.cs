@@ -67,7 +67,7 @@ namespace LabXpertDmuClient
             this.reportType = reportType;
             // InstrumentCategory comes from the report's current test, not from
             // sample.CurrentTest.
-            InstrumentCategory = AnalyzerHelper.GetInstrumentCategoryFromInstrumentType(testModel.AnalyseInfo.InstrumentType);
+            InstrumentCategory = (InstrumentCategory)AnalyzerHelper.GetInstrumentCategoryFromInstrumentType(testModel.AnalyseInfo.InstrumentType);
 
         }
 
@@ -160,7 +160,7 @@ namespace LabXpertDmuClient
                 // An age that is null, zero or at most 0.001 prints as empty.
                 if (patientInfo.Age != null && (double)patientInfo.Age > Limit)
                 {
-                    printFun.SetPrintData("PRINTID_PATIENTINFO_AGE", patientInfo.Age + DataDictionary.GetAgeTypeStr(patientInfo.AgeType));
+                    printFun.SetPrintData("PRINTID_PATIENTINFO_AGE", patientInfo.Age + DataDictionary.GetAgeTypeStr((AgeType)patientInfo.AgeType));
                 }
                 else
                 {
@@ -442,7 +442,7 @@ namespace LabXpertDmuClient
                     strParam = hintRes.HintStr;
                 }
 
-                var resultProp = GetPrintTextProperty(hintRes.Hlalarm);
+                var resultProp = GetPrintTextProperty((HighLowAlaram)hintRes.Hlalarm);
                 printFun.SetExTextPrintData("PRINTID_REPORT_ITEM_HINT", strParam, resultProp);
                 var hintData = new TableCellData("ParamHint", strParam);
                 hintData.SetTextProperty(resultProp);

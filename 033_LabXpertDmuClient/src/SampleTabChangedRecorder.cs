@@ -95,7 +95,7 @@ namespace LabXpertDmuClient
                     // Rack visibility is taken from the old config's tray tab and applied to both
                     // the old and the new order lists. A null result from the cache check counts
                     // as hidden.
-                    bool? isShowRack = SampleTabViewModel.CheckIsShowRackCache(cTabSpecs.FirstOrDefault(p => p.CusSampleTabType == SampleTabType.TrayTab));
+                    bool? isShowRack = SampleTabViewModel.CheckIsShowRackCache(cTabSpecs.FirstOrDefault(p => p.CusSampleTabType == SampleTabType.RackCache));
                     bool isShowR = null != isShowRack && isShowRack.Value;
 
                     // The old list is indexed by the same position as the new one, so it must be
@@ -111,7 +111,7 @@ namespace LabXpertDmuClient
                         {
                             // The tray tab enters the order only when the rack is shown. All other
                             // shown tabs always enter it.
-                            if (oldTabType != SampleTabType.TrayTab || isShowR)
+                            if (oldTabType != SampleTabType.RackCache || isShowR)
                             {
                                 oldOrder.Add(oldTabName);
                             }
@@ -122,7 +122,7 @@ namespace LabXpertDmuClient
                         var newTabName = null != newTab ? ResManager.GetStrOrId(newTab.SampleTabSpecification.SampleTabName) : string.Empty;
                         if (displayInfos[i].IsShow)
                         {
-                            if (newTabType != SampleTabType.TrayTab || isShowR)
+                            if (newTabType != SampleTabType.RackCache || isShowR)
                             {
                                 newOrder.Add(newTabName);
                             }

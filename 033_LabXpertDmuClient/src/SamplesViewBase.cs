@@ -2183,7 +2183,7 @@ namespace LabXpertDmuClient
             {
                 reportTypes = SimpleReportOperateTarget.All.Reports;
             }
-            var selectedItem = this.reportTypeStripDropDown.ReportTypeDropDownItems.FirstOrDefault(item => reportTypes.UniqueCollectionEquals(item.ReportTypes));
+            var selectedItem = this.reportTypeStripDropDown.ReportTypeDropDownItems.FirstOrDefault(item => CollectionAdditory.UniqueCollectionEquals(reportTypes, item.ReportTypes));
             if (selectedItem == null) { return; }
             this.reportTypeStripDropDown.Show(this.simpleSearchCtrl, 0, this.simpleSearchCtrl.Height, selectedItem, this.simpleSearchCtrl.Width);
         }

@@ -290,7 +290,7 @@ namespace LabXpertDmuClient
             foreach (ShortcutField key in shortcutItemsMap.Keys)
             {
                 col = new ShortcutFieldItemCollection();
-                col.Type = key;
+                col.Type = (Quavito.Hematology.Applications.ShortcutField)key;
                 col.Items = shortcutItemsMap[key].ToArray();
                 shortcutCollections.Add(col);
             }
@@ -321,7 +321,7 @@ namespace LabXpertDmuClient
                     int newIndex;
                     foreach (ShortcutFieldItemCollection item in shortcuts)
                     {
-                        type = item.Type;
+                        type = (ShortcutField)item.Type;
                         dgvShortcutFields.Rows.Add(type);
                         foreach (ShortcutItem shortcutItem in item.Items)
                         {
@@ -522,7 +522,7 @@ namespace LabXpertDmuClient
             string content;
             foreach (ShortcutFieldItemCollection col in oldCfg)
             {
-                ShortcutField field = col.Type;
+                ShortcutField field = (ShortcutField)col.Type;
                 newCol = newCfg.FirstOrDefault(p => p.Type == field);
                 if (newCol != null)
                 {

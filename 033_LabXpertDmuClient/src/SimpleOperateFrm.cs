@@ -663,7 +663,7 @@ namespace LabXpertDmuClient
                         frm.Visible = false;
                     }
                 }
-                OperatorMessageBox.Show(this, ResManager.GetStrOrId("IDS_ERR_NOTE_DISCONNECTED"));
+                MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_ERR_NOTE_DISCONNECTED"));
                 // The whole application exits after the message. This only happens in operator
                 // view.
                 Application.Exit();

@@ -69,7 +69,7 @@ namespace LabXpertDmuClient
         {
             base.OnDoWork(e);
             bool succeed = false;
-            OperateResult result = OperateResult.Failed;
+            OperateResult result = OperateResult.False;
             try
             {
                 // Prepare is posted at once. BeginProgress only schedules a delayed task, so the

@@ -352,9 +352,9 @@ namespace LabXpertDmuClient
             this.ageControl.SetData(new AgeData
             {
                 AgeLowerLimit = model.Include.AgeLowerLimit,
-                AgeLowerLimitUnit = model.Include.AgeLowerLimitUnit,
+                AgeLowerLimitUnit = (AgeType)model.Include.AgeLowerLimitUnit,
                 AgeUpperLimit = model.Include.AgeUpperLimit,
-                AgeUpperLimitUnit = model.Include.AgeUpperLimitUnit
+                AgeUpperLimitUnit = (AgeType)model.Include.AgeUpperLimitUnit
             });
 
             this.cmbIncludeArea.Text = model.Include.PatientArea;
@@ -402,9 +402,9 @@ namespace LabXpertDmuClient
                 model.Include.Gender = comboBoxSex.Text.Trim();
                 var agedata = ageControl.GetData();
                 model.Include.AgeLowerLimit = agedata.AgeLowerLimit;
-                model.Include.AgeLowerLimitUnit = agedata.AgeLowerLimitUnit;
+                model.Include.AgeLowerLimitUnit = (Quavito.Hematology.CommonTypes.AgeType)agedata.AgeLowerLimitUnit;
                 model.Include.AgeUpperLimit = agedata.AgeUpperLimit;
-                model.Include.AgeUpperLimitUnit = agedata.AgeUpperLimitUnit;
+                model.Include.AgeUpperLimitUnit = (Quavito.Hematology.CommonTypes.AgeType)agedata.AgeUpperLimitUnit;
                 var separa = new char[] { ' '};
                 // RemoveEmptyEntries keeps repeated spaces from producing empty names. Empty text
                 // gives an empty array, not null.
@@ -529,7 +529,7 @@ namespace LabXpertDmuClient
                 var model = new SpecialistHintModel();
                 // Include and Exclude are created here because FreshCtlData reads their members
                 // without null checks.
-                model.Include = new IncludeCondition() { Visit = VisitType.All };
+                model.Include = new IncludeCondition() { Visit = Quavito.Hematology.CommonTypes.VisitType.All };
                 model.Exclude = new ExcludeCondition();
 
                 curList.Add(model);

@@ -499,7 +499,7 @@ private void SetPatientItemVisible()
                         data.PatientInfo.Age = age;
                     }
 
-                    data.PatientInfo.AgeType = currentRow.Cells[this.colAgeType.Name].Value == null ? AgeType.None : DataDictionary.GetAgeType(currentRow.Cells[this.colAgeType.Name].Value.ToString());
+                    data.PatientInfo.AgeType = (Quavito.Hematology.CommonTypes.AgeType)(currentRow.Cells[this.colAgeType.Name].Value == null ? AgeType.None : DataDictionary.GetAgeType(currentRow.Cells[this.colAgeType.Name].Value.ToString()));
                     data.PatientInfo.PatientID = currentRow.Cells[this.colID.Name].Value == null ? string.Empty : currentRow.Cells[this.colID.Name].Value.ToString();
                     data.PatientInfo.Department = currentRow.Cells[this.colDepartment.Name].Value == null ? string.Empty : currentRow.Cells[this.colDepartment.Name].Value.ToString();
                     data.PatientInfo.PatientArea = currentRow.Cells[this.colPatientArea.Name].Value == null ? string.Empty : currentRow.Cells[this.colPatientArea.Name].Value.ToString();
@@ -519,7 +519,7 @@ private void SetPatientItemVisible()
                     data.SampleTime = (DateTime?)currentRow.Cells[this.colSampleTime.Name].Value;
                     data.SubmissionTime = (DateTime?)currentRow.Cells[this.colSubmissionTime.Name].Value;
                     data.Submiter = currentRow.Cells[this.colSubmiter.Name].Value == null ? string.Empty : currentRow.Cells[this.colSubmiter.Name].Value.ToString();
-                    data.BloodMode = BloodMode.WholeBlood; 
+                    data.BloodMode = Quavito.Hematology.CommonTypes.BloodMode.WholeBlood; 
                 }
                 catch (Exception e)
                 {
@@ -693,7 +693,7 @@ private void SetPatientItemVisible()
             }
             else if (needValidateTip)
             {
-                OperatorMessageBox.Show(this, ResManager.GetStrOrId("IDS_SAVE_FAIL"));
+                MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_SAVE_FAIL"));
             }
 
             return null != tmpData;
@@ -789,7 +789,7 @@ private void SetPatientItemVisible()
             {
                 // The copy drops its identity and state, so pasting it into a new row creates a
                 // new order.
-                data.TubeOrderState = TubeOrderState.Start;
+                data.TubeOrderState = Quavito.Hematology.CommonTypes.TubeOrderState.Start;
                 data.Identifier = string.Empty;
             }
 
@@ -988,7 +988,7 @@ private void SetPatientItemVisible()
                 order.PatientInfo.OwnerName,
                 order.PatientInfo.Gender,
                 order.PatientInfo.Age.HasValue ? order.PatientInfo.Age.Value.ToString(CultureInfo.CurrentCulture) : string.Empty,
-                DataDictionary.GetAgeTypeStr(order.PatientInfo.AgeType),
+                DataDictionary.GetAgeTypeStr((AgeType)order.PatientInfo.AgeType),
                 order.PatientInfo.Department,
                 order.PatientInfo.PatientArea,
                 order.RackNO.HasValue ? order.RackNO.Value.ToString() : string.Empty,
@@ -996,7 +996,7 @@ private void SetPatientItemVisible()
                 order.SampleTime,
                 order.SubmissionTime,
                 order.Submiter,
-                GetTubeOrderStateString(order.TubeOrderState));
+                GetTubeOrderStateString((TubeOrderState)order.TubeOrderState));
                 // The tag must be rebuilt together with the displayed text, because GetDataFromUI
                 // reads the species only from the tag.
                 row.Cells[this.colAnimalType.Name].Tag = AnimalSpeciesKeyValue.CreateByAnimalTypeIds(order.PatientInfo.AnimalSpecies, animalSpeciesDict);
@@ -1301,7 +1301,7 @@ private void SetPatientItemVisible()
                 return;
             }
 
-            if (DialogResult.Yes == OperatorMessageBox.Show(
+            if (DialogResult.Yes == MRMessageBox.Show(
                 this,
                 ResManager.GetStrOrId("IDS_ENSURE_DELETE"),
                 ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"),
@@ -1477,7 +1477,7 @@ private void SetPatientItemVisible()
                 order.PatientInfo.OwnerName,
                 order.PatientInfo.Gender,
                 order.PatientInfo.Age.HasValue ? order.PatientInfo.Age.Value.ToString(CultureInfo.CurrentCulture) : string.Empty,
-                DataDictionary.GetAgeTypeStr(order.PatientInfo.AgeType),
+                DataDictionary.GetAgeTypeStr((AgeType)order.PatientInfo.AgeType),
                 order.PatientInfo.Department,
                 order.PatientInfo.PatientArea,
                 order.RackNO.HasValue ? order.RackNO.Value.ToString() : string.Empty,
@@ -1711,7 +1711,7 @@ private void SetPatientItemVisible()
                 return;
             }
 
-            if (DialogResult.Yes == OperatorMessageBox.Show(
+            if (DialogResult.Yes == MRMessageBox.Show(
                 this,
                 ResManager.GetStrOrId("IDS_ENSURE_DELETE"),
                 ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"),
@@ -1804,14 +1804,14 @@ private void SetPatientItemVisible()
             // Text fields start empty rather than null, the same values GetDataFromUI produces for
             // blank cells.
             data.PatientInfo.PatientID = string.Empty;
-            data.PatientInfo.AgeType = AgeType.Year;
+            data.PatientInfo.AgeType = Quavito.Hematology.CommonTypes.AgeType.Year;
             data.PatientInfo.Department = string.Empty;
             data.PatientInfo.PatientArea = string.Empty;
             data.PatientInfo.Gender = string.Empty;
             data.PatientInfo.PatientLastName = string.Empty;
             data.PatientInfo.PatientName = string.Empty;
             data.PatientInfo.OwnerName = string.Empty;
-            data.BloodMode = BloodMode.WholeBlood;
+            data.BloodMode = Quavito.Hematology.CommonTypes.BloodMode.WholeBlood;
             data.SampleID = sampleID;
             data.AnalyseItems = UIHelper.GetAnalyseMode(bloodMode);
             data.AnalyseItems += UIHelper.GetAnalyseModeByBooleanValue(isCrp, DictionaryServiceOP.AnalyzeModeWords.CRP, data.AnalyseItems);
@@ -1879,7 +1879,7 @@ private void SetPatientItemVisible()
                         // Without a birthday, the stored age is also rounded down, and its own
                         // unit is used.
                         currentRow.Cells[this.colAge.Name].Value = pInfo.Age == null ? string.Empty : Math.Floor(pInfo.Age.Value).ToString("F0", CultureInfo.CurrentCulture);
-                        currentRow.Cells[this.colAgeType.Name].Value = DataDictionary.GetAgeTypeStr(pInfo.AgeType);
+                        currentRow.Cells[this.colAgeType.Name].Value = DataDictionary.GetAgeTypeStr((AgeType)pInfo.AgeType);
                     }
 
                     currentRow.Cells[this.colDepartment.Name].Value = pInfo.Department;

@@ -450,7 +450,7 @@ namespace LabXpertDmuClient
                 return rack1NbPos == rack2NbPos && rack1ID == rack2ID;
             }
 
-            return tube1.IsSameTube(tube2);
+            return ServiceClientsExtension.IsSameTube(tube1, tube2);
         }
 
         /// <summary>

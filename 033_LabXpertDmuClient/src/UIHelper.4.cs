@@ -66,7 +66,7 @@ namespace LabXpertDmuClient
                 {
                     // The age is formatted with the current culture and followed by the age-type
                     // text. Without an age the field stays empty.
-                    ageStr = age.Value.ToString(CultureInfo.CurrentCulture) + DataDictionary.GetAgeTypeStr(patientInfo.AgeType);
+                    ageStr = age.Value.ToString(CultureInfo.CurrentCulture) + DataDictionary.GetAgeTypeStr((AgeType)patientInfo.AgeType);
                 }
                 owerName = patientInfo.OwnerName;
                 deliverName = sampleInfo.Submiter;
@@ -162,7 +162,7 @@ namespace LabXpertDmuClient
                 age = patientInfo.Age;
                 if (age != null && patientInfo != null)
                 {
-                    ageStr = age.Value.ToString(CultureInfo.CurrentCulture) + DataDictionary.GetAgeTypeStr(patientInfo.AgeType);
+                    ageStr = age.Value.ToString(CultureInfo.CurrentCulture) + DataDictionary.GetAgeTypeStr((AgeType)patientInfo.AgeType);
                 }
                 owerName = patientInfo.OwnerName;
                 deliverName = sampleInfo.Submiter;

@@ -326,7 +326,7 @@ namespace LabXpertDmuClient
             }
             // "F0" prints the age with no decimals in the current culture. The age-unit text
             // follows after a space. A missing age gives an empty string, not "0".
-            return patientInfo.Age.Value.ToString("F0", CultureInfo.CurrentCulture) + " " + DataDictionary.GetAgeTypeStr(patientInfo.AgeType);
+            return patientInfo.Age.Value.ToString("F0", CultureInfo.CurrentCulture) + " " + DataDictionary.GetAgeTypeStr((AgeType)patientInfo.AgeType);
         }
 
         public static Image GetCommandImage(MenuItemBase ctrl, Image srcImage)

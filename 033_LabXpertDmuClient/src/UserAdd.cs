@@ -121,7 +121,7 @@ namespace LabXpertDmuClient
 
             string comments = txtRemark.Text;
 
-            newUserInfo = new UserInfo { UserName = logName, Signature = signature, Password = password1, Role = role, Comments = comments };
+            newUserInfo = new UserInfo { UserName = logName, Signature = signature, Password = password1, Role = (Quavito.Hematology.CommonTypes.UserRole)role, Comments = comments };
 
             UserReturnType ret = ClientServiceOP.Instance.UserService.Add(newUserInfo);
 

@@ -78,7 +78,7 @@ namespace LabXpertDmuClient
             string remark = this.txtRemark.Text;
 
             this.userInfo.Signature = userName;
-            this.userInfo.Role      = role;
+            this.userInfo.Role      = (Quavito.Hematology.CommonTypes.UserRole)role;
             this.userInfo.Comments  = remark;
 
             var res = ClientServiceOP.Instance.UserService.Update(this.userInfo);

@@ -113,7 +113,7 @@ namespace LabXpertDmuClient
                 return false;
 
             return ((searchType == other.searchType) &&
-                    (reportTypes.UniqueCollectionEquals(other.reportTypes)));
+                    (CollectionAdditory.UniqueCollectionEquals(reportTypes, other.reportTypes)));
         }
 
         public override bool Equals(object obj)

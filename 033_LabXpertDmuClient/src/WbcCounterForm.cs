@@ -474,7 +474,7 @@ namespace LabXpertDmuClient
                 return;
             }
 
-			this.wbcCalcControl.KeysType = this.config.CounterKeysType;
+			this.wbcCalcControl.KeysType = (CounterKeysType)this.config.CounterKeysType;
 			// The key source and the key-to-name map are chosen as a pair, so a keyboard key is
 			// only looked up in the map of the active key type.
 			this.curCellsData = config.CounterKeysType == CounterKeysType.NumPadKeys ? this.config.NumPadMap : this.config.FuncMap;

@@ -245,7 +245,7 @@ namespace LabXpertDmuClient.ViewModel
                 InstrummentType = AnalyzerHelper.GetStrFromInstrumentType(analyzer.IVDs[0].InstrumentType),
                 AnalyzerName = analyzer.IVDs[0].Name,
                 AnalyzerIdentifier = analyzer.Identifier,
-                InstrumentCategory = AnalyzerHelper.GetInstrumentCategoryFromInstrumentType(analyzer.IVDs[0].InstrumentType)
+                InstrumentCategory = (InstrumentCategory)AnalyzerHelper.GetInstrumentCategoryFromInstrumentType(analyzer.IVDs[0].InstrumentType)
             };
 
         }

@@ -182,7 +182,7 @@ namespace LabXpertDmuClient.View.NavigationBar
             {
                 NavigationCategoryMenuItem categoryItem = new NavigationCategoryMenuItem();
                 categoryItem.InstrumentCategory = node.InstrumentCategory;
-                categoryItem.Text = ResManager.GetStrOrId(AnalyzerHelper.GetInstrumentCategoryIds(node.InstrumentCategory));
+                categoryItem.Text = ResManager.GetStrOrId(AnalyzerHelper.GetInstrumentCategoryIds((Quavito.Hematology.CommonTypes.InstrumentCategory)node.InstrumentCategory));
                 item = categoryItem;
 
                 // Centres the header horizontally; any odd pixel goes to the right. With a

@@ -408,7 +408,7 @@ namespace LabXpertDmuClient
         {
         }
 
-        private static void SetColumnStyle(TableLayoutColumnStyleCollection columns, int index, SizeType sizeType, float width)
+        private static void SetColumnStyle(TableLayoutColumnStyleCollection columns, int index, System.Windows.Forms.SizeType sizeType, float width)
         {
             // An index outside the collection is ignored. The layout defines three columns:
             // alternatives, buttons and selected.

@@ -342,7 +342,7 @@ namespace LabXpertDmuClient
             {
                 if (hasError)
                 {
-                    TraceLog.RecordInfo("ComSetupPanel.CanLeave:fail, validateInputRes is {0}, changed is {1}, dlgres is {2}, saveRes is {3}, hasError is {4}."
+                    TraceLogger.RecordInfo("ComSetupPanel.CanLeave:fail, validateInputRes is {0}, changed is {1}, dlgres is {2}, saveRes is {3}, hasError is {4}."
                         , validInput, changed, dlgRes, saveRes, hasError);
                 }
             }
@@ -417,7 +417,7 @@ namespace LabXpertDmuClient
             
         }
 
-        static List<string> GetGraphStrings(IList<CommunicationGraphData> graphs)
+        static List<string> GetGraphStrings(IList<Quavito.Hematology.CommonTypes.CommunicationGraphData> graphs)
         {
             var s = ClientServiceOP.Instance.LisManagerService.CommunicationCatalogs;
             return s.GetCommunicationGraphDataStrings(graphs);
@@ -462,7 +462,7 @@ namespace LabXpertDmuClient
             {
                 if (!isSuccess)
                 {
-                    TraceLog.RecordInfo("ComSetupPanel.GetProtocolItem:fail, protocolType is {0}, product is {1}, ver is {2}, dict is {3}, item is {4}, isSuccess is {5}."
+                    TraceLogger.RecordInfo("ComSetupPanel.GetProtocolItem:fail, protocolType is {0}, product is {1}, ver is {2}, dict is {3}, item is {4}, isSuccess is {5}."
                         , protocol, product, ver, dict, item, isSuccess);
                 }
             }
@@ -472,13 +472,13 @@ namespace LabXpertDmuClient
         /// Only the first entry of the protocol is used, whatever its product or version. An
         /// unknown protocol yields no graphs.
         /// </summary>
-        static CommunicationGraphData[] GetSupportedGraphs(string protocol)
+        static Quavito.Hematology.CommonTypes.CommunicationGraphData[] GetSupportedGraphs(string protocol)
         {
             IEnumerable<LisProtocolDescription> dict = ClientServiceOP.Instance.LisManagerService.ProtocolDictionary;
             LisProtocolDescription item = dict == null ? null : dict.FirstOrDefault(i => ResManager.GetStrOrId(i.TypeIds) == protocol);
             if (item == null)
             {
-                return new CommunicationGraphData[] { };
+                return new Quavito.Hematology.CommonTypes.CommunicationGraphData[] { };
             }
             return item.SupportedGraphs;
         }
@@ -602,7 +602,7 @@ namespace LabXpertDmuClient
         private void CorrectGraphTransmitSelection()
         {
             string protocol = this.cmbProtocol.Text;
-            CommunicationGraphData[] graphs = GetSupportedGraphs(protocol);
+            var graphs = GetSupportedGraphs(protocol);
             List<string> gStrs = GetGraphStrings(graphs);
 
             CorrectGraphTransmitSelection(this.cmbHistGraph, gStrs);
@@ -973,11 +973,11 @@ namespace LabXpertDmuClient
                 lisModel.CommunicationInfo.QueryInvalid = this.chkQueryInvalidSample.Checked;
                 LisOrderSerialNoPartSpecification orderRackSpec =
                     lisModel.CommunicationInfo.OrderSerialNoSpecification.FirstOrDefault(
-                        p => p.Type == LisOrderSerialNoPartSpecificationType.TubeRack);
+                        p => p.Type == LisOrderSerialNoPartSpecificationType.RackTubeSum);
                 if (orderRackSpec != null)
                 {
                     // The start rack ID falls back to 1 when the text is not an integer. It is
-                    // written only if the specification has a TubeRack part.
+                    // written only if the specification has a RackTubeSum part.
                     orderRackSpec.StartRackID = ToInt(this.tbLisOrderStartRackID.Text, 1);
                 }
                 string product;
@@ -1033,7 +1033,7 @@ namespace LabXpertDmuClient
             {
                 if (!isSuccess)
                 {
-                    TraceLog.RecordInfo("ComSetupPanel.SaveLis:fail, ip is {0}, isIPValid is {1}, portNum is {2}, editLisRes is {3}, isSuccess is {4}."
+                    TraceLogger.RecordInfo("ComSetupPanel.SaveLis:fail, ip is {0}, isIPValid is {1}, portNum is {2}, editLisRes is {3}, isSuccess is {4}."
                         , ip, isIPValid, portNum, editLisRes, isSuccess);
                 }
             }
@@ -1097,7 +1097,7 @@ namespace LabXpertDmuClient
             {
                 if (!isSuccess)
                 {
-                    TraceLog.RecordInfo("ComSetupPanel.SaveDirectTransmit:fail, allowSetsDirectTransmitState is {0}, TransmitInfo is {1}, saveRes is {2}, isSuccess is {3}."
+                    TraceLogger.RecordInfo("ComSetupPanel.SaveDirectTransmit:fail, allowSetsDirectTransmitState is {0}, TransmitInfo is {1}, saveRes is {2}, isSuccess is {3}."
                         , allowSetsDirectTransmitState, info, saveRes, isSuccess);
                 }
             }
@@ -1141,7 +1141,7 @@ namespace LabXpertDmuClient
             {
                 if (!isSuccess)
                 {
-                    TraceLog.RecordInfo("ComSetupPanel.SaveAutoComm:fail, allowSetAutoComm is {0}, isAutoComm is {1}, saveRes is {2}, isSuccess is {3}."
+                    TraceLogger.RecordInfo("ComSetupPanel.SaveAutoComm:fail, allowSetAutoComm is {0}, isAutoComm is {1}, saveRes is {2}, isSuccess is {3}."
                         , allowSetAutoComm, isAutoComm, saveRes, isSuccess);
                 }
             }
@@ -1180,7 +1180,7 @@ namespace LabXpertDmuClient
             {
                 if (!isSuccess)
                 {
-                    TraceLog.RecordInfo("ComSetupPanel.SaveAutoCommQC:fail, allowSetAutoComm is {0}, isAutoComm is {1}, saveRes is {2}, isSuccess is {3}."
+                    TraceLogger.RecordInfo("ComSetupPanel.SaveAutoCommQC:fail, allowSetAutoComm is {0}, isAutoComm is {1}, saveRes is {2}, isSuccess is {3}."
                         , allowSetAutoComm, isAutoComm, saveRes, isSuccess);
                 }
             }
@@ -1217,7 +1217,7 @@ namespace LabXpertDmuClient
             {
                 if (!isSuccess)
                 {
-                    TraceLog.RecordInfo("ComSetupPanel.Save:fail, saveLisRes is {0}, saveDirectTransmitRes is {1}, isSuccess is {2}."
+                    TraceLogger.RecordInfo("ComSetupPanel.Save:fail, saveLisRes is {0}, saveDirectTransmitRes is {1}, isSuccess is {2}."
                         , saveLisRes, saveDirectTransmitRes, isSuccess);
                 }
             }
@@ -1491,7 +1491,7 @@ namespace LabXpertDmuClient
             bool enableLisOrderOld = info != null && info.EnableLisOrder;
             bool queryInvalidOld = info != null && info.QueryInvalid;
             LisOrderSerialNoPartSpecification orderRackSpec = info == null ? null :
-                info.OrderSerialNoSpecification.FirstOrDefault(s => s.Type == LisOrderSerialNoPartSpecificationType.TubeRack);
+                info.OrderSerialNoSpecification.FirstOrDefault(s => s.Type == LisOrderSerialNoPartSpecificationType.RackTubeSum);
             string startRackOld = orderRackSpec == null ? string.Empty : orderRackSpec.StartRackID.ToString();
             // The start rack is compared as trimmed text, so "01" against a stored 1 counts as a
             // change.
@@ -1727,7 +1727,7 @@ namespace LabXpertDmuClient
             this.chkUseTubePosForOrder.Checked = info != null && info.EnableLisOrder;
             this.chkQueryInvalidSample.Checked = info != null && info.QueryInvalid;
             LisOrderSerialNoPartSpecification orderRackSpec = info == null ? null :
-                info.OrderSerialNoSpecification.FirstOrDefault(s => s.Type == LisOrderSerialNoPartSpecificationType.TubeRack);
+                info.OrderSerialNoSpecification.FirstOrDefault(s => s.Type == LisOrderSerialNoPartSpecificationType.RackTubeSum);
             this.tbLisOrderStartRackID.Text = orderRackSpec == null ? string.Empty : orderRackSpec.StartRackID.ToString();
 
             AutoCommType isAutoComm = ClientServiceOP.Instance.ServerConfigService.QuerySampleAutoCommType();

@@ -79,11 +79,11 @@ namespace LabXpertDmuClient
                     var opResults = model.SetCommState(iterator.Key, reportTypes, iterator.Value, commType);
 
                     //存在报告发送LIS失败
-                    if (opResults.Any(p=> p != SampleCommResult.OPRESULT_SUCCESS))
+                    if (opResults.Any(p=> p != SampleCommResult.Ok))
                     {
                         foreach (var opResult in opResults)
                         {
-                            if (opResult != SampleCommResult.OPRESULT_SUCCESS)
+                            if (opResult != SampleCommResult.Ok)
                             {
                                 if (!results.ContainsKey(opResult))
                                 {

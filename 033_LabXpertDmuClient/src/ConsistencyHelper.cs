@@ -160,7 +160,7 @@ namespace LabXpertDmuClient
                 // The first matching serial wins, and later duplicates are ignored.
                 if (ivd.SerialNo == serialNo)
                 {
-                    existIvdName = ivd.GetIvdNameByIVDInfo();
+                    existIvdName = ServiceClientsExtension.GetIvdNameByIVDInfo(ivd);
                     isValidGroupIvd = true;
                     break;
                 }
@@ -179,7 +179,7 @@ namespace LabXpertDmuClient
             foreach (IVDInfo ivd in analyzersIvdsSet)
             {
                 selection = new ConsistencyIvdItemSelection();
-                selection.Name = ivd.GetIvdNameByIVDInfo();
+                selection.Name = ServiceClientsExtension.GetIvdNameByIVDInfo(ivd);
                 selection.SerialNo = ivd.SerialNo;
                 ivds.Add(selection);
             }

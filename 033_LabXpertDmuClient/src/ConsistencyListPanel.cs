@@ -895,7 +895,7 @@ namespace LabXpertDmuClient
                 // 由于有缓存机制、或为空，或始终能够得到
                 e.Value = result;
                 // 设置本窗体自有的属性
-                SetCellForeColor(this.dgvList[colIdx, rowIdx], result == null ? HighLowAlaram.None : result.Alaram);
+                SetCellForeColor(this.dgvList[colIdx, rowIdx], result == null ? HighLowAlaram.None : (HighLowAlaram)result.Alaram);
             }
         }
 

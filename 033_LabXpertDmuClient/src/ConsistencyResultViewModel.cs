@@ -138,12 +138,12 @@ namespace LabXpertDmuClient
         private void OnPollTimerTick(object sender, EventArgs e)
         {
             // The order matters. A collection change or group change returns early, which skips
-            // the dirty and new-sample checks for that tick. SAMPLE_CHANGED and NEW_SAMPLES can
+            // the dirty and new-sample checks for that tick. ForceFresh and True can
             // both raise events in one tick.
             ConsistencyPollResult pollResult = ClientServiceOP.Instance.ConsistencyManagementService.PollConsistencyCollectionData();
 
             /// 如果Analyer中的样本集合发生变化就清除缓存
-            if (pollResult.State.HasFlag(CollectionStateFlag.SAMPLES_COLLECTION_CHANGE))
+            if (pollResult.State.HasFlag(ConsistencyFreshState.ForceFreshAll))
             {
                 // The cache is cleared before raising, so handlers don't read entries from the old
                 // collection.
@@ -153,14 +153,14 @@ namespace LabXpertDmuClient
             }
 
             /// 其次如果选择发生变化，则重新取结果
-            if (pollResult.State.HasFlag(CollectionStateFlag.GROUP_CHANGED))
+            if (pollResult.State.HasFlag(ConsistencyFreshState.NeedFresh))
             {
                 this.RaiseSampleCollectionChanged();
                 return;
             }
 
             /// 如果有样本被修改过，则重新取修改过样本的结果进行刷新 
-            if (pollResult.State.HasFlag(CollectionStateFlag.SAMPLE_CHANGED))
+            if (pollResult.State.HasFlag(ConsistencyFreshState.ForceFresh))
             {
                 string[] dirtyIds = ClientServiceOP.Instance.ConsistencyManagementService.ObtainConsistencyDirtySamples();
 
@@ -172,7 +172,7 @@ namespace LabXpertDmuClient
             }
 
             /// 如果有添加样本
-            if (pollResult.State.HasFlag(CollectionStateFlag.NEW_SAMPLES))
+            if (pollResult.State.HasFlag(ConsistencyFreshState.True))
             {
 
                 // AddSamples is passed on unchecked and may be null.

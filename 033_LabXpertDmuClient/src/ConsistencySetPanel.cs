@@ -447,7 +447,7 @@ namespace LabXpertDmuClient
                     return false;
                 }
                 var samID = dgvSampleSet[colSampleID.Index, item.Index].Value.ToString().Trim();
-                if (!samID.IsSampleIDValid())
+                if (!ServiceClientsExtension.IsSampleIDValid(samID))
                 {
                     MRMsgTipsHelp.Instance.ShowTips(dgvSampleSet, colSampleID.Index, item.Index, "IDS_INVALID_INPUT");
                     return false;
@@ -598,7 +598,7 @@ namespace LabXpertDmuClient
             // exists here.
             var sortedMinLimit = formatedSectionSet[0].Low;
             var sortedMaxLimit = formatedSectionSet[formatedSectionSet.Count() - 1].Upper;
-            if (sortedMinLimit.Value.FmtCompare(min, digit) != 0 || sortedMaxLimit.Value.FmtCompare(max, digit) != 0)
+            if (FloatCompare.FmtCompare(sortedMinLimit.Value, min, digit) != 0 || FloatCompare.FmtCompare(sortedMaxLimit.Value, max, digit) != 0)
             {
                 return false;
             }
@@ -606,7 +606,7 @@ namespace LabXpertDmuClient
             for (int i = 0; i < formatedSectionSet.Count() - 1; i++)
             {
                 var curMax = formatedSectionSet[i].Upper;
-                if (curMax.Value.FmtCompare(formatedSectionSet[i + 1].Low.Value, digit) != 0)
+                if (FloatCompare.FmtCompare(curMax.Value, formatedSectionSet[i + 1].Low.Value, digit) != 0)
                 {
                     return false;
                 }
@@ -796,7 +796,7 @@ namespace LabXpertDmuClient
                 var max = displayRange.MaxDisplayVal;
                 if (lowRange != null)
                 {
-                    if (0 > lowRange.Value.FmtCompare(min, absoluteDigit) || 0 < lowRange.Value.FmtCompare(max, absoluteDigit))
+                    if (0 > FloatCompare.FmtCompare(lowRange.Value, min, absoluteDigit) || 0 < FloatCompare.FmtCompare(lowRange.Value, max, absoluteDigit))
                     {
                         MRMsgTipsHelp.Instance.ShowTips(this.dgvParamRangeSet, colLowRange.Index, row.Index,
                             string.Format(ResManager.GetStrOrId("IDS_SET_REFGROUP_PARAM_RANGE"), min, max));
@@ -806,7 +806,7 @@ namespace LabXpertDmuClient
 
                 if (upperRange != null)
                 {
-                    if (0 > upperRange.Value.FmtCompare(min, absoluteDigit) || 0 < upperRange.Value.FmtCompare(max, absoluteDigit))
+                    if (0 > FloatCompare.FmtCompare(upperRange.Value, min, absoluteDigit) || 0 < FloatCompare.FmtCompare(upperRange.Value, max, absoluteDigit))
                     {
                         MRMsgTipsHelp.Instance.ShowTips(this.dgvParamRangeSet, colUpperRange.Index, row.Index,
                             string.Format(ResManager.GetStrOrId("IDS_SET_REFGROUP_PARAM_RANGE"), min, max));
@@ -814,7 +814,7 @@ namespace LabXpertDmuClient
                     }
                 }
 
-                if (lowRange != null && upperRange != null && lowRange.Value.FmtCompare(upperRange.Value, absoluteDigit) > 0)
+                if (lowRange != null && upperRange != null && FloatCompare.FmtCompare(lowRange.Value, upperRange.Value, absoluteDigit) > 0)
                 {
                     MRMsgTipsHelp.Instance.ShowTips(this.dgvParamRangeSet, colLowRange.Index, row.Index,
                         ResManager.GetStrOrId("IDS_SET_NOTE_LIMIT_ERR"));
@@ -826,7 +826,7 @@ namespace LabXpertDmuClient
                 if (offsType == OffsetType.AbsoluteVal)
                 {
                     //失控标准中的绝对值限制，必须大于0的
-                    if (offsetValue.Value.FmtCompare(0, absoluteDigit) <= 0 || offsetValue.Value.FmtCompare(max, absoluteDigit) > 0)
+                    if (FloatCompare.FmtCompare(offsetValue.Value, 0, absoluteDigit) <= 0 || FloatCompare.FmtCompare(offsetValue.Value, max, absoluteDigit) > 0)
                     {
                         MRMsgTipsHelp.Instance.ShowTips(this.dgvParamRangeSet, colOffsetValue.Index, row.Index,
                             string.Format(ResManager.GetStrOrId("IDS_SET_REFGROUP_PARAM_RANGE2"), 0, max));
@@ -836,7 +836,7 @@ namespace LabXpertDmuClient
 
                 if (offsType == OffsetType.PercentVal)
                 {
-                    if (offsetValue.Value.FmtCompare(0, percentDigit) <= 0 || offsetValue.Value.FmtCompare(maxPercentVal, percentDigit) > 0)
+                    if (FloatCompare.FmtCompare(offsetValue.Value, 0, percentDigit) <= 0 || FloatCompare.FmtCompare(offsetValue.Value, maxPercentVal, percentDigit) > 0)
                     {
                         MRMsgTipsHelp.Instance.ShowTips(this.dgvParamRangeSet, colOffsetValue.Index, row.Index,
                             string.Format(ResManager.GetStrOrId("IDS_SET_REFGROUP_PARAM_RANGE2"), 0, maxPercentVal));
@@ -1149,7 +1149,7 @@ namespace LabXpertDmuClient
                 }
                 // Ranges and their sections are compared by position, so reordering parameters or
                 // sections counts as a change even when the values are equal.
-                for (int i = 0; i < newModel.ConsistencyGroupInControlParamRangeSet.Length; i++)
+                for (int i = 0; i < newModel.ConsistencyGroupInControlParamRangeSet.Count; i++)
                 {
                     var newRange = newModel.ConsistencyGroupInControlParamRangeSet[i];
                     var oldRange = oldModel.ConsistencyGroupInControlParamRangeSet[i];
@@ -1362,14 +1362,14 @@ namespace LabXpertDmuClient
             // first row shows the parameter name. A range without sections adds no rows, so it
             // drops out of the next collected model.
             var sections = range.ParamRangeSections;
-            if (sections == null || sections.Length == 0)
+            if (sections == null || sections.Count == 0)
             {
                 return;
             }
 
             string unit = ParamUnitMannager.Instace.GetCurrentParamUnit(range.ParamName);
             string resFormat = ParamResultHelper.GetResultFormat(range.ParamName, unit, 0);
-            for (int i = 0; i < sections.Length; i++)
+            for (int i = 0; i < sections.Count; i++)
             {
                 var row = this.dgvParamRangeSet.Rows.Add();
                 this.dgvParamRangeSet.Rows[row].Tag = range;
@@ -1923,7 +1923,7 @@ namespace LabXpertDmuClient
                 if (curRange == null)
                 {
                     isParamsChanged = true;
-                    adjustedDisplayParams.Add(this.CreateParamRange(supportDisplayParam));
+                    adjustedDisplayParams.Add(CreateParamRange(supportDisplayParam));
                 }
                 else
                 {
@@ -1954,14 +1954,14 @@ namespace LabXpertDmuClient
         /// The default section spans the whole display range, with percent type and no offset, so
         /// an offset must be entered before it can be saved.
         /// </summary>
-        private ConsistencyGroupInControlParamRange CreateParamRange(string paramName)
+        internal static ConsistencyGroupInControlParamRange CreateParamRange(string paramName)
         {
             ConsistencyGroupInControlParamRange newRange = new ConsistencyGroupInControlParamRange();
             newRange.ParamName = paramName;
             newRange.Unit = ParamUnitMannager.Instace.GetCurrentParamUnit(paramName);
 
             var defaultValue = ParamResultHelper.GetParamDisplayRange(newRange.ParamName, newRange.Unit);
-            newRange.ParamRangeSections = new ConsistencyInControlParamRangeSection[1] { 
+            newRange.ParamRangeSections = new List<ConsistencyInControlParamRangeSection> { 
                 new ConsistencyInControlParamRangeSection(){ 
                     OffsetValType = OffsetType.PercentVal, 
                     Low = defaultValue.MinDisplayVal,

@@ -4,6 +4,8 @@ using System.Linq;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
+using ReportType = Quavito.Hematology.CommonTypes.ReportType;
+using SampleTabType = Quavito.Hematology.CommonTypes.SampleTabType;
 
 namespace LabXpertDmuClient
 {
@@ -25,96 +27,89 @@ namespace LabXpertDmuClient
         private List<FilterMachine> currentAllAnalyzers = new List<FilterMachine>();
 
         /// <summary>
-        /// These twelve default tabs stay in place for the parameterless constructor until
-        /// ToConfigObject or InitalDefaultSampleTab replaces them. Only the HbA1c tab carries CRP;
-        /// every other tab carries WBC.
+        /// These eleven default tabs stay in place for the parameterless constructor until
+        /// ToConfigObject or InitalDefaultSampleTab replaces them. Only the HbA1c tab carries HbA1c;
+        /// every other tab carries BloodRoutine.
         /// </summary>
         private List<CustomSampleTab> customSampleTab = new List<CustomSampleTab>
                                                             {
                                                                new CustomSampleTab(
                                                                    new SampleTabSpecification
                                                                        {
-                                                                           CusSampleTabType = SampleTabType.TodaySamples,
+                                                                           CusSampleTabType = SampleTabType.Today,
                                                                            SampleTabName = "IDS_MENU_TODAY_SAMPLES",
-                                                                           ReportTypes = new[] { ReportType.WBC }
+                                                                           ReportTypes = new[] { ReportType.BloodRoutine }
                                                                        }),
                                                                new CustomSampleTab(
                                                                    new SampleTabSpecification
                                                                        {
-                                                                           CusSampleTabType = SampleTabType.HbA1cSamples,
+                                                                           CusSampleTabType = SampleTabType.HbA1c,
                                                                            SampleTabName = "IDS_STATE_HBA1C",
-                                                                           ReportTypes = new[] { ReportType.CRP }
+                                                                           ReportTypes = new[] { ReportType.HbA1c }
                                                                        }),
                                                                
                                                                new CustomSampleTab(
                                                                    new SampleTabSpecification
                                                                        {
-                                                                           CusSampleTabType = SampleTabType.SearchSampes,
+                                                                           CusSampleTabType = SampleTabType.Query,
                                                                            SampleTabName = "IDS_MENU_SEARCH_SAMPLES",
-                                                                           ReportTypes = new[] { ReportType.WBC }
+                                                                           ReportTypes = new[] { ReportType.BloodRoutine }
                                                                        }),
                                                                new CustomSampleTab(
                                                                    new SampleTabSpecification
                                                                        {
-                                                                           CusSampleTabType = SampleTabType.GrayAreaSample,
-                                                                           SampleTabName = "IDS_MENU_GRAY_AREA_SAMPLES",
-                                                                           ReportTypes = new[] { ReportType.WBC }
-                                                                       }),
-                                                               new CustomSampleTab(
-                                                                   new SampleTabSpecification
-                                                                       {
-                                                                           CusSampleTabType = SampleTabType.QCSamples,
+                                                                           CusSampleTabType = SampleTabType.QC,
                                                                            SampleTabName = "IDS_QC",
-                                                                           ReportTypes = new[] { ReportType.WBC }
+                                                                           ReportTypes = new[] { ReportType.BloodRoutine }
                                                                        }),
                                                                new CustomSampleTab(
                                                                    new SampleTabSpecification
                                                                        {
-                                                                           CusSampleTabType = SampleTabType.CorrelationSamples,
+                                                                           CusSampleTabType = SampleTabType.Consistency,
                                                                            SampleTabName = "IDS_CONSISTENCY_TITLE",
-                                                                           ReportTypes = new[] { ReportType.WBC }
+                                                                           ReportTypes = new[] { ReportType.BloodRoutine }
                                                                        }),
                                                                new CustomSampleTab(
                                                                    new SampleTabSpecification
                                                                        {
-                                                                           CusSampleTabType = SampleTabType.WorkOrderSamples,
+                                                                           CusSampleTabType = SampleTabType.Worklist,
                                                                            SampleTabName = "IDS_MENU_WORK_ORDER",
-                                                                           ReportTypes = new[] { ReportType.WBC }
+                                                                           ReportTypes = new[] { ReportType.BloodRoutine }
                                                                        }),
                                                                new CustomSampleTab(
                                                                    new SampleTabSpecification
                                                                        {
-                                                                           CusSampleTabType = SampleTabType.CustomSampleType1,
+                                                                           CusSampleTabType = SampleTabType.Custom1,
                                                                            SampleTabName = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_1",
-                                                                           ReportTypes = new[] { ReportType.WBC }
+                                                                           ReportTypes = new[] { ReportType.BloodRoutine }
                                                                        }),
                                                                new CustomSampleTab(
                                                                    new SampleTabSpecification
                                                                        {
-                                                                           CusSampleTabType = SampleTabType.CustomSampleType2,
+                                                                           CusSampleTabType = SampleTabType.Custom2,
                                                                            SampleTabName = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_2",
-                                                                           ReportTypes = new[] { ReportType.WBC }
+                                                                           ReportTypes = new[] { ReportType.BloodRoutine }
                                                                        }),
                                                                new CustomSampleTab(
                                                                    new SampleTabSpecification
                                                                        {
-                                                                           CusSampleTabType = SampleTabType.CustomSampleType3,
+                                                                           CusSampleTabType = SampleTabType.Custom3,
                                                                            SampleTabName = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_3",
-                                                                           ReportTypes = new[] { ReportType.WBC }
+                                                                           ReportTypes = new[] { ReportType.BloodRoutine }
                                                                        }),
                                                                new CustomSampleTab(
                                                                    new SampleTabSpecification
                                                                        {
-                                                                           CusSampleTabType = SampleTabType.CustomSampleType4,
+                                                                           CusSampleTabType = SampleTabType.Custom4,
                                                                            SampleTabName = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_4",
-                                                                           ReportTypes = new[] { ReportType.WBC }
+                                                                           ReportTypes = new[] { ReportType.BloodRoutine }
                                                                        }),
                                                                new CustomSampleTab(
                                                                    new SampleTabSpecification
                                                                        {
-                                                                           CusSampleTabType = SampleTabType.CustomSampleType5,
+                                                                           CusSampleTabType = SampleTabType.Custom5,
                                                                            SampleTabName = "IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_5",
-                                                                           ReportTypes = new[] { ReportType.WBC }
+                                                                           ReportTypes = new[] { ReportType.BloodRoutine }
                                                                        })
                                                             };
         public CustomSampleTabConfig()

@@ -226,9 +226,9 @@ namespace LabXpertDmuClient
                     tag = barItem.GetTag<SampleTabItemTag>();
                     // Trim strips the reserved leading spaces before the text is compared with the
                     // plain name.
-                    if (tag.Type == currentPanelSpecification.CusSampleTabType && !item.Text.Trim().Equals(currentPanelSpecification.SampleTabName.GetStrOrId()))
+                    if (tag.Type == currentPanelSpecification.CusSampleTabType && !item.Text.Trim().Equals(ResManager.GetStrOrId(currentPanelSpecification.SampleTabName)))
                     {
-                        item.Text = this.tabNameReservedSpace + currentPanelSpecification.SampleTabName.GetStrOrId();
+                        item.Text = this.tabNameReservedSpace + ResManager.GetStrOrId(currentPanelSpecification.SampleTabName);
                     }
                     // Widths are recomputed for every item, not only the renamed one, so the bar
                     // lays out again with the new sizes.
@@ -257,7 +257,7 @@ namespace LabXpertDmuClient
             }
 
             //判断和标签集合中除当前信息外的剩余标签名称是否重复
-            int index = specificationCollection.FindIndex(s => s.SampleTabName.GetStrOrId().Equals(e.CurrentTabName) && !(s.CusSampleTabType == e.CurrentSampleTabSpecification.CusSampleTabType));
+            int index = specificationCollection.FindIndex(s => ResManager.GetStrOrId(s.SampleTabName).Equals(e.CurrentTabName) && !(s.CusSampleTabType == e.CurrentSampleTabSpecification.CusSampleTabType));
 
             // The match excludes the tab's own type, so keeping a tab's current name is not a
             // duplicate. Names are compared as resolved display text.
@@ -317,7 +317,7 @@ namespace LabXpertDmuClient
             {
                 Quavito.Hematology.Logger.GenericLogger<Quavito.Hematology.Logger.TraceLogger>.RecordInfo("CustomSampleTabForm.SaveSampleTabSpecification failed.");
 
-                OperatorMessageBox.Show(this, ResManager.GetStrOrId("IDS_SAVE_FAIL"));
+                MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_SAVE_FAIL"));
             }
         }
         /// <summary>
@@ -387,7 +387,7 @@ namespace LabXpertDmuClient
                 // collected.
                 if (currentConditions[index] != specificationCollection[index])
                 {
-                    if (!isTabNameChanged && currentConditions[index].SampleTabName.GetStrOrId() != specificationCollection[index].SampleTabName.GetStrOrId())
+                    if (!isTabNameChanged && ResManager.GetStrOrId(currentConditions[index].SampleTabName) != ResManager.GetStrOrId(specificationCollection[index].SampleTabName))
                     {
                         isTabNameChanged = true;
                     }
@@ -545,7 +545,7 @@ namespace LabXpertDmuClient
                 return string.Empty;
             }
 
-            return specification.SampleTabName.GetStrOrId();
+            return ResManager.GetStrOrId(specification.SampleTabName);
         }
 
         /// <summary> 

@@ -385,10 +385,10 @@ namespace LabXpertDmuClient
             var sampleDto = this.sampleModel == null ? null : this.sampleModel.ViewModel;
             if (menuMap.ContainsKey(TagItemType.ListViewRepeat) && sampleDto != null)
             {
-                // Counts reruns of the ComplexParam report for the Count, Cbc and Crp test types
+                // Counts reruns of the blood routine report for the BloodRoutine and Crp test types
                 // only.
-                int repeatCnt = sampleDto.GetReportRepeatTestCount(ReportType.ComplexParam,
-                    new List<TestType>() { TestType.BloodRoutine, TestType.BloodRoutine, TestType.Crp });
+                int repeatCnt = sampleDto.GetReportRepeatTestCount(ReportType.BloodRoutine,
+                    new List<TestType>() { TestType.BloodRoutine, TestType.Crp });
                 // Capped at 50: 73 reruns show as 50.
                 menuMap[TagItemType.ListViewRepeat].TestCount = repeatCnt > 50 ? 50 : repeatCnt;
             }

@@ -58,7 +58,7 @@ namespace LabXpertDmuClient
                 new ListColumnFunctions(
                     (displayField, reportTypes) =>
                     {
-                        return UIHelper.SwitchDateTimeFormat(displayField.SampleInfo.CreateTime);
+                        return UIHelper.SwitchDateTimeFormat(displayField.SampleInfo.CreateTime, false);
                     },
                     () =>
                     {
@@ -129,7 +129,7 @@ namespace LabXpertDmuClient
                     (displayField, reportTypes) =>
                     {
                         // Missing sample and submission times show as empty text.
-                        return displayField.SampleInfo.SampleTime == null ? string.Empty : UIHelper.SwitchDateTimeFormat(displayField.SampleInfo.SampleTime.Value);
+                        return displayField.SampleInfo.SampleTime == null ? string.Empty : UIHelper.SwitchDateTimeFormat(displayField.SampleInfo.SampleTime.Value, false);
                     },
                      () =>
                      {
@@ -139,7 +139,7 @@ namespace LabXpertDmuClient
                 new ListColumnFunctions(
                     (displayField, reportTypes) =>
                     {
-                        return displayField.SampleInfo.SubmissionTime == null ? string.Empty : UIHelper.SwitchDateTimeFormat(displayField.SampleInfo.SubmissionTime.Value);
+                        return displayField.SampleInfo.SubmissionTime == null ? string.Empty : UIHelper.SwitchDateTimeFormat(displayField.SampleInfo.SubmissionTime.Value, false);
                     },
                      () =>
                      {
@@ -1142,7 +1142,7 @@ namespace LabXpertDmuClient
 
                 DataGridViewRow row = this.dgvSheet.Rows[e.RowIndex];
                 List<ReportType> types = this.Reports;
-                IEnumerable<Quavito.Hematology.LabXpertServices.TATState> tats = sheetTableFields.Select(tat => tat.TatState);
+                IEnumerable<Quavito.Hematology.LabXpertServices.TATState> tats = sheetTableFields.Select(tat => (Quavito.Hematology.LabXpertServices.TATState)tat.TatState);
                 string emergencyState = sampleFields.EmergencyState;
                 // Row colour is set here, so it follows the latest cached fields each time a cell
                 // of the row is fetched.

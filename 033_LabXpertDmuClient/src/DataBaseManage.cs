@@ -120,7 +120,7 @@ namespace LabXpertDmuClient
 
                     if (LabXpertThemeManager.IsOperatorView)
                     {
-                        CmuMessageBox.Show(
+                        MRMessageBox.Show(
                             this.owner,
                             ResManager.GetStrOrId("IDS_DATABASE_REPAIR_AT_SERVER"),
                             ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"),

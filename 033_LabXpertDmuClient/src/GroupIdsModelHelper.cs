@@ -9,7 +9,7 @@ namespace LabXpertDmuClient
     /// <summary>
     /// 分组id帮助类
     /// </summary>
-    public class GroupIdsModelHelper
+    public static class GroupIdsModelHelper
     {
         /// <summary>
         /// Searches only Danger, TATAlarm, TATWarning and General. A null group counts as not
@@ -41,7 +41,7 @@ namespace LabXpertDmuClient
         /// </summary>
         /// <param name="model"></param>
         /// <returns></returns>
-        public static List<string> GetOrderList(GroupIdsModel model,SortOrder order)
+        public static List<string> GetOrderList(this GroupIdsModel model,SortOrder order)
         {
             
             // In urgency-first mode the groups always come in the order Danger, TATAlarm,
@@ -57,34 +57,34 @@ namespace LabXpertDmuClient
             {
                 if (model.Danger != null)
                 {
-                    // Enumerable.Reverse yields a new sequence and leaves the model's array
+                    // Enumerable.Reverse yields a new sequence and leaves the model's list
                     // untouched.
-                    res.AddRange(isAscendingOrder ? model.Danger.Reverse() : model.Danger);
+                    res.AddRange(isAscendingOrder ? Enumerable.Reverse(model.Danger) : model.Danger);
                 }
                 if (model.TATAlarm != null)
                 {
-                    res.AddRange(isAscendingOrder ? model.TATAlarm.Reverse() : model.TATAlarm);
+                    res.AddRange(isAscendingOrder ? Enumerable.Reverse(model.TATAlarm) : model.TATAlarm);
                 }
                 if (model.TATWarning != null)
                 {
-                    res.AddRange(isAscendingOrder ? model.TATWarning.Reverse() : model.TATWarning);
+                    res.AddRange(isAscendingOrder ? Enumerable.Reverse(model.TATWarning) : model.TATWarning);
                 }
                 if (model.STAT != null)
                 {
-                    res.AddRange(isAscendingOrder ? model.STAT.Reverse() : model.STAT);
+                    res.AddRange(isAscendingOrder ? Enumerable.Reverse(model.STAT) : model.STAT);
                 }
                 if (model.ASAP != null)
                 {
-                    res.AddRange(isAscendingOrder ? model.ASAP.Reverse() : model.ASAP);
+                    res.AddRange(isAscendingOrder ? Enumerable.Reverse(model.ASAP) : model.ASAP);
                 }
                 if (model.General != null)
                 {
-                    res.AddRange(isAscendingOrder ? model.General.Reverse() : model.General);
+                    res.AddRange(isAscendingOrder ? Enumerable.Reverse(model.General) : model.General);
                 }
             }
             else
             {
-                res.AddRange(isAscendingOrder ? model.General.Reverse() : model.General);
+                res.AddRange(isAscendingOrder ? Enumerable.Reverse(model.General) : model.General);
             }
             return res;
         }
@@ -94,7 +94,7 @@ namespace LabXpertDmuClient
         /// </summary>
         /// <param name="model"></param>
         /// <returns></returns>
-        public static int IdsCount(GroupIdsModel model)
+        public static int IdsCount(this GroupIdsModel model)
         {
             int res = 0;
             // Counts the same groups, with the same null checks, that GetOrderList emits for the
@@ -104,33 +104,33 @@ namespace LabXpertDmuClient
             {
                 if (model.Danger != null)
                 {
-                    res+= model.Danger.Length;
+                    res+= model.Danger.Count;
                 }
                 if (model.TATAlarm != null)
                 {
-                    res += model.TATAlarm.Length;
+                    res += model.TATAlarm.Count;
                 }
                 if (model.TATWarning != null)
                 {
-                    res += model.TATWarning.Length;
+                    res += model.TATWarning.Count;
                 }
 
                 if (model.STAT != null)
                 {
-                    res += model.STAT.Length;
+                    res += model.STAT.Count;
                 }
                 if (model.ASAP != null)
                 {
-                    res += model.ASAP.Length;
+                    res += model.ASAP.Count;
                 }
                 if (model.General != null)
                 {
-                    res += model.General.Length;
+                    res += model.General.Count;
                 }
             }
             else
             {
-                res +=  model.General.Length;
+                res +=  model.General.Count;
             }
 
             return res;

@@ -274,7 +274,7 @@ namespace LabXpertDmuClient
             //询问
             if (this.dgvPrompt.SelectedRows.Count > 1)
             {
-                DialogResult dr = OperatorMessageBox.Show(this, ResManager.GetStrOrId("IDS_OPERATION_ENSURE_CLEARALL"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OKCancel);
+                DialogResult dr = MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_OPERATION_ENSURE_CLEARALL"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OKCancel);
                 if (DialogResult.OK != dr) return;
             }
 
@@ -296,7 +296,7 @@ namespace LabXpertDmuClient
             //先验证条件
             if (this.dgvPrompt.RowCount == 0 || string.IsNullOrEmpty(analyzerID)) return;
             //询问
-            DialogResult dr = OperatorMessageBox.Show(this, ResManager.GetStrOrId("IDS_OPERATION_ENSURE_CLEARALL"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OKCancel);
+            DialogResult dr = MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_OPERATION_ENSURE_CLEARALL"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OKCancel);
             if (DialogResult.OK != dr) return;
 
             List<string> idList = new List<string>();

@@ -299,7 +299,7 @@ namespace LabXpertDmuClient
                 var rslt = DialogResult.OK;
                 if (!string.IsNullOrEmpty(msg))
                 {
-                    rslt = OperatorMessageBox.Show(this, msg, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OKCancel);
+                    rslt = MRMessageBox.Show(this, msg, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OKCancel);
                 }
                 if (rslt == DialogResult.OK)
                 {

@@ -242,7 +242,7 @@ namespace LabXpertDmuClient
                 string prompt = this.GetPrompt(validModifySamples);
                 if (!string.IsNullOrEmpty(prompt))
                 {
-                    if (DialogResult.OK != OperatorMessageBox.Show(this, prompt, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OKCancel))
+                    if (DialogResult.OK != MRMessageBox.Show(this, prompt, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OKCancel))
                     {
                         return;
                     }
@@ -262,7 +262,7 @@ namespace LabXpertDmuClient
                             string msg = UIHelper.GetSampleDispatchDtoShowString(dispathDto);
                             if (!string.IsNullOrEmpty(msg))
                             {
-                                OperatorMessageBox.Show(this, msg, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
+                                MRMessageBox.Show(this, msg, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
                             }
                             this.busyModify = false;
                         }));

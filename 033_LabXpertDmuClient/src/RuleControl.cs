@@ -386,7 +386,7 @@ namespace LabXpertDmuClient
 
             this.cmbExcluceSampleType.Text = model.Exclude.SpecimenType;
             this.cmbExcludeArea.Text = model.Exclude.PatientArea;
-            this.cmbExcludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Exclude.Depts);
+            this.cmbExcludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Exclude.Depts.ToArray());
             this.txtExcludeDiagnosis.Text = model.Exclude.DiagnosisInfo;
             this.advExcludeRemark.Text = model.Exclude.Remarks;
             this.cmbExcludePatienType.Text = model.Exclude.PatientType;
@@ -398,7 +398,7 @@ namespace LabXpertDmuClient
             this.tbxExcludeRackIDUpper.Text = model.Exclude.RackIdUpper.ToString();
 
             this.cmbIncludeArea.Text = model.Include.PatientArea;
-            this.cmbIncludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Include.Depts);
+            this.cmbIncludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Include.Depts.ToArray());
             this.cmbIncludePatientType.Text = model.Include.PatientType;
             this.cmbIncludeSampleType.Text = model.Include.SpecimenType;
             this.advIncludeDiagnose.Text = model.Include.DiagnosisInfo;
@@ -442,8 +442,8 @@ namespace LabXpertDmuClient
             // An instruction not in the current list leaves the previous selection, so
             // SetSupportItems must have filled the list first.
             this.cmbRecheckInstruction.SelectedItem = model.RecheckInstruction;
-            this.SetParamRanges(model.IgnoreParamRange);
-            this.SetAlarts(model.IgnoreFlag);
+            this.SetParamRanges(model.IgnoreParamRange.ToArray());
+            this.SetAlarts(model.IgnoreFlag.Select(a => (AbnormalAlert)a).ToArray());
             this.textBoxParamRule.Text = RuleCtrDataTanslater.ParamRuleToView(model.InnerParameterExpression);
             this.textBoxFlagRule.Text = RuleCtrDataTanslater.FlagRuleToView(model.InnerFlagExpression);
             // ToList hands the grid its own list rather than the model's array.
@@ -468,8 +468,8 @@ namespace LabXpertDmuClient
             // Stored untrimmed, while RuleName and the empty-name check use the trimmed text.
             ruleCtrModel.Name = this.txtName.Text;
             ruleCtrModel.Msg = this.txtMsg.Text;
-            ruleCtrModel.IgnoreParamRange = this.GetParamRanges();
-            ruleCtrModel.IgnoreFlag = this.GetAlarts();
+            ruleCtrModel.IgnoreParamRange = this.GetParamRanges().ToList();
+            ruleCtrModel.IgnoreFlag = this.GetAlarts().Select(a => (Quavito.Hematology.CommonTypes.AbnormalAlert)a).ToList();
             ruleCtrModel.RecheckInstruction = this.RecheckInstruction;
             // 强制条件
             ruleCtrModel.Include = new IncludeCondition();
@@ -496,7 +496,7 @@ namespace LabXpertDmuClient
             // Departments are split on spaces with empty entries dropped, e.g. " A  B " gives
             // ["A", "B"]; a department name containing a space becomes two entries.
             char[] sp = { ' ' };
-            ruleCtrModel.Include.Depts = this.cmbIncludeDep.Text.Split(sp, StringSplitOptions.RemoveEmptyEntries);
+            ruleCtrModel.Include.Depts = this.cmbIncludeDep.Text.Split(sp, StringSplitOptions.RemoveEmptyEntries).ToList();
             ruleCtrModel.Include.PatientArea = this.cmbIncludeArea.Text;
             ruleCtrModel.Include.PatientType = this.cmbIncludePatientType.Text;
             ruleCtrModel.Include.SpecimenType = this.cmbIncludeSampleType.Text;
@@ -509,7 +509,7 @@ namespace LabXpertDmuClient
             ruleCtrModel.Include.RackIdUpper = StrToInt(this.tbxIncludeRackIDUpper.Text.Trim());
             // 例外条件
             ruleCtrModel.Exclude = new ExcludeCondition();
-            ruleCtrModel.Exclude.Depts = this.cmbExcludeDep.Text.Split(sp, StringSplitOptions.RemoveEmptyEntries);
+            ruleCtrModel.Exclude.Depts = this.cmbExcludeDep.Text.Split(sp, StringSplitOptions.RemoveEmptyEntries).ToList();
             ruleCtrModel.Exclude.PatientArea = this.cmbExcludeArea.Text;
             ruleCtrModel.Exclude.PatientType = this.cmbExcludePatienType.Text;
             ruleCtrModel.Exclude.SpecimenType = this.cmbExcluceSampleType.Text;
@@ -522,9 +522,9 @@ namespace LabXpertDmuClient
 
             ruleCtrModel.InnerParameterExpression = RuleCtrDataTanslater.ParamRuleToTrans(this.textBoxParamRule.Text);
             ruleCtrModel.InnerFlagExpression = RuleCtrDataTanslater.FlagRuleToTrans(this.textBoxFlagRule.Text);
-            // ToArray copies the list, so later additions or removals in the grid do not change
+            // ToList copies the list, so later additions or removals in the grid do not change
             // the returned model.
-            ruleCtrModel.DeltaCheckExpression = this.paramDeltaCheckControl.GetData().ToArray();
+            ruleCtrModel.DeltaCheckExpression = this.paramDeltaCheckControl.GetData().ToList();
             ruleCtrModel.LogicalRelation1 = this.comboBoxLogicalReleation1.Text;
             ruleCtrModel.LogicalRelation2 = this.comboBoxLogicalReleation2.Text;
             return ruleCtrModel;

@@ -111,7 +111,7 @@ namespace LabXpertDmuClient
         /// </summary>
         /// <param name="paramIds">param id.</param>
         /// <returns>string for display.</returns>
-        public static string IgnoreParamToViewString(string[] paramIds)
+        public static string IgnoreParamToViewString(IEnumerable<string> paramIds)
         {
             if (null == paramIds)
             {
@@ -135,6 +135,14 @@ namespace LabXpertDmuClient
             }
 
             return format.Trim();
+        }
+
+        /// <summary>
+        /// Convert the alerts of a rule model to display content.
+        /// </summary>
+        public static string AlartToViewString(List<Quavito.Hematology.CommonTypes.AbnormalAlert> alerts)
+        {
+            return AlartToViewString(alerts == null ? null : alerts.Select(a => (AbnormalAlert)a).ToArray());
         }
 
         /// <summary>

@@ -379,7 +379,7 @@ namespace LabXpertDmuClient
             RuleCtrModel des = ServiceClientsExtension.CreateEmptyRuleCtrModel();
 
             des.DeltaCheckExpression = CompareHelper.GetListFromJsonList<ParamDeltaCheckModel>(
-                CompareHelper.GetJsonListFromArray(src.DeltaCheckExpression)).ToArray();
+                CompareHelper.GetJsonListFromArray(src.DeltaCheckExpression.ToArray()));
 
             des.Enable = src.Enable;
             des.FirstTimeHit = src.FirstTimeHit;
@@ -393,14 +393,14 @@ namespace LabXpertDmuClient
             des.Exclude = CopyExcludeCondition(src.Exclude);
 
             // Flag
-            des.IgnoreFlag = new AbnormalAlert[src.IgnoreFlag.Length];
-            // A new array is used so that editing the copy's list does not change the source's
+            des.IgnoreFlag = new List<Quavito.Hematology.CommonTypes.AbnormalAlert>(src.IgnoreFlag.Count);
+            // A new list is used so that editing the copy's list does not change the source's
             // list.
-            src.IgnoreFlag.CopyTo(des.IgnoreFlag, 0);
+            des.IgnoreFlag.AddRange(src.IgnoreFlag);
 
             // Param
-            des.IgnoreParamRange = new string[src.IgnoreParamRange.Length];
-            src.IgnoreParamRange.CopyTo(des.IgnoreParamRange, 0);
+            des.IgnoreParamRange = new List<string>(src.IgnoreParamRange.Count);
+            des.IgnoreParamRange.AddRange(src.IgnoreParamRange);
 
             // Include
             des.Include = CopyIncludeCondition(src.Include);
@@ -473,7 +473,7 @@ namespace LabXpertDmuClient
             bRes = bRes && (src.LogicalRelation2 == des.LogicalRelation2);
 
             // Delta check
-            bRes = bRes && !CompareHelper.HasChange(CompareHelper.GetJsonListFromArray(src.DeltaCheckExpression), CompareHelper.GetJsonListFromArray(des.DeltaCheckExpression), false);
+            bRes = bRes && !CompareHelper.HasChange(CompareHelper.GetJsonListFromArray(src.DeltaCheckExpression.ToArray()), CompareHelper.GetJsonListFromArray(des.DeltaCheckExpression.ToArray()), false);
 
             return bRes;
         }
@@ -514,7 +514,7 @@ namespace LabXpertDmuClient
         /// </summary>
         /// <param name="alerts">alerts value.</param>
         /// <returns>alert id list.</returns>
-        private static List<string> GetAlertsIds(AbnormalAlert[] alerts)
+        private static List<string> GetAlertsIds(List<Quavito.Hematology.CommonTypes.AbnormalAlert> alerts)
         {
             List<string> flagIdss = new List<string>();
             // Every alert must have an entry in AlertIdsMap, or the indexer throws. Null alerts
@@ -564,10 +564,10 @@ namespace LabXpertDmuClient
         {
             ExcludeCondition des = new ExcludeCondition();
 
-            // src.Depts must be non-null. A new array is used so the copy does not share the
+            // src.Depts must be non-null. A new list is used so the copy does not share the
             // source's Depts list.
-            des.Depts = new string[src.Depts.Length];
-            src.Depts.CopyTo(des.Depts, 0);
+            des.Depts = new List<string>(src.Depts.Count);
+            des.Depts.AddRange(src.Depts);
             des.DiagnosisInfo = src.DiagnosisInfo;
             des.PatientArea = src.PatientArea;
             des.PatientType = src.PatientType;
@@ -590,10 +590,10 @@ namespace LabXpertDmuClient
         {
             IncludeCondition des = new IncludeCondition();
 
-            // src.Depts must be non-null. A new array is used so the copy does not share the
+            // src.Depts must be non-null. A new list is used so the copy does not share the
             // source's Depts list.
-            des.Depts = new string[src.Depts.Length];
-            src.Depts.CopyTo(des.Depts, 0);
+            des.Depts = new List<string>(src.Depts.Count);
+            des.Depts.AddRange(src.Depts);
             des.DiagnosisInfo = src.DiagnosisInfo;
             des.PatientArea = src.PatientArea;
             des.PatientType = src.PatientType;

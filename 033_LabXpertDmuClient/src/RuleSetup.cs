@@ -1259,7 +1259,7 @@ namespace LabXpertDmuClient
             // The same model draws one of two graphs depending on whether auto audit is allowed.
             // The graph must be rebuilt whenever that flag changes.
             bool useAutoAudit = rulesModel.AllowAutoAudit();
-            RuleGraphElementDescription[] graph =
+            List<RuleGraphElementDescription> graph =
                 useAutoAudit ?
                     model.RuleRouteGraph : model.ForceMicroRuleRouteGrahp;
             GraphicsList newGraphList = new GraphicsList();
@@ -1267,7 +1267,7 @@ namespace LabXpertDmuClient
             // found by clicks or rate updates.
             drawLineDic.Clear();
             drawObjDict.Clear();
-            for (int i = 0; i < graph.Length; i++)
+            for (int i = 0; i < graph.Count; i++)
             {
                 DrawObject newObject = CreateDrawObject(graph[i]);
                 newGraphList.Add(newObject);
@@ -1656,6 +1656,14 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
+        /// The rule panels list the service's alerts in their client form.
+        /// </summary>
+        private static Dictionary<RuleAlertGroup, AbnormalAlert[]> ToPanelAlerts(Dictionary<RuleAlertGroup, Quavito.Hematology.CommonTypes.AbnormalAlert[]> alerts)
+        {
+            return alerts == null ? null : alerts.ToDictionary(p => p.Key, p => p.Value == null ? null : p.Value.Select(a => (AbnormalAlert)a).ToArray());
+        }
+
+        /// <summary>
         /// 此方法仅负责模块面板内容初始化与数据有效性保证 
         /// </summary>
         /// <param name="modulePanel"></param>
@@ -1677,47 +1685,47 @@ namespace LabXpertDmuClient
             //设定专家规则模块面板数据
             if (typeof(ExceptionSetup) == type)
             {
-                ((ExceptionSetup)modulePanel).SetSupportException(rulesModel.SupportAbnAlerts);
-                modulePanel.SetData(model.ExceptionCfgGrpModels.ExceptionModels);
+                ((ExceptionSetup)modulePanel).SetSupportException(rulesModel.SupportAbnAlerts == null ? null : rulesModel.SupportAbnAlerts.Select(a => (AbnormalAlert)a).ToArray());
+                modulePanel.SetData(model.ExceptionCfgGrpModels.ExceptionModels.ToArray());
             }
             else if (typeof(DangerSetupPanel) == type)
             {
                 ((DangerSetupPanel)modulePanel).SetSupportParamters(rulesModel.SupportParameters);
-                modulePanel.SetData(model.DangerCfgGroupModels);
+                modulePanel.SetData(model.DangerCfgGroupModels.ToArray());
             }
             else if (typeof(ParamAndAlertPanel) == type)
             {
-                ((ParamAndAlertPanel)modulePanel).SetSupportParamtersAndAlerts(rulesModel.SupportParameters, rulesModel.SupportAlerts);
-                modulePanel.SetData(model.ParamAndAlertCfgGroupModels);
+                ((ParamAndAlertPanel)modulePanel).SetSupportParamtersAndAlerts(rulesModel.SupportParameters, ToPanelAlerts(rulesModel.SupportAlerts));
+                modulePanel.SetData(model.ParamAndAlertCfgGroupModels.ToArray());
             }
             else if (typeof(AbnormalDeltaCheckPanel) == type)
             {
-                ((AbnormalDeltaCheckPanel)modulePanel).SetSupportParamtersAndAlerts(rulesModel.SupportParameters, rulesModel.SupportAlerts);
-                modulePanel.SetData(model.ExceptionDeltaCheckCfgGroupModels);
+                ((AbnormalDeltaCheckPanel)modulePanel).SetSupportParamtersAndAlerts(rulesModel.SupportParameters, ToPanelAlerts(rulesModel.SupportAlerts));
+                modulePanel.SetData(model.ExceptionDeltaCheckCfgGroupModels.ToArray());
             }
             else if (typeof(NegativeCheckPanel) == type)
             {
                 ((NegativeCheckPanel)modulePanel).SetSupportItems(
-                    rulesModel.SupportParameters, rulesModel.SupportAlerts, rulesModel.SupportRecheckInstructions);
-                modulePanel.SetData(model.ForceNegative.ForceNegativeModels);
+                    rulesModel.SupportParameters, ToPanelAlerts(rulesModel.SupportAlerts), rulesModel.SupportRecheckInstructions);
+                modulePanel.SetData(model.ForceNegative.ForceNegativeModels.ToArray());
             }
             else if (typeof(DeltaCheckPanel) == type)
             {
                 ((DeltaCheckPanel)modulePanel).SetSupportParametersAndAlerts(
-                    rulesModel.SupportParameters, rulesModel.SupportAlerts);
+                    rulesModel.SupportParameters, ToPanelAlerts(rulesModel.SupportAlerts));
                 modulePanel.SetData(model.NormalDeltaCheckModels);
             }
             else if (typeof(PositiveCheckPanel) == type)
             {
                 ((PositiveCheckPanel)modulePanel).SetSupportItems(
-                    rulesModel.SupportParameters, rulesModel.SupportAlerts, rulesModel.SupportRecheckInstructions);
-                modulePanel.SetData(model.ForcePositive.ForcePositiveModels);
+                    rulesModel.SupportParameters, ToPanelAlerts(rulesModel.SupportAlerts), rulesModel.SupportRecheckInstructions);
+                modulePanel.SetData(model.ForcePositive.ForcePositiveModels.ToArray());
             }
             else if (typeof(MicroCheckPanel) == type)
             {
                 ((MicroCheckPanel)modulePanel).SetSupportItems(
-                    rulesModel.SupportParameters, rulesModel.SupportAlerts, rulesModel.SupportRecheckInstructions);
-                modulePanel.SetData(model.ForceMicroCheck.ForceMicroCheckModels);
+                    rulesModel.SupportParameters, ToPanelAlerts(rulesModel.SupportAlerts), rulesModel.SupportRecheckInstructions);
+                modulePanel.SetData(model.ForceMicroCheck.ForceMicroCheckModels.ToArray());
             }
         }
 
@@ -1742,23 +1750,23 @@ namespace LabXpertDmuClient
 
             if (typeof(ExceptionSetup) == type)
             {
-                model.ExceptionCfgGrpModels.ExceptionModels = (ExceptionModel[])modulePanel.GetData();
+                model.ExceptionCfgGrpModels.ExceptionModels = ((ExceptionModel[])modulePanel.GetData()).ToList();
             }
             else if (typeof(DangerSetupPanel) == type)
             {
-                model.DangerCfgGroupModels = (DangerCfgGroupModel[])modulePanel.GetData();
+                model.DangerCfgGroupModels = ((DangerCfgGroupModel[])modulePanel.GetData()).ToList();
             }
             else if (typeof(ParamAndAlertPanel) == type)
             {
-                model.ParamAndAlertCfgGroupModels = (ParamAndAlertCfgGroupModel[])modulePanel.GetData();
+                model.ParamAndAlertCfgGroupModels = ((ParamAndAlertCfgGroupModel[])modulePanel.GetData()).ToList();
             }
             else if (typeof(AbnormalDeltaCheckPanel) == type)
             {
-                model.ExceptionDeltaCheckCfgGroupModels = (DeltaCheckCfgGroupModel[])modulePanel.GetData();
+                model.ExceptionDeltaCheckCfgGroupModels = ((DeltaCheckCfgGroupModel[])modulePanel.GetData()).ToList();
             }
             else if (typeof(NegativeCheckPanel) == type)
             {
-                model.ForceNegative.ForceNegativeModels = (RuleCtrModel[])modulePanel.GetData();
+                model.ForceNegative.ForceNegativeModels = ((RuleCtrModel[])modulePanel.GetData()).ToList();
             }
             else if (typeof(DeltaCheckPanel) == type)
             {
@@ -1766,11 +1774,11 @@ namespace LabXpertDmuClient
             }
             else if (typeof(PositiveCheckPanel) == type)
             {
-                model.ForcePositive.ForcePositiveModels = (RuleCtrModel[])modulePanel.GetData();
+                model.ForcePositive.ForcePositiveModels = ((RuleCtrModel[])modulePanel.GetData()).ToList();
             }
             else if (typeof(MicroCheckPanel) == type)
             {
-                model.ForceMicroCheck.ForceMicroCheckModels = (RuleCtrModel[])modulePanel.GetData();
+                model.ForceMicroCheck.ForceMicroCheckModels = ((RuleCtrModel[])modulePanel.GetData()).ToList();
             }
         }
 

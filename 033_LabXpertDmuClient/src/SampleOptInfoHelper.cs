@@ -28,10 +28,10 @@ namespace LabXpertDmuClient
             {
                 // Only one message is built, in priority order: pending test items, then another
                 // user editing, then other readers.
-                if (model.RemainTestItems != null && model.RemainTestItems.Length > 0)//实验结束时，样本对象的等待测试项目不为空，则提示
+                if (model.RemainTestItems != null && model.RemainTestItems.Count > 0)//实验结束时，样本对象的等待测试项目不为空，则提示
                 {
                     ret = ResManager.GetStrOrId("IDS_SAMPLE_PENDING_ITEMS");//"待完成项目："样本对象待传送项目
-                    for (int i = 0; i < model.RemainTestItems.Length; i++)
+                    for (int i = 0; i < model.RemainTestItems.Count; i++)
                     {
                         ret += string.Format("{0}{1}", i == 0 ? string.Empty : " , ", UIHelper.GetAnalyzeModeString(model.RemainTestItems[i]));
                     }

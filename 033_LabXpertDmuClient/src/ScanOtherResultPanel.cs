@@ -237,7 +237,7 @@ namespace LabXpertDmuClient
                           : null;
             var mophoList = rbcData?.Mophologies;
             //数据为空，清空数据显示
-            if (mophoList == null || mophoList.Length <= 0)
+            if (mophoList == null || mophoList.Count <= 0)
             {
                 // Setting RowCount to 0 clears rows left over from the previous sample.
                 dgvRbc.RowCount = 0;
@@ -246,8 +246,8 @@ namespace LabXpertDmuClient
 
             var rbcParamIdsMap = DictionaryServiceOP.HemaScanRbcMophoParamIdsMap;
             // RowCount is set before the loop so that Rows[i] exists for every finding.
-            dgvRbc.RowCount = mophoList.Length;
-            for (int i = 0; i < mophoList.Length; i++)
+            dgvRbc.RowCount = mophoList.Count;
+            for (int i = 0; i < mophoList.Count; i++)
             {
                 var rbcParam = mophoList[i];
                 string rbcParamName = ToDisplayName(rbcParamIdsMap, rbcParam.Type);
@@ -267,15 +267,15 @@ namespace LabXpertDmuClient
                           : null;
             var mophoList = pltData?.Mophologies;
             //数据为空，清空数据显示
-            if (mophoList == null || mophoList.Length <= 0)
+            if (mophoList == null || mophoList.Count <= 0)
             {
                 dgvPlt.RowCount = 0;
                 return;
             }
 
             var rbcParamIdsMap = DictionaryServiceOP.HemaScanPltMophoParamIdsMap;
-            dgvPlt.RowCount = mophoList.Length;
-            for (int i = 0; i < mophoList.Length; i++)
+            dgvPlt.RowCount = mophoList.Count;
+            for (int i = 0; i < mophoList.Count; i++)
             {
                 var rbcParam = mophoList[i];
                 string rbcParamName = ToDisplayName(rbcParamIdsMap, rbcParam.Type);

@@ -366,7 +366,7 @@ namespace LabXpertDmuClient
             ThirdPartyScanningCellCategoryData category = categories.FirstOrDefault(c => c.Type == type);
             if (category != null && category.Frames != null)
             {
-                return category.Frames.Length;
+                return category.Frames.Count;
             }
 
             return 0;

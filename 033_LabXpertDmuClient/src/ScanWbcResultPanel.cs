@@ -264,15 +264,15 @@ namespace LabXpertDmuClient
             // lead to the same empty list.
             var testModel = sampleModel == null || sampleModel.ViewModel == null ? null : sampleModel.ViewModel.GetThirdPartyScanningTest();
             var cates = testModel == null || !testModel.IsHemaTest || testModel.WbcData == null ? null : testModel.WbcData.WbcCategories;
-            if (cates == null || cates.Length <= 0)
+            if (cates == null || cates.Count <= 0)
             {
                 // Setting RowCount to zero clears rows left over from the previously shown sample.
                 dgvWhiteCells.RowCount = 0;
                 return;
             }
 
-            dgvWhiteCells.RowCount = cates.Length;
-            for (var rowIndex = 0; rowIndex < cates.Length; rowIndex++)
+            dgvWhiteCells.RowCount = cates.Count;
+            for (var rowIndex = 0; rowIndex < cates.Count; rowIndex++)
             {
                 var cate = cates[rowIndex];
                 var measurement = cate.Measurement;
@@ -300,14 +300,14 @@ namespace LabXpertDmuClient
             var testModel = sampleModel == null || sampleModel.ViewModel == null ? null : sampleModel.ViewModel.GetThirdPartyScanningTest();
             // The same rules as RefreshWbcParams apply here, but they read NonWbcCategories.
             var cates = testModel == null || !testModel.IsHemaTest || testModel.WbcData == null ? null : testModel.WbcData.NonWbcCategories;
-            if (cates == null || cates.Length <= 0)
+            if (cates == null || cates.Count <= 0)
             {
                 dgvNonWhiteCells.RowCount = 0;
                 return;
             }
 
-            dgvNonWhiteCells.RowCount = cates.Length;
-            for (var rowIndex = 0; rowIndex < cates.Length; rowIndex++)
+            dgvNonWhiteCells.RowCount = cates.Count;
+            for (var rowIndex = 0; rowIndex < cates.Count; rowIndex++)
             {
                 var cate = cates[rowIndex];
                 var measurement = cate.Measurement;
@@ -464,11 +464,11 @@ namespace LabXpertDmuClient
                 var cates = wbcData == null ? null : wbcData.WbcCategories;
                 var nonCates = wbcData == null ? null : wbcData.NonWbcCategories;
                 var result = new List<ThirdPartyScanningCellCategoryData>();
-                if (cates != null && cates.Length > 0)
+                if (cates != null && cates.Count > 0)
                 {
                     result.AddRange(cates);
                 }
-                if (nonCates != null && nonCates.Length > 0)
+                if (nonCates != null && nonCates.Count > 0)
                 {
                     result.AddRange(nonCates);
                 }

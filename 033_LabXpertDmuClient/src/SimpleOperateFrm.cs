@@ -60,7 +60,7 @@ namespace LabXpertDmuClient
                 OnDetectCmuTimerTick(null, EventArgs.Empty);
             }
             InitIvdStateTimer();
-            waterFrm.WaterMarkPos = WaterMarkForm.ShowPosition.Center;
+            waterFrm.WaterMarkPos = WaterMarkForm.ShowPosition.CenterParent;
             UpdateGuestSignature();
             DataBaseManage.Instance.Init(this);
             ShortcutModel.Instance.Init();

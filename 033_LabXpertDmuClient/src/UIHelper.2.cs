@@ -161,7 +161,7 @@ namespace LabXpertDmuClient
                 && sampleState != SampleState.None && sampleState != SampleState.ManualAudited && sampleState != SampleState.MicroCheckAudited
                 && sampleState != SampleState.Reported && (model.Status & ParamResultState.RelatedDanger) == ParamResultState.RelatedDanger)
             {
-                imageCombination = imageCombination == ParamImageCombinatin.OnlyDanger ? ParamImageCombinatin.DangerAndAlarm : ParamImageCombinatin.OnlyAlarm;
+                imageCombination = imageCombination == ParamImageCombinatin.OnlyDanger ? ParamImageCombinatin.Both : ParamImageCombinatin.OnlyParamAudit;
             }
 
             // A combination with no entry in paramStateImages yields EmptyImage rather than null,

@@ -57,9 +57,9 @@ namespace LabXpertDmuClient
             get
             {
                 int count = 1;
-                if (null!=data && null!=data.ChannelInfo && data.ChannelInfo.Length>0)
+                if (null!=data && null!=data.ChannelInfo && data.ChannelInfo.Count>0)
                 {
-                    count = data.ChannelInfo.Length;
+                    count = data.ChannelInfo.Count;
                 }
                 return count;
             }

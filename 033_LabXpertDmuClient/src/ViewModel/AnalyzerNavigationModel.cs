@@ -684,7 +684,7 @@ namespace LabXpertDmuClient.ViewModel
         }
 
         private List<AnalyzerNavigationNode> sortInstrumentGroups = new List<AnalyzerNavigationNode>();
-        private readonly AnalyzerNavigationNode.AnalyzerNodeType instrumentGroupType = AnalyzerNavigationNode.AnalyzerNodeType.InstrumentGroup;
+        private readonly AnalyzerNavigationNode.AnalyzerNodeType instrumentGroupType = AnalyzerNavigationNode.AnalyzerNodeType.Type;
         private Dictionary<AnalyzerNavigationNode, List<AnalyzerNavigationNode>> allAnalyzers = new Dictionary<AnalyzerNavigationNode, List<AnalyzerNavigationNode>>(AnalyzerNavigationNodeComparer.Instance);
         private Dictionary<AnalyzerNavigationNode, NetState> netStates = new Dictionary<AnalyzerNavigationNode, NetState>(AnalyzerNavigationNodeComparer.Instance);
         private List<AnalyzerNavigationNode> extendInstrumentGroups = new List<AnalyzerNavigationNode>();

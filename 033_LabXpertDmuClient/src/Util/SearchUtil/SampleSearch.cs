@@ -141,7 +141,7 @@ namespace LabXpertDmuClient.Util.SearchUtil
 
             SampleCollectionModel searchNewData = newData.FirstOrDefault();
             if (searchNewData == null || searchNewData.SampleKeyIds == null
-                    || searchNewData.SampleKeyIds.General == null || searchNewData.SampleKeyIds.General.Length == 0)
+                    || searchNewData.SampleKeyIds.General == null || searchNewData.SampleKeyIds.General.Count == 0)
             {
                 return false;
             }

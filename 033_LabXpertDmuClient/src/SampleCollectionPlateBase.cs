@@ -233,7 +233,7 @@ namespace LabXpertDmuClient
                         sw.Start();
                         // For ExportType.All, the ids picked in the dialog are replaced by a full
                         // query. This query runs on the worker thread because it polls and sleeps.
-                        if (options.ExportType == ExportType.All)
+                        if (options.ExportType == Quavito.Hematology.CommonTypes.ExportType.All)
                         {
                             ids = GetAllExportSampleIdentifiers(sampleTabDetails, dbQueryCondition, querySearchType);
                         }

@@ -191,7 +191,7 @@ namespace LabXpertDmuClient
 
             // Body-fluid mode reads the body template settings, and every other mode reads the
             // blood ones.
-            var printTempParam = sample.CurrentTest.AnalyseInfo.BloodMode == BloodMode.BodyFluid ? PrintWorker.Instance.BodyPrintTemplateParamInfo(sample.CurrentTest.AnalyseInfo.InstrumentType) : PrintWorker.Instance.BloodPrintTemplateParamInfo(sample.CurrentTest.AnalyseInfo.InstrumentType);
+            var printTempParam = sample.CurrentTest.AnalyseInfo.BloodMode == Quavito.Hematology.CommonTypes.BloodMode.BodyFluid ? PrintWorker.Instance.BodyPrintTemplateParamInfo(sample.CurrentTest.AnalyseInfo.InstrumentType) : PrintWorker.Instance.BloodPrintTemplateParamInfo(sample.CurrentTest.AnalyseInfo.InstrumentType);
 
             var analyzerDisplay = printTempParam.AnalyzerDisplay;
             // This sentinel hides both the instrument caption and its value.
@@ -987,7 +987,7 @@ namespace LabXpertDmuClient
                     dto.Identifier, reportType);
                 return;
             }
-            var printTempParam = test.AnalyseInfo.BloodMode == BloodMode.BodyFluid ? PrintWorker.Instance.BodyPrintTemplateParamInfo(test.AnalyseInfo.InstrumentType) : PrintWorker.Instance.BloodPrintTemplateParamInfo(test.AnalyseInfo.InstrumentType);
+            var printTempParam = test.AnalyseInfo.BloodMode == Quavito.Hematology.CommonTypes.BloodMode.BodyFluid ? PrintWorker.Instance.BodyPrintTemplateParamInfo(test.AnalyseInfo.InstrumentType) : PrintWorker.Instance.BloodPrintTemplateParamInfo(test.AnalyseInfo.InstrumentType);
 
             if (printTempParam.HasHistoryResult && dto.HistoryResults != null && dto.HistoryResults.Length > 0)
             {

@@ -281,7 +281,7 @@ namespace LabXpertDmuClient
                             // Frames in the Abnormal state start out picked. The five-pick cap is
                             // checked only when a click adds a pick, so this preset is not limited
                             // by it.
-                            this.dgvAllPic[curColumn, row].Tag = frame == null ? null : new FrameTag(frame.Identifier, ThirdPartyScanningFrameState.Selected == frame.State);
+                            this.dgvAllPic[curColumn, row].Tag = frame == null ? null : new FrameTag(frame.Identifier, Quavito.Hematology.CommonTypes.ThirdPartyScanningFrameState.Selected == frame.State);
                         }
                     }
                 }

@@ -485,7 +485,7 @@ namespace LabXpertDmuClient
             var cates = AllCategories;
             // Only frames in the Selected state are listed. They come in category order (WBC
             // first, then non-WBC) and in frame order within each category.
-            var framesIds = cates.SelectMany(c => c.Frames).Where(f => ThirdPartyScanningFrameState.Selected == f.State).Select(id => id.Identifier).ToList();
+            var framesIds = cates.SelectMany(c => c.Frames).Where(f => Quavito.Hematology.CommonTypes.ThirdPartyScanningFrameState.Selected == f.State).Select(id => id.Identifier).ToList();
             // With nothing selected the grid is emptied and the frame cache is not queried.
             if (framesIds.Count <= 0)
             {

@@ -96,11 +96,11 @@ namespace LabXpertDmuClient
             }
             // A field with no configuration yields only the optional empty head item, or an empty
             // list.
-            var fieldItem = shortcutCfgs.FirstOrDefault(p => p.Type == field);
+            var fieldItem = shortcutCfgs.FirstOrDefault(p => p.Type == (Quavito.Hematology.Applications.ShortcutField)field);
             if (fieldItem != null)
             {
                 List<string> contents = new List<string>();
-                if (fieldItem.Type == ShortcutField.None || fieldItem.Type == ShortcutField.None)
+                if (fieldItem.Type == Quavito.Hematology.Applications.ShortcutField.None || fieldItem.Type == Quavito.Hematology.Applications.ShortcutField.None)
                 {
                     // Hospital names are translated before Distinct, so two ids that translate to
                     // the same text appear once.
@@ -141,7 +141,7 @@ namespace LabXpertDmuClient
                                 string colContent = item.Content;
                                 // Hospital names are translated the same way as in
                                 // GetShortcutFieldContents. Table rows are not deduplicated.
-                                if (fieldType == ShortcutField.None || fieldType == ShortcutField.None)
+                                if (fieldType == Quavito.Hematology.Applications.ShortcutField.None || fieldType == Quavito.Hematology.Applications.ShortcutField.None)
                                 {
                                     colContent = ResManager.GetStrOrId(colContent);
                                 }

@@ -523,7 +523,7 @@ namespace LabXpertDmuClient
             foreach (ShortcutFieldItemCollection col in oldCfg)
             {
                 ShortcutField field = (ShortcutField)col.Type;
-                newCol = newCfg.FirstOrDefault(p => p.Type == field);
+                newCol = newCfg.FirstOrDefault(p => p.Type == (Quavito.Hematology.Applications.ShortcutField)field);
                 if (newCol != null)
                 {
                     // Logs only fields whose item set changed, and writes that field's whole new

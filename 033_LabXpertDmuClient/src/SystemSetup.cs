@@ -662,7 +662,7 @@ namespace LabXpertDmuClient
                 UserInfo userInfo = ClientServiceOP.Instance.UserLoginService.LoginUserInfo;
                 // If no user is logged in, the client treats the session as a normal user, so
                 // pages flagged HiddenFromNormalUser stay hidden.
-                bool isNormalUser = (userInfo == null || userInfo.Role == UserRole.Normal);//当前用户是否为普通用户
+                bool isNormalUser = (userInfo == null || userInfo.Role == Quavito.Hematology.CommonTypes.UserRole.Normal);//当前用户是否为普通用户
                 bool connectTypeA1C = UIHelper.IsConnectA1CInstrument();//当前分析仪类型是否为糖化分析仪
 
                 //当前语言是否为泰语

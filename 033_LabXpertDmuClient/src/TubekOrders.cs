@@ -417,7 +417,7 @@ private void SetPatientItemVisible()
                     // GetDataFromUI never assigns TubeOrderState, so the data carries the type's
                     // default value. Redo is allowed only when the stored order has left Initial
                     // and the data's state reads as Initial.
-                    if (oldData.TubeOrderState != TubeOrderState.Start && data.TubeOrderState == TubeOrderState.Start)
+                    if (oldData.TubeOrderState != Quavito.Hematology.CommonTypes.TubeOrderState.Start && data.TubeOrderState == Quavito.Hematology.CommonTypes.TubeOrderState.Start)
                     {
                         return true;
                     }
@@ -673,7 +673,7 @@ private void SetPatientItemVisible()
 			{
                 TubeOrderData oldData = dgv.CurrentCell.OwningRow.Tag as TubeOrderData;
                 // origin打开重做时的状态
-                if (oldData != null && oldData.TubeOrderState != TubeOrderState.Start && data.TubeOrderState == TubeOrderState.Start)
+                if (oldData != null && oldData.TubeOrderState != Quavito.Hematology.CommonTypes.TubeOrderState.Start && data.TubeOrderState == Quavito.Hematology.CommonTypes.TubeOrderState.Start)
                 {
                     tmpData = ClientServiceOP.Instance.AnalyzerManagerService.RedoTubeOrder(this.analyzerID, data);
                     TraceLogger.RecordInfo("RedoTubeOrder, newData:{0}",tmpData);
@@ -834,7 +834,7 @@ private void SetPatientItemVisible()
                 if (cd != null)
                 {
                     // Pasting onto an order that has left Initial is refused.
-                    if (cd.TubeOrderState != TubeOrderState.Start)
+                    if (cd.TubeOrderState != Quavito.Hematology.CommonTypes.TubeOrderState.Start)
                     {
                         Control c = sender as Control;
                         MRMsgTipsHelp.Instance.ShowTips(c, ResManager.GetStrOrId("IDS_QC_COPY_FAIL"));

@@ -281,7 +281,7 @@ namespace LabXpertDmuClient
             if (null == analyzers || analyzers.Length == 0) { return false; }
             // True as soon as any analyzer uses the given channel. A null or empty analyzer list
             // means not connected.
-            AnalyzerInfo info = analyzers.FirstOrDefault(p => p.Channel == channel);
+            AnalyzerInfo info = analyzers.FirstOrDefault(p => p.Channel == (Quavito.Hematology.CommonTypes.AnalyzerChannelType)channel);
             if (null != info) { return true; }
             return false;
         }
@@ -341,7 +341,7 @@ namespace LabXpertDmuClient
                     // Only analyzers on the HemaIVDChannel are collected. All send directories of
                     // an analyzer come before its receive directories, and values are added as
                     // stored. Service failures are not caught here, unlike the LIS variant.
-                    if (analyzer.Channel == AnalyzerChannelType.HemaChannel && analyzer.IVDs != null)
+                    if (analyzer.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.HemaChannel && analyzer.IVDs != null)
                     {
                         shareDirectories.AddRange(analyzer.IVDs.Select(p => p.SendDir).ToList());
                         shareDirectories.AddRange(analyzer.IVDs.Select(p => p.ReceiveDir).ToList());

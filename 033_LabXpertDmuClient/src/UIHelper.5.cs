@@ -299,9 +299,9 @@ namespace LabXpertDmuClient
         {
             List<ScatterDimension> dimensions = data.Dimensions.ToList();
             // If several dimensions share the type, the first one wins.
-            if (dimensions.Exists(d => d.Type == type))
+            if (dimensions.Exists(d => d.Type == (Quavito.Hematology.CommonTypes.DimensionType)type))
             {
-                return dimensions.First(d => d.Type == type).Value;
+                return dimensions.First(d => d.Type == (Quavito.Hematology.CommonTypes.DimensionType)type).Value;
             }
             return 128;
         }

@@ -48,7 +48,7 @@ namespace LabXpertDmuClient
             this.txtName.Text = userInfo.Signature;
             this.txtRemark.Text = userInfo.Comments;
 
-            if (userInfo.Role == UserRole.Admin)
+            if (userInfo.Role == Quavito.Hematology.CommonTypes.UserRole.Admin)
             {
                 this.cmbxUserRole.SelectedIndex = 1;
             }

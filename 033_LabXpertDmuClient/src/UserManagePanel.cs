@@ -25,7 +25,7 @@ namespace LabXpertDmuClient
             // The add, edit, delete and reset buttons are shown only to a logged-in non-Normal
             // user. This is set once here, and FreshBtnStatus reads it back through
             // mrPanel1.Visible.
-            this.mrPanel1.Visible = info != null && UserRole.Normal != info.Role;
+            this.mrPanel1.Visible = info != null && Quavito.Hematology.CommonTypes.UserRole.Normal != info.Role;
         }
 
         public override void LoadCtrlsText()
@@ -76,7 +76,7 @@ namespace LabXpertDmuClient
             for (int i = 0; i < userInfos.Length; i++)
             {
                 string role = ResManager.GetStrOrId("IDS_ROLE_NORMAL");
-                if (userInfos[i].Role == UserRole.Admin)
+                if (userInfos[i].Role == Quavito.Hematology.CommonTypes.UserRole.Admin)
                 {
                     role = ResManager.GetStrOrId("IDS_ROLE_ADMIN");
                 }

@@ -194,7 +194,7 @@ namespace LabXpertDmuClient
         /// 设置按钮项
         /// </summary>
         /// <param name="buttonItems">按钮项集合</param>
-        public void SetButtonItems(IList<CollectionSelectionControlButtonItem> buttonItems)
+        public void SetButtonItems(params CollectionSelectionControlButtonItem[] buttonItems)
         {
             if (buttonItems == null)
             {
@@ -210,7 +210,7 @@ namespace LabXpertDmuClient
             int width = pnlButtons.Width - 10;
             // Existing buttons on the panel are kept. A second call adds another set starting from
             // the same top position. An empty list adds nothing.
-            for (int i = 0; i < buttonItems.Count; ++i)
+            for (int i = 0; i < buttonItems.Length; ++i)
             {
                 var item = buttonItems[i];
                 var button = new MRButton();

@@ -97,7 +97,7 @@ namespace LabXpertDmuClient
 
         public override Type EditType
         {
-            get { return typeof(TextBoxEditingControl); }
+            get { return typeof(MRTextBoxEditingControl); }
         }
 
         public override Type ValueType
@@ -131,7 +131,7 @@ namespace LabXpertDmuClient
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
             base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
-            TextBoxEditingControl editingControl = this.DataGridView.EditingControl as TextBoxEditingControl;
+            MRTextBoxEditingControl editingControl = this.DataGridView.EditingControl as MRTextBoxEditingControl;
             if (editingControl != null)
             {
                 editingControl.AdvancedProperty = this.advancedProperty;

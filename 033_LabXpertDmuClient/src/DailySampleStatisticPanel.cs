@@ -15,6 +15,7 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using DailySampleStatisticKey = Quavito.Hematology.CommonTypes.DailySampleStatisticKey;
     public partial class DailySampleStatisticPanel : ModulePanel
     {
         private const int MaxStatisticYearRange = 5;
@@ -255,7 +256,7 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            FillDgvColumns(statisticResultDto.StatisticItems);
+            FillDgvColumns(statisticResultDto.StatisticItems.ToArray());
             FillDgvRows(statisticResultDto);
         }
 
@@ -342,7 +343,7 @@ namespace LabXpertDmuClient
                 // array, so the default false of FirstOrDefault is not reached.
                 string hed = dicMultiMode.FirstOrDefault(item => item.Key == key.StatisticBloodMode.ToString()).Value
                     ? GetStatisticItemDiaplayName(key)
-                    : UIHelper.GetBloodModeString(key.StatisticBloodMode);
+                    : UIHelper.GetBloodModeString((BloodMode)key.StatisticBloodMode);
                 DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
                 col.HeaderText = hed;
                 // Dynamic columns are named col1, col2 and so on, which never match the statDate
@@ -372,7 +373,7 @@ namespace LabXpertDmuClient
 
         private string GetStatisticItemDiaplayName(DailySampleStatisticKey key)
         {
-            string bloodMode = UIHelper.GetBloodModeString(key.StatisticBloodMode);
+            string bloodMode = UIHelper.GetBloodModeString((BloodMode)key.StatisticBloodMode);
             string analyseMode = UIHelper.GetAnalyzeModeString(key.StatisticAnalyseMode);
 
             return string.Format("{0}-{1}", bloodMode, analyseMode);
@@ -592,8 +593,8 @@ namespace LabXpertDmuClient
                 switch (resultDto.StatisticOption.StatisticType)
                 {
                     //自定义统计
-                    case DailySampleStatistiType.Monthly:
-                    case DailySampleStatistiType.Custom:
+                    case Quavito.Hematology.CommonTypes.DailySampleStatistiType.Monthly:
+                    case Quavito.Hematology.CommonTypes.DailySampleStatistiType.Custom:
                         isExportSucess = ExportCustomStatisticResut(saveFile.FileName);
                         break;
                     default:

@@ -124,8 +124,7 @@ namespace LabXpertDmuClient
                             this.owner,
                             ResManager.GetStrOrId("IDS_DATABASE_REPAIR_AT_SERVER"),
                             ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"),
-                            MessageBoxButtons.OKCancel,
-            true);
+                            MessageBoxButtons.OKCancel);
                     }
                     else
                     {

@@ -32,7 +32,7 @@ namespace LabXpertDmuClient
 
         public override System.Type EditType
         {
-            get { return typeof(TextBoxEditingControl); }
+            get { return typeof(MRTextBoxEditingControl); }
         }
 
         public override System.Type ValueType
@@ -53,7 +53,7 @@ namespace LabXpertDmuClient
         {
             base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 
-            TextBoxEditingControl tb = this.DataGridView.EditingControl as TextBoxEditingControl;
+            MRTextBoxEditingControl tb = this.DataGridView.EditingControl as MRTextBoxEditingControl;
             if (tb != null)
             {
                 // Selecting all the text makes the first key typed replace the old value.

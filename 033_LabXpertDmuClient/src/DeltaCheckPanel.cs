@@ -53,8 +53,8 @@ namespace LabXpertDmuClient
             this.alertDeltaCheckSetup.SaveDataGridViewData();
             var returnValue = new DeltaCheckModels()
             {
-                ParamDeltaCheckModels = new System.Collections.Generic.List<Quavito.Hematology.CommonTypes.ParamDeltaCheckModel>((ParamDeltaCheckModel[])this.paramDeltaCheckSetup.GetData()),
-                AlertDeltaCheckModels = (AlertDeltaCheckModel[])this.alertDeltaCheckSetup.GetData()
+                ParamDeltaCheckModels = new System.Collections.Generic.List<ParamDeltaCheckModel>((ParamDeltaCheckModel[])this.paramDeltaCheckSetup.GetData()),
+                AlertDeltaCheckModels = new System.Collections.Generic.List<AlertDeltaCheckModel>((AlertDeltaCheckModel[])this.alertDeltaCheckSetup.GetData())
             };
             return returnValue;
         }

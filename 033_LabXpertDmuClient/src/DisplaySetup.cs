@@ -158,19 +158,19 @@ namespace LabXpertDmuClient
 			// Collecting rewrites both blParamsOrder and bdParamsOrder from the controls, so every
 			// Is*Changed call that collects has a side effect on the working lists.
 			CollectReportParamOrderData();
-			return !bdParamsOrder.OrderedEquals(DisplayConfigHelper.Instance.BdReportParamsOrder);
+			return !CollectionAdditory.OrderedEquals(bdParamsOrder, DisplayConfigHelper.Instance.BdReportParamsOrder);
 		}
 
 		private bool IsBlReportParamsChanged()
 		{
 			CollectReportParamOrderData();
-			return !blParamsOrder.OrderedEquals(DisplayConfigHelper.Instance.BlReportParamsOrder);
+			return !CollectionAdditory.OrderedEquals(blParamsOrder, DisplayConfigHelper.Instance.BlReportParamsOrder);
 		}
 
 		private bool IsMicroParamsChanged()
 		{
 			CollectMicroParamOrderData();
-			return !microParamsOrder.OrderedEquals(DisplayConfigHelper.Instance.MicroParamsOrder);
+			return !CollectionAdditory.OrderedEquals(microParamsOrder, DisplayConfigHelper.Instance.MicroParamsOrder);
 		}
 
 		private bool IsColorPositionChanged()
@@ -197,13 +197,13 @@ namespace LabXpertDmuClient
 		private bool IsFilterAnalyzersChanged()
 		{
 			CollectFilterAnalyzers();
-			return !filterAnalyzers.UniqueCollectionEquals(new List<string>(DisplayConfigHelper.Instance.FilterAnalyzers));
+			return !CollectionAdditory.UniqueCollectionEquals(filterAnalyzers, new List<string>(DisplayConfigHelper.Instance.FilterAnalyzers));
 		}
 
 		private bool IsDisplayColsConfigChanged()
 		{
 			CollectDisplayColOrderData();
-			return !displayCols.OrderedEquals(DisplayConfigHelper.Instance.DisplayCols);
+			return !CollectionAdditory.OrderedEquals(displayCols, DisplayConfigHelper.Instance.DisplayCols);
 		}
 
 		private bool IsQcMonthSetChanged()
@@ -250,12 +250,10 @@ namespace LabXpertDmuClient
 		{
 			if (IsUserDisplayConfigChanged())
 			{
-				var dto = new UserDisplayConfigDTO();
-				dto.BdReportParams = bdParamsOrder.ToList();
-				dto.BlReportParams = blParamsOrder.ToList();
-				dto.MicroParams = microParamsOrder.ToList();
-				dto.ColorPosition = (Quavito.Hematology.Applications.ColorPosition)(rdoBkgColor.Checked ? ColorPosition.BkgdColor : ColorPosition.TextColor);
-				dto.FilterAnalyzers = filterAnalyzers.ToList();
+				// The research parameters are not edited here, so the current ones are kept.
+				var dto = new UserDisplayConfigDTO(blParamsOrder.ToList(), bdParamsOrder.ToList(), microParamsOrder.ToList(),
+					(Quavito.Hematology.Applications.ColorPosition)(rdoBkgColor.Checked ? ColorPosition.BkgdColor : ColorPosition.TextColor),
+					filterAnalyzers.ToList(), DisplayConfigHelper.Instance.ResearchParamsOrder.ToList());
 
 				bool success = ClientServiceOP.Instance.ServerConfigService.UpdateUserDisplayConfig(dto);
 				if (success)

@@ -110,7 +110,7 @@ namespace LabXpertDmuClient
                                                           dptTime.Value.Hour, dptTime.Value.Minute, dptTime.Value.Second);
             }
             OperateResult resutl = sampleModel.EditCriticalComment(criticalCommet);
-            return OperateResult.OV_OK == resutl;
+            return OperateResult.True == resutl;
         }
 
         private bool IsEmpty()

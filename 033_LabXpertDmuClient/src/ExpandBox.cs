@@ -132,7 +132,7 @@ namespace LabXpertDmuClient
             {
                 using (StringFormat format = new StringFormat())
                 {
-                    format.SetStringFormatAlign(this.lblTextMan.TextAlign);
+                    ContentAlignmentHelper.SetStringFormatAlign(format, this.lblTextMan.TextAlign);
                     Rectangle itemTextBounds = new Rectangle(
                        this.lblTextMan.Padding.Left,
                        this.lblTextMan.Padding.Top,
@@ -180,7 +180,7 @@ namespace LabXpertDmuClient
         private void OnbtnEdit_Click(object sender, EventArgs e)
         {
             // Only reachable while IsShowEdit keeps the button visible.
-            this.Edit.RaiseEvent(this);
+            DelegateHelper.RaiseEvent(this.Edit, this);
         }
     }
 }

@@ -81,7 +81,7 @@ namespace LabXpertDmuClient
                     this.flowLineInvalidCount = value;
                     // Total and FlowLineInvalidCount share this event, so one tick can raise it
                     // twice.
-                    this.InvalidCountChanged.RaiseEvent(this);
+                    DelegateHelper.RaiseEvent(this.InvalidCountChanged, this);
                 }
             }
         }
@@ -97,7 +97,7 @@ namespace LabXpertDmuClient
                 if (value != this.total)
                 {
                     this.total = value;
-                    this.InvalidCountChanged.RaiseEvent(this);
+                    DelegateHelper.RaiseEvent(this.InvalidCountChanged, this);
                 }
             }
         }
@@ -179,7 +179,7 @@ namespace LabXpertDmuClient
                     if (this.invalidSamples != null)
                     {
                         this.invalidSamples = null;
-                        this.InvalidSamplesChanged.RaiseEvent(this);
+                        DelegateHelper.RaiseEvent(this.InvalidSamplesChanged, this);
                     }
                     return;
                 }
@@ -194,11 +194,11 @@ namespace LabXpertDmuClient
                 if (updated)
                 {
                     // Handlers run while the lock on this instance is held.
-                    this.InvalidSamplesChanged.RaiseEvent(this);
+                    DelegateHelper.RaiseEvent(this.InvalidSamplesChanged, this);
                 }
                 if (newAdded)
                 {
-                    this.NewSamplesAdded.RaiseEvent(this);
+                    DelegateHelper.RaiseEvent(this.NewSamplesAdded, this);
                 }
             }
         }
@@ -346,13 +346,13 @@ namespace LabXpertDmuClient
             if (this.PollHistories(this.HistoriesOnFlowLineContainer, this.analyzerID))
             {
                 this.RefreshHistoriesOnFlowLine();
-                this.HistoriesOnFlowLineChanged.RaiseEvent(this);
+                DelegateHelper.RaiseEvent(this.HistoriesOnFlowLineChanged, this);
             }
 
             if (this.PollHistories(this.HistoriesContainer, String.Empty))
             {
                 this.RefreshHistories();
-                this.HistoriesChanged.RaiseEvent(this);
+                DelegateHelper.RaiseEvent(this.HistoriesChanged, this);
             }
         }
 

@@ -407,7 +407,7 @@ namespace LabXpertDmuClient
                 return false;
             }
 
-            return displayTabs.OrderedEquals(other.displayTabs);
+            return CollectionAdditory.OrderedEquals(displayTabs, other.displayTabs);
         }
 
         #endregion
@@ -589,7 +589,7 @@ namespace LabXpertDmuClient
                 return false;
             }
 
-            return displayTabs.OrderedEquals(other.displayTabs) && fixedCols.OrderedEquals(other.fixedCols);
+            return CollectionAdditory.OrderedEquals(displayTabs, other.displayTabs) && CollectionAdditory.OrderedEquals(fixedCols, other.fixedCols);
         }
 
         #endregion
@@ -816,7 +816,7 @@ namespace LabXpertDmuClient
 
             // Equality covers the name as compared through GetStrOrId, the columns and the show
             // state. The report filter takes no part in it.
-            return tabName.GetStrOrId() == other.tabName.GetStrOrId() && displayCols.OrderedEquals(other.displayCols) && showState == other.showState;
+            return tabName.GetStrOrId() == other.tabName.GetStrOrId() && CollectionAdditory.OrderedEquals(displayCols, other.displayCols) && showState == other.showState;
         }
 
         #endregion

@@ -209,7 +209,7 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            if (this.DisplayCols == null || !this.DisplayCols.OrderedEquals(newDisplayCols))//if the cols are differrent then do change
+            if (this.DisplayCols == null || !CollectionAdditory.OrderedEquals(this.DisplayCols, newDisplayCols))//if the cols are differrent then do change
             {
                 // Copied into a new list, and the event hands out that same list.
                 this.displayCols = newDisplayCols.ToList();
@@ -259,7 +259,7 @@ namespace LabXpertDmuClient
             this.SampleFormattingSpecification = newSpecification;
             if (oldSpecification != newSpecification)
             {
-                this.SampleFormattingSpecificationChanged.RaiseEvent(this);
+                DelegateHelper.RaiseEvent(this.SampleFormattingSpecificationChanged, this);
             }
         }
 

@@ -767,9 +767,9 @@ namespace LabXpertDmuClient
                     curInstrumentType = currentInstrumentType.InstrumentType;
                 }
 
-                return (!blParamsOrder.OrderedEquals(PrintWorker.Instance.BlReportParamsOrder(curInstrumentType)))
-                    || (!bdParamsOrder.OrderedEquals(PrintWorker.Instance.BdReportParamsOrder(curInstrumentType)))
-                    || (!a1cParamsOrder.OrderedEquals(PrintWorker.Instance.A1cReportParamsOrder(curInstrumentType)))
+                return (!CollectionAdditory.OrderedEquals(blParamsOrder, PrintWorker.Instance.BlReportParamsOrder(curInstrumentType)))
+                    || (!CollectionAdditory.OrderedEquals(bdParamsOrder, PrintWorker.Instance.BdReportParamsOrder(curInstrumentType)))
+                    || (!CollectionAdditory.OrderedEquals(a1cParamsOrder, PrintWorker.Instance.A1cReportParamsOrder(curInstrumentType)))
                     || (this.PrintTemplateParamInfo[ItemType.Blood] != PrintWorker.Instance.BloodPrintTemplateParamInfo(curInstrumentType))
                     || (this.PrintTemplateParamInfo[ItemType.BodyFluid] != PrintWorker.Instance.BodyPrintTemplateParamInfo(curInstrumentType))
                     || ((PrintPaper)this.cbxPaper.SelectedItem != PrintWorker.Instance.BloodReportPaper)
@@ -1037,9 +1037,9 @@ namespace LabXpertDmuClient
             sbInstrument.AppendFormat("{0}:{1}; ", ResManager.GetStrOrId("IDS_PRINT_INSTRUMENT_TYPE"), ResManager.GetStrOrId(instrumentType));
             // Compares against PrintWorker's stored values, so this must run before
             // UpdatePrintDetails.
-            bool isReportBLParamChanged = !details.BlReportParams.OrderedEquals(PrintWorker.Instance.BlReportParamsOrder(iType));
-            bool isReportBDParamChanged = !details.BdReportParams.OrderedEquals(PrintWorker.Instance.BdReportParamsOrder(iType));
-            bool isA1cParamChanged = !details.A1cReportParams.OrderedEquals(PrintWorker.Instance.A1cReportParamsOrder(iType));
+            bool isReportBLParamChanged = !CollectionAdditory.OrderedEquals(details.BlReportParams, PrintWorker.Instance.BlReportParamsOrder(iType));
+            bool isReportBDParamChanged = !CollectionAdditory.OrderedEquals(details.BdReportParams, PrintWorker.Instance.BdReportParamsOrder(iType));
+            bool isA1cParamChanged = !CollectionAdditory.OrderedEquals(details.A1cReportParams, PrintWorker.Instance.A1cReportParamsOrder(iType));
             List<string> paramContentGrp = new List<string>();
             if (isReportBLParamChanged)
             {
@@ -1071,8 +1071,8 @@ namespace LabXpertDmuClient
 
             paramContentGrp.Clear();
             ResearchParamAndGraphicsPrintSetInfo researchSetInfo = PrintWorker.Instance.ResearchPrintSetInfo(iType);
-            bool isResearchedBLParamChanged = !details.ResearchPrintSetInfo.BlResearchParams.OrderedEquals(researchSetInfo.BlResearchParams);
-            bool isResearchedBDParamChanged = !details.ResearchPrintSetInfo.BdResearchParams.OrderedEquals(researchSetInfo.BdResearchParams);
+            bool isResearchedBLParamChanged = !CollectionAdditory.OrderedEquals(details.ResearchPrintSetInfo.BlResearchParams, researchSetInfo.BlResearchParams);
+            bool isResearchedBDParamChanged = !CollectionAdditory.OrderedEquals(details.ResearchPrintSetInfo.BdResearchParams, researchSetInfo.BdResearchParams);
             if (isResearchedBLParamChanged)
             {
                 paramContentGrp.Add(string.Format("{0}:{1}",
@@ -1091,7 +1091,7 @@ namespace LabXpertDmuClient
                     ResManager.GetStrOrId("IDS_PRINT_SET_RESEARCH_SCATTER"),
                     details.ResearchPrintSetInfo.IsPrintResearchGraphic ? ResManager.GetStrOrId("IDS_RADIO_OPEN") : ResManager.GetStrOrId("IDS_RADIO_CLOSE")));
             }
-            bool isResearchedA1cParamChanged = !details.ResearchPrintSetInfo.A1cParams.OrderedEquals(researchSetInfo.A1cParams);
+            bool isResearchedA1cParamChanged = !CollectionAdditory.OrderedEquals(details.ResearchPrintSetInfo.A1cParams, researchSetInfo.A1cParams);
             if (isResearchedA1cParamChanged)
             {
                 paramContentGrp.Add(string.Format("{0}:{1}",

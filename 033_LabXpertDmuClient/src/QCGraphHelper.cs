@@ -354,7 +354,7 @@ namespace LabXpertDmuClient
                 a => a.Time == dateTime) > 0 && refLimit != null)
             {
                 QCPointInfo pInfo = channelInfo.TestPoints.First(a => a.Time == dateTime);
-                if (pInfo.ParamResults != null && pInfo.ParamResults.Length > 0
+                if (pInfo.ParamResults != null && pInfo.ParamResults.Count > 0
                     && pInfo.ParamResults.Count(a => a.Name == paramName) > 0)
                 {
                     QCPointParamFinalResult paramResult = pInfo.ParamResults.First(a => a.Name == paramName);

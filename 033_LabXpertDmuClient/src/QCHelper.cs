@@ -177,6 +177,11 @@ namespace LabXpertDmuClient
             }
         }
 
+        public static string GetLevelStr(Quavito.Hematology.LabXpertServices.QCMaterialLevel type)
+        {
+            return GetLevelStr((QCMaterialLevel)type);
+        }
+
         /// <summary>
         /// Two levels share each CRP text, and GetLevel maps that text back to a single level.
         /// </summary>

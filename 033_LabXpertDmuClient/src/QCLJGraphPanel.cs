@@ -275,7 +275,7 @@ namespace LabXpertDmuClient
             // limit; otherwise it is cleared and re-rendered empty.
             if (null != LJMultiQCViewModel.Instance.Data
                 && null != LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo
-                && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Length > 0
+                && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Count > 0
                 && null != LJMultiQCViewModel.Instance.Data.QCSetInfo
                 && null != LJMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits
                 && LJMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits.Count > 0)
@@ -363,7 +363,7 @@ namespace LabXpertDmuClient
             DateTime date = allDates.ElementAt(pos);
             if (null != LJMultiQCViewModel.Instance.Data
                 && null != LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo
-                && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Length > 0)
+                && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Count > 0)
             {
                 foreach (QCChannelInfo ch in LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo)
                 {
@@ -480,7 +480,7 @@ namespace LabXpertDmuClient
                 DateTime date = allDates.ElementAt(position - 1);
                 if (null != LJMultiQCViewModel.Instance.Data
                     && null != LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo
-                    && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Length > 0)
+                    && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Count > 0)
                 {
                     foreach (QCChannelInfo ch in LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo)
                     {
@@ -610,7 +610,7 @@ namespace LabXpertDmuClient
         {            
             if (null != LJMultiQCViewModel.Instance.Data
             && null != LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo
-            && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Length > 0
+            && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Count > 0
             && null != LJMultiQCViewModel.Instance.Data.QCSetInfo
             && null != LJMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits
             && LJMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits.Count > 0)

@@ -589,7 +589,7 @@ namespace LabXpertDmuClient
             QCChannelInfo[] curChannelInfo = null;
             if (LJMultiQCViewModel.Instance.Data != null &&
                 LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo != null &&
-                LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Length > 0)
+                LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Count > 0)
             {
                 curChannelInfo = LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo;
             }
@@ -761,7 +761,7 @@ namespace LabXpertDmuClient
             }
             QCTableHelper.FillRefLimits(this.dgvList, FixedRowCount, refLimits, LJMultiQCViewModel.Instance.SortedDateSet, magnify);
             QCChannelInfo[] curChannelInfo = null;
-            if (LJMultiQCViewModel.Instance.Data != null && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo != null && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Length > 0)
+            if (LJMultiQCViewModel.Instance.Data != null && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo != null && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Count > 0)
             {
                 curChannelInfo = LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo;
             }

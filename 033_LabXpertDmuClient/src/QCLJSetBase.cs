@@ -917,7 +917,7 @@ namespace LabXpertDmuClient
              first.QCUserIdentifier.SampleID != second.QCUserIdentifier.SampleID ||
              first.QCUserIdentifier.LisID != second.QCUserIdentifier.LisID ||
              first.Useable != second.Useable ||
-             !first.Channels.UniqueCollectionEquals(channels2) ||
+             !CollectionAdditory.UniqueCollectionEquals(first.Channels, channels2) ||
              !first.RefLimits.Keys.All(p => second.RefLimits.Keys.Any(b => b == p)) ||
               !first.ParamRanges.Keys.All(p => second.ParamRanges.Keys.Any(b => b == p)))
             {
@@ -1015,7 +1015,7 @@ namespace LabXpertDmuClient
                 return false;
             }
 
-            if (model.Channels.Length == 0)
+            if (model.Channels.Count == 0)
             {
                 MRMessageBox.Show(ResManager.GetStrOrId("IDS_CRP_QC_ENABLE_ONE_CHANNEL_AT_LEAST"));
                 return false;

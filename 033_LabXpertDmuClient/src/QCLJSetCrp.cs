@@ -412,7 +412,7 @@ namespace LabXpertDmuClient
         {
             base.InitDefaultModel();
 
-            this.DefaultModel.QCMaterialInfo.Level = QCMaterialLevel.CTLOne;
+            this.DefaultModel.QCMaterialInfo.Level = QCMaterialLevel.Normal;
             this.DefaultModel.QCCountInfo.SampleMode = SampleMode.TriPart;
             this.DefaultModel.QCCountInfo.BloodMode = BloodMode.Manual;
             this.DefaultModel.QCCountInfo.AnalyzeMode = DictionaryServiceOP.AnalyzeModeWords.CRP;
@@ -424,8 +424,8 @@ namespace LabXpertDmuClient
 
         protected override void InitLevel()
         {
-            this.colLevel.Items.Add(QCHelper.GetLevelStr(QCMaterialLevel.CTLOne));
-            this.colLevel.Items.Add(QCHelper.GetLevelStr(QCMaterialLevel.CTLTwo));
+            this.colLevel.Items.Add(QCHelper.GetLevelStr(QCMaterialLevel.Normal));
+            this.colLevel.Items.Add(QCHelper.GetLevelStr(QCMaterialLevel.Abnormal));
         }
 
         protected override bool ValidateSampleId(DataGridViewRow row)

@@ -136,7 +136,7 @@ namespace LabXpertDmuClient
             List<QCMaterialLevel> qcLevel = new List<QCMaterialLevel>();
             foreach (ConfigNode node in storeObject[detailfields[2]].ArrayNode)
             {
-                QCMaterialLevel lastlevel = QCMaterialLevel.Unknown;
+                QCMaterialLevel lastlevel = QCMaterialLevel.None;
                 if (!Enum.TryParse(node.ValueNode, out lastlevel))
                 {
                     return false;

@@ -4,15 +4,16 @@ using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.CustomControls;
 using Math = System.Math;
 using Quavito.Hematology.ClientCommonTypes;
 using System.Drawing;
 using Quavito.Hematology.CommonComponents;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class QCMonthPanel : QCPanelBase
     {
         #region property
@@ -208,8 +209,8 @@ namespace LabXpertDmuClient
                 this.cmbBloodChannel.SelectedIndexChanged -= new System.EventHandler(OnCmbBloodChannelSelectedIndexChanged);
                 this.cmbBloodChannel.SelectedIndexChanging -= new System.EventHandler<System.ComponentModel.CancelEventArgs>(this.OnCmbBloodSelectedChangingEvent);
 
-                var list = new BloodChannelDisplayItem[]{new BloodChannelDisplayItem(InstrumentQCChannelType.Blood,
-                    ResManager.GetStrOrId(NameIds.IDS_ITEMTYPE_BLOOD))};
+                var list = new BloodChannelDisplayItem[]{new BloodChannelDisplayItem(InstrumentQCChannelType.BloodRoutine,
+                    ResManager.GetStrOrId("IDS_ITEMTYPE_BLOOD"))};
 
                 this.cmbBloodChannel.Items.Clear();
                 this.cmbBloodChannel.Items.AddRange(list);
@@ -229,7 +230,7 @@ namespace LabXpertDmuClient
             // read it.
             this.curQcChannelType = ((BloodChannelDisplayItem)this.cmbBloodChannel.SelectedItem).QcChannelType;
             //更新当前质控图数据
-            QCLJMonthlyGraphicViewModel.Instance.RefreshViewModel(CurPointSelectCondition, CurDisplayInfo, curQcChannelType);
+            QCLJMonthlyGraphicViewModel.Instance.RefreshViewModel(CurPointSelectCondition, CurDisplayInfo, curQcChannelType, false, false);
             //刷新界面
             LastDisplayCfgItem dispInfo = LastDisplayInfo;
             this.RefreshParamComboxItems(dispInfo.ParamName);
@@ -354,7 +355,7 @@ namespace LabXpertDmuClient
                 Dictionary<CountChannelType, string[]> paramsDict = null;
                 // CBC_CRP queries the CRP and SAA analysis modes. Every other channel queries a
                 // single empty mode.
-                if (this.curQcChannelType == InstrumentQCChannelType.CBC_CRP)
+                if (this.curQcChannelType == InstrumentQCChannelType.CRP)
                 {
                     paramsDict = ClientServiceOP.Instance.QCManagementService.GetQCDisplayParams(this.curQcChannelType, new string[] { DictionaryServiceOP.AnalyzeModeWords.CRP, DictionaryServiceOP.AnalyzeModeWords.SAA });
                 }
@@ -596,7 +597,7 @@ namespace LabXpertDmuClient
         {
             if (IsContentChanged)
             {
-                var dlgRes = Quavito.Hematology.PublicControls.MRMessageBox.Show(this, ResManager.GetStrOrId(Quavito.Hematology.Utility.NameIds.IDS_SET_SAVE_CURRENT_SETTRING), ResManager.GetStrOrId(Quavito.Hematology.Utility.NameIds.IDS_SET_TIP_CAPTION_HINT), MessageBoxButtons.YesNoCancel);
+                var dlgRes = Quavito.Hematology.PublicControls.MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_SET_SAVE_CURRENT_SETTRING"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNoCancel);
                 switch (dlgRes)
                 {
                     case System.Windows.Forms.DialogResult.Yes:
@@ -673,7 +674,7 @@ namespace LabXpertDmuClient
                     {
                         return;
                     }
-                    QCLJMonthlyGraphicViewModel.Instance.SetQCLJMonthlyGraphicModelCondition(this.CurPointSelectCondition, this.CurDisplayInfo, curQcChannelType);
+                    QCLJMonthlyGraphicViewModel.Instance.SetQCLJMonthlyGraphicModelCondition(this.CurPointSelectCondition, this.CurDisplayInfo, curQcChannelType, false);
                 }
                 else
                 {
@@ -685,7 +686,7 @@ namespace LabXpertDmuClient
             {
                 if (this.initDisplayInfo)
                 {
-                    QCLJMonthlyGraphicViewModel.Instance.SetQCLJMonthlyGraphicModelCondition(this.CurPointSelectCondition, this.CurDisplayInfo, curQcChannelType);
+                    QCLJMonthlyGraphicViewModel.Instance.SetQCLJMonthlyGraphicModelCondition(this.CurPointSelectCondition, this.CurDisplayInfo, curQcChannelType, false);
                 }
             }
         }

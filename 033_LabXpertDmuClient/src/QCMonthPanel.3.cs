@@ -25,7 +25,7 @@ namespace LabXpertDmuClient
             if (DictionaryServiceOP.SaaParams.Contains(paramName))
                 return GetSaaChannelTypeEnum(channelShowStr);
 
-            return CountChannelType.WBC;
+            return CountChannelType.Default;
         }
 
 
@@ -104,7 +104,7 @@ namespace LabXpertDmuClient
                 case QCMonthPanelDisplayType.Blood:
                 default:
                     SetChannelComboxVisible(true, true, false);
-                    this.curQcChannelType = InstrumentQCChannelType.WBC_DIFF;
+                    this.curQcChannelType = InstrumentQCChannelType.BloodRoutine;
                     // The handler is detached while resetting to the first entry so this
                     // programmatic change does not fire it, then attached again.
                     this.cmbBloodChannel.SelectedIndexChanged -= this.OnCmbBloodChannelSelectedIndexChanged;
@@ -170,15 +170,15 @@ namespace LabXpertDmuClient
                             // A1c and CRP have only two levels, so their low material is shown in
                             // the Normal row and the Low column stays hidden.
                             SetQCLevelBaseInfo(
-                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.A1C_HIGH),
-                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.A1C_LOW));
+                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.Crl1),
+                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.Crl2));
                             break;
                         }
                     case QCMonthPanelDisplayType.CRP:
                         {
                             SetQCLevelBaseInfo(
-                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.Abnormal),
-                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.Normal));
+                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.Normal),
+                                QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto.GetQCBathchSummary(QCMaterialLevel.Abnormal));
                             break;
                         }
                 }
@@ -226,7 +226,7 @@ namespace LabXpertDmuClient
                     {
                         // The next list assigns lblLowlLot2 and cbxLowLot2 again, so its condition
                         // is the one that holds for them.
-                        c.Visible = CurDisplayType == QcMonthDisplayType.PanelType2;
+                        c.Visible = CurDisplayType == QcMonthDisplayType.Month;
                     });
 
             new List<Control>{
@@ -236,7 +236,7 @@ namespace LabXpertDmuClient
                     lblLowSD2,tbxLowSD2
             }.ForEach(c =>
                 {
-                    c.Visible = CurDisplayType == QcMonthDisplayType.PanelType2 && curPanelDisplayType != QCMonthPanelDisplayType.CRP
+                    c.Visible = CurDisplayType == QcMonthDisplayType.Month && curPanelDisplayType != QCMonthPanelDisplayType.CRP
                                 && curPanelDisplayType != QCMonthPanelDisplayType.A1c;
                 }
                );
@@ -289,7 +289,7 @@ namespace LabXpertDmuClient
             List<QCBacthInfo> oneLots = GetLJQCBatchModelLotNo(summaries);
             // Slot two gets the lot list only in PanelType2. Otherwise it holds a single Empty
             // item, which keeps it disabled at the end of this method.
-            List<QCBacthInfo> twoLots = curType != QcMonthDisplayType.PanelType2 ? new List<QCBacthInfo> { QCBacthInfo.Empty } : GetLJQCBatchModelLotNo(summaries);
+            List<QCBacthInfo> twoLots = curType != QcMonthDisplayType.Month ? new List<QCBacthInfo> { QCBacthInfo.Empty } : GetLJQCBatchModelLotNo(summaries);
             List<QCBacthInfo> oldOneBachInfos = GetAllQCBacthInfos(cbxOne);
             List<QCBacthInfo> oldTwoBachInfos = GetAllQCBacthInfos(cbxTwo);
 
@@ -352,7 +352,7 @@ namespace LabXpertDmuClient
                     {
                         SetSingleQCLevelBaseInfo(summaries.FirstOrDefault(item => item.BatchNo == oneLots[1].BatchNo),
                             cbxOne, lotOne, sdOne, meanOne, 1);
-                        if (curType == QcMonthDisplayType.PanelType2)
+                        if (curType == QcMonthDisplayType.Month)
                         {
                             SetSingleQCLevelBaseInfo(summaries.FirstOrDefault(item => item.BatchNo == oneLots[2].BatchNo),
                                 cbxTwo, lotTwo, sdTwo, meanTwo, 2);

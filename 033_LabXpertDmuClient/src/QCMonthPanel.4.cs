@@ -20,7 +20,7 @@ namespace LabXpertDmuClient
 		/// </summary>
 		private QCParamVariableRange GetCurrentQCParamVariableRange(QCChannelInfo channel, string param)
 		{
-			if (channel == null || channel.TestPoints.Length <= 0)
+			if (channel == null || channel.TestPoints.Count <= 0)
 			{
 				return null;
 			}
@@ -102,18 +102,18 @@ namespace LabXpertDmuClient
 				if (curPanelDisplayType == QCMonthPanelDisplayType.A1c)
 				{
 					monthQCCtrl.SetData(
-							GetSqcResult(QCMaterialLevel.A1cHigh, GetCbxBatchNo(QCMaterialLevel.A1cHigh, 0)),
-							GetSqcResult(QCMaterialLevel.A1cHigh, GetCbxBatchNo(QCMaterialLevel.A1cHigh, 1)),
-							GetSqcResult(QCMaterialLevel.A1cNormal, GetCbxBatchNo(QCMaterialLevel.A1cNormal, 0)),
-							GetSqcResult(QCMaterialLevel.A1cNormal, GetCbxBatchNo(QCMaterialLevel.A1cNormal, 1)));
+							GetSqcResult(QCMaterialLevel.Crl1, GetCbxBatchNo(QCMaterialLevel.Crl1, 0)),
+							GetSqcResult(QCMaterialLevel.Crl1, GetCbxBatchNo(QCMaterialLevel.Crl1, 1)),
+							GetSqcResult(QCMaterialLevel.Crl2, GetCbxBatchNo(QCMaterialLevel.Crl2, 0)),
+							GetSqcResult(QCMaterialLevel.Crl2, GetCbxBatchNo(QCMaterialLevel.Crl2, 1)));
 				}
 				else if (curPanelDisplayType == QCMonthPanelDisplayType.CRP)
 				{
 					monthQCCtrl.SetData(
-							GetSqcResult(QCMaterialLevel.Abnormal, GetCbxBatchNo(QCMaterialLevel.Abnormal, 0)),
-							GetSqcResult(QCMaterialLevel.Abnormal, GetCbxBatchNo(QCMaterialLevel.Abnormal, 1)),
 							GetSqcResult(QCMaterialLevel.Normal, GetCbxBatchNo(QCMaterialLevel.Normal, 0)),
-							GetSqcResult(QCMaterialLevel.Normal, GetCbxBatchNo(QCMaterialLevel.Normal, 1)));
+							GetSqcResult(QCMaterialLevel.Normal, GetCbxBatchNo(QCMaterialLevel.Normal, 1)),
+							GetSqcResult(QCMaterialLevel.Abnormal, GetCbxBatchNo(QCMaterialLevel.Abnormal, 0)),
+							GetSqcResult(QCMaterialLevel.Abnormal, GetCbxBatchNo(QCMaterialLevel.Abnormal, 1)));
 				}
 				else if (curPanelDisplayType == QCMonthPanelDisplayType.Blood)
 				{
@@ -146,18 +146,18 @@ namespace LabXpertDmuClient
 			if (curPanelDisplayType == QCMonthPanelDisplayType.A1c)
 			{
 				monthQCCtrl.SetData(
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.A1cHigh, GetBatchIdentifier(cbxHighLot1), GetBatchNo(cbxHighLot1), tbxHighMean1.Text, tbxHighSD1.Text), QCMaterialLevel.A1cHigh),
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.A1cHigh, GetBatchIdentifier(cbxHighLot2), GetBatchNo(cbxHighLot2), tbxHighMean2.Text, tbxHighSD2.Text), QCMaterialLevel.A1cHigh),
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.A1cNormal, GetBatchIdentifier(cbxNormalLot1), GetBatchNo(cbxNormalLot1), tbxNormalMean1.Text, tbxNormalSD1.Text), QCMaterialLevel.A1cNormal),
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.A1cNormal, GetBatchIdentifier(cbxNormalLot2), GetBatchNo(cbxNormalLot2), tbxNormalMean2.Text, tbxNormalSD2.Text), QCMaterialLevel.A1cNormal));
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Crl1, GetBatchIdentifier(cbxHighLot1), GetBatchNo(cbxHighLot1), tbxHighMean1.Text, tbxHighSD1.Text), QCMaterialLevel.Crl1),
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Crl1, GetBatchIdentifier(cbxHighLot2), GetBatchNo(cbxHighLot2), tbxHighMean2.Text, tbxHighSD2.Text), QCMaterialLevel.Crl1),
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Crl2, GetBatchIdentifier(cbxNormalLot1), GetBatchNo(cbxNormalLot1), tbxNormalMean1.Text, tbxNormalSD1.Text), QCMaterialLevel.Crl2),
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Crl2, GetBatchIdentifier(cbxNormalLot2), GetBatchNo(cbxNormalLot2), tbxNormalMean2.Text, tbxNormalSD2.Text), QCMaterialLevel.Crl2));
 			}
 			else if (curPanelDisplayType == QCMonthPanelDisplayType.CRP)
 			{
 				monthQCCtrl.SetData(
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Abnormal, GetBatchIdentifier(cbxHighLot1), GetBatchNo(cbxHighLot1), tbxHighMean1.Text, tbxHighSD1.Text), QCMaterialLevel.Abnormal),
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Abnormal, GetBatchIdentifier(cbxHighLot2), GetBatchNo(cbxHighLot2), tbxHighMean2.Text, tbxHighSD2.Text), QCMaterialLevel.Abnormal),
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Normal, GetBatchIdentifier(cbxNormalLot1), GetBatchNo(cbxNormalLot1), tbxNormalMean1.Text, tbxNormalSD1.Text), QCMaterialLevel.Normal),
-					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Normal, GetBatchIdentifier(cbxNormalLot2), GetBatchNo(cbxNormalLot2), tbxNormalMean2.Text, tbxNormalSD2.Text), QCMaterialLevel.Normal));
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Normal, GetBatchIdentifier(cbxHighLot1), GetBatchNo(cbxHighLot1), tbxHighMean1.Text, tbxHighSD1.Text), QCMaterialLevel.Normal),
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Normal, GetBatchIdentifier(cbxHighLot2), GetBatchNo(cbxHighLot2), tbxHighMean2.Text, tbxHighSD2.Text), QCMaterialLevel.Normal),
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Abnormal, GetBatchIdentifier(cbxNormalLot1), GetBatchNo(cbxNormalLot1), tbxNormalMean1.Text, tbxNormalSD1.Text), QCMaterialLevel.Abnormal),
+					GetSqcResult(GetQCLJMonthlyGraphicModelChannelInfo(QCMaterialLevel.Abnormal, GetBatchIdentifier(cbxNormalLot2), GetBatchNo(cbxNormalLot2), tbxNormalMean2.Text, tbxNormalSD2.Text), QCMaterialLevel.Abnormal));
 			}
 			else if (curPanelDisplayType == QCMonthPanelDisplayType.Blood)
 			{
@@ -181,11 +181,11 @@ namespace LabXpertDmuClient
 		{
 			if (curPanelDisplayType == QCMonthPanelDisplayType.A1c)
 			{
-				SetMonthQCCtrlStr(QCHelper.GetLevelStr(QCMaterialLevel.A1cHigh), QCHelper.GetLevelStr(QCMaterialLevel.A1cNormal));
+				SetMonthQCCtrlStr(QCHelper.GetLevelStr(QCMaterialLevel.Crl1), QCHelper.GetLevelStr(QCMaterialLevel.Crl2));
 			}
 			else if (curPanelDisplayType == QCMonthPanelDisplayType.CRP)
 			{
-				SetMonthQCCtrlStr(QCHelper.GetLevelStr(QCMaterialLevel.Abnormal), QCHelper.GetLevelStr(QCMaterialLevel.Normal));
+				SetMonthQCCtrlStr(QCHelper.GetLevelStr(QCMaterialLevel.Normal), QCHelper.GetLevelStr(QCMaterialLevel.Abnormal));
 			}
 			else
 			{
@@ -213,7 +213,7 @@ namespace LabXpertDmuClient
 				return null;
 			}
 
-			QCPointInfo[] points = info.TestPoints;
+			QCPointInfo[] points = info.TestPoints.ToArray();
 			int pointsCount = points.Count();
 
 			string param = curParaName;
@@ -244,7 +244,7 @@ namespace LabXpertDmuClient
 				if (pointResult == null)
 				{
 					pointResultModel.Isvalid = false;
-					pointResultModel.PointStatus = QCPointStatus.Normal;
+					pointResultModel.PointStatus = QCPointStatus.InControl;
 					pointResultModel.SqcOperator = points[i].Operater;
 					pointResultModel.SqcDate = points[i].Time;
 					pointResultModel.NewBottle = points[i].IsNewBottle;
@@ -255,7 +255,7 @@ namespace LabXpertDmuClient
 				else
 				{
 					pointResultModel.Isvalid = pointResult.IsResultValid;
-					pointResultModel.PointStatus = points[i].ParamControlStatus.Keys.Contains<string>(param) ? points[i].ParamControlStatus[param].ToQCPointStatus() : QCPointStatus.Normal;
+					pointResultModel.PointStatus = points[i].ParamControlStatus.Keys.Contains<string>(param) ? QCHelper.ToQCPointStatus(points[i].ParamControlStatus[param]) : QCPointStatus.InControl;
 
 					pointResultModel.SqcOperator = points[i].Operater;
 					pointResultModel.SqcDate = points[i].Time;
@@ -319,7 +319,7 @@ namespace LabXpertDmuClient
 			if (null == channel
 				|| !channel.ParamRangeInfo.Keys.Contains(currentParam)
 				|| channel.TestPoints == null
-				|| 0 >= channel.TestPoints.Length)
+				|| 0 >= channel.TestPoints.Count)
 			{
 				return null;
 			}
@@ -362,21 +362,21 @@ namespace LabXpertDmuClient
 						return null;
 					}
 					return l.LowLot.FirstOrDefault(item => item.BatchNo == batchNo);
-				case QCMaterialLevel.Abnormal:
+				case QCMaterialLevel.Normal:
 					// The CRP high level reads NormalLot and the CRP low level reads AbnormalLot.
 					if (null == l.NormalLot)
 					{
 						return null;
 					}
 					return l.NormalLot.FirstOrDefault(item => item.BatchNo == batchNo);
-				case QCMaterialLevel.Normal:
+				case QCMaterialLevel.Abnormal:
 					if (null == l.AbnormalLot)
 					{
 						return null;
 					}
 					return l.AbnormalLot.FirstOrDefault(item => item.BatchNo == batchNo);
-				case QCMaterialLevel.A1cHigh:
-				case QCMaterialLevel.A1cNormal:
+				case QCMaterialLevel.Crl1:
+				case QCMaterialLevel.Crl2:
 					// A1c levels are resolved by the model itself rather than from a lot list
 					// here.
 					return l.GetLJQCBatchModel(level, batchNo);
@@ -438,7 +438,7 @@ namespace LabXpertDmuClient
 			}
 
 			QCMonthlyGraphiclParamRangeInfo monthlyGraphicParamRangeInfo = new QCMonthlyGraphiclParamRangeInfo();
-			monthlyGraphicParamRangeInfo.Display = new QCMonthDisplayInfo();
+			monthlyGraphicParamRangeInfo.Display = CurDisplayInfo;
 			monthlyGraphicParamRangeInfo.Range = new QCParamVariableRange();
 			monthlyGraphicParamRangeInfo.Identifier = cbxIdentifier;
 			monthlyGraphicParamRangeInfo.FielNo = cbxBatchNo;
@@ -448,7 +448,7 @@ namespace LabXpertDmuClient
 			monthlyGraphicParamRangeInfo.Range.Unit = CurrentParamUnit;
 			monthlyGraphicParamRangeInfo.PointSelectCondition = CurPointSelectCondition;
 			monthlyGraphicParamRangeInfo.Range.Name = curParaName;
-			monthlyGraphicParamRangeInfo.ChannelType = CurChannelType;
+			monthlyGraphicParamRangeInfo.ChannelType = (Quavito.Hematology.CommonTypes.CountChannelType)CurChannelType;
 			// The result of the service call is the result for this row.
 			return ClientServiceOP.Instance.QCManagementService.SetQCLJMonthlyGraphicModelParamMeanSd(monthlyGraphicParamRangeInfo);
 		}

@@ -66,8 +66,8 @@ namespace LabXpertDmuClient
             info.Range.SD = sdValue;
             info.Range.Name = curParaName;
             info.Range.Unit = CurrentParamUnit;
-            info.ChannelType = CurChannelType;
-            info.Level = level;
+            info.ChannelType = (Quavito.Hematology.CommonTypes.CountChannelType)CurChannelType;
+            info.Level = (Quavito.Hematology.CommonTypes.QCMaterialLevel)level;
             info.PointSelectCondition = CurPointSelectCondition;
 
             return ClientServiceOP.Instance.QCManagementService.GetQCLJMonthlyGraphicModelChannelInfo(info);
@@ -103,11 +103,11 @@ namespace LabXpertDmuClient
                 case QCMaterialLevel.Abnormal:
                     result = context.Contains(QCHelper.GetLevelStr(QCMaterialLevel.Abnormal));
                     break;
-                case QCMaterialLevel.Level1:
-                    result = context.Contains(QCHelper.GetLevelStr(QCMaterialLevel.Level1));
+                case QCMaterialLevel.Crl1:
+                    result = context.Contains(QCHelper.GetLevelStr(QCMaterialLevel.Crl1));
                     break;
-                case QCMaterialLevel.Level2:
-                    result = context.Contains(QCHelper.GetLevelStr(QCMaterialLevel.Level2));
+                case QCMaterialLevel.Crl2:
+                    result = context.Contains(QCHelper.GetLevelStr(QCMaterialLevel.Crl2));
                     break;
                 default:
                     return false;
@@ -116,23 +116,23 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// int.MaxValue means no batch. High, Normal and Level1 share the first pair of lot boxes,
-        /// and Middle, Abnormal and Level2 share the second. Index 0 picks lot 1, and any other
+        /// int.MaxValue means no batch. High, Normal and Crl1 share the first pair of lot boxes,
+        /// and Middle, Abnormal and Crl2 share the second. Index 0 picks lot 1, and any other
         /// index picks lot 2.
         /// </summary>
         private int GetCbxBatchNo(QCMaterialLevel level, int cbxIndex)
         {
             switch (level)
             {
-                case QCMaterialLevel.NOT_EXIST:
+                case QCMaterialLevel.None:
                     return int.MaxValue;
                 case QCMaterialLevel.High:
                 case QCMaterialLevel.Normal:
-                case QCMaterialLevel.Level1:
+                case QCMaterialLevel.Crl1:
                     return cbxIndex == 0 ? GetBatchNo(cbxHighLot1) : GetBatchNo(cbxHighLot2);
                 case QCMaterialLevel.Middle:
                 case QCMaterialLevel.Abnormal:
-                case QCMaterialLevel.Level2:
+                case QCMaterialLevel.Crl2:
                     return cbxIndex == 0 ? GetBatchNo(cbxNormalLot1) : GetBatchNo(cbxNormalLot2);
                 case QCMaterialLevel.Low:
                     return cbxIndex == 0 ? GetBatchNo(cbxLowLot1) : GetBatchNo(cbxLowLot2);
@@ -186,18 +186,18 @@ namespace LabXpertDmuClient
         {
             if (null == ControlLevelDict)
             {
-                return QCMaterialLevel.NOT_EXIST;
+                return QCMaterialLevel.None;
             }
             var item = ControlLevelDict.FirstOrDefault(p => p.Key.Contains(control));
             // When nothing matches, FirstOrDefault on the dictionary returns a default pair whose
             // key is null.
             if (null == item.Key)
             {
-                return QCMaterialLevel.NOT_EXIST;
+                return QCMaterialLevel.None;
             }
             if (!item.Value.ContainsKey(curPanelDisplayType))
             {
-                return QCMaterialLevel.NOT_EXIST;
+                return QCMaterialLevel.None;
             }
             return item.Value[curPanelDisplayType];
         }
@@ -225,7 +225,7 @@ namespace LabXpertDmuClient
         private void CommitLotChange(MRComboBox cmbBox)
         {
             var level = GetControlRelateLevel(cmbBox);
-            if (QCMaterialLevel.NOT_EXIST != level)
+            if (QCMaterialLevel.None != level)
             {
                 HandleLotCbxSelectionChangeCommitted(cmbBox, level);
             }
@@ -345,9 +345,9 @@ namespace LabXpertDmuClient
                     return GetQcParamRange(model.NormalLot, out mean, out sd, out time, batNo);
                 case QCMaterialLevel.Abnormal:
                     return GetQcParamRange(model.AbnormalLot, out mean, out sd, out time, batNo);
-                case QCMaterialLevel.Level1:
-                case QCMaterialLevel.Level2:
-                    // Level1 and Level2 have no dedicated lot array and are looked up by level.
+                case QCMaterialLevel.Crl1:
+                case QCMaterialLevel.Crl2:
+                    // Crl1 and Crl2 have no dedicated lot array and are looked up by level.
                     return GetQcParamRange(model.GetQCBathchSummary(level), out mean, out sd, out time, batNo);
                 default:
                     return false;
@@ -467,7 +467,7 @@ namespace LabXpertDmuClient
             var levelTypes = QCMonthPanelDisplayTypeHelper.GetSupportLevelTypes(curPanelDisplayType);//只显示3组批次号，所以最多只显示3个水平
             // Adds two results per supported level, lot 1 then lot 2, in the same order as
             // GetLotDataTimsSpan reads them.
-            foreach (var level in levelTypes.Except(new QCMaterialLevel[] { QCMaterialLevel.NOT_EXIST }))
+            foreach (var level in levelTypes.Except(new QCMaterialLevel[] { QCMaterialLevel.None }))
             {
                 data.Add(GetSqcResult(level, GetCbxBatchNo(level, 0)));
                 data.Add(GetSqcResult(level, GetCbxBatchNo(level, 1)));

@@ -4,13 +4,14 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class QCMonthPanel : QCPanelBase
     {
         /// <summary>
@@ -61,12 +62,12 @@ namespace LabXpertDmuClient
                             QCChannelInfo channelInfo = QCLJMonthlyGraphicViewModel.Instance.GetChannelInfo(level.Identifier,
                                                                                     this.CurChannelType,
                                                                             paraName);
-                            if (channelInfo == null || channelInfo.TestPoints == null || channelInfo.TestPoints.Length <= 0)
+                            if (channelInfo == null || channelInfo.TestPoints == null || channelInfo.TestPoints.Count <= 0)
                             {
                                 continue;
                             }
 
-                            QCPointInfo[] testPoints = channelInfo.TestPoints;
+                            QCPointInfo[] testPoints = channelInfo.TestPoints.ToArray();
                             if (testPoints != null && testPoints.Count(p => p.ParamControlStatus.Keys.Contains(paraName)
                                 && p.ParamResults.Count(n => n.Name == paraName) > 0) > 0)
                             {
@@ -153,11 +154,11 @@ namespace LabXpertDmuClient
 
             try
             {
-                this.cbxQcGraphDrawType.SelectedIndex = displayInfo.GraphDrawType == QCGraphDrawType.OneGraph ? 0 : 1;
+                this.cbxQcGraphDrawType.SelectedIndex = displayInfo.GraphDrawType == QCGraphDrawType.Single ? 0 : 1;
                 // Index 0 means Custom with non-participating points shown, and index 1 means
                 // Custom with them hidden. Index 2 covers every other condition, so the show flag
                 // is ignored there.
-                this.cbxQCPoint.SelectedIndex = displayInfo.PointSelectCondition == QCPointSelectCondition.Custom ? (displayInfo.ShowNotParticipateInPoint ? 0 : 1) : 2;
+                this.cbxQCPoint.SelectedIndex = displayInfo.PointSelectCondition == QCPointSelectCondition.One ? (displayInfo.ShowNotParticipateInPoint ? 0 : 1) : 2;
                 // This runs after cbxQCPoint is set, so the remembered condition matches the
                 // restored choice.
                 this.lastPointSelectCondition = CurPointSelectCondition;
@@ -170,7 +171,7 @@ namespace LabXpertDmuClient
                 }
 				else
                 {
-                    this.cbxQcDisplayType.SelectedIndex = displayInfo.DisplayType == QcMonthDisplayType.Ratio ? 0 : 1;
+                    this.cbxQcDisplayType.SelectedIndex = displayInfo.DisplayType == QcMonthDisplayType.Lot ? 0 : 1;
                 }
             }
             catch (Exception ex)
@@ -191,7 +192,7 @@ namespace LabXpertDmuClient
             info.PointSelectCondition = CurPointSelectCondition;
             info.DisplayType = CurDisplayType;
             // These values are what InitQCMonthGraphDisplayInfo maps back onto the combo indexes.
-            info.GraphDrawType = ShowOnOneGraph ? QCGraphDrawType.OneGraph : QCGraphDrawType.MutiGraphs;
+            info.GraphDrawType = ShowOnOneGraph ? QCGraphDrawType.Single : QCGraphDrawType.Multi;
             info.ShowNotParticipateInPoint = ShowNotParticipateInPoint;
             ClientServiceOP.Instance.QCManagementService.SetQCMonthGraphDisplayInfo(info);
         }
@@ -226,7 +227,7 @@ namespace LabXpertDmuClient
 
             // The entry is replaced only when the parameter or the level set differs, so an
             // unchanged choice causes no config write.
-            if (!item.LastParam.Equals(param) || !item.LastLevel.UniqueCollectionEquals(levels))
+            if (!item.LastParam.Equals(param) || !CollectionAdditory.UniqueCollectionEquals(item.LastLevel, levels))
             {
                 cfg.LastUsedItems.Remove(item);
                 cfg.LastUsedItems.Add(new QCMonthLastUsedItem(instrument, param, levels, qcChannelType));
@@ -282,8 +283,8 @@ namespace LabXpertDmuClient
             // Each pair of lot combos maps to the level for each display type. The low pair has a
             // Blood entry only, so it has no CRP or A1c level.
             ControlLevelDict = CollectionAdditory.CreateDictionary<Control[], Dictionary<QCMonthPanelDisplayType, QCMaterialLevel>>(
-                new Control[] { cbxHighLot1, cbxHighLot2 }, CollectionAdditory.CreateDictionary<QCMonthPanelDisplayType, QCMaterialLevel>(QCMonthPanelDisplayType.Blood, QCMaterialLevel.High, QCMonthPanelDisplayType.CRP, QCMaterialLevel.Abnormal, QCMonthPanelDisplayType.A1c, QCMaterialLevel.A1cHighLevel),
-                new Control[] { cbxNormalLot1, cbxNormalLot2 }, CollectionAdditory.CreateDictionary<QCMonthPanelDisplayType, QCMaterialLevel>(QCMonthPanelDisplayType.Blood, QCMaterialLevel.Middle, QCMonthPanelDisplayType.CRP, QCMaterialLevel.Normal, QCMonthPanelDisplayType.A1c, QCMaterialLevel.A1cNormalLevel),
+                new Control[] { cbxHighLot1, cbxHighLot2 }, CollectionAdditory.CreateDictionary<QCMonthPanelDisplayType, QCMaterialLevel>(QCMonthPanelDisplayType.Blood, QCMaterialLevel.High, QCMonthPanelDisplayType.CRP, QCMaterialLevel.Normal, QCMonthPanelDisplayType.A1c, QCMaterialLevel.Crl1),
+                new Control[] { cbxNormalLot1, cbxNormalLot2 }, CollectionAdditory.CreateDictionary<QCMonthPanelDisplayType, QCMaterialLevel>(QCMonthPanelDisplayType.Blood, QCMaterialLevel.Middle, QCMonthPanelDisplayType.CRP, QCMaterialLevel.Abnormal, QCMonthPanelDisplayType.A1c, QCMaterialLevel.Crl2),
                 new Control[] { cbxLowLot1, cbxLowLot2 }, CollectionAdditory.CreateDictionary<QCMonthPanelDisplayType, QCMaterialLevel>(QCMonthPanelDisplayType.Blood, QCMaterialLevel.Low));
         }
 

@@ -31,18 +31,18 @@ namespace LabXpertDmuClient
         /// CRP checks offer Level1, Level2 or both together.
         /// </summary>
         private static Dictionary<string, QCMaterialLevel[]> CrpLevelItems = new Dictionary<string, QCMaterialLevel[]>() {
-            { QCHelper.GetLevelStr(QCMaterialLevel.Level1), new[]{ QCMaterialLevel.Level1 } },
-            { QCHelper.GetLevelStr(QCMaterialLevel.Level2), new[]{ QCMaterialLevel.Level2 } },
-            { QCHelper.GetLevelStr(QCMaterialLevel.Level1) + " + " +  QCHelper.GetLevelStr(QCMaterialLevel.Level2), new[]{ QCMaterialLevel.Level1, QCMaterialLevel.Level2 } },
+            { QCHelper.GetLevelStr(QCMaterialLevel.Normal), new[]{ QCMaterialLevel.Normal } },
+            { QCHelper.GetLevelStr(QCMaterialLevel.Abnormal), new[]{ QCMaterialLevel.Abnormal } },
+            { QCHelper.GetLevelStr(QCMaterialLevel.Normal) + " + " +  QCHelper.GetLevelStr(QCMaterialLevel.Abnormal), new[]{ QCMaterialLevel.Normal, QCMaterialLevel.Abnormal } },
         };
 
         /// <summary>
         /// HbA1c checks use Level3 and Level4, alone or together.
         /// </summary>
         private static Dictionary<string, QCMaterialLevel[]> A1cLevelItems = new Dictionary<string, QCMaterialLevel[]>() { 
-            { QCHelper.GetLevelStr(QCMaterialLevel.Level3), new[] { QCMaterialLevel.Level3 } }, 
-            { QCHelper.GetLevelStr(QCMaterialLevel.Level4), new[] { QCMaterialLevel.Level4 } }, 
-            { QCHelper.GetLevelStr(QCMaterialLevel.Level3) + " + " +  QCHelper.GetLevelStr(QCMaterialLevel.Level4), new[] { QCMaterialLevel.Level3, QCMaterialLevel.Level4 } }, 
+            { QCHelper.GetLevelStr(QCMaterialLevel.Crl1), new[] { QCMaterialLevel.Crl1 } }, 
+            { QCHelper.GetLevelStr(QCMaterialLevel.Crl2), new[] { QCMaterialLevel.Crl2 } }, 
+            { QCHelper.GetLevelStr(QCMaterialLevel.Crl1) + " + " +  QCHelper.GetLevelStr(QCMaterialLevel.Crl2), new[] { QCMaterialLevel.Crl1, QCMaterialLevel.Crl2 } }, 
         };
 
 

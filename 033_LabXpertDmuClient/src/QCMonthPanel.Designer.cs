@@ -1002,7 +1002,7 @@ namespace LabXpertDmuClient
             this.monthQCCtrl.Sqc3SDLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
             this.monthQCCtrl.Sqc3SDLineStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
             this.monthQCCtrl.SqcBackColor = System.Drawing.Color.White;
-            this.monthQCCtrl.SqcDataRangeType = Quavito.Hematology.CustomControls.SingleQCDataType.QCLevel;
+            this.monthQCCtrl.SqcDataRangeType = Quavito.Hematology.CustomControls.SingleQCDataType.SpanMonth;
             this.monthQCCtrl.SqcFont = new System.Drawing.Font("微软雅黑", 9.75F);
             this.monthQCCtrl.SqcHGridLineWidth = 1;
             this.monthQCCtrl.SqcHSpace = 44;
@@ -1028,7 +1028,7 @@ namespace LabXpertDmuClient
             this.monthQCCtrl.SqcSeperatorSpaceV = 1;
             this.monthQCCtrl.SqcSeqBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(163)))), ((int)(((byte)(163)))), ((int)(((byte)(163)))));
             this.monthQCCtrl.SqcSeqZebraBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(196)))), ((int)(((byte)(196)))), ((int)(((byte)(196)))));
-            this.monthQCCtrl.SqcShowType = Quavito.Hematology.CustomControls.MonthlyQCPoint.QCLevel;
+            this.monthQCCtrl.SqcShowType = Quavito.Hematology.CustomControls.MonthlyQCPoint.OnePointPerDay;
             this.monthQCCtrl.SqcTableLineColor = System.Drawing.Color.Black;
             this.monthQCCtrl.SqcTableLineStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             this.monthQCCtrl.SqcTableLineWidth = 1;

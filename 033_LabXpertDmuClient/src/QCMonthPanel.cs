@@ -154,7 +154,7 @@ namespace LabXpertDmuClient
         /// <summary>
         /// 创建散点图的参数
         /// </summary>
-        QCPointSelectCondition lastPointSelectCondition = QCPointSelectCondition.OneDay;
+        QCPointSelectCondition lastPointSelectCondition = QCPointSelectCondition.One;
         String lastGotFocusText = String.Empty;
         String curParaName = String.Empty;
         InstrumentQCChannelType curQcChannelType;
@@ -215,7 +215,7 @@ namespace LabXpertDmuClient
             {
                 // The suffix is read when LoadCtrlsText builds the label texts. Labels do not
                 // follow a later display-type change until LoadCtrlsText runs again.
-                if (CurDisplayType == QcMonthDisplayType.DisplayCurrentMonthData)
+                if (CurDisplayType == QcMonthDisplayType.Month)
                 {
                     return "(1#)";
                 }
@@ -229,7 +229,7 @@ namespace LabXpertDmuClient
         {
             get
             {
-                if (CurDisplayType == QcMonthDisplayType.DisplayCurrentMonthData)
+                if (CurDisplayType == QcMonthDisplayType.Month)
                 {
                     return "(2#)";
                 }
@@ -290,7 +290,7 @@ namespace LabXpertDmuClient
                 Boolean notBlood = !(curPanelDisplayType == QCMonthPanelDisplayType.CRP);
                 if (notBlood)
                 {
-                    return CountChannelType.RBCWBC;
+                    return CountChannelType.Default;
                 }
                 String characterChannel = cbxChannel.Text;
                 ParamComboxItem paramCmb = cbxParam.SelectedItem == null ? null : (ParamComboxItem)cbxParam.SelectedItem;
@@ -306,19 +306,19 @@ namespace LabXpertDmuClient
                 // data and ignores cbxQcDisplayType.
                 if (curPanelDisplayType == QCMonthPanelDisplayType.CRP || (!DisplayConfigHelper.Instance.AllowSelectQcMonthType))
                 {
-                    return QcMonthDisplayType.DisplayCurrentMonthData;
+                    return QcMonthDisplayType.Month;
                 }
                 // The combobox index is compared with the enum values, so the items must stay in
                 // enum order. If the index matches neither value, as with -1 when nothing is
                 // selected, the result falls back to whole-batch data.
-                QcMonthDisplayType displaytype = QcMonthDisplayType.DisplayWholeBatchData;
+                QcMonthDisplayType displaytype = QcMonthDisplayType.Lot;
                 switch (cbxQcDisplayType.SelectedIndex)
                 {
-                    case (Int32)QcMonthDisplayType.DisplayWholeBatchData:
-                        displaytype = QcMonthDisplayType.DisplayWholeBatchData;
+                    case (Int32)QcMonthDisplayType.Lot:
+                        displaytype = QcMonthDisplayType.Lot;
                         break;
-                    case (Int32)QcMonthDisplayType.DisplayCurrentMonthData:
-                        displaytype = QcMonthDisplayType.DisplayCurrentMonthData;
+                    case (Int32)QcMonthDisplayType.Month:
+                        displaytype = QcMonthDisplayType.Month;
                         break;
                 }
                 return displaytype;
@@ -333,7 +333,7 @@ namespace LabXpertDmuClient
         {
             get
             {
-                QCMonthDisplayInfo qcmonthinfo = new QCMonthDisplayInfo();
+                QCMonthDisplayInfo qcmonthinfo = new QCMonthDisplayInfo(CurDisplayType, DateTime.MinValue, DateTime.MinValue);
                 qcmonthinfo.DisPlaytype = CurDisplayType;
 
                 DateTime curTime = dtpStart.Value;
@@ -357,15 +357,15 @@ namespace LabXpertDmuClient
             {
                 // Indexes 0 and 1 both map to OneDay and index 2 maps to AllData, following the
                 // order of QCPointItemIds. No selection (-1) also yields AllData.
-                QCPointSelectCondition pointCondition = QCPointSelectCondition.AllData;
+                QCPointSelectCondition pointCondition = QCPointSelectCondition.All;
                 switch (cbxQCPoint.SelectedIndex)
                 {
                     case 0:
                     case 1:
-                        pointCondition = QCPointSelectCondition.OneDay;
+                        pointCondition = QCPointSelectCondition.One;
                         break;
                     case 2:
-                        pointCondition = QCPointSelectCondition.AllData;
+                        pointCondition = QCPointSelectCondition.All;
                         break;
                 }
                 return pointCondition;
@@ -389,17 +389,17 @@ namespace LabXpertDmuClient
                 // This mapping also follows the order of QCPointItemIds: 0 is FirstPoint, 1 is
                 // SequenceNum, and 2 or no selection is NotCountSign. Reordering the ids changes
                 // both this property and CurPointSelectCondition.
-                MonthlyQCPoint pointCondition = MonthlyQCPoint.NotCountSign;
+                MonthlyQCPoint pointCondition = MonthlyQCPoint.All;
                 switch (cbxQCPoint.SelectedIndex)
                 {
                     case 0:
-                        pointCondition = MonthlyQCPoint.FirstPoint;
+                        pointCondition = MonthlyQCPoint.OnePointPerDay;
                         break;
                     case 1:
-                        pointCondition = MonthlyQCPoint.SequenceNum;
+                        pointCondition = MonthlyQCPoint.OnePointPerDaySingle;
                         break;
                     case 2:
-                        pointCondition = MonthlyQCPoint.NotCountSign;
+                        pointCondition = MonthlyQCPoint.All;
                         break;
                 }
                 return pointCondition;
@@ -422,13 +422,13 @@ namespace LabXpertDmuClient
             {
                 switch (CurDisplayType)
                 {
-                    case QcMonthDisplayType.DisplayCurrentMonthData:
-                        return SingleQCDataType.CurrentMonthData;
-                    case QcMonthDisplayType.DisplayWholeBatchData:
-                        return SingleQCDataType.CurrentBatchData;
+                    case QcMonthDisplayType.Month:
+                        return SingleQCDataType.Month;
+                    case QcMonthDisplayType.Lot:
+                        return SingleQCDataType.SpanMonth;
                     default:
                         // Any other value is treated as current-month data.
-                        return SingleQCDataType.CurrentMonthData;
+                        return SingleQCDataType.Month;
                 }
             }
         }
@@ -477,7 +477,7 @@ namespace LabXpertDmuClient
                 // Nothing is looked up for an unknown instrument. A saved entry must match both
                 // the instrument and the current QC channel type, so each channel keeps its own
                 // last parameter and level.
-                QCMonthLastUsedItem lastUsed = instrumentType == InstrumentType.未知 ? null
+                QCMonthLastUsedItem lastUsed = instrumentType == InstrumentType.None ? null
                     : config.LastUsedItems.Find(p => p.Instrument == instrumentType && p.QcChannelType == curQcChannelType);
 
                 String lastParamName = String.Empty;

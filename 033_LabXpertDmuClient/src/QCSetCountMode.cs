@@ -51,7 +51,7 @@ namespace LabXpertDmuClient
 
         public KeyValuePair<SampleMode, BloodMode> GetSampleAndBloodMode(string modeStr)
         {
-            // A null or empty label returns Capillary/WholeBlood. A non-empty unknown label
+            // A null or empty label returns Manual/WholeBlood. A non-empty unknown label
             // returns the default pair instead, because TryGetValue resets kvp on a miss.
             KeyValuePair<SampleMode, BloodMode> kvp = new KeyValuePair<SampleMode, BloodMode>(SampleMode.Manual, BloodMode.WholeBlood);
             if (!string.IsNullOrEmpty(modeStr) && setmodes.TryGetValue(modeStr, out kvp))
@@ -93,9 +93,9 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// Precedence per label: Plasma always maps to PPP. Otherwise an A1c channel passes through
-        /// unchanged. Otherwise the result is LABXPERT for an QUAVITO instrument or a LABXPERT
-        /// channel, and WB for anything else.
+        /// Precedence per label: BodyFluid always maps to BodyFluid. Otherwise an A1c channel passes
+        /// through unchanged. Otherwise the result is CRP for a CRP instrument or a CRP channel, and
+        /// BloodRoutine for anything else.
         /// </summary>
         private Dictionary<string, InstrumentQCChannelType> GetQCCountModeChannelTypeMap(Dictionary<string, KeyValuePair<SampleMode, BloodMode>> countModes, InstrumentType instrumentType, InstrumentQCChannelType channelType)
         {

@@ -64,7 +64,7 @@ namespace LabXpertDmuClient
             {
                 if (null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto
                     || null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.AnalyzingChannelInfo
-                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.AnalyzingChannelInfo.Length)
+                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.AnalyzingChannelInfo.Count)
                 {
                     return true;
                 }
@@ -214,7 +214,7 @@ namespace LabXpertDmuClient
             {
                 if (null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto
                     || null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo
-                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Length)
+                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Count)
                 {
                     return null;
                 }
@@ -277,7 +277,7 @@ namespace LabXpertDmuClient
                 string temp = string.Empty;
                 if (null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto
                     || null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo
-                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Length)
+                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Count)
                 {
                     return temp;
                 }
@@ -303,7 +303,7 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// CBarIsValid is the value RefreshReason tests each flag against, so every fallback here
+        /// None is the value RefreshReason tests each flag against, so every fallback here
         /// lists no rule lines.
         /// </summary>
         private QCLostRuleCode ChannelLostControlReason
@@ -312,9 +312,9 @@ namespace LabXpertDmuClient
             {
                 if (null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto
                     || null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo
-                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Length)
+                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Count)
                 {
-                    return QCLostRuleCode.CBarIsValid;
+                    return QCLostRuleCode.None;
                 }
 
                 QCChannelInfo qcChannelInfo = QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.
@@ -322,19 +322,19 @@ namespace LabXpertDmuClient
 
                 if (null == qcChannelInfo)
                 {
-                    return QCLostRuleCode.CBarIsValid;
+                    return QCLostRuleCode.None;
                 }
 
                 QCParamLostRuleCode[] pocc = qcChannelInfo.ParamLostRuleCode;
                 if (null == pocc)
                 {
-                    return QCLostRuleCode.CBarIsValid;
+                    return QCLostRuleCode.None;
                 }
 
                 QCParamLostRuleCode model = pocc.FirstOrDefault(item => null != item
                         && item.Name == curParaName && item.Condition == CurPointSelectCondition);
 
-                return null == model ? QCLostRuleCode.CBarIsValid : model.LostRoleCode;
+                return null == model ? QCLostRuleCode.None : model.LostRoleCode;
             }
         }
 
@@ -367,7 +367,7 @@ namespace LabXpertDmuClient
                 SqcResult temp = null;
                 if (null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto
                     || null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo
-                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Length)
+                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Count)
                 {
                     return temp;
                 }
@@ -380,7 +380,7 @@ namespace LabXpertDmuClient
                 if (null == qcChannelInfo 
                     || !qcChannelInfo.ParamRangeInfo.Keys.Contains(paraName)
                     || qcChannelInfo.TestPoints == null 
-                    || 0 >= qcChannelInfo.TestPoints.Length)
+                    || 0 >= qcChannelInfo.TestPoints.Count)
                 {
                     return temp;
                 }
@@ -406,7 +406,7 @@ namespace LabXpertDmuClient
                     if (null == model)
                     {
                         item.Isvalid = false;
-                        item.PointStatus = QCPointStatus.CBarIsValid;
+                        item.PointStatus = QCPointStatus.InControl;
                         item.SqcOperator = testPoints[i].Operater;
                         item.SqcDate = testPoints[i].Time;
                         item.NewBottle = testPoints[i].IsNewBottle;
@@ -418,7 +418,7 @@ namespace LabXpertDmuClient
                     else
                     {
                         item.Isvalid = model.IsResultValid;
-                        item.PointStatus = testPoints[i].ParamControlStatus.Keys.Contains(paraName) ? testPoints[i].ParamControlStatus[paraName].ToQCPointStatus() : QCPointStatus.CBarIsValid;
+                        item.PointStatus = testPoints[i].ParamControlStatus.Keys.Contains(paraName) ? QCHelper.ToQCPointStatus(testPoints[i].ParamControlStatus[paraName]) : QCPointStatus.InControl;
                         item.SqcOperator = testPoints[i].Operater;
                         item.SqcDate = testPoints[i].Time;
                         item.NewBottle = testPoints[i].IsNewBottle;
@@ -469,7 +469,7 @@ namespace LabXpertDmuClient
             {
                 if (null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto
                     || null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo
-                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Length)
+                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Count)
                 {
                     return false;
                 }
@@ -482,7 +482,7 @@ namespace LabXpertDmuClient
                 if (null == qcChannelInfo 
                     || !qcChannelInfo.ParamRangeInfo.Keys.Contains(paraName)
                     || qcChannelInfo.TestPoints == null 
-                    || 0 >= qcChannelInfo.TestPoints.Length)
+                    || 0 >= qcChannelInfo.TestPoints.Count)
                 {
                     return false;
                 }
@@ -1141,7 +1141,7 @@ namespace LabXpertDmuClient
 
             if (null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto
                     || null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo
-                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Length)
+                    || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Count)
             {
                 return;
             }
@@ -1410,52 +1410,52 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            if ((code & QCLostRuleCode.CFirstQCWarning) != QCLostRuleCode.CBarIsValid)
+            if ((code & QCLostRuleCode.TwoS1) != QCLostRuleCode.None)
             {
                 listBoxAnalyzeText.Items.Add(ResManager.GetStrOrId(@"IDS_QC_WARNING")
                     + ResManager.GetStrOrId(@"IDS_QC_LOSTCONTROL_ONE2SD"));
             }
-            if ((code & QCLostRuleCode.CFirstQCError) != QCLostRuleCode.CBarIsValid)
+            if ((code & QCLostRuleCode.ThreeS1) != QCLostRuleCode.None)
             {
                 listBoxAnalyzeText.Items.Add(ResManager.GetStrOrId(@"IDS_QC_RANDOM_ERROR")
                     + ResManager.GetStrOrId(@"IDS_QC_LOSTCONTROL_ONE3SD"));
             }
-            if ((code & QCLostRuleCode.CThirdQCWarning) != QCLostRuleCode.CBarIsValid)
+            if ((code & QCLostRuleCode.TwoS2) != QCLostRuleCode.None)
             {
                 listBoxAnalyzeText.Items.Add(ResManager.GetStrOrId(@"IDS_QC_SYSTEM_ERROR")
                     + ResManager.GetStrOrId(@"IDS_QC_LOSTCONTROL_TWO2SD"));
             }
-            if ((code & QCLostRuleCode.CFourthQCWarning) != QCLostRuleCode.CBarIsValid)
+            if ((code & QCLostRuleCode.OneS3) != QCLostRuleCode.None)
             {
                 listBoxAnalyzeText.Items.Add(ResManager.GetStrOrId(@"IDS_QC_SYSTEM_ERROR")
                     + ResManager.GetStrOrId(@"IDS_QC_LOSTCONTROL_TRHEE1SD"));
             }
-            if ((code & QCLostRuleCode.CFifthQCWarning) != QCLostRuleCode.CBarIsValid)
+            if ((code & QCLostRuleCode.OneS4) != QCLostRuleCode.None)
             {
                 listBoxAnalyzeText.Items.Add(ResManager.GetStrOrId(@"IDS_QC_SYSTEM_ERROR")
                     + ResManager.GetStrOrId(@"IDS_QC_LOSTCONTROL_FOUR1SD"));
             }
-            if ((code & QCLostRuleCode.CSixthQCWarning) != QCLostRuleCode.CBarIsValid)
+            if ((code & QCLostRuleCode.SevenT) != QCLostRuleCode.None)
             {
                 listBoxAnalyzeText.Items.Add(ResManager.GetStrOrId(@"IDS_QC_SYSTEM_ERROR")
                     + ResManager.GetStrOrId(@"IDS_QC_LOSTCONTROL_SEVEN"));
             }
-            if ((code & QCLostRuleCode.CSevevnthQCWarning) != QCLostRuleCode.CBarIsValid)
+            if ((code & QCLostRuleCode.EightX) != QCLostRuleCode.None)
             {
                 listBoxAnalyzeText.Items.Add(ResManager.GetStrOrId(@"IDS_QC_SYSTEM_ERROR")
                     + ResManager.GetStrOrId(@"IDS_QC_LOSTCONTROL_EIGHT"));
             }
-            if ((code & QCLostRuleCode.CEighthQCWarning) != QCLostRuleCode.CBarIsValid)
+            if ((code & QCLostRuleCode.TenX) != QCLostRuleCode.None)
             {
                 listBoxAnalyzeText.Items.Add(ResManager.GetStrOrId(@"IDS_QC_SYSTEM_ERROR")
                     + ResManager.GetStrOrId(@"IDS_QC_LOSTCONTROL_TEN"));
             }
-            if ((code & QCLostRuleCode.CNinthQCWarning) != QCLostRuleCode.CBarIsValid)
+            if ((code & QCLostRuleCode.TwelveX) != QCLostRuleCode.None)
             {
                 listBoxAnalyzeText.Items.Add(ResManager.GetStrOrId(@"IDS_QC_SYSTEM_ERROR")
                     + ResManager.GetStrOrId(@"IDS_QC_LOSTCONTROL_TWEVEL"));
             }
-            if ((code & QCLostRuleCode.CR4SWarning) != QCLostRuleCode.CBarIsValid)
+            if ((code & QCLostRuleCode.R4S) != QCLostRuleCode.None)
             {
                 listBoxAnalyzeText.Items.Add(ResManager.GetStrOrId(@"IDS_QC_SYSTEM_ERROR")
                     + ResManager.GetStrOrId(@"IDS_QC_SINGLE_R4S_DESCRIPTION"));
@@ -1534,7 +1534,7 @@ namespace LabXpertDmuClient
 
             if (null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto
                 || null == QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo
-                || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Length)
+                || 0 >= QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.Count)
             {
                 return string.Empty;
             }
@@ -1546,7 +1546,7 @@ namespace LabXpertDmuClient
             if (null == qcChannelInfo 
                 || !qcChannelInfo.ParamRangeInfo.Keys.Contains(curParaName)
                 || qcChannelInfo.TestPoints == null 
-                || 0 >= qcChannelInfo.TestPoints.Length)
+                || 0 >= qcChannelInfo.TestPoints.Count)
             {
                 return string.Empty;
             }
@@ -1673,19 +1673,19 @@ namespace LabXpertDmuClient
         {
             if (null == info)
             {
-                return QCLostRuleCode.CBarIsValid;
+                return QCLostRuleCode.None;
             }
 
             QCParamLostRuleCode[] pocc = info.ParamLostRuleCode;
             if (null == pocc)
             {
-                return QCLostRuleCode.CBarIsValid;
+                return QCLostRuleCode.None;
             }
 
             QCParamLostRuleCode model = pocc.FirstOrDefault(item => null != item
                         && item.Name == curParaName && item.Condition == CurPointSelectCondition);
 
-            return null == model ? QCLostRuleCode.CBarIsValid : model.LostRoleCode;
+            return null == model ? QCLostRuleCode.None : model.LostRoleCode;
         }
 
         /// <summary>
@@ -1693,7 +1693,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private SqcResult GetSqcResult(QCChannelInfo info, string paraName, QCParamVariableRange range)
         {
-            if (null == info || info.TestPoints == null || 0 >= info.TestPoints.Length)
+            if (null == info || info.TestPoints == null || 0 >= info.TestPoints.Count)
             {
                 return null;
             }
@@ -1717,7 +1717,7 @@ namespace LabXpertDmuClient
                 if (null == model)
                 {
                     item.Isvalid = false;
-                    item.PointStatus = QCPointStatus.CBarIsValid;
+                    item.PointStatus = QCPointStatus.InControl;
                     item.SqcOperator = testPoints[i].Operater;
                     item.SqcDate = testPoints[i].Time;
                     item.NewBottle = testPoints[i].IsNewBottle;
@@ -1729,7 +1729,7 @@ namespace LabXpertDmuClient
                 else
                 {
                     item.Isvalid = model.IsResultValid;
-                    item.PointStatus = testPoints[i].ParamControlStatus.Keys.Contains(paraName) ? testPoints[i].ParamControlStatus[paraName].ToQCPointStatus() : QCPointStatus.CBarIsValid;
+                    item.PointStatus = testPoints[i].ParamControlStatus.Keys.Contains(paraName) ? QCHelper.ToQCPointStatus(testPoints[i].ParamControlStatus[paraName]) : QCPointStatus.InControl;
                     item.SqcOperator = testPoints[i].Operater;
                     item.SqcDate = testPoints[i].Time;
                     item.NewBottle = testPoints[i].IsNewBottle;

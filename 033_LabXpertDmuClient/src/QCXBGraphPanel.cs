@@ -108,11 +108,11 @@ namespace LabXpertDmuClient
             // chart is emptied and re-rendered, so stale points never remain.
             if (XBMultiQCViewModel.Instance.Data != null &&
                 XBMultiQCViewModel.Instance.Data.ChannelInfo != null &&
-                XBMultiQCViewModel.Instance.Data.ChannelInfo.Length > 0 &&
+                XBMultiQCViewModel.Instance.Data.ChannelInfo.Count > 0 &&
 
                 XBMultiQCViewModel.Instance.Data.QCSetInfo != null &&
                 XBMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits != null && 
-                XBMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits.Length > 0)
+                XBMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits.Count > 0)
             {
                 // The channel is always WBChannel here, whatever instrumentQCChannelType holds.
                 QCGraphHelper.RefreshGraph(multiQCTrend, QCType.XB, XBMultiQCViewModel.Instance.Data.QCSetInfo.Identifier,
@@ -222,7 +222,7 @@ namespace LabXpertDmuClient
             DateTime currTime = dateSet.ElementAt(currIndex - 1);
             if (XBMultiQCViewModel.Instance.Data == null ||
                 XBMultiQCViewModel.Instance.Data.ChannelInfo == null ||
-                XBMultiQCViewModel.Instance.Data.ChannelInfo.Length <= 0)
+                XBMultiQCViewModel.Instance.Data.ChannelInfo.Count <= 0)
             {
                 return ret;
             }

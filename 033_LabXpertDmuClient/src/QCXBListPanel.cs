@@ -337,7 +337,7 @@ namespace LabXpertDmuClient
 				QCChannelInfo[] channelInfo = null;
 				if (XBMultiQCViewModel.Instance.Data != null &&
 					XBMultiQCViewModel.Instance.Data.ChannelInfo != null &&
-					XBMultiQCViewModel.Instance.Data.ChannelInfo.Length > 0)
+					XBMultiQCViewModel.Instance.Data.ChannelInfo.Count > 0)
 				{
 					channelInfo = XBMultiQCViewModel.Instance.Data.ChannelInfo;
 				}

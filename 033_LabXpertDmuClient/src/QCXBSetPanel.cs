@@ -269,8 +269,8 @@ namespace LabXpertDmuClient
 
             if (model.SamplesPerPoint != current.SamplesPerPoint
                 || model.Useable != current.Useable
-                || model.RefLimits.Length != current.RefLimits.Length
-                || model.Conditions.Length != current.Conditions.Length)
+                || model.RefLimits.Count != current.RefLimits.Count
+                || model.Conditions.Count != current.Conditions.Count)
             {
                 return true;
             } 

@@ -189,7 +189,7 @@ namespace LabXpertDmuClient
                 {
                     // The condition is cloned so that clearing PerPageCount below does not change
                     // the paging of the search tab itself.
-                    dbQueryCondition = searchCtrl.Condition.Clone();
+                    dbQueryCondition = (DBQueryCondition)searchCtrl.Condition.Clone();
                     dbQueryCondition.Condition.PerPageCount = 0;
                 }
             }
@@ -1500,7 +1500,7 @@ namespace LabXpertDmuClient
                 }
                 // Auto-print covers only the report types whose audit succeeded, even when other
                 // types failed.
-                ReportType[] successReportTypes = result.OperateSuccessReportTypes;
+                List<ReportType> successReportTypes = result.OperateSuccessReportTypes;
                 bool isAuditSucced = successReportTypes.Count() > 0;
                 PrintConfig config = ConfigProvider.New<PrintConfig>();
                 bool isAutoPrint = config.IsAutoSampleAudited;

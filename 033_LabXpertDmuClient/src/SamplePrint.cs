@@ -435,7 +435,7 @@ namespace LabXpertDmuClient
                 {
                     // In partial-audit mode every hint starts with "V" for a self-reviewed
                     // parameter or a space otherwise, which keeps hints aligned.
-                    strParam = ((model.Status & ParamStatus.SelfReviewed) == ParamStatus.SelfReviewed ? "V" : " ") + hintRes.HintStr;
+                    strParam = ((model.Status & ParamObjectStatus.Audited) == ParamObjectStatus.Audited ? "V" : " ") + hintRes.HintStr;
                 }
                 else
                 {
@@ -465,8 +465,8 @@ namespace LabXpertDmuClient
 
                 // A bound equal to the empty-parameter sentinel prints as an empty string, not as
                 // a number.
-                var strLow = Quavito.Hematology.Utility.FloatCompare.FmtCompare(model.Low, emptyParamValue) != 0 ? ((double)model.Low).ToString(strFormat) : string.Empty;
-                var strHigh = Quavito.Hematology.Utility.FloatCompare.FmtCompare(model.High, emptyParamValue) != 0 ? ((double)model.High).ToString(strFormat) : string.Empty;
+                var strLow = Quavito.Hematology.Utility.FloatCompare.FmtCompare(model.Low, emptyParamValue, 5) != 0 ? ((double)model.Low).ToString(strFormat) : string.Empty;
+                var strHigh = Quavito.Hematology.Utility.FloatCompare.FmtCompare(model.High, emptyParamValue, 5) != 0 ? ((double)model.High).ToString(strFormat) : string.Empty;
 
                 var unitSuitInfo = ClientServiceOP.Instance.ServerConfigService.GetParamAllUnitSuits();
 
@@ -671,7 +671,7 @@ namespace LabXpertDmuClient
                     var tmpfile = Path.Combine(path, strTime + tmpfileName);
                     if (histogram.IsBmp)
                     {
-                        var bitmap = GetPrintBitmap(histogram.data, histogram.HistLen);
+                        var bitmap = GetPrintBitmap(histogram.GetData(), histogram.HistLen);
                         bitmap.Save(tmpfile);
                     }
                     else
@@ -682,7 +682,7 @@ namespace LabXpertDmuClient
                                                     histogram.UnitaryHeight,
                                                     histogram.Left,
                                                     histogram.Right,
-                                                    histogram.data,
+                                                    histogram.GetData(),
                                                     histogram.MaxXCoord);
                         histCtrl.Render(type, hinfo);
                         // The histogram is saved at 150x150 while the control itself is sized
@@ -1013,11 +1013,11 @@ namespace LabXpertDmuClient
         /// only logged. Parameters with no match keep their existing PrintHistoryResult. Always
         /// returns true.
         /// </summary>
-        private static bool WriteHistoryResultIntoTest(ParamModel[] curResults, ParamModel[] historyResults)
+        private static bool WriteHistoryResultIntoTest(ParamModel[] curResults, List<ParamModel> historyResults)
         {
-            if (curResults.Length != historyResults.Length)
+            if (curResults.Length != historyResults.Count)
             {
-                GenericLogger<TraceLogger>.RecordInfo("History result's param count is not equal, result count:{0}, history count:{1}", curResults.Length, historyResults.Length);
+                GenericLogger<TraceLogger>.RecordInfo("History result's param count is not equal, result count:{0}, history count:{1}", curResults.Length, historyResults.Count);
             }
 
             for (int i = 0; i < curResults.Length; ++i)
@@ -1258,7 +1258,7 @@ namespace LabXpertDmuClient
                 }
             }
 
-            Quavito.Hematology.LabXpertServices.SampleState sampleState = sample.SampleState;
+            SampleState sampleState = sample.SampleState;
             bool isPrintPartialAudit = DisplayConfigHelper.Instance.IsSupportPartialAudit
                 && sampleState != SampleState.Initial
                 && sampleState != SampleState.UnCompleted
@@ -1741,17 +1741,17 @@ namespace LabXpertDmuClient
 
             if (blInfo != null && blInfo.AnalyseTime != null)
             {
-                return UIHelper.GetBloodModeString(blInfo.BloodMode);
+                return UIHelper.GetBloodModeString((BloodMode)blInfo.BloodMode);
             }
 
             if (crpInfo != null && crpInfo.AnalyseTime != null)
             {
-                return UIHelper.GetBloodModeString(crpInfo.BloodMode);
+                return UIHelper.GetBloodModeString((BloodMode)crpInfo.BloodMode);
             }
 
             if (saaInfo != null && saaInfo.AnalyseTime != null)
             {
-                return UIHelper.GetBloodModeString(saaInfo.BloodMode);
+                return UIHelper.GetBloodModeString((BloodMode)saaInfo.BloodMode);
             }
 
             return string.Empty;

@@ -467,7 +467,7 @@ namespace LabXpertDmuClient
         {
             // Header clicks are ignored while the list is empty.
             if (collectionModel == null || collectionModel.Data == null
-                || collectionModel.Data.SampleKeyIds.IdsCount() <= 0)
+                || collectionModel.Data.SampleKeyIds.Count <= 0)
             {
                 return;
             }
@@ -492,7 +492,7 @@ namespace LabXpertDmuClient
             this.dgvSheet.RowEnter -= OnRowEnter;
 
             this.dgvSheet.Rows.Clear();
-            this.dgvSheet.RowCount = this.collectionModel.Data.SampleKeyIds.IdsCount();
+            this.dgvSheet.RowCount = this.collectionModel.Data.SampleKeyIds.Count;
             SetCurrentCell();
 
             this.dgvSheet.RowEnter += OnRowEnter;
@@ -563,7 +563,7 @@ namespace LabXpertDmuClient
 
                 if (this.collectionModel != null && this.collectionModel.Data != null
                     && this.collectionModel.Data.SampleKeyIds != null
-                    && this.collectionModel.Data.SampleKeyIds.IdsCount() > 0)
+                    && this.collectionModel.Data.SampleKeyIds.Count > 0)
                 {
                     // A collection that arrives before any order has been set gets the default:
                     // CreateTime ascending.
@@ -573,7 +573,7 @@ namespace LabXpertDmuClient
                         this.curSortColumn = ColumnType.CreateTime;
                     }
 
-                    this.dgvSheet.RowCount = this.collectionModel.Data.SampleKeyIds.IdsCount();
+                    this.dgvSheet.RowCount = this.collectionModel.Data.SampleKeyIds.Count;
                 }
                 // Selection is restored only after RowCount is set, because SetSelectRow needs the
                 // rows to exist.
@@ -602,7 +602,7 @@ namespace LabXpertDmuClient
             }
 
             // Rows past the end of the id list map to an empty id instead of throwing.
-            if (rowid >= this.collectionModel.Data.SampleKeyIds.IdsCount())
+            if (rowid >= this.collectionModel.Data.SampleKeyIds.Count)
             {
                 return string.Empty;
             }
@@ -809,7 +809,7 @@ namespace LabXpertDmuClient
             }
 
             if (this.collectionModel == null || this.collectionModel.Data == null
-                 || e.RowIndex >= this.collectionModel.Data.SampleKeyIds.IdsCount())
+                 || e.RowIndex >= this.collectionModel.Data.SampleKeyIds.Count)
             {
                 return;
             }
@@ -949,7 +949,7 @@ namespace LabXpertDmuClient
             // type is not Normal, the General insert sets the result. Example: a DangerValue id
             // already in Danger but new to General returns true.
             bool bUrgFirst = DisplayConfigHelper.Instance.IsUrgencySampleFirst;
-            var result = new KeyValuePair<bool, string[]>(false, null);
+            var result = new KeyValuePair<bool, List<string>>(false, null);
             // add to non-normal groups according to the type firstly, whether urgency sample deserves top or not.
             switch (type)
             {
@@ -1002,10 +1002,10 @@ namespace LabXpertDmuClient
         /// <summary>
         /// Returns whether array has been changed and current new array.
         /// </summary>
-        private KeyValuePair<bool, string[]> Add(string[] array, string id, SortOrder order)
+        private KeyValuePair<bool, List<string>> Add(List<string> array, string id, SortOrder order)
         {
             bool change = false;
-            // A null array is treated as empty. A new array is always returned, even when nothing
+            // A null list is treated as empty. A new list is always returned, even when nothing
             // changed.
             List<String> list = array == null ? new List<string>() : array.ToList();
             // An id already present is not added again, and the flag stays false.
@@ -1025,7 +1025,7 @@ namespace LabXpertDmuClient
                 change = true;
             }
 
-            return new KeyValuePair<bool, string[]>(change, list.ToArray());
+            return new KeyValuePair<bool, List<string>>(change, list);
         }
 
         /// <summary>

@@ -2075,14 +2075,14 @@ namespace LabXpertDmuClient
                 Tester = text,
                 AnimalType = text,
                 OwnerName = text,
-                state = new SampleState[]{
-                    SampleState.Initial,SampleState.UnCompletedAudited,SampleState.WaitManualAudit,
-                    SampleState.ManualAudited,SampleState.UnCompleted,SampleState.Reported,
-                    SampleState.Completed,SampleState.AutoAudited,SampleState.WaitMicroCheckAudit},
+                State = new List<SampleState>{
+                    SampleState.UnCompleted,SampleState.UnCompletedAudited,SampleState.WaitManualAudit,
+                    SampleState.ManualAudited,SampleState.UnCompletedReported,SampleState.Reported,
+                    SampleState.AutoAudited,SampleState.MicroCheckAudited,SampleState.WaitMicroCheckAudit},
                 PatientLastName = text,
                 SerialNumber = text,
                 IsFamilyNameFirst = UIHelper.IsFamilyNameFirst(),
-                ReportTypes = this.GetSimpleQueryReportTypes().ToArray()
+                ReportTypes = this.GetSimpleQueryReportTypes()
             };
             this.RaiseSimpleSearchRequestEvent(sender, condition);
         }

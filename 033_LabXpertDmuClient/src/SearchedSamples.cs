@@ -171,7 +171,7 @@ namespace LabXpertDmuClient
 
             // A clone is edited so that the stored condition keeps its search guid and inner
             // condition. RefreshSearch then stores the clone as the new condition.
-            var recalc = condition.Clone();
+            var recalc = (DBQueryCondition)condition.Clone();
             recalc.CurSearchGuid = null;
             recalc.Condition = null;
             RefreshSearch( recalc, searchType, this.samplesSheetPlate.GetCurSampleOrder() );

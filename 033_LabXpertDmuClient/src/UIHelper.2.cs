@@ -121,7 +121,7 @@ namespace LabXpertDmuClient
                         return r.Type;
                     }).Select((r) =>
                     {
-                        return GetBloodModeString(r.BloodMode);
+                        return GetBloodModeString((BloodMode)r.BloodMode);
                     }).Distinct();
 
             return string.Join(ResManager.GetStrOrId("IDS_COMMA"), bloodModes.Where((p) =>
@@ -159,7 +159,7 @@ namespace LabXpertDmuClient
             // flag. In every other case the lookup uses None.
             if (DisplayConfigHelper.Instance.IsSupportPartialAudit && sampleState != SampleState.AutoAudited && sampleState != SampleState.UnCompletedAudited
                 && sampleState != SampleState.None && sampleState != SampleState.ManualAudited && sampleState != SampleState.MicroCheckAudited
-                && sampleState != SampleState.Reported && (model.Status & ParamResultState.RelatedDanger) == ParamResultState.RelatedDanger)
+                && sampleState != SampleState.Reported && (model.Status & ParamObjectStatus.IsDanger) == ParamObjectStatus.IsDanger)
             {
                 imageCombination = imageCombination == ParamImageCombinatin.OnlyDanger ? ParamImageCombinatin.Both : ParamImageCombinatin.OnlyParamAudit;
             }

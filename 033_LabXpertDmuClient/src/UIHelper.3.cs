@@ -213,7 +213,7 @@ namespace LabXpertDmuClient
             // data. Other histograms are drawn from their values onto a 300 x 210 control, the
             // same size the zoom form is given. The stream is not disposed here because an Image
             // read by Image.FromStream needs its stream open for the image's whole life.
-            Image img = hist.IsBmp ? Image.FromStream(new System.IO.MemoryStream(hist.data, 0, hist.HistLen)) : histCtrl2D.GetImage(histType, new HistogramData(hist.Total, hist.HistLen, hist.UnitaryHeight, hist.Left, hist.Right, hist.data, hist.MaxXCoord));
+            Image img = hist.IsBmp ? Image.FromStream(new System.IO.MemoryStream(hist.GetData(), 0, hist.HistLen)) : histCtrl2D.GetImage(histType, new HistogramData(hist.Total, hist.HistLen, hist.UnitaryHeight, hist.Left, hist.Right, hist.GetData(), hist.MaxXCoord));
 
             // encapsulated the image display method
             ZoomFormManager.ShowHist2DZoomForm(img, new Size(300, 210));

@@ -97,7 +97,7 @@ namespace LabXpertDmuClient.Util.SearchUtil
             else
             {
                 GenericLogger<TraceLogger>.RecordInfo("LabXpertDmuClient.Util.SearchUtil.SearchData: Call ExeSearchQuery return null, DBQueryCondition detail infos are:  startDateTime: {0}, endDateTime: {1}, CurQueryPageNum: {2}, CurQueryTotalPageCount: {3}, CurQueryTotalRecordCount: {4}, type is Advance: {5}.",
-                    condition.startDateTime, condition.endDateTime, condition.Condition.CurQueryPageNum, condition.Condition.CurQueryTotalPageCount, condition.Condition.CurQueryTotalRecordCount,
+                    condition.StartDateTime, condition.EndDateTime, condition.Condition.CurQueryPageNum, condition.Condition.CurQueryTotalPageCount, condition.Condition.CurQueryTotalRecordCount,
                     type == SearchType.Advanced ? "True" : "False");
             }
             return result;

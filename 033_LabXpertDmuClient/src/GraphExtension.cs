@@ -46,7 +46,7 @@ namespace LabXpertDmuClient
             }
             else
             {
-                return info.ParaVersion;
+                return (ParaSeqVer)info.ParaVersion;
             }
         }
 
@@ -56,13 +56,13 @@ namespace LabXpertDmuClient
         /// </summary>
         public static ScatterData[] GetsPoints(this Scattergram scatter)
         {
-            if (null == scatter || null == scatter.Dimensions || scatter.Dimensions.Length == 0 || null == scatter.DataBuf)
+            if (null == scatter || null == scatter.Dimensions || scatter.Dimensions.Count == 0 || null == scatter.DataBuf)
             {
                 return null;
             }
             else
             {
-                DimensionType[] types = scatter.Dimensions.Select(d => d.Type.GetsDimensionType()).ToArray();
+                var types = scatter.Dimensions.Select(d => d.Type.GetsDimensionType()).ToArray();
                 return Translator.ConvertToScatterData(scatter.DataBuf, types);
             }
         }
@@ -73,7 +73,7 @@ namespace LabXpertDmuClient
         /// </summary>
         public static CoordinateInfo GetsCoordinateInfoExt(this Scattergram scatter)
         {
-            if (null == scatter || null == scatter.Dimensions || scatter.Dimensions.Length == 0)
+            if (null == scatter || null == scatter.Dimensions || scatter.Dimensions.Count == 0)
             {
                 return null;
             }
@@ -127,7 +127,7 @@ namespace LabXpertDmuClient
 
                 if (null != scatter.Grid)
                 {
-                    for (int i = 0; i < scatter.Grid.Length; i++)
+                    for (int i = 0; i < scatter.Grid.Count; i++)
                     {
                         if (null != scatter.Grid[i] && scatter.Grid[i].Length % 2 == 0)
                         {
@@ -199,9 +199,9 @@ namespace LabXpertDmuClient
         /// <summary>
         /// Plain numeric cast, so both DimensionType enums must keep the same underlying values.
         /// </summary>
-        static DimensionType GetsDimensionType(this Quavito.Hematology.LabXpertServices.DimensionType type)
+        static Quavito.Hematology.CustomControls.DimensionType GetsDimensionType(this Quavito.Hematology.CommonTypes.DimensionType type)
         {
-            return (DimensionType)type;
+            return (Quavito.Hematology.CustomControls.DimensionType)type;
         }
 
         /// <summary>

@@ -387,7 +387,7 @@ namespace LabXpertDmuClient
             {
                 // Falls back to Sample when the sample model, view model or sample info is
                 // missing.
-                var sampleState = ItemType.Sample;
+                var sampleState = ItemType.Blood;
                 if (this.sampleModel != null
                     && this.sampleModel.ViewModel != null
                     && this.sampleModel.ViewModel.SampleInfo != null)

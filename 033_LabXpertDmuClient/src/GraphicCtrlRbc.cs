@@ -132,7 +132,7 @@ namespace LabXpertDmuClient
             }
 
             // Capillary is the fallback when the sample info is missing.
-            ItemType type = ItemType.CAPILLARY;
+            ItemType type = ItemType.Blood;
             if (this.sampleModel != null && this.sampleModel.ViewModel != null && this.sampleModel.ViewModel.SampleInfo != null)
                 type = this.sampleModel.ViewModel.SampleInfo.ItemType;
 

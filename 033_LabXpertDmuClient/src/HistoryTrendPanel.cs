@@ -307,7 +307,7 @@ namespace LabXpertDmuClient
             {
                 // History runs without custom results are dropped here, and empty arrays are
                 // skipped below.
-                paramModelDatas.AddRange(infoArray.Select(p => p.CustomParamResult).Where(c => c != null).ToArray());
+                paramModelDatas.AddRange(infoArray.Select(p => p.CustomParamResult).Where(c => c != null).Select(c => c.ToArray()));
             }
 
             // The current sample is added to paramModelDatas before the history runs, and the
@@ -470,12 +470,12 @@ namespace LabXpertDmuClient
                         ParamModel value = tmp.FirstOrDefault(k => DataDictionary.GetParamName(k.Name) == item.Key.Name && k.ParamUseType == item.Key.UseType);
                         if (value != null && value.IsShowCustomParamHistoryResult(CustomParamCurrentUnit))
                         {
-                            LabXpertServices.HintResult hintResult = value.HintResult;
-                            if (hintResult.Hlalarm == HighLowAlaram.High)
+                            HintResult hintResult = value.HintResult;
+                            if (hintResult.Hlalarm == Quavito.Hematology.CommonTypes.HighLowAlaram.High)
                             {
                                 result[i].IsalarmH = true;
                             }
-                            if (hintResult.Hlalarm == HighLowAlaram.Low)
+                            if (hintResult.Hlalarm == Quavito.Hematology.CommonTypes.HighLowAlaram.Low)
                             {
                                 result[i].IsalarmL = true;
                             }
@@ -496,7 +496,7 @@ namespace LabXpertDmuClient
             // unit map. Other parameters take their unit from the global unit manager.
             if (string.IsNullOrEmpty(paramName)) { return null; }
 
-            if (paramUseType == LabXpertServices.ParamUseType.UserDefine)
+            if (paramUseType == ParamUseType.Custom)
             {
                 if (!this.CustomParamCurrentUnit.ContainsKey(paramName))
                 {
@@ -1150,7 +1150,7 @@ namespace LabXpertDmuClient
                 // Bitmap payloads are decoded from the first HistLen bytes. The stream is not
                 // disposed, because GDI+ keeps reading from it for the image's lifetime.
                 result = tmphist.IsBmp ?
-                           Image.FromStream(new MemoryStream(tmphist.data, 0, tmphist.HistLen)) :
+                           Image.FromStream(new MemoryStream(tmphist.GetData(), 0, tmphist.HistLen)) :
                            histogramControl.GetImage(HistType.Wbc,
                                                         tmphist == null ? null :
                                                         new HistogramData(tmphist.Total,
@@ -1158,7 +1158,7 @@ namespace LabXpertDmuClient
                                                                           tmphist.UnitaryHeight,
                                                                           tmphist.Left,
                                                                           tmphist.Right,
-                                                                          tmphist.data,
+                                                                          tmphist.GetData(),
                                                                           tmphist.MaxXCoord));
             }
             return result;
@@ -1176,7 +1176,7 @@ namespace LabXpertDmuClient
             {
                 var tmphist = graphData.Histos[Quavito.Hematology.CommonTypes.GraphDataType.Rbc];
                 result = tmphist.IsBmp ?
-                           Image.FromStream(new MemoryStream(tmphist.data, 0, tmphist.HistLen)) :
+                           Image.FromStream(new MemoryStream(tmphist.GetData(), 0, tmphist.HistLen)) :
                            histogramControl.GetImage(HistType.Rbc,
                                                         tmphist == null ? null :
                                                         new HistogramData(tmphist.Total,
@@ -1184,7 +1184,7 @@ namespace LabXpertDmuClient
                                                                           tmphist.UnitaryHeight,
                                                                           tmphist.Left,
                                                                           tmphist.Right,
-                                                                          tmphist.data,
+                                                                          tmphist.GetData(),
                                                                           tmphist.MaxXCoord));
             }
             return result;
@@ -1202,7 +1202,7 @@ namespace LabXpertDmuClient
             {
                 var tmphist = graphData.Histos[Quavito.Hematology.CommonTypes.GraphDataType.Plt];
                 result = tmphist.IsBmp ?
-                           Image.FromStream(new MemoryStream(tmphist.data, 0, tmphist.HistLen)) :
+                           Image.FromStream(new MemoryStream(tmphist.GetData(), 0, tmphist.HistLen)) :
                            histogramControl.GetImage(HistType.Plt,
                                                         tmphist == null ? null :
                                                         new HistogramData(tmphist.Total,
@@ -1210,7 +1210,7 @@ namespace LabXpertDmuClient
                                                                           tmphist.UnitaryHeight,
                                                                           tmphist.Left,
                                                                           tmphist.Right,
-                                                                          tmphist.data,
+                                                                          tmphist.GetData(),
                                                                           tmphist.MaxXCoord));
             }
             return result;

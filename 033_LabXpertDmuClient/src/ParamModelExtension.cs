@@ -23,5 +23,23 @@ namespace LabXpertDmuClient
         {
             return !model.IsCustomParam();
         }
+
+        /// <summary>
+        /// A custom parameter's stored result is shown only while it is in the unit the screen
+        /// uses now; any other parameter is always shown.
+        /// </summary>
+        public static bool IsShowCustomParamHistoryResult(this ParamModel model, System.Collections.Generic.Dictionary<string, string> curCustomParamUnit)
+        {
+            return !model.IsCustomParam()
+                || (curCustomParamUnit != null && curCustomParamUnit.ContainsKey(model.Name) && curCustomParamUnit[model.Name] == model.Unit);
+        }
+
+        /// <summary>
+        /// Same name and use type; a custom parameter must also be in the given unit.
+        /// </summary>
+        public static bool IsMatchCondition(this ParamModel model, string name, ParamUseType useType, string unit)
+        {
+            return model.Name == name && model.ParamUseType == useType && (!model.IsCustomParam() || model.Unit == unit);
+        }
     }
 }

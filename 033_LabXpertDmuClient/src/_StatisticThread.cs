@@ -154,11 +154,11 @@ namespace LabXpertDmuClient
             {
                 // Asks the server on every read; the result is not cached.
                 string[] displayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(
-                    new ParamUseType[] { ParamUseType.Result }, 
+                    new ParamUseType[] { ParamUseType.RePort }, 
                     new CellSeriesType[] { CellSeriesType.None }, 
                     ItemType.BodyFluid, 
                     TestType.BloodRoutine, 
-                    InstrumentType.Blood);
+                    InstrumentType.None);
                 return displayParams != null && displayParams.Length > 0;
             }
         }

@@ -467,7 +467,7 @@ namespace LabXpertDmuClient
         {
             // Header clicks are ignored while the list is empty.
             if (collectionModel == null || collectionModel.Data == null
-                || collectionModel.Data.SampleKeyIds.Count <= 0)
+                || collectionModel.Data.SampleKeyIds.IdsCount() <= 0)
             {
                 return;
             }
@@ -492,7 +492,7 @@ namespace LabXpertDmuClient
             this.dgvSheet.RowEnter -= OnRowEnter;
 
             this.dgvSheet.Rows.Clear();
-            this.dgvSheet.RowCount = this.collectionModel.Data.SampleKeyIds.Count;
+            this.dgvSheet.RowCount = this.collectionModel.Data.SampleKeyIds.IdsCount();
             SetCurrentCell();
 
             this.dgvSheet.RowEnter += OnRowEnter;
@@ -563,7 +563,7 @@ namespace LabXpertDmuClient
 
                 if (this.collectionModel != null && this.collectionModel.Data != null
                     && this.collectionModel.Data.SampleKeyIds != null
-                    && this.collectionModel.Data.SampleKeyIds.Count > 0)
+                    && this.collectionModel.Data.SampleKeyIds.IdsCount() > 0)
                 {
                     // A collection that arrives before any order has been set gets the default:
                     // CreateTime ascending.
@@ -573,7 +573,7 @@ namespace LabXpertDmuClient
                         this.curSortColumn = ColumnType.CreateTime;
                     }
 
-                    this.dgvSheet.RowCount = this.collectionModel.Data.SampleKeyIds.Count;
+                    this.dgvSheet.RowCount = this.collectionModel.Data.SampleKeyIds.IdsCount();
                 }
                 // Selection is restored only after RowCount is set, because SetSelectRow needs the
                 // rows to exist.
@@ -602,7 +602,7 @@ namespace LabXpertDmuClient
             }
 
             // Rows past the end of the id list map to an empty id instead of throwing.
-            if (rowid >= this.collectionModel.Data.SampleKeyIds.Count)
+            if (rowid >= this.collectionModel.Data.SampleKeyIds.IdsCount())
             {
                 return string.Empty;
             }
@@ -809,7 +809,7 @@ namespace LabXpertDmuClient
             }
 
             if (this.collectionModel == null || this.collectionModel.Data == null
-                 || e.RowIndex >= this.collectionModel.Data.SampleKeyIds.Count)
+                 || e.RowIndex >= this.collectionModel.Data.SampleKeyIds.IdsCount())
             {
                 return;
             }

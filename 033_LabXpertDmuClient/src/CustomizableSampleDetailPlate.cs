@@ -549,7 +549,6 @@ namespace LabXpertDmuClient
             // CustomizableSampleDetailPlate
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
-            this.AutoScrollToActiveControl = false;
             this.BackColor = System.Drawing.Color.FromArgb(57, 94, 133);
             this.Controls.Add(this.mainTableLayout);
             this.Name = "CustomizableSampleDetailPlate";

@@ -117,7 +117,7 @@ namespace LabXpertDmuClient
                 AnalyzerInfo analyzer = analyzers.FirstOrDefault(p => (p.Order == i + 1));
                 if (analyzer != null)
                 {
-                    ControlDevice cDevice = analyzer.ControlDevice;
+                    ControlDeviceInfo cDevice = analyzer.ControlDevice;
                     if (cDevice != null)
                     {
                         NetState state = NetState.None;
@@ -145,7 +145,7 @@ namespace LabXpertDmuClient
                     // IVDs are drawn even when ControlDevice is null. IVD j goes in column j + 1,
                     // and its image x is (j + 1) * 120 + 47, so j = 0 gives x 167. An empty name
                     // falls back to the serial number.
-                    for (int j = 0; j < analyzer.IVDs.Length; j++)
+                    for (int j = 0; j < analyzer.IVDs.Count; j++)
                     {
                         string name = analyzer.IVDs[j].Name;
                         if (string.IsNullOrEmpty(name))
@@ -188,9 +188,9 @@ namespace LabXpertDmuClient
             int maxIVDCount = 0;
             foreach (AnalyzerInfo analyzer in analyzers)
             {
-                if (analyzer.IVDs.Length > maxIVDCount)
+                if (analyzer.IVDs.Count > maxIVDCount)
                 {
-                    maxIVDCount = analyzer.IVDs.Length;
+                    maxIVDCount = analyzer.IVDs.Count;
                 }
             }
             maxIVDCount += 1;

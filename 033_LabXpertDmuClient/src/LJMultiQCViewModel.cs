@@ -76,9 +76,9 @@ namespace LabXpertDmuClient
                 int count = 1;
                 if (this.data != null)
                 {
-                    if (this.data.ChannelInfo != null && this.data.ChannelInfo.Length > 0)
+                    if (this.data.ChannelInfo != null && this.data.ChannelInfo.Count > 0)
                     {
-                        count = this.data.ChannelInfo.Length;
+                        count = this.data.ChannelInfo.Count;
                     }
                 }
                 return count;

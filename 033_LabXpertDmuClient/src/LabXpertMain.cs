@@ -1567,7 +1567,7 @@ namespace LabXpertDmuClient
         private void RefreshMsg()
         {
             string strProtocolVersionDismatch;
-            ProtocolVersionDismatchRecord dismatchRecord = ClientServiceOP.Instance.AnalyzerManagerService.GetVersionDismatchInfo();
+            Quavito.Hematology.CoreDomains.ProtocolVersionDismatchRecord dismatchRecord = ClientServiceOP.Instance.AnalyzerManagerService.GetVersionDismatchInfo();
 
             //协议(下位机、上位机)不一致时
             if ((dismatchRecord != null) && (dismatchRecord.ListDismatchAnalyzer != null))

@@ -993,7 +993,7 @@ namespace LabXpertDmuClient
 
             using (Pen borderPen = new Pen(CheckBoxBorderColor, 2))
             {
-                using (GraphicsPath roundPath = DrawHelper.RoundRectangle(rect, cornerRadius))
+                using (GraphicsPath roundPath = DrawHelper.RoundRectangle(rect, cornerRadius, Corners.All))
                 {
                     //画正方形
                     graphics.SmoothingMode = SmoothingMode.HighQuality;

@@ -816,7 +816,7 @@ namespace LabXpertDmuClient
 
             // Equality covers the name as compared through GetStrOrId, the columns and the show
             // state. The report filter takes no part in it.
-            return tabName.GetStrOrId() == other.tabName.GetStrOrId() && CollectionAdditory.OrderedEquals(displayCols, other.displayCols) && showState == other.showState;
+            return ResManager.GetStrOrId(tabName) == ResManager.GetStrOrId(other.tabName) && CollectionAdditory.OrderedEquals(displayCols, other.displayCols) && showState == other.showState;
         }
 
         #endregion

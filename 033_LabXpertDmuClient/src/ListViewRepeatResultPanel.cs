@@ -462,7 +462,7 @@ namespace LabXpertDmuClient
                 var oldItem = modifiedParams.FirstOrDefault(p => p.Name == item.Name);
                 if (oldItem == null)
                 {
-                    ParamModel newItem = new ParamModel();
+                    ParamModel newItem = new ParamModel(new ParamObject());
                     newItem.Name = item.Name;
                     newItem.FullName = item.FullName;
                     newItem.Result = item.Result;

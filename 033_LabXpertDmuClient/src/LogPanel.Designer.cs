@@ -68,7 +68,6 @@ namespace LabXpertDmuClient
             this.tabContainer.Controls.Add(this.tabPageOtherLog);
             this.tabContainer.Name = "tabContainer";
             this.tabContainer.SelectedIndex = 0;
-            this.tabContainer.TextBottom = 8;
             this.tabContainer.SelectedIndexChanged += new System.EventHandler(this.NavigationControl_ButtonItemClick);
             // 
             // tabPageAllLog

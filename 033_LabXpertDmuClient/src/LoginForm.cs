@@ -84,7 +84,7 @@ namespace LabXpertDmuClient
                 password = this.autoLogin ? password : UserHelper.MakeCryptString(password);
                 LoginWorker worker = new LoginWorker();
                 worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.OnLoginWorkerCompleted);
-                worker.RunWorkerAsync(new LoginWorkerArgument(ipaddr, name, password, this.autoLogin ? LogOnType.Auto : LogOnType.Manual));
+                worker.RunWorkerAsync(new LoginWorkerArgument(ipaddr, name, password, this.autoLogin ? LogOnType.SysAuto : LogOnType.User));
                 // 0x3e8 is 1000. The buttons are disabled and the progress labels shown only when
                 // this reports the worker unfinished. OnLoginWorkerCompleted re-enables them in
                 // every branch.

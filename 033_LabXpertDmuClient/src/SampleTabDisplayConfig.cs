@@ -152,7 +152,7 @@ namespace LabXpertDmuClient
         /// <returns>判断是否相等的bool值</returns>
         public static bool operator ==(SampleTabDisplayConfig obj1, SampleTabDisplayConfig obj2)
         {
-            return obj1.Equals<SampleTabDisplayConfig>(obj2);
+            return ObjectHelper.Equals(obj1, obj2);
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace LabXpertDmuClient
         /// <returns>判断是否相等的bool值</returns>
         public static bool operator !=(SampleTabDisplayConfig obj1, SampleTabDisplayConfig obj2)
         {
-            return !obj1.Equals<SampleTabDisplayConfig>(obj2);
+            return !ObjectHelper.Equals(obj1, obj2);
         }
         #endregion 操作符
             
@@ -260,7 +260,7 @@ namespace LabXpertDmuClient
             
             // Only the tab list takes part in equality, through UniqueCollectionEquals;
             // OpenTabOptions is not compared.
-            return this.displaySampleTabs.UniqueCollectionEquals(other.displaySampleTabs);
+            return CollectionAdditory.UniqueCollectionEquals(this.displaySampleTabs, other.displaySampleTabs);
         }
         #endregion IEquatable<SampleTabDisplayConfig> 成员
 
@@ -371,7 +371,7 @@ namespace LabXpertDmuClient
         /// <returns>判断是否相等的bool值</returns>
         public static bool operator ==(SampleTabDisplayCollection obj1, SampleTabDisplayCollection obj2)
         {
-            return obj1.Equals<SampleTabDisplayCollection>(obj2);
+            return ObjectHelper.Equals(obj1, obj2);
         }
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace LabXpertDmuClient
         /// <returns>判断是否相等的bool值</returns>
         public static bool operator !=(SampleTabDisplayCollection obj1, SampleTabDisplayCollection obj2)
         {
-            return !obj1.Equals<SampleTabDisplayCollection>(obj2);
+            return !ObjectHelper.Equals(obj1, obj2);
         }
         #endregion 操作符
 
@@ -563,7 +563,7 @@ namespace LabXpertDmuClient
         /// <returns>判断是否相等的bool值</returns>
         public static bool operator ==(SampleTabDisplayInfo obj1, SampleTabDisplayInfo obj2)
         {
-            return obj1.Equals<SampleTabDisplayInfo>(obj2);
+            return ObjectHelper.Equals(obj1, obj2);
         }
 
         /// <summary>
@@ -574,7 +574,7 @@ namespace LabXpertDmuClient
         /// <returns>判断是否相等的bool值</returns>
         public static bool operator !=(SampleTabDisplayInfo obj1, SampleTabDisplayInfo obj2)
         {
-            return !obj1.Equals<SampleTabDisplayInfo>(obj2);
+            return !ObjectHelper.Equals(obj1, obj2);
         }
         #endregion 操作符
 

@@ -171,8 +171,8 @@ namespace LabXpertDmuClient
         {
             ConfigStoreDictionary result = new ConfigStoreDictionary();
             // These key names must match the ones ToConfigObject reads.
-            result.Add(fieldmaps[0], detailSortOrders.ToNode());
-            result.Add(fieldmaps[1], customSheetSortOrders.ToNode());
+            result.Add(fieldmaps[0], CfgConverter.ToNode(detailSortOrders));
+            result.Add(fieldmaps[1], CfgConverter.ToNode(customSheetSortOrders));
 
             return result;
         }
@@ -190,13 +190,13 @@ namespace LabXpertDmuClient
             }
 
             List<SampleTabSortOrderItem> parsedDetailSortOrders = new List<SampleTabSortOrderItem>();
-            if (!parsedDetailSortOrders.ToCollection(storeObject[fieldmaps[0]]))
+            if (!CfgConverter.ToCollection(parsedDetailSortOrders, storeObject[fieldmaps[0]]))
             {
                 return false;
             }
 
             List<SampleTabSortOrderItem> parsedCustomSheetSortOrders = new List<SampleTabSortOrderItem>();
-            if (!parsedCustomSheetSortOrders.ToCollection(storeObject[fieldmaps[1]]))
+            if (!CfgConverter.ToCollection(parsedCustomSheetSortOrders, storeObject[fieldmaps[1]]))
             {
                 return false;
             }
@@ -401,7 +401,7 @@ namespace LabXpertDmuClient
             // column already changed.
             this.currentSortColumn = storeObject[fieldmap[1]].ValueNode;
 
-            if (!CfgConverter.TryTo(storeObject[fieldmap[2]].ValueNode, ref this.isAscending))
+            if (!CfgConverter.TryTo(storeObject[fieldmap[2]].ValueNode, out this.isAscending))
             {
                 return false;
             }

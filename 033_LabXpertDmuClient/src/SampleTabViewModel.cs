@@ -309,8 +309,7 @@ namespace LabXpertDmuClient
 				CustomSampleTabConfig configCustomSampleTab
 					= ConfigProvider.ReadConfig<CustomSampleTabConfig>();
 
-				isSame = configCustomSampleTab.CurrentAllAnalyzers
-					.UniqueCollectionEqualsIncludingNull( curAllAnalyzers );
+				isSame = CollectionAdditory.UniqueCollectionEqualsIncludingNull(configCustomSampleTab.CurrentAllAnalyzers, curAllAnalyzers);
 			}
 
 			if( isSame )
@@ -412,8 +411,7 @@ namespace LabXpertDmuClient
 				CustomSampleTabConfig config2
 					= ConfigProvider.ReadConfig<CustomSampleTabConfig>();
 
-				isNotChange = config2.CurrentAllAnalyzers
-					.UniqueCollectionEqualsIncludingNull( curAnalyzers );
+				isNotChange = CollectionAdditory.UniqueCollectionEqualsIncludingNull(config2.CurrentAllAnalyzers, curAnalyzers);
 
 
 				if( !isNotChange ) //changed
@@ -1203,7 +1201,7 @@ namespace LabXpertDmuClient
 
 			bool isNotChange = true;
 			var configCustomSampleTab = ConfigProvider.ReadConfig<CustomSampleTabConfig>();
-			isNotChange = configCustomSampleTab.CurrentAllAnalyzers.UniqueCollectionEqualsIncludingNull(curAllAnalyzers);
+			isNotChange = CollectionAdditory.UniqueCollectionEqualsIncludingNull(configCustomSampleTab.CurrentAllAnalyzers, curAllAnalyzers);
 			if (!isNotChange) //changed
 			{
 				SetCurrentAllAnalyzers(curAllAnalyzers);

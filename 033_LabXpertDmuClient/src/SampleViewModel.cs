@@ -221,10 +221,10 @@ namespace LabXpertDmuClient
 
         public bool BeginEdit(List<ReportType> reportTypes, bool needCheckSamplePatientInfoLimit)
         {
-            // reportTypes must not be null, because ToArray would throw.
+            // reportTypes must not be null, because ToList would throw.
             var cnidtion = new SampleBeginEditCheckCondition()
             {
-                ReportTypes = reportTypes.ToArray(),
+                ReportTypes = reportTypes.ToList(),
                 NeedCheckSamplePatientInfoLimit = needCheckSamplePatientInfoLimit
             };
 
@@ -235,7 +235,7 @@ namespace LabXpertDmuClient
         {
             var cnidtion = new SampleBeginEditCheckCondition()
             {
-                ReportTypes = reportTypes.ToArray(),
+                ReportTypes = reportTypes.ToList(),
                 NeedCheckSamplePatientInfoLimit = false
             };
 

@@ -186,15 +186,15 @@ namespace LabXpertDmuClient
                 }
 
                 ThirdPartyScanningWbcObservationData wbc = thirdPartyScanningTest.WbcData;
-                ThirdPartyScanningCellCategoryData[] wbcCategories = wbc == null ? null : wbc.WbcCategories;
-                ThirdPartyScanningCellCategoryData[] nonWbcCategories = wbc == null ? null : wbc.NonWbcCategories;
+                List<ThirdPartyScanningCellCategoryData> wbcCategories = wbc == null ? null : wbc.WbcCategories;
+                List<ThirdPartyScanningCellCategoryData> nonWbcCategories = wbc == null ? null : wbc.NonWbcCategories;
                 List<ThirdPartyScanningCellCategoryData> categories = new List<ThirdPartyScanningCellCategoryData>();
-                if (wbcCategories != null && wbcCategories.Length > 0)
+                if (wbcCategories != null && wbcCategories.Count > 0)
                 {
                     categories.AddRange(wbcCategories);
                 }
 
-                if (nonWbcCategories != null && nonWbcCategories.Length > 0)
+                if (nonWbcCategories != null && nonWbcCategories.Count > 0)
                 {
                     categories.AddRange(nonWbcCategories);
                 }
@@ -256,8 +256,8 @@ namespace LabXpertDmuClient
             {
                 if (category != null)
                 {
-                    HemaScanningFrameData[] frames = category.Frames;
-                    if (frames != null && frames.Length > 0)
+                    List<HemaScanningFrameData> frames = category.Frames;
+                    if (frames != null && frames.Count > 0)
                     {
                         row = this.dgvAllPic.Rows.Add();
                         this.dgvAllPic.Rows[row].Height = this.TitleRowHeight;
@@ -265,7 +265,7 @@ namespace LabXpertDmuClient
                         // draws the header only for such rows, and title-row cells have no
                         // FrameTag, so they cannot be picked.
                         this.dgvAllPic.Rows[row].Tag = category.Type;
-                        for (int i = 0; i < frames.Length; i++)
+                        for (int i = 0; i < frames.Count; i++)
                         {
                             // Frames wrap row by row at the grid's column count. With 9 columns,
                             // 20 frames give one title row and then image rows of 9, 9 and 2

@@ -596,7 +596,7 @@ namespace LabXpertDmuClient
             if (e.Button == MouseButtons.Left && sender is ScatterGraphCtrl2D)
             {
                 // 获取型号类型
-                ItemType itemType = Quavito.Hematology.LabXpertServices.ItemType.UnKnown;
+                ItemType itemType = ItemType.None;
                 if (sampleModel != null && sampleModel.ViewModel != null && sampleModel.ViewModel.SampleInfo != null)
                 {
                     itemType = sampleModel.ViewModel.SampleInfo.ItemType;

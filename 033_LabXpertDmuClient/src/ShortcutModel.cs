@@ -154,7 +154,7 @@ namespace LabXpertDmuClient
 
                         // The indexer is used, so a repeated Type replaces the earlier table
                         // instead of throwing.
-                        shortcutTables[fieldType] = dt;
+                        shortcutTables[(ShortcutField)fieldType] = dt;
                     }
                 }
                 else

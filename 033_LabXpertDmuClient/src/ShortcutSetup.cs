@@ -12,6 +12,7 @@ using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using ShortcutItem = Quavito.Hematology.Applications.ShortcutItem;
     public partial class ShortcutSetup : ModulePanel
     {
         /// <summary>
@@ -100,7 +101,7 @@ namespace LabXpertDmuClient
                     ShortcutFieldItemCollection[] newCfg = GetShortcuts();
                     // Compares the grid as rebuilt now with the snapshot loaded on entry. When
                     // nothing differs, no dialog is shown.
-                    isChanged = !newCfg.AreEqual(shortcuts);
+                    isChanged = !ServiceClientsExtension.AreEqual(newCfg, shortcuts);
                     if (isChanged)
                     {
                         dlgres = MRMessageBox.Show(this, ResManager.GetString("IDS_SET_SAVE_CURRENT_SETTRING"), ResManager.GetString("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNoCancel);
@@ -291,7 +292,7 @@ namespace LabXpertDmuClient
             {
                 col = new ShortcutFieldItemCollection();
                 col.Type = (Quavito.Hematology.Applications.ShortcutField)key;
-                col.Items = shortcutItemsMap[key].ToArray();
+                col.Items = shortcutItemsMap[key].ToList();
                 shortcutCollections.Add(col);
             }
             return shortcutCollections.ToArray();
@@ -530,7 +531,7 @@ namespace LabXpertDmuClient
                     // list rather than a diff. Fields present only in newCfg are not logged.
                     // Layout per item: code, field name with content, shortcut code, and remark
                     // (except for Comment), each item ending with ";", all inside braces.
-                    if (!col.Items.UniqueCollectionEqualsIncludingNull(newCol.Items) && newCol.Items != null)
+                    if (!CollectionAdditory.UniqueCollectionEqualsIncludingNull(col.Items, newCol.Items) && newCol.Items != null)
                     {
                         sb.Append("{");
                         foreach (ShortcutItem item in newCol.Items)

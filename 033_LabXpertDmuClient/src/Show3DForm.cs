@@ -14,6 +14,7 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using DimensionType = Quavito.Hematology.CustomControls.DimensionType;
     public partial class Show3DForm : MRFormFoundation
     {
         private const int colorSignWidth = 30;

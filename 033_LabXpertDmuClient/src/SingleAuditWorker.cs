@@ -218,7 +218,7 @@ namespace LabXpertDmuClient
                                                                               new BeginWorkEventArgs(
                                                                                   Strings.GetStrOrId("IDS_CMD_VALIDATION"),
                                                                                   1,
-                                                                                  showCancel: false));
+                                                                                  false));
                                      };
                         invoker.BeginInvoke(act);
                         HasProgressBarShow = true;
@@ -260,7 +260,7 @@ namespace LabXpertDmuClient
 
             Action act = () =>
             {
-                ProgressShowController.EndProgress(this, new WorkEndEventArgs(String.Empty));
+                ProgressShowController.EndProgress(this, new WorkEndEventArgs(String.Empty, false));
             };
             invoker.BeginInvoke(act);
         }

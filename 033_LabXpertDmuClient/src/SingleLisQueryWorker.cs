@@ -83,7 +83,7 @@ namespace LabXpertDmuClient
                 Report(1);
                 EndProgress();
 
-                succeed = result==OperateResult.Succeed;
+                succeed = result==OperateResult.True;
                 e.Result = result;
             }  
             finally

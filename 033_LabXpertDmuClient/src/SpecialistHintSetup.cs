@@ -75,7 +75,7 @@ namespace LabXpertDmuClient
 
             // The delete button cannot take focus, so clicking it leaves focus where it is instead
             // of first running focus-change validation.
-            btnDel.SetStyle(ControlStyles.Selectable, false);
+            ControlStyleHelper.SetStyle(btnDel, ControlStyles.Selectable, false);
 
         }
 
@@ -149,7 +149,7 @@ namespace LabXpertDmuClient
                     case DialogResult.Yes:
                         var ototal = ServiceClientsExtension.CreateEmptySpecialistHintsModel();
                         // The whole list is sent, not just the edited rule.
-                        ototal.HintRules = curList.ToArray();
+                        ototal.HintRules = curList.ToList();
                         return  ClientServiceOP.Instance.SpecialistService.UpdateSpecialistHint(ototal);
                     // curList is not reset here. The next OnEnter reloads it from the server.
                     case DialogResult.No:
@@ -187,12 +187,12 @@ namespace LabXpertDmuClient
             model = model ?? ServiceClientsExtension.CreateEmptySpecialistHintsModel();
 
             supportParameters = model.SupportParameters;
-            supportAlerts = model.SupportAlerts;
+            supportAlerts = model.SupportAlerts == null ? null : model.SupportAlerts.Select(a => (AbnormalAlert)a).ToArray();
 
             // srcDic holds strings, so the curList built from it below holds separate objects.
             // Editing curList therefore never alters this snapshot, which IsDataChanged compares
             // against.
-            srcDic = CompareHelper.GetJsonDicFromArray(model.HintRules, "Name");
+            srcDic = CompareHelper.GetJsonDicFromArray(model.HintRules == null ? null : model.HintRules.ToArray(), "Name");
             // Grid row i and curList[i] must always stay aligned. FreshList, BtnAdd_Click and
             // BtnDel_Click all rely on that.
             curList =CompareHelper.GetListFromJsonDic<SpecialistHintModel>(srcDic);
@@ -360,7 +360,7 @@ namespace LabXpertDmuClient
             this.cmbIncludeArea.Text = model.Include.PatientArea;
             // GetCtlData splits this text on spaces. A department written as "Ward 3" therefore
             // comes back as two entries, "Ward" and "3".
-            this.cmbIncludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Include.Depts);
+            this.cmbIncludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Include.Depts.ToArray());
             this.cmbIncludePatientType.Text = model.Include.PatientType;
             this.cmbIncludeSampleType.Text = model.Include.SpecimenType;
 
@@ -371,7 +371,7 @@ namespace LabXpertDmuClient
             this.cmbExcluceSampleType.Text = model.Exclude.SpecimenType;
 
             this.cmbExcludeArea.Text = model.Exclude.PatientArea;
-            this.cmbExcludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Exclude.Depts);
+            this.cmbExcludeDep.Text = RuleInputHelper.ArrayToDisplayStr(model.Exclude.Depts.ToArray());
             this.txtExcludeDiagnosis.Text = model.Exclude.DiagnosisInfo;
             this.advExcludeRemark.Text = model.Exclude.Remarks;
             this.cmbExcludePatienType.Text = model.Exclude.PatientType;
@@ -407,11 +407,11 @@ namespace LabXpertDmuClient
                 model.Include.AgeUpperLimitUnit = (Quavito.Hematology.CommonTypes.AgeType)agedata.AgeUpperLimitUnit;
                 var separa = new char[] { ' '};
                 // RemoveEmptyEntries keeps repeated spaces from producing empty names. Empty text
-                // gives an empty array, not null.
-                model.Include.Depts = cmbIncludeDep.Text.Split(separa, StringSplitOptions.RemoveEmptyEntries);
+                // gives an empty list, not null.
+                model.Include.Depts = cmbIncludeDep.Text.Split(separa, StringSplitOptions.RemoveEmptyEntries).ToList();
                 model.Include.PatientType = cmbIncludePatientType.Text.Trim();
 
-                model.Exclude.Depts = cmbExcludeDep.Text.Split(separa, StringSplitOptions.RemoveEmptyEntries);
+                model.Exclude.Depts = cmbExcludeDep.Text.Split(separa, StringSplitOptions.RemoveEmptyEntries).ToList();
                 model.Exclude.PatientType = cmbExcludePatienType.Text.Trim();
 
 

@@ -34,7 +34,7 @@ namespace LabXpertDmuClient
             {
                 ProgressShowController.PrepareProgress(this, new PrepareWorkEventArgs(CustormType.Default));
                 // time is passed as the bar's total. Example: 15000 gives a range of 15000 steps.
-                ProgressShowController.BeginProgress(invoker, this, new BeginWorkEventArgs(title, time));
+                ProgressShowController.BeginProgress(invoker, this, new BeginWorkEventArgs(title, time, true));
             };
 
             // Runs at once when already on the UI thread. From a worker thread the call is only
@@ -53,7 +53,7 @@ namespace LabXpertDmuClient
         {
             Action act = delegate
             {
-                ProgressShowController.EndProgress(this, new WorkEndEventArgs(string.Empty));
+                ProgressShowController.EndProgress(this, new WorkEndEventArgs(string.Empty, false));
             };
 
             if (invoker.InvokeRequired)

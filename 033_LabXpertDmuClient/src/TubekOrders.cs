@@ -441,6 +441,29 @@ private void SetPatientItemVisible()
             this.dgv.CellEnter += this.OnCellEnter;
         }
 
+        /// <summary>
+        /// An order's identifier is fixed when it is made, so another identity means a copy.
+        /// </summary>
+        private static TubeOrderData WithIdentifier(TubeOrderData src, string identifier)
+        {
+            return new TubeOrderData(identifier)
+            {
+                SampleID = src.SampleID,
+                AnalyseItems = src.AnalyseItems,
+                RackNO = src.RackNO,
+                TubeNO = src.TubeNO,
+                PatientInfo = src.PatientInfo,
+                IsAnalysed = src.IsAnalysed,
+                CreateTime = src.CreateTime,
+                CreateUser = src.CreateUser,
+                SampleTime = src.SampleTime,
+                SubmissionTime = src.SubmissionTime,
+                Submiter = src.Submiter,
+                BloodMode = src.BloodMode,
+                TubeOrderState = src.TubeOrderState
+            };
+        }
+
         TubeOrderData GetDataFromUI()
         {
             TubeOrderData data = null;
@@ -451,15 +474,14 @@ private void SetPatientItemVisible()
             if (dgv.CurrentRow != null)
             {
                 DataGridViewRow currentRow = this.dgv.CurrentRow;
-                data = new TubeOrderData();
-                data.PatientInfo = new PatientBasicInfo();
-
                 // Only the identity fields come from the tag; every other value is read from the
                 // cells. A row with no tag produces an empty Identifier, which IsChanged and Save
                 // treat as a new order.
+                data = new TubeOrderData(currentRow.Tag is TubeOrderData ? ((TubeOrderData)currentRow.Tag).Identifier : string.Empty);
+                data.PatientInfo = new PatientBasicInfo();
+
                 if (currentRow.Tag is TubeOrderData)
                 {
-                    data.Identifier = ((TubeOrderData)currentRow.Tag).Identifier;
                     data.CreateTime = ((TubeOrderData)currentRow.Tag).CreateTime;
                 }
 
@@ -789,8 +811,8 @@ private void SetPatientItemVisible()
             {
                 // The copy drops its identity and state, so pasting it into a new row creates a
                 // new order.
+                data = WithIdentifier(data, string.Empty);
                 data.TubeOrderState = Quavito.Hematology.CommonTypes.TubeOrderState.Start;
-                data.Identifier = string.Empty;
             }
 
             this.orderViewModel.CopyTubeOrderData = data;
@@ -843,8 +865,8 @@ private void SetPatientItemVisible()
 
                     // The shared copy object takes the target's identity, so saving updates the
                     // target order. Each later paste overwrites these three fields again.
+                    data = WithIdentifier(data, cd.Identifier);
                     data.TubeOrderState = cd.TubeOrderState;
-                    data.Identifier = cd.Identifier;
                     data.CreateTime = cd.CreateTime;
                     this.FillOneRow(currentRow, data);
                 }
@@ -1799,7 +1821,7 @@ private void SetPatientItemVisible()
             int? rackNo,
             int? tubeNo)
         {
-            TubeOrderData data = new TubeOrderData();
+            TubeOrderData data = new TubeOrderData(string.Empty);
             data.PatientInfo = new PatientBasicInfo();
             // Text fields start empty rather than null, the same values GetDataFromUI produces for
             // blank cells.

@@ -388,7 +388,7 @@ namespace LabXpertDmuClient
         {
             // Runs on the UI thread every StateTimerInternal (5000 ms), so the service calls below
             // block the window while they run.
-            LabXpertServices.AnalyzerInfo[] analyzerArray = ClientServiceOP.Instance.AnalyzerManagerService.GetAnalyzers();
+            Quavito.Hematology.CommonTypes.AnalyzerInfo[] analyzerArray = ClientServiceOP.Instance.AnalyzerManagerService.GetAnalyzers();
             // With no analyzers, the unregistered-instrument poll below is skipped as well.
             if (analyzerArray == null || analyzerArray.Length == 0)
             {
@@ -397,23 +397,23 @@ namespace LabXpertDmuClient
                 return;
             }
             string ret = string.Empty;
-            foreach (LabXpertServices.AnalyzerInfo info in analyzerArray)
+            foreach (Quavito.Hematology.CommonTypes.AnalyzerInfo info in analyzerArray)
             {
                 //过滤虚拟info
-                if (info.Channel == LabXpertServices.AnalyzerChannelType.LisChannel) continue;
+                if (info.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.LisChannel) continue;
                 if ((info.ControlDevice != null)
-                    && (info.ControlDevice.NetState == LabXpertServices.NetState.Connected))
+                    && (info.ControlDevice.NetState == Quavito.Hematology.CommonTypes.NetState.OnLine))
                 {
                     // Only connected control devices are checked, and they are reported under the
                     // fixed name CMU.
                     ret += GetDisMatchShowText(info.ControlDevice.VersionStatus, CmuName);
                 }
-                if (info.IVDs != null && info.IVDs.Length > 0)
+                if (info.IVDs != null && info.IVDs.Count > 0)
                 {
-                    foreach (LabXpertServices.IVDInfo ivdinfo in info.IVDs)
+                    foreach (Quavito.Hematology.CommonTypes.IVDInfo ivdinfo in info.IVDs)
                     {
                         if ((ivdinfo != null)
-                            && (ivdinfo.NetState == LabXpertServices.NetState.Connected))
+                            && (ivdinfo.NetState == Quavito.Hematology.CommonTypes.NetState.OnLine))
                         {
                             // Falls back to the serial number when the IVD has no name.
                             ret += GetDisMatchShowText(ivdinfo.VersionStatus, string.IsNullOrEmpty(ivdinfo.Name)
@@ -489,11 +489,11 @@ namespace LabXpertDmuClient
         private void InitFlowLine()
         {
             List<AnalyzerInfoItem> list = new List<AnalyzerInfoItem>();
-            LabXpertServices.AnalyzerSummaryModel summarys = AnalyzerCfgModel.Instance.SummaryModel;
-            if (summarys != null && summarys.AnalyzerSummarys != null && summarys.AnalyzerSummarys.Length > 0)
+            Quavito.Hematology.Applications.AnalyzerSummaryModel summarys = AnalyzerCfgModel.Instance.SummaryModel;
+            if (summarys != null && summarys.AnalyzerSummarys != null && summarys.AnalyzerSummarys.Count > 0)
             {
-                LabXpertServices.AnalyzerSummary[] ss = summarys.AnalyzerSummarys;
-                foreach (LabXpertServices.AnalyzerSummary s in ss)
+                List<Quavito.Hematology.CommonTypes.AnalyzerSummary> ss = summarys.AnalyzerSummarys;
+                foreach (Quavito.Hematology.CommonTypes.AnalyzerSummary s in ss)
                 {
                     list.Add(new AnalyzerInfoItem(s.Identifier, s.Name));
                 }
@@ -750,16 +750,16 @@ namespace LabXpertDmuClient
         /// Matched, Unknown and any unlisted status yield no text. Each message ends in a newline
         /// so several instruments stack on separate lines. The IVD message receives the name twice.
         /// </summary>
-        private string GetDisMatchShowText(LabXpertServices.VersionStatus status, string name)
+        private string GetDisMatchShowText(Quavito.Hematology.CommonTypes.VersionStatus status, string name)
         {
             switch (status)
             {
-                case LabXpertServices.VersionStatus.Equal:
-                case LabXpertServices.VersionStatus.None:
+                case Quavito.Hematology.CommonTypes.VersionStatus.Equal:
+                case Quavito.Hematology.CommonTypes.VersionStatus.None:
                     return string.Empty;
-                case LabXpertServices.VersionStatus.Low:
+                case Quavito.Hematology.CommonTypes.VersionStatus.Low:
                     return string.Format(ResManager.GetString("IDS_NOTE_UPDATE_IVD_VER_MISMATCH"), name, name) + "\n";
-                case LabXpertServices.VersionStatus.High:
+                case Quavito.Hematology.CommonTypes.VersionStatus.High:
                     return string.Format(ResManager.GetString("IDS_NOTE_UPDATE_LABXPERT_VER_MISMATCH"), name) + "\n";
                 default: 
                     return string.Empty;
@@ -776,7 +776,7 @@ namespace LabXpertDmuClient
             if (LabXpertThemeManager.IsOperatorView)
             {
                 bool updateViewCfgRes = false;
-                LabXpertServices.UserInfo guest = null;
+                Quavito.Hematology.CommonTypes.UserInfo guest = null;
                 LabXpertServices.UserReturnType ret = default(LabXpertServices.UserReturnType);
                 string newSignature = string.Empty;
                 AnalyzerInfoItem item = null;

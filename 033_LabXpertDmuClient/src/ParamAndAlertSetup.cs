@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Quavito.Hematology.Utility;
 
 using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
@@ -60,16 +61,16 @@ namespace LabXpertDmuClient
         {
             // Expects a ParamAndAlertModels. Any other type makes this cast throw.
             ParamAndAlertModels models = (ParamAndAlertModels)data;
-            paramRangeSetup.SetData(models.ParamRangeModels);
-            alertSetup.SetData(models.AlertModels);
+            paramRangeSetup.SetData(models.ParamRangeModels.ToArray());
+            alertSetup.SetData(models.AlertModels.ToArray());
         }
 
         public override object GetData()
         {
             ParamAndAlertModels models = new ParamAndAlertModels()
             {
-                ParamRangeModels = (ParamRangeModel[])paramRangeSetup.GetData(),
-                AlertModels = (AlertModel[])alertSetup.GetData()
+                ParamRangeModels = new List<ParamRangeModel>((ParamRangeModel[])paramRangeSetup.GetData()),
+                AlertModels = new List<AlertModel>((AlertModel[])alertSetup.GetData())
             };
             return models;
         }

@@ -190,7 +190,7 @@ namespace LabXpertDmuClient
             }
 
             // Reached for in-range values and for every other non-numeric result.
-            return HighLowAlaram.Null;
+            return HighLowAlaram.None;
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace LabXpertDmuClient
             return new HintResult()
                        {
                            HintStr = string.Empty,
-                           Hlalarm = HighLowAlaram.Null
+                           Hlalarm = HighLowAlaram.None
                        };
         }
     }

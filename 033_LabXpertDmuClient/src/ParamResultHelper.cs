@@ -246,7 +246,7 @@ namespace LabXpertDmuClient
             return alertList;
         }
 
-        public static string GetDispValue(SampleFormattingSpecification formattingSpec, QCParamRefLimit[] refLimits, QCPointParamFinalResult finalResult,
+        public static string GetDispValue(SampleFormattingSpecification formattingSpec, IList<QCParamRefLimit> refLimits, QCPointParamFinalResult finalResult,
     out HighLowAlaram alarm)
         {
             alarm = HighLowAlaram.None;

@@ -52,11 +52,11 @@ namespace LabXpertDmuClient
             // dictionary, or a null dictionary, add nothing, and duplicates across groups are
             // kept.
             List<string> result = new List<string>();
-            AddParameters(supportParameters, RuleParamGroup.MachineA, result);
-            AddParameters(supportParameters, RuleParamGroup.MachineR, result);
-            AddParameters(supportParameters, RuleParamGroup.RawData, result);
-            AddParameters(supportParameters, RuleParamGroup.MachineXOx, result);
-            AddParameters(supportParameters, RuleParamGroup.CvAlarm, result);
+            AddParameters(supportParameters, RuleParamGroup.WbcReport, result);
+            AddParameters(supportParameters, RuleParamGroup.RbcReport, result);
+            AddParameters(supportParameters, RuleParamGroup.PltReport, result);
+            AddParameters(supportParameters, RuleParamGroup.RetReport, result);
+            AddParameters(supportParameters, RuleParamGroup.NrbcReport, result);
             if (includeCrp)
             {
                 AddParameters(supportParameters, RuleParamGroup.Crp, result);
@@ -65,7 +65,7 @@ namespace LabXpertDmuClient
             {
                 AddParameters(supportParameters, RuleParamGroup.Saa, result);
             }
-            AddParameters(supportParameters, RuleParamGroup.Custom, result);
+            AddParameters(supportParameters, RuleParamGroup.Research, result);
             return result;
         }
 

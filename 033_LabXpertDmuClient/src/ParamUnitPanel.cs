@@ -814,13 +814,13 @@ namespace LabXpertDmuClient
             // mrTableLayoutPanel1
             // 
             this.mrTableLayoutPanel1.ColumnCount = 7;
-            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 8F));
-            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 134F));
-            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 166F));
-            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 8F));
+            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 134F));
+            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 166F));
+            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle());
-            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 150F));
-            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 8F));
+            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 150F));
+            this.mrTableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 8F));
             this.mrTableLayoutPanel1.Controls.Add(this.btnDefault, 5, 1);
             this.mrTableLayoutPanel1.Controls.Add(this.dgvParamUnitSet, 1, 2);
             this.mrTableLayoutPanel1.Controls.Add(this.lblUnitChoice, 1, 1);
@@ -831,11 +831,11 @@ namespace LabXpertDmuClient
             this.mrTableLayoutPanel1.Location = new Point(0, 0);
             this.mrTableLayoutPanel1.Name = "mrTableLayoutPanel1";
             this.mrTableLayoutPanel1.RowCount = 5;
-            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 8F));
-            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 40F));
-            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
-            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 20F));
-            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 8F));
+            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 8F));
+            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
+            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
+            this.mrTableLayoutPanel1.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 8F));
             this.mrTableLayoutPanel1.Size = new Size(687, 533);
             this.mrTableLayoutPanel1.TabIndex = 0;
             // 

@@ -3,12 +3,13 @@ using System.Drawing;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.PublicControls;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class PatientInfoPanel : SampleDetailPanelBase
     {
         #region Event Handlers
@@ -210,7 +211,7 @@ namespace LabXpertDmuClient
                 this.ViewModel.ViewModel.PatientInfo != null)
             {
                 // The age unit also affects the reference group, so it is matched again here.
-                this.ViewModel.ViewModel.PatientInfo.AgeType = DataDictionary.GetAgeType(cmbAgeUnit.Text.Trim());
+                this.ViewModel.ViewModel.PatientInfo.AgeType = (Quavito.Hematology.CommonTypes.AgeType)DataDictionary.GetAgeType(cmbAgeUnit.Text.Trim());
                 // 自动匹配正常参考范围
                 this.SetCurrentRefGroup(this.ViewModel.ViewModel.PatientInfo);
             }

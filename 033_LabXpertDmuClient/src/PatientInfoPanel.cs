@@ -365,10 +365,10 @@ namespace LabXpertDmuClient
             dgvQC.Rows.Clear();
             // QC rows are added only for non-empty retrospect arrays. Null and zero-length arrays
             // add nothing.
-            bool isWbcLJQCExist = wbcAnalyseInfo != null && wbcAnalyseInfo.LJQCRetrospects != null && wbcAnalyseInfo.LJQCRetrospects.Length > 0;
-            bool isCrpLJQCExist = crpAnalyseInfo != null && crpAnalyseInfo.LJQCRetrospects != null && crpAnalyseInfo.LJQCRetrospects.Length > 0;
-            bool isHbA1CLQCExist = hbA1CAnalyseInfo != null && hbA1CAnalyseInfo.LJQCRetrospects != null && hbA1CAnalyseInfo.LJQCRetrospects.Length > 0;
-            bool isSaaLQCExist = saaAnalyseInfo != null && saaAnalyseInfo.LJQCRetrospects != null && saaAnalyseInfo.LJQCRetrospects.Length > 0;
+            bool isWbcLJQCExist = wbcAnalyseInfo != null && wbcAnalyseInfo.LJQCRetrospects != null && wbcAnalyseInfo.LJQCRetrospects.Count > 0;
+            bool isCrpLJQCExist = crpAnalyseInfo != null && crpAnalyseInfo.LJQCRetrospects != null && crpAnalyseInfo.LJQCRetrospects.Count > 0;
+            bool isHbA1CLQCExist = hbA1CAnalyseInfo != null && hbA1CAnalyseInfo.LJQCRetrospects != null && hbA1CAnalyseInfo.LJQCRetrospects.Count > 0;
+            bool isSaaLQCExist = saaAnalyseInfo != null && saaAnalyseInfo.LJQCRetrospects != null && saaAnalyseInfo.LJQCRetrospects.Count > 0;
             // QC rows go in the order CBC, CRP, SAA, HbA1C, which differs from the reagent order
             // above.
             if (isWbcLJQCExist)

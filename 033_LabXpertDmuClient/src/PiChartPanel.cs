@@ -106,8 +106,8 @@ namespace LabXpertDmuClient
                     result.LotNo = sdiModel.LotNo;
                     result.ExpiryDate = sdiModel.Expiry;
                     result.PI = sdiModel.PI;
-                    result.InnerSD = sdiModel.InnerSD.GetCurrentCultureFormattedValueStr();
-                    result.GroupSD = sdiModel.GroupSD.GetCurrentCultureFormattedValueStr();
+                    result.InnerSD = ParamResultHelper.GetCurrentCultureFormattedValueStr(sdiModel.InnerSD);
+                    result.GroupSD = ParamResultHelper.GetCurrentCultureFormattedValueStr(sdiModel.GroupSD);
                     result.FacilityCount = sdiModel.Count;
                     result.Prompt = sdiModel.Prompt;
                     paramSummary.Add(result);
@@ -214,7 +214,7 @@ namespace LabXpertDmuClient
             // With no group selected, the query goes out with an empty group ID rather than null.
             var groupID = groupEntry == null ? string.Empty : groupEntry.ID;
 
-            GroupStatPreciseViewModel.Instance.SetCurrentQueryInfo(lvl, groupID, isNeedRefresh);
+            GroupStatPreciseViewModel.Instance.SetCurrentQueryInfo((QCMaterialLevel)lvl, groupID, isNeedRefresh);
         }
     }
 }

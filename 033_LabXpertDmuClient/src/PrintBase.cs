@@ -416,7 +416,7 @@ namespace LabXpertDmuClient
 
         protected static TextProperty GetHistoryPrintTextProperty(ParamModel model)
         {
-            HighLowAlaram alarm = HighLowAlaram.Normal;
+            HighLowAlaram alarm = HighLowAlaram.None;
             if (model.PrintHistoryResult is double)
             {
                 double value = (double)model.PrintHistoryResult;

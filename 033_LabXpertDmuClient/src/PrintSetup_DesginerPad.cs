@@ -161,7 +161,7 @@ namespace LabXpertDmuClient
             this.cbxItemType.AdvancedProperty.ForbidKeyboardChgeSelect = false;
             this.cbxItemType.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
             this.cbxItemType.AdvancedProperty.ReadOnlyBackColor = System.Drawing.SystemColors.Control;
-            this.cbxItemType.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.WhiteSpace;
+            this.cbxItemType.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.Both;
             this.cbxItemType.BackColor = System.Drawing.SystemColors.Window;
             this.cbxItemType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxItemType.FormattingEnabled = true;
@@ -200,7 +200,7 @@ namespace LabXpertDmuClient
             this.cbxAnalyzerDisplay.AdvancedProperty.ForbidKeyboardChgeSelect = false;
             this.cbxAnalyzerDisplay.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
             this.cbxAnalyzerDisplay.AdvancedProperty.ReadOnlyBackColor = System.Drawing.SystemColors.Control;
-            this.cbxAnalyzerDisplay.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.WhiteSpace;
+            this.cbxAnalyzerDisplay.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.Both;
             this.cbxAnalyzerDisplay.BackColor = System.Drawing.SystemColors.Window;
             this.cbxAnalyzerDisplay.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxAnalyzerDisplay.FormattingEnabled = true;
@@ -341,7 +341,7 @@ namespace LabXpertDmuClient
             this.cbxTotalPage.AdvancedProperty.ForbidKeyboardChgeSelect = false;
             this.cbxTotalPage.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
             this.cbxTotalPage.AdvancedProperty.ReadOnlyBackColor = System.Drawing.SystemColors.Control;
-            this.cbxTotalPage.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.WhiteSpace;
+            this.cbxTotalPage.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.Both;
             this.cbxTotalPage.BackColor = System.Drawing.SystemColors.Window;
             this.cbxTotalPage.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxTotalPage.FormattingEnabled = true;
@@ -375,7 +375,7 @@ namespace LabXpertDmuClient
             this.cbxPaper.AdvancedProperty.ForbidKeyboardChgeSelect = false;
             this.cbxPaper.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
             this.cbxPaper.AdvancedProperty.ReadOnlyBackColor = System.Drawing.SystemColors.Control;
-            this.cbxPaper.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.WhiteSpace;
+            this.cbxPaper.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.Both;
             this.cbxPaper.BackColor = System.Drawing.SystemColors.Window;
             this.cbxPaper.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxPaper.FormattingEnabled = true;
@@ -404,7 +404,7 @@ namespace LabXpertDmuClient
             this.cbxPrinters.AdvancedProperty.ForbidKeyboardChgeSelect = false;
             this.cbxPrinters.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
             this.cbxPrinters.AdvancedProperty.ReadOnlyBackColor = System.Drawing.SystemColors.Control;
-            this.cbxPrinters.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.WhiteSpace;
+            this.cbxPrinters.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.Both;
             this.cbxPrinters.BackColor = System.Drawing.SystemColors.Window;
             this.cbxPrinters.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxPrinters.FormattingEnabled = true;
@@ -775,7 +775,7 @@ namespace LabXpertDmuClient
             this.cbxCategory.AdvancedProperty.ForbidKeyboardChgeSelect = false;
             this.cbxCategory.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
             this.cbxCategory.AdvancedProperty.ReadOnlyBackColor = System.Drawing.SystemColors.Control;
-            this.cbxCategory.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.WhiteSpace;
+            this.cbxCategory.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.Both;
             this.cbxCategory.BackColor = System.Drawing.SystemColors.Window;
             this.cbxCategory.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxCategory.FormattingEnabled = true;
@@ -793,7 +793,7 @@ namespace LabXpertDmuClient
             this.cbxInstrumentType.AdvancedProperty.ForbidKeyboardChgeSelect = false;
             this.cbxInstrumentType.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
             this.cbxInstrumentType.AdvancedProperty.ReadOnlyBackColor = System.Drawing.SystemColors.Control;
-            this.cbxInstrumentType.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.WhiteSpace;
+            this.cbxInstrumentType.AdvancedProperty.Trim = Quavito.Hematology.PublicControls.TrimMode.Both;
             this.cbxInstrumentType.BackColor = System.Drawing.SystemColors.Window;
             this.cbxInstrumentType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxInstrumentType.FormattingEnabled = true;

@@ -50,7 +50,7 @@ namespace LabXpertDmuClient
                 if (value != this.filterTotalPromptCount)
                 {
                     this.filterTotalPromptCount = value;
-                    this.FilterTotalPromptCountChanged.RaiseEvent(this);
+                    DelegateHelper.RaiseEvent(this.FilterTotalPromptCountChanged, this);
                 }
             }
         }
@@ -66,7 +66,7 @@ namespace LabXpertDmuClient
                 if (value != this.todayPromptCount)
                 {
                     this.todayPromptCount = value;
-                    this.TodayPromptCountChanged.RaiseEvent(this);
+                    DelegateHelper.RaiseEvent(this.TodayPromptCountChanged, this);
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace LabXpertDmuClient
                     if (this.promptInfosDto != null)
                     {
                         this.promptInfosDto = null;
-                        this.TodayPromptInfosChanged.RaiseEvent(this);
+                        DelegateHelper.RaiseEvent(this.TodayPromptInfosChanged, this);
                     }
                     return;
                 }
@@ -129,10 +129,10 @@ namespace LabXpertDmuClient
                     // previous list.
                     bool isNewAdded = PromptInfoViewModel.IsPromptNewAdded(this.promptInfosDto, newModel);
                     this.promptInfosDto = newModel;
-                    this.TodayPromptInfosChanged.RaiseEvent(this);
+                    DelegateHelper.RaiseEvent(this.TodayPromptInfosChanged, this);
                     if (isNewAdded)
                     {
-                        this.NewPromptAdded.RaiseEvent(this);
+                        DelegateHelper.RaiseEvent(this.NewPromptAdded, this);
                     }
                 }
             }
@@ -147,10 +147,10 @@ namespace LabXpertDmuClient
         {
             var retVal = false;
             if (newModel != null &&
-                newModel.TodayPromptInfos != null && newModel.TodayPromptInfos.Length > 0)
+                newModel.TodayPromptInfos != null && newModel.TodayPromptInfos.Count > 0)
             {
                 if (oldModel == null ||
-                oldModel.TodayPromptInfos == null || oldModel.TodayPromptInfos.Length <= 0)
+                oldModel.TodayPromptInfos == null || oldModel.TodayPromptInfos.Count <= 0)
                 {
                     retVal = true;
                 }

@@ -278,7 +278,7 @@ namespace LabXpertDmuClient
         /// <param name="allParams"></param>
         /// <param name="refLimits"></param>
         /// <returns></returns>
-        public static List<string> GetDisplayParams(string[] allParams, QCParamRefLimit[] refLimits)
+        public static List<string> GetDisplayParams(string[] allParams, IList<QCParamRefLimit> refLimits)
         {
             List<string> parameters = new List<string>();
 
@@ -305,7 +305,7 @@ namespace LabXpertDmuClient
         /// <param name="channelInfos"></param>
         /// <param name="isnewBottle"></param>
         /// <returns></returns>
-        public static OneqcInfo GetOneqcInfo(DateTime dateTime, DateTime validDate, QCChannelInfo[] channelInfos, ref bool isnewBottle)
+        public static OneqcInfo GetOneqcInfo(DateTime dateTime, DateTime validDate, IList<QCChannelInfo> channelInfos, ref bool isnewBottle)
         {
             OneqcInfo info = new OneqcInfo();
             info.QCTime = dateTime;
@@ -366,9 +366,9 @@ namespace LabXpertDmuClient
                     // A parameter missing from the control-status map counts as Null and so is
                     // never in control.
                     QCPointControlStatus controlStatus = dict != null && dict.ContainsKey(paramResult.Name)
-                        ? dict[paramResult.Name] : QCPointControlStatus.Null;
+                        ? dict[paramResult.Name] : QCPointControlStatus.Invalid;
                     // An invalid result is never in control, whatever status was recorded.
-                    value.IsInControl = paramResult.IsResultValid && QCPointControlStatus.In == controlStatus;
+                    value.IsInControl = paramResult.IsResultValid && QCPointControlStatus.InControl == controlStatus;
                 }
             }
 
@@ -473,7 +473,7 @@ namespace LabXpertDmuClient
                 // QC types other than QC and XB leave the chart cleared.
                 switch (qcType)
                 {
-                    case QCType.QC:
+                    case QCType.LJ:
                         RefreshLJ(batchModel, multiQCTrend, allParams);
                         break;
                     case QCType.XB:
@@ -518,11 +518,11 @@ namespace LabXpertDmuClient
             }
 
             XBQCBatchModel xbbatchModel = batchModel as XBQCBatchModel;
-            // XB has a single limit set keyed by Blood_Blood, so every XB channel must report that
+            // XB has a single limit set keyed by Default, so every XB channel must report that
             // type. Passing DateTime.MaxValue means the reagent is never flagged as out of date.
             RefreshMutiQCGraph(multiQCTrend, parameters,
                 xbbatchModel.ChannelInfo,
-                new Dictionary<CountChannelType, QCParamRefLimit[]> { { CountChannelType.Blood_Blood, xbbatchModel.QCSetInfo.RefLimits } },
+                new Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamRefLimit>> { { Quavito.Hematology.CommonTypes.CountChannelType.Default, xbbatchModel.QCSetInfo.RefLimits } },
                 XBMultiQCViewModel.Instance.GetSortedDateSet(xbbatchModel),
                 DateTime.MaxValue);
         }
@@ -531,7 +531,7 @@ namespace LabXpertDmuClient
         /// 刷新多参数质控图
         /// </summary>
         private static void RefreshMutiQCGraph(MultiQCTrendCtrl2D multiQCTrend, string[] parameters,
-            QCChannelInfo[] channelInfos, Dictionary<CountChannelType, QCParamRefLimit[]> refLimitsDict, SortedSet<DateTime> dateSet, DateTime validDate)
+            IList<QCChannelInfo> channelInfos, Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamRefLimit>> refLimitsDict, SortedSet<DateTime> dateSet, DateTime validDate)
         {
             List<string> displayParameters = null;
             int count = dateSet.Count;
@@ -586,7 +586,7 @@ namespace LabXpertDmuClient
                     string actualName = dispParamDict[displayName];
                     // The channel type is read back from the display name. It must match a key in
                     // refLimitsDict and a limit for actualName, or the lookup throws.
-                    QCParamRefLimit refLimit = refLimitsDict[QCHelper.GetChannelType(displayName)].First(a => a.ParamName == actualName);
+                    QCParamRefLimit refLimit = refLimitsDict[(Quavito.Hematology.CommonTypes.CountChannelType)QCHelper.GetChannelType(displayName)].First(a => a.ParamName == actualName);
                     string targetFmt = ParamResultHelper.GetResultFormat(actualName, refLimit.Unit),
                         meanFmt = ParamResultHelper.GetResultFormat(actualName, refLimit.Unit, 1);
                     multiQCTrend.AddData(displayName,
@@ -623,7 +623,7 @@ namespace LabXpertDmuClient
         /// <param name="analyseMode"></param>
         /// <returns></returns>
         public static Dictionary<CountChannelType, QCParamVariableRange[]> GetPreValues(MultiQCTrendCtrl2D multiQCTrend,
-            QCChannelInfo[] channelInfos, Dictionary<CountChannelType, QCParamRefLimit[]> refLimitsDict, SortedSet<DateTime> dateSet,
+            IList<QCChannelInfo> channelInfos, Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamRefLimit>> refLimitsDict, SortedSet<DateTime> dateSet,
             InstrumentQCChannelType qcChannelType, string analyseMode)
         {
             Dictionary<CountChannelType, QCParamVariableRange[]> dict = new Dictionary<CountChannelType, QCParamVariableRange[]>();
@@ -657,7 +657,7 @@ namespace LabXpertDmuClient
                                 range.SD = preValue.PreSD;
                                 // The unit comes from the first test point of this channel that
                                 // reports the parameter, or is empty if none does.
-                                range.Unit = QCGraphHelper.GetUnit(channelInfo.TestPoints, para);
+                                range.Unit = QCGraphHelper.GetUnit(channelInfo.TestPoints.ToArray(), para);
                                 ranges.Add(range);
                             }
                         }
@@ -667,7 +667,7 @@ namespace LabXpertDmuClient
                         {
                             // Add throws if two channels share a Type, so channel types must be
                             // distinct here.
-                            dict.Add(channelInfo.Type, ranges.ToArray());
+                            dict.Add((CountChannelType)channelInfo.Type, ranges.ToArray());
                         }
                     }
                 }
@@ -675,14 +675,14 @@ namespace LabXpertDmuClient
             return dict;
         }
 
-        public static int GetChannelCount(QCChannelInfo[] channelInfos)
+        public static int GetChannelCount(IList<QCChannelInfo> channelInfos)
         {
             // At least 1 is returned even for null or empty input, so callers always run their
             // channel loop once.
             int channelCount = 1;
-            if (null != channelInfos && channelInfos.Length > 0)
+            if (null != channelInfos && channelInfos.Count > 0)
             {
-                channelCount = channelInfos.Length;
+                channelCount = channelInfos.Count;
             }
 
             return channelCount;

@@ -372,7 +372,7 @@ namespace LabXpertDmuClient
             return result;
         }
 
-        public static string GetParamDisplayName(QCChannelInfo[] channelInfos, int channelIndex, string paramName)
+        public static string GetParamDisplayName(IList<QCChannelInfo> channelInfos, int channelIndex, string paramName)
         {
             if (channelInfos == null || channelInfos[channelIndex] == null)
             {

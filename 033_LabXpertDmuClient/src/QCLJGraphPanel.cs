@@ -36,7 +36,7 @@ namespace LabXpertDmuClient
             InitMenuItems();
             // Registers the columns to hide for this instrument type. SetInvisibleByHand applies
             // the list after the channel-based visibility is set.
-            instrumentInVisibleItems.Add(InstrumentType.TEST_A1C, new List<DataGridViewColumn> { colSubType, colSampleID, colOpearator });
+            instrumentInVisibleItems.Add(InstrumentType.H50, new List<DataGridViewColumn> { colSubType, colSampleID, colOpearator });
             QCTableHelper.InitDataGridView(fileDgv);
         }
         public override void LoadCtrlsText()
@@ -492,7 +492,7 @@ namespace LabXpertDmuClient
                         {
                             if (p.Time == date)
                             {
-                                results.Add(ch.Type, new[] { p.Identifier });
+                                results.Add((CountChannelType)ch.Type, new[] { p.Identifier });
                                 break;
                             }
                         }

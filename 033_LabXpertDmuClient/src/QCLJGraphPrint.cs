@@ -46,7 +46,7 @@ namespace LabXpertDmuClient
                 throw new ArgumentNullException("srcGraphCtrl");
             }
 
-            this.InstrumentCategory = srcInfo == null ? InstrumentCategory.None : srcInfo.InstrumentType.GetInstrumentCategoryFromInstrumentType();
+            this.InstrumentCategory = srcInfo == null ? InstrumentCategory.UnKnown : (InstrumentCategory)AnalyzerHelper.GetInstrumentCategoryFromInstrumentType(srcInfo.InstrumentType);
 
             // GenerateTemplateNames only reads the paper setting, so it can run here before the
             // model fields are assigned. For example, a paper value of A4 gives
@@ -147,11 +147,11 @@ namespace LabXpertDmuClient
         private void LoadLabels(PrintFun fun)
         {
             string colon = ResManager.GetStrOrId("IDS_COLON");
-            // Label visibility depends on the model's channel type, falling back to M1. The values
+            // Label visibility depends on the model's channel type, falling back to None. The values
             // in LoadGraphBasicInfo depend on instrumentInfo's channel type, so the two sources
             // can differ.
             InstrumentQCChannelType targetInstrumentType1 = this.model != null && this.model.QCSetInfo != null
-                && this.model.QCSetInfo.QCInstrumentInfo != null ? this.model.QCSetInfo.QCInstrumentInfo.InstrumentQCChannelType : InstrumentQCChannelType.M1;
+                && this.model.QCSetInfo.QCInstrumentInfo != null ? this.model.QCSetInfo.QCInstrumentInfo.InstrumentQCChannelType : InstrumentQCChannelType.None;
             // An empty string for the QC type or sample ID label hides that label on unsupported
             // channel types, matching the empty values set in LoadGraphBasicInfo.
             Dictionary<string, string> dic1 = new Dictionary<string, string>()
@@ -204,7 +204,7 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            InstrumentQCChannelType targetInstrumentType = instrumentInfo == null ? InstrumentQCChannelType.M1 : instrumentInfo.InstrumentQCChannelType;
+            InstrumentQCChannelType targetInstrumentType = instrumentInfo == null ? InstrumentQCChannelType.None : instrumentInfo.InstrumentQCChannelType;
             string instrumentname = string.Empty;
 
             if (instrumentInfo != null)
@@ -227,7 +227,7 @@ namespace LabXpertDmuClient
                 {"PRINTID_SAMPLEINFO_DATERANGE", start.ToShortDateString() + "---" + end.ToShortDateString()},
                 //质控类型
                 {"PRINTID_QC_TYPE", (!QCHelper.IsSupportQCSouce(targetInstrumentType))
-                    ? string.Empty : instrumentInfo.InstrumentType == InstrumentType.DCH_3000 ? "/" :UIHelper.GetQCMaterialSourceStr(setInfo.QCMaterialInfo.Source)},
+                    ? string.Empty : instrumentInfo.InstrumentType == InstrumentType.H50 ? "/" :UIHelper.GetQCMaterialSourceStr(setInfo.QCMaterialInfo.Source)},
                 //血样模式
                 {"PRINTID_QC_BLOOD_MODE", QCHelper.GetModeString(setInfo.QCCountInfo,instrumentInfo.InstrumentType)},
                 //样本号 

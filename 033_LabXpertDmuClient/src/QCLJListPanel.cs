@@ -58,7 +58,7 @@ namespace LabXpertDmuClient
             InitMenuItems();
             // BC2800P maps to these three columns in the base class's per-instrument list.
             // SetFileInfoVisiable applies it through SetInvisibleByHand.
-            this.instrumentInVisibleItems.Add(InstrumentType.BC2800P, new List<DataGridViewColumn>() { this.colSubType, this.colSampleID, this.colOpearator });
+            this.instrumentInVisibleItems.Add(InstrumentType.H50, new List<DataGridViewColumn>() { this.colSubType, this.colSampleID, this.colOpearator });
         }
 
         private bool IsEdtingDots
@@ -425,7 +425,7 @@ namespace LabXpertDmuClient
             var currentPoints = QCTableHelper.GetCurrentPoints(this.dgvList);
             // HCP export uses only the NFCC points of the selected runs. Without any, the user is
             // told to select first.
-            if (currentPoints == null || !currentPoints.Keys.Contains(CountChannelType.NFCC) || currentPoints[CountChannelType.NFCC].Length <= 0)
+            if (currentPoints == null || !currentPoints.Keys.Contains(CountChannelType.Default) || currentPoints[CountChannelType.Default].Length <= 0)
             {
                 MRMsgTipsHelp.Instance.ShowTips(sender, "IDS_NOTE_SELECT_SAMPLE_FIRST");
                 return;
@@ -446,7 +446,7 @@ namespace LabXpertDmuClient
                     string tip = flag ? ResManager.GetStrOrId("IDS_QC_HCP_DATA_EXPORT_SUCCESS") : ResManager.GetStrOrId("IDS_QC_HCP_DATA_EXPORT_FAIL");
                     MRMsgTipsHelp.Instance.ShowTips(sender, tip);
                 };
-                QCHCPExportWorker worker = new QCHCPExportWorker(sender, CountChannelType.NFCC, currentPoints[CountChannelType.NFCC], saveFileDialog.FileName);
+                QCHCPExportWorker worker = new QCHCPExportWorker(sender, CountChannelType.Default, currentPoints[CountChannelType.Default], saveFileDialog.FileName);
                 worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(completeEvent);
                 worker.RunWorkerAsync(null);
                 // If the worker is still running after the 3000 passed to DetectWorkingCompleted,
@@ -586,7 +586,7 @@ namespace LabXpertDmuClient
 
         private Dictionary<CountChannelType, string[]> GetParticipateChangeData()
         {
-            QCChannelInfo[] curChannelInfo = null;
+            IList<QCChannelInfo> curChannelInfo = null;
             if (LJMultiQCViewModel.Instance.Data != null &&
                 LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo != null &&
                 LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Count > 0)
@@ -753,14 +753,14 @@ namespace LabXpertDmuClient
 
         private void FillResult()
         {
-            Dictionary<CountChannelType, QCParamRefLimit[]> refLimits = null;
+            Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamRefLimit>> refLimits = null;
             QCLimitMagnify magnify = ClientServiceOP.Instance.QCManagementService.GetQCLimitMagnify();
             if (LJMultiQCViewModel.Instance.Data != null && LJMultiQCViewModel.Instance.Data.QCSetInfo != null && LJMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits != null)
             {
                 refLimits = LJMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits;
             }
             QCTableHelper.FillRefLimits(this.dgvList, FixedRowCount, refLimits, LJMultiQCViewModel.Instance.SortedDateSet, magnify);
-            QCChannelInfo[] curChannelInfo = null;
+            IList<QCChannelInfo> curChannelInfo = null;
             if (LJMultiQCViewModel.Instance.Data != null && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo != null && LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo.Count > 0)
             {
                 curChannelInfo = LJMultiQCViewModel.Instance.Data.AnalyzingChannelInfo;
@@ -929,19 +929,19 @@ namespace LabXpertDmuClient
             // mainTbl
             // 
             this.mainTbl.ColumnCount = 13;
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 3F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 10F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 10F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 10F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 10F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 10F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 10F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 10F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 10F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 10F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 10F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 8F));
-            this.mainTbl.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 6F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 3F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 10F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 10F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 10F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 10F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 10F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 10F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 10F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 10F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 10F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 10F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 8F));
+            this.mainTbl.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Absolute, 6F));
             this.mainTbl.Controls.Add(this.fileDgv, 1, 1);
             this.mainTbl.Controls.Add(this.lblFileInfo, 1, 0);
             this.mainTbl.Controls.Add(this.lblList, 1, 2);
@@ -950,11 +950,11 @@ namespace LabXpertDmuClient
             this.mainTbl.Location = new Point(0, 0);
             this.mainTbl.Name = "mainTbl";
             this.mainTbl.RowCount = 5;
-            this.mainTbl.RowStyles.Add(new RowStyle(SizeType.Absolute, 30F));
-            this.mainTbl.RowStyles.Add(new RowStyle(SizeType.Absolute, 198F));
-            this.mainTbl.RowStyles.Add(new RowStyle(SizeType.Absolute, 30F));
-            this.mainTbl.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
-            this.mainTbl.RowStyles.Add(new RowStyle(SizeType.Absolute, 10F));
+            this.mainTbl.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 30F));
+            this.mainTbl.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 198F));
+            this.mainTbl.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 30F));
+            this.mainTbl.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.mainTbl.RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Absolute, 10F));
             this.mainTbl.Size = new Size(1397, 849);
             this.mainTbl.TabIndex = 0;
             // 

@@ -60,8 +60,8 @@ namespace LabXpertDmuClient
         {
             base.InitDefaultModel();
 
-            DefaultModel.QCCountInfo.BloodMode = BloodMode.FBC;
-            DefaultModel.QCMaterialInfo.Level = QCMaterialLevel.Normal;
+            DefaultModel.QCCountInfo.BloodMode = Quavito.Hematology.CommonTypes.BloodMode.WholeBlood;
+            DefaultModel.QCMaterialInfo.Level = Quavito.Hematology.CommonTypes.QCMaterialLevel.Normal;
             DefaultModel.QCCountInfo.AnalyzeMode = QCHelper.GetDefaultAnalyzeMode(instrumentQCChannelType);
         }
 

@@ -4,12 +4,13 @@ using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.ClientCommonTypes;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public partial class QCLJSetPanel : QCPanelBase
     {
         private string mqiFilePath;
@@ -48,8 +49,8 @@ namespace LabXpertDmuClient
                 // items from this check.
                 return qcDetailInstrumentInfo != null
                     && (qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BloodRoutine
-                    || qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.Crp
-                    || qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.Immunoassay);
+                    || qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.CRP
+                    || qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BodyFluid);
             }
         }
 
@@ -152,7 +153,7 @@ namespace LabXpertDmuClient
             if (qcDetailInstrumentInfo!=null)
             {
                 QCLJSetBase p = null;
-                if (qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.Crp)
+                if (qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.CRP)
                 {
                     p = new QCLJSetCrp();
                 }
@@ -160,7 +161,7 @@ namespace LabXpertDmuClient
                 {
                     p = new QCLJSetA1c();
                 }
-                else if (qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.Immunoassay
+                else if (qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BodyFluid
                     || qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BloodRoutine )
                 {
                     p = new QCLJSetBloodRoutine();
@@ -230,7 +231,7 @@ namespace LabXpertDmuClient
             QCGraphHelper.InitMenuStyle(lxmParamDisplaySet, QCMenuType.ParamDisplay);
             // Read once, at construction. A later change of permission is not reflected in the
             // menus until a new panel is created.
-            supportSyncQCSetting = ClientServiceOP.Instance.UserService.Validate(AuthCode.SyncQCSetting);
+            supportSyncQCSetting = ClientServiceOP.Instance.UserService.Validate(AuthCode.SyncQcSet);
             lxmSyncQCSet.Enabled = supportSyncQCSetting;
         }
 

@@ -81,8 +81,8 @@ namespace LabXpertDmuClient
         {
             ConfigStoreDictionary store = new ConfigStoreDictionary();
 
-            QCMonthLastUsedItem diffItem = new QCMonthLastUsedItem(InstrumentType.Unknown, string.Empty, new QCMaterialLevel[] { }, InstrumentQCChannelType.Normal);
-            store[fields[0]] = new ConfigNode(ConfigNodeStyle.ArrayType);
+            QCMonthLastUsedItem diffItem = new QCMonthLastUsedItem(InstrumentType.None, string.Empty, new QCMaterialLevel[] { }, InstrumentQCChannelType.BloodRoutine);
+            store[fields[0]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             // The describe node is built from an empty item and gives the shape of each array
             // element.
             store[fields[0]].ArrayDescribeNode = new ConfigNode(ToStoreObject(diffItem));
@@ -121,11 +121,11 @@ namespace LabXpertDmuClient
             }
 
             // The out value is a default item even when parsing fails, so it is never null.
-            lastItem = new QCMonthLastUsedItem(InstrumentType.Unknown, string.Empty, new QCMaterialLevel[] { }, InstrumentQCChannelType.Normal);
+            lastItem = new QCMonthLastUsedItem(InstrumentType.None, string.Empty, new QCMaterialLevel[] { }, InstrumentQCChannelType.BloodRoutine);
 
-            InstrumentType instrument = InstrumentType.Unknown;
+            InstrumentType instrument = InstrumentType.None;
             // An unknown instrument or level name fails the whole load. An unreadable channel type
-            // instead falls back to Normal.
+            // instead falls back to BloodRoutine.
             if (!Enum.TryParse(storeObject[detailfields[0]].ValueNode, out instrument))
             {
                 return false;
@@ -145,7 +145,7 @@ namespace LabXpertDmuClient
                 qcLevel.Add(lastlevel);
             }
 
-            InstrumentQCChannelType qcChannelType = CfgConverter.ToEnum<InstrumentQCChannelType>(storeObject[detailfields[3]].ValueNode, InstrumentQCChannelType.Normal);
+            InstrumentQCChannelType qcChannelType = CfgConverter.ToEnum<InstrumentQCChannelType>(storeObject[detailfields[3]].ValueNode, InstrumentQCChannelType.BloodRoutine);
 
             lastItem = new QCMonthLastUsedItem(instrument, lastParam, qcLevel.ToArray(), qcChannelType);
             return true;
@@ -160,7 +160,7 @@ namespace LabXpertDmuClient
             store[detailfields[0]] = new ConfigNode(item.Instrument.ToString());
             store[detailfields[1]] = new ConfigNode(item.LastParam);
 
-            store[detailfields[2]] = new ConfigNode(ConfigNodeStyle.ArrayType);
+            store[detailfields[2]] = new ConfigNode(ConfigNodeStyle.ArrayStyle);
             store[detailfields[2]].ArrayDescribeNode = new ConfigNode(string.Empty);
             foreach (QCMaterialLevel lastlevel in item.LastLevel)
             {

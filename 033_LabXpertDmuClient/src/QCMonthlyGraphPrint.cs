@@ -32,7 +32,7 @@ namespace LabXpertDmuClient
                 throw new ArgumentNullException("srcIvd");
             }
 
-            InstrumentCategory = srcIvd == null ? InstrumentCategory.Unknown : AnalyzerHelper.GetInstrumentCategoryFromInstrumentType(srcIvd.InstrumentType);
+            InstrumentCategory = srcIvd == null ? InstrumentCategory.UnKnown : (InstrumentCategory)AnalyzerHelper.GetInstrumentCategoryFromInstrumentType(srcIvd.InstrumentType);
             // Only the first generated template name is turned into PrintTemplatePath. If there
             // are no names, the path is left unassigned.
             PrintTemplateNames = this.GenerateTemplateNames();		
@@ -523,7 +523,7 @@ namespace LabXpertDmuClient
             // The serial number is used as the name when the instrument has no name.
             string ivdName = QCHelper.GetPrintInstrumentName(
                 string.IsNullOrEmpty(ivd.Name) ? ivd.SerialNo : ivd.Name,
-                ivd.InstrumentQCChannelType, ivd.InstrumentType);
+                (InstrumentQCChannelType)ivd.InstrumentQCChannelType, ivd.InstrumentType);
             Dictionary<string, string> dataKeyValues = CollectionAdditory.CreateDictionary<string, string>(new object[] {
                 "PRINTID_COMMON_INSTRUMRNT", ivdName,
                 "PRINTID_MACHINE_SERIAL", ivd.SerialNo,

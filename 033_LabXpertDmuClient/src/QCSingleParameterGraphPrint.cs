@@ -105,7 +105,7 @@ namespace LabXpertDmuClient
                 throw new ArgumentNullException("srcGraphCtrl");
             }
 
-            this.InstrumentCategory = srcIvd == null ? InstrumentCategory.Other : AnalyzerHelper.GetInstrumentCategoryFromInstrumentType(srcIvd.InstrumentType);
+            this.InstrumentCategory = srcIvd == null ? InstrumentCategory.UnKnown : (InstrumentCategory)AnalyzerHelper.GetInstrumentCategoryFromInstrumentType(srcIvd.InstrumentType);
 
             // Template names are built before the path is set, and only the first name becomes
             // PrintTemplatePath.
@@ -240,13 +240,13 @@ namespace LabXpertDmuClient
             var v = CollectionAdditory.CreateDictionary(
                "QC_CURVE_TITLE", PrintWorker.Instance.GetReportTitle() + ResManager.GetStrOrId("IDS_QC_SINGLEPARAMGRAPHIC"),
                "IDC_STATIC_QC_LEVEL1", ResManager.GetStrOrId("IDS_LABEL_LEVEL") + tColon,
-               "IDC_STATIC_LJ_SAMPLE_ID", QCHelper.IsSupportQCSampleIDDisplay(ivd.InstrumentQCChannelType) ? ResManager.GetStrOrId("IDS_ LJ_QC_ID") + tColon : string.Empty,
+               "IDC_STATIC_LJ_SAMPLE_ID", QCHelper.IsSupportQCSampleIDDisplay((InstrumentQCChannelType)ivd.InstrumentQCChannelType) ? ResManager.GetStrOrId("IDS_ LJ_QC_ID") + tColon : string.Empty,
                "IDS_PRINT_TIME", ResManager.GetStrOrId("IDS_PRINT_TIME"),
                "IDS_PRINT_INSTRUMRNT", ResManager.GetStrOrId("IDS_SAMPLE_ANALYSIS_INSTRUMENT") + tColon,
                "IDS_MACHINE_SERIAL", ResManager.GetStrOrId("IDS_QC_INSTRUMENT_SERIALNO") + tColon,
                "IDS_QC_ITEM", ResManager.GetStrOrId("IDS_TITLE_PARAMETER") + tColon,
                "IDC_STATIC_LOT_NO1", ResManager.GetStrOrId("IDS_LOT_NO") + tColon,
-               "IDS_QC_SOURCE", QCHelper.IsSupportQCSouce(ivd.InstrumentQCChannelType) ? ResManager.GetStrOrId("IDS_ LJ_QC_CS") + tColon : string.Empty,
+               "IDS_QC_SOURCE", QCHelper.IsSupportQCSouce((InstrumentQCChannelType)ivd.InstrumentQCChannelType) ? ResManager.GetStrOrId("IDS_ LJ_QC_CS") + tColon : string.Empty,
                "IDS_QC_MONTH", ResManager.GetStrOrId("IDS_QC_MONTH") + tColon,
                "IDS_QC_AVAILABILITY_TIMES", ResManager.GetStrOrId("IDS_QC_AVAILABILITY_TIMES") + tColon,
                "IDS_QC_AVG", ResManager.GetStrOrId("IDS_QC_AVG") + tColon,
@@ -286,21 +286,21 @@ namespace LabXpertDmuClient
             string cvStr = cv == null ? string.Empty : (cv.Value.ToString("F1") + "%");
             // The instrument display falls back to the serial number when the name is null or
             // empty.
-            string instrumentToDisp = QCHelper.GetPrintInstrumentName(string.IsNullOrEmpty(ivd.Name) ? ivd.SerialNo : ivd.Name, ivd.InstrumentQCChannelType, ivd.InstrumentType);
+            string instrumentToDisp = QCHelper.GetPrintInstrumentName(string.IsNullOrEmpty(ivd.Name) ? ivd.SerialNo : ivd.Name, (InstrumentQCChannelType)ivd.InstrumentQCChannelType, ivd.InstrumentType);
             string channelStr = string.IsNullOrEmpty(channel) ? string.Empty : channel;
             // The out-of-control text is the errors joined by newlines, then the conclusion on the
             // next line. With no errors the text starts with an empty line. The source is "/" for
-            // GEM5000. Mean and SD use fmt, while CV uses its own format.
+            // H50. Mean and SD use fmt, while CV uses its own format.
             var v = CollectionAdditory.CreateDictionary(
                "PRINTID_COMMON_PRINT_TIME", DateTimeHelper.Now.ToString(),
                "PRINTID_COMMON_INSTRUMRNT", instrumentToDisp,
                "PRINTID_MACHINE_SERIAL", ivd.SerialNo, 
                "PRINTID_QC_ITEM", tParamToDisp,
                "PRINTID_QC_LOT_NO", material == null ? string.Empty : material.LotNo,
-               "PRINTID_QC_SOURCE", (material == null || !QCHelper.IsSupportQCSouce(ivd.InstrumentQCChannelType)) ? string.Empty : (ivd.InstrumentType == InstrumentType.GEM5000 ? "/" : UIHelper.GetQCMaterialSourceStr(material.Source)),
+               "PRINTID_QC_SOURCE", (material == null || !QCHelper.IsSupportQCSouce((InstrumentQCChannelType)ivd.InstrumentQCChannelType)) ? string.Empty : (ivd.InstrumentType == InstrumentType.H50 ? "/" : UIHelper.GetQCMaterialSourceStr(material.Source)),
                "PRINTID_QC_LOSE_CONTROL_REASON", string.Join(tLine, new string[] { string.Join(tLine, lostControlErrors.ToArray()), lostControlConclusion }),
                "PRINTID_QC_QC_LEVEL", material == null ? string.Empty : QCHelper.GetLevelStr(material.Level),
-               "PRINTID_LJ_SAMPLE_ID", (identifier == null || !QCHelper.IsSupportQCSampleIDDisplay(ivd.InstrumentQCChannelType)) ? string.Empty : identifier.SampleID,
+               "PRINTID_LJ_SAMPLE_ID", (identifier == null || !QCHelper.IsSupportQCSampleIDDisplay((InstrumentQCChannelType)ivd.InstrumentQCChannelType)) ? string.Empty : identifier.SampleID,
                "PRINTID_QC_AVAILABILITY_TIMES", count.ToString(),
                "PRINTID_QC_AVG", (result != null && result.Range != null && result.Range.Mean != null) ? result.Range.Mean.Value.ToString(fmt) : string.Empty,
                "PRINTID_QC_SD", (result != null && result.Range != null && result.Range.SD != null) ? result.Range.SD.Value.ToString(fmt) : string.Empty,

@@ -32,7 +32,7 @@ namespace LabXpertDmuClient
         /// <summary>
         /// 获取新的质控点在时间轴上分布的变化信息
         /// </summary>
-        public static Dictionary<CountChannelType, List<string>> GetNewQCPointParticipateData(QCChannelInfo[] channelInfos, SortedSet<DateTime> dateSet, Dictionary<int, Dictionary<CountChannelType, QCPointTag>> newDict)
+        public static Dictionary<CountChannelType, List<string>> GetNewQCPointParticipateData(IList<QCChannelInfo> channelInfos, SortedSet<DateTime> dateSet, Dictionary<int, Dictionary<CountChannelType, QCPointTag>> newDict)
         {
             Dictionary<CountChannelType, List<string>> pointDic = new Dictionary<CountChannelType, List<string>>();
 
@@ -139,13 +139,13 @@ namespace LabXpertDmuClient
         {
             // In font-colour mode the alarm colours apply to the text. Otherwise they apply to the
             // cell background, using lighter shades.
-            Color colorAlaramH = DisplayConfigHelper.Instance.ColorPosition == ColorPosition.FontColor ? Color.Red : Color.FromArgb(247, 221, 185);
-            Color colorAlaramL = DisplayConfigHelper.Instance.ColorPosition == ColorPosition.FontColor ? Color.Blue : Color.FromArgb(211, 228, 237);
+            Color colorAlaramH = DisplayConfigHelper.Instance.ColorPosition == ColorPosition.TextColor ? Color.Red : Color.FromArgb(247, 221, 185);
+            Color colorAlaramL = DisplayConfigHelper.Instance.ColorPosition == ColorPosition.TextColor ? Color.Blue : Color.FromArgb(211, 228, 237);
 
             // No alarm gives Color.Empty, which clears the cell's own colour so the column or grid
             // default shows again.
-            Color resultColor = alarm == HighLowAlaram.HightAlaram ? colorAlaramH : alarm == HighLowAlaram.LowAlaram ? colorAlaramL : Color.Empty;
-            if (DisplayConfigHelper.Instance.ColorPosition == ColorPosition.FontColor)
+            Color resultColor = alarm == HighLowAlaram.High ? colorAlaramH : alarm == HighLowAlaram.Low ? colorAlaramL : Color.Empty;
+            if (DisplayConfigHelper.Instance.ColorPosition == ColorPosition.TextColor)
             {
                 cell.Style.ForeColor = resultColor;
                 cell.Style.SelectionForeColor = resultColor;
@@ -265,7 +265,7 @@ namespace LabXpertDmuClient
             }
         }
 
-        public static void CreateRows(QCDataGridView dgvList, int fixedRowCount, QCChannelInfo[] channelInfos, InstrumentQCChannelType qcChannelType, string analyzeMode)
+        public static void CreateRows(QCDataGridView dgvList, int fixedRowCount, IList<QCChannelInfo> channelInfos, InstrumentQCChannelType qcChannelType, string analyzeMode)
         {
             var dict = ClientServiceOP.Instance.QCManagementService.GetQCDisplayParams(qcChannelType, new string[] { analyzeMode });
             string[] paramNames = null == dict ? null : QCHelper.GetSequenceQCParams(dict);
@@ -389,14 +389,14 @@ namespace LabXpertDmuClient
 
         public static bool CheckLimitIsSD(QCLimitMagnify limitMagnify)
         {
-            return limitMagnify == QCLimitMagnify.SD2Mag || limitMagnify == QCLimitMagnify.SD3Mag;
+            return limitMagnify == QCLimitMagnify.TwoSD || limitMagnify == QCLimitMagnify.ThreeSD;
         }
 
         public static Double? GetDisPlayValue(Double? refValue, Double? limitValue, QCLimitMagnify limitMagnify)
         {
             if (refValue.HasValue && limitValue.HasValue)
             {
-                if (limitMagnify == QCLimitMagnify.CV3Mag || limitMagnify == QCLimitMagnify.CV2Mag)
+                if (limitMagnify == QCLimitMagnify.ThreeCV || limitMagnify == QCLimitMagnify.TwoCV)
                 {
                     // A zero reference shows 0 instead of dividing by zero.
                     if (refValue.Value == 0)
@@ -416,14 +416,14 @@ namespace LabXpertDmuClient
             return limitValue;
         }
 
-        public static void FillRefLimits(QCDataGridView dgvList, int fixedRowCount, Dictionary<CountChannelType, QCParamRefLimit[]> refLimitsDict, SortedSet<DateTime> dateSet, QCLimitMagnify limitMagnify)
+        public static void FillRefLimits(QCDataGridView dgvList, int fixedRowCount, Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamRefLimit>> refLimitsDict, SortedSet<DateTime> dateSet, QCLimitMagnify limitMagnify)
         {
             bool isUsingSD = CheckLimitIsSD(limitMagnify);
             dgvList[2, 0].Value = isUsingSD ? ResManager.GetStrOrId("IDS_QC_LIMIT_ABS") : ResManager.GetStrOrId("IDS_QC_LIMIT_PER");
 
             if (null != refLimitsDict)
             {
-                QCParamRefLimit[] limits = null;
+                IList<QCParamRefLimit> limits = null;
                 int dateCount = dateSet.Count;
                 for (int i = fixedRowCount; i < dgvList.RowCount; i++)
                 {
@@ -431,7 +431,7 @@ namespace LabXpertDmuClient
                     string paramName = (string)dgvList[0, i].Tag;
                     // The channel is derived from the row's display name. Rows whose channel has
                     // no limits are left blank.
-                    CountChannelType channelType = QCHelper.GetChannelType(displayName);
+                    Quavito.Hematology.CommonTypes.CountChannelType channelType = (Quavito.Hematology.CommonTypes.CountChannelType)QCHelper.GetChannelType(displayName);
                     if (refLimitsDict.ContainsKey(channelType))
                     {
                         limits = refLimitsDict[channelType];
@@ -449,7 +449,7 @@ namespace LabXpertDmuClient
                             QCParamRefLimit limit = limits.First(a => a.ParamName == paramName);
                             // The modified highlight is shown only when there is at least one run,
                             // and only if either the reference or the limit was changed.
-                            QCParamRefLimitStatus status = (dateCount > 0 && (QCParamRefLimitStatus.Modified == limit.RefStatus || QCParamRefLimitStatus.Modified == limit.LimitStatus)) ? QCParamRefLimitStatus.Modified : QCParamRefLimitStatus.Original;
+                            QCParamRefLimitStatus status = (dateCount > 0 && (QCParamRefLimitStatus.Modified == limit.RefStatus || QCParamRefLimitStatus.Modified == limit.LimitStatus)) ? QCParamRefLimitStatus.Modified : QCParamRefLimitStatus.None;
                             string formatString = ParamResultHelper.GetResultFormat(limit.ParamName, limit.Unit, 0);
                             dgvList[1, i].Value = limit.RefValue.HasValue ? (string.IsNullOrEmpty(formatString) ? limit.RefValue.Value.ToString() : limit.RefValue.Value.ToString(formatString, System.Globalization.CultureInfo.CurrentCulture)) : string.Empty;
                             SetRefLimitCellStyle(dgvList[1, i], status);
@@ -470,28 +470,28 @@ namespace LabXpertDmuClient
 
         public static InstrumentQCChannelType GetCurQcChannelType(CallanexDGV dgv)
         {
-            // Undefined is returned whenever there is no current row or its Tag is not a
+            // None is returned whenever there is no current row or its Tag is not a
             // QCBatchSummary.
             if (null == dgv || dgv.RowCount <= 0 || null == dgv.CurrentCell)
             {
-                return InstrumentQCChannelType.Undefined;
+                return InstrumentQCChannelType.None;
             }
             int curCellRowIndex = dgv.CurrentCell.RowIndex;
             if (curCellRowIndex < 0 || curCellRowIndex >= dgv.RowCount)
             {
-                return InstrumentQCChannelType.Undefined;
+                return InstrumentQCChannelType.None;
             }
             object oTemp = dgv.Rows[curCellRowIndex].Tag;
             if (oTemp == null)
             {
-                return InstrumentQCChannelType.Undefined;
+                return InstrumentQCChannelType.None;
             }
             QCBatchSummary summary = oTemp as QCBatchSummary;
             if (null == summary)
             {
-                return InstrumentQCChannelType.Undefined;
+                return InstrumentQCChannelType.None;
             }
-            return summary.QCChannelType;
+            return (InstrumentQCChannelType)summary.QCChannelType;
         }
 
         public static string GetCurQCAnalyzeMode(CallanexDGV dgv)
@@ -520,7 +520,7 @@ namespace LabXpertDmuClient
             return summary.QCCountInfo.AnalyzeMode;
         }
 
-        public static void FillData(QCDataGridView dgvList, int fixedRowCount, int fixedColCount, QCChannelInfo[] channelInfos, Dictionary<CountChannelType, QCParamRefLimit[]> refLimitsDict, SortedSet<DateTime> dateSet, DateTime validDate, bool hasOperator, InstrumentQCChannelType qcChannelType, string analyseMode, bool isQCFileInUse)
+        public static void FillData(QCDataGridView dgvList, int fixedRowCount, int fixedColCount, IList<QCChannelInfo> channelInfos, Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamRefLimit>> refLimitsDict, SortedSet<DateTime> dateSet, DateTime validDate, bool hasOperator, InstrumentQCChannelType qcChannelType, string analyseMode, bool isQCFileInUse)
         {
             // Nothing is filled unless the QC file is in use, matching CreateFarAlignColumns,
             // which creates no data columns otherwise.
@@ -550,7 +550,7 @@ namespace LabXpertDmuClient
                     // and GetChoosePoints read it back. A channel with no point at this time has
                     // no entry.
                     dgvList.Columns[fixedColCount + i].Tag = pointDatas;
-                    for (int j = 0; j < channelInfos.Length; j++)
+                    for (int j = 0; j < channelInfos.Count; j++)
                     {
                         QCChannelInfo channelInfo = channelInfos[j];
                         if (null != channelInfo.TestPoints)
@@ -558,7 +558,7 @@ namespace LabXpertDmuClient
                             if (channelInfo.TestPoints.Count(a => a.Time == time) > 0)
                             {
                                 QCPointInfo pointInfo = channelInfo.TestPoints.First(a => a.Time == time);
-                                pointDatas[channelInfo.Type] = new QCPointTag(pointInfo.Identifier, pointInfo.Show);
+                                pointDatas[(CountChannelType)channelInfo.Type] = new QCPointTag(pointInfo.Identifier, pointInfo.Show);
                                 if (hasOperator)
                                 {
                                     // One operator row is shared by all channels. When several
@@ -585,7 +585,7 @@ namespace LabXpertDmuClient
             return formattingSpecification;
         }
 
-        private static void FillOneChannelOnePoint(QCDataGridView dgvList, SampleFormattingSpecification formattingSpecification, QCPointInfo pointInfo, QCParamRefLimit[] refLimits, int startRowIndex, int endRowIndex, int colIndex)
+        private static void FillOneChannelOnePoint(QCDataGridView dgvList, SampleFormattingSpecification formattingSpecification, QCPointInfo pointInfo, IList<QCParamRefLimit> refLimits, int startRowIndex, int endRowIndex, int colIndex)
         {
             // endRowIndex is exclusive. Parameters without a result at this point leave their cell
             // untouched.
@@ -651,7 +651,7 @@ namespace LabXpertDmuClient
             return counts;
         }
 
-        private static Dictionary<int, Dictionary<CountChannelType, QCPointTag>> GetQCPointParticipateState(QCChannelInfo[] channelInfos, SortedSet<DateTime> dateSet)
+        private static Dictionary<int, Dictionary<CountChannelType, QCPointTag>> GetQCPointParticipateState(IList<QCChannelInfo> channelInfos, SortedSet<DateTime> dateSet)
         {
             Dictionary<int, Dictionary<CountChannelType, QCPointTag>> stateArr = new Dictionary<int, Dictionary<CountChannelType, QCPointTag>>();
             if (null != channelInfos)
@@ -664,7 +664,7 @@ namespace LabXpertDmuClient
                 {
                     DateTime time = dateSet.ElementAt(i);
                     dict = new Dictionary<CountChannelType, QCPointTag>();
-                    for (int j = 0; j < channelInfos.Length; j++)
+                    for (int j = 0; j < channelInfos.Count; j++)
                     {
 						QCChannelInfo channelInfo = channelInfos[j];
                         if (null != channelInfo.TestPoints)
@@ -672,7 +672,7 @@ namespace LabXpertDmuClient
                             if (channelInfo.TestPoints.Count(a => a.Time == time) > 0)
                             {
                                 QCPointInfo pointInfo = channelInfo.TestPoints.First(a => a.Time == time);
-                                dict[channelInfo.Type] = new QCPointTag(pointInfo.Identifier, pointInfo.Show);
+                                dict[(CountChannelType)channelInfo.Type] = new QCPointTag(pointInfo.Identifier, pointInfo.Show);
                             }                           
                         }
 					}

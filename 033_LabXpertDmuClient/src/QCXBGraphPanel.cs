@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
+using Quavito.Hematology.Applications;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
@@ -116,7 +117,7 @@ namespace LabXpertDmuClient
             {
                 // The channel is always WBChannel here, whatever instrumentQCChannelType holds.
                 QCGraphHelper.RefreshGraph(multiQCTrend, QCType.XB, XBMultiQCViewModel.Instance.Data.QCSetInfo.Identifier,
-                    InstrumentQCChannelType.WBChannel, string.Empty, true);
+                    InstrumentQCChannelType.BloodRoutine, string.Empty, true);
             }
             else
             {
@@ -227,7 +228,7 @@ namespace LabXpertDmuClient
                 return ret;
             }
 
-            QCChannelInfo[] channelInfoList = XBMultiQCViewModel.Instance.Data.ChannelInfo;
+            QCChannelInfo[] channelInfoList = XBMultiQCViewModel.Instance.Data.ChannelInfo.ToArray();
             // Each channel gives at most its first point whose time equals the focused date.
             // Dictionary.Add throws if two channel entries share the same Type.
             foreach (QCChannelInfo item in channelInfoList)
@@ -244,7 +245,7 @@ namespace LabXpertDmuClient
                         continue;
                     }
 
-                    ret.Add(item.Type, new string[] { point.Identifier });
+                    ret.Add((CountChannelType)item.Type, new string[] { point.Identifier });
 
                     break;
                 }

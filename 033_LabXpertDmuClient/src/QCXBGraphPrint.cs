@@ -55,9 +55,9 @@ namespace LabXpertDmuClient
                 throw new ArgumentNullException("srcGraphCtrl");
             }
 
-            // The category is always Blood. The template file is fixed and does not depend on the
+            // The category is always BloodCell. The template file is fixed and does not depend on the
             // paper setting.
-            this.InstrumentCategory = InstrumentCategory.Blood;
+            this.InstrumentCategory = InstrumentCategory.BloodCell;
 
             PrintTemplatePath = GenerateTemplatePath("XBQcGraph.xml");
 
@@ -134,7 +134,7 @@ namespace LabXpertDmuClient
         private void LoadLabels(PrintFun fun)
         {
             string tColon = ResManager.GetStrOrId("IDS_COLON");
-            var v = CollectionAdditory.CreateDictionary(
+            var v = CollectionAdditory.CreateDictionary<string, string>(
                 "QC_CURVE_TITLE", PrintWorker.Instance.GetReportTitle() + ResManager.GetStrOrId("IDS_PRINT_XB_QC_GRAPH"),
                 "IDC_STATIC_SETTER1", ResManager.GetStrOrId("IDS_STATIC_SETTER") + tColon,
                 "IDS_DATE_RANGE", ResManager.GetStrOrId("IDS_QC_DATE_RANGE") + tColon,
@@ -160,7 +160,7 @@ namespace LabXpertDmuClient
             }
 
             // The date range uses the current culture's short date, joined by "---".
-            var v = CollectionAdditory.CreateDictionary(
+            var v = CollectionAdditory.CreateDictionary<string, string>(
                 "PRINTID_QC_SETTER", xb.InputPerson,
                 "PRINTID_SAMPLEINFO_DATERANGE", start.ToShortDateString() + "---" + end.ToShortDateString(),
                 "PRINTID_COMMON_PRINT_TIME", DateTimeHelper.Now.ToString());

@@ -5,10 +5,11 @@ using Quavito.Hematology.CustomControls;
 using System.Windows.Forms;
 using Quavito.Hematology.Utility;
 using Quavito.Hematology.PublicControls;
-using Quavito.Hematology.LabXpertServices;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
 	public partial class QCXBListPanel : QCPanelBase
 	{
 		private const int FixedRowCount = 3;
@@ -314,27 +315,27 @@ namespace LabXpertDmuClient
 			}
 			QCTableHelper.CreateFarAlignColumns(dgvList, FixedRowCount, FixedColCount, XBMultiQCViewModel.Instance.SortedDateSet, true);
 			QCTableHelper.CreateRows(dgvList, FixedRowCount, XBMultiQCViewModel.Instance.Data == null ? null : XBMultiQCViewModel.Instance.Data.ChannelInfo,
-				InstrumentQCChannelType.XBCHN, string.Empty);
+				InstrumentQCChannelType.BloodRoutine, string.Empty);
 			this.FillResult();
 		}
 
 		private void FillResult()
 		{
-			Dictionary<CountChannelType, QCParamRefLimit[]> dictionary = null;
+			Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamRefLimit>> dictionary = null;
 			var magnify = ClientServiceOP.Instance.QCManagementService.GetQCLimitMagnify();
 			if (XBMultiQCViewModel.Instance.Data != null &&
 				XBMultiQCViewModel.Instance.Data.QCSetInfo != null &&
 				XBMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits != null)
 			{
-				// All reference limits of the set go under the single key WBC_PLT.
-				dictionary = new Dictionary<CountChannelType, QCParamRefLimit[]>
+				// All reference limits of the set go under the single key Default.
+				dictionary = new Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamRefLimit>>
 					{
-						{CountChannelType.WBC_PLT, XBMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits}
+						{Quavito.Hematology.CommonTypes.CountChannelType.Default, XBMultiQCViewModel.Instance.Data.QCSetInfo.RefLimits}
 					};
 			}
             QCTableHelper.FillRefLimits(dgvList, FixedRowCount, dictionary, XBMultiQCViewModel.Instance.SortedDateSet, magnify);
 			{
-				QCChannelInfo[] channelInfo = null;
+				IList<QCChannelInfo> channelInfo = null;
 				if (XBMultiQCViewModel.Instance.Data != null &&
 					XBMultiQCViewModel.Instance.Data.ChannelInfo != null &&
 					XBMultiQCViewModel.Instance.Data.ChannelInfo.Count > 0)
@@ -342,7 +343,7 @@ namespace LabXpertDmuClient
 					channelInfo = XBMultiQCViewModel.Instance.Data.ChannelInfo;
 				}
                 QCTableHelper.FillData(dgvList, FixedRowCount, FixedColCount, channelInfo, dictionary, XBMultiQCViewModel.Instance.SortedDateSet,
-					DateTime.MaxValue, false, InstrumentQCChannelType.XBCHN, string.Empty, true);
+					DateTime.MaxValue, false, InstrumentQCChannelType.BloodRoutine, string.Empty, true);
 			}
 
 		}

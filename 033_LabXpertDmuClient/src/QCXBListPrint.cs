@@ -8,6 +8,7 @@ using PrintPlatform.DrawObjs;
 using PrintPlatform.PrintFun;
 
 using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
@@ -27,8 +28,8 @@ namespace LabXpertDmuClient
                 throw new ArgumentNullException("srcModel");
             }
 
-            this.InstrumentCategory = InstrumentCategory.Blood;
-            ConfigProvider.ReadConfig<EnvironmentConfig>();
+            this.InstrumentCategory = InstrumentCategory.BloodCell;
+            ConfigProvider.ReadConfig<Quavito.Hematology.ClientCommonTypes.EnvironmentConfig>();
             PrintTemplatePath = GenerateTemplatePath("XBQcList.xml");
 
             this.model = srcModel;
@@ -112,7 +113,7 @@ namespace LabXpertDmuClient
             int row = 0;
             // Only the CD-mode blood parameters are listed. If the service returns null, no
             // parameter rows or point columns are printed.
-            var cdParamsDict = ClientServiceOP.Instance.QCManagementService.GetQCDisplayParams(InstrumentQCChannelType.Instrument_Blood, new string[] { DictionaryServiceOP.AnalyzeModeWords.CD });
+            var cdParamsDict = ClientServiceOP.Instance.QCManagementService.GetQCDisplayParams(InstrumentQCChannelType.BloodRoutine, new string[] { DictionaryServiceOP.AnalyzeModeWords.CD });
             var cdParams = cdParamsDict == null ? null : QCHelper.GetSequenceQCParams(cdParamsDict);
             SampleFormattingSpecification tableFormat = QCTableHelper.GetSampleFormattingSpecification();
 
@@ -148,7 +149,7 @@ namespace LabXpertDmuClient
             // 1.
             int tableRow = 3;
             // Only the points of the first channel are printed.
-            QCPointInfo[] points = model.ChannelInfo[0].TestPoints;
+            QCPointInfo[] points = model.ChannelInfo[0].TestPoints.ToArray();
             foreach (QCPointInfo p in points)
             {
                 // Points outside start..end (inclusive) are skipped. They use up neither a column
@@ -172,7 +173,7 @@ namespace LabXpertDmuClient
                     var paramResult = p.ParamResults.FirstOrDefault((par) => par.Name == mode);
                     if (paramResult != null)
                     {
-                        HighLowAlaram tHighLow = HighLowAlaram.NotAlaram;
+                        HighLowAlaram tHighLow = HighLowAlaram.None;
                         strValue = ParamResultHelper.GetDispValue(tableFormat, refLimits, paramResult, out tHighLow);
                         strValue = QCHelper.FormatQCResultStr(strValue, false);                        
                     }

@@ -534,7 +534,7 @@ namespace LabXpertDmuClient
                 rackId = sampleModel.ViewModel.LatestTubePosition.RackID.ToString();
             }
             //是否提示缓存样本架
-            bool cacheHelpFlag = reviseItems.RemainTestItems.Length > 0 && sampleModel.HasRackCacheBlock();
+            bool cacheHelpFlag = reviseItems.RemainTestItems.Count > 0 && sampleModel.HasRackCacheBlock();
             lblStatus.Text = UIHelper.GetReviseHelpInfo(reviseTestItemsResult, rackId, cacheHelpFlag);
 
             // When the cache hint applies, the form stays open so the status message can be read.

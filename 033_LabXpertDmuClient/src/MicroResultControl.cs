@@ -62,7 +62,7 @@ namespace LabXpertDmuClient
             // Only the first model decides the tick, so paramObjs must not be empty. A null first
             // entry gives an unticked box.
             ParamModel pmd = paramObjs[0];
-            if (pmd != null && ((pmd.Status & ParamObjectStatus.BySmearCheck) == ParamObjectStatus.BySmearCheck))
+            if (pmd != null && ((pmd.Status & ParamObjectStatus.ReView) == ParamObjectStatus.ReView))
                 row.Cells[ColSelected].Value = true;
             else
                 row.Cells[ColSelected].Value = false;
@@ -119,19 +119,19 @@ namespace LabXpertDmuClient
                         ReportResultParamViewModel resultModel = resultDgv[ColResult, e.RowIndex].Tag as ReportResultParamViewModel;
                         // Only the smear-check bit is set or cleared; the other status bits are
                         // kept.
-                        if ((resultModel.ParamModel.Status & ParamObjectStatus.BySmearCheck) == ParamObjectStatus.BySmearCheck)
+                        if ((resultModel.ParamModel.Status & ParamObjectStatus.ReView) == ParamObjectStatus.ReView)
                         {
                             if (!isCheck)
-                                resultModel.ParamModel.Status = resultModel.ParamModel.Status & (~ParamObjectStatus.BySmearCheck);
+                                resultModel.ParamModel.Status = resultModel.ParamModel.Status & (~ParamObjectStatus.ReView);
                         }
                         else
                         {
                             if (isCheck)
-                                resultModel.ParamModel.Status = resultModel.ParamModel.Status | ParamObjectStatus.BySmearCheck;
+                                resultModel.ParamModel.Status = resultModel.ParamModel.Status | ParamObjectStatus.ReView;
                         }
 
                         DataGridViewRow row = cell.OwningRow;
-                        ((DataGridViewResultCell)row.Cells[ColResult]).IsDrawFlag = (resultModel.ParamModel.Status & ParamObjectStatus.BySmearCheck) == ParamObjectStatus.BySmearCheck;
+                        ((DataGridViewResultCell)row.Cells[ColResult]).IsDrawFlag = (resultModel.ParamModel.Status & ParamObjectStatus.ReView) == ParamObjectStatus.ReView;
                         row.DataGridView.InvalidateCell(row.Cells[ColResult]);
                     }
                 }

@@ -555,7 +555,7 @@ namespace LabXpertDmuClient
                 {
                     // The display text is mapped back to the parameter key through strToNameDic. A
                     // row with no value gives a null Result.
-                    ParamModel pm = new ParamModel()
+                    ParamModel pm = new ParamModel(new ParamObject())
                     {
                         Name = strToNameDic[row.Cells[colName.Index].Value.ToString()],
                         Result = row.Cells[colValue.Index].Value == null ? null : (Object)Double.Parse(row.Cells[colValue.Index].Value.ToString())

@@ -114,7 +114,7 @@ namespace LabXpertDmuClient
             if (ClientServiceOP.Instance.LisManagerService.SupportSerialNo)
             {
                 var rackFlowNos = ClientServiceOP.Instance.SampleManagerService.QueryRackFlowNos(sampleId);
-                if (rackFlowNos != null && rackFlowNos.FlowNoInfos != null && rackFlowNos.FlowNoInfos.Length > 0)
+                if (rackFlowNos != null && rackFlowNos.FlowNoInfos != null && rackFlowNos.FlowNoInfos.Count > 0)
                 {
                     h += 145;
                     this.rackFlowNosControl.SetData(sampleId, rackFlowNos);

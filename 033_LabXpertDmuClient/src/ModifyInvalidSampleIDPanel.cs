@@ -581,7 +581,7 @@ namespace LabXpertDmuClient
                         }
 
                         // 比较试管位置，决定是否是『相同样本』
-                        if (findModelSucceed && model.TubePosition.IsSameTube(sample.TubePosition))
+                        if (findModelSucceed && UIHelper.IsSameTube(model.TubePosition, sample.TubePosition))
                         {
                             bool modifyRres = sample.Modify(modifiedID, false);
                             if (modifyRres)
@@ -777,7 +777,7 @@ namespace LabXpertDmuClient
             if (ClientServiceOP.Instance.LisManagerService.SupportSerialNo)
             {
                 RackFlowNos rackFlowNos = ClientServiceOP.Instance.SampleManagerService.QueryRackFlowNos(identifier);
-                if (rackFlowNos != null && rackFlowNos.FlowNoInfos != null && rackFlowNos.FlowNoInfos.Length > 0)
+                if (rackFlowNos != null && rackFlowNos.FlowNoInfos != null && rackFlowNos.FlowNoInfos.Count > 0)
                 {
                     this.flowNosDropDown.SetData(identifier, rackFlowNos);
                     // The dropdown opens at the row's top right. For a row scrolled out of view

@@ -222,7 +222,7 @@ namespace LabXpertDmuClient
             this.lxmModifySampleID.SepLineColor = System.Drawing.Color.FromArgb(203, 205, 204);
             this.lxmModifySampleID.SeprateLineStyle = LabXpertMenuItem.SepLineStyle.None;
             this.lxmModifySampleID.Size = new System.Drawing.Size(215, 38);
-            this.lxmModifySampleID.Style = global::Quavito.Hematology.PublicControls.MenuItemStyle.Slope;
+            this.lxmModifySampleID.Style = global::LabXpertDmuClient.MenuItemStyle.Slope;
             this.lxmModifySampleID.TabIndex = 14;
             this.lxmModifySampleID.Text = "修改样本编号";
             this.lxmModifySampleID.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -258,7 +258,7 @@ namespace LabXpertDmuClient
             this.lxmHistories.SepLineColor = System.Drawing.Color.FromArgb(203, 205, 204);
             this.lxmHistories.SeprateLineStyle = LabXpertMenuItem.SepLineStyle.None;
             this.lxmHistories.Size = new System.Drawing.Size(180, 38);
-            this.lxmHistories.Style = global::Quavito.Hematology.PublicControls.MenuItemStyle.Slope;
+            this.lxmHistories.Style = global::LabXpertDmuClient.MenuItemStyle.Slope;
             this.lxmHistories.TabIndex = 18;
             this.lxmHistories.Text = "修改记录";
             this.lxmHistories.TextAlign = System.Drawing.ContentAlignment.MiddleRight;

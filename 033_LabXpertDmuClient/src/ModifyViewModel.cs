@@ -178,7 +178,7 @@ namespace LabXpertDmuClient
                     return false;
                 }
 
-                return this.newSampleID == other.newSampleID && this.position.IsSameTube(other.position);
+                return this.newSampleID == other.newSampleID && UIHelper.IsSameTube(this.position, other.position);
             }
 
             public override bool Equals(object obj)

@@ -262,7 +262,7 @@ namespace LabXpertDmuClient
                 {
                     // 结果项最终保存值需要转换
                     object select = row.Cells[this.colResultName].Value == null ? string.Empty : row.Cells[this.colResultName].Value;
-                    currMorphologyCheckResult.Add(new ParamModel()
+                    currMorphologyCheckResult.Add(new ParamModel(new Quavito.Hematology.CommonTypes.ParamObject())
                     {
                         Name = row.Cells[this.colParamName].Value.ToString(),
                         Result = select

@@ -132,7 +132,7 @@ namespace LabXpertDmuClient
 					return (Quavito.Hematology.LabXpertServices.ColorPosition)this.userDisplayConfig.ColorPosition;
 				}
 				// Default before the first sync.
-				return ColorPosition.Font;
+				return ColorPosition.TextColor;
 			}
 		}
 
@@ -337,8 +337,8 @@ namespace LabXpertDmuClient
         {
             var catName = string.Empty;
             var fileName = ResManager.GetStrOrId("IDS_SET_COLOR_SETTING");
-            // Only FontAndBackground logs text -> background; every other value logs the reverse.
-            if (colorPos == ColorPosition.FontAndBackground)
+            // Only BkgdColor logs text -> background; every other value logs the reverse.
+            if (colorPos == ColorPosition.BkgdColor)
             {
                 catName = ResManager.GetStrOrId("IDS_SET_TEXT_COLOR_POSITION") + "->" +ResManager.GetStrOrId("IDS_SET_BACKGROUD_COLOR");
             }

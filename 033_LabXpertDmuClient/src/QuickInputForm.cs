@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using Quavito.Hematology.Applications;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
+
     /// <summary>
     /// Lists the remark shortcuts; OK or a double click returns the chosen text in SelectedData.
     /// </summary>

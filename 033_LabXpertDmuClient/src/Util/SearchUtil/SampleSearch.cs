@@ -159,20 +159,19 @@ namespace LabXpertDmuClient.Util.SearchUtil
                 }
                 else
                 {
-                    // The first page seeds a collection with empty arrays, so MergerArray never
-                    // receives a null array. Only General ids are accumulated; the other id groups
-                    // keep these empty arrays.
+                    // The first page seeds a collection with empty lists, so MergerArray never
+                    // receives a null list. Only General ids are accumulated; the other id groups
+                    // keep these empty lists.
                     sc = new SampleCollectionModel()
                     {
-                        ExtensionData = null,
                         CurSampleId = "",
-                        KeyIdsByRackCache = new List<RackCacheDisplayModel>().ToArray(),
-                        SampleKeyIds = new GroupIdsModel()
+                        KeyIdsByRackCache = new List<RackCacheDisplayModel>(),
+                        SampleKeyIds = new GroupIdsModel(new Quavito.Hematology.CoreDomains.SampleSummaryGroup())
                         {
-                            General = new List<string>().ToArray(),
-                            Danger = new List<string>().ToArray(),
-                            TATAlarm = new List<string>().ToArray(),
-                            TATWarning = new List<string>().ToArray()
+                            General = new List<string>(),
+                            Danger = new List<string>(),
+                            TATAlarm = new List<string>(),
+                            TATWarning = new List<string>()
 
                         }
                     };
@@ -199,12 +198,12 @@ namespace LabXpertDmuClient.Util.SearchUtil
         /// <param name="first"></param>
         /// <param name="second"></param>
         /// <returns></returns>
-        private string[] MergerArray(string[] first, string[] second)
+        private List<string> MergerArray(List<string> first, List<string> second)
         {
             // Keeps order and duplicates: ["a","b"] merged with ["b","c"] gives ["a","b","b","c"].
-            string[] all = new string[first.Length + second.Length];
-            first.CopyTo(all, 0);
-            second.CopyTo(all, first.Length);
+            List<string> all = new List<string>(first.Count + second.Count);
+            all.AddRange(first);
+            all.AddRange(second);
             return all;
         }
     }

@@ -32,7 +32,7 @@ namespace LabXpertDmuClient.CustomControls.NavigationBarControl
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             this.menuItemsPanel = new System.Windows.Forms.FlowLayoutPanel();
             this.scrollUpButton = new LabXpertDmuClient.CustomControls.NavigationBarControl.NavigationScrollButton();
-            this.navigationBarTitle = new LabXpertDmuClient.CustomControls.NavigationBarControl.CommandMenuItem();
+            this.navigationBarTitle = new LabXpertDmuClient.CommandMenuItem();
             this.scrollDownButton = new LabXpertDmuClient.CustomControls.NavigationBarControl.NavigationScrollButton();
             this.tableLayoutPanel1.SuspendLayout();
             this.SuspendLayout();

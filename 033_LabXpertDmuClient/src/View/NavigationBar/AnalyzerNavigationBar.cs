@@ -178,7 +178,7 @@ namespace LabXpertDmuClient.View.NavigationBar
                 return null;
             }
             NavigationMenuItemBase item = null;
-            if (node.NodeType == AnalyzerNavigationNodeType.Group)
+            if (node.NodeType == AnalyzerNavigationNode.AnalyzerNodeType.Category)
             {
                 NavigationCategoryMenuItem categoryItem = new NavigationCategoryMenuItem();
                 categoryItem.InstrumentCategory = node.InstrumentCategory;

@@ -19,6 +19,22 @@ namespace LabXpertDmuClient
     {
         private IReportOperateTarget reportTarget;
 
+        private bool autoScrollToActiveControl = true;
+
+        /// <summary>
+        /// False keeps the plate where it is when a child control gets the focus.
+        /// </summary>
+        public bool AutoScrollToActiveControl
+        {
+            get { return autoScrollToActiveControl; }
+            set { autoScrollToActiveControl = value; }
+        }
+
+        protected override Point ScrollToControl(Control activeControl)
+        {
+            return autoScrollToActiveControl ? base.ScrollToControl(activeControl) : this.AutoScrollPosition;
+        }
+
         // 记录菜单项和页面容器对应关系
         private Dictionary<TagItemType, LabXpertMenuItem> menuMap = new Dictionary<TagItemType, LabXpertMenuItem>();
 

@@ -350,7 +350,7 @@ namespace Quavito.Hematology.Repositories
                 LogicOptType.And,
                 DBCompareOpt.Equal,
                 identifierFieldInfo,
-                user.UserInfo.UserName);
+                user.UserInfo.Identity);
 
             DBOptService.Delete(handle, sentence, identifierFieldInfo.Table, cmpParams);
 

@@ -342,7 +342,7 @@ namespace LabXpertDmuClient
 
             // Mandatory report rows are filtered against both standard and custom parameters, so
             // custom rows with values are kept.
-            if (ParamUseType.MandatoryReport == type)
+            if (ParamUseType.RePort == type)
             {
                 List<ParamModel> objList = GetTestParams(paramObjectses);
                 List<ParamModel> customParamObjList = GetTestParams(customParamObjects);
@@ -388,7 +388,7 @@ namespace LabXpertDmuClient
             {
                 switch (type)
                 {
-                    case ParamUseType.MandatoryReport:
+                    case ParamUseType.RePort:
                         dispalyParams.AddRange(GetRePortDisplayParams(objList, isHistoryTrend));
                         break;
 
@@ -396,7 +396,7 @@ namespace LabXpertDmuClient
                         dispalyParams.AddRange(GetResearchDisplayParams(objList));
                         break;
 
-                    case ParamUseType.Microscopic:
+                    case ParamUseType.Micro:
                         dispalyParams.AddRange(GetMicroDisplayParams(objList));
                         break;
                 }
@@ -492,17 +492,17 @@ namespace LabXpertDmuClient
 
             // CRP variants and SAA always come first, in this fixed order. Crp, DefaultCrp and Saa
             // are taken whatever their use type; HSCrp and ConCrp only as MandatoryReport.
-            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.Crp).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.MandatoryReport, ReportType.Blcbc)));
+            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.Crp).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.Blcbc)));
 
-            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.DefaultCrp).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.MandatoryReport, ReportType.Blcbc)));
+            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.DefaultCrp).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.Blcbc)));
 
             reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.HSCrp &&
-                                                           p.ParamUseType == ParamUseType.MandatoryReport).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.MandatoryReport, ReportType.Blcbc)));
+                                                           p.ParamUseType == ParamUseType.RePort).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.Blcbc)));
 
             reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.ConCrp &&
-                                                               p.ParamUseType == ParamUseType.MandatoryReport).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.MandatoryReport, ReportType.Blcbc)));
+                                                               p.ParamUseType == ParamUseType.RePort).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.Blcbc)));
 
-            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.Saa).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.MandatoryReport, ReportType.Blcbc)));
+            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.Saa).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.Blcbc)));
 
             List<string> mandatoryOrderParams = DisplayConfigHelper.Instance.BlReportParamsOrder.ToList();
             // The BD order is appended only outside trend view.
@@ -516,16 +516,16 @@ namespace LabXpertDmuClient
             string splitString = "SplitLine";
             foreach (string paramName in mandatoryOrderParams)
             {
-                if (objList.Exists(p => p.Name == paramName && p.ParamUseType == ParamUseType.MandatoryReport))
+                if (objList.Exists(p => p.Name == paramName && p.ParamUseType == ParamUseType.RePort))
                 {
-                    reportDisplayParams.Add(new ParamDisplayDescription(paramName, ParamUseType.MandatoryReport, ReportType.Blcbc));
+                    reportDisplayParams.Add(new ParamDisplayDescription(paramName, ParamUseType.RePort, ReportType.Blcbc));
                 }
                 else if (paramName == splitString && reportDisplayParams.Count > 0)
                 {
                     var displayParam = reportDisplayParams[reportDisplayParams.Count - 1];
                     if (!displayParam.Split)
                     {
-                        reportDisplayParams[reportDisplayParams.Count - 1] = new ParamDisplayDescription(reportDisplayParams[reportDisplayParams.Count - 1].Name, ParamUseType.MandatoryReport, ReportType.Blcbc, true);
+                        reportDisplayParams[reportDisplayParams.Count - 1] = new ParamDisplayDescription(reportDisplayParams[reportDisplayParams.Count - 1].Name, ParamUseType.RePort, ReportType.Blcbc, true);
                     }
                 }
             }
@@ -553,16 +553,16 @@ namespace LabXpertDmuClient
             {
                 // Parameters of either MandatoryReport or Research use type appear here,
                 // relabelled as Microscopic.
-                if (objList.Exists(p => p.Name == paramName && (p.ParamUseType == ParamUseType.MandatoryReport || p.ParamUseType == ParamUseType.Research)))
+                if (objList.Exists(p => p.Name == paramName && (p.ParamUseType == ParamUseType.RePort || p.ParamUseType == ParamUseType.Research)))
                 {
-                    microDisplayParams.Add(new ParamDisplayDescription(paramName, ParamUseType.Microscopic, ReportType.Blcbc));
+                    microDisplayParams.Add(new ParamDisplayDescription(paramName, ParamUseType.Micro, ReportType.Blcbc));
                 }
                 else if (paramName == splitString && microDisplayParams.Count > 0)
                 {
                     var saveParam = microDisplayParams[microDisplayParams.Count - 1];
                     if (!saveParam.Split)
                     {
-                        microDisplayParams[microDisplayParams.Count - 1] = new ParamDisplayDescription(saveParam.Name, ParamUseType.Microscopic, ReportType.Blcbc, true);
+                        microDisplayParams[microDisplayParams.Count - 1] = new ParamDisplayDescription(saveParam.Name, ParamUseType.Micro, ReportType.Blcbc, true);
                     }
                 }
             }
@@ -576,7 +576,7 @@ namespace LabXpertDmuClient
                 {
                     if (!microDisplayParams.Exists(p => p.Name == item.Name))
                     {
-                        microDisplayParams.Add(new ParamDisplayDescription(item.Name, ParamUseType.Microscopic, ReportType.Blcbc));
+                        microDisplayParams.Add(new ParamDisplayDescription(item.Name, ParamUseType.Micro, ReportType.Blcbc));
                     }
                 }
             }
@@ -586,7 +586,7 @@ namespace LabXpertDmuClient
             // the abnormal rows at 11 and 12.
             if (microDisplayParams.Count > abnormalParamCount)
             {
-                microDisplayParams.Insert(abnormalParamCount, new ParamDisplayDescription(ResManager.GetStrOrId("IDS_MICROSCOPIC_ABNORMAL_WBC"), ParamUseType.Microscopic, ReportType.Blcbc, false, true));
+                microDisplayParams.Insert(abnormalParamCount, new ParamDisplayDescription(ResManager.GetStrOrId("IDS_MICROSCOPIC_ABNORMAL_WBC"), ParamUseType.Micro, ReportType.Blcbc, false, true));
             }
 
             return microDisplayParams;

@@ -130,9 +130,9 @@ namespace LabXpertDmuClient
         /// </summary>
         /// <param name="reagents">试剂集合</param>
         /// <param name="type">试剂类型名称</param>
-        private void AddReagents(ReagentObject[] reagents, string type)
+        private void AddReagents(IList<ReagentObject> reagents, string type)
         {
-            // The array must not be null. Unlike AddLJQCRetrospects, there is no guard here.
+            // The list must not be null. Unlike AddLJQCRetrospects, there is no guard here.
             foreach (var reagent in reagents)
             {
                 dgv.Rows.Add(type,
@@ -154,10 +154,10 @@ namespace LabXpertDmuClient
         /// <param name="ljQCRetrospects">内控批号集合，可为空</param>
         /// <param name="type">内控类型名称</param>
         /// <param name="isBlood">true: 表示血液模式质控物来源，false：表示血浆模式</param> 
-        private void AddLJQCRetrospects(LJQCRetrospect[] ljQCRetrospects, string type, bool isBlood = true)
+        private void AddLJQCRetrospects(IList<LJQCRetrospect> ljQCRetrospects, string type, bool isBlood = true)
         {
-            // A null or empty array adds no rows.
-            if (null == ljQCRetrospects || ljQCRetrospects.Length == 0)
+            // A null or empty list adds no rows.
+            if (null == ljQCRetrospects || ljQCRetrospects.Count == 0)
             {
                 return;
             }

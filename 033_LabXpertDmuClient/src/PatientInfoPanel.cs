@@ -282,12 +282,12 @@ namespace LabXpertDmuClient
 
             // CRP and SAA results are read from the CBC report's current test. Only HbA1C has a
             // report of its own.
-            var wbcTest = (sampleModel == null ? null : sampleModel.GetReportCurrentTest(ReportType.CBC));
+            var wbcTest = (sampleModel == null ? null : sampleModel.GetReportCurrentTest(ReportType.BloodRoutine));
             var wbcAnalyseInfo = wbcTest == null ? null : wbcTest.AnalyseInfo;
             var crpAnalyseInfo = wbcTest == null ? null : wbcTest.CrpAnalyseInfo;
             var saaAnalyseInfo = wbcTest == null ? null : wbcTest.SaaAnalyseInfo;
 
-            var hbA1CTest = (sampleModel == null ? null : sampleModel.GetReportCurrentTest(ReportType.HbA1C));
+            var hbA1CTest = (sampleModel == null ? null : sampleModel.GetReportCurrentTest(ReportType.HbA1c));
             var hbA1CAnalyseInfo = hbA1CTest == null ? null : hbA1CTest.AnalyseInfo;
 
 
@@ -375,7 +375,7 @@ namespace LabXpertDmuClient
             {
                 // CBC QC is labelled as body fluid when the test ran in body-fluid mode, otherwise
                 // as blood. Only CBC passes true for the last argument.
-                AddLJQCRetrospects(wbcAnalyseInfo.LJQCRetrospects, wbcAnalyseInfo.BloodMode == BloodMode.BodyfluidSpecimen ? ResManager.GetStrOrId("IDS_ITEMTYPE_BODYFLUID") : ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE"), true);
+                AddLJQCRetrospects(wbcAnalyseInfo.LJQCRetrospects, wbcAnalyseInfo.BloodMode == BloodMode.BodyFluid ? ResManager.GetStrOrId("IDS_ITEMTYPE_BODYFLUID") : ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE"), true);
             }
             if (isCrpLJQCExist)
             {

@@ -126,7 +126,7 @@ namespace LabXpertDmuClient
         /// <returns></returns>
         protected string GenerateTemplatePath(string templateName)
         {
-            EnvironmentConfig generalConfig = ConfigProvider.ReadConfig<EnvironmentConfig>();
+            Quavito.Hematology.ClientCommonTypes.EnvironmentConfig generalConfig = ConfigProvider.ReadConfig<Quavito.Hematology.ClientCommonTypes.EnvironmentConfig>();
 
 
             // Layout is PrintTemplateDir/InstrumentCategory/CurrLanguage/templateName. The
@@ -164,7 +164,7 @@ namespace LabXpertDmuClient
         /// <returns></returns>
         protected string GenerateManufacturerGraphPath()
         {
-            EnvironmentConfig generalConfig = ConfigProvider.ReadConfig<EnvironmentConfig>();
+            Quavito.Hematology.ClientCommonTypes.EnvironmentConfig generalConfig = ConfigProvider.ReadConfig<Quavito.Hematology.ClientCommonTypes.EnvironmentConfig>();
             // Any language other than Chinese uses the English manufacturer image.
             string languagr = (generalConfig.CurrLanguage.ToString() == "Chinese") ? "Chinese" : "English";
             string manufacturerGraphPath = Path.Combine(GenerateHospitalPublicPath(), languagr, "manufacturer.jpg");
@@ -263,7 +263,7 @@ namespace LabXpertDmuClient
         protected static enParamCategoryContain GetParamCategoryContain(ParamModel[] parameters,ItemType itemType , InstrumentType instrumentType)
         {
             enParamCategoryContain paramCategoryContain = enParamCategoryContain.ParamContain_Common;
-            CellSeriesType[] cellTypeArray = { CellSeriesType.WBC, CellSeriesType.RBC, CellSeriesType.PLT, CellSeriesType.PDW };  //遍历参数组包含WBC,RBC,PLT,PDW
+            CellSeriesType[] cellTypeArray = { CellSeriesType.WBC, CellSeriesType.RBC, CellSeriesType.PLT, CellSeriesType.RET };  //遍历参数组包含WBC,RBC,PLT,PDW
             if (parameters != null)
             {
                 List<CellSeriesType> cellTypeList = new List<CellSeriesType>();
@@ -271,7 +271,7 @@ namespace LabXpertDmuClient
                 {
                     // Membership is tested against each series' preprocessing display parameters,
                     // whatever use type the caller later lays out.
-                    string[] processDisplayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new ParamUseType[] { ParamUseType.Preprocessing }, new CellSeriesType[] { cellType }, itemType, TestType.BLOOD, instrumentType);
+                    string[] processDisplayParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new ParamUseType[] { ParamUseType.RePort }, new CellSeriesType[] { cellType }, itemType, TestType.BloodRoutine, instrumentType);
 
                     foreach (ParamModel param in parameters)
                     {
@@ -305,7 +305,7 @@ namespace LabXpertDmuClient
             }
 
             string[] orderprameters = null;
-            if (itemType== ItemType.RBC)
+            if (itemType== ItemType.Blood)
             {
                 List<string> paraOrder = new List<string>();
 
@@ -319,7 +319,7 @@ namespace LabXpertDmuClient
                 }
                 else if (analyzeMode == "CDR")
                 {
-                    cellTypeArray = new CellSeriesType[] { CellSeriesType.WBC, CellSeriesType.RBC, CellSeriesType.PLT, CellSeriesType.PDW };
+                    cellTypeArray = new CellSeriesType[] { CellSeriesType.WBC, CellSeriesType.RBC, CellSeriesType.PLT, CellSeriesType.RET };
                 }
                 else
                 {
@@ -331,17 +331,17 @@ namespace LabXpertDmuClient
                     int nRealParam = 0;
                     List<CellSeriesType> TempCellTyps = new List<CellSeriesType>();
                     // On this instrument type, the RBC slot also lists RETIC parameters.
-                    if (cellTypeArray[j] == CellSeriesType.RBC && instrumentType == InstrumentType.II_VELOCITY)
+                    if (cellTypeArray[j] == CellSeriesType.RBC && instrumentType == InstrumentType.BC60R_VET)
                     {
                         TempCellTyps.Add(CellSeriesType.RBC);
-                        TempCellTyps.Add(CellSeriesType.RETIC);
+                        TempCellTyps.Add(CellSeriesType.RET);
                     }
                     else
                     {
                         TempCellTyps.Add(cellTypeArray[j]);
                     }
                 
-                    orderprameters = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new ParamUseType[] { useType }, TempCellTyps.ToArray(), itemType, TestType.BLOOD, instrumentType);
+                    orderprameters = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(new ParamUseType[] { useType }, TempCellTyps.ToArray(), itemType, TestType.BloodRoutine, instrumentType);
                     foreach (var param in orderParams)
                     {
                        string targetname=orderprameters.FirstOrDefault(n => n == param);
@@ -362,7 +362,7 @@ namespace LabXpertDmuClient
                     // as many slots as it has display parameters. For example, 10 display
                     // parameters with 7 present adds 3 blanks, which keeps later series in fixed
                     // positions.
-                    if (useType == ParamUseType.Preprocessing)
+                    if (useType == ParamUseType.RePort)
                     {
                         for (int i = 0; i < orderprameters.Length - nRealParam; i++)
                         {
@@ -381,7 +381,7 @@ namespace LabXpertDmuClient
                 // An empty name becomes a blank ParamModel that holds a slot on the report.
                 if (item == string.Empty)
                 {
-                    paramModels.Add(new ParamModel());
+                    paramModels.Add(new ParamModel(new ParamObject()));
                 }
                 else
                 {

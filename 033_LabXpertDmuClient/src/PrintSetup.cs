@@ -16,6 +16,8 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using PrintTemplateParam = Quavito.Hematology.CommonTypes.PrintTemplateParam;
+    using ResearchParamAndGraphicsPrintSetInfo = Quavito.Hematology.CommonTypes.ResearchParamAndGraphicsPrintSetInfo;
     public partial class PrintSetup : ModulePanel
     {  
         /// <summary>

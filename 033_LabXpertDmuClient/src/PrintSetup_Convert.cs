@@ -21,6 +21,8 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using PrintTemplateParam = Quavito.Hematology.CommonTypes.PrintTemplateParam;
+    using ResearchParamAndGraphicsPrintSetInfo = Quavito.Hematology.CommonTypes.ResearchParamAndGraphicsPrintSetInfo;
     partial class PrintSetup : ModulePanel
     {
         #region Init Controls
@@ -96,9 +98,9 @@ namespace LabXpertDmuClient
         {
             base.OnEnter();
             bool isSupportBody = DisplayConfigHelper.Instance.SupportBodyFluid;
-            bool isSupportA1c = ClientServiceOP.Instance.ServerConfigService.IsSupportTestType(TestType.A1C);
+            bool isSupportA1c = ClientServiceOP.Instance.ServerConfigService.IsSupportTestType(TestType.HbA1c);
             this.InitCbxItem(isSupportBody, isSupportA1c);
-            var curInstrumentType = InstrumentType.Unknown;
+            var curInstrumentType = InstrumentType.None;
             InstrumentCbxItem currentInstrumentType = (InstrumentCbxItem)this.cbxInstrumentType.SelectedItem;
             if (currentInstrumentType != null)
             {
@@ -351,13 +353,13 @@ namespace LabXpertDmuClient
                 this.cbxItemType.SelectedIndexChanged -= new System.EventHandler(this.OnComboBoxSelectedChanged);
                 this.cbxInstrumentType.SelectedIndexChanged -= new System.EventHandler(this.OnComboBoxInstrumentTypeSelectedChanged);
                 this.cbxCategory.Items.Clear();
-                this.cbxCategory.Items.Add(ResManager.GetStrOrId(AnalyzerHelper.GetInstrumentCategoryIds(InstrumentCategory.Analyzer)));
+                this.cbxCategory.Items.Add(ResManager.GetStrOrId(AnalyzerHelper.GetInstrumentCategoryIds(Quavito.Hematology.CommonTypes.InstrumentCategory.BloodCell)));
                 this.cbxCategory.SelectedIndex = 0;
                 this.cbxInstrumentType.Items.Clear();
                 InstrumentClassInfo[] instrumentClassInfos = ClientServiceOP.Instance.ServerConfigService.GetInstrumentGroup();
                 foreach (InstrumentClassInfo instrumentClassInfo in instrumentClassInfos)
                 {
-                    if (instrumentClassInfo.InstrumentCategory == InstrumentCategory.Analyzer)
+                    if (instrumentClassInfo.InstrumentCategory == Quavito.Hematology.CommonTypes.InstrumentCategory.BloodCell)
                     {
                         // The dictionary is static and outlives the panel. The first NameIDS seen
                         // for a type is kept.
@@ -374,7 +376,7 @@ namespace LabXpertDmuClient
                 // Each entry to the screen starts at the first analyzer. instrumentTypeSelected is
                 // the index the instrument handler reverts to while prompting.
                 this.cbxInstrumentType.SelectedIndex = this.instrumentTypeSelected = 0;
-                InstrumentType curInstrumentType = InstrumentType.Unknown;
+                InstrumentType curInstrumentType = InstrumentType.None;
                 InstrumentCbxItem currentInstrumentType = (InstrumentCbxItem)this.cbxInstrumentType.SelectedItem;
                 if (currentInstrumentType != null)
                 {
@@ -382,7 +384,7 @@ namespace LabXpertDmuClient
                 }
 
                 var bodyParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(
-                    new ParamUseType[] { ParamUseType.Print }, new CellSeriesType[1], ItemType.BodyFluid, TestType.Normal, curInstrumentType);
+                    new ParamUseType[] { ParamUseType.RePort }, new CellSeriesType[1], ItemType.BodyFluid, TestType.BloodRoutine, curInstrumentType);
                 bool isSupportBodyFluid = (bodyParams != null && bodyParams.Length > 0);
                 if (isSupportBodyFluid)
                 {
@@ -466,7 +468,7 @@ namespace LabXpertDmuClient
                 new ReportCbxItem(ResManager.GetStrOrId("IDS_ITEMTYPE_BLOOD"), this.ctrlReportParametersSelection, ItemType.Blood) 
             };
 
-            InstrumentType curInstrumentType = InstrumentType.Unknown;
+            InstrumentType curInstrumentType = InstrumentType.None;
             InstrumentCbxItem currentInstrumentType = (InstrumentCbxItem)this.cbxInstrumentType.SelectedItem;
             if (currentInstrumentType != null)
             {
@@ -474,7 +476,7 @@ namespace LabXpertDmuClient
             }
 
             var bodyParams = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(
-               new ParamUseType[] { ParamUseType.Print }, new CellSeriesType[1], ItemType.BodyFluid, TestType.Normal, curInstrumentType);
+               new ParamUseType[] { ParamUseType.RePort }, new CellSeriesType[1], ItemType.BodyFluid, TestType.BloodRoutine, curInstrumentType);
             bool isSupportBodyFluid = (bodyParams != null && bodyParams.Length > 0);
             if (isSupportBodyFluid)
             {
@@ -626,7 +628,7 @@ namespace LabXpertDmuClient
             string[] c = null;
             try
             {
-                InstrumentType curInstrumentType = InstrumentType.Unknown;
+                InstrumentType curInstrumentType = InstrumentType.None;
                 InstrumentCbxItem currentInstrumentType = (InstrumentCbxItem)this.cbxInstrumentType.SelectedItem;
                 if (currentInstrumentType != null)
                 {
@@ -634,8 +636,8 @@ namespace LabXpertDmuClient
                 }
                 //维护ParameterSelectionControl中的参数
                 a = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(
-                    new ParamUseType[] { ParamUseType.Print }, new CellSeriesType[] 
-                { CellSeriesType.WBC, CellSeriesType.RBC, CellSeriesType.PLT,CellSeriesType.CoagR,CellSeriesType.CoagF}, ItemType.Blood, TestType.Normal, curInstrumentType);               
+                    new ParamUseType[] { ParamUseType.RePort }, new CellSeriesType[] 
+                { CellSeriesType.WBC, CellSeriesType.RBC, CellSeriesType.PLT,CellSeriesType.RET,CellSeriesType.NRBC}, ItemType.Blood, TestType.BloodRoutine, curInstrumentType);               
                 // Except also drops duplicate names from the available list.
                 var unSelectedBLParams = a == null ? new List<string>() : a.Except(this.blParamsOrder).ToList();                
                 var selectedBLPrams = a == null ? new List<string>() : this.blParamsOrder; 
@@ -645,7 +647,7 @@ namespace LabXpertDmuClient
 
 
                 b = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(
-                      new ParamUseType[] { ParamUseType.Print }, new CellSeriesType[1], ItemType.BodyFluid, TestType.Normal, curInstrumentType);               
+                      new ParamUseType[] { ParamUseType.RePort }, new CellSeriesType[1], ItemType.BodyFluid, TestType.BloodRoutine, curInstrumentType);               
                 var unSelectedBDParams = b == null ? new List<string>() : b.Except(this.bdParamsOrder).ToList();
                 var selectedBDPrams = b == null ? new List<string>() :this.bdParamsOrder;
                 var unSelectedAllBDParameters = unSelectedBDParams.Select(n => new ParameterSelectionItem(n)).Cast<ICollectionSelectionControlItem>().ToList();
@@ -653,7 +655,7 @@ namespace LabXpertDmuClient
                 ctrlBodyParameterSelection.SetItems(unSelectedAllBDParameters, selectedAllBDParameters);
 
                 c = ClientServiceOP.Instance.ServerConfigService.GetDisplayParams(
-                     new ParamUseType[] { ParamUseType.Print }, new CellSeriesType[1], default(ItemType), TestType.A1C, curInstrumentType);             
+                     new ParamUseType[] { ParamUseType.RePort }, new CellSeriesType[1], default(ItemType), TestType.HbA1c, curInstrumentType);             
                 var unSelectedA1cParams = c == null ? new List<string>() : c.Except(this.a1cParamsOrder).ToList();
                 var selectedA1cPrams = c == null ? new List<string>() : this.a1cParamsOrder;
                 var unSelectedAllA1cParameters = unSelectedA1cParams.Select(n => new ParameterSelectionItem(n)).Cast<ICollectionSelectionControlItem>().ToList();
@@ -760,7 +762,7 @@ namespace LabXpertDmuClient
                 // Refreshes the three order lists from the selectors before comparing. Save relies
                 // on the lists being current right after this call.
                 this.CollectReportParamOrderData();
-                InstrumentType curInstrumentType = InstrumentType.Unknown;
+                InstrumentType curInstrumentType = InstrumentType.None;
                 InstrumentCbxItem currentInstrumentType = (InstrumentCbxItem)this.cbxInstrumentType.SelectedItem;
                 if (currentInstrumentType != null)
                 {
@@ -770,8 +772,8 @@ namespace LabXpertDmuClient
                 return (!CollectionAdditory.OrderedEquals(blParamsOrder, PrintWorker.Instance.BlReportParamsOrder(curInstrumentType)))
                     || (!CollectionAdditory.OrderedEquals(bdParamsOrder, PrintWorker.Instance.BdReportParamsOrder(curInstrumentType)))
                     || (!CollectionAdditory.OrderedEquals(a1cParamsOrder, PrintWorker.Instance.A1cReportParamsOrder(curInstrumentType)))
-                    || (this.PrintTemplateParamInfo[ItemType.Blood] != PrintWorker.Instance.BloodPrintTemplateParamInfo(curInstrumentType))
-                    || (this.PrintTemplateParamInfo[ItemType.BodyFluid] != PrintWorker.Instance.BodyPrintTemplateParamInfo(curInstrumentType))
+                    || !IsSameTemplateParam(this.PrintTemplateParamInfo[ItemType.Blood], PrintWorker.Instance.BloodPrintTemplateParamInfo(curInstrumentType))
+                    || !IsSameTemplateParam(this.PrintTemplateParamInfo[ItemType.BodyFluid], PrintWorker.Instance.BodyPrintTemplateParamInfo(curInstrumentType))
                     || ((PrintPaper)this.cbxPaper.SelectedItem != PrintWorker.Instance.BloodReportPaper)
                     || this.IsResearchSetInfoChanged()
                     || this.IsFlagPrintOptionsChanged();
@@ -828,14 +830,9 @@ namespace LabXpertDmuClient
         /// <returns></returns>
         private PrintParamFlagsSpecification CollectFlagsPrintOptions()
         {
-            var flags =  new PrintParamFlagsSpecification() {
-                    PrintingCorrectFlag = this.chkCorrectedFlag.Checked,
-                    PrintingDubitableFlag = this.chkDubitableFlag.Checked,
-                    PrintingEditFlag = this.chkEditFlag.Checked,
-                    PrintingHighlowFlag = this.chkHLFlag.Checked,
-                    PrintingOverlimitFlag = this.chkOverLimitFlag.Checked,
-                    PrintingTemperatureFlag = this.chkTempFlag.Checked
-                };
+            var flags =  new PrintParamFlagsSpecification(
+                    this.chkHLFlag.Checked, this.chkTempFlag.Checked, this.chkCorrectedFlag.Checked,
+                    this.chkEditFlag.Checked, this.chkOverLimitFlag.Checked, this.chkDubitableFlag.Checked);
             return flags;
         }
 
@@ -852,14 +849,14 @@ namespace LabXpertDmuClient
                 {
                     return false;
                 }
-                InstrumentType curInstrumentType = InstrumentType.Unknown;
+                InstrumentType curInstrumentType = InstrumentType.None;
                 InstrumentCbxItem currentInstrumentType = (InstrumentCbxItem)this.cbxInstrumentType.SelectedItem;
                 if (currentInstrumentType != null)
                 {
                     curInstrumentType = currentInstrumentType.InstrumentType;
                 }
 
-                return this.curResearchPrintSetInfo != PrintWorker.Instance.ResearchPrintSetInfo(curInstrumentType);
+                return !IsSameResearchSetInfo(this.curResearchPrintSetInfo, PrintWorker.Instance.ResearchPrintSetInfo(curInstrumentType));
             }
             catch (Exception ex)
             {
@@ -869,6 +866,21 @@ namespace LabXpertDmuClient
             }
         }
 
+
+        private static bool IsSameTemplateParam(PrintTemplateParam a, PrintTemplateParam b)
+        {
+            return ReferenceEquals(a, b) || (a != null && b != null && a.HasImage == b.HasImage && a.TotalPages == b.TotalPages
+                && a.PrintTitle == b.PrintTitle && a.HasReportExplain == b.HasReportExplain
+                && a.HasHistoryResult == b.HasHistoryResult && a.AnalyzerDisplay == b.AnalyzerDisplay);
+        }
+
+        private static bool IsSameResearchSetInfo(ResearchParamAndGraphicsPrintSetInfo a, ResearchParamAndGraphicsPrintSetInfo b)
+        {
+            return ReferenceEquals(a, b) || (a != null && b != null && a.IsPrintResearchGraphic == b.IsPrintResearchGraphic
+                && CollectionAdditory.OrderedEquals(a.BlResearchParams, b.BlResearchParams)
+                && CollectionAdditory.OrderedEquals(a.BdResearchParams, b.BdResearchParams)
+                && CollectionAdditory.OrderedEquals(a.A1cParams, b.A1cParams));
+        }
 
         private bool Save()
         {
@@ -882,9 +894,9 @@ namespace LabXpertDmuClient
             if (this.IsUserDisplayConfigChanged())
             {
                 PrintDetails details = new PrintDetails();
-                details.BdReportParams = bdParamsOrder.ToArray();
-                details.BlReportParams = blParamsOrder.ToArray();
-                details.A1cReportParams = a1cParamsOrder.ToArray();
+                details.BdReportParams = bdParamsOrder.ToList();
+                details.BlReportParams = blParamsOrder.ToList();
+                details.A1cReportParams = a1cParamsOrder.ToList();
                 details.BloodPrintTemplateParamInfo = PrintTemplateParamInfo[ItemType.Blood];
                 details.BodyPrintTemplateParamInfo = PrintTemplateParamInfo[ItemType.BodyFluid];
                 details.ResearchPrintSetInfo = this.curResearchPrintSetInfo;
@@ -1526,8 +1538,8 @@ namespace LabXpertDmuClient
             this.supportPrintTemplateParams.Clear();
             var filterCount = Enum.GetValues(typeof(PrintTemplateNameCombineFactor)).Length;
             var filters = new string[filterCount];
-            InstrumentCategory reportInstrumentType = InstrumentCategory.Analyzer;
-            ReportType reportType = ReportType.Blood;
+            InstrumentCategory reportInstrumentType = InstrumentCategory.BloodCell;
+            ReportType reportType = ReportType.BloodRoutine;
             var reportImageDict = SamplePrintTemplateNameCreator.ImageDict;
             filters[0] = reportInstrumentType.ToString();
             filters[1] = reportType.ToString();

@@ -12,6 +12,8 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using PrintTemplateParam = Quavito.Hematology.CommonTypes.PrintTemplateParam;
+    using ResearchParamAndGraphicsPrintSetInfo = Quavito.Hematology.CommonTypes.ResearchParamAndGraphicsPrintSetInfo;
     /// <summary>
     /// 打印组件：负责初始化打印设置，更新打印设置
     /// </summary>
@@ -148,13 +150,13 @@ namespace LabXpertDmuClient
             get
             {
                 // Uses the paper of whichever cached entry enumerates first. Before any sync, it
-                // falls back to Inch4_6.
+                // falls back to A4.
                 if (printDetails != null && printDetails.Count > 0)
                 {
                     return printDetails.Values.First().Paper;
                 }
 
-                return PrintPaper.Inch4_6;
+                return PrintPaper.A4;
             }
         }
 
@@ -167,9 +169,8 @@ namespace LabXpertDmuClient
             {
                 if (kv.Key == instrumentType)
                 {
-                    // Callers get a new object filled through Set, never the cached reference.
-                    PrintTemplateParam data = new PrintTemplateParam();
-                    data.Set(kv.Value.BloodPrintTemplateParamInfo);
+                    // Callers get a new copy, never the cached reference.
+                    PrintTemplateParam data = new PrintTemplateParam(kv.Value.BloodPrintTemplateParamInfo);
                     return data;
                 }
             }
@@ -186,8 +187,7 @@ namespace LabXpertDmuClient
             {
                 if (kv.Key == instrumentType)
                 {
-                    PrintTemplateParam data = new PrintTemplateParam();
-                    data.Set(kv.Value.BodyPrintTemplateParamInfo);
+                    PrintTemplateParam data = new PrintTemplateParam(kv.Value.BodyPrintTemplateParamInfo);
                     return data;
                 }
             }
@@ -211,15 +211,7 @@ namespace LabXpertDmuClient
 
                 // Defaults used until a specification is cached: only the dubitable, edit and
                 // high/low flags print.
-                return new PrintParamFlagsSpecification()
-                {
-                    PrintingCorrectFlag = false,
-                    PrintingDubitableFlag = true,
-                    PrintingEditFlag = true,
-                    PrintingHighlowFlag = true,
-                    PrintingOverlimitFlag = false,
-                    PrintingTemperatureFlag = false
-                };
+                return PrintParamFlagsSpecification.CreateDefaultSpecification();
             }
         }
 
@@ -294,7 +286,7 @@ namespace LabXpertDmuClient
             {
                 // Only blood-analyzer instruments are cached here. The per-instrument overload
                 // below adds any type.
-                if (info.InstrumentCategory == InstrumentCategory.HemaBlood)
+                if (info.InstrumentCategory == Quavito.Hematology.CommonTypes.InstrumentCategory.BloodCell)
                 {
                     // Add throws if the server lists the same instrument twice.
                     printDetails.Add(info.CurInstrument, ClientServiceOP.Instance.PrintManagementService.GetPrintDetails(info.CurInstrument));
@@ -417,9 +409,9 @@ namespace LabXpertDmuClient
             {
                 string reportName = string.Empty;
 
-                var lang = ConfigProvider.ReadConfig<EnvironmentConfig>().CurrLanguage;
+                var lang = ConfigProvider.ReadConfig<Quavito.Hematology.ClientCommonTypes.EnvironmentConfig>().CurrLanguage;
                 // English titles get no trailing space; all other languages get one.
-                if (lang == MRLanguageType.Eng)
+                if (lang == MRLanguageType.English)
                 {
                     return reportName;
                 }
@@ -455,14 +447,14 @@ namespace LabXpertDmuClient
             reportOrderParams = new List<string>();
             researchOrderParams = new List<string>();
 
-            if (reportType == ReportType.Blood)
+            if (reportType == ReportType.BloodRoutine)
             {
-                if (itemType == ItemType.GeneralSample)
+                if (itemType == ItemType.Blood)
                 {
                     reportOrderParams = BlReportParamsOrder(instrumentType);
                     researchOrderParams = ResearchPrintSetInfo(instrumentType).BlResearchParams.ToList();
                 }
-                else if (itemType == ItemType.BodyFluidSample)
+                else if (itemType == ItemType.BodyFluid)
                 {
                     reportOrderParams = BdReportParamsOrder(instrumentType);
                     researchOrderParams = ResearchPrintSetInfo(instrumentType).BdResearchParams.ToList();
@@ -473,7 +465,7 @@ namespace LabXpertDmuClient
                 }
             }
 
-            else if (reportType == ReportType.A1c)
+            else if (reportType == ReportType.HbA1c)
             {
                 // A1c ignores itemType.
                 reportOrderParams = A1cReportParamsOrder(instrumentType);

@@ -151,7 +151,7 @@ namespace LabXpertDmuClient
             // in LoadGraphBasicInfo depend on instrumentInfo's channel type, so the two sources
             // can differ.
             InstrumentQCChannelType targetInstrumentType1 = this.model != null && this.model.QCSetInfo != null
-                && this.model.QCSetInfo.QCInstrumentInfo != null ? this.model.QCSetInfo.QCInstrumentInfo.InstrumentQCChannelType : InstrumentQCChannelType.None;
+                && this.model.QCSetInfo.QCInstrumentInfo != null ? (InstrumentQCChannelType)this.model.QCSetInfo.QCInstrumentInfo.InstrumentQCChannelType : InstrumentQCChannelType.None;
             // An empty string for the QC type or sample ID label hides that label on unsupported
             // channel types, matching the empty values set in LoadGraphBasicInfo.
             Dictionary<string, string> dic1 = new Dictionary<string, string>()
@@ -204,7 +204,7 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            InstrumentQCChannelType targetInstrumentType = instrumentInfo == null ? InstrumentQCChannelType.None : instrumentInfo.InstrumentQCChannelType;
+            InstrumentQCChannelType targetInstrumentType = instrumentInfo == null ? InstrumentQCChannelType.None : (InstrumentQCChannelType)instrumentInfo.InstrumentQCChannelType;
             string instrumentname = string.Empty;
 
             if (instrumentInfo != null)

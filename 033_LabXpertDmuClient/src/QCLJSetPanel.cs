@@ -48,9 +48,9 @@ namespace LabXpertDmuClient
                 // The A1c channels are not listed, so their instruments never get the file load
                 // items from this check.
                 return qcDetailInstrumentInfo != null
-                    && (qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BloodRoutine
-                    || qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.CRP
-                    || qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BodyFluid);
+                    && ((InstrumentQCChannelType)qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BloodRoutine
+                    || (InstrumentQCChannelType)qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.CRP
+                    || (InstrumentQCChannelType)qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BodyFluid);
             }
         }
 
@@ -153,16 +153,16 @@ namespace LabXpertDmuClient
             if (qcDetailInstrumentInfo!=null)
             {
                 QCLJSetBase p = null;
-                if (qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.CRP)
+                if ((InstrumentQCChannelType)qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.CRP)
                 {
                     p = new QCLJSetCrp();
                 }
-                else if (QCHelper.IsA1cQChannel(qcDetailInstrumentInfo.InstrumentQCChannelType))
+                else if (QCHelper.IsA1cQChannel((InstrumentQCChannelType)qcDetailInstrumentInfo.InstrumentQCChannelType))
                 {
                     p = new QCLJSetA1c();
                 }
-                else if (qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BodyFluid
-                    || qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BloodRoutine )
+                else if ((InstrumentQCChannelType)qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BodyFluid
+                    || (InstrumentQCChannelType)qcDetailInstrumentInfo.InstrumentQCChannelType == InstrumentQCChannelType.BloodRoutine )
                 {
                     p = new QCLJSetBloodRoutine();
                 }
@@ -171,7 +171,7 @@ namespace LabXpertDmuClient
                 // then returns null, so every menu command does nothing.
                 if (p != null)
                 {
-                    p.SetSerialNo(qcDetailInstrumentInfo.SerialNo, qcDetailInstrumentInfo.InstrumentQCChannelType, qcDetailInstrumentInfo.InstrumentType);
+                    p.SetSerialNo(qcDetailInstrumentInfo.SerialNo, (InstrumentQCChannelType)qcDetailInstrumentInfo.InstrumentQCChannelType, qcDetailInstrumentInfo.InstrumentType);
                     p.Dock = DockStyle.Fill;
                     p.Parent = panel;
                 }

@@ -30,7 +30,7 @@ namespace LabXpertDmuClient
             get
             {
                 // A null instrumentInfo counts as not CRP, which selects the blood layout.
-                var res = instrumentInfo !=null && instrumentInfo.InstrumentQCChannelType ==InstrumentQCChannelType.CRP;
+                var res = instrumentInfo !=null && (InstrumentQCChannelType)instrumentInfo.InstrumentQCChannelType ==InstrumentQCChannelType.CRP;
                 return res;
             }
         }
@@ -121,7 +121,7 @@ namespace LabXpertDmuClient
             printFun.SetPrintData("PRINTID_QC_QC_LEVEL", QCHelper.GetLevelStr(set.QCMaterialInfo.Level));
             // The constructor rejects a null srcInfo, so this always takes the instrument's own
             // channel type.
-            var type = instrumentInfo == null ? InstrumentQCChannelType.None : instrumentInfo.InstrumentQCChannelType;
+            var type = instrumentInfo == null ? InstrumentQCChannelType.None : (InstrumentQCChannelType)instrumentInfo.InstrumentQCChannelType;
             var isSupportMaterial = QCHelper.IsSupportQCSouce(type);
             printFun.SetPrintData("IDC_STATIC_QC_TYPE", isSupportMaterial ? ResManager.GetStrOrId("IDS_ LJ_QC_CS") + colon : string.Empty);
             // instrumentInfo is dereferenced only when the channel supports a material source.
@@ -206,7 +206,7 @@ namespace LabXpertDmuClient
         private void BloodPrint(QCLJSetModel setting, int headIndex, PrintPlatform.PrintFun.PrintFun printFun)
         {
             int index = 0;
-            var type = instrumentInfo == null ? InstrumentQCChannelType.None : instrumentInfo.InstrumentQCChannelType;
+            var type = instrumentInfo == null ? InstrumentQCChannelType.None : (InstrumentQCChannelType)instrumentInfo.InstrumentQCChannelType;
             var dic = ClientServiceOP.Instance.QCManagementService.GetQCDisplayParams(type, new string[] { setting.QCCountInfo.AnalyzeMode });
 
             string[] displayParams = dic == null ? null : QCHelper.GetSequenceQCParams(dic);
@@ -220,8 +220,8 @@ namespace LabXpertDmuClient
             // The blood layout takes every parameter's limits from the WBC entry only. If that
             // entry is missing, every parameter shows empty reference and limit cells but keeps
             // its row.
-            var reference = setting.RefLimits != null && setting.RefLimits.ContainsKey(CountChannelType.Default)
-                      ? setting.RefLimits[CountChannelType.Default]
+            var reference = setting.RefLimits != null && setting.RefLimits.ContainsKey(Quavito.Hematology.CommonTypes.CountChannelType.Default)
+                      ? setting.RefLimits[Quavito.Hematology.CommonTypes.CountChannelType.Default]
                       : new QCParamRefLimit[0];
 
             foreach (string item in displayParams)
@@ -294,7 +294,7 @@ namespace LabXpertDmuClient
         /// <param name="printFun">喷打</param>
         private void CrpPrint(QCLJSetModel setting, int headIndex, PrintPlatform.PrintFun.PrintFun printFun)
         {
-            var type = instrumentInfo == null ? InstrumentQCChannelType.None : instrumentInfo.InstrumentQCChannelType;
+            var type = instrumentInfo == null ? InstrumentQCChannelType.None : (InstrumentQCChannelType)instrumentInfo.InstrumentQCChannelType;
             var dic = ClientServiceOP.Instance.QCManagementService.GetQCDisplayParams(type, new string[] { setting.QCCountInfo.AnalyzeMode });
 
             string[] displayParams = dic == null ? null : QCHelper.GetSequenceQCParams(dic);

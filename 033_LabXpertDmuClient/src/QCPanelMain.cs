@@ -7,12 +7,13 @@ using System.Linq;
 using System.Windows.Forms;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.ConfigService;
-using Quavito.Hematology.LabXpertServices;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
+    using Quavito.Hematology.LabXpertServices;
     public class QCPanelMain : ModulePanel
     {
         #region 常量
@@ -83,7 +84,7 @@ namespace LabXpertDmuClient
                     return false;
                 }
 
-                return hcp.EQCState && envCfg.CurrLanguage == Quavito.Hematology.Utility.MRLanguageType.CHS;
+                return hcp.EQCState && envCfg.CurrLanguage == Quavito.Hematology.Utility.MRLanguageType.Chinese;
             }
         }
         /// <summary>
@@ -214,16 +215,16 @@ namespace LabXpertDmuClient
         /// </summary>
         private void RefreshQCBatchCollection()
         {
-            QCType qctype = QCType.LevelJ;
+            QCType qctype = QCType.LJ;
             // Any index other than 1, including -1 when nothing is selected, falls back to LevelJ.
             switch (cmbQCType.SelectedIndex)
             {
                 case 0:
-                    qctype = QCType.LevelJ;
+                    qctype = QCType.LJ;
                     break;
 
                 case 1:
-                    qctype = QCType.LevelXB;
+                    qctype = QCType.XB;
                     break;
             }
 
@@ -334,7 +335,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private void InitializeCommandBar()
         {
-            this.commandBar.ScrollStyle = MRCommandBarScrollStyle.EnsureLeftNoRight;
+            this.commandBar.ScrollStyle = MRCommandBarScrollStyle.SingleStep;
             this.commandBar.InitializeScrollerControlsDefault();
         }
         /// <summary>
@@ -495,7 +496,7 @@ namespace LabXpertDmuClient
         /// These are the same values OnInstrumentChanged uses when nothing is selected. With no
         /// instruments the values match, and RefreshQCBatchCollection is skipped.
         /// </summary>
-        private InstrumentInfo lastInstrumentInfo = new InstrumentInfo(string.Empty, string.Empty, InstrumentQCChannelType.Invalid, InstrumentType.BC6800);
+        private InstrumentInfo lastInstrumentInfo = new InstrumentInfo(string.Empty, string.Empty, InstrumentQCChannelType.None, InstrumentType.InternalBC6800);
         /// <summary>
         /// Called when [instrument changed].
         /// </summary>
@@ -505,8 +506,8 @@ namespace LabXpertDmuClient
         {
             InstrumentInfo instrumentInfo = this.cmbInstrument.SelectedItem as InstrumentInfo;
             string serialNo = instrumentInfo == null ? string.Empty : instrumentInfo.SerialNo;
-            InstrumentQCChannelType instrumentQCChannelType = instrumentInfo == null ? InstrumentQCChannelType.Invalid : instrumentInfo.InstrumentQCChannelType;
-            InstrumentType instrumentType = instrumentInfo == null ? InstrumentType.BC6800 : instrumentInfo.InstrumentType;
+            InstrumentQCChannelType instrumentQCChannelType = instrumentInfo == null ? InstrumentQCChannelType.None : instrumentInfo.InstrumentQCChannelType;
+            InstrumentType instrumentType = instrumentInfo == null ? InstrumentType.InternalBC6800 : instrumentInfo.InstrumentType;
             // The service is updated only when the serial number, channel type or instrument type
             // really changes. The name is not compared and is not kept.
             if (serialNo != this.lastInstrumentInfo.SerialNo || instrumentQCChannelType != this.lastInstrumentInfo.InstrumentQCChannelType || instrumentType != this.lastInstrumentInfo.InstrumentType)

@@ -237,7 +237,7 @@ namespace LabXpertDmuClient
             // The channel caption is shown only when a channel is set, so the caption and its
             // value appear or vanish together.
             string tChannelToDisp = string.IsNullOrEmpty(channel) ? string.Empty : ResManager.GetStrOrId("IDS_OPT_GAIN_CAL_CHANNAL") + tColon;
-            var v = CollectionAdditory.CreateDictionary(
+            var v = CollectionAdditory.CreateDictionary<string, string>(
                "QC_CURVE_TITLE", PrintWorker.Instance.GetReportTitle() + ResManager.GetStrOrId("IDS_QC_SINGLEPARAMGRAPHIC"),
                "IDC_STATIC_QC_LEVEL1", ResManager.GetStrOrId("IDS_LABEL_LEVEL") + tColon,
                "IDC_STATIC_LJ_SAMPLE_ID", QCHelper.IsSupportQCSampleIDDisplay((InstrumentQCChannelType)ivd.InstrumentQCChannelType) ? ResManager.GetStrOrId("IDS_ LJ_QC_ID") + tColon : string.Empty,
@@ -291,7 +291,7 @@ namespace LabXpertDmuClient
             // The out-of-control text is the errors joined by newlines, then the conclusion on the
             // next line. With no errors the text starts with an empty line. The source is "/" for
             // H50. Mean and SD use fmt, while CV uses its own format.
-            var v = CollectionAdditory.CreateDictionary(
+            var v = CollectionAdditory.CreateDictionary<string, string>(
                "PRINTID_COMMON_PRINT_TIME", DateTimeHelper.Now.ToString(),
                "PRINTID_COMMON_INSTRUMRNT", instrumentToDisp,
                "PRINTID_MACHINE_SERIAL", ivd.SerialNo, 

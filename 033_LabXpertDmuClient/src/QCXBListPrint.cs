@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Quavito.Hematology.ClientCommonTypes;
@@ -124,7 +125,7 @@ namespace LabXpertDmuClient
 
             // Null RefLimits is treated as empty, so every parameter gets a blank reference and
             // limit.
-            QCParamRefLimit[] refLimits = setting.RefLimits == null ? new QCParamRefLimit[] { } : setting.RefLimits;
+            IList<QCParamRefLimit> refLimits = setting.RefLimits == null ? new QCParamRefLimit[] { } : setting.RefLimits;
             foreach (var item in cdParams)
             {
                 var strRef = string.Empty;

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
@@ -157,7 +158,7 @@ namespace LabXpertDmuClient
             // This table supplies the fallback unit for limit rows and the digit setup on cell
             // entry.
             curParamUnits = ClientServiceOP.Instance.ServerConfigService
-                .GetCurrentParamUnits(AnalyzeModeGroup.WholeBlood);
+                .GetCurrentParamUnits(AnalyzeModeGroup.BloodRoutine);
             // Fresh also stores this model as curModel, including defaults loaded above. Defaults
             // shown on first use therefore count as unchanged, and leaving asks nothing until the
             // user edits.

@@ -1,0 +1,201 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Reflection;
+using System.Xml;
+using System.Collections.Generic;
+using System.Linq;
+using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.ConfigService;
+using Quavito.Hematology.CoreDomains;
+using Quavito.Hematology.Utility;
+using Xunit;
+
+namespace Quavito.Hematology.Tests
+{
+    /// <summary>The server's jobs: its repositories, its applications' rules and the two upgrade programs.</summary>
+    public class ServerTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));
+
+        public ServerTests() { Directory.CreateDirectory(dir); }
+
+        public void Dispose()
+        {
+            SQLiteConnection.ClearAllPools();
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        /// <summary>Runs a program's Main in a domain of its own, as in its own process: the config keeper
+        /// and the loggers it starts initialise once per process. Returns what it wrote to standard error.</summary>
+        private static string RunMain(string assembly, string type, params string[] args)
+        {
+            AppDomain domain = AppDomain.CreateDomain(assembly, null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                var runner = (MainRunner)domain.CreateInstanceAndUnwrap(typeof(MainRunner).Assembly.FullName, typeof(MainRunner).FullName);
+                return runner.Run(assembly, type, args);
+            }
+            finally { AppDomain.Unload(domain); }
+        }
+
+        public sealed class MainRunner : MarshalByRefObject
+        {
+            public string Run(string assembly, string type, string[] args)
+            {
+                var error = new StringWriter();
+                Console.SetError(error);
+                Assembly.Load(assembly).GetType(type)
+                    .GetMethod("Main", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { args });
+                return error.ToString();
+            }
+        }
+
+        /// <summary>The configuration the server starts with, under the test's folder; the units QC results are read in.</summary>
+        private void StartConfig()
+        {
+            ConfigKeeper.Initializes(VersionConfig.ProductIdentity, VersionConfig.ConfigVersion);
+            ConfigKeeper.UserConfigRootPath = Path.Combine(dir, "UserConfig", "Config");
+            ParamService.Init(new CurrentParamUnitConfig(MRLanguageType.English));
+        }
+
+        private static void Execute(string path, string password, params string[] sql)
+        {
+            using (var conn = new SQLiteConnection("Data Source=" + path + ";Password=" + password))
+            {
+                conn.Open();
+                foreach (string text in sql)
+                    using (var cmd = new SQLiteCommand(text, conn)) cmd.ExecuteNonQuery();
+            }
+            SQLiteConnection.ClearAllPools();
+        }
+
+        private static object Scalar(string path, string password, string sql)
+        {
+            using (var conn = new SQLiteConnection("Data Source=" + path + ";Password=" + password))
+            {
+                conn.Open();
+                using (var cmd = new SQLiteCommand(sql, conn)) return cmd.ExecuteScalar();
+            }
+        }
+
+        /// <summary>One LJ batch channel holding one point per WBC result, in test order.</summary>
+        private List<IQCPoint> QcPoints(params double[] wbc)
+        {
+            StartConfig();
+            ILJQCBatch batch = LJQCBatchFactory.Instance.Create(1, new QCInstrumentInfo("SN1"), new List<CountChannelType> { CountChannelType.Default },
+                "tester", true, new QCUserIdentifier("QC1", string.Empty),
+                new QCMaterialInfo("LOT1", DateTime.Today.AddYears(1), QCMaterialLevel.Normal, QCMaterialSource.Other_BR60),
+                new QCCountInfo(), new Dictionary<CountChannelType, IList<QCParamRefLimit>>());
+            for (int i = 0; i < wbc.Length; i++)
+            {
+                var parameters = new Parameters { new ParamObject("WBC", "WBC", wbc[i], wbc[i], wbc[i], "10^9/L", ParamFlag.None, ParamFlag.None, ParamFlag.None, 0, 0) };
+                batch.AddTest(new Dictionary<CountChannelType, QCTestResult> { { CountChannelType.Default, new QCTestResult(new DateTime(2024, 1, 1).AddHours(i), "op", parameters) } });
+            }
+            return batch.Channels[0].SelectPoints();
+        }
+
+        [Fact]
+        public void QualityControl_WestgardRulesMarkPointsOutOfControl()
+        {
+            var range = new QCParamVariableRange("WBC", 10.0, 1.0, "10^9/L");
+            var multirule = new List<QCLostRuleType> { QCLostRuleType.TwoS1, QCLostRuleType.ThreeS1, QCLostRuleType.TwoS2 };
+
+            List<IQCPoint> points = QcPoints(10.2, 12.5, 13.5, 9.8);
+            QCCalculateControlStatusResult result = OutOfControlService.Instance.CalculateControlStatus(multirule, range, points);
+            Assert.Equal(new[] { QCPointControlStatus.InControl, QCPointControlStatus.LostControl, QCPointControlStatus.LostControl, QCPointControlStatus.InControl },
+                points.Select(p => result.InControlStatus[p]).ToArray());
+            Assert.Equal(QCLostRuleCode.TwoS1 | QCLostRuleCode.ThreeS1 | QCLostRuleCode.TwoS2, result.LostControlCode);
+
+            points = QcPoints(10.2, 12.5, 9.8);
+            result = OutOfControlService.Instance.CalculateControlStatus(multirule, range, points);
+            Assert.Equal(new[] { QCPointControlStatus.InControl, QCPointControlStatus.Warning, QCPointControlStatus.InControl },
+                points.Select(p => result.InControlStatus[p]).ToArray());
+
+            // The 1-2s warning screens the others: eight results on one side of the mean, all within 2 SD,
+            // break 8x only when the warning rule is not in force.
+            points = QcPoints(10.5, 10.5, 10.5, 10.5, 10.5, 10.5, 10.5, 10.5);
+            Assert.Equal(QCLostRuleCode.None, OutOfControlService.Instance.CalculateControlStatus(
+                new List<QCLostRuleType> { QCLostRuleType.TwoS1, QCLostRuleType.EightX }, range, points).LostControlCode);
+            result = OutOfControlService.Instance.CalculateControlStatus(new List<QCLostRuleType> { QCLostRuleType.EightX }, range, points);
+            Assert.Equal(QCLostRuleCode.EightX, result.LostControlCode);
+            Assert.All(points, p => Assert.Equal(QCPointControlStatus.LostControl, result.InControlStatus[p]));
+        }
+
+        [Fact]
+        public void XpertUpdateDB_UpgradesMainBasicAndQcDatabasesOfTheFolder()
+        {
+            string main = Path.Combine(dir, "Xpert.db"), basic = Path.Combine(dir, "XpertBasic.db"), qc = Path.Combine(dir, "XpertQC.db");
+            Execute(main, "pw",
+                "CREATE TABLE Version(DataBaseVersion int, ModifyDate datetime)",
+                "INSERT INTO Version VALUES(16002, '2020-01-01 00:00:00')",
+                "CREATE TABLE Test(Identifier text)",
+                "INSERT INTO Test VALUES('T1')");
+            Execute(basic, "pw",
+                "CREATE TABLE Version(DataBaseVersion int, ModifyDate datetime)",
+                "INSERT INTO Version VALUES(15288, '2020-01-01 00:00:00')",
+                "CREATE TABLE Analyzer(Identifier text, SerialNo text)",
+                "INSERT INTO Analyzer VALUES('A1', 'SN1'), ('A2', NULL)",
+                "CREATE TABLE TubeOrder(Identifier text)");
+            Execute(qc, "pw",
+                "CREATE TABLE Version(DataBaseVersion int, ModifyDate datetime, SourceDB text, Comment text)",
+                "INSERT INTO Version VALUES(10776, '2020-01-01 00:00:00', '', '')",
+                "CREATE TABLE LJQCBatch(BatchNo int, AnalyzeMode text)",
+                "INSERT INTO LJQCBatch VALUES(1, ''), (2, 'CRP')");
+
+            Assert.Equal("OK", RunMain("Quavito.Hematology.Xpert.UpdateDB", "Quavito.Hematology.Xpert.UpdateDB.Program", dir, "pw").Trim());
+
+            Assert.Equal(16003, Convert.ToInt32(Scalar(main, "pw", "SELECT MAX(DataBaseVersion) FROM Version")));
+            Assert.Equal(0, Convert.ToInt32(Scalar(main, "pw", "SELECT MicroCheckConclusion FROM Test")));
+            Assert.True(File.Exists(main + ".Image"));
+
+            Assert.Equal(16001, Convert.ToInt32(Scalar(basic, "pw", "SELECT MAX(DataBaseVersion) FROM Version")));
+            Assert.Equal("vetXpert", Scalar(basic, "pw", "SELECT ProtocolType FROM Analyzer WHERE Identifier = 'A1'"));
+            Assert.Equal("", Scalar(basic, "pw", "SELECT ProtocolType FROM Analyzer WHERE Identifier = 'A2'"));
+            Assert.Equal(0, Convert.ToInt32(Scalar(basic, "pw", "SELECT COUNT(TubeOrderState) FROM TubeOrder")));
+
+            Assert.Equal(13485, Convert.ToInt32(Scalar(qc, "pw", "SELECT MAX(DataBaseVersion) FROM Version")));
+            Assert.Equal((int)InstrumentQCChannelType.BloodRoutine, Convert.ToInt32(Scalar(qc, "pw", "SELECT InstrumentQCChannelType FROM LJQCBatch WHERE BatchNo = 1")));
+            Assert.Equal((int)InstrumentQCChannelType.CRP, Convert.ToInt32(Scalar(qc, "pw", "SELECT InstrumentQCChannelType FROM LJQCBatch WHERE BatchNo = 2")));
+        }
+
+        [Fact]
+        public void XpertUpdateDB_ReportsMissingArgumentsAndDamagedDatabase()
+        {
+            Assert.Equal("Arguments invalid.", RunMain("Quavito.Hematology.Xpert.UpdateDB", "Quavito.Hematology.Xpert.UpdateDB.Program").Trim());
+
+            File.WriteAllText(Path.Combine(dir, "Xpert.db"), new string('x', 4096));
+            Assert.Equal("DB could be corrupted.", RunMain("Quavito.Hematology.Xpert.UpdateDB", "Quavito.Hematology.Xpert.UpdateDB.Program", dir, "pw").Trim());
+        }
+
+        [Fact]
+        public void Upgrade_RaisesOldConfigFolderToCurrentVersion()
+        {
+            string config = Path.Combine(dir, "UserConfig", "Config");
+            Directory.CreateDirectory(config);
+            File.WriteAllText(Path.Combine(config, "LisConfig.xml"),
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><UserSetWithFileRoot><Version>1.24.00.0</Version>" +
+                "<ServerTransmitConfig><CommAfterComplete>True</CommAfterComplete></ServerTransmitConfig></UserSetWithFileRoot>");
+            string lis = Path.Combine(dir, "dat", "LIS", "f223de15-07cb-4a8e-a694-03055f8ff0dd.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(lis));
+            File.WriteAllText(lis,
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><CstmRoot><CommunicationInfo><ProtocolVersion>labHL7</ProtocolVersion>" +
+                "<HistGraph>None</HistGraph><ScatterGraph>None</ScatterGraph><IsPrintbitimgTrans>False</IsPrintbitimgTrans></CommunicationInfo></CstmRoot>");
+
+            RunMain("Upgrade", "Upgrade.Program", dir, "1", "English");
+
+            var doc = new XmlDocument();
+            doc.Load(Path.Combine(config, "LisConfig.xml"));
+            Assert.Equal("01.33.00.12452", doc.SelectSingleNode("/UserSetWithFileRoot/Version").InnerText);
+            Assert.Equal(AutoCommOccasion.CommAfterSampleComplete.ToString(),
+                doc.SelectSingleNode("/UserSetWithFileRoot/ServerTransmitConfig/AutoCommOccasion").InnerText);
+
+            doc.Load(lis);
+            Assert.Equal("vetXpertHL7V2", doc.SelectSingleNode("//ProtocolVersion").InnerText);
+            Assert.Equal("DisplayBmp", doc.SelectSingleNode("//HistGraph").InnerText);
+            Assert.Contains("AutoBackupCfg", File.ReadAllText(Path.Combine(config, "UserSetConfig.xml")));
+        }
+    }
+}

@@ -50,6 +50,8 @@ namespace Quavito.Hematology.Applications
             // disabled ones after, and adapters without a MAC are skipped.
             List<string> certificates = new List<string>();
             List<string> disablesMac = new List<string>();
+            try
+            {
             ManagementClass mc = new ManagementClass("Win32_NetworkAdapterConfiguration");
             ManagementObjectCollection moc2 = mc.GetInstances();
             foreach (ManagementObject mo in moc2)
@@ -67,6 +69,11 @@ namespace Quavito.Hematology.Applications
                         disablesMac.Add(macVal.ToString().Trim());
                     }
                 }
+            }
+            }
+            catch (NotImplementedException)
+            {
+                // Mono has no WMI: no adapter is read, so no hardware identifier is found below.
             }
             certificates.AddRange(disablesMac);
             //convert

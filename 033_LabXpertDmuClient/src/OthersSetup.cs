@@ -14,6 +14,9 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using QCOutOfControlRulePolicy = Quavito.Hematology.CommonTypes.QCOutOfControlRulePolicy;
+    using QCOutOfControlStatusAction = Quavito.Hematology.CommonTypes.QCOutOfControlStatusAction;
+    using UserRole = Quavito.Hematology.CommonTypes.UserRole;
     /// <summary>
     /// Settings page that loads values from the server, reports differences against freshly fetched
     /// values, and writes back only the settings that changed (EQC state and report setting
@@ -35,13 +38,13 @@ namespace LabXpertDmuClient
         {
             InitializeComponent();
 
-            // The visit range can be edited only with the QueryConfigItems permission.
-            txtVisitRange.ReadOnly = !ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems);
+            // The visit range can be edited only with the SetsVisitRange permission.
+            txtVisitRange.ReadOnly = !ClientServiceOP.Instance.UserService.Validate(AuthCode.SetsVisitRange);
 
             UserInfo userInfo = ClientServiceOP.Instance.UserLoginService.LoginUserInfo;
             // With no login info the user is treated as an administrator. The auditor grid is
             // disabled for administrators.
-            bool isAdministrator = userInfo != null ? userInfo.Role == UserRole.Administrator : true;
+            bool isAdministrator = userInfo != null ? userInfo.Role == UserRole.Admin : true;
             dgvAutoAuditer.Enabled = !isAdministrator;
             // The radio column is named colSeleced and the name column colName.
             // SetRadioButtonValue and FindCurSetAuditor look cells up by these names. Rows are
@@ -175,22 +178,22 @@ namespace LabXpertDmuClient
         {
             //质控失控-三种控制类型：厂家偏差限、Mean+-SD选择、失控规则相关radiobutton都绑定相关tag
             //厂家偏差限
-            this.refLimitSetRadioBtn.Tag = QCOutOfControlRulePolicy.FactoryRange;
+            this.refLimitSetRadioBtn.Tag = QCOutOfControlRulePolicy.RefLimitRule;
             // All three action panels use the same three action Tags.
             // GetSelectQCOutOfControlStatusAction and IsOutOfControlActionSeclected map radios to
             // actions by Tag alone.
-            this.refLimitRadioNormal.Tag = QCOutOfControlStatusAction.Ignore;
-            this.refLimitRadioWarning.Tag = QCOutOfControlStatusAction.WarnOnly;
-            this.refLimitRadioStop.Tag = QCOutOfControlStatusAction.StopCloseToFactoryRange;
+            this.refLimitRadioNormal.Tag = QCOutOfControlStatusAction.Normal;
+            this.refLimitRadioWarning.Tag = QCOutOfControlStatusAction.Warning;
+            this.refLimitRadioStop.Tag = QCOutOfControlStatusAction.Stop;
             //Mean+-SD
-            this.meanSDWarningRadioBtnSet.Tag = QCOutOfControlRulePolicy.MeanSD;
-            this.meanSDWarningRadioNormal.Tag = QCOutOfControlStatusAction.Ignore;
-            this.meanSDWarningRadioWarning.Tag = QCOutOfControlStatusAction.WarnOnly;
-            this.meanSDWarningRadioStop.Tag = QCOutOfControlStatusAction.StopCloseToFactoryRange;
+            this.meanSDWarningRadioBtnSet.Tag = QCOutOfControlRulePolicy.MeanSDWarningRule;
+            this.meanSDWarningRadioNormal.Tag = QCOutOfControlStatusAction.Normal;
+            this.meanSDWarningRadioWarning.Tag = QCOutOfControlStatusAction.Warning;
+            this.meanSDWarningRadioStop.Tag = QCOutOfControlStatusAction.Stop;
             //失控规则
-            this.meanSDOutOfControlRadioNormal.Tag = QCOutOfControlStatusAction.Ignore;
-            this.meanSDOutOfControlRadioWarning.Tag = QCOutOfControlStatusAction.WarnOnly;
-            this.meanSDOutOfControlRadioStop.Tag = QCOutOfControlStatusAction.StopCloseToFactoryRange;
+            this.meanSDOutOfControlRadioNormal.Tag = QCOutOfControlStatusAction.Normal;
+            this.meanSDOutOfControlRadioWarning.Tag = QCOutOfControlStatusAction.Warning;
+            this.meanSDOutOfControlRadioStop.Tag = QCOutOfControlStatusAction.Stop;
         }
 
         /// <summary>
@@ -214,7 +217,7 @@ namespace LabXpertDmuClient
         {
             return new List<ItemContent<QCOutOfControlStatusPointSelect>>
             {
-                new ItemContent<QCOutOfControlStatusPointSelect>(QCOutOfControlStatusPointSelect.Daily,ResManager.GetString("IDS_QC_SET_ONE_PER_DAY")),
+                new ItemContent<QCOutOfControlStatusPointSelect>(QCOutOfControlStatusPointSelect.One,ResManager.GetString("IDS_QC_SET_ONE_PER_DAY")),
                 new ItemContent<QCOutOfControlStatusPointSelect>(QCOutOfControlStatusPointSelect.All,ResManager.GetString("IDS_SET_ALL")),
             };
         }
@@ -244,21 +247,21 @@ namespace LabXpertDmuClient
 
         private void RefreshSampleAnalyzeSpecification()
         {
-            bool canConfigAutoReexam = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems2);
+            bool canConfigAutoReexam = ClientServiceOP.Instance.UserService.Validate(AuthCode.SetSampleAnlayzeConfig);
             this.chkAllowMultipleAutoRerun.Visible = canConfigAutoReexam;
 
-            bool canSetAllSmear = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems9);
+            bool canSetAllSmear = ClientServiceOP.Instance.UserService.Validate(AuthCode.AllSmear);
             this.chkAllSmear.Visible = canSetAllSmear;
 
-            bool canConfigReorderSample = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems4);
+            bool canConfigReorderSample = ClientServiceOP.Instance.UserService.Validate(AuthCode.AllowReOrder);
             this.chkAllowReOrder.Visible = canConfigReorderSample;
 
-            bool canConfigTinyWholeBloodReexam = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems7);
+            bool canConfigTinyWholeBloodReexam = ClientServiceOP.Instance.UserService.Validate(AuthCode.AllowTinyWholeBloodReexam);
             this.ckbAllowTinyWholeBloodReexam.Visible = canConfigTinyWholeBloodReexam;
 
-            this.cbxAllowOriginModeReexam.Visible = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems10);
+            this.cbxAllowOriginModeReexam.Visible = ClientServiceOP.Instance.UserService.Validate(AuthCode.AllowOriginAnalyseModeReexam);
 
-            bool canConfigStatisOfSpecFlags = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems5);
+            bool canConfigStatisOfSpecFlags = ClientServiceOP.Instance.UserService.Validate(AuthCode.SetLisOrderKeepDays);
 
             // The group is hidden whatever the permissions above allow. The flags are still
             // loaded, compared and saved.
@@ -286,7 +289,7 @@ namespace LabXpertDmuClient
         /// <summary>
         /// Sets the policy radio from IsEnabled and each tagged action radio from the stored
         /// action. If the policy is missing from cfg, the controls keep their current state.
-        /// controlTagStatusPolicy is null for OutOfStatus, which has no radio of its own.
+        /// controlTagStatusPolicy is null for MeanSDOutOfControlRule, which has no radio of its own.
         /// </summary>
         private void RefreshQCOutOfControlRadioBtn(QCOufOfControlCfg cfg, QCOutOfControlRulePolicy controlPolicy, MRRadioButton controlTagStatusPolicy, Control.ControlCollection controlsTagStatusAction)
         {
@@ -331,11 +334,11 @@ namespace LabXpertDmuClient
             }
 
             //厂家偏差限
-            this.RefreshQCOutOfControlRadioBtn(cfg, QCOutOfControlRulePolicy.FactoryRange, this.refLimitSetRadioBtn, this.refLimitActionPanel.Controls);
+            this.RefreshQCOutOfControlRadioBtn(cfg, QCOutOfControlRulePolicy.RefLimitRule, this.refLimitSetRadioBtn, this.refLimitActionPanel.Controls);
             //Mean+-SD
-            this.RefreshQCOutOfControlRadioBtn(cfg, QCOutOfControlRulePolicy.MeanSD, this.meanSDWarningRadioBtnSet, this.meanSDWarningActionPanel.Controls);
+            this.RefreshQCOutOfControlRadioBtn(cfg, QCOutOfControlRulePolicy.MeanSDWarningRule, this.meanSDWarningRadioBtnSet, this.meanSDWarningActionPanel.Controls);
             //失控规则
-            this.RefreshQCOutOfControlRadioBtn(cfg, QCOutOfControlRulePolicy.OutOfStatus, null, this.meanSDOutOfControlActionPanel.Controls);
+            this.RefreshQCOutOfControlRadioBtn(cfg, QCOutOfControlRulePolicy.MeanSDOutOfControlRule, null, this.meanSDOutOfControlActionPanel.Controls);
             //ComboBox
             this.RefreshQCOutOfControlComboBox(cfg);
         }
@@ -356,7 +359,7 @@ namespace LabXpertDmuClient
                 // The visit range comes from the view model, not from RuleOptions. IsChanged
                 // compares against the same view-model value.
                 txtVisitRange.Text = viewModel.VisitRange.ToString(CultureInfo.CurrentCulture);
-                bool canConfigVisitRange = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems);
+                bool canConfigVisitRange = ClientServiceOP.Instance.UserService.Validate(AuthCode.SetsVisitRange);
                 txtVisitRange.Visible = canConfigVisitRange;
                 lblVisitRangeTitle.Visible = canConfigVisitRange;
                 lblVisitRangeUnit.Visible = canConfigVisitRange;
@@ -364,12 +367,12 @@ namespace LabXpertDmuClient
                 // Null options leave the box empty. ValidateInput then rejects it, so the page
                 // cannot be left until a value is entered.
                 txtFirstTimeHitRange.Text = ruleOptions == null ? string.Empty : ruleOptions.FirstTimeHitRange.ToString(CultureInfo.CurrentCulture);
-                bool canConfigFirstTimeHitRange = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems11);
+                bool canConfigFirstTimeHitRange = ClientServiceOP.Instance.UserService.Validate(AuthCode.SetFirstTimeHitRange);
                 txtFirstTimeHitRange.Visible = canConfigFirstTimeHitRange;
                 this.lblFirstTimeHitRange.Visible = canConfigFirstTimeHitRange;
                 this.lblFirstTimeHitRangeBounds.Visible = canConfigFirstTimeHitRange;
 
-                bool canConfigRuleShowDetail = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems1);
+                bool canConfigRuleShowDetail = ClientServiceOP.Instance.UserService.Validate(AuthCode.RuleDetailShow);
                 cbRuleDetailShow.Checked = ruleOptions == null ? false : ruleOptions.IsRuleShowDetail;
                 cbRuleDetailShow.Visible = canConfigRuleShowDetail;
                 this.gbRuleSetup.Visible = false;//规则设置隐藏
@@ -389,7 +392,7 @@ namespace LabXpertDmuClient
             // The picker needs a full DateTime, so the stored time of day is put on today's date.
             // For example, 08:30 becomes today at 08:30:00. Only TimeOfDay is compared and saved.
             dtpFreshTime.Value = DateTimeHelper.Now.Date.Add(oldFreshTime);
-            bool canConfigFreshTime = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems6);
+            bool canConfigFreshTime = ClientServiceOP.Instance.UserService.Validate(AuthCode.OtherSet);
             // RefreshSearchSampleDays sets this group's visibility again with the same permission.
             gbOther.Visible = canConfigFreshTime;//自动刷新时间隐藏
         }
@@ -421,12 +424,12 @@ namespace LabXpertDmuClient
             for (int i = 0; i < users.Length; i++)
             {
                 // Only Auditor and Administrator users are offered as auto auditors.
-                if (users[i].Role == UserRole.Auditor || users[i].Role == UserRole.Administrator)
+                if (users[i].Role == UserRole.Normal || users[i].Role == UserRole.Admin)
                 {
                     // A user is preselected only when the stored auto auditor equals the UserName
                     // exactly (ordinal, case-sensitive). oldAuditor records that name as the
                     // baseline for IsChanged and Save.
-                    SelectedStatus status = auto == users[i].UserName ? SelectedStatus.Selected : SelectedStatus.UnSelected;
+                    SelectedStatus status = auto == users[i].UserName ? SelectedStatus.Selected : SelectedStatus.NoSelected;
                     this.dgvAutoAuditer.Rows.Add(new object[] { status, users[i].UserName, users[i].Signature, ResManager.GetStrOrId(users[i].Comments) });
                     // The row Tag keeps the whole UserInfo. The name column holds UserName, which
                     // FindCurSetAuditor reads back.
@@ -451,8 +454,8 @@ namespace LabXpertDmuClient
         /// </summary>
         private void RefreshLisOrderKeepDays()
         {
-            // Keep-days controls are shown only with the QueryConfigItems5 permission.
-            bool canConfigReorderSample = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems5);
+            // Keep-days controls are shown only with the SetLisOrderKeepDays permission.
+            bool canConfigReorderSample = ClientServiceOP.Instance.UserService.Validate(AuthCode.SetLisOrderKeepDays);
             this.txtDaysToKeepLisOrder.Text = ClientServiceOP.Instance.ServerConfigService.GetDaysToKeepLisOrder().ToString();
             this.lblLisOrderKeepDays.Visible = canConfigReorderSample;
             this.lblLisOrderKeepDaysBounds.Visible = canConfigReorderSample;
@@ -463,7 +466,7 @@ namespace LabXpertDmuClient
         {
             this.txtSearchSampleRange.Text = ClientServiceOP.Instance.ServerConfigService.GetSearchSampleRange().ToString();
 
-            bool canConfigFreshTime = ClientServiceOP.Instance.UserService.Validate(AuthCode.QueryConfigItems6);
+            bool canConfigFreshTime = ClientServiceOP.Instance.UserService.Validate(AuthCode.OtherSet);
             this.gbOther.Visible = canConfigFreshTime;//自动刷新时间隐藏
         }
 
@@ -476,7 +479,7 @@ namespace LabXpertDmuClient
             // already Selected here, so the flipped value is UnSelected and every other row is
             // cleared. Exactly one row stays selected.
             SelectedStatus value = (SelectedStatus)cell.Value;
-            value = value == SelectedStatus.Selected ? SelectedStatus.UnSelected : SelectedStatus.Selected;
+            value = value == SelectedStatus.Selected ? SelectedStatus.NoSelected : SelectedStatus.Selected;
 
             for (int i = 0; i < this.dgvAutoAuditer.Rows.Count; i++)
             {
@@ -501,7 +504,7 @@ namespace LabXpertDmuClient
                 {
                     return;
                 }
-                if (cell != null && (SelectedStatus)cell.Value == SelectedStatus.UnSelected)
+                if (cell != null && (SelectedStatus)cell.Value == SelectedStatus.NoSelected)
                 {
                     cell.Value = SelectedStatus.Selected;
                     SetRadioButtonValue(cell);
@@ -706,13 +709,13 @@ namespace LabXpertDmuClient
                 }
 
                 //厂家偏差限
-                bool isFactoryRangeInfoChanged = this.IsQCOutOfControlPolicyActionInfoChanged(currentSpecification, QCOutOfControlRulePolicy.FactoryRange,
+                bool isFactoryRangeInfoChanged = this.IsQCOutOfControlPolicyActionInfoChanged(currentSpecification, QCOutOfControlRulePolicy.RefLimitRule,
                     this.refLimitSetRadioBtn, this.refLimitActionPanel.Controls);
                 //Mean+-SD
-                isFactoryRangeInfoChanged = isFactoryRangeInfoChanged || this.IsQCOutOfControlPolicyActionInfoChanged(currentSpecification, QCOutOfControlRulePolicy.MeanSD,
+                isFactoryRangeInfoChanged = isFactoryRangeInfoChanged || this.IsQCOutOfControlPolicyActionInfoChanged(currentSpecification, QCOutOfControlRulePolicy.MeanSDWarningRule,
                     this.meanSDWarningRadioBtnSet, this.meanSDWarningActionPanel.Controls);
                 //失控规则
-                isFactoryRangeInfoChanged = isFactoryRangeInfoChanged || this.IsQCOutOfControlPolicyActionInfoChanged(currentSpecification, QCOutOfControlRulePolicy.OutOfStatus,
+                isFactoryRangeInfoChanged = isFactoryRangeInfoChanged || this.IsQCOutOfControlPolicyActionInfoChanged(currentSpecification, QCOutOfControlRulePolicy.MeanSDOutOfControlRule,
                     null, this.meanSDOutOfControlActionPanel.Controls);
 
                 //ComboBox
@@ -889,7 +892,7 @@ namespace LabXpertDmuClient
             // The server is called only when the picked time of day differs from the one loaded.
             bool isSave3 = newFreshTime == oldFreshTime || ClientServiceOP.Instance.ServerConfigService.SetFreshTime(newFreshTime);
             // EQC state is always written, using a new model with only EQCState set.
-            HCPModel hcpEqcModel = new HCPModel();
+            HCPModel hcpEqcModel = new HCPModel(cbxSetEQC.Checked);
             hcpEqcModel.EQCState = cbxSetEQC.Checked;
             bool isSave4 = ClientServiceOP.Instance.HCPManagerService.EditHCP(hcpEqcModel);
 
@@ -1057,30 +1060,31 @@ namespace LabXpertDmuClient
             QCOufOfControlSetInfo setRefLimitInfo = new QCOufOfControlSetInfo
             {
                 IsEnabled = this.refLimitSetRadioBtn.Checked,
-                OutOfControlRulePolicy = QCOutOfControlRulePolicy.FactoryRange,
+                OutOfControlRulePolicy = QCOutOfControlRulePolicy.RefLimitRule,
                 OutOfControlStatusAction = this.GetSelectQCOutOfControlStatusAction(this.refLimitActionPanel.Controls)
             };
 
             QCOufOfControlSetInfo setMeanSD = new QCOufOfControlSetInfo
             {
                 IsEnabled = this.meanSDWarningRadioBtnSet.Checked,
-                OutOfControlRulePolicy = QCOutOfControlRulePolicy.MeanSD,
+                OutOfControlRulePolicy = QCOutOfControlRulePolicy.MeanSDWarningRule,
                 OutOfControlStatusAction = this.GetSelectQCOutOfControlStatusAction(this.meanSDWarningActionPanel.Controls)
             };
 
             QCOufOfControlSetInfo setOutOfStatus = new QCOufOfControlSetInfo
             {
                 IsEnabled = this.meanSDWarningRadioBtnSet.Checked,
-                OutOfControlRulePolicy = QCOutOfControlRulePolicy.OutOfStatus,
+                OutOfControlRulePolicy = QCOutOfControlRulePolicy.MeanSDOutOfControlRule,
                 OutOfControlStatusAction = this.GetSelectQCOutOfControlStatusAction(this.meanSDOutOfControlActionPanel.Controls)
             };
 
-            // The three policy entries are written in the order FactoryRange, MeanSD, OutOfStatus.
+            // The three policy entries are written in the order RefLimitRule, MeanSDWarningRule,
+            // MeanSDOutOfControlRule.
             // This class reads them back by policy, not by position.
             QCOufOfControlCfg qcOufOfControlAllSetInfo = new QCOufOfControlCfg
             {
                 OutOfControlStatusPointSelect = outOfControlStatusPointSelect,
-                OutOfControlSetInfos = new[] { setRefLimitInfo, setMeanSD, setOutOfStatus }
+                OutOfControlSetInfos = new List<QCOufOfControlSetInfo> { setRefLimitInfo, setMeanSD, setOutOfStatus }
             };
 
             isSaveSuccess = ClientServiceOP.Instance.ServerConfigService.SetQCOufOfControlSpecification(qcOufOfControlAllSetInfo);

@@ -13,7 +13,7 @@ namespace LabXpertDmuClient
         /// The call to this() clears every auto-property backing field; a struct needs that before
         /// its setters can be used. Section defaults to false and IsShow to true.
         /// </summary>
-        public ParamDisplayDescription(string name, ParamUseType UseType, ReportType reportType, bool split, bool section = false, bool isShow = true)
+        public ParamDisplayDescription(string name, ParamUseType UseType, ReportType reportType, bool split = false, bool section = false, bool isShow = true)
             : this()
         {
             Name = name;

@@ -9,6 +9,7 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using HighLowAlaram = Quavito.Hematology.CommonTypes.HighLowAlaram;
     /// <summary>
     /// Builds the flag text shown next to a parameter result and works out whether that result is
     /// high or low.
@@ -65,11 +66,11 @@ namespace LabXpertDmuClient
 
             #region 定量不标记测量数据警告【除度和温度】的情况下，最多有三个显示标志，按照异常标志，情绪标志，高低标志 顺序进行显示
             #region 异常标志
-            // Qualitative results get no dilution, high/low, edit or exception marks. Only
-            // CabMarkManual and ParamUnusual still apply to them.
-            bool isQualitativeParam = (flag & ParamFlag.Qualitative) == ParamFlag.Qualitative;
+            // HideFlag results get no temperature, high/low, edit or exception marks. Only the
+            // OverLimit marks still apply to them.
+            bool isQualitativeParam = (flag & ParamFlag.HideFlag) == ParamFlag.HideFlag;
             bool isNotQualitativeParam = !isQualitativeParam;
-            if (isNotQualitativeParam && (flag & ParamFlag.Dilute) == ParamFlag.Dilute)
+            if (isNotQualitativeParam && (flag & ParamFlag.TempAlarm) == ParamFlag.TempAlarm)
             {
                 resultArray[3] = dilute;
             }
@@ -92,44 +93,44 @@ namespace LabXpertDmuClient
             #endregion
 
             #region 情绪标志
-            // These checks share slot 1, so a later match overwrites an earlier one. ParamUnusual
-            // wins over CabMarkManual, then ShapeLeucocytes, then ManualModify, then Enthusiasm.
-            if (isNotQualitativeParam && (flag & ParamFlag.Enthusiasm) == ParamFlag.Enthusiasm)
+            // These checks share slot 1, so a later match overwrites an earlier one. OverLimit wins
+            // over Modify, then Dubitable.
+            if (isNotQualitativeParam && (flag & ParamFlag.Dubitable) == ParamFlag.Dubitable)
             {
                 //R标记
                 resultArray[1] = eFlag;
             }
-            if (isNotQualitativeParam && (flag & ParamFlag.ManualModify) == ParamFlag.ManualModify)
+            if (isNotQualitativeParam && (flag & ParamFlag.Modify) == ParamFlag.Modify)
             {
                 //手动修改标记
                 resultArray[1] = rFlag;
             }
-            if (isNotQualitativeParam && (flag & ParamFlag.ShapeLeucocytes) == ParamFlag.ShapeLeucocytes)
+            if (isNotQualitativeParam && (flag & ParamFlag.OverLimit) == ParamFlag.OverLimit)
             {
                 //异常淋巴细胞标记
                 resultArray[1] = shapeLeucocytes;
             }
             // Not gated on isNotQualitativeParam, unlike the checks above.
-            if ((flag & ParamFlag.CabMarkManual) == ParamFlag.CabMarkManual)
+            if ((flag & ParamFlag.OverLimit) == ParamFlag.OverLimit)
             {
                 resultArray[1] = flagMaunal;
             }
 
-            if ((flag & ParamFlag.ParamUnusual) == ParamFlag.ParamUnusual)
+            if ((flag & ParamFlag.OverLimit) == ParamFlag.OverLimit)
             {
                 resultArray[1] = flagConfirmed;
             }
             #endregion
 
             #region 异常标志
-            if (isNotQualitativeParam && (flag & ParamFlag.Affect) == ParamFlag.Affect)
+            if (isNotQualitativeParam && (flag & ParamFlag.Corrected) == ParamFlag.Corrected)
             {
                 resultArray[0] = triggered;
             }
             #endregion
             #endregion
 
-            // Always four characters. For example, Dilute plus Affect on a high result gives '&',
+            // Always four characters. For example, TempAlarm plus Corrected on a high result gives '&',
             // ' ', highChar, 'T'.
             result.HintStr = new string(resultArray);
 

@@ -333,7 +333,7 @@ namespace LabXpertDmuClient
         public static List<ParamDisplayDescription> GetDisplayParams(ReportType reportType, ParamUseType type, List<ParamModel[]> paramObjectses, List<ParamModel[]> customParamObjects, bool isHistoryTrend = false)
         {
             // HbA1c reports skip custom parameters and the empty-result filter.
-            if (reportType == ReportType.HbA1cBlReport)
+            if (reportType == ReportType.HbA1c)
             {
                 return GetA1cDisplayParams(type, paramObjectses, isHistoryTrend);
             }
@@ -368,8 +368,8 @@ namespace LabXpertDmuClient
             {
                 // Configured HbA1c parameters come first in configured order. The remaining
                 // parameters of this use type follow in input order.
-                dispalyParams.AddRange(a1cParamsArr.Where(p => objList.Any(d => d.Name == p && d.ParamUseType == type)).Select(p => new ParamDisplayDescription(p, type, ReportType.HbA1cBlReport)));
-                dispalyParams.AddRange(objList.Where(p => p.ParamUseType == type && !a1cParamsArr.Contains(p.Name)).Select(p => new ParamDisplayDescription(p.Name, type, ReportType.HbA1cBlReport, false, false, false)));
+                dispalyParams.AddRange(a1cParamsArr.Where(p => objList.Any(d => d.Name == p && d.ParamUseType == type)).Select(p => new ParamDisplayDescription(p, type, ReportType.HbA1c)));
+                dispalyParams.AddRange(objList.Where(p => p.ParamUseType == type && !a1cParamsArr.Contains(p.Name)).Select(p => new ParamDisplayDescription(p.Name, type, ReportType.HbA1c, false, false, false)));
 
             }
             return dispalyParams;
@@ -479,7 +479,7 @@ namespace LabXpertDmuClient
             {
                 if (objList.Exists(p => p.Name == paramName && p.ParamUseType == ParamUseType.Research))
                 {
-                    reportDisplayParams.Add(new ParamDisplayDescription(paramName, ParamUseType.Research, ReportType.Blcbc));
+                    reportDisplayParams.Add(new ParamDisplayDescription(paramName, ParamUseType.Research, ReportType.BloodRoutine));
                 }
             }
 
@@ -492,17 +492,17 @@ namespace LabXpertDmuClient
 
             // CRP variants and SAA always come first, in this fixed order. Crp, DefaultCrp and Saa
             // are taken whatever their use type; HSCrp and ConCrp only as MandatoryReport.
-            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.Crp).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.Blcbc)));
+            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.Crp).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.BloodRoutine)));
 
-            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.DefaultCrp).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.Blcbc)));
+            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.DefaultCrp).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.BloodRoutine)));
 
             reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.HSCrp &&
-                                                           p.ParamUseType == ParamUseType.RePort).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.Blcbc)));
+                                                           p.ParamUseType == ParamUseType.RePort).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.BloodRoutine)));
 
             reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.ConCrp &&
-                                                               p.ParamUseType == ParamUseType.RePort).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.Blcbc)));
+                                                               p.ParamUseType == ParamUseType.RePort).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.BloodRoutine)));
 
-            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.Saa).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.Blcbc)));
+            reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.Saa).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.BloodRoutine)));
 
             List<string> mandatoryOrderParams = DisplayConfigHelper.Instance.BlReportParamsOrder.ToList();
             // The BD order is appended only outside trend view.
@@ -518,14 +518,14 @@ namespace LabXpertDmuClient
             {
                 if (objList.Exists(p => p.Name == paramName && p.ParamUseType == ParamUseType.RePort))
                 {
-                    reportDisplayParams.Add(new ParamDisplayDescription(paramName, ParamUseType.RePort, ReportType.Blcbc));
+                    reportDisplayParams.Add(new ParamDisplayDescription(paramName, ParamUseType.RePort, ReportType.BloodRoutine));
                 }
                 else if (paramName == splitString && reportDisplayParams.Count > 0)
                 {
                     var displayParam = reportDisplayParams[reportDisplayParams.Count - 1];
                     if (!displayParam.Split)
                     {
-                        reportDisplayParams[reportDisplayParams.Count - 1] = new ParamDisplayDescription(reportDisplayParams[reportDisplayParams.Count - 1].Name, ParamUseType.RePort, ReportType.Blcbc, true);
+                        reportDisplayParams[reportDisplayParams.Count - 1] = new ParamDisplayDescription(reportDisplayParams[reportDisplayParams.Count - 1].Name, ParamUseType.RePort, ReportType.BloodRoutine, true);
                     }
                 }
             }
@@ -541,7 +541,7 @@ namespace LabXpertDmuClient
                 return new List<ParamDisplayDescription>();
             }
 
-            return customParamObjList.Select(p => new ParamDisplayDescription(p.Name, ParamUseType.Custom, ReportType.Blcbc)).ToList();
+            return customParamObjList.Select(p => new ParamDisplayDescription(p.Name, ParamUseType.Custom, ReportType.BloodRoutine)).ToList();
         }
 
         private static List<ParamDisplayDescription> GetMicroDisplayParams(List<ParamModel> objList)
@@ -555,14 +555,14 @@ namespace LabXpertDmuClient
                 // relabelled as Microscopic.
                 if (objList.Exists(p => p.Name == paramName && (p.ParamUseType == ParamUseType.RePort || p.ParamUseType == ParamUseType.Research)))
                 {
-                    microDisplayParams.Add(new ParamDisplayDescription(paramName, ParamUseType.Micro, ReportType.Blcbc));
+                    microDisplayParams.Add(new ParamDisplayDescription(paramName, ParamUseType.Micro, ReportType.BloodRoutine));
                 }
                 else if (paramName == splitString && microDisplayParams.Count > 0)
                 {
                     var saveParam = microDisplayParams[microDisplayParams.Count - 1];
                     if (!saveParam.Split)
                     {
-                        microDisplayParams[microDisplayParams.Count - 1] = new ParamDisplayDescription(saveParam.Name, ParamUseType.Micro, ReportType.Blcbc, true);
+                        microDisplayParams[microDisplayParams.Count - 1] = new ParamDisplayDescription(saveParam.Name, ParamUseType.Micro, ReportType.BloodRoutine, true);
                     }
                 }
             }
@@ -576,7 +576,7 @@ namespace LabXpertDmuClient
                 {
                     if (!microDisplayParams.Exists(p => p.Name == item.Name))
                     {
-                        microDisplayParams.Add(new ParamDisplayDescription(item.Name, ParamUseType.Micro, ReportType.Blcbc));
+                        microDisplayParams.Add(new ParamDisplayDescription(item.Name, ParamUseType.Micro, ReportType.BloodRoutine));
                     }
                 }
             }
@@ -586,7 +586,7 @@ namespace LabXpertDmuClient
             // the abnormal rows at 11 and 12.
             if (microDisplayParams.Count > abnormalParamCount)
             {
-                microDisplayParams.Insert(abnormalParamCount, new ParamDisplayDescription(ResManager.GetStrOrId("IDS_MICROSCOPIC_ABNORMAL_WBC"), ParamUseType.Micro, ReportType.Blcbc, false, true));
+                microDisplayParams.Insert(abnormalParamCount, new ParamDisplayDescription(ResManager.GetStrOrId("IDS_MICROSCOPIC_ABNORMAL_WBC"), ParamUseType.Micro, ReportType.BloodRoutine, false, true));
             }
 
             return microDisplayParams;

@@ -12,6 +12,7 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using UnitSuitType = Quavito.Hematology.CommonTypes.UnitSuitType;
     /// <summary>
     /// 单位设置界面
     /// </summary>
@@ -157,7 +158,7 @@ namespace LabXpertDmuClient
             {
                 // A change of the template choice alone also counts as a change.
                 bIsChanged = !unitSuitInfo.CurUnitSuitType.Equals(info.CurUnitSuitType) ||
-                    !DataDictionary.GetUnitSuitType(this.cmbTemplateUnitChoice.Text).Equals(info.CurUnitSuitTemplateType);
+                    !((UnitSuitType)DataDictionary.GetUnitSuitType(this.cmbTemplateUnitChoice.Text)).Equals(info.CurUnitSuitTemplateType);
                 if(bIsChanged)
                 {
                     return bIsChanged;
@@ -165,9 +166,9 @@ namespace LabXpertDmuClient
 
                 // Only the custom suit's entries are compared, and only for the keys the server
                 // returns.
-                foreach (var setInfo in info.AllUnitSuit[UnitSuitType.mmolDMU])
+                foreach (var setInfo in info.AllUnitSuit[UnitSuitType.Custom])
                 {
-                    bIsChanged = !this.unitSuitInfo.AllUnitSuit[UnitSuitType.mmolDMU][setInfo.Key].Equals(setInfo.Value);
+                    bIsChanged = !this.unitSuitInfo.AllUnitSuit[UnitSuitType.Custom][setInfo.Key].Equals(setInfo.Value);
                     if (bIsChanged)
                     {
                         return bIsChanged;
@@ -186,9 +187,9 @@ namespace LabXpertDmuClient
         {
             UnitSuitInfo newInfo = new UnitSuitInfo();
             newInfo.CurUnitSuitType = this.unitSuitInfo.CurUnitSuitType;
-            newInfo.CurUnitSuitTemplateType = DataDictionary.GetUnitSuitType(this.cmbTemplateUnitChoice.Text);
+            newInfo.CurUnitSuitTemplateType = (UnitSuitType)DataDictionary.GetUnitSuitType(this.cmbTemplateUnitChoice.Text);
             newInfo.AllUnitSuit = this.unitSuitInfo.AllUnitSuit;
-            var customUnitSuit = newInfo.AllUnitSuit[UnitSuitType.mmolDMU];
+            var customUnitSuit = newInfo.AllUnitSuit[UnitSuitType.Custom];
 
             if (customUnitSuit == null)
             {
@@ -222,11 +223,11 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            this.cmbUnitChoice.Text = DataDictionary.GetUnitSuitStr(this.unitSuitInfo.CurUnitSuitType);
-            this.cmbTemplateUnitChoice.Text = DataDictionary.GetUnitSuitStr(this.unitSuitInfo.CurUnitSuitTemplateType);
+            this.cmbUnitChoice.Text = DataDictionary.GetUnitSuitStr((Quavito.Hematology.LabXpertServices.UnitSuitType)this.unitSuitInfo.CurUnitSuitType);
+            this.cmbTemplateUnitChoice.Text = DataDictionary.GetUnitSuitStr((Quavito.Hematology.LabXpertServices.UnitSuitType)this.unitSuitInfo.CurUnitSuitTemplateType);
 
             // The template combo and the default button apply only to the custom suit.
-            bool visiable = (this.unitSuitInfo.CurUnitSuitType == UnitSuitType.mmolDMU);
+            bool visiable = (this.unitSuitInfo.CurUnitSuitType == UnitSuitType.Custom);
 
             this.btnDefault.Visible = visiable;
             this.lblTemplateUnitChoice.Visible = visiable;
@@ -255,7 +256,7 @@ namespace LabXpertDmuClient
             // The current suit is taken from the combo text, so callers must set cmbUnitChoice
             // first. RefreshUI sets it at the top, and a user change has already updated it before
             // OnParamUnitSelectChanged runs.
-            this.unitSuitInfo.CurUnitSuitType = DataDictionary.GetUnitSuitType(this.cmbUnitChoice.Text);
+            this.unitSuitInfo.CurUnitSuitType = (UnitSuitType)DataDictionary.GetUnitSuitType(this.cmbUnitChoice.Text);
 
             // The left half takes the extra parameter when the count is odd. For example, with 7
             // parameters leftCount is 4: rows 0 to 3 show parameters 0 to 3 on the left and
@@ -336,7 +337,7 @@ namespace LabXpertDmuClient
         {
             // Fixed suits are fully read only. In the custom suit only the two unit columns are
             // editable, and the other columns are greyed.
-            if (this.unitSuitInfo.CurUnitSuitType != UnitSuitType.mmolDMU)
+            if (this.unitSuitInfo.CurUnitSuitType != UnitSuitType.Custom)
             {
                 this.paramNameCol1.ReadOnly = true;
                 this.paramNameCol2.ReadOnly = true;
@@ -401,11 +402,11 @@ namespace LabXpertDmuClient
 
             foreach (UnitSuitType value in values)
             {
-                if (value != UnitSuitType.mmolDMU)
+                if (value != UnitSuitType.Custom)
                 {
-                    this.cmbTemplateUnitChoice.Items.Add(DataDictionary.GetUnitSuitStr(value));
+                    this.cmbTemplateUnitChoice.Items.Add(DataDictionary.GetUnitSuitStr((Quavito.Hematology.LabXpertServices.UnitSuitType)value));
                 }
-                this.cmbUnitChoice.Items.Add(DataDictionary.GetUnitSuitStr(value));
+                this.cmbUnitChoice.Items.Add(DataDictionary.GetUnitSuitStr((Quavito.Hematology.LabXpertServices.UnitSuitType)value));
             }
         }
 
@@ -421,9 +422,9 @@ namespace LabXpertDmuClient
             }
 
             string unitType = this.cmbUnitChoice.Text;
-            UnitSuitType selectUnit = DataDictionary.GetUnitSuitType(unitType);
+            UnitSuitType selectUnit = (UnitSuitType)DataDictionary.GetUnitSuitType(unitType);
 
-            bool visiable = (selectUnit == UnitSuitType.mmolDMU);
+            bool visiable = (selectUnit == UnitSuitType.Custom);
 
             this.btnDefault.Visible = visiable;
             this.lblTemplateUnitChoice.Visible = visiable;
@@ -444,7 +445,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private void CollectCustomChange()
         {
-            if (this.unitSuitInfo.CurUnitSuitType != UnitSuitType.mmolDMU)
+            if (this.unitSuitInfo.CurUnitSuitType != UnitSuitType.Custom)
             {
                 return;
             }
@@ -460,7 +461,7 @@ namespace LabXpertDmuClient
 
             int rowcount = this.dgvParamUnitSet.RowCount;
 
-            var customUnitSuit = unitSuitInfo.AllUnitSuit[UnitSuitType.mmolDMU];
+            var customUnitSuit = unitSuitInfo.AllUnitSuit[UnitSuitType.Custom];
 
             {
                 for (int row = 0; row < rowcount; row++)
@@ -481,7 +482,7 @@ namespace LabXpertDmuClient
                     }
                     customUnitSuit[paramNameLeft] = String.IsNullOrEmpty(paramNameLeft) ? string.Empty : unitValueLeft;
 
-                    unitSuitInfo.AllUnitSuit[UnitSuitType.mmolDMU][paramNameLeft] = customUnitSuit[paramNameLeft];
+                    unitSuitInfo.AllUnitSuit[UnitSuitType.Custom][paramNameLeft] = customUnitSuit[paramNameLeft];
                     #endregion
                     if (rowcount + row < displayParam.Count)
                     {
@@ -504,7 +505,7 @@ namespace LabXpertDmuClient
                             ? string.Empty
                             : unitValueRight;
 
-                        unitSuitInfo.AllUnitSuit[UnitSuitType.mmolDMU][paramNameRight] = customUnitSuit[paramNameRight];
+                        unitSuitInfo.AllUnitSuit[UnitSuitType.Custom][paramNameRight] = customUnitSuit[paramNameRight];
                         #endregion
                     }
                 }
@@ -535,7 +536,7 @@ namespace LabXpertDmuClient
             }
 
             string unitType = this.cmbTemplateUnitChoice.Text;
-            UnitSuitType selectUnit = DataDictionary.GetUnitSuitType(unitType);
+            UnitSuitType selectUnit = (UnitSuitType)DataDictionary.GetUnitSuitType(unitType);
 
             // The grid is refilled from the suit chosen in the template combo, not from the
             // current suit.

@@ -122,7 +122,7 @@ namespace LabXpertDmuClient
             UserInfo userInfo = ClientServiceOP.Instance.UserLoginService.LoginUserInfo;
             // The LIS log button shows only for the Engineer and Developer roles, and stays hidden
             // when no user is logged in.
-            btnLisLog.Visible = (null != userInfo) && ((userInfo.Role == UserRole.Engineer) || (userInfo.Role == UserRole.Developer));
+            btnLisLog.Visible = (null != userInfo) && ((userInfo.Role == UserRole.Service) || (userInfo.Role == UserRole.Develop));
         }
 
         /// <summary>

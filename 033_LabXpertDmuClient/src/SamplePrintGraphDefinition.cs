@@ -53,7 +53,7 @@ namespace LabXpertDmuClient
         private List<GraphDataType> histograms = new List<GraphDataType>()
         { GraphDataType.Wbc, GraphDataType.Rbc, GraphDataType.Plt};
         /// <summary>
-        /// Only these types have a histogram type; every other type gets HistType.Unknown from
+        /// Only these types have a histogram type; every other type gets HistType.None from
         /// GethistType.
         /// </summary>
         public List<GraphDataType> Histograms

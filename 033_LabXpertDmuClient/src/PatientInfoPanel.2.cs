@@ -13,10 +13,12 @@ using Quavito.Hematology.Logger;
 using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Utility;
 
+using Quavito.Hematology.Applications;
 using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using UserRole = Quavito.Hematology.CommonTypes.UserRole;
     public partial class PatientInfoPanel : SampleDetailPanelBase
     {
         private Dictionary<ReportType, string> GetRemarks()
@@ -34,7 +36,7 @@ namespace LabXpertDmuClient
             {
                 // The indexer is used instead of Add, so several reports of the same type leave
                 // one entry, the last one written, and no exception is thrown.
-                remarks[type] = UIHelper.GetShowRemark(type, ViewModel.ViewModel, ViewModel.GetRemark(type), isNeedDealReportTypeRemark: true);
+                remarks[type] = UIHelper.GetShowRemark(type, ViewModel.ViewModel, ViewModel.GetRemark(type), needPrefix: true);
             }
 
             return remarks;
@@ -192,76 +194,76 @@ namespace LabXpertDmuClient
         {
             try
             {
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Rfn_Department)) //科室rfn
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Department)) //科室rfn
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Rfn_Department];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Department];
                     UIHelper.SetMRControlShortcutData(cmbIncludeDep, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Rfn_PatientType))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.PatientType))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Rfn_PatientType];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.PatientType];
                     UIHelper.SetMRControlShortcutData(cmbPatientType, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Rfn_PatientArea))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.PatientArea))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Rfn_PatientArea];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.PatientArea];
                     UIHelper.SetMRControlShortcutData(cmbPatientArea, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Rfn_Samples))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.SpecimenType))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Rfn_Samples];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.SpecimenType];
                     UIHelper.SetMRControlShortcutData(cmbSpecimenType, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Rfn_ChargeType))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.ChargeType))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Rfn_ChargeType];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.ChargeType];
                     UIHelper.SetMRControlShortcutData(cmbChargeType, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Rfn_Sender))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Sender))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Rfn_Sender];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Sender];
                     UIHelper.SetMRControlShortcutData(cmbSender, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Rfn_Gender))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Gender))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Rfn_Gender];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Gender];
                     UIHelper.SetMRControlShortcutData(cmbGender, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
 
                     // The items are cleared and refilled after SetMRControlShortcutData, so the
                     // dropdown holds only the field contents list. Swapping these steps would let
                     // the shortcut data replace this list.
                     cmbGender.Items.Clear();
-                    List<string> list = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.Rfn_Gender, true);
+                    List<string> list = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.Gender, true);
                     list.ForEach(p => cmbGender.Items.Add(p));
                 }
 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Rfn_Room))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.BedNo))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Rfn_Room];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.BedNo];
                     UIHelper.SetMRControlShortcutData(tbBedNo, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Rfn_Diagnosis))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Diagnosis))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Rfn_Diagnosis];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Diagnosis];
                     UIHelper.SetMRControlShortcutData(tbDiagnosis, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
                 }
 
-                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Rfn_AgeUnit))
+                if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.AgeUnit))
                 {
-                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.Rfn_AgeUnit];
+                    DataTable dt = ShortcutModel.Instance.ShortcutCfg[ShortcutField.AgeUnit];
                     UIHelper.SetMRControlShortcutData(cmbAgeUnit, dt, ShortcutModel.Instance.ShortcutDataTableDisplayCol, ShortcutModel.Instance.ShortcutDataTableCols);
 
                     cmbAgeUnit.Items.Clear();
-                    List<string> list = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.Rfn_AgeUnit, true);
+                    List<string> list = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.AgeUnit, true);
                     // Days is left out of the age unit list. Because OnCmbAgeUnitValidating
                     // accepts only listed items, a typed "days" unit fails validation.
-                    var filterList = list.Where(p => { return p != DataDictionary.GetAgeTypeStr(AgeType.Days); }).ToList();
+                    var filterList = list.Where(p => { return p != DataDictionary.GetAgeTypeStr(AgeType.Day); }).ToList();
                     filterList.ForEach(p => cmbAgeUnit.Items.Add(p));
                 }
             }
@@ -335,7 +337,7 @@ namespace LabXpertDmuClient
                     foreach (var item in form.RemarksData)
                     {
                         ViewModel.ReportRemarks[item.Key] = item.Value;
-                        remarks[item.Key] = UIHelper.GetShowRemark(item.Key, ViewModel.ViewModel, item.Value, isNeedDealReportTypeRemark: true);
+                        remarks[item.Key] = UIHelper.GetShowRemark(item.Key, ViewModel.ViewModel, item.Value, needPrefix: true);
                     }
 
                     tbRemark.Text = UIHelper.JoinRemarksWithTitle(remarks);                    
@@ -660,7 +662,7 @@ namespace LabXpertDmuClient
                     // Math.Floor runs before formatting because "F0" alone would round: an age of
                     // 35.8 shows as "35", not "36".
                     tbAge.Text = (patientInfo.Age == null) ? string.Empty : (Math.Floor((double)patientInfo.Age).ToString("F0", CultureInfo.CurrentCulture)); //年龄--反显提取的年龄
-                    cmbAgeUnit.Text = DataDictionary.GetAgeTypeStr(patientInfo.AgeType);//年龄单位--反显提取的年龄单位
+                    cmbAgeUnit.Text = DataDictionary.GetAgeTypeStr((AgeType)patientInfo.AgeType);//年龄单位--反显提取的年龄单位
                 }
                 else
                 {

@@ -312,7 +312,7 @@ namespace LabXpertDmuClient
             // The fractional age is floored, not rounded: 3.9 shows as "3". A missing age leaves
             // the box empty, not "0".
             tbAge.Text = patientInfo == null || !patientInfo.Age.HasValue ? String.Empty : Math.Floor(patientInfo.Age.Value).ToString("F0",CultureInfo.CurrentCulture);
-            cmbAgeUnit.Text = patientInfo == null ? String.Empty : DataDictionary.GetAgeTypeStr(patientInfo.AgeType);
+            cmbAgeUnit.Text = patientInfo == null ? String.Empty : DataDictionary.GetAgeTypeStr((AgeType)patientInfo.AgeType);
             
             string Refgroup = sampleInfo == null ? String.Empty : sampleInfo.RefGroup;
             tbTubPos.Text = GetAllTubePosStr(sampleModel);
@@ -375,7 +375,7 @@ namespace LabXpertDmuClient
             {
                 // CBC QC is labelled as body fluid when the test ran in body-fluid mode, otherwise
                 // as blood. Only CBC passes true for the last argument.
-                AddLJQCRetrospects(wbcAnalyseInfo.LJQCRetrospects, wbcAnalyseInfo.BloodMode == BloodMode.BodyFluid ? ResManager.GetStrOrId("IDS_ITEMTYPE_BODYFLUID") : ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE"), true);
+                AddLJQCRetrospects(wbcAnalyseInfo.LJQCRetrospects, wbcAnalyseInfo.BloodMode == Quavito.Hematology.CommonTypes.BloodMode.BodyFluid ? ResManager.GetStrOrId("IDS_ITEMTYPE_BODYFLUID") : ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE"), true);
             }
             if (isCrpLJQCExist)
             {

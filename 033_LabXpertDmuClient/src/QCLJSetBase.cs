@@ -19,6 +19,7 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using QCMaterialSource = Quavito.Hematology.CommonTypes.QCMaterialSource;
     public class QCLJSetBase : QCPanelBase
     {
         private SyncQCSetWorker recoderWorker;
@@ -27,7 +28,7 @@ namespace LabXpertDmuClient
         /// <summary>
         /// 定标上下限显示的方式
         /// </summary>
-        private QCLimitMagnify limitMagnify = QCLimitMagnify.LimitOffValue;
+        private QCLimitMagnify limitMagnify = QCLimitMagnify.TwoSD;
 
         public QCLimitMagnify LimitMagnify
         {
@@ -90,7 +91,7 @@ namespace LabXpertDmuClient
             this.DefautDate = DateTimeHelper.Now.AddMonths(2).Date;
 
             // These columns are registered as not visible for AutoBloodCoagulation instruments.
-            this.instrumentInVisibleItems.Add(InstrumentType.AutoBloodCoagulation, new List<DataGridViewColumn>() { this.colSubType, this.colSampleID, this.colLisCode, this.colOpearator });
+            this.instrumentInVisibleItems.Add(InstrumentType.H50, new List<DataGridViewColumn>() { this.colSubType, this.colSampleID, this.colLisCode, this.colOpearator });
 
             QCTableHelper.InitDataGridView(fileDgv);
         }
@@ -380,7 +381,7 @@ namespace LabXpertDmuClient
             if (sender is MRButton)
             {
                 MRButton btn = (MRButton)sender;
-                QCLimitMagnify qcLimitMagnify = this.LimitIsSD ? QCLimitMagnify.SD : QCLimitMagnify.LimitOffValue;
+                QCLimitMagnify qcLimitMagnify = this.LimitIsSD ? QCLimitMagnify.TwoCV : QCLimitMagnify.TwoSD;
                 if (ClientServiceOP.Instance.QCManagementService.SetQCLimitMagnify(qcLimitMagnify))
                 {
                     this.limitMagnify = ClientServiceOP.Instance.QCManagementService.GetQCLimitMagnify();
@@ -420,13 +421,14 @@ namespace LabXpertDmuClient
         /// </summary>
         protected virtual void InitDefaultModel()
         {
-            QCLJSetModel defaultModel = new QCLJSetModel();
+            QCLJSetModel defaultModel = QCLJSetModel.Empty;
+            defaultModel.IsEmpty = false;
             defaultModel.QCMaterialInfo = new QCMaterialInfo();
             defaultModel.QCCountInfo = new QCCountInfo();
             defaultModel.QCUserIdentifier = new QCUserIdentifier();
             defaultModel.QCMaterialInfo.LotNo = string.Empty;
             defaultModel.QCMaterialInfo.ValidDate = this.DefautDate;
-            defaultModel.QCMaterialInfo.Source = QCMaterialSource.Commercial; // 有效期为待机日期往后推2，同时为商控。
+            defaultModel.QCMaterialInfo.Source = QCMaterialSource.Quavito_BC_6D; // 有效期为待机日期往后推2，同时为商控。
             defaultModel.QCUserIdentifier.SampleID = string.Empty;
             defaultModel.QCUserIdentifier.LisID = string.Empty;
             defaultModel.InputPerson = string.Empty;
@@ -507,7 +509,7 @@ namespace LabXpertDmuClient
             row.Cells[this.colSubType.Name].Value = QCHelper.GetQCMaterialSourceStr(materialInfo.Source);
             row.Cells[this.colSubType.Name].ReadOnly = readOnlyis;
 
-            row.Cells[this.colSampleMode.Name].Value = this.setModeCollection.GetQCSetModeStr(countInfo.SampleMode, countInfo.BloodMode);
+            row.Cells[this.colSampleMode.Name].Value = this.setModeCollection.GetQCSetModeStr(countInfo.SampleMode, (BloodMode)countInfo.BloodMode);
             row.Cells[this.colSampleMode.Name].ReadOnly = readOnlyis;
 
             row.Cells[this.colAnalyseMode.Name].Value = UIHelper.GetAnalyzeModeString(countInfo.AnalyzeMode);
@@ -566,9 +568,9 @@ namespace LabXpertDmuClient
             this.fileDgv.CellEndEdit += this.OnFileDgvCellEndEdit;
             this.fileDgv.EditingControlShowing += this.OnfileDgv_EditingControlShowing;
             this.InitLevel();
-            this.colSubType.Items.Add(QCHelper.GetQCMaterialSourceStr(QCMaterialSource.Commercial));
-            this.colSubType.Items.Add(QCHelper.GetQCMaterialSourceStr(QCMaterialSource.Imitate));
-            this.colSubType.Items.Add(QCHelper.GetQCMaterialSourceStr(QCMaterialSource.Internal));
+            this.colSubType.Items.Add(QCHelper.GetQCMaterialSourceStr(QCMaterialSource.Quavito_BC_6D));
+            this.colSubType.Items.Add(QCHelper.GetQCMaterialSourceStr(QCMaterialSource.Other_BR60));
+            this.colSubType.Items.Add(QCHelper.GetQCMaterialSourceStr(QCMaterialSource.Quavito_BC_RET));
             this.InitCountMode();
             this.InitAnalyseMode();
             this.MaxPoints = ClientServiceOP.Instance.QCManagementService.MaxLJPonits();
@@ -906,7 +908,7 @@ namespace LabXpertDmuClient
             }
             string analyseMode = second.QCCountInfo.AnalyzeMode;
             CountChannelType[] channels = DictionaryServiceOP.AnalyseModeCountChannelMap.ContainsKey(analyseMode) ? DictionaryServiceOP.AnalyseModeCountChannelMap[analyseMode] : new CountChannelType[] { };
-            var channels2 = second.Channels.Where(p => channels.Contains(p)).ToArray();
+            var channels2 = second.Channels.Where(p => channels.Contains((CountChannelType)p)).ToArray();
             if (first.QCMaterialInfo.LotNo != second.QCMaterialInfo.LotNo ||   //lot
             first.QCMaterialInfo.Level != second.QCMaterialInfo.Level || //level
             first.QCMaterialInfo.ValidDate.Date != second.QCMaterialInfo.ValidDate.Date ||
@@ -926,9 +928,9 @@ namespace LabXpertDmuClient
 
             // The key check above guarantees that every key of the first model exists in the
             // second, so second.RefLimits[key] cannot miss here.
-            foreach (CountChannelType key in first.RefLimits.Keys)
+            foreach (var key in first.RefLimits.Keys)
             {
-                if (first.RefLimits[key].Length != second.RefLimits[key].Length)
+                if (first.RefLimits[key].Count != second.RefLimits[key].Count)
                 {
                     return true;
                 }
@@ -953,9 +955,9 @@ namespace LabXpertDmuClient
                 }
             }
 
-            foreach (CountChannelType key in first.ParamRanges.Keys)
+            foreach (var key in first.ParamRanges.Keys)
             {
-                if (first.ParamRanges[key].Length != second.ParamRanges[key].Length)
+                if (first.ParamRanges[key].Count != second.ParamRanges[key].Count)
                 {
                     return true;
                 }
@@ -1063,7 +1065,7 @@ namespace LabXpertDmuClient
             {
                 foreach (AnalyzerInfo device in devices)
                 {
-                    if (device.IVDs.Count(p => p.SerialNo == model.QCInstrumentInfo.SerialNo && p.NetState == NetState.Online) > 0)
+                    if (device.IVDs.Count(p => p.SerialNo == model.QCInstrumentInfo.SerialNo && p.NetState == NetState.OnLine) > 0)
                     {
                         MRMessageBox.Show(ResManager.GetStrOrId("IDS_NOTE_INSTRUMENT_BUSY"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
                         return false;
@@ -1085,12 +1087,13 @@ namespace LabXpertDmuClient
             if (this.fileDgv.CurrentRow != null)
             {
                 DataGridViewRow currentRow = this.fileDgv.CurrentRow;
-                model = new QCLJSetModel();
+                model = QCLJSetModel.Empty;
+                model.IsEmpty = false;
                 model.BatchNo = currentRow.Index + 1;
                 model.QCInstrumentInfo = new QCInstrumentInfo()
                 {
                     SerialNo = this.SerialNo,
-                    InstrumentQCChannelType = this.GetQCSetModeQCChannelType(currentRow)
+                    InstrumentQCChannelType = (Quavito.Hematology.CommonTypes.InstrumentQCChannelType)this.GetQCSetModeQCChannelType(currentRow)
                 };
                 model.QCMaterialInfo = new QCMaterialInfo();
                 model.QCCountInfo = new QCCountInfo();
@@ -1109,16 +1112,16 @@ namespace LabXpertDmuClient
                 model.QCMaterialInfo.Source = QCHelper.GetQCMaterialSource(this.GetCellStringValue(currentRow.Cells[this.colSubType.Name]));
                 KeyValuePair<SampleMode, BloodMode> modes = this.setModeCollection.GetSampleAndBloodMode(this.GetCellStringValue(currentRow.Cells[this.colSampleMode.Name]));
                 model.QCCountInfo.SampleMode = modes.Key;
-                model.QCCountInfo.BloodMode = modes.Value;
+                model.QCCountInfo.BloodMode = (Quavito.Hematology.CommonTypes.BloodMode)modes.Value;
                 model.QCCountInfo.AnalyzeMode = UIHelper.GetAnalyseMode(GetCellStringValue(currentRow.Cells[colAnalyseMode.Name]));
                 model.QCUserIdentifier.SampleID = this.GetCellStringValue(currentRow.Cells[this.colSampleID.Name]);
                 model.QCUserIdentifier.LisID = this.GetCellStringValue(currentRow.Cells[this.colLisCode.Name]);
                 model.Useable = null != currentRow.Cells[this.colUse.Name].Value ? (bool)currentRow.Cells[this.colUse.Name].Value : false;
                 // Total is always MaxPoints; nothing in the grid edits it.
                 model.Total = this.MaxPoints;
-                model.Channels = this.GetChannels();
-                model.RefLimits = this.GetRefLimits();
-                model.ParamRanges = this.GetParamRanges();
+                model.Channels = this.GetChannels().Select(p => (Quavito.Hematology.CommonTypes.CountChannelType)p).ToList();
+                model.RefLimits = this.GetRefLimits().ToDictionary(p => (Quavito.Hematology.CommonTypes.CountChannelType)p.Key, p => (IList<QCParamRefLimit>)p.Value);
+                model.ParamRanges = this.GetParamRanges().ToDictionary(p => (Quavito.Hematology.CommonTypes.CountChannelType)p.Key, p => (IList<QCParamVariableRange>)p.Value);
             }
             return model;
         }
@@ -1165,7 +1168,7 @@ namespace LabXpertDmuClient
             if (summary.BatchNo <= this.fileDgv.RowCount && summary.BatchNo > 0)
             {
                 DataGridViewRow row = this.fileDgv.Rows[summary.BatchNo - 1];
-                string mode = this.setModeCollection.GetQCSetModeStr(summary.QCCountInfo.SampleMode, summary.QCCountInfo.BloodMode);
+                string mode = this.setModeCollection.GetQCSetModeStr(summary.QCCountInfo.SampleMode, (BloodMode)summary.QCCountInfo.BloodMode);
                 if (!string.IsNullOrEmpty(mode) && this.colSampleMode.Items.Contains(mode))
                 {
                     row.Tag = new QCSetTag(summary);
@@ -1213,7 +1216,7 @@ namespace LabXpertDmuClient
         {
             int currentBatchNo = 0;
             bool readOnly = true;
-            InstrumentQCChannelType qCChannelType = InstrumentQCChannelType.CBC;
+            InstrumentQCChannelType qCChannelType = InstrumentQCChannelType.BloodRoutine;
             string analyseMode = string.Empty;
             if (this.fileDgv.SelectedRows.Count > 0)
             {
@@ -1382,8 +1385,8 @@ namespace LabXpertDmuClient
             {
                 // Stays CBC when the instrument does not support both channel types, so the CDNR
                 // step below still runs.
-                InstrumentQCChannelType qCChannelType = InstrumentQCChannelType.CBC;
-                if (CurrentQCSupportIVDInfo.InstrumentQCChannelType.HasFlag(InstrumentQCChannelType.CBC) && CurrentQCSupportIVDInfo.InstrumentQCChannelType.HasFlag(InstrumentQCChannelType.LowLinearity))
+                InstrumentQCChannelType qCChannelType = InstrumentQCChannelType.BloodRoutine;
+                if (CurrentQCSupportIVDInfo.InstrumentQCChannelType.HasFlag(InstrumentQCChannelType.BloodRoutine) && CurrentQCSupportIVDInfo.InstrumentQCChannelType.HasFlag(InstrumentQCChannelType.BodyFluid))
                 {
                     if (this.fileDgv[this.colSampleMode.Index, cell.RowIndex] == null || this.fileDgv[this.colSampleMode.Index, cell.RowIndex].Value == null)
                         return;
@@ -1391,7 +1394,7 @@ namespace LabXpertDmuClient
                     UpdateAnalyseModeComboBoxCell(cell, qCChannelType);
                 }
 
-                if (this.modes != null && this.modes.Contains(DictionaryServiceOP.AnalyzeModeWords.CDNR) && qCChannelType != InstrumentQCChannelType.LowLinearity)
+                if (this.modes != null && this.modes.Contains(DictionaryServiceOP.AnalyzeModeWords.CDNR) && qCChannelType != InstrumentQCChannelType.BodyFluid)
                 {
                     if (this.fileDgv[this.colSubType.Index, cell.RowIndex] == null
                         || this.fileDgv[this.colSubType.Index, cell.RowIndex].Value == null)
@@ -1503,7 +1506,7 @@ namespace LabXpertDmuClient
             }
             string subType = string.IsNullOrEmpty(subTypeSelectedValue) ? subTypeCell.Value.ToString() : subTypeSelectedValue;
             QCMaterialSource qcSrc = QCHelper.GetQCMaterialSource(subType);
-            if (QCMaterialSource.Commercial == qcSrc)
+            if (QCMaterialSource.Quavito_BC_6D == qcSrc)
             {
                 return;
             }
@@ -1540,7 +1543,7 @@ namespace LabXpertDmuClient
         private void UpdateAnalyseModeComboBoxCell(DataGridViewComboBoxCell modeCell, QCMaterialSource source)
         {
             string emergencyMode = UIHelper.GetAnalyzeModeString(DictionaryServiceOP.AnalyzeModeWords.CDNR);
-            if (QCMaterialSource.Commercial == source)
+            if (QCMaterialSource.Quavito_BC_6D == source)
             {
                 if (!modeCell.Items.Contains(emergencyMode))
                 {
@@ -1581,7 +1584,7 @@ namespace LabXpertDmuClient
                 }
                 foreach (IVDInfo tmpIVD in device.IVDs)
                 {
-                    if (tmpIVD.SerialNo == serialNo && tmpIVD.NetState == NetState.Online)
+                    if (tmpIVD.SerialNo == serialNo && tmpIVD.NetState == NetState.OnLine)
                     {
                         return true;
                     }
@@ -1596,7 +1599,7 @@ namespace LabXpertDmuClient
             if (null == CurrentQCSupportIVDInfo)
                 return;
             colAnalyseMode.Items.Clear();
-            this.modes = ClientServiceOP.Instance.QCManagementService.GetLJQcAnalyseModes(CurrentQCSupportIVDInfo.InstrumentType, CurrentQCSupportIVDInfo.InstrumentQCChannelType);
+            this.modes = ClientServiceOP.Instance.QCManagementService.GetLJQcAnalyseModes(CurrentQCSupportIVDInfo.InstrumentType, (InstrumentQCChannelType)CurrentQCSupportIVDInfo.InstrumentQCChannelType);
             if (this.modes != null)
             {
                 foreach (string analyseMode in this.modes)
@@ -1636,7 +1639,7 @@ namespace LabXpertDmuClient
                 }
                 foreach (IVDInfo tmpIVD in device.IVDs)
                 {
-                    if (tmpIVD.NetState != NetState.Online)
+                    if (tmpIVD.NetState != NetState.OnLine)
                     {
                         continue;
                     }

@@ -633,7 +633,7 @@ namespace LabXpertDmuClient
                                     // Only an edited percentage, or a changed reference value, is
                                     // converted back to an absolute limit against the current
                                     // reference value.
-                                    refLimit.Limit = ConvertValue(refLimit.RefValue, limitValue, QCLimitMagnify.PER);
+                                    refLimit.Limit = ConvertValue(refLimit.RefValue, limitValue, QCLimitMagnify.TwoSD);
                                 }
                             }
                         }

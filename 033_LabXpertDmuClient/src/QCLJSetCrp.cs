@@ -588,7 +588,7 @@ namespace LabXpertDmuClient
                                     refLimit.Limit = ConvertValue(
                                         refLimit.RefValue,
                                         limitValue,
-                                        QCLimitMagnify.Percent);
+                                        QCLimitMagnify.TwoSD);
                                 }
                             }
                         }

@@ -9,6 +9,8 @@ using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.Applications;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.CoreDomains;
+using Quavito.Hematology.DataBaseService;
+using Quavito.Hematology.OrmMaping;
 using Quavito.Hematology.Utility;
 using Xunit;
 
@@ -53,11 +55,37 @@ namespace Quavito.Hematology.Tests
             }
         }
 
+        /// <summary>The server's data as its start sets it up, once per process (the repositories' factory and the
+        /// mapping are process-wide): each database created from its script beside the program, the mapping
+        /// loaded and the repositories made by the factory.</summary>
+        private static readonly Lazy<string> serverData = new Lazy<string>(() =>
+        {
+            string data = Path.Combine(Path.GetTempPath(), "hema-server-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            string programDir = AppDomain.CurrentDomain.BaseDirectory;
+            DataAccess.InitProvider("System.Data.SQLite");
+            foreach (string name in new[] { "Xpert", "XpertBasic", "XpertQC", "XpertConsistency" })
+            {
+                string file = Path.Combine(data, name + ".db");
+                Execute(file, "pw", File.ReadAllText(Path.Combine(programDir, "Schema", name + ".sql")));
+                string connStr = DataAccess.CreateConnStr(file, StringCryph.EncryptW("pw"));
+                if (name == "Xpert") RepositoryFactory.MainConnStr = connStr;
+                if (name == "XpertBasic") RepositoryFactory.BasicConnStr = connStr;
+                if (name == "XpertQC") RepositoryFactory.QcConnStr = connStr;
+                if (name == "XpertConsistency") RepositoryFactory.ConsistencyConnStr = connStr;
+            }
+            RepositoryFactory.DatPath = Path.Combine(data, "dat");
+            RepositoryFactory.CachePath = Path.Combine(data, "Cache");
+            using (Stream mappings = File.OpenRead(Path.Combine(programDir, "OrmMappings.xml"))) OrmMapService.InitOrmMapDatas(mappings);
+            RepositoryFactory.InitFactory(programDir);
+            return data;
+        });
+
         /// <summary>The configuration the server starts with, under the test's folder; the units QC results are read in.</summary>
-        private void StartConfig()
+        private static void StartConfig(string data)
         {
             ConfigKeeper.Initializes(VersionConfig.ProductIdentity, VersionConfig.ConfigVersion);
-            ConfigKeeper.UserConfigRootPath = Path.Combine(dir, "UserConfig", "Config");
+            ConfigKeeper.UserConfigRootPath = Path.Combine(data, "UserConfig", "Config");
             ParamService.Init(new CurrentParamUnitConfig(MRLanguageType.English));
         }
 
@@ -84,7 +112,7 @@ namespace Quavito.Hematology.Tests
         /// <summary>One LJ batch channel holding one point per WBC result, in test order.</summary>
         private List<IQCPoint> QcPoints(params double[] wbc)
         {
-            StartConfig();
+            StartConfig(dir);
             ILJQCBatch batch = LJQCBatchFactory.Instance.Create(1, new QCInstrumentInfo("SN1"), new List<CountChannelType> { CountChannelType.Default },
                 "tester", true, new QCUserIdentifier("QC1", string.Empty),
                 new QCMaterialInfo("LOT1", DateTime.Today.AddYears(1), QCMaterialLevel.Normal, QCMaterialSource.Other_BR60),
@@ -122,6 +150,71 @@ namespace Quavito.Hematology.Tests
             result = OutOfControlService.Instance.CalculateControlStatus(new List<QCLostRuleType> { QCLostRuleType.EightX }, range, points);
             Assert.Equal(QCLostRuleCode.EightX, result.LostControlCode);
             Assert.All(points, p => Assert.Equal(QCPointControlStatus.LostControl, result.InControlStatus[p]));
+        }
+
+        /// <summary>A blood sample with one WBC result, as an analyzer's result creates it.</summary>
+        private static ISample NewSample(string sampleId, DateTime created, string patient, double wbc)
+        {
+            var info = new SampleInfo { SampleID = sampleId, ItemType = ItemType.Blood, CreateTime = created };
+            var parameters = new Parameters { new ParamObject("WBC", "WBC", wbc, wbc, wbc, "10^9/L", ParamFlag.None, ParamFlag.None, ParamFlag.None, 10.0, 4.0) };
+            return SampleFactory.Instance.Create(info, new PatientInfo { PatientName = patient }, new ReportObservationInfo(),
+                new AnalyseInfo { InstrumentSerialNo = "SN1", AnalyseTime = created }, new GraphData(), parameters, new AbnormalAlarm(), false);
+        }
+
+        [Fact]
+        public void SampleRepository_SavesQueriesUpdatesAndDeletesSamplesInDatabase()
+        {
+            string data = serverData.Value;
+            StartConfig(data);
+            var repository = (ISampleRepository)RepositoryFactory.GetRepository(typeof(ISample));
+            // A repository of its own reads the database, not the first one's cache.
+            Func<ISampleRepository> fresh = () => (ISampleRepository)Activator.CreateInstance(repository.GetType(),
+                10, RepositoryFactory.MainConnStr, RepositoryFactory.DatPath, RepositoryFactory.CachePath);
+            DateTime created = DateTime.Now;
+            ISample sample = NewSample("R100", created, "Smith", 6.5);
+
+            Assert.True(repository.Add(sample));
+            ISample stored = fresh().Query(sample.Identifier);
+            Assert.Equal("R100", stored.SampleInfo.SampleID);
+            Assert.Equal("Smith", stored.PatientInfo.PatientName);
+            Assert.Equal(6.5, stored.Tests.Single().Parameters.Single(p => p.Name == "WBC").Result);
+
+            WorkDay today = WorkDayHelper.ComputeWorkDay(created);
+            Assert.Equal(sample.Identifier, fresh().Query(today, "R100", ItemType.Blood).Identifier);
+            Assert.Null(fresh().Query(today, "R100", ItemType.BodyFluid));
+            Assert.Null(fresh().Query(WorkDayHelper.ComputeWorkDay(created.AddDays(1)), "R100", ItemType.Blood));
+
+            sample.SetMeasureError(true);
+            Assert.True(repository.Update(sample));
+            Assert.True(fresh().Query(sample.Identifier).MeasureError);
+
+            Assert.True(repository.Delete(sample));
+            Assert.Null(fresh().Query(sample.Identifier));
+        }
+
+        [Fact]
+        public void ReportAudit_RefusesUnfinishedStaleOrRepeatedAuditAndSignsCompletedResult()
+        {
+            StartConfig(dir);
+            Func<ISample, string, OperateResult> audit = (sample, version) => ReportService.Instance.Audit(UserAuditMethod.Manual, "auditor", version,
+                new Dictionary<SystemAutoRemarkType, string>(), SampleHistoryFactory.Instance.Create(sample.Identifier),
+                sample.GetReport(ReportType.BloodRoutine))[ReportType.BloodRoutine];
+
+            // Ordered for CBC+DIFF, nothing counted yet: the blood report waits for its result.
+            ISample waiting = SampleFactory.Instance.Create(new SampleInfo { SampleID = "A0", ItemType = ItemType.Blood, CreateTime = DateTime.Now },
+                new PatientInfo(), new ReportObservationInfo(), new AnalyseInfo { AnalyseMode = AnalyzeModeWords.CD }, AnalyzeModeWords.CD, false);
+            Assert.Equal(OperateResult.AuditFailedUnfinished, audit(waiting, string.Empty));
+
+            // Counted, but not yet through the audit route: still refused; routed to manual audit: signed once.
+            ISample done = NewSample("A1", DateTime.Now, "Smith", 6.5);
+            Assert.Equal(OperateResult.AuditFailedUnfinished, audit(done, done.Version));
+            Assert.True(((IRuleProcessAdapter)done).SetWaitManualAudit(ReportType.BloodRoutine));
+            Assert.Equal(OperateResult.OutOfDate, audit(done, "an older version"));
+            Assert.Equal(OperateResult.True, audit(done, done.Version));
+            IReport report = done.GetReport(ReportType.BloodRoutine);
+            Assert.Equal(SampleState.ManualAudited, report.State);
+            Assert.Equal("auditor", report.AuditInfo.Auditer);
+            Assert.Equal(OperateResult.Audited, audit(done, done.Version));
         }
 
         [Fact]

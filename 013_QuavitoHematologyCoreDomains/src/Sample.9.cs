@@ -44,7 +44,7 @@ namespace Quavito.Hematology.CoreDomains
 
                     if (!CheckVersionExceptEmpty(version))
                     {
-                        return operateResultDic = reportTypes.ToDictionary(t => t, t => new ReportAuditOperateResult() { OpResult = OperateResult.NotToday, StateAfterAudit = GetReportState(t) });
+                        return operateResultDic = reportTypes.ToDictionary(t => t, t => new ReportAuditOperateResult() { OpResult = OperateResult.OutOfDate, StateAfterAudit = GetReportState(t) });
                     }
 
                     AnalyzeModeGroup[] groups = AnalyzeModeWords.GetGroups(remainTestItems);
@@ -90,7 +90,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
                     // The version is renewed once per call, and only when at least one report
                     // audit succeeded. A caller still holding the old version will then get
-                    // TimeConflict.
+                    // OutOfDate.
                     if (changedReportCount > 0)
                     {
                         UpdateVersion();
@@ -101,7 +101,7 @@ namespace Quavito.Hematology.CoreDomains
             }
             finally
             {
-                // NotExist, NotAllowed and TimeConflict all count as failures for logging. An
+                // NotExist, NoAuthority and OutOfDate all count as failures for logging. An
                 // empty reportTypes yields an empty dictionary and no log line.
                 bool failed = operateResultDic.Values.Any(r => r.OpResult != OperateResult.True);
                 TraceLogger.RecordInfoIf(failed, "Sample.Audit:fail, this is {0}, method is {1}, auditer is {2}, auditTime is {3}, reportTypes is {4}, op is {5}, opresults is {6}, wrongReportTypeCount is {7}, changedReportCount is {8}, resolvingReportCount is {9}.", this, method, auditer, auditTime, string.Join("+", reportTypes), opstate, string.Join("+",operateResultDic), wrongReportTypeCount,changedReportCount,resolvingReportCount);

@@ -7,7 +7,7 @@ namespace LabXpertDmuClient
     {
        private string paramName = string.Empty;
        private object value;
-       public ParamDgvCellTag(string paramname,object value)
+       public ParamDgvCellTag(string paramname,object value = null)
        {
            this.paramName = paramname;
            this.value = value;

@@ -15,6 +15,7 @@ using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using QCMaterialLevel = Quavito.Hematology.CommonTypes.QCMaterialLevel;
     public class QCLJSetBloodRoutine : QCLJSetBase
     {
         private IContainer components = null;
@@ -163,9 +164,9 @@ namespace LabXpertDmuClient
                         "Read file fail,File path is :" + currentMqiFilePath);
                     return;
                 }
-                // Without IVD info the file is read against InstrumentType.NA.
+                // Without IVD info the file is read against InstrumentType.None.
                 ReadMqiFileResultInfo qcFile = ClientServiceOP.Instance.QCManagementService.ReadMqiFile(bytes,
-                    this.CurrentQCSupportIVDInfo == null ? InstrumentType.NA : this.CurrentQCSupportIVDInfo.InstrumentType, this.GetQCSetModeQCChannelType(row));
+                    this.CurrentQCSupportIVDInfo == null ? InstrumentType.None : this.CurrentQCSupportIVDInfo.InstrumentType, this.GetQCSetModeQCChannelType(row));
                 if (qcFile == null)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("QCLJSetBloodRoutine.ReadMqiFile, result is null. ");
@@ -176,16 +177,16 @@ namespace LabXpertDmuClient
                 {
                     // A content error is only logged and shows no message. Any state other than
                     // those listed returns silently.
-                    case ResultState.ContentErr:
+                    case ResultState.NotSupportedReadMqiMachine:
                         GenericLogger<TraceLogger>.RecordInfo("Current machine not support importing mqi file！");
                         return;
-                    case ResultState.NotMatch:
+                    case ResultState.NotMatchMachine:
                         MRMessageBox.Show(ResManager.GetStrOrId( "IDS_MQI_NOT_MATCH_MACHIEN"), ResManager.GetStrOrId( "IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
                         return;
-                    case ResultState.Null:
+                    case ResultState.NullMqiFile:
                         MRMessageBox.Show(ResManager.GetStrOrId( "IDS_MQI_FILE_IS_NULL"), ResManager.GetStrOrId( "IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
                         return;
-                    case ResultState.OK:
+                    case ResultState.Success:
                         break;
                     default:
                         return;
@@ -226,7 +227,7 @@ namespace LabXpertDmuClient
                     QCMqiModel model = (QCMqiModel)arg.Result;
                     if (model != null)
                     {
-                        if (model.NetState != NetState.OK)
+                        if (model.NetState != NetState.OnLine)
                         {
                             MRMessageBox.Show(ResManager.GetStrOrId( "IDS_DOWNLOAD_MQI_NOTE_DTU_ERROR"), ResManager.GetStrOrId( "IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
                         }
@@ -267,7 +268,7 @@ namespace LabXpertDmuClient
                 return;
             }
             // The HGB channel accepts only the CD analyse mode, so any other value is replaced.
-            if (InstrumentQCChannelType.HGB == currentQCChannelType)
+            if (InstrumentQCChannelType.BodyFluid == currentQCChannelType)
             {
                 DataGridViewCell cell = this.fileDgv[this.colAnalyseMode.Index, modeCell.RowIndex];
                 string analyseMode = UIHelper.GetAnalyseMode(GetCellStringValue(cell));
@@ -301,9 +302,9 @@ namespace LabXpertDmuClient
 
         protected override void FreshPreValue(Dictionary<CountChannelType, QCParamVariableRange[]> preValues)
         {
-            if (preValues.ContainsKey(CountChannelType.WBC))
+            if (preValues.ContainsKey(CountChannelType.Default))
             {
-                QCParamVariableRange[] ranges = preValues[CountChannelType.WBC];
+                QCParamVariableRange[] ranges = preValues[CountChannelType.Default];
                 if (ranges != null && ranges.Length > 0)
                 {
                     HideParamInfo hideParamInfo = paramDgv.Tag as HideParamInfo;
@@ -361,7 +362,7 @@ namespace LabXpertDmuClient
                 // rebuilt.
                 RefrushLimitOffColumnHeader(); //初始化之前先把列头名称换了
 
-                Dictionary<CountChannelType, string[]> qcDisplayParams = ClientServiceOP.Instance.QCManagementService.GetQCDisplayParams(instrumentQCChannelType,analyzeMode);
+                Dictionary<CountChannelType, string[]> qcDisplayParams = ClientServiceOP.Instance.QCManagementService.GetQCDisplayParams(instrumentQCChannelType, new string[] { analyzeMode });
 
                 // When no display parameters come back, the grid stays cleared with no rows.
                 string[] parameters = (qcDisplayParams == null) ? null : QCHelper.GetSequenceQCParams(qcDisplayParams);
@@ -495,8 +496,8 @@ namespace LabXpertDmuClient
                     return;
                 }
                 string sampleMode = (string)currentRow.Cells[this.colSampleMode.Name].Value;
-                // Lot numbers are not parsed in Plat blood mode.
-                if (setModeCollection.GetSampleAndBloodMode(sampleMode).Value == BloodMode.Plat)
+                // Lot numbers are not parsed in Prediluent blood mode.
+                if (setModeCollection.GetSampleAndBloodMode(sampleMode).Value == BloodMode.Prediluent)
                 {
                     return;
                 }
@@ -562,7 +563,7 @@ namespace LabXpertDmuClient
             {
                 return;
             }
-            var readyModes = ClientServiceOP.Instance.QCManagementService.GetLJQcCountModes(this.CurrentQCSupportIVDInfo.InstrumentType,InstrumentQCChannelType.WBC_P_DIFF);
+            var readyModes = ClientServiceOP.Instance.QCManagementService.GetLJQcCountModes(this.CurrentQCSupportIVDInfo.InstrumentType,InstrumentQCChannelType.BloodRoutine);
             // With no modes available the column list is cleared, leaving nothing to choose.
             if (readyModes == null)
             {
@@ -570,7 +571,7 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            var modes = setModeCollection.Init(readyModes, CurrentQCSupportIVDInfo.InstrumentType,InstrumentQCChannelType.DIFF);
+            var modes = setModeCollection.Init(readyModes, CurrentQCSupportIVDInfo.InstrumentType,InstrumentQCChannelType.BloodRoutine);
             foreach (string item in modes)
             {
                 colSampleMode.Items.Add(item);
@@ -659,7 +660,7 @@ namespace LabXpertDmuClient
                 paramRefLimits.AddRange(hideParamInfo.Limits);
             }
 
-            result.Add(CountChannelType.WBC, paramRefLimits.ToArray());
+            result.Add(CountChannelType.Default, paramRefLimits.ToArray());
 
             return result;
         }
@@ -719,7 +720,7 @@ namespace LabXpertDmuClient
                 paramRanges.AddRange(hideParamInfo.Ranges);
             }
 
-            result.Add(CountChannelType.WBC, paramRanges.ToArray());
+            result.Add(CountChannelType.Default, paramRanges.ToArray());
 
             return result;
         }
@@ -732,11 +733,11 @@ namespace LabXpertDmuClient
             // is its only channel. Limits and ranges start as empty arrays, not null.
             this.DefaultModel.QCMaterialInfo.Level = QCMaterialLevel.Low;
             this.DefaultModel.QCCountInfo.SampleMode = SampleMode.Manual;
-            this.DefaultModel.QCCountInfo.BloodMode = BloodMode.Whole;
+            this.DefaultModel.QCCountInfo.BloodMode = Quavito.Hematology.CommonTypes.BloodMode.WholeBlood;
             this.DefaultModel.QCCountInfo.AnalyzeMode = DictionaryServiceOP.AnalyzeModeWords.CD;
-            this.DefaultModel.Channels = new CountChannelType[] { CountChannelType.WBC };
-            this.DefaultModel.RefLimits = new Dictionary<CountChannelType, QCParamRefLimit[]> { { CountChannelType.WBC, new QCParamRefLimit[0] } };
-            this.DefaultModel.ParamRanges = new Dictionary<CountChannelType, QCParamVariableRange[]> { { CountChannelType.WBC, new QCParamVariableRange[0] } };
+            this.DefaultModel.Channels = new List<Quavito.Hematology.CommonTypes.CountChannelType> { Quavito.Hematology.CommonTypes.CountChannelType.Default };
+            this.DefaultModel.RefLimits = new Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamRefLimit>> { { Quavito.Hematology.CommonTypes.CountChannelType.Default, new QCParamRefLimit[0] } };
+            this.DefaultModel.ParamRanges = new Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamVariableRange>> { { Quavito.Hematology.CommonTypes.CountChannelType.Default, new QCParamVariableRange[0] } };
         }
 
         protected override void InitLevel()
@@ -764,7 +765,7 @@ namespace LabXpertDmuClient
                     // It must also not already belong to another lot on the same channel type. A
                     // new row sends an empty identifier, so no existing lot is excluded from that
                     // check.
-                    if (!ClientServiceOP.Instance.QCManagementService.ValidateSampleId(codeStr, position, level) //合法性检测
+                    if (!ClientServiceOP.Instance.QCManagementService.ValidateSampleId(codeStr, position, (Quavito.Hematology.LabXpertServices.QCMaterialLevel)level) //合法性检测
                         || ClientServiceOP.Instance.QCManagementService.IVDDiffQCChannelHasSameSampleId(codeStr, qcChannelType, batchIdentifier)) //同种类型的两通道的样本号不能相同
                     {
                         MRMsgTipsHelp.Instance.ShowTips(fileDgv, this.colSampleID.Index, row.Index, ResManager.GetStrOrId( "IDS_INVALID_INPUT"));
@@ -835,7 +836,7 @@ namespace LabXpertDmuClient
         protected override CountChannelType[] GetChannels()
         {
             // This panel stores every parameter under the WBC channel only.
-            return new List<CountChannelType> { CountChannelType.WBC }.ToArray();
+            return new List<CountChannelType> { CountChannelType.Default }.ToArray();
         }
 
         protected override void RefreshChannel(QCLJSetModel model, bool readOnly, InstrumentQCChannelType qcChannelType, string analyseMode)
@@ -846,11 +847,11 @@ namespace LabXpertDmuClient
 
             // The model arrays are copied into new lists, so removing matched entries below does
             // not change the model itself.
-            var preValue = model != null && model.RefLimits != null && model.RefLimits.ContainsKey(CountChannelType.WBC)
-                   ? new List<QCParamRefLimit>(model.RefLimits[CountChannelType.WBC]) : null;
+            var preValue = model != null && model.RefLimits != null && model.RefLimits.ContainsKey(Quavito.Hematology.CommonTypes.CountChannelType.Default)
+                   ? new List<QCParamRefLimit>(model.RefLimits[Quavito.Hematology.CommonTypes.CountChannelType.Default]) : null;
 
-            var preVariableValue = model != null && model.ParamRanges != null && model.ParamRanges.ContainsKey(CountChannelType.WBC)
-                   ? new List<QCParamVariableRange>(model.ParamRanges[CountChannelType.WBC]) : null;
+            var preVariableValue = model != null && model.ParamRanges != null && model.ParamRanges.ContainsKey(Quavito.Hematology.CommonTypes.CountChannelType.Default)
+                   ? new List<QCParamVariableRange>(model.ParamRanges[Quavito.Hematology.CommonTypes.CountChannelType.Default]) : null;
 
             try
             {
@@ -882,7 +883,7 @@ namespace LabXpertDmuClient
                                     colIndex = groupColumn[ParamDgvColumnType.ReferenceValue].Index;
                                     paramDgv[colIndex, rowIndex].Value = refLimit.RefValue;
                                     FormatCellValue(paramName, paramDgv[colIndex, rowIndex], false, false);
-                                    paramDgv[colIndex, rowIndex].Style.BackColor = refLimit.RefStatus == QCParamRefLimitStatus.Error ?
+                                    paramDgv[colIndex, rowIndex].Style.BackColor = refLimit.RefStatus == QCParamRefLimitStatus.Modified ?
                                         Color.Yellow :
                                         paramDgv.Rows[rowIndex].DefaultCellStyle.BackColor;
                                     // The tag keeps the loaded value next to the parameter name.
@@ -896,7 +897,7 @@ namespace LabXpertDmuClient
                                     // according to LimitMagnify.
                                     paramDgv[colIndex, rowIndex].Value = QCTableHelper.GetDisPlayValue(refLimit.RefValue, refLimit.Limit, LimitMagnify);
                                     FormatCellValue(paramName, paramDgv[colIndex, rowIndex], true, false);
-                                    paramDgv[colIndex, rowIndex].Style.BackColor = refLimit.LimitStatus == QCParamRefLimitStatus.Error ?
+                                    paramDgv[colIndex, rowIndex].Style.BackColor = refLimit.LimitStatus == QCParamRefLimitStatus.Modified ?
                                         Color.Yellow :
                                         paramDgv.Rows[rowIndex].DefaultCellStyle.BackColor;
                                     // The reference value, SD and formatted CV are stored together
@@ -1205,10 +1206,10 @@ namespace LabXpertDmuClient
 
             // When setRef is false only the lot number, date and level are taken, and the
             // parameter grid is left as it was.
-            if (setRef && model.RefLimits.ContainsKey(CountChannelType.WBC))
+            if (setRef && model.RefLimits.ContainsKey(Quavito.Hematology.CommonTypes.CountChannelType.Default))
             {
                 var hiddenList = new List<QCParamRefLimit>();//文件中有、表格中未显示的参数
-                foreach (QCParamRefLimit item in model.RefLimits[CountChannelType.WBC])
+                foreach (QCParamRefLimit item in model.RefLimits[Quavito.Hematology.CommonTypes.CountChannelType.Default])
                 {
                     DataGridViewCell cell;
                     cell = GetCell(item.ParamName, ParamDgvColumnType.ReferenceValue);

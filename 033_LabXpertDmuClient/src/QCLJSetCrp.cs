@@ -65,12 +65,12 @@ namespace LabXpertDmuClient
             // channel shows at most three parameters and any further names are ignored.
             GroupColumns = new List<Dictionary<ParamDgvColumnType, DataGridViewColumn>>()
             {
-                CollectionAdditory.CreateDictionary(ParamDgvColumnType.ParamName, colParam1, ParamDgvColumnType.ReferenceValue, colValue1, ParamDgvColumnType.LimitOff, colSD1, ParamDgvColumnType.Mean, colSetValue1, ParamDgvColumnType.SD, colSetSD1),
-                CollectionAdditory.CreateDictionary(ParamDgvColumnType.ParamName, colParam2, ParamDgvColumnType.ReferenceValue, colValue2, ParamDgvColumnType.LimitOff, colSD2, ParamDgvColumnType.Mean, colSetValue2, ParamDgvColumnType.SD, colSetSD2),
-                CollectionAdditory.CreateDictionary(ParamDgvColumnType.ParamName, colParam3, ParamDgvColumnType.ReferenceValue, colValue3, ParamDgvColumnType.LimitOff, colSD3, ParamDgvColumnType.Mean, colSetValue3, ParamDgvColumnType.SD, colSetSD3),
+                CollectionAdditory.CreateDictionary<ParamDgvColumnType, DataGridViewColumn>(ParamDgvColumnType.ParamName, colParam1, ParamDgvColumnType.ReferenceValue, colValue1, ParamDgvColumnType.LimitOff, colSD1, ParamDgvColumnType.Mean, colSetValue1, ParamDgvColumnType.SD, colSetSD1),
+                CollectionAdditory.CreateDictionary<ParamDgvColumnType, DataGridViewColumn>(ParamDgvColumnType.ParamName, colParam2, ParamDgvColumnType.ReferenceValue, colValue2, ParamDgvColumnType.LimitOff, colSD2, ParamDgvColumnType.Mean, colSetValue2, ParamDgvColumnType.SD, colSetSD2),
+                CollectionAdditory.CreateDictionary<ParamDgvColumnType, DataGridViewColumn>(ParamDgvColumnType.ParamName, colParam3, ParamDgvColumnType.ReferenceValue, colValue3, ParamDgvColumnType.LimitOff, colSD3, ParamDgvColumnType.Mean, colSetValue3, ParamDgvColumnType.SD, colSetSD3),
             };
 
-            DataGridView dgv = this.paramDgv;
+            CallanexDGV dgv = this.paramDgv;
             QCTableHelper.InitDataGridView(dgv);
         }
 
@@ -151,7 +151,7 @@ namespace LabXpertDmuClient
 
                 // With no IVD info, InstrumentType.infinity is used.
                 ReadMqiFileResultInfo result = ClientServiceOP.Instance.QCManagementService.ReadMqiFile(buffer,
-                     (this.CurrentQCSupportIVDInfo == null ? InstrumentType.infinity : this.CurrentQCSupportIVDInfo.InstrumentType), GetQCSetModeQCChannelType(row));
+                     (this.CurrentQCSupportIVDInfo == null ? InstrumentType.None : this.CurrentQCSupportIVDInfo.InstrumentType), GetQCSetModeQCChannelType(row));
                 if (result == null)
                 {
                     Quavito.Hematology.Logger.GenericLogger<TraceLogger>.RecordInfo("QCLJSetCrp.ReadMqiFile, result is null. ");
@@ -162,13 +162,13 @@ namespace LabXpertDmuClient
                 // reaches the import.
                 switch (result.State)
                 {
-                    case ResultState.NoSupportFile:
+                    case ResultState.NotSupportedReadMqiMachine:
                         Quavito.Hematology.Logger.GenericLogger<TraceLogger>.RecordInfo("Current machine not support importing mqi file！");
                         return;
-                    case ResultState.MqiNoMatchMachine:
+                    case ResultState.NotMatchMachine:
                         MRMessageBox.Show(ResManager.GetStrOrId("IDS_MQI_NOT_MATCH_MACHIEN"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
                         return;
-                    case ResultState.FileNull:
+                    case ResultState.NullMqiFile:
                         MRMessageBox.Show(ResManager.GetStrOrId("IDS_MQI_FILE_IS_NULL"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
                         return;
                     case ResultState.Success:
@@ -220,7 +220,7 @@ namespace LabXpertDmuClient
                     {
                         // Order of checks: network failure, then server-side error. A timeout, a
                         // missing set model or a null result all show the "no such lot" message.
-                        if (result.NetState != NetState.Success)
+                        if (result.NetState != NetState.OnLine)
                         {
                             MRMessageBox.Show(ResManager.GetStrOrId("IDS_DOWNLOAD_MQI_NOTE_DTU_ERROR"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
                             return;
@@ -315,14 +315,14 @@ namespace LabXpertDmuClient
             }
             // A null result empties the sample-mode list. With no IVD info the list is left as it
             // is.
-            Dictionary<SampleMode, BloodMode[]> supportCounting = ClientServiceOP.Instance.QCManagementService.GetLJQcCountModes(this.CurrentQCSupportIVDInfo.InstrumentType, InstrumentQCChannelType.CRPChannel);
+            Dictionary<SampleMode, BloodMode[]> supportCounting = ClientServiceOP.Instance.QCManagementService.GetLJQcCountModes(this.CurrentQCSupportIVDInfo.InstrumentType, InstrumentQCChannelType.CRP);
             if (supportCounting == null)
             {
                 this.colSampleMode.Items.Clear();
                 return;
             }
 
-            List<string> items = this.setModeCollection.Init(supportCounting, this.CurrentQCSupportIVDInfo.InstrumentType, InstrumentQCChannelType.CRPChannel);
+            List<string> items = this.setModeCollection.Init(supportCounting, this.CurrentQCSupportIVDInfo.InstrumentType, InstrumentQCChannelType.CRP);
             foreach (string item in items)
             {
                 this.colSampleMode.Items.Add(item);
@@ -412,14 +412,14 @@ namespace LabXpertDmuClient
         {
             base.InitDefaultModel();
 
-            this.DefaultModel.QCMaterialInfo.Level = QCMaterialLevel.Normal;
-            this.DefaultModel.QCCountInfo.SampleMode = SampleMode.TriPart;
-            this.DefaultModel.QCCountInfo.BloodMode = BloodMode.Manual;
+            this.DefaultModel.QCMaterialInfo.Level = Quavito.Hematology.CommonTypes.QCMaterialLevel.Normal;
+            this.DefaultModel.QCCountInfo.SampleMode = SampleMode.Auto;
+            this.DefaultModel.QCCountInfo.BloodMode = Quavito.Hematology.CommonTypes.BloodMode.WholeBlood;
             this.DefaultModel.QCCountInfo.AnalyzeMode = DictionaryServiceOP.AnalyzeModeWords.CRP;
-            this.DefaultModel.Channels = ClientServiceOP.Instance.QCManagementService.GetCRPSerialQCCountChannel();
+            this.DefaultModel.Channels = ClientServiceOP.Instance.QCManagementService.GetCRPSerialQCCountChannel().Select(p => (Quavito.Hematology.CommonTypes.CountChannelType)p).ToList();
 
-            this.DefaultModel.RefLimits = new Dictionary<CountChannelType, QCParamRefLimit[]>();
-            this.DefaultModel.ParamRanges = new Dictionary<CountChannelType, QCParamVariableRange[]>();
+            this.DefaultModel.RefLimits = new Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamRefLimit>>();
+            this.DefaultModel.ParamRanges = new Dictionary<Quavito.Hematology.CommonTypes.CountChannelType, IList<QCParamVariableRange>>();
         }
 
         protected override void InitLevel()
@@ -438,7 +438,7 @@ namespace LabXpertDmuClient
             if ((!row.Cells[this.colSampleID.Name].ReadOnly && (row.Cells[this.colSampleID.Name].Value == null || string.IsNullOrEmpty(row.Cells[this.colSampleID.Name].Value.ToString().Trim()) || row.Cells[this.colSampleID.Name].Value.ToString().Trim() == "0"))
                 || (row.Cells[this.colSampleID.Name].Value != null
                     && ClientServiceOP.Instance.QCManagementService.IVDDiffQCChannelHasSameSampleId(
-                        row.Cells[this.colSampleID.Name].Value.ToString(), InstrumentQCChannelType.CRPChannel, identifier)))
+                        row.Cells[this.colSampleID.Name].Value.ToString(), InstrumentQCChannelType.CRP, identifier)))
             {
                 MRMsgTipsHelp.Instance.ShowTips(this.fileDgv, this.colSampleID.Index, row.Index, ResManager.GetStrOrId("IDS_INVALID_INPUT"));
 
@@ -698,7 +698,7 @@ namespace LabXpertDmuClient
                     {
                         // If Channels is null, every row keeps the enabled flag set by
                         // InitParamDgv.
-                        row.Cells[this.colChannelUse.Name].Value = model.Channels.Contains(channelType);
+                        row.Cells[this.colChannelUse.Name].Value = model.Channels.Contains((Quavito.Hematology.CommonTypes.CountChannelType)channelType);
                     }
 
                     for (int i = 0; i < groupCount; i++)
@@ -711,13 +711,13 @@ namespace LabXpertDmuClient
                         string paramName = (string)row.Cells[colIndex].Tag;
 
                         // ref value and limit off
-                        if (model.RefLimits != null && model.RefLimits.ContainsKey(channelType))
+                        if (model.RefLimits != null && model.RefLimits.ContainsKey((Quavito.Hematology.CommonTypes.CountChannelType)channelType))
                         {
                             colIndex = groupColumns[ParamDgvColumnType.ReferenceValue].Index;
                             // Marked true as soon as the channel exists in RefLimits, even if this
                             // parameter has no entry.
                             row.Cells[colIndex].Tag = true;
-                            QCParamRefLimit[] limits = model.RefLimits[channelType];
+                            IList<QCParamRefLimit> limits = model.RefLimits[(Quavito.Hematology.CommonTypes.CountChannelType)channelType];
 
                             if (predicat1 == null)
                             {
@@ -734,8 +734,8 @@ namespace LabXpertDmuClient
                                 refLimitDis.RefValue = limit.RefValue;
                                 row.Cells[colIndex].Value = limit.RefValue;
                                 this.FormatCellValue(paramName, row.Cells[colIndex], false, false);
-                                // Yellow marks values whose status in the model is OutRange.
-                                row.Cells[colIndex].Style.BackColor = limit.RefStatus == QCParamRefLimitStatus.OutRange ? Color.Yellow : row.DefaultCellStyle.BackColor;
+                                // Yellow marks values whose status in the model is Modified.
+                                row.Cells[colIndex].Style.BackColor = limit.RefStatus == QCParamRefLimitStatus.Modified ? Color.Yellow : row.DefaultCellStyle.BackColor;
                                 refLimitDis.SDValue = limit.Limit;
                                 refLimitDis.CVValue = GetFmtCVValue(limit.RefValue, limit.Limit);
                                 colIndex = groupColumns[ParamDgvColumnType.LimitOff].Index;
@@ -744,16 +744,16 @@ namespace LabXpertDmuClient
                                 // absolute SD.
                                 row.Cells[colIndex].Value = QCTableHelper.GetDisPlayValue(limit.RefValue, limit.Limit, this.LimitMagnify);
                                 this.FormatCellValue(paramName, row.Cells[colIndex], true, false);
-                                row.Cells[colIndex].Style.BackColor = limit.LimitStatus == QCParamRefLimitStatus.OutRange ? Color.Yellow : row.DefaultCellStyle.BackColor;
+                                row.Cells[colIndex].Style.BackColor = limit.LimitStatus == QCParamRefLimitStatus.Modified ? Color.Yellow : row.DefaultCellStyle.BackColor;
                             }
                         }
 
                         // Mean & SD
-                        if (model.ParamRanges != null && model.ParamRanges.ContainsKey(channelType))
+                        if (model.ParamRanges != null && model.ParamRanges.ContainsKey((Quavito.Hematology.CommonTypes.CountChannelType)channelType))
                         {
                             colIndex = groupColumns[ParamDgvColumnType.Mean].Index;
                             row.Cells[colIndex].Tag = true;
-                            QCParamVariableRange[] ranges = model.ParamRanges[channelType];
+                            IList<QCParamVariableRange> ranges = model.ParamRanges[(Quavito.Hematology.CommonTypes.CountChannelType)channelType];
 
                             if (predicat2 == null)
                             {
@@ -891,7 +891,7 @@ namespace LabXpertDmuClient
 
             this.RefreshChannel(model, readOnly, qcChannelType, analyseMode);
 
-            CountChannelType[] saaChannels = new[] { CountChannelType.SAA, CountChannelType.CRP };
+            var saaChannels = new[] { Quavito.Hematology.CommonTypes.CountChannelType.Saa1, Quavito.Hematology.CommonTypes.CountChannelType.Crp1 };
             // If the stored model enables neither SAA nor CRP, every row is enabled.
             bool exist = (model != null && model.Channels != null && model.Channels.Any(p => saaChannels.Contains(p)));
             if (!exist)
@@ -1075,16 +1075,16 @@ namespace LabXpertDmuClient
                 {
                     row.Cells[this.colAnalyseMode.Index].Value = adjustedAnalyseMode;
                 }
-                InitParamDgv(InstrumentQCChannelType.CRPChannel, adjustedAnalyseMode);
+                InitParamDgv(InstrumentQCChannelType.CRP, adjustedAnalyseMode);
             }
-            // Imported values are read from the model under the CBC key and matched by parameter
+            // Imported values are read from the model under the Default key and matched by parameter
             // name to each visible group. Only reference value and limit are filled; Mean and SD
             // stay empty. model.QCMaterialInfo and model.RefLimits are dereferenced without null
             // checks.
-            if (setRef && model.RefLimits.ContainsKey(CountChannelType.CBC))
+            if (setRef && model.RefLimits.ContainsKey(Quavito.Hematology.CommonTypes.CountChannelType.Default))
             {
 
-                QCParamRefLimit[] crpParamRefLimits = model.RefLimits[CountChannelType.CBC];
+                IList<QCParamRefLimit> crpParamRefLimits = model.RefLimits[Quavito.Hematology.CommonTypes.CountChannelType.Default];
                 int groupCount = GroupColumns.Count;
                 foreach (DataGridViewRow r in this.paramDgv.Rows)
                 {
@@ -1125,15 +1125,15 @@ namespace LabXpertDmuClient
             {
                 return currentRowAnalyseMode;
             }
-            // The mode is kept if its parameters overlap the file's CBC-key parameters. Otherwise
+            // The mode is kept if its parameters overlap the file's Default-key parameters. Otherwise
             // the first other mode in combo-list order with any overlap is chosen. If no mode
-            // overlaps, or the file has no CBC key, the mode is unchanged. Example: the current
+            // overlaps, or the file has no Default key, the mode is unchanged. Example: the current
             // mode shows {A, B}, the file holds {C}, and the list is [X, Y] where only Y shows C;
             // the result is Y.
             string adjustedAnalyseMode = currentRowAnalyseMode;
-            if (model.RefLimits.ContainsKey(CountChannelType.CBC))
+            if (model.RefLimits.ContainsKey(Quavito.Hematology.CommonTypes.CountChannelType.Default))
             {
-                QCParamRefLimit[] crpParamRefLimits = model.RefLimits[CountChannelType.CBC];
+                IList<QCParamRefLimit> crpParamRefLimits = model.RefLimits[Quavito.Hematology.CommonTypes.CountChannelType.Default];
                 List<string> readFileImportCrpParams = crpParamRefLimits.Select(p => p.ParamName).Distinct().ToList();
                 List<string> currentRowAnalyseModeParams = this.GetCRPQCDisplayParamsByAnalyseMode(new[] { currentRowAnalyseMode });
                 List<string> commonParams = readFileImportCrpParams.Intersect(currentRowAnalyseModeParams).ToList();
@@ -1173,7 +1173,7 @@ namespace LabXpertDmuClient
             {
                 return new List<string>();
             }
-            Dictionary<CountChannelType, string[]> supportParams = ClientServiceOP.Instance.QCManagementService.GetQCDisplayParams(InstrumentQCChannelType.CRPChannel, analyseModes);
+            Dictionary<CountChannelType, string[]> supportParams = ClientServiceOP.Instance.QCManagementService.GetQCDisplayParams(InstrumentQCChannelType.CRP, analyseModes);
             // Parameters of all channels are merged without duplicates. A null result gives an
             // empty list.
             List<string> params4CrpQCDisplay = supportParams != null ? supportParams.SelectMany(p => p.Value).Distinct().ToList() : new List<string>();

@@ -51,9 +51,9 @@ namespace LabXpertDmuClient
 
         public KeyValuePair<SampleMode, BloodMode> GetSampleAndBloodMode(string modeStr)
         {
-            // A null or empty label returns Manual/WholeBlood. A non-empty unknown label
+            // A null or empty label returns Auto/WholeBlood. A non-empty unknown label
             // returns the default pair instead, because TryGetValue resets kvp on a miss.
-            KeyValuePair<SampleMode, BloodMode> kvp = new KeyValuePair<SampleMode, BloodMode>(SampleMode.Manual, BloodMode.WholeBlood);
+            KeyValuePair<SampleMode, BloodMode> kvp = new KeyValuePair<SampleMode, BloodMode>(SampleMode.Auto, BloodMode.WholeBlood);
             if (!string.IsNullOrEmpty(modeStr) && setmodes.TryGetValue(modeStr, out kvp))
             {
                 return kvp;

@@ -1,12 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Xml;
-using System.Collections.Generic;
-using System.Linq;
-using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.DataBaseService;
@@ -218,6 +218,36 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void TubeOrders_AnswerAnalyzerQueryByRackPriorityAndWorkDay()
+        {
+            StartConfig(dir);
+            IAnalyzer analyzer = AnalyzerFactory.Instance.Create(new AnalyzerInfo { Name = "A1", IVDs = new List<IVDInfo>() });
+            Assert.True(analyzer.UpdateRackOrders(new List<RackOrder>
+            {
+                new RackOrder { RackType = RackType.Default, StartRange = 1, EndRange = 50, AnalyseItems = AnalyzeModeWords.CD },
+                new RackOrder { RackType = RackType.Default, StartRange = 51, EndRange = 60, AnalyseItems = AnalyzeModeWords.CDR, IsReexamRack = true },
+            }));
+            analyzer.AddTubeOrder(new TubeOrderData(null) { SampleID = "S7", AnalyseItems = AnalyzeModeWords.CRP, PatientInfo = new PatientBasicInfo() });
+            WorkDay today = WorkDayHelper.ComputeWorkDay();
+
+            // The sample's own tube order outranks a general rack's range ...
+            OrderResult order = analyzer.QueryUsableOrder(today, "S7", RackCode.ToNormalRackCodeStr(10), 1);
+            Assert.Equal(AnalyzeModeWords.CRP, order.TubeOrder.AnalyseItems);
+            Assert.Null(order.RackOrder);
+            // ... which serves samples without one ...
+            order = analyzer.QueryUsableOrder(today, "S8", RackCode.ToNormalRackCodeStr(10), 1);
+            Assert.Null(order.TubeOrder);
+            Assert.Equal(AnalyzeModeWords.CD, order.RackOrder.AnalyseItems);
+            // ... and a screening rack outranks both, carrying the tube order along.
+            order = analyzer.QueryUsableOrder(today, "S7", RackCode.ToNormalRackCodeStr(55), 1);
+            Assert.Equal(AnalyzeModeWords.CDR, order.RackOrder.AnalyseItems);
+            Assert.Equal(AnalyzeModeWords.CRP, order.TubeOrder.AnalyseItems);
+
+            Assert.Null(analyzer.QueryUsableOrder(today, "S8", RackCode.ToNormalRackCodeStr(70), 1));
+            Assert.Null(analyzer.QueryUsableOrder(WorkDayHelper.ComputeWorkDay(DateTime.Now.AddDays(1)), "S7", RackCode.ToNormalRackCodeStr(70), 1));
+        }
+
+        [Fact]
         public void XpertUpdateDB_UpgradesMainBasicAndQcDatabasesOfTheFolder()
         {
             string main = Path.Combine(dir, "Xpert.db"), basic = Path.Combine(dir, "XpertBasic.db"), qc = Path.Combine(dir, "XpertQC.db");
@@ -231,7 +261,8 @@ namespace Quavito.Hematology.Tests
                 "INSERT INTO Version VALUES(15288, '2020-01-01 00:00:00')",
                 "CREATE TABLE Analyzer(Identifier text, SerialNo text)",
                 "INSERT INTO Analyzer VALUES('A1', 'SN1'), ('A2', NULL)",
-                "CREATE TABLE TubeOrder(Identifier text)");
+                "CREATE TABLE TubeOrder(Identifier text)",
+                "INSERT INTO TubeOrder VALUES('O1')");
             Execute(qc, "pw",
                 "CREATE TABLE Version(DataBaseVersion int, ModifyDate datetime, SourceDB text, Comment text)",
                 "INSERT INTO Version VALUES(10776, '2020-01-01 00:00:00', '', '')",
@@ -247,7 +278,7 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(16001, Convert.ToInt32(Scalar(basic, "pw", "SELECT MAX(DataBaseVersion) FROM Version")));
             Assert.Equal("vetXpert", Scalar(basic, "pw", "SELECT ProtocolType FROM Analyzer WHERE Identifier = 'A1'"));
             Assert.Equal("", Scalar(basic, "pw", "SELECT ProtocolType FROM Analyzer WHERE Identifier = 'A2'"));
-            Assert.Equal(0, Convert.ToInt32(Scalar(basic, "pw", "SELECT COUNT(TubeOrderState) FROM TubeOrder")));
+            Assert.Equal(0, Convert.ToInt32(Scalar(basic, "pw", "SELECT TubeOrderState FROM TubeOrder")));
 
             Assert.Equal(13485, Convert.ToInt32(Scalar(qc, "pw", "SELECT MAX(DataBaseVersion) FROM Version")));
             Assert.Equal((int)InstrumentQCChannelType.BloodRoutine, Convert.ToInt32(Scalar(qc, "pw", "SELECT InstrumentQCChannelType FROM LJQCBatch WHERE BatchNo = 1")));

@@ -416,7 +416,7 @@ namespace LabXpertDmuClient
                 return;
             }
             var magnify = ClientServiceOP.Instance.QCManagementService.GetQCLimitMagnify();
-            PrintableObject listPrint = new QCListPrint(LJMultiQCViewModel.Instance.Data, startDate, endDate, QCHelper.GetFileInstrumentInfo(this.CurrentQCSupportIVDInfo, QCTableHelper.GetCurQcChannelType(this.fileDgv)), magnify);
+            PrintBase listPrint = new QCListPrint(LJMultiQCViewModel.Instance.Data, startDate, endDate, QCHelper.GetFileInstrumentInfo(this.CurrentQCSupportIVDInfo, QCTableHelper.GetCurQcChannelType(this.fileDgv)), magnify);
             PrintHelper.Print(listPrint, preview);
         }
 

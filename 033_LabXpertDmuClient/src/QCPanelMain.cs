@@ -246,7 +246,7 @@ namespace LabXpertDmuClient
 
             foreach (var info in ivdInfos)
             {
-                instrumentInfos.Add(new InstrumentInfo(info.Name, info.SerialNo, info.InstrumentQCChannelType, info.InstrumentType));
+                instrumentInfos.Add(new InstrumentInfo(info.Name, info.SerialNo, (InstrumentQCChannelType)info.InstrumentQCChannelType, info.InstrumentType));
             }
 
             return instrumentInfos;

@@ -302,7 +302,7 @@ namespace LabXpertDmuClient
             this.singleQcCtrl.SqcSDSpace = 30;
             this.singleQcCtrl.SqcSeperatorSpaceH = 3;
             this.singleQcCtrl.SqcSeperatorSpaceV = 3;
-            this.singleQcCtrl.SqcShowType = Quavito.Hematology.CustomControls.SingleQCPoint.FirstPointPerDate;
+            this.singleQcCtrl.SqcShowType = Quavito.Hematology.CustomControls.SingleQCPoint.OnePointPerDay;
             this.singleQcCtrl.SqcTableLineColor = System.Drawing.Color.Black;
             this.singleQcCtrl.SqcTableLineStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             this.singleQcCtrl.SqcTableLineWidth = 1;
@@ -334,7 +334,7 @@ namespace LabXpertDmuClient
             this.gbxQcAnalyzeAndTips.TabIndex = 8;
             this.gbxQcAnalyzeAndTips.TabStop = false;
             this.gbxQcAnalyzeAndTips.Text = "#质控分析与提示";
-            this.gbxQcAnalyzeAndTips.TitleStyle = Quavito.Hematology.PublicControls.TitleStyle.MsTitle;
+            this.gbxQcAnalyzeAndTips.TitleStyle = Quavito.Hematology.PublicControls.TitleStyle.Title;
             // 
             // tblAnalyzeAndTips
             // 

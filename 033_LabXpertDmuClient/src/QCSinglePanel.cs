@@ -12,10 +12,12 @@ using System.Drawing;
 using MessageBox = Quavito.Hematology.PublicControls.MRMessageBox;
 using System.ComponentModel;
 
+using Quavito.Hematology.Applications;
 using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
 {
     using Quavito.Hematology.LabXpertServices;
+    using QCLostRuleCode = Quavito.Hematology.CommonTypes.QCLostRuleCode;
     public partial class QCSinglePanel : QCPanelBase
     {
         /// <summary>
@@ -91,13 +93,13 @@ namespace LabXpertDmuClient
                 try
                 {   
                     QCChannelInfo qcChannelInfo = QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.
-                        FirstOrDefault(item => item.Type == CurChannelType);
+                        FirstOrDefault(item => (CountChannelType)item.Type == CurChannelType);
                     if (null == qcChannelInfo)
                     {
                         return string.Empty;
                     }
 
-                    QCPointInfo[] testPoints = qcChannelInfo.TestPoints;
+                    QCPointInfo[] testPoints = qcChannelInfo.TestPoints.ToArray();
                     int testPointsLen = testPoints.Length;
 
                     if (testPointsLen <= 0
@@ -143,7 +145,7 @@ namespace LabXpertDmuClient
             {
                 if (!IsCrpIVD)
                 {
-                    return CountChannelType.None;
+                    return CountChannelType.Default;
                 }
 
                 string choosedChannelType = cmbChannel.Text;
@@ -164,10 +166,10 @@ namespace LabXpertDmuClient
                 switch (cmbQcGraphDrawType.SelectedIndex)
                 {
                     case 0:
-                        temp = QCPointSelectCondition.DateRange;
+                        temp = QCPointSelectCondition.Date;
                         break;
                     case 1:
-                        temp = QCPointSelectCondition.FromFirstPerDay;
+                        temp = QCPointSelectCondition.One;
                         break;
                     case 2:
 
@@ -180,8 +182,8 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// This maps the point condition to the chart's show type: DateRange shows the last point
-        /// per date, FromFirstPerDay the first point per date, and All every point.
+        /// This maps the point condition to the chart's show type: Date shows the points by date,
+        /// One one point per day, and All every point.
         /// </summary>
         private SingleQCPoint ControlPointSelectCondition
         {
@@ -193,11 +195,11 @@ namespace LabXpertDmuClient
                     case QCPointSelectCondition.All:
                         temp = SingleQCPoint.All;
                         break;
-                    case QCPointSelectCondition.DateRange:
-                        temp = SingleQCPoint.LastPointPerDate;
+                    case QCPointSelectCondition.Date:
+                        temp = SingleQCPoint.ByqcDate;
                         break;
-                    case QCPointSelectCondition.FromFirstPerDay:
-                        temp = SingleQCPoint.FirstPointPerDate;
+                    case QCPointSelectCondition.One:
+                        temp = SingleQCPoint.OnePointPerDay;
                         break;
                 }
 
@@ -220,7 +222,7 @@ namespace LabXpertDmuClient
                 }
 
                 QCChannelInfo qcChannelInfo = QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.
-                                                FirstOrDefault(item => item.Type == CurChannelType);
+                                                FirstOrDefault(item => (CountChannelType)item.Type == CurChannelType);
                 if (null == qcChannelInfo)
                 {
                     return null;
@@ -244,10 +246,10 @@ namespace LabXpertDmuClient
                     DictionaryServiceOP.AnalyzeModeWords.CRP
                     , new List<CountChannelType>() 
                         { 
-                            CountChannelType.WBC, CountChannelType.RBC, CountChannelType.PLT, CountChannelType.MIX
+                            CountChannelType.Crp1, CountChannelType.Crp2, CountChannelType.Crp3, CountChannelType.Crp4
                         },
                     DictionaryServiceOP.AnalyzeModeWords.SAA
-                    , new List<CountChannelType>() { CountChannelType.SaaWBC, CountChannelType.SaaRBC });
+                    , new List<CountChannelType>() { CountChannelType.Saa1, CountChannelType.Saa2 });
 
         /// <summary>
         /// An unknown analyse mode gives None.
@@ -263,7 +265,7 @@ namespace LabXpertDmuClient
                 return GetSaaChannelTypeEnum(channelStr);
             }
 
-            return CountChannelType.None;
+            return CountChannelType.Default;
         }
 
         /// <summary>
@@ -283,13 +285,13 @@ namespace LabXpertDmuClient
                 }
 
                 QCChannelInfo qcChannelInfo = QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.
-                                FirstOrDefault(item => item.Type == CurChannelType);
+                                FirstOrDefault(item => (CountChannelType)item.Type == CurChannelType);
                 if (null == qcChannelInfo)
                 {
                     return temp;
                 }
 
-                QCParamOutOfControlConclusion[] pocc = qcChannelInfo.ParamOutOfControlConclusion;
+                QCParamOutOfControlConclusion[] pocc = qcChannelInfo.ParamOutOfControlConclusion.ToArray();
                 if (null == pocc)
                 {
                     return temp;
@@ -318,14 +320,14 @@ namespace LabXpertDmuClient
                 }
 
                 QCChannelInfo qcChannelInfo = QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.
-                        FirstOrDefault(item => item.Type == CurChannelType);
+                        FirstOrDefault(item => (CountChannelType)item.Type == CurChannelType);
 
                 if (null == qcChannelInfo)
                 {
                     return QCLostRuleCode.None;
                 }
 
-                QCParamLostRuleCode[] pocc = qcChannelInfo.ParamLostRuleCode;
+                QCParamLostRuleCode[] pocc = qcChannelInfo.ParamLostRuleCode.ToArray();
                 if (null == pocc)
                 {
                     return QCLostRuleCode.None;
@@ -375,7 +377,7 @@ namespace LabXpertDmuClient
                 string paraName = curParaName;
                 string unit = String.Empty;
                 QCChannelInfo qcChannelInfo = QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.
-                       FirstOrDefault(item => item.Type == CurChannelType);
+                       FirstOrDefault(item => (CountChannelType)item.Type == CurChannelType);
 
                 if (null == qcChannelInfo 
                     || !qcChannelInfo.ParamRangeInfo.Keys.Contains(paraName)
@@ -385,7 +387,7 @@ namespace LabXpertDmuClient
                     return temp;
                 }
 
-                QCPointInfo[] testPoints = qcChannelInfo.TestPoints;
+                QCPointInfo[] testPoints = qcChannelInfo.TestPoints.ToArray();
                 int testPointsLen = testPoints.Length;
 
                 if (testPoints.Count(p => p.ParamControlStatus.Keys.Contains(paraName)
@@ -477,7 +479,7 @@ namespace LabXpertDmuClient
                 string paraName = curParaName;
 
                 QCChannelInfo qcChannelInfo = QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.
-                                FirstOrDefault(item => item.Type == CurChannelType);
+                                FirstOrDefault(item => (CountChannelType)item.Type == CurChannelType);
 
                 if (null == qcChannelInfo 
                     || !qcChannelInfo.ParamRangeInfo.Keys.Contains(paraName)
@@ -487,7 +489,7 @@ namespace LabXpertDmuClient
                     return false;
                 }
 
-                QCPointInfo[] testPoints = qcChannelInfo.TestPoints;
+                QCPointInfo[] testPoints = qcChannelInfo.TestPoints.ToArray();
 
                 if (testPoints.Count(p => p.ParamControlStatus.Keys.Contains(paraName)
                                     && p.ParamResults.Count(n => n.Name == paraName) > 0) <= 0)
@@ -552,7 +554,7 @@ namespace LabXpertDmuClient
             singleQcCtrl.Render();
             singleQcCtrl.SqcFont = LabXpertThemeManager.GetLanguageFont(9.75F, FontStyle.Regular, GraphicsUnit.Point);
 
-            instrumentInVisibleItems.Add(InstrumentType.Bloodgas, new List<DataGridViewColumn>()
+            instrumentInVisibleItems.Add(InstrumentType.H50, new List<DataGridViewColumn>()
                                                                {
                                                                    colSubType, colSampleID, colOpearator
                                                                });
@@ -1055,7 +1057,7 @@ namespace LabXpertDmuClient
                 QCComputeTargetValueCondition qcCondition = new QCComputeTargetValueCondition
                 {
                     ParaName = curParaName,
-                    ChannelType = CurChannelType,
+                    ChannelType = (Quavito.Hematology.CommonTypes.CountChannelType)CurChannelType,
                     StartTime = DateTime.MinValue,
                     EndTime = DateTime.MaxValue,
                     PointSelectCondition = CurPointSelectCondition
@@ -1072,7 +1074,7 @@ namespace LabXpertDmuClient
                                                                     ChannelLostControlComment, singleQcCtrl
                                                                     , singleQcCtrl.Result as object == null ? null : calResult
                                                                     , addDigitFmt
-                                                                    , qcCondition.ChannelType.GetChannel());
+                                                                    , QCHelper.GetChannel((CountChannelType)qcCondition.ChannelType));
             }
             finally
             {
@@ -1147,7 +1149,7 @@ namespace LabXpertDmuClient
             }
 
             QCChannelInfo qcChannelInfo = QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.
-                FirstOrDefault(item => item.Type == CurChannelType);
+                FirstOrDefault(item => (CountChannelType)item.Type == CurChannelType);
             if (null == qcChannelInfo
                 || !qcChannelInfo.ParamRangeInfo.Keys.Contains(curParaName))
             {
@@ -1541,7 +1543,7 @@ namespace LabXpertDmuClient
 
             QCChannelInfo qcChannelInfo
                 = QCLJSingleGraphViewModel.Instance.QCLJsingleGraphDto.ChannelInfo.
-                FirstOrDefault(item => item.Type == CurChannelType);
+                FirstOrDefault(item => (CountChannelType)item.Type == CurChannelType);
 
             if (null == qcChannelInfo 
                 || !qcChannelInfo.ParamRangeInfo.Keys.Contains(curParaName)
@@ -1551,7 +1553,7 @@ namespace LabXpertDmuClient
                 return string.Empty;
             }
 
-            QCPointInfo[] qcPointInfos = qcChannelInfo.TestPoints;
+            QCPointInfo[] qcPointInfos = qcChannelInfo.TestPoints.ToArray();
 
             if (pointIndex > qcPointInfos.Length - 1)
             {
@@ -1676,7 +1678,7 @@ namespace LabXpertDmuClient
                 return QCLostRuleCode.None;
             }
 
-            QCParamLostRuleCode[] pocc = info.ParamLostRuleCode;
+            QCParamLostRuleCode[] pocc = info.ParamLostRuleCode.ToArray();
             if (null == pocc)
             {
                 return QCLostRuleCode.None;
@@ -1698,7 +1700,7 @@ namespace LabXpertDmuClient
                 return null;
             }
 
-            QCPointInfo[] testPoints = info.TestPoints;
+            QCPointInfo[] testPoints = info.TestPoints.ToArray();
             int testPointsLen = testPoints.Length;
 
             string unit = string.Empty;

@@ -189,7 +189,8 @@ namespace LabXpertDmuClient
         private QCXBSetModel GetModelFromUI()
         {
             // 将界面数据转成Model
-            var model = new QCXBSetModel();
+            var model = QCXBSetModel.Empty;
+            model.IsEmpty = false;
             model.QCInstrumentInfo = new QCInstrumentInfo
             {
                 SerialNo = this.SerialNo    // 流水号保存到质控单元

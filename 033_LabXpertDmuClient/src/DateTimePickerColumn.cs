@@ -13,6 +13,13 @@ namespace LabXpertDmuClient
         {
         }
 
+        /// <summary>
+        /// The latest and earliest time the column's picker offers.
+        /// </summary>
+        public DateTime MaxDateTime { get; set; } = DateTimePicker.MaximumDateTime;
+
+        public DateTime MinDateTime { get; set; } = DateTimePicker.MinimumDateTime;
+
         public override DataGridViewCell CellTemplate
         {
             get { return base.CellTemplate; }
@@ -56,6 +63,12 @@ namespace LabXpertDmuClient
             if (picker == null)
             {
                 return;
+            }
+            var column = OwningColumn as DateTimePickerColumn;
+            if (column != null)
+            {
+                picker.MinDate = column.MinDateTime;
+                picker.MaxDate = column.MaxDateTime;
             }
             object value = GetValue(rowIndex);
             picker.Value = value is DateTime ? (DateTime)value : (DateTime)DefaultNewRowValue;

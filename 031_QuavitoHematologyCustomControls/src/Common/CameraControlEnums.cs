@@ -72,6 +72,8 @@ namespace Quavito.Hematology.CustomControls
         OnePointPerDay,     //质控文件名-每天有多条点，取均值后在曲线上展示
         ByqcDate,           //质控文件名-按序号、时间展示
         All,                //所有质控文件名结果-按序号、时间展示
+        LastPointPerDate,   //每天取最后一个点
+        FirstPointPerDate,  //每天取第一个点
     }
     #endregion
 

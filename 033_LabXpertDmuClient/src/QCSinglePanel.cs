@@ -182,8 +182,8 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// This maps the point condition to the chart's show type: Date shows the points by date,
-        /// One one point per day, and All every point.
+        /// This maps the point condition to the chart's show type: Date shows the last point per
+        /// date, One the first point per date, and All every point.
         /// </summary>
         private SingleQCPoint ControlPointSelectCondition
         {
@@ -196,10 +196,10 @@ namespace LabXpertDmuClient
                         temp = SingleQCPoint.All;
                         break;
                     case QCPointSelectCondition.Date:
-                        temp = SingleQCPoint.ByqcDate;
+                        temp = SingleQCPoint.LastPointPerDate;
                         break;
                     case QCPointSelectCondition.One:
-                        temp = SingleQCPoint.OnePointPerDay;
+                        temp = SingleQCPoint.FirstPointPerDate;
                         break;
                 }
 

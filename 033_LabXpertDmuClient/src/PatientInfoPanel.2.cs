@@ -167,11 +167,11 @@ namespace LabXpertDmuClient
             var rs = ljQCRetrospects.OrderBy(p => p.BatchNo); //测试批号大的在后加入
             foreach (var item in rs)
             {
-                dgvQC.Rows.Add(type, item.BatchNo, item.LotNo, UIHelper.GetCountChannelName(item.CountChannel),
+                dgvQC.Rows.Add(type, item.BatchNo, item.LotNo, UIHelper.GetCountChannelName((CountChannelType)item.CountChannel),
                     QCHelper.GetLevelStr(item.Level),
                     GetDisplayStr(item.ValidDate),
-                    isBlood ? UIHelper.GetQCMaterialSourceStr(item.Source) : string.Empty,
-                    UIHelper.GetSampleModeString(item.SampleMode) + "-" + UIHelper.GetBloodModeString(item.BloodMode) + "-" + UIHelper.GetAnalyzeModeString(item.AnalyzeMode),
+                    isBlood ? UIHelper.GetQCMaterialSourceStr((QCMaterialSource)item.Source) : string.Empty,
+                    UIHelper.GetSampleModeString(item.SampleMode) + "-" + UIHelper.GetBloodModeString((BloodMode)item.BloodMode) + "-" + UIHelper.GetAnalyzeModeString(item.AnalyzeMode),
                     (!item.CountDate.HasValue ? string.Empty : item.CountDate.Value.ToString()),
                     item.Operator);
             }

@@ -262,7 +262,7 @@ namespace LabXpertDmuClient
                 throw new ArgumentNullException("countInfo");
             }
             var result = UIHelper.GetSampleModeString(countInfo.SampleMode);
-            result = result + "-" + UIHelper.GetBloodModeString(countInfo.BloodMode);
+            result = result + "-" + UIHelper.GetBloodModeString((BloodMode)countInfo.BloodMode);
             String[] supportModes = ClientServiceOP.Instance.AnalyzerManagerService.GetSupportModes(instrumentType);
             // The analyze mode is appended only when the instrument supports more than one mode.
             // The service is asked on every call.

@@ -227,7 +227,7 @@ namespace LabXpertDmuClient
                 {"PRINTID_SAMPLEINFO_DATERANGE", start.ToShortDateString() + "---" + end.ToShortDateString()},
                 //质控类型
                 {"PRINTID_QC_TYPE", (!QCHelper.IsSupportQCSouce(targetInstrumentType))
-                    ? string.Empty : instrumentInfo.InstrumentType == InstrumentType.H50 ? "/" :UIHelper.GetQCMaterialSourceStr(setInfo.QCMaterialInfo.Source)},
+                    ? string.Empty : instrumentInfo.InstrumentType == InstrumentType.H50 ? "/" :UIHelper.GetQCMaterialSourceStr((QCMaterialSource)setInfo.QCMaterialInfo.Source)},
                 //血样模式
                 {"PRINTID_QC_BLOOD_MODE", QCHelper.GetModeString(setInfo.QCCountInfo,instrumentInfo.InstrumentType)},
                 //样本号 

@@ -126,11 +126,11 @@ namespace LabXpertDmuClient
             printFun.SetPrintData("IDC_STATIC_QC_TYPE", isSupportMaterial ? ResManager.GetStrOrId("IDS_ LJ_QC_CS") + colon : string.Empty);
             // instrumentInfo is dereferenced only when the channel supports a material source.
             // H50 instruments print "/" in place of the source.
-            printFun.SetPrintData("PRINTID_QC_TYPE", !isSupportMaterial? string.Empty :instrumentInfo.InstrumentType == InstrumentType.H50 ? @"/" : UIHelper.GetQCMaterialSourceStr(set.QCMaterialInfo.Source));
+            printFun.SetPrintData("PRINTID_QC_TYPE", !isSupportMaterial? string.Empty :instrumentInfo.InstrumentType == InstrumentType.H50 ? @"/" : UIHelper.GetQCMaterialSourceStr((QCMaterialSource)set.QCMaterialInfo.Source));
             printFun.SetPrintData("IDC_STATIC_SETTER1", ResManager.GetStrOrId("IDS_STATIC_SETTER") + colon);
             printFun.SetPrintData("PRINTID_QC_SETTER", set.InputPerson);
             printFun.SetPrintData("IDC_STATIC_BLOOD_MODE1", ResManager.GetStrOrId("IDS_LABEL_MODE") + colon);
-            printFun.SetPrintData("PRINTID_QC_BLOOD_MODE", UIHelper.GetSampleModeString(set.QCCountInfo.SampleMode) + "-" + UIHelper.GetBloodModeString(set.QCCountInfo.BloodMode) + "-" + UIHelper.GetAnalyzeModeString(set.QCCountInfo.AnalyzeMode));
+            printFun.SetPrintData("PRINTID_QC_BLOOD_MODE", UIHelper.GetSampleModeString(set.QCCountInfo.SampleMode) + "-" + UIHelper.GetBloodModeString((BloodMode)set.QCCountInfo.BloodMode) + "-" + UIHelper.GetAnalyzeModeString(set.QCCountInfo.AnalyzeMode));
             var isSampleID = QCHelper.IsSupportQCSampleIDDisplay(type);
             // The sample ID caption and value are both blanked together for channels that do not
             // display it.

@@ -297,7 +297,7 @@ namespace LabXpertDmuClient
                "PRINTID_MACHINE_SERIAL", ivd.SerialNo, 
                "PRINTID_QC_ITEM", tParamToDisp,
                "PRINTID_QC_LOT_NO", material == null ? string.Empty : material.LotNo,
-               "PRINTID_QC_SOURCE", (material == null || !QCHelper.IsSupportQCSouce((InstrumentQCChannelType)ivd.InstrumentQCChannelType)) ? string.Empty : (ivd.InstrumentType == InstrumentType.H50 ? "/" : UIHelper.GetQCMaterialSourceStr(material.Source)),
+               "PRINTID_QC_SOURCE", (material == null || !QCHelper.IsSupportQCSouce((InstrumentQCChannelType)ivd.InstrumentQCChannelType)) ? string.Empty : (ivd.InstrumentType == InstrumentType.H50 ? "/" : UIHelper.GetQCMaterialSourceStr((QCMaterialSource)material.Source)),
                "PRINTID_QC_LOSE_CONTROL_REASON", string.Join(tLine, new string[] { string.Join(tLine, lostControlErrors.ToArray()), lostControlConclusion }),
                "PRINTID_QC_QC_LEVEL", material == null ? string.Empty : QCHelper.GetLevelStr(material.Level),
                "PRINTID_LJ_SAMPLE_ID", (identifier == null || !QCHelper.IsSupportQCSampleIDDisplay((InstrumentQCChannelType)ivd.InstrumentQCChannelType)) ? string.Empty : identifier.SampleID,

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 namespace LabXpertDmuClient
 {
@@ -37,5 +38,23 @@ namespace LabXpertDmuClient
 
         [DllImport("user32.dll")]
         public static extern bool IsWindowVisible(IntPtr hWnd);
+
+        private const uint WM_SETREDRAW = 0x000B;
+
+        /// <summary>
+        /// Stops the control from redrawing. True when the window processed the message.
+        /// </summary>
+        public static bool BeginUpdate(Control control)
+        {
+            return SendMessage((int)control.Handle, WM_SETREDRAW, 0, 0) == 0;
+        }
+
+        /// <summary>
+        /// Lets the control redraw again. True when the window processed the message.
+        /// </summary>
+        public static bool EndUpdate(Control control)
+        {
+            return SendMessage((int)control.Handle, WM_SETREDRAW, 1, 0) == 0;
+        }
     }
 }

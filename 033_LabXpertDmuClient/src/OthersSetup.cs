@@ -204,7 +204,7 @@ namespace LabXpertDmuClient
             //质控失控设置
             this.qcOutOfControlPointSelectCbx.Items.Clear();
             this.qcOutOfControlPointSelectCbx.Items.AddRange(GetQCOutOfControlPointSelectComboboxItems().ToArray());
-            // Index 0 is Daily, the first entry built by
+            // Index 0 is One, the first entry built by
             // GetQCOutOfControlPointSelectComboboxItems.
             this.qcOutOfControlPointSelectCbx.SelectedIndex = 0;
         }
@@ -319,7 +319,7 @@ namespace LabXpertDmuClient
             List<ItemContent<QCOutOfControlStatusPointSelect>> comboBoxItems = GetQCOutOfControlPointSelectComboboxItems();
             ItemContent<QCOutOfControlStatusPointSelect> curQCSelItem = comboBoxItems.FirstOrDefault(item => item.ItemType == cfg.OutOfControlStatusPointSelect);
             // When the stored point selection is not in the list (for example None), the first
-            // item is selected. That is Daily, as built in
+            // item is selected. That is One, as built in
             // GetQCOutOfControlPointSelectComboboxItems.
             this.qcOutOfControlPointSelectCbx.SelectedItem = curQCSelItem != null ? curQCSelItem : comboBoxItems.ElementAtOrDefault(0);
         }
@@ -423,7 +423,7 @@ namespace LabXpertDmuClient
             }
             for (int i = 0; i < users.Length; i++)
             {
-                // Only Auditor and Administrator users are offered as auto auditors.
+                // Only Normal and Admin users are offered as auto auditors.
                 if (users[i].Role == UserRole.Normal || users[i].Role == UserRole.Admin)
                 {
                     // A user is preselected only when the stored auto auditor equals the UserName
@@ -476,7 +476,7 @@ namespace LabXpertDmuClient
         private void SetRadioButtonValue(MRDataGridViewRadiobuttonCell cell)
         {
             // The cell value must be a SelectedStatus, or the cast throws. The clicked cell is
-            // already Selected here, so the flipped value is UnSelected and every other row is
+            // already Selected here, so the flipped value is NoSelected and every other row is
             // cleared. Exactly one row stays selected.
             SelectedStatus value = (SelectedStatus)cell.Value;
             value = value == SelectedStatus.Selected ? SelectedStatus.NoSelected : SelectedStatus.Selected;

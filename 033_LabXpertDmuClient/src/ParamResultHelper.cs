@@ -491,7 +491,7 @@ namespace LabXpertDmuClient
             var reportDisplayParams = new List<ParamDisplayDescription>();
 
             // CRP variants and SAA always come first, in this fixed order. Crp, DefaultCrp and Saa
-            // are taken whatever their use type; HSCrp and ConCrp only as MandatoryReport.
+            // are taken whatever their use type; HSCrp and ConCrp only as RePort.
             reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.Crp).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.BloodRoutine)));
 
             reportDisplayParams.AddRange(objList.Where(p => p.Name == DictionaryServiceOP.ParamNameWords.DefaultCrp).Select(p => new ParamDisplayDescription(p.Name, ParamUseType.RePort, ReportType.BloodRoutine)));
@@ -551,7 +551,7 @@ namespace LabXpertDmuClient
             string splitString = "SplitLine";
             foreach (string paramName in microOrderParams)
             {
-                // Parameters of either MandatoryReport or Research use type appear here,
+                // Parameters of either RePort or Research use type appear here,
                 // relabelled as Microscopic.
                 if (objList.Exists(p => p.Name == paramName && (p.ParamUseType == ParamUseType.RePort || p.ParamUseType == ParamUseType.Research)))
                 {

@@ -263,7 +263,7 @@ namespace LabXpertDmuClient
         protected static enParamCategoryContain GetParamCategoryContain(ParamModel[] parameters,ItemType itemType , InstrumentType instrumentType)
         {
             enParamCategoryContain paramCategoryContain = enParamCategoryContain.ParamContain_Common;
-            CellSeriesType[] cellTypeArray = { CellSeriesType.WBC, CellSeriesType.RBC, CellSeriesType.PLT, CellSeriesType.RET };  //遍历参数组包含WBC,RBC,PLT,PDW
+            CellSeriesType[] cellTypeArray = { CellSeriesType.WBC, CellSeriesType.RBC, CellSeriesType.PLT, CellSeriesType.RET };  //遍历参数组包含WBC,RBC,PLT,RET
             if (parameters != null)
             {
                 List<CellSeriesType> cellTypeList = new List<CellSeriesType>();
@@ -312,7 +312,7 @@ namespace LabXpertDmuClient
                 enParamCategoryContain EParamCategoryContain = GetParamCategoryContain(parameters, itemType, instrumentType);
                 CellSeriesType[] cellTypeArray;
                 // When only RBC parameters are present, only the RBC block is laid out. Otherwise
-                // the analysis mode decides whether PDW gets its own block after WBC, RBC and PLT.
+                // the analysis mode decides whether RET gets its own block after WBC, RBC and PLT.
                 if (EParamCategoryContain == enParamCategoryContain.ParamContain_RBC)
                 {
                     cellTypeArray = new CellSeriesType[] { CellSeriesType.RBC };
@@ -330,7 +330,7 @@ namespace LabXpertDmuClient
                 {
                     int nRealParam = 0;
                     List<CellSeriesType> TempCellTyps = new List<CellSeriesType>();
-                    // On this instrument type, the RBC slot also lists RETIC parameters.
+                    // On this instrument type, the RBC slot also lists RET parameters.
                     if (cellTypeArray[j] == CellSeriesType.RBC && instrumentType == InstrumentType.BC60R_VET)
                     {
                         TempCellTyps.Add(CellSeriesType.RBC);

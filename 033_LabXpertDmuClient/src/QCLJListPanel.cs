@@ -56,7 +56,7 @@ namespace LabXpertDmuClient
             QCTableHelper.InitDataGridView(this.fileDgv);
             QCTableHelper.InitDataGrid(this.dgvList, FixedRowCount, FixedColCount);
             InitMenuItems();
-            // BC2800P maps to these three columns in the base class's per-instrument list.
+            // H50 maps to these three columns in the base class's per-instrument list.
             // SetFileInfoVisiable applies it through SetInvisibleByHand.
             this.instrumentInVisibleItems.Add(InstrumentType.H50, new List<DataGridViewColumn>() { this.colSubType, this.colSampleID, this.colOpearator });
         }
@@ -423,7 +423,7 @@ namespace LabXpertDmuClient
         private void HandleHCPExport(Control sender)
         {
             var currentPoints = QCTableHelper.GetCurrentPoints(this.dgvList);
-            // HCP export uses only the NFCC points of the selected runs. Without any, the user is
+            // HCP export uses only the Default-channel points of the selected runs. Without any, the user is
             // told to select first.
             if (currentPoints == null || !currentPoints.Keys.Contains(CountChannelType.Default) || currentPoints[CountChannelType.Default].Length <= 0)
             {

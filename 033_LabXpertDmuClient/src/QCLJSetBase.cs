@@ -90,7 +90,7 @@ namespace LabXpertDmuClient
             // the default expiry and as the fallback for an empty date cell.
             this.DefautDate = DateTimeHelper.Now.AddMonths(2).Date;
 
-            // These columns are registered as not visible for AutoBloodCoagulation instruments.
+            // These columns are registered as not visible for H50 instruments.
             this.instrumentInVisibleItems.Add(InstrumentType.H50, new List<DataGridViewColumn>() { this.colSubType, this.colSampleID, this.colLisCode, this.colOpearator });
 
             QCTableHelper.InitDataGridView(fileDgv);
@@ -417,7 +417,7 @@ namespace LabXpertDmuClient
 
         /// <summary>
         /// This model defines what an empty row shows and is the baseline for IsNotDefaultData. New
-        /// files default to Commercial, not in use, with zero points out of MaxPoints.
+        /// files default to Quavito_BC_6D, not in use, with zero points out of MaxPoints.
         /// </summary>
         protected virtual void InitDefaultModel()
         {
@@ -555,7 +555,7 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// The sources are added in the order Commercial, Imitate, Internal. The number of rows is
+        /// The sources are added in the order Quavito_BC_6D, Other_BR60, Quavito_BC_RET. The number of rows is
         /// the service's maximum file count, and the file number, operator and count cells are
         /// painted ReadOnlyColor.
         /// </summary>
@@ -1209,7 +1209,7 @@ namespace LabXpertDmuClient
 
         /// <summary>
         /// Pushes the selected batch to the service as the current one, then reads back the
-        /// service's current model. With no selection the defaults are batch 0, read-only and CBC.
+        /// service's current model. With no selection the defaults are batch 0, read-only and BloodRoutine.
         /// Only an in-use file updates LastUseableQCBatchNo for the main QC view.
         /// </summary>
         private void RefreshChannel()
@@ -1364,9 +1364,9 @@ namespace LabXpertDmuClient
 
         /// <summary>
         /// The analyse-mode items are rebuilt from the row's sample-mode channel only when the
-        /// instrument supports both CBC and LowLinearity. If the sample mode cell is empty, editing
+        /// instrument supports both BloodRoutine and BodyFluid. If the sample mode cell is empty, editing
         /// continues with the list unchanged. The CDNR item is then added or removed by material
-        /// source, unless the row is LowLinearity.
+        /// source, unless the row is BodyFluid.
         /// </summary>
         private void OnFileDgvCellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
@@ -1383,7 +1383,7 @@ namespace LabXpertDmuClient
 
             if (null != cell && cell.ColumnIndex == this.colAnalyseMode.Index)
             {
-                // Stays CBC when the instrument does not support both channel types, so the CDNR
+                // Stays BloodRoutine when the instrument does not support both channel types, so the CDNR
                 // step below still runs.
                 InstrumentQCChannelType qCChannelType = InstrumentQCChannelType.BloodRoutine;
                 if (CurrentQCSupportIVDInfo.InstrumentQCChannelType.HasFlag(InstrumentQCChannelType.BloodRoutine) && CurrentQCSupportIVDInfo.InstrumentQCChannelType.HasFlag(InstrumentQCChannelType.BodyFluid))

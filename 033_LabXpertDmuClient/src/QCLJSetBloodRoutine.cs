@@ -267,7 +267,7 @@ namespace LabXpertDmuClient
             {
                 return;
             }
-            // The HGB channel accepts only the CD analyse mode, so any other value is replaced.
+            // The BodyFluid channel accepts only the CD analyse mode, so any other value is replaced.
             if (InstrumentQCChannelType.BodyFluid == currentQCChannelType)
             {
                 DataGridViewCell cell = this.fileDgv[this.colAnalyseMode.Index, modeCell.RowIndex];

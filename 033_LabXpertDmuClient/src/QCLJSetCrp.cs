@@ -149,7 +149,7 @@ namespace LabXpertDmuClient
                     return;
                 }
 
-                // With no IVD info, InstrumentType.infinity is used.
+                // With no IVD info, InstrumentType.None is used.
                 ReadMqiFileResultInfo result = ClientServiceOP.Instance.QCManagementService.ReadMqiFile(buffer,
                      (this.CurrentQCSupportIVDInfo == null ? InstrumentType.None : this.CurrentQCSupportIVDInfo.InstrumentType), GetQCSetModeQCChannelType(row));
                 if (result == null)
@@ -892,7 +892,7 @@ namespace LabXpertDmuClient
             this.RefreshChannel(model, readOnly, qcChannelType, analyseMode);
 
             var saaChannels = new[] { Quavito.Hematology.CommonTypes.CountChannelType.Saa1, Quavito.Hematology.CommonTypes.CountChannelType.Crp1 };
-            // If the stored model enables neither SAA nor CRP, every row is enabled.
+            // If the stored model enables neither Saa1 nor Crp1, every row is enabled.
             bool exist = (model != null && model.Channels != null && model.Channels.Any(p => saaChannels.Contains(p)));
             if (!exist)
             {

@@ -353,7 +353,7 @@ namespace LabXpertDmuClient
                 this.cbxParam.Items.Clear();
                 // 根据当前质控项目和当前通道获得质控参数显示参数
                 Dictionary<CountChannelType, string[]> paramsDict = null;
-                // CBC_CRP queries the CRP and SAA analysis modes. Every other channel queries a
+                // The CRP channel queries the CRP and SAA analysis modes. Every other channel queries a
                 // single empty mode.
                 if (this.curQcChannelType == InstrumentQCChannelType.CRP)
                 {

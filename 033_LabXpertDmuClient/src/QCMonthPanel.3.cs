@@ -15,7 +15,7 @@ namespace LabXpertDmuClient
     {
         /// <summary>
         /// CRP is checked before SAA, so a parameter in both sets maps through CRP. Any other
-        /// parameter maps to WBC regardless of channelShowStr.
+        /// parameter maps to Default regardless of channelShowStr.
         /// </summary>
         private CountChannelType GetChannelTypeEnum(string channelShowStr, String paramName)
         {
@@ -86,7 +86,7 @@ namespace LabXpertDmuClient
 
         /// <summary>
         /// A1c keeps the instrument's own channel type, CRP is fixed to CRP, and Blood or any other
-        /// type falls back to WBC_DIFF.
+        /// type falls back to BloodRoutine.
         /// </summary>
         private void RefreshQCChannel()
         {

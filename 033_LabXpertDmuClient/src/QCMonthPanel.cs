@@ -283,7 +283,7 @@ namespace LabXpertDmuClient
         {
             get
             {
-                // Every display type except CRP returns RBCWBC without looking at the controls.
+                // Every display type except CRP returns Default without looking at the controls.
                 // Only CRP mode works out the channel from the channel combobox text and the
                 // selected parameter name, and it passes an empty name when no parameter is
                 // selected.

@@ -124,6 +124,18 @@ namespace Quavito.Hematology.LabXpertServices
                 CreateClient, c => c.GetQcLostControl, null);
         }
 
+        public bool SetQCLostControl(Dictionary<QCLostRuleType, bool> rule)
+        {
+            return this.clientService.ConnectionInternal.Call<QCManagementDispatcherClient, Dictionary<QCLostRuleType, bool>, bool>(
+                CreateClient, c => c.SetQCLostControl, rule, false);
+        }
+
+        public string[] CopySet(QCLJSetModel model, QCDetailInstrumentInfo[] list)
+        {
+            return this.clientService.ConnectionInternal.Call<QCManagementDispatcherClient, QCLJSetModel, QCDetailInstrumentInfo[], string[]>(
+                CreateClient, c => c.CopySet, model, list, null);
+        }
+
         public bool Is75CRPSeries()
         {
             return this.clientService.ConnectionInternal.Call<QCManagementDispatcherClient, bool>(

@@ -32,8 +32,17 @@ namespace Quavito.Hematology.Applications
             AnalyzerActivateService.Instance.Initialize(((IAnalyzerRepository)RepositoryFactory.GetRepository(typeof(IAnalyzer))).GetAnalyzers(), dataDir);
             ActiveSpecialistService.Instance.Initialize(((ISpecialistRepository)RepositoryFactory.GetRepository(typeof(ISpecialist))).QueryAll().ToArray());
             RefRangeActivateService.Instance.Initialize(((IRefRangeRepository)RepositoryFactory.GetRepository(typeof(IRefRange))).QueryAll());
-            // The first LIS registered stays the active one.
-            foreach (ILis lis in ((ILisRepository)RepositoryFactory.GetRepository(typeof(ILis))).QueryAll())
+            // The first LIS registered stays the active one. A new data folder holds none yet, so
+            // the first one is made with the default communication settings.
+            ILisRepository lisRepository = (ILisRepository)RepositoryFactory.GetRepository(typeof(ILis));
+            ILis[] lises = lisRepository.QueryAll();
+            if (lises.Length == 0)
+            {
+                lises = new ILis[] { LisFactory.Instance.Create(new CommunicationInfo()) };
+                lisRepository.Add(lises[0]);
+            }
+
+            foreach (ILis lis in lises)
             {
                 LisActivateService.Instance.Initialize(lis);
             }

@@ -54,6 +54,7 @@ namespace Quavito.Hematology.Applications
                 //初始化单位附加信息
                 UnitContext.Instance.AllParamUnits = GetAllBloodRoutineParamUnits();
                 //为了处理参数显示排序
+                ParamService.Init(unitConfig);
                 ParamService.Instance.RegisterEvent();                
                 return true;
             }

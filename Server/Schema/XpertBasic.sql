@@ -151,6 +151,10 @@ CREATE TABLE [RefLimit] (
     [DefaultLow] double
 );
 
+CREATE TABLE [Licence] (
+    [Certificate] text
+);
+
 CREATE TABLE [Version] (
     [DataBaseVersion] int,
     [ModifyDate] datetime,

@@ -1,0 +1,117 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security;
+using System.ServiceModel;
+using System.Threading;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.LabXpertServices;
+using Xunit;
+
+namespace Quavito.Hematology.Tests
+{
+    /// <summary>The server start run as its own process on a new data folder: it answers a client
+    /// proxy on 127.0.0.1 and stops on Ctrl+C.</summary>
+    public class ServerStartTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));
+
+        public ServerStartTests() { Directory.CreateDirectory(dir); }
+
+        public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
+
+        /// <summary>A port that is free together with the next one, the file transfer port.</summary>
+        private static int FreePort()
+        {
+            while (true)
+            {
+                var first = new TcpListener(IPAddress.Loopback, 0);
+                first.Start();
+                int port = ((IPEndPoint)first.LocalEndpoint).Port;
+                var second = new TcpListener(IPAddress.Loopback, port + 1);
+                try { second.Start(); second.Stop(); return port; }
+                catch (SocketException) { }
+                finally { first.Stop(); }
+            }
+        }
+
+        [Fact]
+        public void Server_AnswersClientProxyAndStopsOnCtrlC()
+        {
+            string data = Path.Combine(dir, "data");
+            string config = Path.Combine(data, "UserConfig", "Config");
+            Directory.CreateDirectory(config);
+            int port = FreePort();
+            File.WriteAllText(Path.Combine(config, "UserSetConfig.xml"),
+                "<?xml version=\"1.0\" encoding=\"UTF-8\"?><UserSetRoot><Version>" + VersionConfig.ConfigVersion + "</Version>" +
+                "<ServiceDescriptionConfig><address>127.0.0.1</address><port>" + port + "</port></ServiceDescriptionConfig></UserSetRoot>");
+            // Mono's registry store: the key the installer writes, with the data folder.
+            string key = Path.Combine(dir, "registry", "LocalMachine", "software", "{5ae499c2-f531-4961-8507-e64ac99813d1}");
+            Directory.CreateDirectory(key);
+            File.WriteAllText(Path.Combine(key, "values.xml"),
+                "<values><value name=\"DataDir\" type=\"string\">" + SecurityElement.Escape(data) + "</value></values>");
+
+            // Mono raises Console.CancelKeyPress on SIGINT only when the console is a terminal, so
+            // the server runs under script(1), which gives it one. The shell prints its pid, which
+            // exec hands on to mono.
+            var start = new ProcessStartInfo("script", "-qfec \"echo $$; exec mono LabXpertServer.exe\" /dev/null")
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            };
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(dir, "registry");
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            start.EnvironmentVariables["TERM"] = "xterm";
+            // Mono's WCF holds pool threads for every host; more of them at start lets the first
+            // call through in seconds instead of a minute.
+            start.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
+
+            int pid = 0;
+            var running = new ManualResetEvent(false);
+            using (Process server = new Process { StartInfo = start })
+            {
+                server.OutputDataReceived += (sender, e) =>
+                {
+                    if (e.Data == null) return;
+                    string line = e.Data.Trim();
+                    if (pid == 0 && int.TryParse(line, out int id)) pid = id;
+                    if (line.Contains("LabXpertServer runs at 127.0.0.1:" + port)) running.Set();
+                };
+                server.Start();
+                server.BeginOutputReadLine();
+                try
+                {
+                    Assert.True(running.WaitOne(TimeSpan.FromSeconds(30)), "the server did not start");
+
+                    var binding = new BasicHttpBindingExt { SendTimeout = TimeSpan.FromSeconds(25) };
+                    var address = new EndpointAddress("http://127.0.0.1:" + port + "/LabxpertServices/UserLoginDispatchService");
+                    var client = new UserLoginDispatchServiceClient(binding, address);
+                    // A client that never registered is logged off.
+                    Assert.Equal(UserStatus.LogOff, client.GetUserStatus(Guid.NewGuid().ToString()));
+                    client.Close();
+
+                    Process.Start("kill", "-INT " + pid).WaitForExit();
+                    Assert.True(server.WaitForExit(20000), "the server did not stop on Ctrl+C");
+                    Assert.Equal(0, server.ExitCode);
+                }
+                finally
+                {
+                    if (!server.HasExited)
+                    {
+                        if (pid != 0) try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { }
+                        server.Kill();
+                        server.WaitForExit();
+                    }
+                }
+            }
+
+            string trace = Path.Combine(data, "Log", "LabXpertServerTraceLog00.csv");
+            using (var reader = new StreamReader(new FileStream(trace, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                Assert.Contains("AutoQCApp.Uninit:finished.", reader.ReadToEnd());
+        }
+    }
+}

@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using LabXpertDmuClient;
+using LabXpertDmuClient.Util.SearchUtil;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.CoreDomains;
+using Quavito.Hematology.DryrunRuleStatistics;
+using Quavito.Hematology.LabXpertServices;
+using Quavito.Hematology.Utility;
+using Xunit;
+using ClientUnitInfo = Quavito.Hematology.LabXpertServices.UnitConvertInfo;
+using HighLowAlaram = Quavito.Hematology.CommonTypes.HighLowAlaram;
+
+namespace Quavito.Hematology.Tests
+{
+    /// <summary>The rules the lab client's jobs rest on: paged sample searches, the flag and value
+    /// shown beside a result, the analyzer setup's change check and the dry-run rule statistics.</summary>
+    public class ClientTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));
+
+        public ClientTests() { Directory.CreateDirectory(dir); }
+
+        public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
+
+        /// <summary>The dictionary the client keeps from the server after login: WBC in 10^9/L is
+        /// shown with one digit, and the constant values.</summary>
+        private static void ServeDictionary()
+        {
+            DictionaryServiceOP dictionary = ClientServiceOP.Instance.DictionaryService;
+            const BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+            typeof(DictionaryServiceOP).GetField("unitConvertInfos", field).SetValue(dictionary,
+                new List<ClientUnitInfo> { new ClientUnitInfo { ParamName = "WBC", Unit = "10^9/L", Digit = 1 } });
+            typeof(DictionaryServiceOP).GetField("paramConstValues", field).SetValue(dictionary, ParamConstValues.Instance);
+        }
+
+        /// <summary>Answers a search of a given size with one item per page, named by its page.</summary>
+        private sealed class PagedSearch : SearchBase<DBQueryCondition, string>
+        {
+            private readonly int records;
+            public readonly List<int> Fetched = new List<int>();
+            public int Prepared;
+            public bool FailNext;
+
+            public PagedSearch(int records) { this.records = records; }
+
+            public override int SearchPrepare(DBQueryCondition condition) { Prepared++; return records; }
+
+            public override List<string> SearchData(DBQueryCondition condition, SampleOrderField order)
+            {
+                if (FailNext) { FailNext = false; throw new InvalidOperationException("the service failed"); }
+                Fetched.Add(condition.Condition.CurQueryPageNum);
+                return new List<string> { "p" + condition.Condition.CurQueryPageNum };
+            }
+        }
+
+        [Fact]
+        public void SearchBase_FetchesOnePagePerCallUpToTheLast_SurvivesAFailure_AndANewConditionStartsOver()
+        {
+            var search = new PagedSearch(450);
+            int arrived = 0;
+            search.DataArrivedEvent += (s, e) => arrived++;
+            var condition = new DBQueryCondition();
+
+            for (int i = 0; i < 4; i++) search.Retrive(condition, SampleOrderField.SampleId);
+            // 450 records at 200 a page are 3 pages; the fourth call finds no page left.
+            Assert.Equal(new[] { 1, 2, 3 }, search.Fetched);
+            Assert.Equal(3, search.TotalPageNum);
+            Assert.Equal(450, search.TotalRecordNum);
+            Assert.Equal(1, search.Prepared);
+            Assert.Equal(3, arrived);
+            Assert.Equal(new[] { "p3" }, search.GetData());
+
+            // A new condition starts over at page 1. A page that fails is swallowed, leaves the search
+            // free to run again and is fetched on the next call.
+            var again = new DBQueryCondition();
+            search.FailNext = true;
+            search.Retrive(again, SampleOrderField.SampleId);
+            search.Retrive(again, SampleOrderField.SampleId);
+            Assert.Equal(2, search.Prepared);
+            Assert.Equal(new[] { 1, 2, 3, 1 }, search.Fetched);
+            Assert.Equal(new[] { "p1" }, search.GetData());
+        }
+
+        private static SampleCollectionModel Page(params string[] ids)
+        {
+            return new SampleCollectionModel { SampleKeyIds = new GroupIdsModel(new SampleSummaryGroup()) { General = ids.ToList() } };
+        }
+
+        [Fact]
+        public void SampleSearch_JoinsTheSampleIdsOfEveryPageInOneList_AndSkipsAPageWithoutIds()
+        {
+            MethodInfo append = typeof(SampleSearch).GetMethod("AppendDataToResult", BindingFlags.Instance | BindingFlags.NonPublic);
+            Func<SampleCollectionModel, bool> add = page => (bool)append.Invoke(SampleSearch.Instance, new object[] { new List<SampleCollectionModel> { page } });
+
+            Assert.True(add(Page("a", "b")));
+            Assert.False(add(Page()));
+            Assert.True(add(Page("c")));
+
+            List<SampleCollectionModel> data = SampleSearch.Instance.GetData();
+            Assert.Single(data);
+            Assert.Equal(new[] { "a", "b", "c" }, data[0].SampleKeyIds.General);
+        }
+
+        private static ParamModel Wbc(object result, ParamFlag flag, double low = 5.0, double high = 10.0)
+        {
+            return new ParamModel(new ParamObject("WBC", "WBC", result, result, result, "10^9/L", flag, flag, flag, high, low));
+        }
+
+        [Fact]
+        public void ParamHint_MarksHighAndLowAtTheShownDigits_InItsFixedColumns_AndNotForHiddenOrUnboundedResults()
+        {
+            ServeDictionary();
+            Func<ParamModel, HintResult> hint = p => ParamHintResultHelper.CalHintResult('H', 'L', p);
+
+            // 4.96 is shown as 5.0, so it is not low against 5.0; 4.94 is shown as 4.9 and is.
+            Assert.Equal(new HintResult("    ", HighLowAlaram.None), hint(Wbc(4.96, ParamFlag.None)));
+            Assert.Equal(new HintResult("  L ", HighLowAlaram.Low), hint(Wbc(4.94, ParamFlag.None)));
+            // Corrected, high and temperature marks each keep their own column.
+            Assert.Equal(new HintResult("& HT", HighLowAlaram.High), hint(Wbc(10.06, ParamFlag.Corrected | ParamFlag.TempAlarm)));
+            Assert.Equal(new HintResult("    ", HighLowAlaram.None), hint(Wbc(20.0, ParamFlag.HideFlag | ParamFlag.Corrected)));
+            double none = ParamConstValues.Instance.EmptyParamValue;
+            Assert.Equal(HighLowAlaram.None, hint(Wbc(1000.0, ParamFlag.None, none, none)).Hlalarm);
+            Assert.Equal(string.Empty, hint(Wbc(null, ParamFlag.None)).HintStr);
+        }
+
+        [Fact]
+        public void QcValue_ShowsTheAlarmMarkBeforeTheValueAtItsDigits_AgainstReferenceAndLimit()
+        {
+            ServeDictionary();
+            var limits = new List<QCParamRefLimit> { new QCParamRefLimit("WBC", 5.0, 0.5, "10^9/L", default(QCParamRefLimitStatus), default(QCParamRefLimitStatus)) };
+            Func<object, string> shown = result =>
+            {
+                return ParamResultHelper.GetDispValue(null, limits, new QCPointParamFinalResult("WBC", result, "10^9/L"), out _);
+            };
+
+            // The range is 4.5 to 5.5; values are compared as shown with one digit.
+            Assert.Equal(" " + 4.5.ToString("F1"), shown(4.46));
+            Assert.Equal("H " + 5.6.ToString("F1"), shown(5.56));
+            Assert.Equal("L " + 4.4.ToString("F1"), shown(4.44));
+            Assert.Equal(string.Empty, shown(ParamConstValues.Instance.EmptyParamValue));
+            Assert.Equal(" ****", shown("****"));
+        }
+
+        [Fact]
+        public void FormattedValue_KeepsItsDigitsInTheUsersNumberFormat()
+        {
+            CultureInfo old = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("12,50", ParamResultHelper.GetCurrentCultureFormattedValueStr("12.50"));
+                Assert.Equal("7", ParamResultHelper.GetCurrentCultureFormattedValueStr("7"));
+                Assert.Equal("****", ParamResultHelper.GetCurrentCultureFormattedValueStr("****"));
+                Assert.Equal(string.Empty, ParamResultHelper.GetCurrentCultureFormattedValueStr(null));
+            }
+            finally { Thread.CurrentThread.CurrentCulture = old; }
+        }
+
+        [Fact]
+        public void AnalyzerSetup_ItsCopyOfTheServersAnalyzersEqualsThem_UntilAnIvdSettingChanges()
+        {
+            AnalyzerInfo[] server =
+            {
+                new AnalyzerInfo { Identifier = "1", Name = "Line", Order = 1, Channel = Quavito.Hematology.CommonTypes.AnalyzerChannelType.CommportChannel,
+                    IVDs = new List<IVDInfo> { new IVDInfo { Name = "BC1", SerialNo = "SN1", IP = "10.0.0.5", Port = 5000 } } },
+                new AnalyzerInfo { Identifier = "2", Name = "LIS", Order = 2, Channel = Quavito.Hematology.CommonTypes.AnalyzerChannelType.LisChannel, IVDs = new List<IVDInfo>() },
+            };
+            List<AnalyzerViewModel> shown = CompareHelper.GetListFromJsonList<AnalyzerViewModel>(
+                CompareHelper.GetJsonListFromArray(AnalyzerHelper.DTO2ViewModel(server).ToArray()));
+
+            Assert.True(CollectionAdditory.UniqueCollectionEquals(AnalyzerHelper.DTO2ViewModel(server), shown));
+            shown[0].IVDs[0].Port = 5001;
+            Assert.False(CollectionAdditory.UniqueCollectionEquals(AnalyzerHelper.DTO2ViewModel(server), shown));
+            Assert.Equal(5001, AnalyzerHelper.ViewModel2DTO(shown)[0].IVDs[0].Port);
+        }
+
+        private static DataTable Table(params string[][] rows)
+        {
+            var table = new DataTable();
+            for (int i = 0; i < rows[0].Length; i++) table.Columns.Add("c" + i);
+            foreach (string[] row in rows) table.Rows.Add(row);
+            return table;
+        }
+
+        [Fact]
+        public void DryrunStatistics_ComparesRuleWithMicroscopeConclusions_CountsRules_AndLeavesOutUnmatchedSamples()
+        {
+            Func<string, string> t = ResManager.GetStrOrId;
+            string pos = t("IDS_EXPORT_POSITIVE"), neg = t("IDS_EXPORT_NEGATIVE");
+            DataTable dryRun = Table(
+                new[] { "", "", "", t("IDS_RULE_STAT_REEXAM_RULE"), "\t", "Note" },
+                new[] { t("IDS_TITLE_SAMPLEID"), t("IDS_TITLE_DEPARTMENT"), t("IDS_EXPORT_SAMPLE_CONCLUSION"), "A", "B", "" },
+                new[] { "S1", "ER", pos, "1", "0", "" },
+                new[] { "S2", "ER", pos, "1", "0", "" },
+                new[] { "S3", "ICU", pos, "1", "1", "" },
+                new[] { "S4", "ICU", neg, "0", "0", "" },
+                new[] { "S5", "ER", neg, "0", "0", "" },
+                new[] { "S7", "ER", pos, "1", "0", "" },
+                new[] { "S7", "ER", pos, "1", "0", "" },
+                new[] { "S8", "ER", pos, "1", "0", "" },
+                new[] { "S9", "ER", pos, "1", "0", "" });
+            DataTable micro = Table(
+                new[] { "", "" },
+                new[] { t("IDS_TITLE_SAMPLEID"), t("IDS_RULE_TEMPLATE_MICRO_CONCLUSION") },
+                new[] { "S1", pos }, new[] { "S2", neg }, new[] { "S3", neg }, new[] { "S4", neg }, new[] { "S5", pos },
+                new[] { "S6", pos }, new[] { "S7", pos }, new[] { "S8", neg }, new[] { "S8", neg }, new[] { "S9", "?" },
+                new[] { "", "" });
+
+            string temp = Path.Combine(dir, "statistics.tmp");
+            var statistic = new SampleResultStatistic(dryRun, micro) { DryRunSampleTempFileManager = new TempFileManager(temp, 10) };
+            statistic.WriteCombineDataHeader();
+            for (int i = 2; i < micro.Rows.Count; i++) Assert.True(statistic.WriteCombinedStatisticsResults(i));
+            statistic.WriteStatisticResult();
+            List<string> lines = File.ReadAllLines(temp).ToList();
+
+            Assert.Contains(t("IDS_RULE_STAT_TOTAL_MICRO_SAMPLE") + "\t10", lines);
+            Assert.Contains(t("IDS_RULE_STAT_PARTICATE_RULE_COUNT") + "\t5", lines);
+            Assert.Contains(t("IDS_RULE_STAT_NOT_PARTICATE_RULE_COUNT") + "\t5", lines);
+            Func<string, string, string> reason = (id, why) => "\"\"\t\"" + id + "\"\t\"" + t(why) + "\"\t";
+            Assert.Contains(reason("S6", "IDS_RULE_STAT_NO_DEBUG_RESULT"), lines);
+            Assert.Contains(reason("S7", "IDS_RULE_STAT_DULPLICATE_SAMPLEID"), lines);
+            Assert.Equal(2, lines.Count(l => l == reason("S8", "IDS_RULE_STAT_DULPLICATE_SAMPLEID")));
+            Assert.Contains(reason("S9", "IDS_RULE_STAT_INVALID_MICRO_CONCLUSION"), lines);
+
+            // A table's rows: "", name, count, share of the table's total.
+            Func<string, List<string>> table = title => lines.Skip(lines.IndexOf(t(title)) + 1).TakeWhile(l => l.Length > 0).ToList();
+            Func<string, int, double, string> cells = (name, count, share) =>
+                "\"\"\t\"" + name + "\"\t\"" + count + "\"\t\"" + share.ToString("f2") + "%\"\t";
+            List<string> conclusions = table("IDS_RULE_STAT_PARTICATE_COMPREHENSIVE_CONCLUSION");
+            Assert.Contains(cells(t("IDS_RULE_STAT_TRUE_POSITIVE"), 1, 20), conclusions);
+            Assert.Contains(cells(t("IDS_RULE_STAT_FALSE_POSITIVE"), 2, 40), conclusions);
+            Assert.Contains(cells(t("IDS_RULE_STAT_FALSE_NEGATIVE"), 1, 20), conclusions);
+            Assert.Contains(cells("ER", 1, 50), table("IDS_RULE_STAT_FALSE_POSITIVE_DEPARTMENT_INFO"));
+            Assert.Contains(cells("A", 3, 75), table("IDS_RULE_STAT_TOTALE_POSITIVE_RATE"));
+            Assert.Contains(cells("B", 1, 100.0 / 3), table("IDS_RULE_STAT_SINGLE_POSITIVE_RATE"));
+            // Only the false positive that one rule alone raised is credited to that rule.
+            List<string> single = table("IDS_RULE_STAT_SINGLE_FALSE_POSITIVE");
+            Assert.Equal(3, single.Count);
+            Assert.Equal(cells("A", 1, 100), single[1]);
+        }
+    }
+}

@@ -3,17 +3,22 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Security;
 using System.ServiceModel;
 using System.Threading;
+using System.Xml;
 using Quavito.Hematology.Applications;
 using Quavito.Hematology.LabXpertServices;
 using Xunit;
+using LogOnType = Quavito.Hematology.CommonTypes.LogOnType;
+using UserReturnType = Quavito.Hematology.LabXpertServices.UserReturnType;
 
 namespace Quavito.Hematology.Tests
 {
     /// <summary>The server start run as its own process on a new data folder: it answers a client
-    /// proxy on 127.0.0.1 and stops on Ctrl+C.</summary>
+    /// proxy on 127.0.0.1, registers a lab client and logs in its default admin, and stops on
+    /// Ctrl+C.</summary>
     public class ServerStartTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));
@@ -38,7 +43,7 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
-        public void Server_AnswersClientProxyAndStopsOnCtrlC()
+        public void Server_AnswersClientProxyLogsInDefaultAdminAndStopsOnCtrlC()
         {
             string data = Path.Combine(dir, "data");
             string config = Path.Combine(data, "UserConfig", "Config");
@@ -92,6 +97,28 @@ namespace Quavito.Hematology.Tests
                     var client = new UserLoginDispatchServiceClient(binding, address);
                     // A client that never registered is logged off.
                     Assert.Equal(UserStatus.LogOff, client.GetUserStatus(Guid.NewGuid().ToString()));
+
+                    // The lab client's login: it registers with the version of the read-only
+                    // configuration beside it, then logs in with the password its own helper crypts.
+                    var doc = new XmlDocument();
+                    doc.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "VersionManage.xml"));
+                    string version = doc.SelectSingleNode("/UpdateRoot/Versions/AppVersion").InnerText;
+                    var versions = new VersionServiceClient(binding, new EndpointAddress("http://127.0.0.1:" + port + "/LabxpertServices/VersionService"));
+                    Assert.Equal(version, versions.GetsServerVersion());
+                    versions.Close();
+                    var clients = new ClientServiceClient(binding, new EndpointAddress("http://127.0.0.1:" + port + "/LabxpertServices/ClientService"));
+                    // A service fault reaches the client and the server goes on.
+                    Assert.Throws<FaultException>(() => clients.AddClient(string.Empty));
+                    AddClientResult added = clients.AddClient(version);
+                    MethodInfo crypt = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vetXpertDmuClient.exe"))
+                        .GetType("LabXpertDmuClient.UserHelper").GetMethod("MakeCryptString");
+                    Func<string, string> crypted = password => (string)crypt.Invoke(null, new object[] { password });
+                    Assert.Equal(Applications.ClientOperateResult.Ok, added.Result);
+                    Assert.Equal(UserReturnType.Unknown, client.Login(added.ID, "Admin", crypted("admin1"), LogOnType.User));
+                    Assert.Equal(UserReturnType.Succeed, client.Login(added.ID, "Admin", crypted("Admin"), LogOnType.User));
+                    Assert.Equal(UserStatus.LogOn, client.GetUserStatus(added.ID));
+                    clients.RemoveClient(added.ID);
+                    clients.Close();
                     client.Close();
 
                     Process.Start("kill", "-INT " + pid).WaitForExit();

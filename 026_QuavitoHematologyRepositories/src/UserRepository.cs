@@ -267,9 +267,20 @@ namespace Quavito.Hematology.Repositories
             return this.Delete(user as IUser);
         }
 
+        /// <summary>
+        /// An authorization user that is no core user (the default admin of AuthManager) is
+        /// stored as a core user with its name, password, comments and role.
+        /// </summary>
         public bool Add(Quavito.Hematology.Authorization.IUser user)
         {
-            return this.Add(user as IUser);
+            IUser coreUser = user as IUser;
+            if (coreUser == null && user != null)
+            {
+                coreUser = UserFactory.Instance.Create(new UserInfo { UserName = user.UserName, Password = user.Password, Comments = user.Comments });
+                coreUser.Role = user.Role;
+            }
+
+            return this.Add(coreUser);
         }
 
         public bool UpdateAcl(UserRole role, IList<AccessRight> extRights)

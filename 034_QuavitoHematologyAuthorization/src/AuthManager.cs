@@ -108,7 +108,7 @@ namespace Quavito.Hematology.Authorization
 				admin.Identity = AdminAccount;
 				admin.UserName = AdminAccount;
 				admin.Role = UserRole.Admin;
-				admin.Password = AdminAccount;
+				admin.Password = MakeCryptString(AdminAccount);	//stored crypted, as the clients send it
 				admin.LogOnShow = true;
 				admin.Comments = string.Empty;
 				AddAccessToken(admin);

@@ -28,6 +28,8 @@ namespace Quavito.Hematology.Applications
         public static void Init(string dataDir)
         {
             TaskScheduler.Instance.Initialize(TaskScheduler.DefaultTimeInterval);
+            // Authorization keeps its accounts in the user repository; a new one gets the default admin.
+            Quavito.Hematology.Authorization.AuthAccess.UserManager.Initializes((IUserRepository)RepositoryFactory.GetRepository(typeof(IUser)), new AuthAccessLimit());
 
             AnalyzerActivateService.Instance.Initialize(((IAnalyzerRepository)RepositoryFactory.GetRepository(typeof(IAnalyzer))).GetAnalyzers(), dataDir);
             ActiveSpecialistService.Instance.Initialize(((ISpecialistRepository)RepositoryFactory.GetRepository(typeof(ISpecialist))).QueryAll().ToArray());

@@ -117,8 +117,9 @@ namespace Quavito.Hematology.Applications
         {
             PromptServerProgError();
 
-            // Get last win32 execution code.
-            int expCode = Marshal.GetExceptionCode();
+            // Get last win32 execution code; a platform without one (Mono) logs 0.
+            int expCode = 0;
+            try { expCode = Marshal.GetExceptionCode(); } catch (PlatformNotSupportedException) { }
             // Both codes are read before any logging call, so the logger cannot overwrite the
             // thread's last Win32 error first.
             int lastError = Marshal.GetLastWin32Error();

@@ -59,10 +59,15 @@ namespace Quavito.Hematology.CommonTypes
         {
             // The getter hands out the stored dictionary itself, so callers can add or remove
             // entries. DataContractSerializer creates instances without running the constructor,
-            // so the null checks above do not apply to deserialized maps.
+            // so the null checks above do not apply to deserialized maps, which the private
+            // setter stores.
             get
             {
                 return cellCategoryParamIdsMap;
+            }
+            private set
+            {
+                cellCategoryParamIdsMap = value;
             }
         }
 
@@ -75,6 +80,10 @@ namespace Quavito.Hematology.CommonTypes
             get
             {
                 return cellCategoryToMicroCheckParamMap;
+            }
+            private set
+            {
+                cellCategoryToMicroCheckParamMap = value;
             }
         }
     }

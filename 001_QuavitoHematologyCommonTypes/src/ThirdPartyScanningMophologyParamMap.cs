@@ -61,8 +61,12 @@ namespace Quavito.Hematology.CommonTypes
             {
                 // Returns the stored dictionary itself, so callers can change it.
                 // DataContractSerializer creates instances without calling the constructor, so a
-                // deserialized map is not checked for null.
+                // deserialized map, stored by the private setter, is not checked for null.
                 return this.rbcMophoParamIdsMap;
+            }
+            private set
+            {
+                this.rbcMophoParamIdsMap = value;
             }
         }
 
@@ -75,6 +79,10 @@ namespace Quavito.Hematology.CommonTypes
             get
             {
                 return this.pltMophoParamIdsMap;
+            }
+            private set
+            {
+                this.pltMophoParamIdsMap = value;
             }
         }
     }

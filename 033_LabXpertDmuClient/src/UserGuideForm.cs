@@ -36,6 +36,7 @@ namespace LabXpertDmuClient
             pnlButtons.Dock = DockStyle.Bottom;
             pnlButtons.Height = 44;
             pnlButtons.FlowDirection = FlowDirection.RightToLeft;
+            btnPrevious.ConstHeight = btnNext.ConstHeight = btnCancel.ConstHeight = 30;
             btnPrevious.Size = btnNext.Size = btnCancel.Size = new Size(90, 30);
             btnCancel.DialogResult = DialogResult.Cancel;
             CancelButton = btnCancel;

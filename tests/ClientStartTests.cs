@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Resources;
+using System.Runtime.Serialization;
+using Quavito.Hematology.CommonTypes;
+using Xunit;
+
+namespace Quavito.Hematology.Tests
+{
+    /// <summary>What the lab client needs on its way to the main window: the texts' resource set
+    /// beside it, the server's unit table, and the dictionary maps it receives at login.</summary>
+    public class ClientStartTests
+    {
+        private static T RoundTrip<T>(T value)
+        {
+            var serializer = new DataContractSerializer(typeof(T));
+            using (var stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, value);
+                stream.Position = 0;
+                return (T)serializer.ReadObject(stream);
+            }
+        }
+
+        [Fact]
+        public void ScanningParamMaps_KeepTheirMapsThroughTheWire()
+        {
+            var cells = RoundTrip(new Dictionary<InstrumentType, ThirdPartyScanningCellCategoryParamMap>
+            {
+                { InstrumentType.None, new ThirdPartyScanningCellCategoryParamMap(
+                    new Dictionary<string, string> { { "NEU", "NEU#" } }, new Dictionary<string, string> { { "NEU", "MC_NEU" } }) },
+            });
+            Assert.Equal("NEU#", cells[InstrumentType.None].CellCategoryParamIdsMap["NEU"]);
+            Assert.Equal("MC_NEU", cells[InstrumentType.None].CellCategoryToMicroCheckParamMap["NEU"]);
+
+            var morphology = RoundTrip(new ThirdPartyScanningMophologyParamMap(
+                new Dictionary<string, string> { { "Macro", "RBC_MACRO" } }, new Dictionary<string, string>()));
+            Assert.Equal("RBC_MACRO", morphology.RbcMophoParamIdsMap["Macro"]);
+            Assert.Empty(morphology.PltMophoParamIdsMap);
+        }
+
+        [Fact]
+        public void ShippedUnitTableAndTexts_LoadEmpty()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            var units = new DataSet();
+            units.ReadXml(Path.Combine(root, "Config", "UnitConvertInfo.xml"), XmlReadMode.ReadSchema);
+            Assert.Equal(typeof(double), units.Tables["IndexTable"].Columns["MinDisPlay"].DataType);
+            Assert.Equal(0, units.Tables["IndexTable"].Rows.Count);
+
+            var texts = ResourceManager.CreateFileBasedResourceManager("LabXpert", Path.Combine(root, "MultiLanguage"), null);
+            Assert.Null(texts.GetString("IDS_LOGIN_LOGIN"));
+        }
+    }
+}

@@ -12,7 +12,7 @@ using System.Runtime.InteropServices;
 
 namespace PrintPlatform.Common
 {
-    internal sealed class PrintFileSystemOperator
+    public sealed class PrintFileSystemOperator
     {
         //一个目录的路径长度不能超过256个字符（包含隔离符号）
         public const int MaxPath = 256;

@@ -14,7 +14,7 @@ namespace PrintPlatform.Common
     /// 压缩包解密函数
     /// </summary>
     /// <remarks>使用SharpZipLib实现zip压缩、解压类</remarks>
-    internal class PrintZipCompression
+    public class PrintZipCompression
     {
         /// <summary>
         /// 密码（无加密时为空）

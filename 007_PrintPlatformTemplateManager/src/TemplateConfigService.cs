@@ -12,7 +12,7 @@ namespace PrintPlatform.TemplateManager
     /// Singleton that maps a template file name to its category, using
     /// PrintTemplate/TemplateConfig.xml under the application base directory.
     /// </summary>
-    internal class TemplateConfigService
+    public class TemplateConfigService
     {
         private string templateCfgPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
             "PrintTemplate",

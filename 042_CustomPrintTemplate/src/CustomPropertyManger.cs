@@ -286,7 +286,7 @@ namespace CustomPrintTemplate
             collection.Add(new CustomProperty(pe.LanName, "PageRepeatPrint", advance, pe.Comment, text,
                 typeof(BoolValueConverter)));
             // Only parameter text gets IdvmName, and only when the key exists in the XML file.
-            if (text.Type == TextType.PARATEXT)
+            if (text.Type == TextType.Edit)
             {
                 pe = pnp.GetPropertyElementByEnName("IdvmName");
                 if (pe != null)
@@ -309,7 +309,7 @@ namespace CustomPrintTemplate
         {
             switch (text.Type)
             {
-                case TextType.PARATEXT:
+                case TextType.Edit:
                     {
                         pe = pnp.GetPropertyElementByEnName("Name");
                         collection.Add(new CustomProperty(pe.LanName, "Name", common, pe.Comment, text,
@@ -319,7 +319,7 @@ namespace CustomPrintTemplate
                     true, true, common, pe.Comment, text));
                         break;
                     }
-                case TextType.LABEL:
+                case TextType.Fix:
                     {
                         pe = pnp.GetPropertyElementByEnName("Name");
                         if (ConfigType.Tpl3150Vertical == MainForm.ConfigType)

@@ -12,10 +12,11 @@ using PrintPlatform.DrawObjs;
 using PrintPlatform.Common;
 using PrintPlatform.TemplateManager;
 using PrintPlatform.IDManager;
+using Quavito.Hematology.Utility;
 
 namespace CustomPrintTemplate
 {
-    internal partial class DrawArea : PrintPlatform.Common.ModulePanel
+    internal partial class DrawArea : Quavito.Hematology.PublicControls.ModulePanel
     {
         #region Private static constant
         /// <summary>

@@ -15,6 +15,7 @@ using PrintPlatform.DrawObjs;
 using PrintPlatform.TemplateConverter;
 using PrintPlatform.TemplateManager;
 using PrintPlatform.Common;
+using Quavito.Hematology.Utility;
 
 namespace CustomPrintTemplate
 {
@@ -733,13 +734,13 @@ namespace CustomPrintTemplate
                 {
                     switch((obj as DrawTextRect).Type)
                     {
-                        case TextType.正文:
+                        case TextType.Edit:
                             MakeTemplateForm.DefaultEdit = obj as DrawTextRect;
                             break;
-                        case TextType.标签:
+                        case TextType.Fix:
                             MakeTemplateForm.DefaultLabel = obj as DrawTextRect;
                             break;
-                        case TextType.标题:
+                        case TextType.Title:
                             MakeTemplateForm.DefaultTitle = obj as DrawTextRect;
                             break;
                         default: break;
@@ -765,26 +766,26 @@ namespace CustomPrintTemplate
         {
             TemplateWriter tw = new TemplateWriter();
             TplHeadInfo tplHeadInfo = new TplHeadInfo();
-            tplHeadInfo.Direction = Direction.纵向;
+            tplHeadInfo.Direction = Direction.Vertical;
             tplHeadInfo.IsOnePageTwoReport = false;
             tplHeadInfo.PaperSize = new Size(210, 297);
             tplHeadInfo.PaperType = PaperType.A4;
-            tplHeadInfo.PrintType = PrintType.一体机;
+            tplHeadInfo.PrintType = PrintType.Serial;
             tplHeadInfo.TemplateName = "默认值";
             ArrayList list = new ArrayList();
             DrawLine templateLine = new DrawLine();
             list.Add(templateLine);
 
             DrawTextRect normalRect = new DrawTextRect();
-            normalRect.Type = TextType.正文;
+            normalRect.Type = TextType.Edit;
             list.Add(normalRect);
 
             DrawTextRect labelRect = new DrawTextRect();
-            labelRect.Type = TextType.标签;
+            labelRect.Type = TextType.Fix;
             list.Add(labelRect);
 
             DrawTextRect titleRect = new DrawTextRect();
-            titleRect.Type = TextType.标题;
+            titleRect.Type = TextType.Title;
             list.Add(titleRect);
 
             DrawPicRect tempPicRect = new DrawPicRect();
@@ -1848,7 +1849,7 @@ namespace CustomPrintTemplate
                     onePageTwoReport = curForm.TplHeadInfo.IsOnePageTwoReport;
                 }
 
-                PicSizeType picSizeType = onePageTwoReport ? PicSizeType.OnePageTwoReport : PicSizeType.Normal;
+                PicSizeType picSizeType = onePageTwoReport ? PicSizeType.SmallOne : PicSizeType.Normal;
 
                 //单位mm
                 const double dm = 25.4;
@@ -2530,10 +2531,10 @@ namespace CustomPrintTemplate
                 {
                     switch(tr.Type)
                     {
-                        case TextType.标签:
-                        case TextType.正文:
+                        case TextType.Fix:
+                        case TextType.Edit:
                             break;
-                        case TextType.标题:
+                        case TextType.Title:
                             {
                                 tr.PrintID = "PRINTID_COMMON_TITLE";
                                 break;
@@ -2941,7 +2942,7 @@ namespace CustomPrintTemplate
             PrintFileSystemOperator.SetFileEveryoneFullCtrl(importFile);
             string currentDir = string.Empty;
 
-            if(!PrintFileSystemOperator.TryGetDirPath(importFile, ref currentDir) || string.IsNullOrEmpty(currentDir))
+            if(!PrintFileSystemOperator.TryGetDirPath(importFile, out currentDir) || string.IsNullOrEmpty(currentDir))
             {
                 return false;
             }

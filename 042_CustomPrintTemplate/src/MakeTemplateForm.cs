@@ -10,6 +10,7 @@ using PrintPlatform.TemplateManager;
 using System.Xml;
 using PrintPlatform.Common;
 using PrintPlatform.IDManager;
+using Quavito.Hematology.Utility;
 
 namespace CustomPrintTemplate
 {
@@ -137,9 +138,9 @@ namespace CustomPrintTemplate
             // fields.
             tplHeadInfo = new TplHeadInfo();
             tplHeadInfo.TemplateName = "";
-            tplHeadInfo.Direction = Direction.portrait;
-            tplHeadInfo.PaperType = PaperType.A4_Vertical;
-            tplHeadInfo.PrintType = PrintType.normalForm;
+            tplHeadInfo.Direction = Direction.Vertical;
+            tplHeadInfo.PaperType = PaperType.A4;
+            tplHeadInfo.PrintType = PrintType.Serial;
             tplHeadInfo.PaperSize =new System.Drawing.Size(210, 297);
             #endregion
 
@@ -644,15 +645,15 @@ namespace CustomPrintTemplate
             }
             if (210 == size.Width && 297 == size.Height)
             {
-                return PaperType.A4_Vertical;
+                return PaperType.A4;
             }
             if (210 == size.Width && 148 == size.Height)
             {
-                return PaperType.A4_Horizontal;
+                return PaperType.A4_Half;
             }
             if (148 == size.Width && 210 == size.Height)
             {
-                return PaperType.A5_Vertical;
+                return PaperType.A5;
             }
             if (257 == size.Width && 364 == size.Height)
             {
@@ -660,21 +661,21 @@ namespace CustomPrintTemplate
             }
             if (182 == size.Width && 257 == size.Height)
             {
-                return PaperType.B5_Vertical;
+                return PaperType.B5;
             }
             if (128 == size.Width && 182 == size.Height)
             {
-                return PaperType.B5_Horizontal;
+                return PaperType.B6;
             }
             if (220 == size.Width && 139 == size.Height)
             {
-                return PaperType.OfficeStandard;
+                return PaperType.S_220_139;
             }
             if (216 == size.Width && 279 == size.Height)
             {
-                return PaperType.Letter;
+                return PaperType.LETTER;
             }
-            return PaperType.Custom;
+            return PaperType.CUSTOM;
         }
         public void ChangePaperDirectionBySize(Size size)
         {
@@ -685,23 +686,23 @@ namespace CustomPrintTemplate
             // For these two types the stock size is wider than tall (210 x 148, 220 x 139), and
             // that shape counts as portrait. For every other type, wider than tall means
             // landscape. Equal sides give landscape here and portrait below.
-            if (tplHeadInfo.PaperType == PaperType.OfficeStandard
-                || tplHeadInfo.PaperType == PaperType.A4_Horizontal)
+            if (tplHeadInfo.PaperType == PaperType.S_220_139
+                || tplHeadInfo.PaperType == PaperType.A4_Half)
             {
                 if (size.Width > size.Height)
                 {
-                    tplHeadInfo.Direction = Direction.portrait;
+                    tplHeadInfo.Direction = Direction.Vertical;
                     return;
                 }
-                tplHeadInfo.Direction = Direction.landscape;
+                tplHeadInfo.Direction = Direction.Horizontal;
                 return;
             }
             if (size.Width > size.Height)
             {
-                tplHeadInfo.Direction = Direction.landscape;
+                tplHeadInfo.Direction = Direction.Horizontal;
                 return;
             }
-            tplHeadInfo.Direction = Direction.portrait;
+            tplHeadInfo.Direction = Direction.Vertical;
         }
         public void ChangePaperSizeByDirection(Direction dir)
         {
@@ -713,21 +714,21 @@ namespace CustomPrintTemplate
             Size newSize = new Size(tplHeadInfo.PaperSize.Width, tplHeadInfo.PaperSize.Height);
             switch (tplHeadInfo.PaperType)
             {
-                case PaperType.A4_Horizontal:
-                case PaperType.OfficeStandard:
+                case PaperType.A4_Half:
+                case PaperType.S_220_139:
                     newSize = SpecialSizeForDir(dir);
                     break;
-                case PaperType.Custom:
+                case PaperType.CUSTOM:
                     newSize = CustomSizeForDir();
                     break;
                 //以下为正常的纸张方向处于dir的尺寸
                 case PaperType.A3:
-                case PaperType.A5_Vertical:
-                case PaperType.A4_Vertical:
+                case PaperType.A5:
+                case PaperType.A4:
                 case PaperType.B4:
-                case PaperType.B5_Vertical:
-                case PaperType.B5_Horizontal:
-                case PaperType.Letter:
+                case PaperType.B5:
+                case PaperType.B6:
+                case PaperType.LETTER:
                     newSize = NormalPaperSizeForDir(dir);
                     break;
                 default:
@@ -760,13 +761,13 @@ namespace CustomPrintTemplate
             Size size = new Size(tplHeadInfo.PaperSize.Width, tplHeadInfo.PaperSize.Height);
             switch (dir)
             {
-                case Direction.landscape:
+                case Direction.Horizontal:
                     if (tplHeadInfo.PaperSize.Width < tplHeadInfo.PaperSize.Height)
                     {
                         size = new Size(tplHeadInfo.PaperSize.Height, tplHeadInfo.PaperSize.Width);
                     }
                     break;
-                case Direction.portrait:
+                case Direction.Vertical:
                     if (tplHeadInfo.PaperSize.Width > tplHeadInfo.PaperSize.Height)
                     {
                         size = new Size(tplHeadInfo.PaperSize.Height, tplHeadInfo.PaperSize.Width);
@@ -789,13 +790,13 @@ namespace CustomPrintTemplate
             Size size = new Size(tplHeadInfo.PaperSize.Width, tplHeadInfo.PaperSize.Height);
             switch (dir)
             {
-                case Direction.landscape:
+                case Direction.Horizontal:
                     if (tplHeadInfo.PaperSize.Width > tplHeadInfo.PaperSize.Height )
                     {
                         size = new Size(tplHeadInfo.PaperSize.Height, tplHeadInfo.PaperSize.Width);
                     }
                     break;
-                case Direction.portrait:
+                case Direction.Vertical:
                     if (tplHeadInfo.PaperSize.Width < tplHeadInfo.PaperSize.Height )
                     {
                         size = new Size(tplHeadInfo.PaperSize.Height, tplHeadInfo.PaperSize.Width);
@@ -828,15 +829,15 @@ namespace CustomPrintTemplate
                     size.Width = 297;
                     size.Height = 420;
                     break;
-                case PaperType.A4_Vertical:
+                case PaperType.A4:
                     size.Width = 210;
                     size.Height = 297;
                     break;
-                case PaperType.A4_Horizontal:
+                case PaperType.A4_Half:
                     size.Width = 210;
                     size.Height = 148;
                     break;
-                case PaperType.A5_Vertical:
+                case PaperType.A5:
                     size.Width = 148;
                     size.Height = 210;
                     break;
@@ -844,24 +845,24 @@ namespace CustomPrintTemplate
                     size.Width = 257;
                     size.Height = 364;
                     break;
-                case PaperType.B5_Vertical:
+                case PaperType.B5:
                     size.Width = 182;
                     size.Height = 257;
                     break;
-                case PaperType.B5_Horizontal:
+                case PaperType.B6:
                     size.Width = 128;
                     size.Height = 182;
                     break;
-                case PaperType.OfficeStandard:
+                case PaperType.S_220_139:
                     size.Width = 220;
                     size.Height = 139;
                     break;
-                case PaperType.Letter:
+                case PaperType.LETTER:
                     size.Width = 216;
                     size.Height = 279;
                     break;
                 // Custom has no size of its own and starts as A4 portrait, 210 x 297 mm.
-                case PaperType.Custom:
+                case PaperType.CUSTOM:
                     size.Width = 210;
                     size.Height = 297;
                     break;
@@ -2343,7 +2344,7 @@ namespace CustomPrintTemplate
             if (SaveAsTemplate())
             {
                 string strNewDocName = GetTplDocName();
-                tpl5500.ReportType = ReportType.Report;
+                tpl5500.ReportType = ReportType.Count;
 
                 res = tpl5500.TplTo5500Plus(strNewDocName,docName);
             }

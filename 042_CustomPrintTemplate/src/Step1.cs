@@ -78,7 +78,7 @@ namespace CustomPrintTemplate
             }
             else
             {
-                tplHeadInfo.PrintType = PrintType.Single;
+                tplHeadInfo.PrintType = PrintType.Serial;
             }
 
             if (this.comboBoxDirection.Text == ResourceManager.GetString("IDS_PRINT_VERTICAL"))
@@ -87,7 +87,7 @@ namespace CustomPrintTemplate
             }
             else
             {
-                tplHeadInfo.Direction = Direction.Horizon;
+                tplHeadInfo.Direction = Direction.Horizontal;
             }
 
             // Without a controller or its info, the header built above is dropped.

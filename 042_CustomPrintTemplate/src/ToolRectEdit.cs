@@ -21,7 +21,7 @@ namespace CustomPrintTemplate
 
             // Starts at 1 by 1. Dragging then sets the size through the bottom-right handle, so
             // the click point stays the top-left corner.
-            DrawTextRect rect = new DrawTextRect(UnitChange.PixToMmX(mouseMmPoint.X), UnitChange.PixToMmY(mouseMmPoint.Y), 1, 1,TextType.EditBox);
+            DrawTextRect rect = new DrawTextRect(UnitChange.PixToMmX(mouseMmPoint.X), UnitChange.PixToMmY(mouseMmPoint.Y), 1, 1,TextType.Edit);
             rect.Text = "Edit";
             
             // The defaults override only border style, border color and back color. The text is
@@ -45,7 +45,7 @@ namespace CustomPrintTemplate
                 Point mousePoint = drawArea.BackTrackMouse(new Point(e.X, e.Y));
                 Point mouseMmPoint = new Point(UnitChange.PixToMmX(mousePoint.X), UnitChange.PixToMmY(mousePoint.Y));
                 // Relies on the object being drawn sitting at index 0, the top of the stack.
-                drawArea.GraphicsList[0].MoveHandleTo(mouseMmPoint, HandlePosition.BottomRight);
+                drawArea.GraphicsList[0].MoveHandleTo(mouseMmPoint, HandlePosition.RightBottom);
 
                 drawArea.GraphicsList.LastSelected = drawArea.GraphicsList[0];
                 drawArea.Refresh();

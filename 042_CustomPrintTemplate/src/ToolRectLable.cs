@@ -20,7 +20,7 @@ namespace CustomPrintTemplate
             Point mouseMmPoint = drawArea.BackTrackMouse(new Point(e.X, e.Y));
 
             // Create new object
-            DrawTextRect rect = new DrawTextRect(UnitChange.PixToMmX(mouseMmPoint.X), UnitChange.PixToMmY(mouseMmPoint.Y), 1, 1,TextType.Label);
+            DrawTextRect rect = new DrawTextRect(UnitChange.PixToMmX(mouseMmPoint.X), UnitChange.PixToMmY(mouseMmPoint.Y), 1, 1,TextType.Fix);
             // Only border style, border color and back color come from the defaults. The text and
             // PrintID below are always set.
             if (MakeTemplateForm.DefaultLabel != null)
@@ -47,7 +47,7 @@ namespace CustomPrintTemplate
                 Point mouseMmPoint = new Point(UnitChange.PixToMmX(mousePoint.X), UnitChange.PixToMmY(mousePoint.Y));
                 // Relies on the new object being at index 0. Dragging the bottom-right handle
                 // keeps the click point as the top-left corner.
-                drawArea.GraphicsList[0].MoveHandleTo(mouseMmPoint, HandlePosition.BottomRight);
+                drawArea.GraphicsList[0].MoveHandleTo(mouseMmPoint, HandlePosition.RightBottom);
               
                 drawArea.GraphicsList.LastSelected = drawArea.GraphicsList[0];
                 drawArea.Refresh();

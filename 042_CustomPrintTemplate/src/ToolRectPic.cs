@@ -43,7 +43,7 @@ namespace CustomPrintTemplate
                 Point mouseMmPoint = new Point(UnitChange.PixToMmX(mousePoint.X), UnitChange.PixToMmY(mousePoint.Y));
                 // Relies on the new picture sitting at index 0. Dragging the bottom-right handle
                 // grows it away from the click point.
-                drawArea.GraphicsList[0].MoveHandleTo(mouseMmPoint, HandlePosition.BottomRight);
+                drawArea.GraphicsList[0].MoveHandleTo(mouseMmPoint, HandlePosition.RightBottom);
 
                 drawArea.GraphicsList.LastSelected = drawArea.GraphicsList[0];
                 drawArea.Refresh();

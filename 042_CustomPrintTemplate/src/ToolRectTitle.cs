@@ -46,7 +46,7 @@ namespace CustomPrintTemplate
                 Point mouseMmPoint = new Point(UnitChange.PixToMmX(mousePoint.X), UnitChange.PixToMmY(mousePoint.Y));
                 // Relies on the new title being at index 0. The click point stays the top-left
                 // corner while the bottom-right handle follows the mouse.
-                drawArea.GraphicsList[0].MoveHandleTo(mouseMmPoint, HandlePosition.BottomRight);
+                drawArea.GraphicsList[0].MoveHandleTo(mouseMmPoint, HandlePosition.RightBottom);
 
                 drawArea.GraphicsList.LastSelected = drawArea.GraphicsList[0];
                 drawArea.Refresh();

@@ -359,6 +359,8 @@ CREATE TABLE [Version] (
     [SourceDB] text,
     [Comment] text
 );
+-- The version these tables stand for: the last step XpertUpdateDB knows for this file.
+INSERT INTO [Version] VALUES (16003, datetime('now', 'localtime'), '', '');
 
 CREATE INDEX [IX_Sample_CreateTimeId] ON [Sample] ([CreateTime], [SampleID]);
 CREATE INDEX [IX_Sample_TimeSer] ON [Sample] ([SerialNumber], [CreateTime]);

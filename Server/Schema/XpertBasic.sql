@@ -161,5 +161,7 @@ CREATE TABLE [Version] (
     [SourceDB] text,
     [Comment] text
 );
+-- The version these tables stand for: the last step XpertUpdateDB knows for this file.
+INSERT INTO [Version] VALUES (16001, datetime('now', 'localtime'), '', '');
 
 CREATE INDEX [IX_LisOrders_LisKey] ON [LisOrders] ([LisKey]);

@@ -195,6 +195,8 @@ CREATE TABLE [Version] (
     [SourceDB] text,
     [Comment] text
 );
+-- The version these tables stand for: the last step XpertUpdateDB knows for this file.
+INSERT INTO [Version] VALUES (13485, datetime('now', 'localtime'), '', '');
 
 CREATE INDEX [IX_LJQCBatchChannelMonthlyLimit_BatchKey] ON [LJQCBatchChannelMonthlyLimit] ([BatchKey]);
 CREATE INDEX [IX_LJQCBatchChannelMonthlyLimit_ChannelKey] ON [LJQCBatchChannelMonthlyLimit] ([ChannelKey]);

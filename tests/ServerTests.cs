@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -40,6 +41,29 @@ namespace Quavito.Hematology.Tests
                 return runner.Run(assembly, type, args);
             }
             finally { AppDomain.Unload(domain); }
+        }
+
+        /// <summary>Runs a program of the build folder as its own process, as the README does; returns what it
+        /// wrote to standard error.</summary>
+        private static string RunProgram(string exe, params string[] args)
+        {
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe) + "\"" +
+                string.Concat(args.Select(a => " \"" + a + "\"")))
+            {
+                UseShellExecute = false,
+                RedirectStandardError = true,
+                RedirectStandardOutput = true,
+            };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process program = Process.Start(start))
+            {
+                program.OutputDataReceived += (sender, e) => { };
+                program.BeginOutputReadLine();
+                var error = program.StandardError.ReadToEndAsync();
+                if (!program.WaitForExit(60000)) { program.Kill(); program.WaitForExit(); }
+                Assert.True(program.HasExited && program.ExitCode == 0, exe + " did not exit cleanly");
+                return error.Result;
+            }
         }
 
         public sealed class MainRunner : MarshalByRefObject
@@ -253,7 +277,9 @@ namespace Quavito.Hematology.Tests
             string main = Path.Combine(dir, "Xpert.db"), basic = Path.Combine(dir, "XpertBasic.db"), qc = Path.Combine(dir, "XpertQC.db");
             Execute(main, "pw",
                 "CREATE TABLE Version(DataBaseVersion int, ModifyDate datetime)",
-                "INSERT INTO Version VALUES(16002, '2020-01-01 00:00:00')",
+                "INSERT INTO Version VALUES(15859, '2020-01-01 00:00:00')",
+                "CREATE TABLE Sample(Identifier text, AnimalSpecies text)",
+                "INSERT INTO Sample VALUES('S1', '')",
                 "CREATE TABLE Test(Identifier text)",
                 "INSERT INTO Test VALUES('T1')");
             Execute(basic, "pw",
@@ -269,9 +295,11 @@ namespace Quavito.Hematology.Tests
                 "CREATE TABLE LJQCBatch(BatchNo int, AnalyzeMode text)",
                 "INSERT INTO LJQCBatch VALUES(1, ''), (2, 'CRP')");
 
-            Assert.Equal("OK", RunMain("Quavito.Hematology.Xpert.UpdateDB", "Quavito.Hematology.Xpert.UpdateDB.Program", dir, "pw").Trim());
+            Assert.Equal("OK", RunProgram("Quavito.Hematology.Xpert.UpdateDB.exe", dir, "pw").Trim());
 
             Assert.Equal(16003, Convert.ToInt32(Scalar(main, "pw", "SELECT MAX(DataBaseVersion) FROM Version")));
+            Assert.Equal(DBNull.Value, Scalar(main, "pw", "SELECT RefGroupIndex FROM Sample"));
+            Assert.Equal("", Scalar(main, "pw", "SELECT MicroCheckVerifier FROM Test"));
             Assert.Equal(0, Convert.ToInt32(Scalar(main, "pw", "SELECT MicroCheckConclusion FROM Test")));
             Assert.True(File.Exists(main + ".Image"));
 
@@ -286,12 +314,24 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
-        public void XpertUpdateDB_ReportsMissingArgumentsAndDamagedDatabase()
+        public void XpertUpdateDB_LeavesNewDatabasesAndReportsMissingArgumentsAndDamagedDatabase()
         {
-            Assert.Equal("Arguments invalid.", RunMain("Quavito.Hematology.Xpert.UpdateDB", "Quavito.Hematology.Xpert.UpdateDB.Program").Trim());
+            Assert.Equal("Arguments invalid.", RunProgram("Quavito.Hematology.Xpert.UpdateDB.exe").Trim());
+            Assert.Equal("No existing main db.", RunProgram("Quavito.Hematology.Xpert.UpdateDB.exe", dir, "pw").Trim());
+
+            // The databases as the server creates them from its scripts are already new.
+            var created = new Dictionary<string, byte[]>();
+            foreach (string name in new[] { "Xpert", "XpertBasic", "XpertQC" })
+            {
+                string file = Path.Combine(dir, name + ".db");
+                Execute(file, "pw", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Schema", name + ".sql")));
+                created[file] = File.ReadAllBytes(file);
+            }
+            Assert.Equal("OK", RunProgram("Quavito.Hematology.Xpert.UpdateDB.exe", dir, "pw").Trim());
+            foreach (var file in created) Assert.Equal(file.Value, File.ReadAllBytes(file.Key));
 
             File.WriteAllText(Path.Combine(dir, "Xpert.db"), new string('x', 4096));
-            Assert.Equal("DB could be corrupted.", RunMain("Quavito.Hematology.Xpert.UpdateDB", "Quavito.Hematology.Xpert.UpdateDB.Program", dir, "pw").Trim());
+            Assert.Equal("DB could be corrupted.", RunProgram("Quavito.Hematology.Xpert.UpdateDB.exe", dir, "pw").Trim());
         }
 
         [Fact]

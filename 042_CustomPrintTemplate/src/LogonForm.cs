@@ -1,6 +1,9 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Licence = Quavito.Hematology.Applications.Licence;
 using Quavito.Hematology.ClientCommonTypes;
 using Quavito.Hematology.CommonTypes;
@@ -16,6 +19,11 @@ namespace CustomPrintTemplate
     /// </summary>
     public class LogonForm : Form
     {
+        /// <summary>
+        /// 客户端安装时写入的注册表项，DataDir为客户端的数据文件夹
+        /// </summary>
+        private const string ClientRegistryKey = "SOFTWARE\\{B4453878-E0C2-4B22-998D-57F8A6DB4022}";
+        private static bool configInitialized;
         private TextBox textBoxUser;
         private TextBox textBoxPassword;
         private Label labelMessage;
@@ -70,32 +78,71 @@ namespace CustomPrintTemplate
             return textBox;
         }
 
+        /// <summary>
+        /// 与客户端相同的配置：只读配置在程序旁的Config，用户配置（含服务器地址ConnectConfig.xml）在客户端数据文件夹的UserConfig\Config
+        /// </summary>
+        private static void InitClientConfig()
+        {
+            if (configInitialized)
+            {
+                return;
+            }
+            string dataDir = null;
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ClientRegistryKey))
+            {
+                dataDir = key == null ? null : key.GetValue("DataDir") as string;
+            }
+            if (string.IsNullOrEmpty(dataDir))
+            {
+                throw new InvalidOperationException("The client's data folder is not set.");
+            }
+            ConfigKeeper.Initializes(VersionConfig.ProductIdentity, VersionConfig.ConfigVersion);
+            ConfigKeeper.ReadOnlyConfigRootPath = Path.Combine(Application.StartupPath, "Config");
+            ConfigKeeper.UserConfigRootPath = Path.Combine(dataDir, "UserConfig\\Config");
+            configInitialized = true;
+        }
+
+        /// <summary>
+        /// 服务器调用在后台线程上进行，和客户端的登录一样，界面线程不等待服务器
+        /// </summary>
         private void Logon()
         {
-            UserReturnType res = UserReturnType.Unknown;
-            try
+            string user = textBoxUser.Text;
+            string password = Licence.MakeCryptString(textBoxPassword.Text);
+            Enabled = false;
+            Cursor = Cursors.WaitCursor;
+            BackgroundWorker worker = new BackgroundWorker();
+            worker.DoWork += delegate (object sender, DoWorkEventArgs e)
             {
-                Cursor = Cursors.WaitCursor;
+                UserReturnType res = UserReturnType.Unknown;
+                InitClientConfig();
                 VersionConfig versionCfg = ConfigProvider.ReadConfig<VersionConfig>();
                 if (ClientServiceOP.Instance.AddClient(versionCfg.AppVersion) == ClientOperateResult.Ok)
                 {
-                    res = ClientServiceOP.Instance.UserLoginService.ValidateUser(textBoxUser.Text,
-                        Licence.MakeCryptString(textBoxPassword.Text));
+                    res = ClientServiceOP.Instance.UserLoginService.ValidateUser(user, password);
                     ClientServiceOP.Instance.RemoveClient();
                 }
-            }
-            catch (Exception ex)
+                e.Result = res;
+            };
+            worker.RunWorkerCompleted += OnLogonCompleted;
+            worker.RunWorkerAsync();
+        }
+
+        private void OnLogonCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            Enabled = true;
+            Cursor = Cursors.Default;
+            if (e.Error != null)
             {
-                if (ExceptionHelper.IsCritialException(ex))
+                if (ExceptionHelper.IsCritialException(e.Error))
                 {
-                    throw;
+                    throw e.Error;
                 }
-            }
-            finally
-            {
-                Cursor = Cursors.Default;
+                labelMessage.Text = e.Error.Message;
+                return;
             }
 
+            UserReturnType res = (UserReturnType)e.Result;
             canEdit = res == UserReturnType.Succeed;
             if (canEdit)
             {

@@ -90,7 +90,9 @@ namespace Quavito.Hematology.HostClient
                 {
                     tipbox = new MRToolTip();
                     tipbox.ReshowDelay = 10;
-                    tipbox.BackColor = Color.FromArgb(100, 214, 111, 7);
+                    // A tooltip's colour is opaque: Windows drops the alpha, and Mono refuses
+                    // a colour that has one.
+                    tipbox.BackColor = Color.FromArgb(214, 111, 7);
                     tipbox.ShowAlways = true;
                 }
                 return tipbox;

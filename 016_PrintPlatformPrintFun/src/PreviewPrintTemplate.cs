@@ -142,7 +142,7 @@ namespace PrintPlatform.PrintFun
             if (count > 0)
             {
                 PaperSize[] paperSizeSupports = new PaperSize[count];
-                this.PrinterSettings.PaperSizes.CopyTo(paperSizeSupports, 0);
+                ((System.Collections.ICollection)this.PrinterSettings.PaperSizes).CopyTo(paperSizeSupports, 0);
                 bool hasFound = false;
                 for (int index = 0; index < count; index++)
                 {

@@ -1157,7 +1157,7 @@ namespace PrintPlatform.PrintFun
                 return;
 
             System.Drawing.Printing.PaperSize[] ps = new PaperSize[count];
-            this.PrinterSettings.PaperSizes.CopyTo(ps, 0);
+            ((System.Collections.ICollection)this.PrinterSettings.PaperSizes).CopyTo(ps, 0);
 
             PaperSize psTemp;
             for (int i = 0; i < count; i++)

@@ -844,7 +844,7 @@ namespace PrintPlatform.PrintFun
             }
 
             PaperSize[] ps = new PaperSize[num];
-            PrinterSettings.PaperSizes.CopyTo(ps, 0);
+            ((System.Collections.ICollection)PrinterSettings.PaperSizes).CopyTo(ps, 0);
             PaperSize tempPaper;//打印机支持的纸型
             //循环查找，看是否需要更改打印纸型
             for (int i = 0; i < num; i++)

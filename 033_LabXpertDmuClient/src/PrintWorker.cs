@@ -7,6 +7,7 @@ using Quavito.Hematology.Utility;
 using System.IO;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.ClientCommonTypes;
+using LabXpertDmuClient.Print.PrintTemplate;
 
 using Quavito.Hematology.CommonTypes;
 namespace LabXpertDmuClient
@@ -291,6 +292,24 @@ namespace LabXpertDmuClient
                     // Add throws if the server lists the same instrument twice.
                     printDetails.Add(info.CurInstrument, ClientServiceOP.Instance.PrintManagementService.GetPrintDetails(info.CurInstrument));
                 }
+            }
+
+            FillReportTemplateNames(dictPrintTemplatePaths, ItemType.Blood);
+            FillReportTemplateNames(dictBodyFluidPrintTemplatePaths, ItemType.BodyFluid);
+        }
+
+        /// <summary>
+        /// Lists, per paper, the file names of the blood routine report templates of one item type
+        /// that the template folder holds.
+        /// </summary>
+        private static void FillReportTemplateNames(Dictionary<PrintPaper, string[]> paths, ItemType itemType)
+        {
+            paths.Clear();
+            string dir = SamplePrintTemplateNameCreator.GetPrintDir(InstrumentCategory.BloodCell);
+            foreach (PrintPaper paper in Enum.GetValues(typeof(PrintPaper)))
+            {
+                string[] factors = { InstrumentCategory.BloodCell.ToString(), ReportType.BloodRoutine.ToString(), itemType.ToString(), paper.ToString(), SamplePrintTemplateNameCreator.SearchManyChar };
+                paths[paper] = SamplePrintTemplateNameCreator.GetFileNamesByTemplateFactors(dir, factors).Select(Path.GetFileName).ToArray();
             }
         }
 

@@ -1,0 +1,115 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using LabXpertDmuClient;
+using PrintPlatform.PrintFun;
+using Xunit;
+
+namespace Quavito.Hematology.Tests
+{
+    /// <summary>A sample's report on the shipped template set, printed to CUPS's PDF printer and
+    /// previewed, through the client's PrintBase and the platform's PrintFun.</summary>
+    public class PrintReportTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));
+
+        public PrintReportTests() { Directory.CreateDirectory(dir); }
+
+        public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
+
+        /// <summary>The report the client prints for a sample: the shipped template, filled by LoadData
+        /// the way the sample print fills it.</summary>
+        private sealed class SampleReport : PrintBase
+        {
+            private readonly string barcode;
+
+            public SampleReport(string barcode)
+            {
+                this.barcode = barcode;
+                PrintTemplatePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintTemplate", "BloodCell", "English",
+                    "BloodCell_BloodRoutine_Blood_A4_Y_2_NoMicro_Common_Common_0_0.xml");
+            }
+
+            protected override bool LoadData(PrintFun printFun)
+            {
+                printFun.SetPrintData("PRINTID_COMMON_TITLE", "Blood routine report");
+                printFun.SetPrintData("IDS_SAMPLEID", "Sample ID:");
+                printFun.SetPrintData("PRINTID_SAMPLEINFO_SAMPLEPRINTID", "S-0001");
+                printFun.SetPrintData("PRINTID_SAMPLEINFO_SAMPLEBARCODE", barcode);
+                foreach (var row in new[] { new[] { "WBC", "6.5", "10^9/L", "5.5-19.5" }, new[] { "RBC", "7.1", "10^12/L", "5.0-10.0" } })
+                {
+                    printFun.SetPrintData("PRINTID_REPORT_ITEM_ITEMCODE", row[0]);
+                    printFun.SetPrintData("PRINTID_REPORT_ITEM_RESULT", row[1]);
+                    printFun.SetPrintData("PRINTID_REPORT_ITEM_UNIT", row[2]);
+                    printFun.SetPrintData("PRINTID_REPORT_REF_RANGE", row[3]);
+                }
+                return true;
+            }
+        }
+
+        private string Barcode()
+        {
+            string file = Path.Combine(dir, "barcode.bmp");
+            var writer = new ZXing.BarcodeWriter { Format = ZXing.BarcodeFormat.CODE_128, Options = new ZXing.Common.EncodingOptions { Height = 60, Width = 200 } };
+            using (Bitmap bitmap = writer.Write("S-0001")) bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+            return file;
+        }
+
+        [Fact]
+        public void SampleReport_PrintsToThePdfPrinter()
+        {
+            Assert.Equal("PDF", new PrinterSettings().PrinterName);
+            string pdfDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            DateTime start = DateTime.Now.AddSeconds(-1);
+
+            new SampleReport(Barcode()).Print(new PrintFun());
+
+            // CUPS hands the job to cups-pdf, which writes one PDF file per job.
+            string page = null;
+            for (int i = 0; i < 300 && page == null; i++, Thread.Sleep(100))
+                page = Directory.Exists(pdfDir) ? Directory.GetFiles(pdfDir, "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) >= start && new FileInfo(f).Length > 0) : null;
+            Assert.True(page != null, "no PDF page under " + pdfDir);
+            Assert.StartsWith("%PDF", File.ReadAllText(page).Substring(0, 4));
+            File.Delete(page);
+        }
+
+        [Fact]
+        public void SampleReport_PreviewShowsItsPage()
+        {
+            Image shown = null;
+            // The preview dialog is modal: once it has drawn its page, the page is taken and the dialog closed.
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            int ticks = 0;
+            timer.Tick += (s, e) =>
+            {
+                PrintPreviewDialog dialog = Application.OpenForms.OfType<PrintPreviewDialog>().FirstOrDefault();
+                if (dialog == null) { if (++ticks > 150) timer.Stop(); return; }
+                var pages = (Array)typeof(PrintPreviewControl).GetField("page_infos", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog.PrintPreviewControl);
+                if ((pages == null || pages.Length == 0) && ++ticks < 150) return;
+                timer.Stop();
+                if (pages != null && pages.Length > 0) shown = (Image)((PreviewPageInfo)pages.GetValue(0)).Image.Clone();
+                dialog.Close();
+            };
+            timer.Start();
+
+            new SampleReport(Barcode()).Preview(new PrintFun());
+            timer.Dispose();
+
+            Assert.NotNull(shown);
+            // An A4 page, upright, with the report drawn on it.
+            Assert.True(shown.Height > shown.Width);
+            var bitmap = new Bitmap(shown);
+            int dark = 0;
+            for (int x = 0; x < bitmap.Width; x += 2)
+                for (int y = 0; y < bitmap.Height; y += 2)
+                    if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f) dark++;
+            Assert.True(dark > 100, "the preview page is blank");
+        }
+    }
+}

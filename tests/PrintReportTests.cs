@@ -15,6 +15,7 @@ namespace Quavito.Hematology.Tests
 {
     /// <summary>A sample's report on the shipped template set, printed to CUPS's PDF printer and
     /// previewed, through the client's PrintBase and the platform's PrintFun.</summary>
+    [Collection("PrintTemplate")]
     public class PrintReportTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));

@@ -18,6 +18,7 @@ using Xunit;
 namespace Quavito.Hematology.Tests
 {
     /// <summary>The print platform's jobs and the rules they rest on, on template files the tests write.</summary>
+    [Collection("PrintTemplate")]
     public class PrintTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));
@@ -66,7 +67,9 @@ namespace Quavito.Hematology.Tests
         {
             string newTemplate = Path.Combine(Application.StartupPath, "NewTemplate");
             string printTemplate = Path.GetFullPath(Path.Combine(Application.StartupPath, "..", "PrintTemplate"));
-            if (Directory.Exists(printTemplate)) Directory.Delete(printTemplate, true);
+            // The server's shipped set stands there beside the tests: it is put aside and back.
+            string shipped = printTemplate + ".shipped";
+            if (Directory.Exists(printTemplate)) Directory.Move(printTemplate, shipped);
             Directory.CreateDirectory(Path.Combine(newTemplate, "Blood"));
             File.WriteAllText(Path.Combine(newTemplate, "Version.xml"), "<Version version=\"2.1\" />");
             File.WriteAllText(Path.Combine(newTemplate, "Blood", "Report.xml"), "<Template Name=\"Report\" />");
@@ -87,6 +90,7 @@ namespace Quavito.Hematology.Tests
                 Thread.CurrentThread.CurrentUICulture = uiCulture;
                 Directory.Delete(newTemplate, true);
                 if (Directory.Exists(printTemplate)) Directory.Delete(printTemplate, true);
+                if (Directory.Exists(shipped)) Directory.Move(shipped, printTemplate);
             }
         }
 

@@ -5,10 +5,12 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
 using LabXpertDmuClient;
 using PrintPlatform.PrintFun;
+using Quavito.Hematology.CommonTypes;
 using Xunit;
 
 namespace Quavito.Hematology.Tests
@@ -111,6 +113,21 @@ namespace Quavito.Hematology.Tests
                 for (int y = 0; y < bitmap.Height; y += 2)
                     if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f) dark++;
             Assert.True(dark > 100, "the preview page is blank");
+        }
+
+        [Fact]
+        public void AnalyzeModeWords_TheClientReceivesKeepTheirCodes()
+        {
+            // The sample report prints the analysis mode the client looks up in the copy it receives at login.
+            var serializer = new DataContractSerializer(typeof(AnalyzeModeWordsProvider));
+            using (var stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, AnalyzeModeWordsProvider.Instance);
+                stream.Position = 0;
+                var copy = (AnalyzeModeWordsProvider)serializer.ReadObject(stream);
+                Assert.Equal("CDR", copy.CDR);
+                Assert.Equal(AnalyzeModeWordsProvider.Instance.ModeIdsMap["CDR"], copy.ModeIdsMap["CDR"]);
+            }
         }
     }
 }

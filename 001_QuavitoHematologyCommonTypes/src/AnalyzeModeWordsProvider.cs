@@ -38,10 +38,11 @@ namespace Quavito.Hematology.CommonTypes
             {
                 return this.modeIdsMap;
             }
-            // The empty setter lets DataContract serialization treat the property as read-write.
-            // Any value assigned, including during deserialization, is discarded.
+            // DataContractSerializer creates a client's copy without running the field
+            // initializers, so the setters store the server's values.
             set
             {
+                this.modeIdsMap = value;
             }
         }
 
@@ -54,6 +55,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.c = value;
             }
         }
 
@@ -66,6 +68,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.cd = value;
             }
         }
 
@@ -78,6 +81,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.cr = value;
             }
         }
 
@@ -90,6 +94,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.cn = value;
             }
         }
 
@@ -102,6 +107,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.cdr = value;
             }
         }
 
@@ -114,6 +120,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.cdn = value;
             }
         }
 
@@ -126,6 +133,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.cdnr = value;
             }
         }
 
@@ -138,6 +146,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.r = value;
             }
         }
 
@@ -150,6 +159,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.crp = value;
             }
         }
 
@@ -162,6 +172,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.sm = value;
             }
         }
 
@@ -174,6 +185,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.smst = value;
             }
         }
 
@@ -186,6 +198,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.cr8x = value;
             }
         }
 
@@ -198,6 +211,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.cdr8x = value;
             }
         }
 
@@ -210,6 +224,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.a1c = value;
             }
         }
 
@@ -222,6 +237,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.a1cs = value;
             }
         }
 
@@ -234,6 +250,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.a1ce = value;
             }
         }
 
@@ -246,6 +263,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.a1cv = value;
             }
         }
 
@@ -258,6 +276,7 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.saa = value;
             }
         }
 
@@ -270,50 +289,51 @@ namespace Quavito.Hematology.CommonTypes
             }
             set
             {
+                this.saad = value;
             }
         }
 
-        private readonly string c = "C";
+        private string c = "C";
 
-        private readonly string cd = "CD";
+        private string cd = "CD";
 
-        private readonly string cr = "CR";
+        private string cr = "CR";
 
-        private readonly string cn = "CN";
+        private string cn = "CN";
 
-        private readonly string cdr = "CDR";
+        private string cdr = "CDR";
 
-        private readonly string cdn = "CDN";
+        private string cdn = "CDN";
 
-        private readonly string cdnr = "CDNR";
+        private string cdnr = "CDNR";
 
-        private readonly string r = "R";
+        private string r = "R";
 
-        private readonly string crp = "CRP";
+        private string crp = "CRP";
 
-        private readonly string sm = "SM";
+        private string sm = "SM";
 
-        private readonly string smst = "SMST";
+        private string smst = "SMST";
 
-        private readonly string cr8x = "CR8X";
+        private string cr8x = "CR8X";
 
-        private readonly string cdr8x = "CDR8X";
+        private string cdr8x = "CDR8X";
 
-        private readonly string a1c = "A1C";
+        private string a1c = "A1C";
 
         /// <summary>
         /// The property names drop the underscore (A1CS, A1CE, A1CV) but the codes keep it. Compare
         /// against these values, not the names.
         /// </summary>
-        private readonly string a1cs = "A1C_S";
+        private string a1cs = "A1C_S";
 
-        private readonly string a1ce = "A1C_E";
+        private string a1ce = "A1C_E";
 
-        private readonly string a1cv = "A1C_V";
+        private string a1cv = "A1C_V";
 
-        private readonly string saa = "SAA";
+        private string saa = "SAA";
 
-        private readonly string saad = "SAAD";
+        private string saad = "SAAD";
 
         /// <summary>
         /// ToDictionary throws if AllModes holds a duplicate or null code, which would fail

@@ -4,7 +4,9 @@
  * DisableProcessWindowsGhosting does nothing (no window is ever ghosted); GetComboBoxInfo fails
  * (FALSE), leaving the caller's structure as it is, since a combo box here has no native edit
  * window; SetWindowsHookEx installs no hook and returns NULL, "not installed"; ReleaseCapture
- * succeeds, since no native capture is held; RegisterHotKey/UnregisterHotKey keep the
+ * succeeds, since no native capture is held; SendMessage delivers nothing and returns 0, as for a
+ * message no window handles, since Mono's windows have no native window procedure to call (so a
+ * window dragged by SC_MOVE stays where it is); RegisterHotKey/UnregisterHotKey keep the
  * registrations (a combination already registered, or an id registered twice, fails as on
  * Windows), but no key press is ever turned into WM_HOTKEY.
  */
@@ -23,6 +25,8 @@ int GetComboBoxInfo(void *hwnd, void *info) { return 0; }
 void *SetWindowsHookEx(int idHook, void *proc, void *module, unsigned int threadId) { return 0; }
 
 int ReleaseCapture(void) { return 1; }
+
+intptr_t SendMessage(void *hwnd, unsigned int msg, intptr_t wparam, intptr_t lparam) { return 0; }
 
 static struct { void *hwnd; int id; unsigned int mods; unsigned int vk; int used; } hotkeys[MAX_HOTKEYS];
 static pthread_mutex_t hotkeys_lock = PTHREAD_MUTEX_INITIALIZER;

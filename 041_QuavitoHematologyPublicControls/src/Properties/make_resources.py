@@ -1,0 +1,196 @@
+#!/usr/bin/env python3
+"""Writes Resources.resx beside this script: the controls' theme in its plainest working form.
+
+No theme art ships with the sources, so every image the controls read by name is a blank
+placeholder of one flat colour (or clear, where the control's own drawing should show through),
+in the size the reading control lays it out at; the size and colour tables hold the keys of
+ThemeConst. Run it again after changing a line below: python3 make_resources.py
+"""
+import base64
+import os
+import struct
+import zlib
+
+# Flat colours (R, G, B, A), taken from ClassicColorTable.
+CLEAR = (0, 0, 0, 0)
+DARK = (28, 39, 54, 255)          # MainFormBack
+MIDDLE = (81, 96, 115, 255)       # TabControlBack
+STATUS = (134, 145, 168, 255)     # HostStatusUnit
+LIGHT = (239, 247, 249, 255)      # TabPanelBack
+HEADER = (219, 228, 234, 255)     # DgvRowHeaderDark
+GENERAL = (195, 207, 221, 255)    # GeneralBkg
+FLOAT = (226, 240, 255, 255)      # SearchFloat
+FOCUS = (209, 232, 255, 255)      # SearchAvaiable
+PRESS = (128, 159, 191, 255)      # SearchInvalid
+INVALID = (224, 224, 224, 255)    # ReadOnlyBkg
+SELECTION = (0, 74, 143, 255)     # DgvCurrentCellFrame
+WHITE = (255, 255, 255, 255)
+
+# State of a control -> its flat colour.
+STATES = {'Available': GENERAL, 'Float': FLOAT, 'Focus': FOCUS, 'Press': PRESS, 'Invalid': INVALID}
+CAPTION_STATES = {'Available': MIDDLE, 'Float': STATUS, 'Focus': STATUS, 'Press': DARK, 'Invalid': INVALID}
+
+SIZE_TABLE = [
+    ('BtnHeight', 30),          # MRButton's fixed height; the Btn pieces below are as high
+    ('RadioBtnHPadding', 0),
+    ('RadioBtnVPadding', 0),
+    ('CkbHPadding', 0),         # MRCheckBox's padding round its check image
+    ('CkbVPadding', 0),
+    ('FormCaptionHeight', 30),  # MRFormFoundation's caption (drag area and title)
+    ('FormCaptionLeft', 10),
+    ('FormShadowEnabled', 0),
+    ('FormRoundRadius', 0),
+    ('FormBtnTop', 3),          # caption buttons, 24 high, centred in the caption
+    ('FormBtnRight', 5),
+    ('TabTextButtom', 5),
+    ('TouchCkbHPadding', 0),
+    ('TouchCkbVPadding', 0),
+]
+
+COLOR_TABLE = [
+    ('TextDark', (255, 37, 48, 64)),  # A, R, G, B as ClassicImageTable reads them
+]
+
+IMAGES = {}
+
+
+def add(names, size, colour):
+    for name in names:
+        IMAGES[name] = (size, colour)
+
+
+def states(prefix, sizes, table, keys, sep=''):
+    for key in keys:
+        add([prefix + sep + key], sizes, table[key])
+
+
+# MRFormFoundation: the nine-piece frame (caption row 2 higher: the frame is drawn 2 beyond the
+# window) and the caption buttons, whose image size is the button's size.
+add(['BoxTitleBar1', 'BoxTitleBar2', 'BoxTitleBar3'], (8, 32), DARK)
+add(['ContentBox%d' % i for i in range(4, 10)], (8, 8), LIGHT)
+states('Close', (40, 24), CAPTION_STATES, ['Available', 'Float', 'Focus', 'Press', 'Invalid'])
+for prefix in ('Maximize', 'Minimum', 'RestoreDown'):
+    states(prefix, (30, 24), CAPTION_STATES, ['Available', 'Float', 'Focus', 'Press', 'Invalid'])
+
+# MRButton: left, stretched middle and right pieces, BtnHeight high.
+for state in ('Available', 'Float', 'Focus', 'Press', 'Invalid'):
+    add(['Btn%s%s' % (state, part) for part in ('Left', 'Middle', 'Right')], (4, 30), STATES[state])
+
+# MRCheckBox and TouchCheckBox draw their image over the base check box: clear, so the base
+# glyph shows the state.
+for kind in ('Selected', 'Unselected', 'Complex'):
+    add(['Ckb%s%s' % (kind, s) for s in ('', 'Float', 'Focus', 'Invalid')], (13, 13), CLEAR)
+    add(['TouchCkb%s%s' % (kind, s) for s in ('', 'Float', 'Focus', 'Invalid', 'Press')], (13, 13), CLEAR)
+
+# MRBackImgSelectedButton: a button's whole face, darker when selected.
+add(['ChooseSelected%s' % s for s in ('', 'Float', 'Focus')], (80, 30), PRESS)
+add(['ChooseSelectedInvalid', 'ChooseUnselectedInvalid'], (80, 30), INVALID)
+add(['ChooseUnselected'], (80, 30), GENERAL)
+add(['ChooseUnselectedFloat'], (80, 30), FLOAT)
+add(['ChooseUnselectedFocus'], (80, 30), FOCUS)
+
+# Nine-piece panels: MRGroupBox (caption 28), PlatePanel (caption 30), CombinationTrackBar.
+add(['GroupBox1', 'GroupBox2', 'GroupBox3', 'ClassificationBox1', 'ClassificationBox2',
+     'ClassificationBox3'], (8, 28), HEADER)
+add(['GroupBox%d' % i for i in range(4, 10)] + ['ClassificationBox%d' % i for i in range(4, 10)],
+    (8, 8), LIGHT)
+add(['TitleBar1', 'TitleBar2', 'TitleBar3'], (8, 30), HEADER)
+add(['Plate%d' % i for i in range(4, 10)], (8, 8), LIGHT)
+add(['Background%d' % i for i in range(1, 10)], (8, 8), LIGHT)
+
+# TitlePanel's title (31 high); MRDataGridView's header and selected row (27 high).
+add(['ListTitleBar1', 'ListTitleBar2', 'ListTitleBar3'], (8, 31), HEADER)
+add(['SortBar1', 'SortBar2', 'SortBar3'], (4, 27), HEADER)
+add(['SelectedBar2'], (4, 27), FOCUS)
+add(['Selected'], (8, 8), SELECTION)
+
+# MRNumericUpDown's arrows (stretched into their halves).
+for prefix in ('Next', 'Previous'):
+    states(prefix, (16, 12), STATES, ['Available', 'Float', 'Press', 'Invalid'])
+
+# WatermarkControl's search and drop-down buttons (38x32).
+states('SearchIcon', (38, 32), STATES, ['Available', 'Float', 'Focus', 'Press', 'Invalid'], '_')
+add(['searchsetarrow'], (38, 32), FOCUS)
+
+# GroupDataGridViewRow's group icon and drop-down button.
+add(['MinusIconAvailable', 'PlugIconAvailable'], (16, 16), PRESS)
+states('', (16, 16), STATES, ['Available', 'Float', 'Press', 'Invalid'])
+
+# Lamp: the whole lamp (112x47) in its colour, off and blinking.
+add(['Close'], (112, 47), INVALID)
+add(['Green'], (112, 47), (0, 160, 0, 255))
+add(['GreenFlicker'], (112, 47), (128, 224, 128, 255))
+add(['Yellow'], (112, 47), (230, 190, 0, 255))
+add(['YellowFlicker'], (112, 47), (255, 230, 128, 255))
+add(['Red'], (112, 47), (200, 0, 0, 255))
+add(['RedFlicker'], (112, 47), (255, 128, 128, 255))
+
+# MRFlowCaptionBar: background (stretched), logo and the tabs' three pieces.
+add(['MenuBarBackground'], (8, 8), DARK)
+add(['Logo'], (120, 40), CLEAR)
+add(['AFloat1', 'AFloat2', 'AFloat3'], (4, 40), MIDDLE)
+add(['ASelected1', 'ASelected2', 'ASelected3'], (4, 40), STATUS)
+
+# CommandMenuItem's new-item mark; CommonAskForm's picture (32x32).
+add(['NewTip'], (8, 8), (200, 0, 0, 255))
+add(['Ask', 'AskInfo'], (32, 32), CLEAR)
+
+# Icons: GroupDataGridView's no-move cursor.
+ICONS = {'NoMove': (32, 32)}
+
+
+def png(size, colour):
+    w, h = size
+    row = b'\x00' + bytes(colour) * w
+    raw = zlib.compress(row * h, 9)
+
+    def chunk(kind, data):
+        body = kind + data
+        return struct.pack('>I', len(data)) + body + struct.pack('>I', zlib.crc32(body) & 0xffffffff)
+    return (b'\x89PNG\r\n\x1a\n' + chunk(b'IHDR', struct.pack('>IIBBBBB', w, h, 8, 6, 0, 0, 0))
+            + chunk(b'IDAT', raw) + chunk(b'IEND', b''))
+
+
+def ico(size):
+    """A clear 32-bit icon: one BMP entry (colour rows, then the AND mask, all clear)."""
+    w, h = size
+    mask_row = ((w + 31) // 32) * 4
+    header = struct.pack('<IiiHHIIiiII', 40, w, h * 2, 1, 32, 0, 0, 0, 0, 0, 0)
+    data = header + b'\x00' * (w * h * 4) + b'\xff' * (mask_row * h)
+    return struct.pack('<HHH', 0, 1, 1) + struct.pack('<BBBBHHII', w % 256, h % 256, 0, 0, 1, 32, len(data), 22) + data
+
+
+def value(data):
+    text = base64.b64encode(data).decode('ascii')
+    return '\n'.join('        ' + text[i:i + 80] for i in range(0, len(text), 80))
+
+
+def main():
+    out = ['<?xml version="1.0" encoding="utf-8"?>',
+           '<!-- Written by make_resources.py: the controls\' theme in its plainest working form,',
+           '     flat placeholder images and the size and colour tables. -->',
+           '<root>']
+    for name, val in (('resmimetype', 'text/microsoft-resx'), ('version', '2.0'),
+                      ('reader', 'System.Resources.ResXResourceReader, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089'),
+                      ('writer', 'System.Resources.ResXResourceWriter, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089')):
+        out += ['  <resheader name="%s">' % name, '    <value>%s</value>' % val, '  </resheader>']
+    out += ['  <assembly alias="System.Drawing" name="System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a" />']
+    sizes = '&#xD;\n'.join('%s = %d' % kv for kv in SIZE_TABLE)
+    colours = '&#xD;\n'.join('%s = %s' % (k, ', '.join(str(c) for c in v)) for k, v in COLOR_TABLE)
+    out += ['  <data name="SizeTable" xml:space="preserve">', '    <value>%s</value>' % sizes, '  </data>',
+            '  <data name="ColorTable" xml:space="preserve">', '    <value>%s</value>' % colours, '  </data>']
+    for name in sorted(IMAGES, key=str.lower):
+        size, colour = IMAGES[name]
+        out += ['  <data name="%s" type="System.Drawing.Bitmap, System.Drawing" mimetype="application/x-microsoft.net.object.bytearray.base64">' % name,
+                '    <value>', value(png(size, colour)), '    </value>', '  </data>']
+    for name in sorted(ICONS):
+        out += ['  <data name="%s" type="System.Drawing.Icon, System.Drawing" mimetype="application/x-microsoft.net.object.bytearray.base64">' % name,
+                '    <value>', value(ico(ICONS[name])), '    </value>', '  </data>']
+    out.append('</root>')
+    path = os.path.join(os.path.dirname(os.path.abspath(__file__)), 'Resources.resx')
+    with open(path, 'w') as f:
+        f.write('\n'.join(out) + '\n')
+
+
+if __name__ == '__main__':
+    main()

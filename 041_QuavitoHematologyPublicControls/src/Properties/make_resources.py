@@ -1,10 +1,12 @@
 #!/usr/bin/env python3
-"""Writes Resources.resx beside this script: the controls' theme in its plainest working form.
+"""Writes the resource sets whose images no file holds, in their plainest working form:
+Resources.resx beside this script (the controls' theme), HostClient's and LabXpertManage's
+Properties/Resources.resx.
 
-No theme art ships with the sources, so every image the controls read by name is a blank
-placeholder of one flat colour (or clear, where the control's own drawing should show through),
-in the size the reading control lays it out at; the size and colour tables hold the keys of
-ThemeConst. Run it again after changing a line below: python3 make_resources.py
+No art ships with the sources, so every image a job reads by name is a blank placeholder of one
+flat colour (or clear, where the control's own drawing should show through), in the size the
+reading control lays it out at; the theme's size and colour tables hold the keys of ThemeConst.
+Run it again after changing a line below: python3 make_resources.py
 """
 import base64
 import os
@@ -136,7 +138,22 @@ add(['NewTip'], (8, 8), (200, 0, 0, 255))
 add(['Ask', 'AskInfo'], (32, 32), CLEAR)
 
 # Icons: GroupDataGridView's no-move cursor.
-ICONS = {'NoMove': (32, 32)}
+ICONS = {'NoMove': ((32, 32), CLEAR)}
+
+# HostClient (043): the caption buttons of its main window and dialogs (27x30 on the caption).
+HOST_CAPTION = {'Available': (57, 94, 133, 255), 'Float': (90, 130, 170, 255), 'Focus': (90, 130, 170, 255),
+                'Press': (25, 45, 66, 255), 'Invalid': (118, 118, 118, 255)}
+HOST_IMAGES = {}
+for prefix in ('Close', 'Min'):
+    for state, colour in HOST_CAPTION.items():
+        HOST_IMAGES['%s_%s' % (prefix, state)] = ((27, 30), colour)
+HOST_IMAGES['Setting'] = ((27, 30), HOST_CAPTION['Available'])
+HOST_IMAGES['Setting_Select'] = ((27, 30), HOST_CAPTION['Float'])
+HOST_IMAGES['SettingPress'] = ((27, 30), HOST_CAPTION['Press'])
+
+# LabXpertManage (018): the tray icon, one colour per service state.
+MANAGE_ICONS = {'stop': ((16, 16), (200, 0, 0, 255)), 'run': ((16, 16), (0, 160, 0, 255)),
+                'starting_1': ((16, 16), (230, 190, 0, 255)), 'starting_2': ((16, 16), (255, 230, 128, 255))}
 
 
 def png(size, colour):
@@ -151,12 +168,13 @@ def png(size, colour):
             + chunk(b'IDAT', raw) + chunk(b'IEND', b''))
 
 
-def ico(size):
-    """A clear 32-bit icon: one BMP entry (colour rows, then the AND mask, all clear)."""
+def ico(size, colour):
+    """A flat 32-bit icon: one BMP entry (BGRA rows, then the AND mask, all taken from alpha)."""
     w, h = size
+    r, g, b, a = colour
     mask_row = ((w + 31) // 32) * 4
     header = struct.pack('<IiiHHIIiiII', 40, w, h * 2, 1, 32, 0, 0, 0, 0, 0, 0)
-    data = header + b'\x00' * (w * h * 4) + b'\xff' * (mask_row * h)
+    data = header + bytes((b, g, r, a)) * (w * h) + (b'\x00' if a else b'\xff') * (mask_row * h)
     return struct.pack('<HHH', 0, 1, 1) + struct.pack('<BBBBHHII', w % 256, h % 256, 0, 0, 1, 32, len(data), 22) + data
 
 
@@ -165,31 +183,35 @@ def value(data):
     return '\n'.join('        ' + text[i:i + 80] for i in range(0, len(text), 80))
 
 
-def main():
+def write(path, images, icons, strings=()):
     out = ['<?xml version="1.0" encoding="utf-8"?>',
-           '<!-- Written by make_resources.py: the controls\' theme in its plainest working form,',
-           '     flat placeholder images and the size and colour tables. -->',
+           '<!-- Written by make_resources.py (041_QuavitoHematologyPublicControls/src/Properties): flat',
+           '     placeholder images in their plainest working form. -->',
            '<root>']
     for name, val in (('resmimetype', 'text/microsoft-resx'), ('version', '2.0'),
                       ('reader', 'System.Resources.ResXResourceReader, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089'),
                       ('writer', 'System.Resources.ResXResourceWriter, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089')):
         out += ['  <resheader name="%s">' % name, '    <value>%s</value>' % val, '  </resheader>']
     out += ['  <assembly alias="System.Drawing" name="System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a" />']
-    sizes = '&#xD;\n'.join('%s = %d' % kv for kv in SIZE_TABLE)
-    colours = '&#xD;\n'.join('%s = %s' % (k, ', '.join(str(c) for c in v)) for k, v in COLOR_TABLE)
-    out += ['  <data name="SizeTable" xml:space="preserve">', '    <value>%s</value>' % sizes, '  </data>',
-            '  <data name="ColorTable" xml:space="preserve">', '    <value>%s</value>' % colours, '  </data>']
-    for name in sorted(IMAGES, key=str.lower):
-        size, colour = IMAGES[name]
-        out += ['  <data name="%s" type="System.Drawing.Bitmap, System.Drawing" mimetype="application/x-microsoft.net.object.bytearray.base64">' % name,
-                '    <value>', value(png(size, colour)), '    </value>', '  </data>']
-    for name in sorted(ICONS):
-        out += ['  <data name="%s" type="System.Drawing.Icon, System.Drawing" mimetype="application/x-microsoft.net.object.bytearray.base64">' % name,
-                '    <value>', value(ico(ICONS[name])), '    </value>', '  </data>']
+    for name, text in strings:
+        out += ['  <data name="%s" xml:space="preserve">' % name, '    <value>%s</value>' % text, '  </data>']
+    for kind, table, encode in (('Bitmap', images, png), ('Icon', icons, ico)):
+        for name in sorted(table, key=str.lower):
+            out += ['  <data name="%s" type="System.Drawing.%s, System.Drawing" mimetype="application/x-microsoft.net.object.bytearray.base64">' % (name, kind),
+                    '    <value>', value(encode(*table[name])), '    </value>', '  </data>']
     out.append('</root>')
-    path = os.path.join(os.path.dirname(os.path.abspath(__file__)), 'Resources.resx')
     with open(path, 'w') as f:
         f.write('\n'.join(out) + '\n')
+
+
+def main():
+    here = os.path.dirname(os.path.abspath(__file__))
+    root = os.path.join(here, '..', '..', '..')
+    sizes = '&#xD;\n'.join('%s = %d' % kv for kv in SIZE_TABLE)
+    colours = '&#xD;\n'.join('%s = %s' % (k, ', '.join(str(c) for c in v)) for k, v in COLOR_TABLE)
+    write(os.path.join(here, 'Resources.resx'), IMAGES, ICONS, [('SizeTable', sizes), ('ColorTable', colours)])
+    write(os.path.join(root, '043_QuavitoHematologyHostClient', 'src', 'Properties', 'Resources.resx'), HOST_IMAGES, {})
+    write(os.path.join(root, '018_LabXpertManage', 'src', 'Properties', 'Resources.resx'), {}, MANAGE_ICONS)
 
 
 if __name__ == '__main__':

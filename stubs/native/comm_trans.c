@@ -1,7 +1,8 @@
 /*
  * Stand-in for the maker's comm_trans library, the host client's link to the analyzer (the host),
  * for builds where it cannot be had. No analyzer is there; the link behaves as one that answers:
- * opening succeeds and queues the host's net-state event as connected; ClientGetHostNotify blocks
+ * opening succeeds, connects to no address (it only goes to the trace) and queues the host's
+ * net-state event as connected; ClientGetHostNotify blocks
  * until an event is queued or the link is woken or closed (then it gives NULL); the host
  * information reports a plain host that cannot look samples up itself, with the analyze modes
  * WBC (default) and RETIC; a next sample or next sample number handed to the host is
@@ -80,7 +81,6 @@ static pthread_cond_t cond = PTHREAD_COND_INITIALIZER;
 static evt_request *head, *tail;
 static int woken, opened;
 static char trace_path[4096];
-static char address[256];
 
 static void copy_text(char *dst, size_t size, const char *src)
 {
@@ -158,7 +158,6 @@ int WorkClientOpen(const char *ip)
 {
     evt_net_state st;
     pthread_mutex_lock(&lock);
-    copy_text(address, sizeof address, ip);
     opened = 1;
     pthread_mutex_unlock(&lock);
     trace("WorkClientOpen address=%s%s", ip, "");
@@ -192,9 +191,6 @@ void WorkClientClose(void)
 
 int ClientModifyAddress(const char *ip)
 {
-    pthread_mutex_lock(&lock);
-    copy_text(address, sizeof address, ip);
-    pthread_mutex_unlock(&lock);
     trace("ClientModifyAddress address=%s%s", ip, "");
     return 1;
 }

@@ -28,6 +28,13 @@ INVALID = (224, 224, 224, 255)    # ReadOnlyBkg
 SELECTION = (0, 74, 143, 255)     # DgvCurrentCellFrame
 WHITE = (255, 255, 255, 255)
 
+# Pieces that the drawing helpers stretch are given at least the size of the largest area they
+# fill (a screen): Mono's libgdiplus draws a piece stretched along one side only at its own size,
+# so a narrow piece would leave the rest of its area unpainted.
+WIDE = 1920   # stretched along the width
+TALL = 1200   # stretched along the height
+FILL = 256    # stretched both ways
+
 # State of a control -> its flat colour.
 STATES = {'Available': GENERAL, 'Float': FLOAT, 'Focus': FOCUS, 'Press': PRESS, 'Invalid': INVALID}
 CAPTION_STATES = {'Available': MIDDLE, 'Float': STATUS, 'Focus': STATUS, 'Press': DARK, 'Invalid': INVALID}
@@ -66,17 +73,29 @@ def states(prefix, sizes, table, keys, sep=''):
         add([prefix + sep + key], sizes, table[key])
 
 
+
+
+def nine(names, caption, top, body):
+    """A nine-piece frame: corners 8 wide, the caption row `caption` high, the edges 8 thick."""
+    add([names[0], names[2]], (8, caption), top)
+    add([names[1]], (WIDE, caption), top)
+    add([names[3], names[5]], (8, TALL), body)
+    add([names[4]], (FILL, FILL), body)
+    add([names[6], names[8]], (8, 8), body)
+    add([names[7]], (WIDE, 8), body)
+
+
 # MRFormFoundation: the nine-piece frame (caption row 2 higher: the frame is drawn 2 beyond the
 # window) and the caption buttons, whose image size is the button's size.
-add(['BoxTitleBar1', 'BoxTitleBar2', 'BoxTitleBar3'], (8, 32), DARK)
-add(['ContentBox%d' % i for i in range(4, 10)], (8, 8), LIGHT)
+nine(['BoxTitleBar1', 'BoxTitleBar2', 'BoxTitleBar3'] + ['ContentBox%d' % i for i in range(4, 10)], 32, DARK, LIGHT)
 states('Close', (40, 24), CAPTION_STATES, ['Available', 'Float', 'Focus', 'Press', 'Invalid'])
 for prefix in ('Maximize', 'Minimum', 'RestoreDown'):
     states(prefix, (30, 24), CAPTION_STATES, ['Available', 'Float', 'Focus', 'Press', 'Invalid'])
 
 # MRButton: left, stretched middle and right pieces, BtnHeight high.
 for state in ('Available', 'Float', 'Focus', 'Press', 'Invalid'):
-    add(['Btn%s%s' % (state, part) for part in ('Left', 'Middle', 'Right')], (4, 30), STATES[state])
+    add(['Btn%sLeft' % state, 'Btn%sRight' % state], (4, 30), STATES[state])
+    add(['Btn%sMiddle' % state], (WIDE, 30), STATES[state])
 
 # MRCheckBox and TouchCheckBox draw their image over the base check box: clear, so the base
 # glyph shows the state.
@@ -92,23 +111,22 @@ add(['ChooseUnselectedFloat'], (80, 30), FLOAT)
 add(['ChooseUnselectedFocus'], (80, 30), FOCUS)
 
 # Nine-piece panels: MRGroupBox (caption 28), PlatePanel (caption 30), CombinationTrackBar.
-add(['GroupBox1', 'GroupBox2', 'GroupBox3', 'ClassificationBox1', 'ClassificationBox2',
-     'ClassificationBox3'], (8, 28), HEADER)
-add(['GroupBox%d' % i for i in range(4, 10)] + ['ClassificationBox%d' % i for i in range(4, 10)],
-    (8, 8), LIGHT)
-add(['TitleBar1', 'TitleBar2', 'TitleBar3'], (8, 30), HEADER)
-add(['Plate%d' % i for i in range(4, 10)], (8, 8), LIGHT)
-add(['Background%d' % i for i in range(1, 10)], (8, 8), LIGHT)
+nine(['GroupBox%d' % i for i in range(1, 10)], 28, HEADER, LIGHT)
+nine(['ClassificationBox%d' % i for i in range(1, 10)], 28, HEADER, LIGHT)
+nine(['TitleBar1', 'TitleBar2', 'TitleBar3'] + ['Plate%d' % i for i in range(4, 10)], 30, HEADER, LIGHT)
+nine(['Background%d' % i for i in range(1, 10)], 8, LIGHT, LIGHT)
 
 # TitlePanel's title (31 high); MRDataGridView's header and selected row (27 high).
-add(['ListTitleBar1', 'ListTitleBar2', 'ListTitleBar3'], (8, 31), HEADER)
-add(['SortBar1', 'SortBar2', 'SortBar3'], (4, 27), HEADER)
-add(['SelectedBar2'], (4, 27), FOCUS)
+add(['ListTitleBar1', 'ListTitleBar3'], (8, 31), HEADER)
+add(['ListTitleBar2'], (WIDE, 31), HEADER)
+add(['SortBar1', 'SortBar3'], (4, 27), HEADER)
+add(['SortBar2'], (WIDE, 27), HEADER)
+add(['SelectedBar2'], (WIDE, 27), FOCUS)
 add(['Selected'], (8, 8), SELECTION)
 
 # MRNumericUpDown's arrows (stretched into their halves).
 for prefix in ('Next', 'Previous'):
-    states(prefix, (16, 12), STATES, ['Available', 'Float', 'Press', 'Invalid'])
+    states(prefix, (64, 64), STATES, ['Available', 'Float', 'Press', 'Invalid'])
 
 # WatermarkControl's search and drop-down buttons (38x32).
 states('SearchIcon', (38, 32), STATES, ['Available', 'Float', 'Focus', 'Press', 'Invalid'], '_')
@@ -116,7 +134,7 @@ add(['searchsetarrow'], (38, 32), FOCUS)
 
 # GroupDataGridViewRow's group icon and drop-down button.
 add(['MinusIconAvailable', 'PlugIconAvailable'], (16, 16), PRESS)
-states('', (16, 16), STATES, ['Available', 'Float', 'Press', 'Invalid'])
+states('', (64, 64), STATES, ['Available', 'Float', 'Press', 'Invalid'])
 
 # Lamp: the whole lamp (112x47) in its colour, off and blinking.
 add(['Close'], (112, 47), INVALID)
@@ -128,10 +146,12 @@ add(['Red'], (112, 47), (200, 0, 0, 255))
 add(['RedFlicker'], (112, 47), (255, 128, 128, 255))
 
 # MRFlowCaptionBar: background (stretched), logo and the tabs' three pieces.
-add(['MenuBarBackground'], (8, 8), DARK)
+add(['MenuBarBackground'], (WIDE, FILL), DARK)
 add(['Logo'], (120, 40), CLEAR)
-add(['AFloat1', 'AFloat2', 'AFloat3'], (4, 40), MIDDLE)
-add(['ASelected1', 'ASelected2', 'ASelected3'], (4, 40), STATUS)
+add(['AFloat1', 'AFloat3'], (4, 40), MIDDLE)
+add(['AFloat2'], (WIDE, 40), MIDDLE)
+add(['ASelected1', 'ASelected3'], (4, 40), STATUS)
+add(['ASelected2'], (WIDE, 40), STATUS)
 
 # CommandMenuItem's new-item mark; CommonAskForm's picture (32x32).
 add(['NewTip'], (8, 8), (200, 0, 0, 255))

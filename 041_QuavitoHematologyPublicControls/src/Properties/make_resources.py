@@ -40,7 +40,7 @@ STATES = {'Available': GENERAL, 'Float': FLOAT, 'Focus': FOCUS, 'Press': PRESS, 
 CAPTION_STATES = {'Available': MIDDLE, 'Float': STATUS, 'Focus': STATUS, 'Press': DARK, 'Invalid': INVALID}
 
 SIZE_TABLE = [
-    ('BtnHeight', 30),          # MRButton's fixed height; the Btn pieces below are as high
+    ('BtnHeight', 34),          # MRButton's fixed height, the ConstHeight its designers give
     ('RadioBtnHPadding', 0),
     ('RadioBtnVPadding', 0),
     ('CkbHPadding', 0),         # MRCheckBox's padding round its check image
@@ -92,10 +92,11 @@ states('Close', (40, 24), CAPTION_STATES, ['Available', 'Float', 'Focus', 'Press
 for prefix in ('Maximize', 'Minimum', 'RestoreDown'):
     states(prefix, (30, 24), CAPTION_STATES, ['Available', 'Float', 'Focus', 'Press', 'Invalid'])
 
-# MRButton: left, stretched middle and right pieces, BtnHeight high.
+# MRButton: left, stretched middle and right pieces, as high as the highest ConstHeight its
+# designers give (a button shows the top of each piece).
 for state in ('Available', 'Float', 'Focus', 'Press', 'Invalid'):
-    add(['Btn%sLeft' % state, 'Btn%sRight' % state], (4, 30), STATES[state])
-    add(['Btn%sMiddle' % state], (WIDE, 30), STATES[state])
+    add(['Btn%sLeft' % state, 'Btn%sRight' % state], (4, 100), STATES[state])
+    add(['Btn%sMiddle' % state], (1024, 100), STATES[state])
 
 # MRCheckBox and TouchCheckBox draw their image over the base check box: clear, so the base
 # glyph shows the state.

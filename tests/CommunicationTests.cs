@@ -171,8 +171,13 @@ namespace Quavito.Hematology.Tests
                     NetPort = port, Convertor = new RecordConvertor(),
                 }));
 
+                // The channel may start listening only after Run returns: retry until it does.
                 var client = new TcpClient();
-                client.Connect(IPAddress.Loopback, port);
+                for (int tries = 0; ; tries++)
+                {
+                    try { client.Connect(IPAddress.Loopback, port); break; }
+                    catch (SocketException) when (tries < 50) { Thread.Sleep(100); }
+                }
                 using (var analyzer = new Peer(client))
                 {
                     Assert.True(connected.WaitOne(10000));

@@ -1,6 +1,7 @@
 using System;
 using System.Data.Common;
 using System.IO;
+using System.ServiceProcess;
 using System.Threading;
 using Quavito.Hematology.Applications;
 using Quavito.Hematology.ConfigService;
@@ -8,17 +9,39 @@ using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.OrmMaping;
+using Quavito.Hematology.ServiceObservation;
 using Quavito.Hematology.XpertOperation;
+using Observation = Quavito.Hematology.ServiceObservation.ServiceObservation;
 
 namespace Quavito.Hematology.Server
 {
     /// <summary>
     /// The server's start: logs and configuration under the data folder, the databases and their
-    /// repositories, the core domains and the applications, then the WCF services until Ctrl+C.
+    /// repositories, the core domains and the applications, then the WCF services until Ctrl+C,
+    /// or, started by Windows' service manager, as the service the manager tray starts and stops.
+    /// Its stage is published to the tray through ServiceObservation.
     /// </summary>
     public static class Program
     {
         public static void Main()
+        {
+            if (!Environment.UserInteractive && Environment.OSVersion.Platform != PlatformID.Unix)
+            {
+                ServiceBase.Run(new WinService());
+                return;
+            }
+
+            Start();
+            using (ManualResetEvent stop = new ManualResetEvent(false))
+            {
+                Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
+                stop.WaitOne();
+            }
+
+            Stop();
+        }
+
+        private static void Start()
         {
             string dataDir = ServerAppEnvironment.UserDataRootDir;
             Directory.CreateDirectory(dataDir);
@@ -30,6 +53,8 @@ namespace Quavito.Hematology.Server
             MiniDumper.MaxDumpNum = 3;
             MiniDumper.ProcessSuffix = "LabXpertServer";
             AppDomain.CurrentDomain.UnhandledException += OnCurrentDomainUnhandledException;
+            Observation.Instance.RegisterService();
+            Observation.Instance.State = ServiceState.Starting;
 
             ConfigKeeper.Initializes(VersionConfig.ProductIdentity, VersionConfig.ConfigVersion);
             ConfigKeeper.ReadOnlyConfigRootPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config");
@@ -39,7 +64,9 @@ namespace Quavito.Hematology.Server
             ConfigKeeper.Logger = configLogger;
             ConfigProvider.InitializeUIThread(Thread.CurrentThread);
 
+            Observation.Instance.State = ServiceState.DataMaintaining;
             InitDataBases(dataDir);
+            Observation.Instance.State = ServiceState.Initializing;
             CoreDomainsManager.Init(dataDir);
             MainAppManager.Init();
             CoreDomainsManager.Activate();
@@ -50,16 +77,39 @@ namespace Quavito.Hematology.Server
                 Console.Error.WriteLine("Some services did not open, see the exception log in {0}.", logDir);
             }
 
+            Observation.Instance.State = ServiceState.Running;
             Console.WriteLine("LabXpertServer runs at {0}:{1}, Ctrl+C stops it.", service.Address, service.Port);
-            using (ManualResetEvent stop = new ManualResetEvent(false))
-            {
-                Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
-                stop.WaitOne();
-            }
+        }
 
+        private static void Stop()
+        {
             ServiceHostManager.Close();
             MainAppManager.Uninit();
             CoreDomainsManager.Uninit();
+            Observation.Instance.State = ServiceState.None;
+            Observation.Instance.WaitForSetStateComplete();
+            Observation.Instance.Dispose();
+        }
+
+        /// <summary>
+        /// The Windows service the manager tray starts and stops by this name.
+        /// </summary>
+        private sealed class WinService : ServiceBase
+        {
+            public WinService()
+            {
+                this.ServiceName = "vetXpertWinService";
+            }
+
+            protected override void OnStart(string[] args)
+            {
+                Start();
+            }
+
+            protected override void OnStop()
+            {
+                Stop();
+            }
         }
 
         /// <summary>

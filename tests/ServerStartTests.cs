@@ -10,15 +10,18 @@ using System.Threading;
 using System.Xml;
 using Quavito.Hematology.Applications;
 using Quavito.Hematology.LabXpertServices;
+using Quavito.Hematology.ServiceObservation;
+using Quavito.Hematology.Utility;
 using Xunit;
 using LogOnType = Quavito.Hematology.CommonTypes.LogOnType;
+using Observation = Quavito.Hematology.ServiceObservation.ServiceObservation;
 using UserReturnType = Quavito.Hematology.LabXpertServices.UserReturnType;
 
 namespace Quavito.Hematology.Tests
 {
     /// <summary>The server start run as its own process on a new data folder: it answers a client
     /// proxy on 127.0.0.1, registers a lab client and logs in its default admin, and stops on
-    /// Ctrl+C.</summary>
+    /// Ctrl+C; the manager tray reads its state over remoting (fixed ports 55001 and 55002).</summary>
     public class ServerStartTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));
@@ -76,6 +79,7 @@ namespace Quavito.Hematology.Tests
             start.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
 
             int pid = 0;
+            ServiceState pushed = 0;
             var running = new ManualResetEvent(false);
             using (Process server = new Process { StartInfo = start })
             {
@@ -91,6 +95,13 @@ namespace Quavito.Hematology.Tests
                 try
                 {
                     Assert.True(running.WaitOne(TimeSpan.FromSeconds(30)), "the server did not start");
+
+                    // As the manager tray: it registers the notifier the server pushes its state
+                    // to, and reads the state the server publishes.
+                    var notifier = new ServiceStateNotifier();
+                    notifier.ServiceStateChanged += (sender, e) => pushed = e.State;
+                    RemoteRegisterHelper<ServiceStateNotifier>.RegisterServiceObject(notifier, ServiceStateNotifier.ObjectName, ServiceStateNotifier.Port);
+                    Assert.Equal(ServiceState.Running, RemoteRegisterHelper<Observation>.GetServiceObject(Observation.ObjectName, Observation.Port).State);
 
                     var binding = new BasicHttpBindingExt { SendTimeout = TimeSpan.FromSeconds(25) };
                     var address = new EndpointAddress("http://127.0.0.1:" + port + "/LabxpertServices/UserLoginDispatchService");
@@ -124,9 +135,11 @@ namespace Quavito.Hematology.Tests
                     Process.Start("kill", "-INT " + pid).WaitForExit();
                     Assert.True(server.WaitForExit(20000), "the server did not stop on Ctrl+C");
                     Assert.Equal(0, server.ExitCode);
+                    Assert.Equal(ServiceState.None, pushed);
                 }
                 finally
                 {
+                    RemoteRegisterHelper<ServiceStateNotifier>.UnregisterChannel(ServiceStateNotifier.ObjectName);
                     if (!server.HasExited)
                     {
                         if (pid != 0) try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { }

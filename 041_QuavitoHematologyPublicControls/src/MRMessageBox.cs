@@ -161,6 +161,9 @@ namespace Quavito.Hematology.PublicControls
             for (int i = 0; i < results.Length; i++)
             {
                 MRButton button = new MRButton();
+                // MRButton keeps its height at ConstHeight (the theme's by default), so the box's
+                // own button height goes there.
+                button.ConstHeight = ButtonHeight;
                 button.Size = new Size(ButtonWidth, ButtonHeight);
                 button.DialogResult = results[i];
                 button.Text = GetButtonText(results[i]);
@@ -197,13 +200,15 @@ namespace Quavito.Hematology.PublicControls
         /// </summary>
         private void LayoutContent()
         {
-            int textLeft = this.picIcon.Visible ? this.picIcon.Right + EdgeMargin : EdgeMargin;
+            // Visible reads false until the box is shown, so whether an icon is set decides.
+            bool hasIcon = this.picIcon.Image != null;
+            int textLeft = hasIcon ? this.picIcon.Right + EdgeMargin : EdgeMargin;
             this.lblContent.Location = new Point(textLeft, ContentTop);
             Size textSize = this.lblContent.GetPreferredSize(new Size(this.lblContent.MaximumSize.Width, 0));
 
             int buttonsWidth = this.buttons.Count * ButtonWidth + (this.buttons.Count - 1) * ButtonGap;
             int width = Math.Max(textLeft + textSize.Width, buttonsWidth + EdgeMargin) + EdgeMargin;
-            int contentBottom = Math.Max(ContentTop + textSize.Height, this.picIcon.Visible ? this.picIcon.Bottom : 0);
+            int contentBottom = Math.Max(ContentTop + textSize.Height, hasIcon ? this.picIcon.Bottom : 0);
             int height = contentBottom + EdgeMargin + ButtonHeight + EdgeMargin;
             this.ClientSize = new Size(Math.Max(width, 379), Math.Max(height, 140));
 

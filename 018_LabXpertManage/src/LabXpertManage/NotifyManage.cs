@@ -299,6 +299,9 @@ namespace LabXpertManage
             }
 
             RemoteRegisterHelper<ServiceStateNotifier>.UnregisterChannel(ServiceStateNotifier.ObjectName);
+            // Hidden here, while the message loop runs: Mono's NotifyIcon otherwise takes itself
+            // off the tray in its finalizer, after the loop has ended, and the process fails.
+            this.notifyIcon.Visible = false;
         }
 
         /// <summary>

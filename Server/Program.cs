@@ -25,6 +25,8 @@ namespace Quavito.Hematology.Server
     {
         public static void Main()
         {
+            // Mono reads UserInteractive as false everywhere and has no service manager here, so
+            // on Unix the server always runs from its console.
             if (!Environment.UserInteractive && Environment.OSVersion.Platform != PlatformID.Unix)
             {
                 ServiceBase.Run(new WinService());
@@ -88,6 +90,8 @@ namespace Quavito.Hematology.Server
             CoreDomainsManager.Uninit();
             Observation.Instance.State = ServiceState.None;
             Observation.Instance.WaitForSetStateComplete();
+            // Its runner is let go here: left to its finalizer, its wait fails as Mono ends the
+            // process.
             Observation.Instance.Dispose();
         }
 

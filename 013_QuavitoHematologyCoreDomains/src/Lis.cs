@@ -1466,9 +1466,9 @@ namespace Quavito.Hematology.CoreDomains
                 lock (this)
                 {
                     currentState = state;
-                    // Start is valid only from Processing, and Stop only from Running. Any other
+                    // Start is valid only from Idle, and Stop only from Running. Any other
                     // state makes the call return false.
-                    if (currentState != LisState.Running)
+                    if (currentState != LisState.Idle)
                     {
                         return false;
                     }
@@ -1537,7 +1537,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
                     isProxyCreated = (proxy != null);
                     oldProxyInfo = CleanProxy();
-                    state = LisState.Running;
+                    state = LisState.Idle;
                 }
                 DestroyProxy(oldProxyInfo);
                 isSuccess = true;

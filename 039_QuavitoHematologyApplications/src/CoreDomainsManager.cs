@@ -35,12 +35,14 @@ namespace Quavito.Hematology.Applications
             ActiveSpecialistService.Instance.Initialize(((ISpecialistRepository)RepositoryFactory.GetRepository(typeof(ISpecialist))).QueryAll().ToArray());
             RefRangeActivateService.Instance.Initialize(((IRefRangeRepository)RepositoryFactory.GetRepository(typeof(IRefRange))).QueryAll());
             // The first LIS registered stays the active one. A new data folder holds none yet, so
-            // the first one is made with the default communication settings.
+            // the first one is made with the default communication settings: the newest HL7
+            // protocol, waiting as a TCP server on a port the system gives until one is set.
             ILisRepository lisRepository = (ILisRepository)RepositoryFactory.GetRepository(typeof(ILis));
             ILis[] lises = lisRepository.QueryAll();
             if (lises.Length == 0)
             {
-                lises = new ILis[] { LisFactory.Instance.Create(new CommunicationInfo()) };
+                var communication = new CommunicationInfo { ChannelType = CommunicationChannel.TcpServer, ProtocolVersion = "vetXpertHL7V2" };
+                lises = new ILis[] { LisFactory.Instance.Create(communication) };
                 lisRepository.Add(lises[0]);
             }
 

@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security;
+using System.ServiceModel;
+using System.Text;
+using System.Threading;
+using System.Xml;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.LabXpertServices;
+using Xunit;
+using AnalyzerChannelType = Quavito.Hematology.CommonTypes.AnalyzerChannelType;
+using ClientOperateResult = Quavito.Hematology.Applications.ClientOperateResult;
+using SampleModelDto = Quavito.Hematology.LabXpertServices.SampleModelDto;
+using LogOnType = Quavito.Hematology.CommonTypes.LogOnType;
+using UserReturnType = Quavito.Hematology.LabXpertServices.UserReturnType;
+
+namespace Quavito.Hematology.Tests
+{
+    /// <summary>The running server with an analyzer and a LIS on 127.0.0.1, both played by the
+    /// test's sockets over HL7 (MLLP framing: SB, message, EB CR).</summary>
+    public class AnalyzerLisTests : IDisposable
+    {
+        private const byte Sb = 0x0B, Eb = 0x1C, Cr = 0x0D;
+
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));
+        private readonly string data;
+        private readonly int port;
+        private readonly BasicHttpBindingExt binding = new BasicHttpBindingExt { SendTimeout = TimeSpan.FromSeconds(25) };
+        private Process server;
+        private string clientId;
+
+        public AnalyzerLisTests()
+        {
+            data = Path.Combine(dir, "data");
+            string config = Path.Combine(data, "UserConfig", "Config");
+            Directory.CreateDirectory(config);
+            port = FreePort(2);
+            File.WriteAllText(Path.Combine(config, "UserSetConfig.xml"),
+                "<?xml version=\"1.0\" encoding=\"UTF-8\"?><UserSetRoot><Version>" + VersionConfig.ConfigVersion + "</Version>" +
+                "<ServiceDescriptionConfig><address>127.0.0.1</address><port>" + port + "</port></ServiceDescriptionConfig></UserSetRoot>");
+            string key = Path.Combine(dir, "registry", "LocalMachine", "software", "{5ae499c2-f531-4961-8507-e64ac99813d1}");
+            Directory.CreateDirectory(key);
+            File.WriteAllText(Path.Combine(key, "values.xml"),
+                "<values><value name=\"DataDir\" type=\"string\">" + SecurityElement.Escape(data) + "</value></values>");
+        }
+
+        public void Dispose()
+        {
+            if (server != null)
+            {
+                if (!server.HasExited)
+                {
+                    server.Kill();
+                    server.WaitForExit();
+                }
+                server.Dispose();
+            }
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        /// <summary>A free port on 127.0.0.1; with count 2 the next one is free as well (the file
+        /// transfer port beside the server's).</summary>
+        private static int FreePort(int count = 1)
+        {
+            while (true)
+            {
+                var first = new TcpListener(IPAddress.Loopback, 0);
+                first.Start();
+                int free = ((IPEndPoint)first.LocalEndpoint).Port;
+                try
+                {
+                    if (count == 1) return free;
+                    var second = new TcpListener(IPAddress.Loopback, free + 1);
+                    second.Start();
+                    second.Stop();
+                    return free;
+                }
+                catch (SocketException) { }
+                finally { first.Stop(); }
+            }
+        }
+
+        /// <summary>Starts the server on its own data folder and registry, registers a client and
+        /// logs in the default admin.</summary>
+        private void StartServer()
+        {
+            var start = new ProcessStartInfo("mono", "LabXpertServer.exe")
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            };
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(dir, "registry");
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            start.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
+            var running = new ManualResetEvent(false);
+            server = new Process { StartInfo = start };
+            server.OutputDataReceived += (sender, e) =>
+            {
+                if (e.Data != null && e.Data.Contains("LabXpertServer runs at 127.0.0.1:" + port)) running.Set();
+            };
+            server.Start();
+            server.BeginOutputReadLine();
+            Assert.True(running.WaitOne(TimeSpan.FromSeconds(30)), "the server did not start");
+
+            var versions = new VersionServiceClient(binding, Address("VersionService"));
+            string version = versions.GetsServerVersion();
+            versions.Close();
+            var clients = new ClientServiceClient(binding, Address("ClientService"));
+            AddClientResult added = clients.AddClient(version);
+            clients.Close();
+            Assert.Equal(ClientOperateResult.Ok, added.Result);
+            clientId = added.ID;
+            MethodInfo crypt = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vetXpertDmuClient.exe"))
+                .GetType("LabXpertDmuClient.UserHelper").GetMethod("MakeCryptString");
+            var login = new UserLoginDispatchServiceClient(binding, Address("UserLoginDispatchService"));
+            Assert.Equal(UserReturnType.Succeed, login.Login(clientId, "Admin", (string)crypt.Invoke(null, new object[] { "Admin" }), LogOnType.User));
+            login.Close();
+        }
+
+        private EndpointAddress Address(string service) =>
+            new EndpointAddress("http://127.0.0.1:" + port + "/LabxpertServices/" + service);
+
+        /// <summary>The code the shipped LIS code table gives a parameter, as OBX-3 carries it.</summary>
+        private static string Code(string section, string name)
+        {
+            var doc = new XmlDocument();
+            doc.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LisEncoder", "QuavitoEncodeSys.xml"));
+            var e = (XmlElement)doc.SelectSingleNode("/root/" + section + "/" + name);
+            return e.GetAttribute("id") + "^" + e.GetAttribute("name") + "^" + e.GetAttribute("EncodeSys");
+        }
+
+        private static TcpClient Accept(TcpListener listener, int seconds)
+        {
+            var accept = listener.AcceptTcpClientAsync();
+            Assert.True(accept.Wait(TimeSpan.FromSeconds(seconds)), "the server did not connect");
+            return accept.Result;
+        }
+
+        private static void Send(NetworkStream stream, params string[] segments)
+        {
+            byte[] body = Encoding.UTF8.GetBytes(string.Join("\r", segments) + "\r");
+            byte[] frame = new[] { Sb }.Concat(body).Concat(new[] { Eb, Cr }).ToArray();
+            stream.Write(frame, 0, frame.Length);
+        }
+
+        /// <summary>Reads one framed message and gives its segments.</summary>
+        private static string[] Receive(NetworkStream stream)
+        {
+            var bytes = new List<byte>();
+            int b;
+            while ((b = stream.ReadByte()) != Sb) Assert.NotEqual(-1, b);
+            while ((b = stream.ReadByte()) != Eb)
+            {
+                Assert.NotEqual(-1, b);
+                bytes.Add((byte)b);
+            }
+            Assert.Equal(Cr, stream.ReadByte());
+            return Encoding.UTF8.GetString(bytes.ToArray()).Split(new[] { '\r' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        [Fact]
+        public void AnalyzerOnLisChannel_HL7ResultReachesTheDatabaseAndTheSampleList()
+        {
+            StartServer();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                var analyzers = new AnalyzerAppManagerDispatchServiceClient(binding, Address("AnalyzerAppManagerDispatchService"));
+                var info = new AnalyzerInfo
+                {
+                    Name = "HL7 analyzer",
+                    Channel = AnalyzerChannelType.LisChannel,
+                    IVDs = new List<IVDInfo>
+                    {
+                        new IVDInfo { Name = "HL7 analyzer", IP = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port, SerialNo = "SN-HL7" },
+                    },
+                };
+                Assert.True(analyzers.SetAnalyzers(clientId, new[] { info }, true));
+                analyzers.Close();
+
+                using (TcpClient analyzer = Accept(listener, 30))
+                {
+                    NetworkStream stream = analyzer.GetStream();
+                    stream.ReadTimeout = 30000;
+                    Send(stream,
+                        "MSH|^~\\&|HL7 analyzer||||20240305070809||ORU^R01|42|P|2.3.1||||||UNICODE",
+                        "PID|1||P-17||Lee^Ann||20221101|F",
+                        "OBR|1||S-0815||||20240305070000||20240305070809",
+                        "OBX|1|NM|" + Code("Parameters", "WBC") + "||6.5|10*9/L|4.0-10.0|N|||F",
+                        "OBX|2|NM|" + Code("Parameters", "RBC") + "||4.20|10*12/L|3.50-5.50|N|||F");
+                    string[] ack = Receive(stream);
+                    Assert.StartsWith("MSH|", ack[0]);
+                    Assert.StartsWith("MSA|AA|42", ack[1]);
+                }
+
+                // The server keeps the sample with its test and parameters in Xpert.db.
+                string identifier = WaitForSample("S-0815");
+                Assert.Equal(new[] { "Rbc 4.2 10^12/L", "Wbc 6.5 10^9/L" }, Rows(
+                    "SELECT p.Name || ' ' || p.Result || ' ' || p.Unit FROM ParamObject p JOIN Test t ON p.TestKey = t.Identifier " +
+                    "WHERE t.SampleKey = @id ORDER BY p.Name", identifier));
+
+                // The sample service gives it to a client.
+                var samples = new SampleAppManagerDispatchServiceClient(binding, Address("SampleAppManagerDispatchService"));
+                SampleModelDto dto = samples.GetSampleModelDtoWithoutHistoryResult(clientId, identifier, ReportType.BloodRoutine, new string[0]);
+                samples.Close();
+                Assert.Equal("S-0815", dto.SampleInfo.SampleID);
+                Assert.Equal("P-17", dto.PatientInfo.PatientID);
+                ParamModel wbc = dto.CurrentTests.Values.SelectMany(t => t.Parameters).Single(p => p.Name == "Wbc");
+                Assert.Equal(6.5, Convert.ToDouble(wbc.Result));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        private string[] Rows(string sql, string id)
+        {
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(data, "Xpert.db") + ";Read Only=True"))
+            using (var command = new SQLiteCommand(sql, connection))
+            {
+                connection.Open();
+                command.Parameters.AddWithValue("@id", id);
+                var rows = new List<string>();
+                using (var reader = command.ExecuteReader())
+                    while (reader.Read()) rows.Add(Convert.ToString(reader[0]));
+                return rows.ToArray();
+            }
+        }
+
+        /// <summary>Waits up to 30 s for the server to store the sample and gives its identifier.</summary>
+        private string WaitForSample(string sampleId)
+        {
+            var watch = Stopwatch.StartNew();
+            string[] found;
+            while ((found = Rows("SELECT Identifier FROM Sample WHERE SampleID = @id", sampleId)).Length == 0 && watch.Elapsed < TimeSpan.FromSeconds(30))
+                Thread.Sleep(200);
+            Assert.Single(found);
+            return found[0];
+        }
+    }
+}

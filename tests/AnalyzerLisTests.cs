@@ -11,6 +11,7 @@ using System.Security;
 using System.ServiceModel;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Xml;
 using Quavito.Hematology.Applications;
 using Quavito.Hematology.CommonTypes;
@@ -19,6 +20,8 @@ using Xunit;
 using AnalyzerChannelType = Quavito.Hematology.CommonTypes.AnalyzerChannelType;
 using ClientOperateResult = Quavito.Hematology.Applications.ClientOperateResult;
 using SampleModelDto = Quavito.Hematology.LabXpertServices.SampleModelDto;
+using CommunicationChannel = Quavito.Hematology.CommonTypes.CommunicationChannel;
+using CommunicationContentType = Quavito.Hematology.LabXpertServices.CommunicationContentType;
 using LogOnType = Quavito.Hematology.CommonTypes.LogOnType;
 using UserReturnType = Quavito.Hematology.LabXpertServices.UserReturnType;
 
@@ -167,10 +170,11 @@ namespace Quavito.Hematology.Tests
             return Encoding.UTF8.GetString(bytes.ToArray()).Split(new[] { '\r' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
-        [Fact]
-        public void AnalyzerOnLisChannel_HL7ResultReachesTheDatabaseAndTheSampleList()
+        /// <summary>Adds an analyzer on the LIS channel through the analyzer service; a socket plays
+        /// it, sends one sample's result as HL7 and gets the server's acknowledgement. Gives the
+        /// stored sample's identifier.</summary>
+        private string AnalyzerSendsResult(string sampleId)
         {
-            StartServer();
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             try
@@ -188,35 +192,96 @@ namespace Quavito.Hematology.Tests
                 Assert.True(analyzers.SetAnalyzers(clientId, new[] { info }, true));
                 analyzers.Close();
 
+                // The server connects to the analyzer, which sends its result (ORU^R01, processing
+                // id P): the sample id in OBR-3, the analysis time in OBR-9, the parameters in OBX
+                // under the codes of the shipped LIS code table.
                 using (TcpClient analyzer = Accept(listener, 30))
                 {
                     NetworkStream stream = analyzer.GetStream();
                     stream.ReadTimeout = 30000;
+                    string now = DateTime.Now.ToString("yyyyMMddHHmmss");
                     Send(stream,
-                        "MSH|^~\\&|HL7 analyzer||||20240305070809||ORU^R01|42|P|2.3.1||||||UNICODE",
+                        "MSH|^~\\&|HL7 analyzer||||" + now + "||ORU^R01|42|P|2.3.1||||||UNICODE",
                         "PID|1||P-17||Lee^Ann||20221101|F",
-                        "OBR|1||S-0815||||20240305070000||20240305070809",
+                        "OBR|1||" + sampleId + "||||" + now + "||" + now,
                         "OBX|1|NM|" + Code("Parameters", "WBC") + "||6.5|10*9/L|4.0-10.0|N|||F",
                         "OBX|2|NM|" + Code("Parameters", "RBC") + "||4.20|10*12/L|3.50-5.50|N|||F");
                     string[] ack = Receive(stream);
                     Assert.StartsWith("MSH|", ack[0]);
                     Assert.StartsWith("MSA|AA|42", ack[1]);
                 }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+            return WaitForSample(sampleId);
+        }
 
-                // The server keeps the sample with its test and parameters in Xpert.db.
-                string identifier = WaitForSample("S-0815");
-                Assert.Equal(new[] { "Rbc 4.2 10^12/L", "Wbc 6.5 10^9/L" }, Rows(
-                    "SELECT p.Name || ' ' || p.Result || ' ' || p.Unit FROM ParamObject p JOIN Test t ON p.TestKey = t.Identifier " +
-                    "WHERE t.SampleKey = @id ORDER BY p.Name", identifier));
+        private SampleModelDto Sample(string identifier)
+        {
+            var samples = new SampleAppManagerDispatchServiceClient(binding, Address("SampleAppManagerDispatchService"));
+            SampleModelDto dto = samples.GetSampleModelDtoWithoutHistoryResult(clientId, identifier, ReportType.BloodRoutine, new string[0]);
+            samples.Close();
+            return dto;
+        }
 
-                // The sample service gives it to a client.
-                var samples = new SampleAppManagerDispatchServiceClient(binding, Address("SampleAppManagerDispatchService"));
-                SampleModelDto dto = samples.GetSampleModelDtoWithoutHistoryResult(clientId, identifier, ReportType.BloodRoutine, new string[0]);
-                samples.Close();
-                Assert.Equal("S-0815", dto.SampleInfo.SampleID);
-                Assert.Equal("P-17", dto.PatientInfo.PatientID);
-                ParamModel wbc = dto.CurrentTests.Values.SelectMany(t => t.Parameters).Single(p => p.Name == "Wbc");
-                Assert.Equal(6.5, Convert.ToDouble(wbc.Result));
+        [Fact]
+        public void AnalyzerOnLisChannel_HL7ResultReachesTheDatabaseAndTheSampleService()
+        {
+            StartServer();
+            string identifier = AnalyzerSendsResult("S-0815");
+
+            // The server keeps the sample with its test and parameters in Xpert.db.
+            Assert.Equal(new[] { "Rbc 4.2 10^12/L", "Wbc 6.5 10^9/L" }, Rows(
+                "SELECT p.Name || ' ' || p.Result || ' ' || p.Unit FROM ParamObject p JOIN Test t ON p.TestKey = t.Identifier " +
+                "WHERE t.SampleKey = @id ORDER BY p.Name", identifier));
+
+            // The sample service gives it to a client.
+            SampleModelDto dto = Sample(identifier);
+            Assert.Equal("S-0815", dto.SampleInfo.SampleID);
+            Assert.Equal("P-17", dto.PatientInfo.PatientID);
+            ParamModel wbc = dto.CurrentTests.Values.SelectMany(t => t.Parameters).Single(p => p.Name == "Wbc");
+            Assert.Equal(6.5, Convert.ToDouble(wbc.Result));
+        }
+
+        [Fact]
+        public void LisAsTcpClient_IsConnectedAndGetsAResultAsHL7()
+        {
+            StartServer();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                var lises = new LisAppManagerDispatchServiceClient(binding, Address("LisAppManagerDispatchService"));
+                Applications.LisModel lis = lises.LoadLis(clientId);
+                lis.CommunicationInfo.ChannelType = CommunicationChannel.TcpClient;
+                lis.CommunicationInfo.IPAddress = "127.0.0.1";
+                lis.CommunicationInfo.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                Assert.True(lises.EditLis(clientId, lis));
+                lises.Close();
+
+                using (TcpClient lisSocket = Accept(listener, 30))
+                {
+                    NetworkStream stream = lisSocket.GetStream();
+                    stream.ReadTimeout = 30000;
+
+                    string identifier = AnalyzerSendsResult("S-0816");
+                    SampleModelDto dto = Sample(identifier);
+                    var samples = new SampleAppManagerDispatchServiceClient(binding, Address("SampleAppManagerDispatchService"));
+                    var sent = Task.Run(() => samples.Comm(clientId, identifier, new[] { ReportType.BloodRoutine }, dto.Version, CommunicationContentType.All));
+
+                    // The LIS gets the result as HL7 and acknowledges it by its message control id.
+                    string[] result = Receive(stream);
+                    string[] msh = result[0].Split('|');
+                    Assert.Equal("ORU^R01", msh[8]);
+                    Assert.Contains(result, r => r.StartsWith("OBR|") && r.Contains("S-0816"));
+                    Assert.Contains(result, r => r.StartsWith("OBX|") && r.Contains(Code("Parameters", "WBC")) && r.Contains("|6.5|"));
+                    Send(stream, "MSH|^~\\&|LIS||||" + DateTime.Now.ToString("yyyyMMddHHmmss") + "||ACK^R01|1|P|2.3.1||||||UNICODE", "MSA|AA|" + msh[9]);
+                    Assert.True(sent.Wait(TimeSpan.FromSeconds(30)), "the sample service did not answer");
+                    samples.Close();
+                    Assert.Equal(SampleCommResult.Ok, sent.Result[ReportType.BloodRoutine]);
+                }
             }
             finally
             {

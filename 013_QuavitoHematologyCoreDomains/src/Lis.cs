@@ -2249,7 +2249,7 @@ namespace Quavito.Hematology.CoreDomains
             LisStreamState lisState = (proxy == null) ? LisStreamState.Fault : proxy.LisState;
             // Listening counts as connected as well as Connected. A missing proxy counts as
             // disconnected.
-            return (lisState == LisStreamState.Work || lisState == LisStreamState.Work);
+            return (lisState == LisStreamState.Idel || lisState == LisStreamState.Work);
         }
 
         /// <summary>

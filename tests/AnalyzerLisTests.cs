@@ -289,6 +289,25 @@ namespace Quavito.Hematology.Tests
             }
         }
 
+        [Fact]
+        public void AnalyzerOnCommportChannel_IsAddedAndTheServerGoesOn()
+        {
+            StartServer();
+            var analyzers = new AnalyzerAppManagerDispatchServiceClient(binding, Address("AnalyzerAppManagerDispatchService"));
+            var info = new AnalyzerInfo
+            {
+                Name = "Analyzer",
+                Channel = AnalyzerChannelType.CommportChannel,
+                IVDs = new List<IVDInfo> { new IVDInfo { Name = "Analyzer", IP = "127.0.0.1", SerialNo = "SN-1" } },
+            };
+            // Adding it reaches kernel32's GetPrivateProfileString, LoadLibrary and GetProcAddress
+            // (the stand-ins of stubs/windows).
+            Assert.True(analyzers.SetAnalyzers(clientId, new[] { info }, true));
+            Assert.Equal("Analyzer", Assert.Single(analyzers.GetAnalyzers(clientId)).Name);
+            analyzers.Close();
+            Assert.False(server.HasExited);
+        }
+
         private string[] Rows(string sql, string id)
         {
             using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(data, "Xpert.db") + ";Read Only=True"))

@@ -257,20 +257,6 @@ namespace Quavito.Hematology.Tests
             }
         }
 
-        /// <summary>
-        /// The server's data centre for the older transfer library. The program opens it through
-        /// Open(ip, type, port), which first binds the newer library's trace calls with kernel32's
-        /// LoadLibrary; the older library needs none of them, so this opens it straight away.
-        /// </summary>
-        private sealed class DataCenter : FormerDataCenterHandle
-        {
-            public bool OpenLocal()
-            {
-                NewDataTransNativeMethods = new NewDataTransNativeMethods();
-                return Open(new object[] { "127.0.0.1", CommportGenericNativeDefine.IvdType.DMU, 0 });
-            }
-        }
-
         private static DataTransNativeMethods.CtrParam Param(float value, string flag = "", bool hidden = false)
         {
             var p = DataTransNativeMethods.CtrParam.Empty;
@@ -297,11 +283,13 @@ namespace Quavito.Hematology.Tests
             ctr.reportParas = report;
 
             DataTransNativeMethods.EvtBloodCtr? received = null;
-            using (var center = new DataCenter())
+            // The server's data centre for the older transfer library, opened as the server opens
+            // it: Open binds the transfer library's calls through kernel32's LoadLibrary first.
+            using (var center = new FormerDataCenterHandle())
             using (var analyzer = new FormerIvdHandle())
             {
                 center.BloodCtrArrivedUnsafe += (s, e) => received = e.Ctr;
-                Assert.True(center.OpenLocal());
+                Assert.True(center.Open("127.0.0.1", CommportGenericNativeDefine.IvdType.DMU, 0));
                 Assert.True(analyzer.Open());
                 Assert.True(analyzer.TransferCountResult(ctr));
             }

@@ -170,51 +170,42 @@ namespace Quavito.Hematology.Tests
             return Encoding.UTF8.GetString(bytes.ToArray()).Split(new[] { '\r' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
-        /// <summary>Adds an analyzer on the LIS channel through the analyzer service; a socket plays
-        /// it, sends one sample's result as HL7 and gets the server's acknowledgement. Gives the
-        /// stored sample's identifier.</summary>
-        private string AnalyzerSendsResult(string sampleId)
+        /// <summary>Adds an analyzer on the LIS channel through the analyzer service, at a socket of
+        /// the test that plays it, and gives the server's connection to it.</summary>
+        private TcpClient ConnectAnalyzer(TcpListener listener)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            try
+            var analyzers = new AnalyzerAppManagerDispatchServiceClient(binding, Address("AnalyzerAppManagerDispatchService"));
+            var info = new AnalyzerInfo
             {
-                var analyzers = new AnalyzerAppManagerDispatchServiceClient(binding, Address("AnalyzerAppManagerDispatchService"));
-                var info = new AnalyzerInfo
+                Name = "HL7 analyzer",
+                Channel = AnalyzerChannelType.LisChannel,
+                IVDs = new List<IVDInfo>
                 {
-                    Name = "HL7 analyzer",
-                    Channel = AnalyzerChannelType.LisChannel,
-                    IVDs = new List<IVDInfo>
-                    {
-                        new IVDInfo { Name = "HL7 analyzer", IP = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port, SerialNo = "SN-HL7" },
-                    },
-                };
-                Assert.True(analyzers.SetAnalyzers(clientId, new[] { info }, true));
-                analyzers.Close();
+                    new IVDInfo { Name = "HL7 analyzer", IP = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port, SerialNo = "SN-HL7" },
+                },
+            };
+            Assert.True(analyzers.SetAnalyzers(clientId, new[] { info }, true));
+            analyzers.Close();
+            TcpClient analyzer = Accept(listener, 30);
+            analyzer.GetStream().ReadTimeout = 30000;
+            return analyzer;
+        }
 
-                // The server connects to the analyzer, which sends its result (ORU^R01, processing
-                // id P): the sample id in OBR-3, the analysis time in OBR-9, the parameters in OBX
-                // under the codes of the shipped LIS code table.
-                using (TcpClient analyzer = Accept(listener, 30))
-                {
-                    NetworkStream stream = analyzer.GetStream();
-                    stream.ReadTimeout = 30000;
-                    string now = DateTime.Now.ToString("yyyyMMddHHmmss");
-                    Send(stream,
-                        "MSH|^~\\&|HL7 analyzer||||" + now + "||ORU^R01|42|P|2.3.1||||||UNICODE",
-                        "PID|1||P-17||Lee^Ann||20221101|F",
-                        "OBR|1||" + sampleId + "||||" + now + "||" + now,
-                        "OBX|1|NM|" + Code("Parameters", "WBC") + "||6.5|10*9/L|4.0-10.0|N|||F",
-                        "OBX|2|NM|" + Code("Parameters", "RBC") + "||4.20|10*12/L|3.50-5.50|N|||F");
-                    string[] ack = Receive(stream);
-                    Assert.StartsWith("MSH|", ack[0]);
-                    Assert.StartsWith("MSA|AA|42", ack[1]);
-                }
-            }
-            finally
-            {
-                listener.Stop();
-            }
+        /// <summary>The analyzer sends one sample's result (ORU^R01, processing id P): the sample id
+        /// in OBR-3, the analysis time in OBR-9, the parameters in OBX under the codes of the shipped
+        /// LIS code table. The server acknowledges it; gives the stored sample's identifier.</summary>
+        private string SendResult(NetworkStream analyzer, string sampleId)
+        {
+            string now = DateTime.Now.ToString("yyyyMMddHHmmss");
+            Send(analyzer,
+                "MSH|^~\\&|HL7 analyzer||||" + now + "||ORU^R01|42|P|2.3.1||||||UNICODE",
+                "PID|1||P-17||Lee^Ann||20221101|F",
+                "OBR|1||" + sampleId + "||||" + now + "||" + now,
+                "OBX|1|NM|" + Code("Parameters", "WBC") + "||6.5|10*9/L|4.0-10.0|N|||F",
+                "OBX|2|NM|" + Code("Parameters", "RBC") + "||4.20|10*12/L|3.50-5.50|N|||F");
+            string[] ack = Receive(analyzer);
+            Assert.StartsWith("MSH|", ack[0]);
+            Assert.StartsWith("MSA|AA|42", ack[1]);
             return WaitForSample(sampleId);
         }
 
@@ -230,7 +221,18 @@ namespace Quavito.Hematology.Tests
         public void AnalyzerOnLisChannel_HL7ResultReachesTheDatabaseAndTheSampleService()
         {
             StartServer();
-            string identifier = AnalyzerSendsResult("S-0815");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string identifier;
+            try
+            {
+                using (TcpClient analyzer = ConnectAnalyzer(listener))
+                    identifier = SendResult(analyzer.GetStream(), "S-0815");
+            }
+            finally
+            {
+                listener.Stop();
+            }
 
             // The server keeps the sample with its test and parameters in Xpert.db.
             Assert.Equal(new[] { "Rbc 4.2 10^12/L", "Wbc 6.5 10^9/L" }, Rows(
@@ -246,27 +248,36 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
-        public void LisAsTcpClient_IsConnectedAndGetsAResultAsHL7()
+        public void LisAsTcpClient_GetsAResultAsHL7AndAnswersTheServersQuery()
         {
             StartServer();
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
+            var analyzers = new TcpListener(IPAddress.Loopback, 0);
+            analyzers.Start();
             try
             {
+                // The LIS is set to a TCP client at the test's socket, which plays the LIS.
                 var lises = new LisAppManagerDispatchServiceClient(binding, Address("LisAppManagerDispatchService"));
                 Applications.LisModel lis = lises.LoadLis(clientId);
                 lis.CommunicationInfo.ChannelType = CommunicationChannel.TcpClient;
                 lis.CommunicationInfo.IPAddress = "127.0.0.1";
                 lis.CommunicationInfo.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                // A two-way LIS is asked for the orders the analyzers query.
+                lis.CommunicationInfo.LisIsTwoWay = true;
                 Assert.True(lises.EditLis(clientId, lis));
+                Assert.Equal(CommunicationChannel.TcpClient, lises.LoadLis(clientId).CommunicationInfo.ChannelType);
                 lises.Close();
+                // The setting is stored in the LIS's settings file, which the next start reads.
+                Assert.Contains("<ChannelType>TcpClient</ChannelType>", File.ReadAllText(Path.Combine(data, "dat", "Lis", lis.Identifier + ".xml")));
 
                 using (TcpClient lisSocket = Accept(listener, 30))
+                using (TcpClient analyzer = ConnectAnalyzer(analyzers))
                 {
                     NetworkStream stream = lisSocket.GetStream();
                     stream.ReadTimeout = 30000;
 
-                    string identifier = AnalyzerSendsResult("S-0816");
+                    string identifier = SendResult(analyzer.GetStream(), "S-0816");
                     SampleModelDto dto = Sample(identifier);
                     var samples = new SampleAppManagerDispatchServiceClient(binding, Address("SampleAppManagerDispatchService"));
                     var sent = Task.Run(() => samples.Comm(clientId, identifier, new[] { ReportType.BloodRoutine }, dto.Version, CommunicationContentType.All));
@@ -281,11 +292,32 @@ namespace Quavito.Hematology.Tests
                     Assert.True(sent.Wait(TimeSpan.FromSeconds(30)), "the sample service did not answer");
                     samples.Close();
                     Assert.Equal(SampleCommResult.Ok, sent.Result[ReportType.BloodRoutine]);
+
+                    // The analyzer asks for a sample's order (ORM^O01, the sample id in ORC-3); the
+                    // server asks the LIS, whose answer (ORR^O02) it hands on to the analyzer.
+                    Send(analyzer.GetStream(),
+                        "MSH|^~\\&|HL7 analyzer||||" + DateTime.Now.ToString("yyyyMMddHHmmss") + "||ORM^O01|43|P|2.3.1||||||UNICODE",
+                        "ORC|RF||S-0817||IP");
+                    string[] query = Receive(stream);
+                    msh = query[0].Split('|');
+                    Assert.Equal("ORM^O01", msh[8]);
+                    Assert.Contains(query, r => r.StartsWith("ORC|") && r.Contains("S-0817"));
+                    Send(stream,
+                        "MSH|^~\\&|LIS||||" + DateTime.Now.ToString("yyyyMMddHHmmss") + "||ORR^O02|2|P|2.3.1||||||UNICODE",
+                        "MSA|AA|" + msh[9],
+                        "PID|1||P-21||Doe^Jane||19800101|F",
+                        "ORC|AF|S-0817|||IP",
+                        "OBX|1|IS|" + Code("Attributes", "TestMode") + "||CBC||||||F");
+                    string[] answer = Receive(analyzer.GetStream());
+                    Assert.Equal("ORR^O02", answer[0].Split('|')[8]);
+                    Assert.StartsWith("MSA|AA|43", answer[1]);
+                    Assert.Contains(answer, r => r.StartsWith("PID|") && r.Contains("P-21"));
                 }
             }
             finally
             {
                 listener.Stop();
+                analyzers.Stop();
             }
         }
 

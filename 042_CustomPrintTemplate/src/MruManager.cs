@@ -38,7 +38,7 @@ namespace CustomPrintTemplate
         public event EventHandler<MruFileOpenEventArgs> MruOpenEvent;
 
         /// <summary>
-        /// mruItem下列出文件，fileMenu打开时刷新
+        /// mruItem下列出文件，在fileMenu打开时刷新
         /// </summary>
         public void Initialize(Form owner, ToolStripMenuItem mruItem, ToolStripMenuItem fileMenu, string registryPath)
         {
@@ -47,7 +47,6 @@ namespace CustomPrintTemplate
             Load();
             fileMenu.DropDownOpening += delegate { RefreshMenu(); };
             owner.FormClosed += delegate { Save(); };
-            RefreshMenu();
         }
 
         public void Add(string file)

@@ -29,6 +29,7 @@ namespace Quavito.Hematology.Tests
 {
     /// <summary>The running server with an analyzer and a LIS on 127.0.0.1, both played by the
     /// test's sockets over HL7 (MLLP framing: SB, message, EB CR).</summary>
+    [Collection("ServerProcess")]
     public class AnalyzerLisTests : IDisposable
     {
         private const byte Sb = 0x0B, Eb = 0x1C, Cr = 0x0D;

@@ -21,7 +21,9 @@ namespace Quavito.Hematology.Tests
 {
     /// <summary>The server start run as its own process on a new data folder: it answers a client
     /// proxy on 127.0.0.1, registers a lab client and logs in its default admin, and stops on
-    /// Ctrl+C; the manager tray reads its state over remoting (fixed ports 55001 and 55002).</summary>
+    /// Ctrl+C; the manager tray reads its state over remoting (fixed ports 55001 and 55002, so the
+    /// tests that start a server run one at a time).</summary>
+    [Collection("ServerProcess")]
     public class ServerStartTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));

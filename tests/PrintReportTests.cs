@@ -92,7 +92,7 @@ namespace Quavito.Hematology.Tests
             timer.Tick += (s, e) =>
             {
                 PrintPreviewDialog dialog = Application.OpenForms.OfType<PrintPreviewDialog>().FirstOrDefault();
-                if (dialog == null) { if (++ticks > 150) timer.Stop(); return; }
+                if (dialog == null) return;
                 var pages = (Array)typeof(PrintPreviewControl).GetField("page_infos", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog.PrintPreviewControl);
                 if ((pages == null || pages.Length == 0) && ++ticks < 150) return;
                 timer.Stop();

@@ -64,7 +64,7 @@ namespace Quavito.Hematology.LabXpertServices
                 // one and while IsConnected is false.
                 client = creator();
                 func = accessor(client);
-                ret = func();
+                ret = WithoutContext(() => func());
                 // isSuccess is set only after func returns. Any exception from creator, accessor
                 // or the remote operation therefore reaches the failure log in finally.
                 isSuccess = true;
@@ -144,7 +144,7 @@ namespace Quavito.Hematology.LabXpertServices
             {
                 client = creator();
                 func = accessor(client);
-                ret = func(extraParam);
+                ret = WithoutContext(() => func(extraParam));
                 isSuccess = true;
                 return ret;
             }
@@ -224,7 +224,7 @@ namespace Quavito.Hematology.LabXpertServices
                 }
                 client = creator();
                 func = accessor(client);
-                ret = func(id);
+                ret = WithoutContext(() => func(id));
                 isSuccess = true;
                 return ret;
             }
@@ -301,7 +301,7 @@ namespace Quavito.Hematology.LabXpertServices
                 }
                 client = creator();
                 func = accessor(client);
-                ret = func(id, extraParam);
+                ret = WithoutContext(() => func(id, extraParam));
                 isSuccess = true;
                 return ret;
             }
@@ -377,7 +377,7 @@ namespace Quavito.Hematology.LabXpertServices
                 }
                 client = creator();
                 func = accessor(client);
-                ret = func(id, p1, p2);
+                ret = WithoutContext(() => func(id, p1, p2));
                 isSuccess = true;
                 return ret;
             }
@@ -453,7 +453,7 @@ namespace Quavito.Hematology.LabXpertServices
                 }
                 client = creator();
                 func = accessor(client);
-                ret = func(id, p1, p2, p3);
+                ret = WithoutContext(() => func(id, p1, p2, p3));
                 isSuccess = true;
                 return ret;
             }
@@ -530,7 +530,7 @@ namespace Quavito.Hematology.LabXpertServices
                 }
                 client = creator();
                 func = accessor(client);
-                ret = func(id, p1, p2, p3, p4);
+                ret = WithoutContext(() => func(id, p1, p2, p3, p4));
                 isSuccess = true;
                 return ret;
             }
@@ -608,7 +608,7 @@ namespace Quavito.Hematology.LabXpertServices
                 }
                 client = creator();
                 func = accessor(client);
-                ret = func(id, p1, p2, p3, p4, p5);
+                ret = WithoutContext(() => func(id, p1, p2, p3, p4, p5));
                 isSuccess = true;
                 return ret;
             }
@@ -731,6 +731,24 @@ namespace Quavito.Hematology.LabXpertServices
         #endregion
 
         #region private function
+
+        /// <summary>
+        /// Runs a call with no SynchronizationContext, restoring it after: a synchronous call made on
+        /// the window thread must not wait for a reply that resumes on that blocked thread.
+        /// </summary>
+        private static TResult WithoutContext<TResult>(Func<TResult> call)
+        {
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                return call();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+        }
 
         /// <summary>
         /// 创建对象

@@ -10,6 +10,8 @@ namespace LabXpertDmuClient
     using Quavito.Hematology.LabXpertServices;
     using Quavito.Hematology.Utility;
     using Quavito.Hematology.Logger;
+    // The poll result's State is the CommonTypes enum, not the service proxy's one of the same name.
+    using ConsistencyFreshState = Quavito.Hematology.CommonTypes.ConsistencyFreshState;
     /// <summary>
     /// Polls the consistency result data and notifies the views of changes
     /// </summary>

@@ -2382,9 +2382,11 @@ namespace LabXpertDmuClient
             // tipsControl
             // 
             this.tipsControl.BackColor = System.Drawing.Color.FromArgb(241, 245, 246);
+            this.tipsControl.SuspendLayout();
             this.tipsControl.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.tipsControl.DropShadowEnabled = false;
             this.tipsControl.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
+            this.tipsControl.ResumeLayout(false);
             this.tipsControl.Name = "AlertTips";
             this.tipsControl.ReportTarget = null;
             this.tipsControl.Size = new System.Drawing.Size(278, 120);

@@ -21,20 +21,21 @@ namespace LabXpertDmuClient
 
         private DisplayExtraHelper()
         {
-            // The starting widths are the sheet designer's widths.
+            // The starting widths are the sheet designer's widths; a column it gives no width keeps
+            // a grid column's default, 100, which is above the sample id's minimum of 95.
             WidthCollection = new Dictionary<SamplesSheetPlate.ColumnType, int>()
             {
                 { SamplesSheetPlate.ColumnType.SampleState, 90 },
-                { SamplesSheetPlate.ColumnType.SampleId, 80 },
+                { SamplesSheetPlate.ColumnType.SampleId, 100 },
                 { SamplesSheetPlate.ColumnType.PatientName, 60 },
                 { SamplesSheetPlate.ColumnType.CreateTime, 73 },
-                { SamplesSheetPlate.ColumnType.Analyzer, 80 },
+                { SamplesSheetPlate.ColumnType.Analyzer, 100 },
                 { SamplesSheetPlate.ColumnType.SerialNo, 60 },
                 { SamplesSheetPlate.ColumnType.TubePos, 80 },
-                { SamplesSheetPlate.ColumnType.PatientID, 80 },
-                { SamplesSheetPlate.ColumnType.Flag, 80 },
-                { SamplesSheetPlate.ColumnType.AnimalType, 80 },
-                { SamplesSheetPlate.ColumnType.OwnerName, 80 },
+                { SamplesSheetPlate.ColumnType.PatientID, 100 },
+                { SamplesSheetPlate.ColumnType.Flag, 100 },
+                { SamplesSheetPlate.ColumnType.AnimalType, 100 },
+                { SamplesSheetPlate.ColumnType.OwnerName, 100 },
             };
             ListWidth = ListViewLayoutConfig.ListViewListDefaultMinWidth;
         }

@@ -379,9 +379,11 @@ namespace LabXpertDmuClient
             // tipsControl
             // 
             this.tipsControl.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(241)))), ((int)(((byte)(245)))), ((int)(((byte)(246)))));
+            this.tipsControl.SuspendLayout();
             this.tipsControl.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.tipsControl.DropShadowEnabled = false;
             this.tipsControl.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
+            this.tipsControl.ResumeLayout(false);
             this.tipsControl.Name = "AlertTips";
             this.tipsControl.ReportTarget = null;
             this.tipsControl.Size = new System.Drawing.Size(275, 162);

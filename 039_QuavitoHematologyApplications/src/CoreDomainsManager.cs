@@ -60,6 +60,10 @@ namespace Quavito.Hematology.Applications
             ISampleRepository samples = (ISampleRepository)RepositoryFactory.GetRepository(typeof(ISample));
             ILJQCBatchRepository batches = (ILJQCBatchRepository)RepositoryFactory.GetRepository(typeof(ILJQCBatch));
             WorkDaySamplesQuerier.Instance.Initialize(mainDb, DataBaseCipher, samples);
+            // The sample list sorts names by the server's language and its display name format.
+            ((WorkDaySamplesQuerier)WorkDaySamplesQuerier.Instance).CompareParameterGetter = () => new CompareParameters(
+                ConfigService.ConfigProvider.ReadConfig<EnvironmentConfig>().CurrLanguage,
+                (PersonNameFormat)DisplayConfigApp.Instance.GetDisplayNameFormat());
             PatientQuerier.Instance.Initialize(mainDb, DataBaseCipher);
             SampleStatisticQuerier.Instance.Initialize(RepositoryFactory.MainConnStr);
             LJQCBatchesQuerier.Instance.Initialize(qcDb, DataBaseCipher, batches);

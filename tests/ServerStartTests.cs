@@ -114,7 +114,7 @@ namespace Quavito.Hematology.Tests
                         .GetType("LabXpertDmuClient.UserHelper").GetMethod("MakeCryptString");
                     Func<string, string> crypted = password => (string)crypt.Invoke(null, new object[] { password });
                     Assert.Equal(Applications.ClientOperateResult.Ok, added.Result);
-                    Assert.Equal(UserReturnType.Unknown, client.Login(added.ID, "Admin", crypted("admin1"), LogOnType.User));
+                    Assert.Equal(UserReturnType.InternalPassword, client.Login(added.ID, "Admin", crypted("admin1"), LogOnType.User));
                     Assert.Equal(UserReturnType.Succeed, client.Login(added.ID, "Admin", crypted("Admin"), LogOnType.User));
                     Assert.Equal(UserStatus.LogOn, client.GetUserStatus(added.ID));
                     clients.RemoveClient(added.ID);

@@ -567,6 +567,16 @@ namespace LabXpertDmuClient
                             this.txtPassword.Text = string.Empty;
                             break;
 
+                        // A wrong password: the rejected name is removed from history. The list is
+                        // then reloaded without preselecting an entry.
+                        case UserReturnType.InternalPassword:
+                            this.UpdateCtrlsStates(false);
+                            this.txtPassword.Text = string.Empty;
+                            UserHelper.DelHistoryUser(name);
+                            this.LoadHistoryUser(false);
+                            MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_LOGON_ERROR"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"));
+                            break;
+
                         case UserReturnType.OnLine:
                             this.UpdateCtrlsStates(false);
                             this.txtPassword.Text = string.Empty;

@@ -273,14 +273,16 @@ namespace Quavito.Hematology.Applications
                     loginError = ErrorService.Instance.LastError;
                     if (!tryLogout)
                     {
-                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OnLine : UserReturnType.Unknown;
+                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OnLine
+                            : loginError.Code == ErrorCode.InvalidUserPassword ? UserReturnType.InternalPassword : UserReturnType.Unknown;
                     }
                     //登录
                     loginRes = user.Login(password, type);
                     loginError = ErrorService.Instance.LastError;
                     if (!loginRes)
                     {
-                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OnLine : UserReturnType.Unknown;
+                        return loginError.Code == ErrorCode.UserReloginDeny ? UserReturnType.OnLine
+                            : loginError.Code == ErrorCode.InvalidUserPassword ? UserReturnType.InternalPassword : UserReturnType.Unknown;
                     }
                     //保存
                     this.LoginUser = user;

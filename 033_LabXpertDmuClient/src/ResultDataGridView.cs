@@ -99,7 +99,7 @@ namespace LabXpertDmuClient
         protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
         {
             base.OnEditingControlShowing(e);
-            this.EditingControl.ImeMode = this.ImeModeBase;
+            this.EditingControl.ImeMode = this.ImeMode;
         }
 
         /// <summary>

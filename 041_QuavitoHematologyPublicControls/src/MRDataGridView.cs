@@ -565,12 +565,12 @@ namespace Quavito.Hematology.PublicControls
                 EditingControl.ImeMode = ImeMode.Disable;
                 return;
             }
-            EditingControl.ImeMode = ImeModeBase;
+            EditingControl.ImeMode = ImeMode;
         }
 
         protected override void OnCellEndEdit(DataGridViewCellEventArgs e)
         {
-            ImeModeBase = oldEnableImeMode;
+            ImeMode = oldEnableImeMode;
             base.OnCellEndEdit(e);
         }
 
@@ -817,7 +817,7 @@ namespace Quavito.Hematology.PublicControls
         {
             // This is saved before edit starts and restored in OnCellEndEdit, so IME changes made
             // while editing do not outlive the edit.
-            oldEnableImeMode = ImeModeBase;
+            oldEnableImeMode = ImeMode;
             if (e == null)
             {
                 base.OnCellBeginEdit(e);
@@ -1663,7 +1663,7 @@ namespace Quavito.Hematology.PublicControls
             if (IsCurrentCellInEditMode)
             {
                 // An IME change made during an edit becomes the value restored when the edit ends.
-                oldEnableImeMode = ImeModeBase;
+                oldEnableImeMode = ImeMode;
             }  
         }
 

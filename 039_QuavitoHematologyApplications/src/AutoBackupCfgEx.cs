@@ -176,30 +176,20 @@ namespace Quavito.Hematology.Applications
         public bool CheckDBBackupFreeSpaceNotEnough()
         {
             string destpath = ServerAppEnvironment.UserBackupRootDir;
-            float freespace = GetHardDiskFreeSpace(destpath.Substring(0, 1));
+            float freespace = GetHardDiskFreeSpace(destpath);
             float tobackupspace = SumDBSize(ServerAppEnvironment.UserDataRootDir);
             return freespace < tobackupspace;
         }
 
 
         /// <summary>
-        /// Takes a drive letter, e.g. "D", and matches the drive named "D:\". The comparison is
-        /// case-sensitive. Returns 0 when no drive matches.
+        /// Takes a path and reads the free space of the drive that holds it ("D:\" for a path on
+        /// D, the mount that holds it where drives have no letter).
         /// </summary>
-        public static float GetHardDiskFreeSpace(string disk)
+        public static float GetHardDiskFreeSpace(string path)
         {
-            int result = 0;
-            disk = disk + ":\\";
-            DriveInfo[] drives = DriveInfo.GetDrives();
-            foreach (DriveInfo drive in drives)
-            {
-                if (drive.Name == disk)
-                {
-                    // Whole MB, truncated by integer division: 5,000,000,000 bytes becomes 4768.
-                    result = (int)(drive.TotalFreeSpace / 1024 / 1024);
-                }
-            }
-            return result;
+            // Whole MB, truncated by integer division: 5,000,000,000 bytes becomes 4768.
+            return (int)(new DriveInfo(path).TotalFreeSpace / 1024 / 1024);
         }
 
 

@@ -78,6 +78,8 @@ namespace Quavito.Hematology.Applications
 
             WorkDay day = WorkDayHelper.ComputeWorkDay();
             WorkDayService.Instance.Initialize(day, ApplicationsHelper.CreatePrompts(day), ApplicationsHelper.CreateOperateHistories(day), ApplicationsHelper.PrepareCreateWorkDayHistory(day));
+            // The querier of the day's samples starts on the same day; a change of day refreshes it.
+            WorkDaySamplesQuerier.Instance.Refresh(day);
         }
 
         public static void Activate()

@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security;
+using System.Threading;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.ConfigService;
+using Quavito.Hematology.CoreDomains;
+using Quavito.Hematology.LabXpertServices;
+using Quavito.Hematology.Repositories;
+using Quavito.Hematology.Utility;
+using Xunit;
+
+namespace Quavito.Hematology.Tests
+{
+    /// <summary>The lab client's login against the server started as its own process, and the query of the
+    /// server's sample list on a sample handed to the server after its start.</summary>
+    public class LabClientTests : IClassFixture<LabClientTests.Server>
+    {
+        private readonly Server server;
+
+        public LabClientTests(Server server) { this.server = server; }
+
+        /// <summary>The server process, started once for the class on a new data folder.</summary>
+        public sealed class Server : IDisposable
+        {
+            public readonly string Dir = Path.Combine(Path.GetTempPath(), "hema-" + Guid.NewGuid().ToString("N"));
+            public readonly int Port;
+            private readonly Process process;
+            private int pid;
+
+            public Server()
+            {
+                string data = Path.Combine(Dir, "data");
+                string config = Path.Combine(data, "UserConfig", "Config");
+                Directory.CreateDirectory(config);
+                Port = FreePort();
+                File.WriteAllText(Path.Combine(config, "UserSetConfig.xml"),
+                    "<?xml version=\"1.0\" encoding=\"UTF-8\"?><UserSetRoot><Version>" + VersionConfig.ConfigVersion + "</Version>" +
+                    "<ServiceDescriptionConfig><address>127.0.0.1</address><port>" + Port + "</port></ServiceDescriptionConfig></UserSetRoot>");
+                string key = Path.Combine(Dir, "registry", "LocalMachine", "software", "{5ae499c2-f531-4961-8507-e64ac99813d1}");
+                Directory.CreateDirectory(key);
+                File.WriteAllText(Path.Combine(key, "values.xml"),
+                    "<values><value name=\"DataDir\" type=\"string\">" + SecurityElement.Escape(data) + "</value></values>");
+
+                var start = new ProcessStartInfo("script", "-qfec \"echo $$; exec mono LabXpertServer.exe\" /dev/null")
+                {
+                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                    UseShellExecute = false,
+                    RedirectStandardInput = true,
+                    RedirectStandardOutput = true,
+                };
+                start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Dir, "registry");
+                start.EnvironmentVariables["MONO_IOMAP"] = "all";
+                start.EnvironmentVariables["TERM"] = "xterm";
+                start.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
+                var running = new ManualResetEvent(false);
+                process = new Process { StartInfo = start };
+                process.OutputDataReceived += (sender, e) =>
+                {
+                    if (e.Data == null) return;
+                    string line = e.Data.Trim();
+                    if (pid == 0 && int.TryParse(line, out int id)) pid = id;
+                    if (line.Contains("LabXpertServer runs at 127.0.0.1:" + Port)) running.Set();
+                };
+                process.Start();
+                process.BeginOutputReadLine();
+                if (!running.WaitOne(TimeSpan.FromSeconds(60)))
+                {
+                    Dispose();
+                    throw new TimeoutException("the server did not start");
+                }
+            }
+
+            public void Dispose()
+            {
+                if (!process.HasExited)
+                {
+                    if (pid != 0) try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { }
+                    process.Kill();
+                    process.WaitForExit();
+                }
+                process.Dispose();
+                try { Directory.Delete(Dir, true); } catch (IOException) { }
+            }
+        }
+
+        private static int FreePort()
+        {
+            while (true)
+            {
+                var first = new TcpListener(IPAddress.Loopback, 0);
+                first.Start();
+                int port = ((IPEndPoint)first.LocalEndpoint).Port;
+                var second = new TcpListener(IPAddress.Loopback, port + 1);
+                try { second.Start(); second.Stop(); return port; }
+                catch (SocketException) { }
+                finally { first.Stop(); }
+            }
+        }
+
+        /// <summary>Runs the work in a domain of its own, as in a process of its own: the repositories' factory,
+        /// the config keeper and the client's connection are process-wide.</summary>
+        private static void InDomain<T>(Action<T> work, string settings = null) where T : MarshalByRefObject
+        {
+            AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
+            if (settings != null) setup.ConfigurationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, settings);
+            AppDomain domain = AppDomain.CreateDomain(typeof(T).Name, null, setup);
+            try { work((T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName)); }
+            finally { AppDomain.Unload(domain); }
+        }
+
+        /// <summary>The server's start up to its core domains, on a new data folder with the server's settings:
+        /// its databases and repositories, then the core domains that wire the day's sample querier.</summary>
+        public sealed class ServerStart : MarshalByRefObject
+        {
+            /// <summary>Hands in a blood sample of now, as an analyzer's result leaves the audit route, through
+            /// the sample repository; returns its identifier and the samples the today list's query finds.</summary>
+            public string[] HandInAndQueryToday(string data)
+            {
+                Directory.CreateDirectory(Path.Combine(data, "UserConfig", "Config"));
+                // The data folder the installer's key names.
+                typeof(Quavito.Hematology.XpertOperation.ServerAppEnvironment).GetField("userDataRootDir", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, data);
+                ConfigKeeper.Initializes(VersionConfig.ProductIdentity, VersionConfig.ConfigVersion);
+                ConfigKeeper.ReadOnlyConfigRootPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config");
+                ConfigKeeper.UserConfigRootPath = Path.Combine(data, "UserConfig", "Config");
+                Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LabXpertServer.exe")).GetTypes()
+                    .First(t => t.Name == "Program").GetMethod("InitDataBases", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { data });
+                CoreDomainsManager.Init(data);
+                try
+                {
+                    DateTime now = DateTime.Now;
+                    var parameters = new Parameters { new ParamObject("WBC", "WBC", 6.5, 6.5, 6.5, "10^9/L", ParamFlag.None, ParamFlag.None, ParamFlag.None, 10.0, 4.0) };
+                    ISample sample = SampleFactory.Instance.Create(new SampleInfo { SampleID = "LC1001", ItemType = ItemType.Blood, CreateTime = now },
+                        new PatientInfo { PatientName = "Smith" }, new ReportObservationInfo(), new AnalyseInfo { InstrumentSerialNo = "SN1", AnalyseTime = now },
+                        new GraphData(), parameters, new AbnormalAlarm(), false);
+                    // The audit route leaves a counted result waiting for the user's audit.
+                    ((IRuleProcessAdapter)sample).SetWaitManualAudit(ReportType.BloodRoutine);
+                    if (!((ISampleRepository)RepositoryFactory.GetRepository(typeof(ISample))).Add(sample))
+                        throw new InvalidOperationException("the sample was not stored");
+                    IList<SampleSummaryGroup> groups = WorkDaySamplesQuerier.Instance.FindSamples(
+                        new CommonTypes.SampleTabSpecification { CusSampleTabType = SampleTabType.Today }, true, true, new SampleOrderSpecification(SampleOrderField.Time));
+                    var ids = groups.SelectMany(g => g.DangerSamples.Concat(g.TatAlarmSamples).Concat(g.TatWarningSamples)
+                        .Concat(g.STATSamples).Concat(g.ASAPSamples).Concat(g.GeneralSamples)).Select(summary => summary.Identifier);
+                    return new[] { sample.Identifier }.Concat(ids).ToArray();
+                }
+                finally { CoreDomainsManager.Uninit(); }
+            }
+        }
+
+        /// <summary>The lab client's own code in a domain of its own: its configuration folder points it at
+        /// the server, its login worker logs in as the login form starts it, its sample list asks the server.</summary>
+        public sealed class LabClient : MarshalByRefObject
+        {
+            private static readonly Assembly Client = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vetXpertDmuClient.exe"));
+
+            public void Connect(string configDir, int port)
+            {
+                Directory.CreateDirectory(configDir);
+                ConfigKeeper.Initializes(VersionConfig.ProductIdentity, "1.33.00.6886");
+                ConfigKeeper.ReadOnlyConfigRootPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config");
+                ConfigKeeper.UserConfigRootPath = configDir;
+                var cfg = ConfigProvider.ReadConfig<ServiceClientConfig>();
+                cfg.Port = port;
+                cfg.UpdateConfig(false);
+            }
+
+            /// <summary>The login form's worker with the password crypted as the form does; the user return
+            /// type it reports.</summary>
+            public string Login(string name, string password)
+            {
+                string crypted = (string)Client.GetType("LabXpertDmuClient.UserHelper").GetMethod("MakeCryptString").Invoke(null, new object[] { password });
+                object argument = Activator.CreateInstance(Client.GetType("LabXpertDmuClient.LoginWorkerArgument"), "127.0.0.1", name, crypted, LogOnType.User);
+                var worker = (MRBackgroundWorker)Activator.CreateInstance(Client.GetType("LabXpertDmuClient.LoginWorker"), true);
+                var done = new ManualResetEvent(false);
+                RunWorkerCompletedEventArgs completed = null;
+                worker.RunWorkerCompleted += (sender, e) => { completed = e; done.Set(); };
+                worker.RunWorkerAsync(argument);
+                if (!done.WaitOne(TimeSpan.FromSeconds(90))) throw new TimeoutException("the login did not finish");
+                if (completed.Error != null) throw new InvalidOperationException("the login failed", completed.Error);
+                return completed.Result.GetType().GetProperty("LoginError").GetValue(completed.Result).ToString();
+            }
+
+            public void Leave()
+            {
+                ClientServiceOP.Instance.UserLoginService.Logout();
+                ClientServiceOP.Instance.RemoveClient();
+            }
+        }
+
+        [Fact]
+        public void LoginWorker_LogsInTheDefaultAdmin_AndAWrongPasswordIsReportedAsSuch()
+        {
+            InDomain<LabClient>(client =>
+            {
+                client.Connect(Path.Combine(server.Dir, "client-login"), server.Port);
+                Assert.Equal("InternalPassword", client.Login("Admin", "admin1"));
+                Assert.Equal("Succeed", client.Login("Admin", "Admin"));
+                client.Leave();
+            });
+        }
+
+        [Fact]
+        public void TodaySampleList_HoldsASampleHandedInAfterTheStart()
+        {
+            string[] found = null;
+            InDomain<ServerStart>(start => found = start.HandInAndQueryToday(Path.Combine(server.Dir, "query")), "LabXpertServer.exe.config");
+            Assert.Contains(found[0], found.Skip(1));
+        }
+    }
+}

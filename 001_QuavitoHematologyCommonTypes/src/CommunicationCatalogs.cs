@@ -49,11 +49,11 @@ namespace Quavito.Hematology.CommonTypes
         [DataMember]
         public Dictionary<CommunicationGraphData, string> CommunicationGraphIDS
         {
-            // The setter exists because DataContract serialization needs one; the incoming value
-            // is discarded.
+            // DataContractSerializer creates a client's copy without running the constructor, so
+            // the setter stores the table it receives.
             set
             {
-
+                communicationGraphIDS = value;
             }
             get
             {
@@ -65,10 +65,10 @@ namespace Quavito.Hematology.CommonTypes
         [DataMember]
         public Dictionary<CommunicationGraphData, bool> CommunicationIsPrintImage
         {
-            // The setter exists for the serializer; the value assigned is ignored.
+            // The setter stores the table a deserialized copy receives.
             set
             {
-
+                communcationGraphIsPrintImage = value;
             }
             get
             {
@@ -81,10 +81,10 @@ namespace Quavito.Hematology.CommonTypes
         [DataMember]
         public Dictionary<CommunicationChannel, bool> ChannelIsNetwork
         {
-            // The setter exists for the serializer; the value assigned is ignored.
+            // The setter stores the table a deserialized copy receives.
             set
             {
-
+                channelIsNetwork = value;
             }
             get
             {

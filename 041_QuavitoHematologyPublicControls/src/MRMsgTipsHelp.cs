@@ -49,7 +49,8 @@ namespace Quavito.Hematology.PublicControls
 				{
 					tipbox = new MRToolTip();
 					tipbox.ReshowDelay = 10;
-					tipbox.BackColor = Color.FromArgb(100,214,111,7);
+					// A tooltip draws its colour opaque; Mono's tip window refuses one with alpha.
+					tipbox.BackColor = Color.FromArgb(214,111,7);
 					tipbox.ShowAlways = true;
 				}
 				return tipbox;

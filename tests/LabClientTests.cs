@@ -22,6 +22,7 @@ namespace Quavito.Hematology.Tests
 {
     /// <summary>The lab client's login against the server started as its own process, and the query of the
     /// server's sample list on a sample handed to the server after its start.</summary>
+    [Collection("ServerProcess")]
     public class LabClientTests : IClassFixture<LabClientTests.Server>
     {
         private readonly Server server;

@@ -2,6 +2,7 @@ namespace Quavito.Hematology.Applications
 {
     using System;
     using System.Globalization;
+    using System.Net;
     using System.ServiceModel;
     using System.ServiceModel.Channels;
     using System.ServiceModel.Dispatcher;
@@ -47,6 +48,16 @@ namespace Quavito.Hematology.Applications
         /// <param name="correlationState">correlationState</param>
         public void BeforeSendReply(ref Message reply, object correlationState)
         {
+            // Each reply closes its connection. Mono's listener closes an idle kept-alive connection
+            // on a pool timer that can run late, after a request has come in on it, and its reply
+            // channel then fails reading that request's client address and stops the server.
+            if (reply != null)
+            {
+                HttpResponseMessageProperty http = new HttpResponseMessageProperty();
+                http.Headers[HttpResponseHeader.Connection] = "close";
+                reply.Properties[HttpResponseMessageProperty.Name] = http;
+            }
+
             RequestState state = correlationState as RequestState;
             if (state == null)
             {

@@ -9,7 +9,8 @@ dotnet build Hematology.sln -c Debug -v minimal -nologo
 xml=out/test-results.xml
 rm -f "$xml"
 set +e
-xvfb-run -a mono out/runner/xunit.console.exe out/Quavito.Hematology.Tests.dll -noshadow -xml "$xml"
+# One test at a time: the tests that open windows share one display and Mono's one window system.
+xvfb-run -a mono out/runner/xunit.console.exe out/Quavito.Hematology.Tests.dll -noshadow -parallel none -xml "$xml"
 rc=$?
 set -e
 python3 - "$xml" <<'PY'

@@ -36,12 +36,13 @@ namespace Quavito.Hematology.Applications
             RefRangeActivateService.Instance.Initialize(((IRefRangeRepository)RepositoryFactory.GetRepository(typeof(IRefRange))).QueryAll());
             // The first LIS registered stays the active one. A new data folder holds none yet, so
             // the first one is made with the default communication settings: the newest HL7
-            // protocol, waiting as a TCP server on a port the system gives until one is set.
+            // protocol, waiting as a TCP server on a port the system gives until one is set, with the
+            // settings page's own ACK timeout (1 s).
             ILisRepository lisRepository = (ILisRepository)RepositoryFactory.GetRepository(typeof(ILis));
             ILis[] lises = lisRepository.QueryAll();
             if (lises.Length == 0)
             {
-                var communication = new CommunicationInfo { ChannelType = CommunicationChannel.TcpServer, ProtocolVersion = "vetXpertHL7V2" };
+                var communication = new CommunicationInfo { ChannelType = CommunicationChannel.TcpServer, ProtocolVersion = "vetXpertHL7V2", AckTimeout = 1000 };
                 lises = new ILis[] { LisFactory.Instance.Create(communication) };
                 lisRepository.Add(lises[0]);
             }

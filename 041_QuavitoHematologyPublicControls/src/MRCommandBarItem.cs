@@ -29,7 +29,20 @@ namespace Quavito.Hematology.PublicControls
 
         public string Name { get; set; }
 
-        public object Tag { get; set; }
+        private object tag;
+
+        /// <summary>
+        /// Set on the entry's control too, where its click handlers read it.
+        /// </summary>
+        public object Tag
+        {
+            get { return this.tag; }
+            set
+            {
+                this.tag = value;
+                this.Control.Tag = value;
+            }
+        }
 
         /// <summary>
         /// Created by CreateCommandControl on first use when no control was given.

@@ -43,17 +43,8 @@ namespace Quavito.Hematology.Tests
 
         public AnalyzerLisTests()
         {
-            data = Path.Combine(dir, "data");
-            string config = Path.Combine(data, "UserConfig", "Config");
-            Directory.CreateDirectory(config);
-            port = FreePort(2);
-            File.WriteAllText(Path.Combine(config, "UserSetConfig.xml"),
-                "<?xml version=\"1.0\" encoding=\"UTF-8\"?><UserSetRoot><Version>" + VersionConfig.ConfigVersion + "</Version>" +
-                "<ServiceDescriptionConfig><address>127.0.0.1</address><port>" + port + "</port></ServiceDescriptionConfig></UserSetRoot>");
-            string key = Path.Combine(dir, "registry", "LocalMachine", "software", "{5ae499c2-f531-4961-8507-e64ac99813d1}");
-            Directory.CreateDirectory(key);
-            File.WriteAllText(Path.Combine(key, "values.xml"),
-                "<values><value name=\"DataDir\" type=\"string\">" + SecurityElement.Escape(data) + "</value></values>");
+            port = ServerStartTests.FreePort();
+            data = ServerStartTests.NewDataFolder(dir, port);
         }
 
         public void Dispose()
@@ -68,28 +59,6 @@ namespace Quavito.Hematology.Tests
                 server.Dispose();
             }
             try { Directory.Delete(dir, true); } catch (IOException) { }
-        }
-
-        /// <summary>A free port on 127.0.0.1; with count 2 the next one is free as well (the file
-        /// transfer port beside the server's).</summary>
-        private static int FreePort(int count = 1)
-        {
-            while (true)
-            {
-                var first = new TcpListener(IPAddress.Loopback, 0);
-                first.Start();
-                int free = ((IPEndPoint)first.LocalEndpoint).Port;
-                try
-                {
-                    if (count == 1) return free;
-                    var second = new TcpListener(IPAddress.Loopback, free + 1);
-                    second.Start();
-                    second.Stop();
-                    return free;
-                }
-                catch (SocketException) { }
-                finally { first.Stop(); }
-            }
         }
 
         /// <summary>Starts the server on its own data folder and registry, registers a client and

@@ -39,17 +39,8 @@ namespace Quavito.Hematology.Tests
 
             public Server()
             {
-                string data = Path.Combine(Dir, "data");
-                string config = Path.Combine(data, "UserConfig", "Config");
-                Directory.CreateDirectory(config);
-                Port = FreePort();
-                File.WriteAllText(Path.Combine(config, "UserSetConfig.xml"),
-                    "<?xml version=\"1.0\" encoding=\"UTF-8\"?><UserSetRoot><Version>" + VersionConfig.ConfigVersion + "</Version>" +
-                    "<ServiceDescriptionConfig><address>127.0.0.1</address><port>" + Port + "</port></ServiceDescriptionConfig></UserSetRoot>");
-                string key = Path.Combine(Dir, "registry", "LocalMachine", "software", "{5ae499c2-f531-4961-8507-e64ac99813d1}");
-                Directory.CreateDirectory(key);
-                File.WriteAllText(Path.Combine(key, "values.xml"),
-                    "<values><value name=\"DataDir\" type=\"string\">" + SecurityElement.Escape(data) + "</value></values>");
+                Port = ServerStartTests.FreePort();
+                ServerStartTests.NewDataFolder(Dir, Port);
 
                 var start = new ProcessStartInfo("script", "-qfec \"echo $$; exec mono LabXpertServer.exe\" /dev/null")
                 {
@@ -90,20 +81,6 @@ namespace Quavito.Hematology.Tests
                 }
                 process.Dispose();
                 try { Directory.Delete(Dir, true); } catch (IOException) { }
-            }
-        }
-
-        private static int FreePort()
-        {
-            while (true)
-            {
-                var first = new TcpListener(IPAddress.Loopback, 0);
-                first.Start();
-                int port = ((IPEndPoint)first.LocalEndpoint).Port;
-                var second = new TcpListener(IPAddress.Loopback, port + 1);
-                try { second.Start(); second.Stop(); return port; }
-                catch (SocketException) { }
-                finally { first.Stop(); }
             }
         }
 

@@ -33,7 +33,7 @@ namespace Quavito.Hematology.Tests
         public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
 
         /// <summary>A port that is free together with the next one, the file transfer port.</summary>
-        private static int FreePort()
+        internal static int FreePort()
         {
             while (true)
             {
@@ -47,21 +47,28 @@ namespace Quavito.Hematology.Tests
             }
         }
 
-        [Fact]
-        public void Server_AnswersClientProxyLogsInDefaultAdminAndStopsOnCtrlC()
+        /// <summary>A new data folder under dir whose server serves 127.0.0.1 at port, named by the key
+        /// the installer writes in Mono's registry store under dir/registry.</summary>
+        internal static string NewDataFolder(string dir, int port)
         {
             string data = Path.Combine(dir, "data");
             string config = Path.Combine(data, "UserConfig", "Config");
             Directory.CreateDirectory(config);
-            int port = FreePort();
             File.WriteAllText(Path.Combine(config, "UserSetConfig.xml"),
                 "<?xml version=\"1.0\" encoding=\"UTF-8\"?><UserSetRoot><Version>" + VersionConfig.ConfigVersion + "</Version>" +
                 "<ServiceDescriptionConfig><address>127.0.0.1</address><port>" + port + "</port></ServiceDescriptionConfig></UserSetRoot>");
-            // Mono's registry store: the key the installer writes, with the data folder.
             string key = Path.Combine(dir, "registry", "LocalMachine", "software", "{5ae499c2-f531-4961-8507-e64ac99813d1}");
             Directory.CreateDirectory(key);
             File.WriteAllText(Path.Combine(key, "values.xml"),
                 "<values><value name=\"DataDir\" type=\"string\">" + SecurityElement.Escape(data) + "</value></values>");
+            return data;
+        }
+
+        [Fact]
+        public void Server_AnswersClientProxyLogsInDefaultAdminAndStopsOnCtrlC()
+        {
+            int port = FreePort();
+            string data = NewDataFolder(dir, port);
 
             // Mono raises Console.CancelKeyPress on SIGINT only when the console is a terminal, so
             // the server runs under script(1), which gives it one. The shell prints its pid, which

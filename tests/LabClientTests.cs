@@ -85,14 +85,15 @@ namespace Quavito.Hematology.Tests
         }
 
         /// <summary>Runs the work in a domain of its own, as in a process of its own: the repositories' factory,
-        /// the config keeper and the client's connection are process-wide.</summary>
+        /// the config keeper and the client's connection are process-wide. The domain is never unloaded: Mono
+        /// keeps a generic class's delegate data in the domain that first ran it, so later tests in the root
+        /// domain would read freed memory.</summary>
         private static void InDomain<T>(Action<T> work, string settings = null) where T : MarshalByRefObject
         {
             AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
             if (settings != null) setup.ConfigurationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, settings);
             AppDomain domain = AppDomain.CreateDomain(typeof(T).Name, null, setup);
-            try { work((T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName)); }
-            finally { AppDomain.Unload(domain); }
+            work((T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName));
         }
 
         /// <summary>The server's start up to its core domains, on a new data folder with the server's settings:

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
@@ -11,12 +12,13 @@ using System.Windows.Forms;
 using LabXpertDmuClient;
 using PrintPlatform.PrintFun;
 using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.CustomControls;
 using Xunit;
 
 namespace Quavito.Hematology.Tests
 {
     /// <summary>A sample's report on the shipped template set, printed to CUPS's PDF printer and
-    /// previewed, through the client's PrintBase and the platform's PrintFun.</summary>
+    /// previewed, through the client's PrintBase and the platform's PrintFun; the L-J QC graph's printed image.</summary>
     [Collection("PrintTemplate")]
     public class PrintReportTests : IDisposable
     {
@@ -113,6 +115,35 @@ namespace Quavito.Hematology.Tests
                 for (int y = 0; y < bitmap.Height; y += 2)
                     if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f) dark++;
             Assert.True(dark > 100, "the preview page is blank");
+        }
+
+        [Fact]
+        public void LJGraphPrint_DrawsEveryPointOfItsRange()
+        {
+            // Seven points out of control (drawn red), their dates on the axis, and the print range set as the QC
+            // screen's print sets it, over the span its print dialog starts on.
+            var dates = new SortedSet<DateTime>(Enumerable.Range(12, 7).Select(day => new DateTime(2026, 11, day, 9, 0, 0)));
+            var chart = new MultiQCTrendCtrl2D { Size = new Size(1380, 665) };
+            var values = dates.Select(d => new OneqcValue { QCValue = 9.0, IsValid = true }).ToArray();
+            chart.AddData("WBC", new QCResult("WBC", new TargetLimitNode { Target = 6.5, UpLimit = 7.5, LowLimit = 5.5 }, values, "F1"));
+            for (int i = 0; i < dates.Count; i++) chart.AddQCInfo(i, new OneqcInfo { QCTime = dates.ElementAt(i) });
+            chart.Render();
+            chart.StartIndexPrinted = QCGraphHelper.GetStartIndex(dates, dates.Min);
+            chart.EndIndexPrinted = QCGraphHelper.GetEndIndex(dates, dates.Max);
+
+            string[] files = QCGraphPrintHelper.GetGraphicsFiles(chart, true);
+
+            int spots = 0;
+            bool inSpot = false;
+            using (var page = new Bitmap(files.Single()))
+                for (int x = 0; x < page.Width; x++)
+                {
+                    bool red = Enumerable.Range(0, page.Height).Any(y => page.GetPixel(x, y).ToArgb() == Color.Red.ToArgb());
+                    if (red && !inSpot) spots++;
+                    inSpot = red;
+                }
+            File.Delete(files[0]);
+            Assert.Equal(dates.Count, spots);
         }
 
         [Fact]

@@ -19,9 +19,9 @@ namespace Quavito.Hematology.CustomControls
         private bool isprevalueLineMoveing = false;// 预设值线是否被拖动中
         private bool isprintEmptyGraph = false; // 是否打印空趋势图
 
-        // 开始打印索引，从1开始
+        // 开始打印索引，从0开始
         private int startIndexPrinted = 0;
-        // 结束打印索引，从1开始
+        // 结束打印索引，从0开始
         private int endIndexPrinted = 0;
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace Quavito.Hematology.CustomControls
         }
 
         /// <summary>
-        /// 开始打印索引，从1开始
+        /// 开始打印索引，从0开始
         /// </summary>
         public int StartIndexPrinted
         {
@@ -120,7 +120,7 @@ namespace Quavito.Hematology.CustomControls
         }
 
         /// <summary>
-        /// 结束打印索引，从1开始
+        /// 结束打印索引，从0开始
         /// </summary>
         public int EndIndexPrinted
         {
@@ -1128,8 +1128,8 @@ namespace Quavito.Hematology.CustomControls
             int sIndex = (xoffset + QcctrlBaseProperty.FixedDataSpace) / QcctrlBaseProperty.FixedDataSpace;
             sIndex = sIndex < 1 ? 1 : sIndex;
             int eIndex = (xoffset + printArea.Width - LeftSideW - RightSideW + QcctrlBaseProperty.FixedDataSpace) / QcctrlBaseProperty.FixedDataSpace;
-            // The last tick drawn is EndIndexPrinted + 1, one beyond the last printed point. With
-            // EndIndexPrinted 30, the loop stops after index 31.
+            // The last tick drawn is EndIndexPrinted + 1, the last printed point's: ticks count from 1,
+            // the printed indices from 0. With EndIndexPrinted 30, the loop stops after index 31.
             eIndex = eIndex < EndIndexPrinted + 1 + 1 ? eIndex : EndIndexPrinted + 1 + 1;
             for (int i = sIndex; i < eIndex; i++)
             {

@@ -116,7 +116,7 @@ namespace Quavito.Hematology.CustomControls
         }
 
         /// <summary>
-        /// 按打印范围（StartIndexPrinted到EndIndexPrinted）生成打印图片，每页paramCount个参数、pointCount个点
+        /// 按打印范围（StartIndexPrinted到EndIndexPrinted，从0开始）生成打印图片，每页paramCount个参数、pointCount个点
         /// </summary>
         public override string[] GetPrintDataPath(int paramCount, int pointCount, bool isSupportColor, string pathDir)
         {
@@ -125,9 +125,9 @@ namespace Quavito.Hematology.CustomControls
                 return null;
             }
             int fds = QcctrlBaseProperty.FixedDataSpace;
-            int first = Math.Max(1, StartIndexPrinted), last = Math.Min(CountQC, EndIndexPrinted);
+            int first = Math.Max(0, StartIndexPrinted), last = Math.Min(CountQC - 1, EndIndexPrinted);
             IsprintEmptyGraph = last < first;
-            Translator.CalPreValue(qcResultDict, first - 1, last - 1, StatisticCalThreshold, printStatisticDict);
+            Translator.CalPreValue(qcResultDict, first, last, StatisticCalThreshold, printStatisticDict);
             Size area = new Size(LeftSideW + RightSideW + pointCount * fds + fds / 2,
                 NavigationRect.Height + XaxisRect.Height + paramCount * OneParamSpaceHeight);
             List<string> files = new List<string>();
@@ -139,7 +139,7 @@ namespace Quavito.Hematology.CustomControls
                     using (Bitmap bmp = new Bitmap(area.Width, area.Height))
                     using (Graphics g = Graphics.FromImage(bmp))
                     {
-                        int xoffset = (first - 1 + x * pointCount) * fds;
+                        int xoffset = (first + x * pointCount) * fds;
                         g.Clear(QcctrlBaseProperty.DataAreaBackColor);
                         PrintNavigationImage(g, area);
                         PrintXAxisScaleTextImage(g, area, xoffset);
@@ -206,7 +206,7 @@ namespace Quavito.Hematology.CustomControls
             Rectangle rect = new Rectangle(LeftSideW, top, printArea.Width - LeftSideW - RightSideW, printArea.Height - top);
             dc.Clip = new Region(rect);
             int pageFirst = xoffset / fds + 1;
-            int pageLast = IsprintEmptyGraph ? 0 : Math.Min(EndIndexPrinted, (xoffset + rect.Width) / fds);
+            int pageLast = IsprintEmptyGraph ? 0 : Math.Min(EndIndexPrinted + 1, (xoffset + rect.Width) / fds);
             PaintTrend(dc, rect, LeftSideW - xoffset, top - yoffset, pageFirst, pageLast);
         }
 
@@ -295,7 +295,7 @@ namespace Quavito.Hematology.CustomControls
 
         /// <summary>
         /// 画各参数行的控制线、靶值线、走势线和质控点，以及新批号线。
-        /// x0为序号0的横坐标，top为第一行的顶部，只画序号在firstIndex到lastIndex（从1开始）之间的点。
+        /// x0为序号0的横坐标，top为第一行的顶部，只画序号在firstIndex到lastIndex（从1开始，即数据序号加1）之间的点。
         /// </summary>
         private void PaintTrend(Graphics g, Rectangle area, int x0, int top, int firstIndex, int lastIndex)
         {

@@ -711,9 +711,10 @@ namespace PrintPlatform.PrintFun
                 }
 
                 string oname = DocumentName;
+                PrintController controller = PrintController;
                 // DocumentName holds the last page number while the dialog is open. The old name
                 // is put back afterwards, also when ShowDialog throws, since the exception is
-                // caught.
+                // caught; so is the print controller the preview put in for its own pages.
                 DocumentName = curPageNum.ToString();
 
                 try
@@ -727,6 +728,7 @@ namespace PrintPlatform.PrintFun
                 }
 
                 DocumentName = oname;
+                PrintController = controller;
              }
 
             return returnVal;

@@ -568,8 +568,9 @@ namespace PrintPlatform.PrintFun
                     DefaultPageSettings.Landscape = (headInfo.Direction == Direction.Horizontal) ? true : false;
                     //设置文档（页码，用于更新进度状态）
                     string oldDocument = this.DocumentName;
+                    PrintController oldController = this.PrintController;
                     // DocumentName holds the current page number while the dialog is open and is
-                    // restored afterwards.
+                    // restored afterwards, and so is the print controller the preview put in.
                     this.DocumentName = curPageNum.ToString();
                     // 设置打印预览窗口的打印文档，该文档为更改后的文档类实例
                     printPreview.Document = (PrintDocument)this;
@@ -586,6 +587,7 @@ namespace PrintPlatform.PrintFun
                     }
 
                     this.DocumentName = oldDocument;
+                    this.PrintController = oldController;
                 }
             }
 

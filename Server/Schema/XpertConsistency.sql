@@ -124,3 +124,6 @@ CREATE TABLE [Version] (
     [SourceDB] text,
     [Comment] text
 );
+-- The version these tables stand for: XpertUpdateDB has no step for this file, so the 0 it reads
+-- for none. The database recovery compares each file's version and refuses a file without one.
+INSERT INTO [Version] VALUES (0, datetime('now', 'localtime'), '', '');

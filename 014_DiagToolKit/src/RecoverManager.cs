@@ -9,6 +9,7 @@ using System.Security.Principal;
 using System.Security.Cryptography;
 using System.ServiceProcess;
 using System.Diagnostics;
+using System.ComponentModel;
 using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.XpertOperation;
@@ -18,7 +19,7 @@ namespace DiagToolKit
 {
     class RecoverManager
     {
-        private static string Password = "DB_PASSWORD_PLACEHOLDER";
+        private static string Password = CoreDomainsManager.DataBaseCipher;
 
         private static string tableVersionName = "Version";
         private static string tableLicenseName = "Licence";
@@ -109,7 +110,9 @@ namespace DiagToolKit
             ProcessStartInfo start = new ProcessStartInfo("C:/windows/system32/cmd.exe"); //parameters like directory etc
             start.Arguments = "/c net start vetXpertWinService";
             start.WindowStyle = ProcessWindowStyle.Hidden;
-            Process p = Process.Start(start);
+            Process p = null;
+            try { p = Process.Start(start); }
+            catch (Win32Exception e) { GenericLogger<ExceptionLogger>.RecordInfo(e); }
             // True means only that cmd.exe was launched. The command is not waited on, so the
             // service may not have started yet.
             return p == null ? false : true;
@@ -120,7 +123,8 @@ namespace DiagToolKit
             ProcessStartInfo start = new ProcessStartInfo("C:/windows/system32/cmd.exe"); //parameters like directory etc
             start.Arguments = "/c net stop vetXpertWinService";
             start.WindowStyle = ProcessWindowStyle.Hidden;
-            Process.Start(start);
+            try { Process.Start(start); }
+            catch (Win32Exception e) { GenericLogger<ExceptionLogger>.RecordInfo(e); }
 
             // net stop is not waited on directly. Each process with the service's name gets up to
             // 3 seconds to exit.

@@ -4,6 +4,8 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using Quavito.Hematology.Applications;
+using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.Utility;
 using Xunit;
 
@@ -95,6 +97,64 @@ namespace Quavito.Hematology.Tests
             string file = Path.Combine(dir, "UserConfig", "Config", "CultureInfo");
             Assert.True(File.Exists(file));
             Assert.Contains("\"m_name\":\"de-DE\"", File.ReadAllText(file));
+        }
+
+        /// <summary>Runs DiagToolKit's recovery in a domain of its own with the tool's settings, as its start does:
+        /// the server's data folder, service stop, temporary backup, version check, recovery, service start.</summary>
+        public sealed class Recovery : MarshalByRefObject
+        {
+            public bool[] Run(string data, string backup)
+            {
+                typeof(Quavito.Hematology.XpertOperation.ServerAppEnvironment).GetField("userDataRootDir", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, data);
+                ConfigKeeper.Initializes(VersionConfig.ProductIdentity, VersionConfig.ConfigVersion);
+                ConfigKeeper.UserConfigRootPath = Path.Combine(data, "UserConfig", "Config");
+                Type type = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DiagToolKit.exe")).GetType("DiagToolKit.RecoverManager");
+                object manager = Activator.CreateInstance(type);
+                Func<string, object[], bool> call = (name, args) => (bool)type.GetMethod(name).Invoke(manager, args);
+                return new[] { call("StopService", null), call("DoTempBackup", null), call("IsVersionValid", new object[] { backup }),
+                    call("DoRecover", new object[] { backup }), call("StartService", null) };
+            }
+        }
+
+        [Fact]
+        public void DiagToolKit_RecoversTheBackupsRows()
+        {
+            // A data folder with the server's databases, backed up, then changed.
+            string data = Path.Combine(dir, "data"), backup = Path.Combine(dir, "backup");
+            Directory.CreateDirectory(Path.Combine(data, "UserConfig", "Config"));
+            Directory.CreateDirectory(backup);
+            foreach (string name in new[] { "Xpert", "XpertBasic", "XpertQC", "XpertConsistency" })
+                Execute(Path.Combine(data, name + ".db"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Schema", name + ".sql")));
+            string main = Path.Combine(data, "Xpert.db");
+            Execute(main, "INSERT INTO Sample(Identifier, SampleID) VALUES('a', 'A1'), ('b', 'B1')");
+            foreach (string file in Directory.GetFiles(data, "*.db")) File.Copy(file, Path.Combine(backup, Path.GetFileName(file)));
+            Execute(main, "DELETE FROM Sample WHERE Identifier = 'a'; INSERT INTO Sample(Identifier, SampleID) VALUES('c', 'C1'), ('d', 'D1')");
+
+            AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
+            setup.ConfigurationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DiagToolKit.exe.config");
+            AppDomain domain = AppDomain.CreateDomain("DiagToolKit", null, setup);
+            bool[] steps;
+            try { steps = ((Recovery)domain.CreateInstanceAndUnwrap(typeof(Recovery).Assembly.FullName, typeof(Recovery).FullName)).Run(data, backup); }
+            finally { AppDomain.Unload(domain); }
+
+            // No cmd.exe here: the service start reports false, every other step succeeds.
+            Assert.Equal(new[] { true, true, true, true, false }, steps);
+            using (var conn = new SQLiteConnection("Data Source=" + main))
+            {
+                conn.Open();
+                using (var cmd = new SQLiteCommand("SELECT group_concat(Identifier) FROM (SELECT Identifier FROM Sample ORDER BY Identifier)", conn))
+                    Assert.Equal("a,b", (string)cmd.ExecuteScalar());
+            }
+        }
+
+        private static void Execute(string path, string sql)
+        {
+            using (var conn = new SQLiteConnection("Data Source=" + path))
+            {
+                conn.Open();
+                using (var cmd = new SQLiteCommand(sql, conn)) cmd.ExecuteNonQuery();
+            }
+            SQLiteConnection.ClearAllPools();
         }
     }
 }

@@ -133,9 +133,8 @@ namespace Quavito.Hematology.Tests
             AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
             setup.ConfigurationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DiagToolKit.exe.config");
             AppDomain domain = AppDomain.CreateDomain("DiagToolKit", null, setup);
-            bool[] steps;
-            try { steps = ((Recovery)domain.CreateInstanceAndUnwrap(typeof(Recovery).Assembly.FullName, typeof(Recovery).FullName)).Run(data, backup); }
-            finally { AppDomain.Unload(domain); }
+            // The domain stays loaded, as LabClientTests' do.
+            bool[] steps = ((Recovery)domain.CreateInstanceAndUnwrap(typeof(Recovery).Assembly.FullName, typeof(Recovery).FullName)).Run(data, backup);
 
             // No cmd.exe here: the service start reports false, every other step succeeds.
             Assert.Equal(new[] { true, true, true, true, false }, steps);

@@ -10,6 +10,7 @@ using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.OrmMaping;
 using Quavito.Hematology.ServiceObservation;
+using Quavito.Hematology.UserLogService;
 using Quavito.Hematology.XpertOperation;
 using Observation = Quavito.Hematology.ServiceObservation.ServiceObservation;
 
@@ -68,6 +69,7 @@ namespace Quavito.Hematology.Server
 
             Observation.Instance.State = ServiceState.DataMaintaining;
             InitDataBases(dataDir);
+            UserLogger.Init((ILogRepository)RepositoryFactory.GetRepository(typeof(CommonTypes.UserLogInfo)), true);
             Observation.Instance.State = ServiceState.Initializing;
             CoreDomainsManager.Init(dataDir);
             MainAppManager.Init();
@@ -88,6 +90,7 @@ namespace Quavito.Hematology.Server
             ServiceHostManager.Close();
             MainAppManager.Uninit();
             CoreDomainsManager.Uninit();
+            UserLogger.Uninit();
             Observation.Instance.State = ServiceState.None;
             Observation.Instance.WaitForSetStateComplete();
             // Its runner is let go here: left to its finalizer, its wait fails as Mono ends the

@@ -99,6 +99,7 @@ namespace Quavito.Hematology.Applications
         public static void Uninit()
         {
             WorkDayService.Instance.Deactivate();
+            AnalyzerActivateService.Instance.UnActivate();
             WorkDayService.Instance.Uninitialize();
             ConsistencySamplesQuerier.MasterInstance.Uninitialize();
             ConsistencyGroupService.Instance.Uninitialize();

@@ -28,7 +28,8 @@ using UserReturnType = Quavito.Hematology.LabXpertServices.UserReturnType;
 namespace Quavito.Hematology.Tests
 {
     /// <summary>The running server with an analyzer and a LIS on 127.0.0.1, both played by the
-    /// test's sockets over HL7 (MLLP framing: SB, message, EB CR).</summary>
+    /// test's sockets over HL7 (MLLP framing: SB, message, EB CR); it runs under script(1), whose
+    /// terminal lets Mono turn Ctrl+C into the server's stop.</summary>
     [Collection("ServerProcess")]
     public class AnalyzerLisTests : IDisposable
     {
@@ -39,6 +40,7 @@ namespace Quavito.Hematology.Tests
         private readonly int port;
         private readonly BasicHttpBindingExt binding = new BasicHttpBindingExt { SendTimeout = TimeSpan.FromSeconds(25) };
         private Process server;
+        private int pid;
         private string clientId;
 
         public AnalyzerLisTests()
@@ -53,6 +55,7 @@ namespace Quavito.Hematology.Tests
             {
                 if (!server.HasExited)
                 {
+                    try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { }
                     server.Kill();
                     server.WaitForExit();
                 }
@@ -65,19 +68,23 @@ namespace Quavito.Hematology.Tests
         /// logs in the default admin.</summary>
         private void StartServer()
         {
-            var start = new ProcessStartInfo("mono", "LabXpertServer.exe")
+            var start = new ProcessStartInfo("script", "-qfec \"echo $$; exec mono LabXpertServer.exe\" /dev/null")
             {
                 WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
                 UseShellExecute = false,
+                RedirectStandardInput = true,
                 RedirectStandardOutput = true,
             };
+            start.EnvironmentVariables["TERM"] = "xterm";
             start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(dir, "registry");
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             start.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
             var running = new ManualResetEvent(false);
+            pid = 0;
             server = new Process { StartInfo = start };
             server.OutputDataReceived += (sender, e) =>
             {
+                if (pid == 0 && int.TryParse(e.Data?.Trim(), out int id)) pid = id;
                 if (e.Data != null && e.Data.Contains("LabXpertServer runs at 127.0.0.1:" + port)) running.Set();
             };
             server.Start();
@@ -176,7 +183,7 @@ namespace Quavito.Hematology.Tests
             string[] ack = Receive(analyzer);
             Assert.StartsWith("MSH|", ack[0]);
             Assert.StartsWith("MSA|AA|42", ack[1]);
-            return WaitForSample(sampleId);
+            return WaitForRow("SELECT Identifier FROM Sample WHERE SampleID = @id", sampleId);
         }
 
         private SampleModelDto Sample(string identifier)
@@ -310,6 +317,37 @@ namespace Quavito.Hematology.Tests
             Assert.False(server.HasExited);
         }
 
+        [Fact]
+        public void Login_IsRecordedInTheUserLog()
+        {
+            StartServer();
+            Assert.Equal("Admin", WaitForRow("SELECT Operator FROM Log WHERE Operator = @id", "Admin"));
+        }
+
+        [Fact]
+        public void CtrlC_StopsTheServerWithAnAnalyzerSet_AndARestartConnectsItAgain()
+        {
+            StartServer();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                using (ConnectAnalyzer(listener))
+                {
+                    Process.Start("kill", "-INT " + pid).WaitForExit();
+                    Assert.True(server.WaitForExit(20000), "the server did not stop on Ctrl+C");
+                    Assert.Equal(0, server.ExitCode);
+                }
+
+                StartServer();
+                Accept(listener, 30).Dispose();
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
         private string[] Rows(string sql, string id)
         {
             using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(data, "Xpert.db") + ";Read Only=True"))
@@ -324,12 +362,12 @@ namespace Quavito.Hematology.Tests
             }
         }
 
-        /// <summary>Waits up to 30 s for the server to store the sample and gives its identifier.</summary>
-        private string WaitForSample(string sampleId)
+        /// <summary>Waits up to 30 s for the server to store the row the query finds and gives its first column.</summary>
+        private string WaitForRow(string sql, string id)
         {
             var watch = Stopwatch.StartNew();
             string[] found;
-            while ((found = Rows("SELECT Identifier FROM Sample WHERE SampleID = @id", sampleId)).Length == 0 && watch.Elapsed < TimeSpan.FromSeconds(30))
+            while ((found = Rows(sql, id)).Length == 0 && watch.Elapsed < TimeSpan.FromSeconds(30))
                 Thread.Sleep(200);
             Assert.Single(found);
             return found[0];

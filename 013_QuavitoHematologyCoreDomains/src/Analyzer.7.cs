@@ -134,18 +134,14 @@ namespace Quavito.Hematology.CoreDomains
         {
             SampleInfo sampleInfo = result.SampleInfo;
 
-            if (sampleInfo.ItemType != ItemType.Blood)
+            if (sampleInfo.ItemType != ItemType.None)
             {
                 return false;
             }
 
-            Parameters parameters = result.TestParameters;
-
-            // Any parameter named Wbc, RetCount or RetPercent marks the sample as Retic, otherwise
-            // as Normal. This mutates the result's SampleInfo. Non-CommonSample results are left
-            // untouched and return false.
-            bool isReticProject = parameters.Any(p => p.Name == "Wbc" || p.Name == "RetCount" || p.Name == "RetPercent");
-            sampleInfo.ItemType = isReticProject ? ItemType.BodyFluid : ItemType.Blood;
+            // A result that names no item type is a blood sample, retic or not. This mutates the
+            // result's SampleInfo. Results that name their type are left untouched and return false.
+            sampleInfo.ItemType = ItemType.Blood;
 
             return true;
         }
@@ -545,9 +541,9 @@ namespace Quavito.Hematology.CoreDomains
                 query.InstrumentName = ivdFound == null ? String.Empty : ivdFound.Name;
 
                 // ProjectType: follow protocol
-                if (query.ProjectType == ItemType.Blood)
+                if (query.ProjectType == ItemType.None)
                 {
-                    query.ProjectType = ItemType.BodyFluid;
+                    query.ProjectType = ItemType.Blood;
                 }
 
             }

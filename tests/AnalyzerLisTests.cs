@@ -30,7 +30,7 @@ namespace Quavito.Hematology.Tests
     /// <summary>The running server with an analyzer and a LIS on 127.0.0.1, both played by the
     /// test's sockets over HL7 (MLLP framing: SB, message, EB CR).</summary>
     [Collection("ServerProcess")]
-    public class AnalyzerLisTests : IDisposable
+    public partial class AnalyzerLisTests : IDisposable
     {
         private const byte Sb = 0x0B, Eb = 0x1C, Cr = 0x0D;
 
@@ -163,16 +163,19 @@ namespace Quavito.Hematology.Tests
 
         /// <summary>The analyzer sends one sample's result (ORU^R01, processing id P): the sample id
         /// in OBR-3, the analysis time in OBR-9, the parameters in OBX under the codes of the shipped
-        /// LIS code table. The server acknowledges it; gives the stored sample's identifier.</summary>
-        private string SendResult(NetworkStream analyzer, string sampleId)
+        /// LIS code table, after them the sample attributes given (code name, value). The server
+        /// acknowledges it; gives the stored sample's identifier.</summary>
+        private string SendResult(NetworkStream analyzer, string sampleId, params string[] attributes)
         {
             string now = DateTime.Now.ToString("yyyyMMddHHmmss");
-            Send(analyzer,
+            Send(analyzer, new[] {
                 "MSH|^~\\&|HL7 analyzer||||" + now + "||ORU^R01|42|P|2.3.1||||||UNICODE",
                 "PID|1||P-17||Lee^Ann||20221101|F",
                 "OBR|1||" + sampleId + "||||" + now + "||" + now,
                 "OBX|1|NM|" + Code("Parameters", "WBC") + "||6.5|10*9/L|4.0-10.0|N|||F",
-                "OBX|2|NM|" + Code("Parameters", "RBC") + "||4.20|10*12/L|3.50-5.50|N|||F");
+                "OBX|2|NM|" + Code("Parameters", "RBC") + "||4.20|10*12/L|3.50-5.50|N|||F" }
+                .Concat(Enumerable.Range(0, attributes.Length / 2).Select(i =>
+                    "OBX|" + (i + 3) + "|IS|" + Code("Attributes", attributes[2 * i]) + "||" + attributes[2 * i + 1] + "||||||F")).ToArray());
             string[] ack = Receive(analyzer);
             Assert.StartsWith("MSH|", ack[0]);
             Assert.StartsWith("MSA|AA|42", ack[1]);
@@ -193,11 +196,14 @@ namespace Quavito.Hematology.Tests
             StartServer();
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            string identifier;
+            string identifier, untyped;
             try
             {
                 using (TcpClient analyzer = ConnectAnalyzer(listener))
-                    identifier = SendResult(analyzer.GetStream(), "S-0815");
+                {
+                    identifier = SendResult(analyzer.GetStream(), "S-0815", "ProjectType", "BL", "TestMode", "CBC+DIFF");
+                    untyped = SendResult(analyzer.GetStream(), "S-0818", "TestMode", "CBC+DIFF");
+                }
             }
             finally
             {
@@ -208,6 +214,10 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(new[] { "Rbc 4.2 10^12/L", "Wbc 6.5 10^9/L" }, Rows(
                 "SELECT p.Name || ' ' || p.Result || ' ' || p.Unit FROM ParamObject p JOIN Test t ON p.TestKey = t.Identifier " +
                 "WHERE t.SampleKey = @id ORDER BY p.Name", identifier));
+            // Both are blood samples (1) in their analysis mode, CBC+DIFF (CD), whether the analyzer
+            // names the type or not.
+            foreach (string id in new[] { identifier, untyped })
+                Assert.Equal(new[] { "1 CD" }, Rows("SELECT s.ItemType || ' ' || t.AnalyseMode FROM Sample s JOIN Test t ON t.SampleKey = s.Identifier WHERE s.Identifier = @id", id));
 
             // The sample service gives it to a client.
             SampleModelDto dto = Sample(identifier);
@@ -271,7 +281,8 @@ namespace Quavito.Hematology.Tests
                     string[] query = Receive(stream);
                     msh = query[0].Split('|');
                     Assert.Equal("ORM^O01", msh[8]);
-                    Assert.Contains(query, r => r.StartsWith("ORC|") && r.Contains("S-0817"));
+                    // The sample is asked for as a blood sample (ORC-4).
+                    Assert.Contains("ORC|RF||S-0817|BL", query);
                     Send(stream,
                         "MSH|^~\\&|LIS||||" + DateTime.Now.ToString("yyyyMMddHHmmss") + "||ORR^O02|2|P|2.3.1||||||UNICODE",
                         "MSA|AA|" + msh[9],

@@ -86,7 +86,7 @@ namespace Quavito.Hematology.Tests
 
         /// <summary>Runs the work in a domain of its own, as in a process of its own: the repositories' factory,
         /// the config keeper and the client's connection are process-wide.</summary>
-        private static void InDomain<T>(Action<T> work, string settings = null) where T : MarshalByRefObject
+        internal static void InDomain<T>(Action<T> work, string settings = null) where T : MarshalByRefObject
         {
             AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
             if (settings != null) setup.ConfigurationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, settings);

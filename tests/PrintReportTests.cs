@@ -1,9 +1,12 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading;
@@ -11,6 +14,7 @@ using System.Windows.Forms;
 using LabXpertDmuClient;
 using PrintPlatform.PrintFun;
 using Quavito.Hematology.CommonTypes;
+using Quavito.Hematology.LabXpertServices;
 using Xunit;
 
 namespace Quavito.Hematology.Tests
@@ -68,12 +72,17 @@ namespace Quavito.Hematology.Tests
         public void SampleReport_PrintsToThePdfPrinter()
         {
             Assert.Equal("PDF", new PrinterSettings().PrinterName);
-            string pdfDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             DateTime start = DateTime.Now.AddSeconds(-1);
 
             new SampleReport(Barcode()).Print(new PrintFun());
+            TakePdfPage(start);
+        }
 
+        /// <summary>Waits for the PDF file of a job printed since start, checks and removes it.</summary>
+        internal static void TakePdfPage(DateTime start)
+        {
             // CUPS hands the job to cups-pdf, which writes one PDF file per job.
+            string pdfDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             string page = null;
             for (int i = 0; i < 300 && page == null; i++, Thread.Sleep(100))
                 page = Directory.Exists(pdfDir) ? Directory.GetFiles(pdfDir, "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) >= start && new FileInfo(f).Length > 0) : null;
@@ -128,6 +137,67 @@ namespace Quavito.Hematology.Tests
                 Assert.Equal("CDR", copy.CDR);
                 Assert.Equal(AnalyzeModeWordsProvider.Instance.ModeIdsMap["CDR"], copy.ModeIdsMap["CDR"]);
             }
+        }
+    }
+
+    public partial class AnalyzerLisTests
+    {
+        /// <summary>The lab client's own print path in a domain of its own, logged in to the server: the
+        /// sample it asks the server for, printed as its print command prints it.</summary>
+        public sealed class LabClientPrint : MarshalByRefObject
+        {
+            public void Print(string data, int port, string identifier)
+            {
+                // The client's data folder, with the server's template set as the client downloads it at start.
+                typeof(ApplicationEnvironment).GetField("userDataRootDir", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, data);
+                var client = new LabClientTests.LabClient();
+                client.Connect(ApplicationEnvironment.UserConfigDir, port);
+                string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintTemplate");
+                foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+                {
+                    string copy = ApplicationEnvironment.PrintTemplateDir + file.Substring(shipped.Length);
+                    Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                    File.Copy(file, copy);
+                }
+                typeof(Program).GetField("printTemplateCopyCompleteSignal", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new ManualResetEvent(true));
+                Assert.Equal("Succeed", client.Login("Admin", "Admin"));
+                // As the login form does on a login.
+                PrintWorker.Instance.SyncPrintInfo();
+
+                // As the print command's worker does.
+                var dto = ClientServiceOP.Instance.SampleManagerService.GetSampleModelDtoWithoutHistoryResult(identifier, default(ReportType), null);
+                foreach (var test in dto.GetCurrentPrintTests(new List<ReportType> { ReportType.BloodRoutine }))
+                    SamplePrint.PrintUsingSampleModelDto(dto, test.ModelReportType, PrintContentType.Report);
+                client.Leave();
+            }
+        }
+
+        [Fact]
+        public void AnalyzerSample_PrintsThroughTheClientsPrintPath()
+        {
+            // The server's language, which the client takes at login, is English, the template set's.
+            ServerTests.RunMain("Upgrade", "Upgrade.Program", data, "0", "English");
+            StartServer();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string identifier;
+            try
+            {
+                using (TcpClient analyzer = ConnectAnalyzer(listener))
+                    identifier = SendResult(analyzer.GetStream(), "S-0819", "ProjectType", "BL", "TestMode", "CBC+DIFF");
+            }
+            finally
+            {
+                listener.Stop();
+            }
+            // The admin the test logged in leaves, so that the client logs in.
+            var login = new UserLoginDispatchServiceClient(binding, Address("UserLoginDispatchService"));
+            login.Logout(clientId);
+            login.Close();
+            DateTime start = DateTime.Now.AddSeconds(-1);
+
+            LabClientTests.InDomain<LabClientPrint>(client => client.Print(Path.Combine(dir, "client"), port, identifier));
+            PrintReportTests.TakePdfPage(start);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace Quavito.Hematology.Tests
 
         /// <summary>Runs a program's Main in a domain of its own, as in its own process: the config keeper
         /// and the loggers it starts initialise once per process. Returns what it wrote to standard error.</summary>
-        private static string RunMain(string assembly, string type, params string[] args)
+        internal static string RunMain(string assembly, string type, params string[] args)
         {
             AppDomain domain = AppDomain.CreateDomain(assembly, null, AppDomain.CurrentDomain.SetupInformation);
             try

@@ -88,7 +88,7 @@ namespace Quavito.Hematology.Tests
         /// the config keeper and the client's connection are process-wide. The domain is never unloaded: Mono
         /// keeps a generic class's delegate data in the domain that first ran it, so later tests in the root
         /// domain would read freed memory.</summary>
-        private static void InDomain<T>(Action<T> work, string settings = null) where T : MarshalByRefObject
+        internal static void InDomain<T>(Action<T> work, string settings = null) where T : MarshalByRefObject
         {
             AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
             if (settings != null) setup.ConfigurationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, settings);

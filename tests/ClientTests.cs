@@ -182,6 +182,18 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(5001, AnalyzerHelper.ViewModel2DTO(shown)[0].IVDs[0].Port);
         }
 
+        [Fact]
+        public void AnalyzerSetup_TakesEachTypeNameTheServerLists_AndShowsTheTypeByThatName()
+        {
+            // The names of the server's analyzer list (AnalyzerProtocolCfg's defaults).
+            Assert.Equal(InstrumentType.BC60R_VET, AnalyzerHelper.GetInstrumentTypeFromStr("BC-60R Vet"));
+            Assert.Equal(InstrumentType.BC75R_VET, AnalyzerHelper.GetInstrumentTypeFromStr("BC-75R Vet"));
+            Assert.Equal("BC-60R Vet", AnalyzerHelper.GetStrFromInstrumentType(InstrumentType.BC60R_VET));
+            Assert.Equal("BC-75R Vet", AnalyzerHelper.GetStrFromInstrumentType(InstrumentType.BC75R_VET));
+            // The empty entry is an unset type.
+            Assert.Equal(InstrumentType.None, AnalyzerHelper.GetInstrumentTypeFromStr(string.Empty));
+        }
+
         private static DataTable Table(params string[][] rows)
         {
             var table = new DataTable();

@@ -210,7 +210,7 @@ namespace Quavito.Hematology.CommonTypes
             nameMap["saa"] = "SAA";
         }
 
-        private static string GetInstrumentCode(InstrumentType type)
+        public static string GetInstrumentCode(InstrumentType type)
         {
             // Each code must equal a model named in the file's machine field, apart from case.
             // Several instrument types share "BC-6800".

@@ -51,20 +51,23 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// The type's name; None gives the empty text of an unset type.
+        /// The type's name as the server's analyzer list gives it (the instrument code, e.g.
+        /// "BC-60R Vet"), or the member name of a type without a code; None gives the empty text
+        /// of an unset type.
         /// </summary>
         public static string GetStrFromInstrumentType(InstrumentType type)
         {
-            return type == InstrumentType.None ? string.Empty : type.ToString();
+            string code = MqiParser.GetInstrumentCode(type);
+            return type == InstrumentType.None || code.Length > 0 ? code : type.ToString();
         }
 
         /// <summary>
-        /// The type named by the text; an empty or unknown text gives None.
+        /// The type named by the text; an empty or unknown text gives None. A code several types
+        /// share ("BC-6800") gives the first of them.
         /// </summary>
         public static InstrumentType GetInstrumentTypeFromStr(string text)
         {
-            InstrumentType type;
-            return !string.IsNullOrEmpty(text) && Enum.TryParse(text, true, out type) ? type : InstrumentType.None;
+            return Enum.GetValues(typeof(InstrumentType)).Cast<InstrumentType>().FirstOrDefault(t => t != InstrumentType.None && string.Equals(GetStrFromInstrumentType(t), text, StringComparison.OrdinalIgnoreCase));
         }
 
         public static string GetInstrumentCategoryIds(InstrumentCategory category)

@@ -394,6 +394,9 @@ namespace LabXpertDmuClient
             }
             insertedRow.Selected = true;
             FreshRowCells(insertedRow);
+            // Mono begins editing the current cell inside Rows.Insert, before the cells are set;
+            // the editor takes their values here, so ending the edit keeps them.
+            this.dgv.RefreshEdit();
         }
 
         private void FreshRowCells(int index)

@@ -230,11 +230,12 @@ namespace Quavito.Hematology.PublicControls
 
             if (this.DataGridView != null
                 && this.DataGridView.EditingControl != null
-                && this.DataGridView.EditingPanel != null)
+                && this.DataGridView.EditingControl.Parent is Panel)
             {
                 // Gives the hosting panel the text box's color, so any panel area around the box
-                // shows no different color.
-                this.DataGridView.EditingPanel.BackColor = this.DataGridView.EditingControl.BackColor;
+                // shows no different color. The panel is the editing control's parent: Mono has no
+                // EditingPanel and hosts the control in the grid itself, which keeps its color.
+                this.DataGridView.EditingControl.Parent.BackColor = this.DataGridView.EditingControl.BackColor;
             }
         }
         #endregion

@@ -9,11 +9,13 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Security;
 using System.Threading;
+using System.Windows.Forms;
 using Quavito.Hematology.Applications;
 using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.LabXpertServices;
+using Quavito.Hematology.PublicControls;
 using Quavito.Hematology.Repositories;
 using Quavito.Hematology.Utility;
 using Xunit;
@@ -167,6 +169,20 @@ namespace Quavito.Hematology.Tests
                 return completed.Result.GetType().GetProperty("LoginError").GetValue(completed.Result).ToString();
             }
 
+            /// <summary>The data dictionary settings page in a shown window, entered as the settings screen
+            /// enters it (its grids filled from the server's entries); whether it then lets the user leave.</summary>
+            public bool EnterAndLeaveDataDictionary()
+            {
+                using (var form = new Form())
+                {
+                    var page = (ModulePanel)Activator.CreateInstance(Client.GetType("LabXpertDmuClient.ShortcutSetup"));
+                    form.Controls.Add(page);
+                    form.Show();
+                    page.EnterModule();
+                    return page.CanLeave();
+                }
+            }
+
             public void Leave()
             {
                 ClientServiceOP.Instance.UserLoginService.Logout();
@@ -183,6 +199,20 @@ namespace Quavito.Hematology.Tests
                 Assert.Equal("InternalPassword", client.Login("Admin", "admin1"));
                 Assert.Equal("Succeed", client.Login("Admin", "Admin"));
                 client.Leave();
+            });
+        }
+
+        [Fact]
+        public void DataDictionaryPage_TakesTheServersEntriesAsMonoFillsItsGrids_AndCanBeLeft()
+        {
+            InDomain<LabClient>(client =>
+            {
+                client.Connect(Path.Combine(server.Dir, "client-dictionary"), server.Port);
+                Assert.Equal("Succeed", client.Login("Admin", "Admin"));
+                // Mono raises CurrentCellChanged and starts editing inside Rows.Add, before a row's
+                // values are set. The domain unloads only once the client has left.
+                try { Assert.True(client.EnterAndLeaveDataDictionary()); }
+                finally { client.Leave(); }
             });
         }
 

@@ -64,8 +64,9 @@ namespace LabXpertDmuClient
             {
                 DataGridViewCell currentCell = dgvShortcutFields.CurrentCell;
                 // The field grid cell holds the ShortcutField value itself, and formatting shows
-                // its name. With no current cell the result is NotDefined.
-                return currentCell == null ? ShortcutField.None : (ShortcutField)dgvShortcutFields[colShortcutField.Name, currentCell.RowIndex].Value;
+                // its name. With no current cell, or one whose value is not set yet (Mono raises
+                // CurrentCellChanged inside Rows.Add before it sets the values), the result is None.
+                return currentCell == null ? ShortcutField.None : (ShortcutField)(dgvShortcutFields[colShortcutField.Name, currentCell.RowIndex].Value ?? ShortcutField.None);
             }
         }
 
@@ -330,6 +331,10 @@ namespace LabXpertDmuClient
                             this.FillShortcutItemRow(newIndex, type, shortcutItem.Content, shortcutItem.Comment, shortcutItem.Code, shortcutItem.SpellCode, shortcutItem.IsAllowUserDelete);
                         }
                     }
+                    // Mono begins editing the first item row's current cell inside Rows.Add,
+                    // before the row is filled; the editor takes the value here, so ending the
+                    // edit keeps it.
+                    dgvShortcutItems.RefreshEdit();
                 }
 
                 this.RefreshShortItemsDgvVisibility();

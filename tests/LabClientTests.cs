@@ -211,7 +211,7 @@ namespace Quavito.Hematology.Tests
                 client.Connect(Path.Combine(server.Dir, "client-dictionary"), server.Port);
                 Assert.Equal("Succeed", client.Login("Admin", "Admin"));
                 // Mono raises CurrentCellChanged and starts editing inside Rows.Add, before a row's
-                // values are set. The domain unloads only once the client has left.
+                // values are set. The client leaves the server however the page ends.
                 try { Assert.True(client.EnterAndLeaveDataDictionary()); }
                 finally { client.Leave(); }
             });

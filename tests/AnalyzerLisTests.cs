@@ -53,12 +53,7 @@ namespace Quavito.Hematology.Tests
         {
             if (server != null)
             {
-                if (!server.HasExited)
-                {
-                    try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { }
-                    server.Kill();
-                    server.WaitForExit();
-                }
+                ServerStartTests.StopServer(server, pid);
                 server.Dispose();
             }
             try { Directory.Delete(dir, true); } catch (IOException) { }
@@ -68,28 +63,7 @@ namespace Quavito.Hematology.Tests
         /// logs in the default admin.</summary>
         private void StartServer()
         {
-            var start = new ProcessStartInfo("script", "-qfec \"echo $$; exec mono LabXpertServer.exe\" /dev/null")
-            {
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-            };
-            start.EnvironmentVariables["TERM"] = "xterm";
-            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(dir, "registry");
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            start.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
-            var running = new ManualResetEvent(false);
-            pid = 0;
-            server = new Process { StartInfo = start };
-            server.OutputDataReceived += (sender, e) =>
-            {
-                if (pid == 0 && int.TryParse(e.Data?.Trim(), out int id)) pid = id;
-                if (e.Data != null && e.Data.Contains("LabXpertServer runs at 127.0.0.1:" + port)) running.Set();
-            };
-            server.Start();
-            server.BeginOutputReadLine();
-            Assert.True(running.WaitOne(TimeSpan.FromSeconds(30)), "the server did not start");
+            server = ServerStartTests.StartServer(dir, port, 30, out pid);
 
             var versions = new VersionServiceClient(binding, Address("VersionService"));
             string version = versions.GetsServerVersion();

@@ -44,43 +44,17 @@ namespace Quavito.Hematology.Tests
                 Port = ServerStartTests.FreePort();
                 ServerStartTests.NewDataFolder(Dir, Port);
 
-                var start = new ProcessStartInfo("script", "-qfec \"echo $$; exec mono LabXpertServer.exe\" /dev/null")
+                try { process = ServerStartTests.StartServer(Dir, Port, 60, out pid); }
+                catch (TimeoutException)
                 {
-                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                    UseShellExecute = false,
-                    RedirectStandardInput = true,
-                    RedirectStandardOutput = true,
-                };
-                start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Dir, "registry");
-                start.EnvironmentVariables["MONO_IOMAP"] = "all";
-                start.EnvironmentVariables["TERM"] = "xterm";
-                start.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
-                var running = new ManualResetEvent(false);
-                process = new Process { StartInfo = start };
-                process.OutputDataReceived += (sender, e) =>
-                {
-                    if (e.Data == null) return;
-                    string line = e.Data.Trim();
-                    if (pid == 0 && int.TryParse(line, out int id)) pid = id;
-                    if (line.Contains("LabXpertServer runs at 127.0.0.1:" + Port)) running.Set();
-                };
-                process.Start();
-                process.BeginOutputReadLine();
-                if (!running.WaitOne(TimeSpan.FromSeconds(60)))
-                {
-                    Dispose();
-                    throw new TimeoutException("the server did not start");
+                    try { Directory.Delete(Dir, true); } catch (IOException) { }
+                    throw;
                 }
             }
 
             public void Dispose()
             {
-                if (!process.HasExited)
-                {
-                    if (pid != 0) try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { }
-                    process.Kill();
-                    process.WaitForExit();
-                }
+                ServerStartTests.StopServer(process, pid);
                 process.Dispose();
                 try { Directory.Delete(Dir, true); } catch (IOException) { }
             }

@@ -47,6 +47,54 @@ namespace Quavito.Hematology.Tests
             }
         }
 
+        /// <summary>Starts the server of the build folder with the registry under dir and waits up to seconds
+        /// until it runs at 127.0.0.1:port; gives its process and in pid the server's own. Mono raises
+        /// Console.CancelKeyPress on SIGINT only when the console is a terminal, so the server runs under
+        /// script(1), which gives it one. The shell prints its pid, which exec hands on to mono.</summary>
+        internal static Process StartServer(string dir, int port, int seconds, out int pid)
+        {
+            var start = new ProcessStartInfo("script", "-qfec \"echo $$; exec mono LabXpertServer.exe\" /dev/null")
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            };
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(dir, "registry");
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            start.EnvironmentVariables["TERM"] = "xterm";
+            // Mono's WCF holds pool threads for every host; more of them at start lets the first
+            // call through in seconds instead of a minute.
+            start.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
+            int shell = 0;
+            var running = new ManualResetEvent(false);
+            var server = new Process { StartInfo = start };
+            server.OutputDataReceived += (sender, e) =>
+            {
+                if (e.Data == null) return;
+                string line = e.Data.Trim();
+                if (shell == 0 && int.TryParse(line, out int id)) shell = id;
+                if (line.Contains("LabXpertServer runs at 127.0.0.1:" + port)) running.Set();
+            };
+            server.Start();
+            server.BeginOutputReadLine();
+            bool started = running.WaitOne(TimeSpan.FromSeconds(seconds));
+            pid = shell;
+            if (started) return server;
+            StopServer(server, pid);
+            server.Dispose();
+            throw new TimeoutException("the server did not start");
+        }
+
+        /// <summary>Kills the server StartServer gave, where it still runs.</summary>
+        internal static void StopServer(Process server, int pid)
+        {
+            if (server.HasExited) return;
+            if (pid != 0) try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { }
+            server.Kill();
+            server.WaitForExit();
+        }
+
         /// <summary>A new data folder under dir whose server serves 127.0.0.1 at port, named by the key
         /// the installer writes in Mono's registry store under dir/registry.</summary>
         internal static string NewDataFolder(string dir, int port)
@@ -70,41 +118,11 @@ namespace Quavito.Hematology.Tests
             int port = FreePort();
             string data = NewDataFolder(dir, port);
 
-            // Mono raises Console.CancelKeyPress on SIGINT only when the console is a terminal, so
-            // the server runs under script(1), which gives it one. The shell prints its pid, which
-            // exec hands on to mono.
-            var start = new ProcessStartInfo("script", "-qfec \"echo $$; exec mono LabXpertServer.exe\" /dev/null")
-            {
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-            };
-            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(dir, "registry");
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            start.EnvironmentVariables["TERM"] = "xterm";
-            // Mono's WCF holds pool threads for every host; more of them at start lets the first
-            // call through in seconds instead of a minute.
-            start.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
-
-            int pid = 0;
             ServiceState pushed = 0;
-            var running = new ManualResetEvent(false);
-            using (Process server = new Process { StartInfo = start })
+            using (Process server = StartServer(dir, port, 30, out int pid))
             {
-                server.OutputDataReceived += (sender, e) =>
-                {
-                    if (e.Data == null) return;
-                    string line = e.Data.Trim();
-                    if (pid == 0 && int.TryParse(line, out int id)) pid = id;
-                    if (line.Contains("LabXpertServer runs at 127.0.0.1:" + port)) running.Set();
-                };
-                server.Start();
-                server.BeginOutputReadLine();
                 try
                 {
-                    Assert.True(running.WaitOne(TimeSpan.FromSeconds(30)), "the server did not start");
-
                     // As the manager tray: it registers the notifier the server pushes its state
                     // to, and reads the state the server publishes.
                     var notifier = new ServiceStateNotifier();
@@ -149,12 +167,7 @@ namespace Quavito.Hematology.Tests
                 finally
                 {
                     RemoteRegisterHelper<ServiceStateNotifier>.UnregisterChannel(ServiceStateNotifier.ObjectName);
-                    if (!server.HasExited)
-                    {
-                        if (pid != 0) try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { }
-                        server.Kill();
-                        server.WaitForExit();
-                    }
+                    StopServer(server, pid);
                 }
             }
 

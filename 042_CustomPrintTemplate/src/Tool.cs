@@ -1,4 +1,6 @@
+using System.Drawing;
 using System.Windows.Forms;
+using PrintPlatform.Common;
 using PrintPlatform.DrawObjs;
 
 namespace CustomPrintTemplate
@@ -58,6 +60,43 @@ namespace CustomPrintTemplate
             drawArea.Capture = true;
             drawArea.SetDirty();
             drawArea.Refresh();
+        }
+    }
+
+    /// <summary>
+    /// 按下处为左上角放入新对象、拖动右下角拉伸的工具
+    /// </summary>
+    abstract class ToolDragObject : ToolObject
+    {
+        protected ToolDragObject()
+        {
+            Cursor = new Cursor(this.GetType(), "Rectangle.cur");
+        }
+
+        /// <summary>
+        /// 按下处（毫米）的新对象
+        /// </summary>
+        protected abstract DrawObject CreateObject(int x, int y);
+
+        public override void OnMouseDown(DrawArea drawArea, MouseEventArgs e)
+        {
+            Point mousePoint = drawArea.BackTrackMouse(new Point(e.X, e.Y));
+            AddNewObjectAndSelected(drawArea, CreateObject(UnitChange.PixToMmX(mousePoint.X), UnitChange.PixToMmY(mousePoint.Y)));
+        }
+
+        public override void OnMouseMove(DrawArea drawArea, MouseEventArgs e)
+        {
+            drawArea.Cursor = Cursor;
+
+            if (e.Button == MouseButtons.Left)
+            {
+                Point mousePoint = drawArea.BackTrackMouse(new Point(e.X, e.Y));
+                Point mouseMmPoint = new Point(UnitChange.PixToMmX(mousePoint.X), UnitChange.PixToMmY(mousePoint.Y));
+                drawArea.GraphicsList[0].MoveHandleTo(mouseMmPoint, HandlePosition.RightBottom);
+
+                drawArea.GraphicsList.LastSelected = drawArea.GraphicsList[0];
+                drawArea.Refresh();
+            }
         }
     }
 }

@@ -74,6 +74,10 @@ namespace Quavito.Hematology.Tests
                         Mouse(canvas, "OnMouseDown", 60, 20);
                         Mouse(canvas, "OnMouseMove", 400, 80);
                         Mouse(canvas, "OnMouseUp", 400, 80);
+                        // A parameter table with its tool: the platform's factory gives it its columns and style.
+                        mf.SetActiveTool(DrawToolType.ParamTable);
+                        Mouse(canvas, "OnMouseDown", 60, 300);
+                        Mouse(canvas, "OnMouseUp", 60, 300);
                         mf.InsterTable(new TablePara { srcX = 10, srcY = 60, width = 150, height = 12, column = 3 });
                         mf.IsChanged = true;
                         saved = mf.SaveCurrentTemplate();
@@ -95,6 +99,7 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(PaperType.A4, head.PaperType);
             DrawTextRect title = objects.OfType<DrawTextRect>().Single(t => t.Type == TextType.Title);
             Assert.Equal("PRINTID_COMMON_TITLE", title.PrintID);
+            Assert.Equal(new ParamTable().GetSupportColumnType().Count, objects.OfType<ParamTable>().Single().CurrentColumns.Count);
             DrawTableProperty table = objects.OfType<DrawTableProperty>().Single();
             Assert.Equal(6, table.subObjs.Count);
             Assert.Equal(new[] { "PRINTID_TABLE_HEAD1", "PRINTID_TABLE_HEAD2", "PRINTID_TABLE_HEAD3" },

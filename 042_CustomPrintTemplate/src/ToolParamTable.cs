@@ -9,7 +9,8 @@ namespace CustomPrintTemplate
     {
         protected override DrawObject CreateObject(int x, int y)
         {
-            return new ParamTable(x, y, 1, 1);
+            // A new table starts with the columns, rows and style the platform gives it.
+            return DrawObjFactory.Instance.Create(typeof(ParamTable), x, y);
         }
     }
 }

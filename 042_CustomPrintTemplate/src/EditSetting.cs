@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using PrintPlatform.DrawObjs;
 
 namespace CustomPrintTemplate
@@ -6,21 +5,11 @@ namespace CustomPrintTemplate
     /// <summary>
     /// 编辑框的默认值设置：在属性窗口中修改默认编辑框
     /// </summary>
-    public class EditSetting : BaseSetting
+    public class EditSetting : PropertyGridSetting
     {
-        private PropertyGrid propertyGrid = new PropertyGrid();
-
-        public EditSetting()
+        protected override DrawObject DefaultInfo()
         {
-            propertyGrid.Dock = DockStyle.Fill;
-            Controls.Add(propertyGrid);
-            Dock = DockStyle.Fill;
-        }
-
-        protected override void InitInfo()
-        {
-            Info = MakeTemplateForm.DefaultEdit ?? new DrawTextRect() { Type = TextType.Edit };
-            propertyGrid.SelectedObject = Info;
+            return MakeTemplateForm.DefaultEdit ?? new DrawTextRect() { Type = TextType.Edit };
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using PrintPlatform.DrawObjs;
 
 namespace CustomPrintTemplate
@@ -6,21 +5,11 @@ namespace CustomPrintTemplate
     /// <summary>
     /// 标签的默认值设置：在属性窗口中修改默认标签
     /// </summary>
-    public class LabelSetting : BaseSetting
+    public class LabelSetting : PropertyGridSetting
     {
-        private PropertyGrid propertyGrid = new PropertyGrid();
-
-        public LabelSetting()
+        protected override DrawObject DefaultInfo()
         {
-            propertyGrid.Dock = DockStyle.Fill;
-            Controls.Add(propertyGrid);
-            Dock = DockStyle.Fill;
-        }
-
-        protected override void InitInfo()
-        {
-            Info = MakeTemplateForm.DefaultLabel ?? new DrawTextRect() { Type = TextType.Fix };
-            propertyGrid.SelectedObject = Info;
+            return MakeTemplateForm.DefaultLabel ?? new DrawTextRect() { Type = TextType.Fix };
         }
     }
 }

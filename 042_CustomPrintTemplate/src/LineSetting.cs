@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using PrintPlatform.DrawObjs;
 
 namespace CustomPrintTemplate
@@ -6,21 +5,11 @@ namespace CustomPrintTemplate
     /// <summary>
     /// 线的默认值设置：在属性窗口中修改默认线
     /// </summary>
-    public class LineSetting : BaseSetting
+    public class LineSetting : PropertyGridSetting
     {
-        private PropertyGrid propertyGrid = new PropertyGrid();
-
-        public LineSetting()
+        protected override DrawObject DefaultInfo()
         {
-            propertyGrid.Dock = DockStyle.Fill;
-            Controls.Add(propertyGrid);
-            Dock = DockStyle.Fill;
-        }
-
-        protected override void InitInfo()
-        {
-            Info = MakeTemplateForm.DefaultLine ?? new DrawLine();
-            propertyGrid.SelectedObject = Info;
+            return MakeTemplateForm.DefaultLine ?? new DrawLine();
         }
     }
 }

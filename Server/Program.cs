@@ -66,6 +66,7 @@ namespace Quavito.Hematology.Server
             configLogger.SetSaveFile(logDir, "LabXpertServerConfigLog.csv");
             ConfigKeeper.Logger = configLogger;
             ConfigProvider.InitializeUIThread(Thread.CurrentThread);
+            CommonTypes.LisLoggerAdapter.Initialize(logDir, ConfigProvider.ReadConfig<LisLogConfig>().ExpireTime);
 
             Observation.Instance.State = ServiceState.DataMaintaining;
             InitDataBases(dataDir);

@@ -251,8 +251,13 @@ namespace Quavito.Hematology.Tests
                     Assert.Contains(result, r => r.StartsWith("OBX|") && r.Contains(Code("Parameters", "WBC")) && r.Contains("|6.5|"));
                     Send(stream, "MSH|^~\\&|LIS||||" + DateTime.Now.ToString("yyyyMMddHHmmss") + "||ACK^R01|1|P|2.3.1||||||UNICODE", "MSA|AA|" + msh[9]);
                     Assert.True(sent.Wait(TimeSpan.FromSeconds(30)), "the sample service did not answer");
-                    samples.Close();
                     Assert.Equal(SampleCommResult.Ok, sent.Result[ReportType.BloodRoutine]);
+                    // The server keeps the raw message per sample (control bytes as <0x..>), which
+                    // the sample service gives back; an unknown sample has none.
+                    string log = samples.QuerySampleLisLog(clientId, identifier);
+                    Assert.All(result, r => Assert.Contains(r + "<0x0D>", log));
+                    Assert.Null(samples.QuerySampleLisLog(clientId, "no-such-sample"));
+                    samples.Close();
 
                     // The analyzer asks for a sample's order (ORM^O01, the sample id in ORC-3); the
                     // server asks the LIS, whose answer (ORR^O02) it hands on to the analyzer.

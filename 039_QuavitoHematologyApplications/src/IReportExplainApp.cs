@@ -16,6 +16,9 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         /// <param name="reportExplainInfo">报告单说明信息</param>
         bool UpdateReportExplainInfo(ReportExplainInfo reportExplainInfo, string instrumentType);
-        
+        /// <summary>
+        /// 获取支持报告单说明的仪器型号
+        /// </summary>
+        InstrumentType[] GetSupportInstrumentType();
     }
 }

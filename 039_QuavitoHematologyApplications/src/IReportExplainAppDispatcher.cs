@@ -21,7 +21,10 @@ namespace Quavito.Hematology.Applications
         /// <param name="reportExplainInfo">报告单说明信息</param>
         [OperationContract]
         bool UpdateReportExplainInfo(string clientid, ReportExplainInfo reportExplainInfo, string instrumentType);
-
-        
+        /// <summary>
+        /// 获取支持报告单说明的仪器型号
+        /// </summary>
+        [OperationContract]
+        InstrumentType[] GetSupportInstrumentType(string clientid);
     }
 }

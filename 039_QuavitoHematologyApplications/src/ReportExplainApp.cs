@@ -114,5 +114,15 @@ namespace Quavito.Hematology.Applications
                 return false;
             }
         }
+
+        /// <summary>
+        /// The models among the types the config keeps explanations for by default; the "System"
+        /// entry names no model.
+        /// </summary>
+        public InstrumentType[] GetSupportInstrumentType()
+        {
+            var types = ReportExplainConfig.InitReportExplainInfo();
+            return Enum.GetValues(typeof(InstrumentType)).Cast<InstrumentType>().Where(t => types.ContainsKey(t.ToString())).ToArray();
+        }
     }
 }

@@ -24,5 +24,10 @@ namespace Quavito.Hematology.Applications
             return ClientServiceProvider.Instance.Call<IReportExplainApp, bool>(clientid, s => s.UpdateReportExplainInfo(reportExplainInfo, instrumentType));
         }
 
+        public InstrumentType[] GetSupportInstrumentType(string clientid)
+        {
+            return ClientServiceProvider.Instance.Call<IReportExplainApp, InstrumentType[]>(clientid, s => s.GetSupportInstrumentType());
+        }
+
     }
 }

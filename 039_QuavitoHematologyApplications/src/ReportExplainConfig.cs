@@ -107,7 +107,7 @@ namespace Quavito.Hematology.Applications
         /// <summary>
         /// 初始化检测项目注释信息集合
         /// </summary>
-        private static Dictionary<string, ReportExplainInfo> InitReportExplainInfo()
+        internal static Dictionary<string, ReportExplainInfo> InitReportExplainInfo()
         {
             Dictionary<string, ReportExplainInfo> report = new Dictionary<string, ReportExplainInfo>();
 

@@ -138,38 +138,31 @@ namespace LabXpertDmuClient
                 else
                 {
                     DataGridViewCheckBoxCell chk =
-                        new DataGridViewCheckBoxCell();
-                    // Fresh cells replace the column's template cells. The check box cell also
-                    // gets alternating row shading.
-                    this.dgvReportExplain[colPrint.Index, rowIndex] = chk;
+                        (DataGridViewCheckBoxCell)this.dgvReportExplain[colPrint.Index, rowIndex];
+                    // The check box cell gets alternating row shading.
                     chk.Style.BackColor = (rowIndex % 2) == 0 ? Color.FromArgb(249, 253, 253) : Color.FromArgb(229, 235, 235);
                     chk.Value = info.IsPrint;
 
                     DataGridViewTextBoxCell txtCellSeq =
-                        new DataGridViewTextBoxCell();
-                    this.dgvReportExplain[colSeq.Index, rowIndex] = txtCellSeq;
+                        (DataGridViewTextBoxCell)this.dgvReportExplain[colSeq.Index, rowIndex];
                     // Only hint rows are numbered. With a separator at row 1, row 2 shows 2 + 1 -
                     // 1 = 2.
                     txtCellSeq.Value = rowIndex + 1 - defaultItems;
 
                     DataGridViewTextBoxCell txtCellHint =
-                        new DataGridViewTextBoxCell();
-                    this.dgvReportExplain[colDiagnosticHint.Index, rowIndex] = txtCellHint;
+                        (DataGridViewTextBoxCell)this.dgvReportExplain[colDiagnosticHint.Index, rowIndex];
                     txtCellHint.Value = ResManager.GetStrOrId(info.Alarm);
 
                     DataGridViewTextBoxCell txtCellDog =
-                        new DataGridViewTextBoxCell();
-                    this.dgvReportExplain[colExplainDog.Index, rowIndex] = txtCellDog;
+                        (DataGridViewTextBoxCell)this.dgvReportExplain[colExplainDog.Index, rowIndex];
                     txtCellDog.Value = ResManager.GetStrOrId(info.ReportExplainDog);
 
                     DataGridViewTextBoxCell txtCellCat =
-                        new DataGridViewTextBoxCell();
-                    this.dgvReportExplain[colExplainCat.Index, rowIndex] = txtCellCat;
+                        (DataGridViewTextBoxCell)this.dgvReportExplain[colExplainCat.Index, rowIndex];
                     txtCellCat.Value = ResManager.GetStrOrId(info.ReportExplainCat);
 
                     DataGridViewTextBoxCell txtCellOther =
-                        new DataGridViewTextBoxCell();
-                    this.dgvReportExplain[colExplainOther.Index, rowIndex] = txtCellOther;
+                        (DataGridViewTextBoxCell)this.dgvReportExplain[colExplainOther.Index, rowIndex];
                     txtCellOther.Value = ResManager.GetStrOrId(info.ReportExplainOther);
 
                     rowIndex += 1;

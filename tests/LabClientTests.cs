@@ -158,6 +158,23 @@ namespace Quavito.Hematology.Tests
                 }
             }
 
+            /// <summary>The report explanation settings page in a shown window, entered as the settings screen
+            /// enters it: the models its list offers, and in rows the rows its table then shows.</summary>
+            public string[] EnterReportExplain(out int rows)
+            {
+                using (var form = new Form())
+                {
+                    var page = (ModulePanel)Activator.CreateInstance(Client.GetType("LabXpertDmuClient.ReportExplainPanel"));
+                    form.Controls.Add(page);
+                    form.Show();
+                    page.EnterModule();
+                    Func<string, object> field = name => page.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                    rows = ((DataGridView)field("dgvReportExplain")).Rows.Count;
+                    return ((ComboBox)field("cbxInstrumentType")).Items.Cast<object>()
+                        .Select(item => item.GetType().GetProperty("InstrumentType").GetValue(item).ToString()).ToArray();
+                }
+            }
+
             public void Leave()
             {
                 ClientServiceOP.Instance.UserLoginService.Logout();
@@ -187,6 +204,23 @@ namespace Quavito.Hematology.Tests
                 // Mono raises CurrentCellChanged and starts editing inside Rows.Add, before a row's
                 // values are set. The client leaves the server however the page ends.
                 try { Assert.True(client.EnterAndLeaveDataDictionary()); }
+                finally { client.Leave(); }
+            });
+        }
+
+        [Fact]
+        public void ReportExplainPage_OffersTheModelsTheServerKeepsExplanationsFor_AndShowsTheFirstOnesRows()
+        {
+            InDomain<LabClient>(client =>
+            {
+                client.Connect(Path.Combine(server.Dir, "client-explain"), server.Port);
+                Assert.Equal("Succeed", client.Login("Admin", "Admin"));
+                try
+                {
+                    // The server's default explanations: 28 alerts and one separator row.
+                    Assert.Equal(new[] { "BC60R_VET" }, client.EnterReportExplain(out int rows));
+                    Assert.Equal(29, rows);
+                }
                 finally { client.Leave(); }
             });
         }

@@ -42,7 +42,7 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
-        public void ShippedUnitTableAndTexts_LoadEmpty()
+        public void ShippedUnitTableLoadsEmpty_AndEachTextIsItsId()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             var units = new DataSet();
@@ -51,7 +51,7 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(0, units.Tables["IndexTable"].Rows.Count);
 
             var texts = ResourceManager.CreateFileBasedResourceManager("LabXpert", Path.Combine(root, "MultiLanguage"), null);
-            Assert.Null(texts.GetString("IDS_LOGIN_LOGIN"));
+            Assert.Equal("IDS_LOGIN_LOGIN", texts.GetString("IDS_LOGIN_LOGIN"));
         }
     }
 }

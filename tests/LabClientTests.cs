@@ -126,6 +126,8 @@ namespace Quavito.Hematology.Tests
                 var cfg = ConfigProvider.ReadConfig<ServiceClientConfig>();
                 cfg.Port = port;
                 cfg.UpdateConfig(false);
+                // The texts beside the program, as its start reads them.
+                ResManager.BasedResourceManager("LabXpert", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MultiLanguage"), null);
             }
 
             /// <summary>The login form's worker with the password crypted as the form does; the user return
@@ -158,6 +160,54 @@ namespace Quavito.Hematology.Tests
                 }
             }
 
+            /// <summary>The micro check settings page in a shown window: the keys given set to the cells given as its
+            /// cell picker sets them (by the cell's text), the function keys and the error alarm chosen, and the page
+            /// left with Yes to its save question. Returns the server's keys before and after (with the keys' type and
+            /// the alarm), and the texts a new page shows on its keys.</summary>
+            public Dictionary<string, string>[] SaveMicroCheckKeys(Dictionary<string, string> cells)
+            {
+                Func<UserWbcCounterConfigDTO, Dictionary<string, string>> stored = config =>
+                {
+                    var keys = config.NumPadMap.Concat(config.FuncMap).ToDictionary(p => p.Key, p => p.Value);
+                    keys["CounterKeysType"] = config.CounterKeysType.ToString();
+                    keys["ErrorAlarmEnabled"] = config.ErrorAlarmEnabled.ToString();
+                    return keys;
+                };
+                Func<ModulePanel, string, Control> find = (page, name) => page.Controls.Find(name, true)[0];
+                Dictionary<string, string> before = stored(ClientServiceOP.Instance.ServerConfigService.GetWbcCounterConfig());
+                using (var form = new Form())
+                {
+                    var page = (ModulePanel)Activator.CreateInstance(Client.GetType("LabXpertDmuClient.MicroCheckSetup"));
+                    form.Controls.Add(page);
+                    form.Show();
+                    page.EnterModule();
+                    Control keys = find(page, "wbcCalcControl");
+                    var texts = cells.ToDictionary(p => p.Key, p => ResManager.GetString(DictionaryServiceOP.MicroCheckIdsMap[p.Value]));
+                    keys.GetType().GetMethod("SetData").Invoke(keys, new object[] { texts, texts });
+                    ((RadioButton)find(page, "rdoFuncKey")).Checked = true;
+                    ((CheckBox)find(page, "chkEnableErrorAlarm")).Checked = true;
+                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                    timer.Tick += (sender, e) =>
+                    {
+                        MRMessageBox box = Application.OpenForms.OfType<MRMessageBox>().FirstOrDefault();
+                        if (box == null) return;
+                        timer.Stop();
+                        box.DialogResult = DialogResult.Yes;
+                    };
+                    timer.Start();
+                    bool left = page.CanLeave();
+                    timer.Dispose();
+                    if (!left) throw new InvalidOperationException("the page could not be left");
+
+                    var again = (ModulePanel)Activator.CreateInstance(Client.GetType("LabXpertDmuClient.MicroCheckSetup"));
+                    form.Controls.Add(again);
+                    keys = find(again, "wbcCalcControl");
+                    var shown = ((Dictionary<string, string>)keys.GetType().GetProperty("NumPadData").GetValue(keys))
+                        .Concat((Dictionary<string, string>)keys.GetType().GetProperty("FuncData").GetValue(keys)).ToDictionary(p => p.Key, p => p.Value);
+                    return new[] { before, stored(ClientServiceOP.Instance.ServerConfigService.GetWbcCounterConfig()), shown };
+                }
+            }
+
             public void Leave()
             {
                 ClientServiceOP.Instance.UserLoginService.Logout();
@@ -178,7 +228,7 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
-        public void DataDictionaryPage_TakesTheServersEntriesAsMonoFillsItsGrids_AndCanBeLeft()
+        public void SettingsPages_DataDictionaryTakesTheServersEntriesAsMonoFillsItsGrids_MicroCheckSavesTheKeysChosen()
         {
             InDomain<LabClient>(client =>
             {
@@ -186,7 +236,21 @@ namespace Quavito.Hematology.Tests
                 Assert.Equal("Succeed", client.Login("Admin", "Admin"));
                 // Mono raises CurrentCellChanged and starts editing inside Rows.Add, before a row's
                 // values are set. The client leaves the server however the page ends.
-                try { Assert.True(client.EnterAndLeaveDataDictionary()); }
+                try
+                {
+                    Assert.True(client.EnterAndLeaveDataDictionary());
+
+                    // The page turns each key's text back into its cell by the texts of all cells, so
+                    // every other key keeps its cell.
+                    Dictionary<string, string>[] keys = client.SaveMicroCheckKeys(new Dictionary<string, string> { { "NumPadEight", "Eos" }, { "Func1", "Pla" } });
+                    var expected = new Dictionary<string, string>(keys[0]) { ["NumPadEight"] = "Eos", ["Func1"] = "Pla", ["CounterKeysType"] = "FuncKeys", ["ErrorAlarmEnabled"] = "True" };
+                    Assert.Equal(expected, keys[1]);
+                    Assert.Equal("IDS_PARAM_FULLNAME_EOS", keys[2]["NumPadEight"]);
+                    Assert.Equal("IDS_PARAM_FULLNAME_PLASMOCYTE", keys[2]["Func1"]);
+                    string stored = File.ReadAllText(Path.Combine(server.Dir, "data", "UserConfig", "Config", "MicroConfig.xml"));
+                    Assert.Contains("<NumPadEight>Eos</NumPadEight>", stored);
+                    Assert.Contains("<Func1>Pla</Func1>", stored);
+                }
                 finally { client.Leave(); }
             });
         }

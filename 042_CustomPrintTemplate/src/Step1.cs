@@ -36,8 +36,9 @@ namespace CustomPrintTemplate
         {
             InitializeComponent();
             // Convert.ToInt32 throws if the box's initial text is not an integer. Selecting a
-            // paper type on the next line raises comboBoxPaperType_TextChanged, which sets width,
-            // height and both boxes from that type.
+            // paper type on the next line runs comboBoxPaperType_TextChanged (wired to the list's
+            // selection, which alone changes its text), which sets width, height and both boxes
+            // from that type.
             width = System.Convert.ToInt32(this.textBoxWidth.Text);
             // Items[1] needs at least two entries in each list. The designer adds ten paper types
             // and two entries for each of the other lists.
@@ -504,7 +505,7 @@ namespace CustomPrintTemplate
             resources.GetString("comboBoxPaperType.Items8"),
             resources.GetString("comboBoxPaperType.Items9")});
             this.comboBoxPaperType.Name = "comboBoxPaperType";
-            this.comboBoxPaperType.TextChanged += new System.EventHandler(this.comboBoxPaperType_TextChanged);
+            this.comboBoxPaperType.SelectedIndexChanged += new System.EventHandler(this.comboBoxPaperType_TextChanged);
             // 
             // textBoxHeight
             // 

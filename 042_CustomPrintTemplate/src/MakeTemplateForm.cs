@@ -1299,7 +1299,7 @@ namespace CustomPrintTemplate
             }
             else
             {
-                if (!docName.Contains("\\"))
+                if (docName.IndexOfAny(new char[] { '\\', '/' }) < 0)
                 {
                     // A bare name is saved beside the executable, e.g. TemplateName "Invoice"
                     // becomes StartupPath\Invoice.xml.

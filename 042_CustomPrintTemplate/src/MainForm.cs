@@ -811,7 +811,7 @@ namespace CustomPrintTemplate
 
             if(0 < dirs.Length)
             {
-                int index = dirs[0].LastIndexOf("\\");
+                int index = dirs[0].LastIndexOfAny(new char[] { '\\', '/' });
                 machineType = dirs[0].Substring(index + 1);
             }
         }
@@ -1985,6 +1985,9 @@ namespace CustomPrintTemplate
             // reloaded before the config entry is removed.
             string fileName = curForm.DocName;
             curForm.DeleteTemplate();
+            // Mono raises no MdiChildActivate as the deleted window goes, so the window left
+            // active is taken up here.
+            MainForm_MdiChildActivate(this, EventArgs.Empty);
             RefreshTplLib();
             RefreshTplConfig(fileName);
         }
@@ -2068,7 +2071,8 @@ namespace CustomPrintTemplate
                         foreach(XmlElement ele in typeElement.ChildNodes)
                         {
                             string fileName = ele.GetAttribute("docName");
-                            string filePath = Path.Combine(rootDirectoryName, fileName);
+                            // The full path is the key export and import look the name up by.
+                            string filePath = Path.GetFullPath(Path.Combine(rootDirectoryName, fileName));
                             TplHeadInfo templateInfo = TemplateReader.ReadTemplateInfo(filePath);
 
                             // Entries whose template header cannot be read are left out of the
@@ -2983,13 +2987,9 @@ namespace CustomPrintTemplate
                     }
 
                     string importFile = openFileDlg.FileName;
-
-                    if(!PrepareImportTemplate(importFile, out temporaryDir))
-                    {
-                        return;
-                    }
-
-                    string[] workingTemplateFiles = Directory.GetFiles(temporaryDir, "*.xml");
+                    // A file that doesn't unpack as a package is refused as one holding no template.
+                    string[] workingTemplateFiles = PrepareImportTemplate(importFile, out temporaryDir)
+                        ? Directory.GetFiles(temporaryDir, "*.xml") : null;
 
                     if(null == workingTemplateFiles || workingTemplateFiles.Length <= 0)
                     {
@@ -3024,10 +3024,14 @@ namespace CustomPrintTemplate
                         return;
                     }
 
-                    if(!PrintFileSystemOperator.CopyFile(workingTemplateFile, factoryTemplateFile, true, true))
+                    if(!PrintFileSystemOperator.CopyFile(workingTemplateFile, factoryTemplateFile, true, false))
                     {
                         return;
                     }
+
+                    // As an export does, the copy's access rights are widened where the system
+                    // keeps them; the reload below doesn't wait on that.
+                    PrintFileSystemOperator.SetFileEveryoneFullCtrl(factoryTemplateFile);
 
                     // If the replaced template is open, its window is activated and reloaded.
                     // MainForm_MdiChildActivate is what sets curForm to that window.

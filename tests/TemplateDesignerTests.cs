@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -38,10 +39,14 @@ namespace Quavito.Hematology.Tests
             return null;
         }
 
-        [Fact]
-        public void Designer_SavesTitleAndTableTheTemplateReaderReads()
+        /// <summary>The template set the server ships beside the programs, and its report.</summary>
+        private static readonly string ShippedSet = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintTemplate");
+        private const string Report = "BloodCell_BloodRoutine_Blood_A4_Y_2_NoMicro_Common_Common_0_0.xml";
+
+        /// <summary>Runs the steps on a window thread with the handlers the main window gives the
+        /// canvas and the open-template check (MainForm_Load), and rethrows what they threw.</summary>
+        private static void RunDesigner(Action steps)
         {
-            string file = Path.Combine(dir, "Designed.xml");
             // The designer reads its settings and print IDs from ConfigFile beside the program
             // that runs it, here the test runner.
             string shipped = Path.Combine(Path.GetDirectoryName(typeof(MakeTemplateForm).Assembly.Location), "ConfigFile");
@@ -50,46 +55,101 @@ namespace Quavito.Hematology.Tests
             {
                 string target = Path.Combine(config, source.Substring(shipped.Length + 1));
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
-                if (!File.Exists(target)) File.Copy(source, target);
+                File.Copy(source, target, true);
             }
+            Type area = typeof(MakeTemplateForm).Assembly.GetType("CustomPrintTemplate.DrawArea");
+            Delegate refresh = (DelegateEventRefreshProperty)(o => { }), redraw = (DelegateEventRefreshDrawArea)(() => { });
+            MakeTemplateForm.DelegateEventOpenTemplate notOpen = name => false;
             Exception error = null;
-            bool saved = false;
             var ui = new Thread(() =>
             {
-                try
-                {
-                    // The main window's handlers for the canvas's refresh events (MainForm_Load).
-                    Type area = typeof(MakeTemplateForm).Assembly.GetType("CustomPrintTemplate.DrawArea");
-                    area.GetEvent("EventRefreshProperty").AddEventHandler(null, (DelegateEventRefreshProperty)(o => { }));
-                    area.GetEvent("EventRefreshDrawArea").AddEventHandler(null, (DelegateEventRefreshDrawArea)(() => { }));
-                    using (var mf = new MakeTemplateForm())
-                    {
-                        mf.TplHeadInfo.TemplateName = "Designed";
-                        mf.MakeFormType = MakeFormType.Template;
-                        mf.DocName = file;
-                        mf.Show();
-                        // The title is drawn with the title tool, as a user drags it on the page.
-                        mf.SetActiveTool(DrawToolType.TitleRect);
-                        Control canvas = Find(mf, "DrawArea");
-                        Mouse(canvas, "OnMouseDown", 60, 20);
-                        Mouse(canvas, "OnMouseMove", 400, 80);
-                        Mouse(canvas, "OnMouseUp", 400, 80);
-                        // A parameter table with its tool: the platform's factory gives it its columns and style.
-                        mf.SetActiveTool(DrawToolType.ParamTable);
-                        Mouse(canvas, "OnMouseDown", 60, 300);
-                        Mouse(canvas, "OnMouseUp", 60, 300);
-                        mf.InsterTable(new TablePara { srcX = 10, srcY = 60, width = 150, height = 12, column = 3 });
-                        mf.IsChanged = true;
-                        saved = mf.SaveCurrentTemplate();
-                        mf.Close();
-                    }
-                }
+                area.GetEvent("EventRefreshProperty").AddEventHandler(null, refresh);
+                area.GetEvent("EventRefreshDrawArea").AddEventHandler(null, redraw);
+                MakeTemplateForm.EventOpenTemplate += notOpen;
+                try { steps(); }
                 catch (Exception ex) { error = ex; }
+                finally
+                {
+                    area.GetEvent("EventRefreshProperty").RemoveEventHandler(null, refresh);
+                    area.GetEvent("EventRefreshDrawArea").RemoveEventHandler(null, redraw);
+                    MakeTemplateForm.EventOpenTemplate -= notOpen;
+                }
             });
             ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
             ui.Start();
-            Assert.True(ui.Join(TimeSpan.FromSeconds(60)), "the designer did not finish");
+            Assert.True(ui.Join(TimeSpan.FromSeconds(90)), "the designer did not finish");
             Assert.Null(error);
+        }
+
+        /// <summary>Draws a line across the page with the line tool, as a user drags it.</summary>
+        private static void DrawLine(MakeTemplateForm mf, int y)
+        {
+            mf.SetActiveTool(DrawToolType.Line);
+            Control canvas = Find(mf, "DrawArea");
+            Mouse(canvas, "OnMouseDown", 60, y);
+            Mouse(canvas, "OnMouseMove", 400, y);
+            Mouse(canvas, "OnMouseUp", 400, y);
+            // The main window marks the template changed as the drawn object's properties show.
+            mf.IsChanged = true;
+        }
+
+        private static int Lines(string file) { return new TemplateReader().Read(file).OfType<DrawLine>().Count(); }
+
+        /// <summary>Answers the designer's modal dialogs while it waits on them: a file dialog takes
+        /// the next path, a message box its first button, and the message shown is kept.</summary>
+        private static System.Windows.Forms.Timer AnswerDialogs(Queue<string> paths, List<string> messages)
+        {
+            var answered = new HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && answered.Add(f)).ToArray())
+                {
+                    Control[] controls = dialog.Controls.Cast<Control>().ToArray();
+                    if (dialog.GetType().Name == "MessageBoxForm")
+                    {
+                        messages.Add((string)dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog));
+                        controls.OfType<Button>().First().PerformClick();
+                        continue;
+                    }
+                    controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = paths.Dequeue();
+                    controls.OfType<Button>().Single(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void Designer_SavesTitleAndTableTheTemplateReaderReads()
+        {
+            string file = Path.Combine(dir, "Designed.xml");
+            bool saved = false;
+            RunDesigner(() =>
+            {
+                using (var mf = new MakeTemplateForm())
+                {
+                    mf.TplHeadInfo.TemplateName = "Designed";
+                    mf.MakeFormType = MakeFormType.Template;
+                    mf.DocName = file;
+                    mf.Show();
+                    // The title is drawn with the title tool, as a user drags it on the page.
+                    mf.SetActiveTool(DrawToolType.TitleRect);
+                    Control canvas = Find(mf, "DrawArea");
+                    Mouse(canvas, "OnMouseDown", 60, 20);
+                    Mouse(canvas, "OnMouseMove", 400, 80);
+                    Mouse(canvas, "OnMouseUp", 400, 80);
+                    // A parameter table with its tool: the platform's factory gives it its columns and style.
+                    mf.SetActiveTool(DrawToolType.ParamTable);
+                    Mouse(canvas, "OnMouseDown", 60, 300);
+                    Mouse(canvas, "OnMouseUp", 60, 300);
+                    mf.InsterTable(new TablePara { srcX = 10, srcY = 60, width = 150, height = 12, column = 3 });
+                    mf.IsChanged = true;
+                    saved = mf.SaveCurrentTemplate();
+                    mf.Close();
+                }
+            });
             Assert.True(saved);
 
             var reader = new TemplateReader();
@@ -104,6 +164,105 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(6, table.subObjs.Count);
             Assert.Equal(new[] { "PRINTID_TABLE_HEAD1", "PRINTID_TABLE_HEAD2", "PRINTID_TABLE_HEAD3" },
                 table.subObjs.Take(3).Select(o => o.PrintID).ToArray());
+        }
+
+        [Fact]
+        public void Designer_WizardMakesATemplateOfItsPaper()
+        {
+            string file = Path.Combine(dir, "Wizard.xml");
+            var messages = new List<string>();
+            RunDesigner(() =>
+            {
+                // The start dialog's "Template wizard" opens it as MainForm.Wizard does: step 1
+                // takes a paper, Next shows step 2, Finish hands the template's information on.
+                using (var wizard = new WizardForm())
+                using (var mf = new MakeTemplateForm())
+                using (AnswerDialogs(new Queue<string>(), messages))
+                {
+                    wizard.Show();
+                    Control step1 = Find(wizard, "Step1");
+                    ((ComboBox)step1.GetType().GetField("comboBoxPaperType", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(step1)).SelectedItem = "A5";
+                    foreach (string button in new[] { "btnNext", "btnFinish" })
+                        ((Button)typeof(WizardForm).GetField(button, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard)).PerformClick();
+                    Assert.Equal(DialogResult.OK, wizard.DialogResult);
+                    mf.CreateNewTemplate(wizard.info);
+                    mf.MakeFormType = MakeFormType.Template;
+                    mf.DocName = file;
+                    mf.IsChanged = true;
+                    Assert.True(mf.SaveCurrentTemplate());
+                }
+            });
+            Assert.Empty(messages);
+            TplHeadInfo head = TemplateReader.ReadTemplateInfo(file);
+            Assert.Equal(PaperType.A5, head.PaperType);
+            Assert.Equal(MakeTemplateForm.GetSizeByPaperType(PaperType.A5), head.PaperSize);
+        }
+
+        [Fact]
+        public void Designer_SavesAnOpenedTemplateInPlace()
+        {
+            // A copy of the shipped report saved under a name of its own, as Mono's dialogs give it.
+            string file = Path.Combine(dir, "FromTpl1.xml");
+            File.Copy(Path.Combine(ShippedSet, "BloodCell", "English", Report), file);
+            int lines = Lines(file);
+            RunDesigner(() =>
+            {
+                using (var mf = new MakeTemplateForm())
+                {
+                    Assert.True(mf.OpenTemplate(file));
+                    mf.Show();
+                    DrawLine(mf, 600);
+                    Assert.True(mf.SaveTemplate());
+                    Assert.Equal(file, mf.DocName);
+                }
+            });
+            Assert.Equal(lines + 1, Lines(file));
+        }
+
+        [Fact]
+        public void Designer_ExportsTheWorkingCopyAndImportsItBackInPlace()
+        {
+            // The working copies, the set the server ships, in a folder of the test's own.
+            string work = Path.Combine(dir, "PrintTemplate");
+            foreach (string source in Directory.GetFiles(ShippedSet, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(work, source.Substring(ShippedSet.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(source, target);
+            }
+            string copy = Path.Combine(work, "BloodCell", "English", Report), package = Path.Combine(dir, "Blood.etpl"), text = Path.Combine(dir, "Notes.etpl");
+            File.WriteAllText(text, "not a package");
+            int lines = Lines(copy), shown = 0;
+            var messages = new List<string>();
+            RunDesigner(() =>
+            {
+                using (var main = new MainForm())
+                using (System.Windows.Forms.Timer answers = AnswerDialogs(new Queue<string>(new[] { package, package, text }), messages))
+                {
+                    typeof(MainForm).GetField("workingTemplateDir", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, work);
+                    var mf = new MakeTemplateForm { MdiParent = main };
+                    Assert.True(mf.OpenTemplate(copy));
+                    mf.Show();
+                    typeof(MainForm).GetField("curForm", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, mf);
+                    Action<string> click = handler => typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
+                    // Export saves the drawn line first and packs the working copy.
+                    DrawLine(mf, 600);
+                    click("toolStripMenuItemExportTemplate_Click");
+                    DrawLine(mf, 700);
+                    Assert.True(mf.SaveTemplate());
+                    // Import, confirmed, puts the package back over it and reloads the open window.
+                    click("toolStripMenuItemImportTemplate_Click");
+                    object drawn = Find(mf, "DrawArea").GetType().GetProperty("GraphicsList").GetValue(Find(mf, "DrawArea"));
+                    shown = ((IEnumerable)drawn.GetType().GetProperty("DrawList").GetValue(drawn)).OfType<DrawLine>().Count();
+                    // A file that is no package is refused.
+                    click("toolStripMenuItemImportTemplate_Click");
+                }
+            });
+            Assert.True(File.Exists(package), "no package written");
+            Assert.Equal(lines + 1, Lines(copy));
+            Assert.Equal(lines + 1, shown);
+            Assert.Equal(2, messages.Count);
+            Assert.Equal("IDS_NOTE_IMPORT_EXCEPTION", messages[1]);
         }
     }
 }

@@ -28,6 +28,11 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         private Dictionary<UnitSuitType, Dictionary<string, string>> allUnitSuit = new Dictionary<UnitSuitType, Dictionary<string, string>>();
 
+        /// <summary>
+        /// The currentParamUnits.
+        /// </summary>
+        private Dictionary<string, string> currentParamUnits;
+
         #region 属性
         /// <summary>
         /// Gets or sets the curUnitSuitType.
@@ -65,8 +70,11 @@ namespace Quavito.Hematology.CommonTypes
         [DataMember]
         public Dictionary<string, string> CurrentParamUnits
         {
-            // Calls the ParamService singleton on every read. No value is stored in this object.
-            get { return ParamService.Instance.GetCurrentAllParamsUnit(); }
+            // The units this object was received with; without them, the current units of the
+            // ParamService singleton where it runs (the server), and none where it does not (a
+            // client sending a unit suit of its own).
+            get { return this.currentParamUnits ?? (ParamService.Instance == null ? null : ParamService.Instance.GetCurrentAllParamsUnit()); }
+            set { this.currentParamUnits = value; }
         }
         #endregion
 

@@ -87,8 +87,8 @@ namespace Quavito.Hematology.Applications
                 CreateDefaultPrintParamOrder(bloodRoutineTypes, ItemType.Blood),
                 new List<string>(),
                 false);
-            reportSetInfo[PrintReportType.Blood] = new PrintReportSetInfo(
-                CreateDefaultPrintParamOrder(bloodRoutineTypes, ItemType.Blood),
+            reportSetInfo[PrintReportType.Body] = new PrintReportSetInfo(
+                CreateDefaultPrintParamOrder(bloodRoutineTypes, ItemType.BodyFluid),
                 new List<string>(),
                 false);
             // A1c defaults are the fixed list above and do not depend on instrument type.
@@ -120,7 +120,7 @@ namespace Quavito.Hematology.Applications
             {
                 bdOrder.Add(item.ValueNode);
             }
-            reportSetInfo[PrintReportType.Blood].ReportParams = bdOrder;
+            reportSetInfo[PrintReportType.Body].ReportParams = bdOrder;
 
             // Accepts "True"/"False" in any case, which is what bool.ToString writes. Anything
             // else fails the node.
@@ -169,9 +169,9 @@ namespace Quavito.Hematology.Applications
 
             store.Add(fieldmap[1], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             store[fieldmap[1]].ArrayDescribeNode = new ConfigNode(string.Empty);
-            if (this.reportSetInfo[PrintReportType.Blood] != null)
+            if (this.reportSetInfo[PrintReportType.Body] != null)
             {
-                foreach (var item in this.reportSetInfo[PrintReportType.Blood].ReportParams)
+                foreach (var item in this.reportSetInfo[PrintReportType.Body].ReportParams)
                 {
                     store[fieldmap[1]].ArrayNode.Add(new ConfigNode(item));
                 }
@@ -202,7 +202,7 @@ namespace Quavito.Hematology.Applications
 
         /// <summary>
         /// CBC defaults are fetched one cell series at a time, so the list is grouped in the order
-        /// WBC, RBC, PLT, RET, PCT. Other item types are fetched in a single call with
+        /// WBC, RBC, PLT, RET. Other item types are fetched in a single call with
         /// CellSeriesType.None. Only primary parameters are taken.
         /// </summary>
         private List<string> CreateDefaultPrintParamOrder(List<InstrumentType> types, ItemType itemType)
@@ -217,8 +217,7 @@ namespace Quavito.Hematology.Applications
                         CellSeriesType.WBC,
                         CellSeriesType.RBC,
                         CellSeriesType.PLT,
-                        CellSeriesType.RET,
-                        CellSeriesType.PLT
+                        CellSeriesType.RET
                     };
 
                     seriesList.ForEach(n =>
@@ -264,11 +263,11 @@ namespace Quavito.Hematology.Applications
                 throw new ArgumentNullException("researchInfo");
             }
             reportSetInfo[PrintReportType.Blood].ResearchParams = researchInfo.BlResearchParams;
-            reportSetInfo[PrintReportType.Blood].ResearchParams = researchInfo.BdResearchParams;
+            reportSetInfo[PrintReportType.Body].ResearchParams = researchInfo.BdResearchParams;
             reportSetInfo[PrintReportType.A1c].ResearchParams = researchInfo.A1cParams;
 
             reportSetInfo[PrintReportType.Blood].IsPrintResearchGraphic = researchInfo.IsPrintResearchGraphic;
-            reportSetInfo[PrintReportType.Blood].IsPrintResearchGraphic = researchInfo.IsPrintResearchGraphic;
+            reportSetInfo[PrintReportType.Body].IsPrintResearchGraphic = researchInfo.IsPrintResearchGraphic;
             reportSetInfo[PrintReportType.A1c].IsPrintResearchGraphic = false;
         }
 
@@ -281,7 +280,7 @@ namespace Quavito.Hematology.Applications
             return new ResearchParamAndGraphicsPrintSetInfo
                 {
                     BlResearchParams = reportSetInfo[PrintReportType.Blood].ResearchParams,
-                    BdResearchParams = reportSetInfo[PrintReportType.Blood].ResearchParams,
+                    BdResearchParams = reportSetInfo[PrintReportType.Body].ResearchParams,
                     A1cParams = reportSetInfo[PrintReportType.A1c].ResearchParams,
                     IsPrintResearchGraphic = reportSetInfo[PrintReportType.Blood].IsPrintResearchGraphic
                 };

@@ -243,12 +243,13 @@ namespace Quavito.Hematology.Tests
                     var samples = new SampleAppManagerDispatchServiceClient(binding, Address("SampleAppManagerDispatchService"));
                     var sent = Task.Run(() => samples.Comm(clientId, identifier, new[] { ReportType.BloodRoutine }, dto.Version, CommunicationContentType.All));
 
-                    // The LIS gets the result as HL7 and acknowledges it by its message control id.
+                    // The LIS gets the result as HL7, each value in its unit's digits, and acknowledges it by
+                    // its message control id.
                     string[] result = Receive(stream);
                     string[] msh = result[0].Split('|');
                     Assert.Equal("ORU^R01", msh[8]);
                     Assert.Contains(result, r => r.StartsWith("OBR|") && r.Contains("S-0816"));
-                    Assert.Contains(result, r => r.StartsWith("OBX|") && r.Contains(Code("Parameters", "WBC")) && r.Contains("|6.5|"));
+                    Assert.Contains(result, r => r.StartsWith("OBX|") && r.Contains(Code("Parameters", "WBC")) && r.Contains("|6.50|"));
                     Send(stream, "MSH|^~\\&|LIS||||" + DateTime.Now.ToString("yyyyMMddHHmmss") + "||ACK^R01|1|P|2.3.1||||||UNICODE", "MSA|AA|" + msh[9]);
                     Assert.True(sent.Wait(TimeSpan.FromSeconds(30)), "the sample service did not answer");
                     samples.Close();

@@ -42,13 +42,12 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
-        public void ShippedUnitTableAndTexts_LoadEmpty()
+        public void ShippedUnitTableAndTexts_Load()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             var units = new DataSet();
             units.ReadXml(Path.Combine(root, "Config", "UnitConvertInfo.xml"), XmlReadMode.ReadSchema);
             Assert.Equal(typeof(double), units.Tables["IndexTable"].Columns["MinDisPlay"].DataType);
-            Assert.Equal(0, units.Tables["IndexTable"].Rows.Count);
 
             var texts = ResourceManager.CreateFileBasedResourceManager("LabXpert", Path.Combine(root, "MultiLanguage"), null);
             Assert.Null(texts.GetString("IDS_LOGIN_LOGIN"));

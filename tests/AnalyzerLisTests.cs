@@ -154,9 +154,10 @@ namespace Quavito.Hematology.Tests
                 "PID|1||P-17||Lee^Ann||20221101|F",
                 "OBR|1||" + sampleId + "||||" + now + "||" + now,
                 "OBX|1|NM|" + Code("Parameters", "WBC") + "||6.5|10*9/L|4.0-10.0|N|||F",
-                "OBX|2|NM|" + Code("Parameters", "RBC") + "||4.20|10*12/L|3.50-5.50|N|||F" }
+                "OBX|2|NM|" + Code("Parameters", "RBC") + "||4.20|10*12/L|3.50-5.50|N|||F",
+                "OBX|3|NM|" + Code("Parameters", "PLT") + "||210|10*9/L|100-300|N|||F" }
                 .Concat(Enumerable.Range(0, attributes.Length / 2).Select(i =>
-                    "OBX|" + (i + 3) + "|IS|" + Code("Attributes", attributes[2 * i]) + "||" + attributes[2 * i + 1] + "||||||F")).ToArray());
+                    "OBX|" + (i + 4) + "|IS|" + Code("Attributes", attributes[2 * i]) + "||" + attributes[2 * i + 1] + "||||||F")).ToArray());
             string[] ack = Receive(analyzer);
             Assert.StartsWith("MSH|", ack[0]);
             Assert.StartsWith("MSA|AA|42", ack[1]);
@@ -192,7 +193,7 @@ namespace Quavito.Hematology.Tests
             }
 
             // The server keeps the sample with its test and parameters in Xpert.db.
-            Assert.Equal(new[] { "Rbc 4.2 10^12/L", "Wbc 6.5 10^9/L" }, Rows(
+            Assert.Equal(new[] { "Plt 210 10^9/L", "Rbc 4.2 10^12/L", "Wbc 6.5 10^9/L" }, Rows(
                 "SELECT p.Name || ' ' || p.Result || ' ' || p.Unit FROM ParamObject p JOIN Test t ON p.TestKey = t.Identifier " +
                 "WHERE t.SampleKey = @id ORDER BY p.Name", identifier));
             // Both are blood samples (1) in their analysis mode, CBC+DIFF (CD), whether the analyzer

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
@@ -11,6 +12,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using LabXpertDmuClient;
 using PrintPlatform.PrintFun;
 using Quavito.Hematology.CommonTypes;
@@ -173,10 +175,11 @@ namespace Quavito.Hematology.Tests
     public partial class AnalyzerLisTests
     {
         /// <summary>The lab client's own print path in a domain of its own, logged in to the server: the
-        /// sample it asks the server for, printed as its print command prints it.</summary>
+        /// sample it asks the server for, printed as its print command prints it, then previewed; gives the
+        /// result rows (name, result, unit) of the previewed pages.</summary>
         public sealed class LabClientPrint : MarshalByRefObject
         {
-            public void Print(string data, int port, string identifier)
+            public string[] Print(string data, int port, string identifier)
             {
                 // The client's data folder, with the server's template set as the client downloads it at start.
                 typeof(ApplicationEnvironment).GetField("userDataRootDir", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, data);
@@ -198,7 +201,29 @@ namespace Quavito.Hematology.Tests
                 var dto = ClientServiceOP.Instance.SampleManagerService.GetSampleModelDtoWithoutHistoryResult(identifier, default(ReportType), null);
                 foreach (var test in dto.GetCurrentPrintTests(new List<ReportType> { ReportType.BloodRoutine }))
                     SamplePrint.PrintUsingSampleModelDto(dto, test.ModelReportType, PrintContentType.Report);
+
+                // The same report previewed, as the print helper previews a report: the rows of its pages
+                // (name, result, unit), read while the preview shows them.
+                var rows = new List<string>();
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    PrintPreviewDialog dialog = Application.OpenForms.OfType<PrintPreviewDialog>().FirstOrDefault();
+                    if (dialog == null) return;
+                    timer.Stop();
+                    foreach (string page in Directory.GetFiles(PrintHelper.PrintTempPath, "*.xml"))
+                        rows.AddRange(XDocument.Load(page).Root.Elements("TextRect")
+                            .Where(t => ((string)t.Attribute("PrintID") ?? string.Empty).StartsWith("PRINTID_REPORT_ITEM_"))
+                            .GroupBy(t => ((string)t.Attribute("ScrPoint")).Split(',')[1])
+                            .Select(row => string.Join(" ", row.Select(t => (string)t.Attribute("Text"))).Trim())
+                            .Where(row => row.Length > 0));
+                    dialog.Close();
+                };
+                timer.Start();
+                PrintHelper.Print(new BloodSamplePrint(dto, ReportType.BloodRoutine), true);
+                timer.Dispose();
                 client.Leave();
+                return rows.ToArray();
             }
         }
 
@@ -220,14 +245,37 @@ namespace Quavito.Hematology.Tests
             {
                 listener.Stop();
             }
+            // A BC-60R Vet analyzer is set, and the sample is set in the database as one of that model,
+            // which the server reads at its next start.
+            var analyzers = new AnalyzerAppManagerDispatchServiceClient(binding, Address("AnalyzerAppManagerDispatchService"));
+            Assert.True(analyzers.SetAnalyzers(clientId, new[] { new AnalyzerInfo { Name = "BC-60R Vet", Channel = CommonTypes.AnalyzerChannelType.CommportChannel,
+                IVDs = new List<IVDInfo> { new IVDInfo { Name = "BC-60R Vet", IP = "127.0.0.1", SerialNo = "SN-60", InstrumentType = InstrumentType.BC60R_VET } } } }, true));
+            analyzers.Close();
+            // The server now holds print settings for the model, as after the print settings page's first entry.
+            var print = new PrintAppDispatcherClient(binding, Address("PrintAppDispatcherService"));
+            Assert.NotEmpty(print.GetPrintDetails(clientId, InstrumentType.BC60R_VET).BlReportParams);
+            print.Close();
+            ServerStartTests.StopServer(server, pid);
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(data, "Xpert.db")))
+            using (var command = new SQLiteCommand("UPDATE Test SET InstrumentType = @type WHERE SampleKey = @id", connection))
+            {
+                connection.Open();
+                command.Parameters.AddWithValue("@type", (int)InstrumentType.BC60R_VET);
+                command.Parameters.AddWithValue("@id", identifier);
+                Assert.Equal(1, command.ExecuteNonQuery());
+            }
+            StartServer();
             // The admin the test logged in leaves, so that the client logs in.
             var login = new UserLoginDispatchServiceClient(binding, Address("UserLoginDispatchService"));
             login.Logout(clientId);
             login.Close();
             DateTime start = DateTime.Now.AddSeconds(-1);
 
-            LabClientTests.InDomain<LabClientPrint>(client => client.Print(Path.Combine(dir, "client"), port, identifier));
+            string[] rows = null;
+            LabClientTests.InDomain<LabClientPrint>(client => rows = client.Print(Path.Combine(dir, "client"), port, identifier));
             PrintReportTests.TakePdfPage(start);
+            // Its rows with their values in the units the client reads from the server, each once.
+            Assert.Equal(new[] { "IDS_PARAMETER_WBC 6.50 10^9/L", "IDS_PARAMETER_RBC 4.20 10^12/L", "IDS_PARAMETER_PLT 210 10^9/L" }, rows);
         }
     }
 }

@@ -113,6 +113,23 @@ namespace Quavito.Hematology.Tests
             ParamService.Init(new CurrentParamUnitConfig(MRLanguageType.English));
         }
 
+        [Fact]
+        public void PrintSettings_SavedBloodAndBodyFluidOrders_ReadBackApart()
+        {
+            StartConfig(dir);
+            // A model's print settings as the print settings page saves them, read back as the server reads them at its start.
+            var config = new PrintParamConfig();
+            var node = new PrintParamNode { InstrumentType = InstrumentType.BC60R_VET.ToString(), Modify = true };
+            node.ReportSetInfo[PrintReportType.Blood].ReportParams = new List<string> { ParaNameWords.Wbc };
+            node.ReportSetInfo[PrintReportType.Body].ReportParams = new List<string> { ParaNameWords.WbcBf, ParaNameWords.RbcBf };
+            config.PrintParamNodes.Add(node);
+            Assert.True(config.UpdateConfig(false));
+
+            PrintParamNode read = new PrintParamConfig().PrintParamNodes.Single();
+            Assert.Equal(new[] { ParaNameWords.Wbc }, read.ReportSetInfo[PrintReportType.Blood].ReportParams);
+            Assert.Equal(new[] { ParaNameWords.WbcBf, ParaNameWords.RbcBf }, read.ReportSetInfo[PrintReportType.Body].ReportParams);
+        }
+
         private static void Execute(string path, string password, params string[] sql)
         {
             using (var conn = new SQLiteConnection("Data Source=" + path + ";Password=" + password))

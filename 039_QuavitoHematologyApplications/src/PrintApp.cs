@@ -62,7 +62,7 @@ namespace Quavito.Hematology.Applications
 					ParamUseType.RePort
 				}
 				select paramUseType).ToList<ParamUseType>(), list, (from cellSeries in new CellSeriesType[1]
-				select cellSeries).ToList<CellSeriesType>(), ItemType.Blood);
+				select cellSeries).ToList<CellSeriesType>(), ItemType.BodyFluid);
 				printReportSetInfo2.ReportParams = (from param in @params
 				select param).ToList<string>();
 				item.ReportSetInfo[PrintReportType.Body] = printReportSetInfo2;

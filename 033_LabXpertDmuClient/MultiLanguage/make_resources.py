@@ -6,11 +6,13 @@ LabXpertManage and Upgrade read too) and HostClient's MultiLanguage/HostClient.r
 Each set holds one entry for every "IDS_..." literal in the C# files its programs are built from
 (the library's and their own, as their project files list them), whose text is the id itself, as
 ResManager.GetStrOrId shows an id. Run it again after adding an id: python3 make_resources.py
+(it needs Mono's resgen, from mono-complete)
 """
 import glob
 import os
 import re
-import struct
+import subprocess
+import tempfile
 
 ROOT = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '..')
 LIBRARY = 'Library/Library.csproj'
@@ -40,34 +42,13 @@ def sources(project):
     return included - files('Remove')
 
 
-def text(s):
-    """A string as BinaryWriter writes it: its length in bytes, 7 bits a byte, then the bytes."""
-    n, out = len(s), bytearray()
-    while n >= 0x80:
-        out.append(n & 0x7F | 0x80)
-        n >>= 7
-    return bytes(out) + bytes([n]) + s
-
-
 def write(path, ids):
-    """A .resources file of string entries, laid out as System.Resources.ResourceWriter does."""
-    ids = sorted(ids)
-    kinds = text(b'System.Resources.ResourceReader, mscorlib, Version=4.0.0.0, Culture=neutral, '
-                 b'PublicKeyToken=b77a5c561934e089') + text(b'System.Resources.RuntimeResourceSet')
-    head = struct.pack('<III', 0xBEEFCACE, 1, len(kinds)) + kinds + struct.pack('<iii', 2, len(ids), 0)
-    head += bytes(b'PAD'[i % 3] for i in range(-len(head) % 8))
-    names, data, index = b'', b'', []
-    for name in ids:
-        h = 5381
-        for c in name:
-            h = ((h << 5) + h ^ ord(c)) & 0xFFFFFFFF
-        index.append((h - (1 << 32) if h >= 1 << 31 else h, len(names)))
-        names += text(name.encode('utf-16-le')) + struct.pack('<i', len(data))
-        data += b'\x01' + text(name.encode('utf-8'))
-    index.sort()
-    head += b''.join(struct.pack('<i', h) for h, _ in index) + b''.join(struct.pack('<i', p) for _, p in index)
-    with open(os.path.join(ROOT, path), 'wb') as f:
-        f.write(head + struct.pack('<i', len(head) + 4 + len(names)) + names + data)
+    """A .resources file of string entries, written by Mono's resgen from a name=value list."""
+    with tempfile.TemporaryDirectory() as folder:
+        listing = os.path.join(folder, 'texts.txt')
+        with open(listing, 'w', encoding='utf-8') as f:
+            f.writelines('%s=%s\n' % (i, i) for i in sorted(ids))
+        subprocess.run(['resgen', listing, os.path.join(ROOT, path)], check=True, stdout=subprocess.DEVNULL)
 
 
 def main():

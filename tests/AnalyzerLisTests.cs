@@ -144,8 +144,8 @@ namespace Quavito.Hematology.Tests
 
         /// <summary>The analyzer sends one sample's result (ORU^R01, processing id P): the sample id
         /// in OBR-3, the analysis time in OBR-9, the parameters in OBX under the codes of the shipped
-        /// LIS code table, after them the sample attributes given (code name, value). The server
-        /// acknowledges it; gives the stored sample's identifier.</summary>
+        /// LIS code table (PLT without a reference range), after them the sample attributes given
+        /// (code name, value). The server acknowledges it; gives the stored sample's identifier.</summary>
         private string SendResult(NetworkStream analyzer, string sampleId, params string[] attributes)
         {
             string now = DateTime.Now.ToString("yyyyMMddHHmmss");
@@ -155,7 +155,7 @@ namespace Quavito.Hematology.Tests
                 "OBR|1||" + sampleId + "||||" + now + "||" + now,
                 "OBX|1|NM|" + Code("Parameters", "WBC") + "||6.5|10*9/L|4.0-10.0|N|||F",
                 "OBX|2|NM|" + Code("Parameters", "RBC") + "||4.20|10*12/L|3.50-5.50|N|||F",
-                "OBX|3|NM|" + Code("Parameters", "PLT") + "||210|10*9/L|100-300|N|||F" }
+                "OBX|3|NM|" + Code("Parameters", "PLT") + "||210|10*9/L||N|||F" }
                 .Concat(Enumerable.Range(0, attributes.Length / 2).Select(i =>
                     "OBX|" + (i + 4) + "|IS|" + Code("Attributes", attributes[2 * i]) + "||" + attributes[2 * i + 1] + "||||||F")).ToArray());
             string[] ack = Receive(analyzer);

@@ -176,7 +176,7 @@ namespace Quavito.Hematology.Tests
     {
         /// <summary>The lab client's own print path in a domain of its own, logged in to the server: the
         /// sample it asks the server for, printed as its print command prints it, then previewed; gives the
-        /// result rows (name, result, unit) of the previewed pages.</summary>
+        /// result rows (name, result, unit, reference range) of the previewed pages.</summary>
         public sealed class LabClientPrint : MarshalByRefObject
         {
             public string[] Print(string data, int port, string identifier)
@@ -203,7 +203,7 @@ namespace Quavito.Hematology.Tests
                     SamplePrint.PrintUsingSampleModelDto(dto, test.ModelReportType, PrintContentType.Report);
 
                 // The same report previewed, as the print helper previews a report: the rows of its pages
-                // (name, result, unit), read while the preview shows them.
+                // (name, result, unit, reference range), read while the preview shows them.
                 var rows = new List<string>();
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
                 timer.Tick += (s, e) =>
@@ -213,7 +213,7 @@ namespace Quavito.Hematology.Tests
                     timer.Stop();
                     foreach (string page in Directory.GetFiles(PrintHelper.PrintTempPath, "*.xml"))
                         rows.AddRange(XDocument.Load(page).Root.Elements("TextRect")
-                            .Where(t => ((string)t.Attribute("PrintID") ?? string.Empty).StartsWith("PRINTID_REPORT_ITEM_"))
+                            .Where(t => ((string)t.Attribute("PrintID") ?? string.Empty).StartsWith("PRINTID_REPORT_"))
                             .GroupBy(t => ((string)t.Attribute("ScrPoint")).Split(',')[1])
                             .Select(row => string.Join(" ", row.Select(t => (string)t.Attribute("Text"))).Trim())
                             .Where(row => row.Length > 0));
@@ -274,8 +274,9 @@ namespace Quavito.Hematology.Tests
             string[] rows = null;
             LabClientTests.InDomain<LabClientPrint>(client => rows = client.Print(Path.Combine(dir, "client"), port, identifier));
             PrintReportTests.TakePdfPage(start);
-            // Its rows with their values in the units the client reads from the server, each once.
-            Assert.Equal(new[] { "IDS_PARAMETER_WBC 6.50 10^9/L", "IDS_PARAMETER_RBC 4.20 10^12/L", "IDS_PARAMETER_PLT 210 10^9/L" }, rows);
+            // Its rows with their values in the units the client reads from the server, each once, and their
+            // ranges (low-result-high-digits); PLT, sent without a range, leaves its bounds empty.
+            Assert.Equal(new[] { "IDS_PARAMETER_WBC 6.50 10^9/L 4.00-6.50-10.00-2", "IDS_PARAMETER_RBC 4.20 10^12/L 3.50-4.20-5.50-2", "IDS_PARAMETER_PLT 210 10^9/L -210--0" }, rows);
         }
     }
 }

@@ -11,18 +11,18 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// ä»¥åååºé¨åååç ´åæ°æ¥æ¶è½è¦ååçå¼
         /// </summary>
-        private readonly double paramLow = 0;
+        private double paramLow = 0;
 
         #region åææ§è½è®¾è®¡ä¸­éä¹¦å®ä¹çåæ°æ å¼
         /// <summary>
         /// åææ°æ®æ åï¼æ ææ°æ®
         /// </summary>
-        private readonly double invalidParamValue = -100000;
+        private double invalidParamValue = -100000;
 
         /// <summary>
         /// åææ°æ®æ åï¼ç©ºå
         /// </summary>
-        private readonly double emptyParamValue = -100001;
+        private double emptyParamValue = -100001;
 
         /// <summary>
         /// åææ°æ®æ åï¼ç©ºå
@@ -33,7 +33,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// åæ°å¼çççä½æ°ä½æ°
         /// </summary>
-        private readonly int parameterValueElipsionDigits = 5;
+        private int parameterValueElipsionDigits = 5;
 
         /// <summary>
         /// ä¸ºäºé²æ­¢æµ®ç¹æ°ç²¾åº¦è¯¯å·®é 
@@ -43,27 +43,27 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 比ä¹ä¸è¨èæ°å¼çä¼ç§æ³å¨ 5000 åè¶åºåºç°é®é¢
         /// </summary>
-        private readonly double paramHigh = 5000;
+        private double paramHigh = 5000;
 
         /// <summary>
         /// æ°å¼æ ¼å¼ååæ ¼å¼ï¼å°æ°ç¹ä¸ä½
         /// </summary>
-        private readonly string paramFormat = "F3";
+        private string paramFormat = "F3";
 
         /// <summary>
         /// åææ°æ®åæ ååæ ¼å¼ï¼æ ææ°æ®
         /// </summary>
-        private readonly string invalidParamValueText = "****";
+        private string invalidParamValueText = "****";
 
         /// <summary>
         /// é«ç°è¡æ¬åæ ¼å¼ï¼å¼¹æ§ç¦»å¢æº
         /// </summary>
-        private readonly string highLinearityParamValueText = "++++";
+        private string highLinearityParamValueText = "++++";
 
         /// <summary>
         /// ä½ç°è¡æ¬åæ ¼å¼ï¼å¼¹æ§ç¦»å¢æº
         /// </summary>
-        private readonly string lowLinearityParamValueText = "----";
+        private string lowLinearityParamValueText = "----";
 
         /// <summary>
         /// éåå è½½æ­é æ¹æ³ä¸ºç§æ 
@@ -79,10 +79,9 @@ namespace Quavito.Hematology.CommonTypes
             // The three sentinels (-100000, -100001, -100011) are all below zero, so
             // IsParamResultValidComputeValue rejects each of them.
             get { return invalidParamValue; }
-            // The empty setter lets DataContractSerializer accept the property, and incoming
-            // values are dropped. Deserializing runs no constructor or field initializer, so such
-            // a copy reads 0 here.
-            set { }
+            // Deserializing runs no constructor or field initializer, so a copy holds what the
+            // setter keeps.
+            set { invalidParamValue = value; }
         }
 
         /// <summary>
@@ -92,7 +91,7 @@ namespace Quavito.Hematology.CommonTypes
         public double EmptyParamValue
         {
             get { return emptyParamValue; }
-            set { }
+            set { emptyParamValue = value; }
         }
 
         /// <summary>
@@ -111,7 +110,7 @@ namespace Quavito.Hematology.CommonTypes
         public int ParameterValueElipsionDigits
         {
             get { return parameterValueElipsionDigits; }
-            set { }
+            set { parameterValueElipsionDigits = value; }
         }
 
         /// <summary>
@@ -130,7 +129,7 @@ namespace Quavito.Hematology.CommonTypes
         public double ParamHigh
         {
             get { return paramHigh; }
-            set { }
+            set { paramHigh = value; }
         }
 
         /// <summary>
@@ -140,7 +139,7 @@ namespace Quavito.Hematology.CommonTypes
         public double ParamLow
         {
             get { return paramLow; }
-            set { }
+            set { paramLow = value; }
         }
 
         /// <summary>
@@ -152,7 +151,7 @@ namespace Quavito.Hematology.CommonTypes
             // Means fixed-point with three decimals. For example, 12.3456 gives "12.346", using
             // the decimal separator of the culture passed in.
             get { return paramFormat; }
-            set { }
+            set { paramFormat = value; }
         }
 
         /// <summary>
@@ -162,7 +161,7 @@ namespace Quavito.Hematology.CommonTypes
         public string InvalidParamValueText
         {
             get { return invalidParamValueText; }
-            set { }
+            set { invalidParamValueText = value; }
         }
 
         /// <summary>
@@ -172,7 +171,7 @@ namespace Quavito.Hematology.CommonTypes
         public string LowLinearityParamValueText
         {
             get { return lowLinearityParamValueText; }
-            set { }
+            set { lowLinearityParamValueText = value; }
         }
 
         /// <summary>
@@ -182,7 +181,7 @@ namespace Quavito.Hematology.CommonTypes
         public string HighLinearityParamValueText
         {
             get { return highLinearityParamValueText; }
-            set { }
+            set { highLinearityParamValueText = value; }
         }
 
         /// <summary>

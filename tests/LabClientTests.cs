@@ -161,8 +161,9 @@ namespace Quavito.Hematology.Tests
             }
 
             /// <summary>The report explanation settings page in a shown window, entered as the settings screen
-            /// enters it: the models its list offers, and in rows the rows its table then shows.</summary>
-            public string[] EnterReportExplain(out int rows)
+            /// enters it and left untouched: the models its list offers, in rows the rows its table then shows, in
+            /// asked whether leaving asked to save (answered No), and in printed row 1's print box after leaving.</summary>
+            public string[] EnterReportExplain(out int rows, out bool asked, out object printed)
             {
                 using (var form = new Form())
                 {
@@ -171,7 +172,23 @@ namespace Quavito.Hematology.Tests
                     form.Show();
                     page.EnterModule();
                     Func<string, object> field = name => page.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
-                    rows = ((DataGridView)field("dgvReportExplain")).Rows.Count;
+                    var grid = (DataGridView)field("dgvReportExplain");
+                    rows = grid.Rows.Count;
+                    bool question = false;
+                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                    timer.Tick += (sender, e) =>
+                    {
+                        MRMessageBox box = Application.OpenForms.OfType<MRMessageBox>().FirstOrDefault();
+                        if (box == null) return;
+                        timer.Stop();
+                        question = true;
+                        box.DialogResult = DialogResult.No;
+                    };
+                    timer.Start();
+                    page.CanLeave();
+                    timer.Dispose();
+                    asked = question;
+                    printed = grid[0, 0].Value;
                     return ((ComboBox)field("cbxInstrumentType")).Items.Cast<object>()
                         .Select(item => item.GetType().GetProperty("InstrumentType").GetValue(item).ToString()).ToArray();
                 }
@@ -281,9 +298,12 @@ namespace Quavito.Hematology.Tests
                 Assert.Equal("Succeed", client.Login("Admin", "Admin"));
                 try
                 {
-                    // The server's default explanations: 28 alerts and one separator row.
-                    Assert.Equal(new[] { "BC60R_VET" }, client.EnterReportExplain(out int rows));
+                    // The server's default explanations: 28 alerts and one separator row, each alert printed.
+                    // Left untouched, the page asks nothing and row 1 keeps its print box.
+                    Assert.Equal(new[] { "BC60R_VET" }, client.EnterReportExplain(out int rows, out bool asked, out object printed));
                     Assert.Equal(29, rows);
+                    Assert.False(asked);
+                    Assert.Equal(true, printed);
                 }
                 finally { client.Leave(); }
             });

@@ -168,6 +168,9 @@ namespace LabXpertDmuClient
                     rowIndex += 1;
                 }
             }
+            // Mono opens row 1's print box editor inside the first Insert, while the box is still
+            // unchecked; cancelling it leaves no editor to write that back over the stored value.
+            this.dgvReportExplain.CancelEdit();
         }
 
         private void OnComboBoxInstrumentTypeSelectedChanged(object sender, EventArgs e)

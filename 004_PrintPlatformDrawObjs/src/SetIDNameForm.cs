@@ -380,8 +380,8 @@ namespace PrintPlatform.DrawObjs
 
             try
             {
-                this.Close();
                 sure = true;
+                this.Close();
             }
             catch (Exception exp)
             {

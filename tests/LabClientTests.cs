@@ -174,20 +174,7 @@ namespace Quavito.Hematology.Tests
                     Func<string, object> field = name => page.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
                     var grid = (DataGridView)field("dgvReportExplain");
                     rows = grid.Rows.Count;
-                    bool question = false;
-                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                    timer.Tick += (sender, e) =>
-                    {
-                        MRMessageBox box = Application.OpenForms.OfType<MRMessageBox>().FirstOrDefault();
-                        if (box == null) return;
-                        timer.Stop();
-                        question = true;
-                        box.DialogResult = DialogResult.No;
-                    };
-                    timer.Start();
-                    page.CanLeave();
-                    timer.Dispose();
-                    asked = question;
+                    LeavePage(page, DialogResult.No, out asked);
                     printed = grid[0, 0].Value;
                     return ((ComboBox)field("cbxInstrumentType")).Items.Cast<object>()
                         .Select(item => item.GetType().GetProperty("InstrumentType").GetValue(item).ToString()).ToArray();
@@ -220,18 +207,7 @@ namespace Quavito.Hematology.Tests
                     keys.GetType().GetMethod("SetData").Invoke(keys, new object[] { texts, texts });
                     ((RadioButton)find(page, "rdoFuncKey")).Checked = true;
                     ((CheckBox)find(page, "chkEnableErrorAlarm")).Checked = true;
-                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                    timer.Tick += (sender, e) =>
-                    {
-                        MRMessageBox box = Application.OpenForms.OfType<MRMessageBox>().FirstOrDefault();
-                        if (box == null) return;
-                        timer.Stop();
-                        box.DialogResult = DialogResult.Yes;
-                    };
-                    timer.Start();
-                    bool left = page.CanLeave();
-                    timer.Dispose();
-                    if (!left) throw new InvalidOperationException("the page could not be left");
+                    if (!LeavePage(page, DialogResult.Yes, out _)) throw new InvalidOperationException("the page could not be left");
 
                     var again = (ModulePanel)Activator.CreateInstance(Client.GetType("LabXpertDmuClient.MicroCheckSetup"));
                     form.Controls.Add(again);
@@ -240,6 +216,27 @@ namespace Quavito.Hematology.Tests
                         .Concat((Dictionary<string, string>)keys.GetType().GetProperty("FuncData").GetValue(keys)).ToDictionary(p => p.Key, p => p.Value);
                     return new[] { before, stored(ClientServiceOP.Instance.ServerConfigService.GetWbcCounterConfig()), shown };
                 }
+            }
+
+            /// <summary>Leaves the page as the settings screen leaves it, answering its save question, if it asks
+            /// one, with answer; gives whether the page let the user leave, and in asked whether it asked.</summary>
+            private static bool LeavePage(ModulePanel page, DialogResult answer, out bool asked)
+            {
+                bool question = false;
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (sender, e) =>
+                {
+                    MRMessageBox box = Application.OpenForms.OfType<MRMessageBox>().FirstOrDefault();
+                    if (box == null) return;
+                    timer.Stop();
+                    question = true;
+                    box.DialogResult = answer;
+                };
+                timer.Start();
+                bool left = page.CanLeave();
+                timer.Dispose();
+                asked = question;
+                return left;
             }
 
             public void Leave()

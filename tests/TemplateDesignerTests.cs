@@ -100,6 +100,9 @@ namespace Quavito.Hematology.Tests
         /// the next path, a message box its first button, and the message shown is kept.</summary>
         private static System.Windows.Forms.Timer AnswerDialogs(Queue<string> paths, List<string> messages)
         {
+            // Mono's file dialogs open in the folder they showed last (~/.mono/mwf_config), else in
+            // ~/Desktop; one that is gone refuses every path with a message box that nothing answers.
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetTempPath() });
             var answered = new HashSet<Form>();
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>

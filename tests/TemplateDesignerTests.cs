@@ -199,6 +199,8 @@ namespace Quavito.Hematology.Tests
             TplHeadInfo head = TemplateReader.ReadTemplateInfo(file);
             Assert.Equal(PaperType.A5, head.PaperType);
             Assert.Equal(MakeTemplateForm.GetSizeByPaperType(PaperType.A5), head.PaperSize);
+            // Step 1 opens on the print type list's second entry, paginal.
+            Assert.Equal(PrintType.Paginal, head.PrintType);
         }
 
         [Fact]

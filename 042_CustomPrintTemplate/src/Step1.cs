@@ -79,7 +79,7 @@ namespace CustomPrintTemplate
             }
             else
             {
-                tplHeadInfo.PrintType = PrintType.Serial;
+                tplHeadInfo.PrintType = PrintType.Paginal;
             }
 
             if (this.comboBoxDirection.Text == ResourceManager.GetString("IDS_PRINT_VERTICAL"))

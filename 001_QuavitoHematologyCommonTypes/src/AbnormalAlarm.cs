@@ -189,11 +189,11 @@ namespace Quavito.Hematology.CommonTypes
             IList<AbnormalAlert> alerts=AbnormalAlertHelper.GetAlerts(group);
 
             BitArray srcBits = new BitArray(src);
-            BitArray destBits = new BitArray(srcBits.Length);
+            BitArray destBits = new BitArray(AlertByteSize * 8);
             foreach(AbnormalAlert alert in alerts)
             {
                 // Alerts whose bit lies past the end of src stay cleared instead of throwing.
-                if(srcBits.Length > (int)alert)
+                if(srcBits.Length > (int)alert && destBits.Length > (int)alert)
                 {
                     destBits.Set((int)alert, srcBits[(int)alert]);
                 }
@@ -474,7 +474,16 @@ namespace Quavito.Hematology.CommonTypes
 
             // Compares the arrays byte for byte, so a 16-byte alarm and a 20-byte alarm with the
             // same bits set are not equal.
-            return this.alarms.SequenceEqual(other.alarms) && this.qflags.SequenceEqual(other.qflags);
+            return BytesEqual(this.alarms, other.alarms) && BytesEqual(this.qflags, other.qflags);
+        }
+
+        private static bool BytesEqual(byte[] first, byte[] second)
+        {
+            if (first == null || second == null)
+            {
+                return first == second;
+            }
+            return first.SequenceEqual(second);
         }
 
         #endregion
@@ -488,7 +497,15 @@ namespace Quavito.Hematology.CommonTypes
 
         public override int GetHashCode()
         {
-            return this.alarms.GetHashCode();
+            int hash = 17;
+            if (this.alarms != null)
+            {
+                foreach (byte value in this.alarms)
+                {
+                    hash = unchecked(hash * 31 + value);
+                }
+            }
+            return hash;
         }
         #endregion
     }

@@ -108,7 +108,11 @@ namespace Quavito.Hematology.CommonTypes
         /// <returns>Hash code</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                return ((this.Identifier == null ? 0 : this.Identifier.GetHashCode()) * 397)
+                    ^ (this.Name == null ? 0 : this.Name.GetHashCode());
+            }
         }
 
         #endregion

@@ -1551,7 +1551,7 @@ namespace Quavito.Hematology.CommonTypes
                     {
                         object paramValue = ConvertParamValue(paramText);
 
-                        var param = new ParamObject(desc.Name, desc.Name, paramValue, paramValue, paramValue, unit, ParamFlag.None, ParamFlag.None, ParamFlag.None, epv, epv, string.Empty, ParamObjectStatus.None);
+                        var param = new ParamObject(desc.ParamName, desc.Name, paramValue, paramValue, paramValue, unit, ParamFlag.None, ParamFlag.None, ParamFlag.None, epv, epv, string.Empty, ParamObjectStatus.None);
 
                         parameters.Add(param);
                     }

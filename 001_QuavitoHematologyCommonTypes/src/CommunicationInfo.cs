@@ -275,7 +275,7 @@ namespace Quavito.Hematology.CommonTypes
             this.histGraph = src.histGraph;
             this.scatterGraph = src.scatterGraph;
             this.isPrintbitimgTrans = src.isPrintbitimgTrans;
-            this.qualityCodes = src.qualityCodes;
+            this.qualityCodes = src.qualityCodes == null ? null : new List<string>(src.qualityCodes);
             this.lisIsTwoWay = src.lisIsTwoWay;
             this.lJAsSample = src.lJAsSample;
             this.reviewedPostfix = src.reviewedPostfix;
@@ -289,8 +289,9 @@ namespace Quavito.Hematology.CommonTypes
             this.enableLisOrder = src.enableLisOrder;
             this.queryInvalid = src.queryInvalid;
             // The order serial rules are cloned one by one, so the copy's rule list and its
-            // elements are separate objects from the source's. The other fields above are assigned
-            // as they stand. A null rule list on the source makes Select throw
+            // elements are separate objects from the source's. The quality codes are copied into a
+            // new list, and the other fields above are assigned as they stand. A null rule list on
+            // the source makes Select throw
             // ArgumentNullException.
             this.orderSerialNoSpecification = src.orderSerialNoSpecification.Select((s) => (LisOrderSerialNoPartSpecification)s.Clone()).ToList();
         }

@@ -158,7 +158,7 @@ namespace Quavito.Hematology.CommonTypes
         public ConsistencyInControlParamRangeSection FindParamRangeSection(double value, string valueUnit, int digital)
         {
             // An empty list yields null, meaning no section applies.
-            if (paramRangeSections.Count <= 0)
+            if (paramRangeSections == null || paramRangeSections.Count <= 0)
             {
                 return null;
             }

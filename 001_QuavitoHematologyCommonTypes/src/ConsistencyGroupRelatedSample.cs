@@ -123,7 +123,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             // Only the identifier feeds the hash, and Equals also compares it, so equal instances
             // share a hash. Keep any new hash input among the fields compared in Equals.
-            return SampleIdentifier.GetHashCode();
+            return SampleIdentifier == null ? 0 : SampleIdentifier.GetHashCode();
         }
 
         /// <summary>

@@ -180,6 +180,7 @@ namespace Quavito.Hematology.CommonTypes
             {
                 ConfigFileType = this.ConfigFileType,
                 CurUnitSuitCfg = this.CurUnitSuitCfg,
+                CurUnitSuitTemplateCfg = this.CurUnitSuitTemplateCfg,
                 CustomParamUnits = this.CustomParamUnits.ToDictionary(c => c.Key, c => c.Value.ToDictionary(v => v.Key, v => v.Value)),
                 FileName = this.FileName,
                 TemplateName = this.TemplateName

@@ -118,7 +118,15 @@ namespace Quavito.Hematology.CommonTypes
         /// <returns>A 32-bit signed integer that is the hash code for this instance.</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = (hash * 23) + this.analyseTime.GetHashCode();
+                hash = (hash * 23) + (this.innerID != null ? this.innerID.GetHashCode() : 0);
+                hash = (hash * 23) + (this.instrumentSerialNo != null ? this.instrumentSerialNo.GetHashCode() : 0);
+                hash = (hash * 23) + (this.sampleID != null ? this.sampleID.GetHashCode() : 0);
+                return hash;
+            }
         }
 
         /// <summary>

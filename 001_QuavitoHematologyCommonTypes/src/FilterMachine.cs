@@ -102,8 +102,9 @@ namespace Quavito.Hematology.CommonTypes
                 return false;
             }
 
-            // Only the filter lists are compared. AnalyzerIdentifier takes no part in equality.
-            return CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.FilterIVD, other.FilterIVD);
+            // The analyzer identifiers and the filter lists are compared.
+            return string.Equals(this.AnalyzerIdentifier, other.AnalyzerIdentifier)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.FilterIVD, other.FilterIVD);
         }
 
         /// <summary>
@@ -127,7 +128,7 @@ namespace Quavito.Hematology.CommonTypes
                 return this.AnalyzerIdentifier.GetHashCode();
             }
 
-            return base.GetHashCode();
+            return 0;
         }
 
         /// <summary>

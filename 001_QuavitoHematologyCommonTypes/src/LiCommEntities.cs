@@ -193,9 +193,9 @@ namespace Quavito.Hematology.CommonTypes
             this.tester = srcInfo.tester;
             this.isTestDateActiveEdited = srcInfo.isTestDateActiveEdited;
             this.isTestTimeActiveEdited = srcInfo.isTestTimeActiveEdited;
-            // The parameter collection is assigned, not cloned, so the copy holds the same
-            // Parameters instance as the source.
-            this.testParameters = srcInfo.testParameters;
+            // The parameter collection is cloned, so the copy holds its own Parameters
+            // instance, separate from the source.
+            this.testParameters = (Parameters)srcInfo.testParameters.Clone();
         }
 
         /// <summary>

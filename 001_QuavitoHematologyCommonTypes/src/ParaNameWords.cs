@@ -1188,12 +1188,12 @@ namespace Quavito.Hematology.CommonTypes
             get { return ParaNameWords.correctingCrpParameters; }
         }
         /// <summary>
-        /// These are literals equal to the values of Hct, Pct and Wbc. Changing one of those
+        /// These are literals equal to the values of Hct, Plt and Wbc. Changing one of those
         /// constant values would not update this list.
         /// </summary>
         static List<string> correctingCrpParameters = new List<string>
         {
-            "Hct","Pct","Wbc"
+            "Hct","Plt","Wbc"
         };
 
         /// <summary>

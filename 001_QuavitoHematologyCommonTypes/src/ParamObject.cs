@@ -341,7 +341,8 @@ namespace Quavito.Hematology.CommonTypes
                 return string.Empty;
             }
 
-            // The fields are, in order: measured value, low limit, high limit, unit. Low and High
+            // The fields are, in order: measured value, low limit, high limit, unit, flag, absolute
+            // flag, status, comment. Low and High
             // are boxed doubles here, so they take the same digit count as the value, and a limit
             // holding the empty marker exports as an empty field.
             string ret = MergeString(new List<string> 
@@ -350,6 +351,10 @@ namespace Quavito.Hematology.CommonTypes
                                         FormatParamValue(info, data.Low),               //低
                                         FormatParamValue(info, data.High),              //高
                                         data.Unit,                                      //单位
+                                        ((int)data.Flag).ToString(CultureInfo.InvariantCulture),
+                                        ((int)data.OrgFlag).ToString(CultureInfo.InvariantCulture),
+                                        ((int)data.Status).ToString(CultureInfo.InvariantCulture),
+                                        data.Comment,
                                     });
             return ret;
         }
@@ -382,7 +387,7 @@ namespace Quavito.Hematology.CommonTypes
                 object objOrgResult = null;
                 // A measured value that is not a number is kept as its text instead of being
                 // dropped.
-                if (double.TryParse(lst[0], NumberStyles.Any, CultureInfo.CurrentCulture.NumberFormat, out orgresult))
+                if (double.TryParse(lst[0], NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat, out orgresult))
                 {
                     objOrgResult = orgresult;
                 }
@@ -394,13 +399,13 @@ namespace Quavito.Hematology.CommonTypes
                 // A blank or unparsable limit becomes the empty-value marker, which is the value
                 // that formats back to an empty field.
                 double low = ParamConstValues.Instance.EmptyParamValue;
-                if (double.TryParse(lst[1], NumberStyles.Any, CultureInfo.CurrentCulture.NumberFormat, out orgresult))
+                if (double.TryParse(lst[1], NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat, out orgresult))
                 {
                     low = orgresult;
                 }
 
                 double high = ParamConstValues.Instance.EmptyParamValue;
-                if (double.TryParse(lst[2], NumberStyles.Any, CultureInfo.CurrentCulture.NumberFormat, out orgresult))
+                if (double.TryParse(lst[2], NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat, out orgresult))
                 {
                     high = orgresult;
                 }
@@ -431,9 +436,8 @@ namespace Quavito.Hematology.CommonTypes
                 string comment = lst[7];
                 double dvalue = 0.0;
                 object objValue;
-                // Parsed with the current culture, so the decimal separator expected in the text
-                // follows the machine's locale.
-                if (double.TryParse(value, NumberStyles.Any, CultureInfo.CurrentCulture.NumberFormat, out dvalue))
+                // Parsed with the invariant culture, the culture FormatParamValue writes with.
+                if (double.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat, out dvalue))
                 {
                     objValue = dvalue;
                 }

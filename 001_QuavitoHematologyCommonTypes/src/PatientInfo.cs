@@ -295,7 +295,7 @@ namespace Quavito.Hematology.CommonTypes
         public override int GetHashCode()
         {
             // PatientName takes part in Equals, so equal records share this hash.
-            return PatientName.GetHashCode();
+            return null == PatientName ? 0 : PatientName.GetHashCode();
         }
 
         /// <summary>

@@ -24,10 +24,10 @@ namespace Quavito.Hematology.CommonTypes
         private PrintTemplateParam bloodPrintTemplateParam = PrintReportTypeHelper.InitBloodPrintTemplateInfo();
         private PrintTemplateParam bodyPrintTemplateParam = PrintReportTypeHelper.InitBodyPrintTemplateInfo();
         /// <summary>
-        /// This field has no initializer. Only the constructors or ResearchPrintSetInfo give it a
-        /// value, and the private helpers below read it directly.
+        /// The initializer gives a default. The constructors or ResearchPrintSetInfo replace it,
+        /// and the private helpers below read it directly.
         /// </summary>
-        private ResearchParamAndGraphicsPrintSetInfo researchSetInfo;
+        private ResearchParamAndGraphicsPrintSetInfo researchSetInfo = new ResearchParamAndGraphicsPrintSetInfo();
 
         private PrintParamFlagsSpecification paramFlagsSpecification;
         /// <summary>

@@ -61,8 +61,8 @@ namespace Quavito.Hematology.CommonTypes
         /// </remarks>
         public QCChannelInfo(QCChannelInfo src)
         {
-            // The copy is deep. Every collection on src must be non-null, and so must every
-            // element and dictionary value, since each one is cloned.
+            // The copy is deep. A null collection on src stays null in the copy, but every
+            // element and dictionary value must be non-null, since each one is cloned.
             if (src == null)
             {
                 throw new ArgumentNullException("src");
@@ -70,17 +70,17 @@ namespace Quavito.Hematology.CommonTypes
 
             this.type = src.type;
             this.state = src.state;
-            this.testPoints = src.testPoints.Select(p => (QCPointInfo)p.Clone()).ToList();
+            this.testPoints = src.testPoints == null ? null : src.testPoints.Select(p => (QCPointInfo)p.Clone()).ToList();
             // ToDictionary builds with the default string comparer. A source dictionary created
             // with another comparer, such as a case-insensitive one, loses that comparer in the
             // copy.
-            this.paramRangeInfo = src.paramRangeInfo.ToDictionary(p => p.Key, p => (QCParamVariableRange)p.Value.Clone());
-            this.paramOutOfControlConclusion = src.paramOutOfControlConclusion.Select(p => (QCParamOutOfControlConclusion)p.Clone()).ToList();
-            this.paramLostRuleCode = src.paramLostRuleCode.Select(p => (QCParamLostRuleCode)p.Clone()).ToList();
-            this.statisticsParamRangeInfo = src.statisticsParamRangeInfo.ToDictionary(p => p.Key, p => (QCParamVariableRange)p.Value.Clone());
+            this.paramRangeInfo = src.paramRangeInfo == null ? null : src.paramRangeInfo.ToDictionary(p => p.Key, p => (QCParamVariableRange)p.Value.Clone());
+            this.paramOutOfControlConclusion = src.paramOutOfControlConclusion == null ? null : src.paramOutOfControlConclusion.Select(p => (QCParamOutOfControlConclusion)p.Clone()).ToList();
+            this.paramLostRuleCode = src.paramLostRuleCode == null ? null : src.paramLostRuleCode.Select(p => (QCParamLostRuleCode)p.Clone()).ToList();
+            this.statisticsParamRangeInfo = src.statisticsParamRangeInfo == null ? null : src.statisticsParamRangeInfo.ToDictionary(p => p.Key, p => (QCParamVariableRange)p.Value.Clone());
             // The bool values are copied as they are, because only the dictionary itself needs to
             // be new.
-            this.paramControlState = src.paramControlState.ToDictionary(p => p.Key, p => p.Value);
+            this.paramControlState = src.paramControlState == null ? null : src.paramControlState.ToDictionary(p => p.Key, p => p.Value);
         }
         #endregion
 

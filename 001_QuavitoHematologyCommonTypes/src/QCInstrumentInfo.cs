@@ -111,7 +111,8 @@ namespace Quavito.Hematology.CommonTypes
             }
 
             // Ordinal, case-sensitive comparison of serial numbers.
-            return serialNo == other.serialNo
+            return GetType() == other.GetType()
+                && serialNo == other.serialNo
                 && qcChannelType == other.qcChannelType;
         }
 

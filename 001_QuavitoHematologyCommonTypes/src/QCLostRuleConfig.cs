@@ -177,14 +177,34 @@ namespace Quavito.Hematology.CommonTypes
                 return false;
             }
 
-            return lostrules.Equals(other.lostrules);
+            if (lostrules.Count != other.lostrules.Count)
+            {
+                return false;
+            }
+
+            foreach (KeyValuePair<QCLostRuleType, Boolean> rule in lostrules)
+            {
+                Boolean otherValue;
+                if (!other.lostrules.TryGetValue(rule.Key, out otherValue) || otherValue != rule.Value)
+                {
+                    return false;
+                }
+            }
+
+            return true;
         }
 
         #endregion
 
         public override int GetHashCode()
         {
-            return lostrules.GetHashCode();
+            int hash = 0;
+            foreach (KeyValuePair<QCLostRuleType, Boolean> rule in lostrules)
+            {
+                hash ^= rule.Key.GetHashCode() * 31 + rule.Value.GetHashCode();
+            }
+
+            return hash;
         }
 
         public override bool Equals(object obj)

@@ -56,12 +56,11 @@ namespace Quavito.Hematology.CommonTypes
             this.identifier = src.identifier;
             this.fielNo = src.fielNo;
             this.channelType = src.channelType;
-            // Display is copied by reference, so the copy and the source share one
-            // QCMonthDisplayInfo, and setting BeginTime through either changes both. Range and
-            // PointSelectCondition are assigned the same way.
-            this.display = src.display;
+            // Display and Range are cloned, so the copy and the source do not share these
+            // instances.
+            this.display = src.display == null ? null : (QCMonthDisplayInfo)src.display.Clone();
             this.pointSelectCondition = src.pointSelectCondition;
-            this.range = src.range;
+            this.range = src.range == null ? null : (QCParamVariableRange)src.range.Clone();
             this.level = src.level;
         }
 
@@ -214,8 +213,8 @@ namespace Quavito.Hematology.CommonTypes
         /// <returns>克隆对象</returns>
         public object Clone()
         {
-            // Clone goes through the copy constructor, so its Display is the same instance as the
-            // source's.
+            // Clone goes through the copy constructor, so its Display is a separate instance from
+            // the source's.
             return new QCMonthlyGraphiclParamRangeInfo(this);
         }
 

@@ -220,7 +220,7 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         public override int GetHashCode()
         {
-            return this.operater.GetHashCode();
+            return this.operater == null ? 0 : this.operater.GetHashCode();
         }
         #endregion
     }

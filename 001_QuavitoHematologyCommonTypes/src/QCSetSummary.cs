@@ -179,9 +179,9 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         public override int GetHashCode()
         {
-            // The hash depends on Identifier alone, which Equals also compares. Identifier must be
-            // set before hashing.
-            return this.Identifier.GetHashCode();
+            // The hash depends on Identifier alone, which Equals also compares. An unset
+            // Identifier hashes as zero.
+            return null == this.Identifier ? 0 : this.Identifier.GetHashCode();
         }
 
         /// <summary>

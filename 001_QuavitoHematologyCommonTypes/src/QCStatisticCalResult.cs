@@ -126,8 +126,8 @@ namespace Quavito.Hematology.CommonTypes
         /// </summary>
         public override int GetHashCode()
         {
-            // The hash comes from the range, and so from its name. A null range cannot be hashed.
-            return this.range.GetHashCode();
+            // The hash comes from the range, and so from its name. A null range hashes to zero.
+            return object.ReferenceEquals(this.range, null) ? 0 : this.range.GetHashCode();
         }
 
         /// <summary>

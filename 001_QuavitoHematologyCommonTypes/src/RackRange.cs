@@ -175,7 +175,7 @@ namespace Quavito.Hematology.CommonTypes
                 return this.StartRange.GetHashCode();
             }
 
-            return base.GetHashCode();
+            return this.EndRange.GetHashCode();
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics.Contracts;
 using System.Globalization;
+using System.Linq;
 using System.Runtime.Serialization;
 
 using Quavito.Hematology.Utility;
@@ -90,11 +91,13 @@ namespace Quavito.Hematology.CommonTypes
 
         public bool Equals(ReagentRetrospectQueryCondition other)
         {
-            // The type arrays are compared by reference. Two conditions holding the same types in
-            // separate arrays are unequal, while a clone is equal because it shares the array.
+            // The type arrays are compared element by element, so separate arrays holding the
+            // same types in the same order are equal.
             return !object.ReferenceEquals(other, null) &&
                 this.lotNo == other.lotNo
-                && this.regType == other.regType;
+                && (object.ReferenceEquals(this.regType, other.regType)
+                    || (this.regType != null && other.regType != null
+                        && this.regType.SequenceEqual(other.regType)));
         }
 
         #endregion

@@ -17,7 +17,7 @@ namespace Quavito.Hematology.CommonTypes
         IEquatable<ReportSpecification>
     {      
         private bool isReportLatestResult;   
-        private readonly string templateName = "ReportSpecification";
+        private const string templateName = "ReportSpecification";
 
         public ReportSpecification()
         {

@@ -109,7 +109,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             get
             {
-                return new List<string>(this.a1cParams);
+                return (this.a1cParams == null) ? new List<string>() : new List<string>(this.a1cParams);
             }
             set
             {

@@ -780,7 +780,8 @@ namespace Quavito.Hematology.CommonTypes
         {
             if ((type1 == ExpressionElementType.Number && type2 == ExpressionElementType.Number)
                 || (type1 == ExpressionElementType.PatientAge && type2 == ExpressionElementType.PatientAge)
-                || (type1 == ExpressionElementType.SampleId && type2 == ExpressionElementType.SampleId))
+                || (type1 == ExpressionElementType.SampleId && type2 == ExpressionElementType.SampleId)
+                || (type1 == ExpressionElementType.ParamObject && type2 == ExpressionElementType.Number))
             {
                 return ExpressionElementType.Bool;
             }

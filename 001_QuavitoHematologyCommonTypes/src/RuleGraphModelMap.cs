@@ -57,7 +57,9 @@ namespace Quavito.Hematology.CommonTypes
                 r => r.Key,
                 r => (RuleModelBase)r.Value.Clone());
             // Delegate.Clone gives a shallow copy that calls the same method on the same target.
-            ruleGraphModelMapFunc = (Func<RuleRouteGraph, RuleGraphModelMap>)src.ruleGraphModelMapFunc.Clone();
+            ruleGraphModelMapFunc = src.ruleGraphModelMapFunc == null
+                ? null
+                : (Func<RuleRouteGraph, RuleGraphModelMap>)src.ruleGraphModelMapFunc.Clone();
             // Copying the flag means a copy of a map that was already updated will never call its
             // delegate.
             isRuleGraphModelMapCreated = src.isRuleGraphModelMapCreated;
@@ -141,7 +143,7 @@ namespace Quavito.Hematology.CommonTypes
 
         public override int GetHashCode()
         {
-            return RuleModelCollections.GetHashCode();
+            return RuleModelCollections.Count ^ isRuleGraphModelMapCreated.GetHashCode();
         }
 
         #region 私有 函数

@@ -65,6 +65,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 获取或设置规则模型ID
         /// </summary>
+        [DataMember]
         public string RuleModelID
         {
             get { return this.ruleModelID; }
@@ -74,6 +75,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 获取或设置关联节点ID
         /// </summary>
+        [DataMember]
         public string RelatedNodeID
         {
             get { return this.relatedNodeID; }
@@ -83,6 +85,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 获取或设置关联配置组
         /// </summary>
+        [DataMember]
         public string RelateCfgGroup
         {
             get { return this.relateCfgGroup; }

@@ -18,9 +18,9 @@ namespace Quavito.Hematology.CommonTypes
         /// <param name="id">规则 Id。</param>
         public RuleStatResult(String id)
         {
-            // No property carries [DataMember] under a [DataContract] type, so
-            // DataContractSerializer writes none of them, and a received instance holds only
-            // defaults.
+            // Every property carries [DataMember] under the [DataContract] type, so
+            // DataContractSerializer writes all of them, and a received instance holds the
+            // sent values.
             RuleId = id;
         }
 
@@ -31,16 +31,19 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 规则Id。
         /// </summary>
+        [DataMember]
         public String RuleId { get; private set; }
 
         /// <summary>
         /// 运行结果。
         /// </summary>
+        [DataMember]
         public RunResult Result { get; set; }
 
         /// <summary>
         /// 运行结果相同的数量。
         /// </summary>
+        [DataMember]
         public long Count { get; set; }
 
         #endregion

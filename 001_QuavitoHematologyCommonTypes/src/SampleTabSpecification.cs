@@ -332,7 +332,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             // Only the name feeds the hash. This stays consistent with Equals, because equal
             // specifications always share a name.
-            return this.SampleTabName.GetHashCode();
+            return this.SampleTabName == null ? 0 : this.SampleTabName.GetHashCode();
         }
 
         /// <summary>

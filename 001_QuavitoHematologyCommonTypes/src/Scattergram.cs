@@ -404,7 +404,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             if (this.dimensions != null)
             {
-                return this.dimensions.GetHashCode();
+                return this.dimensions.Count ^ ((this.left << 24) | (this.right << 16) | (this.top << 8) | this.bottom);
             }
 
             return GuidCreator.NewGuid().GetHashCode();

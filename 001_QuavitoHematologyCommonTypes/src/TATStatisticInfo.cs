@@ -18,11 +18,13 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 数量
         /// </summary>
+        [DataMember]
         public Int32 Count { get; set; }
 
         /// <summary>
         /// 区域内测试时间的总和，以秒为单位
         /// </summary>
+        [DataMember]
         public Double UseTime { get; set; }
 
         /// <summary>

@@ -11,16 +11,19 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// 无选择
         /// </summary>
+        [EnumMember]
         NoSelect = 0,
 
         /// <summary>
         /// 系统选择
         /// </summary>
+        [EnumMember]
         SystemSelected,
 
         /// <summary>
         /// 人工选择
         /// </summary>
+        [EnumMember]
         ManualSelected
     }
 }

@@ -111,6 +111,7 @@ namespace Quavito.Hematology.CommonTypes
 		/// <summary>
 		/// 百分比范围上限
 		/// </summary>
+		[DataMember]
 		public double? PercentageHighLimit
 		{
 			get { return this.percentageHighLimit; }
@@ -120,6 +121,7 @@ namespace Quavito.Hematology.CommonTypes
 		/// <summary>
 		/// 百分比范围下限
 		/// </summary>
+		[DataMember]
 		public double? PercentageLowLimit
 		{
 			get { return this.percentageLowLimit; }

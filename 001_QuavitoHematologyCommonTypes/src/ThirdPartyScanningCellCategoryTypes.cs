@@ -63,7 +63,7 @@ namespace Quavito.Hematology.CommonTypes
 		/// 分叶核粒细胞
 		/// </summary>
 		[HemaScanningCellCategoryType(ThirdPartyScanningCellCategoryGroup.Leukocytes, "IDS_HEMA_LEUKOCYTES_SEG_NEUNEUTROPHILS", "NeuSN")]
-		[CVScanningCellCategoryType(ThirdPartyScanningCellCategoryGroup.Leukocytes, "IDS_CV_PARAM_WBC_SEG_NEU", "NeuBN", "NeuPercent")]
+		[CVScanningCellCategoryType(ThirdPartyScanningCellCategoryGroup.Leukocytes, "IDS_CV_PARAM_WBC_SEG_NEU", "NeuSN", "NeuPercent")]
 		public const string SegmentedNeutrophils = "SegmentedNeutrophils";
 
 		/// <summary>

@@ -16,8 +16,8 @@ namespace Quavito.Hematology.CommonTypes
         #region Fields (3) 
 
         /// <summary>
-        /// No initializer, so ReportType stays at the enum's default value unless a constructor
-        /// sets it.
+        /// No initializer, so ReportType stays at the enum's default value unless a constructor or
+        /// the setter sets it.
         /// </summary>
         private ReportType reportType;
 
@@ -92,7 +92,7 @@ namespace Quavito.Hematology.CommonTypes
         public ReportType ReportType
         {
             get { return this.reportType; }
-            set { /* 纯粹是为了满足序列化要求而设置 */ }
+            set { this.reportType = value; }
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace Quavito.Hematology.CommonTypes
         public TubePosition TubePosition
         {
             get { return this.tubePosition; }
-            set { /* 纯粹是为了满足序列化要求而设置 */ }
+            set { this.tubePosition = value == null ? new TubePosition() : value; }
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace Quavito.Hematology.CommonTypes
         public DateTime? AnalyseTime
         {
             get { return this.analyseTime; }
-            set { /* 纯粹是为了满足序列化要求而设置 */ }
+            set { this.analyseTime = value; }
         }
 
         #endregion Properties 

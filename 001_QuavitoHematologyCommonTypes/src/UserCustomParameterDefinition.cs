@@ -358,8 +358,8 @@ namespace Quavito.Hematology.CommonTypes
             this.precision = CfgConverter.To(storeObject[fieldmap[4]].ValueNode, 1);
             this.isUse = CfgConverter.To(storeObject[fieldmap[5]].ValueNode, false);
 
-            // Clears the list in place, so every object sharing it, such as a clone or the caller
-            // of the full constructor, loses its formula too.
+            // Clears the list in place, so every object sharing it, such as the caller of the
+            // full constructor, loses its formula too.
             this.formula.Clear();
             foreach (ConfigNode node in storeObject[fieldmap[6]].ArrayNode)
             {
@@ -378,14 +378,14 @@ namespace Quavito.Hematology.CommonTypes
         }
 
         /// <summary>
-        /// Copy of this object; the formula list is shared
+        /// Copy of this object; the formula list is copied
         /// </summary>
         /// <returns>A new cloned object</returns>
         public object Clone()
         {
-            // Since the list is shared, ToConfigObject on either copy also replaces the other's
-            // formula.
-            UserCustomParameterDefinition ret = new UserCustomParameterDefinition(this.paramName, this.formula, this.lowLimit, this.highLimit, this.unit, this.precision, this.isUse);
+            // The clone gets its own list, so ToConfigObject on either copy leaves the other's
+            // formula alone.
+            UserCustomParameterDefinition ret = new UserCustomParameterDefinition(this.paramName, this.formula == null ? null : new List<ExpressionElement>(this.formula), this.lowLimit, this.highLimit, this.unit, this.precision, this.isUse);
             
             return ret;
         }

@@ -419,12 +419,17 @@ namespace PrintPlatform.DrawObjs
 
         public override DrawObject Clone(bool isSameUniqueID)
         {
-            // Only Rectangle and ParamValue are set here; the rest goes through
-            // FillDrawObjectFields. Passing through the ParamValue setter re-applies the 0..99
-            // clamp.
+            // Rectangle, ParamValue and the strip's colours and sizes are set here; the rest goes
+            // through FillDrawObjectFields. Passing through the ParamValue setter re-applies the
+            // 0..99 clamp.
             DrawStrip p = new DrawStrip();
             p.Rectangle = Rectangle;
             p.ParamValue = ParamValue;
+            p.rectDis = rectDis;
+            p.paraRectWidth = paraRectWidth;
+            p.normalColor = normalColor;
+            p.lowValueColor = lowValueColor;
+            p.highValueColor = highValueColor;
             FillDrawObjectFields(p, isSameUniqueID);
             return p;
         }

@@ -243,6 +243,8 @@ namespace PrintPlatform.DrawObjs
             p.Angle = Angle;
             p.txtTile = txtTile;
             p.isCharAligment = isCharAligment;
+            p.isRotated = isRotated;
+            p.NoWrap = NoWrap;
             FillDrawObjectFields(p, isSameUniqueID);
             return p;
         }

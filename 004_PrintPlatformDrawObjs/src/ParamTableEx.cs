@@ -312,6 +312,7 @@ namespace PrintPlatform.DrawObjs
             drawObj.HeaderTextColor = HeaderTextColor;
             drawObj.HeaderLogo = HeaderLogo;
             drawObj.RectHeaderLogo = RectHeaderLogo;
+            drawObj.ParamCategoryRows = ParamCategoryRows;
 
             return drawObj;
         }
@@ -712,6 +713,7 @@ namespace PrintPlatform.DrawObjs
         protected void Init()
         {
             PrintID = ("PRINTID_TABLE_BLOOD_COMMON_PARAM");
+            ParamCategoryRows = "11, 8, 7, 7";
         }
 
         #region 版本管理

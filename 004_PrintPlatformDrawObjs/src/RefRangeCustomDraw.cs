@@ -349,9 +349,11 @@ namespace PrintPlatform.DrawObjs
             switch (drawType)
             {
                 case (RefRangeDrawType.TextOnly):
-                case (RefRangeDrawType.GraphicInFront):
                 case (RefRangeDrawType.GraphicAfterText):
                     rect.X = origin_rect.X + upLowValueWidth + flagRectWidth;
+                    break;
+                case (RefRangeDrawType.GraphicInFront):
+                    rect.X = origin_rect.X + upLowRangeWidth * 3 + rectIntervalRight + upLowValueWidth + flagRectWidth;
                     break;
                 case (RefRangeDrawType.GraphicAtCenter):
                     // The upper limit is placed at the far right, so the graphic sits between the

@@ -91,16 +91,26 @@ namespace PrintPlatform.DrawObjs
             treeViewIDText.Nodes.Add(rootNode);
             int i = 0;
             int TotalTable = root.ChildNodes.Count;
-            foreach (XmlElement xl in root.ChildNodes)
+            foreach (XmlNode xn in root.ChildNodes)
             {
+                XmlElement xl = xn as XmlElement;
+                if (xl == null)
+                {
+                    continue;
+                }
                 string tableName = xl.GetAttribute("name");
                 if (String.IsNullOrEmpty(filterName) || tableName.Contains(filterName))
                 {
                     var parentNode = new TreeNode(tableName);
 
                     treeViewIDText.Nodes[0].Nodes.Add(parentNode);
-                    foreach (XmlElement x in xl.ChildNodes)
+                    foreach (XmlNode xc in xl.ChildNodes)
                     {
+                        XmlElement x = xc as XmlElement;
+                        if (x == null)
+                        {
+                            continue;
+                        }
                         string boolVal = x.GetAttribute("IsChecked");
                         if (boolVal.ToLower().Equals("true"))
                         {

@@ -369,7 +369,15 @@ namespace PrintPlatform.DrawObjs
                     DrawHeaderContent(g, rect, headerHeight, groupCount, perGroupColWidth, centerInterval, totalFillWeight, false);
                     // The designer draws generated sample rows, not the data filled in through
                     // FillRowData.
-                    DrawRowContent(g, rect, groupCount, headerHeight, perRowHeight, perGroupColWidth, totalFillWeight, centerInterval, SimulateDrawRow(), false);
+                    List<TableRow> sampleRows = SimulateDrawRow();
+                    try
+                    {
+                        DrawRowContent(g, rect, groupCount, headerHeight, perRowHeight, perGroupColWidth, totalFillWeight, centerInterval, sampleRows, false);
+                    }
+                    finally
+                    {
+                        sampleRows.ForEach(p => p.Dispose());
+                    }
                 }
             }
             catch (Exception ex)
@@ -425,6 +433,9 @@ namespace PrintPlatform.DrawObjs
                     FillBackColor(g, rect);
                     using (Pen tablePen = new Pen(BorderLineColor, BorderLineWidth))
                     {
+                        Rectangle headerRect = rect;
+                        headerRect.Height = headerHeight;
+                        FillHeaderBg(g, headerRect);
                         DrawBorderLine(g, Style.BorderStyle, rect, tablePen, true);
                         
                         PrintBorderStyle headerBorderStyle = Style.PrintHeaderBottomBorder ? PrintBorderStyle.Bottom : PrintBorderStyle.None;
@@ -433,9 +444,6 @@ namespace PrintPlatform.DrawObjs
                         {
                             DrawHeaderBottomLine(g, headerBorderStyle, rect, tablePen, altheaderheight, true);
                         }
-                        Rectangle headerRect = rect;
-                        headerRect.Height = headerHeight;
-                        FillHeaderBg(g, headerRect);
                         DrawGroupColumnLine(g, tablePen, rect, true);
                         DrawHeaderContent(g, rect, headerHeight, groupCount, perGroupColWidth, centerInterval, totalFillWeight, true);
 

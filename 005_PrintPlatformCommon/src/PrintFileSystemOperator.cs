@@ -445,10 +445,10 @@ namespace PrintPlatform.Common
                     process.StartInfo.Arguments = args;
                     process.Start();
                     process.WaitForExit();
+                    int exitCode = process.ExitCode;
                     process.Close();
-                    // True means only that net.exe was started and has exited; its exit code and
-                    // output are not examined.
-                    return true;
+                    // True means net.exe exited with code 0; its output is not examined.
+                    return exitCode == 0;
                 }
                 catch (System.Exception e)
                 {
@@ -1059,7 +1059,7 @@ namespace PrintPlatform.Common
                     // Only the matching drive's AvailableFreeSpace is read, so other drives that
                     // are not ready raise no error. The value is the space available to the
                     // current user, which quotas can make smaller than the total free space.
-                    if (rootdir == Directory.GetDirectoryRoot(adrive.RootDirectory.FullName))
+                    if (string.Equals(rootdir, Directory.GetDirectoryRoot(adrive.RootDirectory.FullName), StringComparison.OrdinalIgnoreCase))
                     {
                         size = adrive.AvailableFreeSpace;
                         return true;
@@ -1191,7 +1191,13 @@ namespace PrintPlatform.Common
                 // known to be free at the moment of the check.
                 while (File.Exists(path))
                 {
-                    path = CombinePath(dir, string.Format("{0}({1}){2}", shortName, ++index, extension));
+                    string next = CombinePath(dir, string.Format("{0}({1}){2}", shortName, ++index, extension));
+                    if (next == path)
+                    {
+                        return String.Empty;
+                    }
+
+                    path = next;
                 }
 
                 return path;

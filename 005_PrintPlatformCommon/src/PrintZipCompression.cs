@@ -170,7 +170,7 @@ namespace PrintPlatform.Common
                     // This marks the name as Unicode, so non-ASCII file names survive a round trip
                     // through the archive.
                     entry.IsUnicodeText = true;//指定是否用Unicode文本编码 名字施加的操作的编码
-                    entry.Size = length;
+                    entry.Size = length - offset;
 
                     // Entries made from memory carry the time of packing, not a file time.
                     entry.DateTime = DateTime.Now;
@@ -1029,6 +1029,7 @@ namespace PrintPlatform.Common
 
                 zipfilter.BeginUpdate();
                 zipfilter.Add(srcfile, Path.GetFileName(srcfile));
+                zipfilter.CommitUpdate();
 
                 return true;
             }
@@ -1060,18 +1061,24 @@ namespace PrintPlatform.Common
             }
             finally
             {
-                // The update is committed here in finally, not in the try block. If Add fails
-                // after BeginUpdate, IsUpdating is still true and whatever was added before the
-                // failure is written.
+                // The update is committed in the try block. If Add fails after BeginUpdate,
+                // IsUpdating is still true and whatever was added before the failure is written
+                // here.
                 if (null != zipfilter)
                 {
-                    if (zipfilter.IsUpdating)
+                    try
                     {
-                        zipfilter.CommitUpdate();
+                        if (zipfilter.IsUpdating)
+                        {
+                            zipfilter.CommitUpdate();
+                        }
                     }
-                    // The ZipFile is closed before the stream it was opened on.
-                    zipfilter.Close();
-                    zipfilter = null;
+                    finally
+                    {
+                        // The ZipFile is closed before the stream it was opened on.
+                        zipfilter.Close();
+                        zipfilter = null;
+                    }
 
                 }
                 if (null != filestream)
@@ -1127,6 +1134,7 @@ namespace PrintPlatform.Common
                     // different folders give the same entry name.
                     zipfilter.Add(filepath, Path.GetFileName(filepath));
                 }
+                zipfilter.CommitUpdate();
 
                 return true;
             }
@@ -1158,16 +1166,23 @@ namespace PrintPlatform.Common
             }
             finally
             {
-                // Commit happens in finally, so files added before a failing path are still
-                // written to the archive, even though the method returns false.
+                // If Add fails, the update is still open and is committed here, so files added
+                // before a failing path are still written to the archive, even though the method
+                // returns false.
                 if (null != zipfilter)
                 {
-                    if (zipfilter.IsUpdating)
+                    try
                     {
-                        zipfilter.CommitUpdate();
+                        if (zipfilter.IsUpdating)
+                        {
+                            zipfilter.CommitUpdate();
+                        }
                     }
-                    zipfilter.Close();
-                    zipfilter = null;
+                    finally
+                    {
+                        zipfilter.Close();
+                        zipfilter = null;
+                    }
 
                 }
                 if (null != filestream)
@@ -1235,7 +1250,7 @@ namespace PrintPlatform.Common
                     string extractDir = Path.GetDirectoryName(desfilepath);
                     // The destination folder is created when missing, including any missing parent
                     // folders.
-                    if (!Directory.Exists(extractDir))
+                    if (!string.IsNullOrEmpty(extractDir) && !Directory.Exists(extractDir))
                     {
                         Directory.CreateDirectory(extractDir);
                     }
@@ -1534,11 +1549,11 @@ namespace PrintPlatform.Common
                 //文件修改信息
                 using (ZipFile zipRead = new ZipFile(zipfilepath))
                 {
-                    // Only files directly inside desfolderpath are listed. Each entry is matched
-                    // by a case-insensitive name suffix. An entry with no matching file, such as a
-                    // directory entry or a file in a subfolder, makes the method return false
-                    // after extraction has already run.
-                    string[] extractFiles = Directory.GetFiles(desfolderpath);
+                    // All files under desfolderpath are listed, subfolders included. Each file
+                    // entry is matched by a case-insensitive name suffix, and directory entries
+                    // are skipped. A file entry with no matching file makes the method return
+                    // false after extraction has already run.
+                    string[] extractFiles = Directory.GetFiles(desfolderpath, "*", SearchOption.AllDirectories);
                     if (null == extractFiles)
                     {
                         return false;
@@ -1556,7 +1571,12 @@ namespace PrintPlatform.Common
                         // The first listed path that ends with the entry name wins. Example: the
                         // entry "b.txt" also matches "D:\out\ab.txt" if that file comes first in
                         // the list.
-                        string existPath = extractList.Find(p => p.EndsWith(entry.Name, StringComparison.InvariantCultureIgnoreCase));
+                        if (!entry.IsFile)
+                        {
+                            continue;
+                        }
+                        string entryName = entry.Name.Replace('/', Path.DirectorySeparatorChar);
+                        string existPath = extractList.Find(p => p.EndsWith(entryName, StringComparison.InvariantCultureIgnoreCase));
 
                        
                         if (string.IsNullOrEmpty(existPath))

@@ -224,7 +224,18 @@ namespace EltaNia
                 // CreateNoWindow takes effect only with UseShellExecute off.
                 pr.StartInfo.UseShellExecute = false;
                 pr.StartInfo.CreateNoWindow = true;
-                pr.Start();
+                try
+                {
+                    pr.Start();
+                }
+                catch (Exception e)
+                {
+                    GenericLogger<ExceptionLogger>.RecordInfo(e);
+                    if (ExceptionHelper.IsCritialException(e))
+                    {
+                        throw;
+                    }
+                }
             }
         }
 

@@ -86,14 +86,14 @@ namespace PrintPlatform.TemplateManager
                 if (!docEle.HasChildNodes)
                     return templateConfig;
 
-                foreach (XmlElement baseTabNo in docEle.ChildNodes)
+                foreach (XmlElement baseTabNo in docEle.ChildNodes.OfType<XmlElement>())
                 {
                     string category = baseTabNo.GetAttribute("name");
                     if (baseTabNo.HasChildNodes)
                     {
                         TemplateConfigItem item = new TemplateConfigItem(category);
                         List<string> templateNames = new List<string>();
-                        foreach (XmlElement templateConfigNo in baseTabNo.ChildNodes)
+                        foreach (XmlElement templateConfigNo in baseTabNo.ChildNodes.OfType<XmlElement>())
                         {
                             string fileName = templateConfigNo.GetAttribute("docName");
                             if (!string.IsNullOrEmpty(fileName))

@@ -57,6 +57,7 @@ namespace Quavito.Hematology.DiskManagement
 
             this.ConfigFileType = src.ConfigFileType;
             this.checkInterval = src.checkInterval;
+            this.isEnableDiskCheck = src.isEnableDiskCheck;
         }
         #endregion
 
@@ -184,7 +185,8 @@ namespace Quavito.Hematology.DiskManagement
         public bool Equals(DiskConfig other)
         {
             if (object.ReferenceEquals(other, null)) return false;
-            return (this.checkInterval == other.checkInterval);
+            return (this.checkInterval == other.checkInterval)
+                && (this.isEnableDiskCheck == other.isEnableDiskCheck);
         }
 
         /// <summary>

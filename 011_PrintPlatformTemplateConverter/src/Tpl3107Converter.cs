@@ -68,7 +68,7 @@ namespace PrintPlatform.TemplateConverter
 		/// <summary>
 		/// The steps must run in this order. WriteTemplInfo needs desRoot from Create3107Tpl.
 		/// InitDpi reads the device attribute that WriteTemplInfo wrote. ConvertControl needs dpi.
-		/// Returns false when saving fails or the user declines to overwrite.
+		/// Returns false when the source cannot be parsed, saving fails or the user declines to overwrite.
 		/// </summary>
 		public bool TplTo3107(string desDocName, string srcDocName)
 		{
@@ -76,6 +76,10 @@ namespace PrintPlatform.TemplateConverter
 
 			Create3107Tpl();//创建3107*.tpl
 			ReadTpl(srcDocName); //初始化srcXmlDoc和srcRoot
+			if (srcRoot == null)
+			{
+				return false;
+			}
 
             string xmldeviceVersion = "1.0";
 
@@ -143,8 +147,8 @@ namespace PrintPlatform.TemplateConverter
 		}
 
 		/// <summary>
-		/// External references in the source are not resolved. Parse errors are only logged, so
-		/// later steps run on whatever DocumentElement the document holds.
+		/// External references in the source are not resolved. Parse errors are only logged, and
+		/// srcRoot is then left null.
 		/// </summary>
 		private void ReadTpl(string srcDocName)
 		{
@@ -160,6 +164,8 @@ namespace PrintPlatform.TemplateConverter
 			catch (System.Xml.XmlException e)
 			{
 				ExceptionLog.WriteToLogFile(e);
+				srcRoot = null;
+				return;
 			}
 			srcRoot = srcXmlDoc.DocumentElement;
 		}
@@ -410,8 +416,9 @@ namespace PrintPlatform.TemplateConverter
 		{
 			XmlElement srcRootElement = (XmlElement)srcRoot;
 
-			foreach (XmlElement element in srcRootElement.ChildNodes)
+			foreach (XmlNode node in srcRootElement.ChildNodes)
 			{
+				XmlElement element = node as XmlElement;
 				string parent = GetParent(element);
 				if (parent != null)
 				{

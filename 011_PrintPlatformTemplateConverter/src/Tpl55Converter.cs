@@ -169,6 +169,7 @@ namespace PrintPlatform.TemplateConverter
         public void Clear()
         {
             template = "";
+            constIsMovedToValue = false;
             xeHeadSection.Clear();
             xeConstSection.Clear();
             xeValuesSection.Clear();
@@ -1955,7 +1956,7 @@ namespace PrintPlatform.TemplateConverter
                     result = font.Size * dpi;
                     break;
                 case GraphicsUnit.Millimeter:
-                    result = font.Size;
+                    result = font.Size * f * dpi;
                     break;
                 case GraphicsUnit.Pixel:
                     result = UnitChange.PixToDoubleMmY(Convert.ToInt32(font.Size)) * f * dpi;
@@ -1988,8 +1989,8 @@ namespace PrintPlatform.TemplateConverter
                 // UTF-8 byte order mark.
                 FileStream fs = new FileStream(desDocName, FileMode.Create);
                 cOutput = template.ToCharArray();
-                bOutput = new byte[cOutput.Length];
                 Encoder enc = Encoding.UTF8.GetEncoder();
+                bOutput = new byte[enc.GetByteCount(cOutput, 0, cOutput.Length, true)];
                 enc.GetBytes(cOutput, 0, cOutput.Length, bOutput, 0, true);
                 fs.Seek(0, SeekOrigin.Begin);
                 fs.Write(bOutput, 0, bOutput.Length);

@@ -240,8 +240,8 @@ namespace Quavito.Hematology.CoreDomains
         internal static void SkipJsonString(string content, ref int offset)
         {
             // Called with offset on an opening quote, this leaves offset just past the matching
-            // closing quote. If offset is not on a quote, nothing moves. A quote preceded by the
-            // escape char counts as part of the string. An unterminated string leaves offset at
+            // closing quote. If offset is not on a quote, nothing moves. A quote preceded by an
+            // odd run of escape chars counts as part of the string. An unterminated string leaves offset at
             // content.Length.
             if (IsSpecifiedChar(content, offset, JsonMarks.StringTirgger))
             {
@@ -253,7 +253,12 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         // offset - 1 is never below the opening quote, so an empty string "" ends
                         // on the first quote found.
-                        bool escape = IsSpecifiedChar(content, offset - 1, JsonMarks.EscapeChar);
+                        int escapeCount = 0;
+                        while (IsSpecifiedChar(content, offset - 1 - escapeCount, JsonMarks.EscapeChar))
+                        {
+                            escapeCount++;
+                        }
+                        bool escape = escapeCount % 2 == 1;
                         if (!escape)
                         {
                             offset = Math.Min(offset + 1, content.Length);

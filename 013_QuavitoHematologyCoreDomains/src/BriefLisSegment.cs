@@ -160,9 +160,8 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     if (field.Name == realkey)
                     {
-                        // The getter returns a DictionaryEntry with the name and value, not the
-                        // bare value, so callers read its Value.
-                        return new DictionaryEntry(field.Name, field.Value);
+                        // The getter returns the bare value of the first field with this name.
+                        return field.Value;
                     }
                 }
 

@@ -210,6 +210,12 @@ namespace Quavito.Hematology.CoreDomains
                 //兼容t135的第三方通讯需要将采样时间为null，申请医师字段为string.Empty，诊断结果字段为string.Empty，否则上送数据报错
                 sampleInfo.SampleTime = null;
                 sampleInfo.Submiter = string.Empty;
+                // A result without patient info gets an empty one, which AnalyzerResults requires.
+                if (null == patientInfo)
+                {
+                    patientInfo = new PatientInfo();
+                    result.PatientInfo = patientInfo;
+                }
                 patientInfo.Diagnosis = string.Empty;
                 //处理分析信息为扫片仪发送的值,兼容扫片仪不能发送analyseInfo
                 analyseInfo.InstrumentType = InstrumentType.CVSlideScanner;

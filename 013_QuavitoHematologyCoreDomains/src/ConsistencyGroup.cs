@@ -418,10 +418,18 @@ namespace Quavito.Hematology.CoreDomains {
                    groupRelatedSamples.OrderBy(p => p.SampleCreateTime).ToList();
                 }
                 else{
-                    // Unlike AddTestToRelatedSample, these tests are added without cloning and
-                    // without a TestIdentifier check, so an identifier already present ends up
-                    // twice.
-                    groupRelatedSamples[index].RelatedTestSummarys.AddRange(newTests);
+                    // Each test is stored as a clone. A test whose TestIdentifier is already
+                    // present replaces that entry instead of being added a second time.
+                    foreach (var newTest in newTests){
+                        var tests = groupRelatedSamples[index].RelatedTestSummarys;
+                        int testIndex = tests.FindIndex(p => p.TestIdentifier == newTest.TestIdentifier);
+                        if (testIndex >= 0){
+                            tests[testIndex] = (ConsistencyTestSummary)newTest.Clone();
+                        }
+                        else{
+                            tests.Add((ConsistencyTestSummary)newTest.Clone());
+                        }
+                    }
                     groupRelatedSamples[index].RelatedTestSummarys =
                     groupRelatedSamples[index].RelatedTestSummarys.OrderBy(p => p.AnalyseTime).ToList();
                     //添加重新设置分选信息

@@ -751,7 +751,7 @@ namespace Quavito.Hematology.CoreDomains
 			bool flag = false;
             try
             {
-                lock (syncObj)
+                lock (this)
                 {
                     AnalyseInfo analyseInfo = ((order == null) ? null : order.AnalyzeInfo);
                     SampleInfo sampleInfo = ((order == null) ? null : order.SampleInfo);

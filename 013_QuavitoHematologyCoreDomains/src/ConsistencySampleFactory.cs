@@ -168,10 +168,13 @@ namespace Quavito.Hematology.CoreDomains
         /// </returns>
         public IConsistencySample Create(SampleInfo sampleInfo, AnalyseInfo analyseInfo)
         {
-            // The sample is created with an empty test list.
+            // The sample is created with one test that carries only the analyse information.
             CreateConsistencyTestsFunc createTestsFunc = delegate(IConsistencySample owner)
             {
-                var tests = new List<IConsistencyTest>();
+                var test = new ConsistencyTest(owner, GuidCreator.NewGuid().ToString());
+                test.Type = TestType.BloodRoutine;
+                test.AnalyseInfo = analyseInfo;
+                var tests = new List<IConsistencyTest> { test };
                 return tests;
             };
 

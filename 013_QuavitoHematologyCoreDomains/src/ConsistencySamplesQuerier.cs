@@ -305,7 +305,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 lock (this)
                 {
-                    removeRes = consistencySamples.RemoveAll(s => s.Identifier == sample.SampleIdentifier);
+                    removeRes = consistencySamples.RemoveAll(s => s.SampleIdentifier == sample.SampleIdentifier);
                 }
                 // True only when at least one cached entry was removed.
                 return removeRes > 0;
@@ -834,9 +834,9 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 RegisterRepositoryEvents(sampleRepository, groupRepository);
-                AddRefreshSampleSchedulingTask();
-                return true;
             }
+            AddRefreshSampleSchedulingTask();
+            return true;
         }
 
         /// <summary>
@@ -846,6 +846,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             try
             {
+                RemoveRefreshSampleSchedulingTask();
                 lock (this)
                 {
                     // Only the sample repository is dropped. FindConsistencySample then stops
@@ -853,7 +854,6 @@ namespace Quavito.Hematology.CoreDomains
                     // groupRepository.
                     UnregisterRepositoryEvents(sampleRepository, groupRepository);
                     sampleRepository = null;
-                    RemoveRefreshSampleSchedulingTask();
                 }
             }
             finally

@@ -196,9 +196,9 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     var cache = this.rackCache.CacheRack;
                     var rack = this.owner.RacksInternal.ToList();
-                    // Intersect yields racks in the analyzer's order, not the cache order, and
-                    // drops duplicates. This order then drives HasRackCacheBlock.
-                    this.rackCache.UpdateCacheRack(rack.Intersect(cache).ToList());
+                    // Intersect yields racks in the cache order and drops duplicates.
+                    // This order then drives HasRackCacheBlock.
+                    this.rackCache.UpdateCacheRack(cache.Intersect(rack).ToList());
                 }
             }
         }

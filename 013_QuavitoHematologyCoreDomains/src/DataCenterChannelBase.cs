@@ -327,10 +327,9 @@ namespace Quavito.Hematology.CoreDomains
             handle.QueryWorkSheetMulti += new EventHandler<DataCenterHandleQueryWorkSheetMultiEventArgs>(this.OnQueryWorkSheetMulti);
             handle.WorkSheetStateChange += new EventHandler<DataCenterHandleNotifyWorkSheetChangeEventArgs>(this.OnWorkSheetStateChange);  
             handle.BloodCtrArrivedUnsafe += new EventHandler<DataCenterHandleBloodCtrArrivedEventArgs>(this.OnBloodCtrArrivedUnsafe);
-            // This adds the delegate as it stands at this moment. Subscribers added to this
-            // channel's QCSingleSetArrivedUnsafe after Open are not reached, and if there are none
-            // now, nothing is forwarded.
-            handle.QCSingleSetArrivedUnsafe += this.QCSingleSetArrivedUnsafe;
+            // This channel's QCSingleSetArrivedUnsafe is read when each event arrives, so
+            // subscribers added after Open are reached too.
+            handle.QCSingleSetArrivedUnsafe += new EventHandler<DataCenterHandleBloodQcSingleSetArrivedEventArgs>(this.OnQCSingleSetArrivedUnsafe);
             handle.BloodQcrArrivedUnsafe += new EventHandler<DataCenterHandleBloodQcrArrivedEventArgs>(this.OnBloodQcrArrivedUnsafe);
             handle.CrpQcrArrivedUnsafe += new EventHandler<DataCenterHandleCrpQcrArrivedEventArgs>(this.OnCrpQcrArrivedUnsafe);
             handle.BloodCRPArrivedUnsafe += new EventHandler<DataCenterHandleBloodCRPArrivedEventArgs>(this.OnCRPArrivedUnsafe);
@@ -369,8 +368,8 @@ namespace Quavito.Hematology.CoreDomains
             handle.QueryWorkSheetMulti += new EventHandler<DataCenterHandleQueryWorkSheetMultiEventArgs>(this.OnQueryWorkSheetMulti);
             handle.WorkSheetStateChange += new EventHandler<DataCenterHandleNotifyWorkSheetChangeEventArgs>(this.OnWorkSheetStateChange);
             handle.BloodCtrArrivedUnsafe += new EventHandler<DataCenterHandleBloodCtrArrivedEventArgs>(this.OnBloodCtrArrivedUnsafe);
-            // As in Open, only the subscribers present at this moment are forwarded.
-            handle.QCSingleSetArrivedUnsafe += this.QCSingleSetArrivedUnsafe;
+            // As in Open, the subscribers present when each event arrives are forwarded.
+            handle.QCSingleSetArrivedUnsafe += new EventHandler<DataCenterHandleBloodQcSingleSetArrivedEventArgs>(this.OnQCSingleSetArrivedUnsafe);
             handle.BloodQcrArrivedUnsafe += new EventHandler<DataCenterHandleBloodQcrArrivedEventArgs>(this.OnBloodQcrArrivedUnsafe);
             handle.CrpQcrArrivedUnsafe += new EventHandler<DataCenterHandleCrpQcrArrivedEventArgs>(this.OnCrpQcrArrivedUnsafe);
             handle.BloodCRPArrivedUnsafe += new EventHandler<DataCenterHandleBloodCRPArrivedEventArgs>(this.OnCRPArrivedUnsafe);
@@ -1066,13 +1065,13 @@ namespace Quavito.Hematology.CoreDomains
                 }
                 
                 // A new round starts in two cases. Either some orders were delivered and the
-                // Seconds part of the time since flagTime is 5 or more, or a full batch of
-                // countCanRequest (30) orders went out and that Seconds part is 2 or more. Both
+                // time since flagTime is 5 seconds or more, or a full batch of
+                // countCanRequest (30) orders went out and that time is 2 seconds or more. Both
                 // reset countDelivered and flagChange, so the step below asks the subscribers for
                 // a fresh worklist.
-                if ((((DateTime.Now - flagTime).Seconds >= 5) &&
+                if ((((DateTime.Now - flagTime).TotalSeconds >= 5) &&
                     (countDelivered != 0))//如果下工工单超过5秒未下发完下一个工单，则认为下机切换工单，
-                    || (((DateTime.Now - flagTime).Seconds >= 2) &&
+                    || (((DateTime.Now - flagTime).TotalSeconds >= 2) &&
                     (this.countDelivered == this.countCanRequest)))//如果正常下发结束，2秒后认为切换工单
                 {
                     this.countDelivered = 0;
@@ -1538,6 +1537,25 @@ namespace Quavito.Hematology.CoreDomains
             // Raised outside the try, so an exception from a BloodCtrArrived subscriber goes back
             // to the handle without being logged here.
             this.RaiseAnalyzerResultArrived(analyzerResult, e.Ctr.info.InnerID.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// Forwards a QC single-set event to the subscribers of QCSingleSetArrivedUnsafe at the
+        /// time it arrives.
+        /// </summary>
+        /// <param name="sender">
+        /// sender.
+        /// </param>
+        /// <param name="e">
+        /// e.
+        /// </param>
+        private void OnQCSingleSetArrivedUnsafe(object sender, DataCenterHandleBloodQcSingleSetArrivedEventArgs e)
+        {
+            EventHandler<DataCenterHandleBloodQcSingleSetArrivedEventArgs> handler = this.QCSingleSetArrivedUnsafe;
+            if (null != handler)
+            {
+                handler(sender, e);
+            }
         }
 
         /// <summary>

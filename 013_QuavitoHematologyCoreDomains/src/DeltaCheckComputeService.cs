@@ -210,7 +210,7 @@ namespace Quavito.Hematology.CoreDomains
             ISample lastSample = (samples == null || samples.Count <= 0) ? null : samples[0];
             Sample coreSample = lastSample as Sample;
             IReport report = (coreSample == null) ? null : coreSample.GetReportInternal(reportType);
-            historyTests[reportType] = (lastSample == null) ? null : report.CurrentTests;
+            historyTests[reportType] = (report == null) ? null : report.CurrentTests;
         }
 
         private static DeltaCheckValue ComputeDeltaCheck(object resultObj, object historyResultObj)

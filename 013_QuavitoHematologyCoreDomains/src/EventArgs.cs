@@ -215,7 +215,7 @@ namespace Quavito.Hematology.CoreDomains
 
         public override bool Equals(object obj)
         {
-            return base.Equals(obj as ConsistencySamplePrepareEventArgs);
+            return this.Equals(obj as ConsistencySamplePrepareEventArgs);
         }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace Quavito.Hematology.CoreDomains
 
         public override bool Equals(object obj)
         {
-            return base.Equals(obj as ConsistencyResultArrivingPrepareEventArgs);
+            return this.Equals(obj as ConsistencyResultArrivingPrepareEventArgs);
         }
 
         /// <summary>
@@ -431,7 +431,7 @@ namespace Quavito.Hematology.CoreDomains
 
         public override bool Equals(object obj)
         {
-            return base.Equals(obj as ConsistencySampleOrderEventArgs);
+            return this.Equals(obj as ConsistencySampleOrderEventArgs);
         }
 
         public override int GetHashCode()

@@ -2097,7 +2097,7 @@ namespace Quavito.Hematology.CoreDomains
                     attributeScatterWnbBinData);
 
                 /* RBCVHF and RBCSCT */
-                if (GetRbcVhfAndRbcSctFlag(result.SampleExpandInfo.GraphDataType))
+                if (null != expandInfo && GetRbcVhfAndRbcSctFlag(expandInfo.GraphDataType))
                 {
                     // RBCVHF and RBCSCT are both built from the one RBCVHHFScat scattergram. The
                     // second set of segments differs only in DataName, attribute names and

@@ -322,12 +322,12 @@ namespace Quavito.Hematology.CoreDomains
             // The localized male or female label and a one-letter code in either case are
             // accepted. Any other value becomes "U".
             if (pi.Gender == ResManager.GetString("IDS_SAMPLE_INFO_MALE")
-                || pi.Gender.ToUpper() == "M")
+                || (pi.Gender != null && pi.Gender.ToUpper() == "M"))
             {
                 pi.Gender = "M";
             }
             else if (pi.Gender == ResManager.GetString("IDS_SAMPLE_INFO_FEMALE")
-                || pi.Gender.ToUpper() == "F")
+                || (pi.Gender != null && pi.Gender.ToUpper() == "F"))
             {
                 pi.Gender = "F";
             }

@@ -177,10 +177,10 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     isInitialized = !string.IsNullOrEmpty(connectionString);
 
-                    // The connection string is cleared and the repository unhooked, but
-                    // summaryCache keeps its entries, so a later Initialize serves cached
-                    // instruments without querying them.
+                    // The connection string is cleared, the repository unhooked and summaryCache
+                    // emptied, so a later Initialize queries every instrument again.
                     connectionString = string.Empty;
+                    summaryCache.Clear();
                     UnregisterRepositoryEvents(repository);
                     repository = null;
                 }
@@ -227,14 +227,17 @@ namespace Quavito.Hematology.CoreDomains
                                     retSummaries.Add(ToQCBatchSummary(row, true));
                                 }
                             }
-                            summaryCache[serialNo] = retSummaries;
+                            if (querySummariesSuccess)
+                            {
+                                summaryCache[serialNo] = retSummaries;
+                            }
                         }
 
                         // The requested type is expanded by QCChannelTypeConvertor, and a cached
                         // batch matches when its own type is in that list.
                         List<InstrumentQCChannelType> channelTypes = QCChannelTypeConvertor.ToSeparateQCChannelType(qcChannelType);
 
-                        retSummaries = summaryCache[serialNo].FindAll(p =>
+                        retSummaries = (summaryCache.ContainsKey(serialNo) ? summaryCache[serialNo] : retSummaries).FindAll(p =>
                         {
                             return channelTypes.Contains(p.QCChannelType);
                         });

@@ -659,8 +659,8 @@ namespace Quavito.Hematology.CoreDomains
             graph.BasoScatter = CreateScattergram(logger, rawData, attributeScatterBasoFscDimension, attributeScatterBasoSscDimension, attributeScatterBasoFLDimension, attributeScatterBasoFsclogDimension, attributeScatterBasoMetaLen, attributeScatterBasoBinData);
             graph.NrbcScatter = CreateScattergram(logger, rawData, attributeScatterNrbcFscDimension, attributeScatterNrbcSscDimension, attributeScatterNrbcFLDimension, attributeScatterNrbcFsclogDimension, attributeScatterNrbcMetaLen, attributeScatterNrbcBinData);
             graph.RetScatter = CreateScattergram(logger, rawData, attributeScatterRetFscDimension, attributeScatterRetSscDimension, attributeScatterRetFLDimension, attributeScatterRetFsclogDimension, attributeScatterRetMetaLen, attributeScatterRetBinData);
-            // The WNB scattergram reads its bin data from attributeScatterRetBinData.
-            graph.WnbScatter = CreateScattergram(logger, rawData, attributeScatterWnbFscDimension, attributeScatterWnbSscDimension, attributeScatterWnbFLDimension, attributeScatterWnbFsclogDimension, attributeScatterWnbMetaLen, attributeScatterRetBinData);
+            // The WNB scattergram reads its bin data from attributeScatterWnbBinData.
+            graph.WnbScatter = CreateScattergram(logger, rawData, attributeScatterWnbFscDimension, attributeScatterWnbSscDimension, attributeScatterWnbFLDimension, attributeScatterWnbFsclogDimension, attributeScatterWnbMetaLen, attributeScatterWnbBinData);
 
             string paraVer = rawData.ContainsKey(attributeScatterCommonParaVer) ? rawData[attributeScatterCommonParaVer] : string.Empty;
             // A missing or unrecognised parameter version falls back to Ver30X.
@@ -751,9 +751,9 @@ namespace Quavito.Hematology.CoreDomains
         protected static double ToParamRange(string range)
         {
             double low = 0;
-            // The text is parsed with the current culture and NumberStyles.Any, so the decimal and
-            // group separators depend on the machine's regional settings.
-            bool isLowGot = double.TryParse(range, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out low);
+            // The text is parsed with the invariant culture and NumberStyles.Any, so the decimal and
+            // group separators do not depend on the machine's regional settings.
+            bool isLowGot = double.TryParse(range, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out low);
             if (!isLowGot)
             {
                 // Text that cannot be parsed maps to the shared empty-parameter value rather than
@@ -782,8 +782,8 @@ namespace Quavito.Hematology.CoreDomains
         protected static object ToParamResult(string value)
         {
             double valueDb = 0;
-            // The result is parsed with the current culture, as in ToParamRange.
-            bool isValueDbGot = double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out valueDb);
+            // The result is parsed with the invariant culture, as in ToParamRange.
+            bool isValueDbGot = double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out valueDb);
             if (!isValueDbGot)
             {
                 // Non-numeric text is returned unchanged, so callers receive either a double or a

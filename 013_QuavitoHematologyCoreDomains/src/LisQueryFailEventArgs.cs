@@ -100,7 +100,7 @@ namespace Quavito.Hematology.CoreDomains
             return (object.ReferenceEquals(this.analyzer, other.analyzer) &&
                 this.query == other.query &&
                 this.hasASResponse == other.hasASResponse &&
-                this.orderUserState.Equals(other.orderUserState));
+                object.Equals(this.orderUserState, other.orderUserState));
         }
 
         #endregion

@@ -161,6 +161,10 @@
               QCOutOfControlStatusPointSelect qcOutOfControlStatusPointSelect = cfg.OutOfControlStatusPointSelect;
               //计算当前的参数
               QCOufOfControlSetInfo activeOutOfControlSetInfo = cfg.OutOfControlSetInfos.FirstOrDefault((QCOufOfControlSetInfo setInfo) => setInfo.IsEnabled);
+              if (null == activeOutOfControlSetInfo)
+              {
+                  return ret;
+              }
               // Only the first enabled set decides the policy. A policy not listed in the switch
               // leaves ret null.
               switch (activeOutOfControlSetInfo.OutOfControlRulePolicy)

@@ -199,7 +199,7 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         ISample sampleTmp = a as ISample;
                         // 逐条检查，防止出现空指针导致崩溃
-                        if (sample.Tests.Count > 0 && sampleTmp.Tests.Count > 0 && sample.Tests[0].InstrumentType == sampleTmp.Tests[0].InstrumentType && sample.Tests[0].AnalyzeTime != null && sampleTmp.Tests[0].AnalyzeTime != null && sample.Tests[0].AnalyzeTime.Value.Day != sampleTmp.Tests[0].AnalyzeTime.Value.Day)
+                        if (sample.Tests.Count > 0 && sampleTmp.Tests.Count > 0 && sample.Tests[0].InstrumentType == sampleTmp.Tests[0].InstrumentType && sample.Tests[0].AnalyzeTime != null && sampleTmp.Tests[0].AnalyzeTime != null && sample.Tests[0].AnalyzeTime.Value.Date != sampleTmp.Tests[0].AnalyzeTime.Value.Date)
                         {
                             ret.Add((a as ISample));
                         }

@@ -202,7 +202,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             lock (this.SyncObj)
             {
-                this.predefineValues.Clear();
+                this.predefineValues = new List<QCParamVariableRange>();
             }
         }
 

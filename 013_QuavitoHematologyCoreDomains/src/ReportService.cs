@@ -1010,11 +1010,11 @@ namespace Quavito.Hematology.CoreDomains
             var pltObservationFrames = thirdPartyScanningPltObservation != null ? thirdPartyScanningPltObservation.Frames : null;
             if (rbcObservationFrames != null && thirdPartyScanningRbcpltResultImages != null)
             {
-                thirdPartyScanningRbcpltResultImages = rbcObservationFrames.Select(f => f.Image).ToList();
+                thirdPartyScanningResult.ThirdPartyScanningRbcpltResultImages = rbcObservationFrames.Select(f => f.Image).ToList();
             }
             else if (pltObservationFrames != null && thirdPartyScanningRbcpltResultImages != null)
             {
-                thirdPartyScanningRbcpltResultImages = pltObservationFrames.Select(f => f.Image).ToList();
+                thirdPartyScanningResult.ThirdPartyScanningRbcpltResultImages = pltObservationFrames.Select(f => f.Image).ToList();
             }
             // 其它
             var thirdPartyScanningOtherObservation = thirdPartyScanningTest.ThirdPartyScanningOtherObservation;
@@ -1030,7 +1030,7 @@ namespace Quavito.Hematology.CoreDomains
             if (otherObservationFrames != null
                 && thirdPartyScanningOtherResultImages != null)
             {
-                thirdPartyScanningOtherResultImages = otherObservationFrames.Select(f => f.Image).ToList();
+                thirdPartyScanningResult.ThirdPartyScanningOtherResultImages = otherObservationFrames.Select(f => f.Image).ToList();
             }
             // 其它信息
             thirdPartyScanningResult.SignOperator = thirdPartyScanningTest.SignOperator;

@@ -617,7 +617,7 @@ namespace Quavito.Hematology.CoreDomains {
                     }
                     // The latest analyse time decides the result. Max skips null times and returns
                     // null only when every test lacks one.
-                    DateTime? analyseTime = Tests.Max(i => i.AnalyseInfo.AnalyseTime);
+                    DateTime? analyseTime = Tests.Select(t => t.AnalyseInfo).Where(i => i != null).Max(i => i.AnalyseTime);
                     if (null == analyseTime)
                     {
                         return TimeRangeType.InCrossTimeRange;

@@ -130,7 +130,7 @@ namespace Quavito.Hematology.CoreDomains
 		/// <returns>当前自动分类状态的散列代码。</returns>
 		public override int GetHashCode()
 		{
-			return ( int)reason;
+			return null == this.sample ? 0 : System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode( this.sample);
 		}
 
 		/// <summary>

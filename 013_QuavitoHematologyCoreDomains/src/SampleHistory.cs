@@ -87,9 +87,9 @@ namespace Quavito.Hematology.CoreDomains
         public List<HistoryRule> GetForceMicroCheckHistoryRules()
         {
             List<HistoryRule> microCheckRules = new List<HistoryRule>();
-            // Iterates a cloned snapshot and gathers rules from every route, taking only the first
-            // ForceMicroCheck node of each route.
-            foreach (HistoryRoute route in Routes)
+            // Iterates a cloned snapshot and gathers rules from the last route only, taking only the
+            // first ForceMicroCheck node of that route.
+            foreach (HistoryRoute route in Routes.AsEnumerable().Reverse().Take(1))
             {
                 foreach (HistoryNode node in route.Nodes)
                 {
@@ -148,7 +148,7 @@ namespace Quavito.Hematology.CoreDomains
                     //查询标识完全匹配的历史路由
                     foreach (HistoryRoute route in routes)
                     {
-                        List<string> historyRuleTestIdentifierList = route.BRRuleModelDetails.TestsIdentifier.OrderBy(t => t).ToList();
+                        List<string> historyRuleTestIdentifierList = (route.BRRuleModelDetails.TestsIdentifier ?? new List<string>()).OrderBy(t => t).ToList();
                         if (inputIdentifierList.SequenceEqual<string>(historyRuleTestIdentifierList))
                         {
                             // The first exact match wins and is returned alone, without the

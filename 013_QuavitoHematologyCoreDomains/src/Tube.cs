@@ -512,7 +512,10 @@ namespace Quavito.Hematology.CoreDomains
                 throw new ArgumentNullException("query");
             }
 
-            scanCodes.Add(query.SampleID);
+            lock (SyncObj)
+            {
+                scanCodes.Add(query.SampleID);
+            }
         }
 
         /// <summary>
@@ -1075,7 +1078,7 @@ namespace Quavito.Hematology.CoreDomains
             string mode = string.Empty;
             try
             {
-                lock (this)
+                lock (SyncObj)
                 {
                     List<string> runingModes = new List<string>();
                     List<string> countingModes =

@@ -359,7 +359,7 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         public override int GetHashCode()
         {
-            return SampleID.GetHashCode();
+            return (SampleID ?? string.Empty).GetHashCode();
         }
 
         public override string ToString()

@@ -693,7 +693,7 @@ namespace Quavito.Hematology.CoreDomains
                 return null;
             }
 
-            var summary = findSammaries.FirstOrDefault(p => p.LastestTestInstrumentSerialNo.Equals(instrumentNo)
+            var summary = findSammaries.FirstOrDefault(p => string.Equals(p.LastestTestInstrumentSerialNo, instrumentNo)
                 && p.CreateTime.Equals(analyzeTime));
             return this.GetSample(summary);
         }

@@ -64,7 +64,8 @@ namespace Quavito.Hematology.CoreDomains
                 GenericLogger<TraceLogger>.RecordInfo("WorkDaySamplesQuerierLoader begin to start.");
                 this.RaiseEvent(WorkDaySamplesQuerierLoaderEventType.ToStart);
                 //开始加载
-                loadThread.Start(new CancellationTokenSource());
+                this.cancellationTokenSource = new CancellationTokenSource();
+                loadThread.Start(this.cancellationTokenSource);
             }
         }
 
@@ -103,8 +104,6 @@ namespace Quavito.Hematology.CoreDomains
         private object LoadSamples(object obj)
         {
             CancellationTokenSource source = (CancellationTokenSource)obj;
-
-            cancellationTokenSource = source;
 
             // Samples load newest first by CreateTime. An empty list raises Started then Finished
             // with nothing loaded.

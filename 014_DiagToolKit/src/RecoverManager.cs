@@ -537,6 +537,13 @@ namespace DiagToolKit
 
                 //get all tablenames
                 dtTableNames = DBOptService.SingleFind(dbConnStr, "select name from sqlite_master where type='table' order by name");
+                DataTable dtSrcTableNames = DBOptService.SingleFind(srcDBConnStr, "select name from sqlite_master where type='table'");
+                HashSet<string> srcTableNames = new HashSet<string>();
+                if (dtSrcTableNames != null)
+                {
+                    foreach (DataRow srcRow in dtSrcTableNames.Rows)
+                        srcTableNames.Add(srcRow[0].ToString());
+                }
                 GenericLogger<TraceLogger>.RecordInfo("################## select all tablename ##################");
                 if (dtTableNames != null && dtTableNames.Rows.Count > 0)
                 {
@@ -546,6 +553,8 @@ namespace DiagToolKit
                         // Version is skipped so the current database keeps its own version rows;
                         // SumDBRecords skips it too, so the record totals agree.
                         if (tableName == tableVersionName) continue;
+                        // A table the backup does not have is left as it is.
+                        if (!srcTableNames.Contains(tableName)) continue;
                         //query
                         int dataTotal = 0;
                         //read one table at one time to save memory

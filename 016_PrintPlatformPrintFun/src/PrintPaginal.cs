@@ -627,7 +627,7 @@ namespace PrintPlatform.PrintFun
                     // first and then 6, so 10 columns need 2 pages.
                     int tempColsSingle = tableColAll - colsHeadRepeat;
                     int tempColsAll = tableCols - tempColsSingle;
-                    int tempPage = tempColsAll % tableColAll == 0 ? tempColsAll / tableColAll : tempColsAll / tableColAll + 1;
+                    int tempPage = tempColsAll <= 0 ? 0 : (tempColsAll % tableColAll == 0 ? tempColsAll / tableColAll : tempColsAll / tableColAll + 1);
 
                     TotalColumnPages = tempPage + 1;
                 }
@@ -1711,7 +1711,8 @@ namespace PrintPlatform.PrintFun
                 // shifted left by moveSpace.
                 if (tableHead.Count - startHead <= tableCtrlInfo.tailHead)
                 {
-                    i = tableCtrlInfo.drawHead.Count - tableCtrlInfo.tailHead;
+                    if (i < tableCtrlInfo.drawHead.Count - tableCtrlInfo.tailHead)
+                        i = tableCtrlInfo.drawHead.Count - tableCtrlInfo.tailHead;
                     tableCtrlInfo.drawHead[i].Move(-1 * moveSpace, 0);
                 }
                 #endregion

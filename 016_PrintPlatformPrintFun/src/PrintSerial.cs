@@ -991,12 +991,16 @@ namespace PrintPlatform.PrintFun
                     //判断更新下边日单元位置
                     if (tempDrawCell != null)
                     {
-                        // The last column's clone gives the row bottom and height. Only objects
-                        // starting at or below the new row's bottom move down one row, and
-                        // paperHeight grows by the same amount.
-                        int bottomY = tempDrawCell.BottomY();
+                        // The last column's clone gives the row top and height. Objects
+                        // starting at or below the new row's top, other than the new row
+                        // itself, move down one row, and paperHeight grows by the same amount.
+                        int bottomY = tempDrawCell.TopY();
                         int deltaY = tempDrawCell.Height();
                         MovePrintObj(bottomY, deltaY);
+                        foreach (DrawObject newCell in tempMultiLineRowList)
+                        {
+                            newCell.Move(0, -deltaY);
+                        }
                         paperHeight =paperHeight + deltaY;
                     }
                 }

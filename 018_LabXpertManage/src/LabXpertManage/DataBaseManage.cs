@@ -76,7 +76,11 @@ namespace LabXpertManage
             {
                 // isPrompt is set here and never cleared. The repair offer therefore appears at
                 // most once for the life of the instance.
-                if (damagedDatabases.Count > 0 && !isPrompt)
+                if (ex.Error != null)
+                {
+                    GenericLogger<ExceptionLogger>.RecordInfo(ex.Error);
+                }
+                if (damagedDatabases != null && damagedDatabases.Count > 0 && !isPrompt)
                  {
                      isPrompt = true;
                      TipForm tip = new TipForm(ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), 

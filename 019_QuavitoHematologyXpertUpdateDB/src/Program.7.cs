@@ -168,6 +168,11 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             {
                 foreach (DataRow row in allTable.Rows)
                 {
+                    if (row["PLTBasicInfo_CountPerHPF"] is DBNull)
+                    {
+                        continue;
+                    }
+
                     string cmd = string.Format(
                         "update [HemaScanningObservation] set [PLTBasicInfo_CountPerHPF_Common] = {0} where [Identifier] = '{1}'",
                         Convert.ToDouble((int)row["PLTBasicInfo_CountPerHPF"]),

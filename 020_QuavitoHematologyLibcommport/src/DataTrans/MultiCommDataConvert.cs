@@ -930,10 +930,10 @@ namespace Quavito.Hematology.Libcommport.DataTrans
                     CommonCtrGraph graph = new CommonCtrGraph()
                     {
                         Metalen = nMetaLen,
-                        Len = picRes.nBasoNumber / 3 * 5,
-                        Data = Marshal.AllocHGlobal(picRes.nBasoNumber / 3 * 5)
+                        Len = picRes.nBasoNumber / 3 * basoDimentionCount,
+                        Data = Marshal.AllocHGlobal(picRes.nBasoNumber / 3 * basoDimentionCount)
                     };
-                    byte[] tmpDiffData = GetDiffScatter(picRes.BasoScatterData, picRes.nBasoNumber);
+                    byte[] tmpDiffData = GetRetScatter(picRes.BasoScatterData, picRes.nBasoNumber);
                     Marshal.Copy(tmpDiffData, 0, graph.Data, graph.Len);
                     scatterInfo.Scatter[nHistoIdx].Data = graph;
                 }

@@ -411,7 +411,7 @@ namespace Quavito.Hematology.Libcommport
             /// The Lines setter always stores 10 entries, zero-filled past the input, and throws on
             /// more than 10. ValidLineCount is set separately and should stay within 0..10.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10, ArraySubType = UnmanagedType.I1)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10, ArraySubType = UnmanagedType.I4)]
             private int[] line;
             [MarshalAs(UnmanagedType.I4)]
             private int unitaryHeight;

@@ -514,7 +514,7 @@ namespace Quavito.Hematology.Libcommport
             /// <summary>
             /// The 10 here must match the count used in the ChannelsParam setter.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10, ArraySubType = UnmanagedType.I1)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
             private CommonChannelQcr[] channelsParam;
 
             /// <summary>

@@ -543,6 +543,10 @@ namespace Quavito.Hematology.Libcommport
 
                 needStart = true;
                 ptr = IVDServerOpen(args);
+                if (ptr == IntPtr.Zero)
+                {
+                    return IntPtr.Zero;
+                }
 
                 // The signal is created before the thread starts because ReceiveLoop reads
                 // receiverExitSignal on its very first iteration.

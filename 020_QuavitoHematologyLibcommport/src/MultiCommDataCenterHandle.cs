@@ -15,13 +15,14 @@ namespace Quavito.Hematology.Libcommport
     public class MultiCommDataCenterHandle : DataCenterHandle
     {
         /// <summary>
-        /// The status delegate is stored in a field so the instance handed to native registration
+        /// The status and deal-event delegates are stored in fields so the instances handed to native registration
         /// stays reachable for the lifetime of this object. A delegate created inline at the call
         /// site could be collected while native code still holds it.
         /// </summary>
         public MultiCommDataCenterHandle()
 		{
             callbackCommStatus = HandleCommStatusNotify;
+            callbackDealEvent = CallbackDealEvent;
         }
 
         /// <summary>
@@ -81,8 +82,15 @@ namespace Quavito.Hematology.Libcommport
         protected override int DataCenterReplyCommonWorklist(IntPtr dataCenterOpened, ref DataTransNativeMethods.AckCommonQueryworksheet ack)
         {
             IntPtr ptr1 = Marshal.AllocHGlobal(Marshal.SizeOf(ack));
-            Marshal.StructureToPtr(ack, ptr1, false);
-            return MultiInstrumentCommProxy.ReplyCommonWorklist(dataCenterOpened, ptr1);
+            try
+            {
+                Marshal.StructureToPtr(ack, ptr1, false);
+                return MultiInstrumentCommProxy.ReplyCommonWorklist(dataCenterOpened, ptr1);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr1);
+            }
         }
 
         protected override int DataCenterReplyCommonWorklistMulti(IntPtr handle, ref DataTransNativeMethods.AckCommonQueryworksheetMulti ack)
@@ -113,8 +121,15 @@ namespace Quavito.Hematology.Libcommport
         protected override int DataCenterReplyUpdateQCSingleSet(IntPtr dataCenterOpened, ref DataTransNativeMethods.AckSetCommonQcLjSingleFile ack)
         {
             IntPtr ptr1 = Marshal.AllocHGlobal(Marshal.SizeOf(ack));
-            Marshal.StructureToPtr(ack, ptr1, false);
-            return MultiInstrumentCommProxy.ReplyUpdateQCSingleSet(dataCenterOpened, ptr1);
+            try
+            {
+                Marshal.StructureToPtr(ack, ptr1, false);
+                return MultiInstrumentCommProxy.ReplyUpdateQCSingleSet(dataCenterOpened, ptr1);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr1);
+            }
         }
 
         protected override int DataCenterUpdateQCSingleSet(IntPtr handle, ref DataTransNativeMethods.CmdSetQcLjSingleFile cmd, ref CommportGenericNativeDefine.AckCommon ack)
@@ -186,7 +201,7 @@ namespace Quavito.Hematology.Libcommport
             if (handleCommObj != IntPtr.Zero)
             {
                 this.DataCenterRegisterCommStatusNotify(handleCommObj, callbackCommStatus);
-                this.DataCenterRegisterDealRecvEventCallBack(handleCommObj, CallbackDealEvent);
+                this.DataCenterRegisterDealRecvEventCallBack(handleCommObj, callbackDealEvent);
             }
             // Connection state is reported later through HandleCommStatusNotify, not by this call.
             MultiInstrumentCommProxy.BeginConnectNetClient(handleCommObj, ivdIP, ctrlport);
@@ -250,8 +265,15 @@ namespace Quavito.Hematology.Libcommport
             // The converted structure is marshalled into newly allocated unmanaged memory, and
             // that pointer is passed upstream.
             IntPtr ptrCtr = Marshal.AllocHGlobal(Marshal.SizeOf(evt2Ui));
-            Marshal.StructureToPtr(evt2Ui, ptrCtr, false);
-            callbackCommonCtrArrived(center, ptrCtr);
+            try
+            {
+                Marshal.StructureToPtr(evt2Ui, ptrCtr, false);
+                callbackCommonCtrArrived(center, ptrCtr);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptrCtr);
+            }
         }
 
         internal override void DataCenterRegisterCommonQcrArrivedNotify(IntPtr dataCenterOpened,
@@ -271,8 +293,15 @@ namespace Quavito.Hematology.Libcommport
             DataTransNativeMethods.EvtCommonQcr evt2ui = MultiCommDataConvert.ConvertDataStruct(qcrInfo);
 
             IntPtr ptrQcr = Marshal.AllocHGlobal(Marshal.SizeOf(evt2ui));
-            Marshal.StructureToPtr(evt2ui, ptrQcr, false);
-            callbackCommonQcrArrived(center, ptrQcr);
+            try
+            {
+                Marshal.StructureToPtr(evt2ui, ptrQcr, false);
+                callbackCommonQcrArrived(center, ptrQcr);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptrQcr);
+            }
         }
 
         internal void DataCenterRegisterDealRecvEventCallBack(IntPtr dataCenterOpened, MultiInstrumentCommProxy.CallbackDealEvent callback)
@@ -342,6 +371,7 @@ namespace Quavito.Hematology.Libcommport
         }
 
         private MultiInstrumentCommProxy.CallbackCommunicationStatusNotify callbackCommStatus;
+        private MultiInstrumentCommProxy.CallbackDealEvent callbackDealEvent;
         private DataTransNativeMethods.CallbackDataCenterNotifyCommonCtrArrived callbackCommonCtrArrived;
         private DataTransNativeMethods.CallbackDataCenterNotifyCommonQcrArrived callbackCommonQcrArrived;
         /// <summary>

@@ -356,6 +356,7 @@ namespace Quavito.Hematology.LisServicePlatform
                 return null;
             }
             this.LastMsgContent.Clear();
+            this.parseState = HL7ParseState.Idle;
             int stratTick = Environment.TickCount;
             LisHL7Message ackmsg = null;
             while(!this.Canceling)

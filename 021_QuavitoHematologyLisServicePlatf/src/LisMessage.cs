@@ -415,6 +415,7 @@ namespace Quavito.Hematology.LisServicePlatform
 				string str = null;
 				int spos = 0;
 				int epos = 0;
+				Decoder decoder = this.Encoder.GetDecoder();
 
 				// Each record keeps its trailing separator. Text after the last separator in one
 				// array is held in sb and put in front of the first record of the next array, so a
@@ -424,7 +425,8 @@ namespace Quavito.Hematology.LisServicePlatform
 					spos = 0;
 					epos = 0;
 
-					str = Encoder.GetString(bytearray);
+					char[] chars = new char[decoder.GetCharCount(bytearray, 0, bytearray.Length, false)];
+					str = new string(chars, 0, decoder.GetChars(bytearray, 0, bytearray.Length, chars, 0, false));
 					for (; spos < str.Length; )
 					{
 						epos = str.IndexOf(this.segSeparator, spos);
@@ -447,6 +449,9 @@ namespace Quavito.Hematology.LisServicePlatform
 						spos = epos;
 					}
 				}
+
+				char[] rest = new char[decoder.GetCharCount(new byte[0], 0, 0, true)];
+				sb.Append(rest, 0, decoder.GetChars(new byte[0], 0, 0, rest, 0, true));
 
 				// Text left after the last array has no closing separator and is added as it
 				// stands.

@@ -98,7 +98,7 @@ namespace Quavito.Hematology.LisServicePlatform
         ///表示在LIS系统中的血球分析仪，使用vetXpert(V4.12.xxx.xxxx及以上)固件通过HL7协议传输血样结果数据。
         ///配置目录为：ENCODE --&gt; LisEncoder\\vetXpertEncodeSysV2.xml 
         /// </summary>
-        [LisProtocolDescription(Type = LisProtocol.HL7, Product = Product_vetXpert, Revision = 1, SubPath = "LisEncoder\\vetXpertEncodeSysV2.xml")]
+        [LisProtocolDescription(Type = LisProtocol.HL7, Product = Product_vetXpert, Revision = 2, SubPath = "LisEncoder\\vetXpertEncodeSysV2.xml")]
         public const string LabXpertHL7V2 = "vetXpertHL7V2";
 
         #endregion

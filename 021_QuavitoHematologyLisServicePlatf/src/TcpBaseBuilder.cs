@@ -81,6 +81,11 @@ namespace Quavito.Hematology.LisServicePlatform
         /// </summary>
         ~TcpBaseBuilder()
         {
+            if (this.syncObject == null)
+            {
+                return;
+            }
+
             this.Dispose(false);
         }
         #endregion constructors, finializer

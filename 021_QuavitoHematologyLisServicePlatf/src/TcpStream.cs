@@ -71,7 +71,7 @@ namespace Quavito.Hematology.LisServicePlatform
             get
               {
                 this.LastErrorCode = LisErrorCode.Success;
-                Socket socket = this.client.Client;
+                Socket socket = this.client == null ? null : this.client.Client;
                 if (socket == null || this.IsDisposed)
                   {
                     this.State = LisStreamState.Fault;
@@ -145,7 +145,7 @@ namespace Quavito.Hematology.LisServicePlatform
         /// <param name="buffer">The buffer where the data is stored.</param>
         /// <param name="offset">The byte offset.</param>
         /// <param name="size">The amount of bytes to be reading.</param>
-        /// <param name="timeout">The amount of time, in seconds, to wait before the read operation times out.</param>
+        /// <param name="timeout">The amount of time, in milliseconds, to wait before the read operation times out.</param>
         /// <returns>
         /// The actual byte count read;
         /// <c>-1</c> indicates that the stream disconnected;
@@ -165,7 +165,7 @@ namespace Quavito.Hematology.LisServicePlatform
                     return -1;
                   }
 
-                Socket socket = this.client.Client;
+                Socket socket = this.client == null ? null : this.client.Client;
                 if (socket == null || this.IsDisposed)
                   {
                     // A disposed stream reports NullObject here, not StreamDisposed, and State is

@@ -248,7 +248,8 @@ namespace Quavito.Hematology.UserLogService
         /// </summary>
         private void Record(ILogInfo log)
         {
-            if (isAsync && !tokenSource.IsCancellationRequested)
+            var source = tokenSource;
+            if (isAsync && source != null && !source.IsCancellationRequested)
             {
                 logQueue.Enqueue(log);
             }

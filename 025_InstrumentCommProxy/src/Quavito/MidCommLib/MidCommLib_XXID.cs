@@ -98,7 +98,7 @@ namespace Quavito.MidCommLib
                 EntryPoint = "ExtractSampleId",
                 CharSet = CharSet.Ansi,
                 CallingConvention = CallingConvention.StdCall)]
-            public static extern string ExtractSampleId(UInt16 ID);
+            public static extern IntPtr ExtractSampleId(UInt16 ID);
 
             [DllImportAttribute("MidCommLib_XXID.dll",
                 EntryPoint = "ExtractSampleInfo",
@@ -122,7 +122,7 @@ namespace Quavito.MidCommLib
                 EntryPoint = "GetCommLibVersion",
                 CharSet = CharSet.Ansi,
                 CallingConvention = CallingConvention.StdCall)]
-            public static extern string GetCommLibVersion();
+            public static extern IntPtr GetCommLibVersion();
 
             [DllImportAttribute("MidCommLib_XXID.dll",
                 EntryPoint = "ExtractDataBuf",
@@ -551,7 +551,7 @@ namespace Quavito.MidCommLib
 
         public static string ExtractSampleId(UInt16 ID)
         {
-            return MidCommLibImporter_XXID.ExtractSampleId(ID);
+            return Marshal.PtrToStringAnsi(MidCommLibImporter_XXID.ExtractSampleId(ID));
         }
 
         /// <summary>
@@ -590,7 +590,7 @@ namespace Quavito.MidCommLib
 
         public static string GetCommLibVersion()
         {
-            return MidCommLibImporter_XXID.GetCommLibVersion();
+            return Marshal.PtrToStringAnsi(MidCommLibImporter_XXID.GetCommLibVersion());
         }
 
         /// <summary>

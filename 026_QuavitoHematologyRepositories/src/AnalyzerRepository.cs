@@ -614,9 +614,8 @@ namespace Quavito.Hematology.Repositories
                     OrmMapService.SetObjectValues(typeof(Analyzer), this.analyzerClassFullName, analyzer, dt.Rows[0]);
                     analyzer.ControlDeviceInternal = GetControlDevice(handle, analyzer);
                     analyzer.IVDsInternal = GetIVDS(handle, analyzer);
-                    // LoadOrders opens its own read handle and swallows non-critical failures. If
-                    // it fails, the analyzer is still returned and cached, just without its
-                    // orders.
+                    // LoadOrders opens its own read handle and rethrows any failure, so an
+                    // analyzer whose orders could not be read is not returned.
                     LoadOrders(analyzer);
                 }
 
@@ -762,6 +761,8 @@ namespace Quavito.Hematology.Repositories
                 {
                     throw;
                 }
+
+                throw;
             }
         }
 

@@ -61,11 +61,15 @@ namespace Quavito.Hematology.Repositories
                 ret = true;
             }
 
-            // The group is cached and GroupAdded raised whatever diffRes is, so only the return
-            // value reflects the outcome. NothingChanged counts as false here, whereas Update
+            // The group is cached and GroupAdded raised only when the save succeeded.
+            // NothingChanged counts as false here, whereas Update
             // accepts it.
-            int caseCount = this.BufferPool.AddObject(group.Identifier, group);
-            DelegateHelper.RaiseEvent(this.GroupAdded, this, new ConsistencyGroupEventArgs(group));
+            int caseCount = 0;
+            if (ret)
+            {
+                caseCount = this.BufferPool.AddObject(group.Identifier, group);
+                DelegateHelper.RaiseEvent(this.GroupAdded, this, new ConsistencyGroupEventArgs(group));
+            }
 
             sw.Stop();
             // Calls taking 2000 ms or more are logged together with the count returned by

@@ -196,10 +196,16 @@ namespace Quavito.Hematology.Repositories
 			#endregion
 
 			// 拷贝数据库文件
-			CopyArchiveSample2ArchiveDB(groupLocation, endDateTime);
+			if (!CopyArchiveSample2ArchiveDB(groupLocation, endDateTime))
+			{
+				return false;
+			}
 
 			// 移动曲线图文件
-			MoveGraphFile2ArchiveDir(groupLocation, endDateTime);
+			if (!MoveGraphFile2ArchiveDir(groupLocation, endDateTime))
+			{
+				return false;
+			}
 
 			#region 将归档的记录更新到缓存FullLocationCache当中去
 
@@ -310,6 +316,10 @@ namespace Quavito.Hematology.Repositories
 		{
 			List<ConsistencyGroupLoaction> result = new List<ConsistencyGroupLoaction>();
 			DirectoryInfo archiveInfo = new DirectoryInfo(archiveDataPath);
+			if (!archiveInfo.Exists)
+			{
+				return result;
+			}
 			DirectoryInfo[] archiveGroupInfos = archiveInfo.GetDirectories();
 			foreach (DirectoryInfo groupDirInfo in archiveGroupInfos)
 			{
@@ -413,7 +423,7 @@ namespace Quavito.Hematology.Repositories
                         @"INSERT INTO BDB.ConsistencyTest SELECT * FROM ConsistencyTest WHERE SampleKey IN (SELECT Identifier FROM BDB.ConsistencySample)",
                         @"INSERT INTO BDB.ConsistencyParamObject SELECT * FROM ConsistencyParamObject " +
                             "WHERE TestKey IN (select Identifier from BDB.ConsistencySample " +
-                            "union select Identifier from BDB.ConsistencySample)"
+                            "union select Identifier from BDB.ConsistencyTest)"
                     };
 
 					// 挂载归档数据库文件

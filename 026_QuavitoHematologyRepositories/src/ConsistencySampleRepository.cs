@@ -426,7 +426,7 @@ namespace Quavito.Hematology.Repositories
                         ret = false;
                     }
 
-                    if (ret)
+                    if (diffRes != DiffUpdateResult.Fail)
                     {
                         DelegateHelper.RaiseEvent(this.SampleDeleted, this, new ConsistencySampleEventArgs(sample));
                     }
@@ -663,7 +663,7 @@ namespace Quavito.Hematology.Repositories
 
         protected override void DoAfterDiffAddOrUpdate(IConsistencySample sample, DBOptHandle handle, ConsistencySampleModifiedInfo modifiedInfo)
         {
-            foreach (IConsistencyTest test in sample.Tests)
+            foreach (IConsistencyTest test in sample.Tests ?? Enumerable.Empty<IConsistencyTest>())
             {
                 TestType type = test.Type;
                 // Graph files are written only for CBCDC tests. DeleteGraph still runs for every
@@ -1129,7 +1129,7 @@ namespace Quavito.Hematology.Repositories
                 { "ItemType", DataAccess.CreateParameter("@ItemType", DbType.Int32, consistencySample.SampleInfo.ItemType) },
                 { "SpecimenType", DataAccess.CreateParameter("@SpecimenType", DbType.String, consistencySample.SampleInfo.SpecimenType) },
                 { "SampleTime", DataAccess.CreateParameter("@SampleTime", DbType.DateTime, consistencySample.SampleInfo.SampleTime) },
-                { "SubmissionTime", DataAccess.CreateParameter("@SubmissionTime", DbType.Boolean, consistencySample.SampleInfo.SubmissionTime) },
+                { "SubmissionTime", DataAccess.CreateParameter("@SubmissionTime", DbType.DateTime, consistencySample.SampleInfo.SubmissionTime) },
                 { "Submiter", DataAccess.CreateParameter("@Submiter", DbType.String, consistencySample.SampleInfo.Submiter) },
                 { "IsSuggestRecheck", DataAccess.CreateParameter("@IsSuggestRecheck", DbType.Boolean, consistencySample.SampleInfo.IsSuggestRecheck) }
             };

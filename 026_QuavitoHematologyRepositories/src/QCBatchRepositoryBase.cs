@@ -1115,14 +1115,14 @@ namespace Quavito.Hematology.Repositories
 		{
 			param.Name = (string)row[resultsNameColumnName];
 			param.FullName = (string)row[resultsFullNameColumnName];
-			param.Result = ToParamResult((string)(row[resultsResultColumnName] ?? ""));
-			param.OrgResult = ToParamResult((string)(row[resultsOrgResultColumnName] ?? ""));
-			param.Unit = (string)(row[resultsUnitColumnName] ?? "");
+			param.Result = ToParamResult((row[resultsResultColumnName] as string) ?? "");
+			param.OrgResult = ToParamResult((row[resultsOrgResultColumnName] as string) ?? "");
+			param.Unit = (row[resultsUnitColumnName] as string) ?? "";
 			param.Flag = (ParamFlag)(int)row[resultsFlagColumnName];
 			param.OrgFlag = (ParamFlag)(int)row[resultsOrgFlagColumnName];
 			param.High = (double)row[resultsHighColumnName];
 			param.Low = (double)row[resultsLowColumnName];
-			param.Comment = (string)(row[resultsCommentColumnName] ?? "");
+			param.Comment = (row[resultsCommentColumnName] as string) ?? "";
 			param.Status = (ParamObjectStatus)row[resultsStatusColumnName];
 			// A null RefResult column is read back as an empty string result.
 			if (row[resultsRefResultColumnName] == DBNull.Value)
@@ -1144,7 +1144,8 @@ namespace Quavito.Hematology.Repositories
 		protected bool DeletePointRow(DBOptHandle handle, string pointIdentifier)
 		{
 			DataTable testsTable = null;
-			bool isSuccess = true;
+			int deleteFailCount = 0;
+			bool isSuccess = false;
 			try
 			{
 				/* 先查找test表，查出相关的test，连结果一起删除 */
@@ -1181,11 +1182,13 @@ namespace Quavito.Hematology.Repositories
 				}
 
 				/* 删除Point 一级子项 */
+				// The child deletes above may rightly match no rows. The point row was read by the
+				// caller, so deleting nothing here is a failure.
 				var pstce = new QuerySentence();
-				DBOptService.Delete(handle, pstce, pointTableName, pstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = pointTableName, Column = pointIdentifierColumnName, DataType = DbType.String }, pointIdentifier));
+				deleteFailCount += DBOptService.Delete(handle, pstce, pointTableName, pstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = pointTableName, Column = pointIdentifierColumnName, DataType = DbType.String }, pointIdentifier)) ? 0 : 1;
 
-				isSuccess = true;
-				return true;
+				isSuccess = (deleteFailCount <= 0);
+				return isSuccess;
 			}
 			finally
 			{
@@ -1387,7 +1390,7 @@ namespace Quavito.Hematology.Repositories
 				// Each optional part is filled from the row only when its save flag is set. Null
 				// entries are filtered out, so the ORM is never handed a null object. Unfilled
 				// parts stay freshly created and are still attached to the batch.
-				var arobjs = new object[] { batch, saveUserIdentifier ? userId : null, saveUserIdentifier ? material : null, saveCountInfo ? count : null };
+				var arobjs = new object[] { batch, saveUserIdentifier ? userId : null, saveMaterialInfo ? material : null, saveCountInfo ? count : null };
 				var vec = arobjs.Where(o => o != null).ToArray();
 				foreach (var arobj in vec)
 				{

@@ -265,7 +265,7 @@ namespace Quavito.Hematology.Repositories
             object obj = this.GetField(jsonObject, key);
             if (obj != null)
             {
-                field = obj.ToString();
+                field = Convert.ToString(obj, CultureInfo.InvariantCulture);
             }
 
             double value = 0;

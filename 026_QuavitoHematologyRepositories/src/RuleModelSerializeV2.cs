@@ -124,11 +124,9 @@ namespace Quavito.Hematology.Repositories
 
             List<Dictionary<string, object>> contentList = new List<Dictionary<string, object>>();
 
-            // Sections are appended in this fixed order. A non-critical exception in any section
-            // is logged and swallowed, and the list comes back with only the sections already
-            // appended, so one failing section also drops every section after it. A null sublist
-            // throws ArgumentNullException from its helper and takes this path unless
-            // IsCritialException treats it as critical.
+            // Sections are appended in this fixed order. An exception in any section is logged
+            // and rethrown, so a partial list is never returned. A null sublist throws
+            // ArgumentNullException from its helper and takes this path.
             try
             {
                 contentList.AddRange(this.ToJsonObjectOfExceptionModel(brRuleModelDetails.ExceptionModelDetails));
@@ -154,6 +152,7 @@ namespace Quavito.Hematology.Repositories
                 {
                     throw;
                 }
+                throw;
             }
 
             return contentList;

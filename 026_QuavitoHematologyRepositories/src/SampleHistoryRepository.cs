@@ -122,6 +122,7 @@ namespace Quavito.Hematology.Repositories
                 handle = DBOptService.BeginOperating(DBOptType.OnlyWrite, ConStr);
                 var mainField = this.GetMainField(this.actionTable);
                 var actionTableCount = this.GetHistroyActCount(handle, histroy.Identifier, this.actionTable);
+                isSuccess = true;
                 foreach (var act in histroy.Action)
                 {
                     if (act.OrderNum <= actionTableCount)
@@ -137,10 +138,9 @@ namespace Quavito.Hematology.Repositories
                     var actDetailprinfos = OrmMapService.GetPropertyMapInfo(this.classActDetailFullName, mainField.Table);
                     var actDetailparams = OrmMapService.GetUpdateParams(typeof(HistoryActionDetail), actDetailprinfos, act.ActionDetail);
                     actparams = UniteDic(actparams, actDetailparams);
-                    isSuccess = DBOptService.Insert(handle, actparams, mainField.Table);
+                    isSuccess = DBOptService.Insert(handle, actparams, mainField.Table) && isSuccess;
                 }
 
-                isSuccess = true;
                 DBOptService.FinishOperated(handle);
                 // The cache is updated only after the write has finished, so a failed write leaves
                 // the cached entry as it was. The whole passed history is cached, including

@@ -309,10 +309,10 @@ namespace Quavito.Hematology.Repositories
             // together with the test id.
             foreach (var deleteTestID in modifiedInfo.DeleteTestID)
             {
-                // The non-short-circuit |= runs both deletions for every deleted test, even after
+                // The non-short-circuit &= runs both deletions for every deleted test, even after
                 // an earlier one returns false.
-                res |= this.DeleteGraphData(sample.SampleInfo.CreateTime, deleteTestID);
-                res |= this.DeleteThirdPartyScanningFrameImages(sample.SampleInfo.CreateTime, deleteTestID);
+                res &= this.DeleteGraphData(sample.SampleInfo.CreateTime, deleteTestID);
+                res &= this.DeleteThirdPartyScanningFrameImages(sample.SampleInfo.CreateTime, deleteTestID);
             }
 
             return res;

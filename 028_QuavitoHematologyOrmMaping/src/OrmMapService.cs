@@ -52,10 +52,10 @@ namespace Quavito.Hematology.OrmMaping
 
             //获得对象映射表
             XmlNode t = docclasses.SelectSingleNode("Classes");
-            XmlNodeList nodetables = t.ChildNodes;
+            XmlNodeList nodetables = t.SelectNodes("*");
 
-            // The foreach casts every child node to XmlElement, so an XML comment placed among
-            // these children throws InvalidCastException. The same applies to the loops below.
+            // Only element children are visited, so an XML comment placed among these children
+            // is skipped. The same applies to the loops below.
             foreach (XmlElement classnode in nodetables)
             {
 
@@ -72,7 +72,7 @@ namespace Quavito.Hematology.OrmMaping
                 datas.ClassToRelationFields.Add(classname, relationfields);
 
                 //遍历该类的数据表的描述
-                XmlNodeList tablelist = classnode.ChildNodes;
+                XmlNodeList tablelist = classnode.SelectNodes("*");
                 foreach (XmlElement tablenode in tablelist)
                 {
                     string tablename = tablenode.GetAttribute("table");
@@ -88,7 +88,7 @@ namespace Quavito.Hematology.OrmMaping
                     // classes is listed several times.
                     datas.Tables.Add(tableInfo);
 
-                    foreach (XmlElement fieldnode in tablenode)
+                    foreach (XmlElement fieldnode in tablenode.SelectNodes("*"))
                     {
                         //属性所对应的数据表字段
                         if (fieldnode.HasAttribute("name"))

@@ -50,7 +50,17 @@ namespace Quavito.Hematology.Logger
         public bool IsRecord 
         {
             get { return this.isRecord; }
-            set { this.isRecord = value; }
+            set
+            {
+                lock (this.SyncObject)
+                {
+                    this.isRecord = value;
+                    if (value)
+                    {
+                        this.isDisposed = false;
+                    }
+                }
+            }
         }
 
         /// <summary>

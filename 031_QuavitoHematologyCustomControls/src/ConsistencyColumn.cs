@@ -254,16 +254,18 @@ namespace Quavito.Hematology.CustomControls
                         string dateString = GetDate( columnDrawData.AnalysisTime );
                         // With adjustSpace at 0 the label font has the same family and size as
                         // columnFont.
-                        Font newColumnFont = new Font( columnFont.FontFamily, columnFont.Size - adjustSpace );
-                        // The origin moves to the column's right edge at the top of the label
-                        // band, then turns 90 degrees clockwise. The label's x axis now points
-                        // down and its y axis points left, so the 85 by 50 rectangle covers the
-                        // column slot on screen from X to X + 50 and from 0 to 85.
-                        Point labelDrawRotateCenter = new Point( startPoint.X + OneDateDrawRectWidth, startPoint.Y );
-                        graphics.TranslateTransform( labelDrawRotateCenter.X, labelDrawRotateCenter.Y );
-                        graphics.RotateTransform( 90 );
-                        graphics.DrawString( dateString, newColumnFont, brush,
-                            new RectangleF( new Point( 0, 0 ), new Size( OneDateDrawRectHeight, OneDateDrawRectWidth ) ), format );
+                        using ( Font newColumnFont = new Font( columnFont.FontFamily, columnFont.Size - adjustSpace ) )
+                        {
+                            // The origin moves to the column's right edge at the top of the label
+                            // band, then turns 90 degrees clockwise. The label's x axis now points
+                            // down and its y axis points left, so the 85 by 50 rectangle covers the
+                            // column slot on screen from X to X + 50 and from 0 to 85.
+                            Point labelDrawRotateCenter = new Point( startPoint.X + OneDateDrawRectWidth, startPoint.Y );
+                            graphics.TranslateTransform( labelDrawRotateCenter.X, labelDrawRotateCenter.Y );
+                            graphics.RotateTransform( 90 );
+                            graphics.DrawString( dateString, newColumnFont, brush,
+                                new RectangleF( new Point( 0, 0 ), new Size( OneDateDrawRectHeight, OneDateDrawRectWidth ) ), format );
+                        }
                     }
                 }
                 catch ( Exception ex )

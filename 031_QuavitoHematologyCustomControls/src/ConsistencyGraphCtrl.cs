@@ -944,7 +944,7 @@ namespace Quavito.Hematology.CustomControls
 
                             // The wrap test runs after the entry is drawn, so it decides where the
                             // next entry goes.
-                            if (currentX + legendLineWidth + legendPointWidth + legendDescWidth > size.Width)
+                            if (currentX + legendWidth + legendLineWidth + legendPointWidth + legendDescWidth > size.Width)
                             {
                                 currentX = drawRectLeft;
                                 currentY = currentY + legendHeight;

@@ -384,6 +384,8 @@ namespace Quavito.Hematology.CustomControls
             CalcAreas(); // 1. 计算坐标轴标签所占面积并自动调节内边距
             TranslateToDrawData(); // 3. 按控件的高宽摆放各点
 
+            if (dc != null) dc.Dispose();
+            if (canvasImage != null) canvasImage.Dispose();
             dc = null;
             canvasImage = CreateBitmap(this.Size, ref dc);
             // If no bitmap could be made, dc and canvasImage are both null. OnPaint then draws

@@ -40,7 +40,7 @@ namespace Quavito.Hematology.CustomControls
             }
             set
             {
-                if (coordingLength < 1.0f)
+                if (value < 1.0f)
                     throw new System.ArgumentOutOfRangeException("value");
 
                 coordingLength = value;

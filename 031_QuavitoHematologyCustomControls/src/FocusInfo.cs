@@ -47,8 +47,8 @@ namespace Quavito.Hematology.CustomControls
 
         public override bool Equals(object obj)
         {
-            // The cast throws on null or on any type other than FocusInfo.
-            return (FocusInfo)obj == this;
+            // Null or any type other than FocusInfo is never equal.
+            return obj is FocusInfo && (FocusInfo)obj == this;
         }
 
         public override int GetHashCode()

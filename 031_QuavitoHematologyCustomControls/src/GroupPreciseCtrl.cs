@@ -248,6 +248,7 @@ namespace Quavito.Hematology.CustomControls
             for (int i = 0; ; ++i)
             {
                 xpos = i * this.SqcHSpace - ScrollH.Value;
+                xlabelIndex = i - 1;
                 if (xpos <= 0)
                 {
                     continue;
@@ -283,8 +284,8 @@ namespace Quavito.Hematology.CustomControls
                 // cell or past the row.
                 DC.Clip = new Region(clip);
 
-                // xlabelIndex counts only the cells that get drawn, so batches are taken in order
-                // from the first visible cell. Drawing stops when the batches run out.
+                // xlabelIndex follows the gridline number, so each batch stays under its own
+                // point. Drawing stops when the batches run out.
                 string xlb = xLabelList[xlabelIndex++];//横坐标的标签
                 Size xlbSZ = DC.MeasureString(xlb, this.SqcFont).ToSize();
                 DC.DrawString(xlb, this.SqcFont, this.GeneralBrush,

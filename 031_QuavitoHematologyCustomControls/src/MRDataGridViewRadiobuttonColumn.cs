@@ -92,9 +92,11 @@ namespace Quavito.Hematology.CustomControls
 
             System.Windows.Forms.VisualStyles.RadioButtonState state;
 
-            // A null value paints as unchecked. Any boxed type that cannot be unboxed to
-            // SelectedStatus throws InvalidCastException.
-            if (value != null && (SelectedStatus)value == SelectedStatus.Selected)
+            // A null or database null value paints as unchecked, and a bool paints as checked when
+            // true. Any other boxed type that cannot be unboxed to SelectedStatus throws InvalidCastException.
+            if (value is bool
+                ? (bool)value
+                : value != null && !(value is System.DBNull) && (SelectedStatus)value == SelectedStatus.Selected)
             {
                 state = System.Windows.Forms.VisualStyles.RadioButtonState.CheckedNormal;
             }

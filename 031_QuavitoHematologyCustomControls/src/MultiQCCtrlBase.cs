@@ -1027,6 +1027,7 @@ namespace Quavito.Hematology.CustomControls
             // 释放上下文
             DC.EndContainer(ctnr);
             format.Dispose();
+            tempScaleFont.Dispose();
         }
 
         /// <summary>

@@ -122,9 +122,9 @@ namespace Quavito.Hematology.CustomControls
         /// </summary>
         public static bool operator ==(OneSqcDrawPoint left, OneSqcDrawPoint right)
         {
-            // TableColumnIndex is the only field left out of equality. The operator on the left
-            // must not be null or this line throws.
-            if (!left.sqcOperator.Equals(right.sqcOperator))
+            // TableColumnIndex is the only field left out of equality. A null operator on either
+            // side is compared like any other value.
+            if (!string.Equals(left.sqcOperator, right.sqcOperator))
             {
                 return false;
             }

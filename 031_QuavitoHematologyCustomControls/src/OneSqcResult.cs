@@ -99,10 +99,10 @@ namespace Quavito.Hematology.CustomControls
         /// </summary>
         public static bool operator ==(OneSqcResult left, OneSqcResult right)
         {
-            // Every field takes part in equality. left.sqcOperator must not be null or this line
-            // throws, while a null operator on the right just compares unequal. The date must
+            // Every field takes part in equality. A null operator equals only another null
+            // operator. The date must
             // match exactly, but the value allows a difference of up to 0.000001.
-            if (!left.sqcOperator.Equals(right.sqcOperator))
+            if (!string.Equals(left.sqcOperator, right.sqcOperator))
             {
                 return false;
             }

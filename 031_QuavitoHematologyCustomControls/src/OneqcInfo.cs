@@ -45,9 +45,8 @@ namespace Quavito.Hematology.CustomControls
         /// </summary>
         public static bool operator ==(OneqcInfo left, OneqcInfo right)
         {
-            // left.strOperator must not be null or this line throws. A null operator on the right
-            // side just compares unequal.
-            if (!left.strOperator.Equals(right.strOperator))
+            // A null operator on either side compares equal only to another null operator.
+            if (!string.Equals(left.strOperator, right.strOperator))
             {
                 return false;
             }

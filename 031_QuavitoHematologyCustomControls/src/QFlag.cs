@@ -171,8 +171,10 @@ namespace Quavito.Hematology.CustomControls
         {
             if (this.data != null)
             {
-                this.data.Clear();
+                this.data = null;
             }
+
+            this.Invalidate();
         }
 
         /// <summary>

@@ -39,10 +39,10 @@ namespace Quavito.Hematology.CustomControls
 
         private string dateFormat = "yyyy-MM-dd";
         /// <summary>
-        /// In .NET custom formats, "hh" is the hour on a 12-hour clock (01 to 12), and this pattern
-        /// carries no AM/PM marker.
+        /// In .NET custom formats, "HH" is the hour on a 24-hour clock (00 to 23), so this pattern
+        /// needs no AM/PM marker.
         /// </summary>
-        private string timeFormat = "hh:mm:ss";
+        private string timeFormat = "HH:mm:ss";
 
         /// <summary>
         /// 水平间距

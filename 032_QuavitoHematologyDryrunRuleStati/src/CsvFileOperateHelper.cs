@@ -387,7 +387,7 @@ namespace Quavito.Hematology.DryrunRuleStatistics
                 // An odd number of quotes means a quoted field continues on the next physical
                 // line, and the break is rejoined as CRLF. Example: 1,"a followed by b",2 becomes
                 // 1,"a\r\nb",2.
-                while (IsExistsCrlf(readLineString))
+                while (IsExistsCrlf(readLineString) && !sr.EndOfStream)
                 {
                     readLineString.Append("\r\n");
                     readLineString.Append(sr.ReadLine());

@@ -255,7 +255,8 @@ namespace Quavito.Hematology.DryrunRuleStatistics
                 {
                     // Invalid samples are written with a blank dry-run part that holds only the
                     // ID, never the matched dry-run row.
-                    RecordInvalidSample(sampleIdObj, GetEmptyDryRunArray(sampleIdObj), microCheckRow, message.ToString());
+                    RecordInvalidSample(sampleIdObj, GetEmptyDryRunArray(sampleIdObj), microCheckRow,
+                                        message != null ? message.ToString() : ResManager.GetStrOrId("IDS_RULE_STAT_INVALID_CONCLUSION"));
                     return true;
                 }
 

@@ -351,16 +351,16 @@ namespace LabXpertDmuClient
             this.setupDataGridView1.Rows.Clear();
             try
             {
-                for (int i = 0; i < countOfParams; i++)
+                for (int n = 0; n < countOfParams; n++)
                 {
-                    string paramName = displayParams[i];
+                    string paramName = displayParams[n];
                     List<UnitConvertInfo> unitinfos;
                     if (unitInfos.TryGetValue(paramName, out unitinfos) && units.ContainsKey(paramName))
                     {
                         RefLimit refLimit = refLimits.Find(i1 => i1.ParamName == paramName);
                         if (refLimit != null)
                         {
-                            this.setupDataGridView1.Rows.Add();
+                            int i = this.setupDataGridView1.Rows.Add();
                             this.setupDataGridView1[paramNameColName, i].Value = DataDictionary.GetParamName(paramName);
                             // Tag holds the internal parameter name. Every handler identifies the
                             // row from Tag, because the displayed name comes from

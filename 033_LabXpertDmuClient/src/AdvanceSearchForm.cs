@@ -262,6 +262,12 @@ namespace LabXpertDmuClient
 
             List<ParamQueryCondition> paramConditon = CollectParamConditon();
 
+            if ((paramConditon.Count > 0 || !string.IsNullOrEmpty(GetFlagExpressionText())) && !IsTimeSpanValid(ParamAndFlagQueryTimeSpan))
+            {
+                MRMsgTipsHelp.Instance.ShowTips(startDateTimePicker, ResManager.GetString("IDS_INVALID_INPUT"));
+                return;
+            }
+
             if (!ValidateParamQueryCondition(paramConditon))
             {
                 return;

@@ -49,7 +49,7 @@ namespace LabXpertDmuClient
                     type = AgeType.Hour;
                     break;
                 case Quavito.Hematology.Utility.PatientAgeCalculator.AgeType.Day:
-                    type = AgeType.Month;
+                    type = AgeType.Day;
                     break;
                 case Quavito.Hematology.Utility.PatientAgeCalculator.AgeType.Year:
                     type = AgeType.Year;

@@ -100,13 +100,13 @@ namespace LabXpertDmuClient
         {
             if (IsShowExtendStateImage)
             {
-                // Width 622 selects the wide layout and 389 the narrow one; the height stays 137.
+                // Width 622 selects the wide layout and 389 the narrow one; the height stays 177.
                 // The designer size of 306x177 applies until a target is set.
-                this.Size = new System.Drawing.Size(622, 137);
+                this.Size = new System.Drawing.Size(622, 177);
             }
             else
             {
-                this.Size = new System.Drawing.Size(389, 137);
+                this.Size = new System.Drawing.Size(389, 177);
             }
         }
         #endregion

@@ -28,9 +28,10 @@ namespace LabXpertDmuClient
                 GroupDataGridViewRow row = dgv.SelectedRows[0] as GroupDataGridViewRow;
                 if (row.Tag is IVDInfo)
                 {
-                    model = SearchAnalyzerByIVD(row.Tag as IVDInfo);
-                    if (model != null)
+                    AnalyzerViewModel found = SearchAnalyzerByIVD(row.Tag as IVDInfo);
+                    if (found != null)
                     {
+                        model = found;
                         IVDInfo ivd = new IVDInfo() { Port = defaultPort };
                         model.IVDs.Add(ivd);
                         // The new instrument goes just below the group's last instrument. Example:
@@ -87,7 +88,8 @@ namespace LabXpertDmuClient
             for (int index = 0; index < analyzers.Count && index < dgv.RowCount; index++)
             {
                 AnalyzerViewModel model = analyzers[index];
-                if (model.Name != dgv[colSerialNo.Index, index].Value.ToString()) return true;
+                string serialNo = model.ControlDevice != null ? model.ControlDevice.SerialNo : model.IVDs[0].SerialNo;
+                if (serialNo != dgv[colSerialNo.Index, index].Value.ToString()) return true;
             }
             return false;
         }

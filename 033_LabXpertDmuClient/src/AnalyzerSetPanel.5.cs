@@ -26,7 +26,7 @@ namespace LabXpertDmuClient
             this.setupHemaScanner.EndEdit();
             //这里存储本次已经存的的共享路径，用于共享目录验证
             HashSet<string> serialNos = new HashSet<string>();
-            HashSet<string> shareDirs = new HashSet<string>();
+            HashSet<string> shareDirs = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             int rowIndex = 0;
             if (otherSerialNos == null)
             {
@@ -85,7 +85,7 @@ namespace LabXpertDmuClient
                     // This check must stay ahead of the shareDirs lookup below. recvDir is already
                     // in shareDirs, so with the order swapped an equal send folder would get the
                     // generic repeat message instead of this one.
-                    if (recvDir == sendDir)
+                    if (string.Equals(recvDir, sendDir, StringComparison.OrdinalIgnoreCase))
                     {
                         MRMsgTipsHelp.Instance.ShowTips(this.setupHemaScanner, this.colHeamScannerSendDir.Index, rowIndex, ResManager.GetStrOrId("IDS_LIS_SET_FILE_NOTE_CHANGE_DIR"));
                         return false;

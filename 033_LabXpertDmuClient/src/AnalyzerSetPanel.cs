@@ -204,6 +204,12 @@ namespace LabXpertDmuClient
             // Both the type and protocol columns are combo columns, so the editing ComboBox here
             // can belong to either. The column of the current cell decides which handler is
             // attached.
+            ComboBox editCombox = e.Control as ComboBox;
+            if (editCombox != null)
+            {
+                editCombox.DropDown -= new EventHandler(OnProtocolSelectionDropDown);
+                editCombox.SelectionChangeCommitted -= new EventHandler(OnInstrumentTypeSelectionChanged);
+            }
             if (this.dgv.CurrentCell.ColumnIndex == this.colProtocol.Index && this.dgv.CurrentCell.RowIndex != -1)
             {
                 ComboBox combox = e.Control as ComboBox;

@@ -61,6 +61,7 @@ namespace LabXpertDmuClient
             bool isSuccess = false;
             bool usersetPrintReport=false;
             SampleModelDto smodel = null;
+            bool batchOpen = false;
             try
             {
                 // The progress bar appears only once the batch has run longer than 3000 ms, so
@@ -73,6 +74,7 @@ namespace LabXpertDmuClient
                 // BeginBatchAudit must come before any PollBatchAudit. EndBatchAudit below closes
                 // the batch and returns the per-sample results.
                 model.BeginBatchAudit(idsToAudit.Keys.ToList());
+                batchOpen = true;
                 PrintConfig pConfig = ConfigProvider.New<PrintConfig>();
                 // The auto-print setting is read once per batch, so a change made during the run
                 // does not apply to it.
@@ -119,6 +121,7 @@ namespace LabXpertDmuClient
                     }
                 }
 
+                batchOpen = false;
                 EndProgress();
 
                 var batchAuditResult = model.EndBatchAudit();
@@ -133,6 +136,12 @@ namespace LabXpertDmuClient
                 if (!isSuccess)
                 {
                     TraceLogger.RecordInfo("AuditWorker.OnDoWork:fail, e is {0}, failCount is {1}, isSuccess is {2}.", e, failCount, isSuccess);
+                }
+
+                if (batchOpen)
+                {
+                    EndProgress();
+                    model.EndBatchAudit();
                 }
             }
         }

@@ -535,7 +535,7 @@ namespace LabXpertDmuClient
 
         /// <summary>
         /// LIS order inputs are editable only for network + two-way + HL7. "Query invalid" also
-        /// needs tube-position ordering. This reads SelectedItem, so a protocol must be selected.
+        /// needs tube-position ordering. With no protocol selected the inputs are disabled.
         /// </summary>
         void RefreshLisOrderInputState()
         {
@@ -544,7 +544,7 @@ namespace LabXpertDmuClient
             CommunicationChannel channel = this.Channel;
             bool isNet = catalogs.IsNetwork((Quavito.Hematology.CommonTypes.CommunicationChannel)channel);
             bool isLisTwoWay = this.IsLisTwoWay;
-            bool isHl7 = IsHl7Protocol(this.cmbProtocol.SelectedItem.ToString());
+            bool isHl7 = IsHl7Protocol(this.cmbProtocol.Text);
 
             bool enableInput = isNet && isLisTwoWay && isHl7;
 
@@ -583,7 +583,7 @@ namespace LabXpertDmuClient
         {
             // The selection is read before Clear drops it. The old choice is kept when still
             // offered; otherwise the first string is selected, or nothing if the list is empty.
-            string old = cmb.SelectedItem.ToString();
+            string old = this.ItemToString(cmb.SelectedItem);
 
             cmb.Items.Clear();
             cmb.Items.AddRange(graphs.Cast<object>().ToArray());
@@ -1646,27 +1646,27 @@ namespace LabXpertDmuClient
                 this.cbxComTcpType.Checked = this.lisModel.CommunicationInfo.ChannelType == Quavito.Hematology.CommonTypes.CommunicationChannel.TcpServer;
 
                 IEnumerable<LisProtocolDescription> dict = ClientServiceOP.Instance.LisManagerService.ProtocolDictionary;
-                // The stored ProtocolVersion is the Name written by GetProtocolItem. It is
-                // expected to match one dictionary entry, whose protocol, product and version then
-                // drive the controls.
+                // The stored ProtocolVersion is the Name written by GetProtocolItem. The matching
+                // dictionary entry's protocol, product and version then drive the controls; with no
+                // match the protocol and product shown stay as they are.
                 LisProtocolDescription item = dict.FirstOrDefault(i => i.Name == this.lisModel.CommunicationInfo.ProtocolVersion);
-                string protocolName = ResManager.GetStrOrId(item.TypeIds);
+                string protocolName = item == null ? this.cmbProtocol.Text : ResManager.GetStrOrId(item.TypeIds);
                 // Selecting the protocol can raise the protocol handlers, which rebuild the 6800
                 // version list and pick a product. The product and version set below come
                 // afterwards, so they win.
                 this.cmbProtocol.SelectedItem = protocolName;
 
-                if (item.Product == ProductLabXpert)
+                if (item != null && item.Product == ProductLabXpert)
                 {
                     this.rbtnLabXpert.Checked = true;
                 }
-                else if (item.Product == ProductBC6800)
+                else if (item != null && item.Product == ProductBC6800)
                 {
                     this.rbtn6800.Checked = true;
                     this.cmb6800Version.SelectedItem = item.Version;
                     this.chkCRP.Checked = this.lisModel.CommunicationInfo.WithCrp;
                 }
-                else if (item.Product == ProductBC6000)
+                else if (item != null && item.Product == ProductBC6000)
                 {
                     this.rbtn6000.Checked = true;
                     this.cmb6000Version.SelectedItem = item.Version;

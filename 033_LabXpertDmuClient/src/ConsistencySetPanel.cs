@@ -1735,8 +1735,11 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            this.UpdateConsistencyGroupInfo(model);
-            // Reloads and rebuilds after the save call.
+            if (!this.UpdateConsistencyGroupInfo(model))
+            {
+                return;
+            }
+            // Reloads and rebuilds after a successful save.
             this.GetDataFromServer();
             FreshUI();
         }

@@ -286,7 +286,7 @@ namespace LabXpertDmuClient
 
         public override int GetHashCode()
         {
-            return customSampleTab.GetHashCode();
+            return TemplateNameValue.GetHashCode();
         }
 
         #endregion

@@ -104,7 +104,7 @@ namespace LabXpertDmuClient
             backgroundWorker.RunWorkerCompleted += (s, ex) =>
             {
                 //如果数据库需要修复，则提示用户关闭客户端。
-                if (damagedDatabases.Count > 0 && !this.isPrompt)
+                if (damagedDatabases != null && damagedDatabases.Count > 0 && !this.isPrompt)
                 {
                     // While a process with this name is running, the warning is marked as given
                     // without showing anything, so it is not shown later this session either.

@@ -149,8 +149,8 @@ namespace LabXpertDmuClient
 
 		private bool IsUserDisplayConfigChanged()
 		{
-			return IsBdReportParamsChanged() || IsBlReportParamsChanged() || IsMicroParamsChanged()
-				|| IsColorPositionChanged() || IsFilterAnalyzersChanged();
+			return IsBdReportParamsChanged() | IsBlReportParamsChanged() | IsMicroParamsChanged()
+				| IsColorPositionChanged() | IsFilterAnalyzersChanged();
 		}
 
 		private bool IsBdReportParamsChanged()
@@ -431,7 +431,7 @@ namespace LabXpertDmuClient
 			if (analyzers != null && analyzers.Length > 0)
 			{
 				int i = 0;
-				for (; i < analyzers.Length; i++)
+				for (; i < analyzers.Length && i < chkAnalyzerList.Count; i++)
 				{
 					// The checkbox Name carries the analyzer identifier, and that identifier is
 					// what CollectFilterAnalyzers saves. Each analyzer takes the checkbox at its

@@ -64,7 +64,7 @@ namespace LabXpertDmuClient
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality; 
 			using (SolidBrush brush = new SolidBrush(Color.FromArgb(235, 241, 241)))
 			{
-				g.FillRectangle(brush, ClientRectangle);
+				g.FillRectangle(brush, new Rectangle(-this.AutoScrollPosition.X, -this.AutoScrollPosition.Y, ClientRectangle.Width, ClientRectangle.Height));
 				if (graphicsList != null)
 				{
 					graphicsList.Draw(g);

@@ -365,6 +365,7 @@ namespace LabXpertDmuClient
             // replaces.
             DrawLine ret = new DrawLine();
             ret.points = new List<Point>(this.points);
+            ret.textData = (DrawLineTextData[,])this.textData.Clone();
 
             FillDrawObjectFields(ret);
             return ret;
@@ -666,6 +667,17 @@ namespace LabXpertDmuClient
         }
 
         public bool IsArrow { get; set; }
+
+        public override DrawObject Clone()
+        {
+            DrawLineEx ret = new DrawLineEx(0, 0, 1, 0);
+            ret.Points = new List<Point>(this.Points);
+            ret.TextData = (DrawLineTextData[,])this.TextData.Clone();
+            ret.IsArrow = this.IsArrow;
+
+            FillDrawObjectFields(ret);
+            return ret;
+        }
 
         public override void Draw(Graphics g)
         {

@@ -478,6 +478,10 @@ namespace LabXpertDmuClient
                 {
                     itemType = this.sampleModel.ViewModel.SampleInfo.ItemType;
                 }
+                if (this.sampleModel == null || this.sampleModel.ViewModel == null)
+                {
+                    return;
+                }
                 UIHelper.Show3DForm((DataName)(sender as ScatterGraphCtrl2D).Tag,
                    this.sampleModel.ViewModel.Identifier,
                    this.testModel,
@@ -509,6 +513,10 @@ namespace LabXpertDmuClient
                         return;
                 }
 
+                if (this.sampleModel == null || this.sampleModel.ViewModel == null)
+                {
+                    return;
+                }
                 UIHelper.Show2DZoomHistogram(selectTye, this.sampleModel.ViewModel.Identifier, histType, this.testModel);
             }
         }

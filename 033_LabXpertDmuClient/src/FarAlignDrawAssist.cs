@@ -102,8 +102,8 @@ namespace LabXpertDmuClient
                 if ((int)lastTextsize .Width >= rectContent.Width)
                 {
                     int incrementWidth=(int)lastTextsize.Width-rectContent.Width;
-                    rectContent.X+=incrementWidth;
-                    rectContent.Width-=incrementWidth;
+                    rectContent.X-=incrementWidth;
+                    rectContent.Width+=incrementWidth;
                 }
                 //右对齐
                 strformatFarAlign.Alignment = StringAlignment.Far;

@@ -385,14 +385,18 @@ namespace LabXpertDmuClient
             // 散点图
             if (sender is ScatterGraphCtrl2D)
             {
-                // Falls back to Sample when the sample model, view model or sample info is
-                // missing.
+                // Falls back to Sample when the sample info is missing; without a sample model or
+                // view model nothing opens.
                 var sampleState = ItemType.Blood;
                 if (this.sampleModel != null
                     && this.sampleModel.ViewModel != null
                     && this.sampleModel.ViewModel.SampleInfo != null)
                 {
                     sampleState = this.sampleModel.ViewModel.SampleInfo.ItemType;
+                }
+                if (this.sampleModel == null || this.sampleModel.ViewModel == null)
+                {
+                    return;
                 }
                 UIHelper.Show3DForm((DataName)((sender as ScatterGraphCtrl2D).Tag), 
                                                     sampleModel.ViewModel.Identifier,
@@ -415,6 +419,10 @@ namespace LabXpertDmuClient
                     // Any tag other than RBC or PLT opens nothing.
                     default:
                         return;
+                }
+                if (this.sampleModel == null || this.sampleModel.ViewModel == null)
+                {
+                    return;
                 }
                 UIHelper.Show2DZoomHistogram(type, sampleModel.ViewModel.Identifier,
                                                     histCtrlTag, testModel);

@@ -154,7 +154,10 @@ namespace LabXpertDmuClient
             {
                 // Shallow copy: callers cannot change the cached map, but the byte arrays are
                 // shared.
-                return new Dictionary<string, byte[]>(this.framesDic);
+                lock (syncObj)
+                {
+                    return new Dictionary<string, byte[]>(this.framesDic);
+                }
             }
         }
 

@@ -297,7 +297,7 @@ namespace LabXpertDmuClient
             List<Quavito.Hematology.Applications.ParamModel[]> paramModelDatas = new List<Quavito.Hematology.Applications.ParamModel[]>();
 
             var curModel = this.sampleModel.ViewModel;
-            if (curModel != null)
+            if (curModel != null && curModel.CustomParamResult != null)
             {
                 paramModelDatas.Add(curModel.CustomParamResult);
             }
@@ -522,7 +522,7 @@ namespace LabXpertDmuClient
             TestModel curTestModel = (model == null) ? null : model.GetReportCurrentTest(Report);
             // Current test parameters come first and custom results after them, so name lookups
             // prefer a test parameter.
-            var curParamModel = CombineParamModels(curTestModel.Parameters, model.CustomParamResult);
+            var curParamModel = CombineParamModels((curTestModel == null) ? new ParamModel[0] : curTestModel.Parameters, model.CustomParamResult);
 
             foreach (var item in displayParams)
             {

@@ -319,13 +319,17 @@ namespace LabXpertDmuClient
                 BackgroundWorker bw = new BackgroundWorker();
                 bw.DoWork += delegate(object s, DoWorkEventArgs e)
                 {
+                    try
+                    {
                     OperatorProgressForm.ShowProgress(this, title, this, 2000);
                     foreach (string id in list)
                     {
                         // Each id goes to the service in its own call.
                         ClientServiceOP.Instance.SampleManagerService.ClearPrompInfo(new List<string> { id });
                     }
-
+                    }
+                    finally
+                    {
                     OperatorProgressForm.CloseProgress(this);
                     // The flag is reset through BeginInvoke so it is written on the UI thread,
                     // which is where the click handlers read it.
@@ -333,6 +337,7 @@ namespace LabXpertDmuClient
                     {
                         busyClear = false;
                     }));
+                    }
                 };
                 bw.RunWorkerAsync();
                 // Set only when a clear has actually been started.

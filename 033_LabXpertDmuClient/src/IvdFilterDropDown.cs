@@ -46,8 +46,17 @@ namespace LabXpertDmuClient
         {
             // The list is rebuilt from scratch on every call, so ticks come only from
             // selectedItems.
+            ToolStripItem[] oldItems = new ToolStripItem[this.Items.Count];
+            this.Items.CopyTo(oldItems, 0);
             this.chkList.Clear();
             this.Items.Clear();
+            foreach (ToolStripItem oldItem in oldItems)
+            {
+                if (oldItem is ToolStripControlHost)
+                {
+                    oldItem.Dispose();
+                }
+            }
 
             if (sourceItems != null)
             {

@@ -1023,9 +1023,9 @@ namespace LabXpertDmuClient
                         graphics.DrawLine(borderPen, firstPoint, startPoint);
                         graphics.DrawLine(borderPen, startPoint, endPoint);
                     }
-                    // A read-only box is ticked again in grey over any green tick, so it always
-                    // shows a grey tick, checked or not.
-                    if (!IsAllowEditCheck)
+                    // A checked read-only box is ticked again in grey over the green tick, so it
+                    // shows a grey tick.
+                    if (isCheck && !IsAllowEditCheck)
                     {
                         borderPen.Color = CheckBoxIsCheckButNotAllowEditColor;
 

@@ -763,6 +763,7 @@ namespace LabXpertDmuClient
 
             storeObj.Add(fieldsmap[3], new ConfigNode(ConfigNodeStyle.ArrayStyle));
             storeObj[fieldsmap[3]].ArrayDescribeNode = new ConfigNode(string.Empty);
+            if (null != reportTypesFilter)
             foreach (ReportType reportType in reportTypesFilter)
             {
                 storeObj[fieldsmap[3]].ArrayNode.Add(new ConfigNode(reportType.ToString()));

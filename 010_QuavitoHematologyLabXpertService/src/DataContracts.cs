@@ -668,7 +668,8 @@ namespace Quavito.Hematology.LabXpertServices {
             {
                 return false;
             }
-            return CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.FilterIVD, other.FilterIVD);
+            return string.Equals(this.AnalyzerIdentifier, other.AnalyzerIdentifier)
+                && CollectionAdditory.UniqueCollectionEqualsIncludingNull(this.FilterIVD, other.FilterIVD);
         }
 
         public override int GetHashCode()

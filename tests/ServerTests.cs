@@ -259,6 +259,19 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void LisResult_WithWbcHctAndPlt_IsTakenForCrpCorrection()
+        {
+            StartConfig(dir);
+            ISample sample = NewSample("C1", DateTime.Now, "Smith", 6.5);
+            Func<string, double, string, ParamObject> param = (name, value, unit) =>
+                new ParamObject(name, name, value, value, value, unit, ParamFlag.None, ParamFlag.None, ParamFlag.None, 0, 0);
+
+            // The LIS gives the raw WBC and HCT and the PLT that the CRP correction needs.
+            var lis = new Parameters { param(ParaNameWords.Wbc, 6.5, "10^9/L"), param(ParaNameWords.Hct, 40.0, "%"), param(ParaNameWords.Plt, 210.0, "10^9/L") };
+            Assert.Equal(MatchLisResult.Refreshed, sample.Match("LT-1", lis));
+        }
+
+        [Fact]
         public void TubeOrders_AnswerAnalyzerQueryByRackPriorityAndWorkDay()
         {
             StartConfig(dir);

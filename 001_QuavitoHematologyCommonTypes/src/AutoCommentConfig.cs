@@ -15,7 +15,7 @@ namespace Quavito.Hematology.CommonTypes
         /// Used as the configuration template name; it must stay the same for stored settings to be
         /// found.
         /// </summary>
-        private readonly string templateName = "AutoCommentSpecification";
+        private const string templateName = "AutoCommentSpecification";
 
         //fieldmap order must match the order of the fields in class by order
         static string[] fieldmap = new string[] {"MicroSampleAutoComment", "ReexamSampleAutoComment"};

@@ -45,7 +45,7 @@ namespace Quavito.Hematology.CommonTypes
         #region Interface Implementation
         public string TemplateName
         {
-            get { return this.templateName; }
+            get { return templateName; }
         }
 
         [DataMember]
@@ -108,7 +108,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// Returned by TemplateName. It is not a data member, and ToStoreObject does not write it.
         /// </summary>
-        private readonly string templateName = "SampleAnalyzeSpecification";
+        private const string templateName = "SampleAnalyzeSpecification";
 
         /// <summary>
         /// Store keys, used by index. Positions 0 to 4 must keep the order that ToStoreObject and

@@ -21,7 +21,7 @@ namespace Quavito.Hematology.Applications
 
         private List<ShortcutItem> items;
 
-        private readonly string templateName = "ShortcutFieldItemCollection";
+        private const string templateName = "ShortcutFieldItemCollection";
 
         /// <summary>
         /// Initializes a new instance of the ShortcutFieldItemCollection class.
@@ -61,7 +61,7 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         public string TemplateName
         {
-            get { return this.templateName; }
+            get { return templateName; }
         }
 
         /// <summary>

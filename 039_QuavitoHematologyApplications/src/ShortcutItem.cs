@@ -15,7 +15,7 @@ namespace Quavito.Hematology.Applications
         /// <summary>
         /// 配置文件模板名
         /// </summary>
-        private readonly string templateName = "ShortcutItem";
+        private const string templateName = "ShortcutItem";
 
         /// <summary>
         /// 快捷添加的输入的内容
@@ -92,7 +92,7 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         public string TemplateName
         {
-            get { return this.templateName; }
+            get { return templateName; }
         }
 
         /// <summary>

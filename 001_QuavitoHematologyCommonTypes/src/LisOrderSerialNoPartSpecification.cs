@@ -27,7 +27,7 @@ namespace Quavito.Hematology.CommonTypes
 
         private int startRackID;
 
-        private readonly string templateName = "LisOrderSerialNoPartSpecification";
+        private const string templateName = "LisOrderSerialNoPartSpecification";
 
         /// <summary>
         /// Initializes a new instance of the <see cref="LisOrderSerialNoPartSpecification" /> class.
@@ -80,7 +80,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             get
             {
-                return this.templateName;
+                return templateName;
             }
         }
 

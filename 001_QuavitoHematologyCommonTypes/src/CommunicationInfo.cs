@@ -49,7 +49,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// template name.
         /// </summary>
-        private readonly string templateName = "CommunicationInfo";
+        private const string templateName = "CommunicationInfo";
 
         /// <summary>
         /// channel type.
@@ -307,7 +307,7 @@ namespace Quavito.Hematology.CommonTypes
             {
                 // Every instance reports the same template name, the class name, to the
                 // configuration store.
-                return this.templateName;
+                return templateName;
             }
         }
 

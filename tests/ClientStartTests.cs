@@ -42,6 +42,14 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void CVScanner_SegmentedNeutrophilsGoToTheirOwnMicroCheckParam()
+        {
+            var cv = ThirdPartyScanningCellCategoryTypes.GetCellCategoryParamMap()[InstrumentType.CVSlideScanner].CellCategoryToMicroCheckParamMap;
+            Assert.Equal(MicroCheckParaNameWords.NeuSN, cv[ThirdPartyScanningCellCategoryTypes.SegmentedNeutrophils]);
+            Assert.Equal(MicroCheckParaNameWords.NeuBN, cv[ThirdPartyScanningCellCategoryTypes.BandNeutrophils]);
+        }
+
+        [Fact]
         public void ShippedUnitTableLoads_AndEachTextIsItsId()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;

@@ -50,6 +50,17 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void ConsistencyTests_KeepTheirSelectionThroughTheWire()
+        {
+            var tests = RoundTrip(new List<ConsistencyTestSummary>
+            {
+                new ConsistencyTestSummary { TestIdentifier = "T1", SelectedState = TestSeclectState.ManualSelected },
+                new ConsistencyTestSummary { TestIdentifier = "T2", SelectedState = TestSeclectState.NoSelect },
+            });
+            Assert.Equal(new[] { TestSeclectState.ManualSelected, TestSeclectState.NoSelect }, tests.ConvertAll(t => t.SelectedState).ToArray());
+        }
+
+        [Fact]
         public void ShippedUnitTableLoads_AndEachTextIsItsId()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;

@@ -61,6 +61,14 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void TatStatistic_ReachesTheClientWithItsAverageTime()
+        {
+            var tat = RoundTrip(new List<TATStatisticInfo> { new TATStatisticInfo { RegionType = RegionType.Analyze, Count = 3, UseTime = 90, Percent = 50 } });
+            Assert.Equal(3, tat[0].Count);
+            Assert.Equal(30, tat[0].AvgTime);
+        }
+
+        [Fact]
         public void ShippedUnitTableLoads_AndEachTextIsItsId()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;

@@ -1155,7 +1155,7 @@ namespace Quavito.Hematology.Utility
                 
                 foreach (DriveInfo disk in drives)
                 {
-                    if (dirDisk == Directory.GetDirectoryRoot(disk.RootDirectory.FullName))
+                    if (string.Equals(dirDisk, Directory.GetDirectoryRoot(disk.RootDirectory.FullName), StringComparison.OrdinalIgnoreCase))
                     {
                         size = disk.AvailableFreeSpace;
                         return true;
@@ -1289,7 +1289,12 @@ namespace Quavito.Hematology.Utility
                 int i = 0;
                 while (File.Exists(file))
                 {
-                    file = CombinePath(dir, string.Format("{0}({1}){2}", filename, ++i, extention));
+                    string next = CombinePath(dir, string.Format("{0}({1}){2}", filename, ++i, extention));
+                    if (next == file)
+                    {
+                        return string.Empty;
+                    }
+                    file = next;
                 }
                 return file;
             }

@@ -162,7 +162,7 @@ namespace Quavito.Hematology.Utility
                     ZipEntry theEntry = new ZipEntry(transname.TransformFile(filename));
                     // Marks the entry name as UTF-8 so names with non-ASCII characters survive.
                     theEntry.IsUnicodeText = true;
-                    theEntry.Size = length;
+                    theEntry.Size = length - offset;
                     theEntry.DateTime = DateTime.Now;
                     // The password must be set before PutNextEntry, because encryption is fixed
                     // when the entry is opened. A null or empty password writes a plain entry.
@@ -926,11 +926,11 @@ namespace Quavito.Hematology.Utility
 
                 }
 
-                // The update is committed in finally, after the return value has already been
-                // chosen. An exception thrown by CommitUpdate there is not handled by the catches
-                // above and reaches the caller.
+                // The update is committed here, so an exception thrown by CommitUpdate is handled
+                // by the catches below.
                 zipFile.BeginUpdate();
                 zipFile.Add(srcfile, Path.GetFileName(srcfile));
+                zipFile.CommitUpdate();
                 
                 return true;
             }
@@ -963,14 +963,20 @@ namespace Quavito.Hematology.Utility
             {
                 if (zipFile != null)
                 {
-                    if (zipFile.IsUpdating)
+                    try
                     {
-                        zipFile.CommitUpdate();
+                        if (zipFile.IsUpdating)
+                        {
+                            zipFile.CommitUpdate();
+                        }
                     }
-                    // fs is closed after zipFile. Close on an already closed FileStream has no
-                    // effect.
-                    zipFile.Close();
-                    zipFile = null;
+                    finally
+                    {
+                        // fs is closed after zipFile. Close on an already closed FileStream has no
+                        // effect.
+                        zipFile.Close();
+                        zipFile = null;
+                    }
                 }
                 if (fs != null)
                 {
@@ -1016,6 +1022,7 @@ namespace Quavito.Hematology.Utility
                 {
                     zipFile.Add(srcfile, Path.GetFileName(srcfile));
                 }
+                zipFile.CommitUpdate();
 
                 return true;
             }
@@ -1048,14 +1055,20 @@ namespace Quavito.Hematology.Utility
             {
                 if (zipFile != null)
                 {
-                    // The commit runs here on both success and caught failures, as in
+                    // An update left open by a failed Add is committed here, as in
                     // CompressAddFile.
-                    if (zipFile.IsUpdating)
+                    try
                     {
-                        zipFile.CommitUpdate();
+                        if (zipFile.IsUpdating)
+                        {
+                            zipFile.CommitUpdate();
+                        }
                     }
-                    zipFile.Close();
-                    zipFile = null;
+                    finally
+                    {
+                        zipFile.Close();
+                        zipFile = null;
+                    }
                 }
                 if (fs != null)
                 {
@@ -1104,7 +1117,7 @@ namespace Quavito.Hematology.Utility
                     } while (!theEntry.IsFile);
 
                     string directoryName = Path.GetDirectoryName(desfilepath);
-                    if (!Directory.Exists(directoryName))
+                    if (!string.IsNullOrEmpty(directoryName) && !Directory.Exists(directoryName))
                     {
                         Directory.CreateDirectory(directoryName);
                     }
@@ -1379,9 +1392,9 @@ namespace Quavito.Hematology.Utility
 
                 using (var zipfile = new ICSharpCode.SharpZipLib.Zip.ZipFile(zipfilepath))
                 {
-                    // Only files directly in desfolderpath are listed. Each entry is matched to a
-                    // file whose path ends with the entry name, ignoring case.
-                    string[] desfiles = Directory.GetFiles(desfolderpath);
+                    // All files under desfolderpath are listed, subfolders included. Each file entry
+                    // is matched to a file whose path ends with the entry name, ignoring case.
+                    string[] desfiles = Directory.GetFiles(desfolderpath, "*", SearchOption.AllDirectories);
                     if (desfiles == null)
                     {
                         return false;
@@ -1395,9 +1408,14 @@ namespace Quavito.Hematology.Utility
                         {
                             return false;
                         }
+                        if (!entry.IsFile)
+                        {
+                            continue;
+                        }
+                        string entryName = entry.Name.Replace('/', Path.DirectorySeparatorChar);
                         string tfile = normaldesfiles.Find((p) =>
                             {
-                                return p.EndsWith(entry.Name, StringComparison.InvariantCultureIgnoreCase);
+                                return p.EndsWith(entryName, StringComparison.InvariantCultureIgnoreCase);
                             });
                         if (string.IsNullOrEmpty(tfile))
                         {

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using CustomPrintTemplate.Properties;
@@ -1056,7 +1057,7 @@ namespace CustomPrintTemplate
                 XmlElement tplTypeElement = null;
 
                 //找类型
-                foreach(XmlElement ele in doc.DocumentElement.ChildNodes)
+                foreach(XmlElement ele in doc.DocumentElement.ChildNodes.OfType<XmlElement>())
                 {
                     if(tplTypeName == ele.GetAttribute("name"))
                     {
@@ -1070,7 +1071,7 @@ namespace CustomPrintTemplate
                 {
                     bool tplExist = false;
 
-                    foreach(XmlElement ele in tplTypeElement.ChildNodes)
+                    foreach(XmlElement ele in tplTypeElement.ChildNodes.OfType<XmlElement>())
                     {
                         if(name == ele.GetAttribute("docName"))
                         {
@@ -1106,7 +1107,7 @@ namespace CustomPrintTemplate
                 XmlElement tplTypeElement = null;
 
                 //找类型
-                foreach(XmlElement ele in doc.DocumentElement.ChildNodes)
+                foreach(XmlElement ele in doc.DocumentElement.ChildNodes.OfType<XmlElement>())
                 {
                     if(tplTypeName == ele.GetAttribute("name"))
                     {
@@ -1118,7 +1119,7 @@ namespace CustomPrintTemplate
                 //此类型存在
                 if(tplTypeElement != null)
                 {
-                    foreach(XmlElement ele in tplTypeElement.ChildNodes)
+                    foreach(XmlElement ele in tplTypeElement.ChildNodes.OfType<XmlElement>())
                     {
                         if(fileName == ele.GetAttribute("docName"))
                         {
@@ -1158,14 +1159,14 @@ namespace CustomPrintTemplate
 
                 // The break below leaves only the inner loop. If several type elements list the
                 // same file, the last match wins, and only that one entry is removed.
-                foreach(XmlElement ele in doc.DocumentElement.ChildNodes)
+                foreach(XmlElement ele in doc.DocumentElement.ChildNodes.OfType<XmlElement>())
                 {
                     if(!ele.HasChildNodes)
                     {
                         continue;
                     }
 
-                    foreach(XmlElement te in ele.ChildNodes)
+                    foreach(XmlElement te in ele.ChildNodes.OfType<XmlElement>())
                     {
                         tplFileName = te.GetAttribute("docName");
                         tplFilePath = templateLibPath + "\\" + machineType + "\\" + tplFileName;
@@ -2068,7 +2069,7 @@ namespace CustomPrintTemplate
                         // alias.
                         TemplateRprtType tplRptType = TemplateNameService.GetTemplateRprtRprtType(typeNode.Text);
 
-                        foreach(XmlElement ele in typeElement.ChildNodes)
+                        foreach(XmlElement ele in typeElement.ChildNodes.OfType<XmlElement>())
                         {
                             string fileName = ele.GetAttribute("docName");
                             // The full path is the key export and import look the name up by.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Quavito.Hematology.Utility;
@@ -295,7 +296,7 @@ namespace TemplateUpgrade
                     return templates;
                 }
 
-                foreach (XmlElement element in tempConfigDoc.DocumentElement.ChildNodes)
+                foreach (XmlElement element in tempConfigDoc.DocumentElement.ChildNodes.OfType<XmlElement>())
                 {
                     if (element.HasChildNodes)
                     {
@@ -305,7 +306,7 @@ namespace TemplateUpgrade
                             templates[key] = new List<string>();
                         }
 
-                        foreach (XmlElement ele in element.ChildNodes)
+                        foreach (XmlElement ele in element.ChildNodes.OfType<XmlElement>())
                         {
                             templates[key].Add(ele.GetAttribute("docName"));
                         }

@@ -1540,10 +1540,15 @@ namespace PrintPlatform.TemplateConverter
         {
             List<XmlElement> ret = new List<XmlElement>();
             // Children of a BusinessObjs element are lifted one level, and BusinessObjs itself is
-            // left out. Every other top-level element is kept as is. The foreach casts each child
-            // to XmlElement, so a comment or text node here throws InvalidCastException.
-            foreach (XmlElement curXe in xe.ChildNodes)
+            // left out. Every other top-level element is kept as is, and a top-level comment or
+            // text node is skipped.
+            foreach (XmlNode curNode in xe.ChildNodes)
             {
+                XmlElement curXe = curNode as XmlElement;
+                if (curXe == null)
+                {
+                    continue;
+                }
                 if (curXe.Name == "BusinessObjs")
                 {
                     if (curXe.HasChildNodes)

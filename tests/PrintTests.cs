@@ -213,6 +213,22 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void Tpl3107Converter_SkipsACommentUnderTheRoot()
+        {
+            string src = WriteTemplate("SrcComment.xml", "Name=\"Rec\" PaperType=\"A4\" PaperSize=\"210,297\"",
+                "<!-- result line -->\n<Line StartPoint=\"0,30\" EndPoint=\"100,30\" />");
+            string des = Path.Combine(dir, "3107c.tpl");
+
+            using (var info = new Tpl3107Info())
+                Assert.True(new Tpl3107Converter(info).TplTo3107(des, src));
+
+            var doc = new XmlDocument();
+            doc.Load(des);
+            XmlElement line = (XmlElement)doc.DocumentElement["dynamic"].SelectSingleNode("line");
+            Assert.Equal("86", line.GetAttribute("y1"));
+        }
+
+        [Fact]
         public void Tpl55Converter_WritesConstantAndGroupSections()
         {
             const string body =
@@ -239,6 +255,20 @@ namespace Quavito.Hematology.Tests
             string two = File.ReadAllText(des);
             Assert.Contains("#CONSTS\nNONE\n#STSNOC\n", two);
             Assert.Contains("MAXNUM_PERPAGE=2\n\n&FOR\nIDVS_RESULT\nDX=0\nDY=421\n\n9\nselectfont\n@28\n772\nmoveto\n$IDS_TITLE\n", two);
+        }
+
+        [Fact]
+        public void Tpl55Converter_ReusedForTwoReportsPerPageStillMovesTheConstants()
+        {
+            string src = WriteTemplate("Src55Reuse.xml", "Name=\"55\" PaperType=\"A4\" PaperSize=\"210,297\" IsOnePageTwoReport=\"True\"",
+                "<TextRect ScrPoint=\"10,20\" Width=\"50\" Height=\"5\" PrintID=\"IDS_TITLE\" TextFont=\"DejaVu Sans,9,0\" />\n" +
+                "<TextRect ScrPoint=\"10,40\" Width=\"50\" Height=\"5\" PrintID=\"IDVS_RESULT\" IDVM=\"IDVSM_WBC\" TextFont=\"DejaVu Sans,9,0\" />");
+            string des = Path.Combine(dir, "55r.txt");
+            var converter = new Tpl55Converter();
+
+            Assert.True(converter.TplTo5500Plus(des, src));
+            Assert.True(converter.TplTo5500Plus(des, src));
+            Assert.Contains("@28\n772\nmoveto\n$IDS_TITLE\n", File.ReadAllText(des));
         }
     }
 }

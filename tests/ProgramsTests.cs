@@ -116,8 +116,13 @@ namespace Quavito.Hematology.Tests
             }
         }
 
-        [Fact]
-        public void DiagToolKit_RecoversTheBackupsRows()
+        [Theory]
+        [InlineData("DELETE FROM Sample WHERE Identifier = 'a'; INSERT INTO Sample(Identifier, SampleID) VALUES('c', 'C1'), ('d', 'D1')")]
+        // A backup taken before the current databases gained a column and a table: the main
+        // database no longer matches it, so its rows are merged back table by table.
+        [InlineData("ALTER TABLE Sample ADD [SortKey] text; CREATE TABLE [SortOrder] ([Identifier] text); " +
+            "DELETE FROM Sample WHERE Identifier = 'a'; INSERT INTO Sample(Identifier, SampleID) VALUES('c', 'C1')")]
+        public void DiagToolKit_RecoversTheBackupsRows(string change)
         {
             // A data folder with the server's databases, backed up, then changed.
             string data = Path.Combine(dir, "data"), backup = Path.Combine(dir, "backup");
@@ -128,7 +133,7 @@ namespace Quavito.Hematology.Tests
             string main = Path.Combine(data, "Xpert.db");
             Execute(main, "INSERT INTO Sample(Identifier, SampleID) VALUES('a', 'A1'), ('b', 'B1')");
             foreach (string file in Directory.GetFiles(data, "*.db")) File.Copy(file, Path.Combine(backup, Path.GetFileName(file)));
-            Execute(main, "DELETE FROM Sample WHERE Identifier = 'a'; INSERT INTO Sample(Identifier, SampleID) VALUES('c', 'C1'), ('d', 'D1')");
+            Execute(main, change);
 
             AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
             setup.ConfigurationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DiagToolKit.exe.config");

@@ -103,13 +103,13 @@ namespace Quavito.Hematology.CoreDomains
                 return;
 
             //将其他格式的性别，强制转为和组池通讯的格式
-            if (pi.Gender == ResManager.GetString("IDS_SAMPLE_INFO_MALE") || pi.Gender.ToUpper() == "M")
+            if (pi.Gender == ResManager.GetString("IDS_SAMPLE_INFO_MALE") || (pi.Gender != null && pi.Gender.ToUpper() == "M"))
             {
                 // A localised male or female label, or M/F in any case, maps to M or F; for
                 // example "f" becomes "F". Everything else, empty included, becomes "U".
                 pi.Gender = "M";
             }
-            else if (pi.Gender == ResManager.GetString("IDS_SAMPLE_INFO_FEMALE") || pi.Gender.ToUpper() == "F")
+            else if (pi.Gender == ResManager.GetString("IDS_SAMPLE_INFO_FEMALE") || (pi.Gender != null && pi.Gender.ToUpper() == "F"))
             {
                 pi.Gender = "F";
             }

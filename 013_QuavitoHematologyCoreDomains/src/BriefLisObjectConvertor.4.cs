@@ -204,7 +204,7 @@ namespace Quavito.Hematology.CoreDomains
                         // Text that parses as a number is stored as a double. Other text,
                         // including an empty string, is kept as it was sent; empty strings are
                         // dropped later by the caller.
-                        double? resultForFilling = ToDouble((string)value);
+                        double? resultForFilling = ToDoubleWithInvariantCulture((string)value);
                         object resActual = resultForFilling.HasValue ? (object)resultForFilling.Value : value;
                         // Result, original result and reference result always receive the same
                         // value here.

@@ -210,6 +210,39 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void AnalyzerOnLisChannel_HL7ResultWithADecimalPointIsReadAsSuchOnACommaDecimalServer()
+        {
+            // The server runs in a culture whose decimal separator is a comma; HL7 sends a point.
+            string lang = Environment.GetEnvironmentVariable("LANG");
+            Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
+            try
+            {
+                StartServer();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("LANG", lang);
+            }
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string identifier;
+            try
+            {
+                using (TcpClient analyzer = ConnectAnalyzer(listener))
+                    identifier = SendResult(analyzer.GetStream(), "S-0819", "TestMode", "CBC+DIFF");
+            }
+            finally
+            {
+                listener.Stop();
+            }
+
+            // WBC 6.5 (4.0-10.0) and RBC 4.20 (3.50-5.50) keep their values and ranges.
+            Assert.Equal(new[] { "Rbc 4.2 3.5 5.5", "Wbc 6.5 4.0 10.0" }, Rows(
+                "SELECT p.Name || ' ' || p.Result || ' ' || p.Low || ' ' || p.High FROM ParamObject p JOIN Test t ON p.TestKey = t.Identifier " +
+                "WHERE t.SampleKey = @id AND p.Name IN ('Wbc', 'Rbc') ORDER BY p.Name", identifier));
+        }
+
+        [Fact]
         public void LisAsTcpClient_GetsAResultAsHL7AndAnswersTheServersQuery()
         {
             StartServer();

@@ -32,13 +32,13 @@ namespace Quavito.Hematology.Repositories
             }
             catch (Exception ex)
             {
-                // Non-critical failures are only logged, and the caller gets whatever records were
-                // built so far.
+                // Failures are logged and rethrown, so a partial list is never returned.
                 ExceptionLogger.RecordInfo(ex);
                 if (ExceptionHelper.IsCritialException(ex))
                 {
                     throw;
                 }
+                throw;
             }
             return jsonList;
         }

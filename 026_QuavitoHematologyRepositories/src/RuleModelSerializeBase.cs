@@ -58,8 +58,7 @@ namespace Quavito.Hematology.Repositories
             try
             {
                 RuleModelSerializeBase serializeBase = new RuleModelSerializeBase();
-                // Any other latest version throws. The throw is logged below and gives an empty
-                // string unless it counts as critical.
+                // Any other latest version throws. The throw is logged below and rethrown.
                 switch (LatestSerializeVer)
                 {
                     case RuleModelSerializeVer.SerializeVer2:
@@ -94,10 +93,9 @@ namespace Quavito.Hematology.Repositories
                 {
                     throw;
                 }
+                throw;
             }
 
-            // This is also reached after a non-critical failure, returning the pieces serialized
-            // so far.
             return MergeString(listOfJson);
         }
 

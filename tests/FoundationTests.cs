@@ -100,5 +100,21 @@ namespace Quavito.Hematology.Tests
             Assert.Contains("\"order 42 sent\"", text);
             GenericLogger<LisLogger>.Enable(false);
         }
+
+        [Fact]
+        public void Logger_WritesAgainAfterBeingSwitchedOffAndOn()
+        {
+            Assert.True(GenericLogger<LisLogger>.SetSaveFile(dir, "Lis.csv", 2, 1024 * 1024));
+            GenericLogger<LisLogger>.Enable(false);
+            GenericLogger<LisLogger>.Enable(true);
+            GenericLogger<LisLogger>.RecordInfo("order {0} sent", 43);
+
+            string text;
+            using (var fs = new FileStream(Directory.GetFiles(dir, "Lis*.csv")[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = new StreamReader(fs)) text = reader.ReadToEnd();
+            Assert.Contains("\"order 43 sent\"", text);
+            GenericLogger<LisLogger>.Enable(false);
+            GenericLogger<LisLogger>.Enable(true);
+        }
     }
 }

@@ -393,6 +393,17 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void LisMessage_KeepsACharacterSplitAcrossTwoReceivedParts()
+        {
+            string record = "P|1||7||M\u00FCller^Anna\r";
+            byte[] bytes = Encoding.UTF8.GetBytes(record);
+            int cut = Array.IndexOf(bytes, (byte)0xC3) + 1;
+            var msg = new LisAstmMessage(new LisLoggerAdapter());
+            msg.ToMessage(new List<byte[]> { bytes.Take(cut).ToArray(), bytes.Skip(cut).ToArray() });
+            Assert.Equal(new[] { record }, msg.Content.ToArray());
+        }
+
+        [Fact]
         public void TestTypeLookups_ReadEachTypesOwnAttribute()
         {
             TestType[] all = Enum.GetValues(typeof(TestType)).Cast<TestType>().ToArray();

@@ -404,6 +404,24 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void TcpStream_IsNotAliveOnceClosed()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var client = new TcpClient();
+            client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+            using (var lis = new Peer(Accept(listener)))
+            {
+                var stream = new TcpStream(new LisLoggerAdapter(), client);
+                Assert.True(stream.IsAlive);
+                stream.Dispose();
+                Assert.False(stream.IsAlive);
+                Assert.Equal(-1, stream.Read(new byte[8], 0, 8, 100));
+            }
+            listener.Stop();
+        }
+
+        [Fact]
         public void TestTypeLookups_ReadEachTypesOwnAttribute()
         {
             TestType[] all = Enum.GetValues(typeof(TestType)).Cast<TestType>().ToArray();

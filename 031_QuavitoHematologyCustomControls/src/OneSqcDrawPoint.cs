@@ -171,8 +171,8 @@ namespace Quavito.Hematology.CustomControls
 
         public override bool Equals(object obj)
         {
-            // The cast throws on null or on any type other than OneSqcDrawPoint.
-            return this == (OneSqcDrawPoint)obj;
+            // Null or any type other than OneSqcDrawPoint is never equal.
+            return obj is OneSqcDrawPoint && this == (OneSqcDrawPoint)obj;
         }
 
         public override int GetHashCode()

@@ -144,8 +144,8 @@ namespace Quavito.Hematology.CustomControls
 
         public override bool Equals(object obj)
         {
-            // The cast throws on null or on any type other than OneSqcResult.
-            return this == (OneSqcResult)obj;
+            // Null or any type other than OneSqcResult is never equal.
+            return obj is OneSqcResult && this == (OneSqcResult)obj;
         }
 
         public override int GetHashCode()

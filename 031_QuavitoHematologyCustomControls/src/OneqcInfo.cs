@@ -72,7 +72,7 @@ namespace Quavito.Hematology.CustomControls
 
         public override bool Equals(object obj)
         {
-            return this == (OneqcInfo)obj;
+            return obj is OneqcInfo && this == (OneqcInfo)obj;
         }
 
         public override int GetHashCode()

@@ -93,8 +93,8 @@ namespace Quavito.Hematology.CustomControls
 
         public override bool Equals(object obj)
         {
-            // The cast throws for null or for any type other than OneXrqcEndData.
-            return this == (OneXrqcEndData)obj;
+            // Null or any type other than OneXrqcEndData is never equal.
+            return obj is OneXrqcEndData && this == (OneXrqcEndData)obj;
         }
 
         public override int GetHashCode()

@@ -135,8 +135,8 @@ namespace Quavito.Hematology.CustomControls
 
         public override bool Equals(object obj)
         {
-            // obj must be a boxed OneXrqcValue. The cast throws on null or on any other type.
-            return this == (OneXrqcValue)obj;
+            // Null or any type other than OneXrqcValue is never equal.
+            return obj is OneXrqcValue && this == (OneXrqcValue)obj;
         }
 
         public override int GetHashCode()

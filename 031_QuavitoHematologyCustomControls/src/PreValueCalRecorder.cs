@@ -82,7 +82,7 @@ namespace Quavito.Hematology.CustomControls
 
         public override bool Equals(object obj)
         {
-            return this == (PreValueCalRecorder)obj;
+            return obj is PreValueCalRecorder && this == (PreValueCalRecorder)obj;
         }
 
         public override int GetHashCode()

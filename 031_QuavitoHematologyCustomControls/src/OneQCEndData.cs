@@ -64,8 +64,8 @@ namespace Quavito.Hematology.CustomControls
 
         public override bool Equals(object obj)
         {
-            // The cast throws for null or for any type other than OneQCEndData.
-            return this == (OneQCEndData)obj;
+            // Null or any type other than OneQCEndData is never equal.
+            return obj is OneQCEndData && this == (OneQCEndData)obj;
         }
 
         public override int GetHashCode()

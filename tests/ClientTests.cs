@@ -258,5 +258,21 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(3, single.Count);
             Assert.Equal(cells("A", 1, 100), single[1]);
         }
+
+        [Fact]
+        public void DryrunStatistics_ReadsAFileWhoseLastQuoteIsNeverClosed_ToItsEnd()
+        {
+            string file = Path.Combine(dir, "micro.csv");
+            File.WriteAllText(file, "Microscope\r\nID,Conclusion\r\nS1,\"positive\r\nS2,negative");
+            DataTable table = null;
+            bool read = false;
+            var reader = new Thread(() => read = CsvFileOperateHelper.CsvToDatatable(file, out table)) { IsBackground = true };
+            reader.Start();
+
+            Assert.True(reader.Join(10000), "the reader did not finish");
+            Assert.True(read);
+            Assert.Equal(3, table.Rows.Count);
+            Assert.Equal("S1", table.Rows[2][0]);
+        }
     }
 }

@@ -274,5 +274,17 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(3, table.Rows.Count);
             Assert.Equal("S1", table.Rows[2][0]);
         }
+
+        [Fact]
+        public void PatientAge_AFewDaysOld_IsGivenInDays()
+        {
+            double? age;
+            Quavito.Hematology.LabXpertServices.AgeType unit;
+            DateTime analyzed = new DateTime(2024, 3, 20, 10, 0, 0);
+            LabXpertDmuClient.AgeOpt.CalculateAge(analyzed.Date.AddDays(-5), analyzed, out age, out unit);
+
+            Assert.Equal(5, age);
+            Assert.Equal(Quavito.Hematology.LabXpertServices.AgeType.Day, unit);
+        }
     }
 }

@@ -218,6 +218,32 @@ namespace Quavito.Hematology.Tests
                 }
             }
 
+            /// <summary>The display settings page in a shown window: the parameters given put in the blood report's
+            /// list and in the micro check list as the page's lists hold them, and the page left with Yes to its save
+            /// question. Returns the two lists as the server keeps them after the save.</summary>
+            public string[][] SaveDisplayParamOrders(string[] report, string[] micro)
+            {
+                using (var form = new Form())
+                {
+                    var page = (ModulePanel)Activator.CreateInstance(Client.GetType("LabXpertDmuClient.DisplaySetup"));
+                    form.Controls.Add(page);
+                    form.Show();
+                    page.EnterModule();
+                    foreach (var chosen in new Dictionary<string, string[]> { { "ctrlReportParametersSelection", report }, { "ctrlMicroCheckParametersSelection", micro } })
+                    {
+                        object list = page.GetType().GetField(chosen.Key, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                        var selected = (System.Collections.IList)list.GetType().GetMethod("GetSelectedItems").Invoke(list, null);
+                        var none = (System.Collections.IList)Activator.CreateInstance(selected.GetType());
+                        foreach (string param in chosen.Value)
+                            selected.Add(Activator.CreateInstance(Client.GetType("LabXpertDmuClient.ParameterSelectionItem"), param));
+                        list.GetType().GetMethod("SetItems").Invoke(list, new object[] { none, selected });
+                    }
+                    if (!LeavePage(page, DialogResult.Yes, out _)) throw new InvalidOperationException("the page could not be left");
+                    UserDisplayConfigDTO stored = ClientServiceOP.Instance.ServerConfigService.GetUserDisplayConfig();
+                    return new[] { stored.BlReportParams.ToArray(), stored.MicroParams.ToArray() };
+                }
+            }
+
             /// <summary>Leaves the page as the settings screen leaves it, answering its save question, if it asks
             /// one, with answer; gives whether the page let the user leave, and in asked whether it asked.</summary>
             private static bool LeavePage(ModulePanel page, DialogResult answer, out bool asked)
@@ -301,6 +327,24 @@ namespace Quavito.Hematology.Tests
                     Assert.Equal(29, rows);
                     Assert.False(asked);
                     Assert.Equal(true, printed);
+                }
+                finally { client.Leave(); }
+            });
+        }
+
+        [Fact]
+        public void DisplayPage_SavesTheMicroCheckOrderEditedTogetherWithTheBloodReportOrder()
+        {
+            InDomain<LabClient>(client =>
+            {
+                client.Connect(Path.Combine(server.Dir, "client-display"), server.Port);
+                Assert.Equal("Succeed", client.Login("Admin", "Admin"));
+                try
+                {
+                    // The blood report's list and the micro check list both edited, then saved: both are kept.
+                    string[][] orders = client.SaveDisplayParamOrders(new[] { "WBC", "RBC" }, new[] { "PLT" });
+                    Assert.Equal(new[] { "WBC", "RBC" }, orders[0]);
+                    Assert.Equal(new[] { "PLT" }, orders[1]);
                 }
                 finally { client.Leave(); }
             });

@@ -42,6 +42,33 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void CVScanner_SegmentedNeutrophilsGoToTheirOwnMicroCheckParam()
+        {
+            var cv = ThirdPartyScanningCellCategoryTypes.GetCellCategoryParamMap()[InstrumentType.CVSlideScanner].CellCategoryToMicroCheckParamMap;
+            Assert.Equal(MicroCheckParaNameWords.NeuSN, cv[ThirdPartyScanningCellCategoryTypes.SegmentedNeutrophils]);
+            Assert.Equal(MicroCheckParaNameWords.NeuBN, cv[ThirdPartyScanningCellCategoryTypes.BandNeutrophils]);
+        }
+
+        [Fact]
+        public void ConsistencyTests_KeepTheirSelectionThroughTheWire()
+        {
+            var tests = RoundTrip(new List<ConsistencyTestSummary>
+            {
+                new ConsistencyTestSummary { TestIdentifier = "T1", SelectedState = TestSeclectState.ManualSelected },
+                new ConsistencyTestSummary { TestIdentifier = "T2", SelectedState = TestSeclectState.NoSelect },
+            });
+            Assert.Equal(new[] { TestSeclectState.ManualSelected, TestSeclectState.NoSelect }, tests.ConvertAll(t => t.SelectedState).ToArray());
+        }
+
+        [Fact]
+        public void TatStatistic_ReachesTheClientWithItsAverageTime()
+        {
+            var tat = RoundTrip(new List<TATStatisticInfo> { new TATStatisticInfo { RegionType = RegionType.Analyze, Count = 3, UseTime = 90, Percent = 50 } });
+            Assert.Equal(3, tat[0].Count);
+            Assert.Equal(30, tat[0].AvgTime);
+        }
+
+        [Fact]
         public void ShippedUnitTableLoads_AndEachTextIsItsId()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;

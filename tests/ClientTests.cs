@@ -258,5 +258,33 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(3, single.Count);
             Assert.Equal(cells("A", 1, 100), single[1]);
         }
+
+        [Fact]
+        public void DryrunStatistics_ReadsAFileWhoseLastQuoteIsNeverClosed_ToItsEnd()
+        {
+            string file = Path.Combine(dir, "micro.csv");
+            File.WriteAllText(file, "Microscope\r\nID,Conclusion\r\nS1,\"positive\r\nS2,negative");
+            DataTable table = null;
+            bool read = false;
+            var reader = new Thread(() => read = CsvFileOperateHelper.CsvToDatatable(file, out table)) { IsBackground = true };
+            reader.Start();
+
+            Assert.True(reader.Join(10000), "the reader did not finish");
+            Assert.True(read);
+            Assert.Equal(3, table.Rows.Count);
+            Assert.Equal("S1", table.Rows[2][0]);
+        }
+
+        [Fact]
+        public void PatientAge_AFewDaysOld_IsGivenInDays()
+        {
+            double? age;
+            Quavito.Hematology.LabXpertServices.AgeType unit;
+            DateTime analyzed = new DateTime(2024, 3, 20, 10, 0, 0);
+            LabXpertDmuClient.AgeOpt.CalculateAge(analyzed.Date.AddDays(-5), analyzed, out age, out unit);
+
+            Assert.Equal(5, age);
+            Assert.Equal(Quavito.Hematology.LabXpertServices.AgeType.Day, unit);
+        }
     }
 }

@@ -393,6 +393,35 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void LisMessage_KeepsACharacterSplitAcrossTwoReceivedParts()
+        {
+            string record = "P|1||7||M\u00FCller^Anna\r";
+            byte[] bytes = Encoding.UTF8.GetBytes(record);
+            int cut = Array.IndexOf(bytes, (byte)0xC3) + 1;
+            var msg = new LisAstmMessage(new LisLoggerAdapter());
+            msg.ToMessage(new List<byte[]> { bytes.Take(cut).ToArray(), bytes.Skip(cut).ToArray() });
+            Assert.Equal(new[] { record }, msg.Content.ToArray());
+        }
+
+        [Fact]
+        public void TcpStream_IsNotAliveOnceClosed()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var client = new TcpClient();
+            client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+            using (var lis = new Peer(Accept(listener)))
+            {
+                var stream = new TcpStream(new LisLoggerAdapter(), client);
+                Assert.True(stream.IsAlive);
+                stream.Dispose();
+                Assert.False(stream.IsAlive);
+                Assert.Equal(-1, stream.Read(new byte[8], 0, 8, 100));
+            }
+            listener.Stop();
+        }
+
+        [Fact]
         public void TestTypeLookups_ReadEachTypesOwnAttribute()
         {
             TestType[] all = Enum.GetValues(typeof(TestType)).Cast<TestType>().ToArray();

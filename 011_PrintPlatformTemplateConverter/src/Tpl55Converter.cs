@@ -169,6 +169,7 @@ namespace PrintPlatform.TemplateConverter
         public void Clear()
         {
             template = "";
+            constIsMovedToValue = false;
             xeHeadSection.Clear();
             xeConstSection.Clear();
             xeValuesSection.Clear();
@@ -1539,10 +1540,15 @@ namespace PrintPlatform.TemplateConverter
         {
             List<XmlElement> ret = new List<XmlElement>();
             // Children of a BusinessObjs element are lifted one level, and BusinessObjs itself is
-            // left out. Every other top-level element is kept as is. The foreach casts each child
-            // to XmlElement, so a comment or text node here throws InvalidCastException.
-            foreach (XmlElement curXe in xe.ChildNodes)
+            // left out. Every other top-level element is kept as is, and a top-level comment or
+            // text node is skipped.
+            foreach (XmlNode curNode in xe.ChildNodes)
             {
+                XmlElement curXe = curNode as XmlElement;
+                if (curXe == null)
+                {
+                    continue;
+                }
                 if (curXe.Name == "BusinessObjs")
                 {
                     if (curXe.HasChildNodes)
@@ -1955,7 +1961,7 @@ namespace PrintPlatform.TemplateConverter
                     result = font.Size * dpi;
                     break;
                 case GraphicsUnit.Millimeter:
-                    result = font.Size;
+                    result = font.Size * f * dpi;
                     break;
                 case GraphicsUnit.Pixel:
                     result = UnitChange.PixToDoubleMmY(Convert.ToInt32(font.Size)) * f * dpi;
@@ -1988,8 +1994,8 @@ namespace PrintPlatform.TemplateConverter
                 // UTF-8 byte order mark.
                 FileStream fs = new FileStream(desDocName, FileMode.Create);
                 cOutput = template.ToCharArray();
-                bOutput = new byte[cOutput.Length];
                 Encoder enc = Encoding.UTF8.GetEncoder();
+                bOutput = new byte[enc.GetByteCount(cOutput, 0, cOutput.Length, true)];
                 enc.GetBytes(cOutput, 0, cOutput.Length, bOutput, 0, true);
                 fs.Seek(0, SeekOrigin.Begin);
                 fs.Write(bOutput, 0, bOutput.Length);

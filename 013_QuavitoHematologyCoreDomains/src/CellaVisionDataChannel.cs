@@ -103,13 +103,13 @@ namespace Quavito.Hematology.CoreDomains
                 return;
 
             //将其他格式的性别，强制转为和组池通讯的格式
-            if (pi.Gender == ResManager.GetString("IDS_SAMPLE_INFO_MALE") || pi.Gender.ToUpper() == "M")
+            if (pi.Gender == ResManager.GetString("IDS_SAMPLE_INFO_MALE") || (pi.Gender != null && pi.Gender.ToUpper() == "M"))
             {
                 // A localised male or female label, or M/F in any case, maps to M or F; for
                 // example "f" becomes "F". Everything else, empty included, becomes "U".
                 pi.Gender = "M";
             }
-            else if (pi.Gender == ResManager.GetString("IDS_SAMPLE_INFO_FEMALE") || pi.Gender.ToUpper() == "F")
+            else if (pi.Gender == ResManager.GetString("IDS_SAMPLE_INFO_FEMALE") || (pi.Gender != null && pi.Gender.ToUpper() == "F"))
             {
                 pi.Gender = "F";
             }
@@ -210,6 +210,12 @@ namespace Quavito.Hematology.CoreDomains
                 //兼容t135的第三方通讯需要将采样时间为null，申请医师字段为string.Empty，诊断结果字段为string.Empty，否则上送数据报错
                 sampleInfo.SampleTime = null;
                 sampleInfo.Submiter = string.Empty;
+                // A result without patient info gets an empty one, which AnalyzerResults requires.
+                if (null == patientInfo)
+                {
+                    patientInfo = new PatientInfo();
+                    result.PatientInfo = patientInfo;
+                }
                 patientInfo.Diagnosis = string.Empty;
                 //处理分析信息为扫片仪发送的值,兼容扫片仪不能发送analyseInfo
                 analyseInfo.InstrumentType = InstrumentType.CVSlideScanner;

@@ -122,9 +122,9 @@ namespace Quavito.Hematology.CustomControls
         /// </summary>
         public static bool operator ==(OneSqcDrawPoint left, OneSqcDrawPoint right)
         {
-            // TableColumnIndex is the only field left out of equality. The operator on the left
-            // must not be null or this line throws.
-            if (!left.sqcOperator.Equals(right.sqcOperator))
+            // TableColumnIndex is the only field left out of equality. A null operator on either
+            // side is compared like any other value.
+            if (!string.Equals(left.sqcOperator, right.sqcOperator))
             {
                 return false;
             }
@@ -171,8 +171,8 @@ namespace Quavito.Hematology.CustomControls
 
         public override bool Equals(object obj)
         {
-            // The cast throws on null or on any type other than OneSqcDrawPoint.
-            return this == (OneSqcDrawPoint)obj;
+            // Null or any type other than OneSqcDrawPoint is never equal.
+            return obj is OneSqcDrawPoint && this == (OneSqcDrawPoint)obj;
         }
 
         public override int GetHashCode()

@@ -99,10 +99,10 @@ namespace Quavito.Hematology.CustomControls
         /// </summary>
         public static bool operator ==(OneSqcResult left, OneSqcResult right)
         {
-            // Every field takes part in equality. left.sqcOperator must not be null or this line
-            // throws, while a null operator on the right just compares unequal. The date must
+            // Every field takes part in equality. A null operator equals only another null
+            // operator. The date must
             // match exactly, but the value allows a difference of up to 0.000001.
-            if (!left.sqcOperator.Equals(right.sqcOperator))
+            if (!string.Equals(left.sqcOperator, right.sqcOperator))
             {
                 return false;
             }
@@ -144,8 +144,8 @@ namespace Quavito.Hematology.CustomControls
 
         public override bool Equals(object obj)
         {
-            // The cast throws on null or on any type other than OneSqcResult.
-            return this == (OneSqcResult)obj;
+            // Null or any type other than OneSqcResult is never equal.
+            return obj is OneSqcResult && this == (OneSqcResult)obj;
         }
 
         public override int GetHashCode()

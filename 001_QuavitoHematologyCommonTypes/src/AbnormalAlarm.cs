@@ -474,16 +474,8 @@ namespace Quavito.Hematology.CommonTypes
 
             // Compares the arrays byte for byte, so a 16-byte alarm and a 20-byte alarm with the
             // same bits set are not equal.
-            return BytesEqual(this.alarms, other.alarms) && BytesEqual(this.qflags, other.qflags);
-        }
-
-        private static bool BytesEqual(byte[] first, byte[] second)
-        {
-            if (first == null || second == null)
-            {
-                return first == second;
-            }
-            return first.SequenceEqual(second);
+            return CollectionAdditory.OrderEqualsIncludingNull(this.alarms, other.alarms)
+                && CollectionAdditory.OrderEqualsIncludingNull(this.qflags, other.qflags);
         }
 
         #endregion

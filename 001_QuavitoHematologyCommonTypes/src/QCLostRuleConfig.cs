@@ -177,21 +177,7 @@ namespace Quavito.Hematology.CommonTypes
                 return false;
             }
 
-            if (lostrules.Count != other.lostrules.Count)
-            {
-                return false;
-            }
-
-            foreach (KeyValuePair<QCLostRuleType, Boolean> rule in lostrules)
-            {
-                Boolean otherValue;
-                if (!other.lostrules.TryGetValue(rule.Key, out otherValue) || otherValue != rule.Value)
-                {
-                    return false;
-                }
-            }
-
-            return true;
+            return CollectionAdditory.DictionaryEquals(lostrules, other.lostrules);
         }
 
         #endregion

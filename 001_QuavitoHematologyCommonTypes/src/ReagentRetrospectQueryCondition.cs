@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.Contracts;
 using System.Globalization;
-using System.Linq;
 using System.Runtime.Serialization;
 
 using Quavito.Hematology.Utility;
@@ -95,9 +94,7 @@ namespace Quavito.Hematology.CommonTypes
             // same types in the same order are equal.
             return !object.ReferenceEquals(other, null) &&
                 this.lotNo == other.lotNo
-                && (object.ReferenceEquals(this.regType, other.regType)
-                    || (this.regType != null && other.regType != null
-                        && this.regType.SequenceEqual(other.regType)));
+                && CollectionAdditory.OrderEqualsIncludingNull(this.regType, other.regType);
         }
 
         #endregion

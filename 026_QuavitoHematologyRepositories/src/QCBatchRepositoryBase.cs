@@ -1144,7 +1144,6 @@ namespace Quavito.Hematology.Repositories
 		protected bool DeletePointRow(DBOptHandle handle, string pointIdentifier)
 		{
 			DataTable testsTable = null;
-			int deleteFailCount = 0;
 			bool isSuccess = false;
 			try
 			{
@@ -1185,9 +1184,8 @@ namespace Quavito.Hematology.Repositories
 				// The child deletes above may rightly match no rows. The point row was read by the
 				// caller, so deleting nothing here is a failure.
 				var pstce = new QuerySentence();
-				deleteFailCount += DBOptService.Delete(handle, pstce, pointTableName, pstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = pointTableName, Column = pointIdentifierColumnName, DataType = DbType.String }, pointIdentifier)) ? 0 : 1;
+				isSuccess = DBOptService.Delete(handle, pstce, pointTableName, pstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = pointTableName, Column = pointIdentifierColumnName, DataType = DbType.String }, pointIdentifier));
 
-				isSuccess = (deleteFailCount <= 0);
 				return isSuccess;
 			}
 			finally

@@ -720,31 +720,8 @@ namespace LabXpertDmuClient
                 return false;
             }
 
-            return RackRangesEqual(rackRanges, other.rackRanges)
+            return CollectionAdditory.OrderEqualsIncludingNull(rackRanges, other.rackRanges)
                 && isOpenRack == other.isOpenRack;
-        }
-
-        private static bool RackRangesEqual(RackRange[] a, RackRange[] b) {
-            if (Object.ReferenceEquals(a, b)) {
-                return true;
-            }
-            if (a == null || b == null || a.Length != b.Length) {
-                return false;
-            }
-            for (int i = 0; i < a.Length; i++) {
-                RackRange x = a[i];
-                RackRange y = b[i];
-                if (Object.ReferenceEquals(x, y)) {
-                    continue;
-                }
-                if (Object.ReferenceEquals(x, null) || Object.ReferenceEquals(y, null)) {
-                    return false;
-                }
-                if (x.StartRange != y.StartRange || x.EndRange != y.EndRange) {
-                    return false;
-                }
-            }
-            return true;
         }
 
         public override bool Equals(object obj) {

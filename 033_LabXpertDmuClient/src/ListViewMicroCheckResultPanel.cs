@@ -223,7 +223,7 @@ namespace LabXpertDmuClient
             this.wbcTableLayout.ColumnCount = 2;
             this.wbcTableLayout.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.wbcTableLayout.ColumnStyles.Add(new ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
-            this.wbcTableLayout.Controls.Add(this.morphologyResultPanel, 0, 0);
+            this.wbcTableLayout.Controls.Add(this.morphologyResultPanel, 1, 0);
             this.wbcTableLayout.Controls.Add(this.microWbcPanel, 0, 0);
             this.wbcTableLayout.Dock = DockStyle.Fill;
             this.wbcTableLayout.Location = new Point(0, 484);

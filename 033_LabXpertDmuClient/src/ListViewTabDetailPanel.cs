@@ -558,6 +558,11 @@ namespace LabXpertDmuClient
         {
             // This renames the tab button live as the user types, then resizes it and lays out the
             // bar again.
+            if (currentSelectedTab == null)
+            {
+                return;
+            }
+
             currentSelectedTab.Text = tbTabTitle.Text;
 
             AddjustTabWidth(currentSelectedTab);

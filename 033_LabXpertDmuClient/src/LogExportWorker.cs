@@ -222,7 +222,7 @@ namespace LabXpertDmuClient
                             new BeginWorkEventArgs(ResManager.GetStrOrId("IDS_MENU_EXPROT"), this.curIndex.Count, false, null));
                     });
                     this.invoker.BeginInvoke(action);
-                });
+                }).Wait();
         }
 
         /// <summary>

@@ -222,7 +222,7 @@ namespace LabXpertDmuClient
 
                 string curRbMode = RBAnalyzeMode;
                 // The stored device policy is reused only while mode, dilute, multi-quantity, CRP,
-                // SAA, SAA-D and smear all still match the snapshot taken in InitTestItems; any
+                // SAA, SAA-D, smear and A1c all still match the snapshot taken in InitTestItems; any
                 // difference falls back to the default policy.
                 if (srcRBMode == curRbMode
                     && srcDilute == chkDiluteRetest.Checked
@@ -230,7 +230,8 @@ namespace LabXpertDmuClient
                     && srcHasCrp == chkCrp.Checked
                     && srcHasSaa == cbxSaa.Checked
                     && srcHasSAAD == cbxSAAD.Checked
-                    && srcHasSmear == chkMicroChek.Checked)
+                    && srcHasSmear == chkMicroChek.Checked
+                    && srcHasA1c == chkA1c.Checked)
                 {
                     //如果未改动任何项目，直接用之前的设备
                     return srcDevicePolicy;

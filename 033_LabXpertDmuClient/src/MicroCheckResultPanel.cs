@@ -161,9 +161,9 @@ namespace LabXpertDmuClient
             {
                 routeModel.ViewModelChanged -= OnRouteModelChanged;
             }
+            routeModel = model;
             if (model != null)
             {
-                routeModel = model;
                 routeModel.ViewModelChanged += OnRouteModelChanged;
             }
             else
@@ -837,6 +837,7 @@ namespace LabXpertDmuClient
             // Writes only when the text differs from the stored verifier. Leaving the box
             // unchanged neither opens an edit nor restamps the verify time.
             if (this.sampleModel.ViewModel != null && this.sampleModel.ViewModel.CurrentTest != null
+                && this.sampleModel.ViewModel.CurrentTest.MicroCheckVerifyInfo != null
                 && this.sampleModel.ViewModel.CurrentTest.MicroCheckVerifyInfo.MicroCheckVerifier != this.txtVerifier.Text)
             {
                 if (!this.sampleModel.IsEditing && !this.sampleModel.BeginEdit(this.Reports))
@@ -856,7 +857,8 @@ namespace LabXpertDmuClient
         /// </summary>
         private void chkMicroResultConclusion_CheckedChanged(object sender, EventArgs e)
         {
-            if (this.sampleModel == null || this.sampleModel.ViewModel == null || this.sampleModel.ViewModel.CurrentTest == null)
+            if (this.sampleModel == null || this.sampleModel.ViewModel == null || this.sampleModel.ViewModel.CurrentTest == null
+                || this.sampleModel.ViewModel.CurrentTest.MicroCheckVerifyInfo == null)
                 return;
             // The conclusion is written into the model before the edit check. While an edit is
             // open it travels with that edit instead of being submitted on its own.

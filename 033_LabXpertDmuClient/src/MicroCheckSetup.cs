@@ -112,8 +112,8 @@ namespace LabXpertDmuClient
         }
 
         /// <summary>
-        /// Asks whether to save only when something changed. Yes saves and then always reloads from
-        /// the server, so the page shows what was stored; a false from Save is only logged.
+        /// Asks whether to save only when something changed. Yes saves and then reloads from
+        /// the server, so the page shows what was stored; a false from Save is logged and keeps the user on this page.
         /// </summary>
         public override bool CanLeave()
         {
@@ -133,6 +133,7 @@ namespace LabXpertDmuClient
                         if (!saveRet)
                         {
                             GenericLogger<TraceLogger>.RecordInfo("CanLeave.Save: saveRet is {0}", saveRet);
+                            return false;
                         }
 
                         this.model = ClientServiceOP.Instance.ServerConfigService.GetWbcCounterConfig();

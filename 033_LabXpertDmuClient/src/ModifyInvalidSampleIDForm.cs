@@ -310,7 +310,21 @@ namespace LabXpertDmuClient
                     worker.DoWork += (s, args) =>
                     {
                         ProgressForm.ShowProgress(ResManager.GetStrOrId("IDS_MODIFY_SAMPLEID"), this, 2000);
-                        SampleDispatchDto disPathDto = ClientServiceOP.Instance.SampleManagerService.ModifyInvalidSampleID(ids, newSampleId);
+                        SampleDispatchDto disPathDto = null;
+                        try
+                        {
+                            disPathDto = ClientServiceOP.Instance.SampleManagerService.ModifyInvalidSampleID(ids, newSampleId);
+                        }
+                        catch (Exception ex)
+                        {
+                            ProgressForm.CloseProgress(this);
+                            TraceLogger.RecordInfoIf(true, "ModifyInvalidSampleIDForm.OnBtnOKClick, modify failed: {0}", ex);
+                            this.BeginInvoke(new MethodInvoker(() =>
+                            {
+                                this.busyModify = false;
+                            }));
+                            return;
+                        }
                         ProgressForm.CloseProgress(this);
                         
                         // Shows the result and sets DialogResult on the UI thread. Setting

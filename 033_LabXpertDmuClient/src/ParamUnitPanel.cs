@@ -147,6 +147,12 @@ namespace LabXpertDmuClient
         {
             bool bIsChanged = false;
 
+            if (this.unitSuitInfo == null)
+            {
+                TraceLogger.RecordInfo("ParamUnitPanel.IsChanged:fail, this.unitSuitInfo is null.");
+                return bIsChanged;
+            }
+
             // Grid edits are pulled into the working copy before comparing, and they stay in it
             // even if the user then declines to save.
             this.CollectCustomChange();

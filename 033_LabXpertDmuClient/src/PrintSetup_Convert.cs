@@ -467,6 +467,10 @@ namespace LabXpertDmuClient
             List<ReportCbxItem> cbxItems = new List<ReportCbxItem>() { 
                 new ReportCbxItem(ResManager.GetStrOrId("IDS_ITEMTYPE_BLOOD"), this.ctrlReportParametersSelection, ItemType.Blood) 
             };
+            if (ClientServiceOP.Instance.ServerConfigService.IsSupportTestType(TestType.HbA1c))
+            {
+                cbxItems.Add(new ReportCbxItem(ResManager.GetStrOrId("IDS_STATE_HBA1C"), ctrlA1cParameterSelection, ItemType.Blood));
+            }
 
             InstrumentType curInstrumentType = InstrumentType.None;
             InstrumentCbxItem currentInstrumentType = (InstrumentCbxItem)this.cbxInstrumentType.SelectedItem;

@@ -645,7 +645,7 @@ namespace LabXpertDmuClient
             this.grpPrintOptions.Controls.Add(this.cbxPaper);
             this.grpPrintOptions.Location = new System.Drawing.Point(529, 567);
             this.grpPrintOptions.Name = "grpPrintOptions";
-            this.grpPrintOptions.Size = new System.Drawing.Size(450, 6182);
+            this.grpPrintOptions.Size = new System.Drawing.Size(450, 296);
             this.grpPrintOptions.TabIndex = 5;
             this.grpPrintOptions.TabStop = false;
             this.grpPrintOptions.Text = "#打印选项";

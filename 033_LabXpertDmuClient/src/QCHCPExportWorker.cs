@@ -64,6 +64,10 @@ namespace LabXpertDmuClient
                         // From here, res reflects the local save rather than the server export.
                         res = FileIOHelper.SaveFromStream(filePath, tempFileStream);
                     }
+                    else
+                    {
+                        res = false;
+                    }
                 }
 
                 // Progress is reported as complete even when the export or save failed, so the bar

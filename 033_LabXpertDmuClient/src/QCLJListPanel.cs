@@ -709,7 +709,7 @@ namespace LabXpertDmuClient
             // back to row 0 and takes that row's file number. If row 0 has no numeric file number,
             // nothing is selected.
             int batchNo = LJMultiQCViewModel.Instance.LastUseableQCBatchNo;
-            int index = 0;
+            int index = -1;
             if (batchNo > 0)
             {
                 index = QCTableHelper.FindRowIndexByBatchNo(this.fileDgv, this.colFileNo.Index, batchNo);

@@ -357,10 +357,15 @@ namespace LabXpertDmuClient
                 PrintHelper.SetPrintData(new PrintDataObj(headIndex++, date.ToShortTimeString()), printFun);
                 headind = 0;
                 bool isPrintOperate = false;
-                foreach (var channel in model.AnalyzingChannelInfo)
+                for (int channelInd = 0; channelInd < channelCount; channelInd++)
                 {
+                    var channel = model.AnalyzingChannelInfo[channelInd];
                     foreach (string paraName in displayParams)
                     {
+                        if (string.IsNullOrEmpty(QCHelper.GetParamDisplayName(model.AnalyzingChannelInfo, channelInd, DataDictionary.GetParamName(paraName))))
+                        {
+                            continue;
+                        }
                         // A point belongs to this date column only on exact DateTime equality. A
                         // channel whose run time differs in any way leaves its cells empty here.
                         var point = channel.TestPoints.FirstOrDefault(a => a.Time == date);

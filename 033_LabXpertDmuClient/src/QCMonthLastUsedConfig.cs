@@ -235,5 +235,26 @@ namespace LabXpertDmuClient
                 return qcChannelType;
             }
         }
+
+        public override bool Equals(object obj)
+        {
+            QCMonthLastUsedItem other = obj as QCMonthLastUsedItem;
+            if (other == null)
+            {
+                return false;
+            }
+
+            return instrument == other.instrument
+                && string.Equals(lastParam, other.lastParam)
+                && qcChannelType == other.qcChannelType
+                && lastLevel.SequenceEqual(other.lastLevel);
+        }
+
+        public override int GetHashCode()
+        {
+            return instrument.GetHashCode()
+                ^ qcChannelType.GetHashCode()
+                ^ (lastParam == null ? 0 : lastParam.GetHashCode());
+        }
     }
 }

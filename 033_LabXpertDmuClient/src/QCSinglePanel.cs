@@ -454,7 +454,7 @@ namespace LabXpertDmuClient
 
                 temp = new SqcResult(DataDictionary.GetParamName(paraName), showFmt, digitFmt, sdCvFmt, qcChannelInfo.ParamRangeInfo[paraName].Mean.Value,
                     qcChannelInfo.ParamRangeInfo[paraName].SD.Value, qcChannelInfo.ParamRangeInfo[paraName].SD.Value
-                    / (qcChannelInfo.ParamRangeInfo[paraName].Mean.Value * 100), ParamShowHigh, ParamShowLow, arr);
+                    / qcChannelInfo.ParamRangeInfo[paraName].Mean.Value * 100, ParamShowHigh, ParamShowLow, arr);
 
                 return temp;
             }
@@ -803,7 +803,7 @@ namespace LabXpertDmuClient
                 return;
 
             int lastQCBatchNo = LJMultiQCViewModel.Instance.LastUseableQCBatchNo;
-            int rowIndex = 0;
+            int rowIndex = -1;
 
             if (lastQCBatchNo > 0)
             {
@@ -1754,7 +1754,7 @@ namespace LabXpertDmuClient
             string sdCvFmt = "F3";
 
             return new SqcResult(DataDictionary.GetParamName(paraName), showFmt, digitFmt, sdCvFmt, range.Mean.Value,
-                range.SD.Value, range.SD.Value / (range.Mean.Value * 100), ParamShowHigh, ParamShowLow, arr);
+                range.SD.Value, range.SD.Value / range.Mean.Value * 100, ParamShowHigh, ParamShowLow, arr);
         }
 
         /// <summary>

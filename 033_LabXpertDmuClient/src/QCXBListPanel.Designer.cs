@@ -173,6 +173,7 @@ namespace LabXpertDmuClient
             this.Name = "QCXBListPanel";
             this.Size = new System.Drawing.Size(1395, 879);
             this.mainTbl.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.dgvList)).EndInit();
             this.ResumeLayout(false);
 
         }

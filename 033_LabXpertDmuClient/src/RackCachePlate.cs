@@ -87,6 +87,7 @@ namespace LabXpertDmuClient
             }
             else
             {
+                collectionModel = null;
                 rackCacheControl.Clear();
             }
             UpdateRackCacheControl(true);
@@ -186,7 +187,8 @@ namespace LabXpertDmuClient
             string curTubeId = rackCacheControl.CurTubeId;
             if (!string.IsNullOrEmpty(curTubeId) && ids.Keys.Contains(curTubeId))
             {
-                SampleModelDto sample = collectionModel.GetCurrentSample().ViewModel;
+                SampleViewModel curSample = collectionModel.GetCurrentSample();
+                SampleModelDto sample = curSample == null ? null : curSample.ViewModel;
                 if (sample != null)
                 {
                     ids[curTubeId] = sample.Version;

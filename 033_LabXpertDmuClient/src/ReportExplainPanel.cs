@@ -298,15 +298,15 @@ namespace LabXpertDmuClient
                 }
 
                 int index = 0;
-                if (row.Cells[colExplainDog.Index].Value == null)
+                if (string.IsNullOrEmpty(Convert.ToString(row.Cells[colExplainDog.Index].Value)))
                 {
                     index = colExplainDog.Index;
                 }
-                else if (row.Cells[colExplainCat.Index].Value == null)
+                else if (string.IsNullOrEmpty(Convert.ToString(row.Cells[colExplainCat.Index].Value)))
                 {
                     index = colExplainCat.Index;
                 }
-                else if (row.Cells[colExplainOther.Index].Value == null)
+                else if (string.IsNullOrEmpty(Convert.ToString(row.Cells[colExplainOther.Index].Value)))
                 {
                     index = colExplainOther.Index;
                 }

@@ -387,7 +387,7 @@ namespace LabXpertDmuClient
             // Writes only when the sample is untagged or the remark differs from the stored remark
             // after trimming. For example, stored "abc " and typed "abc" writes nothing, but typed
             // "abc " against stored "abc" writes again.
-            if (!sampleModel.ViewModel.ResearchInfo.ResearchTag || researchRemark != sampleModel.ViewModel.ResearchInfo.ResearchRemark.Trim())
+            if (!sampleModel.ViewModel.ResearchInfo.ResearchTag || researchRemark != (sampleModel.ViewModel.ResearchInfo.ResearchRemark ?? string.Empty).Trim())
             {
                 sampleModel.EditResearchInfo(new ResearchInfo { ResearchTag = true, ResearchRemark = researchRemark });
                 // Every stored remark is also added to the recent-remarks list, which the

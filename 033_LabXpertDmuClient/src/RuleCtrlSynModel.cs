@@ -74,6 +74,7 @@ namespace LabXpertDmuClient
             set
             {
                 msg = value;
+                DelegateHelper.RaiseEvent(ModelDataChanged, this);
             }
         }
         public string RecheckInstruction

@@ -892,6 +892,16 @@ namespace LabXpertDmuClient
                 viewModel.ChangeOperatingModel(usage);
                 AutoAuditRulesModel operatingModel = viewModel.OperatingModel;
                 bool useAutoAudit = operatingModel.AllowAutoAudit();
+                // The checkbox follows the new model; its change handler is kept out of this.
+                isHandlingChkUseAutoAuditCheckedChanged = true;
+                try
+                {
+                    RefreshUseAutoAudit(operatingModel);
+                }
+                finally
+                {
+                    isHandlingChkUseAutoAuditCheckedChanged = false;
+                }
                 mode = viewModel.OperateMode;
                 canEdit = viewModel.CanEdit;
                 InitRuleGraph(operatingModel);

@@ -204,7 +204,7 @@ namespace LabXpertDmuClient
                     options.ExportType = (Quavito.Hematology.CommonTypes.ExportType)sef.ExportType;
                     options.Begin = sef.ExportDateTimeBegin;
                     options.End = sef.ExportDateTimeEnd;
-                    ids = sef.SampleIdsForSelected;
+                    ids = sef.SampleIdsForSelected ?? new List<string>();
                     idsCount = ((ids != null) ? ids.Count : 0);
                     // The handler is detached on both the OK and the cancel path, so the disposed
                     // form keeps no reference to this control.

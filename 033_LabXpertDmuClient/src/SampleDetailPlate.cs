@@ -239,7 +239,16 @@ namespace LabXpertDmuClient
             // If every tab was filtered out, no module is selected.
             if (lxmbSampleDetail.Controls.Count > 0)
             {
-                this.switchHelper.SetCurrentModule(this.menuMap[curItemType]);
+                LabXpertMenuItem currentItem = this.menuMap[curItemType];
+                if (!lxmbSampleDetail.Controls.Contains(currentItem))
+                {
+                    currentItem = this.menuMap[this.GetDefaultSelectedItemType()];
+                }
+                if (!lxmbSampleDetail.Controls.Contains(currentItem))
+                {
+                    currentItem = (LabXpertMenuItem)lxmbSampleDetail.Controls[0];
+                }
+                this.switchHelper.SetCurrentModule(currentItem);
             }
 
             lxmbSampleDetail.Controls.Add(this.btnResearch);

@@ -1595,7 +1595,7 @@ namespace LabXpertDmuClient
                             var printReportExplain = tmnode.ReportExplainOther;
                             // Animal type index 720 picks the dog explanation and 721 the cat one.
                             // Any other value keeps ReportExplainOther.
-                            switch (sample.PatientInfo.AnimalTypeIndex)
+                            switch (sample.PatientInfo == null ? -1 : sample.PatientInfo.AnimalTypeIndex)
                             {
                                 case 720:
                                     printReportExplain = tmnode.ReportExplainDog;

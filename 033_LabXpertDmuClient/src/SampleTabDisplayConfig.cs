@@ -80,10 +80,9 @@ namespace LabXpertDmuClient
             {
                 throw new ArgumentNullException("src");
             }
-            // Both lists are new, but their elements are the same objects as in src. A change to
-            // an element's DisplaySampleTabInfo through Clone's result is therefore also seen
-            // through src.
-            this.displaySampleTabs = src.displaySampleTabs.ToList();
+            // Both lists are new, and each tab element gets its own copy of its display info, so a
+            // change through Clone's result is not seen through src.
+            this.displaySampleTabs = src.displaySampleTabs.Select(s => new SampleTabDisplayCollection(new SampleTabDisplayInfo(s.DisplaySampleTabInfo))).ToList();
             this.tabOptions = src.tabOptions.ToList();
         }
         #endregion 构造函数
@@ -173,7 +172,7 @@ namespace LabXpertDmuClient
         /// <returns>克隆之后的对象</returns>
         public object Clone()
         {
-            // Goes through the copy constructor, so the same sharing of elements applies.
+            // Goes through the copy constructor, so the tab elements are copied as well.
             return new SampleTabDisplayConfig(this);
         }
 

@@ -392,7 +392,10 @@ namespace LabXpertDmuClient
 
             // Scatter 显示
             AnalyseInfo ai = (testModel == null) ? null : testModel.AnalyseInfo;
-            ai.GetsParaSeqVer(); // 散点图参数时序
+            if (ai != null)
+            {
+                ai.GetsParaSeqVer(); // 散点图参数时序
+            }
 
             for (int i = 0; i < scatterCtrls.Count; i++) // 散点一共4个（Baso DIFF RET Nrbc）
             {

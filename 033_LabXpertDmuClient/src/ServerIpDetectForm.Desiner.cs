@@ -79,7 +79,7 @@ namespace LabXpertDmuClient
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            if (IsDetecting)
+            if (IsDetecting && detectTask != null)
             {
                 StopCheck();
             }

@@ -97,7 +97,7 @@ namespace LabXpertDmuClient
             // A field with no configuration yields only the optional empty head item, or an empty
             // list.
             var fieldItem = shortcutCfgs.FirstOrDefault(p => p.Type == (Quavito.Hematology.Applications.ShortcutField)field);
-            if (fieldItem != null)
+            if (fieldItem != null && fieldItem.Items != null)
             {
                 List<string> contents = new List<string>();
                 if (fieldItem.Type == Quavito.Hematology.Applications.ShortcutField.None || fieldItem.Type == Quavito.Hematology.Applications.ShortcutField.None)

@@ -193,7 +193,7 @@ namespace LabXpertDmuClient
                     if (cmuHandle > 0)
                     {
                         // The message and foreground results are only logged, not checked.
-                        int retSendMessage = NativeMethods.SendMessage(cmuHandle, 0x0112u, 0xF060, 0);
+                        int retSendMessage = NativeMethods.SendMessage(cmuHandle, 0x0112u, 0xF120, 0);
                         int retSetForegroundWindow = NativeMethods.SetForegroundWindow(new IntPtr(cmuHandle));
                         GenericLogger<TraceLogger>.RecordInfo("SimpleOperateFrm.ShowFrm, retSendMessage is {0}, retSetForegroundWindow is {1}",
                             retSendMessage, retSetForegroundWindow);

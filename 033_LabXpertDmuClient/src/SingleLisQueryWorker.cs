@@ -26,6 +26,10 @@ namespace LabXpertDmuClient
         /// nothing while it is false, so a query that finishes quickly never touches the bar.
         /// </summary>
         bool hasProgressBarShow = false;
+        /// <summary>
+        /// Set under the lock on this worker once the query has returned or thrown.
+        /// </summary>
+        bool isWorkDone = false;
 
         /// <summary>
         /// All four arguments are required. An empty id or version also throws
@@ -81,13 +85,17 @@ namespace LabXpertDmuClient
 
                 // One step of progress, matching the total of 1 given in BeginWorkEventArgs.
                 Report(1);
-                EndProgress();
 
                 succeed = result==OperateResult.True;
                 e.Result = result;
             }  
             finally
             {
+                lock (this)
+                {
+                    isWorkDone = true;
+                }
+                EndProgress();
                 if (!succeed)
                 {
                     GenericLogger<TraceLogger>.RecordInfoIf(!succeed, "SingleLisQueryWorker.OnDoWork:fail, e is {0}, result is {1}.", e, result);
@@ -121,9 +129,9 @@ namespace LabXpertDmuClient
                 try
                 {
                     Monitor.Enter(worker, ref lockTaken);
-                    // IsBusy is false once the work has finished, so the bar is never begun after
-                    // the query is done.
-                    if (base.IsBusy)
+                    // isWorkDone is set under this lock once the query has returned, so the bar is
+                    // never begun after the query is done.
+                    if (base.IsBusy && !isWorkDone)
                     {
                         notify = delegate()
                         {

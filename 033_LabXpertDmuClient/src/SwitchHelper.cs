@@ -25,8 +25,8 @@ namespace LabXpertDmuClient
         private ModulePanel currentPanel;//当前modulePanel
         private Dictionary<LabXpertMenuItem, ModulePanelTypeData> itemToModuleTypeDict;//菜单和类型的对应
         /// <summary>
-        /// Clear empties this cache without disposing the cached panels or detaching them from the
-        /// container.
+        /// Clear disposes the cached panels, which removes them from the container, and empties
+        /// this cache.
         /// </summary>
         private Dictionary<LabXpertMenuItem, ModulePanel> itemToModuleDict = new Dictionary<LabXpertMenuItem, ModulePanel>();//菜单和panel的对应
         private List<LabXpertMenuItem> itemList;
@@ -127,8 +127,19 @@ namespace LabXpertDmuClient
         /// </summary>
         public void Clear()
         {
+            if (currentPanel != null && !currentPanel.IsDisposed)
+            {
+                currentPanel.Visible = false;
+                currentPanel.LeaveModule();
+            }
+            foreach (var panel in itemToModuleDict.Values)
+            {
+                if (panel != null && !panel.IsDisposed)
+                    panel.Dispose();
+            }
             itemToModuleDict.Clear();
             currentPanel = null;
+            ClearToolBoxItemsChecked();
         }
         #endregion
 

@@ -127,6 +127,17 @@ namespace LabXpertDmuClient
           }
         }
 
+        this.ClearToolBoxItemsChecked();
+        if (null != this.currentPanel)
+        {
+          if (!this.currentPanel.IsDisposed)
+          {
+            this.currentPanel.LeaveModule();
+          }
+
+          this.currentPanel = null;
+        }
+
         // This empties the dictionary that was passed to SetData, so the caller's copy is emptied
         // too.
         this.itemPanelMap.Clear();

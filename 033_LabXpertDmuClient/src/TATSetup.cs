@@ -102,8 +102,8 @@ namespace LabXpertDmuClient
 		{
 			bool result = false;
 			TATInfo tatInfo = ClientServiceOP.Instance.ServerConfigService.GetTATInfo();
-			// With no settings from the server, nothing counts as changed and leaving never
-			// prompts.
+			// With no settings from the server, the page always counts as changed so the entered
+			// values can be saved.
 			if (tatInfo != null)
 			{
 				// Compares text, not numbers, so "025" against a stored 25 counts as a change.
@@ -112,6 +112,10 @@ namespace LabXpertDmuClient
 				result = (result || this.txtTimeOutRange.Text.Trim() != tatInfo.AlarmRange.ToString(CultureInfo.CurrentCulture));
 				result = (result || this.cbxCollect.Checked != tatInfo.UseCollectTime);
 				result = (result || this.cbxSign.Checked != tatInfo.UseSignTime);
+			}
+			else
+			{
+				result = true;
 			}
 			return result;
 		}

@@ -78,6 +78,8 @@ namespace LabXpertDmuClient
                 int _space = 3 ; 
                 Font titleFont =TitleFont ; 
                 Font textFont = TextFont;  
+                using (titleFont)
+                using (textFont)
                 using (Brush signBrush = new SolidBrush(signColor))
                 using (Brush titleBrush = new SolidBrush(ForeColor))
                 {
@@ -183,6 +185,8 @@ namespace LabXpertDmuClient
             Font titleFont = TitleFont;
             int _space = 3; 
             List<TitleLabelItem> result = new List<TitleLabelItem>() ;
+            using (textFont)
+            using (titleFont)
             using (Brush signBrush = new SolidBrush(signColor))
              using (Brush titleBrush = new SolidBrush(ForeColor))
              {
@@ -255,6 +259,8 @@ namespace LabXpertDmuClient
                 result += " ";
                 curWidth += spaceWidth;
             }
+            needFont.Dispose();
+            textFont.Dispose();
             return result;
         }
 

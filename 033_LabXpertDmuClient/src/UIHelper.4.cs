@@ -254,11 +254,11 @@ namespace LabXpertDmuClient
             {
                 try
                 {
-                    using (MemoryStream ms = new MemoryStream())
-                    {
-                        ms.Write(framesDic[frameId], 0, framesDic[frameId].Length);
-                        image = Image.FromStream(ms);
-                    }
+                    // The stream is kept open for as long as the image uses it.
+                    MemoryStream ms = new MemoryStream();
+                    ms.Write(framesDic[frameId], 0, framesDic[frameId].Length);
+                    ms.Position = 0;
+                    image = Image.FromStream(ms);
                 }
                 catch (Exception ex)
                 {
@@ -488,7 +488,7 @@ namespace LabXpertDmuClient
                     if (item.IndexOf(srcText, StringComparison.OrdinalIgnoreCase) == 0)
                     {
                         int loc = item.LastIndexOf(strLink, StringComparison.OrdinalIgnoreCase);
-                        result = loc >= 0? item.Substring(loc + linkLength) : srcText;
+                        result = loc >= 0? item.Substring(loc + linkLength) : item;
                         found = true;
                         break;
                     }

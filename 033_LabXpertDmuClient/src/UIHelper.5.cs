@@ -292,6 +292,19 @@ namespace LabXpertDmuClient
                         break;
                 }
             }
+            else
+            {
+                switch (auditState)
+                {
+                    case SampleState.ManualAudited:
+                    case SampleState.Reported:
+                        result |= SampleStateImageCombination.HalfManualAudited;
+                        break;
+                    case SampleState.MicroCheckAudited:
+                        result |= SampleStateImageCombination.HalfMicroCheckAudited;
+                        break;
+                }
+            }
             return result;
         }
 

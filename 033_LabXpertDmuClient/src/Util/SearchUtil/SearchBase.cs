@@ -283,7 +283,16 @@ namespace LabXpertDmuClient.Util.SearchUtil
                         pageSearch.Condition.CurQueryPageNum = DefaultPageNum;
                         // The count query runs while SearchProgressLock is held, so other callers
                         // of BeforeSearch wait on the lock until it returns.
-                        int iTotalRecord = SearchPrepare(pageSearch);                       //预查询
+                        int iTotalRecord;
+                        try
+                        {
+                            iTotalRecord = SearchPrepare(pageSearch);                       //预查询
+                        }
+                        catch
+                        {
+                            pageSearch.CurSearchGuid = string.Empty;
+                            throw;
+                        }
                         pageSearch.Condition.CurQueryTotalRecordCount = iTotalRecord;
                         // Falls back to 200 when the page size is zero or negative, which also
                         // keeps the divisor below nonzero.
@@ -387,6 +396,7 @@ namespace LabXpertDmuClient.Util.SearchUtil
         {
             // Fetches one page per call. Calling again with the same condition object gets the
             // next page; a condition with another guid restarts the search.
+            bool searchOwned = false;
             try
             {
                 #region 参数检测
@@ -398,8 +408,10 @@ namespace LabXpertDmuClient.Util.SearchUtil
                 #endregion
 
                 //更新开始标志位
+                searchOwned = true;
                 if (!this.BeforeSearch(pageSearch))
                 {
+                    searchOwned = false;
                     GenericLogger<TraceLogger>.RecordInfo("LabXpertDmuClient.Util.SearchUtil.SearchBase.Retrive: BeforeSearch return False .");
                     return;
                 }
@@ -423,13 +435,13 @@ namespace LabXpertDmuClient.Util.SearchUtil
             }
             finally
             {
-                // Runs on every exit, including the early returns above, so the searching flag
-                // does not stay set after an exception.
-                if (!this.EndSearch())
+                // Runs on every exit, including the early returns above; the searching flag is
+                // cleared only when this call set it, so it does not stay set after an exception.
+                if (searchOwned && !this.EndSearch())
                 {
                     GenericLogger<TraceLogger>.RecordInfo("LabXpertDmuClient.Util.SearchUtil.SearchBase.Retrive: EndSearch return False .");
                 }
-                else
+                else if (searchOwned)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("LabXpertDmuClient.Util.SearchUtil.SearchBase.Retrive: EndSearch success.");
                 }

@@ -88,6 +88,7 @@ namespace LabXpertDmuClient.View.NavigationBar
                 items.Add(item);
             }
 
+            this.navigationBar.ClearMenu();
             this.navigationBar.AddItems(items);
 
             // Expand states are applied after AddItems because SetExtendInstrument finds items
@@ -345,20 +346,26 @@ namespace LabXpertDmuClient.View.NavigationBar
         /// <summary>
         /// When extended, the handle sits at this control's right edge, halfway down, and the bar
         /// is shown. When collapsed, it sits at the left edge and the bar is hidden. With Top 0 and
-        /// Height 333, the handle's y is 166.
+        /// Height 333, the handle's y is 166 in the parent's coordinates, converted to screen
+        /// coordinates when a parent exists.
         /// </summary>
         private void UpdateSuspendFormLocation()
         {
             if (this.suspendForm.IsExtend)
             {
-                this.suspendForm.Location = new Point(this.Right, this.Top + this.Height / 2);
+                this.suspendForm.Location = this.ToSuspendScreenPoint(new Point(this.Right, this.Top + this.Height / 2));
                 this.Visible = true;
             }
             else
             {
-                this.suspendForm.Location = new Point(this.Left, this.Top + this.Height / 2);
+                this.suspendForm.Location = this.ToSuspendScreenPoint(new Point(this.Left, this.Top + this.Height / 2));
                 this.Visible = false;
             }
+        }
+
+        private Point ToSuspendScreenPoint(Point parentPoint)
+        {
+            return this.Parent != null ? this.Parent.PointToScreen(parentPoint) : parentPoint;
         }
         
         private void OnMenuItemClick(object sender, EventArgs e)

@@ -58,7 +58,9 @@ namespace Quavito.Hematology.Authorization
 		/// <returns></returns>
 		public AccessRight Clone()
 		{
-			return new AccessRight(strId, style, canauth);
+			AccessRight copy = new AccessRight(strId, style, canauth);
+			copy.funcCode = funcCode;
+			return copy;
 		}
 
 		Domain style = Domain.Dmu;

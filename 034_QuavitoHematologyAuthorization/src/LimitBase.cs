@@ -56,9 +56,9 @@ namespace Quavito.Hematology.Authorization
             {
                 try
                 {
-                    // Only the function rows are cleared here; innertokens keeps whatever earlier
-                    // calls added.
+                    // Both the function rows and the inner tokens are cleared here.
                     limit.Rows.Clear();
+                    innertokens.Clear();
                     OnLimitInit();
                     OnInnerUserInit();
                     complete = true;
@@ -133,7 +133,7 @@ namespace Quavito.Hematology.Authorization
             {
                 return false;
             }
-            right.StrId = (string)rightRow[StrId];
+            right.StrId = rightRow[StrId] as string;
             return true;
         }
         /// <summary>
@@ -163,7 +163,7 @@ namespace Quavito.Hematology.Authorization
                 funcCode = (int)row[Code];
                 domain = (Domain)row[Domn];
                 canauth = (bool)row[CanAuth];
-                right = new AccessRight((string)row[StrId], domain, canauth);
+                right = new AccessRight(row[StrId] as string, domain, canauth);
                 right.FuncCode = funcCode;
                 // Codes are unique per row, so Add never meets a duplicate key here.
                 tokens.Add(funcCode, right);
@@ -199,7 +199,7 @@ namespace Quavito.Hematology.Authorization
                 if (0 != (dom & domain))
                 {
                     canauth = (bool)row[CanAuth];
-                    right = new AccessRight((string)row[StrId], dom, canauth);
+                    right = new AccessRight(row[StrId] as string, dom, canauth);
                     right.FuncCode = funcCode;
                     tokens.Add(funcCode, right);
                 }//end of if (0 != (dom & domain))

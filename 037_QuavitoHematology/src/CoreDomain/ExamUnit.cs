@@ -440,39 +440,46 @@ namespace Quavito.Hematology.CoreDomain
         /// <returns></returns>
         private bool RunOneKeyPortGenerate(object obj)
         {
-            // The DetectIpInfo handed to StartThread in OnOneKeyPortGenerate.
-            IPDetectNativeMethods.DetectIpInfo hopCountInfo = (IPDetectNativeMethods.DetectIpInfo)obj;
+            try
+            {
+                // The DetectIpInfo handed to StartThread in OnOneKeyPortGenerate.
+                IPDetectNativeMethods.DetectIpInfo hopCountInfo = (IPDetectNativeMethods.DetectIpInfo)obj;
 
-            ExamUnitInfo oneKeyPortInfo = new ExamUnitInfo();
-            List<IVDInfo> dectingIvds = new List<IVDInfo>();
-            LabXpertInfo dectingLabXpert = new LabXpertInfo();
-            
-            // 1. Getting all optical modules' IP
-            dectingIvds = this.DetectIVDs(hopCountInfo.HopCount);
-            TraceLogger.RecordInfo("RunOneKeyPortGenerate(): DetectIVDs is OK.");
+                ExamUnitInfo oneKeyPortInfo = new ExamUnitInfo();
+                List<IVDInfo> dectingIvds = new List<IVDInfo>();
+                LabXpertInfo dectingLabXpert = new LabXpertInfo();
+                
+                // 1. Getting all optical modules' IP
+                dectingIvds = this.DetectIVDs(hopCountInfo.HopCount);
+                TraceLogger.RecordInfo("RunOneKeyPortGenerate(): DetectIVDs is OK.");
 
-            // 2. Assigning the port of IVD
-            this.AssignPort(dectingIvds);
-            TraceLogger.RecordInfo("RunOneKeyPortGenerate(): AssignPort is OK.");
+                // 2. Assigning the port of IVD
+                this.AssignPort(dectingIvds);
+                TraceLogger.RecordInfo("RunOneKeyPortGenerate(): AssignPort is OK.");
 
-            // 3. Reply the report of exist IVMs' IP transmitted
-            this.Reply2LabXpert(dectingIvds, hopCountInfo.Ipaddress);
-            TraceLogger.RecordInfo("RunOneKeyPortGenerate(): Reply2LabXpert is OK.");
+                // 3. Reply the report of exist IVMs' IP transmitted
+                this.Reply2LabXpert(dectingIvds, hopCountInfo.Ipaddress);
+                TraceLogger.RecordInfo("RunOneKeyPortGenerate(): Reply2LabXpert is OK.");
 
-            // 5. Write console
-            dectingLabXpert.IPAdress = hopCountInfo.Ipaddress;
-            TraceLogger.RecordInfo(string.Format("RunOneKeyPortGenerate(): dectingLabXpert is {0}.", hopCountInfo.Ipaddress));
+                // 5. Write console
+                dectingLabXpert.IPAdress = hopCountInfo.Ipaddress;
+                TraceLogger.RecordInfo(string.Format("RunOneKeyPortGenerate(): dectingLabXpert is {0}.", hopCountInfo.Ipaddress));
 
-            // 6. Update the latest LabXpert and IVM attribute,including IP address and assigned port
-            oneKeyPortInfo.IVDInfo = dectingIvds;
-            oneKeyPortInfo.LabXpertBasicInfo = dectingLabXpert;
+                // 6. Update the latest LabXpert and IVM attribute,including IP address and assigned port
+                oneKeyPortInfo.IVDInfo = dectingIvds;
+                oneKeyPortInfo.LabXpertBasicInfo = dectingLabXpert;
 
-            // 7. Notify the new Ivms and Xpert that user selected
-            this.RaiseMonitorFinish(oneKeyPortInfo);
+                // 7. Notify the new Ivms and Xpert that user selected
+                this.RaiseMonitorFinish(oneKeyPortInfo);
+            }
+            finally
+            {
+                // Cleared only after RaiseMonitorFinish returns or the run fails, so requests are
+                // still dropped while the MonitorFinish handlers run. After this, the next request
+                // starts a new run.
+                this.monitorOnKeyDetect = null;
+            }
 
-            // Cleared only after RaiseMonitorFinish returns, so requests are still dropped while
-            // the MonitorFinish handlers run. After this, the next request starts a new run.
-            this.monitorOnKeyDetect = null;
             TraceLogger.RecordInfo("RunOneKeyPortGenerate(): RunOneKeyPortGenerate is over.");
             return false;
         }

@@ -239,6 +239,10 @@ namespace Quavito.Hematology.Libcommport
                     isCancelled = this.threadCancellSignal.WaitOne(0);
                 }
             }
+            catch (Exception ex)
+            {
+                GenericLogger<ExceptionLogger>.RecordInfo(ex);
+            }
             finally
             {
                 GenericLogger<TraceLogger>.RecordInfo(

@@ -370,11 +370,16 @@ namespace Quavito.Hematology.Utility
                     // Each removed record also takes one semaphore count, so the count keeps
                     // matching the list length. Abort raises each record's callback while the lock
                     // is held.
+                    // A record whose count a popper already holds is left for that popper.
                     while (this.results.Count > 0)
                     {
-                        this.results[0].Abort(isCalledSynchronously);
+                        if (!this.semaphore.WaitOne(0))
+                        {
+                            break;
+                        }
+                        AsyncResultBase aborted = this.results[0];
                         this.results.RemoveAt(0);
-                        this.semaphore.WaitOne();
+                        aborted.Abort(isCalledSynchronously);
                         resultsCountAborted++;
                     }
                     isSuccess = true;
@@ -725,9 +730,9 @@ namespace Quavito.Hematology.Utility
 
             // The drain runs on a thread-pool thread, and AsyncCallback removes it from
             // invokeResultList when it ends.
-            IAsyncResult invokeResult = action.BeginInvoke(this.AsyncCallback, action);
             lock (this.syncObj)
             {
+                IAsyncResult invokeResult = action.BeginInvoke(this.AsyncCallback, action);
                 this.invokeResultList.Add(invokeResult);
             }
 

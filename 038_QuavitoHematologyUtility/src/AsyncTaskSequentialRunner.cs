@@ -157,7 +157,10 @@ namespace Quavito.Hematology.Utility
                 if (waitHandleArray != null && waitHandleArray.Count() > 0)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("Begin wait all main");
-                    System.Threading.WaitHandle.WaitAll(waitHandleArray);
+                    foreach (System.Threading.WaitHandle waitHandle in waitHandleArray)
+                    {
+                        waitHandle.WaitOne();
+                    }
                 }
             }
 

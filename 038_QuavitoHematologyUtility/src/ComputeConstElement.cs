@@ -298,7 +298,7 @@ namespace Quavito.Hematology.Utility
             result = d;
 
             int index = value.IndexOf(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator, StringComparison.Ordinal);
-            if (index >= 0)
+            if (index >= 0 && value.IndexOfAny(new[] { 'e', 'E' }) < 0)
             {
                 // Digit counts the decimals written after ".", so "3." gives 0. It is capped at
                 // 99, the largest precision the F format accepts.

@@ -364,7 +364,7 @@ namespace Quavito.Hematology.Utility
         /// </returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.sequence.Count;
         }
 
         #endregion

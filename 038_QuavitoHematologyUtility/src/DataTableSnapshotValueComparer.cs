@@ -129,6 +129,18 @@ namespace Quavito.Hematology.Utility
         {
             if (!ReferenceEquals(obj, null))
             {
+                byte[] bytes = obj as byte[];
+                if (bytes != null)
+                {
+                    return bytes.Aggregate(17, (h, b) => unchecked(h * 31 + b));
+                }
+
+                char[] chars = obj as char[];
+                if (chars != null)
+                {
+                    return chars.Aggregate(17, (h, c) => unchecked(h * 31 + c));
+                }
+
                 return obj.GetHashCode();
             }
 

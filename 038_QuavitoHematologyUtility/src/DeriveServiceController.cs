@@ -21,7 +21,7 @@ namespace Quavito.Hematology.Utility
                 if ( serviceKey != null )
                 {
                     object obj = serviceKey.GetValue( "ImagePath" );
-                    return obj.ToString();
+                    return obj != null ? obj.ToString() : null;
                 }
                 return null;
             }

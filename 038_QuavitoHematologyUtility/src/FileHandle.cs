@@ -36,7 +36,11 @@ namespace Quavito.Hematology.Utility
                 // The prefix is stripped so callers get an ordinary DOS path. For example,
                 // \\?\C:\data\out.txt becomes C:\data\out.txt. A path without the prefix is
                 // returned unchanged.
-                if (filePath.StartsWith(@"\\?\"))
+                if (filePath.StartsWith(@"\\?\UNC\"))
+                {
+                    return @"\\" + filePath.Substring(@"\\?\UNC\".Length);
+                }
+                else if (filePath.StartsWith(@"\\?\"))
                 {
                     return filePath.Substring(@"\\?\".Length);
                 }

@@ -937,10 +937,13 @@ namespace Quavito.Hematology.Utility
         {
             try
             {
-                using (File.Open(sourcePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (FileStream source = File.Open(sourcePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (FileStream destination = new FileStream(destinationPath,
+                    overwrite ? FileMode.Create : FileMode.CreateNew, FileAccess.Write))
                 {
-                    return CopyFile(sourcePath, destinationPath, overwrite, everyoneopt);
+                    source.CopyTo(destination);
                 }
+                return !everyoneopt || SetFileEveryoneFullCtrl(destinationPath);
             }
             catch(ArgumentNullException ex)
             {
@@ -1077,17 +1080,16 @@ namespace Quavito.Hematology.Utility
                 return false;
             }
 
-            string fileroot = Path.GetPathRoot(filepath);
-            DriveInfo fileDisk = new DriveInfo(fileroot);
-            if (fileDisk.DriveType != DriveType.Fixed
-                && fileDisk.DriveType != DriveType.Ram
-                && fileDisk.DriveType != DriveType.Removable)
-            {
-                return false;
-            }
-
             try
             {
+                string fileroot = Path.GetPathRoot(filepath);
+                DriveInfo fileDisk = new DriveInfo(fileroot);
+                if (fileDisk.DriveType != DriveType.Fixed
+                    && fileDisk.DriveType != DriveType.Ram
+                    && fileDisk.DriveType != DriveType.Removable)
+                {
+                    return false;
+                }
 
                 FileInfo writablefile = new FileInfo(filepath);
                 writablefile.Attributes = (writablefile.Attributes & ~FileAttributes.ReadOnly);

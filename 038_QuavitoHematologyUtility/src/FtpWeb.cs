@@ -143,12 +143,13 @@ namespace Quavito.Hematology.Utility
             int contentLength;
 
             FileStream fs = fi.OpenRead();
+            Stream strm = null;
 
             try
             {
                 // The connection and login happen here, so network and login failures surface as
                 // WebException and give false.
-                Stream strm = request.GetRequestStream();
+                strm = request.GetRequestStream();
 
                 // Read from the file stream (2K) at a time.
                 contentLength = fs.Read(buff, 0, bufferLength);
@@ -204,6 +205,16 @@ namespace Quavito.Hematology.Utility
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
                 return false;
+            }
+            finally
+            {
+                fs.Close();
+                if (strm != null)
+                {
+                    // Abort closes a request stream left open by a failure without finishing the
+                    // upload and without throwing; after a finished upload it does nothing.
+                    request.Abort();
+                }
             }
         }
 
@@ -540,10 +551,12 @@ namespace Quavito.Hematology.Utility
                     string temp = item.Trim();
 
                     //the dir is not followed by the flags:D
-                    if (temp.Substring(0, 1).ToUpper(CultureInfo.InvariantCulture) != "D")
+                    if (temp.Substring(0, 1).ToUpper(CultureInfo.InvariantCulture) != "D"
+                        && temp.Substring(0, 1).ToUpper(CultureInfo.InvariantCulture) != "L"
+                        && !temp.StartsWith("total", StringComparison.OrdinalIgnoreCase))
                     {
-                        // Any line whose first character is not 'd' or 'D' counts as a file, so
-                        // other entry kinds also land in this list.
+                        // Any line whose first character is not 'd', 'l' or their capitals, and
+                        // which is not a "total" summary line, counts as a file.
                         int lastIndex = temp.LastIndexOf(' ');
                         int length = temp.Length;
                         if (lastIndex + 1 < length && -1 != lastIndex)
@@ -863,14 +876,14 @@ namespace Quavito.Hematology.Utility
         public void GotoDirectory(string directoryName, bool isRoot)
         {
             // Root mode replaces the remote path. Otherwise directoryName and '/' are appended to
-            // it with no separator added in front.
+            // it, with one '/' separator in front when the path is not empty.
             if (isRoot)
             {
                 this.ftpRemotePath = directoryName;
             }
             else
             {
-                this.ftpRemotePath = this.ftpRemotePath + directoryName + "/";
+                this.ftpRemotePath = string.IsNullOrEmpty(this.ftpRemotePath) ? directoryName + "/" : this.ftpRemotePath.TrimEnd('/') + "/" + directoryName + "/";
             }
 
             // Every later request builds its URL from ftpURI, so this changes the target of all

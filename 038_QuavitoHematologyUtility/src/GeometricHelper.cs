@@ -50,27 +50,29 @@ namespace Quavito.Hematology.Utility
             // 8, giving an area of 4.
             area = area / 2;
 
+            long centroidX = 0;
+            long centroidY = 0;
+
             for (int index = 0; index < pointCount; index++)
             {
                 if ((index + 1) < pointCount)
                 {
-                    centralPoint.X += (points[index].X + points[index + 1].X) * (points[index].X * points[index + 1].Y - points[index + 1].X * points[index].Y);
-                    centralPoint.Y += (points[index].Y + points[index + 1].Y) * (points[index].X * points[index + 1].Y - points[index + 1].X * points[index].Y);
+                    centroidX += (long)(points[index].X + points[index + 1].X) * ((long)points[index].X * points[index + 1].Y - (long)points[index + 1].X * points[index].Y);
+                    centroidY += (long)(points[index].Y + points[index + 1].Y) * ((long)points[index].X * points[index + 1].Y - (long)points[index + 1].X * points[index].Y);
                 }
                 else if ((index + 1) == pointCount)
                 {
-                    centralPoint.X += (points[index].X + points[0].X) * (points[index].X * points[0].Y - points[0].X * points[index].Y);
-                    centralPoint.Y += (points[index].Y + points[0].Y) * (points[index].X * points[0].Y - points[0].X * points[index].Y);
+                    centroidX += (long)(points[index].X + points[0].X) * ((long)points[index].X * points[0].Y - (long)points[0].X * points[index].Y);
+                    centroidY += (long)(points[index].Y + points[0].Y) * ((long)points[index].X * points[0].Y - (long)points[0].X * points[index].Y);
                 }
             }
 
-            // A zero or negative area (opposite orientation, collinear points, or a sum truncated
-            // to zero) falls back to the vertex average. For the square above, 24 / (6 * 4) gives
-            // (1,1).
-            if (area > 0)
+            // A zero area (collinear points, or a sum truncated to zero) falls back to the vertex
+            // average. For the square above, 24 / (6 * 4) gives (1,1).
+            if (area != 0)
             {
-                centralPoint.X /= 6 * area;
-                centralPoint.Y /= 6 * area;
+                centralPoint.X = (int)(centroidX / (6L * area));
+                centralPoint.Y = (int)(centroidY / (6L * area));
             }
             else
             {

@@ -228,6 +228,11 @@ namespace Quavito.Hematology.Utility
                         tIsExited = true;
                         tRequestData = null;
                     }
+                    else
+                    {
+                        // RequestId sits at offset 16 of HTTP_REQUEST; the next pass must use it.
+                        requestID = (ulong)Marshal.ReadInt64(tRequestBuffer.Ptr, 16);
+                    }
                 }
 
                 // Doubles on every pass, including the last, where the loop exits anyway. Sizes

@@ -77,7 +77,7 @@ namespace Quavito.Hematology.Utility
         }
         public override bool Equals(object obj)
         {
-            return this == (Lcid)obj;
+            return obj is Lcid && this == (Lcid)obj;
         }
         public override int GetHashCode()
         {

@@ -262,6 +262,7 @@ namespace Quavito.Hematology.Utility
 
             this.isRunning = true;
             this.cancellationPending = false;
+            this.IsOver = false;
             // CreateOperation captures the current SynchronizationContext. Start the worker from
             // the thread that should receive ProgressChanged and RunWorkerCompleted.
             this.asyncOperation = AsyncOperationManager.CreateOperation(null);

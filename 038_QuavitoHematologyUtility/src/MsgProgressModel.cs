@@ -353,9 +353,10 @@ namespace Quavito.Hematology.Utility
         {
             base.OnClose();
             // Runs inside Close's lock before IsDisposed is set. A close before the start signal
-            // disposes the event without setting it.
+            // sets the event before disposing it.
             if (this.SyncStartWait != null)
             {
+                this.startWaitHandle.Set();
                 this.SyncStartWait.Dispose();
             }
         }

@@ -168,6 +168,12 @@ namespace Quavito.Hematology.Utility
             langcultypes.Add(MRLanguageType.PortugueseBrazil, "pt-BR");
             tpnames.Add(MRLanguageType.PortugueseBrazil, "Português-Brazil");            
 
+            langcultypes.Add(MRLanguageType.Greek, "el-GR");
+            tpnames.Add(MRLanguageType.Greek, "Ελληνικά");
+
+            langcultypes.Add(MRLanguageType.Romania, "ro-RO");
+            tpnames.Add(MRLanguageType.Romania, "Română");
+
             return tpnames;
         }
     }

@@ -369,8 +369,8 @@ namespace Quavito.Hematology.Utility
             // GetOverlappedResult with bWait 1 blocks until the request ends; with 0 it returns at
             // once.
             uint waitParam = isWait ? (uint)1 : (uint)0;
-            Kernel32NativeMethods.GetOverlappedResult(handle, overlapped, ref numberOfBytesTransferred, waitParam);
-            error = Kernel32NativeMethods.GetLastError();
+            var overlappedResult = Kernel32NativeMethods.GetOverlappedResult(handle, overlapped, ref numberOfBytesTransferred, waitParam);
+            error = Convert.ToBoolean(overlappedResult) ? (uint)0 : Kernel32NativeMethods.GetLastError();
 
             // Completion is decided from the event state, not from GetOverlappedResult's return
             // value.

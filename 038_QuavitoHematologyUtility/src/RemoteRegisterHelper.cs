@@ -38,6 +38,7 @@ namespace Quavito.Hematology.Utility
             objectname = string.IsNullOrEmpty(objectname) ? string.Empty : objectname;
             props["port"] = port;
             props["name"] = objectname;
+            props["rejectRemoteRequests"] = true;
             TcpServerChannel channel = new TcpServerChannel(props, serverProv);
             ChannelServices.RegisterChannel(channel, false);
         
@@ -73,6 +74,7 @@ namespace Quavito.Hematology.Utility
             IDictionary props = new Hashtable();
             props["port"] = port;
             props["name"] = objectname;
+            props["bindTo"] = "127.0.0.1";
             HttpChannel channel = new HttpChannel(props, clientProv, serverProv);
             ChannelServices.RegisterChannel(channel, false);
 
@@ -91,8 +93,12 @@ namespace Quavito.Hematology.Utility
             IDictionary props = new Hashtable();
             props["port"] = 0;
             props["name"] = objectname;
-            HttpChannel channel = new HttpChannel(props, clientProv, serverProv);
-            ChannelServices.RegisterChannel(channel, false);
+            props["bindTo"] = "127.0.0.1";
+            if (ChannelServices.GetChannel(objectname) == null)
+            {
+                HttpChannel channel = new HttpChannel(props, clientProv, serverProv);
+                ChannelServices.RegisterChannel(channel, false);
+            }
             string servername = "localhost";
             objectname = string.IsNullOrEmpty(objectname) ? string.Empty : objectname;
             string objectUrl = string.Format(CultureInfo.InvariantCulture, "http://{0}:{1}/{2}", servername, port, objectname);

@@ -64,7 +64,7 @@ namespace Quavito.Hematology.Utility
         {
             // The whole program line is quoted so runas gets the program and its arguments as one
             // argument. For example, notepad.exe C:\a.txt becomes "notepad.exe C:\a.txt".
-            return AddOption(options, "\"" + commandLine + "\"");
+            return AddOption(options, "\"" + commandLine.Replace("\"", "\\\"") + "\"");
         }
     }
 }

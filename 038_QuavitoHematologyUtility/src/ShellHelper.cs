@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Globalization;
@@ -40,6 +41,7 @@ namespace Quavito.Hematology.Utility {
                 p.StartInfo.CreateNoWindow = true;
 
                 p.Start();
+                p.BeginErrorReadLine();
                 p.StandardInput.WriteLine(shellCommand);
                 // Without "exit", cmd would keep waiting for input and ReadToEnd would never
                 // return.
@@ -209,14 +211,19 @@ namespace Quavito.Hematology.Utility {
                         return result;
                     }
 
+                    syncProcess.StandardInput.Close();
+                    var errorTask = Task.Factory.StartNew(() => ReadStdStream(syncProcess.StandardError));
+                    var output = ReadStdStream(syncProcess.StandardOutput);
+                    var error = errorTask.Result;
+
                     syncProcess.WaitForExit();
 
                     result.ExitCode = syncProcess.ExitCode;
 
-                    // Both streams are read only after the process has exited. Output and Error
+                    // Both streams are read to the end before waiting for exit. Output and Error
                     // keep their empty defaults when the process did not start.
-                    result.Output = ReadStdStream(syncProcess.StandardOutput);
-                    result.Error = ReadStdStream(syncProcess.StandardError);
+                    result.Output = output;
+                    result.Error = error;
 
                     return result;
                 }

@@ -119,11 +119,14 @@ namespace Quavito.Hematology.Utility
                         return;
                     }
 
-                    // Every start gets a fresh source, so a source cancelled by an earlier Stop is
-                    // never reused.
-                    releasingCancellation = this.cancellationInternal;
+                    // Every start of an owning worker gets a fresh source, so a source cancelled by
+                    // an earlier Stop is never reused. A caller's source is kept.
+                    if (thisOwnsCancellation)
+                    {
+                        releasingCancellation = this.cancellationInternal;
 
-                    this.cancellationInternal = new CancellationTokenSource();
+                        this.cancellationInternal = new CancellationTokenSource();
+                    }
 
                     Action<StartArgInternal> action = this.PollingLoop;
                     // ar is assigned inside the same lock, so IsRunning is already true when Start

@@ -212,7 +212,7 @@ namespace Quavito.Hematology.Utility
                     return string.Empty;
                 }
 
-                string name = Marshal.PtrToStringUni(buffer, bufferBytesCount);
+                string name = Marshal.PtrToStringUni(buffer, requiredBufferSize);
 
                 // The text is cut at the first null character, which drops the terminator and
                 // whatever follows it in the buffer.

@@ -121,6 +121,7 @@ namespace Quavito.Hematology.Utility
             {
                 //计算分批个数
                List<IList<Action>> actionsList = CollectionAdditory.Split(actions, MaxWaitHandleCount);
+                Exception failure = null;
 
                 // A batch starts only after every action of the previous batch has finished. No
                 // timeout applies.
@@ -139,6 +140,25 @@ namespace Quavito.Hematology.Utility
                     // WaitAll over several handles throws NotSupportedException on an STA thread.
                     // CasualWorkersService.ClearAll reaches here only from non-STA threads.
                     WaitHandle.WaitAll(waitHandles);
+
+                    // EndInvoke rethrows any exception raised by the action on the pool thread.
+                    // The first one is thrown after every batch has run.
+                    for (int i = 0; i < iAsyncList.Count; i++)
+                    {
+                        try
+                        {
+                            actionBatch[i].EndInvoke(iAsyncList[i]);
+                        }
+                        catch (Exception ex)
+                        {
+                            failure = failure ?? ex;
+                        }
+                    }
+                }
+
+                if (failure != null)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
                 }
             }
         }

@@ -184,8 +184,8 @@ namespace Quavito.Hematology.Utility
                 return;
             }
 
-            // Only a CommunicationException leads to Abort. Other exceptions from Close, such as
-            // TimeoutException, propagate without aborting.
+            // A CommunicationException or TimeoutException leads to Abort. Other exceptions from
+            // Close propagate without aborting.
             try
             {
                 client.Close();
@@ -195,6 +195,11 @@ namespace Quavito.Hematology.Utility
                 Logger.GenericLogger<Logger.ExceptionLogger>.RecordInfo(ex);
 
                 // Abort releases the channel when a graceful close failed.
+                client.Abort();
+            }
+            catch (TimeoutException ex)
+            {
+                Logger.GenericLogger<Logger.ExceptionLogger>.RecordInfo(ex);
                 client.Abort();
             }
         }

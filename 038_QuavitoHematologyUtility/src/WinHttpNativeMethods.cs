@@ -530,7 +530,7 @@ namespace Quavito.Hematology.Utility
                     return IntPtr.Zero;
                 }
 
-                using (var buffers = acceptTypeBuffersAccess.AccessObject == null ? null : UnmanagedMemoryHandle.Create(acceptTypeBuffersAccess.AccessObject.Select(b => b.Ptr).ToArray()))
+                using (var buffers = acceptTypeBuffersAccess.AccessObject == null ? null : UnmanagedMemoryHandle.Create(acceptTypeBuffersAccess.AccessObject.Select(b => b.Ptr).Concat(new[] { IntPtr.Zero }).ToArray()))
                 {
                     var requestHandle = WinHttpOpenRequest(connect, verb, objectName, version, referrer, buffers == null ? IntPtr.Zero : buffers.Ptr, (uint)flags);
                     return requestHandle;

@@ -93,8 +93,8 @@ namespace Quavito.Hematology.Utility
 
         public bool SendRequest(string headers, IntPtr context, uint totalLength)
         {
-            uint ignored = 0;
-            return this.SendRequest(context, totalLength, out ignored);
+            uint result = WinHttpNativeMethods.WinHttpSendRequest(this.handle, headers, headers == null ? 0 : (uint)headers.Length, IntPtr.Zero, 0, totalLength, IntPtr.Zero);
+            return (result == 1);
         }
 
         public bool SendRequest(IntPtr context, uint totalLength, out uint error)

@@ -114,6 +114,7 @@ namespace Quavito.Hematology.Applications
             if (null == analyzers)
             {
                 GenericLogger<TraceLogger>.RecordInfo("AnalyzerManagerApp.GetAnalyzers:get analyzers fail.");
+                return infos;
             }
             foreach (var p in analyzers)
             {
@@ -1381,6 +1382,7 @@ namespace Quavito.Hematology.Applications
 
                 proc.StartInfo.Arguments = argStr;
                 proc.Start();  
+                proc.StandardInput.Close();
                 proc.WaitForExit();
                 proc.Close();
                 // True means only that the process started and exited. Its exit code and output

@@ -37,7 +37,7 @@ namespace Quavito.Hematology.Applications
         public AnalyzerProtocolCfg()
         {
             // Every constructor fills this object from stored configuration, including the copy
-            // constructor after it assigns the lists.
+            // constructor before it copies the source lists.
             ConfigKeeper.GetConfigData(ConfigFileType, this);
         }
 
@@ -47,11 +47,11 @@ namespace Quavito.Hematology.Applications
             {
                 throw new ArgumentNullException("src");
             }
-            // Takes the same list instances as src and copies no elements, so both objects see
-            // later changes to those lists.
-            Analyzer = src.Analyzer;
-            Protocol = src.Protocol;
+            // Takes new lists holding the elements of src, so later changes to the lists of one
+            // object are not seen by the other.
             ConfigKeeper.GetConfigData(ConfigFileType, this);
+            Analyzer = new List<AnalyzerCfgInfo>(src.Analyzer);
+            Protocol = new List<ProtocolCfgInfo>(src.Protocol);
         }
         #endregion
 
@@ -101,16 +101,15 @@ namespace Quavito.Hematology.Applications
         {
             get
             {
-                // The nested collection initializers call Add on lists the constructor has already
-                // filled from storage. The two default analyzers and protocols are therefore
-                // appended to whatever was loaded, not substituted for it.
+                // New lists replace those the constructor has already filled from storage, so
+                // the two default analyzers and protocols are substituted for whatever was loaded.
                 AnalyzerProtocolCfg cfg = new AnalyzerProtocolCfg
                 {
-                    analyzer = {
+                    analyzer = new List<AnalyzerCfgInfo> {
                                    new AnalyzerCfgInfo("BC-60R Vet", "vetXpert","vetXpert"),
                                    new AnalyzerCfgInfo("BC-75R Vet", "vetXpert","vetXpert"),
                                },
-                    protocol = {
+                    protocol = new List<ProtocolCfgInfo> {
                                 new ProtocolCfgInfo("LIS", "1.0", 5100),
                                 new ProtocolCfgInfo("vetXpert", "1.0", 10800),
                                },

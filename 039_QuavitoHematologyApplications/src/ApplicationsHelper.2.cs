@@ -918,7 +918,7 @@ namespace Quavito.Hematology.Applications
                 // repository result, so a failed save is still logged.
                 updateRes = reps.Update(group, ConsistencyOperateType.Default);
                 isSuccess = updateRes;
-                return true;
+                return isSuccess;
             }
             finally
             {

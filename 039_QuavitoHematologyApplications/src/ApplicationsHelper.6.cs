@@ -550,9 +550,9 @@ namespace Quavito.Hematology.Applications
                         addSampleRes = addHistoryRes && sampleRepository.Add(sample);
                         isSuccess = addSampleRes;
 
-                        // The incoming sample is returned even when addSampleRes is false. The
-                        // failure shows only in the log.
-                        return sample;
+                        // Null is returned when addSampleRes is false, and the failure is also
+                        // logged.
+                        return addSampleRes ? sample : null;
                     }
 
                     var latestResults = ReportService.Instance.ToAnalyzerResults(sample);

@@ -886,7 +886,7 @@ namespace Quavito.Hematology.Applications
             finally
             {
                 // The tube is resolved whether or not ordering succeeded.
-                resolveRes = state.ResolveTube();
+                resolveRes = null != state ? state.ResolveTube() : AnalyzeService.Instance.ResolveTube((ISample)null, e.Tube);
 
                 GenericLogger<TraceLogger>.RecordInfo("AutoAnalyzeApp.OnAnalyzerRelateSampleToTube:finished, sender is {0}, e is {1}, queryTime is {2}, orderingState is {3}, relateRes is {4}, resolveRes is {5}, isSuccess is {6}.", sender, e, createTime, state, isOrderingRes, resolveRes, isSuccess);
             }
@@ -1094,7 +1094,10 @@ namespace Quavito.Hematology.Applications
             }
             finally
             {
-                state.DirectTransmit();       
+                if (null != state)
+                {
+                    state.DirectTransmit();
+                }
                 GenericLogger<TraceLogger>.RecordInfo("AutoAnalyzeApp.OnAnalyzerResultArrived:finished, sender is {0}, e is {1}, result is {2}, resultState is {3}.", sender, e, result, state);
             }
         }
@@ -1616,7 +1619,10 @@ namespace Quavito.Hematology.Applications
             }
             finally
             {
-                state.DirectTransmit();
+                if (null != state)
+                {
+                    state.DirectTransmit();
+                }
                 GenericLogger<TraceLogger>.RecordInfo("AutoAnalyzeApp.OnCrpArrived:finished, sender is {0}, e is {1}, result is {2}, resultState is {3}.", sender, e, result, state);
             }
         }
@@ -2219,7 +2225,7 @@ namespace Quavito.Hematology.Applications
 
             public override bool ResolveTube()
             {
-                return AnalyzeService.Instance.ResolveConsistencyTube(consistencyOrderResult.ConsistencySample, Tube);
+                return AnalyzeService.Instance.ResolveConsistencyTube(null == consistencyOrderResult ? null : consistencyOrderResult.ConsistencySample, Tube);
             }
 
             public override string ToString()
@@ -2272,7 +2278,7 @@ namespace Quavito.Hematology.Applications
 
             public override bool ResolveTube()
             {
-                return AnalyzeService.Instance.ResolveTube(orderResult.Sample, Tube);
+                return AnalyzeService.Instance.ResolveTube(null == orderResult ? null : orderResult.Sample, Tube);
             }
 
             public override string ToString()

@@ -232,7 +232,7 @@ namespace Quavito.Hematology.Applications
 
             return this.AddClientImpl(clientVersion, (string id) =>
             {
-                ClientServiceProviderContextBase context = new IosClientServiceProviderContext(clientVersion);
+                ClientServiceProviderContextBase context = new IosClientServiceProviderContext(id);
                 return context;
             });
         }

@@ -211,7 +211,7 @@ namespace Quavito.Hematology.Applications
             }
             else
             {
-                ExportResultValue(writer, parameter, ivdInfos, tests, false, false, strFmt);
+                ExportResultValue(writer, parameter, ivdInfos.OrderBy((p) => !p.IsTargetIvd).ToList(), tests, false, false, strFmt);
                 ExportResultValue(writer, parameter, ivdInfos, tests, false, true, strFmt);
             }
         }

@@ -477,10 +477,17 @@ namespace Quavito.Hematology.Applications
                 }
             }
 
-            archiveDelegate = () => ConsistencyRepositoryArchiver.Instance.Archive(groupLocation, endDateTime);
+            Action worker = () => ConsistencyRepositoryArchiver.Instance.Archive(groupLocation, endDateTime);
 
             lock (this)
             {
+                if (asyncArchiveResult != null)
+                {
+                    GenericLogger<TraceLogger>.RecordInfo(@"LabXpertServer.ConsistencyManagementApp.BeginArchiveAsync: Begin fail, archive running");
+                    return false;
+                }
+
+                archiveDelegate = worker;
                 if (archiveDelegate != null)
                 {
                     asyncArchiveResult = archiveDelegate.BeginInvoke(null, null);
@@ -555,10 +562,17 @@ namespace Quavito.Hematology.Applications
                 }
             }
 
-            deleteConsistencyRepositoryDelegate = () => ConsistencyRepositoryArchiver.Instance.DeleteRepository(groupLocation);
+            Action worker = () => ConsistencyRepositoryArchiver.Instance.DeleteRepository(groupLocation);
 
             lock (this)
             {
+                if (asyncDeleteConsistencyRepositoryResult != null)
+                {
+                    GenericLogger<TraceLogger>.RecordInfo(@"LabXpertServer.ConsistencyManagementApp.BeginDeleteConsistencyRepositoryAsync: Begin fail, delete running");
+                    return false;
+                }
+
+                deleteConsistencyRepositoryDelegate = worker;
                 if (deleteConsistencyRepositoryDelegate != null)
                 {
                     asyncDeleteConsistencyRepositoryResult = deleteConsistencyRepositoryDelegate.BeginInvoke(null, null);

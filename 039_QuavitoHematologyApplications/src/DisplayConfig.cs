@@ -347,9 +347,9 @@ namespace Quavito.Hematology.Applications
             }
 
             bool val2 = true;
-            // An unreadable value here does not fail the load. Critical samples then default to
-            // coming first.
-            if (!bool.TryParse(storeObject[fieldmap[4]].ValueNode, out val2))
+            // A missing or unreadable value here does not fail the load. Critical samples then
+            // default to coming first.
+            if (!storeObject.ContainsKey(fieldmap[4]) || !bool.TryParse(storeObject[fieldmap[4]].ValueNode, out val2))
             {
                 //不影响正常运行，不返回false
                 this.isUrgencySampleFirst = true;

@@ -341,7 +341,7 @@ namespace Quavito.Hematology.Applications
             // those with an analysis time.
             List<ITest> dryRunExportTests = testsList.Where((ITest t) => { return TestTypeHelper.IsDryRunExportAnalyzeMode(t.Type); }).ToList();
             List<AnalyseInfoBase> dryRunAnalyseInfo = dryRunExportTests.Select((ITest t) => { return t.AnalyseInfo; })
-                .Where((AnalyseInfoBase i) => { return i.AnalyseTime != null; })
+                .Where((AnalyseInfoBase i) => { return i != null && i.AnalyseTime != null; })
                 .ToList();
 
             CsvFileWriter.WriteSingleFieldWithoutTrans(sw, DryRunSampleCsvFormater.GetCountMode(sampleAnalyzeInfo), false);

@@ -22,6 +22,7 @@ namespace Quavito.Hematology.Applications
         private static List<GroupPiStatModel> PreciseModels = new List<GroupPiStatModel>();
         private static List<GroupSdiStatModel> AccuracyModels = new List<GroupSdiStatModel>();
         private static List<GroupInfo> Groups = new List<GroupInfo>();
+        private static string GroupsSerial = string.Empty;
         private string currentSerial = string.Empty;
         private IHCP activeHcp;
 
@@ -255,8 +256,8 @@ namespace Quavito.Hematology.Applications
         }
 
         /// <summary>
-        /// Returns a copy so callers cannot change the shared list. Once any group is cached, the
-        /// service is not asked again, because this class never clears Groups.
+        /// Returns a copy so callers cannot change the shared list. Once any group is cached for the
+        /// current serial, the service is not asked again for that serial.
         /// </summary>
         public List<GroupInfo> GetLabGroups()
         {
@@ -268,7 +269,8 @@ namespace Quavito.Hematology.Applications
             bool hasCache = false;
             lock (SyncObject)
             {
-                hasCache = Groups != null && Groups.Count >= 1;
+                hasCache = Groups != null && Groups.Count >= 1
+                    && string.Equals(GroupsSerial, currentSerial, StringComparison.InvariantCultureIgnoreCase);
             }
             if (hasCache)
             {
@@ -285,6 +287,8 @@ namespace Quavito.Hematology.Applications
 
             lock (SyncObject)
             {
+                Groups.Clear();
+                GroupsSerial = currentSerial;
                 foreach (var group in resp.Value.Groups)
                 {
                     // Groups without an ID are skipped. If none has an ID, the cache stays empty

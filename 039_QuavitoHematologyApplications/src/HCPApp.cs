@@ -72,7 +72,7 @@ namespace Quavito.Hematology.Applications
 
                 if (stateChanged)
                 {
-                    // The in-memory state changes before the write. It stays changed if the
+                    // The in-memory state changes before the write. It is restored if the
                     // repository is missing or Update returns false.
                     activeHCP.UpdateEQCState(hcp.EQCState);
                     reps = (IHCPRepository)RepositoryFactory.GetRepository(typeof(IHCP));
@@ -101,8 +101,12 @@ namespace Quavito.Hematology.Applications
             } 
             finally
             {
-                // Runs on every exit, including the early returns and exceptions, but logs only
-                // when isSuccess is false.
+                // Runs on every exit, including the early returns and exceptions. A changed state
+                // that was not saved is restored, and the log is written only when isSuccess is false.
+                if (stateChanged && !isSuccess)
+                {
+                    activeHCP.UpdateEQCState(!hcp.EQCState);
+                }
                 GenericLogger<TraceLogger>.RecordInfoIf(!isSuccess, "HCPApp.Update:fail, activeHCP is {0}, reps is {1}, updateRes is {2}, isSuccess is {3}, stateChanged is {4}.", activeHCP, reps, updateRes, isSuccess, stateChanged);
             }
         }

@@ -44,6 +44,7 @@ namespace Quavito.Hematology.Applications
             this.CustomParameters = src.CustomParameters.Select(p => (ParamModel)p.Clone()).ToList();
             this.MicroCheckParameters = src.MicroCheckParameters.Select(p => (ParamModel)p.Clone()).ToList();
             this.MorphologyCheckResult = src.MorphologyCheckResult.Select(p => (ParamModel)p.Clone()).ToList();
+            this.CustomParamResult = src.CustomParamResult == null ? null : src.CustomParamResult.Select(p => (ParamModel)p.Clone()).ToList();
             this.SampleIdentifier = src.SampleIdentifier;
             this.BloodRoutineTestIdentifier = src.BloodRoutineTestIdentifier;
             this.Remark = src.Remark;

@@ -33,7 +33,11 @@ namespace Quavito.Hematology.Applications
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = DefaultIds == null ? 0 : DefaultIds.GetHashCode();
+                return (hash * 397) ^ (ModifyValue == null ? 0 : ModifyValue.GetHashCode());
+            }
         }
 
         #endregion

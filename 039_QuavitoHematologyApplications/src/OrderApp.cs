@@ -14,6 +14,7 @@ namespace Quavito.Hematology.Applications
         private static OrderApp instance;
         private System.Timers.Timer timer = new System.Timers.Timer();
         private WorkDay curDay;
+        private readonly object tickLock = new object();
         
         /// <summary>
         /// The starting work day is taken here, so the first purge comes at the first day change
@@ -56,13 +57,25 @@ namespace Quavito.Hematology.Applications
 
         private void OnTimerTick(object sender, System.EventArgs eventArgs)
         {
-            WorkDay dayInfo = WorkDayHelper.ComputeWorkDay();
-            if (this.curDay.StartTime != dayInfo.StartTime)
+            if (!System.Threading.Monitor.TryEnter(this.tickLock))
             {
-                // curDay moves only after the purge returns; if it throws, the next tick sees the
-                // same change and tries again.
-                DeleteNoWorkDayTubeOrder(dayInfo);
-                this.curDay = dayInfo;
+                return;
+            }
+
+            try
+            {
+                WorkDay dayInfo = WorkDayHelper.ComputeWorkDay();
+                if (this.curDay.StartTime != dayInfo.StartTime)
+                {
+                    // curDay moves only after the purge returns; if it throws, the next tick sees the
+                    // same change and tries again.
+                    DeleteNoWorkDayTubeOrder(dayInfo);
+                    this.curDay = dayInfo;
+                }
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(this.tickLock);
             }
         }
 

@@ -529,11 +529,11 @@ namespace Quavito.Hematology.Applications
                     }
                 }
 
-                // The export result is kept only to decide whether the trace entry below is
+                // The export result is returned and also decides whether the trace entry below is
                 // written.
                 isSuccess = HcpDataProcessService.Instance.ResolveQcCommData(batch, tests, Context.FileCacheDir, fileName);
 
-                return true;
+                return isSuccess;
             }
             catch (Exception ex)
             {

@@ -139,9 +139,9 @@ namespace Quavito.Hematology.Applications
             formatedRules.AddRange(GetNormalDeltaCheckModelBriefFormatedInfo());
             formatedRules.AddRange(GetForcePositiveModelBriefFormatedInfo());
             formatedRules.AddRange(GetForceMicroCheckModelBriefFormatedInfo());
-            // Brief entries are raw comments or messages, and any that are empty strings are
+            // Brief entries are raw comments or messages, and any that are null or empty are
             // removed before the header test.
-            formatedRules.RemoveAll(m => m.Equals(string.Empty));
+            formatedRules.RemoveAll(m => string.IsNullOrEmpty(m));
             if (formatedRules.Count != 0)
             {
                 formatedRules.Insert(0, analyseModeAndTimeInfo);

@@ -959,8 +959,8 @@ namespace Quavito.Hematology.Applications
                 }
                 else
                 {
-                    // A tab without a model counts as 0.
-                    ret = null == model ? 0 : model.SampleKeyIds.Count;
+                    // A tab without a model or without loaded keys counts as 0.
+                    ret = null == model || null == model.SampleKeyIds ? 0 : model.SampleKeyIds.Count;
                 }
             }
             // Without a valid licence the count is always 0.

@@ -22,6 +22,14 @@ namespace Quavito.Hematology.Applications
             keyIdsByRackCache = new List<RackCacheDisplayModel>();
         }
 
+        [OnDeserializing]
+        private void OnDeserializing(StreamingContext context)
+        {
+            dirtyIds = new List<string>();
+            sampleFieldsCache = new Dictionary<string, SampleDisplayFields>();
+            addSamples = new Dictionary<string, SampleGroupType>();
+        }
+
         #region ISampleCollectionModel Members
 
         [DataMember]

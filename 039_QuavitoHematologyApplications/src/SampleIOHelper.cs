@@ -366,6 +366,7 @@ namespace Quavito.Hematology.Applications
                 {
                     throw;
                 }
+                CsvFileWriter.WriteLineEnd(writer);
             }
         }
 

@@ -390,7 +390,7 @@ namespace Quavito.Hematology.Applications
 					GenericLogger<TraceLogger>.RecordInfo("SampleManageApp.MicroCheckVerifyInfo:fail, id is {0}, isSuccess is {1}.", new object[] { sampleID, isSuccess });
 				}
 			}
-			return true;
+			return isSuccess;
 		}
 
 		public bool EditMicroParameters(string sampleID, List<ParamModel> parameters)

@@ -394,7 +394,7 @@ namespace Quavito.Hematology.Applications {
                 updateRes = cfg.UpdateConfig(false);
                 ApplicationsHelper.CheckAndCorrectSpecialisSignature();
                 isSuccess = updateRes;
-                return true;
+                return isSuccess;
             } finally {
                 if (!isSuccess) {
                     GenericLogger<TraceLogger>.RecordInfo("ServerConfigServiceProvider.SetAutoAuditor:fail, auditor is {0}, user is {1}, cfg is {2}, validateRes is {3}, updateRes is {4}.", auditor, user, cfg, validateRes, updateRes);

@@ -103,8 +103,8 @@ namespace Quavito.Hematology.Applications
 
             ////Don't rethrow the error, because otherwise the server would reset the session.
             GenericLogger<ExceptionLogger>.RecordInfo(error);
-            // Returning false means this handler does not mark the error as handled.
-            return false;
+            // Returning true marks the error as handled, so the session is kept.
+            return true;
         }
 
         /// <summary>

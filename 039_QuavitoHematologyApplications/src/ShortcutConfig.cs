@@ -170,14 +170,20 @@ namespace Quavito.Hematology.Applications
                     case ShortcutField.Sender:
                         result.Add(new ShortcutFieldItemCollection(shortcutField, new List<ShortcutItem>()));
                         break;
-                    // These fields get no default collection at all. They only appear once storage
-                    // supplies them, through the append in ToConfigObject.
+                    // These fields start with an empty collection, which storage may fill later.
                     case ShortcutField.Department:
                     case ShortcutField.PatientArea:
-                    case ShortcutField.PatientType:
-                    case ShortcutField.SpecimenType:
-                    case ShortcutField.ChargeType:
                     case ShortcutField.BedNo:
+                        result.Add(new ShortcutFieldItemCollection(shortcutField, new List<ShortcutItem>()));
+                        break;
+                    case ShortcutField.PatientType:
+                        result.Add(new ShortcutFieldItemCollection(shortcutField, CreateDefaultPatientTypeItems()));
+                        break;
+                    case ShortcutField.SpecimenType:
+                        result.Add(new ShortcutFieldItemCollection(shortcutField, CreateDefaultSpecimenTypeItems()));
+                        break;
+                    case ShortcutField.ChargeType:
+                        result.Add(new ShortcutFieldItemCollection(shortcutField, CreateDefaultChargeTypeItems()));
                         break;
                     // Any ShortcutField value not listed above lands here with an empty list.
                     default:

@@ -620,6 +620,11 @@ namespace Quavito.Hematology.Applications
     [DataContract(Namespace = "http://interactive.example/")]
     public class AlarmSampleModel
     {
+        private int dangerSamplesCount;
+        private int tatWarningSamplesCount;
+        private int tatAlarmSamplesCount;
+        private int statSamplesCount;
+        private int asapSamplesCount;
         /// <summary>
         /// Only the counts are data members. The sample lists and Changed stay on the side that
         /// filled them, and a receiver sees numbers only.
@@ -629,15 +634,15 @@ namespace Quavito.Hematology.Applications
         {
             get
             {
-                return this.DangerSamples.Count;
+                return this.DangerSamples != null ? this.DangerSamples.Count : this.dangerSamplesCount;
             }
 
-            // The empty setter exists so the serializer can assign the member on read. The
-            // incoming value is discarded, because the getter always derives the count from the
+            // The setter keeps the incoming value so a deserialized instance, which has no list,
+            // can return it. When the list is present the getter derives the count from the
             // list.
             set
             {
-
+                this.dangerSamplesCount = value;
             }
         }
 
@@ -646,12 +651,12 @@ namespace Quavito.Hematology.Applications
         {
             get
             {
-                return this.TATWarningAlarmSamples.Count;
+                return this.TATWarningAlarmSamples != null ? this.TATWarningAlarmSamples.Count : this.tatWarningSamplesCount;
             }
 
             set
             {
-
+                this.tatWarningSamplesCount = value;
             }
         }
 
@@ -660,12 +665,12 @@ namespace Quavito.Hematology.Applications
         {
             get
             {
-                return this.TATAlarmSamples.Count;
+                return this.TATAlarmSamples != null ? this.TATAlarmSamples.Count : this.tatAlarmSamplesCount;
             }
 
             set
             {
-
+                this.tatAlarmSamplesCount = value;
             }
         }
 
@@ -674,12 +679,12 @@ namespace Quavito.Hematology.Applications
         {
             get
             {
-                return this.STATSamples.Count;
+                return this.STATSamples != null ? this.STATSamples.Count : this.statSamplesCount;
             }
 
             set
             {
-
+                this.statSamplesCount = value;
             }
         }
 
@@ -688,12 +693,12 @@ namespace Quavito.Hematology.Applications
         {
             get
             {
-                return this.ASAPSamples.Count;
+                return this.ASAPSamples != null ? this.ASAPSamples.Count : this.asapSamplesCount;
             }
 
             set
             {
-
+                this.asapSamplesCount = value;
             }
         }
         public bool Changed { get; set; }

@@ -92,7 +92,7 @@ namespace Quavito.Hematology.DataBaseService
                 catch (DbException e)
                 {
                     //完成升级前重启机器的检测
-                    if (!DBProcessExp.Process(e))
+                    if (!DBProcessExp.Process(e) || i == TimeOutUpLimit - 1)
                     {
                         //Log完成后抛出异常给外部调用，终止升级
                         throw;

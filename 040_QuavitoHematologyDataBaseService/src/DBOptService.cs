@@ -999,7 +999,7 @@ namespace Quavito.Hematology.DataBaseService
                 }
                 catch (DbException e)
                 {
-                    if (!DBProcessExp.Process(e))
+                    if (!DBProcessExp.Process(e) || iterIndex == iterateCount - 1)
                     {
                         throw;
                     }

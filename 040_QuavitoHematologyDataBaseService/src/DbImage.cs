@@ -493,14 +493,17 @@ namespace Quavito.Hematology.DataBaseService
                     lock (this)
                     {
                         acts = dataQueue.Dequeue() as List<ImageAct>;
-                        // Marked in step once the last queued batch has been taken.
-                        imageState.IsSyncWithSrcDb = dataQueue.Count <= 0;
                     }
                     if (!this.CompleteActs(acts))
                     {
                         GenericLogger<TraceLogger>.RecordInfo("CompleteActs Fail.");
                         this.imageState.IsValid = false;
                         break;
+                    }
+                    lock (this)
+                    {
+                        // Marked in step once the last queued batch has been written.
+                        imageState.IsSyncWithSrcDb = dataQueue.Count <= 0;
                     }
                 }
                 else if (this.IsApplicationIdle && this.imageState.IsTimeToVacuum)

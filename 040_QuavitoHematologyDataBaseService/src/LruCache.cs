@@ -127,6 +127,10 @@ namespace Quavito.Hematology.DataBaseService
                     WeakReference weakRef = new WeakReference(dict[queue.Last.Value], false);
                     weakRefs.Add(queue.Last.Value, weakRef);
                 }
+                else
+                {
+                    weakRefs[queue.Last.Value] = new WeakReference(dict[queue.Last.Value], false);
+                }
 
                 dict.Remove(queue.Last.Value);
                 queue.RemoveLast();

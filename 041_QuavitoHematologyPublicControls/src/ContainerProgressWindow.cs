@@ -351,16 +351,13 @@ namespace Quavito.Hematology.PublicControls
         {
             this.SuspendLayout();
 
-            Control lastCtrl = cur;
-            // Each item below the removed one moves up into the slot of the item above it, so gaps
-            // stay correct when heights differ. This relies on Controls order matching
-            // top-to-bottom order, which holds because items are only appended.
+            // Each item below the removed one moves up by the removed item's height and gap, so gaps
+            // stay correct when heights differ.
             foreach(Control item in this.Controls)
             {
                 if (item.Top > cur.Top)
                 {
-                    item.Top = item.Top - lastCtrl.Height - lastCtrl.Margin.Bottom;
-                    lastCtrl = item;
+                    item.Top = item.Top - cur.Height - cur.Margin.Bottom;
                 }
             }
 

@@ -205,7 +205,7 @@ namespace Quavito.Hematology.PublicControls
             langTable.LoadDataRow(new object[] { "pt-PT", "Parar", "Tentar novamente", "Ignorar", "Sim", "Não", "OK", "Cancelar" }, true);
             langTable.LoadDataRow(new object[] { "ru-RU", "Стоп", "Повтор", "Пропустить", "Да", "Нет", "ОК", "Отмена" }, true);
             langTable.LoadDataRow(new object[] { "tr-TR", "Dur", "Yeniden dene", "İhmal et", "Evet", "Hayır", "Tamam", "İptal" }, true);
-            langTable.LoadDataRow(new object[] { "de-DE", "'Stopp", "'Wdh.", "'Ignor.", "'Ja", "'Nein", "'OK", "'Abbr." }, true);
+            langTable.LoadDataRow(new object[] { "de-DE", "Stopp", "Wdh.", "Ignor.", "Ja", "Nein", "OK", "Abbr." }, true);
             langTable.LoadDataRow(new object[] { "cs-CZ", "Stop", "Zkusit znovu", "Ignorovat", "Ano", "Ne", "OK", "Zrušit" }, true);
             langTable.LoadDataRow(new object[] { "it-IT", "Stop", "Riprova", "Ignora", "Sì", "No", "OK", "Annulla" }, true);
             langTable.LoadDataRow(new object[] { "pl-PL", "Stop", "Ponów", "Pomiń", "Tak", "Ne", "OK", "Anuluj" }, true);

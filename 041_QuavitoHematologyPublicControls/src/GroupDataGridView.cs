@@ -1171,12 +1171,12 @@ namespace Quavito.Hematology.PublicControls
                 // up.
                 if (mouseClientCoords.Y >= 0 && mouseClientCoords.Y <= 15)
                 {
-                    curPos--;
+                    curPos = this.Rows.GetPreviousRow(curPos, DataGridViewElementStates.Visible);
                     needScrolled = true;
                 }
                 else if (mouseClientCoords.Y <= visableRect.Height && mouseClientCoords.Y >= visableRect.Height - 15)
                 {
-                    curPos++;
+                    curPos = this.Rows.GetNextRow(curPos, DataGridViewElementStates.Visible);
                     needScrolled = true;
                 }
 

@@ -334,7 +334,7 @@ namespace Quavito.Hematology.PublicControls
                     }
                     else
                     {
-                        if (group.Expanded)
+                        if (!group.Expanded)
                         {
                             Image image = ThemeManager.Instance.ImageTable.GetImage("PlugIconAvailable");
                             if (image != null)

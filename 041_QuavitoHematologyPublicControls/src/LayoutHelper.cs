@@ -270,7 +270,8 @@ namespace Quavito.Hematology.PublicControls
             // The first child goes at the paddings, and each next child goes right of the previous
             // one plus HorizontalSpace. The row wraps when the child's right edge would pass
             // layRect.Width (a width, not layRect.Right). AutoScrollPosition is zero or negative
-            // when scrolled.
+            // when scrolled; the first child and each row start take it once, and the others
+            // follow them.
             int scrollXOffset = 0;
             int scrollYOffset = 0;
             int nextXpos = 0;
@@ -286,7 +287,7 @@ namespace Quavito.Hematology.PublicControls
             }
             count = children.Count;
             control = children[0];
-            control.Location = new System.Drawing.Point(layRect.X + setting.LeftPadding, layRect.Y + setting.TopPadding);
+            control.Location = new System.Drawing.Point(layRect.X + setting.LeftPadding + scrollXOffset, layRect.Y + setting.TopPadding + scrollYOffset);
             lastFirstRowCtrl = control;
 
             for (int i = 1; i < count; i++)
@@ -294,12 +295,12 @@ namespace Quavito.Hematology.PublicControls
                 control = children[i];
                 preControl = children[i - 1];
 
-                nextXpos = preControl.Location.X + preControl.Width + setting.HorizontalSpace + scrollXOffset;
+                nextXpos = preControl.Location.X + preControl.Width + setting.HorizontalSpace;
                 if ((nextXpos + control.Width) > layRect.Width)
                 {
                     control.Location = new System.Drawing.Point(
                         layRect.X + setting.LeftPadding + scrollXOffset,
-                        lastFirstRowCtrl.Location.Y + lastFirstRowCtrl.Height + setting.VerticalSpace + scrollYOffset
+                        lastFirstRowCtrl.Location.Y + lastFirstRowCtrl.Height + setting.VerticalSpace
                         );
                     lastFirstRowCtrl = control;
                 }
@@ -347,7 +348,7 @@ namespace Quavito.Hematology.PublicControls
             }
             count = children.Count;
             control = children[0];
-            control.Location = new System.Drawing.Point(layRect.X + setting.LeftPadding, layRect.Y + setting.TopPadding);
+            control.Location = new System.Drawing.Point(layRect.X + setting.LeftPadding + scrollXOffset, layRect.Y + setting.TopPadding + scrollYOffset);
             lastFirstLineCtrl = control;
 
             for (int i = 1; i < count; i++)
@@ -359,7 +360,7 @@ namespace Quavito.Hematology.PublicControls
                 if ((nextYpos + control.Height) > layRect.Height)
                 {
                     control.Location = new System.Drawing.Point(
-                        lastFirstLineCtrl.Location.X + lastFirstLineCtrl.Width + setting.HorizontalSpace + scrollXOffset,
+                        lastFirstLineCtrl.Location.X + lastFirstLineCtrl.Width + setting.HorizontalSpace,
                         layRect.Y + setting.TopPadding + scrollYOffset
                         );
                     lastFirstLineCtrl = control;
@@ -368,7 +369,7 @@ namespace Quavito.Hematology.PublicControls
                 {
                     control.Location = new System.Drawing.Point(
                         preControl.Location.X,
-                        preControl.Location.Y + preControl.Height + setting.VerticalSpace + scrollYOffset
+                        preControl.Location.Y + preControl.Height + setting.VerticalSpace
                         );
                     lastFirstLineCtrl = control.Width > lastFirstLineCtrl.Width ? control : lastFirstLineCtrl;
                 }

@@ -63,7 +63,7 @@ namespace Quavito.Hematology.PublicControls
         [DefaultValue(false)]
         public bool HasSetData { get; set; }
 
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         public bool PageRepeatPrint { get; set; }
 
         [DefaultValue(false)]
@@ -154,7 +154,7 @@ namespace Quavito.Hematology.PublicControls
             }
         }
             
-        [DefaultValue(typeof(LineCap), "Flat")]
+        [DefaultValue(typeof(LineCap), "Square")]
         public LineCap LineEndCap
         {
             get { return lineEndCap; }
@@ -168,7 +168,7 @@ namespace Quavito.Hematology.PublicControls
             }
         }
 
-        [DefaultValue(typeof(LineCap), "Flat")]
+        [DefaultValue(typeof(LineCap), "Square")]
         public LineCap LineStartCap
         {
             get { return lineStartCap; }

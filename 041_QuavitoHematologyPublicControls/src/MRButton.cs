@@ -361,6 +361,7 @@ namespace Quavito.Hematology.PublicControls
                     // or hover state.
                     DrawHelper.Draw3Combination(endG, MRButton.ImgBtnInvalidStr01, MRButton.ImgBtnInvalidStr02, MRButton.ImgBtnInvalidStr03, drawnRect);
                 }
+                endG.Dispose();
             }
             this.BackgroundImage = Bmp;
 

@@ -1643,9 +1643,9 @@ namespace Quavito.Hematology.PublicControls
                     if (hitemTestBounds.Contains(e.Location)
                          && !contentBounds.Contains(e.Location))
                     {
-                        // A null value counts as unchecked. Any other non-bool value fails the
-                        // cast.
-                        bool val = checkBoxCell.Value == null || !(bool)(checkBoxCell.Value);
+                        // A null or database null value counts as unchecked. Any other non-bool
+                        // value fails the cast.
+                        bool val = checkBoxCell.Value == null || checkBoxCell.Value == DBNull.Value || !(bool)(checkBoxCell.Value);
                         (checkBoxCell as DataGridViewCheckBoxCell).EditingCellFormattedValue = val;
                         checkBoxCell.Value = val;
                     }

@@ -61,6 +61,7 @@ namespace Quavito.Hematology.PublicControls
             if (box1 != null && DrawMode.OwnerDrawFixed == this.DrawMode)
             {
                 box1.DrawItem -= this.OnEditingCtrlDrawItem;
+                box1.DrawMode = DrawMode.Normal;
             }
             base.DetachEditingControl();
         }
@@ -70,9 +71,10 @@ namespace Quavito.Hematology.PublicControls
             bool result = base.SetValue(rowIndex, value);
             DataGridViewComboBoxEditingControl ctrl = this.DataGridView == null
                 ? null : this.DataGridView.EditingControl as DataGridViewComboBoxEditingControl;
-            // A value set in code for the row being edited would not show in the open combo, so
+            // A value set in code for the cell being edited would not show in the open combo, so
             // its text is refreshed.
-            if (ctrl != null && -1 != rowIndex && rowIndex == ctrl.EditingControlRowIndex)
+            if (ctrl != null && -1 != rowIndex && rowIndex == ctrl.EditingControlRowIndex
+                && this.ColumnIndex == this.DataGridView.CurrentCellAddress.X)
             {
                 // Cleared so the grid does not treat this refresh as an edit by the user.
                 ctrl.EditingControlValueChanged = false;

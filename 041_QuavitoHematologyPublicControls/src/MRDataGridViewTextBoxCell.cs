@@ -143,6 +143,10 @@ namespace Quavito.Hematology.PublicControls
                 {
                     inputValue /= 10.0f;
                 }
+                if (inputValue < minvalue)
+                {
+                    inputValue = minvalue;
+                }
             }
             // Rounds by formatting and parsing, both in the current culture, so the text reads
             // back. With DecimalDigits 2, 54.3219 becomes 54.32. A value raised to the minimum is

@@ -191,7 +191,8 @@ namespace Quavito.Hematology.PublicControls
 			string msg = Quavito.Hematology.Utility.ResManager.GetString(strid);
 			bool prevgdstate = gridview.ShowCellToolTips;
 			gridview.ShowCellToolTips = false;
-			this.TipBox.Show(string.IsNullOrEmpty(msg) ? strid : msg, gridview, colindex, rowindex, showTime);
+			Rectangle cellrect = gridview.GetCellDisplayRectangle(colindex, rowindex, false);
+			this.TipBox.Show(string.IsNullOrEmpty(msg) ? strid : msg, gridview, cellrect.X, cellrect.Bottom, showTime);
 			this.RegisteDestroyEvent(gridview);
 			this.TipBox.Tag = gridview;
 			gridview.ShowCellToolTips = prevgdstate;

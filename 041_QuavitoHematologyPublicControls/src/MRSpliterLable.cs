@@ -211,8 +211,8 @@ namespace Quavito.Hematology.PublicControls
                 if (horizontal)
                 {
                     // Example: Left 100, press at X 3, last move at X 53 gives a new Left of 150.
-                    // If the mouse never moved after the press, targetAnchor is still Point.Empty
-                    // and the offset is minus the press point.
+                    // If the mouse never moved after the press, targetAnchor equals the press point
+                    // and the offset is zero.
                     targetPosition = new Point(this.Left + targetAnchor.X - anchor.X, this.Top);
                 }
                 else
@@ -272,6 +272,7 @@ namespace Quavito.Hematology.PublicControls
         {
             isMouseDown = true;
             anchor = new Point(x, y);
+            targetAnchor = anchor;
         }
     }
 }

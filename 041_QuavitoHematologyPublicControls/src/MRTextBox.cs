@@ -736,6 +736,23 @@ namespace Quavito.Hematology.PublicControls
             return false;
         }
 
+        private static bool IsStringSpecialCharOnly(char[] charArr, string str)
+        {
+            if (null == charArr || charArr.Length <= 0 || string.IsNullOrEmpty(str))
+            {
+                return false;
+            }
+
+            for (int i = 0; i < str.Length; i++)
+            {
+                if (!IsspecialChar(charArr, str[i]))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
         private ProcessResult OnCopyAction(ref Message msg)
         {
             if (advancedProperty.AllowCopy)
@@ -879,7 +896,7 @@ namespace Quavito.Hematology.PublicControls
                         }
                     case InputControl.SpecificChar:
                         {
-                            if (!IsClipboardDataTextFormat() || !IsspecialChar(advancedProperty.AllowInputChars, (string)Clipboard.GetData(DataFormats.Text)))
+                            if (!IsClipboardDataTextFormat() || !IsStringSpecialCharOnly(advancedProperty.AllowInputChars, (string)Clipboard.GetData(DataFormats.Text)))
                             {
                                 msg.Result = IntPtr.Zero;
                                 return ProcessResult.Processed;
@@ -1241,10 +1258,14 @@ namespace Quavito.Hematology.PublicControls
             {
                 // A value above Maxvalue is shifted down by powers of ten instead of being
                 // clamped. For example, with max 100 and digits 1, 4567 becomes 456.7, then 45.67,
-                // and is returned as "45.7".
+                // and is returned as "45.7". A shifted value below Minvalue is raised to it.
                 while (v > max)
                 {
                     v = v / 10;
+                }
+                if (v < min)
+                {
+                    v = min;
                 }
             }
 

@@ -97,6 +97,7 @@ namespace Quavito.Hematology.PublicControls
                 if (value != direction)
                 {
                     direction = value;
+                    CalcButtonItemBounds();
                     Invalidate();
                 }
             }

@@ -492,7 +492,7 @@ namespace Quavito.Hematology.PublicControls
                 // Placed within the full Bounds, not ContentRect, so Padding does not move the
                 // image.
                 graphics.DrawImage(this.Image, ContentAlignmentHelper.GetImageRectangle(
-                    this.Bounds, this.Image.Size, ContentAlignment.MiddleLeft));
+                    this.Bounds, this.Image.Size, this.ImageAlign));
             }
         }
 

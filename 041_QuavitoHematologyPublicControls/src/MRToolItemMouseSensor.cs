@@ -194,6 +194,10 @@ namespace Quavito.Hematology.PublicControls
             {
                 return;
             }
+            if(sensorableObj.Items == null)
+            {
+                return;
+            }
 
             bool needInvalidate = false;
             for(int i = 0; i < sensorableObj.Items.Count; i++)
@@ -279,9 +283,12 @@ namespace Quavito.Hematology.PublicControls
         private void RemoveHandlers()
         {
             // Hover is reset so no item keeps its highlight once the sensor stops tracking.
-            foreach(MRToolItem item in sensorableObj.Items)
+            if(sensorableObj.Items != null)
             {
-                item.Hovering = false;
+                foreach(MRToolItem item in sensorableObj.Items)
+                {
+                    item.Hovering = false;
+                }
             }
 
             // Removal works with new delegate instances because delegates compare equal by target

@@ -141,7 +141,7 @@ namespace Quavito.Hematology.PublicControls
                 return;
             }
 
-            if (null == waterMarkForm)
+            if (null == waterMarkForm || waterMarkForm.IsDisposed)
             {
                 CreateWaterMarkForm();
             }

@@ -40,7 +40,7 @@ namespace CustomPrintTemplate
             get
             {
                 // While the loaded document has a Type element, each read returns its value and
-                // overwrites ct. A value set earlier only shows once it has been saved.
+                // overwrites ct. The setter updates that element too, so a set value shows at once.
                 if (xmlDoc != null)
                 {
                     XmlElement root = xmlDoc.DocumentElement;
@@ -56,6 +56,14 @@ namespace CustomPrintTemplate
             set
             {
                 this.ct = value;
+                if (xmlDoc != null && xmlDoc.DocumentElement != null)
+                {
+                    XmlElement ele = xmlDoc.DocumentElement.SelectSingleNode("Type") as XmlElement;
+                    if (ele != null)
+                    {
+                        ele.SetAttribute("value", value.ToString());
+                    }
+                }
             }
         }
         /// <summary>

@@ -619,6 +619,14 @@ namespace CustomPrintTemplate
         public PropertyElement GetPropertyElementByEnName(string propertyName)
         {
             PropertyElement pe = new PropertyElement();
+            if (nav == null)
+            {
+                // Without a loaded file the member name serves as the display name.
+                pe.PropertyName = propertyName;
+                pe.LanName = propertyName;
+                pe.Comment = string.Empty;
+                return pe;
+            }
             // //Name matches at any depth, so how the entries are nested in the file does not
             // matter.
             System.Xml.XPath.XPathNodeIterator nodeIte = nav.Select("//Name[@PropertyName='" + propertyName + "']");
@@ -644,6 +652,13 @@ namespace CustomPrintTemplate
         public PropertyElement GetPropertyElementByLanName(string lanName)
         {
             PropertyElement pe = new PropertyElement();
+            if (nav == null)
+            {
+                pe.PropertyName = lanName;
+                pe.LanName = lanName;
+                pe.Comment = string.Empty;
+                return pe;
+            }
             System.Xml.XPath.XPathNodeIterator nodeIte = nav.Select("//Name[@LanName='" + lanName + "']");
             if (nodeIte.Count > 0)
             {

@@ -1909,6 +1909,11 @@ namespace CustomPrintTemplate
         private void ToolStripMenuItemPrintName_Click(object sender, EventArgs e)
         {
             string selectName = SelectedPrintIDName();
+            // The dialog gives an empty name when it is closed without a confirmed pick.
+            if (string.IsNullOrEmpty(selectName))
+            {
+                return;
+            }
             CommandChangeState cmd = new CommandChangeState(this.GraphicsList);
 
             foreach (DrawObject dro in this.graphicsList.Selection)

@@ -121,6 +121,11 @@ namespace CustomPrintTemplate
             if(NeedUserVerify)
             {
                 Verify();
+
+                if(IsDisposed)
+                {
+                    return;
+                }
             }
             else
             {
@@ -296,7 +301,7 @@ namespace CustomPrintTemplate
                                 if(tag == false)
                                 {
                                     e.Cancel = true;
-                                    break;
+                                    return;
                                 }
 
                                 e.Cancel = false;

@@ -432,7 +432,7 @@ namespace CustomPrintTemplate
             }
             idvmList.Clear();
             XmlElement root = idvmXmlDoc.DocumentElement;
-            if (!root.HasChildNodes)
+            if (root == null || !root.HasChildNodes)
             {
                 return;
             }
@@ -1338,10 +1338,16 @@ namespace CustomPrintTemplate
             {
                 // After writing, the canvas is cleared and the file read back, so the objects in
                 // memory are the ones just saved.
-                SaveTemplate(drawArea.BsObjList, drawArea.GraphicsList,
+                res = SaveTemplate(drawArea.BsObjList, drawArea.GraphicsList,
                                                  dlg.FileName, tplHeadInfo);
+                if (!res)
+                {
+                    return false;
+                }
                 //清除内存中图形;
                 drawArea.GraphicsList.Clear();
+                drawArea.CleanDrawObject();
+                drawArea.BsObjList.InitBsObjList();
                 //重新装载打开;
                 OpenTemplate(dlg.FileName);
                 docName = dlg.FileName;
@@ -1357,10 +1363,16 @@ namespace CustomPrintTemplate
                 // A read-only target is refused even after the user agrees to overwrite.
                 if (!fileInfo.IsReadOnly)
                 {
-                    SaveTemplate(drawArea.BsObjList, drawArea.GraphicsList,
+                    res = SaveTemplate(drawArea.BsObjList, drawArea.GraphicsList,
                                                      dlg.FileName, tplHeadInfo);
+                    if (!res)
+                    {
+                        return false;
+                    }
                     //清除内存中图形;
                     drawArea.GraphicsList.Clear();
+                    drawArea.CleanDrawObject();
+                    drawArea.BsObjList.InitBsObjList();
 
                     //重新装载打开;
                     OpenTemplate(dlg.FileName);
@@ -1735,9 +1747,12 @@ namespace CustomPrintTemplate
 
             TemplateWriter tw = new TemplateWriter();
             res = tw.Write(al, docName, tplHeadInfo);
-            isChanged = false;
-            RemoveStar();
-            isNew = false;
+            if (res)
+            {
+                isChanged = false;
+                RemoveStar();
+                isNew = false;
+            }
             return res;
         }
 
@@ -1933,9 +1948,6 @@ namespace CustomPrintTemplate
             PaperType paper = frm.PaperType;
             bool res = true;
 
-            drawBsObj = new DrawBusinessObjs();
-            drawBsObj.TypeName = typeName;
-            drawBsObj.Paper = paper;
             if (string.IsNullOrEmpty(typeName))
             {
                 MessageBox.Show(ResourceManager.GetString("IDS_PRINT_TYPENAMENOTNULL"));
@@ -1949,6 +1961,9 @@ namespace CustomPrintTemplate
 
             if (!isExisted)
             {
+                drawBsObj = new DrawBusinessObjs();
+                drawBsObj.TypeName = typeName;
+                drawBsObj.Paper = paper;
                 foreach (DrawObject dwObj in drawArea.GraphicsList.DrawList)
                 {
                     drawBsObj.ObjList.Add(dwObj);
@@ -2031,8 +2046,7 @@ namespace CustomPrintTemplate
         public static bool TypeNameIsExist(string typeName, string[] fileNames)
         {
             bool res = false;
-            // Files that do not exist are skipped. The first file with no BusinessObjs nodes ends
-            // the search with false.
+            // Files that do not exist, or that have no BusinessObjs nodes, are skipped.
             foreach (string fileName in fileNames)
             {
                 if (File.Exists(fileName))
@@ -2046,7 +2060,7 @@ namespace CustomPrintTemplate
                     XmlNodeList bsObjs = root.SelectNodes("BusinessObjs");
                     if (bsObjs.Count == 0)
                     {
-                        return false;
+                        continue;
                     }
                     foreach (XmlNode xmlNode in bsObjs)
                     {

@@ -316,6 +316,20 @@ namespace CustomPrintTemplate
 
         public override void CheckValid()
         {
+            textBoxWidth_LostFocus(this, EventArgs.Empty);
+            textBoxHeight_LostFocus(this, EventArgs.Empty);
+            if (!widthValid)
+            {
+                MessageBox.Show(ResourceManager.GetString("IDS_PRINT_WIDTHERROR"));
+                this.Valid = false;
+                return;
+            }
+            if (!heightValid)
+            {
+                MessageBox.Show(ResourceManager.GetString("IDS_PRINT_HEIGHTERROR"));
+                this.Valid = false;
+                return;
+            }
             // Bounds are exclusive and the size is an int, so 3 to 558 pass while 2 and 559 fail.
             // Valid is only set false here, and an in-range size leaves it as it was.
             if ((2.6 >= width) || (558.7 <= width))
@@ -336,11 +350,11 @@ namespace CustomPrintTemplate
 
         private void Step1_Leave(object sender, EventArgs e)
         {
-            this.Valid = (this.widthValid && this.heightValid);
             // Re-parses both boxes so the flags and cached sizes pick up text typed without Enter
             // or leaving the box.
             textBoxWidth_LostFocus(sender, e);
             textBoxHeight_LostFocus(sender, e);
+            this.Valid = (this.widthValid && this.heightValid);
             // Assumes the page sits two levels below a WizardForm. When Cancel holds focus, no
             // message is shown and focus is not moved.
             if (((WizardForm)this.Parent.Parent).BtnCancel.ContainsFocus)

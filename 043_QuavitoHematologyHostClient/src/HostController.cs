@@ -166,19 +166,20 @@ namespace Quavito.Hematology.HostClient
             {
                 // The state must leave None before the thread starts, because EventHandleEntry
                 // exits as soon as it reads None.
-                SwitchWorkState(HostWorkState.WaitHost);
                 this.evtThread = new Thread(EventHandleEntry);
+                SwitchWorkState(HostWorkState.WaitHost);
                 this.evtThread.Start();
                 ret = true;
             }
             finally
             {
                 // If starting the thread throws, Dispose closes the proxy started above and resets
-                // isinit, so Init can be called again.
+                // isinit, so Init can be called again. The thread never started, so it is dropped
+                // first and Dispose does not join it.
                 if (!ret)
                 {
-                    Dispose();
                     this.evtThread = null;
+                    Dispose();
                 }
             }
 
@@ -581,6 +582,10 @@ namespace Quavito.Hematology.HostClient
             lock (this.SyncObject)
             {
                 oldWorkState = this.workState;
+                // Once Dispose has set None and taken the thread, handlers still running cannot
+                // leave None.
+                if (oldWorkState == HostWorkState.None && this.evtThread == null)
+                    return;
                 this.workState = newWorkState;
             }
 

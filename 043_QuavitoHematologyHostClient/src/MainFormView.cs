@@ -22,6 +22,7 @@ namespace Quavito.Hematology.HostClient
         private string[] mainTips = new string[3];
         private bool isErrorOperateTips;
         private bool isSwitchingView;
+        private bool isClosing;
         private float maxHotKeyWidth = 10f;
 
         public MainFormView()
@@ -165,6 +166,12 @@ namespace Quavito.Hematology.HostClient
                 return;
             }
 
+            if (isClosing)
+            {
+                e.Cancel = true;
+                return;
+            }
+
             try
             {
                 // Set for the whole close so OnMinShowModelChanged ignores mini-mode changes
@@ -196,6 +203,7 @@ namespace Quavito.Hematology.HostClient
 
                 // From here on the exit is committed, so input is disabled and a saving tip is
                 // painted at once with Refresh before the slow work starts.
+                isClosing = true;
                 btnSeting.Enabled = false;
                 btnMin.Enabled = false;
                 btnClose.Enabled = false;

@@ -240,7 +240,7 @@ namespace Quavito.Hematology.HostClient
         {
             MethodHandle item = new MethodHandle(() =>
             {
-                foreach (KeyValuePair<ProgressIDType, ProgressData> kvp in ProgressList)
+                foreach (KeyValuePair<ProgressIDType, ProgressData> kvp in new List<KeyValuePair<ProgressIDType, ProgressData>>(ProgressList))
                 {
                     // Only Working entries of the group are paused; Preparing and canceled entries
                     // are left untouched.
@@ -258,7 +258,7 @@ namespace Quavito.Hematology.HostClient
         {
             MethodHandle item = new MethodHandle(() =>
             {
-                foreach (KeyValuePair<ProgressIDType, ProgressData> kvp in ProgressList)
+                foreach (KeyValuePair<ProgressIDType, ProgressData> kvp in new List<KeyValuePair<ProgressIDType, ProgressData>>(ProgressList))
                 {
                     // Only Pause entries are resumed, so a group resume never revives a canceled
                     // or preparing task.

@@ -356,7 +356,8 @@ namespace Quavito.Hematology.HostClient
             var msg = ResManager.GetString(strid);
             var showToolTips = gridview.ShowCellToolTips;
             gridview.ShowCellToolTips = false;
-            TipBox.Show(string.IsNullOrEmpty(msg) ? strid : msg, gridview, colindex, rowindex, showTime);
+            var cellRect = gridview.GetCellDisplayRectangle(colindex, rowindex, false);
+            TipBox.Show(string.IsNullOrEmpty(msg) ? strid : msg, gridview, cellRect.Left, cellRect.Bottom, showTime);
 
             RegisteDestroyEvent(gridview);
             TipBox.Tag = gridview;

@@ -319,9 +319,12 @@ namespace Quavito.Hematology.HostClient
                 this.LimitEditForSave(true);
                 modelChanged = NextSampleApp.Intstance.ChangeNextSample(sampleNo, mode);
                 this.LimitEditForSave(false);
-                // If the box was checked, this raises OnChkManualEditCheckedChanged, which
-                // disables the modes and clears the input and selection.
-                this.chkManualEdit.Checked = false;
+                // If the box was checked and the change succeeded, this raises
+                // OnChkManualEditCheckedChanged, which disables the modes and clears the input and selection.
+                if (modelChanged)
+                {
+                    this.chkManualEdit.Checked = false;
+                }
 
                 if (modelChanged)
                 {
@@ -333,6 +336,10 @@ namespace Quavito.Hematology.HostClient
                 else
                 {
                     //ChangeNextSample失败
+                    if (this.chkManualEdit.Checked)
+                    {
+                        this.EnableAnalyzeMode(true);
+                    }
                     MsgTipsHelp.Instance.ShowTips(this.txtSampleNo, NextSampleApp.Intstance.LastErrorMsg);
                     this.Focus();
                 }

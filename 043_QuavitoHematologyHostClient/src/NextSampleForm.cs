@@ -230,6 +230,13 @@ namespace Quavito.Hematology.HostClient
             var viewmodel = NextSampleApp.Intstance.ViewModel;
             BackColor = viewmodel.CanAppUsed ? Color.MediumSeaGreen : Color.DarkGray;
             txtSampleNo.Enabled = viewmodel.CanAppUsed;
+            if (!viewmodel.CanAppUsed && isquerying)
+            {
+                this.lblSampleNo.Visible = true;
+                this.lblAnalyzeModel.Visible = true;
+                circleProgress.Visible = false;
+                circleProgress.Active = false;
+            }
             isquerying = viewmodel.CanAppUsed ? isquerying : false;
             UpdateNextSample();
         }

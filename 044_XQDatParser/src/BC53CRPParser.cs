@@ -231,9 +231,9 @@ namespace XQDatParser
             for (int i = 0;;++ i)
             {
                 #region
-                // Block i is read only if the line count exceeds 5 + 18*(i+1); block 0 therefore
-                // needs at least 24 lines.
-                if (data.Length <= ReportHeadCount + AnnalReportRowCount * (i + 1))
+                // Block i is read only if the line count is at least 5 + 18*(i+1); block 0 therefore
+                // needs at least 23 lines.
+                if (data.Length < ReportHeadCount + AnnalReportRowCount * (i + 1))
                 {
                     //退出年度统计条目解析
                     break;

@@ -92,6 +92,7 @@ namespace XQDatParser
                     // CommonPackerV1.
                     CommonPackerBase packer = CommonPackerBase.CreateLatestCommonParsePacker;
                     writeBytes = packer.PackBytes(jsonDataBytes);
+                    ret = null != writeBytes;
                 }
                 #endregion
 

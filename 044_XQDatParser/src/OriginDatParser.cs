@@ -197,9 +197,9 @@ namespace XQDatParser
             List<AnnalSummaryStat> annalSummaryStats = new List<AnnalSummaryStat>();
             int totalColNum = 14;//总月数+月份模式列车
 
-            // Block i is read only while 5 + 4*(i+1) is less than the line count; with 13 lines
-            // only block 0 is read.
-            for (int i = 0; ReportHeadCount + AnnalReportRowCount * (i + 1) < data.Length; ++i) 
+            // Block i is read only while 5 + 4*(i+1) does not exceed the line count; with 13 lines
+            // blocks 0 and 1 are read.
+            for (int i = 0; ReportHeadCount + AnnalReportRowCount * (i + 1) <= data.Length; ++i) 
             {
                 string[] rowDataSummaryArray1 = data[index++].Split(vSplitStr);//第一行 月份行
                 string[] effectiveInfos = data[index++].Split(vSplitStr);

@@ -203,10 +203,10 @@ namespace XQDatParser
             {
                 return value;
             }
-            // Splits on both the full-width and the ASCII colon and keeps the trimmed last piece.
+            // Splits at the first full-width or ASCII colon and keeps the trimmed rest of the line.
             // A line with no colon yields an empty value.
             char[] sp = new char[] { '：', ':' };
-            string[] parts = text.Split(sp);
+            string[] parts = text.Split(sp, 2);
             if (parts != null && parts.Length >= 2)
             {
                 value = parts[parts.Length - 1].Trim();

@@ -21,9 +21,9 @@ namespace XQDatParser
             }
             int checkSumValue = 0;
 
-            foreach (byte calcByte in calcBytes)
+            for (int i = offSet; i < offSet + length; i++)
             {
-                checkSumValue += (checkSumValue + calcByte) % 65535;
+                checkSumValue += (checkSumValue + calcBytes[i]) % 65535;
             }
 
             return checkSumValue;

@@ -636,7 +636,7 @@ namespace Quavito.Hematology.ConfigService
                     PrivateCleanCache(filename);
                 }
 
-                if (!Directory.Exists(Path.GetDirectoryName(path)))
+                if (!Directory.Exists(Path.GetDirectoryName(path1)))
                 {
                     return true;
                 }
@@ -2379,7 +2379,7 @@ namespace Quavito.Hematology.ConfigService
                 | FileSystemRights.ReadPermissions;           //allow to read file
 
             using (FileStream fsw = new FileStream(filepath,
-                                                   FileMode.OpenOrCreate,
+                                                   FileMode.Create,
                                                    fsr,
                                                    FileShare.None,
                                                    1024,
@@ -3090,7 +3090,7 @@ namespace Quavito.Hematology.ConfigService
                 VersionNumber eldestFileVer = VersionNumber.Empty;
                 if (GetAllConfigFiles(out fileItems, out eldestFileVer, out error))
                 {
-                    if ((targetVer < eldestFileVer)
+                    if ((eldestFileVer < targetVer)
                         && Directory.Exists(UserConfigRootPath))
                     {
                         ConfigLogger.Warning(

@@ -260,9 +260,9 @@ namespace Quavito.Hematology.ConfigService
                     }
                 case ConfigNodeStyle.ArrayStyle:
                     {
-                        // An array node must have ArrayDescribeNode set, as every builder shown
-                        // here does.
-                        node.arrayDescribeNode = this.arrayDescribeNode.Clone();
+                        // ArrayDescribeNode may be unset, as the array constructor leaves it; the
+                        // copy then leaves it unset as well.
+                        node.arrayDescribeNode = this.arrayDescribeNode == null ? null : this.arrayDescribeNode.Clone();
 
                         foreach (ConfigNode n in arrayNode)
                         {

@@ -1423,7 +1423,7 @@ namespace LabXpertDmuClient
             this.wbcTableLayout.ColumnCount = 2;
             this.wbcTableLayout.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.wbcTableLayout.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
-            this.wbcTableLayout.Controls.Add(this.morphologyResultPanel, 0, 0);
+            this.wbcTableLayout.Controls.Add(this.morphologyResultPanel, 1, 0);
             this.wbcTableLayout.Controls.Add(this.microWbcPanel, 0, 0);
             this.wbcTableLayout.Dock = System.Windows.Forms.DockStyle.Fill;
             this.wbcTableLayout.Location = new System.Drawing.Point(0, 484);

@@ -102,9 +102,9 @@ namespace LabXpertDmuClient
                 this.routeModel.ViewModelChanged -= this.OnRouteModelChanged;
             }
 
+            this.routeModel = model;
             if (model != null)
             {
-                this.routeModel = model;
                 this.routeModel.ViewModelChanged += this.OnRouteModelChanged;
             }
 

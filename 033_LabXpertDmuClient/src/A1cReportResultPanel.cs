@@ -197,15 +197,15 @@ namespace LabXpertDmuClient
         /// <param name="model">IRouteDataViewModel对象</param>
         public void SetModel(IRouteDataViewModel model)
         {
-            // Detaches from the current route model. Only a non-null model is stored and
-            // subscribed.
+            // Detaches from the current route model. The new model is stored even when null, and
+            // only a non-null one is subscribed.
             if (null != this.routeModel)
             {
                 this.routeModel.ViewModelChanged -= new EventHandler(this.OnRouteModelChanged);
             }
+            this.routeModel = model;
             if (null != model)
             {
-                this.routeModel = model;
                 this.routeModel.ViewModelChanged += new EventHandler(this.OnRouteModelChanged);
             }
             this.RefreshRouteModel();

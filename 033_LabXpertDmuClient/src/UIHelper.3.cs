@@ -778,14 +778,15 @@ namespace LabXpertDmuClient
         /// <param name="sampleModel">The sample model.</param>
         public static void UpdateMicroCheckVerifyInfo(MRTextBox lblMicroCheckVerifyInfo, ISampleViewModel sampleModel)
         {
-            // Without a sample model or view model, the label keeps its previous text.
+            // Without a sample model or view model, the label keeps its previous text. Without a
+            // current test or verify info, it is emptied.
             if (sampleModel != null && sampleModel.ViewModel != null)
             {
                 SampleModelDto viewModel = sampleModel.ViewModel;
                 TestModel currentTest = viewModel.CurrentTest;
 
-                MicroCheckVerifyInfo microCheckVerifyInfo = currentTest.MicroCheckVerifyInfo;
-                lblMicroCheckVerifyInfo.Text = microCheckVerifyInfo.MicroCheckVerifier;
+                MicroCheckVerifyInfo microCheckVerifyInfo = currentTest == null ? null : currentTest.MicroCheckVerifyInfo;
+                lblMicroCheckVerifyInfo.Text = microCheckVerifyInfo == null ? string.Empty : microCheckVerifyInfo.MicroCheckVerifier;
             }
         }
     }

@@ -245,6 +245,7 @@ namespace LabXpertDmuClient
             }
             else
             {
+                this.collectionModel = null;
                 this.dgvSheet.Rows.Clear();
             }
         }
@@ -401,7 +402,8 @@ namespace LabXpertDmuClient
                 string id = this.GetCurrentSampleId(this.dgvSheet.CurrentRow.Index);
                 if (ids.Keys.Contains(id))
                 {
-                    var sampleViewModel = this.collectionModel.GetCurrentSample().ViewModel;
+                    SampleViewModel curSample = this.collectionModel.GetCurrentSample();
+                    var sampleViewModel = curSample == null ? null : curSample.ViewModel;
                     if (sampleViewModel != null)
                     {
                         ids[id] = sampleViewModel.Version;

@@ -505,6 +505,7 @@ namespace LabXpertDmuClient
             }
             else
             {
+                collectionModel = null;
                 dgvSheet.Rows.Clear();
             }
         }

@@ -276,6 +276,31 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void SingleQcChart_GivesTheCvAsAPercentOfTheMean()
+        {
+            ServeDictionary();
+            // The chart names its parameter through the server's names and reference groups: none here.
+            foreach (var served in new Dictionary<string, object> { { "allRefGroupIds", new string[0] }, { "paramIdsMap", new Dictionary<string, string>() } })
+            {
+                FieldInfo field = typeof(DictionaryServiceOP).GetField(served.Key, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (field.GetValue(ClientServiceOP.Instance.DictionaryService) == null) field.SetValue(ClientServiceOP.Instance.DictionaryService, served.Value);
+            }
+            var point = new QCPointInfo
+            {
+                ParamResults = new List<QCPointParamFinalResult> { new QCPointParamFinalResult("WBC", 5.0, "10^9/L") },
+                ParamControlStatus = new Dictionary<string, QCPointControlStatus> { { "WBC", default(QCPointControlStatus) } },
+            };
+            var channel = new QCChannelInfo { TestPoints = new List<QCPointInfo> { point } };
+            var panel = (QCSinglePanel)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(QCSinglePanel));
+            var chart = (Quavito.Hematology.CustomControls.SqcResult)typeof(QCSinglePanel)
+                .GetMethod("GetSqcResult", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(panel, new object[] { channel, "WBC", new QCParamVariableRange("WBC", 5.0, 0.2, "10^9/L") });
+
+            // SD 0.2 over mean 5 is 4 %.
+            Assert.Equal(4.0, chart.CV, 6);
+        }
+
+        [Fact]
         public void PatientAge_AFewDaysOld_IsGivenInDays()
         {
             double? age;

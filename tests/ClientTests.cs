@@ -311,5 +311,21 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(5, age);
             Assert.Equal(Quavito.Hematology.LabXpertServices.AgeType.Day, unit);
         }
+
+        [Fact]
+        public void ShortcutBox_TheStartOfAListedNameTypedIsTakenAsThatName()
+        {
+            using (var box = new System.Windows.Forms.ComboBox())
+            {
+                box.AutoCompleteCustomSource.Add("Male");
+                box.AutoCompleteCustomSource.Add("Female");
+                bool found;
+
+                Assert.Equal("Male", UIHelper.GetComboBoxControlMatchedText(box, "ma", out found));
+                Assert.True(found);
+                Assert.Equal("Other", UIHelper.GetComboBoxControlMatchedText(box, "Other", out found));
+                Assert.False(found);
+            }
+        }
     }
 }

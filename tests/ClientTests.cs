@@ -48,10 +48,16 @@ namespace Quavito.Hematology.Tests
             public readonly List<int> Fetched = new List<int>();
             public int Prepared;
             public bool FailNext;
+            public bool FailPrepare;
 
             public PagedSearch(int records) { this.records = records; }
 
-            public override int SearchPrepare(DBQueryCondition condition) { Prepared++; return records; }
+            public override int SearchPrepare(DBQueryCondition condition)
+            {
+                if (FailPrepare) { FailPrepare = false; throw new InvalidOperationException("the service failed"); }
+                Prepared++;
+                return records;
+            }
 
             public override List<string> SearchData(DBQueryCondition condition, SampleOrderField order)
             {
@@ -87,6 +93,20 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(2, search.Prepared);
             Assert.Equal(new[] { 1, 2, 3, 1 }, search.Fetched);
             Assert.Equal(new[] { "p1" }, search.GetData());
+        }
+
+        [Fact]
+        public void SearchBase_ACountThatFailed_IsAskedAgainOnTheNextCall_AndItsPagesAreFetched()
+        {
+            var search = new PagedSearch(450) { FailPrepare = true };
+            var condition = new DBQueryCondition();
+
+            search.Retrive(condition, SampleOrderField.SampleId);
+            search.Retrive(condition, SampleOrderField.SampleId);
+
+            Assert.Equal(1, search.Prepared);
+            Assert.Equal(3, search.TotalPageNum);
+            Assert.Equal(new[] { 1 }, search.Fetched);
         }
 
         private static SampleCollectionModel Page(params string[] ids)

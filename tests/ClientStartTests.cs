@@ -69,6 +69,18 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void AlarmSampleCounts_ReachTheClientThroughTheWire()
+        {
+            var sent = new Quavito.Hematology.Applications.AlarmSampleModel();
+            sent.DangerSamples.Add("S1");
+            sent.TATAlarmSamples.AddRange(new[] { "S2", "S3" });
+            var alarms = RoundTrip(sent);
+            Assert.Equal(1, alarms.DangerSamplesCount);
+            Assert.Equal(2, alarms.TATAlarmSamplesCount);
+            Assert.Equal(0, alarms.ASAPSamplesCount);
+        }
+
+        [Fact]
         public void ShippedUnitTableLoads_AndEachTextIsItsId()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;

@@ -130,6 +130,18 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(new[] { ParaNameWords.WbcBf, ParaNameWords.RbcBf }, read.ReportSetInfo[PrintReportType.Body].ReportParams);
         }
 
+        [Fact]
+        public void DisplaySettings_SavedWithoutCriticalFirstKey_StillLoad()
+        {
+            StartConfig(dir);
+            // Display settings as a version without the critical-samples-first choice saved them.
+            var config = new DisplayConfig();
+            ConfigStoreDictionary stored = config.ToStoreObject();
+            stored.Remove("DisplayDangerSampleFirst");
+            Assert.True(config.ToConfigObject(stored));
+            Assert.True(config.DisplayUrgencySampleFirst);
+        }
+
         private static void Execute(string path, string password, params string[] sql)
         {
             using (var conn = new SQLiteConnection("Data Source=" + path + ";Password=" + password))

@@ -854,14 +854,16 @@ namespace PrintPlatform.Common
         {
             try
             {
-                // The source handle opened here with FileShare.ReadWrite stays open until CopyFile
-                // returns. CopyFile catches its own errors, so the catches below mainly see
-                // failures from File.Open. Each derived exception type is caught before its base;
-                // the compiler rejects the reverse order.
-                using (File.Open(sourcePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
+                // The source is opened with FileShare.ReadWrite and copied through that stream.
+                // Each derived exception type is caught before its base; the compiler rejects the
+                // reverse order.
+                using (FileStream source = File.Open(sourcePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
+                using (FileStream destination = new FileStream(destinationPath,
+                    overwrite ? System.IO.FileMode.Create : System.IO.FileMode.CreateNew, System.IO.FileAccess.Write))
                 {
-                    return CopyFile(sourcePath, destinationPath, overwrite, everyoneopt);
+                    source.CopyTo(destination);
                 }
+                return !everyoneopt || SetFileEveryoneFullCtrl(destinationPath);
             }
             catch (ArgumentNullException e)
             {
@@ -981,19 +983,19 @@ namespace PrintPlatform.Common
                 return false;
             }
 
-            string rootpath = Path.GetPathRoot(filepath);
-            DriveInfo drivinfo = new DriveInfo(rootpath);
-
-            //只处理本地固定磁盘、内存盘和可移动磁盘
-            if (drivinfo.DriveType != System.IO.DriveType.Fixed &&
-                drivinfo.DriveType != System.IO.DriveType.Ram &&
-                drivinfo.DriveType != System.IO.DriveType.Removable)
-            {
-                return false;
-            }
-
             try
             {
+                string rootpath = Path.GetPathRoot(filepath);
+                DriveInfo drivinfo = new DriveInfo(rootpath);
+
+                //只处理本地固定磁盘、内存盘和可移动磁盘
+                if (drivinfo.DriveType != System.IO.DriveType.Fixed &&
+                    drivinfo.DriveType != System.IO.DriveType.Ram &&
+                    drivinfo.DriveType != System.IO.DriveType.Removable)
+                {
+                    return false;
+                }
+
                 FileInfo fileinfo = new FileInfo(filepath);
                 // The read-only flag is cleared before the access rules are touched, so it stays
                 // cleared even if the rule step fails.

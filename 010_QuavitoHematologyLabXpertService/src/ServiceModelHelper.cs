@@ -23,13 +23,17 @@ namespace Quavito.Hematology.LabXpertServices
                 return;
             }
 
-            // Only a CommunicationException from Close leads to Abort. A channel in the faulted
-            // state throws one, so it gets aborted. Other exception types from Close propagate to
-            // the caller.
+            // A CommunicationException or TimeoutException from Close leads to Abort. A channel in
+            // the faulted state throws the former, so it gets aborted. Other exception types from
+            // Close propagate to the caller.
             try {
                 client.Close();
             }
             catch (CommunicationException ex) {
+                ExceptionLogger.RecordInfo(ex);
+                client.Abort();
+            }
+            catch (TimeoutException ex) {
                 ExceptionLogger.RecordInfo(ex);
                 client.Abort();
             }

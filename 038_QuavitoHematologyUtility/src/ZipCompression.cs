@@ -782,37 +782,32 @@ namespace Quavito.Hematology.Utility
             catch (IOException ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                // On any caught failure the archive at zipfile is deleted, including the entries
-                // it held before this call.
-                ExceptionHandle(zipfile);
+                // On any caught failure the archive at zipfile is kept with the entries it held
+                // before this call.
                 LastErrorMsg = ex.Message;
                 return false;
             }
             catch (UnauthorizedAccessException ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                ExceptionHandle(zipfile);
                 LastErrorMsg = ex.Message;
                 return false;
             }
             catch (NotSupportedException ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                ExceptionHandle(zipfile);
                 LastErrorMsg = ex.Message;
                 return false;
             }
             catch (ZipException ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                ExceptionHandle(zipfile);
                 LastErrorMsg = ex.Message;
                 return false;
             }
             catch (InvalidOperationException ex)
             {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
-                ExceptionHandle(zipfile);
                 LastErrorMsg = ex.Message;
                 return false;
             }
@@ -1055,13 +1050,13 @@ namespace Quavito.Hematology.Utility
             {
                 if (zipFile != null)
                 {
-                    // An update left open by a failed Add is committed here, as in
-                    // CompressAddFile.
+                    // An update left open by a failed Add is aborted here, so none of the listed
+                    // files is committed.
                     try
                     {
                         if (zipFile.IsUpdating)
                         {
-                            zipFile.CommitUpdate();
+                            zipFile.AbortUpdate();
                         }
                     }
                     finally
@@ -1741,7 +1736,7 @@ namespace Quavito.Hematology.Utility
                 // A missing archive or no matching entry gives null. No password is applied here.
                 if (File.Exists(zipFilePath))
                 {
-                    using (var stream = new FileStream(zipFilePath, FileMode.Open))
+                    using (var stream = new FileStream(zipFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     using (var s = new ZipInputStream(stream))
                     {
                         ZipEntry theEntry;
@@ -1754,9 +1749,16 @@ namespace Quavito.Hematology.Utility
                             // bare file name.
                             if (theEntry.Name.ToLower() != fileName.ToLower()) continue;
 
-                            var data = new byte[theEntry.Size];
-                            s.Read(data, (int)theEntry.Offset, (int)theEntry.Size);
-                            return data;
+                            using (var ms = new MemoryStream())
+                            {
+                                var buffer = new byte[4096];
+                                int size;
+                                while ((size = s.Read(buffer, 0, buffer.Length)) > 0)
+                                {
+                                    ms.Write(buffer, 0, size);
+                                }
+                                return ms.ToArray();
+                            }
                         }
                     }
                 }

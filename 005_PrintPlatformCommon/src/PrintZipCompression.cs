@@ -858,36 +858,30 @@ namespace PrintPlatform.Common
             }
             catch (IOException e)
             {
-                // On any caught failure, the whole archive file is deleted, including the entries
-                // it held before the append.
+                // On any caught failure, the archive file is kept with the entries it held
+                // before the append.
                 ExceptionLog.WriteToLogFile(e);
-                //存在文件时，进行异常处理，避免文件残留
-                ExceptionHandle(zipfile);
                 return false;
             }
 
             catch (UnauthorizedAccessException e)
             {
                 ExceptionLog.WriteToLogFile(e);
-                ExceptionHandle(zipfile);
                 return false;
             }
             catch (NotSupportedException e)
             {
                 ExceptionLog.WriteToLogFile(e);
-                ExceptionHandle(zipfile);
                 return false;
             }
             catch (ZipException e)
             {
                 ExceptionLog.WriteToLogFile(e);
-                ExceptionHandle(zipfile);
                 return false;
             }
             catch (InvalidOperationException e)
             {
                 ExceptionLog.WriteToLogFile(e);
-                ExceptionHandle(zipfile);
                 return false;
             }
         }
@@ -1166,16 +1160,15 @@ namespace PrintPlatform.Common
             }
             finally
             {
-                // If Add fails, the update is still open and is committed here, so files added
-                // before a failing path are still written to the archive, even though the method
-                // returns false.
+                // If Add fails, the update is still open and is aborted here, so none of the
+                // listed files is written to the archive.
                 if (null != zipfilter)
                 {
                     try
                     {
                         if (zipfilter.IsUpdating)
                         {
-                            zipfilter.CommitUpdate();
+                            zipfilter.AbortUpdate();
                         }
                     }
                     finally

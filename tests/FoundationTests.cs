@@ -7,6 +7,7 @@ using System.IO;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Logger;
+using Quavito.Hematology.Utility;
 using Xunit;
 
 namespace Quavito.Hematology.Tests
@@ -115,6 +116,36 @@ namespace Quavito.Hematology.Tests
             Assert.Contains("\"order 43 sent\"", text);
             GenericLogger<LisLogger>.Enable(false);
             GenericLogger<LisLogger>.Enable(true);
+        }
+
+        [Fact]
+        public void ComputeConstElement_KeepsASmallConstantThroughTwoSaves()
+        {
+            var saved = new ComputeConstElement(0.00000015);
+            var reloaded = new ComputeConstElement { StoreValue = saved.StoreValue };
+            var again = new ComputeConstElement { StoreValue = reloaded.StoreValue };
+            Assert.Equal(0.00000015, (double)again.CalcValue);
+        }
+
+        [Fact]
+        public void MultiLanguageMap_CreatesTheGreekAndRomanianCultures()
+        {
+            Assert.Equal("el-GR", MultiLanguageMap.CreateUICulture(MRLanguageType.Greek).Name);
+            Assert.Equal("ro-RO", MultiLanguageMap.CreateUICulture(MRLanguageType.Romania).Name);
+        }
+
+        [Fact]
+        public void ZipCompression_ReadsAnEntryWhileAnotherReaderHasTheArchiveOpen()
+        {
+            string src = Path.Combine(dir, "result.txt"), zip = Path.Combine(dir, "result.zip");
+            File.WriteAllText(src, "WBC 5.2");
+            Assert.True(new ZipCompression().CompressFile(new List<string> { src }, zip));
+
+            using (new FileStream(zip, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                byte[] data = ZipCompression.ReadTopLevelFileContentFromZip(zip, "result.txt");
+                Assert.Equal("WBC 5.2", System.Text.Encoding.UTF8.GetString(data));
+            }
         }
     }
 }

@@ -2406,6 +2406,7 @@ namespace CustomPrintTemplate
             // Objects are cleared before reopening because OpenTemplate only appends. Undo and
             // redo history is dropped first, so it cannot refer to the discarded objects.
             drawArea.CleanDrawObject();
+            drawArea.BsObjList.InitBsObjList();
             // checkOpen is false because this form already has the file open, and the
             // open-template event would report it as open and block the reload.
             OpenTemplate(docName,false);

@@ -269,5 +269,45 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(2, messages.Count);
             Assert.Equal("IDS_NOTE_IMPORT_EXCEPTION", messages[1]);
         }
+
+        [Fact]
+        public void Designer_CloseStopsWhileAChangedTemplateFailsToSave()
+        {
+            string file = Path.Combine(dir, "Unsaved.xml");
+            File.Copy(Path.Combine(ShippedSet, "BloodCell", "English", Report), file);
+            bool cancel = false, changed = false;
+            var messages = new List<string>();
+            RunDesigner(() =>
+            {
+                using (var main = new MainForm())
+                using (AnswerDialogs(new Queue<string>(), messages))
+                {
+                    // The changed template comes first, its folder gone, so saving it (Yes) fails;
+                    // the unchanged one after it is asked nothing.
+                    var mf = new MakeTemplateForm { MdiParent = main };
+                    Assert.True(mf.OpenTemplate(file));
+                    mf.Show();
+                    DrawLine(mf, 600);
+                    mf.DocName = Path.Combine(dir, "gone", "Unsaved.xml");
+                    new MakeTemplateForm { MdiParent = main }.Show();
+                    var closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                    typeof(MainForm).GetMethod("MainForm_FormClosing", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { main, closing });
+                    cancel = closing.Cancel;
+                    changed = mf.IsChanged;
+                }
+            });
+            Assert.Single(messages);
+            Assert.True(cancel);
+            Assert.True(changed);
+        }
+
+        [Fact]
+        public void TypeNameIsExist_FindsANameBeforeAFileWithoutBusinessObjects()
+        {
+            string user = Path.Combine(dir, "User.xml"), empty = Path.Combine(dir, "Empty.xml");
+            File.WriteAllText(user, "<Objs><BusinessObjs TypeName=\"Head1\" /></Objs>");
+            File.WriteAllText(empty, "<Objs />");
+            Assert.True(MakeTemplateForm.TypeNameIsExist("Head1", new[] { user, empty }));
+        }
     }
 }

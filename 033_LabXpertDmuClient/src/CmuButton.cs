@@ -81,6 +81,7 @@ namespace LabXpertDmuClient
                     DrawHelper.Draw3Combination(g, Resources.DialogButtonInvalid1, Resources.DialogButtonInvalid2,
                         Resources.DialogButtonInvalid3, rect);
                 }
+                g.Dispose();
             }
             BackgroundImage = Bmp;
         }

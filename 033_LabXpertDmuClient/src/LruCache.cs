@@ -129,6 +129,10 @@ namespace LabXpertDmuClient
           System.WeakReference wr = new System.WeakReference(dict[queue.Last.Value], false);
           weakRefs.Add(queue.Last.Value, wr);
         }
+        else
+        {
+          weakRefs[queue.Last.Value] = new System.WeakReference(dict[queue.Last.Value], false);
+        }
 
         dict.Remove(queue.Last.Value);
         queue.RemoveLast();

@@ -4,10 +4,14 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
+using System.Text;
+using Quavito.Hematology.Authorization;
 using Quavito.Hematology.ConfigService;
 using Quavito.Hematology.DataBaseService;
 using Quavito.Hematology.Logger;
 using Quavito.Hematology.Utility;
+using XQDatParser;
 using Xunit;
 
 namespace Quavito.Hematology.Tests
@@ -87,6 +91,55 @@ namespace Quavito.Hematology.Tests
             Assert.True(ConfigKeeper.GetConfigData(path, read));
             Assert.Equal("German", read.Language);
             Assert.Equal(7, read.Count);
+        }
+
+        private sealed class DemoLimit : LimitBase
+        {
+            protected override void OnLimitInit() { AddFunc(1, Domain.Dmu, false, Owner.NormalAbove, null); }
+
+            protected override void OnInnerUserInit() { AddUser("service", "pw", UserRole.Admin); }
+        }
+
+        [Fact]
+        public void Authorization_ReadsRightsWithoutStrIdAndInitializesAgain()
+        {
+            var limit = new DemoLimit();
+            Assert.True(limit.Initialize());
+            Assert.True(limit.Initialize());
+            Assert.True(limit.ContainsUser("Service"));
+            Assert.Equal(1, limit.FindRights(UserRole.Normal)[1].FuncCode);
+        }
+
+        [Fact]
+        public void LruCache_ReturnsTheNewerValueOfAKeyEvictedTwice()
+        {
+            var cache = new LruCache(2, 2);
+            object older = "older", newer = "newer";
+            cache.AddObject("a", older);
+            cache.AddObject("b", 1);
+            cache.AddObject("c", 2);
+            cache.AddObject("a", newer);
+            cache.AddObject("d", 3);
+            cache.AddObject("e", 4);
+            Assert.Same(newer, cache.GetObject("a", key => null));
+            GC.KeepAlive(older);
+        }
+
+        [Fact]
+        public void DatParser_ReadsTheLastYearBlockAndExportTimeOfAnOldYearReport()
+        {
+            string months = string.Join("\t", new[] { "2014" }.Concat(Enumerable.Range(1, 12).Select(m => m.ToString())).Concat(new[] { "Total" }));
+            string counts = string.Join("\t", Enumerable.Repeat("5", 13));
+            string text = string.Join("\r", "Year report RDVer:10", "Model: BC-30", "Serial: S1", "Install date: 2014-01-02",
+                "Export time: 2014-09-20 10:58:29", months, "Effective\t" + counts, "Stop\t" + counts, "Average\t" + counts);
+            byte[] body = Encoding.Unicode.GetBytes(text);
+            byte[] plain = body.Concat(new byte[] { 0 }).Concat(Encoding.ASCII.GetBytes(body.Sum(b => (sbyte)b).ToString())).ToArray();
+            byte[] file = new byte[2].Concat(plain.Select(b => (byte)(~b ^ 0x52))).ToArray();
+
+            SampleStatisticsInfo info;
+            Assert.True(StatisticParseService.ParseStatistic(file, out info));
+            Assert.Single(info.YearStat);
+            Assert.Equal(new DateTime(2014, 9, 20, 10, 58, 29), info.ExportDate);
         }
 
         [Fact]

@@ -48,10 +48,16 @@ namespace Quavito.Hematology.Tests
             public readonly List<int> Fetched = new List<int>();
             public int Prepared;
             public bool FailNext;
+            public bool FailPrepare;
 
             public PagedSearch(int records) { this.records = records; }
 
-            public override int SearchPrepare(DBQueryCondition condition) { Prepared++; return records; }
+            public override int SearchPrepare(DBQueryCondition condition)
+            {
+                if (FailPrepare) { FailPrepare = false; throw new InvalidOperationException("the service failed"); }
+                Prepared++;
+                return records;
+            }
 
             public override List<string> SearchData(DBQueryCondition condition, SampleOrderField order)
             {
@@ -87,6 +93,20 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(2, search.Prepared);
             Assert.Equal(new[] { 1, 2, 3, 1 }, search.Fetched);
             Assert.Equal(new[] { "p1" }, search.GetData());
+        }
+
+        [Fact]
+        public void SearchBase_ACountThatFailed_IsAskedAgainOnTheNextCall_AndItsPagesAreFetched()
+        {
+            var search = new PagedSearch(450) { FailPrepare = true };
+            var condition = new DBQueryCondition();
+
+            search.Retrive(condition, SampleOrderField.SampleId);
+            search.Retrive(condition, SampleOrderField.SampleId);
+
+            Assert.Equal(1, search.Prepared);
+            Assert.Equal(3, search.TotalPageNum);
+            Assert.Equal(new[] { 1 }, search.Fetched);
         }
 
         private static SampleCollectionModel Page(params string[] ids)
@@ -276,6 +296,31 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void SingleQcChart_GivesTheCvAsAPercentOfTheMean()
+        {
+            ServeDictionary();
+            // The chart names its parameter through the server's names and reference groups: none here.
+            foreach (var served in new Dictionary<string, object> { { "allRefGroupIds", new string[0] }, { "paramIdsMap", new Dictionary<string, string>() } })
+            {
+                FieldInfo field = typeof(DictionaryServiceOP).GetField(served.Key, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (field.GetValue(ClientServiceOP.Instance.DictionaryService) == null) field.SetValue(ClientServiceOP.Instance.DictionaryService, served.Value);
+            }
+            var point = new QCPointInfo
+            {
+                ParamResults = new List<QCPointParamFinalResult> { new QCPointParamFinalResult("WBC", 5.0, "10^9/L") },
+                ParamControlStatus = new Dictionary<string, QCPointControlStatus> { { "WBC", default(QCPointControlStatus) } },
+            };
+            var channel = new QCChannelInfo { TestPoints = new List<QCPointInfo> { point } };
+            var panel = (QCSinglePanel)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(QCSinglePanel));
+            var chart = (Quavito.Hematology.CustomControls.SqcResult)typeof(QCSinglePanel)
+                .GetMethod("GetSqcResult", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(panel, new object[] { channel, "WBC", new QCParamVariableRange("WBC", 5.0, 0.2, "10^9/L") });
+
+            // SD 0.2 over mean 5 is 4 %.
+            Assert.Equal(4.0, chart.CV, 6);
+        }
+
+        [Fact]
         public void PatientAge_AFewDaysOld_IsGivenInDays()
         {
             double? age;
@@ -285,6 +330,22 @@ namespace Quavito.Hematology.Tests
 
             Assert.Equal(5, age);
             Assert.Equal(Quavito.Hematology.LabXpertServices.AgeType.Day, unit);
+        }
+
+        [Fact]
+        public void ShortcutBox_TheStartOfAListedNameTypedIsTakenAsThatName()
+        {
+            using (var box = new System.Windows.Forms.ComboBox())
+            {
+                box.AutoCompleteCustomSource.Add("Male");
+                box.AutoCompleteCustomSource.Add("Female");
+                bool found;
+
+                Assert.Equal("Male", UIHelper.GetComboBoxControlMatchedText(box, "ma", out found));
+                Assert.True(found);
+                Assert.Equal("Other", UIHelper.GetComboBoxControlMatchedText(box, "Other", out found));
+                Assert.False(found);
+            }
         }
     }
 }

@@ -161,9 +161,9 @@ namespace LabXpertDmuClient
             {
                 routeModel.ViewModelChanged -= OnRouteModelChanged;
             }
+            routeModel = model;
             if (model != null)
             {
-                routeModel = model;
                 routeModel.ViewModelChanged += OnRouteModelChanged;
             }
             else
@@ -837,6 +837,7 @@ namespace LabXpertDmuClient
             // Writes only when the text differs from the stored verifier. Leaving the box
             // unchanged neither opens an edit nor restamps the verify time.
             if (this.sampleModel.ViewModel != null && this.sampleModel.ViewModel.CurrentTest != null
+                && this.sampleModel.ViewModel.CurrentTest.MicroCheckVerifyInfo != null
                 && this.sampleModel.ViewModel.CurrentTest.MicroCheckVerifyInfo.MicroCheckVerifier != this.txtVerifier.Text)
             {
                 if (!this.sampleModel.IsEditing && !this.sampleModel.BeginEdit(this.Reports))
@@ -856,7 +857,8 @@ namespace LabXpertDmuClient
         /// </summary>
         private void chkMicroResultConclusion_CheckedChanged(object sender, EventArgs e)
         {
-            if (this.sampleModel == null || this.sampleModel.ViewModel == null || this.sampleModel.ViewModel.CurrentTest == null)
+            if (this.sampleModel == null || this.sampleModel.ViewModel == null || this.sampleModel.ViewModel.CurrentTest == null
+                || this.sampleModel.ViewModel.CurrentTest.MicroCheckVerifyInfo == null)
                 return;
             // The conclusion is written into the model before the edit check. While an edit is
             // open it travels with that edit instead of being submitted on its own.
@@ -1085,7 +1087,7 @@ namespace LabXpertDmuClient
             this.flagTableLayout.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 8F));
             this.flagTableLayout.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 180F));
             this.flagTableLayout.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 8F));
-            this.flagTableLayout.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 0F));
+            this.flagTableLayout.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 286F));
             this.flagTableLayout.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
             this.flagTableLayout.Size = new System.Drawing.Size(480, 805);
             this.flagTableLayout.TabIndex = 6;
@@ -1421,7 +1423,7 @@ namespace LabXpertDmuClient
             this.wbcTableLayout.ColumnCount = 2;
             this.wbcTableLayout.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.wbcTableLayout.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
-            this.wbcTableLayout.Controls.Add(this.morphologyResultPanel, 0, 0);
+            this.wbcTableLayout.Controls.Add(this.morphologyResultPanel, 1, 0);
             this.wbcTableLayout.Controls.Add(this.microWbcPanel, 0, 0);
             this.wbcTableLayout.Dock = System.Windows.Forms.DockStyle.Fill;
             this.wbcTableLayout.Location = new System.Drawing.Point(0, 484);

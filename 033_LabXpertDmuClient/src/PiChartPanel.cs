@@ -91,7 +91,7 @@ namespace LabXpertDmuClient
             {
                 // A missing model or parameter list leaves the view with no charts rather than
                 // stale ones.
-                ClearCharts();
+                CommonHelper.RemoveAndDisposeChildren(chartContainer);
                 return;
             }
 
@@ -118,7 +118,7 @@ namespace LabXpertDmuClient
 
             try
             {
-                ClearCharts();
+                CommonHelper.RemoveAndDisposeChildren(chartContainer);
                 chartContainer.SuspendLayout();
                 foreach (var item in statsDict)
                 {
@@ -136,17 +136,6 @@ namespace LabXpertDmuClient
                 // suspended.
                 chartContainer.ResumeLayout();
             }
-        }
-
-        /// <summary>
-        /// Removes the charts and disposes them, so their window handles are released.
-        /// </summary>
-        private void ClearCharts()
-        {
-            var oldCharts = chartContainer.Controls.OfType<IDisposable>().ToArray();
-            chartContainer.Controls.Clear();
-            foreach (var oldChart in oldCharts)
-                oldChart.Dispose();
         }
 
         /// <summary>

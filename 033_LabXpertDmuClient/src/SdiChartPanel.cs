@@ -34,7 +34,7 @@ namespace LabXpertDmuClient
             // trigger queries. They are reattached only after both lists are rebuilt.
             this.mcbGroups.SelectedIndexChanged -= this.OnGroupsSelectedIndexChanged;
             this.mcbLotNo.SelectedIndexChanged -= this.OnLotNoSelectedIndexChanged;
-            this.ClearCharts();
+            CommonHelper.RemoveAndDisposeChildren(this.chartContainer);
             this.RefreshLotNo();
             // The lot list is rebuilt before the groups, so the query issued by
             // RefreshGroups(true) reads the new lot selection. It runs even when no group exists,
@@ -88,7 +88,7 @@ namespace LabXpertDmuClient
             // an earlier query.
             if (groupSdiStatModelDto == null || groupSdiStatModelDto.Params == null)
             {
-                this.ClearCharts();
+                CommonHelper.RemoveAndDisposeChildren(this.chartContainer);
                 return;
             }
 
@@ -123,8 +123,7 @@ namespace LabXpertDmuClient
 
             try
             {
-                this.ClearCharts();
-
+                CommonHelper.RemoveAndDisposeChildren(this.chartContainer);
                 // Layout stays suspended while charts are added, and the finally block resumes it
                 // even if rendering throws.
                 this.chartContainer.SuspendLayout();
@@ -142,19 +141,6 @@ namespace LabXpertDmuClient
             finally
             {
                 this.chartContainer.ResumeLayout();
-            }
-        }
-
-        /// <summary>
-        /// Removed charts are disposed, so their handles do not pile up with every refresh.
-        /// </summary>
-        private void ClearCharts()
-        {
-            var oldCharts = this.chartContainer.Controls.Cast<Control>().ToArray();
-            this.chartContainer.Controls.Clear();
-            foreach (var oldChart in oldCharts)
-            {
-                oldChart.Dispose();
             }
         }
 

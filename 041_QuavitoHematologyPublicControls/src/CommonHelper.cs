@@ -253,6 +253,16 @@ namespace Quavito.Hematology.PublicControls
         {
             // Runs even when the container is null or has no children.
             MRMsgTipsHelp.Instance.ClearShowTips();
+            RemoveAndDisposeChildren(container);
+        }
+
+        /// <summary>
+        /// Removes the container's children and disposes them, leaving the message tips as they
+        /// are. A null container or one without children is left alone.
+        /// </summary>
+        /// <param name="container">容器（父控件）</param>
+        public static void RemoveAndDisposeChildren(Control container)
+        {
             if (container == null || container.Controls == null || container.Controls.Count <= 0)
             {
                 return;

@@ -123,16 +123,8 @@ namespace LabXpertDmuClient
       // one is removed and the new entry brings the count back to 50.
       for (int i = dict.Count; i >= maxCount; i--)
       {
-        //add to weak ref first.
-        if (!weakRefs.ContainsKey(queue.Last.Value))
-        {
-          System.WeakReference wr = new System.WeakReference(dict[queue.Last.Value], false);
-          weakRefs.Add(queue.Last.Value, wr);
-        }
-        else
-        {
-          weakRefs[queue.Last.Value] = new System.WeakReference(dict[queue.Last.Value], false);
-        }
+        //add to weak ref first; a key evicted before gets its weak reference replaced.
+        weakRefs[queue.Last.Value] = new System.WeakReference(dict[queue.Last.Value], false);
 
         dict.Remove(queue.Last.Value);
         queue.RemoveLast();

@@ -122,15 +122,8 @@ namespace Quavito.Hematology.DataBaseService
         {
             for (int i = dict.Count; i >= this.maxCount; i--)
             {
-                if (!weakRefs.ContainsKey(queue.Last.Value))
-                {
-                    WeakReference weakRef = new WeakReference(dict[queue.Last.Value], false);
-                    weakRefs.Add(queue.Last.Value, weakRef);
-                }
-                else
-                {
-                    weakRefs[queue.Last.Value] = new WeakReference(dict[queue.Last.Value], false);
-                }
+                // A key evicted before gets its weak reference replaced by one to the newer value.
+                weakRefs[queue.Last.Value] = new WeakReference(dict[queue.Last.Value], false);
 
                 dict.Remove(queue.Last.Value);
                 queue.RemoveLast();

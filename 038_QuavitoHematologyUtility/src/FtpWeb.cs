@@ -164,9 +164,8 @@ namespace Quavito.Hematology.Utility
                     contentLength = fs.Read(buff, 0, bufferLength);
                 }
 
-                // Close the file stream and the Request Stream.
+                // Close the Request Stream; the file stream is closed in finally.
                 strm.Close();
-                fs.Close();
                 return true;
             }
             catch (ArgumentException ex)
@@ -549,10 +548,10 @@ namespace Quavito.Hematology.Utility
                     }
 
                     string temp = item.Trim();
+                    string kind = temp.Substring(0, 1).ToUpper(CultureInfo.InvariantCulture);
 
                     //the dir is not followed by the flags:D
-                    if (temp.Substring(0, 1).ToUpper(CultureInfo.InvariantCulture) != "D"
-                        && temp.Substring(0, 1).ToUpper(CultureInfo.InvariantCulture) != "L"
+                    if (kind != "D" && kind != "L"
                         && !temp.StartsWith("total", StringComparison.OrdinalIgnoreCase))
                     {
                         // Any line whose first character is not 'd', 'l' or their capitals, and

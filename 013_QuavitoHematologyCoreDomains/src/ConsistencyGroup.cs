@@ -420,8 +420,8 @@ namespace Quavito.Hematology.CoreDomains {
                 else{
                     // Each test is stored as a clone. A test whose TestIdentifier is already
                     // present replaces that entry instead of being added a second time.
+                    var tests = groupRelatedSamples[index].RelatedTestSummarys;
                     foreach (var newTest in newTests){
-                        var tests = groupRelatedSamples[index].RelatedTestSummarys;
                         int testIndex = tests.FindIndex(p => p.TestIdentifier == newTest.TestIdentifier);
                         if (testIndex >= 0){
                             tests[testIndex] = (ConsistencyTestSummary)newTest.Clone();

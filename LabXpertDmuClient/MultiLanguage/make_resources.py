@@ -17,11 +17,11 @@ import tempfile
 ROOT = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '..')
 LIBRARY = 'Library/Library.csproj'
 SETS = {
-    '033_LabXpertDmuClient/MultiLanguage/LabXpert.resources':
-        [LIBRARY, '033_LabXpertDmuClient/LabXpertDmuClient.csproj',
-         '018_LabXpertManage/LabXpertManage.csproj', '030_Upgrade/Upgrade.csproj'],
-    '043_QuavitoHematologyHostClient/MultiLanguage/HostClient.resources':
-        [LIBRARY, '043_QuavitoHematologyHostClient/HostClient.csproj'],
+    'LabXpertDmuClient/MultiLanguage/LabXpert.resources':
+        [LIBRARY, 'LabXpertDmuClient/LabXpertDmuClient.csproj',
+         'LabXpertManage/LabXpertManage.csproj', 'Upgrade/Upgrade.csproj'],
+    'Quavito.Hematology.HostClient/MultiLanguage/HostClient.resources':
+        [LIBRARY, 'Quavito.Hematology.HostClient/HostClient.csproj'],
 }
 
 

@@ -161,7 +161,7 @@ add(['Ask', 'AskInfo'], (32, 32), CLEAR)
 # Icons: GroupDataGridView's no-move cursor.
 ICONS = {'NoMove': ((32, 32), CLEAR)}
 
-# HostClient (043): the caption buttons of its main window and dialogs (27x30 on the caption).
+# HostClient: the caption buttons of its main window and dialogs (27x30 on the caption).
 HOST_CAPTION = {'Available': (57, 94, 133, 255), 'Float': (90, 130, 170, 255), 'Focus': (90, 130, 170, 255),
                 'Press': (25, 45, 66, 255), 'Invalid': (118, 118, 118, 255)}
 HOST_IMAGES = {}
@@ -172,7 +172,7 @@ HOST_IMAGES['Setting'] = ((27, 30), HOST_CAPTION['Available'])
 HOST_IMAGES['Setting_Select'] = ((27, 30), HOST_CAPTION['Float'])
 HOST_IMAGES['SettingPress'] = ((27, 30), HOST_CAPTION['Press'])
 
-# LabXpertManage (018): the tray icon, one colour per service state.
+# LabXpertManage: the tray icon, one colour per service state.
 MANAGE_ICONS = {'stop': ((16, 16), (200, 0, 0, 255)), 'run': ((16, 16), (0, 160, 0, 255)),
                 'starting_1': ((16, 16), (230, 190, 0, 255)), 'starting_2': ((16, 16), (255, 230, 128, 255))}
 
@@ -206,7 +206,7 @@ def value(data):
 
 def write(path, images, icons, strings=()):
     out = ['<?xml version="1.0" encoding="utf-8"?>',
-           '<!-- Written by make_resources.py (041_QuavitoHematologyPublicControls/src/Properties): flat',
+           '<!-- Written by make_resources.py (Quavito.Hematology.PublicControls/src/Properties): flat',
            '     placeholder images in their plainest working form. -->',
            '<root>']
     for name, val in (('resmimetype', 'text/microsoft-resx'), ('version', '2.0'),
@@ -231,8 +231,8 @@ def main():
     sizes = '&#xD;\n'.join('%s = %d' % kv for kv in SIZE_TABLE)
     colours = '&#xD;\n'.join('%s = %s' % (k, ', '.join(str(c) for c in v)) for k, v in COLOR_TABLE)
     write(os.path.join(here, 'Resources.resx'), IMAGES, ICONS, [('SizeTable', sizes), ('ColorTable', colours)])
-    write(os.path.join(root, '043_QuavitoHematologyHostClient', 'src', 'Properties', 'Resources.resx'), HOST_IMAGES, {})
-    write(os.path.join(root, '018_LabXpertManage', 'src', 'Properties', 'Resources.resx'), {}, MANAGE_ICONS)
+    write(os.path.join(root, 'Quavito.Hematology.HostClient', 'src', 'Properties', 'Resources.resx'), HOST_IMAGES, {})
+    write(os.path.join(root, 'LabXpertManage', 'src', 'Properties', 'Resources.resx'), {}, MANAGE_ICONS)
 
 
 if __name__ == '__main__':

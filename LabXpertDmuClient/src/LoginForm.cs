@@ -59,7 +59,7 @@ namespace LabXpertDmuClient
             string name = string.Empty;
             string ipaddr = string.Empty;
             LoginValidateResult ok = LoginValidateResult.InvalidOperation;
-            bool flag = false;
+            bool isWorkerCompleted = false;
             try
             {
                 if (this.autoLogin)
@@ -88,8 +88,8 @@ namespace LabXpertDmuClient
                 // 0x3e8 is 1000. The buttons are disabled and the progress labels shown only when
                 // this reports the worker unfinished. OnLoginWorkerCompleted re-enables them in
                 // every branch.
-                flag = worker.DetectWorkingCompleted(0x3e8);
-                if (!flag)
+                isWorkerCompleted = worker.DetectWorkingCompleted(0x3e8);
+                if (!isWorkerCompleted)
                 {
                     this.btnDetect.Enabled = false;
                     this.btnMore.Enabled = false;
@@ -104,7 +104,7 @@ namespace LabXpertDmuClient
             {
                 // This runs on the early validation return too. It logs name and address but not
                 // the password.
-                GenericLogger<TraceLogger>.RecordInfo("LoginForm.BtnLogin_Click:finished, sender is {0}, e is {1}, name is {2}, ipaddr is {3}, result is {4}, isWorkerCompleted is {5}.", new object[] { sender, e, name, ipaddr, ok, flag });
+                GenericLogger<TraceLogger>.RecordInfo("LoginForm.BtnLogin_Click:finished, sender is {0}, e is {1}, name is {2}, ipaddr is {3}, result is {4}, isWorkerCompleted is {5}.", new object[] { sender, e, name, ipaddr, ok, isWorkerCompleted });
             }
         }
 
@@ -146,11 +146,11 @@ namespace LabXpertDmuClient
                 SelectQuery query = new SelectQuery("select * from Win32_ComputerSystemProduct");
                 using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(query))
                 {
-                    foreach (ManagementBaseObject obj2 in searcher.Get())
+                    foreach (ManagementBaseObject product in searcher.Get())
                     {
-                        using (obj2)
+                        using (product)
                         {
-                            str = obj2["UUID"].ToString();
+                            str = product["UUID"].ToString();
                         }
                     }
                 }
@@ -432,8 +432,7 @@ namespace LabXpertDmuClient
                 this.cboxUserName.Focus();
                 return LoginValidateResult.UserNameEmpty;
             }
-            bool flag = string.IsNullOrEmpty(password);
-            if (flag)
+            if (string.IsNullOrEmpty(password))
             {
                 this.UpdateCtrlsStates(false);
                 MRMsgTipsHelp.Instance.ShowTips(this.txtPassword, "IDS_USER_PASSWORD_EMPTY");

@@ -129,7 +129,7 @@ namespace LabXpertDmuClient
                 }
                 // If the port equals the one already stored for the CellaVision unit, it being
                 // occupied is expected, so the occupied-port error is suppressed.
-                bool flag = true;
+                bool portChanged = true;
                 var analyzers = ClientServiceOP.Instance.AnalyzerManagerService.GetAnalyzers();
                 List<AnalyzerInfo> analyzersOld = analyzers == null ? new List<AnalyzerInfo>() : analyzers.ToList();
                 var analyzerOld = analyzersOld.FirstOrDefault(p => p.Channel == Quavito.Hematology.CommonTypes.AnalyzerChannelType.CellaVisionChannel);
@@ -138,13 +138,13 @@ namespace LabXpertDmuClient
                     var ivd = analyzerOld.IVDs[0];
                     if (ivd.Port == port)
                     {
-                        flag = false;
+                        portChanged = false;
                     }
                 }
                 bool isPortUsed = occupiedPorts.Contains(port);
                 if (isPortUsed)
                 {
-                    if (flag)
+                    if (portChanged)
                     {
                         MRMsgTipsHelp.Instance.ShowTips(this.tbCellaVisionPort, ResManager.GetStrOrId("IDS_PORT_EXISTED"));
                         return false;

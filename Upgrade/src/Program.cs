@@ -1017,22 +1017,22 @@ namespace Upgrade
                 xmlNodePrintParamConfig.AppendChild(newPrintParamConfig);
 
                 //创建BC-60R元素节点
-                XmlElement newNode1 = xmlDocSrc.CreateElement("PrintParamNode");
-                newPrintParamConfig.AppendChild(newNode1);
+                XmlElement bc60Node = xmlDocSrc.CreateElement("PrintParamNode");
+                newPrintParamConfig.AppendChild(bc60Node);
 
                 //创建BC-60R的类型子节点
-                XmlElement newNode22 = xmlDocSrc.CreateElement("InstrumentType");
-                newNode22.InnerText = "BC60R_VET";
-                newNode1.AppendChild(newNode22);
+                XmlElement bc60TypeNode = xmlDocSrc.CreateElement("InstrumentType");
+                bc60TypeNode.InnerText = "BC60R_VET";
+                bc60Node.AppendChild(bc60TypeNode);
 
                 //创建BC-75R元素节点
-                XmlElement newNode2 = xmlDocSrc.CreateElement("PrintParamNode");
-                newPrintParamConfig.AppendChild(newNode2);
+                XmlElement bc75Node = xmlDocSrc.CreateElement("PrintParamNode");
+                newPrintParamConfig.AppendChild(bc75Node);
 
                 //创建BC-75R的类型子节点
-                XmlElement newNode3 = xmlDocSrc.CreateElement("InstrumentType");
-                newNode3.InnerText = "BC75R_VET";
-                newNode2.AppendChild(newNode3);
+                XmlElement bc75TypeNode = xmlDocSrc.CreateElement("InstrumentType");
+                bc75TypeNode.InnerText = "BC75R_VET";
+                bc75Node.AppendChild(bc75TypeNode);
                 
 
                 // Every original child is copied twice: first to BC-75R, then to BC-60R. The NRBC
@@ -1043,7 +1043,7 @@ namespace Upgrade
                 for (int i = 0; i < xmlNodePrintParamConfigClone.ChildNodes.Count; i++)
                 {
                     //克隆到新增的结点
-                    newNode2.AppendChild(xmlNodePrintParamConfigClone.ChildNodes[i].CloneNode(true));
+                    bc75Node.AppendChild(xmlNodePrintParamConfigClone.ChildNodes[i].CloneNode(true));
 
                     //当前版本BC-60R/L添加后处理，去掉nrbcCount/nrbcPercent项
                     if (0 == i)
@@ -1067,7 +1067,7 @@ namespace Upgrade
                         }
                     }
 
-                    newNode1.AppendChild(xmlNodePrintParamConfigClone.ChildNodes[i].CloneNode(true));
+                    bc60Node.AppendChild(xmlNodePrintParamConfigClone.ChildNodes[i].CloneNode(true));
 
                 }
 
@@ -1151,21 +1151,21 @@ namespace Upgrade
                 for (int i = 0; i < 2; i++)
                 {
                     //创建模板元素节点
-                    XmlElement newNode11 = xmlDocSrc.CreateElement("BloodCellPrintTemplateNode");
-                    templateNode.AppendChild(newNode11);
+                    XmlElement templateItemNode = xmlDocSrc.CreateElement("BloodCellPrintTemplateNode");
+                    templateNode.AppendChild(templateItemNode);
 
                     //创建类型子节点
-                    XmlElement newNode21 = xmlDocSrc.CreateElement("InstrumentType");
-                    newNode21.InnerText = instrumentTypes[i];
-                    newNode11.AppendChild(newNode21);
+                    XmlElement typeNode = xmlDocSrc.CreateElement("InstrumentType");
+                    typeNode.InnerText = instrumentTypes[i];
+                    templateItemNode.AppendChild(typeNode);
 
                     // The first three children of the clone are copied by position. Each gets
                     // AnalyzerDisplay set to names[i]; instrumentTypes and names pair up by index.
                     for (int j = 0; j < 3; j++)
                     {
-                        XmlNode newNode12 = clone.ChildNodes[j].CloneNode(true);
-                        newNode12["AnalyzerDisplay"].InnerText = names[i];
-                        newNode11.AppendChild(newNode12);
+                        XmlNode partNode = clone.ChildNodes[j].CloneNode(true);
+                        partNode["AnalyzerDisplay"].InnerText = names[i];
+                        templateItemNode.AppendChild(partNode);
                     }
                 }
             }

@@ -415,8 +415,8 @@ namespace LabXpertDmuClient
                     if (r.Tag is IVDInfo && r != groupRow)
                     {
                         IVDInfo ivd = (IVDInfo)r.Tag;
-                        AnalyzerViewModel m2 = this.SearchAnalyzerByIVD(ivd);
-                        if (m2 == model && ivd.IP == ip)
+                        AnalyzerViewModel otherModel = this.SearchAnalyzerByIVD(ivd);
+                        if (otherModel == model && ivd.IP == ip)
                         {
                             rows.Add(r);
                         }

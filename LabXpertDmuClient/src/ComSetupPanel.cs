@@ -1735,9 +1735,9 @@ namespace LabXpertDmuClient
 
             this.chkAutoComQC.Checked = ClientServiceOP.Instance.ServerConfigService.QueryIsAutoCommQC();
 
-            TransmitInfo info2 = ServerConfigDataManager.Instance.ServerConfigViewModel.QueryDirectTransmitState();
+            TransmitInfo transmitInfo = ServerConfigDataManager.Instance.ServerConfigViewModel.QueryDirectTransmitState();
             // The result port is shown only while receiving results from the LIS is stored as on.
-            if (info2.ReceivingSampleResultFromLIS)
+            if (transmitInfo.ReceivingSampleResultFromLIS)
             {
                 this.lblResultPort.Visible = true;
                 this.txtResultPort.Visible = true;
@@ -1747,7 +1747,7 @@ namespace LabXpertDmuClient
                 this.lblResultPort.Visible = false;
                 this.txtResultPort.Visible = false;
             }
-            LoadCmbCommOccasionItems((Quavito.Hematology.LabXpertServices.AutoCommOccasion)info2.AutoCommOccasion);
+            LoadCmbCommOccasionItems((Quavito.Hematology.LabXpertServices.AutoCommOccasion)transmitInfo.AutoCommOccasion);
             LoadCmbAutoCommTypeItems();
             this.cmbAutoCommType.SelectedIndex = isAutoComm == AutoCommType.AutoCommAfterAudit ? 1 : 0;
 

@@ -637,9 +637,9 @@ namespace LabXpertDmuClient
                 {
                     if (curGroup.TargetType == Quavito.Hematology.CommonTypes.TargetValueType.IvdsMeanValue)
                     {
-                        int idx0 = this.dgvList.Rows.Add();
-                        this.dgvList.Rows[idx0].Tag = new ParamRowTag(paramRange.ParamName, string.Empty,string.Empty,true, true);
-                        this.dgvList.Rows[idx0].DefaultCellStyle.Font = TargetIvdCellFont;
+                        int meanRowIndex = this.dgvList.Rows.Add();
+                        this.dgvList.Rows[meanRowIndex].Tag = new ParamRowTag(paramRange.ParamName, string.Empty,string.Empty,true, true);
+                        this.dgvList.Rows[meanRowIndex].DefaultCellStyle.Font = TargetIvdCellFont;
                     } 
                     foreach (ConsistencyGroupInstrumentInfo instrumentInfo in instrumentInfos)
                     {
@@ -1050,22 +1050,22 @@ namespace LabXpertDmuClient
 
         private static void FillFixedColumns(DataGridView dgv)
         {
-            DataGridViewTextBoxColumn col0 = new DataGridViewTextBoxColumn();
-            DataGridViewTextBoxColumn col1 = new DataGridViewTextBoxColumn();
+            DataGridViewTextBoxColumn paramColumn = new DataGridViewTextBoxColumn();
+            DataGridViewTextBoxColumn instrumentColumn = new DataGridViewTextBoxColumn();
             // Both fixed columns are frozen so they stay in view while the sample columns scroll.
-            col0.Frozen = true;
-            col0.HeaderText = "#参数";
-            col0.Name = "colParam";
-            col0.ReadOnly = true;
-            col0.SortMode = DataGridViewColumnSortMode.NotSortable;
+            paramColumn.Frozen = true;
+            paramColumn.HeaderText = "#参数";
+            paramColumn.Name = "colParam";
+            paramColumn.ReadOnly = true;
+            paramColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
 
-            col1.Frozen = true;
-            col1.HeaderText = "#仪器";
-            col1.Name = "colInstrument";
-            col1.ReadOnly = true;
-            col1.SortMode = DataGridViewColumnSortMode.NotSortable;
-            col1.Width = 160;
-            dgv.Columns.AddRange(new DataGridViewColumn[] { col0, col1 });
+            instrumentColumn.Frozen = true;
+            instrumentColumn.HeaderText = "#仪器";
+            instrumentColumn.Name = "colInstrument";
+            instrumentColumn.ReadOnly = true;
+            instrumentColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            instrumentColumn.Width = 160;
+            dgv.Columns.AddRange(new DataGridViewColumn[] { paramColumn, instrumentColumn });
         }
 
         /// <summary>

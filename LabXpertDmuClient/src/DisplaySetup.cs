@@ -595,14 +595,14 @@ namespace LabXpertDmuClient
 		{
 			int currentSelectIndex = ctrlSampleDisplayColumnsSelection.GetCurrentSelectionIndex();
 			var currentItem = ctrl.GetSelection(currentSelectIndex);
-			var item0 = currentItem as SampleDisplayColumnSelectionItem;
+			var currentColumnItem = currentItem as SampleDisplayColumnSelectionItem;
 			var nextItem = ctrl.GetSelection(currentSelectIndex + offset);
-			var item1 = nextItem as SampleDisplayColumnSelectionItem;
+			var nextColumnItem = nextItem as SampleDisplayColumnSelectionItem;
 			// A move happens only when both the current item and its neighbour are non-fixed
 			// columns, so nothing moves past SampleID or MemberIden.
-			bool isFixed = null != item0 && !item0.IsFixed && null != item1 && !item1.IsFixed;
+			bool canMove = null != currentColumnItem && !currentColumnItem.IsFixed && null != nextColumnItem && !nextColumnItem.IsFixed;
 
-			if (isFixed)
+			if (canMove)
 			{
 				ctrl.MoveSelectionOffset(offset);
 			}

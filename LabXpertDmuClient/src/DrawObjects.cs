@@ -68,28 +68,28 @@ namespace LabXpertDmuClient
             // not lost.
             add
             {
-                EventHandler<MouseEventArgs> eventHander = this.mouseClick;
-                EventHandler<MouseEventArgs> eventHander2;
+                EventHandler<MouseEventArgs> handler = this.mouseClick;
+                EventHandler<MouseEventArgs> oldHandler;
                 do
                 {
-                    eventHander2 = eventHander;
-                    EventHandler<MouseEventArgs> value2 = (EventHandler<MouseEventArgs>)Delegate.Combine(eventHander2, value);
-                    eventHander = System.Threading.Interlocked.CompareExchange<EventHandler<MouseEventArgs>>(ref this.mouseClick, value2, eventHander2);
+                    oldHandler = handler;
+                    EventHandler<MouseEventArgs> newHandler = (EventHandler<MouseEventArgs>)Delegate.Combine(oldHandler, value);
+                    handler = System.Threading.Interlocked.CompareExchange<EventHandler<MouseEventArgs>>(ref this.mouseClick, newHandler, oldHandler);
                 }
-                while (eventHander != eventHander2);
+                while (handler != oldHandler);
             }
             // Same compare-and-retry loop for unsubscribing.
             remove
             {
-                EventHandler<MouseEventArgs> eventHander = this.mouseClick;
-                EventHandler<MouseEventArgs> eventHander2;
+                EventHandler<MouseEventArgs> handler = this.mouseClick;
+                EventHandler<MouseEventArgs> oldHandler;
                 do
                 {
-                    eventHander2 = eventHander;
-                    EventHandler<MouseEventArgs> value2 = (EventHandler<MouseEventArgs>)Delegate.Remove(eventHander2, value);
-                    eventHander = System.Threading.Interlocked.CompareExchange<EventHandler<MouseEventArgs>>(ref this.mouseClick, value2, eventHander2);
+                    oldHandler = handler;
+                    EventHandler<MouseEventArgs> newHandler = (EventHandler<MouseEventArgs>)Delegate.Remove(oldHandler, value);
+                    handler = System.Threading.Interlocked.CompareExchange<EventHandler<MouseEventArgs>>(ref this.mouseClick, newHandler, oldHandler);
                 }
-                while (eventHander != eventHander2);
+                while (handler != oldHandler);
             }
         }
 

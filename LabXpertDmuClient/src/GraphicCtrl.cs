@@ -157,22 +157,22 @@ namespace LabXpertDmuClient
                 // rows, the resize is skipped and only a log line is written.
                 if (rowStyles.Count >= 2)
                 {
-                    RowStyle row0 = rowStyles[0];
-                    RowStyle row1 = rowStyles[1];
-                    row0.SizeType = System.Windows.Forms.SizeType.Absolute;
-                    row1.SizeType = System.Windows.Forms.SizeType.Absolute;
+                    RowStyle histogramRow = rowStyles[0];
+                    RowStyle spacerRow = rowStyles[1];
+                    histogramRow.SizeType = System.Windows.Forms.SizeType.Absolute;
+                    spacerRow.SizeType = System.Windows.Forms.SizeType.Absolute;
                     if (histData.Count > 0)
                     {
                         // 134 and 8 match the designer heights of the histogram row and its
                         // spacer. Setting both to 0 when no histogram is present moves the scatter
                         // rows up to the top.
-                        row0.Height = 134;
-                        row1.Height = 8;
+                        histogramRow.Height = 134;
+                        spacerRow.Height = 8;
                     }
                     else
                     {
-                        row0.Height = 0;
-                        row1.Height = 0;
+                        histogramRow.Height = 0;
+                        spacerRow.Height = 0;
                     }
                 }
                 else

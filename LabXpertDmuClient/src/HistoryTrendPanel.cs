@@ -732,20 +732,20 @@ namespace LabXpertDmuClient
             // History columns are named "0".."n-1", oldest first. The current sample takes the
             // next number, and the two delta columns follow. AddSampleParams writes by that
             // numeric column index.
-            int k1 = 0;
+            int colNumber = 0;
             foreach (var history in curInfo)
             {
                 string value = MergeStr(history.AnalyzeDate.ToShortDateString(), history.AnalyzeDate.ToShortTimeString());
 
-                var col = UIHelper.DgvAddTextColumn(dgvParams, k1.ToString(CultureInfo.InvariantCulture), value, ParameterColWidth, true);
+                var col = UIHelper.DgvAddTextColumn(dgvParams, colNumber.ToString(CultureInfo.InvariantCulture), value, ParameterColWidth, true);
                 col.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
                 col.MinimumWidth = 110;
-                k1++;
+                colNumber++;
             }
 
             DateTime modelAnalyzeDate = model == null ? DateTime.MinValue : model.SampleInfo.CreateTime;
             string curValue = MergeStr(modelAnalyzeDate.ToShortDateString(), modelAnalyzeDate.ToShortTimeString());
-            var curCol = UIHelper.DgvAddTextColumn(dgvParams, k1.ToString(CultureInfo.InvariantCulture), curValue, 110, true);
+            var curCol = UIHelper.DgvAddTextColumn(dgvParams, colNumber.ToString(CultureInfo.InvariantCulture), curValue, 110, true);
             curCol.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
             curCol.MinimumWidth = 110;
 

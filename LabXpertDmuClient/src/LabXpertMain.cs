@@ -977,11 +977,11 @@ namespace LabXpertDmuClient
 
         private void OnOptEvtCountChanged(object sender, EventArgs e)
         {
-            int cnt1 = PromptInfoViewModel.Instance.FilterTotalPromptCount;
-            int cnt2 = InvalidSampleViewModel.Instance.Total;
+            int promptCount = PromptInfoViewModel.Instance.FilterTotalPromptCount;
+            int invalidSampleCount = InvalidSampleViewModel.Instance.Total;
 
             // The badge counts prompts plus invalid samples.
-            UpdateInvalidImage(cnt1 + cnt2);
+            UpdateInvalidImage(promptCount + invalidSampleCount);
         }
 
         private void UpdateInvalidImage(int count)

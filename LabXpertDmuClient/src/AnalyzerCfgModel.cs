@@ -111,8 +111,7 @@ namespace LabXpertDmuClient
                     return null;
 
                 // Null when no analyzer matches, for example when the ID is empty.
-                var retVal = allAnalyzers.FirstOrDefault(a => a.Identifier == analyzerID);
-                return retVal;
+                return allAnalyzers.FirstOrDefault(a => a.Identifier == analyzerID);
             }
         }
 

@@ -195,8 +195,7 @@ namespace LabXpertDmuClient
             CellaVisionCommunicationSpecification commUI = GetCellaVisionCommunicationFromUI();
             CellaVisionCommunicationSpecification comm = ClientServiceOP.Instance.AnalyzerManagerService.GetCellaVisionCommunicationConfig();
 
-            bool res = commUI != comm;
-            return res;
+            return commUI != comm;
         }
 
         bool IsCellaVisionOrderSetupChanged()

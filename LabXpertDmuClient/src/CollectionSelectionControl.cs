@@ -523,17 +523,16 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            var rows0 = source.SelectedRows;
-            var row0 = rows0.Count <= 0 ? null : rows0[0];
-            var item = row0 == null ? null : row0.Cells[colItem.Name].Value as ICollectionSelectionControlItem;
+            var sourceRows = source.SelectedRows;
+            var sourceRow = sourceRows.Count <= 0 ? null : sourceRows[0];
+            var item = sourceRow == null ? null : sourceRow.Cells[colItem.Name].Value as ICollectionSelectionControlItem;
             if (item == null)
             {
                 return;
             }
 
-            source.Rows.Remove(row0);
+            source.Rows.Remove(sourceRow);
 
-            var rows1 = dest.SelectedRows;
             dest.Rows.Insert(index, item);
             dest.Rows[index].Selected = true;
             dest.CurrentCell = dest[0, index];
@@ -541,22 +540,21 @@ namespace LabXpertDmuClient
 
         private void InsertSelectRow(DataGridView source, DataGridView dest, DataGridViewColumn colItem)
         {
-            var rows0 = source.SelectedRows;
-            var row0 = rows0.Count <= 0 ? null : rows0[0];
-            var item = row0 == null ? null : row0.Cells[colItem.Name].Value as ICollectionSelectionControlItem;
+            var sourceRows = source.SelectedRows;
+            var sourceRow = sourceRows.Count <= 0 ? null : sourceRows[0];
+            var item = sourceRow == null ? null : sourceRow.Cells[colItem.Name].Value as ICollectionSelectionControlItem;
             if (item == null)
             {
                 return;
             }
 
-            source.Rows.Remove(row0);
+            source.Rows.Remove(sourceRow);
 
-            var rows1 = dest.SelectedRows;
+            var destRows = dest.SelectedRows;
             // With nothing selected in the destination, the item is appended. Otherwise it goes
             // directly below the selected row; a selected row 2 puts it at row 3, which then
             // becomes the selection.
-            var none = rows1.Count <= 0;
-            if (none)
+            if (destRows.Count <= 0)
             {
                 var rowIndex = dest.Rows.Add(item);
                 dest.Rows[rowIndex].Selected = true;

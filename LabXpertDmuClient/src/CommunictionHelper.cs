@@ -64,8 +64,7 @@ namespace LabXpertDmuClient
         {
             int[] portList = ClientServiceOP.Instance.AnalyzerManagerService.GetServerOccupiedTCPPort();
             // A null array from the service becomes an empty list, so callers never get null.
-            List<int> portList1 = (portList == null) ? new List<int>() : portList.ToList();
-            return portList1;
+            return (portList == null) ? new List<int>() : portList.ToList();
         }
     }
 }

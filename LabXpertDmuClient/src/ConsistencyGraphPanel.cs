@@ -492,8 +492,7 @@ namespace LabXpertDmuClient
         {
             if (targetValueType == TargetValueType.IvdsMeanValue)
             {
-                var ret = sample.MeanResults.FirstOrDefault(p => p.ParamName == paramName);
-                return ret;
+                return sample.MeanResults.FirstOrDefault(p => p.ParamName == paramName);
             }
             var targetSerialNo = filterCondition.GroupInfo.IvdInfos.FirstOrDefault(p => p.IsTargetIvd);
             if (targetSerialNo == null) return null;

@@ -157,11 +157,11 @@ namespace LabXpertDmuClient
                 {
                     var lstAlert = new List<AlertDeltaCheckModel>();
 
-                    var tlist = allAlertSelect.GetSelections();
+                    var selectedAlerts = allAlertSelect.GetSelections();
 
                     AlertDeltaCheckModel tDeltaCheckModel = null;
 
-                    foreach (var item in tlist)
+                    foreach (var item in selectedAlerts)
                     {
                         tDeltaCheckModel = this.curList.Find(t => t.Alert == (Quavito.Hematology.CommonTypes.AbnormalAlert)item);
 

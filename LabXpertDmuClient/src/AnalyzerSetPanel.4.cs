@@ -355,16 +355,16 @@ namespace LabXpertDmuClient
                 flowLine.IVDs.Add(ivd);
                 model.IVDs.Clear();
 
-                foreach (GroupDataGridViewRow r1 in this.dgv.Rows)
+                foreach (GroupDataGridViewRow lineRow in this.dgv.Rows)
                 {
-                    if (r1.Tag == flowLine)
+                    if (lineRow.Tag == flowLine)
                     {
                         // The IVD is already added, so Count includes it. For example, a line row
                         // at index 4 whose IVD count is now 2 gets the new row at 6, after the
                         // existing child at 5. The index is read after the single row was removed,
                         // so it is current.
-                        int index2Insert = r1.Index + flowLine.IVDs.Count;
-                        this.InsertRow(index2Insert, ivd, r1.Group);
+                        int index2Insert = lineRow.Index + flowLine.IVDs.Count;
+                        this.InsertRow(index2Insert, ivd, lineRow.Group);
                         break;
                     }
                 }

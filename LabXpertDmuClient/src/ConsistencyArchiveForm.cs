@@ -28,8 +28,8 @@ namespace LabXpertDmuClient
                 }
                 else if (this.radioButtonSelectedData.Checked)
                 {
-                    var news = this.datetimePicker.Value;
-                    var time = news.Date.AddDays(1);
+                    var pickedDate = this.datetimePicker.Value;
+                    var time = pickedDate.Date.AddDays(1);
                     return time;
                 }
                 else

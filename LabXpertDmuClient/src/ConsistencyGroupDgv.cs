@@ -746,23 +746,23 @@ namespace LabXpertDmuClient
                     removeRows.Add(this.Rows[i]);
 
                     //update group edit value
-                    ConsistencyIVDData rowData1 = this.Rows[i].Tag as ConsistencyIVDData;
+                    ConsistencyIVDData ivdData = this.Rows[i].Tag as ConsistencyIVDData;
                     // Invalid instruments are read-only, so only valid ones can hold a changed
                     // value. A Value that is not a selection object is stored as the serial
                     // number, with the shown text as the name.
-                    if (null != rowData1 && rowData1.IsValidIVD)
+                    if (null != ivdData && ivdData.IsValidIVD)
                     {
                         ConsistencyIvdItemSelection selection = this[colComName.Index, i].Value as ConsistencyIvdItemSelection;
                         if (null != selection)
                         {
-                            rowData1.Name = selection.Name;
-                            rowData1.SerialNo = selection.SerialNo;
+                            ivdData.Name = selection.Name;
+                            ivdData.SerialNo = selection.SerialNo;
                         }
                         else if (null != this[colComName.Index, i].Value
                                 && null != this[colComName.Index, i].EditedFormattedValue)
                         {
-                            rowData1.SerialNo = this[colComName.Index, i].Value.ToString();
-                            rowData1.Name = this[colComName.Index, i].EditedFormattedValue.ToString();
+                            ivdData.SerialNo = this[colComName.Index, i].Value.ToString();
+                            ivdData.Name = this[colComName.Index, i].EditedFormattedValue.ToString();
                         }
                     }
                 }

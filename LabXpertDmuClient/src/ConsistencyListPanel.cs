@@ -446,12 +446,12 @@ namespace LabXpertDmuClient
             e.Paint(cellBounds, DataGridViewPaintParts.Background | DataGridViewPaintParts.SelectionBackground);
             DrawCellBorderLine(e.Graphics, cellBounds);
 
-            ConsistencyParamComputeResult obj = e.Value as ConsistencyParamComputeResult;
-            if (obj != null)
+            ConsistencyParamComputeResult computeResult = e.Value as ConsistencyParamComputeResult;
+            if (computeResult != null)
             {
                 // Conversion runs before the format is chosen, since the format depends on
-                // obj.Unit.
-                GetConvertedConsistencyResult(obj);
+                // computeResult.Unit.
+                GetConvertedConsistencyResult(computeResult);
                 using (StringFormat sf = new StringFormat())
                 {
                     using (ObjectAccessScope<GraphicsContainer> container = new ObjectAccessScope<GraphicsContainer>(e.Graphics.BeginContainer(), c => e.Graphics.EndContainer(c)))
@@ -470,27 +470,27 @@ namespace LabXpertDmuClient
                             // value on the left and the deviation on the right.
                             Rectangle rectMainVal = new Rectangle(cellBounds.Left, cellBounds.Top, cellBounds.Width - ConsistencyListPanel.AlarmDisplayWidth, cellBounds.Height);
 
-                            string fmt = ParamResultHelper.GetResultFormat(obj.ParamName, obj.Unit, 0);
+                            string fmt = ParamResultHelper.GetResultFormat(computeResult.ParamName, computeResult.Unit, 0);
                             // Only double results use the parameter's numeric format; any other
                             // type is drawn with ToString.
-                            string mainVal = obj.Result is double ? ((double)obj.Result).ToString(fmt)
-                                                                             : obj.Result.ToString();
+                            string mainVal = computeResult.Result is double ? ((double)computeResult.Result).ToString(fmt)
+                                                                             : computeResult.Result.ToString();
                             // 显示结果的单元格在左侧
                             e.Graphics.DrawString(mainVal, e.CellStyle.Font, brush, rectMainVal, sf);
 
                             // The deviation and the flag are drawn only when a deviation exists;
                             // otherwise only the value shows.
-                            if (obj.Deviation != null)
+                            if (computeResult.Deviation != null)
                             {
                                 sf.Alignment = StringAlignment.Far;
-                                string deviationString = GetDeviationDisplayStr(fmt, (float)obj.Deviation, obj.DeviationType);
+                                string deviationString = GetDeviationDisplayStr(fmt, (float)computeResult.Deviation, computeResult.DeviationType);
                                 e.Graphics.DrawString(deviationString, e.CellStyle.Font, brush, rectMainVal, sf);
                                 // 显示结果的单元格在右侧
                                 Rectangle rectAlarmVal = new Rectangle(cellBounds.Right - ConsistencyListPanel.AlarmDisplayWidth,
                                     cellBounds.Top,
                                     ConsistencyListPanel.AlarmDisplayWidth,
                                     cellBounds.Height);
-                                e.Graphics.DrawString(ParamResultHelper.GetHighLowAlarmString((Quavito.Hematology.LabXpertServices.HighLowAlaram)obj.Alaram, config),
+                                e.Graphics.DrawString(ParamResultHelper.GetHighLowAlarmString((Quavito.Hematology.LabXpertServices.HighLowAlaram)computeResult.Alaram, config),
                                     e.CellStyle.Font,
                                     brush,
                                     rectAlarmVal,

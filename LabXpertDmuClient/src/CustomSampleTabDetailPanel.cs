@@ -2037,13 +2037,13 @@ namespace LabXpertDmuClient
         private string GetControlName<T>(T type, FilterType filter)
         {
             //类型枚举名+选项枚举值枚举名，这样保证不会出现重名名字
-            var obj = type.GetType();
+            var optionType = type.GetType();
             // Example: ReportType.Routine under ReportTypeCondition →
             // "ReportTypeCondition.ReportType.Routine". A condition's "All" label is
             // "ReportTypeCondition.FilterType.ReportTypeCondition". A machine serial S becomes
             // "FilterMachineCondition.String.S". Including the enum type name keeps options of
             // different enums from clashing.
-            return filter.ToString() + "." + obj.Name + "." + type.ToString();
+            return filter.ToString() + "." + optionType.Name + "." + type.ToString();
         }
 
         private Point LayoutRackRange(string conditionName, FilterType filterType, List<RackRange> item, Point lastRowFirstControlStartPosition, bool visible)
@@ -2940,24 +2940,24 @@ namespace LabXpertDmuClient
                 //获取到其中的架号，同时判断该架号是上限值还是下限值
                 var customTextCtrl = item as MRTextBox;
                 var rackRangeCtrlType = content.ItemType;
-                var rackRangeTotalIndex1 = content.Item;
+                var rangeKey = content.Item;
                 // Lower and Upper boxes share an index string, so both halves fill the same
                 // RackRange whichever one is met first in Controls.
-                if (rackRangeTotalIndex.ContainsKey(rackRangeTotalIndex1))
+                if (rackRangeTotalIndex.ContainsKey(rangeKey))
                 {
-                    FillRackRange(rackRangeCtrlType, customTextCtrl.Text.Trim(), rackRangeTotalIndex[rackRangeTotalIndex1]);
+                    FillRackRange(rackRangeCtrlType, customTextCtrl.Text.Trim(), rackRangeTotalIndex[rangeKey]);
                 }
                 else
                 {
-                    rackRangeTotalIndex[rackRangeTotalIndex1] = FillRackRange(rackRangeCtrlType, customTextCtrl.Text.Trim(), null);
+                    rackRangeTotalIndex[rangeKey] = FillRackRange(rackRangeCtrlType, customTextCtrl.Text.Trim(), null);
                 }
 
                 // A pair is invalid only when both bounds are set and start > end. For example,
                 // lower 20 and upper 10 fails. A pair with one empty side is kept as an open-ended
                 // range. The first invalid pair ends the scan.
-                if (rackRangeTotalIndex[rackRangeTotalIndex1].StartRange != null &&
-                    rackRangeTotalIndex[rackRangeTotalIndex1].EndRange != null &&
-                      (rackRangeTotalIndex[rackRangeTotalIndex1].StartRange > rackRangeTotalIndex[rackRangeTotalIndex1].EndRange))
+                if (rackRangeTotalIndex[rangeKey].StartRange != null &&
+                    rackRangeTotalIndex[rangeKey].EndRange != null &&
+                      (rackRangeTotalIndex[rangeKey].StartRange > rackRangeTotalIndex[rangeKey].EndRange))
                 {
                     isRackRangeValid = false;
                     MRMsgTipsHelp.Instance.ShowTips(item, "IDS_INVALID_INPUT");

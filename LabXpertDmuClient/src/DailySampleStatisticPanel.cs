@@ -341,11 +341,11 @@ namespace LabXpertDmuClient
             {
                 // Every key's blood mode is in the dictionary, because it was built from this same
                 // array, so the default false of FirstOrDefault is not reached.
-                string hed = dicMultiMode.FirstOrDefault(item => item.Key == key.StatisticBloodMode.ToString()).Value
+                string headerText = dicMultiMode.FirstOrDefault(item => item.Key == key.StatisticBloodMode.ToString()).Value
                     ? GetStatisticItemDiaplayName(key)
                     : UIHelper.GetBloodModeString((BloodMode)key.StatisticBloodMode);
                 DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
-                col.HeaderText = hed;
+                col.HeaderText = headerText;
                 // Dynamic columns are named col1, col2 and so on, which never match the statDate
                 // name that ReFreshDgvData keeps.
                 col.Name = "col" + colIndex++;

@@ -86,10 +86,10 @@ namespace LabXpertDmuClient
                     this.gettingDamagedDataBase = true;
 
                     //获取需要修复停止的数据库
-                    var when = ApplicationServiceOP.GetAutoFixDamagedDataBases();
+                    var autoFixDatabases = ApplicationServiceOP.GetAutoFixDamagedDataBases();
                     // A null result becomes an empty list, so the Count check in the completion
                     // handler has a list to read.
-                    damagedDatabases = when == null ? new List<string>() : when.ToList();
+                    damagedDatabases = autoFixDatabases == null ? new List<string>() : autoFixDatabases.ToList();
                 }
                 finally
                 {

@@ -846,8 +846,8 @@ namespace LabXpertDmuClient
                         string format = ParamResultHelper.GetResultFormat(item, 0);
                         // Doubles use the parameter's format in the current culture. Other results
                         // are shown as they are.
-                        var obj = (item.Result is double) ? ((double)item.Result).ToString(format, CultureInfo.CurrentCulture) : item.Result;
-                        row.Cells[index].Value = obj;
+                        var displayValue = (item.Result is double) ? ((double)item.Result).ToString(format, CultureInfo.CurrentCulture) : item.Result;
+                        row.Cells[index].Value = displayValue;
                     }
                 }
             }

@@ -251,17 +251,17 @@ namespace Upgrade
         /// </summary>
         private static void InitMulLanguageResource()
         {
-            MRLanguageType enString = MRLanguageType.Chinese;
+            MRLanguageType language = MRLanguageType.Chinese;
             // TryParse is case-sensitive here. Empty or unknown text falls back to English,
             // whereas UpdateCurLanguage falls back to Chinese for an unknown deploy language. A
             // numeric string also parses, even to an undefined value.
-            bool isParseSuccess = Enum.TryParse<MRLanguageType>(curLanguage, out enString);
+            bool isParseSuccess = Enum.TryParse<MRLanguageType>(curLanguage, out language);
             if (!isParseSuccess)
             {
-                enString = MRLanguageType.English;
+                language = MRLanguageType.English;
             }
-            ResManager.CurCultureInfo = MultiLanguageMap.CreateCulture(enString);
-            CultureEnvironment.CurrentLanguage = enString;
+            ResManager.CurCultureInfo = MultiLanguageMap.CreateCulture(language);
+            CultureEnvironment.CurrentLanguage = language;
             string resDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MultiLanguage");
             ResManager.BasedResourceManager("LabXpert", resDirectory, null);
         }
@@ -371,20 +371,20 @@ namespace Upgrade
         {
             // On an upgrade nothing is changed and true is returned. Only a fresh install writes
             // the deploy language.
-            bool updateFailFlag = true;
+            bool updateOk = true;
             if (!isUpdate)//新安装
             {
                 EnvironmentConfig envcfg =
                 ConfigProvider.ReadConfig<EnvironmentConfig>();
-                MRLanguageType enString;
+                MRLanguageType language;
                 try
                 {
                     // Enum.Parse is case-sensitive. It throws for null, empty or unknown text,
                     // which lands in the catch below.
-                    enString = (MRLanguageType)Enum.Parse(typeof(MRLanguageType), deploylang);
-                    envcfg.CurrLanguage = enString;
-                    GenericLogger<TraceLogger>.RecordInfo("envcfg.CurrLanguage = {0}", enString);
-                    updateFailFlag = true;
+                    language = (MRLanguageType)Enum.Parse(typeof(MRLanguageType), deploylang);
+                    envcfg.CurrLanguage = language;
+                    GenericLogger<TraceLogger>.RecordInfo("envcfg.CurrLanguage = {0}", language);
+                    updateOk = true;
                 }
                 catch (Exception exp)
                 {
@@ -393,7 +393,7 @@ namespace Upgrade
                     // A bad deploy language falls back to Chinese, and the result is reported as
                     // false even if the save succeeds.
                     envcfg.CurrLanguage = MRLanguageType.Chinese;
-                    updateFailFlag = false;
+                    updateOk = false;
                 }
 
                 GenericLogger<TraceLogger>.RecordInfo("End server language config set, lang = {0}.", envcfg.CurrLanguage);
@@ -402,9 +402,9 @@ namespace Upgrade
                 GenericLogger<TraceLogger>.RecordInfo("Update EnvironmentConfig updateRes = {0}.", updateRes);
                 
                 // True only when both the parse and the save succeeded.
-                updateFailFlag = updateFailFlag ? updateRes : false;
+                updateOk = updateOk ? updateRes : false;
             }
-            return updateFailFlag;
+            return updateOk;
         }
 
 
@@ -589,8 +589,8 @@ namespace Upgrade
                     {
                         foreach (XmlNode xmlNodeItem in icNodeItems)
                         {
-                            string codestr = xmlNodeItem.SelectSingleNode("Comment").InnerText;
-                            xmlNodeItem.SelectSingleNode("Content").InnerText = codestr;
+                            string commentText = xmlNodeItem.SelectSingleNode("Comment").InnerText;
+                            xmlNodeItem.SelectSingleNode("Content").InnerText = commentText;
                             xmlNodeItem.SelectSingleNode("Comment").InnerText = string.Empty;
 
                         }
@@ -1314,7 +1314,7 @@ namespace Upgrade
             {
                 XmlNode cloneNode = null;
                 XmlNode lastAnalyzerItemNode = null;
-                bool isMoved = false;
+                bool alreadyExists = false;
 
                 // The loop either stops at an existing BC-5000 Vet entry or runs to the end,
                 // leaving lastAnalyzerItemNode on the last entry.
@@ -1324,13 +1324,13 @@ namespace Upgrade
                     if (nameNodeText.Equals(strAnalyzerName))
                     {
                         //节点已经存在
-                        isMoved = true;
+                        alreadyExists = true;
                         break;
                     }
                     lastAnalyzerItemNode = analyzerItemNode;
                 }
 
-                if (isMoved)
+                if (alreadyExists)
                 {
                     //do nothing
                 }
@@ -2129,18 +2129,18 @@ namespace Upgrade
 
             try
             {            
-                bool isHas = false;
+                bool hasBC5000 = false;
 
                 //BloodCellPrintTemplateConfig存在BC5000模板则不再进行，否则进行新的模板添加
                 foreach (XmlNode node in bloodCellPrintTemplateNode)
                 {
                     if ("BC5000_VET" == node.SelectSingleNode("InstrumentType").InnerText)
                     {
-                        isHas = true;
+                        hasBC5000 = true;
                         break;
                     }
                 }
-                if (!isHas)
+                if (!hasBC5000)
                 {
                     // The BC-5000 template is a copy of the first template entry. ChildNodes[1] is
                     // the first report template after InstrumentType, and only that one gets one
@@ -2156,7 +2156,7 @@ namespace Upgrade
 
                 //PrintParamConfig、InstrumentTypesConfig没有BC60R类型报错
                 XmlNode BC60Node = null;
-                isHas = false;
+                hasBC5000 = false;
                 List<string> blRepList = new List<string>()
                 {
                     "Wbc",
@@ -2236,7 +2236,7 @@ namespace Upgrade
                     string instrumentType = item.SelectSingleNode("InstrumentType").InnerText;
                     if("BC5000_VET" == instrumentType)
                     {
-                        isHas = true;
+                        hasBC5000 = true;
                     }
                     if ("BC60R_VET" == instrumentType)
                     {
@@ -2300,7 +2300,7 @@ namespace Upgrade
                 }
                 // An existing BC-5000 print entry ends the step here, so a second run adds no
                 // further copy.
-                if(isHas)
+                if(hasBC5000)
                 {
                     return true;
                 }

@@ -431,7 +431,7 @@ namespace LabXpertDmuClient
                                             // stay null, the deviation type falls back to Physical
                                             // (shown as Absolute), and the range type falls back
                                             // to Normal.
-                                            var targetValue = GetConvertedTargetValue(curCondition, (Quavito.Hematology.LabXpertServices.TargetValueType)targetType, (ConsistencySampleDto)sample, paramName);
+                                            var targetValue = GetConvertedTargetValue(curCondition, (Quavito.Hematology.LabXpertServices.TargetValueType)targetType, sample, paramName);
                                             result.PointDrawData.TargetValue = targetValue == null ? (double?)null : targetValue.Result;
                                             result.PointDrawData.Deviation = currentResult.Deviation;
                                             result.PointDrawData.OffsetValue = targetValue == null ? (double?)null : targetValue.OffSetValue;

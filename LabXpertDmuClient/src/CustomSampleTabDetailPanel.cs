@@ -1954,7 +1954,7 @@ namespace LabXpertDmuClient
                 {
                     continue;
                 }
-                return tb as MRTextBox;
+                return tb;
             }
             return null;
         }

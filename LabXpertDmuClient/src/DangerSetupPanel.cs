@@ -86,7 +86,7 @@ namespace LabXpertDmuClient
 
             if (DialogResult.OK == mngDlg.ShowDialog())
             {
-                this.curList = ((IEnumerable)mngDlg.GetData()).Cast<DangerCfgGroupModel>().ToList();
+                this.curList = mngDlg.GetData().Cast<DangerCfgGroupModel>().ToList();
                 foreach (var item in curList)
                 {
                     // Groups coming back from the dialog may have no rules; an empty array gives

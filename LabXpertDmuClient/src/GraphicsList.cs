@@ -60,7 +60,7 @@ namespace LabXpertDmuClient
 			// Drawn from last to first, so index 0, the newest object, is painted on top.
 			for (int i = count - 1; i >= 0; i--) 
 			{ 
-				drawObject = (DrawObject)graphicsList[i]; 
+				drawObject = graphicsList[i]; 
 				drawObject.Draw(g); 
 			} 
 		}

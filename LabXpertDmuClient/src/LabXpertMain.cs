@@ -1303,14 +1303,14 @@ namespace LabXpertDmuClient
                 LabXpertMenuItem.BreathType type =
                     outOfControlStutusBreathTypeMap.ContainsKey(QCPointControlStatus.LostControl) ?
                     outOfControlStutusBreathTypeMap[QCPointControlStatus.LostControl] : LabXpertMenuItem.BreathType.Mild;
-                menuQc.StartBreath(LabXpertThemeManager.BreathInterval, (LabXpertMenuItem.BreathType)type);
+                menuQc.StartBreath(LabXpertThemeManager.BreathInterval, type);
             }
             else if (status.Contains(QCPointControlStatus.Warning))
             {
                 LabXpertMenuItem.BreathType type =
                     outOfControlStutusBreathTypeMap.ContainsKey(QCPointControlStatus.Warning) ?
                     outOfControlStutusBreathTypeMap[QCPointControlStatus.Warning] : LabXpertMenuItem.BreathType.Mild;
-                menuQc.StartBreath(LabXpertThemeManager.BreathInterval, (LabXpertMenuItem.BreathType)type);
+                menuQc.StartBreath(LabXpertThemeManager.BreathInterval, type);
             }
             else
             {

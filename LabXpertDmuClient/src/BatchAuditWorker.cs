@@ -173,8 +173,8 @@ namespace LabXpertDmuClient
             Action act = () =>
             {
                 // Example label: "<audited samples text>: 3/10".
-                string rev = Strings.GetStrOrId("IDS_MENU_AUDITED_SAMPLES") + string.Format(": {0}/{1}", progress, idsToAudit.Count);
-                ProgressShowController.ReportProgress(this, new WorkReportEventArgs(progress, rev));
+                string progressText = Strings.GetStrOrId("IDS_MENU_AUDITED_SAMPLES") + string.Format(": {0}/{1}", progress, idsToAudit.Count);
+                ProgressShowController.ReportProgress(this, new WorkReportEventArgs(progress, progressText));
             };
             invoker.BeginInvoke(act);
         }

@@ -526,11 +526,11 @@ namespace LabXpertDmuClient
                 {
                     // Both flags are recomputed from the position on every move. The background is
                     // rebuilt only when one of them changes.
-                    var af = this.assistRegionMouseOn;
-                    var bf = this.mainMouseOn;
+                    var wasAssistRegionMouseOn = this.assistRegionMouseOn;
+                    var wasMainMouseOn = this.mainMouseOn;
                     this.assistRegionMouseOn = this.AssistRect.Contains(e.Location);
                     this.mainMouseOn = !this.assistRegionMouseOn;
-                    if ((af != this.assistRegionMouseOn) || (bf != this.mainMouseOn))
+                    if ((wasAssistRegionMouseOn != this.assistRegionMouseOn) || (wasMainMouseOn != this.mainMouseOn))
                     {
                         this.RefreshBackGround();
                     }

@@ -108,8 +108,8 @@ namespace LabXpertDmuClient
                         var startX = rect.Left;
                         foreach (var item in result)
                         {
-                            var rtl = new Rectangle(startX - 3, rect.Y, perIQC + 6, rect.Height);
-                            g.DrawString(item.ToString(CultureInfo.CurrentCulture), cellStyle.Font, brush, rtl, sf);
+                            var slotRect = new Rectangle(startX - 3, rect.Y, perIQC + 6, rect.Height);
+                            g.DrawString(item.ToString(CultureInfo.CurrentCulture), cellStyle.Font, brush, slotRect, sf);
                             startX += perIQC;
                         }
                     }

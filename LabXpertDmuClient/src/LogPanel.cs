@@ -243,8 +243,8 @@ namespace LabXpertDmuClient
         private void ExportCsv(string path)
         {
             // The export runs on a background worker, so this returns before the file is written.
-            var bk = new LogExportWorker(this, this.viewModel, this.curIndex, path);
-            bk.RunWorkerAsync();
+            var worker = new LogExportWorker(this, this.viewModel, this.curIndex, path);
+            worker.RunWorkerAsync();
         }
 
         /// <summary>

@@ -70,13 +70,13 @@ namespace Quavito.Hematology.Applications
                     else
                     {
                         string originAnalyseMode = order.AnalyzeInfo.AnalyseMode;
-                        CommonTypes.SampleInfo sampleInfo2 = order.SampleInfo;
+                        CommonTypes.SampleInfo orderSampleInfo = order.SampleInfo;
                         CommonTypes.PatientInfo patientInfo = order.PatientInfo;
                         CommonTypes.ReportObservationInfo observationInfo = order.ObservationInfo;
                         CommonTypes.AnalyseInfo analyseInfo = order.AnalyzeInfo;
                         analyseInfo.AnalyseMode = CommonTypes.AnalyzeModeWords.GetMode(originAnalyseMode, CommonTypes.AnalyzeModeGroup.BloodRoutine);
-                        bool directType = IsDirectTransmitQCSample(sampleInfo2.SampleID);
-                        newSample = CoreDomains.SampleFactory.Instance.Create(sampleInfo2, patientInfo, observationInfo, analyseInfo, originAnalyseMode, directType, CommonTypes.SampleQueryState.OK);
+                        bool directType = IsDirectTransmitQCSample(orderSampleInfo.SampleID);
+                        newSample = CoreDomains.SampleFactory.Instance.Create(orderSampleInfo, patientInfo, observationInfo, analyseInfo, originAnalyseMode, directType, CommonTypes.SampleQueryState.OK);
                         sample = newSample;
                         addNewSampleRes = reps.Add(newSample);
                         // If Add fails the new sample is still returned. Only the log records the
@@ -201,11 +201,11 @@ namespace Quavito.Hematology.Applications
                 // 增加了对复检结果同时提交历史的操作
                 matchedTest = matchedTests.Find(t => t.Type == CommonTypes.TestType.BloodRoutine);
 
-                bool flag1 = state.Sample != null && state.History != null;
-                bool flag2 = (matchedTest != null);
+                bool hasSampleAndHistory = state.Sample != null && state.History != null;
+                bool hasBloodRoutineTest = (matchedTest != null);
                 // History is recorded when nothing matched or when a CBC test matched. A match
                 // without CBC adds no history.
-                if (!isMatched || flag2)
+                if (!isMatched || hasBloodRoutineTest)
                 {
                     AddSampleSubmissionTime(state.Sample, state.History);
                     AddAnalyzeHistory(state.History, matchedTests);
@@ -216,7 +216,7 @@ namespace Quavito.Hematology.Applications
 
                 // A match needs sample, history and a CBC test to count as success. Without a
                 // match, sample and history are enough.
-                isSuccess = isMatched ? (flag1 && flag2) : flag1;
+                isSuccess = isMatched ? (hasSampleAndHistory && hasBloodRoutineTest) : hasSampleAndHistory;
             }
             finally
             {
@@ -422,10 +422,10 @@ namespace Quavito.Hematology.Applications
                 state.ConsistencySample = CoreDomains.ConsistencyGroupService.Instance.PrepareConsistencySample(results, tube, analyzer, out matchedTests, out preparedGroup);
                 state.Group = preparedGroup;
 
-                bool flag1 = state.ConsistencySample != null && state.Group != null;
-                bool flag2 = matchedTests != null && matchedTests.Count > 0;
+                bool hasSampleAndGroup = state.ConsistencySample != null && state.Group != null;
+                bool hasMatchedTests = matchedTests != null && matchedTests.Count > 0;
                 // Success needs a consistency sample, a group and at least one matched test.
-                isSuccess = flag1 ? flag2 : false;
+                isSuccess = hasSampleAndGroup ? hasMatchedTests : false;
             }
             finally
             {

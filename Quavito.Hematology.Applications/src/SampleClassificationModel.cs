@@ -435,11 +435,11 @@ namespace Quavito.Hematology.Applications
                             TestItems remainTestItems = sample.RemainTestItemsInfo;
                             string remainTestItemsShowString = remainTestItems.RemainTestItemsString;
 
-                            bool flag = collection.Contains(this.GetLatestSampleTabSpecification(viewModelInfo.Key));
-                            bool flag2 = viewModel.UpdateSampleFieldsCache(id, displayFields);
+                            bool isTabMatched = collection.Contains(this.GetLatestSampleTabSpecification(viewModelInfo.Key));
+                            bool isFieldsCacheUpdated = viewModel.UpdateSampleFieldsCache(id, displayFields);
                             // The sample is offered for adding only when the field-cache update
                             // returns false and this tab's specification is among the matches.
-                            if (!flag2 && flag)
+                            if (!isFieldsCacheUpdated && isTabMatched)
                             {
                                 Dictionary<ReportType, TATState> tatList = sample.GetUnhandleTAT();
                                 bool isTatAlarm = tatList != null ? tatList.Any<KeyValuePair<ReportType, TATState>>((KeyValuePair<ReportType, TATState> r) => r.Value == TATState.Fail) : false;
@@ -473,13 +473,13 @@ namespace Quavito.Hematology.Applications
 
                         // Tells whether this tab's specification is among the ones the sample
                         // matches.
-                        bool f = collection.Contains(this.GetLatestSampleTabSpecification(viewModelInfo.Key));
+                        bool isTabMatched = collection.Contains(this.GetLatestSampleTabSpecification(viewModelInfo.Key));
                         // For each of the five lists, the four-argument overload is used when the
                         // sample meets that list's condition. Otherwise the three-argument
                         // overload flags the model only if the id is still listed and must leave.
                         if (sample.IsUnhandleDanger)
                         {
-                            this.UpdateAlarmModel(viewModel, viewModel.DangerSamples, id, f);
+                            this.UpdateAlarmModel(viewModel, viewModel.DangerSamples, id, isTabMatched);
                         }
                         else
                         {
@@ -491,7 +491,7 @@ namespace Quavito.Hematology.Applications
                         {
                             if (tatList.Any(t => t.Value == TATState.Warning))
                             {
-                                this.UpdateAlarmModel(viewModel, viewModel.TATWarningAlarmSamples, id, f);
+                                this.UpdateAlarmModel(viewModel, viewModel.TATWarningAlarmSamples, id, isTabMatched);
                             }
                             else
                             {
@@ -507,7 +507,7 @@ namespace Quavito.Hematology.Applications
                         {
                             if (tatList.Any(t => t.Value == TATState.Fail))
                             {
-                                this.UpdateAlarmModel(viewModel, viewModel.TATAlarmSamples, id, f);
+                                this.UpdateAlarmModel(viewModel, viewModel.TATAlarmSamples, id, isTabMatched);
                             }
                             else
                             {
@@ -523,7 +523,7 @@ namespace Quavito.Hematology.Applications
                         // not IsUnhandleSTAT or IsUnhandleASAP, which drive the grouping.
                         if (sampleInfo.EmergencyState == "STAT")
                         {
-                            this.UpdateAlarmModel(viewModel, viewModel.STATSamples, id, f);
+                            this.UpdateAlarmModel(viewModel, viewModel.STATSamples, id, isTabMatched);
                         }
                         else
                         {
@@ -531,7 +531,7 @@ namespace Quavito.Hematology.Applications
                         }
                         if (sampleInfo.EmergencyState == "ASAP")
                         {
-                            this.UpdateAlarmModel(viewModel, viewModel.ASAPSamples, id, f);
+                            this.UpdateAlarmModel(viewModel, viewModel.ASAPSamples, id, isTabMatched);
                         }
                         else
                         {

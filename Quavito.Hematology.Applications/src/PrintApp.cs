@@ -36,37 +36,37 @@ namespace Quavito.Hematology.Applications
 			};
 			for (int i = 0; i < bc.Length; i++)
 			{
-				PrintParamNode item = new PrintParamNode
+				PrintParamNode paramNode = new PrintParamNode
 				{
 					InstrumentType = bc[i].ToString()
 				};
-				PrintReportSetInfo printReportSetInfo = new PrintReportSetInfo();
-				List<InstrumentType> list = new List<InstrumentType>();
-				list.Add(bc[i]);
+				PrintReportSetInfo bloodReportSetInfo = new PrintReportSetInfo();
+				List<InstrumentType> instrumentTypes = new List<InstrumentType>();
+				instrumentTypes.Add(bc[i]);
 				// The clinical list takes the REPORT numeric parameters of this one model across
 				// all five cell series in cst.
 				List<string> @params = InstrumentService.Instance.GetParams((from paramUseType in new ParamUseType[]
 				{
 					ParamUseType.RePort
 				}
-				select paramUseType).ToList<ParamUseType>(), list, (from cellSeries in cst
+				select paramUseType).ToList<ParamUseType>(), instrumentTypes, (from cellSeries in cst
 				select cellSeries).ToList<CellSeriesType>(), ItemType.Blood);
-				printReportSetInfo.ReportParams = (from param in @params
+				bloodReportSetInfo.ReportParams = (from param in @params
 				select param).ToList<string>();
 				// Each model's node is keyed by enum name, so a renamed enum member no longer
 				// matches saved nodes.
-				item.ReportSetInfo[PrintReportType.Blood] = printReportSetInfo;
-				PrintReportSetInfo printReportSetInfo2 = new PrintReportSetInfo();
+				paramNode.ReportSetInfo[PrintReportType.Blood] = bloodReportSetInfo;
+				PrintReportSetInfo bodyFluidReportSetInfo = new PrintReportSetInfo();
 				@params = InstrumentService.Instance.GetParams((from paramUseType in new ParamUseType[]
 				{
 					ParamUseType.RePort
 				}
-				select paramUseType).ToList<ParamUseType>(), list, (from cellSeries in new CellSeriesType[1]
+				select paramUseType).ToList<ParamUseType>(), instrumentTypes, (from cellSeries in new CellSeriesType[1]
 				select cellSeries).ToList<CellSeriesType>(), ItemType.BodyFluid);
-				printReportSetInfo2.ReportParams = (from param in @params
+				bodyFluidReportSetInfo.ReportParams = (from param in @params
 				select param).ToList<string>();
-				item.ReportSetInfo[PrintReportType.Body] = printReportSetInfo2;
-				paramConfig.PrintParamNodes.Add(item);
+				paramNode.ReportSetInfo[PrintReportType.Body] = bodyFluidReportSetInfo;
+				paramConfig.PrintParamNodes.Add(paramNode);
 			}
 			return paramConfig.UpdateConfig(false);
 		}
@@ -88,29 +88,29 @@ namespace Quavito.Hematology.Applications
 			};
 			for (int i = 0; i < bc.Length; i++)
 			{
-				BloodCellPrintTemplateNode item = new BloodCellPrintTemplateNode
+				BloodCellPrintTemplateNode templateNode = new BloodCellPrintTemplateNode
 				{
 					InstrumentType = bc[i].ToString()
 				};
-				PrintTemplateParam printTemplateParam = new PrintTemplateParam();
+				PrintTemplateParam bloodTemplateParam = new PrintTemplateParam();
 				// analyzerDisplayKey is indexed with the same i as bc, so both arrays must keep
 				// the same order and length. A longer bc throws IndexOutOfRangeException.
-				printTemplateParam.AnalyzerDisplay = "Quavito " + ResManager.GetStrOrId(analyzerDisplayKey[i]);
-				printTemplateParam.HasImage = true;
-				printTemplateParam.HasReportExplain = true;
-				printTemplateParam.HasHistoryResult = true;
-				printTemplateParam.TotalPages = 2;
-				printTemplateParam.PrintTitle = ResManager.GetStrOrId("IDS_GESETTING_PRINT_PRINTTITLE_BLOOD");
-				item.PrintTemplateParamInfo[PrintReportType.Blood] = printTemplateParam;
-				PrintTemplateParam printTemplateParam2 = new PrintTemplateParam();
-				printTemplateParam2.AnalyzerDisplay = "Quavito " + ResManager.GetStrOrId(analyzerDisplayKey[i]);
-				printTemplateParam2.HasImage = true;
-				printTemplateParam2.HasReportExplain = false;
-				printTemplateParam2.HasHistoryResult = true;
-				printTemplateParam2.TotalPages = 1;
-				printTemplateParam2.PrintTitle = ResManager.GetStrOrId("IDS_GESETTING_PRINT_PRINTTITLE_BODYFLUID");
-				item.PrintTemplateParamInfo[PrintReportType.Body] = printTemplateParam2;
-				templateConfig.PrintTemplateNodes.Add(item);
+				bloodTemplateParam.AnalyzerDisplay = "Quavito " + ResManager.GetStrOrId(analyzerDisplayKey[i]);
+				bloodTemplateParam.HasImage = true;
+				bloodTemplateParam.HasReportExplain = true;
+				bloodTemplateParam.HasHistoryResult = true;
+				bloodTemplateParam.TotalPages = 2;
+				bloodTemplateParam.PrintTitle = ResManager.GetStrOrId("IDS_GESETTING_PRINT_PRINTTITLE_BLOOD");
+				templateNode.PrintTemplateParamInfo[PrintReportType.Blood] = bloodTemplateParam;
+				PrintTemplateParam bodyFluidTemplateParam = new PrintTemplateParam();
+				bodyFluidTemplateParam.AnalyzerDisplay = "Quavito " + ResManager.GetStrOrId(analyzerDisplayKey[i]);
+				bodyFluidTemplateParam.HasImage = true;
+				bodyFluidTemplateParam.HasReportExplain = false;
+				bodyFluidTemplateParam.HasHistoryResult = true;
+				bodyFluidTemplateParam.TotalPages = 1;
+				bodyFluidTemplateParam.PrintTitle = ResManager.GetStrOrId("IDS_GESETTING_PRINT_PRINTTITLE_BODYFLUID");
+				templateNode.PrintTemplateParamInfo[PrintReportType.Body] = bodyFluidTemplateParam;
+				templateConfig.PrintTemplateNodes.Add(templateNode);
 			}
 			return templateConfig.UpdateConfig(false);
 		}
@@ -163,11 +163,11 @@ namespace Quavito.Hematology.Applications
 					}
 				}
 				Dictionary<PrintReportType, PrintReportSetInfo> reportSetInfo = null;
-				using (List<PrintParamNode>.Enumerator enumerator = printParamConfig.PrintParamNodes.GetEnumerator())
+				using (List<PrintParamNode>.Enumerator paramNodeEnumerator = printParamConfig.PrintParamNodes.GetEnumerator())
 				{
-					while (enumerator.MoveNext())
+					while (paramNodeEnumerator.MoveNext())
 					{
-						PrintParamNode printParamNode = enumerator.Current;
+						PrintParamNode printParamNode = paramNodeEnumerator.Current;
 						if (printParamNode.InstrumentType == instrumentType.ToString())
 						{
 							reportSetInfo = printParamNode.ReportSetInfo;
@@ -176,11 +176,11 @@ namespace Quavito.Hematology.Applications
 					}
 				}
 				Dictionary<PrintReportType, PrintTemplateParam> printTemplateParamInfo = null;
-				using (List<BloodCellPrintTemplateNode>.Enumerator enumerator2 = bloodCellPrintTemplateConfig.PrintTemplateNodes.GetEnumerator())
+				using (List<BloodCellPrintTemplateNode>.Enumerator templateNodeEnumerator = bloodCellPrintTemplateConfig.PrintTemplateNodes.GetEnumerator())
 				{
-					while (enumerator2.MoveNext())
+					while (templateNodeEnumerator.MoveNext())
 					{
-						BloodCellPrintTemplateNode bloodCellPrintTemplateNode = enumerator2.Current;
+						BloodCellPrintTemplateNode bloodCellPrintTemplateNode = templateNodeEnumerator.Current;
 						if (bloodCellPrintTemplateNode.InstrumentType == instrumentType.ToString())
 						{
 							printTemplateParamInfo = bloodCellPrintTemplateNode.PrintTemplateParamInfo;
@@ -216,11 +216,11 @@ namespace Quavito.Hematology.Applications
 			try
 			{
 				PrintParamConfig printParamConfig = ConfigProvider.ReadConfig<PrintParamConfig>();
-				using (List<PrintParamNode>.Enumerator enumerator = printParamConfig.PrintParamNodes.GetEnumerator())
+				using (List<PrintParamNode>.Enumerator paramNodeEnumerator = printParamConfig.PrintParamNodes.GetEnumerator())
 				{
-					while (enumerator.MoveNext())
+					while (paramNodeEnumerator.MoveNext())
 					{
-						PrintParamNode printParamNode = enumerator.Current;
+						PrintParamNode printParamNode = paramNodeEnumerator.Current;
 						if (printParamNode.InstrumentType == instrumentType.ToString())
 						{
 							// Only the first node matching the model is replaced. If none matches,
@@ -235,11 +235,11 @@ namespace Quavito.Hematology.Applications
 				// Paper is stored on the config itself, so it applies to every model, not only
 				// instrumentType.
 				bloodCellPrintTemplateConfig.Paper = printDetails.Paper;
-				using (List<BloodCellPrintTemplateNode>.Enumerator enumerator2 = bloodCellPrintTemplateConfig.PrintTemplateNodes.GetEnumerator())
+				using (List<BloodCellPrintTemplateNode>.Enumerator templateNodeEnumerator = bloodCellPrintTemplateConfig.PrintTemplateNodes.GetEnumerator())
 				{
-					while (enumerator2.MoveNext())
+					while (templateNodeEnumerator.MoveNext())
 					{
-						BloodCellPrintTemplateNode bloodCellPrintTemplateNode = enumerator2.Current;
+						BloodCellPrintTemplateNode bloodCellPrintTemplateNode = templateNodeEnumerator.Current;
 						if (bloodCellPrintTemplateNode.InstrumentType == instrumentType.ToString())
 						{
 							bloodCellPrintTemplateNode.PrintTemplateParamInfo = printDetails.BloodCellPrintTemplateParamInfo;

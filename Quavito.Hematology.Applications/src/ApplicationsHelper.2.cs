@@ -317,10 +317,10 @@ namespace Quavito.Hematology.Applications
                 // Items are copied into a plain List so the caller gets no ARContainer. A null
                 // result means bad input, no repository or a null container; an empty list means
                 // the month has no analyzed batches.
-                int num;
-                for (num = 0; num < batchList.Count; num++)
+                int index;
+                for (index = 0; index < batchList.Count; index++)
                 {
-                    batches.Add(batchList[num]);
+                    batches.Add(batchList[index]);
                 }
 
                 isSuccess = true;

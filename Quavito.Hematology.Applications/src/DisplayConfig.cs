@@ -320,14 +320,14 @@ namespace Quavito.Hematology.Applications
                 this.displayCols.Add((SampleListCol)Enum.Parse(typeof(SampleListCol), eachCol.ValueNode));
             }
 
-            bool val = true;
-            if (!bool.TryParse(storeObject[fieldmap[2]].ValueNode, out val))
+            bool qcMonthType = true;
+            if (!bool.TryParse(storeObject[fieldmap[2]].ValueNode, out qcMonthType))
             {
                 return false;
             }
             else
             {
-                this.displayQcMonthType = val;
+                this.displayQcMonthType = qcMonthType;
             }
 
             NameFormat nameFormat;
@@ -346,10 +346,10 @@ namespace Quavito.Hematology.Applications
                 }
             }
 
-            bool val2 = true;
+            bool urgencySampleFirst = true;
             // A missing or unreadable value here does not fail the load. Critical samples then
             // default to coming first.
-            if (!storeObject.ContainsKey(fieldmap[4]) || !bool.TryParse(storeObject[fieldmap[4]].ValueNode, out val2))
+            if (!storeObject.ContainsKey(fieldmap[4]) || !bool.TryParse(storeObject[fieldmap[4]].ValueNode, out urgencySampleFirst))
             {
                 //不影响正常运行，不返回false
                 this.isUrgencySampleFirst = true;
@@ -357,7 +357,7 @@ namespace Quavito.Hematology.Applications
             }
             else
             {
-                this.isUrgencySampleFirst = val2;
+                this.isUrgencySampleFirst = urgencySampleFirst;
 
             }
             // When every check passes, the result of parsing the users decides success.

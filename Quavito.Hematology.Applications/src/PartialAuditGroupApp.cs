@@ -95,18 +95,18 @@ namespace Quavito.Hematology.Applications
                             // Groups are ordered by the first report parameter they contain, and
                             // groups containing none are dropped. Example: report order {"B","A"}
                             // with G1 holding A and G2 holding B gives G2 then G1.
-                            List<SeriesGroupParam> groupList2 = new List<SeriesGroupParam>();
+                            List<SeriesGroupParam> orderedGroupList = new List<SeriesGroupParam>();
                             foreach (var item in reportOrderParams)
                             {
                                 var temp = groupList.FirstOrDefault(p => p.Params.Contains(item));
-                                if (temp != null && !groupList2.Contains(temp))
+                                if (temp != null && !orderedGroupList.Contains(temp))
                                 {
-                                    groupList2.Add(temp);
+                                    orderedGroupList.Add(temp);
                                 }
                             }
                             // If no group in this series contains a report parameter, the series
                             // still adds an empty list.
-                            retList.Add(groupList2);
+                            retList.Add(orderedGroupList);
                         }
                     }
                 }

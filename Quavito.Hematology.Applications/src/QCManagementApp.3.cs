@@ -635,10 +635,10 @@ namespace Quavito.Hematology.Applications
             {
                 foreach (IQCChannel channel in batch.Channels)
                 {
-                    IQCPoint p = channel.FindPoint(bId);
-                    if (null != p)
+                    IQCPoint point = channel.FindPoint(bId);
+                    if (null != point)
                     {
-                        points.Add(p);
+                        points.Add(point);
                     }
                 }
             }
@@ -692,34 +692,34 @@ namespace Quavito.Hematology.Applications
                     return res;
                 }
 
-                bool bpt = false;
+                bool isPointSet = false;
 
                 foreach (KeyValuePair<CountChannelType, List<string>> kvp in points)
                 {
-                    IQCChannel c = batch.Channels.FirstOrDefault((exC) => kvp.Key == exC.Type);
+                    IQCChannel channel = batch.Channels.FirstOrDefault((exC) => kvp.Key == exC.Type);
 
                     // An unknown channel counts as a failure for the overall result but does not
                     // stop the other channels.
-                    res &= !(null == c);
+                    res &= !(null == channel);
 
                     // 找到通道
-                    if (null != c)
+                    if (null != channel)
                     {
                         // A channel with a null or empty id list is skipped without affecting the
                         // result.
                         if (null != kvp.Value && 0 < kvp.Value.Count)
                         {
-                            foreach (string p in kvp.Value)
+                            foreach (string pointId in kvp.Value)
                             {
-                                IQCPoint t = c.FindPoint(p);
+                                IQCPoint point = channel.FindPoint(pointId);
 
-                                res &= !(null == t);
+                                res &= !(null == point);
 
-                                if (null != t)
+                                if (null != point)
                                 {
-                                    bpt = batch.SetPointForQCByDate(c, t);
-                                    res &= bpt;
-                                    hasChanged |= bpt;
+                                    isPointSet = batch.SetPointForQCByDate(channel, point);
+                                    res &= isPointSet;
+                                    hasChanged |= isPointSet;
                                 }
                             }
                         }

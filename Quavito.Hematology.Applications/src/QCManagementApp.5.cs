@@ -322,7 +322,7 @@ namespace Quavito.Hematology.Applications
             }
 
             bool isSucceed = true;
-            bool isSucceed2 = true;
+            bool isBatchUpdated = true;
             bool isSetPredefineValueSucceed = false;
             try
             {
@@ -346,9 +346,9 @@ namespace Quavito.Hematology.Applications
                     }
                 }
 
-                isSucceed2 = ApplicationsHelper.UpdateQCBatch(batch);
+                isBatchUpdated = ApplicationsHelper.UpdateQCBatch(batch);
 
-                isSetPredefineValueSucceed = isSucceed && isSucceed2;
+                isSetPredefineValueSucceed = isSucceed && isBatchUpdated;
             }
             finally
             {
@@ -359,7 +359,7 @@ namespace Quavito.Hematology.Applications
                     GenericLogger<TraceLogger>.RecordInfo(
                         string.Format("QCManagementApp.SetPredefineValue failed: setPredefineRes is {0}, updateDbRes is {1}, isSuccess is {2}",
                                       isSucceed,
-                                      isSucceed2,
+                                      isBatchUpdated,
                                       isSetPredefineValueSucceed));
                 }
             }

@@ -416,15 +416,15 @@ namespace Quavito.Hematology.Applications
                             string digit = getUnit == null ? string.Empty : string.Format("F{0}", getUnit.Digit);
                             string paramName = ParaNameWords.ParamIdsMap.ContainsKey(workingRef.ParamName) ? ResManager.GetStrOrId(ParaNameWords.ParamIdsMap[workingRef.ParamName]) : workingRef.ParamName;
                             string wokingRef = workingRef.RefValue.HasValue ? workingRef.RefValue.Value.ToString(digit) : string.Empty;
-                            string srcRef1 = srcRef.RefValue.HasValue ? srcRef.RefValue.Value.ToString(digit) : string.Empty;
+                            string srcRefValue = srcRef.RefValue.HasValue ? srcRef.RefValue.Value.ToString(digit) : string.Empty;
                             // Values are compared after formatting to display precision, so
                             // changes below that precision are not logged. With Digit 2, 5.123 and
                             // 5.124 both give "5.12" and count as unchanged.
-                            if (!wokingRef.Equals(srcRef1))
+                            if (!wokingRef.Equals(srcRefValue))
                             {
                                 // Every entry ends with a comma. The final one is removed before
                                 // the log is written.
-                                sb.Append(string.Format(" {0}:{1}->{2},", paramName + reference, srcRef1, wokingRef));
+                                sb.Append(string.Format(" {0}:{1}->{2},", paramName + reference, srcRefValue, wokingRef));
                             }
                             string workingLimit = workingRef.Limit.HasValue ? workingRef.Limit.Value.ToString(digit) : string.Empty;
                             string srcLimit = srcRef.Limit.HasValue ? srcRef.Limit.Value.ToString(digit) : string.Empty;

@@ -930,8 +930,8 @@ namespace Quavito.Hematology.Applications
             vectorPos++;
             vectorPos++;
             vectorPos++;
-            byte[] saaAlert1 = AlterHelper.GetAlertsFromStr(GetValue(array[vectorPos]));
-            saaAlert.SetAlarms(saaAlert1);
+            byte[] saaAlarms = AlterHelper.GetAlertsFromStr(GetValue(array[vectorPos]));
+            saaAlert.SetAlarms(saaAlarms);
             return saaAlert;
         }
         #endregion

@@ -120,9 +120,9 @@ namespace Quavito.Hematology.Applications
                 ITest diff = sample.GetCurrentTest(TestType.Unknown);
                 if (diff != null)
                 {
-                    Parameters paraValue1 = diff.Parameters;
-                    paraValue1.ForEach(p => p.Status = p.Status | ParamObjectStatus.Audited);
-                    auditedParamCollection.Add(diff.Identifier, paraValue1);
+                    Parameters diffParameters = diff.Parameters;
+                    diffParameters.ForEach(p => p.Status = p.Status | ParamObjectStatus.Audited);
+                    auditedParamCollection.Add(diff.Identifier, diffParameters);
                     analysoModeCollection.Add(null != diff.AnalyseInfo ? diff.AnalyseInfo.AnalyseMode : string.Empty);
                 }
 
@@ -130,9 +130,9 @@ namespace Quavito.Hematology.Applications
                 ITest pdt = sample.GetCurrentTest(TestType.Unknown);
                 if (pdt != null)
                 {
-                    Parameters paraValue1 = pdt.Parameters;
-                    paraValue1.ForEach(p => p.Status = p.Status | ParamObjectStatus.Audited);
-                    auditedParamCollection.Add(pdt.Identifier, paraValue1);
+                    Parameters pdtParameters = pdt.Parameters;
+                    pdtParameters.ForEach(p => p.Status = p.Status | ParamObjectStatus.Audited);
+                    auditedParamCollection.Add(pdt.Identifier, pdtParameters);
                     analysoModeCollection.Add(null != pdt.AnalyseInfo ? pdt.AnalyseInfo.AnalyseMode : string.Empty);
                 }
 

@@ -84,9 +84,9 @@ namespace Quavito.Hematology.Applications
                 return false;
             }
 
-            // default1 mirrors result for the finally block. An exception from Query leaves it
+            // isSuccess mirrors result for the finally block. An exception from Query leaves it
             // false, so the failure branch runs.
-            bool default1 = false;
+            bool isSuccess = false;
             bool result = false;
             ISample sample = null;
             try
@@ -95,14 +95,14 @@ namespace Quavito.Hematology.Applications
                 if (sample != null)
                 {
                     result = sample.EditMorphologyParameters(Parameters.Create(parameters));
-                    default1 = result;
+                    isSuccess = result;
                 }
             }
             finally
             {
-                if (!default1)
+                if (!isSuccess)
                 {
-                    GenericLogger<TraceLogger>.RecordInfo("SampleManageApp.EditMorphologyParameters:fail, id is {0}, isSuccess is {1}.", sampleID, default1);
+                    GenericLogger<TraceLogger>.RecordInfo("SampleManageApp.EditMorphologyParameters:fail, id is {0}, isSuccess is {1}.", sampleID, isSuccess);
                 }
                 else
                 {

@@ -60,16 +60,16 @@ namespace Quavito.Hematology.Applications
         {
             //part1 CELLTYPE1
             List<string> ret = new List<string>();
-            List<CellSeriesType> types1 = new List<CellSeriesType>() { CellSeriesType.WBC, CellSeriesType.RBC, CellSeriesType.PLT, CellSeriesType.RET, CellSeriesType.NRBC };
+            List<CellSeriesType> cellSeriesTypes = new List<CellSeriesType>() { CellSeriesType.WBC, CellSeriesType.RBC, CellSeriesType.PLT, CellSeriesType.RET, CellSeriesType.NRBC };
 
-            for (int i = 0; i < types1.Count; i++)
+            for (int i = 0; i < cellSeriesTypes.Count; i++)
             {
 
-                ret.AddRange(InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, types, new List<CellSeriesType>() { types1[i] }, ItemType.Blood));
+                ret.AddRange(InstrumentService.Instance.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, types, new List<CellSeriesType>() { cellSeriesTypes[i] }, ItemType.Blood));
                 // A separator follows each series except the last, once something has been
                 // collected, so leading empty series add none. Example: Cell1 has none, Cell2
                 // through Cell5 give A, B, C, D. The result is A, SL, B, SL, C, SL, D.
-                if (i < types1.Count - 1 && ret.Count > 0)
+                if (i < cellSeriesTypes.Count - 1 && ret.Count > 0)
                 {
                     ret.Add(SplitLine);
                 }

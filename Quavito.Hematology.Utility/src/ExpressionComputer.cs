@@ -286,7 +286,7 @@ namespace Quavito.Hematology.Utility
 
             bool finished = true;
             NeedValueEventArgs needEventAgs = null;
-            ComputedExpression expression1 = new ComputedExpression();
+            ComputedExpression resolvedExpression = new ComputedExpression();
             EventHandler<NeedValueEventArgs> dalegeteEvent = NeededValue;
             // With no subscriber, every variable becomes the text "Unknown" and the expression is
             // returned as text without evaluation.
@@ -296,12 +296,12 @@ namespace Quavito.Hematology.Utility
                 {
                     if (!element.IsVariable)
                     {
-                        expression1.Add(element);
+                        resolvedExpression.Add(element);
                     }
                     else
                     {
                         finished = false;
-                        expression1.Add(new ComputeConstElement("Unknown"));
+                        resolvedExpression.Add(new ComputeConstElement("Unknown"));
                     }
                 }
             }
@@ -311,7 +311,7 @@ namespace Quavito.Hematology.Utility
                 {
                     if (!element.IsVariable)
                     {
-                        expression1.Add(element);
+                        resolvedExpression.Add(element);
                     }
                     else
                     {
@@ -325,18 +325,18 @@ namespace Quavito.Hematology.Utility
                         // The handler must supply a string, bool, int, double or null. Any other
                         // type makes the ComputeConstElement constructor throw
                         // InvalidCastException.
-                        expression1.Add(new ComputeConstElement(needEventAgs.NeededValue));
+                        resolvedExpression.Add(new ComputeConstElement(needEventAgs.NeededValue));
                     }
                 }
             }
 
             if (!finished) //转换为字符串表达式
             {
-                result = expression1.ToString();
+                result = resolvedExpression.ToString();
                 return false;
             }
 
-            result = CalcExpression(expression1, out finished);
+            result = CalcExpression(resolvedExpression, out finished);
 
             return finished;
         }

@@ -338,13 +338,13 @@ namespace Quavito.Hematology.Utility
         public void PauseWork(IMsgProgressModel model)
         {
             if (model == null) { return; }
-            MsgReportModel model1 = GetMsgModel(model.Identity) as MsgReportModel;
+            MsgReportModel reportModel = GetMsgModel(model.Identity) as MsgReportModel;
             // Reference check, so an old model whose identity has been reused cannot pause the
             // newer one.
-            if (model1 == null || (object)model1 != model) { return; }
+            if (reportModel == null || (object)reportModel != model) { return; }
             // Removes only the AutoStep timer. If no timer is left, OnTimer drops the entry on its
             // next tick.
-            model1.RemoveTimer(MsgTimerType.AutoStep);
+            reportModel.RemoveTimer(MsgTimerType.AutoStep);
         }
 
         /// <summary>
@@ -378,16 +378,16 @@ namespace Quavito.Hematology.Utility
                 MsgReportModel other = null;
                 if (!tasks.TryGetValue(model.Identity, out other)
                     || (object)other != model) { return; }
-                MsgProgressModel model2 = other as MsgProgressModel;
-                if (model2 == null) { return; }
-                lock (model2.SyncObj)
+                MsgProgressModel progressModel = other as MsgProgressModel;
+                if (progressModel == null) { return; }
+                lock (progressModel.SyncObj)
                 {
                     // The entry may have been dropped by OnTimer while paused, so it is put back
                     // whenever a timer is active again.
-                    model2.AddAutoStepTimer();
-                    if (!model2.IsDisposed && model2.TimerType != MsgTimerType.None)
+                    progressModel.AddAutoStepTimer();
+                    if (!progressModel.IsDisposed && progressModel.TimerType != MsgTimerType.None)
                     {
-                        timerTasks[model2.Identity] = model2;
+                        timerTasks[progressModel.Identity] = progressModel;
                     }
                 }
             }

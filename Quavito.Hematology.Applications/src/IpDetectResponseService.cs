@@ -95,7 +95,7 @@ namespace Quavito.Hematology.Applications
                         var buffer = new byte[1024];
                         // Waits up to 500 * 2000 = 1,000,000 microseconds, or one second, so
                         // cancellation is checked about once a second even with no traffic.
-                        if (s.Poll((int)500 * 2000, SelectMode.SelectRead))
+                        if (s.Poll(500 * 2000, SelectMode.SelectRead))
                         {
                             var length = s.ReceiveFrom(buffer, ref remote);
                             var str = System.Text.Encoding.ASCII.GetString(buffer);

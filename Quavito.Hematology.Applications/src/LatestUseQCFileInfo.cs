@@ -84,7 +84,7 @@ namespace Quavito.Hematology.Applications
                 // 1 and the current time are the defaults passed to CfgConverter. If the time read
                 // throws, fileNo has already been set, so a false result can leave the object half
                 // updated.
-                fileNo = CfgConverter.To(storeObject[fieldmap[(int)ConstDefine.LatestUseQCFileInfo.FileNo]].ValueNode, (int)1);
+                fileNo = CfgConverter.To(storeObject[fieldmap[(int)ConstDefine.LatestUseQCFileInfo.FileNo]].ValueNode, 1);
                 lastestUseTime = CfgConverter.To(storeObject[fieldmap[(int)ConstDefine.LatestUseQCFileInfo.LastestUseTime]].ValueNode, DateTimeHelper.Now);
             }
             catch (Exception ex)

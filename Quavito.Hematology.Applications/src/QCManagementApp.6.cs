@@ -344,7 +344,7 @@ namespace Quavito.Hematology.Applications
                 // The newest use across the split channels wins. For example, WB using file 3 at
                 // 10:00 and CRP using file 5 at 11:00 gives 5. If the split yields no channels,
                 // the default file number 1 is returned.
-                return infos.Count > 0 ? (int)infos.OrderByDescending(f => f.LastestUseTime).ToList()[0].FileNo : 1;
+                return infos.Count > 0 ? infos.OrderByDescending(f => f.LastestUseTime).ToList()[0].FileNo : 1;
             }
             finally
             {

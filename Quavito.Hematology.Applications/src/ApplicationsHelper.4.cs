@@ -34,9 +34,7 @@ namespace Quavito.Hematology.Applications
 				RackCode = lastestTest.RackCode,
 				RackIdentifier = lastestTest.RackIdentifier
 			};
-			bool tubePosNull = tubePosition == null;
-
-			if (tubePosNull)
+			if (tubePosition == null)
 			{
 				getAnalyzeInfoFail = true;
 				return null;

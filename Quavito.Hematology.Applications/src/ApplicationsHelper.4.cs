@@ -253,7 +253,7 @@ namespace Quavito.Hematology.Applications
 		static void TryMarkCriticalSample(ISample sample, IList<ReportType> reportTypes, ILis lis,
 			Lazy<IPatient> patient, Lazy<RunRuleOptions> options)
 		{
-			string sampleSampleID = string.Empty;
+			string sampleID = string.Empty;
 			bool sampleIsBackground = false;
 			bool sampleIsQCSample = false;
 			IPatient patientValue = null;
@@ -261,10 +261,10 @@ namespace Quavito.Hematology.Applications
 
 			try
 			{
-				sampleSampleID = sample.SampleID;
+				sampleID = sample.SampleID;
 				sampleIsBackground = sample.IsBackground;
 
-				sampleIsQCSample = lis.IsDirectTransmitQcSample(sampleSampleID);
+				sampleIsQCSample = lis.IsDirectTransmitQcSample(sampleID);
 
 				// Background samples and direct-transmit QC samples are returned before the lazy
 				// patient and options are evaluated, so those are never loaded for them.
@@ -284,16 +284,16 @@ namespace Quavito.Hematology.Applications
 				List<ITest> checkedTests = reports.SelectMany(r => r.CurrentTests).ToList();
 				List<ITest> checkTests = new List<ITest>();
 
-				foreach (ITest tmp in checkedTests)
+				foreach (ITest test in checkedTests)
 				{
-					Parameters parameterList = tmp.Parameters;
+					Parameters parameterList = test.Parameters;
 
 					// Tests with no parameters are left out of the critical-value calculation.
 					bool analyzeParam = parameterList != null && parameterList.Count > 0;
 
 					if (analyzeParam)
 					{
-						checkTests.Add(tmp);
+						checkTests.Add(test);
 					}
 				}
 
@@ -302,7 +302,7 @@ namespace Quavito.Hematology.Applications
 			finally
 			{
 				GenericLogger<TraceLogger>.RecordInfo("ApplicationsHelper.TryMarkCriticalSample:finished, sample is {0}, lis is {1}, sampleID is {2}, isBackground is {3}, isQCSample is {4}, patientValue is {5}, optionsValue is {6}.",
-					sample, lis, sampleSampleID, sampleIsBackground, sampleIsQCSample, patientValue, optionsValue);
+					sample, lis, sampleID, sampleIsBackground, sampleIsQCSample, patientValue, optionsValue);
 			}
 		}
 

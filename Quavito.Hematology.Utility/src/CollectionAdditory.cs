@@ -839,8 +839,7 @@ namespace Quavito.Hematology.Utility
             {
                 return defaultValue;
             }
-            TValue value = dict.ContainsKey(key) ? (TValue)(dict[key]) : defaultValue;
-            return value;
+            return dict.ContainsKey(key) ? (TValue)(dict[key]) : defaultValue;
         }
 
         /// <summary>

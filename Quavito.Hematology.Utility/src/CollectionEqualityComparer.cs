@@ -43,8 +43,7 @@ namespace Quavito.Hematology.Utility {
                 return false;
             }
 
-            bool tResult = CollectionAdditory.UniqueCollectionEquals(obj1, obj2);
-            return tResult;
+            return CollectionAdditory.UniqueCollectionEquals(obj1, obj2);
         }
 
         /// <summary>

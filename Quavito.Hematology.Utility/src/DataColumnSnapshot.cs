@@ -77,8 +77,7 @@ namespace Quavito.Hematology.Utility {
             }
 
             // The ordinal comes from the caller, not from column.Ordinal.
-            DataColumnSnapshot tDataColumnSnapshot = new DataColumnSnapshot(column.ColumnName, ordinal, column.DataType);
-            return tDataColumnSnapshot;
+            return new DataColumnSnapshot(column.ColumnName, ordinal, column.DataType);
         }
 
         /// <summary>

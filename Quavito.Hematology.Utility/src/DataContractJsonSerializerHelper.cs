@@ -26,8 +26,7 @@ namespace Quavito.Hematology.Utility {
         // If the type is CultureInfo, you should use CreateCultureInfoSerializer
         public DataContractJsonSerializer CreateSerializerSimple<T>() {
             try {
-                DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(T));
-                return serializer;
+                return new DataContractJsonSerializer(typeof(T));
             } catch(Exception exception) {
                 GenericLogger<ExceptionLogger>.RecordInfo(exception);
                 if(ExceptionHelper.IsCritialException(exception)) {
@@ -44,8 +43,7 @@ namespace Quavito.Hematology.Utility {
                 List<Type> types = new List<Type>();
                 CheckAndAddDefaultCultureInfoTypes(types);
 
-                DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(CultureInfo), types);
-                return serializer;
+                return new DataContractJsonSerializer(typeof(CultureInfo), types);
             } catch(Exception exception) {
                 GenericLogger<ExceptionLogger>.RecordInfo(exception);
                 if(ExceptionHelper.IsCritialException(exception)) {
@@ -73,8 +71,7 @@ namespace Quavito.Hematology.Utility {
                 CheckAndAddObjectTypeToTypes(cultureInfo.Calendar, types);
                 CheckAndAddDefaultCultureInfoTypes(types);
 
-                DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(CultureInfo), types);
-                return serializer;
+                return new DataContractJsonSerializer(typeof(CultureInfo), types);
             } catch(Exception exception) {
                 GenericLogger<ExceptionLogger>.RecordInfo(exception);
                 if(ExceptionHelper.IsCritialException(exception)) {

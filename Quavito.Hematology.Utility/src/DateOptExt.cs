@@ -61,8 +61,7 @@ namespace Quavito.Hematology.Utility {
                 tDay = tMonth % 2 == 1 && tDay > 30 ? 30 : tDay;
             }
 
-            DateTime tPreTime = new DateTime(tYear, tMonth, tDay);
-            return tPreTime;
+            return new DateTime(tYear, tMonth, tDay);
         }
 
         /// <summary>

@@ -50,8 +50,7 @@ namespace Quavito.Hematology.Utility
         {
             UInt32 ret = Kernel32NativeMethods.SetEvent(handle);
             // SetEvent returns nonzero on success.
-            bool res = 0 != ret;
-            return res;
+            return 0 != ret;
         }    
 
         /// <summary>

@@ -576,8 +576,7 @@ namespace Quavito.Hematology.Utility
             // propagates.
             try
             {
-                object result = DoOptCalc(opt, predata, nextdata);
-                return result;
+                return DoOptCalc(opt, predata, nextdata);
             }
             catch (FormatException)
             {

@@ -98,8 +98,7 @@ namespace Quavito.Hematology.Utility
             {
                 // The wrap happens only after the check, so every FileHandle handed out holds a
                 // handle the native call reported as valid.
-                FileHandle handle = new FileHandle(filehandle);
-                return handle;
+                return new FileHandle(filehandle);
             }
         }
 
@@ -141,8 +140,7 @@ namespace Quavito.Hematology.Utility
             }
             else
             {
-                FileHandle handle = new FileHandle(filehandle);
-                return handle;
+                return new FileHandle(filehandle);
             }
         }
 

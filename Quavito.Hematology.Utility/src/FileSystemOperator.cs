@@ -1212,8 +1212,7 @@ namespace Quavito.Hematology.Utility
             string timestr = time.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
             string suffix = string.Join("_", suffixes);
             string str = string.IsNullOrEmpty(suffix) ? timestr : timestr + '_' + suffix;
-            string result = str + extension;
-            return result;
+            return str + extension;
         }
 
         /// <summary>

@@ -38,8 +38,7 @@ namespace Quavito.Hematology.Utility
         /// </summary>
         public static string GetFormatString(int digit)
         {
-            string format = String.Format(CultureInfo.InvariantCulture, "F{0}", digit);
-            return format;
+            return String.Format(CultureInfo.InvariantCulture, "F{0}", digit);
         }
 
 

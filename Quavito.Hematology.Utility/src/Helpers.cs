@@ -67,8 +67,7 @@ namespace Quavito.Hematology.Utility
 
             string stringValue = Marshal.PtrToStringUni(ptr, length);
             int i = stringValue.IndexOf('\0');
-            string retValue = i < 0 ? stringValue : stringValue.Substring(0, i);
-            return retValue;
+            return i < 0 ? stringValue : stringValue.Substring(0, i);
         }
         
         public static string GetAnsiStringTrimingNullEnd(IntPtr ptr, int length)
@@ -80,8 +79,7 @@ namespace Quavito.Hematology.Utility
             
             string stringValue = Marshal.PtrToStringAnsi(ptr, length);
             int i = stringValue.IndexOf('\0');
-            string retValue = i < 0 ? stringValue : stringValue.Substring(0, i);
-            return retValue;
+            return i < 0 ? stringValue : stringValue.Substring(0, i);
         }
 
         public static string GetStringTrimingNullChars(Encoding encoding, byte[] bytes)
@@ -255,8 +253,7 @@ namespace Quavito.Hematology.Utility
         public static InteropStructLayout Dump<T>()
         {
             var type = typeof(T);
-            InteropStructLayout layout = Dump(type);
-            return layout;
+            return Dump(type);
         }
 
         public static InteropStructLayout Dump(Type type)

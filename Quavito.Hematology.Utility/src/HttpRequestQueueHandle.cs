@@ -30,8 +30,7 @@ namespace Quavito.Hematology.Utility
             UInt32 tLastError = 0;
             // The error code is discarded. Use the overload with out error to learn why null came
             // back.
-            HttpRequestQueueHandle tHandle = HttpRequestQueueHandle.OpenExisting(version, name, out tLastError);
-            return tHandle;
+            return HttpRequestQueueHandle.OpenExisting(version, name, out tLastError);
         }
 
         /// <summary>
@@ -60,8 +59,7 @@ namespace Quavito.Hematology.Utility
 
             // From here on, the wrapper owns the queue handle and closes it with
             // HttpCloseRequestQueue on release.
-            HttpRequestQueueHandle tHandle = new HttpRequestQueueHandle(tHandleValue);
-            return tHandle;
+            return new HttpRequestQueueHandle(tHandleValue);
         }
 
         /// <summary>
@@ -77,8 +75,7 @@ namespace Quavito.Hematology.Utility
             UInt32 tLastError = 0;
             // As with OpenExisting, the error code is dropped, and null is the only failure
             // signal.
-            HttpRequestQueueHandle tHandle = HttpRequestQueueHandle.Create(version, name, securityAttributes, flags, out tLastError);
-            return tHandle;
+            return HttpRequestQueueHandle.Create(version, name, securityAttributes, flags, out tLastError);
         }
 
         /// <summary>
@@ -104,8 +101,7 @@ namespace Quavito.Hematology.Utility
                 return null;
             }
 
-            HttpRequestQueueHandle tHandle = new HttpRequestQueueHandle(tHandleValue);
-            return tHandle;
+            return new HttpRequestQueueHandle(tHandleValue);
         }
 
         /// <summary>
@@ -121,8 +117,7 @@ namespace Quavito.Hematology.Utility
         public bool ReceiveHttpRequest(ulong requestID, HttpApiNativeMethods.HttpReceiveRequestFlag flags, IntPtr requestBuffer, uint requestBufferLength, ref uint requestBufferReceived, IntPtr overlapped)
         {
             UInt32 tLastError = 0;
-            bool tResult = this.ReceiveHttpRequest(requestID, flags, requestBuffer, requestBufferLength, ref requestBufferReceived, overlapped, out tLastError);
-            return tResult;
+            return this.ReceiveHttpRequest(requestID, flags, requestBuffer, requestBufferLength, ref requestBufferReceived, overlapped, out tLastError);
         }
 
         /// <summary>
@@ -145,8 +140,7 @@ namespace Quavito.Hematology.Utility
             // ERROR_IO_PENDING counts as success. The request completes later, and its result is
             // read through GetReceiveHttpRequestResult with the same overlapped pointer, which
             // must stay valid until then.
-            bool tResult = (error == 0) || (error == HttpApiNativeMethods.ERROR_IO_PENDING);
-            return tResult;
+            return (error == 0) || (error == HttpApiNativeMethods.ERROR_IO_PENDING);
         }
 
         /// <summary>
@@ -159,8 +153,7 @@ namespace Quavito.Hematology.Utility
         public DetectOverlappedIOResult GetReceiveHttpRequestResult(IntPtr overlapped, bool isWait, out uint numberOfBytesTransferred)
         {
             UInt32 tLastError = 0;
-            DetectOverlappedIOResult tResult = this.GetReceiveHttpRequestResult(overlapped, isWait, out numberOfBytesTransferred, out tLastError);
-            return tResult;
+            return this.GetReceiveHttpRequestResult(overlapped, isWait, out numberOfBytesTransferred, out tLastError);
         }
 
         /// <summary>
@@ -175,8 +168,7 @@ namespace Quavito.Hematology.Utility
         {
             // With isWait false this returns at once if the operation has not finished, and the
             // result says so. With true it blocks.
-            DetectOverlappedIOResult tResult = OverlappedIOOperatorContext.CommonGetOverlappedResult(this.handle, overlapped, isWait, out numberOfBytesTransferred, out error);
-            return tResult;
+            return OverlappedIOOperatorContext.CommonGetOverlappedResult(this.handle, overlapped, isWait, out numberOfBytesTransferred, out error);
         }
 
         /// <summary>
@@ -187,8 +179,7 @@ namespace Quavito.Hematology.Utility
         public HttpApiNativeMethods.HttpRequestData ReceiveRequestSynchronously(ulong requestID)
         {
             uint tLastError = 0;
-            HttpApiNativeMethods.HttpRequestData tRequestData = this.ReceiveRequestSynchronously(requestID, out tLastError);
-            return tRequestData;
+            return this.ReceiveRequestSynchronously(requestID, out tLastError);
         }
 
         /// <summary>
@@ -259,8 +250,7 @@ namespace Quavito.Hematology.Utility
             // No overlapped pointer is passed, so this blocks until the response is sent. Only
             // error 0 counts as success.
             error = HttpApiNativeMethods.HttpSendHttpResponse(this.handle, requestID, (uint)flags, response, IntPtr.Zero, ref bytesSent, IntPtr.Zero, 0, IntPtr.Zero, logData);
-            bool tResult = error == 0;
-            return tResult;
+            return error == 0;
         }
 
         /// <summary>
@@ -273,8 +263,7 @@ namespace Quavito.Hematology.Utility
         public bool SendHttpResponseEntityBodyMemorySynchronously(ulong requestID, HttpApiNativeMethods.HttpSendResponseFlag flags, byte[] memory, out uint bytesSent)
         {
             UInt32 tLastError = 0;
-            bool tResult = this.SendHttpResponseEntityBodyMemorySynchronously(requestID, flags, memory, out bytesSent, out tLastError);
-            return tResult;
+            return this.SendHttpResponseEntityBodyMemorySynchronously(requestID, flags, memory, out bytesSent, out tLastError);
         }
 
         /// <summary>
@@ -317,8 +306,7 @@ namespace Quavito.Hematology.Utility
 
                 // Only 0 is success here, unlike the receive and wait methods, which also accept
                 // ERROR_IO_PENDING.
-                bool tResult = error == 0;
-                return tResult;
+                return error == 0;
             }
         }
 
@@ -332,8 +320,7 @@ namespace Quavito.Hematology.Utility
         public bool WaitForDemandStart(IntPtr overlapped)
         {
             UInt32 tLastError = 0;
-            bool tResult = this.WaitForDemandStart(overlapped, out tLastError);
-            return tResult;
+            return this.WaitForDemandStart(overlapped, out tLastError);
         }
 
         /// <summary>
@@ -349,8 +336,7 @@ namespace Quavito.Hematology.Utility
             // Pending counts as success, as in ReceiveHttpRequest. The completion is read through
             // GetWaitForDemandResult.
             error = HttpApiNativeMethods.HttpWaitForDemandStart(this.handle, overlapped);
-            bool tResult = (error == 0) || (error == HttpApiNativeMethods.ERROR_IO_PENDING);
-            return tResult;
+            return (error == 0) || (error == HttpApiNativeMethods.ERROR_IO_PENDING);
         }
 
         /// <summary>
@@ -364,8 +350,7 @@ namespace Quavito.Hematology.Utility
         {
             UInt32 tLastError = 0;
             // The error code is discarded here, and no overload returns it.
-            DetectOverlappedIOResult tResult = OverlappedIOOperatorContext.CommonGetOverlappedResult(this.handle, overlapped, isWait, out numberOfBytesTransferred, out tLastError);
-            return tResult;
+            return OverlappedIOOperatorContext.CommonGetOverlappedResult(this.handle, overlapped, isWait, out numberOfBytesTransferred, out tLastError);
         }
 
         /// <summary>
@@ -378,8 +363,7 @@ namespace Quavito.Hematology.Utility
             // CancelIoEx returns nonzero on success. The canceled operation still completes, so
             // its overlapped memory must stay valid until then.
             UInt32 tResult = Kernel32NativeMethods.CancelIoEx(this.handle, overlapped);
-            bool tIsSuccess = !(tResult == 0);
-            return tIsSuccess;
+            return !(tResult == 0);
         }
 
         /// <summary>

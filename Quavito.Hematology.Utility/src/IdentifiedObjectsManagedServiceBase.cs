@@ -51,8 +51,7 @@ namespace Quavito.Hematology.Utility
             // the existing one is returned.
             TObject newObj = Activator.CreateInstance(type) as TObject;
             //CheckAndSetObject will check storage again, in case another thread has registered the id meanwhile.
-            TObject result = CheckAndSetObject(id, newObj);
-            return result;
+            return CheckAndSetObject(id, newObj);
         }
 
 
@@ -80,8 +79,7 @@ namespace Quavito.Hematology.Utility
             // MissingMethodException.
             TObject newObj = Activator.CreateInstance<TObject>();
             //CheckAndSetObject will check storage again, in case another thread has registered the id meanwhile.
-            TObject result = CheckAndSetObject(id, newObj);
-            return result;
+            return CheckAndSetObject(id, newObj);
         }
 
         /// <summary>

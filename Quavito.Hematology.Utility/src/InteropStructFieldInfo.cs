@@ -67,8 +67,7 @@ namespace Quavito.Hematology.Utility
                 // its managed size. A type that cannot be marshaled throws ArgumentException here.
                 int tSize = Marshal.SizeOf(field.FieldType);
                 IntPtr tOffset = Marshal.OffsetOf(type, tName);
-                InteropStructFieldInfo tInfo = new InteropStructFieldInfo(tName, tSize, tOffset);
-                return tInfo;
+                return new InteropStructFieldInfo(tName, tSize, tOffset);
             }
             catch (ArgumentNullException)//type不是结构类型
             {

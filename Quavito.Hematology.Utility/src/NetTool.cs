@@ -35,8 +35,7 @@ namespace Quavito.Hematology.Utility
 			options = AddOption(options, "start");
 			options = AddOption(options, serviceName);
 
-			ToolExecutResult result = Execute(options);
-			return result;
+			return Execute(options);
 		}
 
 		public ToolExecutResult StopService(string serviceName)
@@ -45,8 +44,7 @@ namespace Quavito.Hematology.Utility
 			options = AddOption(options, "stop");
 			options = AddOption(options, serviceName);
 
-			ToolExecutResult result = Execute(options);
-			return result;
+			return Execute(options);
 		}
 
 		/// <summary>
@@ -61,8 +59,7 @@ namespace Quavito.Hematology.Utility
 			options = AddOption(options, "share");
 			options = AddPathOption(options, path);
 
-			ToolExecutResult result = Execute(options);
-			return result;
+			return Execute(options);
 		}
 
 		public ToolExecutResult ShareDirectoryForEveryone(string shareName, string directory)
@@ -75,8 +72,7 @@ namespace Quavito.Hematology.Utility
 			// Gives the Everyone group full access to the share.
 			options = AddOption(options, "/grant:everyone,full");
 
-			ToolExecutResult result = Execute(options);
-			return result;
+			return Execute(options);
 		}
 	}
 }

@@ -172,9 +172,7 @@ namespace Quavito.Hematology.Utility
                     s.Result = this.detector(this.handle, this.context.OverlappedPtr, ref numberOfBytesTransferredTemp);
 
                     bool isPending = s.Result == DetectOverlappedIOResult.Pending;
-                    bool isExit = ! isPending;
-
-                    return isExit;
+                    return ! isPending;
                 };
 
             DetectOverlappedIOResult result = ThreadHelper.Loop(
@@ -201,8 +199,7 @@ namespace Quavito.Hematology.Utility
             // for the next CheckAndBeginIO.
             this.context = null;
 
-            bool success = result == DetectOverlappedIOResult.Finished;
-            return success;
+            return result == DetectOverlappedIOResult.Finished;
         }
 
         /// <summary>
@@ -412,9 +409,7 @@ namespace Quavito.Hematology.Utility
 
             // 最终的判断：事件是否触发
             bool isNotTriggered = stamp != 0;
-            bool isPending = isNotTriggered;
-
-            return isPending;
+            return isNotTriggered;
         }
         #endregion
 
@@ -457,8 +452,7 @@ namespace Quavito.Hematology.Utility
         public static OverlappedWrapper Create()
         {
             // Both internal status fields start at zero.
-            OverlappedWrapper overlapped = Create(UIntPtr.Zero, UIntPtr.Zero);
-            return overlapped;
+            return Create(UIntPtr.Zero, UIntPtr.Zero);
         }
 
         public static OverlappedWrapper Create(UIntPtr internalState, UIntPtr internalStateHigh)
@@ -492,8 +486,7 @@ namespace Quavito.Hematology.Utility
 
                 success = true;
 
-                OverlappedWrapper wrapper = new OverlappedWrapper(ptr);
-                return wrapper;
+                return new OverlappedWrapper(ptr);
             }
             finally
             {

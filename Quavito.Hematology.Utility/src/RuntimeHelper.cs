@@ -35,9 +35,7 @@ namespace Quavito.Hematology.Utility
 			// not the OS.
 			int sizeOfIntPtr = Marshal.SizeOf(typeof(IntPtr));
 
-			bool result = (sizeOfIntPtr == 8);
-
-			return result;
+			return (sizeOfIntPtr == 8);
 		}
 	}
 }

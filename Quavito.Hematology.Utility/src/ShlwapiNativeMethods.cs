@@ -54,8 +54,7 @@ namespace Quavito.Hematology.Utility
                     bool isReplaced = result == 1u;
                     // On failure, including a result that does not fit in 257 characters, the
                     // input path is returned unchanged.
-                    String resultString = isReplaced ? Marshal.PtrToStringUni(resultHandle.Ptr) : path;
-                    return resultString;
+                    return isReplaced ? Marshal.PtrToStringUni(resultHandle.Ptr) : path;
                 }
             }
         }

@@ -394,8 +394,7 @@ namespace Quavito.Hematology.Utility
             // WaitHandle.WaitTimeout (258) and a failure gives -1; neither equals 1.
             WaitHandle[] waitHandles = new WaitHandle[] { cancelWaitHandle, handle };
             int index = WaitAny(waitHandles, timeout,needLog,out exception);
-            bool result = (index == 1);
-            return result;
+            return (index == 1);
         }
 
         internal  static int WaitAny(WaitHandle[] handles, int timeout, bool needRecordLog, out Exception exception)

@@ -238,9 +238,7 @@ namespace Quavito.Hematology.Utility
             {
                 return false;
             }
-            bool result = @file.FlushFileBuffers();
-
-            return result;
+            return @file.FlushFileBuffers();
         }
 
         /// <summary>

@@ -30,8 +30,7 @@ namespace Quavito.Hematology.Utility
                 return null;
             }
 
-            WinHttpConnectionHandle connection = new WinHttpConnectionHandle(connectionPtr);
-            return connection;
+            return new WinHttpConnectionHandle(connectionPtr);
         }
 
 

@@ -67,8 +67,7 @@ namespace Quavito.Hematology.Utility
                 return null;
             }
 
-            WinHttpRequestHandle request = new WinHttpRequestHandle(requestHandle);
-            return request;
+            return new WinHttpRequestHandle(requestHandle);
         }
 
         public bool SetReceiveTimeout(uint timeout)
@@ -101,23 +100,20 @@ namespace Quavito.Hematology.Utility
         {
             uint result = WinHttpNativeMethods.WinHttpSendRequest(this.handle, null, 0, IntPtr.Zero, 0, totalLength, IntPtr.Zero);
             error = Kernel32NativeMethods.GetLastError();
-            bool success = (result == 1);
-            return success;
+            return (result == 1);
         }
 
         public bool ReceiveResponse(out uint error)
         {
             uint result = WinHttpNativeMethods.WinHttpReceiveResponse(this.handle, IntPtr.Zero);
             error = Kernel32NativeMethods.GetLastError();
-            bool success = (result == 1);
-            return success;
+            return (result == 1);
         }
 
         public bool QueryDataAvailable(out uint numberOfBytesAvailable)
         {
             uint error = 0;
-            bool queryResult = this.QueryDataAvailable(out numberOfBytesAvailable, out error);
-            return queryResult;
+            return this.QueryDataAvailable(out numberOfBytesAvailable, out error);
         }
 
         public bool QueryDataAvailable(out uint numberOfBytesAvailable, out uint error)
@@ -129,15 +125,13 @@ namespace Quavito.Hematology.Utility
             // Read immediately after the call, before any other native call can overwrite it. The
             // error is only meaningful when false is returned.
             error = Kernel32NativeMethods.GetLastError();
-            bool success = (result == 1);
-            return success;
+            return (result == 1);
         }
 
         public byte[] ReadAvailableData()
         {
             uint error = 0;
-            byte[] data = this.ReadAvailableData(out error);
-            return data;
+            return this.ReadAvailableData(out error);
         }
 
 

@@ -36,8 +36,7 @@ namespace Quavito.Hematology.Utility
                 return null;
             }
 
-            WinHttpSessionHandle handle = new WinHttpSessionHandle(hSessionHandle);
-            return handle;
+            return new WinHttpSessionHandle(hSessionHandle);
         }
 
         protected static bool IsInvalidHandleValue(IntPtr handle)

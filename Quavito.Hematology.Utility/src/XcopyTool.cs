@@ -69,8 +69,7 @@ namespace Quavito.Hematology.Utility
             // This uses the same option list as CopyDirectory, so the command line shown matches
             // the one that would run.
             List<string[]> options = GetCopyDirectoryOptions(sourceDirectory, destinationDirectory);
-            string commandLine = GetCommandLine(options);
-            return commandLine;
+            return GetCommandLine(options);
         }
 
         /// <summary>

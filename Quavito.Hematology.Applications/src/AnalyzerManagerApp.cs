@@ -859,18 +859,15 @@ namespace Quavito.Hematology.Applications
             // other control device type falls through to the CAL6000 name.
             if (isBC75)
             {
-                string cal7000V = ResManager.GetStrOrId("IDS_SET_DEFAULT_NAME_CAL7000_V");
-                return cal7000V;
+                return ResManager.GetStrOrId("IDS_SET_DEFAULT_NAME_CAL7000_V");
             }
             else if (isBC6800)
             {
-                string cal8000 = ResManager.GetStrOrId("IDS_SET_DEFAULT_NAME_CAL8000");
-                return cal8000;
+                return ResManager.GetStrOrId("IDS_SET_DEFAULT_NAME_CAL8000");
             }
             else
             {
-                string cal6000 = ResManager.GetStrOrId("IDS_SET_DEFAULT_NAME_CAL6000");
-                return cal6000;
+                return ResManager.GetStrOrId("IDS_SET_DEFAULT_NAME_CAL6000");
             }
         }
 

@@ -350,8 +350,7 @@ namespace Quavito.Hematology.Applications
                 reviewedPostfix = activeLis.CommunicationInfo.ReviewedPostfix;
             }
 
-            AnalyzerResultFormattingParam analyzerResultFormattingParam = new AnalyzerResultFormattingParam(reviewedPostfix);
-            return analyzerResultFormattingParam;
+            return new AnalyzerResultFormattingParam(reviewedPostfix);
         }
 
         /// <summary>

@@ -309,9 +309,7 @@ namespace Quavito.Hematology.Applications
 
                 isSuccess = getContextRes && removeRes && context != null;
 
-                ClientOperateResult ret = isSuccess ? ClientOperateResult.Ok : ClientOperateResult.InvalidOperation;
-
-                return ret;
+                return isSuccess ? ClientOperateResult.Ok : ClientOperateResult.InvalidOperation;
             }
             finally
             {

@@ -77,9 +77,7 @@ namespace Quavito.Hematology.Applications
             Dictionary<ConsistencyIVDType, string> groupType2Name = new Dictionary<ConsistencyIVDType, string>();
             groupType2Name.Add(ConsistencyIVDType.BloodRoutine, ResManager.GetStrOrId("IDS_BLOOD_TYPE_TITLE"));
             groupType2Name.Add(ConsistencyIVDType.CRP, ResManager.GetStrOrId("IDS_SAMPLE_TEST_ITEM_CRP"));
-            ConsistencyGroupServiceOption groupServiceOption = new ConsistencyGroupServiceOption(ResManager.GetStrOrId("#单机组"), groupType2Name);
-
-            return groupServiceOption;
+            return new ConsistencyGroupServiceOption(ResManager.GetStrOrId("#单机组"), groupType2Name);
         }
 
         #region IConsistencyGroupManagementApp Members
@@ -405,9 +403,7 @@ namespace Quavito.Hematology.Applications
                 return new List<string>();
             }
 
-            List<string> ret = InstrumentService.Instance.GetAllAnalyseModes(instrumentTypes);
-
-            return ret;
+            return InstrumentService.Instance.GetAllAnalyseModes(instrumentTypes);
         }
         #endregion
 

@@ -236,8 +236,7 @@ namespace Quavito.Hematology.Applications
                     Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintTemplate"), true, out message);
                 // Opened even when compressRet is false. If no archive was written, the open
                 // throws and the catch returns an empty stream.
-                Stream stream = new FileStream(templateName, FileMode.Open, FileAccess.Read, FileShare.Read);
-                return stream;
+                return new FileStream(templateName, FileMode.Open, FileAccess.Read, FileShare.Read);
             }
             catch (Exception ex)
             {
@@ -247,8 +246,7 @@ namespace Quavito.Hematology.Applications
                     throw;
                 }
                 // A non-critical failure yields an empty stream, never null.
-                Stream stream = new MemoryStream();
-                return stream;
+                return new MemoryStream();
             }
             finally
             {

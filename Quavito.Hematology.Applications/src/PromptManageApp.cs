@@ -209,8 +209,7 @@ namespace Quavito.Hematology.Applications
                 // Select and enumerating it again would repeat the deletes.
                 List<bool> deleteResults = autoEliminatingPrompts.Select(p => ApplicationsHelper.DeletePrompt(p)).ToList();
                 deleteFailCount = deleteResults.Count(r => !r);
-                bool isSuccess = deleteFailCount <= 0;
-                return isSuccess;
+                return deleteFailCount <= 0;
             }
             finally
             {
@@ -350,8 +349,7 @@ namespace Quavito.Hematology.Applications
                     return true;
                 }
                 PromptCollectionModel model = lazyModel.Value;
-                bool isOutOdDate = model == null || model.Version != version;
-                return isOutOdDate;
+                return model == null || model.Version != version;
             }
         }
 
@@ -370,8 +368,7 @@ namespace Quavito.Hematology.Applications
                     prompts.Add(analyzer, new Lazy<PromptCollectionModel>(() => CreatePromptsModel(analyzer), false));
                 }
                 // Callers get a clone rather than the cached instance.
-                PromptCollectionModel model = (PromptCollectionModel)prompts[analyzer].Value.Clone();
-                return model;
+                return (PromptCollectionModel)prompts[analyzer].Value.Clone();
             }
         }
 

@@ -355,8 +355,7 @@ namespace Quavito.Hematology.Applications
 
                 // Each piece already ends with a line end, so the pieces are joined with no
                 // separator.
-                string result = string.Join(string.Empty, resultTexts);
-                return result;
+                return string.Join(string.Empty, resultTexts);
             }
         }
     }

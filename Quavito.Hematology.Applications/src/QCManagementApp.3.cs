@@ -341,8 +341,7 @@ namespace Quavito.Hematology.Applications
                 return new Dictionary<CountChannelType, List<string>>();
             }
 
-            Dictionary<CountChannelType, List<string>> rtnDic = InstrumentService.Instance.GetQcParams(currentIVDInfo.InstrumentType, singleSelectedInstrumentQCChannelType, analyseModes, currentQCType, GetQCDisplayParamsInfo());
-            return rtnDic;
+            return InstrumentService.Instance.GetQcParams(currentIVDInfo.InstrumentType, singleSelectedInstrumentQCChannelType, analyseModes, currentQCType, GetQCDisplayParamsInfo());
         }
 
         /// <summary>

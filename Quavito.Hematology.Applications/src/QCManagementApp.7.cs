@@ -446,8 +446,7 @@ namespace Quavito.Hematology.Applications
             DateTime dt = DateTime.Now;
             // The token is the local time to ten-thousandths of a second, so it changes whenever a
             // batch for the instrument is added or updated.
-            string newToken = @"QCSETTOKEN_" + dt.ToString("yyyy-MM-dd HH:mm:ss.ffff");
-            return newToken;
+            return @"QCSETTOKEN_" + dt.ToString("yyyy-MM-dd HH:mm:ss.ffff");
         }
 
         private void UpdateQcSetToken(string instrumentSerialNo)

@@ -1011,8 +1011,7 @@ namespace Quavito.Hematology.Applications
         /// <returns></returns>
         public bool IsAsyncQueryExportSampleIdsCompleted()
         {
-            bool ret = queryExportSampleIdsWorker.TaskCompleted();
-            return ret;
+            return queryExportSampleIdsWorker.TaskCompleted();
         }
 
         /// <summary>

@@ -98,9 +98,7 @@ namespace Quavito.Hematology.Applications {
             List<IAnalyzer> analyzers = AnalyzerActivateService.Instance.Analyzers;
             // Pass autoPrintReportType None or autoPrintTestIds null to suppress all
             // auto-printing. AllReport or an empty list allows every format or every test.
-            SampleModelDto sampleDto = new SampleModelDto(sample, sampleHistories, autoPrintReportType, autoPrintTestIds, analyzers);
-
-            return sampleDto;
+            return new SampleModelDto(sample, sampleHistories, autoPrintReportType, autoPrintTestIds, analyzers);
         }
 
         /// <summary>

@@ -30,8 +30,7 @@ namespace Quavito.Hematology.Applications
                 List<AnalyzeModeGroup> remainingItemGroups = AnalyzeModeWords.GetGroups(remainingTestItems.RemainTestItemsString).Distinct().ToList();
                 List<AnalyzeModeGroup> newItemGroups = results.Select(r => AnalyzeModeWords.GetGroup(r.AnalyzeMode))
                     .Where(g => g != AnalyzeModeGroup.None).Distinct().ToList();
-                bool needRevise = newItemGroups.Intersect(remainingItemGroups).Count() > 0;
-                return needRevise;
+                return newItemGroups.Intersect(remainingItemGroups).Count() > 0;
             }
             finally
             {

@@ -95,8 +95,7 @@ namespace Quavito.Hematology.Applications {
                 return null;
             }
             ReportType rt = rts[0] ;
-            List<ISample> hs = patient == null ? null : patient.GetHistorySamples(sample, rt, 30);
-            return hs;
+            return patient == null ? null : patient.GetHistorySamples(sample, rt, 30);
         }
         #endregion
 

@@ -829,8 +829,7 @@ namespace Quavito.Hematology.Applications
                 // service reaches ToDto without a check.
                 isSuccess = true;
                 MorphologyConfig config = serverConfigService.QueryMorphologyCfg();
-                MorphologyConfigDto dto = MorphologyConfig.ToDto(config);
-                return dto;
+                return MorphologyConfig.ToDto(config);
             }
             finally
             {

@@ -954,8 +954,7 @@ namespace Quavito.Hematology.Applications {
                 foreach (IIVD ivd in usefulIvds) {
                     instrumentTypes.Add(ivd.InstrumentType);
                 }
-                ReagentType[] result = InstrumentService.Instance.GetAllSupportReagentTypes(instrumentTypes, allSupportReagents);
-                return result;
+                return InstrumentService.Instance.GetAllSupportReagentTypes(instrumentTypes, allSupportReagents);
             } catch (Exception ex) {
                 GenericLogger<ExceptionLogger>.RecordInfo(ex);
                 if (ExceptionHelper.IsCritialException(ex)) {

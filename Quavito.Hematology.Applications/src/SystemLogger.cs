@@ -46,8 +46,7 @@ namespace Quavito.Hematology.Applications
         /// </summary>
         private static string ChangeCSVstring(string str)
         {
-            string strWithDot = "\"" + str + "\"";
-            return strWithDot;
+            return "\"" + str + "\"";
         }
     }
     /// <summary>

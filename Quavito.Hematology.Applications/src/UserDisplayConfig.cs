@@ -143,8 +143,7 @@ namespace Quavito.Hematology.Applications
 
         List<string> CreateDefaultFilterAnalyzers()
         {
-            List<string> ret = new List<string>();
-            return ret;
+            return new List<string>();
         }
         #endregion
 

@@ -25,8 +25,7 @@ namespace Quavito.Hematology.Applications
         public RAID1Status GetRAID1Status()
         {
             // Any false result maps to Unhealthy; only these two states are reported.
-            bool result = this.diskCheckApp.GetRAID1Status();
-            if (result)
+            if (this.diskCheckApp.GetRAID1Status())
             {
                 return RAID1Status.Healthy;
             }

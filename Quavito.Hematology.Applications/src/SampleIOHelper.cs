@@ -689,8 +689,7 @@ namespace Quavito.Hematology.Applications
             {
                 // If TryParse fails, AnalyseTime becomes null rather than keeping Now.
                 DateTime time = DateTimeHelper.Now;
-                bool result = DateTimeHelper.TryParse(GetValue(array[vectorPos]), out time);
-                if (result)
+                if (DateTimeHelper.TryParse(GetValue(array[vectorPos]), out time))
                 {
                     saaAnalyseInfo.AnalyseTime = time;
                 }

@@ -120,8 +120,7 @@ namespace Quavito.Hematology.Applications
             // goes on with the rest.
             foreach (string k in loggers.Keys)
             {
-                bool rc = loggers[k].SetPath(dir, k + ".csv");
-                if (!rc)
+                if (!loggers[k].SetPath(dir, k + ".csv"))
                 {
                     TraceLogger.RecordInfo("SystemLogger.SetDir:fail, k is {0}.", k);
                 }

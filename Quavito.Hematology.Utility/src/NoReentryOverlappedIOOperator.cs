@@ -184,10 +184,9 @@ namespace Quavito.Hematology.Utility
             // The count is reported even when the request is still pending.
             numberOfBytesTransferred = numberOfBytesTransferredTemp;
 
-            bool isPending2 = result == DetectOverlappedIOResult.Pending;
             // While still pending, the context is kept. A later call can poll the same request,
             // and CheckAndBeginIO keeps refusing to start another.
-            if (isPending2)
+            if (result == DetectOverlappedIOResult.Pending)
             {
                 // 异步操作没有完成
                 return false;

@@ -412,7 +412,7 @@ namespace Quavito.Hematology.Utility
 
             foreach (string item in retArray)
             {
-                IComputeElement obj = null;
+                IComputeElement element = null;
                 string curValue = item.Trim();
                 if (string.IsNullOrEmpty(curValue))
                 {
@@ -430,27 +430,27 @@ namespace Quavito.Hematology.Utility
                 {
                     // Variables come from a clone of templet, so decoded variables take templet's
                     // concrete type.
-                    obj = (IComputeElement)templet.Clone();
-                    obj.StoreValue = dataArray[1];
+                    element = (IComputeElement)templet.Clone();
+                    element.StoreValue = dataArray[1];
                 }
                 else if ((dataArray[0] == "0") && Decode16Code(dataArray[1], out curValue))
                 {
                     // Decode16Code has already turned the payload back into text, e.g. "2B32" into
                     // "+2".
-                    obj = ComputeConstElement.Empty;
-                    obj.StoreValue = curValue;
+                    element = ComputeConstElement.Empty;
+                    element.StoreValue = curValue;
                 }
 
                 // An unknown tag, bad hex, or an element still reporting IsEmpty ends decoding
                 // with false.
-                if ((null == obj) || (obj.IsEmpty))
+                if ((null == element) || (element.IsEmpty))
                 {
                     return false;
                 }
 
                 // Add can still skip the element if CanAdd rejects it, and Decode still returns
                 // true.
-                this.Add(obj);
+                this.Add(element);
             }
 
             return true;

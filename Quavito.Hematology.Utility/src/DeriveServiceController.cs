@@ -20,8 +20,8 @@ namespace Quavito.Hematology.Utility
                 RegistryKey serviceKey = Registry.LocalMachine.OpenSubKey( "SYSTEM\\CurrentControlSet\\Services\\" + ServiceName );
                 if ( serviceKey != null )
                 {
-                    object obj = serviceKey.GetValue( "ImagePath" );
-                    return obj != null ? obj.ToString() : null;
+                    object imagePath = serviceKey.GetValue( "ImagePath" );
+                    return imagePath != null ? imagePath.ToString() : null;
                 }
                 return null;
             }

@@ -128,18 +128,15 @@ namespace Quavito.Hematology.CommonTypes
 		/// </summary>
 		public RecheckInstructionAttribute(RecheckInstructionGroup srcGroup, string srcIDS, bool srcIsRerunGroupInstruction, bool srcSameModeRerun, InstrumentSerialAlias[] srcInstrumentSerials, InstrumentSerialAlias[] srcRequestedInstrumentSerials)
 		{
-			bool flag = string.IsNullOrEmpty(srcIDS);
-			if (flag)
+			if (string.IsNullOrEmpty(srcIDS))
 			{
 				throw new ArgumentNullException("srcIDS");
 			}
-			bool flag2 = srcInstrumentSerials == null;
-			if (flag2)
+			if (srcInstrumentSerials == null)
 			{
 				throw new ArgumentNullException("srcInstrumentSerials");
 			}
-			bool flag3 = srcRequestedInstrumentSerials == null;
-			if (flag3)
+			if (srcRequestedInstrumentSerials == null)
 			{
 				throw new ArgumentNullException("srcRequestedInstrumentSerials");
 			}

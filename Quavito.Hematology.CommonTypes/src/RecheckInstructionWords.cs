@@ -337,11 +337,9 @@ namespace Quavito.Hematology.CommonTypes
 			List<string> list = new List<string>();
 			foreach (KeyValuePair<string, RecheckInstructionAttribute> keyValuePair in instructionAttributes)
 			{
-				bool flag = RecheckInstructionWords.ContainsInstrument(keyValuePair.Value.InstrumentSerials, instruments);
-				if (flag)
+				if (RecheckInstructionWords.ContainsInstrument(keyValuePair.Value.InstrumentSerials, instruments))
 				{
-					bool flag2 = RecheckInstructionWords.ActiveInstrumentsSupportInstruction(keyValuePair.Value.RequestedInstrumentSerials, activeInstruments);
-					if (flag2)
+					if (RecheckInstructionWords.ActiveInstrumentsSupportInstruction(keyValuePair.Value.RequestedInstrumentSerials, activeInstruments))
 					{
 						list.Add(keyValuePair.Key);
 					}
@@ -373,8 +371,7 @@ namespace Quavito.Hematology.CommonTypes
 			{
 				throw new ArgumentNullException("instructions");
 			}
-			bool flag = RecheckInstructionWords.NeedManualCheck(instructions);
-            if (!flag)
+            if (!RecheckInstructionWords.NeedManualCheck(instructions))
 			{
 				return Enumerable.ToArray<string>(Enumerable.Where<string>(instructions, (string i) => RecheckInstructionWords.instructionAttributes.ContainsKey(i) && RecheckInstructionWords.instructionAttributes[i].Group == RecheckInstructionGroup.Rerun));
 			}
@@ -390,8 +387,7 @@ namespace Quavito.Hematology.CommonTypes
 			{
 				throw new ArgumentNullException("instructions");
 			}
-			bool flag = RecheckInstructionWords.NeedManualCheck(instructions);
-		    if (!flag)
+		    if (!RecheckInstructionWords.NeedManualCheck(instructions))
 		    {
                 return Enumerable.ToArray<string>(Enumerable.Where(instructions, (string i) => (RecheckInstructionWords.instructionAttributes.ContainsKey(i) && RecheckInstructionWords.instructionAttributes[i].Group == RecheckInstructionGroup.MicroCheck)));
 		    }
@@ -407,8 +403,7 @@ namespace Quavito.Hematology.CommonTypes
             {
                 throw new ArgumentNullException("instructions");
             }
-            bool flag = RecheckInstructionWords.NeedManualCheck(instructions);
-            if (!flag)
+            if (!RecheckInstructionWords.NeedManualCheck(instructions))
             {
                 return Enumerable.ToArray<string>(Enumerable.Where(instructions, (string i) => (RecheckInstructionWords.instructionAttributes.ContainsKey(i) && RecheckInstructionWords.instructionAttributes[i].Group == RecheckInstructionGroup.SAARerun)));
             }
@@ -425,8 +420,7 @@ namespace Quavito.Hematology.CommonTypes
 			{
 				throw new ArgumentNullException("instructions");
 			}
-			bool flag = !RecheckInstructionWords.NeedManualCheck(instructions);
-			if (flag)
+			if (!RecheckInstructionWords.NeedManualCheck(instructions))
 			{
 				return Enumerable.ToArray<string>(Enumerable.Where<string>(instructions, (string p) => RecheckInstructionWords.instructionAttributes.ContainsKey(p) && RecheckInstructionWords.instructionAttributes[p].IsRerunGroupInstruction));
 			}
@@ -440,9 +434,8 @@ namespace Quavito.Hematology.CommonTypes
 		public static string GetIds(string instruction)
 		{
 			RecheckInstructionAttribute recheckInstructionAttribute = RecheckInstructionWords.instructionAttributes.ContainsKey(instruction) ? RecheckInstructionWords.instructionAttributes[instruction] : null;
-			bool flag = recheckInstructionAttribute != null;
 			string result;
-			if (flag)
+			if (recheckInstructionAttribute != null)
 			{
 				result = recheckInstructionAttribute.IDS;
 			}
@@ -519,8 +512,7 @@ namespace Quavito.Hematology.CommonTypes
 			{
 				InstrumentSerial serial = InstrumentSerials.GetSerial(alias);
 				// Any throws if instruments is null, but only once an alias resolves to a serial.
-				bool flag = serial == null || !Enumerable.Any(instruments, (InstrumentType i) => serial.HasInstrument(i));
-				if (!flag)
+				if (serial != null && Enumerable.Any(instruments, (InstrumentType i) => serial.HasInstrument(i)))
 				{
 					return true;
 				}
@@ -534,9 +526,8 @@ namespace Quavito.Hematology.CommonTypes
 		/// </summary>
 		private static bool ActiveInstrumentsSupportInstruction(InstrumentSerialAlias[] requiredInstrumentSerials, IList<InstrumentType> activeInstruments)
 		{
-			bool flag = requiredInstrumentSerials.Length == 0;
 			bool result;
-			if (flag)
+			if (requiredInstrumentSerials.Length == 0)
 			{
 				result = true;
 			}
@@ -545,8 +536,7 @@ namespace Quavito.Hematology.CommonTypes
 				foreach (InstrumentSerialAlias alias in requiredInstrumentSerials)
 				{
 					InstrumentSerial serial = InstrumentSerials.GetSerial(alias);
-					bool flag2 = serial != null && Enumerable.Any<InstrumentType>(activeInstruments, (InstrumentType n) => serial.HasInstrument(n));
-					if (flag2)
+					if (serial != null && Enumerable.Any<InstrumentType>(activeInstruments, (InstrumentType n) => serial.HasInstrument(n)))
 					{
 						return true;
 					}

@@ -48,8 +48,7 @@ namespace Quavito.Hematology.CommonTypes
 		/// </summary>
 		public ReportAuditInfo(ReportAuditInfo src)
 		{
-			bool flag = src == null;
-			if (flag)
+			if (src == null)
 			{
 				throw new ArgumentNullException("src");
 			}

@@ -51,15 +51,13 @@ namespace Quavito.Hematology.CommonTypes
 		/// </summary>
 		public override bool ToConfigObject(ConfigStoreDictionary storeObject)
 		{
-			bool flag = storeObject == null;
-			if (flag)
+			if (storeObject == null)
 			{
 				throw new ArgumentNullException("storeObject");
 			}
 			ReportSpecification reportSpecification = new ReportSpecification();
-			bool flag2 = !reportSpecification.ToConfigObject(storeObject[ReportConfig.fieldmap[0]].EmbedNode);
 			bool result;
-			if (flag2)
+			if (!reportSpecification.ToConfigObject(storeObject[ReportConfig.fieldmap[0]].EmbedNode))
 			{
 				result = false;
 			}

@@ -341,10 +341,10 @@ namespace CsharpMqiMciParser
         //x64システム判定
         private static bool IsRunningAsX64()
         {
-            int ptr = Marshal.SizeOf(typeof(System.IntPtr));
+            int pointerSize = Marshal.SizeOf(typeof(System.IntPtr));
 
             // An 8-byte IntPtr means a 64-bit process.
-            bool ret = ptr == 8 ? true : false;     // 8バイト = 64bit
+            bool ret = pointerSize == 8 ? true : false;     // 8バイト = 64bit
 
             return ret;
         }

@@ -232,7 +232,7 @@ namespace EQCTransferHandle
             {
                 watch.Start();
 
-                var queryGroupSdi = new EQCChannelDataDefine.CmdQueryPI
+                var queryGroupPi = new EQCChannelDataDefine.CmdQueryPI
                 {
                     Serial = serial,
                     Level = level,
@@ -242,7 +242,7 @@ namespace EQCTransferHandle
                 };
 
 
-                var queryResult = EQCQuery(queryGroupSdi);
+                var queryResult = EQCQuery(queryGroupPi);
                 var queryResultStr = GetResponseStr(queryResult, ref isSuccess);
 
                 ReleaseResponseData(queryResult);

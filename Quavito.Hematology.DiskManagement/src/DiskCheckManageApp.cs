@@ -179,12 +179,12 @@ namespace Quavito.Hematology.DiskManagement
                         var volumeNum = regex.Match(diskVolume.VolumeDescription);
                         // Two commands in one script, run in order. The select sets the focus
                         // volume that "detail volume" then reports on.
-                        string cmd1 = "select volume " + volumeNum.Value + "\r\n";
-                        cmd1 += "detail volume";
-                        GenericLogger<TraceLogger>.RecordInfo("Excute " + cmd1);
-                        string result1 = ExcuteDiskPartCmd(cmd1);
-                        GenericLogger<TraceLogger>.RecordInfo("Excute Result:\r\n" + result1);
-                        var volumeDetailInfo = ResolveVolumeDetail(result1);
+                        string detailCmd = "select volume " + volumeNum.Value + "\r\n";
+                        detailCmd += "detail volume";
+                        GenericLogger<TraceLogger>.RecordInfo("Excute " + detailCmd);
+                        string detailResult = ExcuteDiskPartCmd(detailCmd);
+                        GenericLogger<TraceLogger>.RecordInfo("Excute Result:\r\n" + detailResult);
+                        var volumeDetailInfo = ResolveVolumeDetail(detailResult);
 
                         string checkResult = "IsMirror:True\r\n";
                         checkResult += "Status:" + diskVolume.Status + "\r\n";
@@ -545,7 +545,7 @@ namespace Quavito.Hematology.DiskManagement
                     }
                     if (line.StartsWith(this.NoDefaultDriveLetterPropName))
                     {
-                        volumeDetail.IsHaveDefaultDriveLetter = GetLineValue(line, ":");
+                        volumeDetail.NoDefaultDriveLetter = GetLineValue(line, ":");
                         continue;
                     }
                     if (line.StartsWith(this.ShadowCopyPropName))
@@ -680,7 +680,7 @@ namespace Quavito.Hematology.DiskManagement
 
         public string ReadOnly;
         public string Hidden;
-        public string IsHaveDefaultDriveLetter;
+        public string NoDefaultDriveLetter;
         public string ShadowCopy;
         public string Offline;
         public string BitLockerEncrypted;
@@ -694,7 +694,7 @@ namespace Quavito.Hematology.DiskManagement
             info.DiskInfoList = new List<DiskInfo>();
             info.ReadOnly = string.Empty;
             info.Hidden = string.Empty;
-            info.IsHaveDefaultDriveLetter = string.Empty;
+            info.NoDefaultDriveLetter = string.Empty;
             info.ShadowCopy = string.Empty;
             info.Offline = string.Empty;
             info.BitLockerEncrypted = string.Empty;

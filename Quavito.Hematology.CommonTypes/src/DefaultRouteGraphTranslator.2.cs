@@ -405,9 +405,6 @@ namespace Quavito.Hematology.CommonTypes
 				new ExpressionElement(ExpressionElementType.Variable, new VariableExpressionElementValue("IDS_NEED_MICRO_RECHECK"))
 			};
 			string ruleId;
-			// list2 refers to the same list, so the Add below appends to list.
-			IList<string> list2 = list;
-			RuleRouteStatementCollection statementCollection2 = statementCollection;
 			string beginId = "ForceMicroCheck";
 			IList<ExpressionElement> precondition = Rule.True;
 			ruleId = DefaultRouteGraphTranslator.AddRule(ruleCollection, "ForceMicroCheck", recheckCondition);
@@ -419,7 +416,7 @@ namespace Quavito.Hematology.CommonTypes
 			{
 				RuleRouteAction.WaitManualAudit
 			};
-			list2.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection2, beginId, precondition, ruleId, action, elseAction));
+			list.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, beginId, precondition, ruleId, action, elseAction));
 			// CompoundOr, unlike the other groups: the root passes as soon as any one force-micro
 			// statement or the recheck statement passes.
 			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundOr, "ForceMicroCheck", list, new RuleRouteAction[0], new RuleRouteAction[0]);

@@ -541,8 +541,7 @@ namespace Quavito.Hematology.CommonTypes
             {
                 // The shared template from constTokens is cloned so callers cannot change it
                 // through the returned element.
-                var v = (ExpressionElement)constTokens[token].Clone();
-                return v;
+                return (ExpressionElement)constTokens[token].Clone();
             }
         }
 

@@ -21,8 +21,7 @@ namespace Quavito.Hematology.CommonTypes
             // True if at least one of those bits is set, for example ManualAudit alone or
             // ManualAudit combined with other bits. A value carrying none of the three gives
             // false.
-            bool result = (routeResult & completeRun) != 0;
-            return result;
+            return (routeResult & completeRun) != 0;
         }
         #endregion
     }

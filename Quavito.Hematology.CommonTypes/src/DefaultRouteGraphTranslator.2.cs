@@ -219,15 +219,15 @@ namespace Quavito.Hematology.CommonTypes
 			IList<ExceptionModel> exceptionModels = model.ExceptionCfgGrpModels.ExceptionModels;
 			// ToList runs every Add call now, so the model statements are in the collection before
 			// the compound that refers to them.
-			List<string> list = exceptionModels.Select((ExceptionModel m) => DefaultRouteGraphTranslator.AddSimpleSampleAbnormalCheckStatement(m, statementCollection, ruleCollection)).ToList();
-			int num = exceptionModels.Count((ExceptionModel m) => m.IsEnabled);
+			List<string> statementIds = exceptionModels.Select((ExceptionModel m) => DefaultRouteGraphTranslator.AddSimpleSampleAbnormalCheckStatement(m, statementCollection, ruleCollection)).ToList();
+			int enabledCount = exceptionModels.Count((ExceptionModel m) => m.IsEnabled);
 			// When no model is enabled, an always-true statement is appended so the compound still
 			// passes. This includes an empty model list, which leaves the compound with one child.
-			if (num <= 0)
+			if (enabledCount <= 0)
 			{
-				list.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "SampleAbnormalCheck", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "SampleAbnormalCheck", Rule.True), new RuleRouteAction[0], new RuleRouteAction[0]));
+				statementIds.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "SampleAbnormalCheck", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "SampleAbnormalCheck", Rule.True), new RuleRouteAction[0], new RuleRouteAction[0]));
 			}
-			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, "SampleAbnormalCheck", list, new RuleRouteAction[0], new RuleRouteAction[0]);
+			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, "SampleAbnormalCheck", statementIds, new RuleRouteAction[0], new RuleRouteAction[0]);
 			// Writes the new root ID back into the settings. The read side finds the group again
 			// by this ID and stamps it on every model.
 			model.ExceptionCfgGrpModels.RuleModelID = rootId;
@@ -250,11 +250,11 @@ namespace Quavito.Hematology.CommonTypes
 		{
 			IList<ExpressionElement> precondition = null;
 			DefaultRouteGraphTranslator.GeneratePrecondition(group.Enabled, firstTimeHit: false, group.Include, group.Exclude, out precondition);
-			List<string> list = group.DangerModels.Select((DangerModel m) => DefaultRouteGraphTranslator.AddSimpleCriticalCheckStatement(m, statementCollection, ruleCollection)).ToList();
+			List<string> statementIds = group.DangerModels.Select((DangerModel m) => DefaultRouteGraphTranslator.AddSimpleCriticalCheckStatement(m, statementCollection, ruleCollection)).ToList();
 			// An always-true statement is always appended, so a group with no danger models still
 			// yields a non-empty compound.
-			list.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "CriticalCheck", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "CriticalCheck", Rule.True), new RuleRouteAction[0], new RuleRouteAction[0]));
-			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, group.Name, list, new RuleRouteAction[0], new RuleRouteAction[0]);
+			statementIds.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "CriticalCheck", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "CriticalCheck", Rule.True), new RuleRouteAction[0], new RuleRouteAction[0]));
+			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, group.Name, statementIds, new RuleRouteAction[0], new RuleRouteAction[0]);
 			group.RuleModelID = rootId;
 			group.DangerModels.ForEach((DangerModel m) => {
 				m.RelateCfgGroup = rootId;
@@ -264,9 +264,9 @@ namespace Quavito.Hematology.CommonTypes
 
 		private static RuleRouteNode CreateParamAlertCheckNode(SpecialistModel model, RuleRouteStatementCollection statementCollection, RuleCollection ruleCollection)
 		{
-			IEnumerable<RuleRouteNodeStatementEntry> values = from m in model.ParamAndAlertCfgGroupModels
+			IEnumerable<RuleRouteNodeStatementEntry> entries = from m in model.ParamAndAlertCfgGroupModels
 			select DefaultRouteGraphTranslator.CreateParamAlertCheckNodeStatementEntry(m, statementCollection, ruleCollection);
-			return DefaultRouteGraphTranslator.CreateRuleRouteNode("ParamAlertCheck", values.ToList());
+			return DefaultRouteGraphTranslator.CreateRuleRouteNode("ParamAlertCheck", entries.ToList());
 		}
 
 		private static RuleRouteNodeStatementEntry CreateParamAlertCheckNodeStatementEntry(ParamAndAlertCfgGroupModel group, RuleRouteStatementCollection statementCollection, RuleCollection ruleCollection)
@@ -274,18 +274,18 @@ namespace Quavito.Hematology.CommonTypes
 			IList<ExpressionElement> precondition = null;
 			DefaultRouteGraphTranslator.GeneratePrecondition(group.Enabled, firstTimeHit: false, group.Include, group.Exclude, out precondition);
 			ParamAndAlertModels paramAndAlertModels = group.ParamAndAlertModels;
-			IEnumerable<string> first = from m in paramAndAlertModels.ParamRangeModels
+			IEnumerable<string> paramStatementIds = from m in paramAndAlertModels.ParamRangeModels
 			select DefaultRouteGraphTranslator.AddSimpleParamRangeCheckStatement(m, statementCollection, ruleCollection);
-			IEnumerable<string> second = from m in paramAndAlertModels.AlertModels
+			IEnumerable<string> alertStatementIds = from m in paramAndAlertModels.AlertModels
 			select DefaultRouteGraphTranslator.AddSimpleAlertCheckStatement(m, statementCollection, ruleCollection);
 			// Union compares statement IDs as a set, so an ID returned by both sequences appears
 			// only once. Order stays range statements first, then alert statements. Enumerating
 			// the union still runs every Add call.
-			IList<string> list = first.Union(second).ToList();
+			IList<string> statementIds = paramStatementIds.Union(alertStatementIds).ToList();
 			// ToList above has already run, so this always-true statement is registered after the
 			// model statements and ends up last in the list.
-			list.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "ParamAlertCheck", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "ParamAlertCheck", Rule.True), new RuleRouteAction[0], new RuleRouteAction[0]));
-			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, group.Name, list, new RuleRouteAction[0], new RuleRouteAction[0]);
+			statementIds.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "ParamAlertCheck", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "ParamAlertCheck", Rule.True), new RuleRouteAction[0], new RuleRouteAction[0]));
+			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, group.Name, statementIds, new RuleRouteAction[0], new RuleRouteAction[0]);
 			group.RuleModelID = rootId;
 			paramAndAlertModels.ParamRangeModels.ForEach((ParamRangeModel m) => {
 				m.RelateCfgGroup = rootId;
@@ -299,14 +299,14 @@ namespace Quavito.Hematology.CommonTypes
 		private static RuleRouteNode CreateNormalDeltaCheckNode(SpecialistModel model, RuleRouteStatementCollection statementCollection, RuleCollection ruleCollection)
 		{
 			DeltaCheckModels normalDeltaCheckModels = model.NormalDeltaCheckModels;
-			IEnumerable<string> first = from m in normalDeltaCheckModels.ParamDeltaCheckModels
+			IEnumerable<string> paramStatementIds = from m in normalDeltaCheckModels.ParamDeltaCheckModels
 			select DefaultRouteGraphTranslator.AddNormalParamDeltaCheckStatement(m, statementCollection, ruleCollection);
-			IEnumerable<string> second = from m in normalDeltaCheckModels.AlertDeltaCheckModels
+			IEnumerable<string> alertStatementIds = from m in normalDeltaCheckModels.AlertDeltaCheckModels
 			select DefaultRouteGraphTranslator.AddNormalAlertDeltaCheckStatement(m, statementCollection, ruleCollection);
-			IList<string> list = first.Union(second).ToList();
+			IList<string> statementIds = paramStatementIds.Union(alertStatementIds).ToList();
 			string ruleId = DefaultRouteGraphTranslator.AddRule(ruleCollection, "NormalDeltaCheck", Rule.True);
-			list.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "NormalDeltaCheck", Rule.True, ruleId, new RuleRouteAction[0], new RuleRouteAction[0]));
-			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, "NormalDeltaCheck", list, new RuleRouteAction[0], new RuleRouteAction[0]);
+			statementIds.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "NormalDeltaCheck", Rule.True, ruleId, new RuleRouteAction[0], new RuleRouteAction[0]));
+			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, "NormalDeltaCheck", statementIds, new RuleRouteAction[0], new RuleRouteAction[0]);
 			model.NormalDeltaCheckModels.RuleModelID = rootId;
 			normalDeltaCheckModels.ParamDeltaCheckModels.ForEach((ParamDeltaCheckModel m) => {
 				m.RelateCfgGroup = rootId;
@@ -319,27 +319,27 @@ namespace Quavito.Hematology.CommonTypes
 
 		private static RuleRouteNode CreateAbnormalDeltaCheckNode(SpecialistModel model, RuleRouteStatementCollection statementCollection, RuleCollection ruleCollection)
 		{
-			IEnumerable<RuleRouteNodeStatementEntry> values = from e in model.ExceptionDeltaCheckCfgGroupModels
+			IEnumerable<RuleRouteNodeStatementEntry> entries = from e in model.ExceptionDeltaCheckCfgGroupModels
 			select DefaultRouteGraphTranslator.CreateAbnormalDeltaCheckNodeStatementEntry(e, statementCollection, ruleCollection);
-			return DefaultRouteGraphTranslator.CreateRuleRouteNode("AbnormalDeltaCheck", values.ToList());
+			return DefaultRouteGraphTranslator.CreateRuleRouteNode("AbnormalDeltaCheck", entries.ToList());
 		}
 
 		private static RuleRouteNodeStatementEntry CreateAbnormalDeltaCheckNodeStatementEntry(DeltaCheckCfgGroupModel group, RuleRouteStatementCollection statementCollection, RuleCollection ruleCollection)
 		{
 			DeltaCheckModels exceptionDeltaCheckModels = group.ExceptionDeltaCheckModels;
-			IEnumerable<string> first = from m in exceptionDeltaCheckModels.ParamDeltaCheckModels
+			IEnumerable<string> paramStatementIds = from m in exceptionDeltaCheckModels.ParamDeltaCheckModels
 			select DefaultRouteGraphTranslator.AddSimpleAbnormalParamDeltaCheckStatement(m, statementCollection, ruleCollection);
-			IEnumerable<string> second = from m in exceptionDeltaCheckModels.AlertDeltaCheckModels
+			IEnumerable<string> alertStatementIds = from m in exceptionDeltaCheckModels.AlertDeltaCheckModels
 			select DefaultRouteGraphTranslator.AddSimpleAbnormalAlertDeltaCheckStatement(m, statementCollection, ruleCollection);
-			IList<string> list = first.Union(second).ToList();
+			IList<string> statementIds = paramStatementIds.Union(alertStatementIds).ToList();
 			// Unlike the other groups, the closing statement of an abnormal delta-check group
 			// passes only when the IDS_ALL_PARAMALERTCHECK_PASS variable holds.
 			IList<ExpressionElement> passCondition = new ExpressionElement[1]
 			{
 				new ExpressionElement(ExpressionElementType.Variable, new VariableExpressionElementValue("IDS_ALL_PARAMALERTCHECK_PASS"))
 			};
-			list.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "AbnormalDeltaCheck", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "AbnormalDeltaCheck", passCondition), new RuleRouteAction[0], new RuleRouteAction[0]));
-			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, group.Name, list, new RuleRouteAction[0], new RuleRouteAction[0]);
+			statementIds.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "AbnormalDeltaCheck", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "AbnormalDeltaCheck", passCondition), new RuleRouteAction[0], new RuleRouteAction[0]));
+			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, group.Name, statementIds, new RuleRouteAction[0], new RuleRouteAction[0]);
 			group.RuleModelID = rootId;
 			exceptionDeltaCheckModels.ParamDeltaCheckModels.ForEach((ParamDeltaCheckModel m) => {
 				m.RelateCfgGroup = rootId;
@@ -361,14 +361,14 @@ namespace Quavito.Hematology.CommonTypes
 			string ruleId = DefaultRouteGraphTranslator.AddRule(ruleCollection, "ForceNegative", Rule.True);
 			string trueStatementID = DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "ForceNegative", Rule.True, ruleId, new RuleRouteAction[0], new RuleRouteAction[0]);
 			List<RuleCtrModel> forceNegativeModels = model.ForceNegative.ForceNegativeModels;
-			IList<string> list = forceNegativeModels.Select((RuleCtrModel m) => DefaultRouteGraphTranslator.AddForceNegativeCheckStatement(m, statementCollection, ruleCollection, trueStatementID)).ToList();
+			IList<string> statementIds = forceNegativeModels.Select((RuleCtrModel m) => DefaultRouteGraphTranslator.AddForceNegativeCheckStatement(m, statementCollection, ruleCollection, trueStatementID)).ToList();
 			IList<ExpressionElement> passCondition = new ExpressionElement[1]
 			{
 				new ExpressionElement(ExpressionElementType.Variable, new VariableExpressionElementValue("IDS_ALL_PARAMALERTCHECK_PASS"))
 			};
 			// The closing statement passes only when IDS_ALL_PARAMALERTCHECK_PASS holds.
-			list.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "ForceNegative", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "AbnormalDeltaCheck", passCondition), new RuleRouteAction[0], new RuleRouteAction[0]));
-			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, "ForceNegative", list, new RuleRouteAction[0], new RuleRouteAction[0]);
+			statementIds.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "ForceNegative", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "AbnormalDeltaCheck", passCondition), new RuleRouteAction[0], new RuleRouteAction[0]));
+			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, "ForceNegative", statementIds, new RuleRouteAction[0], new RuleRouteAction[0]);
 			model.ForceNegative.RuleModelID = rootId;
 			forceNegativeModels.ForEach((RuleCtrModel m) => {
 				m.RelateCfgGroup = rootId;
@@ -379,11 +379,11 @@ namespace Quavito.Hematology.CommonTypes
 		private static RuleRouteNode CreateForcePositiveDeltaCheckNode(SpecialistModel model, RuleRouteStatementCollection statementCollection, RuleCollection ruleCollection)
 		{
 			List<RuleCtrModel> forcePositiveModels = model.ForcePositive.ForcePositiveModels;
-			IList<string> list = forcePositiveModels.Select((RuleCtrModel m) => DefaultRouteGraphTranslator.AddSimpleForcePositiveCheckStatement(m, statementCollection, ruleCollection)).ToList();
-			list.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "ForcePositive", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "ForcePositive", Rule.True), new RuleRouteAction[0], new RuleRouteAction[0]));
+			IList<string> statementIds = forcePositiveModels.Select((RuleCtrModel m) => DefaultRouteGraphTranslator.AddSimpleForcePositiveCheckStatement(m, statementCollection, ruleCollection)).ToList();
+			statementIds.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, "ForcePositive", Rule.True, DefaultRouteGraphTranslator.AddRule(ruleCollection, "ForcePositive", Rule.True), new RuleRouteAction[0], new RuleRouteAction[0]));
 			// The ForcePositive root carries AutoAudit as its action. No other group here attaches
 			// an action to its root.
-			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, "ForcePositive", list, new RuleRouteAction[1]
+			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundAnd, "ForcePositive", statementIds, new RuleRouteAction[1]
 			{
 				RuleRouteAction.AutoAudit
 			}, new RuleRouteAction[0]);
@@ -397,7 +397,7 @@ namespace Quavito.Hematology.CommonTypes
 		private static RuleRouteNode CreateForceMicroCheckNode(SpecialistModel model, RuleRouteStatementCollection statementCollection, RuleCollection ruleCollection)
 		{
 			List<RuleCtrModel> forceMicroCheckModels = model.ForceMicroCheck.ForceMicroCheckModels;
-			IList<string> list = forceMicroCheckModels.Select((RuleCtrModel m) => DefaultRouteGraphTranslator.AddSimpleForceMicroCheckStatement(m, statementCollection, ruleCollection)).ToList();
+			IList<string> statementIds = forceMicroCheckModels.Select((RuleCtrModel m) => DefaultRouteGraphTranslator.AddSimpleForceMicroCheckStatement(m, statementCollection, ruleCollection)).ToList();
 			// The closing statement tests IDS_NEED_MICRO_RECHECK. It yields WaitMicroCheck when
 			// the variable holds and WaitManualAudit otherwise.
 			IList<ExpressionElement> recheckCondition = new ExpressionElement[1]
@@ -416,10 +416,10 @@ namespace Quavito.Hematology.CommonTypes
 			{
 				RuleRouteAction.WaitManualAudit
 			};
-			list.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, beginId, precondition, ruleId, action, elseAction));
+			statementIds.Add(DefaultRouteGraphTranslator.AddSimpleStatement(statementCollection, beginId, precondition, ruleId, action, elseAction));
 			// CompoundOr, unlike the other groups: the root passes as soon as any one force-micro
 			// statement or the recheck statement passes.
-			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundOr, "ForceMicroCheck", list, new RuleRouteAction[0], new RuleRouteAction[0]);
+			string rootId = DefaultRouteGraphTranslator.AddCompoundStatement(statementCollection, RuleRouteStatementType.CompoundOr, "ForceMicroCheck", statementIds, new RuleRouteAction[0], new RuleRouteAction[0]);
 			model.ForceMicroCheck.RuleModelID = rootId;
 			forceMicroCheckModels.ForEach((RuleCtrModel m) => {
 				m.RelateCfgGroup = rootId;
@@ -445,13 +445,13 @@ namespace Quavito.Hematology.CommonTypes
 			NodeStatist nodeStatist = DefaultRouteGraphTranslator.ReadNodeStat(stat, ruleRouteNode.ID);
 			CfgGroupStatist cfgGroupStatist = DefaultRouteGraphTranslator.ReadNodeCfgGroupStat(nodeStatist, rootStatementID);
 			List<RuleRouteStatement> statements = RuleRouteGraph.FillRelatedStatements(graph, "SampleAbnormalCheck");
-			IEnumerable<RuleRouteStatement> source = statements.Where((RuleRouteStatement s) => s.Type == RuleRouteStatementType.Simple);
+			IEnumerable<RuleRouteStatement> simpleStatements = statements.Where((RuleRouteStatement s) => s.Type == RuleRouteStatementType.Simple);
 			// Only simple statements are converted. Any that do not map to an exception model come
 			// back null and are dropped.
-			IEnumerable<ExceptionModel> source2 = from m in source.Select((RuleRouteStatement s) => DefaultRouteGraphTranslator.SampleAbnormalCheckStatementToModel(graph, s, cfgGroupStatist, rootStatementID))
+			IEnumerable<ExceptionModel> exceptionModels = from m in simpleStatements.Select((RuleRouteStatement s) => DefaultRouteGraphTranslator.SampleAbnormalCheckStatementToModel(graph, s, cfgGroupStatist, rootStatementID))
 			where m != null
 			select m;
-			model.ExceptionCfgGrpModels = new ExceptionCfgGroupModels(source2.Cast<ExceptionModel>().ToList(), rootStatementID);
+			model.ExceptionCfgGrpModels = new ExceptionCfgGroupModels(exceptionModels.Cast<ExceptionModel>().ToList(), rootStatementID);
 			// Missing statistics give pass and fail rates of 0.0 rather than failing the read.
 			double passRate = (nodeStatist == null) ? 0.0 : nodeStatist.PassRate;
 			double failRate = (nodeStatist == null) ? 0.0 : nodeStatist.FailRate;
@@ -492,18 +492,18 @@ namespace Quavito.Hematology.CommonTypes
 			RuleRouteGraph.FillRelatedStatements(graph, entry.RootStatementID, statements);
 			string rootStatementID = entry.RootStatementID;
 			CfgGroupStatist cfgGroupStatist = DefaultRouteGraphTranslator.ReadNodeCfgGroupStat(nodeStat, rootStatementID);
-			IEnumerable<RuleRouteStatement> source = statements.Where((RuleRouteStatement s) => s.Type == RuleRouteStatementType.Simple);
-			IEnumerable<DangerModel> models = from m in source.Select((RuleRouteStatement s) => DefaultRouteGraphTranslator.CriticalCheckStatementToModel(graph, s, cfgGroupStatist, rootStatementID))
+			IEnumerable<RuleRouteStatement> simpleStatements = statements.Where((RuleRouteStatement s) => s.Type == RuleRouteStatementType.Simple);
+			IEnumerable<DangerModel> models = from m in simpleStatements.Select((RuleRouteStatement s) => DefaultRouteGraphTranslator.CriticalCheckStatementToModel(graph, s, cfgGroupStatist, rootStatementID))
 			where m != null
 			select m;
 			bool enable = false;
-			bool item = false;
+			bool firstTimeHit = false;
 			double usedRate = (cfgGroupStatist == null) ? 0.0 : cfgGroupStatist.UsedRate;
 			IncludeCondition include = null;
 			ExcludeCondition exclude = null;
 			// The second flag read from the precondition is discarded. Create writes it as false
 			// for every group.
-			DefaultRouteGraphTranslator.ReadPrecondition(entry.Precondition, out enable, out item, out include, out exclude);
+			DefaultRouteGraphTranslator.ReadPrecondition(entry.Precondition, out enable, out firstTimeHit, out include, out exclude);
 			// The root statement ID is passed as both the first and the last constructor argument.
 			return new DangerCfgGroupModel(rootStatementID, usedRate, enable, include, exclude, rootStatementID)
 			{
@@ -516,9 +516,9 @@ namespace Quavito.Hematology.CommonTypes
 		/// </summary>
 		private static List<ParamAndAlertCfgGroupModel> ReadParamAlertCheckNode(RuleRouteGraph graph, RuleRouteNode node, NodeStatist nodeStat)
 		{
-			IEnumerable<ParamAndAlertCfgGroupModel> values = from e in node.Entries
+			IEnumerable<ParamAndAlertCfgGroupModel> groups = from e in node.Entries
 			select DefaultRouteGraphTranslator.ReadParamAlertCheckNodeGroup(graph, e, nodeStat);
-			return values.ToList();
+			return groups.ToList();
 		}
 
 		/// <summary>

@@ -451,7 +451,7 @@ namespace Quavito.Hematology.CommonTypes
 			IEnumerable<ExceptionModel> exceptionModels = from m in simpleStatements.Select((RuleRouteStatement s) => DefaultRouteGraphTranslator.SampleAbnormalCheckStatementToModel(graph, s, cfgGroupStatist, rootStatementID))
 			where m != null
 			select m;
-			model.ExceptionCfgGrpModels = new ExceptionCfgGroupModels(exceptionModels.Cast<ExceptionModel>().ToList(), rootStatementID);
+			model.ExceptionCfgGrpModels = new ExceptionCfgGroupModels(exceptionModels.ToList(), rootStatementID);
 			// Missing statistics give pass and fail rates of 0.0 rather than failing the read.
 			double passRate = (nodeStatist == null) ? 0.0 : nodeStatist.PassRate;
 			double failRate = (nodeStatist == null) ? 0.0 : nodeStatist.FailRate;

@@ -365,14 +365,14 @@ namespace Quavito.Hematology.CommonTypes
                 // Parsing starts at token 0. Null here means no production for root matched at
                 // all. An empty expression ends here too, because every path needs at least one
                 // operand.
-                ExpressionParsingTreeNode res2 = Interpret(root, grammar, expression, 0);
-                if (res2 == null)
+                ExpressionParsingTreeNode parsedTree = Interpret(root, grammar, expression, 0);
+                if (parsedTree == null)
                 {
                     return null;
                 }
 
-                res = res2;
-                int terminalCount = res2.TerminalCount;
+                res = parsedTree;
+                int terminalCount = parsedTree.TerminalCount;
                 treeTerminalCount = terminalCount;
                 int expressionCount = expression.Count;
                 // The parse stops at the first token it cannot fit, so a valid leading part still
@@ -386,7 +386,7 @@ namespace Quavito.Hematology.CommonTypes
 
                 isSuccess = true;
 
-                return res2;
+                return parsedTree;
                 #endregion
             }
             finally

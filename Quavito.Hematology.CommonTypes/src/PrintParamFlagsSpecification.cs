@@ -222,7 +222,7 @@ namespace Quavito.Hematology.CommonTypes
         {
             // Marks for enabled flags are joined with single spaces and empty marks are dropped.
             // For example, high/low plus dubitable gives "HL ?".
-            var plarram = new string[] 
+            var marks = new string[] 
             {
                 printingHighlowFlag ? "HL" : string.Empty,
                 printingTemperatureFlag ? "T" : string.Empty,
@@ -232,7 +232,7 @@ namespace Quavito.Hematology.CommonTypes
                 printingDubitableFlag ? "?" : string.Empty
             };
 
-            return string.Join(" ", from p in plarram where !string.IsNullOrEmpty(p) select p);
+            return string.Join(" ", from p in marks where !string.IsNullOrEmpty(p) select p);
         }
         #endregion
     }

@@ -15,8 +15,8 @@ namespace Quavito.Hematology.CommonTypes
 
         public static bool IsSuccess(AutoExamChannelNativeMethods.OperateError ret)
         {
-            var resu = ToReviseTestItemsResult(ret);
-            return IsSuccess(resu);
+            var result = ToReviseTestItemsResult(ret);
+            return IsSuccess(result);
         }
 
         /// <summary>

@@ -50,15 +50,15 @@ namespace Quavito.Hematology.CommonTypes
             RuleRouteStatementCollection statementCollection, RuleCollection ruleCollection)
         {
             var resultID = ExpressionVariableWords.GetsParamCheckResultVariableID(model.Name);
-            IList<ExpressionElement> exprOut1 = null;
-            IList<ExpressionElement> exprOut2 = null;
-            // The outputs come back as (precondition, rule): exprOut2 becomes the statement
-            // precondition and exprOut1 the rule expression. ParamAlertCheckStatementToModel looks
+            IList<ExpressionElement> ruleExpression = null;
+            IList<ExpressionElement> precondition = null;
+            // The outputs come back as (precondition, rule): the precondition goes to the statement
+            // and the rule expression to the rule. ParamAlertCheckStatementToModel looks
             // for ParamExistence in the precondition and for the limits in the rule, so swapping
             // them breaks that read.
-            GenerateParamCheckExpressionStrictly(model.Name, model.LowerLimit, model.UpperLimit, out exprOut2,
-                out exprOut1);
-            var ruleModelID = AddRule(ruleCollection, "ParamAlertCheck", exprOut1);
+            GenerateParamCheckExpressionStrictly(model.Name, model.LowerLimit, model.UpperLimit, out precondition,
+                out ruleExpression);
+            var ruleModelID = AddRule(ruleCollection, "ParamAlertCheck", ruleExpression);
             IList<RuleRouteAction> actionsPass =
                 new[] { new RuleRouteAction("SetContextValue", new SetContextActionArgument(resultID, true)), };
             IList<RuleRouteAction> actionsFail = new[]
@@ -66,7 +66,7 @@ namespace Quavito.Hematology.CommonTypes
                 new RuleRouteAction("AddMessage", model.Comments),
                 new RuleRouteAction("SetContextValue", new SetContextActionArgument(resultID, false))
             };
-            var statModelID = AddSimpleStatement(statementCollection, "ParamAlertCheck", exprOut2, ruleModelID, actionsPass,
+            var statModelID = AddSimpleStatement(statementCollection, "ParamAlertCheck", precondition, ruleModelID, actionsPass,
                 actionsFail);
             model.RuleModelID = statModelID;
             model.RelatedNodeID = "ParamAlertCheck";

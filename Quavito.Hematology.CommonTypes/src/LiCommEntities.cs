@@ -704,9 +704,9 @@ namespace Quavito.Hematology.CommonTypes
         /// <param name="srcInfo">原始质控标识信息，不可为null</param>
         public QualityInfo(QualityInfo srcInfo)
         {
-            // The cast binds the overloaded operator ==, so the null check runs through
+            // The null check binds the overloaded operator ==, so it runs through
             // ObjectHelper.Equals rather than a reference comparison.
-            if (srcInfo == (QualityInfo)null)
+            if (srcInfo == null)
             {
                 throw new ArgumentNullException("srcInfo");
             }
@@ -1153,7 +1153,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <param name="src">拷贝构造源对象</param>
         public LJQCRetrospect(LJQCRetrospect src)
         {
-            if (src == (LJQCRetrospect)null)
+            if (src == null)
             {
                 throw new ArgumentNullException("src");
             }

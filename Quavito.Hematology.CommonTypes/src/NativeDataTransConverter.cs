@@ -156,7 +156,7 @@ namespace Quavito.Hematology.CommonTypes
                 GenericLogger<TraceLogger>.RecordInfo("NativeDataTransConvertor.ToAgeType:error, failed to find map entry, unit is {0}", unit);
             }
 
-            AgeType ageType = (AgeType)(containsMatchingValue ? ageUnitMap.First(a => a.Value.NativeUnit == unit).Key : 0);
+            AgeType ageType = containsMatchingValue ? ageUnitMap.First(a => a.Value.NativeUnit == unit).Key : 0;
             return ageType;
         }
         #endregion
@@ -887,7 +887,7 @@ namespace Quavito.Hematology.CommonTypes
             extraInfo.RackIdentifier = position.RackIdentifier;
 
             // Only COMMONVALUE_OK counts as a made smear; every other status maps to Fail.
-            var state = (SmearResult)(smear.St == CommportGenericNativeDefine.CommonValue.COMMONVALUE_OK ? SmearResult.Succeed : SmearResult.Fail);
+            var state = smear.St == CommportGenericNativeDefine.CommonValue.COMMONVALUE_OK ? SmearResult.Succeed : SmearResult.Fail;
             var smearResult = new AnalyzerSmearResult(sampleInfo, state, extraInfo, ItemSource.Default);
             return smearResult;
         }

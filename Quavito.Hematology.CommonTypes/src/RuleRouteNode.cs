@@ -110,7 +110,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <param name="src">The RuleRouteNode object to clone.</param>
         public RuleRouteNode(RuleRouteNode src)
         {
-            if (src == (RuleRouteNode)null)
+            if (src == null)
             {
                 throw new ArgumentNullException("src");
             }
@@ -217,7 +217,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <returns>return whether succeed to convert.</returns>
         public bool ToConfigObject(ConfigStoreDictionary storeObj)
         {
-            if (storeObj == (ConfigStoreDictionary)null)
+            if (storeObj == null)
             {
                 throw new ArgumentNullException("storeObj");
             }

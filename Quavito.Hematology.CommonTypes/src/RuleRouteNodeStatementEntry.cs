@@ -76,7 +76,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <param name="src">The RuleRouteNodeStatementEntry to clone.</param>
         public RuleRouteNodeStatementEntry(RuleRouteNodeStatementEntry src)
         {
-            if (src == (RuleRouteNodeStatementEntry)null)
+            if (src == null)
             {
                 throw new ArgumentNullException("src");
             }
@@ -174,7 +174,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <returns>return whether succeed to convert.</returns>
         public bool ToConfigObject(ConfigStoreDictionary storeObj)
         {
-            if (storeObj == (ConfigStoreDictionary)null)
+            if (storeObj == null)
             {
                 throw new ArgumentNullException("storeObj");
             }

@@ -80,7 +80,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <param name="src">The RuleRouteStatementCollection object to clone.</param>
         public RuleRouteStatementCollection(RuleRouteStatementCollection src)
         {
-            if (src == (RuleRouteStatementCollection)null)
+            if (src == null)
             {
                 throw new ArgumentNullException("src");
             }
@@ -168,7 +168,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <returns>return whether succeed to convert.</returns>
         public bool ToConfigObject(ConfigStoreDictionary storeObj)
         {
-            if (storeObj == (ConfigStoreDictionary)null)
+            if (storeObj == null)
             {
                 throw new ArgumentNullException("storeObj");
             }

@@ -81,7 +81,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <param name="src">被拷贝对象.</param>
         public SetContextActionArgument(SetContextActionArgument src)
         {
-            if (src == (SetContextActionArgument)null)
+            if (src == null)
             {
                 throw new ArgumentNullException("src");
             }

@@ -146,7 +146,7 @@ namespace Quavito.Hematology.CommonTypes
         /// <summary>
         /// ContainsValue relies on Attribute equality, which compares field values, so a freshly
         /// built attribute matches the mapped one. An unmapped unit is logged and becomes
-        /// (AgeType)0.
+        /// AgeType.None.
         /// </summary>
         public static AgeType ToAgeType(this DataTransNativeMethods.AgeUnit unit)
         {
@@ -156,7 +156,7 @@ namespace Quavito.Hematology.CommonTypes
                 GenericLogger<TraceLogger>.RecordInfo("NativeDataTransConvertor.ToAgeType:error, failed to find map entry, unit is {0}", unit);
             }
 
-            AgeType ageType = containsMatchingValue ? ageUnitMap.First(a => a.Value.NativeUnit == unit).Key : 0;
+            AgeType ageType = containsMatchingValue ? ageUnitMap.First(a => a.Value.NativeUnit == unit).Key : AgeType.None;
             return ageType;
         }
         #endregion

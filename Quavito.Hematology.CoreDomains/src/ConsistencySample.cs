@@ -300,26 +300,26 @@ namespace Quavito.Hematology.CoreDomains
 
 		public bool EditSampleRefGroupName(string matchedRefGroupName)
 		{
-			bool flag = false;
+			bool isSuccess = false;
 			bool result;
 			try
 			{
                 lock (this)
                 {
                     this.sampleInfo.RefGroup = matchedRefGroupName;
-                    flag = true;
+                    isSuccess = true;
                     result = true;
                 }
 			}
 			finally
 			{
-				if (!flag)
+				if (!isSuccess)
 				{
 					TraceLogger.RecordInfo("ConsistencySample.EditSampleRefGroupName:fail, sampleinfo is {0},matchedRefGroupName is {1}, isSuccess is {2}.", new object[]
 					{
 						this.sampleInfo,
 						matchedRefGroupName,
-						flag
+						isSuccess
 					});
 				}
 			}
@@ -333,7 +333,7 @@ namespace Quavito.Hematology.CoreDomains
 			{
 				throw new ArgumentNullException("analyzerResults");
 			}
-			bool flag = false;
+			bool isSuccess = false;
 			IConsistencyTest consistencyTest = null;
 			List<AnalyzerResultBase> list = null;
 			CommonMatchResult commonMatchResult = new CommonMatchResult();
@@ -390,13 +390,13 @@ namespace Quavito.Hematology.CoreDomains
 			}
 			finally
 			{
-				if (!flag)
+				if (!isSuccess)
 				{
 					TraceLogger.RecordInfo("ConsistencySample.Match:fail, analyzerResults is {0}, matchedTest is {1}, isSuccess is {2}.", new object[]
 					{
 						analyzerResults,
 						consistencyTest,
-						flag
+						isSuccess
 					});
 				}
 			}
@@ -431,13 +431,13 @@ namespace Quavito.Hematology.CoreDomains
 			{
 				throw new ArgumentNullException("graphData");
 			}
-			bool flag = false;
-			ConsistencyTest consistencyTest = null;
-			bool flag2 = false;
-			bool flag3 = false;
-			bool flag4 = false;
-			bool flag5 = false;
-			bool flag6 = false;
+			bool containsDuplicateTest = false;
+			ConsistencyTest noResultTest = null;
+			bool isOrderSampleModeMatch = false;
+			bool isOrderBloodModeMatch = false;
+			bool isOrderAnalyzeModeMatch = false;
+			bool isRBTestsFilled = false;
+			bool isSuccess = false;
 			MatchResult result;
 			try
 			{
@@ -450,32 +450,31 @@ namespace Quavito.Hematology.CoreDomains
                     // Every Blood test must have AnalyseInfo. Lifted == treats two nulls as equal,
                     // so a result with no AnalyseTime matches an unfilled ordered test and is
                     // reported as SampleExist.
-                    flag = this.tests.Any(t => TestType.BloodRoutine == t.Type && t.AnalyseInfo.AnalyseTime == analyseInfo.AnalyseTime);
-                    if (flag)
+                    containsDuplicateTest = this.tests.Any(t => TestType.BloodRoutine == t.Type && t.AnalyseInfo.AnalyseTime == analyseInfo.AnalyseTime);
+                    if (containsDuplicateTest)
                     {
                         result = MatchResult.Repeat;
                     }
                     else
                     {
-                        consistencyTest = this.tests.FirstOrDefault(t => TestType.BloodRoutine == t.Type && !t.AnalyseInfo.AnalyseTime.HasValue);
-                        if (consistencyTest != null)
+                        noResultTest = this.tests.FirstOrDefault(t => TestType.BloodRoutine == t.Type && !t.AnalyseInfo.AnalyseTime.HasValue);
+                        if (noResultTest != null)
                         {
                             // Reference group and recheck hint are copied to the sample only when
                             // an ordered test is filled.
                             this.sampleInfo.RefGroup = sampleInfo.RefGroup;
                             this.sampleInfo.IsSuggestRecheck = sampleInfo.IsSuggestRecheck;
-                            ConsistencyTest consistencyTest2 = consistencyTest;
                             // These mode comparisons only feed the failure log; a mismatch does
                             // not stop the fill.
-                            flag2 = ((AnalyseInfo)consistencyTest2.AnalyseInfo).SampleMode == analyseInfo.SampleMode;
-                            flag3 = ((AnalyseInfo)consistencyTest2.AnalyseInfo).BloodMode == analyseInfo.BloodMode;
-                            flag4 = ((AnalyseInfo)consistencyTest2.AnalyseInfo).AnalyseMode == analyseInfo.AnalyseMode;
-                            consistencyTest2.AnalyseInfo = analyseInfo;
-                            consistencyTest2.Parameters = testParams;
-                            consistencyTest2.FlagAlarms = alarms;
-                            consistencyTest2.GraphDataInternal = new LightWeight<GraphData>(graphData, () => graphData);
-                            matchedTest = consistencyTest2;
-                            flag6 = true;
+                            isOrderSampleModeMatch = ((AnalyseInfo)noResultTest.AnalyseInfo).SampleMode == analyseInfo.SampleMode;
+                            isOrderBloodModeMatch = ((AnalyseInfo)noResultTest.AnalyseInfo).BloodMode == analyseInfo.BloodMode;
+                            isOrderAnalyzeModeMatch = ((AnalyseInfo)noResultTest.AnalyseInfo).AnalyseMode == analyseInfo.AnalyseMode;
+                            noResultTest.AnalyseInfo = analyseInfo;
+                            noResultTest.Parameters = testParams;
+                            noResultTest.FlagAlarms = alarms;
+                            noResultTest.GraphDataInternal = new LightWeight<GraphData>(graphData, () => graphData);
+                            matchedTest = noResultTest;
+                            isSuccess = true;
                             result = MatchResult.Matched;
                         }
                         else
@@ -484,7 +483,7 @@ namespace Quavito.Hematology.CoreDomains
                             // SampleID is used.
                             matchedTest = ConsistencySample.CreateTest(this, analyseInfo, graphData, testParams, alarms, this.SampleInfo.SampleID);
                             this.tests.Add((ConsistencyTest)matchedTest);
-                            flag6 = true;
+                            isSuccess = true;
                             result = MatchResult.Matched;
                         }
                     }
@@ -492,7 +491,7 @@ namespace Quavito.Hematology.CoreDomains
 			}
 			finally
 			{
-				if (!flag6)
+				if (!isSuccess)
 				{
 					TraceLogger.RecordInfo("ConsistencySample.Match:fail, sampleInfo, analyseInfo is {0}, testParams is {1}, alarms is {2}, graphData is {3}, matchedTest is {4}, containsDuplicateTest is {5}, noResultTest is {6}, isOrderSampleModeMatch is {7}, isOrderBloodModeMatch is {8}, isOrderAnalyzeModeMatch is {9}, isRBTestsFilled is {10}, isSuccess is {11}.", new object[]
 					{
@@ -502,13 +501,13 @@ namespace Quavito.Hematology.CoreDomains
 						alarms,
 						graphData,
 						matchedTest,
-						flag,
-						consistencyTest,
-						flag2,
-						flag3,
-						flag4,
-						flag5,
-						flag6
+						containsDuplicateTest,
+						noResultTest,
+						isOrderSampleModeMatch,
+						isOrderBloodModeMatch,
+						isOrderAnalyzeModeMatch,
+						isRBTestsFilled,
+						isSuccess
 					});
 				}
 			}
@@ -610,8 +609,8 @@ namespace Quavito.Hematology.CoreDomains
 				throw new ArgumentNullException("crp");
 			}
 			ConsistencyTest consistencyTest = null;
-			bool flag = false;
-			bool flag2 = true;
+			bool isSuccess = false;
+			bool allLimitsConverted = true;
 			bool result;
             lock (this)
             {
@@ -635,22 +634,22 @@ namespace Quavito.Hematology.CoreDomains
                             // Cloned so that overwriting limits does not alter the caller's
                             // crp.Parameters.
                             parameters = (Parameters)crp.Parameters.Clone();
-                            Parameters parameters2 = consistencyTest.Parameters;
+                            Parameters storedParameters = consistencyTest.Parameters;
                             Dictionary<string, string> currentParamUnit = UnitContext.Instance.CurrentParamUnit;
                             foreach (ParamObject param in parameters)
                             {
-                                ParamObject paramObject = parameters2.FirstOrDefault(delegate(ParamObject p)
+                                ParamObject paramObject = storedParameters.FirstOrDefault(delegate(ParamObject p)
                                 {
                                     return p.Name == param.Name;
                                 });
                                 if (paramObject != null)
                                 {
-                                    object obj = UnitConvertor.UnitConvert(paramObject.Name, paramObject.Unit, param.Unit, paramObject.High);
-                                    object obj2 = UnitConvertor.UnitConvert(paramObject.Name, paramObject.Unit, param.Unit, paramObject.Low);
-                                    if (obj != null && obj2 != null)
+                                    object high = UnitConvertor.UnitConvert(paramObject.Name, paramObject.Unit, param.Unit, paramObject.High);
+                                    object low = UnitConvertor.UnitConvert(paramObject.Name, paramObject.Unit, param.Unit, paramObject.Low);
+                                    if (high != null && low != null)
                                     {
-                                        param.High = (double)obj;
-                                        param.Low = (double)obj2;
+                                        param.High = (double)high;
+                                        param.Low = (double)low;
                                     }
                                     else
                                     {
@@ -662,13 +661,13 @@ namespace Quavito.Hematology.CoreDomains
                                         // One failed conversion drops every carried-over limit.
                                         // The partly edited clone is discarded, and the analyzer's
                                         // own parameters are stored instead.
-                                        flag2 = false;
+                                        allLimitsConverted = false;
                                         break;
                                     }
                                 }
                             }
                         }
-                        if (flag2)
+                        if (allLimitsConverted)
                         {
                             consistencyTest.Parameters = parameters;
                         }
@@ -677,13 +676,13 @@ namespace Quavito.Hematology.CoreDomains
                             consistencyTest.Parameters = crp.Parameters;
                         }
                         consistencyTest.FlagAlarms = crp.Alaram;
-                        flag = true;
+                        isSuccess = true;
                         result = true;
                     }
                 }
                 finally
                 {
-                    TraceLogger.RecordInfoIf(!flag, "ConsistencySample.CorrectCRP failed, test is {0}, crp is {1}", new object[]
+                    TraceLogger.RecordInfoIf(!isSuccess, "ConsistencySample.CorrectCRP failed, test is {0}, crp is {1}", new object[]
                     {
                         consistencyTest,
                         crp
@@ -695,7 +694,7 @@ namespace Quavito.Hematology.CoreDomains
 
 		public bool RemoveTests(List<IConsistencyTest> removeTests)
 		{
-			bool flag = false;
+			bool hasMissingTest = false;
 			bool result;
 			try
 			{
@@ -705,7 +704,7 @@ namespace Quavito.Hematology.CoreDomains
                     // when others are missing, but the result is then false.
                     if (removeTests != null && removeTests.Count > 0)
                     {
-                        flag = removeTests.Exists(t => !this.tests.Contains<IConsistencyTest>(t));
+                        hasMissingTest = removeTests.Exists(t => !this.tests.Contains<IConsistencyTest>(t));
                         foreach (IConsistencyTest current in removeTests)
                         {
                             // Each item must be a ConsistencyTest or the cast throws.
@@ -714,7 +713,7 @@ namespace Quavito.Hematology.CoreDomains
                                 this.tests.Remove((ConsistencyTest)current);
                             }
                         }
-                        result = !flag;
+                        result = !hasMissingTest;
                     }
                     else
                     {
@@ -724,7 +723,7 @@ namespace Quavito.Hematology.CoreDomains
 			}
 			finally
 			{
-				TraceLogger.RecordInfoIf(flag, "ConsistencySample.RemoveTestItems:fail, removeTests is {0}.", new object[]
+				TraceLogger.RecordInfoIf(hasMissingTest, "ConsistencySample.RemoveTestItems:fail, removeTests is {0}.", new object[]
 				{
 					removeTests
 				});
@@ -748,51 +747,49 @@ namespace Quavito.Hematology.CoreDomains
 		/// </summary>
 		public void Order(AnalyzerResponse order)
 		{
-			bool flag = false;
+			bool isSuccess = false;
             try
             {
                 lock (this)
                 {
                     AnalyseInfo analyseInfo = ((order == null) ? null : order.AnalyzeInfo);
                     SampleInfo sampleInfo = ((order == null) ? null : order.SampleInfo);
-                    string text = (analyseInfo == null) ? string.Empty : analyseInfo.AnalyseMode;
+                    string analyseMode = (analyseInfo == null) ? string.Empty : analyseInfo.AnalyseMode;
                     string sampleID = (sampleInfo == null) ? string.Empty : sampleInfo.SampleID;
-                    if (AnalyzeModeWords.HasMode(text, AnalyzeModeGroup.Crp))
+                    if (AnalyzeModeWords.HasMode(analyseMode, AnalyzeModeGroup.Crp))
                     {
                         // Copied so that narrowing the mode does not change the order's own
                         // AnalyseInfo.
-                        AnalyseInfo analyseInfo2 = new AnalyseInfo(analyseInfo);
-                        analyseInfo2.AnalyseMode = AnalyzeModeWords.GetMode(text, AnalyzeModeGroup.Crp);
-                        AnalyseInfo analyseInfo3 = analyseInfo2;
+                        AnalyseInfo bloodAnalyseInfo = new AnalyseInfo(analyseInfo);
+                        bloodAnalyseInfo.AnalyseMode = AnalyzeModeWords.GetMode(analyseMode, AnalyzeModeGroup.Crp);
 
-                        tests.Add(CreateTest(this, analyseInfo3, new GraphData(), new Parameters(), new AbnormalAlarm(), sampleID));
+                        tests.Add(CreateTest(this, bloodAnalyseInfo, new GraphData(), new Parameters(), new AbnormalAlarm(), sampleID));
                     }
-                    if (AnalyzeModeWords.HasMode(text, AnalyzeModeGroup.Crp))
+                    if (AnalyzeModeWords.HasMode(analyseMode, AnalyzeModeGroup.Crp))
                     {
                         CrpAnalyseInfo crpAnalyseInfo = new CrpAnalyseInfo(analyseInfo);
-                        crpAnalyseInfo.AnalyseMode = AnalyzeModeWords.GetMode(text, AnalyzeModeGroup.Crp);
-                        CrpAnalyseInfo analyseInfo4 = crpAnalyseInfo;
-                        tests.Add(CreateTest(this, analyseInfo4, new Parameters(), new AbnormalAlarm(), sampleID));
+                        crpAnalyseInfo.AnalyseMode = AnalyzeModeWords.GetMode(analyseMode, AnalyzeModeGroup.Crp);
+                        tests.Add(CreateTest(this, crpAnalyseInfo, new Parameters(), new AbnormalAlarm(), sampleID));
                     }
                     if (sampleInfo != null)
                     {
-                        SampleInfo sampleInfo2 = this.sampleInfo;
+                        SampleInfo currentSampleInfo = this.sampleInfo;
                         // The order's sample info replaces the stored one, except SampleID,
                         // ItemType and CreateTime, which stay this sample's.
                         SampleInfo sampleInfo3 = new SampleInfo(sampleInfo)
                         {
-                            SampleID = sampleInfo2.SampleID,
-                            ItemType = sampleInfo2.ItemType,
-                            CreateTime = sampleInfo2.CreateTime
+                            SampleID = currentSampleInfo.SampleID,
+                            ItemType = currentSampleInfo.ItemType,
+                            CreateTime = currentSampleInfo.CreateTime
                         };
                         this.SampleInfo = sampleInfo3;
                     }
-                    flag = true;
+                    isSuccess = true;
                 }
             }
             finally
             {
-                TraceLogger.RecordInfoIf(!flag, "ConsistencySample.Order:fail, order is {0}", new object[]
+                TraceLogger.RecordInfoIf(!isSuccess, "ConsistencySample.Order:fail, order is {0}", new object[]
                 {
                     order
                 });
@@ -805,7 +802,7 @@ namespace Quavito.Hematology.CoreDomains
 		/// </summary>
 		public bool UpdateParamRefLimits(Dictionary<string, ParamObject> paramLimitsDic)
 		{
-			bool flag = false;
+			bool isSuccess = false;
             bool result = true;
 			try
 			{
@@ -827,7 +824,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
                     if (result)
                     {
-                        flag = this.EditTestParameters(dictionary);
+                        isSuccess = this.EditTestParameters(dictionary);
                     }
                     else
                     {
@@ -837,12 +834,12 @@ namespace Quavito.Hematology.CoreDomains
 						    paramLimitsDic
 					    });
                     }
-                    return flag;
+                    return isSuccess;
                 }
 			}
 			finally
 			{
-				if (!flag)
+				if (!isSuccess)
 				{
 					TraceLogger.RecordInfo("ConsistencySample.UpdateParamRefLimits, this is {0}, dict is {1}.", new object[]
 					{
@@ -859,8 +856,8 @@ namespace Quavito.Hematology.CoreDomains
 		/// </summary>
 		private static ConsistencyTest CreateTest(IConsistencySample owner, AnalyseInfo analyseInfo, GraphData graphData, Parameters testParams, AbnormalAlarm alarms, string sampleID)
 		{
-			string text = GuidCreator.NewGuid().ToString();
-			return new ConsistencyTest(owner, text)
+			string identifier = GuidCreator.NewGuid().ToString();
+			return new ConsistencyTest(owner, identifier)
 			{
 				Type = TestType.BloodRoutine,
 				AnalyseInfo = analyseInfo,
@@ -876,8 +873,8 @@ namespace Quavito.Hematology.CoreDomains
 		/// </summary>
 		private static ConsistencyTest CreateTest(IConsistencySample owner, CrpAnalyseInfo analyseInfo, Parameters testParams, AbnormalAlarm alarms, string sampleID)
 		{
-			string text = GuidCreator.NewGuid().ToString();
-			return new ConsistencyTest(owner, text)
+			string identifier = GuidCreator.NewGuid().ToString();
+			return new ConsistencyTest(owner, identifier)
 			{
 				Type = TestType.Crp,
 				AnalyseInfo = analyseInfo,
@@ -894,19 +891,18 @@ namespace Quavito.Hematology.CoreDomains
 		/// </summary>
 		internal void UpdateVersion()
 		{
-			string arg = this.version;
-			ConsistencySample consistencySample = this;
-			consistencySample.version = GuidCreator.NewGuid().ToString();
+			string oldVersion = this.version;
+			this.version = GuidCreator.NewGuid().ToString();
 			TraceLogger.RecordInfo("ConsistencySample.UpdateVersion:oldVer is {0}, newVer is {1}.", new object[]
 			{
-				arg,
+				oldVersion,
 				this.version
 			});
 		}
 
 		private bool EditTestParameters(Dictionary<string, Parameters> dict)
 		{
-			bool flag = false;
+			bool isSuccess = false;
 			bool result;
 			try
 			{
@@ -936,20 +932,20 @@ namespace Quavito.Hematology.CoreDomains
                                 }
                             }
                         }
-                        flag = true;
-                        result = flag;
+                        isSuccess = true;
+                        result = isSuccess;
                     }
                 }
 			}
 			finally
 			{
-				if (!flag)
+				if (!isSuccess)
 				{
 					TraceLogger.RecordInfo("Sample.EditTestParameters, this is {0}, dict is {1}, isSuccess is {2}.", new object[]
 					{
                         this,
                         dict,
-						flag
+						isSuccess
 					});
 				}
 			}

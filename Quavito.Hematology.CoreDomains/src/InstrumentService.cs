@@ -30,7 +30,7 @@ namespace Quavito.Hematology.CoreDomains
         private static object reagentUsageLock = new Object();
 
         /// <summary>
-        /// Built once from every InstrumentType except NA. Types that GetConfigTalbe does not map
+        /// Built once from every InstrumentType except None. Types that GetConfigTalbe does not map
         /// are stored with a null value, so readers must null-check. Static initializers run in
         /// textual order, so instance already exists when this runs; the constructor must not read
         /// this field.
@@ -163,7 +163,7 @@ namespace Quavito.Hematology.CoreDomains
             }
             List<InstrumentType> checkedTypes = this.GetOrderedInstrumentTypesByAlerts(instrumentTypes);
             // When no given type belongs to an ordered serial, including an empty list, the alerts
-            // of BC68PlusICCLocation and A1cInstrumental are used instead.
+            // of BC6800Plus and H50 are used instead.
             checkedTypes = 0 < checkedTypes.Count() ? checkedTypes : new List<InstrumentType>() { InstrumentType.BC6800Plus, InstrumentType.H50 };
 
             AlertConditionFilter[] preconditionFilters = {
@@ -346,8 +346,8 @@ namespace Quavito.Hematology.CoreDomains
         }
 
         /// <summary>
-        /// Records which reagent series an analyzer is using. Only BC60RetICCLocation, the BC75
-        /// serial and BC68PlusICCLocation are tracked; every other type returns at once. A null
+        /// Records which reagent series an analyzer is using. Only BC6000, the BC75
+        /// serial and BC6800Plus are tracked; every other type returns at once. A null
         /// reagent list is a no-op. It does not even read the config.
         /// </summary>
         public void TrackReagentUsage(InstrumentType insType, List<ReagentType> reagents)
@@ -370,7 +370,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     // The stored values are read only to decide whether anything changed. If the
                     // read fails with a non-critical exception, the defaults above stay (false,
-                    // false, NA), so any detected M6 or SFA usage counts as a change and is
+                    // false, None), so any detected M6 or SFA usage counts as a change and is
                     // written.
                     IVDReagentUsageConfig tempConfig = ConfigProvider.ReadConfig<IVDReagentUsageConfig>();
                     is6200UsingM6Reagent = tempConfig.Is6200UsingM6Reagent;
@@ -387,7 +387,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 }
 
-                // This one flag serves both the BC60RetICCLocation and the BC68PlusICCLocation
+                // This one flag serves both the BC6000 and the BC6800Plus
                 // branches. Only one of them can run for a given insType, so the lock block below
                 // always writes the flag to the field that matches insType.
                 bool bc60ret6Using = false;
@@ -846,7 +846,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // The loop walks reagentSequenceInstrument rather than the input, so output order
             // follows that array. An input type absent from the array contributes only through the
-            // CRPInstrumental and A1cInstrumental checks below.
+            // CRP and H50 checks below.
             foreach (var arrayItem in this.reagentSequenceInstrument)
             {
                 if (srcInstrumentTypes.Contains(arrayItem))
@@ -896,7 +896,7 @@ namespace Quavito.Hematology.CoreDomains
                     if (InstrumentSerials.BC75Serial.HasInstrument(arrayItem))
                     {
                         BC7500SeriesBase bC70Ins = (BC7500SeriesBase)item;
-                        // NA means no series has been recorded yet, and it is handled like plain
+                        // None means no series has been recorded yet, and it is handled like plain
                         // BC7500. The three checks are independent, so isAllSupportReagents adds
                         // all three series. This block adds no NRBC reagents.
                         if(bC7500Series == ReagentSeriesType.None || ReagentSeriesType.M60ReagentTypes == bC7500Series || isAllSupportReagents)
@@ -957,7 +957,7 @@ namespace Quavito.Hematology.CoreDomains
 
         /// <summary>
         /// Builds the parameter names used by the instruments behind the given tests. A CRP test
-        /// with no instrument recorded is attributed to CRPInstrumental. Every test's AnalyseInfo
+        /// with no instrument recorded is attributed to CRP. Every test's AnalyseInfo
         /// must be non-null.
         /// </summary>
         public List<string> GetParams(List<ITest> tests, ParamUseType paramUseType)
@@ -1894,7 +1894,7 @@ namespace Quavito.Hematology.CoreDomains
             List<string> resParams = this.GetParams(tests, ParamUseType.Research);
 
             // Precedence is report, then research, then the special reporter names. Unmatched
-            // names get NA, and setter is still called for every parameter.
+            // names get None, and setter is still called for every parameter.
             foreach (TParam param in parameters)
             {
                 ParamUseType useType = ParamUseType.None;
@@ -1961,7 +1961,7 @@ namespace Quavito.Hematology.CoreDomains
         }
 
         /// <summary>
-        /// False for NA, the BC68 serial and CRPInstrumental; true for every other type, including
+        /// False for None, the BC68 serial and CRP; true for every other type, including
         /// types with no config.
         /// </summary>
         public bool IsSupportBackGroundStatisticInstrumentType(InstrumentType type)

@@ -988,14 +988,14 @@ namespace Quavito.Hematology.CoreDomains
             // The body-fluid list is appended without removing duplicates, so for Research a name
             // in both lists appears twice.
             ret0.AddRange(this.GetParams(ret, useInsTypes, new List<CellSeriesType>() { CellSeriesType.None }, ItemType.BodyFluid));
-            ITest flag = tests.FirstOrDefault(t => t.Type == TestType.BloodRoutine);
-            if (paramUseType == ParamUseType.RePort && null != flag)
+            ITest bloodRoutineTest = tests.FirstOrDefault(t => t.Type == TestType.BloodRoutine);
+            if (paramUseType == ParamUseType.RePort && null != bloodRoutineTest)
             {
                 // For a reporter request with a CBC test, CBC parameters whose Flag has bit 0x4000
                 // or 0x2000 set are added, unless they are in AbnormalParams. For example, Flag
                 // 0x6001 qualifies and 0x0001 does not. Union also removes duplicates from the
                 // whole list.
-                ret0 = ret0.Union(flag.Parameters.Where(p => (0x4000 == ((int)p.Flag & 0x4000)
+                ret0 = ret0.Union(bloodRoutineTest.Parameters.Where(p => (0x4000 == ((int)p.Flag & 0x4000)
                     || 0x2000 == ((int)p.Flag & 0x2000)) && !ParaNameWordsProvider.Instance.AbnormalParams.Contains(p.Name)).Select(p => p.Name)).ToList();
             }
             return ret0;
@@ -1783,23 +1783,23 @@ namespace Quavito.Hematology.CoreDomains
                 return false;
             }
 
-            bool flag = false;   
+            bool isSupported = false;   
             foreach (IAnalyzer analyzer in analyzers)
             {
                 if (null != analyzer && null != analyzer.IVDs)
                 {
                     List<IIVD> ivds = analyzer.IVDs;
-                    flag = ivds.Exists((i) => InstrumentSerials.BC68Serial.HasInstrument(i.InstrumentType)
+                    isSupported = ivds.Exists((i) => InstrumentSerials.BC68Serial.HasInstrument(i.InstrumentType)
                         || InstrumentSerials.BC68PlusSerial.HasInstrument(i.InstrumentType));
 
-                    if (flag)
+                    if (isSupported)
                     {
                         break;
                     }                  
                 }
             }
             
-            return flag;
+            return isSupported;
         }
 
 
@@ -2064,7 +2064,7 @@ namespace Quavito.Hematology.CoreDomains
         }
 
         /// <summary>
-        /// Only alerts with a non-empty id string are kept. Group.NA gives an empty list.
+        /// Only alerts with a non-empty id string are kept. Group.None gives an empty list.
         /// </summary>
         private List<AbnormalAlert> GetValidAbnormalAlertsByGroup(Group flagGroup)
         {

@@ -995,8 +995,8 @@ namespace Quavito.Hematology.CoreDomains
                 // or 0x2000 set are added, unless they are in AbnormalParams. For example, Flag
                 // 0x6001 qualifies and 0x0001 does not. Union also removes duplicates from the
                 // whole list.
-                ret0 = ret0.Union(bloodRoutineTest.Parameters.Where(p => (0x4000 == ((int)p.Flag & 0x4000)
-                    || 0x2000 == ((int)p.Flag & 0x2000)) && !ParaNameWordsProvider.Instance.AbnormalParams.Contains(p.Name)).Select(p => p.Name)).ToList();
+                ret0 = ret0.Union(bloodRoutineTest.Parameters.Where(p => (ParamFlag.MergeAdd == (p.Flag & ParamFlag.MergeAdd)
+                    || ParamFlag.MicroCheckCorrectAdd == (p.Flag & ParamFlag.MicroCheckCorrectAdd)) && !ParaNameWordsProvider.Instance.AbnormalParams.Contains(p.Name)).Select(p => p.Name)).ToList();
             }
             return ret0;
         }

@@ -735,7 +735,7 @@ namespace Quavito.Hematology.CoreDomains
 
         protected static ParamFlag ToParamFlag(string[] flags)
         {
-            var flag = (ParamFlag)0;
+            var flag = ParamFlag.None;
             // Unknown flag ids are ignored, and recognised flags are OR-ed together.
             foreach (string flagId in paramFlagAttributes.Keys)
             {

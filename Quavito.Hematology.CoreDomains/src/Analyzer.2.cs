@@ -21,24 +21,24 @@ namespace Quavito.Hematology.CoreDomains
         string type = string.Empty;
         string serialNo = string.Empty;
         List<string> ivdSerialnos = new List<string>();
-        EventHandler ss;
-        EventHandler<AnalyzerRelateSampleToTubeEventArgs> st;
-        EventHandler<AnalyzerRelateSampleToTubeEventArgs> su;
-        EventHandler<AnalyzerIvdDirectOrderEventArgs> sv;
-        EventHandler<AnalyzerResultEventArgs> sx;
-        EventHandler<AnalyzerResultsEventArgs> sy;
-        EventHandler<DataCenterHandleBloodQcSingleSetArrivedEventArgs> sz;
-        EventHandler<TubeOrderChangedEventArgs> ta;
-        EventHandler<AnalyzerQCResultEventArgs> tb;
-        EventHandler<AnalyzerAutoOptEventArgs> tc;
-        EventHandler<CRPResultEventArgs> td;
-        EventHandler<QueryParamResultEventArgs> te;
-        EventHandler<SmearResultEventArgs> tf;
-        EventHandler<CarrierUnmountEventArgs> tg;
-        EventHandler<AnalyzerDispatchTubeEventArgs> th;
-        EventHandler<TubeOrderEventArgs> ti;
-        EventHandler<InstrumentTypeChangedEventArgs> tj;
-        EventHandler tk;
+        EventHandler autoAuthorize;
+        EventHandler<AnalyzerRelateSampleToTubeEventArgs> relateSampleToTubeByPosition;
+        EventHandler<AnalyzerRelateSampleToTubeEventArgs> relateSampleToTube;
+        EventHandler<AnalyzerIvdDirectOrderEventArgs> ivdDirectOrder;
+        EventHandler<AnalyzerResultEventArgs> resultArrived;
+        EventHandler<AnalyzerResultsEventArgs> resultsArrived;
+        EventHandler<DataCenterHandleBloodQcSingleSetArrivedEventArgs> qcSingleSetArrived;
+        EventHandler<TubeOrderChangedEventArgs> tubeOrderStateChanged;
+        EventHandler<AnalyzerQCResultEventArgs> qcResultArrived;
+        EventHandler<AnalyzerAutoOptEventArgs> autoOpted;
+        EventHandler<CRPResultEventArgs> crpArrived;
+        EventHandler<QueryParamResultEventArgs> queryParamResult;
+        EventHandler<SmearResultEventArgs> smearResultArrived;
+        EventHandler<CarrierUnmountEventArgs> carrierUnmounted;
+        EventHandler<AnalyzerDispatchTubeEventArgs> tubeDispatched;
+        EventHandler<TubeOrderEventArgs> tubeOrderPutInUse;
+        EventHandler<InstrumentTypeChangedEventArgs> instrumentTypeChanged;
+        EventHandler rackCacheDispatched;
 
         #endregion
 
@@ -69,110 +69,110 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         public event EventHandler AutoAuthorize
         {
-            add { this.ss += value; }
-            remove { this.ss -= value; }
+            add { this.autoAuthorize += value; }
+            remove { this.autoAuthorize -= value; }
         }
 
         public event EventHandler<AnalyzerRelateSampleToTubeEventArgs> RelateSampleToTubeByPosition
         {
-            add { this.st += value; }
-            remove { this.st -= value; }
+            add { this.relateSampleToTubeByPosition += value; }
+            remove { this.relateSampleToTubeByPosition -= value; }
         }
 
         public event EventHandler<AnalyzerRelateSampleToTubeEventArgs> RelateSampleToTube
         {
-            add { this.su += value; }
-            remove { this.su -= value; }
+            add { this.relateSampleToTube += value; }
+            remove { this.relateSampleToTube -= value; }
         }
 
         public event EventHandler<AnalyzerIvdDirectOrderEventArgs> IvdDirectOrder
         {
-            add { this.sv += value; }
-            remove { this.sv -= value; }
+            add { this.ivdDirectOrder += value; }
+            remove { this.ivdDirectOrder -= value; }
         }
 
         public event EventHandler<AnalyzerResultEventArgs> ResultArrived
         {
-            add { this.sx += value; }
-            remove { this.sx -= value; }
+            add { this.resultArrived += value; }
+            remove { this.resultArrived -= value; }
         }
 
         public event EventHandler<AnalyzerResultsEventArgs> ResultsArrived
         {
-            add { this.sy += value; }
-            remove { this.sy -= value; }
+            add { this.resultsArrived += value; }
+            remove { this.resultsArrived -= value; }
         }
 
         public event EventHandler<DataCenterHandleBloodQcSingleSetArrivedEventArgs> QCSingleSetArrived
         {
-            add { this.sz += value; }
-            remove { this.sz -= value; }
+            add { this.qcSingleSetArrived += value; }
+            remove { this.qcSingleSetArrived -= value; }
         }
 
         public event EventHandler<TubeOrderChangedEventArgs> TubeOrderStateChanged
         {
-            add { this.ta += value; }
-            remove { this.ta -= value; }
+            add { this.tubeOrderStateChanged += value; }
+            remove { this.tubeOrderStateChanged -= value; }
         }
 
         public event EventHandler<AnalyzerQCResultEventArgs> QCResultArrived
         {
-            add { this.tb += value; }
-            remove { this.tb -= value; }
+            add { this.qcResultArrived += value; }
+            remove { this.qcResultArrived -= value; }
         }
 
         public event EventHandler<AnalyzerAutoOptEventArgs> AutoOpted
         {
-            add { this.tc += value; }
-            remove { this.tc -= value; }
+            add { this.autoOpted += value; }
+            remove { this.autoOpted -= value; }
         }
 
         public event EventHandler<CRPResultEventArgs> CRPArrived
         {
-            add { this.td += value; }
-            remove { this.td -= value; }
+            add { this.crpArrived += value; }
+            remove { this.crpArrived -= value; }
         }
 
         public event EventHandler<QueryParamResultEventArgs> QueryParamResult
         {
-            add { this.te += value; }
-            remove { this.te -= value; }
+            add { this.queryParamResult += value; }
+            remove { this.queryParamResult -= value; }
         }
 
         public event EventHandler<SmearResultEventArgs> SmearResultArrived
         {
-            add { this.tf += value; }
-            remove { this.tf -= value; }
+            add { this.smearResultArrived += value; }
+            remove { this.smearResultArrived -= value; }
         }
 
         public event EventHandler<CarrierUnmountEventArgs> CarrierUnmounted
         {
-            add { this.tg += value; }
-            remove { this.tg -= value; }
+            add { this.carrierUnmounted += value; }
+            remove { this.carrierUnmounted -= value; }
         }
 
         public event EventHandler<AnalyzerDispatchTubeEventArgs> TubeDispatched
         {
-            add { this.th += value; }
-            remove { this.th -= value; }
+            add { this.tubeDispatched += value; }
+            remove { this.tubeDispatched -= value; }
         }
 
         public event EventHandler<TubeOrderEventArgs> TubeOrderPutInUse
         {
-            add { this.ti += value; }
-            remove { this.ti -= value; }
+            add { this.tubeOrderPutInUse += value; }
+            remove { this.tubeOrderPutInUse -= value; }
         }
 
         public event EventHandler<InstrumentTypeChangedEventArgs> InstrumentTypeChanged
         {
-            add { this.tj += value; }
-            remove { this.tj -= value; }
+            add { this.instrumentTypeChanged += value; }
+            remove { this.instrumentTypeChanged -= value; }
         }
 
         public event EventHandler RackCacheDispatched
         {
-            add { this.tk += value; }
-            remove { this.tk -= value; }
+            add { this.rackCacheDispatched += value; }
+            remove { this.rackCacheDispatched -= value; }
         }
 
         #endregion

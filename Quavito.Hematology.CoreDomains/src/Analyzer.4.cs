@@ -416,9 +416,9 @@ namespace Quavito.Hematology.CoreDomains
 
                 // 通知试管状态改变
                 isSuccess = relateRes;
-                if (relateRes && this.tk != null)
+                if (relateRes && this.rackCacheDispatched != null)
                 {
-                    DelegateHelper.RaiseEvent(this.tk, this);
+                    DelegateHelper.RaiseEvent(this.rackCacheDispatched, this);
                 }
 
                 return isSuccess;
@@ -564,10 +564,10 @@ namespace Quavito.Hematology.CoreDomains
             tube.UnrelateSampleToTube();
 
             // 通知试管状态改变
-            if (this.tk != null)
+            if (this.rackCacheDispatched != null)
             {
                 // The event is raised after every unrelate, with no check of its outcome.
-                DelegateHelper.RaiseEvent(this.tk, this);
+                DelegateHelper.RaiseEvent(this.rackCacheDispatched, this);
             }
         }
 
@@ -582,7 +582,7 @@ namespace Quavito.Hematology.CoreDomains
             // through.
             if (tube != null)
             {
-                DelegateHelper.RaiseEvent(this.th,
+                DelegateHelper.RaiseEvent(this.tubeDispatched,
                     this, new AnalyzerDispatchTubeEventArgs(tube, action, details));
             }
         }
@@ -986,7 +986,7 @@ namespace Quavito.Hematology.CoreDomains
         internal void OnTubeOrderStateChanged(object sender, TubeOrderChangedEventArgs e)
         {
             // The event is forwarded with this analyzer as sender and the same arguments.
-            DelegateHelper.RaiseEvent(this.ta, this, e);
+            DelegateHelper.RaiseEvent(this.tubeOrderStateChanged, this, e);
         }
         #endregion
 

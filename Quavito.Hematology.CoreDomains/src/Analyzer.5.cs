@@ -206,7 +206,7 @@ namespace Quavito.Hematology.CoreDomains
 
                     // This event is raised while the lock on this is still held, so its handlers
                     // run inside the lock.
-                    DelegateHelper.RaiseEvent(tc, this, new AnalyzerAutoOptEventArgs(this, OptAct.Start));
+                    DelegateHelper.RaiseEvent(autoOpted, this, new AnalyzerAutoOptEventArgs(this, OptAct.Start));
 
                     return true;
                 }
@@ -483,7 +483,7 @@ namespace Quavito.Hematology.CoreDomains
                 isSuccess = true;
 
                 // Listeners are told of the stop only after all channels have been closed.
-                DelegateHelper.RaiseEvent(tc, this, new AnalyzerAutoOptEventArgs(this, OptAct.Stop));
+                DelegateHelper.RaiseEvent(autoOpted, this, new AnalyzerAutoOptEventArgs(this, OptAct.Stop));
 
                 return true;
             }

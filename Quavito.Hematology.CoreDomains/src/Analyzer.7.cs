@@ -244,7 +244,7 @@ namespace Quavito.Hematology.CoreDomains
             bool needRelateSample = false;
             try
             {
-                handler = this.su;
+                handler = this.relateSampleToTube;
                 // The handler is captured before verification, so the log can report a missing
                 // subscriber. True means a relation was needed and the event was raised.
                 tube.VerifyRelatedSample(query, out needRelateSample);
@@ -276,7 +276,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // The delegate is read once into a local, so the null check and the invocation use
                 // the same subscriber list even if it changes concurrently.
-                handler = this.sv;
+                handler = this.ivdDirectOrder;
                 if (handler == null)
                 {
                     return;
@@ -335,7 +335,7 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 // Samples without a usable ID get their test items from rack or tube orders by
-                // position. Valid IDs are handed to the su subscribers. True means a start was
+                // position. Valid IDs are handed to the relateSampleToTube subscribers. True means a start was
                 // attempted, not that a round actually began.
                 bool isInvalidSampleInput = SampleDataHelper.IsSampleInvalid(query.SampleID);
                 if (isInvalidSampleInput)
@@ -364,13 +364,13 @@ namespace Quavito.Hematology.CoreDomains
             {
                 hasStartedRoundOld = tube.HasStartedRounds;
 
-                relatedHandler = this.st;
+                relatedHandler = this.relateSampleToTubeByPosition;
                 if (relatedHandler == null)
                 {
                     return false;
                 }
 
-                // Success is read back from the tube after the event. It is true only if a st
+                // Success is read back from the tube after the event. It is true only if a relateSampleToTubeByPosition
                 // subscriber actually started a round.
                 DelegateHelper.RaiseEvent(relatedHandler, this, new AnalyzerRelateSampleToTubeEventArgs(query, tube));
 
@@ -413,13 +413,13 @@ namespace Quavito.Hematology.CoreDomains
             {
                 hasStartedRoundOld = tube.HasStartedRounds;
 
-                relatedHandler = this.su;
+                relatedHandler = this.relateSampleToTube;
                 if (relatedHandler == null)
                 {
                     return false;
                 }
 
-                // As in the by-position variant, the result reflects whether a su subscriber
+                // As in the by-position variant, the result reflects whether a relateSampleToTube subscriber
                 // started a round on the tube.
                 DelegateHelper.RaiseEvent(relatedHandler, this, new AnalyzerRelateSampleToTubeEventArgs(query, tube));
 
@@ -559,7 +559,7 @@ namespace Quavito.Hematology.CoreDomains
             bool isAutoAuthorizedOld = false;
             try
             {
-                handler = this.ss;
+                handler = this.autoAuthorize;
                 // The flag is flipped under the lock, but the event is raised outside it, so
                 // subscribers never run while holding this object's lock. Only the first
                 // transition from false to true raises the event. Later authorizations are logged
@@ -701,7 +701,7 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     return;
                 }
-                handler = this.tg;
+                handler = this.carrierUnmounted;
                 if (handler == null)
                 {
                     return;
@@ -775,7 +775,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 this.BeginNotifyTubesResolved(tubesToResolve);
 
-                rackCacheDispatchedHandler = this.tk;
+                rackCacheDispatchedHandler = this.rackCacheDispatched;
                 if (rackCacheDispatchedHandler != null)
                 {
                     DelegateHelper.RaiseEvent(rackCacheDispatchedHandler, this);

@@ -201,7 +201,7 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         // The handler is read once into a local, so the null check in the log
                         // refers to the same delegate that was raised.
-                        resultArrivedHandler = this.sx;
+                        resultArrivedHandler = this.resultArrived;
                         eArgsSingle = new AnalyzerResultEventArgs(
                             ctrResult, ignored,
                             srcInnerID: eArgs.InnerID,
@@ -210,7 +210,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
                     else
                     {
-                        resultsArrivedHandler = this.sy;
+                        resultsArrivedHandler = this.resultsArrived;
                         eArgsMulti = new AnalyzerResultsEventArgs(
                             ctrResults, ignored,
                             srcInnerID: eArgs.InnerID,
@@ -219,7 +219,7 @@ namespace Quavito.Hematology.CoreDomains
                     }
                 }
 
-                instrumentTypeChangedHandler = this.tj;
+                instrumentTypeChangedHandler = this.instrumentTypeChanged;
                 // The stored instrument type is overwritten only for a matched IVD of the
                 // blood-routine serial whose type differs from the reported one. The change event
                 // is raised after the assignment, so handlers see the new value on the IVD.
@@ -278,9 +278,9 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 // With no subscriber, the set is dropped and the log records isSuccess as false.
-                if (this.sz == null) { return; }
+                if (this.qcSingleSetArrived == null) { return; }
 
-                DelegateHelper.RaiseEvent(this.sz, this, e);
+                DelegateHelper.RaiseEvent(this.qcSingleSetArrived, this, e);
 
                 isSuccess = true;
             }
@@ -318,7 +318,7 @@ namespace Quavito.Hematology.CoreDomains
                 FitQCResult(qcResult);
 
                 eArgs = new AnalyzerQCResultEventArgs(qcResult, srcInnerID: e.InnerID, srcIshandleResult: e.IsHandleResult);
-                DelegateHelper.RaiseEvent(this.tb, this, eArgs);
+                DelegateHelper.RaiseEvent(this.qcResultArrived, this, eArgs);
 
                 isSuccess = true;
             }
@@ -369,7 +369,7 @@ namespace Quavito.Hematology.CoreDomains
                 FitQCResult(qcResult);
 
                 eArgs = new AnalyzerQCResultEventArgs(qcResult, srcInnerID: e.Qcr.info.InnerID, srcIshandleResult: false);
-                DelegateHelper.RaiseEvent(this.tb, this, eArgs);
+                DelegateHelper.RaiseEvent(this.qcResultArrived, this, eArgs);
 
                 isSuccess = true;
             }
@@ -445,7 +445,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 if (!string.IsNullOrEmpty(si.SampleID))
                 {
-                    resultArrivedHandler = this.td;
+                    resultArrivedHandler = this.crpArrived;
                     eArgs = new CRPResultEventArgs(ctrResult, ignored, srcInnerID: e.InnerID, srcIshandleResult: e.IsHandleResult);
                     DelegateHelper.RaiseEvent(resultArrivedHandler, this, eArgs);
                 }
@@ -551,7 +551,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // Passes the query result on unchanged. Only an exception from a subscriber is
                 // logged.
-                DelegateHelper.RaiseEvent(this.te, this, e);
+                DelegateHelper.RaiseEvent(this.queryParamResult, this, e);
 
                 isSuccess = true;
             }
@@ -615,7 +615,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 if (!string.IsNullOrEmpty(si.SampleID))
                 {
-                    resultArrivedHandler = this.tf;
+                    resultArrivedHandler = this.smearResultArrived;
                     // The item source from tube dispatch is copied onto the result only when a
                     // sample ID is present.
                     ctrResult.ItemSource = item;

@@ -138,7 +138,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // The handler is copied to a local, so an unsubscribe between the null check and
                 // the call cannot cause a NullReferenceException.
-                var handle = this.ti;
+                var handle = this.tubeOrderPutInUse;
                 if (handle == null)
                 {
                     // With no subscribers isSuccess stays false, so this case is also logged as a

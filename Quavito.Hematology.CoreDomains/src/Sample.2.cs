@@ -12,16 +12,16 @@ namespace Quavito.Hematology.CoreDomains
     {
         #region Events
 
-        EventHandler anc;
-        EventHandler ane;
-        EventHandler anf;
+        EventHandler sampleReaderUpdated;
+        EventHandler sampleEditerUpdated;
+        EventHandler remainTestItemsChanged;
 
         public event EventHandler SampleReaderUpdated
         {
             // Subscriptions take the same lock as the sample data, so adding or removing a handler
             // waits for any locked read or write in progress.
-            add { lock (this) { anc += value; } }
-            remove { lock (this) { anc -= value; } }
+            add { lock (this) { sampleReaderUpdated += value; } }
+            remove { lock (this) { sampleReaderUpdated -= value; } }
         }
 
         /// <summary>
@@ -29,8 +29,8 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         public event EventHandler SampleEditerUpdated
         {
-            add { lock (this) { ane += value; } }
-            remove { lock (this) { ane -= value; } }
+            add { lock (this) { sampleEditerUpdated += value; } }
+            remove { lock (this) { sampleEditerUpdated -= value; } }
         }
 
         /// <summary>
@@ -38,8 +38,8 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         public event EventHandler RemainTestItemsChanged
         {
-            add { lock (this) { anf += value; } }
-            remove { lock (this) { anf -= value; } }
+            add { lock (this) { remainTestItemsChanged += value; } }
+            remove { lock (this) { remainTestItemsChanged -= value; } }
         }
 
         #endregion

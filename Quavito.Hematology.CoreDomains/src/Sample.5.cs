@@ -475,7 +475,7 @@ namespace Quavito.Hematology.CoreDomains
             lock (this)
             {
                 readers.Add(reader);
-                DelegateHelper.RaiseEvent(anc, this);
+                DelegateHelper.RaiseEvent(sampleReaderUpdated, this);
                 update = true;
             }
 
@@ -496,7 +496,7 @@ namespace Quavito.Hematology.CoreDomains
                         // the changed collection. Only the first reader with a matching UserName
                         // is removed.
                         readers.Remove(ur);
-                        DelegateHelper.RaiseEvent(anc, this);
+                        DelegateHelper.RaiseEvent(sampleReaderUpdated, this);
 
                         return true;
                     }
@@ -584,7 +584,7 @@ namespace Quavito.Hematology.CoreDomains
                     // The editor may be null because the parameter is optional. A sample edited
                     // with no editor cannot be moved to Deleting until EndEdit.
                     this.editer = editer;
-                    DelegateHelper.RaiseEvent(ane, this);
+                    DelegateHelper.RaiseEvent(sampleEditerUpdated, this);
 
                     success = true;
                     return ret;
@@ -650,7 +650,7 @@ namespace Quavito.Hematology.CoreDomains
                     // Deleting state. The version is always bumped.
                     operateState = SampleOperateState.Idle;
                     editer = null;
-                    DelegateHelper.RaiseEvent(ane, this);
+                    DelegateHelper.RaiseEvent(sampleEditerUpdated, this);
 
                     //更新版本号
                     UpdateVersion();

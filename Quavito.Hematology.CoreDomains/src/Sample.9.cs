@@ -401,7 +401,7 @@ namespace Quavito.Hematology.CoreDomains
         {
             // The handler is copied first so an unsubscribe between the null check and the call
             // cannot cause a null invocation.
-            EventHandler handler = anf;
+            EventHandler handler = remainTestItemsChanged;
             if (null != handler)
             {
                 handler(this, EventArgs.Empty);

@@ -195,22 +195,22 @@ namespace Quavito.Hematology.CoreDomains
                 if (string.IsNullOrEmpty(rackIdentifier)) return srcEvt;
 
                 CommonTubeOpInfo invalidCommonTubeOpInfo = CommonTubeOpInfo.Empty;
-                CommonTubeOpInfo[] array = srcEvt.TubeInfo;
-                // Clamps TubeCount into 0..array.Length so a bad count never indexes past the
+                CommonTubeOpInfo[] tubeInfos = srcEvt.TubeInfo;
+                // Clamps TubeCount into 0..tubeInfos.Length so a bad count never indexes past the
                 // array; for example a count of 12 with 10 entries reads 10, and a negative count
                 // reads none.
-                int num = Math.Min(array.Length, Math.Max(0, srcEvt.TubeCount));
-                List<CommonTubeOpInfo> list = new List<CommonTubeOpInfo>();
-                for (int i = 0; i < num; i++)
+                int tubeCount = Math.Min(tubeInfos.Length, Math.Max(0, srcEvt.TubeCount));
+                List<CommonTubeOpInfo> reportedTubes = new List<CommonTubeOpInfo>();
+                for (int i = 0; i < tubeCount; i++)
                 {
-                    CommonTubeOpInfo commonTubeOpInfo = (i >= 0 && i < array.Length) ? array[i] : CommonTubeOpInfo.Empty;
+                    CommonTubeOpInfo commonTubeOpInfo = (i >= 0 && i < tubeInfos.Length) ? tubeInfos[i] : CommonTubeOpInfo.Empty;
                     CommonTubeInfo commonTubeInfo = commonTubeOpInfo.TubeInfo;
                     CommonTubePosition pos = commonTubeInfo.Pos;
                     // Entries whose TubeNo equals that of CommonTubeOpInfo.Empty are unused slots
                     // and are dropped, so they never collide with real positions in the merge.
                     if (pos.TubeNo != invalidCommonTubeOpInfo.TubeInfo.Pos.TubeNo)    // Skip empty items.
                     {
-                        list.Add(commonTubeOpInfo);
+                        reportedTubes.Add(commonTubeOpInfo);
                     }
                 }
 
@@ -224,7 +224,7 @@ namespace Quavito.Hematology.CoreDomains
                     // Only cached tubes with a known TubeID that the firmware did not already
                     // report are added, so a firmware entry always wins over the cache for the
                     // same slot.
-                    if (position.TubeID.HasValue && !list.Any(p => p.TubeInfo.Pos.TubeNo == position.TubeID.Value))
+                    if (position.TubeID.HasValue && !reportedTubes.Any(p => p.TubeInfo.Pos.TubeNo == position.TubeID.Value))
                     {
                         var id = t.LastScanCode;
                         // A cached tube without a last scanned code is not added, since the event
@@ -255,7 +255,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 // Firmware entries and cache-derived entries are merged and ordered by TubeNo.
                 // OrderBy is stable, so equal TubeNo values keep firmware-first order.
-                CommonTubeOpInfo[] result = (from t in list.Concat(newlist) orderby t.TubeInfo.Pos.TubeNo select t).ToArray();
+                CommonTubeOpInfo[] result = (from t in reportedTubes.Concat(newlist) orderby t.TubeInfo.Pos.TubeNo select t).ToArray();
 
                 // Write back the firmware data.
                 AutoExamChannelNativeMethods.SetCarrierUnmountTubeInfo(ref srcEvt, result);

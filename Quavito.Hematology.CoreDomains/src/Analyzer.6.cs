@@ -92,19 +92,19 @@ namespace Quavito.Hematology.CoreDomains {
 			if (newPolicy == null || tube == null) {
 				return;
 			}
-			Tube obj = tube as Tube;
-			if (obj == null) {
+			Tube concreteTube = tube as Tube;
+			if (concreteTube == null) {
 				return;
 			}
-			obj.AddBlockedActionPolicy(newPolicy);
+			concreteTube.AddBlockedActionPolicy(newPolicy);
 		}
 
 		public void RemoveLimitPolicyOnManualRevise(ITube tube) {
-			Tube obj = tube as Tube;
-			if (obj == null) {
+			Tube concreteTube = tube as Tube;
+			if (concreteTube == null) {
 				return;
 			}
-			obj.RemoveLimitPolicyOnManualRevise();
+			concreteTube.RemoveLimitPolicyOnManualRevise();
 		}
 
 		public bool UpdateRackOrders(List<RackOrder> list) {
@@ -137,14 +137,14 @@ namespace Quavito.Hematology.CoreDomains {
 			lock (this.SyncObj) {
 				// Each new order gets a fresh GUID identifier and the current time. Its state is
 				// not taken from the data.
-				TubeOrder obj = new TubeOrder(this, GuidCreator.NewGuid().ToString());
-				obj.AssignExceptStateAndId(order);
-				obj.CreateTime = DateTimeHelper.Now;
-				List<ITubeOrder> arrayList = this.TubeOrders;
-				arrayList.Add(obj);
+				TubeOrder tubeOrder = new TubeOrder(this, GuidCreator.NewGuid().ToString());
+				tubeOrder.AssignExceptStateAndId(order);
+				tubeOrder.CreateTime = DateTimeHelper.Now;
+				List<ITubeOrder> tubeOrders = this.TubeOrders;
+				tubeOrders.Add(tubeOrder);
 				// The list is assigned back so that the property setter runs after the change.
-				this.TubeOrders = arrayList;
-				return obj;
+				this.TubeOrders = tubeOrders;
+				return tubeOrder;
 			}
 		}
 
@@ -153,12 +153,12 @@ namespace Quavito.Hematology.CoreDomains {
 				throw new ArgumentNullException("order");
 			}
 			lock (this.SyncObj) {
-				var arrayList = this.TubeOrders;
-				var obj = (TubeOrder)arrayList.FirstOrDefault(p => p.Identifier == order.Identifier);
+				var tubeOrders = this.TubeOrders;
+				var tubeOrder = (TubeOrder)tubeOrders.FirstOrDefault(p => p.Identifier == order.Identifier);
 				// Analysed orders are never changed. State and identifier are kept.
-				if (obj != null && obj.IsAnalysed == false) {
-					obj.AssignExceptStateAndId(order);
-					this.TubeOrders = arrayList;
+				if (tubeOrder != null && tubeOrder.IsAnalysed == false) {
+					tubeOrder.AssignExceptStateAndId(order);
+					this.TubeOrders = tubeOrders;
 					return true;
 				}
 				return false;
@@ -170,27 +170,27 @@ namespace Quavito.Hematology.CoreDomains {
 				throw new ArgumentNullException("order");
 			}
 			lock (this.SyncObj) {
-				var arrayList = this.TubeOrders;
-				var obj = (TubeOrder)arrayList.FirstOrDefault(p => p.Identifier == order.Identifier);
+				var tubeOrders = this.TubeOrders;
+				var tubeOrder = (TubeOrder)tubeOrders.FirstOrDefault(p => p.Identifier == order.Identifier);
 				// An update with the same state is refused and returns false. The caller's order
 				// is changed in place: an unset CreateTime, an empty CreateUser or an empty
 				// AnimalSpecies is filled from the stored order first.
-				if (obj != null && obj.TubeOrderState != order.TubeOrderState) {
+				if (tubeOrder != null && tubeOrder.TubeOrderState != order.TubeOrderState) {
 					if (order.CreateTime == DateTime.MinValue) {
-						order.CreateTime = obj.CreateTime;
+						order.CreateTime = tubeOrder.CreateTime;
 					}
 					if (order.CreateUser == string.Empty) {
-						order.CreateUser = obj.CreateUser;
+						order.CreateUser = tubeOrder.CreateUser;
 					}
 					if (order.PatientInfo.AnimalSpecies == string.Empty) {
-						order.PatientInfo.AnimalSpecies = obj.PatientInfo.AnimalSpecies;
+						order.PatientInfo.AnimalSpecies = tubeOrder.PatientInfo.AnimalSpecies;
 					}
-					obj.AssignExceptId(order);
-					this.TubeOrders = arrayList;
+					tubeOrder.AssignExceptId(order);
+					this.TubeOrders = tubeOrders;
 					// The put-in-use event is raised only after the list has been stored, and only
 					// for the Used state.
 					if (order.TubeOrderState == TubeOrderState.Finished) {
-						this.RaiseTubeOrderPutInUse(obj);
+						this.RaiseTubeOrderPutInUse(tubeOrder);
 					}
 					return true;
 				}
@@ -204,11 +204,11 @@ namespace Quavito.Hematology.CoreDomains {
 				throw new ArgumentNullException("id");
 			}
 			lock (this.SyncObj) {
-				var arrayList = this.TubeOrders;
-				var obj = arrayList.FirstOrDefault(p => p.Identifier == id);
-				if (obj != null) {
-					arrayList.Remove(obj);
-					this.TubeOrders = arrayList;
+				var tubeOrders = this.TubeOrders;
+				var tubeOrder = tubeOrders.FirstOrDefault(p => p.Identifier == id);
+				if (tubeOrder != null) {
+					tubeOrders.Remove(tubeOrder);
+					this.TubeOrders = tubeOrders;
 					return true;
 				}
 				return false;
@@ -247,8 +247,8 @@ namespace Quavito.Hematology.CoreDomains {
 			if (testItems == null) {
 				throw new ArgumentNullException("testItems");
 			}
-			Tube obj = tube as Tube;
-			if (obj == null) {
+			Tube concreteTube = tube as Tube;
+			if (concreteTube == null) {
 				throw new ArgumentNullException("tube");
 			}
 			Stopwatch sw = new Stopwatch();
@@ -283,17 +283,17 @@ namespace Quavito.Hematology.CoreDomains {
 
 				relatedTubes = this.FindTube(workDay, sampleId, itemType);
 				var isSuccess = false;
-				lock (obj.ToDoItemsLock) {
+				lock (concreteTube.ToDoItemsLock) {
 					updateRes = this.UpdateTubeDispatchingInfo(cmd, controlCh, out realCmuAckInfo);
 					error = updateRes.HasValue ? (AutoExamChannelNativeMethods.OperateError?)updateRes.Value.Error : null;
 					isSuccess = ReviseTestItemsResultHelper.IsSuccess(error);
 					if (isSuccess) {
-						this.DispatchTubeWhenUpdateModePhase1(obj, testItems, relatedTubes);
+						this.DispatchTubeWhenUpdateModePhase1(concreteTube, testItems, relatedTubes);
 					}
-					obj.ExecuteBlockToDoItems(addBlockModes, isManualUpdate);
+					concreteTube.ExecuteBlockToDoItems(addBlockModes, isManualUpdate);
 				}
 				if (isSuccess) {
-					this.DispatchTubeWhenUpdateModePhase2(obj);
+					this.DispatchTubeWhenUpdateModePhase2(concreteTube);
 				}
 
 				// Related tubes abort counting only when the update succeeded and the command
@@ -307,7 +307,7 @@ namespace Quavito.Hematology.CoreDomains {
 				// isSuccess is.
 				var isUnloaded = realCmuAckInfo.HasValue && realCmuAckInfo.Value.Error == AutoExamChannelNativeMethods.OperateError.OPERATEERROR_UNMOUNT;
 				if (isUnloaded) {
-					this.DispatchTubeWhenUnload(obj);
+					this.DispatchTubeWhenUnload(concreteTube);
 				}
 				result = updateRes.HasValue;
 				return updateRes;
@@ -361,12 +361,12 @@ namespace Quavito.Hematology.CoreDomains {
 				return false;
 			}
 			lock (this.SyncObj) {
-				Tube obj = tube as Tube;
-				if (!object.ReferenceEquals(obj.Analyzer, this)) {
+				Tube concreteTube = tube as Tube;
+				if (!object.ReferenceEquals(concreteTube.Analyzer, this)) {
 					GenericLogger<TraceLogger>.RecordInfo("Analyzer.Resolve:analyzer is not equal analyzer is {0},tube is {1}", this, tube);
 					return false;
 				}
-				obj.Resolve(out oriResolvedState, state);
+				concreteTube.Resolve(out oriResolvedState, state);
 				return true;
 			}
 		}

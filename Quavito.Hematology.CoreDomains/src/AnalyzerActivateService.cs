@@ -1292,11 +1292,11 @@ namespace Quavito.Hematology.CoreDomains
         /// </summary>
         private int MaxMatchLen(string strOne, string strTwo)
         {
-            int num = 0;
+            int commonLen = 0;
 
             if (string.IsNullOrEmpty(strOne) || string.IsNullOrEmpty(strTwo))
             {
-                return num;
+                return commonLen;
             }
 
             int len = Math.Min(strOne.Length, strTwo.Length);
@@ -1307,10 +1307,10 @@ namespace Quavito.Hematology.CoreDomains
                     break;
                 }
 
-                ++num;
+                ++commonLen;
             }
 
-            return num;
+            return commonLen;
         }
     }
 }

@@ -159,8 +159,7 @@ namespace Quavito.Hematology.CoreDomains
             // Archive queriers are shared through a static cache. GetArchiveQuerier builds one on
             // a miss, using the static archiver set by the master's Initialize, so Initialize must
             // have run first.
-            object obj = archiveQuerieres.GetObject(loaction, GetArchiveQuerier);
-            return (IConsistencySamplesQuerier)obj;
+            return (IConsistencySamplesQuerier)archiveQuerieres.GetObject(loaction, GetArchiveQuerier);
         }    
 
         #region 缓存操作
@@ -1975,18 +1974,18 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     continue;
                 }
-                double obj = ConvertParamResult(paramName, row["Result"], (string)row["Unit"], paramUnit);
-                if (obj < 0)
+                double convertedResult = ConvertParamResult(paramName, row["Result"], (string)row["Unit"], paramUnit);
+                if (convertedResult < 0)
                 {
                     continue;
                 }
                 
                 if(!means.ContainsKey(sampleId))
                 {
-                    means[sampleId] = new List<double>() {obj};
+                    means[sampleId] = new List<double>() {convertedResult};
                     continue;
                 }
-                means[sampleId].Add(obj);
+                means[sampleId].Add(convertedResult);
             }
 
             int count = 0;

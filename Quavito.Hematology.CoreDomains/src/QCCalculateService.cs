@@ -35,15 +35,15 @@ namespace Quavito.Hematology.CoreDomains
         /// <returns>Double类型</returns>
         private static double? TryGetValue(UnitConvertInfo uci, QCPointParamFinalResult result)
         {
-            object obj = result.Result;
+            object rawResult = result.Result;
             // Only a boxed double is used. An int, a string or any other result type gives null,
             // so no alarm is raised.
-            if (!(obj is double))
+            if (!(rawResult is double))
             {
                 return null;
             }
             // 假设无精度丢失
-            string formatedResult = QCPointParamFinalResult.FormatParamValue(uci, obj);
+            string formatedResult = QCPointParamFinalResult.FormatParamValue(uci, rawResult);
             // The value is formatted to the unit's display precision and parsed back, so the
             // comparison uses the same digits the user sees. Parsing uses the current culture.
             return TryParse(formatedResult);

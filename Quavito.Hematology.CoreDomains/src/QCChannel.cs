@@ -325,20 +325,20 @@ namespace Quavito.Hematology.CoreDomains
                         // Grouping only joins neighbouring points, so it depends on the list being
                         // sorted by time. When there is no group yet, lastPoint is null and the
                         // null-conditional comparison is false, which starts a new group.
-                        var num = listWrapper.Count;
-                        var lastPoint = num > 0 ? listWrapper[num-1][0] : null;
+                        var groupCount = listWrapper.Count;
+                        var lastPoint = groupCount > 0 ? listWrapper[groupCount-1][0] : null;
 
                         var sameDay = lastPoint?.Time.Date == point.Time.Date;
 
                         if (sameDay)
                         {
-                            listWrapper[num-1].Add(point);
+                            listWrapper[groupCount-1].Add(point);
                         }
                         else
                         {
-                            var list = new List<IQCPoint>();
-                            list.Add(point);
-                            listWrapper.Add(list);
+                            var dayGroup = new List<IQCPoint>();
+                            dayGroup.Add(point);
+                            listWrapper.Add(dayGroup);
                         }
                     }
                 }

@@ -423,13 +423,13 @@ namespace Quavito.Hematology.CoreDomains
                         if (customParam != null && !string.IsNullOrEmpty(paramName) && !string.IsNullOrEmpty(flagsName))
                         {
                             string paramValue = CustomParamObject.FormatParamValue(customParam.Result, customParam.Precision);
-                            string[] flag = LisObjectConvertorBase.GenerateFlags(customParam);
+                            string[] generatedFlags = LisObjectConvertorBase.GenerateFlags(customParam);
                             // Only the first flag is sent. A null or empty flag array gives an
                             // empty flag text.
-                            string flags = (null == flag || flag.Length <= 0) ? string.Empty : flag[0];
+                            string firstFlag = (null == generatedFlags || generatedFlags.Length <= 0) ? string.Empty : generatedFlags[0];
 
                             CheckAddVariantField(custResultSeg, "Custom", "Custom", paramName, paramValue);
-                            CheckAddVariantField(custResultSeg, FieldParameterFlagCustom, "Custom", flagsName, flags);
+                            CheckAddVariantField(custResultSeg, FieldParameterFlagCustom, "Custom", flagsName, firstFlag);
                         }
                     }
                     segments.Add(custResultSeg);

@@ -263,25 +263,25 @@ namespace Quavito.Hematology.CoreDomains
                 hemaScanning = e.Result as List<AnalyzerThirdPartyScanningResult>;
                 if (hemaScanning != null && hemaScanning.Count > 0)
                 {
-                    foreach (var result2 in hemaScanning)
+                    foreach (var scanningResult in hemaScanning)
                     {
                         // Results without analyse info are skipped without an event and without
                         // failing the batch.
-                        var analyzerIndo = result2.GetAnalyseInfo<AnalyseInfoBase>();
+                        var analyzerIndo = scanningResult.GetAnalyseInfo<AnalyseInfoBase>();
                         if (null == analyzerIndo)
                         {
                             continue;
                         }
 
                         // The sample time is cleared before the result is passed on.
-                        this.FittingHemaScanningSampleInfo(result2.SampleInfo);
+                        this.FittingHemaScanningSampleInfo(scanningResult.SampleInfo);
                         // The instrument identity is always taken from this channel's analyzer,
                         // replacing whatever the result carried.
                         analyzerIndo.InstrumentName = this.ivd.Name;
                         analyzerIndo.InstrumentSerialNo = this.ivd.SerialNo;
                         analyzerIndo.InstrumentType = this.ivd.InstrumentType;
                         // Each result is raised as its own event, wrapped in a one-element list.
-                        var outputResult = new AnalyzerResults(new List<AnalyzerResultBase> { result2 }, result2.SampleInfo, result2.PatientInfo, analyzerIndo.AnalyseTime, analyzerIndo.InstrumentSerialNo, analyzerIndo.InstrumentType, analyzerIndo.AnalyseMode, analyzerIndo.InstrumentName, analyzerIndo.TubePosition);
+                        var outputResult = new AnalyzerResults(new List<AnalyzerResultBase> { scanningResult }, scanningResult.SampleInfo, scanningResult.PatientInfo, analyzerIndo.AnalyseTime, analyzerIndo.InstrumentSerialNo, analyzerIndo.InstrumentType, analyzerIndo.AnalyseMode, analyzerIndo.InstrumentName, analyzerIndo.TubePosition);
                         DelegateHelper.RaiseEvent<BaseResultEventArgs>(this.BloodCtrArrived, this, new AnalyzerResultsEventArgs(outputResult, null, string.Empty, false));
                     }
 

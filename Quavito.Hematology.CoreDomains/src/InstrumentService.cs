@@ -1507,10 +1507,10 @@ namespace Quavito.Hematology.CoreDomains
 
         public List<CountChannelType> GetInstrumentsChannelTypes(InstrumentType instrumentType)
         {
-            List<CountChannelType> p1 = GetCRPSerialSupportQCCountChannel(instrumentType);
-            List<CountChannelType> p2 = GetCSSerialSupportSAAQCCountChannel(instrumentType);
+            List<CountChannelType> crpChannels = GetCRPSerialSupportQCCountChannel(instrumentType);
+            List<CountChannelType> saaChannels = GetCSSerialSupportSAAQCCountChannel(instrumentType);
 
-            return p1.Union(p2).Distinct().ToList();
+            return crpChannels.Union(saaChannels).Distinct().ToList();
         }
 
         /// <summary>

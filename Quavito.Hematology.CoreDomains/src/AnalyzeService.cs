@@ -1548,8 +1548,7 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             var remainModesCount = remainTestItemsList.Count;
-            var result = remainModesCount > 0;
-            return result;
+            return remainModesCount > 0;
         }
 
         public string[] AutoCreateTubeOrdersSmpleIDs(string startSampleId, int sampleCount)
@@ -2029,8 +2028,7 @@ namespace Quavito.Hematology.CoreDomains
         private static bool ForceResolved(AutoAuditConfig cfg)
         {
             bool result = !cfg.UseReexamRulesOnly;
-            var res = !result;
-            return res;
+            return !result;
         }
 
         /// <summary>
@@ -2186,8 +2184,7 @@ namespace Quavito.Hematology.CoreDomains
                 // The return value reports whether LIS information was applied, either as added
                 // modes or as refreshed original modes. It does not report whether the remaining
                 // items changed.
-                var ret1 = OperateResult.True == ret || updateOriginModesInfo != false;
-                return ret1;
+                return OperateResult.True == ret || updateOriginModesInfo != false;
             }
             catch (Exception ex)
             {

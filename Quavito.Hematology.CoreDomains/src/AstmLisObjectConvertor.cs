@@ -593,8 +593,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 // Comparison is ordinal and case-sensitive on the code id only; code names are
                 // ignored.
-                var ret = id == code.CodeId;
-                return ret;
+                return id == code.CodeId;
             }
             finally
             {

@@ -776,13 +776,12 @@ namespace Quavito.Hematology.CoreDomains
                         SampleInfo currentSampleInfo = this.sampleInfo;
                         // The order's sample info replaces the stored one, except SampleID,
                         // ItemType and CreateTime, which stay this sample's.
-                        SampleInfo sampleInfo3 = new SampleInfo(sampleInfo)
+                        this.SampleInfo = new SampleInfo(sampleInfo)
                         {
                             SampleID = currentSampleInfo.SampleID,
                             ItemType = currentSampleInfo.ItemType,
                             CreateTime = currentSampleInfo.CreateTime
                         };
-                        this.SampleInfo = sampleInfo3;
                     }
                     isSuccess = true;
                 }

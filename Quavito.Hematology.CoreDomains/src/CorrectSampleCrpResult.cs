@@ -14,8 +14,7 @@ namespace Quavito.Hematology.CoreDomains
         /// False when the list is null, which the internal setter allows, or when it is empty.
         /// </summary>
         public bool HasCorrectedCrp { get { 
-            var result = this.correctOKCrpTests != null && this.correctOKCrpTests.Count > 0;
-            return result;       
+            return this.correctOKCrpTests != null && this.correctOKCrpTests.Count > 0;
         } }
 
         public List<ITest> CorrectOKCrpTests

@@ -397,8 +397,7 @@ namespace Quavito.Hematology.CoreDomains
             lock (this)
             {
                 // True from the tenth notification on, since MaxLisCorrectCrpCount is 10.
-                var result = lisCorrectCrpCount >= MaxLisCorrectCrpCount;
-                return result;
+                return lisCorrectCrpCount >= MaxLisCorrectCrpCount;
             }
         }
 
@@ -419,8 +418,7 @@ namespace Quavito.Hematology.CoreDomains
             // any non-null parameters pass.
             var parameterNames = ParaNameWords.CorrectingCrpParameters;
             var paramters = parameterNames.Select(n => parameters.FirstOrDefault(p => p.Name == n));
-            var result = paramters.All(p => p != null && p.IsNumberResult);
-            return result;
+            return paramters.All(p => p != null && p.IsNumberResult);
         }
 
         /// <summary>

@@ -465,8 +465,7 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             IEnumerable<ITest> samplingTests = tests.Where(t => t.Type == TestType.Unknown);
-            bool res = samplingTests.Any(t => this.NeedCorrectCrp(t));
-            return res;
+            return samplingTests.Any(t => this.NeedCorrectCrp(t));
         }
 
         #region InterfaceMethod

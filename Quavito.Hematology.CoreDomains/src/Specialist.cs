@@ -908,8 +908,7 @@ namespace Quavito.Hematology.CoreDomains
                 GenericLogger<TraceLogger>.RecordInfo("Specialist.GetRuleModelDetails : ruleModelBases is null");
                 return null;
             }
-            var result = ConverToBloodRoutineRuleModelDetails(ruleModelBases);
-            return result;
+            return ConverToBloodRoutineRuleModelDetails(ruleModelBases);
         }
 
         internal List<RuleModelBase> FilterRuleModel(List<object[]> finnalRuleSteps)

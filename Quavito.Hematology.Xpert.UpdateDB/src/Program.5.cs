@@ -436,8 +436,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
                 + "[ReviseSampleCount] int DEFAULT 0)";
             opt.ExecuteCommand(cmd, CommandType.Text, trans);
             //更新数据库版本
-            var v = AddUpdateVersion(opt, trans, version);
-            return v;
+            return AddUpdateVersion(opt, trans, version);
         }
 
         /// <summary>
@@ -458,8 +457,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             cmd = "UPDATE [Lis] SET [SerialNoUsage] = 0, [SerialNoUsageCheckPointStartTime] = '0001-01-01 00:00:00', [SerialNoUsageCheckPointUsage] = 0";
             opt.ExecuteCommand(cmd, CommandType.Text, trans);
             //更新数据库版本
-            var v = AddUpdateVersion(opt, trans, version);
-            return v;
+            return AddUpdateVersion(opt, trans, version);
         }
 
         /// <summary>
@@ -476,8 +474,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             cmd = "UPDATE [Prompt] SET [SerialNo] = ''";
             opt.ExecuteCommand(cmd, CommandType.Text, trans);
             //更新数据库版本
-            var v = AddUpdateVersion(opt, trans, version);
-            return v;
+            return AddUpdateVersion(opt, trans, version);
         }
 
         /// <summary>
@@ -506,8 +503,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             cmd = "CREATE INDEX [IX_Sample_CreateTimeId] On [Sample] ([CreateTime] ,[SampleID])";
             opt.ExecuteCommand(cmd, CommandType.Text, trans);
             //更新数据库版本
-            var v = AddUpdateVersion(opt, trans, version);
-            return v;
+            return AddUpdateVersion(opt, trans, version);
         }
 
         /// <summary>
@@ -523,8 +519,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             cmd = "UPDATE [Sample] SET [ResolvedState] = 1";
             opt.ExecuteCommand(cmd, CommandType.Text, trans);
             //更新数据库版本
-            var v = AddUpdateVersion(opt, trans, version);
-            return v;
+            return AddUpdateVersion(opt, trans, version);
         }
 
         /// <summary>
@@ -639,8 +634,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
                 + "CREATE INDEX [IX_LisRequests_LisKey] ON [LisRequests] ([LisKey])";
             opt.ExecuteCommand(cmd, CommandType.Text, trans);
             //更新数据库版本
-            var v = AddUpdateVersion(opt, trans, version);
-            return v;
+            return AddUpdateVersion(opt, trans, version);
         }
 
         /// <summary>
@@ -663,8 +657,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             cmd = "UPDATE [Prompt] SET [TubePosition_RackCode] = '', [TubePosition_RackIdentifier] = ''";
             opt.ExecuteCommand(cmd, CommandType.Text, trans);
             //更新数据库版本
-            var v = AddUpdateVersion(opt, trans, version);
-            return v;
+            return AddUpdateVersion(opt, trans, version);
         }
     }
 }

@@ -215,8 +215,7 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             var dbTable = opt.Query( "SELECT * FROM [Version] ORDER BY [DataBaseVersion] DESC LIMIT 1" , trans );
             var dataRowCollection = dbTable == null ? null : dbTable.Rows;
             var dataRow = dataRowCollection == null || dataRowCollection.Count <= 0 ? null : dataRowCollection[ 0 ];
-            var result = dataRow == null ? null : new DBVersionWithSource( ( int ) dataRow[ "DataBaseVersion" ] , (DateTime) dataRow[ "ModifyDate" ] , dataRow[ "SourceDB" ].ToString() , dataRow[ "Comment" ].ToString() );
-            return result;
+            return dataRow == null ? null : new DBVersionWithSource( ( int ) dataRow[ "DataBaseVersion" ] , (DateTime) dataRow[ "ModifyDate" ] , dataRow[ "SourceDB" ].ToString() , dataRow[ "Comment" ].ToString() );
         }
 
         static void AddVersion( DBOperation opt , DbTransaction trans , DBVersionWithSource version ) {

@@ -128,20 +128,20 @@ namespace Quavito.Hematology.CoreDomains
 
             // 用于给日志写入状态
             ThirdPartyScanningTest thirdParyScanningTest = null;
-            ThirdPartyScanningWbcObservation wo1 = null;
+            ThirdPartyScanningWbcObservation wbcObservation = null;
             bool isInvalid = false;
             try
             {
                 lock (this)
                 {
                     thirdParyScanningTest = tests.FirstOrDefault(t => t.Type == TestType.ThirdPartyScanning) as ThirdPartyScanningTest;
-                    wo1 = thirdParyScanningTest == null ? null : thirdParyScanningTest.ThirdPartyScanningWbcObservationInternal;
-                    if (wo1 == null)
+                    wbcObservation = thirdParyScanningTest == null ? null : thirdParyScanningTest.ThirdPartyScanningWbcObservationInternal;
+                    if (wbcObservation == null)
                     {
                         return false;
                     }
 
-                    var wbcframes = wo1.CategoriesIntenral.SelectMany(c => c.Frames).Cast<ThirdPartyScanningFrame>().ToList(); // 只选择本样本白细胞检测id
+                    var wbcframes = wbcObservation.CategoriesIntenral.SelectMany(c => c.Frames).Cast<ThirdPartyScanningFrame>().ToList(); // 只选择本样本白细胞检测id
                     isInvalid = frames.Any(f => !wbcframes.Contains(f));
                     if (isInvalid) // 必须是WbcFrames的子集
                     {
@@ -159,7 +159,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // Logs only on failure: no scanning test, no WBC observation, or a frame outside
                 // the WBC set.
-                Logger.TraceLogger.RecordInfoIf(!result, "Sample.ResetWbcObservationFramesSelection:fail, test is {0}, wbc is {1}, isInvalid is {2}.", thirdParyScanningTest, wo1, isInvalid);
+                Logger.TraceLogger.RecordInfoIf(!result, "Sample.ResetWbcObservationFramesSelection:fail, test is {0}, wbc is {1}, isInvalid is {2}.", thirdParyScanningTest, wbcObservation, isInvalid);
             }
         }
 
@@ -223,13 +223,13 @@ namespace Quavito.Hematology.CoreDomains
             var pltResult = result.ThirdPartyScanningPltResult;
             if (pltResult != null)
             {
-                var pko = new ThirdPartyScanningPltObservation(test, GuidCreator.NewGuid().ToString());
-                pko.FrameIdsInternal = plts;
-                pko.BasicInfo = pltResult.BasicInfo;
-                pko.Mophologies = pltResult.Mophologies;
-                pko.Remark = result.ThirdPartyScanningPltResult.Remark;
-                pko.IsComfirmResult = result.ThirdPartyScanningPltResult.IsConfirmResult;
-                test.ThirdPartyScanningPltObservationInternal = pko;
+                var pltObservation = new ThirdPartyScanningPltObservation(test, GuidCreator.NewGuid().ToString());
+                pltObservation.FrameIdsInternal = plts;
+                pltObservation.BasicInfo = pltResult.BasicInfo;
+                pltObservation.Mophologies = pltResult.Mophologies;
+                pltObservation.Remark = result.ThirdPartyScanningPltResult.Remark;
+                pltObservation.IsComfirmResult = result.ThirdPartyScanningPltResult.IsConfirmResult;
+                test.ThirdPartyScanningPltObservationInternal = pltObservation;
             }
             else
             {

@@ -28,7 +28,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 lock (this)
                 {
-                    if ((object)this.proxy == null)
+                    if (this.proxy == null)
                     {
                         return NetState.None;
                     }

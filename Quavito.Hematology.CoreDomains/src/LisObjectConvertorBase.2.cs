@@ -99,7 +99,7 @@ namespace Quavito.Hematology.CoreDomains
             // The encoding systems are compared by reference, so two instances are equal only when
             // they hold the very same encodeSys object.
             return this.protocolVersion == other.protocolVersion
-                && (object)this.encodeSys == (object)other.encodeSys
+                && this.encodeSys == other.encodeSys
                 && this.histGraph == other.histGraph
                 && this.scatterGraph == other.scatterGraph
                 && this.chromaGraph == other.chromaGraph;

@@ -108,7 +108,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // Hashes on CodeId alone, which Equals always requires to match, so equal codes
                 // get equal hashes.
-                return (object)obj != null ? obj.CodeId.GetHashCode () : 0;
+                return obj != null ? obj.CodeId.GetHashCode () : 0;
             }
         }
     }

@@ -2056,7 +2056,7 @@ namespace Quavito.Hematology.CoreDomains
 
                 var forceResolved = ForceResolved(cfg);
                 si = sample == null ? null : sample.SampleInfo;
-                isSampleResolved = sample == null || (SampleInfo)null == si || !WorkDayHelper.IsActivedOnCurrentWorkDay(today, si.CreateTime) || sample.ResolvedState == ResolvedState.Resolved;
+                isSampleResolved = sample == null || null == si || !WorkDayHelper.IsActivedOnCurrentWorkDay(today, si.CreateTime) || sample.ResolvedState == ResolvedState.Resolved;
                 analyzer = tube.Analyzer as Analyzer;
                 sampleWorkDay = si == null ? null : WorkDayHelper.ComputeWorkDay(si.CreateTime);
                 if (analyzer != null && si != null && sampleWorkDay != null)
@@ -2897,7 +2897,7 @@ namespace Quavito.Hematology.CoreDomains
             bool hasLisFailFormer = state.HasLisFail();
 
             var responseAndError = LisQuery(lis, sample, query);
-            AnalyzerResponse lisResponse = (object)responseAndError == null ? null : responseAndError.First;
+            AnalyzerResponse lisResponse = responseAndError == null ? null : responseAndError.First;
 
             if (hasLisFailFormer && lisResponse != null && lisResponse.IsOk)
             {

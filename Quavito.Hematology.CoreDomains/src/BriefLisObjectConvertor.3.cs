@@ -266,7 +266,7 @@ namespace Quavito.Hematology.CoreDomains
                 // Every AbnormalAlert value is considered. Which ones reach the message is decided
                 // by field mapping and protocol version in the alert loop.
                 IEnumerable<AbnormalAlert> allAlerts =
-                    ((IEnumerable)Enum.GetValues(typeof(AbnormalAlert))).Cast<AbnormalAlert>();
+                    Enum.GetValues(typeof(AbnormalAlert)).Cast<AbnormalAlert>();
 
                 var formattingParam = analyzerResult.FormattingParam;
 
@@ -551,7 +551,7 @@ namespace Quavito.Hematology.CoreDomains
 
             // The raw image bytes come from the frame's LightWeight<byte[]> value and are base64
             // encoded below so they fit in a text field.
-            byte[] data = ((LightWeight<byte[]>)frameImage).Value;
+            byte[] data = frameImage.Value;
             if (data == null)
             {
                 LisRecorder.RecordInfo(this.Logger, "BriefLisObjectConvertor.AddHemaWbcGraphSegment: null == data");

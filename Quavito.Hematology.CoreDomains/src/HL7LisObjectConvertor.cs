@@ -874,7 +874,7 @@ namespace Quavito.Hematology.CoreDomains
             // sampleIDIndice must not be null.
             foreach (int index in sampleIDIndice)
             {
-                sampleIDsRes = orc.TryGetField((int)index, out sampleIDComponents);
+                sampleIDsRes = orc.TryGetField(index, out sampleIDComponents);
                 sampleID = sampleIDsRes && null != sampleIDComponents && sampleIDComponents.Length > 0 ? sampleIDComponents[0] : string.Empty;
                 if (!string.IsNullOrEmpty(sampleID))
                 {

@@ -236,7 +236,7 @@ namespace Quavito.Hematology.CoreDomains
                 this.proxy.QueryArrived -= this.OnProxyQueryArrived;
                 this.proxy.ResultArrived -= this.OnProxyResultArrived;
 
-                ((IDisposable)this.proxy).Dispose();
+                this.proxy.Dispose();
                 this.proxy = null;
             }
 

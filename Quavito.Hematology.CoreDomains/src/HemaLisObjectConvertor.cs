@@ -2069,9 +2069,8 @@ namespace Quavito.Hematology.CoreDomains
                             // A parameter can map to several code elements and gets one OBX per
                             // element, all with the same value. The unit sent is ToProtocolUnit of
                             // the parameter's own unit.
-                            foreach (var item in response.Parameters)
+                            foreach (var param in response.Parameters)
                             {
-                                var param = item as ParamObject;
                                 var defKey = param.Name;
                                 var codeElements = CheckAndGetParamCodes(defKey);
                                 var unitInfo = UnitConvertInfoCollection.Instance.GetConvertInfo(defKey, param.Unit);

@@ -1099,7 +1099,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 return new UserGraphType[0];
             }
-            var userGraphs = ((IUserGraphVisitor)instrument).UserGraphs;
+            var userGraphs = instrument.UserGraphs;
             if (null == userGraphs)
             {
                 return new UserGraphType[0];

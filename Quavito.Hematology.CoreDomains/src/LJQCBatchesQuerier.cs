@@ -1311,7 +1311,7 @@ namespace Quavito.Hematology.CoreDomains
                             // was converted to above, so ranges and values stay comparable.
                             UnitConvertor.ConvertParamToSpecificUnit(newResult, paramUnit);
 
-                            ((List<ParamObject>)test.ResultsInternal).Add(newResult);
+                            test.ResultsInternal.Add(newResult);
                         }
                     }
                 }

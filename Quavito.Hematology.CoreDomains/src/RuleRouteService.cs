@@ -1131,7 +1131,7 @@ namespace Quavito.Hematology.CoreDomains
                     throw new RuleEngineInvalidOperationException("Gets alert delta value fail.");
                 }
 
-                return new ExpressionElement(ExpressionElementType.Bool, (bool)value.Value);
+                return new ExpressionElement(ExpressionElementType.Bool, value.Value);
             }
             else if (ExpressionVariableWords.AllParamAlertCheckResultIDs.Contains(id))
             {

@@ -254,7 +254,7 @@ namespace Quavito.Hematology.CoreDomains
                 lock (this)
                 {
                     ITest test = null;
-                    test = (ITest)GetCurrentTest(TestType.BloodRoutine);
+                    test = GetCurrentTest(TestType.BloodRoutine);
                     // With no current CBC test, whole-blood mode is reported.
                     return null == test ? SampleMode.Auto : test.AnalyseInfo.SampleMode;
                 }
@@ -267,7 +267,7 @@ namespace Quavito.Hematology.CoreDomains
                 lock (this)
                 {
                     ITest test = null;
-                    test = (ITest)GetCurrentTest(TestType.BloodRoutine);
+                    test = GetCurrentTest(TestType.BloodRoutine);
                     // With no current CBC test, the blood mode defaults to Blood.
                     return null == test ? BloodMode.WholeBlood : test.AnalyseInfo.BloodMode;
                 }

@@ -560,7 +560,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 // A new list is built under the lock, so the caller gets a snapshot rather than a
                 // live view of the tests.
-                infos = tests.Select(t => (AnalyseInfoBase)t.AnalyseInfo).ToList();
+                infos = tests.Select(t => t.AnalyseInfo).ToList();
             }
             return infos;
         }

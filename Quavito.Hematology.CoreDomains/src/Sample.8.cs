@@ -72,7 +72,7 @@ namespace Quavito.Hematology.CoreDomains
                     {
                         //找到测试类型的最新报告
                         var reportType = ReportTypeHelper.GetReport(testType);
-                        var report = GetReportInternal((ReportType)reportType);
+                        var report = GetReportInternal(reportType);
                         if (report != null)
                         {
                             //如果没有通过涟检,并且允许lastest

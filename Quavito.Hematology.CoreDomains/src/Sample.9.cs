@@ -442,7 +442,7 @@ namespace Quavito.Hematology.CoreDomains
                         // The cleared set is built as a new Parameters object and assigned back,
                         // rather than the existing collection being edited. For example,
                         // Unaudited|X becomes X.
-                        Parameters ups = Parameters.Create((IEnumerable<ParamObject>)t.Parameters);
+                        Parameters ups = Parameters.Create(t.Parameters);
                         ups.ForEach(p => p.Status = p.Status & ~ParamObjectStatus.ReView);
                         t.Parameters = ups;
                     }

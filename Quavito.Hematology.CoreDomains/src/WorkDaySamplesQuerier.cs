@@ -1576,11 +1576,11 @@ namespace Quavito.Hematology.CoreDomains
                     "WorkDaySampleQuerier.CheckAndRefreshToSummaries:finished, sampleIdentifier is {0}, "
                     + "containsSummary is {1}, hasRelatedSample is {2}, found is {3}, hasTest is {4}, unexpected is {5}.",
                     identifier,
-                    (object)summaryContains,
-                    (object)hasRelatedSample,
+                    summaryContains,
+                    hasRelatedSample,
                     summary,
-                    (object)hasTest,
-                    (object)unexpected);
+                    hasTest,
+                    unexpected);
             }
         }
 

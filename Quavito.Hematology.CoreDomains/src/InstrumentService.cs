@@ -655,8 +655,8 @@ namespace Quavito.Hematology.CoreDomains
             IEnumerable<string> ret = new List<string>();
             foreach (InstrumentType item in instrumentTypes)
             {
-                IInstrument params1 = GetConfigTalbe(item);
-                if (null == params1)
+                IInstrument instrumentConfig = GetConfigTalbe(item);
+                if (null == instrumentConfig)
                 {
                     continue;
                 }
@@ -668,15 +668,15 @@ namespace Quavito.Hematology.CoreDomains
                     // series-only request.
                     if (itemType == ItemType.BodyFluid)
                     {
-                        ret = ret.Union(params1.ReportBodyParam);
+                        ret = ret.Union(instrumentConfig.ReportBodyParam);
                     }
                     else if (seriesTypes.Contains(CellSeriesType.None))
                     {
-                        ret = ret.Union(params1.ReportParam);
+                        ret = ret.Union(instrumentConfig.ReportParam);
                     }
-                    else if (params1 is IBloodRoutineInstrument)
+                    else if (instrumentConfig is IBloodRoutineInstrument)
                     {
-                        IBloodRoutineInstrument routineIns = (IBloodRoutineInstrument)params1;
+                        IBloodRoutineInstrument routineIns = (IBloodRoutineInstrument)instrumentConfig;
                         if (seriesTypes.Contains(CellSeriesType.WBC))
                         {
                             ret = ret.Union(routineIns.ReportWBC);
@@ -704,11 +704,11 @@ namespace Quavito.Hematology.CoreDomains
                 {
                     if (itemType == ItemType.BodyFluid)
                     {
-                        ret = ret.Union(params1.ResearchBodyParam);
+                        ret = ret.Union(instrumentConfig.ResearchBodyParam);
                     }
                     else
                     {
-                        ret = ret.Union(params1.ResearchParam);
+                        ret = ret.Union(instrumentConfig.ResearchParam);
                     }
                 }
             }
@@ -730,20 +730,20 @@ namespace Quavito.Hematology.CoreDomains
             IEnumerable<string> ret = new List<string>();
             foreach (InstrumentType item in instrumentTypes)
             {
-                IInstrument params1 = InstrumentService.GetConfigTalbe(item);
-                if (null == params1)
+                IInstrument instrumentConfig = InstrumentService.GetConfigTalbe(item);
+                if (null == instrumentConfig)
                 {
                     continue;
                 }
                 if (useTypes.Contains(ParamUseType.RePort))
                 {
-                    ret = ret.Union(params1.CRPReportParam);
+                    ret = ret.Union(instrumentConfig.CRPReportParam);
                 }
                 if (useTypes.Contains(ParamUseType.Research))
                 {
                     // Only research names that are also CRP parameters are taken, so blood-routine
                     // research names are kept out.
-                    ret = ret.Union(params1.ResearchParam.Intersect(ParaNameWords.CrpParameters));
+                    ret = ret.Union(instrumentConfig.ResearchParam.Intersect(ParaNameWords.CrpParameters));
                 }
             }
             return ret.ToList();
@@ -763,18 +763,18 @@ namespace Quavito.Hematology.CoreDomains
             IEnumerable<string> ret = new List<string>();
             foreach (InstrumentType item in instrumentTypes)
             {
-                IInstrument params1 = InstrumentService.GetConfigTalbe(item);
-                if (null == params1)
+                IInstrument instrumentConfig = InstrumentService.GetConfigTalbe(item);
+                if (null == instrumentConfig)
                 {
                     continue;
                 }
                 if (useTypes.Contains(ParamUseType.RePort))
                 {
-                    ret = ret.Union(params1.SAAReportParam);
+                    ret = ret.Union(instrumentConfig.SAAReportParam);
                 }
                 if (useTypes.Contains(ParamUseType.Research))
                 {
-                    ret = ret.Union(params1.ResearchParam.Intersect(ParaNameWords.SaaParameters));
+                    ret = ret.Union(instrumentConfig.ResearchParam.Intersect(ParaNameWords.SaaParameters));
                 }
             }
             return ret.Distinct().ToList();
@@ -794,20 +794,20 @@ namespace Quavito.Hematology.CoreDomains
             IEnumerable<string> ret = new List<string>();
             foreach (InstrumentType item in instrumentTypes)
             {
-                IInstrument params1 = InstrumentService.GetConfigTalbe(item);
+                IInstrument instrumentConfig = InstrumentService.GetConfigTalbe(item);
                 // Only A1c serial instruments contribute. Blood-routine report lists are never
                 // mixed into the A1c result.
-                if (null == params1 || !InstrumentSerials.A1cSerial.HasInstrument(item))
+                if (null == instrumentConfig || !InstrumentSerials.A1cSerial.HasInstrument(item))
                 {
                     continue;
                 }
                 if (useTypes.Contains(ParamUseType.RePort))
                 {
-                    ret = ret.Union(params1.ReportParam);
+                    ret = ret.Union(instrumentConfig.ReportParam);
                 }
                 if (useTypes.Contains(ParamUseType.Research))
                 {
-                    ret = ret.Union(params1.ResearchParam);
+                    ret = ret.Union(instrumentConfig.ResearchParam);
                 }
             }
             return ret.ToList();
@@ -1029,16 +1029,16 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             List<string> ret = new List<string>();
-            List<CellSeriesType> params1 = new List<CellSeriesType>()
+            List<CellSeriesType> cellSeriesTypes = new List<CellSeriesType>()
             { CellSeriesType.None };
 
             var reportParams = GetReportParams(instruments);
             ret.AddRange(reportParams);
 
-            List<string> researchParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, instruments, params1, ItemType.Blood);
+            List<string> researchParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, instruments, cellSeriesTypes, ItemType.Blood);
             ret.AddRange(researchParams);
 
-            List<string> researchBFParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, instruments, params1, ItemType.BodyFluid);
+            List<string> researchBFParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, instruments, cellSeriesTypes, ItemType.BodyFluid);
             ret.AddRange(researchBFParams);
 
             if (instruments.Contains(InstrumentType.BC6800Plus))
@@ -1050,10 +1050,10 @@ namespace Quavito.Hematology.CoreDomains
             List<string> bcresearchParams;
             if(instruments.Any(i => InstrumentSerials.BC68Serial.HasInstrument(i)))
             {
-                bcreportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, InstrumentSerials.BC68Serial.Instruments, params1, ItemType.Blood);
+                bcreportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, InstrumentSerials.BC68Serial.Instruments, cellSeriesTypes, ItemType.Blood);
                 ret.AddRange(bcreportParams);
 
-                bcresearchParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, InstrumentSerials.BC68Serial.Instruments, params1, ItemType.BodyFluid);
+                bcresearchParams = this.GetParams(new List<ParamUseType>() { ParamUseType.Research }, InstrumentSerials.BC68Serial.Instruments, cellSeriesTypes, ItemType.BodyFluid);
                 ret.AddRange(bcresearchParams);
             }
             AppendCrpAndSaaReportParams(ret, instruments);
@@ -1130,10 +1130,10 @@ namespace Quavito.Hematology.CoreDomains
             IEnumerable<GraphDataType> ret = new List<GraphDataType>();
             foreach (InstrumentType item in ints)
             {
-                IInstrument params1 = GetConfigTalbe(item);
-                if (null != params1)
+                IInstrument instrumentConfig = GetConfigTalbe(item);
+                if (null != instrumentConfig)
                 {
-                    ret = ret.Union(params1.GraphDataTypes);
+                    ret = ret.Union(instrumentConfig.GraphDataTypes);
                 }
             }
             return ret.ToList();
@@ -1161,28 +1161,28 @@ namespace Quavito.Hematology.CoreDomains
             IEnumerable<AbnormalAlert> ret = new List<AbnormalAlert>();
             foreach (InstrumentType item in instrumentTypes)
             {
-                IInstrument params1 = GetConfigTalbe(item);
-                if (null == params1)
+                IInstrument instrumentConfig = GetConfigTalbe(item);
+                if (null == instrumentConfig)
                 {
                     continue;
                 }
                 if (null == seriesTypes || seriesTypes.Contains(CellSeriesType.None))
                 {
-                    ret = ret.Union(params1.Alert);
+                    ret = ret.Union(instrumentConfig.Alert);
                 }
-                else if (params1 is IBloodRoutineInstrument)
+                else if (instrumentConfig is IBloodRoutineInstrument)
                 {
                     if (seriesTypes.Contains(CellSeriesType.WBC))
                     {
-                        ret = ret.Union(((IBloodRoutineInstrument)params1).WBCAlert);
+                        ret = ret.Union(((IBloodRoutineInstrument)instrumentConfig).WBCAlert);
                     }
                     if (seriesTypes.Contains(CellSeriesType.RBC))
                     {
-                        ret = ret.Union(((IBloodRoutineInstrument)params1).RBCAlert);
+                        ret = ret.Union(((IBloodRoutineInstrument)instrumentConfig).RBCAlert);
                     }
                     if (seriesTypes.Contains(CellSeriesType.PLT))
                     {
-                        ret = ret.Union(((IBloodRoutineInstrument)params1).PLTAlert);
+                        ret = ret.Union(((IBloodRoutineInstrument)instrumentConfig).PLTAlert);
                     }
                 }
             }
@@ -1453,16 +1453,16 @@ namespace Quavito.Hematology.CoreDomains
 
                     if (InstrumentQCChannelType.BloodRoutine == instrumentQCChannelType)
                     {
-                        IEnumerable<string> params1 = instrument.ReportParam.Union(instrument.ResearchParam);
+                        IEnumerable<string> bloodRoutineQCParams = instrument.ReportParam.Union(instrument.ResearchParam);
                         // Intersect keeps the order of supportQCParams, so the display settings
                         // set the sequence, not the config.
-                        params1 = supportQCParams.Intersect(params1);
+                        bloodRoutineQCParams = supportQCParams.Intersect(bloodRoutineQCParams);
                         if (instrumentType == InstrumentType.InternalBC6800 && !dispalysParams.Modify)
                         {
                             //If the parameters are not allowed to customize, we need to correct the search order of IMG and NRBC.
-                            params1 = this.CorrectInternalBC68QcParams(params1);
+                            bloodRoutineQCParams = this.CorrectInternalBC68QcParams(bloodRoutineQCParams);
                         }
-                        qcParams[CountChannelType.Default] = params1.ToList();
+                        qcParams[CountChannelType.Default] = bloodRoutineQCParams.ToList();
                         return qcParams;
                     }
 
@@ -2037,9 +2037,9 @@ namespace Quavito.Hematology.CoreDomains
             foreach (BloodMode item in resultList)
             {
 
-                List<string> params1 = dict.ContainsKey(item) ? dict[item] : new List<string>();
-                List<string> params2 = SortByRefTarget(params1, bbAnalyseModeSequence);
-                sortedRet.Add(new KeyValuePair<BloodMode, List<string>>(item, params2));
+                List<string> modeParams = dict.ContainsKey(item) ? dict[item] : new List<string>();
+                List<string> sortedParams = SortByRefTarget(modeParams, bbAnalyseModeSequence);
+                sortedRet.Add(new KeyValuePair<BloodMode, List<string>>(item, sortedParams));
             }
 
             return sortedRet;
@@ -2279,12 +2279,12 @@ namespace Quavito.Hematology.CoreDomains
             }
 
             List<string> ret = new List<string>();
-            List<CellSeriesType> params1 = new List<CellSeriesType>()
+            List<CellSeriesType> cellSeriesTypes = new List<CellSeriesType>()
             { CellSeriesType.None };
-            List<string> reportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, instruments, params1, ItemType.Blood);
+            List<string> reportParams = this.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, instruments, cellSeriesTypes, ItemType.Blood);
             ret.AddRange(reportParams);
 
-            List<string> reportBFParams = this.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, instruments, params1, ItemType.BodyFluid);
+            List<string> reportBFParams = this.GetParams(new List<ParamUseType>() { ParamUseType.RePort }, instruments, cellSeriesTypes, ItemType.BodyFluid);
             ret.AddRange(reportBFParams);
 
             return ret.Distinct().ToList();

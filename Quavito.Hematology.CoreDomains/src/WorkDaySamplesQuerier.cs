@@ -1806,17 +1806,16 @@ namespace Quavito.Hematology.CoreDomains
                 var o = order.Count <= 0 ? SampleOrderSpecification.DefaultOrder : order;
                 var o2f = o.Distinct().Select(f => compareFunctions[f]).ToArray();
                 var c = new SampleSummaryComparer(o2f, compareParams);
-                var tmpList1 = isAsc ? summeries.OrderBy(s => s, c).ToList() : summeries.OrderByDescending(s => s, c).ToList();
-                var list = tmpList1;
+                var list = isAsc ? summeries.OrderBy(s => s, c).ToList() : summeries.OrderByDescending(s => s, c).ToList();
                 var userUnhandleDangerSummaries = list.Where(s => SampleSummary.IsUnhandleDangerSample(s, reportTypes)).Cast<ISampleSummary>().ToList(); // 结果的，没处理完的危急样本
-                var tmplist4 = list.Where(s => SampleSummary.IsUnhandleTATFailSample(s, reportTypes)).ToList();
-                var userUnhandleTATFailSummaries = tmplist4.Except(userUnhandleDangerSummaries).ToList(); // 结果的，没处理完的TAT Fail样本
-                var tmplist5 = list.Where(s => SampleSummary.IsTATWarningSample(s, reportTypes)).ToList();
-                var userTATWarningSummaries = tmplist5.Except(userUnhandleDangerSummaries).Except(userUnhandleTATFailSummaries).ToList(); // 结果的，TAT Warning样本
-                var tmplist6 = list.Where(s => SampleSummary.IsUnhandleSTATSample(s, reportTypes)).ToList();
-                var userUnhandleSTATSummaries = tmplist6.Except(userUnhandleDangerSummaries).Except(userUnhandleTATFailSummaries).Except(userTATWarningSummaries).ToList(); // 结果的，没处理完的STAT样本
-                var tmplist7 = list.Where(s => SampleSummary.IsUnhandleASAPSample(s, reportTypes)).ToList();
-                var userUnhandleASAPSummaries = tmplist7.Except(userUnhandleDangerSummaries).Except(userUnhandleTATFailSummaries).Except(userTATWarningSummaries).Except(userUnhandleSTATSummaries).ToList(); // 结果的，没处理完的ASAP样本
+                var tatFailMatches = list.Where(s => SampleSummary.IsUnhandleTATFailSample(s, reportTypes)).ToList();
+                var userUnhandleTATFailSummaries = tatFailMatches.Except(userUnhandleDangerSummaries).ToList(); // 结果的，没处理完的TAT Fail样本
+                var tatWarningMatches = list.Where(s => SampleSummary.IsTATWarningSample(s, reportTypes)).ToList();
+                var userTATWarningSummaries = tatWarningMatches.Except(userUnhandleDangerSummaries).Except(userUnhandleTATFailSummaries).ToList(); // 结果的，TAT Warning样本
+                var statMatches = list.Where(s => SampleSummary.IsUnhandleSTATSample(s, reportTypes)).ToList();
+                var userUnhandleSTATSummaries = statMatches.Except(userUnhandleDangerSummaries).Except(userUnhandleTATFailSummaries).Except(userTATWarningSummaries).ToList(); // 结果的，没处理完的STAT样本
+                var asapMatches = list.Where(s => SampleSummary.IsUnhandleASAPSample(s, reportTypes)).ToList();
+                var userUnhandleASAPSummaries = asapMatches.Except(userUnhandleDangerSummaries).Except(userUnhandleTATFailSummaries).Except(userTATWarningSummaries).Except(userUnhandleSTATSummaries).ToList(); // 结果的，没处理完的ASAP样本
 
                 var others = isDangerSampleDisplayFirst ? list.
                     Except(userUnhandleDangerSummaries).

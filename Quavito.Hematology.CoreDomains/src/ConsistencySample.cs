@@ -756,12 +756,12 @@ namespace Quavito.Hematology.CoreDomains
                     SampleInfo sampleInfo = ((order == null) ? null : order.SampleInfo);
                     string analyseMode = (analyseInfo == null) ? string.Empty : analyseInfo.AnalyseMode;
                     string sampleID = (sampleInfo == null) ? string.Empty : sampleInfo.SampleID;
-                    if (AnalyzeModeWords.HasMode(analyseMode, AnalyzeModeGroup.Crp))
+                    if (AnalyzeModeWords.HasMode(analyseMode, AnalyzeModeGroup.BloodRoutine))
                     {
                         // Copied so that narrowing the mode does not change the order's own
                         // AnalyseInfo.
                         AnalyseInfo bloodAnalyseInfo = new AnalyseInfo(analyseInfo);
-                        bloodAnalyseInfo.AnalyseMode = AnalyzeModeWords.GetMode(analyseMode, AnalyzeModeGroup.Crp);
+                        bloodAnalyseInfo.AnalyseMode = AnalyzeModeWords.GetMode(analyseMode, AnalyzeModeGroup.BloodRoutine);
 
                         tests.Add(CreateTest(this, bloodAnalyseInfo, new GraphData(), new Parameters(), new AbnormalAlarm(), sampleID));
                     }

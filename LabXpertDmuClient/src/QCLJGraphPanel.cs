@@ -750,8 +750,7 @@ namespace LabXpertDmuClient
             if (null != LJMultiQCViewModel.Instance.Data
                  && null != LJMultiQCViewModel.Instance.Data.QCSetInfo)
             {
-                bool flag = LJMultiQCViewModel.Instance.Data.QCSetInfo.Useable;
-                if (!flag) // QC file is disabled,not allow any command
+                if (!LJMultiQCViewModel.Instance.Data.QCSetInfo.Useable) // QC file is disabled,not allow any command
                 {
                     return;
                 }

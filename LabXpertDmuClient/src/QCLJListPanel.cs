@@ -442,8 +442,8 @@ namespace LabXpertDmuClient
                 RunWorkerCompletedEventHandler completeEvent = (s, arg) =>
                 {
                     // The worker result is expected to be a bool, true on success.
-                    bool flag = (bool)arg.Result;
-                    string tip = flag ? ResManager.GetStrOrId("IDS_QC_HCP_DATA_EXPORT_SUCCESS") : ResManager.GetStrOrId("IDS_QC_HCP_DATA_EXPORT_FAIL");
+                    bool isSuccess = (bool)arg.Result;
+                    string tip = isSuccess ? ResManager.GetStrOrId("IDS_QC_HCP_DATA_EXPORT_SUCCESS") : ResManager.GetStrOrId("IDS_QC_HCP_DATA_EXPORT_FAIL");
                     MRMsgTipsHelp.Instance.ShowTips(sender, tip);
                 };
                 QCHCPExportWorker worker = new QCHCPExportWorker(sender, CountChannelType.Default, currentPoints[CountChannelType.Default], saveFileDialog.FileName);
@@ -503,8 +503,8 @@ namespace LabXpertDmuClient
 
             RunWorkerCompletedEventHandler completeEvent = (s, arg) =>
             {
-                bool flag = (bool)arg.Result;
-                string tip = flag ? ResManager.GetStrOrId("IDS_NOTE_COMM_COMPLETE") : ResManager.GetStrOrId("IDS_NOTE_COMM_FAIL_LIS");
+                bool isSuccess = (bool)arg.Result;
+                string tip = isSuccess ? ResManager.GetStrOrId("IDS_NOTE_COMM_COMPLETE") : ResManager.GetStrOrId("IDS_NOTE_COMM_FAIL_LIS");
                 MRMsgTipsHelp.Instance.ShowTips(this.lxmCommunicate, tip);
             };
             QCCommWorker worker = new QCCommWorker(this.lxmCommunicate, points, LJMultiQCViewModel.Instance);

@@ -1118,11 +1118,11 @@ namespace LabXpertDmuClient
         /// </summary>
         private void HandleLxmNewBottleClickerEvent()
         {
-            bool flag = lxmNewBottle.Text.Equals(ResManager.GetStrOrId(@"IDS_QC_NEW_BOTTLE"));
+            bool isMarking = lxmNewBottle.Text.Equals(ResManager.GetStrOrId(@"IDS_QC_NEW_BOTTLE"));
             List<string> curPoints = new List<string>();
             bool useNewBottle = false;
             int[] lines;
-            if (flag)
+            if (isMarking)
             {
                 // Lines are read after NewBottle() so the list includes the line just added. In
                 // the cancel branch they are read before CancelNewBottle() so the list still holds
@@ -1155,7 +1155,7 @@ namespace LabXpertDmuClient
             {
                 return;
             }
-            if (flag)
+            if (isMarking)
             {
                 // Marking sends only the last line's point, while cancelling sends every line at
                 // the focus. The button flips only when the view model accepts the change.

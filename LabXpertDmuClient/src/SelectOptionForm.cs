@@ -220,9 +220,9 @@ namespace LabXpertDmuClient
 
 		private void OnManualCheckedChanged(object sender, EventArgs e)
 		{
-			bool flag = mrbManual.Checked;
-			dtpStart.Enabled = flag;
-			dtpEnd.Enabled = flag;
+			bool isManual = mrbManual.Checked;
+			dtpStart.Enabled = isManual;
+			dtpEnd.Enabled = isManual;
 		}
 
 		private bool ValidInput()

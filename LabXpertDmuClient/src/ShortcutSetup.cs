@@ -401,8 +401,8 @@ namespace LabXpertDmuClient
                 // Moves the current cell to the first item of the newly selected field and enables
                 // removal only if that row is deletable and the user may edit.
                 dgvShortcutItems.CurrentCell = dgvShortcutItems[colShortcutCode.Index, firstVisibleDgvRowIndex];
-                bool flag = (dgvShortcutItems[colIsAllowUserDelete.Index, firstVisibleDgvRowIndex].Value == null || (bool)dgvShortcutItems[colIsAllowUserDelete.Index, firstVisibleDgvRowIndex].Value);
-                btnRemoveItem.Enabled = flag && this.allowEditShortcut;
+                bool isDeletable = (dgvShortcutItems[colIsAllowUserDelete.Index, firstVisibleDgvRowIndex].Value == null || (bool)dgvShortcutItems[colIsAllowUserDelete.Index, firstVisibleDgvRowIndex].Value);
+                btnRemoveItem.Enabled = isDeletable && this.allowEditShortcut;
             }
             else
             {
@@ -414,9 +414,9 @@ namespace LabXpertDmuClient
         private void RefreshButtonAddVisibility()
         {
             // AgeType entries cannot be added or removed, so both buttons are hidden for it.
-            bool flag = CurrentSelectedShortcutField == ShortcutField.AgeUnit;
-            btnAddItem.Visible = !flag;
-            btnRemoveItem.Visible = !flag;
+            bool isAgeUnit = CurrentSelectedShortcutField == ShortcutField.AgeUnit;
+            btnAddItem.Visible = !isAgeUnit;
+            btnRemoveItem.Visible = !isAgeUnit;
         }
 
         private void OnBtnAddItemClick(object sender, EventArgs e)
@@ -482,13 +482,13 @@ namespace LabXpertDmuClient
                     }
                 }
 
-                bool flag = false;
+                bool isDeletable = false;
                 DataGridViewRow current = dgvShortcutItems.CurrentRow;
                 if (current != null)
                 {
-                    flag = (dgvShortcutItems[colIsAllowUserDelete.Index, current.Index].Value == null || (bool)dgvShortcutItems[colIsAllowUserDelete.Index, current.Index].Value);
+                    isDeletable = (dgvShortcutItems[colIsAllowUserDelete.Index, current.Index].Value == null || (bool)dgvShortcutItems[colIsAllowUserDelete.Index, current.Index].Value);
                 }
-                btnRemoveItem.Enabled = (correctrowcount > 0 && flag != false && this.allowEditShortcut);
+                btnRemoveItem.Enabled = (correctrowcount > 0 && isDeletable != false && this.allowEditShortcut);
 
                 isSuccess = true;
             }
@@ -695,9 +695,9 @@ namespace LabXpertDmuClient
             {
                 int rowIndex = e.RowIndex;
                 // A null flag means the row is deletable. Removal also requires edit permission.
-                bool flag = (dgvShortcutItems[colIsAllowUserDelete.Index, rowIndex].Value == null || (bool)dgvShortcutItems[colIsAllowUserDelete.Index, rowIndex].Value);
-                flag = flag && this.allowEditShortcut;
-                btnRemoveItem.Enabled = flag;
+                bool canRemove = (dgvShortcutItems[colIsAllowUserDelete.Index, rowIndex].Value == null || (bool)dgvShortcutItems[colIsAllowUserDelete.Index, rowIndex].Value);
+                canRemove = canRemove && this.allowEditShortcut;
+                btnRemoveItem.Enabled = canRemove;
             }
             catch (Exception ex)
             {

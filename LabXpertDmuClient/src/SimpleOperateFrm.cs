@@ -153,8 +153,7 @@ namespace LabXpertDmuClient
                 int cmuHandle = CmuMainHandle;
                 // A handle of zero or below, or a hidden window, counts as the CMU not being
                 // shown.
-                bool flag = (cmuHandle > 0) && NativeMethods.IsWindowVisible(new IntPtr(cmuHandle));
-                return flag;
+                return (cmuHandle > 0) && NativeMethods.IsWindowVisible(new IntPtr(cmuHandle));
             }
         }
 

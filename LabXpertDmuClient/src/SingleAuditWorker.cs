@@ -74,16 +74,16 @@ namespace LabXpertDmuClient
         {
             get
             {
-                bool flag = false;
+                bool lockTaken = false;
                 bool res;
                 try
                 {
-                    Monitor.Enter(this, ref  flag);
+                    Monitor.Enter(this, ref  lockTaken);
                     res = isCompleted;
                 }
                 finally
                 {
-                    if (flag)
+                    if (lockTaken)
                     {
                         Monitor.Exit(this);
                     }
@@ -92,15 +92,15 @@ namespace LabXpertDmuClient
             }
             set
             {
-                bool flag = false;
+                bool lockTaken = false;
                 try
                 {
-                    Monitor.Enter(this, ref  flag);
+                    Monitor.Enter(this, ref  lockTaken);
                     isCompleted = value;
                 }
                 finally
                 {
-                    if (flag)
+                    if (lockTaken)
                     {
                         Monitor.Exit(this);
                     }
@@ -112,16 +112,16 @@ namespace LabXpertDmuClient
         {
             get
             {
-                bool flag = false;
+                bool lockTaken = false;
                 bool res;
                 try
                 {
-                    Monitor.Enter(this, ref  flag);
+                    Monitor.Enter(this, ref  lockTaken);
                     res = hasProgressBarShow;
                 }
                 finally
                 {
-                    if (flag)
+                    if (lockTaken)
                     {
                         Monitor.Exit(this);
                     }
@@ -130,15 +130,15 @@ namespace LabXpertDmuClient
             }
             set
             {
-                bool flag = false;
+                bool lockTaken = false;
                 try
                 {
-                    Monitor.Enter(this, ref  flag);
+                    Monitor.Enter(this, ref  lockTaken);
                     hasProgressBarShow = value;
                 }
                 finally
                 {
-                    if (flag)
+                    if (lockTaken)
                     {
                         Monitor.Exit(this);
                     }
@@ -203,10 +203,10 @@ namespace LabXpertDmuClient
             Task.Factory.StartNew(() =>
             {
                 Thread.Sleep(2000);
-                bool flag = false;
+                bool lockTaken = false;
                 try
                 {
-                    Monitor.Enter(this, ref  flag);
+                    Monitor.Enter(this, ref  lockTaken);
 
 
                     if (!IsCompleted)
@@ -226,7 +226,7 @@ namespace LabXpertDmuClient
                 }
                 finally
                 {
-                    if (flag)
+                    if (lockTaken)
                     {
                         Monitor.Exit(this);
                     }

@@ -402,13 +402,11 @@ namespace LabXpertDmuClient
             {
                 double nLowLimit = 0.0;
                 double nHighLimit = 0.0;
-                bool flag = Double.TryParse(lowLimit, out nLowLimit);
-                if (!flag)
+                if (!Double.TryParse(lowLimit, out nLowLimit))
                 {
                     return false;
                 }
-                flag = double.TryParse(highLimit, out nHighLimit);
-                if (!flag)
+                if (!double.TryParse(highLimit, out nHighLimit))
                 {
                     return false;
                 }
@@ -461,8 +459,7 @@ namespace LabXpertDmuClient
             else
             {
                 double result = 0.0;
-                bool flag = double.TryParse(textStr, out result);
-                if (!flag)
+                if (!double.TryParse(textStr, out result))
                 {
 					MRMsgTipsHelp.Instance.ShowTips(refRangeTextBox, ResManager.GetStrOrId("IDS_INVALID_INPUT"));
                     retVal = false;

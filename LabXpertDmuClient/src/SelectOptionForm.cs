@@ -29,37 +29,37 @@ namespace LabXpertDmuClient
 
 		private DateTime testEnd;
 
-		private EventHandler<PreCompleteEventArgs> amh;
+		private EventHandler<PreCompleteEventArgs> preCompleteChoose;
 
 		/// <summary>
-		/// Lock-free subscription: if another thread swaps amh between the read and the exchange,
+		/// Lock-free subscription: if another thread swaps preCompleteChoose between the read and the exchange,
 		/// the loop retries with the newer list so no handler is lost.
 		/// </summary>
 		public event EventHandler<PreCompleteEventArgs> PreCompleteChoose
 		{
 			add
 			{
-				EventHandler<PreCompleteEventArgs> eventHandler = amh;
-				EventHandler<PreCompleteEventArgs> eventHandler2;
+				EventHandler<PreCompleteEventArgs> current = preCompleteChoose;
+				EventHandler<PreCompleteEventArgs> original;
 				do
 				{
-					eventHandler2 = eventHandler;
-					EventHandler<PreCompleteEventArgs> value2 = (EventHandler<PreCompleteEventArgs>)Delegate.Combine((Delegate)eventHandler2, (Delegate)value);
-					eventHandler = Interlocked.CompareExchange<EventHandler<PreCompleteEventArgs>>(ref amh, value2, eventHandler2);
+					original = current;
+					EventHandler<PreCompleteEventArgs> updated = (EventHandler<PreCompleteEventArgs>)Delegate.Combine(original, value);
+					current = Interlocked.CompareExchange<EventHandler<PreCompleteEventArgs>>(ref preCompleteChoose, updated, original);
 				}
-				while ((object)eventHandler != eventHandler2);
+				while ((object)current != original);
 			}
 			remove
 			{
-				EventHandler<PreCompleteEventArgs> eventHandler = amh;
-				EventHandler<PreCompleteEventArgs> eventHandler2;
+				EventHandler<PreCompleteEventArgs> current = preCompleteChoose;
+				EventHandler<PreCompleteEventArgs> original;
 				do
 				{
-					eventHandler2 = eventHandler;
-					EventHandler<PreCompleteEventArgs> value2 = (EventHandler<PreCompleteEventArgs>)Delegate.Remove((Delegate)eventHandler2, (Delegate)value);
-					eventHandler = Interlocked.CompareExchange<EventHandler<PreCompleteEventArgs>>(ref amh, value2, eventHandler2);
+					original = current;
+					EventHandler<PreCompleteEventArgs> updated = (EventHandler<PreCompleteEventArgs>)Delegate.Remove(original, value);
+					current = Interlocked.CompareExchange<EventHandler<PreCompleteEventArgs>>(ref preCompleteChoose, updated, original);
 				}
-				while ((object)eventHandler != eventHandler2);
+				while ((object)current != original);
 			}
 		}
 
@@ -157,28 +157,28 @@ namespace LabXpertDmuClient
 				mgbDate.Visible = mrbManual.Visible;
 				// Rows start at y 55 and step 40. All three shown gives 124+40+40+90 = 294;
 				// Current alone gives 164, raised to the 180 minimum.
-				int num = 124;
-				int num2 = 55;
+				int height = 124;
+				int top = 55;
 				if (mrbCurrent.Visible)
 				{
-					mrbCurrent.Top = num2;
-					num += 40;
-					num2 += 40;
+					mrbCurrent.Top = top;
+					height += 40;
+					top += 40;
 				}
 				if (mrbAll.Visible)
 				{
-					mrbAll.Top = num2;
-					num += 40;
-					num2 += 40;
+					mrbAll.Top = top;
+					height += 40;
+					top += 40;
 				}
 				if (mrbManual.Visible)
 				{
-					mrbManual.Top = num2;
+					mrbManual.Top = top;
 					// The date group sits 32 below the manual button.
-					mgbDate.Top = num2 + 32;
-					num += 90;
+					mgbDate.Top = top + 32;
+					height += 90;
 				}
-				base.Height = ((num > 180) ? num : 180);
+				base.Height = ((height > 180) ? height : 180);
 				if (mrbCurrent.Visible)
 				{
 					mrbCurrent.Checked = true;
@@ -232,7 +232,7 @@ namespace LabXpertDmuClient
 			{
 				// Copy to a local so a concurrent unsubscribe cannot null the delegate between the
 				// check and the call.
-				eventHandler = amh;
+				eventHandler = preCompleteChoose;
 				if (eventHandler != null)
 				{
 					PreCompleteEventArgs preCompleteEventArgs = new PreCompleteEventArgs(LabXpertDmuClient.SelectResult.Current);
@@ -256,16 +256,16 @@ namespace LabXpertDmuClient
 					MRMsgTipsHelp.Instance.ShowTips(btnOK, ResManager.GetStrOrId("IDS_QC_NORECORDS"));
 					return false;
 				}
-				eventHandler = amh;
+				eventHandler = preCompleteChoose;
 				if (eventHandler != null)
 				{
-					PreCompleteEventArgs e2 = new PreCompleteEventArgs(LabXpertDmuClient.SelectResult.Choose)
+					PreCompleteEventArgs chooseEventArgs = new PreCompleteEventArgs(LabXpertDmuClient.SelectResult.Choose)
 					{
 						Start = start,
 						End = end
 					};
-					eventHandler(this, e2);
-					if (e2.Cancel)
+					eventHandler(this, chooseEventArgs);
+					if (chooseEventArgs.Cancel)
 					{
 						// A refused range always shows the no-records text; Tips is ignored here.
 						MRMsgTipsHelp.Instance.ShowTips(btnOK, ResManager.GetStrOrId("IDS_QC_NORECORDS"));

@@ -157,28 +157,28 @@ namespace LabXpertDmuClient
 				mgbDate.Visible = mrbManual.Visible;
 				// Rows start at y 55 and step 40. All three shown gives 124+40+40+90 = 294;
 				// Current alone gives 164, raised to the 180 minimum.
-				int height = 124;
-				int top = 55;
+				int height = BaseHeight;
+				int top = StartY;
 				if (mrbCurrent.Visible)
 				{
 					mrbCurrent.Top = top;
-					height += 40;
-					top += 40;
+					height += CurrentHeight;
+					top += CurrentHeight;
 				}
 				if (mrbAll.Visible)
 				{
 					mrbAll.Top = top;
-					height += 40;
-					top += 40;
+					height += TotalHeight;
+					top += TotalHeight;
 				}
 				if (mrbManual.Visible)
 				{
 					mrbManual.Top = top;
 					// The date group sits 32 below the manual button.
 					mgbDate.Top = top + 32;
-					height += 90;
+					height += ChooseHeight;
 				}
-				base.Height = ((height > 180) ? height : 180);
+				base.Height = ((height > MinHeight) ? height : MinHeight);
 				if (mrbCurrent.Visible)
 				{
 					mrbCurrent.Checked = true;

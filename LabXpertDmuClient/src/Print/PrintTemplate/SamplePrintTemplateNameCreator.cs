@@ -215,22 +215,22 @@ namespace LabXpertDmuClient.Print.PrintTemplate
             printFactors[(int)PrintTemplateNameCombineFactor.CheckItemType] = this.itemType.ToString();
             printFactors[(int)PrintTemplateNameCombineFactor.Micro] = microDict[this.HasMicro];
 
-            String str = MatchAnalyzeMode(printFactors);
-            if (str == String.Empty)
+            String matchedAnalyzeMode = MatchAnalyzeMode(printFactors);
+            if (matchedAnalyzeMode == String.Empty)
             {
                 GenericLogger<TraceLogger>.RecordInfo("SamplePrintTemplateNameCreator.GetTemplateNames (matchAnalyzeMode) fail, templateFactors={0}.", printFactors);
                 return new string[] { };
             }
-            printFactors[(int)PrintTemplateNameCombineFactor.AnalyzeMode] = str;
+            printFactors[(int)PrintTemplateNameCombineFactor.AnalyzeMode] = matchedAnalyzeMode;
 
-            String str1 = MatchInstrumentType(printFactors);
-            if (str1 == String.Empty)
+            String matchedInstrumentType = MatchInstrumentType(printFactors);
+            if (matchedInstrumentType == String.Empty)
             {
                 GenericLogger<TraceLogger>.RecordInfo("SamplePrintTemplateNameCreator.GetTemplateNames (MatchInstrumentType) fail, templateFactors={0}.", printFactors);
 
                 return new string[] { };
             }
-            printFactors[(int)PrintTemplateNameCombineFactor.InstrummentType] = str1;
+            printFactors[(int)PrintTemplateNameCombineFactor.InstrummentType] = matchedInstrumentType;
             printFactors[(int)PrintTemplateNameCombineFactor.ParamCategory] = paramContainDict[this.ParamContain];
             // An RBC-only report forces one page. This happens after analyze mode and instrument
             // type were matched with the original page count, so those matches used the unforced
@@ -241,21 +241,21 @@ namespace LabXpertDmuClient.Print.PrintTemplate
             }
             // The scatter and histogram counts used can differ from the requested ones. The
             // nearest count that has a template wins.
-            int i1 = MatchScatterNumber(printFactors);
-            if (i1 == -1)
+            int matchedScatterNumber = MatchScatterNumber(printFactors);
+            if (matchedScatterNumber == -1)
             {
                 GenericLogger<TraceLogger>.RecordInfo("SamplePrintTemplateNameCreator.GetTemplateNames (MatchScatterNumber) fail, templateFactors={0}.", printFactors);
                 return new string[] { };
             }
-            printFactors[(int)PrintTemplateNameCombineFactor.ScatterNumber] = i1.ToString();
+            printFactors[(int)PrintTemplateNameCombineFactor.ScatterNumber] = matchedScatterNumber.ToString();
 
-            int i2 = MatchHistogramNumber(printFactors);
-            if (i2 == -1)
+            int matchedHistogramNumber = MatchHistogramNumber(printFactors);
+            if (matchedHistogramNumber == -1)
             {
                 GenericLogger<TraceLogger>.RecordInfo("SamplePrintTemplateNameCreator.GetTemplateNames (MatchHistogramNumber) fail, templateFactors={0}.", printFactors);
                 return new string[] { };
             }
-            printFactors[(int)PrintTemplateNameCombineFactor.HistogramNumber] = i2.ToString();
+            printFactors[(int)PrintTemplateNameCombineFactor.HistogramNumber] = matchedHistogramNumber.ToString();
 
             //获取所有文件
             IEnumerable<String> fileNames = GetFileNames(printFactors);

@@ -292,7 +292,7 @@ namespace LabXpertDmuClient
         /// </summary>
         public void Save()
         {
-            if (((DataGridView)this.fileDgv).ReadOnly) return;
+            if (this.fileDgv.ReadOnly) return;
             QCLJSetModel model = this.GetModelFromUI();
             if (this.ValidateInput(model))
             {
@@ -1263,7 +1263,7 @@ namespace LabXpertDmuClient
         /// </summary>
         private void OnfileDgv_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (((DataGridView)this.fileDgv).ReadOnly)
+            if (this.fileDgv.ReadOnly)
             {
                 return;
             }

@@ -47,25 +47,25 @@ namespace LabXpertDmuClient
             // Placed above this call, the designer values would win.
             InitializeComponent();
 
-            ((ComboBox)cmbIncludeDep).MaxLength =  50;
-            ((ComboBox)cmbExcludeDep).MaxLength = 50;
+            cmbIncludeDep.MaxLength =  50;
+            cmbExcludeDep.MaxLength = 50;
 
-            ((TextBoxBase)advIncludeDiagnose).MaxLength = 300;
-            ((TextBoxBase)txtExcludeDiagnosis).MaxLength = 300;
+            advIncludeDiagnose.MaxLength = 300;
+            txtExcludeDiagnosis.MaxLength = 300;
 
-            ((TextBoxBase)advIncludeRemark).MaxLength =  120;
-            ((TextBoxBase)advExcludeRemark).MaxLength = 120;
+            advIncludeRemark.MaxLength =  120;
+            advExcludeRemark.MaxLength = 120;
 
-            ((ComboBox)cmbIncludePatientType).MaxLength = 50;
-            ((ComboBox)cmbExcludePatienType).MaxLength = 50;
+            cmbIncludePatientType.MaxLength = 50;
+            cmbExcludePatienType.MaxLength = 50;
 
-            ((ComboBox)cmbIncludeArea).MaxLength = 50;
-            ((ComboBox)cmbExcludeArea).MaxLength = 50;
+            cmbIncludeArea.MaxLength = 50;
+            cmbExcludeArea.MaxLength = 50;
 
-            ((ComboBox)cmbIncludeSampleType).MaxLength = 50;
-            ((ComboBox)cmbExcluceSampleType).MaxLength = 50;
+            cmbIncludeSampleType.MaxLength = 50;
+            cmbExcluceSampleType.MaxLength = 50;
 
-            ((ComboBox)comboBoxSex).MaxLength = 20;
+            comboBoxSex.MaxLength = 20;
 
             AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 

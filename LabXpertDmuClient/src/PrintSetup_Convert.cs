@@ -504,8 +504,8 @@ namespace LabXpertDmuClient
 
         void OnComboBoxAnalyzerDisplaySelectedChanged(object sender, EventArgs e)
         {
-            object o = this.cbxAnalyzerDisplay.SelectedItem;
-            if (o == null)
+            object selectedItem = this.cbxAnalyzerDisplay.SelectedItem;
+            if (selectedItem == null)
             {
                 return;
             }

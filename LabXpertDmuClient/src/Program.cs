@@ -185,7 +185,7 @@ namespace LabXpertDmuClient
 
             // Export PrintTemplate to Data dir.
             string templateDir = ApplicationEnvironment.PrintTemplateDir;
-            string templateDir2 = ApplicationEnvironment.BinPrintTemplateDir;
+            string binTemplateDir = ApplicationEnvironment.BinPrintTemplateDir;
             bool deletesTemplatecDir = false;
             string templateFile = Path.Combine(ApplicationEnvironment.UserDataRootDir, "SyncTemplateFile");
             bool deleteTemplateFile = false;
@@ -225,18 +225,18 @@ namespace LabXpertDmuClient
                 ZipCompression zipUtil = new ZipCompression();
                 decompressRet = zipUtil.DecompressFolder(templateFile, templateDir);
 
-                if (templateDir2 != templateDir)
+                if (binTemplateDir != templateDir)
                 {
-                    if (Directory.Exists(templateDir2))
+                    if (Directory.Exists(binTemplateDir))
                     {
-                        FileSystemOperator.SetDirEveryoneFullCtrl(templateDir2, true);
-                        deletesTemplatecDir = FileSystemOperator.DeleteDir(templateDir2, true);
+                        FileSystemOperator.SetDirEveryoneFullCtrl(binTemplateDir, true);
+                        deletesTemplatecDir = FileSystemOperator.DeleteDir(binTemplateDir, true);
                         if (!deletesTemplatecDir)
                         {
                             return;
                         }
                     }
-                    decompressRet = zipUtil.DecompressFolder(templateFile, templateDir2);
+                    decompressRet = zipUtil.DecompressFolder(templateFile, binTemplateDir);
                 }
 
                 FileSystemOperator.SetFileEveryoneFullCtrl(templateFile);
@@ -265,7 +265,7 @@ namespace LabXpertDmuClient
         {
             // Export PrintTemplate to Data dir.
             string templateDir = ApplicationEnvironment.PrintTemplateDir;
-            string templateDir2 = ApplicationEnvironment.BinPrintTemplateDir;
+            string binTemplateDir = ApplicationEnvironment.BinPrintTemplateDir;
             bool deletesTemplatecDir = false;
             string templateFile = Path.Combine(ApplicationEnvironment.UserDataRootDir, "SyncTemplateFile");
             bool deleteTemplateFile = false;
@@ -304,18 +304,18 @@ namespace LabXpertDmuClient
                 ZipCompression zipUtil = new ZipCompression();
                 decompressRet = zipUtil.DecompressFolder(templateFile, templateDir);
 
-                if (templateDir2 != templateDir)
+                if (binTemplateDir != templateDir)
                 {
-                    if (Directory.Exists(templateDir2))
+                    if (Directory.Exists(binTemplateDir))
                     {
-                        FileSystemOperator.SetDirEveryoneFullCtrl(templateDir2, true);
-                        deletesTemplatecDir = FileSystemOperator.DeleteDir(templateDir2, true);
+                        FileSystemOperator.SetDirEveryoneFullCtrl(binTemplateDir, true);
+                        deletesTemplatecDir = FileSystemOperator.DeleteDir(binTemplateDir, true);
                         if (!deletesTemplatecDir)
                         {
                             return;
                         }
                     }
-                    decompressRet = zipUtil.DecompressFolder(templateFile, templateDir2);
+                    decompressRet = zipUtil.DecompressFolder(templateFile, binTemplateDir);
                 }
 
                 FileSystemOperator.SetFileEveryoneFullCtrl(templateFile);

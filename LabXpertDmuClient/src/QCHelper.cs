@@ -68,11 +68,11 @@ namespace LabXpertDmuClient
             int length = values.Length;
             string prefix = string.Empty;
 
-            var eflg6 = values[length - 1];
+            var lastToken = values[length - 1];
             // The last token is the value. Unless printEditFlag is set, trailing E_FLAG_1 and
             // E_FLAG_2 characters are trimmed from it. When there is only one token, it is both
             // the value and the only token, and the prefix becomes three spaces.
-            var eflg4 = printEditFlag ? eflg6 : eflg6.TrimEnd(ResManager.GetStrOrId("IDS_E_FLAG_1")[0], ResManager.GetStrOrId("IDS_E_FLAG_2")[0]);
+            var valueToken = printEditFlag ? lastToken : lastToken.TrimEnd(ResManager.GetStrOrId("IDS_E_FLAG_1")[0], ResManager.GetStrOrId("IDS_E_FLAG_2")[0]);
             if (length <= 1)
             {
                 prefix = StrSpace(3);
@@ -94,9 +94,9 @@ namespace LabXpertDmuClient
             // A single pad space is appended unless the value ends in E_FLAG_1's character, so the
             // cell holds a flag or a space. After trimming, that character cannot be last, so
             // unflagged values still get the pad.
-            if (eflg4.Length > 0 && eflg4[eflg4.Length - 1] != ResManager.GetStrOrId("IDS_E_FLAG_1")[0])
+            if (valueToken.Length > 0 && valueToken[valueToken.Length - 1] != ResManager.GetStrOrId("IDS_E_FLAG_1")[0])
             {
-                eflg4 = eflg4 + StrSpace(1);
+                valueToken = valueToken + StrSpace(1);
             }
             var builder = new System.Text.StringBuilder();
             // Middle tokens keep their order, each followed by one space. Doubled spaces in the
@@ -105,17 +105,17 @@ namespace LabXpertDmuClient
             {
                 builder.Append(values[i] + StrSpace(1));
             }
-            var eflg2 = builder.ToString() + eflg4;
-            var num = eflg2.Length;
-            var eflg1 = string.Empty;
+            var valueText = builder.ToString() + valueToken;
+            var valueLength = valueText.Length;
+            var padding = string.Empty;
             // Right-aligns the value part in a field of at least 7 characters, without truncating.
             // Example: " ↑ 12.3 " with no flag gives prefix "↑ " and value "12.3 " (5 chars), so 2
             // spaces of padding give "↑   12.3 ".
-            if (num < 7)
+            if (valueLength < 7)
             {
-                eflg1 = StrSpace(7 - num);
+                padding = StrSpace(7 - valueLength);
             }
-            result = prefix + eflg1 + eflg2;
+            result = prefix + padding + valueText;
             return result;
         }
         public static string StrSpace(int num)
@@ -522,37 +522,37 @@ namespace LabXpertDmuClient
             {
                 get
                 {
-                    var num = (int)this.channelType;
+                    var channelNumber = (int)this.channelType;
                     switch (this.channelType)
                     {
                         case CountChannelType.Default:
-                            num = 0;
+                            channelNumber = 0;
                             break;
                         case CountChannelType.Crp1:
-                            num = 1;
+                            channelNumber = 1;
                             break;
                         case CountChannelType.Crp2:
-                            num = 2;
+                            channelNumber = 2;
                             break;
                         case CountChannelType.Crp3:
-                            num = 3;
+                            channelNumber = 3;
                             break;
                         case CountChannelType.Crp4:
-                            num = 4;
+                            channelNumber = 4;
                             break;
                         // SAA channels reuse the numbers of Crp1 and Crp2, so the same parameter on
                         // Crp1 and Saa1 gets the same display name.
                         case CountChannelType.Saa1:
-                            num = 1;
+                            channelNumber = 1;
                             break;
                         case CountChannelType.Saa2:
-                            num = 2;
+                            channelNumber = 2;
                             break;
                     }
                     // The two spaces are part of the key. GetChannelType matches this exact text,
                     // so the format must change in both places together. Example: Crp2 with
                     // parameter P gives "2  P".
-                    return string.Format("{0}  {1}", num, this.paraName);
+                    return string.Format("{0}  {1}", channelNumber, this.paraName);
                 }
             }
         }

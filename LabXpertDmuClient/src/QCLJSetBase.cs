@@ -730,10 +730,10 @@ namespace LabXpertDmuClient
         /// </summary>
         protected double? GetCellValue(DataGridViewCell cell)
         {
-            double text;
-            if (null != cell.Value && double.TryParse(cell.Value.ToString().Trim(), out text))
+            double value;
+            if (null != cell.Value && double.TryParse(cell.Value.ToString().Trim(), out value))
             {
-                return text;
+                return value;
             }
             return null;
         }
@@ -770,13 +770,13 @@ namespace LabXpertDmuClient
         /// </summary>
         protected void FormatCellValue(string paramName, DataGridViewCell cell, bool isLimitOffCol, bool needAddDigit)
         {
-            double text;
-            if (null != cell.Value && double.TryParse(cell.Value.ToString(), out text))
+            double value;
+            if (null != cell.Value && double.TryParse(cell.Value.ToString(), out value))
             {
                 int digit = this.GetCellDigit(paramName, isLimitOffCol, needAddDigit);
                 if (digit >= 0)
                 {
-                    cell.Value = text.ToString(string.Format("F{0}", digit), CultureInfo.CurrentCulture);
+                    cell.Value = value.ToString(string.Format("F{0}", digit), CultureInfo.CurrentCulture);
                 }
             }
         }
@@ -1276,10 +1276,10 @@ namespace LabXpertDmuClient
                 return;
             }
             object editedFormattedValue = this.fileDgv.Rows[e.RowIndex].Cells[e.ColumnIndex].EditedFormattedValue;
-            bool bl2 = editedFormattedValue != null && (bool)editedFormattedValue;
+            bool isUseChecked = editedFormattedValue != null && (bool)editedFormattedValue;
             QCSetTag tag = this.fileDgv.Rows[e.RowIndex].Tag as QCSetTag;
-            bool bl3 = (tag != null) && tag.CurrentNo >= tag.Total;
-            if (bl3 && bl2)
+            bool isFileFull = (tag != null) && tag.CurrentNo >= tag.Total;
+            if (isFileFull && isUseChecked)
             {
                 MRMsgTipsHelp.Instance.ShowTips(this.fileDgv, e.ColumnIndex, e.RowIndex, "IDS_QC_RECORD_FULL");
             }

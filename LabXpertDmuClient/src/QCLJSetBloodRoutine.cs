@@ -1060,7 +1060,7 @@ namespace LabXpertDmuClient
                 bottom = Math.Min(bottom, pcRect.Bottom);
 
                 SizeType currentSizeType = SizeHelper.Instance.CurSizeType;
-                bool b = (SizeType.Small == currentSizeType);
+                bool isSmallSize = (SizeType.Small == currentSizeType);
 
                 int[] siz = new int[] { 82, 75, 124, 68, 68, };
                 int columnCnt = c.Columns.Count;
@@ -1070,7 +1070,7 @@ namespace LabXpertDmuClient
                 {
                     // The last column fills the remaining width except at the small size, where it
                     // keeps its fixed width.
-                    last.AutoSizeMode = b ? DataGridViewAutoSizeColumnMode.NotSet : DataGridViewAutoSizeColumnMode.Fill;
+                    last.AutoSizeMode = isSmallSize ? DataGridViewAutoSizeColumnMode.NotSet : DataGridViewAutoSizeColumnMode.Fill;
                 }
 
                 for (int j = 0; j < columnCnt; j++)

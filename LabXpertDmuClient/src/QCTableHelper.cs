@@ -320,28 +320,28 @@ namespace LabXpertDmuClient
 
         public static Dictionary<CountChannelType, string[]> GetCurrentPoints(QCDataGridView dgvList)
         {
-            Dictionary<CountChannelType, QCPointTag> dict1 = null;
-            Dictionary<CountChannelType, List<string>> dict2 = new Dictionary<CountChannelType, List<string>>();
+            Dictionary<CountChannelType, QCPointTag> pointTags = null;
+            Dictionary<CountChannelType, List<string>> identifiersByChannel = new Dictionary<CountChannelType, List<string>>();
             foreach (DataGridViewColumn column in dgvList.SelectedColumns)
             {
                 // Fixed columns and columns without a point dictionary in their Tag are skipped.
-                dict1 = column.Tag as Dictionary<CountChannelType, QCPointTag>;
-                if (null != dict1)
+                pointTags = column.Tag as Dictionary<CountChannelType, QCPointTag>;
+                if (null != pointTags)
                 {
-                    foreach (var kvp in dict1)
+                    foreach (var kvp in pointTags)
                     {
-                        if (!dict2.ContainsKey(kvp.Key))
+                        if (!identifiersByChannel.ContainsKey(kvp.Key))
                         {
-                            dict2.Add(kvp.Key, new List<string>());
+                            identifiersByChannel.Add(kvp.Key, new List<string>());
                         }
-                        if (!dict2[kvp.Key].Contains(kvp.Value.Identifier))
+                        if (!identifiersByChannel[kvp.Key].Contains(kvp.Value.Identifier))
                         {
-                            dict2[kvp.Key].Add(kvp.Value.Identifier);
+                            identifiersByChannel[kvp.Key].Add(kvp.Value.Identifier);
                         }
                     }
                 }
             }
-            return QCTableHelper.Translate(dict2);
+            return QCTableHelper.Translate(identifiersByChannel);
         }
 
         public static Dictionary<CountChannelType, string[]> GetChoosePoints(QCDataGridView dgvList, int fixedColCount, DateTime start, DateTime end)
@@ -350,8 +350,8 @@ namespace LabXpertDmuClient
             string strValue = string.Empty;
             DateTime dt = DateTime.MinValue;
             int colCount = dgvList.ColumnCount;
-            Dictionary<CountChannelType, QCPointTag> dict1 = null;
-            Dictionary<CountChannelType, List<string>> dict2 = new Dictionary<CountChannelType, List<string>>();
+            Dictionary<CountChannelType, QCPointTag> pointTags = null;
+            Dictionary<CountChannelType, List<string>> identifiersByChannel = new Dictionary<CountChannelType, List<string>>();
             for (int i = fixedColCount; i < colCount; i++)
             {
                 // Row 1 holds the short date text written by FillData. Columns whose text is empty
@@ -365,18 +365,18 @@ namespace LabXpertDmuClient
                         // Both bounds are inclusive: a column is taken when start <= dt <= end.
                         if (!(dt < start || dt > end))
                         {
-                            dict1 = dgvList.Columns[i].Tag as Dictionary<CountChannelType, QCPointTag>;
-                            if (null != dict1)
+                            pointTags = dgvList.Columns[i].Tag as Dictionary<CountChannelType, QCPointTag>;
+                            if (null != pointTags)
                             {
-                                foreach (var kvp in dict1)
+                                foreach (var kvp in pointTags)
                                 {
-                                    if (!dict2.ContainsKey(kvp.Key))
+                                    if (!identifiersByChannel.ContainsKey(kvp.Key))
                                     {
-                                        dict2.Add(kvp.Key, new List<string>());
+                                        identifiersByChannel.Add(kvp.Key, new List<string>());
                                     }
-                                    if (!dict2[kvp.Key].Contains(kvp.Value.Identifier))
+                                    if (!identifiersByChannel[kvp.Key].Contains(kvp.Value.Identifier))
                                     {
-                                        dict2[kvp.Key].Add(kvp.Value.Identifier);
+                                        identifiersByChannel[kvp.Key].Add(kvp.Value.Identifier);
                                     }
                                 }
                             }
@@ -384,7 +384,7 @@ namespace LabXpertDmuClient
                     }
                 }
             }
-            return QCTableHelper.Translate(dict2);
+            return QCTableHelper.Translate(identifiersByChannel);
         }
 
         public static bool CheckLimitIsSD(QCLimitMagnify limitMagnify)

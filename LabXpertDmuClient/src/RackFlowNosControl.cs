@@ -122,10 +122,10 @@ namespace LabXpertDmuClient
                                 Image image = (tubeFlowNoInfo.Identifier == curInvalidId) ? tubeSelectImg : tubeNormalImg;
                                 // The chosen tube sits 26 px above the bottom edge and the others
                                 // sit 12 px above it, so the chosen one is raised by 14 px.
-                                int num = (tubeFlowNoInfo.Identifier == curInvalidId) ? 26 : 12;
+                                int bottomOffset = (tubeFlowNoInfo.Identifier == curInvalidId) ? 26 : 12;
                                 // The image is centred in its 62 px slot and moved 1 px right. For
                                 // a 40 px wide image in the first slot, x = 80 + 11 + 1 = 92.
-                                Rectangle rect = new Rectangle(tubeRect.Left + (tubeRect.Width - image.Width) / 2 + 1, base.Height - num - image.Height, image.Width, image.Height);
+                                Rectangle rect = new Rectangle(tubeRect.Left + (tubeRect.Width - image.Width) / 2 + 1, base.Height - bottomOffset - image.Height, image.Width, image.Height);
                                 DrawHelper.DrawImage(e.Graphics, image, rect, ContentAlignment.MiddleCenter);
                             }
                             tubeRect.X += 62;

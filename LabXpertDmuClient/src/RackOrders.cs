@@ -256,26 +256,26 @@ namespace LabXpertDmuClient
             dgv.EndEdit();
             List<RackOrder> classedRack = new List<RackOrder>();
             RackOrder order;
-            int num;
+            int bound;
 
             foreach (DataGridViewRow row in dgv.Rows)
             {
                 order = new RackOrder { RackType = RackType.Default };
 
-                num = 0;
+                bound = 0;
                 // An empty or non-integer cell becomes -1, which ValidateRackOrders rejects.
-                if (row.Cells[colStart.Name].Value != null && int.TryParse(row.Cells[colStart.Name].Value.ToString(), out num))
+                if (row.Cells[colStart.Name].Value != null && int.TryParse(row.Cells[colStart.Name].Value.ToString(), out bound))
                 {
-                    order.StartRange = num;
+                    order.StartRange = bound;
                 }
                 else
                 {
                     order.StartRange = -1;
                 }
 
-                if (row.Cells[colEnd.Name].Value != null && int.TryParse(row.Cells[colEnd.Name].Value.ToString(), out num))
+                if (row.Cells[colEnd.Name].Value != null && int.TryParse(row.Cells[colEnd.Name].Value.ToString(), out bound))
                 {
-                    order.EndRange = num;
+                    order.EndRange = bound;
                 }
                 else
                 {

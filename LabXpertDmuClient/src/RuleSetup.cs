@@ -2217,10 +2217,10 @@ namespace LabXpertDmuClient
                 maxCount = dryrunWorker.Count;
                 // ProgressPercentage is used as a zero-based item index, not a percentage. For
                 // example, 0 with Count 250 shows 1 and 250 on the second title line.
-                int num = e.ProgressPercentage + 1;
+                int itemNumber = e.ProgressPercentage + 1;
                 string processRatio = string.Format(CultureInfo.CurrentCulture,
                     ResManager.GetStrOrId("IDS_SET_DEBUG_PROCESSING_RATIO"),
-                    num,
+                    itemNumber,
                     maxCount);
                 lblTitle.Text = ResManager.GetStrOrId("IDS_SET_DEBUG_RULE_TREE")
                     + Environment.NewLine + processRatio;

@@ -280,7 +280,7 @@ namespace LabXpertDmuClient
             {
                 return false;
             }
-            bool b = false;
+            bool isEditEnded = false;
             // Changes are submitted while the edit lock is still held. Releasing the lock first
             // would send them without it.
             SubmitEdit();
@@ -291,8 +291,8 @@ namespace LabXpertDmuClient
                 // A changed reference group means the reference limits are recomputed. On success
                 // the flag is cleared and a reload is forced, so the new limits are shown even
                 // when the caller passed isFresh false.
-                bool tempB = UpdateTestsParamRefLimits();
-                if (tempB)
+                bool isRefLimitsUpdated = UpdateTestsParamRefLimits();
+                if (isRefLimitsUpdated)
                 {
                     // 已经重新调整后回归标准
                     IsRefGroupChanged = false;
@@ -300,12 +300,12 @@ namespace LabXpertDmuClient
                 }
             }
 
-            b = ClientServiceOP.Instance.SampleManagerService.EndEdit(viewModel.Identifier);
+            isEditEnded = ClientServiceOP.Instance.SampleManagerService.EndEdit(viewModel.Identifier);
 
             // When the release fails, the status is kept, so IsEditing stays true and the caller
             // can retry or cancel.
-            sampleEditStatus = b ? null : sampleEditStatus;
-            if (b)
+            sampleEditStatus = isEditEnded ? null : sampleEditStatus;
+            if (isEditEnded)
             {
                 DelegateHelper.RaiseEvent(EndEdited, this);
                 if (isFresh)
@@ -315,7 +315,7 @@ namespace LabXpertDmuClient
                     ReFreshViewModel();
                 }
             }
-            return b;
+            return isEditEnded;
         }
 
         public void CancelEdit()

@@ -608,7 +608,7 @@ namespace LabXpertDmuClient
 
         private void InitialCellTypeBtnLocation()
         {
-            int num = 0;
+            int buttonRow = 0;
             foreach (Control c in this.flpBtns.Controls)
             {
                 Button btn = c as Button;
@@ -628,13 +628,13 @@ namespace LabXpertDmuClient
                 }
                 else if (cellTypeVisiblityDict.ContainsKey(ct) && cellTypeVisiblityDict[ct])
                 {
-                    Point pt = GetLocation(num);
+                    Point pt = GetLocation(buttonRow);
                     // Buttons are 24 high, so each sits 5 pixels below its row top: (35 - 24) / 2.
                     // lblSign and flpBtns share the top edge 33, which keeps each button level
                     // with its legend row.
                     btn.Location = new Point(pt.X + (colorSignWidth - colorBlockWidth) / 2, pt.Y + (colorBlockSpace - btn.Height) / 2);
                     btn.Visible = true;
-                    num++;
+                    buttonRow++;
                 }
             }
         }

@@ -61,11 +61,11 @@ namespace LabXpertDmuClient
             var itemText = items.Select(t => Time2Text(t));
 
             // distinct the text
-            string flag = ResManager.GetString("IDS_COMMA");
+            string separator = ResManager.GetString("IDS_COMMA");
             // Null audit times become empty text and are dropped. Times that format to the same
             // text collapse into one entry, so reports audited at the same shown time list that
             // time once.
-            return string.Join(flag, itemText.Where(s => !string.IsNullOrEmpty(s)).Distinct());
+            return string.Join(separator, itemText.Where(s => !string.IsNullOrEmpty(s)).Distinct());
         }
 
         /// <summary>
@@ -84,10 +84,10 @@ namespace LabXpertDmuClient
             }
 
             // distinct the text
-            string flag = ResManager.GetString("IDS_COMMA");
+            string separator = ResManager.GetString("IDS_COMMA");
             // Empty auditor names are dropped, and a person who audited several reports is listed
             // once.
-            return string.Join(flag, items.Where(s => !string.IsNullOrEmpty(s)).Distinct());
+            return string.Join(separator, items.Where(s => !string.IsNullOrEmpty(s)).Distinct());
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace LabXpertDmuClient
             var test = model.GetReportCurrentTest(reportType);
 
             // verified result of ATYP is not shown
-            string flag = ResManager.GetString("IDS_COLON");
+            string separator = ResManager.GetString("IDS_COLON");
             var showRemarkBuilder = new StringBuilder();
             string showRemark = string.Empty;
             // Micro-check lines appear only while the current test exists and has not been
@@ -131,14 +131,14 @@ namespace LabXpertDmuClient
                         // shown with one decimal and a percent sign, e.g. "12.34" gives "12.3%".
                         // The display name comes from looking up par.Name in MicroCheckIdsMap.
                         showRemarkBuilder.AppendLine(prefix + ResManager.GetStrOrId(DictionaryServiceOP.MicroCheckIdsMap[par.Name])
-                            + flag + double.Parse(par.Result.ToString()).ToString("F1", CultureInfo.CurrentCulture) + "%");
+                            + separator + double.Parse(par.Result.ToString()).ToString("F1", CultureInfo.CurrentCulture) + "%");
                     }
                     else
                     {
                         // An empty result still lists the name, followed by the colon text and no
                         // value.
                         showRemarkBuilder.AppendLine(prefix + ResManager.GetStrOrId(DictionaryServiceOP.MicroCheckIdsMap[par.Name])
-                            + flag);
+                            + separator);
                     }
                 }
             }
@@ -151,7 +151,7 @@ namespace LabXpertDmuClient
                 }
                 else
                 {
-                    showRemarkBuilder.AppendLine(prefix + par.Name + flag + par.Result);
+                    showRemarkBuilder.AppendLine(prefix + par.Name + separator + par.Result);
                 }
             }
 
@@ -400,7 +400,7 @@ namespace LabXpertDmuClient
         /// <returns>The datetime with special format.</returns>
         public static string SwitchDateTimeFormat(DateTime dateTime, bool isMulRowDisplay)
         {
-            string flag = isMulRowDisplay ? Environment.NewLine : " ";
+            string separator = isMulRowDisplay ? Environment.NewLine : " ";
 
             // if the sample count data's not today, need distinct with "yyyy/MM/dd", only show"HH:mm" when is today
             if (dateTime.Date != DateTimeHelper.Now.Date)
@@ -408,7 +408,7 @@ namespace LabXpertDmuClient
                 // Times from other days carry the date after the time, on a new line in multi-row
                 // display. Both parts use the current culture's short formats, and "today" is
                 // judged against DateTimeHelper.Now.
-                return dateTime.ToShortTimeString() + flag + dateTime.ToShortDateString();
+                return dateTime.ToShortTimeString() + separator + dateTime.ToShortDateString();
             }
 
             return dateTime.ToShortTimeString();

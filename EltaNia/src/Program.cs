@@ -30,12 +30,12 @@ namespace EltaNia
             if (args != null && args.Length > 0)
             {
                 string argStr = "-path";
-                CommandLineArgsParser args1 = new CommandLineArgsParser(args);
+                CommandLineArgsParser argsParser = new CommandLineArgsParser(args);
                 // Only the token right after "-path" is used. A trailing "-path" with nothing
                 // after it keeps the default folder.
-                if (args1.Contain(argStr) && args1.GetArgs(argStr).Next != null)
+                if (argsParser.Contain(argStr) && argsParser.GetArgs(argStr).Next != null)
                 {
-                    dumpPath = args1.GetArgs(argStr).Next.ToString();
+                    dumpPath = argsParser.GetArgs(argStr).Next.ToString();
                 }
             }
 
@@ -124,9 +124,9 @@ namespace EltaNia
                     if (File.Exists(exePath))
                     {
                         FileInfo exeFileInfo = new FileInfo(exePath);
-                        bool firstTrys = FindRunningProc(GetProcNameFromFile(exeFileInfo), pinfo.MutexId);
+                        bool isRunning = FindRunningProc(GetProcNameFromFile(exeFileInfo), pinfo.MutexId);
 
-                        if (!firstTrys)
+                        if (!isRunning)
                         {
                             GenericLogger<TraceLogger>.RecordInfo("ProcsMonitor: try to start a new process filename={0}, args={1}.", exeFileInfo.FullName, pinfo.Args);
                             StartRunningProc(exeFileInfo.FullName, pinfo.Args);
@@ -147,14 +147,14 @@ namespace EltaNia
             {
                 return string.Empty;
             }
-            int detectNum = 0;
+            int extIndex = 0;
             string fileName = fileInfo.Name;
             string ext = fileInfo.Extension;
             if (!string.IsNullOrEmpty(ext))
             {
-                if ((detectNum = fileName.LastIndexOf(ext)) > 0)
+                if ((extIndex = fileName.LastIndexOf(ext)) > 0)
                 {
-                    return fileName.Substring(0, detectNum);
+                    return fileName.Substring(0, extIndex);
                 }
             }
             return fileName;

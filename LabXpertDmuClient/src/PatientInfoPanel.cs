@@ -305,7 +305,7 @@ namespace LabXpertDmuClient
             this.tbOwnerName.Text = patientInfo == null ? String.Empty : patientInfo.OwnerName; //宠物主人姓名
             this.tbAnimalType.Text = patientInfo == null ? String.Empty : patientInfo.AnimalType;  //宠物类型
             this.cmbGender.Text = patientInfo == null ? String.Empty : patientInfo.Gender;
-            this.dtpBirthday.Value = patientInfo == null || !patientInfo.Birthday.HasValue ? DateTime.MinValue : (DateTime)patientInfo.Birthday.Value.Date;
+            this.dtpBirthday.Value = patientInfo == null || !patientInfo.Birthday.HasValue ? DateTime.MinValue : patientInfo.Birthday.Value.Date;
             // Runs right after the birthday is assigned so it sees the new date. Age and age unit
             // are written afterwards from the stored values.
             RefreshBirthRelatedControl();

@@ -838,7 +838,7 @@ namespace LabXpertDmuClient
                 // Batch numbers are 1-based and row indexes 0-based. Batch 3 selects row 2; a
                 // batch of 0 or less selects the first row.
                 this.fileDgv.Rows[currentBatchNo > 0 ? currentBatchNo - 1 : 0].Selected = true;
-                this.fileDgv.CurrentCell = ((DataGridViewRow)this.fileDgv.SelectedRows[0]).Cells[0];
+                this.fileDgv.CurrentCell = this.fileDgv.SelectedRows[0].Cells[0];
             }
 
             this.fileDgv.SelectionChanged += this.OnfileDgv_SelectionChanged;

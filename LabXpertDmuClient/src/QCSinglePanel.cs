@@ -1072,7 +1072,7 @@ namespace LabXpertDmuClient
                 // The statistics are printed only when the chart currently holds a result.
                 return new QCSingleParameterGraphPrint(qcSupportIVD, batchModel, curParaName, listBoxAnalyzeText.Items.Cast<string>().ToArray(),
                                                                     ChannelLostControlComment, singleQcCtrl
-                                                                    , singleQcCtrl.Result as object == null ? null : calResult
+                                                                    , singleQcCtrl.Result == null ? null : calResult
                                                                     , addDigitFmt
                                                                     , QCHelper.GetChannel((CountChannelType)qcCondition.ChannelType));
             }

@@ -653,8 +653,8 @@ namespace LabXpertDmuClient
                 return;
             }
 
-            char paramHighChar = (char)sample.ParamFlagHighChar;
-            char paramLowChar = (char)sample.ParamFlagLowChar;
+            char paramHighChar = sample.ParamFlagHighChar;
+            char paramLowChar = sample.ParamFlagLowChar;
 
             TestModel[] currentTests = viewModel.ViewModel.GetCurrentTests(Reports);
 

@@ -445,9 +445,8 @@ namespace LabXpertDmuClient
                 DgvRule.Rows[i].Cells[ColRulealart].Value = RuleCtrDataTanslater.AlartToViewString(curItem.IgnoreFlag);
                 DgvRule.Rows[i].Cells[ColRulemsg].Value = curItem.Msg;
                 DgvRule.Rows[i].Cells[ColRecheckInstruction].Value = RuleInputHelper.ToRecheckInstructionText(curItem.RecheckInstruction);
-                // This cast requires every model to also be a RuleRunStatist.
-                DgvRule.Rows[i].Cells[ColUsedRate].Value = RuleInputHelper.FormatRate(((RuleRunStatist)curItem).UsedRate);
-                DgvRule.Rows[i].Cells[ColPassRate].Value = RuleInputHelper.FormatRate(((RuleRunStatist)curItem).PassRate);
+                DgvRule.Rows[i].Cells[ColUsedRate].Value = RuleInputHelper.FormatRate(curItem.UsedRate);
+                DgvRule.Rows[i].Cells[ColPassRate].Value = RuleInputHelper.FormatRate(curItem.PassRate);
                 i++;
             }
             if (DgvRule.RowCount > 0)

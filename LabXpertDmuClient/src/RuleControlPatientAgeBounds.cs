@@ -169,7 +169,7 @@ namespace LabXpertDmuClient
             bool isConverted = double.TryParse(text, out doubleValue);
             bool isTextValid = string.IsNullOrEmpty(text) || isConverted;
             
-            convertedValue = isConverted ? (double)doubleValue : (double?)null;
+            convertedValue = isConverted ? doubleValue : (double?)null;
             return isTextValid;
         }
 

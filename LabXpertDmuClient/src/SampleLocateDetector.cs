@@ -33,7 +33,7 @@ namespace LabXpertDmuClient
         protected override void WndProc(ref Message m)
         {
             base.WndProc(ref m);
-            if (m.Msg == (int)InstrumentStatusHandler.WM_COPYDATA)
+            if (m.Msg == InstrumentStatusHandler.WM_COPYDATA)
             {
                 NativeMethods.CopyDataStruct received = (NativeMethods.CopyDataStruct)m.GetLParam(
                     typeof(NativeMethods.CopyDataStruct));  

@@ -1234,7 +1234,7 @@ namespace LabXpertDmuClient
 						// With three analyzers, tabs 1 to 3 take their names and filters and are
 						// shown. Tabs 4 and 5 get IDS_SAMPLE_INFO_REF_GROUP_CUSTOM_4 and _5, no
 						// filter, and are hidden. Analyzers past the fifth get no tab.
-						count = (int)(tabIndex - SampleTabType.Custom1);
+						count = tabIndex - SampleTabType.Custom1;
 
 						containNoAnalyzerTab = true;
 

@@ -182,8 +182,8 @@ namespace LabXpertDmuClient
             base.LoadCtrlsText();
 
             this.samplesSheetPlate.SetModel( this.Manager.CollectionModel );
-            this.sampleDetailPlate.SetModel( this.Manager.SampleModel as ISampleViewModel );
-            this.sampleDetailPlate.SetModel(this.Manager.RouteModel as IRouteDataViewModel);
+            this.sampleDetailPlate.SetModel( this.Manager.SampleModel );
+            this.sampleDetailPlate.SetModel(this.Manager.RouteModel);
             this.SetSpliteContainerWidth();
         }
 

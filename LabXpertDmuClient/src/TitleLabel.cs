@@ -129,7 +129,7 @@ namespace LabXpertDmuClient
                                 if (item == items.Last())
                                 {
                                     //如果最后一行文本能够完全显示
-                                    SizeF textSize = e.Graphics.MeasureString(item.Text, textFont, (int)contentWidth);
+                                    SizeF textSize = e.Graphics.MeasureString(item.Text, textFont, contentWidth);
                                     if (top + textSize.Height <= Height - Padding.Bottom)
                                     {
                                         // A height of 1000 leaves wrapping unbounded. Any overflow

@@ -38,9 +38,9 @@ namespace LabXpertDmuClient
         }
         public static void SetPrintData(PrintDataObj obj, PrintPlatform.PrintFun.PrintFun fun)
         {
-            // With no property object or a zero flag, the plain setters are used and no colour or
+            // With no property object or a None flag, the plain setters are used and no colour or
             // font attributes reach the engine.
-            if (obj.ObjProperty == null || (int)obj.ObjProperty.PrtFlag == 0)
+            if (obj.ObjProperty == null || obj.ObjProperty.PrtFlag == PropertyFlag.None)
             {
                 //不使用彩打专用属性属性
                 switch (obj.Type)

@@ -137,8 +137,7 @@ namespace LabXpertDmuClient
                 // texts A and B gives "X(AB)", and with neither option checked it gives just "X".
                 string diluteAndMultiQuantity = !string.IsNullOrEmpty(dilute) || !string.IsNullOrEmpty(multiQuantity) ? string.Format("({0}{1})", dilute, multiQuantity) : string.Empty;
 
-                string modeString = rbModeName + diluteAndMultiQuantity;
-                return modeString;
+                return rbModeName + diluteAndMultiQuantity;
             }
         }
 

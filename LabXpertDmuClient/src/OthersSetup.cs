@@ -1089,8 +1089,7 @@ namespace LabXpertDmuClient
 
             isSaveSuccess = ClientServiceOP.Instance.ServerConfigService.SetQCOufOfControlSpecification(qcOufOfControlAllSetInfo);
 
-            bool isValid = isSaveSuccess;
-            return isValid;
+            return isSaveSuccess;
         }
 
         /// <summary>

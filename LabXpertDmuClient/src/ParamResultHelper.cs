@@ -169,8 +169,7 @@ namespace LabXpertDmuClient
                 paramUnit,
                 unitConvertInfo.MaxDisplayValue);
 
-            ParamDisplayRange paramDisplayRange = new ParamDisplayRange(minValue, maxValue);
-            return paramDisplayRange;
+            return new ParamDisplayRange(minValue, maxValue);
         }
 
         public static string GetParamShowUnit(string paramName, Dictionary<string, string> curUnitSuit)

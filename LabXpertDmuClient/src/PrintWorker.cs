@@ -171,8 +171,7 @@ namespace LabXpertDmuClient
                 if (kv.Key == instrumentType)
                 {
                     // Callers get a new copy, never the cached reference.
-                    PrintTemplateParam data = new PrintTemplateParam(kv.Value.BloodPrintTemplateParamInfo);
-                    return data;
+                    return new PrintTemplateParam(kv.Value.BloodPrintTemplateParamInfo);
                 }
             }
 
@@ -188,8 +187,7 @@ namespace LabXpertDmuClient
             {
                 if (kv.Key == instrumentType)
                 {
-                    PrintTemplateParam data = new PrintTemplateParam(kv.Value.BodyPrintTemplateParamInfo);
-                    return data;
+                    return new PrintTemplateParam(kv.Value.BodyPrintTemplateParamInfo);
                 }
             }
 

@@ -555,8 +555,7 @@ namespace LabXpertDmuClient
                     throw new ArgumentException(string.Empty, "regkeypath");
                 }
 
-                string strvalue = (string)(software.GetValue(fieldname));
-                return strvalue;
+                return (string)(software.GetValue(fieldname));
             }
             finally
             {

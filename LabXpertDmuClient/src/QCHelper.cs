@@ -28,8 +28,7 @@ namespace LabXpertDmuClient
         public static bool IsValidLotNo(string lotNo)
         {
             // Only null and "" are rejected. A lot number of spaces passes.
-            var result = !string.IsNullOrEmpty(lotNo);
-            return result;
+            return !string.IsNullOrEmpty(lotNo);
         }
 
         public static bool IsExpiry(DateTime date)

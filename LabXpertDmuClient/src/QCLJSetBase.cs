@@ -755,8 +755,7 @@ namespace LabXpertDmuClient
         protected string GetQCSetModeAnalyseMode(DataGridViewRow row)
         {
             string modeName = GetCellStringValue(row.Cells[colAnalyseMode.Name]);
-            string analyseMode = UIHelper.GetAnalyseMode(modeName);
-            return analyseMode;
+            return UIHelper.GetAnalyseMode(modeName);
         }
 
         protected virtual bool HasA1cPrevalue(Dictionary<CountChannelType, QCParamVariableRange[]> preValues)
@@ -1705,8 +1704,7 @@ namespace LabXpertDmuClient
         private string GetQCFileAnalyzeMode(DataGridViewRow row)
         {
             string modeName = GetCellStringValue(row.Cells[this.colAnalyseMode.Name]);
-            string analyseMode = UIHelper.GetAnalyseMode(modeName);
-            return analyseMode;
+            return UIHelper.GetAnalyseMode(modeName);
         }
 
         /// <summary>

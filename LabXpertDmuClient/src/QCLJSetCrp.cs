@@ -1176,8 +1176,7 @@ namespace LabXpertDmuClient
             Dictionary<CountChannelType, string[]> supportParams = ClientServiceOP.Instance.QCManagementService.GetQCDisplayParams(InstrumentQCChannelType.CRP, analyseModes);
             // Parameters of all channels are merged without duplicates. A null result gives an
             // empty list.
-            List<string> params4CrpQCDisplay = supportParams != null ? supportParams.SelectMany(p => p.Value).Distinct().ToList() : new List<string>();
-            return params4CrpQCDisplay;
+            return supportParams != null ? supportParams.SelectMany(p => p.Value).Distinct().ToList() : new List<string>();
         }
 
         private void OnParamDgv_CellEnter(object sender, DataGridViewCellEventArgs e)

@@ -30,8 +30,7 @@ namespace LabXpertDmuClient
             get
             {
                 // A null instrumentInfo counts as not CRP, which selects the blood layout.
-                var res = instrumentInfo !=null && (InstrumentQCChannelType)instrumentInfo.InstrumentQCChannelType ==InstrumentQCChannelType.CRP;
-                return res;
+                return instrumentInfo !=null && (InstrumentQCChannelType)instrumentInfo.InstrumentQCChannelType ==InstrumentQCChannelType.CRP;
             }
         }
 

@@ -100,8 +100,7 @@ namespace LabXpertDmuClient
             {
                 // This queries the service on every read and is never cached, so callers that need
                 // the value several times should keep it in a local.
-                var qcInstrumentInfo = ClientServiceOP.Instance.QCManagementService.GetLatestQCInstrumentInfo(SerialNo, this.instrumentQCChannelType);
-                return qcInstrumentInfo;
+                return ClientServiceOP.Instance.QCManagementService.GetLatestQCInstrumentInfo(SerialNo, this.instrumentQCChannelType);
             }
         }
 

@@ -42,8 +42,7 @@ namespace LabXpertDmuClient
 
         public override object Clone()
         {
-            ResultColumn col = (ResultColumn)base.Clone();
-            return col;
+            return (ResultColumn)base.Clone();
         }
 
         /// <summary>

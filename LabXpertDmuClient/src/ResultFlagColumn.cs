@@ -36,8 +36,7 @@ namespace LabXpertDmuClient
 
         public override object Clone()
         {
-            var c = (ResultFlagColumn)base.Clone();
-            return c;
+            return (ResultFlagColumn)base.Clone();
         }
 
         public override string ToString()

@@ -1048,8 +1048,7 @@ namespace LabXpertDmuClient
         {
             // The Tag holds the alert array; the text box only shows its rendering, and that
             // rendering is what synModel receives.
-            AbnormalAlert[] re = this.txtIgnoreAlart.Tag as AbnormalAlert[];
-            return re;
+            return this.txtIgnoreAlart.Tag as AbnormalAlert[];
         }
 
         /// <summary>
@@ -1067,8 +1066,7 @@ namespace LabXpertDmuClient
         private string[] GetParamRanges()
         {
             // The array in the Tag is the saved value; the box text is display only.
-            var ranges = this.txtIgnoreParamRange.Tag as string[];
-            return ranges;
+            return this.txtIgnoreParamRange.Tag as string[];
         }
 
         /// <summary>

@@ -34,16 +34,14 @@ namespace LabXpertDmuClient
                 {
                     QCRetrospectQueryCondition qcRetrospectCondition = new QCRetrospectQueryCondition { LotNo = LotNo };
                     string[] selectedIvds = SelectedIvds;
-                    var condition = ServiceClientsExtension.CreateQCRetrospectCondition(qcRetrospectCondition, selectedIvds);
-                    return condition;
+                    return ServiceClientsExtension.CreateQCRetrospectCondition(qcRetrospectCondition, selectedIvds);
                 }
                 //是试剂追溯
                 else
                 {
                     ReagentRetrospectQueryCondition reagRetrospectCondition = new ReagentRetrospectQueryCondition { LotNo = LotNo, RegType = RegType.ToArray() };
                     string[] selectedIvds = SelectedIvds;
-                    var condition = ServiceClientsExtension.CreateReagentRetrospectCondition(reagRetrospectCondition, selectedIvds);
-                    return condition;
+                    return ServiceClientsExtension.CreateReagentRetrospectCondition(reagRetrospectCondition, selectedIvds);
                 }
             }
         }

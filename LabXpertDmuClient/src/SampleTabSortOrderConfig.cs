@@ -243,8 +243,7 @@ namespace LabXpertDmuClient
                 new SampleTabType[] { SampleTabType.None }).ToList();
 
             // Every item starts as "Time", ascending.
-            List<SampleTabSortOrderItem> sampleTabSortOrderConfigItems = sampleTabTypes.Select(t => SampleTabSortOrderItem.GenerateDefault(t)).ToList();
-            return sampleTabSortOrderConfigItems;
+            return sampleTabTypes.Select(t => SampleTabSortOrderItem.GenerateDefault(t)).ToList();
         }
         #endregion 私有方法
     }

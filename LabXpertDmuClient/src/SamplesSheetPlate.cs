@@ -384,8 +384,7 @@ namespace LabXpertDmuClient
             }
             // Ids come out in on-screen row order, whatever order the rows were selected in.
             var sortedRowMap = from n in rowMap orderby n.Key select n;
-            var result = (from n in sortedRowMap select n.Value).ToList();
-            return result;
+            return (from n in sortedRowMap select n.Value).ToList();
         }
 
         internal override void SelectNextSample()

@@ -26,8 +26,7 @@ namespace LabXpertDmuClient
         {
             get
             {
-                UserSearchSetType[] types = new UserSearchSetType[1];
-                return types;
+                return new UserSearchSetType[1];
             }
         }
         public SearchedSamples( object data )

@@ -26,8 +26,7 @@ namespace LabXpertDmuClient
                 string cmuFolder = CmuInstallDir;
 
                 //if cmu not installed. it will return Empty.
-                string cmuClientAppFullName = string.IsNullOrEmpty(cmuFolder) ? string.Empty : Path.Combine(cmuFolder, "Cmu.exe");
-                return cmuClientAppFullName;
+                return string.IsNullOrEmpty(cmuFolder) ? string.Empty : Path.Combine(cmuFolder, "Cmu.exe");
             }
         }
 

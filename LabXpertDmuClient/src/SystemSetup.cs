@@ -601,8 +601,7 @@ namespace LabXpertDmuClient
                 SetupMenuBarItemTag mbitt = mrcmbi.GetTag<SetupMenuBarItemTag>();
                 if (mbitt.Type == type)
                 {
-                    LabXpertMenuItem mbitem = mrcmbi.GetControl<LabXpertMenuItem>();
-                    return mbitem;
+                    return mrcmbi.GetControl<LabXpertMenuItem>();
                 }
             }
             return null;

@@ -96,8 +96,7 @@ namespace LabXpertDmuClient
                     bitMaps.Add(UIHelper.sampleStateResourceImages[state]);
                 }
             }
-            Bitmap result = GetCombineImage(bitMaps,width, height);
-            return result;
+            return GetCombineImage(bitMaps,width, height);
         }
 
         /// <summary>

@@ -347,8 +347,7 @@ namespace LabXpertDmuClient
             // Short-circuit order: name, then range, then formula. Only the first failing field
             // gets a tip and focus, and the server formula check runs only after name and range
             // pass.
-            bool retValid = ValidateParamNameInput() && ValidateRefRangeInput() && ValidateFormulaInput();
-            return retValid;
+            return ValidateParamNameInput() && ValidateRefRangeInput() && ValidateFormulaInput();
         }
 
         private bool ValidateParamNameInput()

@@ -23,8 +23,7 @@ namespace LabXpertDmuClient
             {
                 return true;
             }
-            bool retBool = ClientServiceOP.Instance.ServerConfigService.SetVisitTimeRange(days);
-            return retBool;
+            return ClientServiceOP.Instance.ServerConfigService.SetVisitTimeRange(days);
         }
     }
 }

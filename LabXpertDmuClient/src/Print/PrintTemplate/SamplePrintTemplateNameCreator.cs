@@ -390,8 +390,7 @@ namespace LabXpertDmuClient.Print.PrintTemplate
         /// </summary>
         private String GetReportExplainTemplateName(String paper)
         {
-            String reportExplainTemplatePostfixName = "\\BloodCell_BloodRoutine_" + paper + "_ReportExplain.xml";
-            return reportExplainTemplatePostfixName;
+            return "\\BloodCell_BloodRoutine_" + paper + "_ReportExplain.xml";
         }
 
         /// <summary>

@@ -583,8 +583,7 @@ namespace LabXpertDmuClient
                         // 比较试管位置，决定是否是『相同样本』
                         if (findModelSucceed && UIHelper.IsSameTube(model.TubePosition, sample.TubePosition))
                         {
-                            bool modifyRres = sample.Modify(modifiedID, false);
-                            if (modifyRres)
+                            if (sample.Modify(modifiedID, false))
                             {
                                 // Assigning the cell raises CellValueChanged again for that row,
                                 // and that call may set the manual mark. Highlighting after the

@@ -173,8 +173,7 @@ namespace LabXpertDmuClient
                 return true;
             }
             Dictionary<CountChannelType, string[]> newQCPointsData = null;
-            bool bChanged = this.IsChanged(ref newQCPointsData);
-            if (bChanged)
+            if (this.IsChanged(ref newQCPointsData))
             {
                 var dr = MRMessageBox.Show(this, ResManager.GetStrOrId("IDS_QC_SAVE_POINT"), ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (DialogResult.Yes == dr)
@@ -561,8 +560,7 @@ namespace LabXpertDmuClient
         private bool Save()
         {
             Dictionary<CountChannelType, string[]> newQCPointsData = null;
-            bool bChanged = this.IsChanged(ref newQCPointsData);
-            if (bChanged)
+            if (this.IsChanged(ref newQCPointsData))
             {
                 var result = LJMultiQCViewModel.Instance.SetLJPointsForQC(newQCPointsData);
                 if (!result)

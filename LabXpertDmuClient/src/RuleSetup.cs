@@ -2598,8 +2598,7 @@ namespace LabXpertDmuClient
                     // failures, and the screen is reloaded only when all copies succeeded.
                     foreach (SpecialistUsage usage in selectedUsages)
                     {
-                        var copyRes = ClientServiceOP.Instance.SpecialistService.CopyAutoAuditSpecialist(rulesActive, usage);
-                        if (!copyRes)
+                        if (!ClientServiceOP.Instance.SpecialistService.CopyAutoAuditSpecialist(rulesActive, usage))
                         {
                             copyErrorCount++;
                         }

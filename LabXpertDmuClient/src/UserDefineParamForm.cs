@@ -311,8 +311,7 @@ namespace LabXpertDmuClient
 
         private void OnBtnOkClick(object sender, EventArgs e)
         {
-            bool bRet = ValidateInput();
-            if (bRet)
+            if (ValidateInput())
             {
                 // Replaces the DTO with a fresh one built from the controls; the caller reads it
                 // through CustomParamDto after DialogResult.OK. On failed validation the dialog

@@ -334,8 +334,8 @@ namespace LabXpertDmuClient
 				return null;
 			}
 
-			QCLJMonthlyGraphicModel l = QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto;
-			if (null == l)
+			QCLJMonthlyGraphicModel monthlyModel = QCLJMonthlyGraphicViewModel.Instance.QCLjMonthlyGraphModelDto;
+			if (null == monthlyModel)
 			{
 				return null;
 			}
@@ -345,41 +345,41 @@ namespace LabXpertDmuClient
 				case QCMaterialLevel.None:
 					return null;
 				case QCMaterialLevel.High:
-					if (null == l.HighLot)
+					if (null == monthlyModel.HighLot)
 					{
 						return null;
 					}
-					return l.HighLot.FirstOrDefault(item => item.BatchNo == batchNo);
+					return monthlyModel.HighLot.FirstOrDefault(item => item.BatchNo == batchNo);
 				case QCMaterialLevel.Middle:
-					if (null == l.MiddleLot)
+					if (null == monthlyModel.MiddleLot)
 					{
 						return null;
 					}
-					return l.MiddleLot.FirstOrDefault(item => item.BatchNo == batchNo);
+					return monthlyModel.MiddleLot.FirstOrDefault(item => item.BatchNo == batchNo);
 				case QCMaterialLevel.Low:
-					if (null == l.LowLot)
+					if (null == monthlyModel.LowLot)
 					{
 						return null;
 					}
-					return l.LowLot.FirstOrDefault(item => item.BatchNo == batchNo);
+					return monthlyModel.LowLot.FirstOrDefault(item => item.BatchNo == batchNo);
 				case QCMaterialLevel.Normal:
 					// The CRP high level reads NormalLot and the CRP low level reads AbnormalLot.
-					if (null == l.NormalLot)
+					if (null == monthlyModel.NormalLot)
 					{
 						return null;
 					}
-					return l.NormalLot.FirstOrDefault(item => item.BatchNo == batchNo);
+					return monthlyModel.NormalLot.FirstOrDefault(item => item.BatchNo == batchNo);
 				case QCMaterialLevel.Abnormal:
-					if (null == l.AbnormalLot)
+					if (null == monthlyModel.AbnormalLot)
 					{
 						return null;
 					}
-					return l.AbnormalLot.FirstOrDefault(item => item.BatchNo == batchNo);
+					return monthlyModel.AbnormalLot.FirstOrDefault(item => item.BatchNo == batchNo);
 				case QCMaterialLevel.Crl1:
 				case QCMaterialLevel.Crl2:
 					// A1c levels are resolved by the model itself rather than from a lot list
 					// here.
-					return l.GetLJQCBatchModel(level, batchNo);
+					return monthlyModel.GetLJQCBatchModel(level, batchNo);
 				default:
 					return null;
 			}

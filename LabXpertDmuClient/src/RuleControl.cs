@@ -780,27 +780,27 @@ namespace LabXpertDmuClient
         /// <returns>有效：true</returns>
         private bool AgeValid()
         {
-            AgeError e = AgeError.None;
+            AgeError ageError = AgeError.None;
 
             // A null result means the inputs could not be turned into bounds at all, with the
-            // reason in e; a non-null result is still checked by IsValid.
+            // reason in ageError; a non-null result is still checked by IsValid.
             var boundsAnnotation = RuleControlPatientAgeBounds.CreateAndNormalize(
                 this.textBoxAgeLowerLimit.Text,
                 DataDictionary.GetAgeType(this.comboBoxAgeLowerLimitUnit.Text.Trim()),
                 this.textBoxAgeUpperLimit.Text,
                 DataDictionary.GetAgeType(this.comboBoxAgeUpperLimitUnit.Text.Trim()),
-                out e);
+                out ageError);
 
             if (boundsAnnotation == null)
             {
-                this.ErrorTip(e);
+                this.ErrorTip(ageError);
                 return false;
             }
 
-            e = boundsAnnotation.IsValid();
-            if (e != AgeError.None)
+            ageError = boundsAnnotation.IsValid();
+            if (ageError != AgeError.None)
             {
-                this.ErrorTip(e);
+                this.ErrorTip(ageError);
                 return false;
             }
 

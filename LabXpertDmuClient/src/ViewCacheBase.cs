@@ -215,8 +215,8 @@ namespace LabXpertDmuClient
                 string[] ids = null;
                 // Each pass hands at most popRangeCount keys (30 by default) to RefreshCache.
                 int maxCount = this.popRangeCount;
-                var x = this.stack.PopRange(out ids, maxCount);
-                if (x == true && ids != null)
+                var hasPopped = this.stack.PopRange(out ids, maxCount);
+                if (hasPopped == true && ids != null)
                 {
                     try
                     {   

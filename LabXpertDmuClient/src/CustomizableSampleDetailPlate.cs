@@ -46,8 +46,8 @@ namespace LabXpertDmuClient
         public CustomizableSampleDetailPlate(IReportOperateTarget srcReportTarget) : base()
         {
             InitializeComponent();
-            // Must be set before SetDetailTabs, which reads amo.Reports.
-            this.amo = srcReportTarget;
+            // Must be set before SetDetailTabs, which reads reportOperateTarget.Reports.
+            this.reportOperateTarget = srcReportTarget;
             SetDetailTabs();
             // ConfigProvider.ConfigUpdated is a static event. Dispose removes this handler, or the
             // plate would stay reachable.
@@ -150,7 +150,7 @@ namespace LabXpertDmuClient
         private void SetDetailTabs()
         {
             SampleListViews sampleView = ConfigProvider.ReadConfig<SampleListViews>();
-            var cfg = sampleView.PrepareSampleListViewConfig(new ReportListViewConfigTarget(this.amo.Reports));
+            var cfg = sampleView.PrepareSampleListViewConfig(new ReportListViewConfigTarget(this.reportOperateTarget.Reports));
             // A null config returns before switchHelper, menuMap or event handlers are touched.
             if (cfg == null)
                 return;

@@ -18,7 +18,7 @@ namespace LabXpertDmuClient
         #region fields
 
         /// <summary> 报告操作目标对象 </summary>
-        protected IReportOperateTarget amo;
+        protected IReportOperateTarget reportOperateTarget;
 
         /// <summary> 视图模型 </summary>
         protected ISampleViewModel sampleModel;
@@ -59,9 +59,9 @@ namespace LabXpertDmuClient
             {
                 // With no report target the result is a fresh empty list each call, so adding to
                 // it changes nothing.
-                if (amo != null)
+                if (reportOperateTarget != null)
                 {
-                    return amo.Reports;
+                    return reportOperateTarget.Reports;
                 }
                 
                 return new List<ReportType>();

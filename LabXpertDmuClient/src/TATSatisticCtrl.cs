@@ -28,7 +28,7 @@ namespace LabXpertDmuClient
     {
         private bool isRunning;
         private TATStatisticWorker worker;
-        private EventHandler<BoolEventArgs> bfp;
+        private EventHandler<BoolEventArgs> runningChanged;
 
         public TATSatisticCtrl()
         {
@@ -86,10 +86,10 @@ namespace LabXpertDmuClient
                 // exchange, so concurrent subscribers are never lost.
                 do
                 {
-                    oldHandler = this.bfp;
+                    oldHandler = this.runningChanged;
                     newHandler = (EventHandler<BoolEventArgs>)System.Delegate.Combine(oldHandler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref this.bfp, newHandler, oldHandler) != oldHandler);
+                while (System.Threading.Interlocked.CompareExchange(ref this.runningChanged, newHandler, oldHandler) != oldHandler);
             }
 
             remove
@@ -101,10 +101,10 @@ namespace LabXpertDmuClient
                 // concurrent add.
                 do
                 {
-                    oldHandler = this.bfp;
+                    oldHandler = this.runningChanged;
                     newHandler = (EventHandler<BoolEventArgs>)System.Delegate.Remove(oldHandler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref this.bfp, newHandler, oldHandler) != oldHandler);
+                while (System.Threading.Interlocked.CompareExchange(ref this.runningChanged, newHandler, oldHandler) != oldHandler);
             }
         }    
 
@@ -145,7 +145,7 @@ namespace LabXpertDmuClient
                 // This is set only after the worker has started. From here CanLeave returns false
                 // until OnWorkerFinished clears it.
                 this.isRunning = true;
-                DelegateHelper.RaiseEvent<BoolEventArgs>(this.bfp, this, new BoolEventArgs(this.isRunning));
+                DelegateHelper.RaiseEvent<BoolEventArgs>(this.runningChanged, this, new BoolEventArgs(this.isRunning));
                 isSuccess = true;
             }
             finally
@@ -172,7 +172,7 @@ namespace LabXpertDmuClient
                 this.worker.ProgressChanged -= new ProgressChangedEventHandler(this.OnWorkerReportProgressChanged);
                 this.worker = null;
                 this.isRunning = false;
-                DelegateHelper.RaiseEvent<BoolEventArgs>(this.bfp, this, new BoolEventArgs(this.isRunning));
+                DelegateHelper.RaiseEvent<BoolEventArgs>(this.runningChanged, this, new BoolEventArgs(this.isRunning));
                 this.btnRun.Text = ResManager.GetStrOrId("IDS_STATISTIC_BEGIN");
                 this.lblProgress.Text = string.Empty;
                 this.lblProgress.Visible = false;

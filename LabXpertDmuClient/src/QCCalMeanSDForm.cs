@@ -145,10 +145,10 @@ namespace LabXpertDmuClient
             // Save the values as they are shown, not as the service returned them: a mean of
             // 5.4567 shown as "5.46" is saved as 5.46. Parsing uses the current culture, as the
             // formatting below does, so the decimal separator matches.
-            bool suc1 = double.TryParse(lblXMeanContent.Text, out mean);
-            bool suc2 = double.TryParse(lblSDContent.Text, out sd);
+            bool isMeanParsed = double.TryParse(lblXMeanContent.Text, out mean);
+            bool isSdParsed = double.TryParse(lblSDContent.Text, out sd);
             // If either value fails to parse, nothing is saved.
-            if (suc1 && suc2)
+            if (isMeanParsed && isSdParsed)
             {
                 variableRange.Name = paraName;
                 variableRange.Mean = mean;

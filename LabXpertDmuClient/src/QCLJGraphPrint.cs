@@ -150,11 +150,11 @@ namespace LabXpertDmuClient
             // Label visibility depends on the model's channel type, falling back to None. The values
             // in LoadGraphBasicInfo depend on instrumentInfo's channel type, so the two sources
             // can differ.
-            InstrumentQCChannelType targetInstrumentType1 = this.model != null && this.model.QCSetInfo != null
+            InstrumentQCChannelType targetInstrumentType = this.model != null && this.model.QCSetInfo != null
                 && this.model.QCSetInfo.QCInstrumentInfo != null ? (InstrumentQCChannelType)this.model.QCSetInfo.QCInstrumentInfo.InstrumentQCChannelType : InstrumentQCChannelType.None;
             // An empty string for the QC type or sample ID label hides that label on unsupported
             // channel types, matching the empty values set in LoadGraphBasicInfo.
-            Dictionary<string, string> dic1 = new Dictionary<string, string>()
+            Dictionary<string, string> labels = new Dictionary<string, string>()
             {
                 //文件号
                 {"IDC_STATIC_FILE_NO1", ResManager.GetStrOrId("IDS_STATIC_FILE_NO")+ colon},
@@ -170,14 +170,14 @@ namespace LabXpertDmuClient
                 {"IDS_DATE_RANGE", ResManager.GetStrOrId("IDS_QC_DATE_RANGE") +colon},
                 //质控类型
                 {"IDC_STATIC_QC_TYPE", 
-                    (!QCHelper.IsSupportQCSouce(targetInstrumentType1))
+                    (!QCHelper.IsSupportQCSouce(targetInstrumentType))
                     ?string.Empty
                     :ResManager.GetStrOrId("IDS_ LJ_QC_CS") + colon},
                 //血样模式
                 {"IDC_STATIC_BLOOD_MODE1", ResManager.GetStrOrId("IDS_LABEL_MODE")+ colon},
                 // 样本号
                 {"IDC_STATIC_LJ_SAMPLE_ID",
-                    !QCHelper.IsSupportQCSampleIDDisplay(targetInstrumentType1)?
+                    !QCHelper.IsSupportQCSampleIDDisplay(targetInstrumentType)?
                     string.Empty :ResManager.GetStrOrId("IDS_ LJ_QC_ID")+ colon},
                 //打印时间
                 {"IDS_PRINT_TIME", ResManager.GetStrOrId("IDS_PRINT_TIME")},
@@ -186,7 +186,7 @@ namespace LabXpertDmuClient
                 //仪器序列号
                 {"IDS_MACHINE_SERIAL", ResManager.GetStrOrId("IDS_QC_INSTRUMENT_SERIALNO")+ colon},
             };
-            dic1.ToList().ForEach(p => fun.SetPrintData(p.Key, p.Value));
+            labels.ToList().ForEach(p => fun.SetPrintData(p.Key, p.Value));
         }
 
         /// <summary>

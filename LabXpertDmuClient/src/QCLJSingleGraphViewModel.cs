@@ -144,14 +144,14 @@ namespace LabXpertDmuClient
             {
                 return false;
             }
-            foreach (QCPointInfo info2 in info.TestPoints)
+            foreach (QCPointInfo testPoint in info.TestPoints)
             {
                 foreach (string str in id)
                 {
                     // Empty ids are skipped. A repeated id just sets the same flag again.
-                    if (!string.IsNullOrEmpty(str) && str.Equals(info2.Identifier))
+                    if (!string.IsNullOrEmpty(str) && str.Equals(testPoint.Identifier))
                     {
-                        info2.IsNewBottle = open;
+                        testPoint.IsNewBottle = open;
                     }
                 }
             }

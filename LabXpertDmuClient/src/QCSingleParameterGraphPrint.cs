@@ -172,15 +172,15 @@ namespace LabXpertDmuClient
                 // The month text is year/month without zero padding. A range inside one month
                 // prints once; months 3 to 5 of one year print as "<year>/3---<year>/5".
                 string tSlash = "/";
-                string time1 = string.Join(tSlash, qcResultFirstDate.Year, qcResultFirstDate.Month);
-                string time2 = string.Join(tSlash, qcResultLastDate.Year, qcResultLastDate.Month);
-                if (time1 == time2)
+                string firstMonth = string.Join(tSlash, qcResultFirstDate.Year, qcResultFirstDate.Month);
+                string lastMonth = string.Join(tSlash, qcResultLastDate.Year, qcResultLastDate.Month);
+                if (firstMonth == lastMonth)
                 {
-                    PrintHelper.SetPrintData(new PrintDataObj("PRINTID_QC_MONTH", time1), printFun);
+                    PrintHelper.SetPrintData(new PrintDataObj("PRINTID_QC_MONTH", firstMonth), printFun);
                 }
                 else
                 {
-                    PrintHelper.SetPrintData(new PrintDataObj("PRINTID_QC_MONTH", string.Join("---", time1, time2)), printFun);
+                    PrintHelper.SetPrintData(new PrintDataObj("PRINTID_QC_MONTH", string.Join("---", firstMonth, lastMonth)), printFun);
                 }
                 // Each image path becomes one PRINTID_IMAGE_QC entry, in the order the control
                 // returned them.

@@ -243,10 +243,10 @@ namespace LabXpertDmuClient
                          ShortcutModel.Instance.ShortcutDataTableCols);
  
                     // 数据量很少，直接重新添加
-                    var sexs1 = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.Gender, true);
+                    var genderContents = ShortcutModel.Instance.GetShortcutFieldContents(ShortcutField.Gender, true);
                     // Replaces the designer's fixed items with the configured list instead of
                     // merging with them.
-                    SetComboBoxItems(this.comboBoxSex, sexs1);
+                    SetComboBoxItems(this.comboBoxSex, genderContents);
                 }
 
                 if (ShortcutModel.Instance.ShortcutCfg.ContainsKey(ShortcutField.Department))

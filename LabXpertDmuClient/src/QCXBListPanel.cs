@@ -214,8 +214,8 @@ namespace LabXpertDmuClient
 
 		private void RemoveCurrentPoints()
 		{
-			var daointeMap = QCTableHelper.GetCurrentPoints(this.dgvList);
-			ClientServiceOP.Instance.QCManagementService.RemoveQCPoints(daointeMap);
+			var currentPoints = QCTableHelper.GetCurrentPoints(this.dgvList);
+			ClientServiceOP.Instance.QCManagementService.RemoveQCPoints(currentPoints);
 		}
 
 		#endregion

@@ -295,7 +295,7 @@ namespace LabXpertDmuClient
             {
                 // Both positions are read again for each added sample, because the previous insert
                 // may have moved them.
-                int fdsri = this.dgvSheet.FirstDisplayedScrollingRowIndex;
+                int firstDisplayedRowIndex = this.dgvSheet.FirstDisplayedScrollingRowIndex;
                 int current = this.GetCurrentRowIndex();
                 bIsAnySampleAdded = Add(this.collectionModel.Data.SampleKeyIds, pair.Key, pair.Value, this.GetNewSampleSortOrder());
                 if (bIsAnySampleAdded)
@@ -311,7 +311,7 @@ namespace LabXpertDmuClient
                         if (sampleIndex <= current)
                         {
                             this.dgvSheet.Rows.Insert(sampleIndex, 1);
-                            this.dgvSheet.FirstDisplayedScrollingRowIndex = fdsri + 1;
+                            this.dgvSheet.FirstDisplayedScrollingRowIndex = firstDisplayedRowIndex + 1;
                         }
                         else
                         {

@@ -46,7 +46,7 @@ namespace LabXpertDmuClient
         //字体变动位置固定
         private readonly List<CellType> typeOrderList = new List<CellType>();
 
-        private TranslationRealData trams;
+        private TranslationRealData translationData;
         private ScatterData[] drawData;
         private DataName type;
         private List<CellType> forbiddenCells;
@@ -125,7 +125,7 @@ namespace LabXpertDmuClient
             }
             // The same cellColor feeds both the plot and the legend, so the legend blocks match
             // the point colors.
-            this.trams = new TranslationRealData(cellColor, d3DPicBox.XLine.Length, d3DPicBox.YLine.Length, d3DPicBox.ZLine.Length,
+            this.translationData = new TranslationRealData(cellColor, d3DPicBox.XLine.Length, d3DPicBox.YLine.Length, d3DPicBox.ZLine.Length,
             coord[dimType[0]], coord[dimType[1]], coord[dimType[2]]);
 
             forbiddenCells = new List<CellType>();
@@ -181,7 +181,7 @@ namespace LabXpertDmuClient
                         forbidden[i] = forbiddenCells[i];
                     }
 
-                    d3DPicBox.InitializeGraphics(this.trams, this.type);
+                    d3DPicBox.InitializeGraphics(this.translationData, this.type);
                     d3DPicBox.RenderScatter(this.drawData, this.type, forbidden, grayCells);
                 }
             }

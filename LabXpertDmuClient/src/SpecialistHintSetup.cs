@@ -147,10 +147,10 @@ namespace LabXpertDmuClient
                 switch (result)
                 {
                     case DialogResult.Yes:
-                        var ototal = ServiceClientsExtension.CreateEmptySpecialistHintsModel();
+                        var hintsModel = ServiceClientsExtension.CreateEmptySpecialistHintsModel();
                         // The whole list is sent, not just the edited rule.
-                        ototal.HintRules = curList.ToList();
-                        return  ClientServiceOP.Instance.SpecialistService.UpdateSpecialistHint(ototal);
+                        hintsModel.HintRules = curList.ToList();
+                        return  ClientServiceOP.Instance.SpecialistService.UpdateSpecialistHint(hintsModel);
                     // curList is not reset here. The next OnEnter reloads it from the server.
                     case DialogResult.No:
                         return true;

@@ -449,10 +449,10 @@ namespace LabXpertDmuClient
                             // shortcut "abc" and display "Name" the entry is "abc" + strLink +
                             // "Name". GetComboBoxControlMatchedText depends on this form to
                             // recover the display text after the last strLink.
-                            string dsich = shortCut + strLink + table.Rows[i][displayColumnName].ToString();
-                            if (!ctrl.AutoCompleteCustomSource.Contains(dsich))
+                            string shortcutEntry = shortCut + strLink + table.Rows[i][displayColumnName].ToString();
+                            if (!ctrl.AutoCompleteCustomSource.Contains(shortcutEntry))
                             {
-                                ctrl.AutoCompleteCustomSource.Add(dsich);
+                                ctrl.AutoCompleteCustomSource.Add(shortcutEntry);
                             }
                         }
                     }

@@ -1,46 +1,62 @@
-using System;
-using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace Quavito.Hematology.CommonTypes
 {
     /// <summary>
-    /// Put this on AnalyzeModeGroup fields. It is read once into the helper's table below.
+    /// 分析模式组
     /// </summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    class AnalyzeModeGroupAttribute : Attribute
-    {
-        internal AnalyzeModeGroupAttribute(bool srcLimitTubeLoadReentry)
-        {
-            this.limitTubeLoadReentry = srcLimitTubeLoadReentry;
-        }
-
-        private bool limitTubeLoadReentry;
-        public bool LimitTubeLoadReentry
-        {
-            get { return limitTubeLoadReentry; }
-        }
-    }
-
-    /// <summary>
-    /// Helper class for <see cref="AnalyzeModeGroup"/>
-    /// </summary>
-    public static class AnalyzeModeGroupHelper
+    [DataContract(Name = "AnalyzeModeGroup", Namespace = "http://hemalab.example/")]
+    public enum AnalyzeModeGroup
     {
         /// <summary>
-        /// A group whose field has no attribute reads as false, so the limit is opt-in. ContainsKey
-        /// avoids a KeyNotFoundException for such groups.
+        /// None = 0 is the default value and is the only member without an
+        /// AnalyzeModeGroupAttribute, so code reading that attribute gets nothing back for it.
+        /// Every other member sets the flag explicitly.
         /// </summary>
-        public static bool LimitTubeLoadReentry(this AnalyzeModeGroup group)
-        {
-            return attributes.ContainsKey(group)
-                && attributes[group].LimitTubeLoadReentry;
-        }
-
+        [EnumMember]
+        None = 0,
 
         /// <summary>
-        /// A static initializer, so it runs once per AppDomain, on first use of the helper.
+        /// 血常规
         /// </summary>
-        private static Dictionary<AnalyzeModeGroup, AnalyzeModeGroupAttribute> attributes
-            = Utility.ReflectionHelper.ReadStaticAttributes<AnalyzeModeGroup, AnalyzeModeGroupAttribute>(typeof(AnalyzeModeGroup));
+        [EnumMember]
+        [AnalyzeModeGroupAttribute(false)]
+        BloodRoutine = 1,
+
+        /// <summary>
+        /// crp
+        /// </summary>
+        [EnumMember]
+        [AnalyzeModeGroupAttribute(true)]
+        Crp = 2,
+
+        /// <summary>
+        /// 推片
+        /// </summary>
+        [EnumMember]
+        [AnalyzeModeGroupAttribute(true)]
+        Smear = 3,
+
+        /// <summary>
+        /// A1c
+        /// </summary>
+        [EnumMember]
+        [AnalyzeModeGroupAttribute(true)]
+        A1c = 4,
+
+        /// <summary>
+        /// 扫描片
+        /// </summary>
+        [EnumMember]
+        [AnalyzeModeGroupAttribute(false)]
+        Scanning = 5,
+
+        /// <summary>
+        /// Saa
+        /// </summary>
+        [EnumMember]
+        [AnalyzeModeGroupAttribute(true)]
+        Saa = 6
+
     }
 }

@@ -1,68 +1,53 @@
-using System;
-using System.Collections.Generic;
-using Quavito.Hematology.Utility;
+using System.Runtime.Serialization;
+using Quavito.Hematology.Libcommport;
 
 namespace Quavito.Hematology.CommonTypes
 {
     /// <summary>
-    /// Placed on BloodMode fields. Ids and ReportTypes default to empty, so a field that does not
-    /// set them yields "" and no report types.
+    /// 血液模式
     /// </summary>
-    [global::System.AttributeUsage(global::System.AttributeTargets.Field)]
-    class BloodModeAttribute : Attribute
-    {
-        private string ids = string.Empty;
-        public string Ids
-        {
-            get { return ids; }
-            set { ids = value; }
-        }
-
-        private ReportType[] reportTypes = new ReportType[] { };
-        public ReportType[] ReportTypes
-        {
-            get { return reportTypes; }
-            set { reportTypes = value; }
-        }
-    }
-
-    public static class BloodModeHelper
+    [DataContract(Name = "BloodMode", Namespace = "http://hemalab.example/")]
+    public enum BloodMode
     {
         /// <summary>
-        /// Static initializers run in textual order. attributes must stay above
-        /// bloodModeToSupportReportTypesDict, or the builder would enumerate null.
+        /// None
         /// </summary>
-        private static Dictionary<BloodMode, BloodModeAttribute> attributes = ReflectionHelper.ReadStaticAttributes<BloodMode, BloodModeAttribute>(typeof(BloodMode));
-        private static Dictionary<BloodMode, ReportType[]> bloodModeToSupportReportTypesDict = GetBloodModeToSupportReportTypesDict();
-        public static Dictionary<BloodMode, ReportType[]> BloodModeToSupportReportTypesDict
-        {
-            get { return bloodModeToSupportReportTypesDict; }
-        }
+        [EnumMember]
+        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BLOODMODE_INVALID)]
+        None = 0,
 
         /// <summary>
-        /// The arrays are the same instances held by the attributes, so changing an element changes
-        /// it for every caller.
+        /// WholeBlood has no explicit value, so it takes 1 after None = 0, and the members after it
+        /// follow their declaration order. Only WholeBlood and Prediluent list HbA1c among their
+        /// report types.
         /// </summary>
-        public static Dictionary<BloodMode, ReportType[]> GetBloodModeToSupportReportTypesDict()
-        {
-            Dictionary<BloodMode, ReportType[]> dict = new Dictionary<BloodMode, ReportType[]>();
-            foreach (var a in attributes)
-            {
-                dict.Add(a.Key, a.Value.ReportTypes);
-            }
-            return dict;
-        }
+        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BLOODMODE_WB)] 
+        [BloodMode(Ids = "IDS_BLOOD_MODE_WB", ReportTypes = new[] { ReportType.BloodRoutine, ReportType.HbA1c })]
+        [EnumMember]
+        WholeBlood,
+
         /// <summary>
-        /// An enum value without the attribute gives an empty string.
+        /// Prediluent takes 2 and carries the same report types as WholeBlood.
         /// </summary>
-        public static string GetIds(this BloodMode mode)
-        {
-            BloodModeAttribute attr = attributes.ContainsKey(mode) ? attributes[mode] : null;
-            if (attr != null)
-            {
-                return attr.Ids;
-            }
-            return string.Empty;
-        }
+        [BloodMode(Ids = "IDS_BLOOD_MODE_PDD", ReportTypes = new[] { ReportType.BloodRoutine, ReportType.HbA1c})]
+        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BLOODMODE_PD)]
+        [EnumMember]
+        Prediluent,
+
+        /// <summary>
+        /// 体液模式
+        /// </summary>
+        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BLOODMODE_BD)]
+        [BloodMode(Ids = "IDS_BLOOD_MODE_BODY", ReportTypes = new[]{ReportType.BloodRoutine})]
+        [EnumMember]
+        BodyFluid,
+
+        /// <summary>
+        /// 微量全血
+        /// </summary>
+        [NativeDataTransConvertBloodMode(DataTransNativeMethods.BloodMode.BLOODMODE_MICROWB)]
+        [BloodMode(Ids = "IDS_BLOOD_MODE_MICRO_WB", ReportTypes = new[] { ReportType.BloodRoutine })]
+        [EnumMember]
+        TinyWholeBlood
     }
 }

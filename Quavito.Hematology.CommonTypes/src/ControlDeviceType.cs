@@ -1,58 +1,46 @@
-using System;
-using System.Collections.Generic;
+using System.Runtime.Serialization;
 
-using Quavito.Hematology.Utility;
 namespace Quavito.Hematology.CommonTypes
 {
     /// <summary>
-    /// 质控设备类型属性。
+    /// 控制设备类型
     /// </summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    class ControlDeviceTypeAttribute : Attribute
+    [DataContract(Name = "ControlDeviceType", Namespace = "http://hemalab.example/")]
+    public enum ControlDeviceType
     {
         /// <summary>
-        /// 是否有复检通道。
+        /// 无
         /// </summary>
-        bool hasReexamChannel;
+        [EnumMember]
+        [ControlDeviceTypeAttribute(false)]
+        None = 0,
 
         /// <summary>
-        /// 创建<see cref="ControlDeviceTypeAttribute"/>实例
+        /// CAL 8000
         /// </summary>
-        public ControlDeviceTypeAttribute(bool srcHasReexamChannel)
-        {
-            hasReexamChannel = srcHasReexamChannel;
-        }
+        [EnumMember]
+        [ControlDeviceTypeAttribute(true)]
+        Cal8000 = 1,
 
         /// <summary>
-        /// 是否有复检通道。
+        /// CAL 3000
         /// </summary>
-        public bool HasReexamChannel
-        {
-            get { return hasReexamChannel; }
-        }
-    }
-
-    /// <summary>
-    /// 质控设备类型辅助类。
-    /// </summary>
-    public static class ControlDeviceTypeHelper
-    {
-        /// <summary>
-        /// 属性集。
-        /// </summary>
-        /// 使用直接初始化可约束为单件模式
-        static Dictionary<ControlDeviceType, ControlDeviceTypeAttribute> attributes
-            = ReflectionHelper
-                .ReadStaticAttributes<ControlDeviceType, ControlDeviceTypeAttribute>(typeof(ControlDeviceType));
+        [EnumMember]
+        [ControlDeviceTypeAttribute(false)]
+        Cal3000 = 2,
 
         /// <summary>
-        /// 是否有复检通道。
+        /// CAL 6000
         /// </summary>
-        public static bool HasReexamChannel(this ControlDeviceType type)
-        {
-            // The attribute map is read once, when the helper type is initialized. Device types
-            // whose enum field lacks the attribute report false instead of throwing.
-            return attributes.ContainsKey(type) && attributes[type].HasReexamChannel;
-        }
+        [EnumMember]
+        [ControlDeviceTypeAttribute(true)]
+        Cal6000 = 3,
+
+        /// <summary>
+        /// CAL 3000 Plus
+        /// </summary>
+        [ControlDeviceTypeAttribute(false)]
+        [EnumMember]
+        Cal3000Plus = 4
     }
 }

@@ -1,52 +1,66 @@
-using System;
-using System.Collections.Generic;
-using Quavito.Hematology.Utility;
+using System.Runtime.Serialization;
 
 namespace Quavito.Hematology.CommonTypes
 {
     /// <summary>
-    /// 质控物级别特性
+    /// 质控品水平
     /// </summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    internal class QCMaterialLevelAttribute : Attribute
+    [DataContract(Namespace = "http://hematology.example/")]
+    public enum QCMaterialLevel
     {
         /// <summary>
-        /// Extended IDs text attached to a QCMaterialLevel enum field. It is empty when the
-        /// attribute does not set it.
+        /// 未知
         /// </summary>
-        private string ids = string.Empty;
+        [EnumMember]
+        None,
 
         /// <summary>
-        /// 获取或设置质控物级别IDS
+        /// 高值
         /// </summary>
-        public string Ids
-        {
-            get { return this.ids; }
-            set { this.ids = value; }
-        }
-    }
-    /// <summary>
-    /// 提供质控物级别辅助方法
-    /// </summary>
-    public static class QCMaterialLevelHelper
-    {
-        /// <summary>
-        /// Filled once when the helper type is initialised, so every GetIds call reuses this map.
-        /// </summary>
-        private static Dictionary<QCMaterialLevel, QCMaterialLevelAttribute> attributes = ReflectionHelper.ReadStaticAttributes<QCMaterialLevel, QCMaterialLevelAttribute>(typeof(QCMaterialLevel));
+        [QCMaterialLevel(Ids = "IDS_SETUP_ALARM_LEVEL3")]
+        [EnumMember]
+        High,
 
         /// <summary>
-        /// 获取质控物级别拓展IDS
+        /// 中值
         /// </summary>
-        /// <param name="level">质控物级别</param>
-        /// <returns>质控物级别拓展IDS</returns>
-        public static string GetIds(this QCMaterialLevel level)
-        {
-            // A level whose enum field has no attribute yields an empty string.
-            QCMaterialLevelAttribute attr = attributes.ContainsKey(level) ? attributes[level] : null;
-            if (attr != null)
-                return attr.Ids;
-            return string.Empty;
-        }
+        [QCMaterialLevel(Ids = "IDS_SETUP_ALARM_LEVEL2")]
+        [EnumMember]
+        Middle,
+
+        /// <summary>
+        /// 低值
+        /// </summary>
+        [QCMaterialLevel(Ids = "IDS_SETUP_ALARM_LEVEL1")]
+        [EnumMember]
+        Low,
+
+        /// <summary>
+        /// 正常值
+        /// </summary>
+        [QCMaterialLevel(Ids = "IDS_STAT_NORMAL_RESULT")]
+        [EnumMember]
+        Normal,
+
+        /// <summary>
+        /// 病理学值
+        /// </summary>
+        [QCMaterialLevel(Ids = "IDS_QC_CRP_PATHOLOGY")]
+        [EnumMember]
+        Abnormal,
+
+        /// <summary>
+        /// 标准校准品
+        /// </summary>
+        [QCMaterialLevel(Ids = "IDS_QC_LEVEL_CRL1")]
+        [EnumMember]
+        Crl1,
+
+        /// <summary>
+        /// 补充校准品
+        /// </summary>
+        [QCMaterialLevel(Ids = "IDS_QC_LEVEL_CRL2")]
+        [EnumMember]
+        Crl2
     }
 }

@@ -65,7 +65,7 @@ namespace Quavito.Hematology.Libcommport
 
         public void Close()
         {
-            bool flag = false;
+            bool needReleaseChangeLock = false;
             bool success = false;
             IntPtr commportHandle = IntPtr.Zero;
             try
@@ -73,7 +73,7 @@ namespace Quavito.Hematology.Libcommport
                 // Runs before the writer lock is taken, so overrides run outside the lock.
                 this.OnClosing();
                 this.handleAccessLock.AcquireWriterLock(this.handleAccessTimeout);
-                flag = true;
+                needReleaseChangeLock = true;
                 // The handle is taken and cleared under the lock, so only one concurrent Close
                 // gets a non-zero handle to destroy.
                 if (IntPtr.Zero != this.internalHandle)
@@ -89,7 +89,7 @@ namespace Quavito.Hematology.Libcommport
             }
             finally
             {
-                if (flag)
+                if (needReleaseChangeLock)
                 {
                     this.handleAccessLock.ReleaseWriterLock();
                 }
@@ -103,7 +103,7 @@ namespace Quavito.Hematology.Libcommport
                 }
                 else
                 {
-                    GenericLogger<TraceLogger>.RecordInfo("CommportHandleBase.Close:fail, this is {0}, needReleaseChangeLock is {1}, isSuccess is {2}.", new object[] { this, flag, success });
+                    GenericLogger<TraceLogger>.RecordInfo("CommportHandleBase.Close:fail, this is {0}, needReleaseChangeLock is {1}, isSuccess is {2}.", new object[] { this, needReleaseChangeLock, success });
                 }
             }
         }
@@ -241,14 +241,14 @@ namespace Quavito.Hematology.Libcommport
 
         protected bool Open(object[] args)
         {
-            bool flag = false;
+            bool needReleaseChangeLock = false;
             IntPtr internalHandle = IntPtr.Zero;
             IntPtr handle = IntPtr.Zero;
             bool success = false;
             try
             {
                 this.handleAccessLock.AcquireWriterLock(this.handleAccessTimeout);
-                flag = true;
+                needReleaseChangeLock = true;
                 internalHandle = this.internalHandle;
                 // Opening an already open handle fails; Close must come first.
                 if (IntPtr.Zero != internalHandle)
@@ -273,7 +273,7 @@ namespace Quavito.Hematology.Libcommport
             }
             finally
             {
-                if (flag)
+                if (needReleaseChangeLock)
                 {
                     this.handleAccessLock.ReleaseWriterLock();
                 }
@@ -285,7 +285,7 @@ namespace Quavito.Hematology.Libcommport
                 }
                 else
                 {
-                    GenericLogger<TraceLogger>.RecordInfo("CommportHandleBase.Open:fail, this is {0}, needReleaseChangeLock is {1}, oldHandle is {2}, newHandle is {3}, isSuccess is {4}.", new object[] { this, flag, internalHandle, handle, success });
+                    GenericLogger<TraceLogger>.RecordInfo("CommportHandleBase.Open:fail, this is {0}, needReleaseChangeLock is {1}, oldHandle is {2}, newHandle is {3}, isSuccess is {4}.", new object[] { this, needReleaseChangeLock, internalHandle, handle, success });
                 }
             }
         }

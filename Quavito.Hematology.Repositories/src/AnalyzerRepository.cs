@@ -195,7 +195,7 @@ namespace Quavito.Hematology.Repositories
             lock (this)
             {
                 DBOptHandle handle = null;
-                bool flag = false;
+                bool isSuccess = false;
 
                 try
                 {
@@ -214,7 +214,7 @@ namespace Quavito.Hematology.Repositories
                     // analyzer row, its orders, its control device and its IVDs are stored
                     // together or not at all.
                     handle = DBOptService.BeginOperating(DBOptType.ReadAndWirte, ConStr);
-                    flag = DBOptService.Insert(handle, dic, analyzerTable);
+                    isSuccess = DBOptService.Insert(handle, dic, analyzerTable);
                     UpdateRackOrders(handle, analyzer);
                     UpdateTubeOrders(handle, analyzer);
                     if (analyzer.IsAutoSystem)
@@ -229,13 +229,13 @@ namespace Quavito.Hematology.Repositories
                     // The cache and the AnalyzerAdded listeners are touched only after the
                     // transaction has finished, so a failed write leaves no cached object and
                     // raises no event.
-                    if (flag)
+                    if (isSuccess)
                     {
                         BufferPool.AddObject(analyzer.Identifier, analyzer);
                         DelegateHelper.RaiseEvent<AnalyzerRepositoryEventArgs>(AnalyzerAdded, this, new AnalyzerRepositoryEventArgs(analyzer)); 
                     }
 
-                    return flag;
+                    return isSuccess;
                 }
                 catch (Exception e)
                 {
@@ -338,7 +338,7 @@ namespace Quavito.Hematology.Repositories
                 throw new ArgumentNullException("analyzer");
             }
 
-            bool flag = false;
+            bool isSuccess = false;
             try
             {
                 // The control-device row is removed only for auto systems, matching Add and
@@ -358,17 +358,17 @@ namespace Quavito.Hematology.Repositories
                 List<DbParameter> paras = new List<DbParameter>();
                 QuerySentence sentence = new QuerySentence();
                 paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, field, analyzer.Identifier));
-                flag = DBOptService.Delete(handle, sentence, field.Table, paras.ToArray());
+                isSuccess = DBOptService.Delete(handle, sentence, field.Table, paras.ToArray());
 
-                // The cache entry is dropped even when flag is false, so the next Query reloads
+                // The cache entry is dropped even when isSuccess is false, so the next Query reloads
                 // from the database.
                 this.BufferPool.RemoveObject(analyzer.Identifier);
 
-                return flag;
+                return isSuccess;
             }
             finally
             {
-                Logger.GenericLogger<TraceLogger>.RecordInfo("AnalyzerRepository.DoDeleteSerial:fail, analyzer.Identifier is {0}, handle is {1}, isSuccess is {2}.", analyzer.Identifier, handle, flag);
+                Logger.GenericLogger<TraceLogger>.RecordInfo("AnalyzerRepository.DoDeleteSerial:fail, analyzer.Identifier is {0}, handle is {1}, isSuccess is {2}.", analyzer.Identifier, handle, isSuccess);
             }
         }
         #endregion

@@ -1279,15 +1279,14 @@ namespace Quavito.MidCommLib
             IntPtr ptrHisInfo = MrExtractHistAbnormalAlerts(id);
             // Defaults to all-false, so a zero native pointer yields no flags rather than an
             // exception.
-            HistAbnormalFlag empty = HistAbnormalFlag.Empty;
-            bool flag = ptrHisInfo != IntPtr.Zero;
-            if (flag)
+            HistAbnormalFlag histAbnormalFlag = HistAbnormalFlag.Empty;
+            if (ptrHisInfo != IntPtr.Zero)
             {
-                empty = (HistAbnormalFlag)Marshal.PtrToStructure(ptrHisInfo,
+                histAbnormalFlag = (HistAbnormalFlag)Marshal.PtrToStructure(ptrHisInfo,
                 typeof(HistAbnormalFlag));
             }
 
-            return empty;
+            return histAbnormalFlag;
         }
         /// <summary>
         /// 提取原始数据

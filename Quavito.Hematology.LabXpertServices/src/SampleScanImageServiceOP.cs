@@ -63,7 +63,7 @@ namespace Quavito.Hematology.LabXpertServices
             // and the endpoint is still built from those values.
             string address = null == serviceClientConfig ? string.Empty : serviceClientConfig.Address;
             int fileTransferPort = null == serviceClientConfig ? 0 : serviceClientConfig.FileTransferPort;
-            return (SampleScanImageManageDispatchServiceClient)(object)new SampleScanImageManageDispatchServiceClient(httpBinding, ServiceModelHelper.CreateEndPoint(address, fileTransferPort, "http://{0}:{1}/LabxpertServices/SampleScanImageManageDispatchService")).AddBehavior<Applications.ISampleScanImageManageDispatchService>(DataContractSerializerServiceOptBehavior.Instance);
+            return (SampleScanImageManageDispatchServiceClient)new SampleScanImageManageDispatchServiceClient(httpBinding, ServiceModelHelper.CreateEndPoint(address, fileTransferPort, "http://{0}:{1}/LabxpertServices/SampleScanImageManageDispatchService")).AddBehavior(DataContractSerializerServiceOptBehavior.Instance);
         }
     }
 }

@@ -266,8 +266,7 @@ namespace Quavito.Hematology.LisServicePlatform
 			for (int i = this.Count, j = 0; j < i; j++)
 			{
 				ILisMsgSegment seg = null;
-                bool f = this.TryGetValue(j, out seg);
-				if (!f)
+				if (!this.TryGetValue(j, out seg))
 				{
 					return null;
 				}

@@ -52,14 +52,14 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                // Whatever TryGetField leaves in array is returned, whether it succeeds or not; -1
+                // Whatever TryGetField leaves in msgId is returned, whether it succeeds or not; -1
                 // is only the starting value.
-                int array = -1;
-                if (this.TryGetField(MsgIdIndex, out array))
+                int msgId = -1;
+                if (this.TryGetField(MsgIdIndex, out msgId))
                 {
-                    return array;
+                    return msgId;
                 }
-                return array;
+                return msgId;
             }
             set
             {

@@ -21,25 +21,25 @@ namespace Quavito.Hematology.LisServicePlatform
 		{
 			add
 			{
-				EventHandler prev, result, value2;
+				EventHandler prev, result, next;
 
 				do
 				{
-					prev = at;
-					value2 = (EventHandler) Delegate.Combine(prev, value);
-					result = Interlocked.CompareExchange(ref at, value2, prev);
+					prev = lisProxyExitWork;
+					next = (EventHandler) Delegate.Combine(prev, value);
+					result = Interlocked.CompareExchange(ref lisProxyExitWork, next, prev);
 				} while (result != prev);
 			}
 
 			remove
 			{
-				EventHandler prev, result, value2;
+				EventHandler prev, result, next;
 
 				do
 				{
-					prev = at;
-					value2 = (EventHandler) Delegate.Remove(prev, value);
-					result = Interlocked.CompareExchange(ref at, value2, prev);
+					prev = lisProxyExitWork;
+					next = (EventHandler) Delegate.Remove(prev, value);
+					result = Interlocked.CompareExchange(ref lisProxyExitWork, next, prev);
 				} while (result != prev);
 			}
 		}
@@ -129,11 +129,11 @@ namespace Quavito.Hematology.LisServicePlatform
 		{
 			try
 			{
-				EventHandler localAt = at;
+				EventHandler handler = lisProxyExitWork;
 
-				if (localAt != null)
+				if (handler != null)
 				{
-					localAt(this, EventArgs.Empty);
+					handler(this, EventArgs.Empty);
 				}
 			}
 			catch(Exception exception)
@@ -185,7 +185,7 @@ namespace Quavito.Hematology.LisServicePlatform
 		private readonly object syncobject;
 		private bool isDisposed;
 		private int breakingSignal;
-		private EventHandler at;
+		private EventHandler lisProxyExitWork;
 
 		#endregion
 	} // class LisProxy

@@ -161,8 +161,7 @@ namespace Quavito.Hematology.Repositories
             {
                 sw.Stop();
                 // Only calls that take 2000 ms or more are traced.
-                var flag = sw.ElapsedMilliseconds >= 2000;
-                if (flag)
+                if (sw.ElapsedMilliseconds >= 2000)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(
                     "HistoryRouteRepository.AddRoute : sw = {0}, caseCount = {1}, histroy.Identifier = {2}",
@@ -219,9 +218,9 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                var flag = sw.ElapsedMilliseconds >= 2000;
+                var unexpected = sw.ElapsedMilliseconds >= 2000;
                 // The trace is written when the delete failed or took 2000 ms or more.
-                GenericLogger<TraceLogger>.RecordInfoIf(!isSuccess || flag, "SampleHistoryRepository.DeleteBySampleKey:fail or unexpected, "
+                GenericLogger<TraceLogger>.RecordInfoIf(!isSuccess || unexpected, "SampleHistoryRepository.DeleteBySampleKey:fail or unexpected, "
                     + "sampleKey is {0}, sw is {1}, deleteGraphRes is {2}, deleteActionsRes is {3}, removeBufferRes is {4}, isSuccess is {5}.",
                     sampleKey, sw.ElapsedMilliseconds, deleteGraphRes, deleteActionsRes, removeBufferRes, isSuccess);
             }
@@ -397,8 +396,7 @@ namespace Quavito.Hematology.Repositories
             }
 
             sw.Stop();
-            var flag = sw.ElapsedMilliseconds >= 2000;
-            if (flag)
+            if (sw.ElapsedMilliseconds >= 2000)
             {
                 // route == null is true only when no graph rows were found.
                 GenericLogger<TraceLogger>.RecordInfo(

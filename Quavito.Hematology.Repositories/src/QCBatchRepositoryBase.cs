@@ -1170,8 +1170,8 @@ namespace Quavito.Hematology.Repositories
 				}
 
 				/* 删除Test 子项 */
-				var tstce1 = new QuerySentence();
-				DBOptService.Delete(handle, tstce1, testTableName, tstce1.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = testTableName, Column = testPointKeyColumnName, DataType = DbType.String }, pointIdentifier));
+				var deleteTstce = new QuerySentence();
+				DBOptService.Delete(handle, deleteTstce, testTableName, deleteTstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = testTableName, Column = testPointKeyColumnName, DataType = DbType.String }, pointIdentifier));
 
 				/* 删除FinalResult 子项 */
 				if (!string.IsNullOrEmpty(pointFinalResultTableName))
@@ -1231,10 +1231,10 @@ namespace Quavito.Hematology.Repositories
 					var finalResults = point.FinalResultsInternal;
 					foreach (var finalResult in finalResults)
 					{
-						var res2 = CreateParameters(finalResult);
-						res2.Add(pointFinalResultChannelKeyColumnName, DataAccess.CreateParameter("@" + pointFinalResultChannelKeyColumnName, DbType.String, ((IEntityObject<string>)channel).Identifier));
-						res2.Add(pointFinalResultPointKeyColumnName, DataAccess.CreateParameter("@" + pointFinalResultPointKeyColumnName, DbType.String, ((EntityObject<string>)point).Identifier));
-						bool addFinalResultRes = DBOptService.Insert(handle, res2, pointFinalResultTableName);
+						var finalResultPam = CreateParameters(finalResult);
+						finalResultPam.Add(pointFinalResultChannelKeyColumnName, DataAccess.CreateParameter("@" + pointFinalResultChannelKeyColumnName, DbType.String, ((IEntityObject<string>)channel).Identifier));
+						finalResultPam.Add(pointFinalResultPointKeyColumnName, DataAccess.CreateParameter("@" + pointFinalResultPointKeyColumnName, DbType.String, ((EntityObject<string>)point).Identifier));
+						bool addFinalResultRes = DBOptService.Insert(handle, finalResultPam, pointFinalResultTableName);
 						addPointFinalResultFailCount += addFinalResultRes ? 0 : 1;
 					}
 				}
@@ -1451,9 +1451,9 @@ namespace Quavito.Hematology.Repositories
 				var queryRes = new List<QCParamVariableRange>();
 				foreach (DataRow row in table.Rows)
 				{
-					var res2 = new QCParamVariableRange();
-					SetObjectValues(res2, row);
-					queryRes.Add(res2);
+					var variableRange = new QCParamVariableRange();
+					SetObjectValues(variableRange, row);
+					queryRes.Add(variableRange);
 				}
 
 				isSuccess = true;
@@ -1486,9 +1486,9 @@ namespace Quavito.Hematology.Repositories
 				var queryRes = rows.Select(
 					r =>
 					{
-						var l = new QCParamRefLimit();
-						SetObjectValues(l, r);
-						return l;
+						var refLimit = new QCParamRefLimit();
+						SetObjectValues(refLimit, r);
+						return refLimit;
 					}).ToList();
 
 				isSuccess = true;
@@ -1563,9 +1563,9 @@ namespace Quavito.Hematology.Repositories
 				var queryRes = new List<QCParamVariableRange>();
 				foreach (DataRow row in table.Rows)
 				{
-					var res2 = new QCParamVariableRange();
-					SetObjectValues(res2, row);
-					queryRes.Add(res2);
+					var variableRange = new QCParamVariableRange();
+					SetObjectValues(variableRange, row);
+					queryRes.Add(variableRange);
 				}
 
 				isSuccess = true;
@@ -1603,9 +1603,9 @@ namespace Quavito.Hematology.Repositories
 				var queryRes = new List<QCParamOutOfControlConclusion>();
 				foreach (DataRow row in table.Rows)
 				{
-					var res2 = new QCParamOutOfControlConclusion();
-					SetObjectValues(res2, row);
-					queryRes.Add(res2);
+					var conclusion = new QCParamOutOfControlConclusion();
+					SetObjectValues(conclusion, row);
+					queryRes.Add(conclusion);
 				}
 
 				isSuccess = true;
@@ -1658,9 +1658,9 @@ namespace Quavito.Hematology.Repositories
 						invalidResultCount++;
 						continue;
 					}
-					var res2 = new QCPointParamFinalResult();
-					SetObjectValues(res2, row);
-					point.FinalResultsInternal.Add(res2);
+					var finalResult = new QCPointParamFinalResult();
+					SetObjectValues(finalResult, row);
+					point.FinalResultsInternal.Add(finalResult);
 				}
 
 				isSuccess = (invalidResultCount <= 0);
@@ -1710,9 +1710,9 @@ namespace Quavito.Hematology.Repositories
 				// ToDictionary throws on a duplicate point identifier within the channel.
 				var queryPts = queryRes.ToDictionary(pt => ((EntityObject<string>)pt).Identifier);
 				var test2Rets = new List<QCTest>();
-				foreach (DataRow row2 in testsTable.Rows)
+				foreach (DataRow testRow in testsTable.Rows)
 				{
-					var testPtIdt = (string)row2[testPointKeyColumnName];
+					var testPtIdt = (string)testRow[testPointKeyColumnName];
 					QCPoint testPt = null;
 					queryPts.TryGetValue(testPtIdt, out testPt);
 					// A test whose point is not in this channel is skipped and counted. The count
@@ -1722,15 +1722,15 @@ namespace Quavito.Hematology.Repositories
 						invalidTestCount++;
 						continue;
 					}
-					var tst = new QCTest((string)row2[testIdentifierColumnName], testPt);
-					SetObjectValues(tst, row2);
+					var tst = new QCTest((string)testRow[testIdentifierColumnName], testPt);
+					SetObjectValues(tst, testRow);
 					testPt.TestsInternal.Add(tst);
 					test2Rets.Add(tst);
 				}
 				var testIdt2Rets = test2Rets.ToDictionary(t => ((EntityObject<string>)t).Identifier);
-				foreach (DataRow row3 in resultsTable.Rows)
+				foreach (DataRow resultRow in resultsTable.Rows)
 				{
-					string resTestIdt = (string)row3[resultsTestKeyColumnName];
+					string resTestIdt = (string)resultRow[resultsTestKeyColumnName];
 					QCTest resTest = null;
 					testIdt2Rets.TryGetValue(resTestIdt, out resTest);
 					if (resTest == null)
@@ -1738,9 +1738,9 @@ namespace Quavito.Hematology.Repositories
 						invalidResultCount++;
 						continue;
 					}
-					var r = new ParamObject();
-					SetObjectValues(r, row3);
-					resTest.ResultsInternal.Add(r);
+					var result = new ParamObject();
+					SetObjectValues(result, resultRow);
+					resTest.ResultsInternal.Add(result);
 				}
 				// Final results are attached last, using the same point dictionary.
 				QueryFinalResults(handle, channel, queryPts);
@@ -1822,8 +1822,8 @@ namespace Quavito.Hematology.Repositories
 							// new ones. The delete must come first, or the insert would meet the
 							// old rows under the same identifier. Both steps always run, and
 							// either one failing counts as a single update failure.
-							bool intermediateRes1 = DeletePointRow(handle, idt), intermediateRes2 = AddPointRow(handle, newPointsDict[idt]);
-							updatePointFailCount += (intermediateRes1 && intermediateRes2) ? 0 : 1;
+							bool deleteOldPointRes = DeletePointRow(handle, idt), addNewPointRes = AddPointRow(handle, newPointsDict[idt]);
+							updatePointFailCount += (deleteOldPointRes && addNewPointRes) ? 0 : 1;
 						}
 					}
 				}

@@ -255,7 +255,7 @@ namespace Quavito.Hematology.Repositories
             Stopwatch sw = new Stopwatch();
             DBOptHandle handle = null;
             DataTable dt = null;
-            bool ret = false;
+            bool isSuccess = false;
             try
             {
                 sw.Start();
@@ -293,10 +293,10 @@ namespace Quavito.Hematology.Repositories
                 // exception is caught.
                 List<string> ids = rows == null ? null : rows.Select(r => (string)r[dbIdColumn]).Distinct().ToList();
 
-                ARContainer<IConsistencySample> ret1 = ids == null ? null : new ARContainer<IConsistencySample>(ids, Query);
+                ARContainer<IConsistencySample> samples = ids == null ? null : new ARContainer<IConsistencySample>(ids, Query);
 
-                ret = (ret1 != null);
-                return ret1;
+                isSuccess = (samples != null);
+                return samples;
             }
             catch (Exception ex)
             {
@@ -314,14 +314,14 @@ namespace Quavito.Hematology.Repositories
                 sw.Stop();
                 bool isLog = (sw.ElapsedMilliseconds >= 2000);
                 GenericLogger<TraceLogger>.RecordInfoIf(
-                    !ret || isLog,
+                    !isSuccess || isLog,
                     "ConsistencySampleRepository.Query:fail or unexpected, startTime is {0}, endTime is {1}, sw is {2}, handle is {3}, dt is {4}, isSuccess is {5}.",
                     startTime,
                     endTime,
                     sw.ElapsedMilliseconds,
                     handle,
                     dt,
-                    ret);
+                    isSuccess);
             }
         }
 

@@ -40,10 +40,10 @@ namespace Quavito.Hematology.Repositories
         {
             // The stream holds a count followed by that many entries, each a type int and then a
             // histogram. A count of zero or less adds nothing to the graph.
-            int num = ReadIntData(stream, ref pos);
-            if (num >= 1)
+            int count = ReadIntData(stream, ref pos);
+            if (count >= 1)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < count; i++)
                 {
                     KeyValuePair<GraphDataType, Histogram> key = this.ReadHistoData(stream, ref pos, ver);
                     graph.SetHistogram(key.Key, key.Value);
@@ -78,10 +78,10 @@ namespace Quavito.Hematology.Repositories
         /// </summary>
         public virtual void ReadScatterData(GraphData graph, System.IO.Stream stream, ref int pos, int ver = PicHisDataStream.V6)
         {
-            int num = ReadIntData(stream, ref pos);
-            if (num >= 1)
+            int count = ReadIntData(stream, ref pos);
+            if (count >= 1)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < count; i++)
                 {
                     KeyValuePair<GraphDataType, Scattergram> key = this.ReadScattergramData(stream, ref pos, ver);
                     graph.SetScatergram(key.Key, key.Value);

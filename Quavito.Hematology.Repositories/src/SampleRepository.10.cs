@@ -170,10 +170,10 @@ namespace Quavito.Hematology.Repositories
                     // 判断
                     float lowerLimit = conditons[i].LowerLimit;
                     bool isParamBetweenLimit = true;
-                    float d = -1;
+                    float paramResult = -1;
                     // Results are parsed with the invariant culture, so "3.5" is read with a dot
                     // separator. A result that is not a number counts as out of range.
-                    if (false == float.TryParse(rows[0]["Result"].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+                    if (false == float.TryParse(rows[0]["Result"].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out paramResult))
                     {
                         isParamBetweenLimit = false;
                     }
@@ -183,7 +183,7 @@ namespace Quavito.Hematology.Repositories
                         // -1, a result of 3.9 fails, and 12 passes because there is no upper
                         // check.
                         if (FloatCompare.FmtCompare(lowerLimit, 0, 5) >= 0
-                        && FloatCompare.FmtCompare(d, lowerLimit, 5) < 0)
+                        && FloatCompare.FmtCompare(paramResult, lowerLimit, 5) < 0)
                         {
                             isParamBetweenLimit = false;
                         }
@@ -191,7 +191,7 @@ namespace Quavito.Hematology.Repositories
                         if (isParamBetweenLimit)
                         {
                             if (FloatCompare.FmtCompare(upperLimit, 0, 5) >= 0
-                             && FloatCompare.FmtCompare(d, upperLimit, 5) > 0)
+                             && FloatCompare.FmtCompare(paramResult, upperLimit, 5) > 0)
                             {
                                 isParamBetweenLimit = false;
                             }

@@ -471,20 +471,20 @@ namespace Quavito.Hematology.Repositories
             {
                 // The indexes follow the select list "TestType, Alarms": column 0 is the type and
                 // column 1 is the alarm blob. Reordering the select would swap them.
-                var b = row[1];
-                var t = row[0];
-                if (b != DBNull.Value && t != DBNull.Value)
+                var alarms = row[1];
+                var typeValue = row[0];
+                if (alarms != DBNull.Value && typeValue != DBNull.Value)
                 {
                     // Unboxing needs the column to arrive as Int32. Any other numeric type throws
                     // InvalidCastException.
-                    int testType = (int)t;
+                    int testType = (int)typeValue;
                     if (testFlagsByteDict.ContainsKey(testType))
                     {
-                        testFlagsByteDict[testType].Add((byte[])b);
+                        testFlagsByteDict[testType].Add((byte[])alarms);
                     }
                     else
                     {
-                        testFlagsByteDict[testType] = new List<byte[]> { (byte[])b };
+                        testFlagsByteDict[testType] = new List<byte[]> { (byte[])alarms };
                     }
                 }
             }

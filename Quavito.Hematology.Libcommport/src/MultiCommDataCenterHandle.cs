@@ -81,15 +81,15 @@ namespace Quavito.Hematology.Libcommport
         /// </summary>
         protected override int DataCenterReplyCommonWorklist(IntPtr dataCenterOpened, ref DataTransNativeMethods.AckCommonQueryworksheet ack)
         {
-            IntPtr ptr1 = Marshal.AllocHGlobal(Marshal.SizeOf(ack));
+            IntPtr ackPtr = Marshal.AllocHGlobal(Marshal.SizeOf(ack));
             try
             {
-                Marshal.StructureToPtr(ack, ptr1, false);
-                return MultiInstrumentCommProxy.ReplyCommonWorklist(dataCenterOpened, ptr1);
+                Marshal.StructureToPtr(ack, ackPtr, false);
+                return MultiInstrumentCommProxy.ReplyCommonWorklist(dataCenterOpened, ackPtr);
             }
             finally
             {
-                Marshal.FreeHGlobal(ptr1);
+                Marshal.FreeHGlobal(ackPtr);
             }
         }
 
@@ -120,15 +120,15 @@ namespace Quavito.Hematology.Libcommport
 
         protected override int DataCenterReplyUpdateQCSingleSet(IntPtr dataCenterOpened, ref DataTransNativeMethods.AckSetCommonQcLjSingleFile ack)
         {
-            IntPtr ptr1 = Marshal.AllocHGlobal(Marshal.SizeOf(ack));
+            IntPtr ackPtr = Marshal.AllocHGlobal(Marshal.SizeOf(ack));
             try
             {
-                Marshal.StructureToPtr(ack, ptr1, false);
-                return MultiInstrumentCommProxy.ReplyUpdateQCSingleSet(dataCenterOpened, ptr1);
+                Marshal.StructureToPtr(ack, ackPtr, false);
+                return MultiInstrumentCommProxy.ReplyUpdateQCSingleSet(dataCenterOpened, ackPtr);
             }
             finally
             {
-                Marshal.FreeHGlobal(ptr1);
+                Marshal.FreeHGlobal(ackPtr);
             }
         }
 
@@ -179,13 +179,13 @@ namespace Quavito.Hematology.Libcommport
         internal override IntPtr DataCenterOpen(object[] args, CommportGenericNativeDefine.CallbackConfirmIvdSerialno callbackConfirmIvdSerialno)
         {
             int nCount = args.Length;
-            object obj1 = ((nCount <= 0) ? null : args[0]);
-            object obj2 = ((nCount <= 1) ? null : args[1]);
-            object obj3 = ((nCount <= 2) ? null : args[2]);
-            object obj4 = ((nCount <= 3) ? null : args[3]);
-            string ivdIP = obj1 as string;
-            CommportGenericNativeDefine.IvdType? ivdtype = (CommportGenericNativeDefine.IvdType?)obj2;
-            int ctrlport = (obj2 == null) ? 0 : ((int?)obj3).Value;
+            object arg0 = ((nCount <= 0) ? null : args[0]);
+            object arg1 = ((nCount <= 1) ? null : args[1]);
+            object arg2 = ((nCount <= 2) ? null : args[2]);
+            object arg3 = ((nCount <= 3) ? null : args[3]);
+            string ivdIP = arg0 as string;
+            CommportGenericNativeDefine.IvdType? ivdtype = (CommportGenericNativeDefine.IvdType?)arg1;
+            int ctrlport = (arg1 == null) ? 0 : ((int?)arg2).Value;
             CommportGenericNativeDefine.IvdSerialno ser = new CommportGenericNativeDefine.IvdSerialno();
             // Reserve1 is set to "get" only for the duration of the callback, which fills in
             // Serialno. The previous value is restored afterwards.

@@ -36,8 +36,7 @@ namespace Quavito.Hematology.LabXpertServices
         public int GetHashCode(QCRetrospectQueryCondition obj)
         {
             // Hashes only LotNo, so equal conditions hash alike. A null lot number gives 0.
-            int code = obj.LotNo == null ? 0 : obj.LotNo.GetHashCode();
-            return code;
+            return obj.LotNo == null ? 0 : obj.LotNo.GetHashCode();
         }
     }
 }

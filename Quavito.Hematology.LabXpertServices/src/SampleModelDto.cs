@@ -103,8 +103,7 @@ namespace Quavito.Hematology.LabXpertServices
 			// The result follows the order of ValidReportTypes, not the caller's order.
 			// Unsupported types are dropped and duplicates collapse, e.g. [HbA1c, BloodRoutine,
 			// HbA1c] gives [BloodRoutine, HbA1c].
-			var result = ValidReportTypes.Where(r => reportTypes.Contains(r)).ToList();
-			return result;
+			return ValidReportTypes.Where(r => reportTypes.Contains(r)).ToList();
 		}
 		/// <summary>
 		/// 获取样本的所有测试者

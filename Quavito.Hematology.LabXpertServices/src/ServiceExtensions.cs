@@ -34,8 +34,7 @@ namespace Quavito.Hematology.LabXpertServices
             }
 
             Dictionary<CommonTypes.CommunicationChannel, bool> channelIsNetwork = catalogs.ChannelIsNetwork;
-            bool result = channelIsNetwork.ContainsKey(channel) && channelIsNetwork[channel];
-            return result;
+            return channelIsNetwork.ContainsKey(channel) && channelIsNetwork[channel];
         }
 
         /// <summary>

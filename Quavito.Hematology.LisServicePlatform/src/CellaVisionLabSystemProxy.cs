@@ -30,8 +30,7 @@ namespace Quavito.Hematology.LisServicePlatform
             get
               {
 
-                bool on = IsListening;
-                if (!on) 
+                if (!IsListening) 
                   {
                     return LisStreamState.None;
                   }

@@ -157,9 +157,7 @@ namespace Quavito.Hematology.Repositories
             // On a cache miss the sample is loaded through QuerySample. The cast requires the
             // cached object to be a ConsistencySample; any other IConsistencySample stored by Add
             // throws InvalidCastException here.
-            ConsistencySample ret = (ConsistencySample)BufferPool.GetObject(id, QuerySample);
-
-            return ret;
+            return (ConsistencySample)BufferPool.GetObject(id, QuerySample);
         }
 
         public IConsistencySample Query(DateTime startTime, DateTime endTime, string sampleId, TubePosition tubePosition)

@@ -179,8 +179,7 @@ namespace Quavito.Hematology.Repositories
 
             int pos = 0;
             int ver = PicDataOpt.ReadIntData(stream, ref pos);
-            PicDataOpt picOpt = CreateOptPicData(ver);
-            return picOpt;
+            return CreateOptPicData(ver);
         }
 
         public static PicDataOpt CreateOptPicData(int ver)

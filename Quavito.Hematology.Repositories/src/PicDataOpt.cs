@@ -48,8 +48,7 @@ namespace Quavito.Hematology.Repositories
         {
             // Reads the first 4 bytes, so the array must hold at least 4.
             int i = BitConverter.ToInt32(bytes, 0);
-            int net = IPAddress.NetworkToHostOrder(i);
-            return net;
+            return IPAddress.NetworkToHostOrder(i);
         }
 
         /// <summary>
@@ -66,8 +65,7 @@ namespace Quavito.Hematology.Repositories
             // bytes stay zero, yet pos still advances by 4.
             stream.Read(buf, 0, 4);
             pos = pos + 4;
-            int result = BytesToInt(buf);
-            return result;
+            return BytesToInt(buf);
         }
 
         /// <summary>

@@ -77,9 +77,8 @@ namespace Quavito.Hematology.Repositories
         {
             // On a miss the pool builds the object with GetRefRange, which loads it through the
             // base snapshot path. A hit returns the cached object without reading the database.
-            IRefRange obj = (IRefRange)this.BufferPool.GetObject(id, 
+            return (IRefRange)this.BufferPool.GetObject(id, 
                 new BuildObjectHandler(this.GetRefRange));
-            return obj;
         }
 
         /// <summary>

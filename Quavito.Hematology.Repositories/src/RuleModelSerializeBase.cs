@@ -284,8 +284,7 @@ namespace Quavito.Hematology.Repositories
             int value = 0;
             // A failed parse gives 0, or null when isCanSetNull is true. For example, "12" gives
             // 12, and "abc" gives 0 or null.
-            bool result= int.TryParse(field, NumberStyles.Any, CultureInfo.InvariantCulture, out value);
-            if (result)
+            if (int.TryParse(field, NumberStyles.Any, CultureInfo.InvariantCulture, out value))
             {
                 return value;
             }

@@ -114,8 +114,7 @@ namespace InstrumentCommProxy
             }
 
             GCHandle IVDhandle = GCHandle.FromIntPtr(handle);
-            MultiInstrumentCommProxyHandle cmdP = (MultiInstrumentCommProxyHandle)IVDhandle.Target;
-            return cmdP;
+            return (MultiInstrumentCommProxyHandle)IVDhandle.Target;
         }
 
         /// <summary>

@@ -553,8 +553,7 @@ namespace Quavito.MidCommLib
             // PtrToStringAnsi copies the native text into a managed string and returns null when
             // the native pointer is zero. The text is read in the system ANSI code page, not
             // UTF-8.
-            string sDataType = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(MrExtractDataType(id));
-            return sDataType;
+            return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(MrExtractDataType(id));
         }
 
         /// <summary>
@@ -1266,8 +1265,7 @@ namespace Quavito.MidCommLib
         {
             // Unlike ExtractHistAbnormalAlerts, no zero check is made, so the native call must
             // return a valid pointer. Six bytes are read, one per field of AbnormalAlertByte.
-            AbnormalAlertByte pstu = (AbnormalAlertByte)Marshal.PtrToStructure(MrExtractAbnormalAlerts(id), typeof(AbnormalAlertByte));
-            return pstu;
+            return (AbnormalAlertByte)Marshal.PtrToStructure(MrExtractAbnormalAlerts(id), typeof(AbnormalAlertByte));
         }
         /// <summary>
         /// 提取直方图异常标志

@@ -187,9 +187,9 @@ namespace Quavito.Hematology.LisServicePlatform
                 // A negative read means a full buffer when no free capacity is left, and a stream
                 // error otherwise.
                 LastErrorCode = ((ReceiveCache.FreeCapacity > 0) ? LisErrorCode.StreamAbort : LisErrorCode.NotEnoughCache);
-                ((ILisDebug)internalLogger).Append(String.Format("{0}{1} Begin Receive Data", Environment.NewLine, BeforeTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
-                ((ILisDebug)internalLogger).Append(String.Format("Receive Data Error is {0}", LastErrorCode.ToString()));
-                ((ILisDebug)internalLogger).Append(String.Format("{0} Finish Receive Data", AfterTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+                internalLogger.Append(String.Format("{0}{1} Begin Receive Data", Environment.NewLine, BeforeTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+                internalLogger.Append(String.Format("Receive Data Error is {0}", LastErrorCode.ToString()));
+                internalLogger.Append(String.Format("{0} Finish Receive Data", AfterTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
                 return false;
             }
             // Nothing unparsed is left. There is no message yet, but LastErrorCode stays Success,
@@ -197,15 +197,15 @@ namespace Quavito.Hematology.LisServicePlatform
             if (ReceiveCache.Count <= 0)
                 return false;
 
-            ((ILisDebug)internalLogger).Append(String.Format("{0}{1} Begin Receive Data", Environment.NewLine, BeforeTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+            internalLogger.Append(String.Format("{0}{1} Begin Receive Data", Environment.NewLine, BeforeTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
             // The bytes just read are copied only for the debug log; parsing reads them from
             // ReceiveCache.
             byte[] tempBytes = new byte[read];
             if (ReceiveCache.GetLastReadData(tempBytes))
-                ((ILisDebug)internalLogger).Append(tempBytes, 0, tempBytes.Length);
+                internalLogger.Append(tempBytes, 0, tempBytes.Length);
             else
-                ((ILisDebug)internalLogger).Append("ReceiveCache.GetLastReadData Error");
-            ((ILisDebug)internalLogger).Append(String.Format("{0}{1} Finish Receive Data", Environment.NewLine, AfterTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+                internalLogger.Append("ReceiveCache.GetLastReadData Error");
+            internalLogger.Append(String.Format("{0}{1} Finish Receive Data", Environment.NewLine, AfterTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
 
             return OnParseCache();
         }
@@ -328,11 +328,11 @@ namespace Quavito.Hematology.LisServicePlatform
             writeCache[0] = AstmKeyWord.FrmCtrlStx;
             writeCache[1] = indexFlag;
 			
-            ((ILisDebug)internalLogger).Append(String.Format("{0}{1} Begin Send Data", Environment.NewLine, DateTimeHelper.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+            internalLogger.Append(String.Format("{0}{1} Begin Send Data", Environment.NewLine, DateTimeHelper.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));
             // The header is written as STX + FN, 2 bytes. Each write below stops the frame on
             // failure, with LastErrorCode set.
             LastErrorCode = Stream.Write(writeCache, 0, 2);
-            ((ILisDebug)internalLogger).Append(writeCache, 0, 2);
+            internalLogger.Append(writeCache, 0, 2);
             if (LisErrorCode.Success == LastErrorCode)
             {
                 LisRecorder.RecordWriteData(internalLogger, writeCache, 0, 2);
@@ -346,7 +346,7 @@ namespace Quavito.Hematology.LisServicePlatform
             if (frame != null)
             {
                 LastErrorCode = Stream.Write(frame, 0, frame.Length);
-                ((ILisDebug)internalLogger).Append(frame, 0, frame.Length);
+                internalLogger.Append(frame, 0, frame.Length);
             }
             else
             {
@@ -370,8 +370,8 @@ namespace Quavito.Hematology.LisServicePlatform
             // LF in [3..4].
             GetCheckSum(indexFlag, frame, 0, frame.Length);
             LastErrorCode = Stream.Write(writeCache, 0, AstmKeyWord.FrameTailLength);
-            ((ILisDebug)internalLogger).Append(writeCache, 0, AstmKeyWord.FrameTailLength);
-            ((ILisDebug)internalLogger).Append(String.Format("{0}{1} Finish Send Data", Environment.NewLine, DateTimeHelper.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+            internalLogger.Append(writeCache, 0, AstmKeyWord.FrameTailLength);
+            internalLogger.Append(String.Format("{0}{1} Finish Send Data", Environment.NewLine, DateTimeHelper.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));
             if (LisErrorCode.Success == LastErrorCode)
             {
                 LisRecorder.RecordWriteData(internalLogger, writeCache, 0, AstmKeyWord.FrameTailLength);
@@ -399,20 +399,20 @@ namespace Quavito.Hematology.LisServicePlatform
                     // Here the cause is taken from the stream, unlike OnWaitMessage, which sets
                     // its own codes.
                     LastErrorCode = Stream.LastErrorCode;
-                    ((ILisDebug)internalLogger).Append(String.Format("{0}{1} Begin Receive Data", Environment.NewLine, BeforeTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
-                    ((ILisDebug)internalLogger).Append(String.Format("Receive Data Error is {0}", LastErrorCode.ToString()));
-                    ((ILisDebug)internalLogger).Append(String.Format("{0} Finish Receive Data", AfterTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+                    internalLogger.Append(String.Format("{0}{1} Begin Receive Data", Environment.NewLine, BeforeTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+                    internalLogger.Append(String.Format("Receive Data Error is {0}", LastErrorCode.ToString()));
+                    internalLogger.Append(String.Format("{0} Finish Receive Data", AfterTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
                     return false;
                 }
                 else if(read>0)
                 {
-                    ((ILisDebug)internalLogger).Append(String.Format("{0}{1} Begin Receive Data", Environment.NewLine, BeforeTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+                    internalLogger.Append(String.Format("{0}{1} Begin Receive Data", Environment.NewLine, BeforeTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
                     byte[] tempBytes = new byte[read];
                     if (ReceiveCache.GetLastReadData(tempBytes))
-                        ((ILisDebug)internalLogger).Append(tempBytes, 0, tempBytes.Length);
+                        internalLogger.Append(tempBytes, 0, tempBytes.Length);
                     else
-                        ((ILisDebug)internalLogger).Append("ReceiveCache.GetLastReadData Error");
-                    ((ILisDebug)internalLogger).Append(String.Format("{0}{1} Finish Receive Data", Environment.NewLine, AfterTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+                        internalLogger.Append("ReceiveCache.GetLastReadData Error");
+                    internalLogger.Append(String.Format("{0}{1} Finish Receive Data", Environment.NewLine, AfterTime.ToString("yyyy-MM-dd HH:mm:ss.fff")));
                 }
 
                 LisRecorder.RecordReadData(internalLogger, readCtrl, 0, read);
@@ -836,10 +836,10 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             try
             {
-                ((ILisDebug)internalLogger).Append(String.Format("{0}{1} Begin Send Data", Environment.NewLine, DateTimeHelper.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+                internalLogger.Append(String.Format("{0}{1} Begin Send Data", Environment.NewLine, DateTimeHelper.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));
                 LastErrorCode = Stream.WriteByte(ctrlkey);
-                ((ILisDebug)internalLogger).Append(new byte[1] { ctrlkey }, 0, 1);
-                ((ILisDebug)internalLogger).Append(String.Format("{0}{1} Finish Send Data", Environment.NewLine, DateTimeHelper.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));
+                internalLogger.Append(new byte[1] { ctrlkey }, 0, 1);
+                internalLogger.Append(String.Format("{0}{1} Finish Send Data", Environment.NewLine, DateTimeHelper.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));
                 if (LastErrorCode == LisErrorCode.Success)
                 {
                     LisRecorder.RecordWriteData(internalLogger, new byte[1] { ctrlkey }, 0, 1);

@@ -704,7 +704,7 @@ namespace Quavito.Hematology.LisServicePlatform
                     finalFileName = envir.Convertor.GetFileSummary(task.PostValue);
 
                     this.internalLogger.Begin(task.PostValue);                             //// 记录日志
-                    ((ILisDebug)this.internalLogger).Append(string.Format("{0} Begin Write Data", DateTimeHelper.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));  //// 记录日志
+                    this.internalLogger.Append(string.Format("{0} Begin Write Data", DateTimeHelper.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));  //// 记录日志
                     controllor.Write(msg, this.GetFullFilePath(finalFileName));            ////将消息发送至控制器的物理通讯对象.
                     this.internalLogger.End(task.PostValue);                               //// 记录日志
 

@@ -23,11 +23,10 @@ namespace Quavito.Hematology.LisServicePlatform
         /// </summary>
         public static void Append(ILisLogger logger, string msg)
         {
-            // Only a null logger is skipped. A logger that does not implement ILisDebug makes this
-            // cast throw InvalidCastException.
+            // Only a null logger is skipped.
             if (logger != null)
             {
-                ((ILisDebug)logger).Append(msg);
+                logger.Append(msg);
             }
         }
 
@@ -36,11 +35,10 @@ namespace Quavito.Hematology.LisServicePlatform
         /// </summary>
         public static void Append(ILisLogger logger, byte[] buffer, int offset, int size)
         {
-            // Uses the same cast as the string overload, so the logger must also implement
-            // ILisDebug.
+            // Like the string overload, only a null logger is skipped.
             if (logger != null)
             {
-                ((ILisDebug)logger).Append(buffer, offset, size);
+                logger.Append(buffer, offset, size);
             }
         }
 

@@ -550,7 +550,7 @@ namespace Quavito.Hematology.Libcommport.DataTrans
             PatientInfo patientInfo = new PatientInfo();
             patientInfo.Age = midData.PatientData.Age >= 0 ? midData.PatientData.Age : -100000f;
             int nAgeUnit = midData.PatientData.AgeType == string.Empty ? 0 : Convert.ToInt32(midData.PatientData.AgeType);
-            patientInfo.AgeType = (AgeUnit)((int)nAgeUnit > 2 ? nAgeUnit + 1 : nAgeUnit);
+            patientInfo.AgeType = (AgeUnit)(nAgeUnit > 2 ? nAgeUnit + 1 : nAgeUnit);
             patientInfo.AnimalType = midData.PatientData.PatientType;
             patientInfo.Birthday = StringToNativeDateTime(midData.PatientData.Birthday, String.Empty);
 
@@ -1013,7 +1013,7 @@ namespace Quavito.Hematology.Libcommport.DataTrans
             qcResult.Info = new CommonQcrInfo()
             {
                 FileNo = midData.info.FileNo,
-                InnerId = (int)midData.info.InnerId,
+                InnerId = midData.info.InnerId,
                 Level = (QcLevel)midData.info.Level,
                 LotNo = midData.info.LotNo,
                 QcChannelType = (IVDQcChannelType)midData.info.IVDQcChannelType,

@@ -749,7 +749,7 @@ namespace Quavito.MidCommLib
                     m_picResult.bIsScatterInBmp = true;
                     m_picResult.DiffScatterBmpData = diffbmp.pBuf;
                     // From here nDiffNumber holds the bitmap's byte length, not a point count.
-                    m_picResult.nDiffNumber = (int)diffbmp.nBufLen;
+                    m_picResult.nDiffNumber = diffbmp.nBufLen;
                 }
             }
             {
@@ -768,7 +768,7 @@ namespace Quavito.MidCommLib
                     m_picResult.bContainBasoScatterData = true;
                     m_picResult.bIsScatterInBmp = true;
                     m_picResult.BasoScatterBmpData = basobmp.pBuf;
-                    m_picResult.nBasoNumber = (int)basobmp.nBufLen;
+                    m_picResult.nBasoNumber = basobmp.nBufLen;
                 }
             }
             {
@@ -787,7 +787,7 @@ namespace Quavito.MidCommLib
                     m_picResult.bContainRetScatterData = true;
                     m_picResult.bIsScatterInBmp = true;
                     m_picResult.RetScatterBmpData = retbmp.pBuf;
-                    m_picResult.nRetNumber = (int)retbmp.nBufLen;
+                    m_picResult.nRetNumber = retbmp.nBufLen;
                 }
             }
             return m_picResult;
@@ -995,7 +995,7 @@ namespace Quavito.MidCommLib
                     m_picResult.bContainDiffScatterData = true;
                     m_picResult.bIsScatterInBmp = true;
                     m_picResult.DiffScatterBmpData = new byte[diffbmp.nBufLen];
-                    m_picResult.nDiffNumber = (int)diffbmp.nBufLen;
+                    m_picResult.nDiffNumber = diffbmp.nBufLen;
                     // Same offset-0 rule as the histogram bitmaps, with SCATTERBMP_SIZE (92470) as
                     // the upper bound for nBufLen.
                     Marshal.Copy(ptrDiffInBmp, m_picResult.DiffScatterBmpData, 0, diffbmp.nBufLen);
@@ -1019,7 +1019,7 @@ namespace Quavito.MidCommLib
                     m_picResult.bContainBasoScatterData = true;
                     m_picResult.bIsScatterInBmp = true;
                     m_picResult.BasoScatterBmpData = new byte[basobmp.nBufLen];
-                    m_picResult.nBasoNumber = (int)basobmp.nBufLen;
+                    m_picResult.nBasoNumber = basobmp.nBufLen;
                     Marshal.Copy(ptrBasoInBmp, m_picResult.BasoScatterBmpData, 0, basobmp.nBufLen);
                 }
             }
@@ -1041,7 +1041,7 @@ namespace Quavito.MidCommLib
                     m_picResult.bContainRetScatterData = true;
                     m_picResult.bIsScatterInBmp = true;
                     m_picResult.RetScatterBmpData = new byte[retbmp.nBufLen];
-                    m_picResult.nRetNumber = (int)retbmp.nBufLen;
+                    m_picResult.nRetNumber = retbmp.nBufLen;
                     Marshal.Copy(ptrRetInBmp, m_picResult.RetScatterBmpData, 0, retbmp.nBufLen);
                 }
             }

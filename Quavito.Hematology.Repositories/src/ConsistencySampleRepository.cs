@@ -635,7 +635,7 @@ namespace Quavito.Hematology.Repositories
 
         protected void FillTestToSnapShot(ConsistencySample sample, ConsistencyTest test, DataSet snapshot)
         {
-            string id = ((ConsistencyTest)test).Identifier;
+            string id = test.Identifier;
             this.FillTestRowToSnapshot(sample, test, snapshot);
             this.FillParamObjsToSnapshot(test.Parameters, id, ParamObjsType.Instrument, snapshot);
         }
@@ -1033,7 +1033,7 @@ namespace Quavito.Hematology.Repositories
                     // The path variable is declared inside the loop, so each lambda captures its
                     // own test's path. Hoisting it out of the loop would make every test's loader
                     // read the last test's file.
-                    string fullZipPicPath = this.GetGraphFullPath(sampleCreateTime, ((ConsistencyTest)test).Identifier);
+                    string fullZipPicPath = this.GetGraphFullPath(sampleCreateTime, test.Identifier);
                     test.GraphDataInternal = new LightWeight<GraphData>(null, () => this.GetGraphData(fullZipPicPath));
                 }
             }

@@ -630,7 +630,7 @@ namespace Quavito.Hematology.Repositories
 				foreach (QCChannel channel in batch.Channels)
 				{
 					var param = CreateParameters(channel);
-					param.Add(channelIdentifierColumnName, DataAccess.CreateParameter("@" + channelIdentifierColumnName, DbType.String, ((EntityObject<string>)channel).Identifier));
+					param.Add(channelIdentifierColumnName, DataAccess.CreateParameter("@" + channelIdentifierColumnName, DbType.String, channel.Identifier));
 					param.Add(channelBatchKeyColumnName, DataAccess.CreateParameter("@" + channelBatchKeyColumnName, DbType.String, batch.Identifier));
 					bool res = DBOptService.Insert(handle, param, channelTableName)
 						&& AddRefLimitRows(handle, channel)
@@ -754,8 +754,8 @@ namespace Quavito.Hematology.Repositories
 					var param = CreateParameters(limit);
 					// The channel's owner must be the batch root, because its identifier becomes
 					// the batch key of each row.
-					param.Add(channelRefLimitBatchKeyColumnName, DataAccess.CreateParameter("@" + channelRefLimitBatchKeyColumnName, DbType.String, ((IEntityObjectRoot<string>)channel.Owner).Identifier));
-					param.Add(channelRefLimitChannelKeyColumnName, DataAccess.CreateParameter("@" + channelRefLimitChannelKeyColumnName, DbType.String, ((EntityObject<string>)channel).Identifier));
+					param.Add(channelRefLimitBatchKeyColumnName, DataAccess.CreateParameter("@" + channelRefLimitBatchKeyColumnName, DbType.String, channel.Owner.Identifier));
+					param.Add(channelRefLimitChannelKeyColumnName, DataAccess.CreateParameter("@" + channelRefLimitChannelKeyColumnName, DbType.String, channel.Identifier));
 
 					bool insertRes = DBOptService.Insert(handle, param, channelRefLimitTableName);
 					addFailCount += insertRes ? 0 : 1;
@@ -791,8 +791,8 @@ namespace Quavito.Hematology.Repositories
 				foreach (var pdv in predefineValues)
 				{
 					var param = CreateParameters(pdv);
-					param.Add(channelPredefineValueBatchKeyColumnName, DataAccess.CreateParameter("@" + channelPredefineValueBatchKeyColumnName, DbType.String, ((IEntityObjectRoot<string>)channel.Owner).Identifier));
-					param.Add(channelPredefineValueChannelKeyColumnName, DataAccess.CreateParameter("@" + channelPredefineValueChannelKeyColumnName, DbType.String, ((EntityObject<string>)channel).Identifier));
+					param.Add(channelPredefineValueBatchKeyColumnName, DataAccess.CreateParameter("@" + channelPredefineValueBatchKeyColumnName, DbType.String, channel.Owner.Identifier));
+					param.Add(channelPredefineValueChannelKeyColumnName, DataAccess.CreateParameter("@" + channelPredefineValueChannelKeyColumnName, DbType.String, channel.Identifier));
 
 					bool insertRes = DBOptService.Insert(handle, param, channelPredefineValueTableName);
 					addFailCount += insertRes ? 0 : 1;
@@ -823,8 +823,8 @@ namespace Quavito.Hematology.Repositories
 					return true;
 				}
 				var conclusions = channel.RecentOutOfControlConclusions;
-				string batchKey = ((IEntityObjectRoot<string>)channel.Owner).Identifier;
-				string channelKey = ((EntityObject<string>)channel).Identifier;
+				string batchKey = channel.Owner.Identifier;
+				string channelKey = channel.Identifier;
 				foreach (var conclusion in conclusions)
 				{
 					var param = CreateParameters(conclusion);
@@ -860,8 +860,8 @@ namespace Quavito.Hematology.Repositories
 					return true;
 				}
 				var monthlyLimits = channel.MonthlyLimits;
-				var batchKey = ((IEntityObjectRoot<string>)channel.Owner).Identifier;
-				string channelKey = ((EntityObject<string>)channel).Identifier;
+				var batchKey = channel.Owner.Identifier;
+				string channelKey = channel.Identifier;
 				foreach (var pdv in monthlyLimits)
 				{
 					var param = CreateParameters(pdv);
@@ -897,8 +897,8 @@ namespace Quavito.Hematology.Repositories
 					return true;
 				}
 				var limits = channel.Limits;
-				var batchKey = ((IEntityObjectRoot<string>)channel.Owner).Identifier;
-				string channelKey = ((EntityObject<string>)channel).Identifier;
+				var batchKey = channel.Owner.Identifier;
+				string channelKey = channel.Identifier;
 				foreach (var pdv in limits)
 				{
 					var param = CreateParameters(pdv);
@@ -1233,7 +1233,7 @@ namespace Quavito.Hematology.Repositories
 					{
 						var finalResultPam = CreateParameters(finalResult);
 						finalResultPam.Add(pointFinalResultChannelKeyColumnName, DataAccess.CreateParameter("@" + pointFinalResultChannelKeyColumnName, DbType.String, ((IEntityObject<string>)channel).Identifier));
-						finalResultPam.Add(pointFinalResultPointKeyColumnName, DataAccess.CreateParameter("@" + pointFinalResultPointKeyColumnName, DbType.String, ((EntityObject<string>)point).Identifier));
+						finalResultPam.Add(pointFinalResultPointKeyColumnName, DataAccess.CreateParameter("@" + pointFinalResultPointKeyColumnName, DbType.String, point.Identifier));
 						bool addFinalResultRes = DBOptService.Insert(handle, finalResultPam, pointFinalResultTableName);
 						addPointFinalResultFailCount += addFinalResultRes ? 0 : 1;
 					}
@@ -1245,8 +1245,8 @@ namespace Quavito.Hematology.Repositories
 				{
 					var testPam = CreateParameters((QCTest)test);
 					testPam.Add(testChannelKeyColumnName, DataAccess.CreateParameter("@" + testChannelKeyColumnName, DbType.String, ((IEntityObject<string>)channel).Identifier));
-					testPam.Add(testPointKeyColumnName, DataAccess.CreateParameter("@" + testPointKeyColumnName, DbType.String, ((EntityObject<string>)point).Identifier));
-					testPam.Add(testIdentifierColumnName, DataAccess.CreateParameter("@" + testIdentifierColumnName, DbType.String, ((IEntityObject<string>)test).Identifier));
+					testPam.Add(testPointKeyColumnName, DataAccess.CreateParameter("@" + testPointKeyColumnName, DbType.String, point.Identifier));
+					testPam.Add(testIdentifierColumnName, DataAccess.CreateParameter("@" + testIdentifierColumnName, DbType.String, test.Identifier));
 					bool addTestRes = DBOptService.Insert(handle, testPam, testTableName);
 					addTestFailCount += addTestRes ? 0 : 1;
 
@@ -1255,7 +1255,7 @@ namespace Quavito.Hematology.Repositories
 					{
 						var resultPam = CreateParameters(result);
 						resultPam.Add(resultsChannelKeyColumnName, DataAccess.CreateParameter("@" + resultsChannelKeyColumnName, DbType.String, ((IEntityObject<string>)channel).Identifier));
-						resultPam.Add(resultsTestKeyColumnName, DataAccess.CreateParameter("@" + resultsTestKeyColumnName, DbType.String, ((IEntityObject<string>)test).Identifier));
+						resultPam.Add(resultsTestKeyColumnName, DataAccess.CreateParameter("@" + resultsTestKeyColumnName, DbType.String, test.Identifier));
 						bool addResultRes = DBOptService.Insert(handle, resultPam, resultsTableName);
 						addResultFailCount += addResultRes ? 0 : 1;
 					}
@@ -1442,7 +1442,7 @@ namespace Quavito.Hematology.Repositories
 					return new List<QCParamVariableRange>();
 				}
 				var stce = new QuerySentence("*", channelMonthlyLimitTableName);
-				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = channelMonthlyLimitTableName, Column = monthlyLimitChannelKeyColumnName, DataType = DbType.String }, ((EntityObject<string>)channel).Identifier));
+				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = channelMonthlyLimitTableName, Column = monthlyLimitChannelKeyColumnName, DataType = DbType.String }, channel.Identifier));
 				if (table == null)
 				{
 					return null;
@@ -1477,7 +1477,7 @@ namespace Quavito.Hematology.Repositories
 			try
 			{
 				var stce = new QuerySentence("*", channelRefLimitTableName);
-				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = channelRefLimitTableName, Column = channelRefLimitChannelKeyColumnName, DataType = DbType.String }, ((EntityObject<string>)channel).Identifier));
+				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = channelRefLimitTableName, Column = channelRefLimitChannelKeyColumnName, DataType = DbType.String }, channel.Identifier));
 				if (table == null)
 				{
 					return null;
@@ -1514,7 +1514,7 @@ namespace Quavito.Hematology.Repositories
 					return new List<QCParamVariableRange>();
 				}
 				var stce = new QuerySentence("*", channelPredefineValueTableName);
-				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = channelPredefineValueTableName, Column = channelPredefineValueChannelKeyColumnName, DataType = DbType.String }, ((EntityObject<string>)channel).Identifier));
+				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = channelPredefineValueTableName, Column = channelPredefineValueChannelKeyColumnName, DataType = DbType.String }, channel.Identifier));
 				if (table == null)
 				{
 					return null;
@@ -1554,7 +1554,7 @@ namespace Quavito.Hematology.Repositories
 					return new List<QCParamVariableRange>();
 				}
 				var stce = new QuerySentence("*", channelLimitTableName);
-				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = channelLimitTableName, Column = limitChannelKeyColumnName, DataType = DbType.String }, ((EntityObject<string>)channel).Identifier));
+				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = channelLimitTableName, Column = limitChannelKeyColumnName, DataType = DbType.String }, channel.Identifier));
 				if (table == null)
 				{
 					return null;
@@ -1594,7 +1594,7 @@ namespace Quavito.Hematology.Repositories
 					return new List<QCParamOutOfControlConclusion>();
 				}
 				var stce = new QuerySentence("*", channelOutOfControlConclusionTableName);
-				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = channelOutOfControlConclusionTableName, Column = outOfControlConclusionChannelKeyColumnName, DataType = DbType.String }, ((EntityObject<string>)channel).Identifier));
+				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = channelOutOfControlConclusionTableName, Column = outOfControlConclusionChannelKeyColumnName, DataType = DbType.String }, channel.Identifier));
 				if (table == null)
 				{
 					return null;
@@ -1641,7 +1641,7 @@ namespace Quavito.Hematology.Repositories
 					return;
 				}
 				var stce = new QuerySentence("*", pointFinalResultTableName);
-				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = pointFinalResultTableName, Column = pointFinalResultChannelKeyColumnName, DataType = DbType.String }, ((EntityObject<string>)channel).Identifier));
+				table = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = pointFinalResultTableName, Column = pointFinalResultChannelKeyColumnName, DataType = DbType.String }, channel.Identifier));
 				// A failed lookup returns with no final results attached and no error raised. Only
 				// the log records it.
 				if (table == null)
@@ -1692,9 +1692,9 @@ namespace Quavito.Hematology.Repositories
 				var tstce = new QuerySentence("*", testTableName);
 				tstce.AddSortOrder(testTestTimeColumnName, DBSortOrder.Asc);
 				var rstce = new QuerySentence("*", resultsTableName);
-				pointsTable = DBOptService.Find(handle, pstce, pstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = pointTableName, Column = pointChannelKeyColumnName, DataType = DbType.String }, ((EntityObject<string>)channel).Identifier));
-				testsTable = DBOptService.Find(handle, tstce, tstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = testTableName, Column = testChannelKeyColumnName, DataType = DbType.String }, ((EntityObject<string>)channel).Identifier));
-				resultsTable = DBOptService.Find(handle, rstce, rstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = resultsTableName, Column = resultsChannelKeyColumnName, DataType = DbType.String }, ((EntityObject<string>)channel).Identifier));
+				pointsTable = DBOptService.Find(handle, pstce, pstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = pointTableName, Column = pointChannelKeyColumnName, DataType = DbType.String }, channel.Identifier));
+				testsTable = DBOptService.Find(handle, tstce, tstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = testTableName, Column = testChannelKeyColumnName, DataType = DbType.String }, channel.Identifier));
+				resultsTable = DBOptService.Find(handle, rstce, rstce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = resultsTableName, Column = resultsChannelKeyColumnName, DataType = DbType.String }, channel.Identifier));
 				if (pointsTable == null || testsTable == null || resultsTable == null)
 				{
 					return null;
@@ -1708,7 +1708,7 @@ namespace Quavito.Hematology.Repositories
 					queryRes.Add(pt);
 				}
 				// ToDictionary throws on a duplicate point identifier within the channel.
-				var queryPts = queryRes.ToDictionary(pt => ((EntityObject<string>)pt).Identifier);
+				var queryPts = queryRes.ToDictionary(pt => pt.Identifier);
 				var test2Rets = new List<QCTest>();
 				foreach (DataRow testRow in testsTable.Rows)
 				{
@@ -1727,7 +1727,7 @@ namespace Quavito.Hematology.Repositories
 					testPt.TestsInternal.Add(tst);
 					test2Rets.Add(tst);
 				}
-				var testIdt2Rets = test2Rets.ToDictionary(t => ((EntityObject<string>)t).Identifier);
+				var testIdt2Rets = test2Rets.ToDictionary(t => t.Identifier);
 				foreach (DataRow resultRow in resultsTable.Rows)
 				{
 					string resTestIdt = (string)resultRow[resultsTestKeyColumnName];
@@ -1780,7 +1780,7 @@ namespace Quavito.Hematology.Repositories
 					// compares nothing but the revision string.
 					string[] fields = new string[] { pointChannelKeyColumnName, pointRevisionColumnName, pointIdentifierColumnName };
 					var stce = new QuerySentence(string.Join(",", fields), pointTableName);
-					DataTable pointsTable = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = pointTableName, Column = pointChannelKeyColumnName, DataType = DbType.String }, ((IEntityObject<string>)ch).Identifier));
+					DataTable pointsTable = DBOptService.Find(handle, stce, stce.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo() { Table = pointTableName, Column = pointChannelKeyColumnName, DataType = DbType.String }, ch.Identifier));
 					if (pointsTable == null)
 					{
 						queryPointsFailCount++;
@@ -1794,7 +1794,7 @@ namespace Quavito.Hematology.Repositories
 						oldPointsDict.Add((string)row[pointIdentifierColumnName], row);
 					}
 					// ToDictionary likewise throws if two points in memory share an identifier.
-					var newPointsDict = ((QCChannel)ch).Points.ToDictionary(pt => ((IEntityObject<string>)pt).Identifier, pt => (QCPoint)pt);
+					var newPointsDict = ((QCChannel)ch).Points.ToDictionary(pt => pt.Identifier, pt => (QCPoint)pt);
 					var listIdts = newPointsDict.Keys.Union(oldPointsDict.Keys).ToList();
 					foreach (var idt in listIdts)
 					{

@@ -831,7 +831,7 @@ namespace Quavito.Hematology.Repositories
             {
                 foreach (var item in contentList)
                 {
-                    paramDeltaCheckModelList.Add(this.FillParamDeltaCheckModel(item as Dictionary<string, object>) as ParamDeltaCheckModel);
+                    paramDeltaCheckModelList.Add(this.FillParamDeltaCheckModel(item as Dictionary<string, object>));
                 }
             }
             return paramDeltaCheckModelList;

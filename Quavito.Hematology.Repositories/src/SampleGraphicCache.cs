@@ -279,7 +279,7 @@ namespace Quavito.Hematology.Repositories
 
           for (var iIndex = 0; iIndex < scatter.Grid[i].Length; iIndex += 2)
           {
-            region.Add(new Point((int)scatter.Grid[i][iIndex], (int)scatter.Grid[i][iIndex + 1]));
+            region.Add(new Point(scatter.Grid[i][iIndex], scatter.Grid[i][iIndex + 1]));
           }
         }
       }

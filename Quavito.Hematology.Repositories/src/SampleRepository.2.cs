@@ -403,7 +403,7 @@ namespace Quavito.Hematology.Repositories
             if (sw.ElapsedMilliseconds >= 2000L)
             {
                 GenericLogger<TraceLogger>.RecordInfo("SampleRepository.Add : sw = {0}, caseCount = {1}, sample.Identifier = {2},  sample.SampleInfo.SampleID = {3}",
-                    sw.ElapsedMilliseconds, caseCount, sample.Identifier, ((IRuleProcessDataAccessor)sample).SampleInfo.SampleID);
+                    sw.ElapsedMilliseconds, caseCount, sample.Identifier, sample.SampleInfo.SampleID);
             }
             return added;
         }
@@ -432,7 +432,7 @@ namespace Quavito.Hematology.Repositories
                 // were actually read from the database. Cache hits never get DoAfterQuery again.
                 BuildObjectHandler buildHandler = key =>
                 {
-                    ISample queryed = (ISample)QuerySample(key, handle);
+                    ISample queryed = QuerySample(key, handle);
                     if (queryed != null)
                     {
                         queryedSamples.Add(queryed);

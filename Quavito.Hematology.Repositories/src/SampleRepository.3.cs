@@ -291,7 +291,7 @@ namespace Quavito.Hematology.Repositories
             bool isSuccess = false;
             try
             {
-                PatientInfo patientInfo = ((IRuleProcessDataAccessor)sample).PatientInfo;
+                PatientInfo patientInfo = sample.PatientInfo;
                 identifier = new PatientIdentifier(patientInfo.PatientID, patientInfo.PatientName, patientInfo.PatientLastName);
                 // When there is no patient identity or no analyze time, there is nothing to
                 // compare against. The result is an empty container, and the call counts as a

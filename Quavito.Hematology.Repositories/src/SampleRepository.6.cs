@@ -273,8 +273,8 @@ namespace Quavito.Hematology.Repositories
 
         private bool SaveGraphData(DateTime date, ITest test)
         {
-            string fullZipPicPath = GetGraphFullPath(date, ((IEntityObject<string>)test).Identifier, true);
-            string fullDatPicPath = GetGraphFullPath(date, ((IEntityObject<string>)test).Identifier, false);
+            string fullZipPicPath = GetGraphFullPath(date, test.Identifier, true);
+            string fullDatPicPath = GetGraphFullPath(date, test.Identifier, false);
             // The zip and .dat paths share one per-day folder, so creating it from the .dat path
             // also serves the zip.
             DirectoryInfo dir = new FileInfo(fullDatPicPath).Directory;
@@ -296,7 +296,7 @@ namespace Quavito.Hematology.Repositories
             bool hasData = (null != graphData && graphData.HasData);
             if (!hasData)
             {
-                GenericLogger<TraceLogger>.RecordInfo("SaveGraphData : Has No GraphData test.Identifier = {0}", ((IEntityObject<string>)test).Identifier);
+                GenericLogger<TraceLogger>.RecordInfo("SaveGraphData : Has No GraphData test.Identifier = {0}", test.Identifier);
                 return isSuccess;
             }
             sw.Start();
@@ -306,7 +306,7 @@ namespace Quavito.Hematology.Repositories
                 int wbcMaxXCoord = 0;
                 int lytMaxXCoord = 0;
                 int pltMaxXCoord = 0;
-                PicManager.TryGetMaxDisp(test.InstrumentType.ToString(), ((IRuleProcessDataAccessor)test).PatientInfo.AnimalType, out wbcMaxXCoord, out lytMaxXCoord, out pltMaxXCoord);
+                PicManager.TryGetMaxDisp(test.InstrumentType.ToString(), test.PatientInfo.AnimalType, out wbcMaxXCoord, out lytMaxXCoord, out pltMaxXCoord);
                 // For RP1 the WBC width is always 250, whatever TryGetMaxDisp returned. LYT and
                 // PLT keep the values it gave.
                 wbcMaxXCoord = 250;
@@ -512,7 +512,7 @@ namespace Quavito.Hematology.Repositories
             }
             foreach (ITest test in graphTests)
             {
-                sampleGraphicCache.CacheSampleGraphics(((IRuleProcessDataAccessor)sample).SampleInfo.CreateTime, test);
+                sampleGraphicCache.CacheSampleGraphics(sample.SampleInfo.CreateTime, test);
             }
         }
 

@@ -221,12 +221,12 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                 // changes which rows fall on each page.
                 sentence.AddSortOrder(dbSampleCreateTimeColumn, DBSortOrder.Des);
                 // A PerPageCount of zero or less returns every matching row unpaged.
-                if (((PageSearch)condition).Condition.PerPageCount > 0)
+                if (condition.Condition.PerPageCount > 0)
                 {
                     // Pages are 1-based and the offset is (page - 1) * perPage. For example, page
                     // 3 at 20 per page skips 40 rows and takes 20. A page number of 0 would give a
                     // negative offset.
-                    sentence.AddQueryCount(((PageSearch)condition).Condition.PerPageCount, (((PageSearch)condition).Condition.CurQueryPageNum - 1) * ((PageSearch)condition).Condition.PerPageCount);
+                    sentence.AddQueryCount(condition.Condition.PerPageCount, (condition.Condition.CurQueryPageNum - 1) * condition.Condition.PerPageCount);
                 }
                 // The handle is opened only after the SQL is built. The helper columns below reuse
                 // it, so it is finished only after they run.

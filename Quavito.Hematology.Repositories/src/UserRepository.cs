@@ -301,7 +301,7 @@ namespace Quavito.Hematology.Repositories
         public List<Quavito.Hematology.Authorization.IUser> FindAll(UserRole upperRole)
         {
             var us = this.QueryAll();
-            return us.Where(u => ((Quavito.Hematology.Authorization.IUser)u).Role <= upperRole).Cast<Quavito.Hematology.Authorization.IUser>().ToList();
+            return us.Where(u => u.Role <= upperRole).Cast<Quavito.Hematology.Authorization.IUser>().ToList();
         }
 
         public List<Quavito.Hematology.Authorization.IUser> FindAll()
@@ -317,7 +317,7 @@ namespace Quavito.Hematology.Repositories
         public List<Quavito.Hematology.Authorization.IUser> FindAll(bool logOnShowState, UserRole upperRole)
         {
             var us = this.QueryAll();
-            return us.Where(u => ((Quavito.Hematology.Authorization.IUser)u).LogOnShow == logOnShowState && ((Quavito.Hematology.Authorization.IUser)u).Role <= upperRole).Cast<Quavito.Hematology.Authorization.IUser>().ToList();
+            return us.Where(u => u.LogOnShow == logOnShowState && u.Role <= upperRole).Cast<Quavito.Hematology.Authorization.IUser>().ToList();
         }
 
         /// <summary>

@@ -32,10 +32,10 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                string[] array = null;
-                if (this.TryGetField(AckCodeIndex, out array))
+                string[] components = null;
+                if (this.TryGetField(AckCodeIndex, out components))
                 {
-                    return array[0];
+                    return components[0];
                 }
                 return string.Empty;
             }
@@ -74,10 +74,10 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                string[] array = null;
-                if (this.TryGetField(6, out array))
+                string[] components = null;
+                if (this.TryGetField(6, out components))
                 {
-                    return array[0];
+                    return components[0];
                 }
                 return string.Empty;
             }

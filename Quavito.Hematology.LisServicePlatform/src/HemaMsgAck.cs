@@ -32,10 +32,10 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                string[] array = null;
-                if (this.TryGetField(AckCodeIndex, out array))
+                string[] components = null;
+                if (this.TryGetField(AckCodeIndex, out components))
                 {
-                    return array[0];
+                    return components[0];
                 }
                 return string.Empty;
             }
@@ -52,10 +52,10 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                string[] array = null;
-                if (this.TryGetField(MsgIdIndex, out array) && array.Length > 0)
+                string[] components = null;
+                if (this.TryGetField(MsgIdIndex, out components) && components.Length > 0)
                 {
-                    return array[0];
+                    return components[0];
                 }
                 return string.Empty;
             }
@@ -72,11 +72,11 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                string[] array = null;
+                string[] components = null;
                 // The error code is read from and written to field 6 of this segment.
-                if (this.TryGetField(6, out array))
+                if (this.TryGetField(6, out components))
                 {
-                    return array[0];
+                    return components[0];
                 }
                 return string.Empty;
             }

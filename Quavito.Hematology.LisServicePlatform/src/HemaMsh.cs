@@ -50,10 +50,10 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                string[] array = null;
-                if (this.TryGetField(3, out array))
+                string[] components = null;
+                if (this.TryGetField(3, out components))
                 {
-                    return array[0];
+                    return components[0];
                 }
 
                 return string.Empty;
@@ -71,10 +71,10 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                string[] array = null;
-                if (this.TryGetField(4, out array))
+                string[] components = null;
+                if (this.TryGetField(4, out components))
                 {
-                    return array[0];
+                    return components[0];
                 }
 
                 return string.Empty;
@@ -92,11 +92,11 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                DateTime array = DateTime.MinValue;
+                DateTime createTime = DateTime.MinValue;
                 // MinValue is returned when MSH-7 is absent or TryGetField cannot read it.
-                if (this.TryGetField(7, out array))
+                if (this.TryGetField(7, out createTime))
                 {
-                    return array;
+                    return createTime;
                 }
 
                 return DateTime.MinValue;
@@ -114,10 +114,10 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                string[] array = null;
-                if (this.TryGetField(10, out array) && array.Length > 0)
+                string[] components = null;
+                if (this.TryGetField(10, out components) && components.Length > 0)
                 {
-                    return array[0];
+                    return components[0];
                 }
                 return string.Empty;
             }
@@ -134,10 +134,10 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                string[] array = null;
-                if (this.TryGetField(11, out array))
+                string[] components = null;
+                if (this.TryGetField(11, out components))
                 {
-                    return array[0];
+                    return components[0];
                 }
 
                 return string.Empty;
@@ -155,10 +155,10 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                string[] array = null;
-                if (this.TryGetField(12, out array))
+                string[] components = null;
+                if (this.TryGetField(12, out components))
                 {
-                    return array[0];
+                    return components[0];
                 }
 
                 return string.Empty;
@@ -176,10 +176,10 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             get
             {
-                string[] array = null;
-                if (this.TryGetField(18, out array))
+                string[] components = null;
+                if (this.TryGetField(18, out components))
                 {
-                    return array[0];
+                    return components[0];
                 }
 
                 return string.Empty;
@@ -323,38 +323,38 @@ namespace Quavito.Hematology.LisServicePlatform
             }
             // Split on the field separator, e.g. "MSH|^~\&|A|…" gives "MSH", "^~\&", "A". Element
             // i is MSH-(i+1), because MSH-1 yields no element of its own.
-            var array = strSegment.Split(this.Owner.FieldSeparator);
-            if (array == null)
+            var fields = strSegment.Split(this.Owner.FieldSeparator);
+            if (fields == null)
             {
                 LisRecorder.RecordInfo(this.InternalLogger, "TrySegParse.strSegment don't have field.");
                 return false;
             }
             // Fewer than two parts means nothing follows the segment type.
-            if (array.Length < 2)
+            if (fields.Length < 2)
             {
                 LisRecorder.RecordInfo(this.InternalLogger, "TrySegParse.strSegment: the count of  the field is too much little.");
                 return false;
             }
-            if (array[0] != this.SegType)
+            if (fields[0] != this.SegType)
             {
-                LisRecorder.RecordInfo(this.InternalLogger, "TrySegParse.SegType: this.SegType is '{0}' != '{1}'.", this.SegType, array[0]);
+                LisRecorder.RecordInfo(this.InternalLogger, "TrySegParse.SegType: this.SegType is '{0}' != '{1}'.", this.SegType, fields[0]);
                 return false;
             }
 
             //添加字段
             this.Content.Clear();
-            var temp = array[array.Length - 1];
+            var temp = fields[fields.Length - 1];
             // Drops the trailing segment separator. If the last part was only that separator it
             // becomes empty and is skipped below.
-            array[array.Length - 1] = temp.Remove(temp.Length - 1);
+            fields[fields.Length - 1] = temp.Remove(temp.Length - 1);
 
             // MSH-1 is filled from the owner's separator, which is also the character the input
             // was split on.
             this.Content[1] = new string(this.Owner.FieldSeparator, 1);
-            this.Content[2] = array[1];
-            for (int i = 2; i < array.Length; i++)
+            this.Content[2] = fields[1];
+            for (int i = 2; i < fields.Length; i++)
             {
-                temp = array[i];
+                temp = fields[i];
                 // Empty fields are not stored, so reading an empty field and a missing one behave
                 // the same.
                 if (!string.IsNullOrEmpty(temp))

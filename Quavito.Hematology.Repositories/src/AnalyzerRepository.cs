@@ -641,7 +641,7 @@ namespace Quavito.Hematology.Repositories
                 sw.Stop();
                 // The query is logged when nothing was found or it took 2000 ms or more, e.g. a
                 // 2500 ms read is logged even on success.
-                if (analyzer == null || sw.ElapsedMilliseconds >= 2000)
+                if (analyzer == null || sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     Logger.GenericLogger<TraceLogger>.RecordInfo("AnalyzerRepository.GetAnalyzer : sw = {0}, id = {1},  (analyzer == null) = {2}", sw.ElapsedMilliseconds, id.ToString(), analyzer == null);
                 }

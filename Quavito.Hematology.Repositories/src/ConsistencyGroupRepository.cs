@@ -74,7 +74,7 @@ namespace Quavito.Hematology.Repositories
             sw.Stop();
             // Calls taking 2000 ms or more are logged together with the count returned by
             // AddObject.
-            if (sw.ElapsedMilliseconds >= 2000L)
+            if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
             {
                 TraceLogger.RecordInfo("ConsistencyGroupRepository.Add : sw = {0}, caseCount = {1}, group.Identifier = {2}", new object[] { sw.ElapsedMilliseconds, caseCount, group.Identifier });
             }
@@ -161,7 +161,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                if (sw.ElapsedMilliseconds >= 2000L)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     TraceLogger.RecordInfo("ConsistencyGroupRepository.QueryAll : sw = {0}, list.Count = {1}", new object[] { sw.ElapsedMilliseconds, list.Count });
                 }
@@ -193,7 +193,7 @@ namespace Quavito.Hematology.Repositories
             sw.Stop();
             // A failed update is always logged, while a successful one is logged only at 2000 ms
             // or more.
-            if (!ret || sw.ElapsedMilliseconds >= 2000L)
+            if (!ret || sw.ElapsedMilliseconds >= LongOptTimeThreshold)
             {
                 TraceLogger.RecordInfo("ConsistencyGroupRepository.Update : sw = {0},  sample.Identifier = {1}, ret = {2}", new object[] { sw.ElapsedMilliseconds, group.Identifier, ret });
             }
@@ -274,7 +274,7 @@ namespace Quavito.Hematology.Repositories
             {
 
                 sw.Stop();
-                if (group == null || sw.ElapsedMilliseconds >= 2000L)
+                if (group == null || sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     TraceLogger.RecordInfo("ConsistencyGroupRepository.DoQuery(object id) : sw = {0}, id = {1},  (group == null) = {2}", new object[] { sw.ElapsedMilliseconds, id.ToString(), group == null });
                 }
@@ -318,7 +318,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                if (sw.ElapsedMilliseconds >= 2000L)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     TraceLogger.RecordInfo("ConsistencyGroupRepository.GetARDiff : sw = {0}.", new object[] { sw.ElapsedMilliseconds });
                 }

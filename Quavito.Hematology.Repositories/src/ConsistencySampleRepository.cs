@@ -139,7 +139,7 @@ namespace Quavito.Hematology.Repositories
 
             sw.Stop();
             // Only calls that take 2000 ms or more are logged.
-            bool isLog = sw.ElapsedMilliseconds >= 2000;
+            bool isLog = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
             if (isLog)
             {
                 GenericLogger<TraceLogger>.RecordInfo("ConsistencySampleRepository.Add : sw = {0}, caseCount = {1}, sample.Identifier = {2},  sample.SampleInfo.SampleID = {3}", sw.ElapsedMilliseconds, caseCount, sample.Identifier, sample.SampleInfo.SampleID);
@@ -234,7 +234,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool isLog = (sw.ElapsedMilliseconds >= 2000);
+                bool isLog = (sw.ElapsedMilliseconds >= LongOptTimeThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf(
                     !ret || isLog,
                     "ConsistencySampleRepository.Query:fail or unexpected, sampleId is {0}, startTime is {1}, endTime is {2}, sw is {3}, handle is {4}, dt is {5}, (se == null) is {6}.",
@@ -310,7 +310,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool isLog = (sw.ElapsedMilliseconds >= 2000);
+                bool isLog = (sw.ElapsedMilliseconds >= LongOptTimeThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf(
                     !isSuccess || isLog,
                     "ConsistencySampleRepository.Query:fail or unexpected, startTime is {0}, endTime is {1}, sw is {2}, handle is {3}, dt is {4}, isSuccess is {5}.",
@@ -354,7 +354,7 @@ namespace Quavito.Hematology.Repositories
             }
 
             sw.Stop();
-            bool isLog = ret == false || sw.ElapsedMilliseconds >= 2000;
+            bool isLog = ret == false || sw.ElapsedMilliseconds >= LongOptTimeThreshold;
             if (isLog)
             {
                 GenericLogger<TraceLogger>.RecordInfo("ConsistencySampleRepository.Update : sw = {0},  sample.Identifier = {1},  sample.SampleInfo.SampleID = {2}, ret = {3}", sw.ElapsedMilliseconds, consistencySample.Identifier, consistencySample.SampleInfo.SampleID, ret);
@@ -495,7 +495,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool isLog = (null == ret) || (sw.ElapsedMilliseconds >= 2000);
+                bool isLog = (null == ret) || (sw.ElapsedMilliseconds >= LongOptTimeThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf(isLog, "ConsistencySampleRepository.QuerySample(object testid) : sw = {0}, testid = {1},  (se == null) = {2}", sw.ElapsedMilliseconds, id.ToString(), null == ret);
             }
         }
@@ -556,7 +556,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool outLong = sw.ElapsedMilliseconds >= 2000;
+                bool outLong = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 if (outLong)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("ConsistencySampleRepository.GetARDiff : sw = {0}.", sw.ElapsedMilliseconds);

@@ -168,7 +168,7 @@ namespace Quavito.Hematology.Repositories
                 sw.Stop();
 
                 // record trace log
-                if (sw.ElapsedMilliseconds >= 2000)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     // A trace entry is written only when the call took 2000 ms or more.
                     GenericLogger<TraceLogger>.RecordInfo("HCPRepository.QueryAll : sw = {0}, list.Count = {1}", sw.ElapsedMilliseconds, list.Count);
@@ -250,7 +250,7 @@ namespace Quavito.Hematology.Repositories
                 sw.Stop();
 
                 // if fail or sw is too long record trace log
-                bool isLong = sw.ElapsedMilliseconds >= 2000;
+                bool isLong = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 // Written for every failure and for successful calls of 2000 ms or more.
                 GenericLogger<TraceLogger>.RecordInfoIf(
                     !isSuccess || isLong,
@@ -337,7 +337,7 @@ namespace Quavito.Hematology.Repositories
                 sw.Stop();
 
                 // if fail or sw is too long record trace log
-                bool isLong = sw.ElapsedMilliseconds >= 2000;
+                bool isLong = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(
                     !isSuccess || isLong,
                     "HCPRepository.DeleteRequest:fail or unexpected, hcp is {0}, request is {1}, sw is {2}, deleteRes is {3}, isSuccess is {4}.",
@@ -428,7 +428,7 @@ namespace Quavito.Hematology.Repositories
                 sw.Stop();
 
                 // if fail or sw is too long record trace log
-                bool isLong = sw.ElapsedMilliseconds >= 2000;
+                bool isLong = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(
                     !isSuccess || isLong,
                     "HCPRepository.GetHCP:fail or unexpected id is {0}, sw is {1}, hcp is {2}, isSuccess is {3}.",

@@ -203,7 +203,7 @@ namespace Quavito.Hematology.Repositories
             {
                 sw.Stop();
                 // Only calls taking 2000 ms or more are traced, such as a 2300 ms scan.
-                if (sw.ElapsedMilliseconds >= 2000)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("LisRepository.QueryAll : sw = {0}, list.Count = {1}", sw.ElapsedMilliseconds, list.Count);
                 }
@@ -297,7 +297,7 @@ namespace Quavito.Hematology.Repositories
             {
                 sw.Stop();
                 // Traced when the insert fails or takes longer than 2000 ms.
-                bool traceLogNeeded = sw.ElapsedMilliseconds > 2000;
+                bool traceLogNeeded = sw.ElapsedMilliseconds > LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(!ret || traceLogNeeded, "LisRepository.AddOrder:fail or unexpected, lis is {0}, order is {1}, insertRes is {2}, sw.ElapsedMilliseconds is {3}.", lis, order, insertRes, sw.ElapsedMilliseconds);
             }
         }
@@ -353,7 +353,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool traceLogNeeded = sw.ElapsedMilliseconds > 2000;
+                bool traceLogNeeded = sw.ElapsedMilliseconds > LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(!ret || traceLogNeeded, "LisRepository.UpdateOrder:fail or unexpected, lis is {0}, order is {1}, updateRes is {2}, sw.ElapsedMilliseconds is {3}.", lis, order, updateRes, sw.ElapsedMilliseconds);
             }
         }
@@ -412,7 +412,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool traceLogNeeded = sw.ElapsedMilliseconds >= 2000;
+                bool traceLogNeeded = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(!ret || traceLogNeeded, "LisRepository.DeleteOutOfDateOrders:fail, lis is {0}, day is {1}, deleteRes is {2}, sw.ElapsedMilliseconds is {3}.", lis, day, deleteRes, sw.ElapsedMilliseconds);
             }
         }
@@ -634,7 +634,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool traceLogNeeded = sw.ElapsedMilliseconds >= 2000;
+                bool traceLogNeeded = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(!isSuccess || traceLogNeeded, "LisRepository.GetLis:fail or unexpected id is {0}, sw is {1}, lisService is {2}, requestsTable is {3}, isSuccess is {4}.", id, sw.ElapsedMilliseconds, lisService, requestsTable, isSuccess);
             }
         }
@@ -669,7 +669,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool traceLogNeeded = sw.ElapsedMilliseconds >= 2000;
+                bool traceLogNeeded = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(!ok || traceLogNeeded, "LisRepository.GetOrders:fail or unexpected, lis is {0}, table is {1}, sw.ElapsedMilliseconds is {2}.", lis, table, sw.ElapsedMilliseconds);
             }
         }

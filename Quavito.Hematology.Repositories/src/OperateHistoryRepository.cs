@@ -82,7 +82,7 @@ namespace Quavito.Hematology.Repositories
 			{
 				sw.Stop();
 				// A trace is written when the call failed or when it took 2000 ms or more.
-				var needRecord = sw.ElapsedMilliseconds >= 2000;
+				var needRecord = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
 				GenericLogger<TraceLogger>.RecordInfoIf(isSuccess == false || needRecord,
 														"OperateHistoryRepository.Add:fail or unexpected, history is {0}, sw.ElapsedMilliseconds is {1}, insertRes is {2}, isSuccess is {3}.",
 														history, sw.ElapsedMilliseconds, insertRes, isSuccess);
@@ -159,7 +159,7 @@ namespace Quavito.Hematology.Repositories
 			finally
 			{
 				sw.Stop();
-				var needRecord = sw.ElapsedMilliseconds >= 2000;
+				var needRecord = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
 				GenericLogger<TraceLogger>.RecordInfoIf(isSuccess == false || needRecord,
 								   "OperateHistoryRepository.Query:fail or unexpected, workDay is {0}, sw.ElapsedMilliseconds is {1}, table is {2}, isSuccess is {3}.",
 								   workDay, sw.ElapsedMilliseconds, queryTable, isSuccess);
@@ -210,7 +210,7 @@ namespace Quavito.Hematology.Repositories
 			finally
 			{
 				sw.Stop();
-				var needRecord = sw.ElapsedMilliseconds >= 2000;
+				var needRecord = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
 				GenericLogger<TraceLogger>.RecordInfoIf(isSuccess == false || needRecord,
 										   "OperateHistory.RemoveOutOfDateHistories:fail or unexpected, workDay is {0}, sw.ElapsedMilliseconds is {1}, deleteRes is {2}, isSuccess is {3}.",
 										   workDay, sw.ElapsedMilliseconds, deleteRes, isSuccess);
@@ -273,7 +273,7 @@ namespace Quavito.Hematology.Repositories
 			finally
 			{
 				sw.Stop();
-				var needRecord = sw.ElapsedMilliseconds >= 2000;
+				var needRecord = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
 				GenericLogger<TraceLogger>.RecordInfoIf(isSuccess == false || needRecord,
 								"OperateHistoryRepository.Query:fail or unexpected, id is {0}, sw.ElapsedMilliseconds is {1}, table is {2}, rowCount is {3}, setObjectValueRes is {4}, isSuccess is {5}.",
 								id, sw.ElapsedMilliseconds, queryTable, rowCount, setObjectValueRes, isSuccess);

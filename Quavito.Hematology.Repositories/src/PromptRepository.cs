@@ -155,7 +155,7 @@ namespace Quavito.Hematology.Repositories
             {
                 sw.Stop();
                 // A query taking 2000 ms or more is traced even when it succeeds.
-                var sqlTimeout = sw.ElapsedMilliseconds >= 2000L;
+                var sqlTimeout = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(!retFlag || sqlTimeout, "SamplePromptRepository.Query:fail or unexpected, startTime is {0}, endTime is {1}, sw.ElapsedMilliseconds is {2}, table is {3}.", startTime, endTime, sw.ElapsedMilliseconds, table);
             }
         }

@@ -454,7 +454,7 @@ namespace Quavito.Hematology.Repositories
 			{
 				sw.Stop();
 				long usedTime = sw.ElapsedMilliseconds;
-				bool unexpected = (usedTime >= 2000);
+				bool unexpected = (usedTime >= LongOptTimeThreshold);
 				if (!isSuccess || unexpected)
 				{
 					GenericLogger<TraceLogger>.RecordInfo(
@@ -1340,7 +1340,7 @@ namespace Quavito.Hematology.Repositories
 			{
 				sw.Stop();
 				// Calls that take 2000 ms or more are logged even when they succeed.
-				bool unexpected = (sw.ElapsedMilliseconds >= 2000);
+				bool unexpected = (sw.ElapsedMilliseconds >= LongOptTimeThreshold);
 				if (!isSuccess || unexpected)
 				{
 					GenericLogger<TraceLogger>.RecordInfo(

@@ -130,7 +130,7 @@ namespace Quavito.Hematology.Repositories
                 sw.Stop();
                 // This runs in finally, so slow calls of 2000 ms or more are traced on every path,
                 // including exceptions.
-                if (sw.ElapsedMilliseconds >= 2000)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(
                         "RefRangeRepository.QueryAll : sw = {0}, refRanges.Count = {1}",
@@ -172,7 +172,7 @@ namespace Quavito.Hematology.Repositories
 
             // Every failed update is traced whatever its time. A successful one is traced only
             // when it takes 2000 ms or more.
-            if (ret == false || sw.ElapsedMilliseconds >= 2000)
+            if (ret == false || sw.ElapsedMilliseconds >= LongOptTimeThreshold)
             {
                 GenericLogger<TraceLogger>.RecordInfo(
                     "RefRangeRepository.Update : sw = {0},  refRange.Identifier = {1}, ret = {2}",
@@ -264,7 +264,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool isTraceIf = (sw.ElapsedMilliseconds >= 2000);
+                bool isTraceIf = (sw.ElapsedMilliseconds >= LongOptTimeThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf(
                     !success || isTraceIf,
                     "RefRangeRepository.GetRefGroups:fail or unexpected, sw is {0}, refRange is {1}, isSuccess is {2}.",
@@ -373,7 +373,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool isTraceIf = (sw.ElapsedMilliseconds >= 2000);
+                bool isTraceIf = (sw.ElapsedMilliseconds >= LongOptTimeThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf(
                     isTraceIf, "RefRangeRepository.GetRefGroupInfo:fail or unexpected id is {0}, sw is {1}.", 
                     id, 
@@ -425,7 +425,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool isTraceIf = (sw.ElapsedMilliseconds >= 2000);
+                bool isTraceIf = (sw.ElapsedMilliseconds >= LongOptTimeThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf(
                     !success || isTraceIf,
                     "RefRangeRepository.DoQuery:fail or unexpected id is {0}, sw is {1}, refRange is {2}, isSuccess is {3}.",
@@ -548,7 +548,7 @@ namespace Quavito.Hematology.Repositories
             {
                 sw.Stop();
 
-                if (sw.ElapsedMilliseconds >= 2000)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("RefRangeRepository.GetARDiff : sw = {0}.", sw.ElapsedMilliseconds);
                 }

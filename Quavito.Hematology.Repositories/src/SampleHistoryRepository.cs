@@ -161,7 +161,7 @@ namespace Quavito.Hematology.Repositories
             {
                 sw.Stop();
                 // Only calls that take 2000 ms or more are traced.
-                if (sw.ElapsedMilliseconds >= 2000)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(
                     "HistoryRouteRepository.AddRoute : sw = {0}, caseCount = {1}, histroy.Identifier = {2}",
@@ -218,7 +218,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                var unexpected = sw.ElapsedMilliseconds >= 2000;
+                var unexpected = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 // The trace is written when the delete failed or took 2000 ms or more.
                 GenericLogger<TraceLogger>.RecordInfoIf(!isSuccess || unexpected, "SampleHistoryRepository.DeleteBySampleKey:fail or unexpected, "
                     + "sampleKey is {0}, sw is {1}, deleteGraphRes is {2}, deleteActionsRes is {3}, removeBufferRes is {4}, isSuccess is {5}.",
@@ -396,7 +396,7 @@ namespace Quavito.Hematology.Repositories
             }
 
             sw.Stop();
-            if (sw.ElapsedMilliseconds >= 2000)
+            if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
             {
                 // route == null is true only when no graph rows were found.
                 GenericLogger<TraceLogger>.RecordInfo(

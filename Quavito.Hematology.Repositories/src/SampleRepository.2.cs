@@ -400,7 +400,7 @@ namespace Quavito.Hematology.Repositories
             sw.Stop();
             // Only slow adds are logged, at 2000 ms or more, so that normal saves do not flood the
             // trace log.
-            if (sw.ElapsedMilliseconds >= 2000L)
+            if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
             {
                 GenericLogger<TraceLogger>.RecordInfo("SampleRepository.Add : sw = {0}, caseCount = {1}, sample.Identifier = {2},  sample.SampleInfo.SampleID = {3}",
                     sw.ElapsedMilliseconds, caseCount, sample.Identifier, sample.SampleInfo.SampleID);

@@ -94,7 +94,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool tooSlow = sw.ElapsedMilliseconds >= 2 * 1000;
+                bool tooSlow = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(!isSuccess || tooSlow,
                     "SampleRepository.Query:fail or unexpected, workDay is {0}, sw is {1}, handle is {2}, dt is {3}, isSuccess is {4}.",
                     workDay, sw.ElapsedMilliseconds, handle, dt, isSuccess);
@@ -172,7 +172,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool isTooSlow = sw.ElapsedMilliseconds >= 2 * 1000;
+                bool isTooSlow = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 if (isTooSlow)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(
@@ -376,7 +376,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                bool tooSlow = sw.ElapsedMilliseconds >= 2 * 1000;
+                bool tooSlow = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(!isSuccess || tooSlow,
                     "SampleRepository.QueryHistorySamples:fail or unexpected, sample is {0}, identifier is {1}, analyzeTime is {2}, isSuccess is {3}, sw.ElapsedMilliseconds is {4}.",
                     sample, identifier, analyzeTime, isSuccess,

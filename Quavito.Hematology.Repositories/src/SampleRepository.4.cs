@@ -400,7 +400,7 @@ namespace Quavito.Hematology.Repositories
                 sw.Stop();
                 // Only calls taking 2000 ms or more are logged. Count in the log is the number of
                 // result rows (0 or 1), not the sample count.
-                if (sw.ElapsedMilliseconds >= 2000)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("SampleRepository.FuzzyQuerySimilarSamplesNum(DBQueryCondition condition) : sw = {0}, Count = {1}, condition = {2}",
                         sw.ElapsedMilliseconds,
@@ -451,7 +451,7 @@ namespace Quavito.Hematology.Repositories
 
             sw.Stop();
             // Logged only on failure or when the call takes 2000 ms or more.
-            if (!isSuccess || sw.ElapsedMilliseconds >= 2000)
+            if (!isSuccess || sw.ElapsedMilliseconds >= LongOptTimeThreshold)
             {
                 GenericLogger<TraceLogger>.RecordInfo(
                     "SampleRepository.Update : sw = {0},  sample.Identifier = {1},  sample.SampleInfo.SampleID = {2}, ret = {3}",

@@ -116,7 +116,7 @@ namespace Quavito.Hematology.Repositories
                 watch.Stop();
                 // sample is still null here if the query threw, so failed loads are logged as
                 // misses too.
-                if (sample == null || watch.ElapsedMilliseconds >= 2000)
+                if (sample == null || watch.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("SampleRepository.QuerySample(object testid) : sw = {0}, testid = {1},  (se == null) = {2}",
                                                            watch.ElapsedMilliseconds, id.ToString(), sample == null);
@@ -167,7 +167,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 watch.Stop();
-                if (watch.ElapsedMilliseconds >= 2000)
+                if (watch.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("SampleRepository.GetARDiff : sw = {0}.", watch.ElapsedMilliseconds);
                 }

@@ -172,7 +172,7 @@ namespace Quavito.Hematology.Repositories
 
                 // Only calls taking 2 s or more are logged. Whether a worker was found tells a
                 // queued delete from a blocking one.
-                bool lstSeconds = sw.ElapsedMilliseconds >= 2000;
+                bool lstSeconds = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(lstSeconds,
                     "SampleRepository.Delete use too much time({0} ms), gotWorker is {1}, syncDelete is {2}.", sw.ElapsedMilliseconds, gotWorker, syncDelete);
             }

@@ -269,7 +269,7 @@ dbSampleCreateTimeColumn, isDangerColumn, tATStateColumn, DBStateColumn, dbPatie
                 sw.Stop();
                 // Only queries taking 2 seconds or longer are traced, together with the row count
                 // and the condition.
-                if (sw.ElapsedMilliseconds >= 2000)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("SampleRepository.QueryOrderFieldsTable(DBQueryCondition condition) : sw = {0}, Count = {1}, condition = {2}",
                         sw.ElapsedMilliseconds, resultDataTable == null ? 0 : resultDataTable.Rows.Count, condition.ToString());

@@ -238,7 +238,7 @@ namespace Quavito.Hematology.Repositories
                 sw.Stop();
                 // Only searches taking 2000 ms or longer are logged. After a failure,
                 // searchResults is null and is logged as a count of 0.
-                if (2000 <= sw.ElapsedMilliseconds)
+                if (LongOptTimeThreshold <= sw.ElapsedMilliseconds)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(@"SampleRepository.FuzzyQuerySimilarSamplesByResults(DBQueryCondition condition) : sw = {0}, Count = {1}, condition = {2}", sw.ElapsedMilliseconds, null == searchResults ? 0 : searchResults.Count, condition.ToString());
                 }

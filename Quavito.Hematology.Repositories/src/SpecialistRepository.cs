@@ -119,7 +119,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                if (sw.ElapsedMilliseconds >= 2000)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("SpecialistRepository.QueryAll : sw = {0}, list.Count = {1}",
                         sw.ElapsedMilliseconds, list.Count);
@@ -155,7 +155,7 @@ namespace Quavito.Hematology.Repositories
             ConfigKeeper.CreateFileDir(statFile);
             bool isOK = ConfigKeeper.UpdateConfigData(statFile, specialist.GraphAbsoluteStat);
             sw.Stop();
-            GenericLogger<TraceLogger>.RecordInfoIf(!isOK || 2000 < sw.ElapsedMilliseconds,
+            GenericLogger<TraceLogger>.RecordInfoIf(!isOK || LongOptTimeThreshold < sw.ElapsedMilliseconds,
                 "SpecialistReponsitory UpdateStat failed, filePath is {0}, specialist.Identifie is {1}. sw.ElapsedMilliseconds is{2}",
                 statFile, specialist.Identifier, sw.ElapsedMilliseconds);
 
@@ -334,7 +334,7 @@ namespace Quavito.Hematology.Repositories
             {
                 sw.Stop();
                 // Traced when the load yields null or takes 2000 ms or more.
-                if (null == xpert || sw.ElapsedMilliseconds >= 2000)
+                if (null == xpert || sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("SpecialistRepository.GetSpecialist : sw = {0}, id = {1},  (xpert == null) = {2}",
                        sw.ElapsedMilliseconds, id.ToString(), (xpert == null));

@@ -162,7 +162,7 @@ namespace Quavito.Hematology.Repositories
             {
                 sw.Stop();
                 // Only calls that took two seconds or more are traced.
-                if (sw.ElapsedMilliseconds >= 2000)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(
                         "UserRepository.QueryAll : sw = {0}, list.Count = {1}",
@@ -213,7 +213,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                if (sw.ElapsedMilliseconds >= 2000)
+                if (sw.ElapsedMilliseconds >= LongOptTimeThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(
                         "UserRepository.QueryAllManualAddUsers : sw = {0}, list.Count = {1}",

@@ -126,7 +126,7 @@ namespace Quavito.Hematology.Repositories
             {
                 sw.Stop();
                 // Traced when the lookup failed or took at least two seconds.
-                bool isTooSlow = sw.ElapsedMilliseconds >= 2000;
+                bool isTooSlow = sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(
                     (!isSuccess) || isTooSlow,
                     "WorkDayHistoryRepository.Query:fail or unexpected, startTime is {0},  endtime is {1} sw.ElapsedMilliseconds is {2}, table is {3}.",
@@ -189,7 +189,7 @@ namespace Quavito.Hematology.Repositories
             finally
             {
                 sw.Stop();
-                var isTooSlow =  sw.ElapsedMilliseconds >= 2000;
+                var isTooSlow =  sw.ElapsedMilliseconds >= LongOptTimeThreshold;
                 GenericLogger<TraceLogger>.RecordInfoIf(
                     (!isSuccess) || isTooSlow,
                     "WorkDayHistoryRepository.Query:fail or unexpected id is {0}, sw is {1}, workDayHistory is {2}, isSuccess is {3}.",

@@ -112,7 +112,7 @@ namespace Quavito.Hematology.Libcommport
                 // unexpected true, while a successful call of 1999 ms is not logged at all.
                 sw.Stop();
                 long usedTime = sw.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf((!isSuccess || unexpected), "AutoExamSampleCenterHandle.UpdateTubeDispatchingInfo:fail or unexpected, cmd is {0}, currentHandle is {1}, res is {2}, isSuccess is {3}, unexpected is {4}.", cmd, handle, returnValue, isSuccess, unexpected);
             }
         }
@@ -156,7 +156,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 sw.Stop();
                 long usedTime = sw.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf((!isSuccess || unexpected), "AutoExamSampleCenterHandle.ReplyCarrierOrders:fail or unexpected, ack is {0}, currentHandle is {1}, res is {2}, isSuccess is {3}, unexpected is {4}.", ack, handle, returnValue, isSuccess, unexpected);
             }
         }
@@ -197,7 +197,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 sw.Stop();
                 long usedTime = sw.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf((!isSuccess || unexpected), "AutoExamSampleCenterHandle.ReplyCarrierDispatchingInfo:fail or unexpected, ack is {0}, currentHandle is {1}, res is {2}, usedTime is {3}, isSuccess is {4}, unexpected is {5}.", ack, handle, returnValue, usedTime, isSuccess, unexpected);
             }
         }
@@ -232,7 +232,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 sw.Stop();
                 long usedTime = sw.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 // This uses the same failure-or-2000 ms rule as the other calls, written as an
                 // explicit test. The message also records usedTime.
                 if (!isSuccess || unexpected)
@@ -272,7 +272,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 sw.Stop();
                 long usedTime = sw.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 // This uses the same failure-or-2000 ms rule as NotifyResolveState.
                 if (!isSuccess || unexpected)
                 {
@@ -453,7 +453,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 sw.Stop();
                 long usedTime = sw.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf((!isSuccess || unexpected), "AutoExamSampleCenterHandle.DoOnAutoAuthorize:fail or unexpected, evt is {0}, handler is {1}, usedTime is {2}, isSuccess is {3}, unexpected is {4}.", evt, handler, usedTime, isSuccess, unexpected);
             }
         }
@@ -500,7 +500,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 sw.Stop();
                 long usedTime = sw.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf((!isSuccess || unexpected), "AutoExamSampleCenterHandle.DoOnQueryCarrierOrders:fail or unexpected, cmd is {0}, handler is {1}, usedTime is {2}, isSuccess is {3}, unexpected is {4}.", cmd, handler, usedTime, isSuccess, unexpected);
             }
         }
@@ -548,7 +548,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 sw.Stop();
                 long usedTime = sw.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf((!isSuccess || unexpected), "AutoExamSampleCenterHandle.DoOnCarrierUnmount:fail or unexpected, evt, handler, evt is {0}, handler is {1}, usedTime is {2}, isSuccess is {3}, unexpected is {4}.", evt, handler, usedTime, isSuccess, unexpected);
             }
         }
@@ -594,7 +594,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 sw.Stop();
                 long usedTime = sw.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf((!isSuccess || unexpected), "AutoExamSampleCenterHandle.DoOnQueryCarrierDispatchingInfo:fail or unexpected, cmd is {0}, handler is {1}, usedTime is {2}, isSuccess is {3}, unexpected is {4}.", cmd, handler, usedTime, isSuccess, unexpected);
             }
         }
@@ -655,7 +655,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 sw.Stop();
                 long usedTime = sw.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 GenericLogger<TraceLogger>.RecordInfoIf((!isSuccess || unexpected), "AutoExamSampleCenterHandle.OnSynRackCache:fail or unexpected, evt is {0}, handler is {1}, isSuccess is {2}, usedTime is {3}.", evt, handler, isSuccess, usedTime);
             }
         }

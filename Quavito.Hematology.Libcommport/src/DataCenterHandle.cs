@@ -234,7 +234,7 @@ namespace Quavito.Hematology.Libcommport
                 var usedTime = watch.ElapsedMilliseconds;
                 // Calls taking 2000 ms or more are logged even when they succeed. For example,
                 // 2150 ms with replyRes 1 still gets logged.
-                var unexpected = usedTime >= 2000;
+                var unexpected = usedTime >= CommportHandleConst.LongTimeHandleThreshold;
 
                 if (!isSuccess || unexpected)
                 {
@@ -307,7 +307,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
 
                 var usedTime = watch.ElapsedMilliseconds;
-                var unexpected = usedTime >= 2000;
+                var unexpected = usedTime >= CommportHandleConst.LongTimeHandleThreshold;
 
                 if (!isSuccess || unexpected)
                 {
@@ -351,7 +351,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
 
                 var usedTime = watch.ElapsedMilliseconds;
-                var unexpected = usedTime >= 2000;
+                var unexpected = usedTime >= CommportHandleConst.LongTimeHandleThreshold;
 
                 if (!isSuccess || unexpected)
                 {
@@ -398,7 +398,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
 
                 var usedTime = watch.ElapsedMilliseconds;
-                var unexpected = usedTime >= 2000;
+                var unexpected = usedTime >= CommportHandleConst.LongTimeHandleThreshold;
 
                 if (!isSuccess || unexpected)
                 {
@@ -466,7 +466,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
 
                 var usedTime = watch.ElapsedMilliseconds;
-                var unexpected = usedTime >= 2000;
+                var unexpected = usedTime >= CommportHandleConst.LongTimeHandleThreshold;
 
                 if (!isSuccess || unexpected)
                 {
@@ -514,7 +514,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
 
                 var usedTime = watch.ElapsedMilliseconds;
-                var unexpected = usedTime >= 2000;
+                var unexpected = usedTime >= CommportHandleConst.LongTimeHandleThreshold;
 
                 if (!isSuccess || unexpected)
                 {
@@ -557,7 +557,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
 
                 var usedTime = watch.ElapsedMilliseconds;
-                var unexpected = usedTime >= 2000;
+                var unexpected = usedTime >= CommportHandleConst.LongTimeHandleThreshold;
 
                 if (!isSuccess || unexpected)
                 {
@@ -600,7 +600,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
 
                 var usedTime = watch.ElapsedMilliseconds;
-                var unexpected = usedTime >= 2000;
+                var unexpected = usedTime >= CommportHandleConst.LongTimeHandleThreshold;
 
                 if (!isSuccess || unexpected)
                 {
@@ -641,7 +641,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
 
                 var usedTime = watch.ElapsedMilliseconds;
-                var unexpected = usedTime >= 2000;
+                var unexpected = usedTime >= CommportHandleConst.LongTimeHandleThreshold;
 
                 if (!isSuccess || unexpected)
                 {
@@ -684,7 +684,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
 
                 var usedTime = watch.ElapsedMilliseconds;
-                var unexpected = usedTime >= 2000;
+                var unexpected = usedTime >= CommportHandleConst.LongTimeHandleThreshold;
 
                 if (!isSuccess || unexpected)
                 {
@@ -1157,7 +1157,7 @@ namespace Quavito.Hematology.Libcommport
 
                 // The threshold is inclusive. A notify handled in 1999 ms is not logged, one
                 // taking 2000 ms is.
-                if (usedTime >= 2000)
+                if (usedTime >= CommportHandleConst.LongTimeHandleThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo("{0}:handle takes too much time, handle is {1}, usedTime is {2}, evtType is {3}.", 
                         "DataCenterHandle.HandleNotify",
@@ -1717,7 +1717,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
                 var usedTime = watch.ElapsedMilliseconds;
 
-                var isFailure = (null == currentHandler) || (usedTime >= 2000);
+                var isFailure = (null == currentHandler) || (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
 
                 // This log is written on every call, not only on failure. The second field is true
                 // when the reply will report success.
@@ -1806,7 +1806,7 @@ namespace Quavito.Hematology.Libcommport
 
                 // A missing subscriber, or a subscriber taking 2000 ms or more, is logged. The
                 // result is not delivered anywhere else.
-                var isFailure = (null == currentHandler) || (usedTime >= 2000);
+                var isFailure = (null == currentHandler) || (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
 
                 if (isFailure)
                 {
@@ -1844,7 +1844,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
                 var usedTime = watch.ElapsedMilliseconds;
 
-                var isFailure = (null == currentHandler) || (usedTime >= 2000);
+                var isFailure = (null == currentHandler) || (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
 
                 if (isFailure)
                 {
@@ -1882,7 +1882,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
                 var usedTime = watch.ElapsedMilliseconds;
 
-                var isFailure = (null == currentHandler) || (usedTime >= 2000);
+                var isFailure = (null == currentHandler) || (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
 
                 if (isFailure)
                 {
@@ -1920,7 +1920,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
                 var usedTime = watch.ElapsedMilliseconds;
 
-                var isFailure = (null == currentHandler) || (usedTime >= 2000);
+                var isFailure = (null == currentHandler) || (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
 
                 if (isFailure)
                 {
@@ -2045,7 +2045,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
                 var usedTime = watch.ElapsedMilliseconds;
 
-                var isFailure = (IntPtr.Zero == evt) || (null == currentHandler) || (usedTime >= 2000);
+                var isFailure = (IntPtr.Zero == evt) || (null == currentHandler) || (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
 
                 if (isFailure)
                 {
@@ -2091,7 +2091,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 watch.Stop();
                 var usedTime = watch.ElapsedMilliseconds;
-                var isFailure = (IntPtr.Zero == evt) || (null == currentHandler) || (usedTime >= 2000);
+                var isFailure = (IntPtr.Zero == evt) || (null == currentHandler) || (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
 
                 if (isFailure)
                 {
@@ -2129,7 +2129,7 @@ namespace Quavito.Hematology.Libcommport
                 watch.Stop();
                 var usedTime = watch.ElapsedMilliseconds;
 
-                var isFailure = (null == currentHandler) || (usedTime >= 2000);
+                var isFailure = (null == currentHandler) || (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
 
                 if (isFailure)
                 {

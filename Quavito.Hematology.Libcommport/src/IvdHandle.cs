@@ -741,7 +741,7 @@ namespace Quavito.Hematology.Libcommport
                 // Handlers run on the receiver thread, so a slow subscriber delays every later
                 // notify. A notify that takes 2000 ms or more is logged together with its event
                 // type.
-                if (usedTime >= 2000)
+                if (usedTime >= CommportHandleConst.LongTimeHandleThreshold)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(
                         "IvdHandle.HandleNotify:handle takes too much time, handle is {0}, usedTime is {1}, evtType is {2}.",

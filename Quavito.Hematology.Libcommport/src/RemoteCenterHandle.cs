@@ -79,7 +79,7 @@ namespace Quavito.Hematology.Libcommport
                 // since isSuccess is still false there. A successful call is logged only when it
                 // took 2000 ms or more, with the time measured across both handle acquisition and
                 // the native call.
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 if (!isSuccess || unexpected)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(string.Format("RemoteCenterHandle.SendRemoteCommand:fail or unexpected, command is {0}, currentHandler is {1}, res is {2}, isSuccess is {3}, usedTime is {4}, unexpected is {5}.",
@@ -140,7 +140,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 stopWatch.Stop();
                 long usedTime = stopWatch.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 if (!isSuccess || unexpected)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(string.Format("RemoteCenterHandle.IvdQueryTarget:fail or unexpected, lotNo is {0}, currentHandler is {1}, res is {2}, isSuccess is {3}, usedTime is {4}, unexpected is {5}.",
@@ -190,7 +190,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 stopWatch.Stop();
                 long usedTime = stopWatch.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 if (!isSuccess || unexpected)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(string.Format("RemoteCenterHandle.IvdQueryLabGroup:fail or unexpected, serial is {0}, currentHandler is {1}, res is {2}, usedTime is {3}, unexpected is {4}.",
@@ -245,7 +245,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 stopWatch.Stop();
                 long usedTime = stopWatch.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 if (!isSuccess || unexpected)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(string.Format("RemoteCenterHandle.IvdQueryGroupSdi:fail or unexpected, serial is {0}, lotNo is {1}, groupId is {2}, currentHandler is {3}, res is {4}, usedTime is {5}, unexpected is {6}.",
@@ -298,7 +298,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 stopWatch.Stop();
                 long usedTime = stopWatch.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 if (!isSuccess || unexpected)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(string.Format("RemoteCenterHandle.IvdQueryGroupPi:fail or unexpected, serial is {0}, level is {1}, groupId is {2}, currentHandler is {3}, res is {4}, usedTime is {5}, unexpected is {6}.",
@@ -352,7 +352,7 @@ namespace Quavito.Hematology.Libcommport
             {
                 stopWatch.Stop();
                 long usedTime = stopWatch.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 if (!isSuccess || unexpected)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(string.Format("RemoteCenterHandle.IvdPollGroupSdi:fail or unexpected, serial is {0}, lotNo is {1}, revision is {2}, currentHandler is {3}, res is {4}, usedTime is {5}, unexpected is {6}.",
@@ -445,7 +445,7 @@ namespace Quavito.Hematology.Libcommport
 
                 stopWatch.Stop();
                 long usedTime = stopWatch.ElapsedMilliseconds;
-                bool unexpected = (usedTime >= 2000);
+                bool unexpected = (usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 if (!isSuccess || unexpected)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(string.Format("RemoteCenterHandle.IvdTransferRemoteData:fail or unexpected, currentHandler is {0}, res is {1}, isSuccess is {2}, usedTime is {3}, unexpected is {4}.",
@@ -553,7 +553,7 @@ namespace Quavito.Hematology.Libcommport
                 stopWatch.Stop();
                 long usedTime = stopWatch.ElapsedMilliseconds;
                 // An arrival with no subscriber is logged as unexpected, even when it is fast.
-                bool unexpected = (null == currenet || usedTime >= 2000);
+                bool unexpected = (null == currenet || usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 if (unexpected)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(string.Format("RemoteCenterHandle.DoOnHandleGroupStatArrived:unexpected,currentHandler is {0}, usedTime is {1}.", currenet, usedTime));
@@ -585,7 +585,7 @@ namespace Quavito.Hematology.Libcommport
                 stopWatch.Stop();
                 long usedTime = stopWatch.ElapsedMilliseconds;
                 // As in DoOnHandleGroupStatArrived, a missing subscriber counts as unexpected.
-                bool unexpected = (null == currenet || usedTime >= 2000);
+                bool unexpected = (null == currenet || usedTime >= CommportHandleConst.LongTimeHandleThreshold);
                 if (unexpected)
                 {
                     GenericLogger<TraceLogger>.RecordInfo(string.Format("RemoteCenterHandle.DoOnHandleETargetArrived:unexpected,currentHandler is {0}, usedTime is {1}.", currenet, usedTime));

@@ -71,15 +71,15 @@ namespace Quavito.Hematology.UserLogService
             }
             else
             {
-                var q =from r in dt.AsEnumerable()
+                var query =from r in dt.AsEnumerable()
                        where r.Field<Int32>(columnName)==(int)type
                        select r;
                 // CopyToDataTable throws on an empty sequence, so no match gives a container over
                 // a null table instead.
-                if (q.Count()>0)
+                if (query.Count()>0)
                 {
-                    var t = q.CopyToDataTable();
-                    newcontainer = new LogContainer(t);
+                    var table = query.CopyToDataTable();
+                    newcontainer = new LogContainer(table);
                 }
                 else
                 {
@@ -116,8 +116,8 @@ namespace Quavito.Hematology.UserLogService
                 }
                 if (query.Count() > 0)
                 {
-                    var t = query.CopyToDataTable();
-                    newcontainer = new LogContainer(t);
+                    var table = query.CopyToDataTable();
+                    newcontainer = new LogContainer(table);
                 }
                 else
                 {

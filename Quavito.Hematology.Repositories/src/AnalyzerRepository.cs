@@ -150,7 +150,7 @@ namespace Quavito.Hematology.Repositories
                 DBFieldInfo filedInfo = new DBFieldInfo() { Column = this.dbLevelColumn, DataType = DbType.Int32, Table = this.analyzerTable };
                 QuerySentence sentence = new QuerySentence("*", filedInfo.Table);
                 List<DbParameter> parameters = new List<DbParameter>();
-                parameters.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, filedInfo, 0));
+                parameters.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, filedInfo, (int)LevelType.Analyzer));
                 sentence.AddSortOrder(dbOrderColumn, DBSortOrder.Asc);
                 DataTable dt = DBOptService.SingleFind(ConStr, sentence, parameters.ToArray());
                 if (dt != null)
@@ -209,7 +209,7 @@ namespace Quavito.Hematology.Repositories
                     // Level 0 marks the analyzer's own row. Control devices (1) and IVDs (2) live
                     // in the same table, and GetAnalyzers lists only level 0, so children never
                     // show up as analyzers.
-                    dic.Add(this.dbLevelColumn, DataAccess.CreateParameter("@" + this.dbLevelColumn, DbType.Int32, 0));
+                    dic.Add(this.dbLevelColumn, DataAccess.CreateParameter("@" + this.dbLevelColumn, DbType.Int32, (int)LevelType.Analyzer));
                     // Everything from here to FinishOperated runs in one transaction, so the
                     // analyzer row, its orders, its control device and its IVDs are stored
                     // together or not at all.
@@ -392,9 +392,8 @@ namespace Quavito.Hematology.Repositories
             dic.Add(this.dbIdColumn, DataAccess.CreateParameter("@" + this.dbIdColumn, DbType.String, controlDevice.Identifier));
             dic.Add(this.dbParentKeyColumn, DataAccess.CreateParameter("@" + this.dbParentKeyColumn, DbType.String, controlDevice.Owner.Identifier));
             // Delete removes the old row by (int)LevelType.ControlDevice, and GetControlDevice
-            // reads it back with level 1, so this literal must equal that enum value or the
-            // replace and the read would miss each other.
-            dic.Add(this.dbLevelColumn, DataAccess.CreateParameter("@" + this.dbLevelColumn, DbType.Int32, 1));
+            // reads it back with the same level, so the replace and the read meet.
+            dic.Add(this.dbLevelColumn, DataAccess.CreateParameter("@" + this.dbLevelColumn, DbType.Int32, (int)LevelType.ControlDevice));
 
             DBOptService.Insert(handle, dic, analyzerTable);
         }
@@ -423,9 +422,9 @@ namespace Quavito.Hematology.Repositories
                     // Owner must be set to that analyzer, or the row is stored under another
                     // parent and GetIVDS will not find it.
                     dic.Add(this.dbParentKeyColumn, DataAccess.CreateParameter("@" + this.dbParentKeyColumn, DbType.String, ivd.Owner.Identifier));
-                    // GetIVDS reads IVD rows back with level 2, and Update removes them by
-                    // (int)LevelType.IVD, so the two values must stay equal.
-                    dic.Add(this.dbLevelColumn, DataAccess.CreateParameter("@" + this.dbLevelColumn, DbType.Int32, 2));
+                    // GetIVDS reads IVD rows back with the same level that Update removes them
+                    // by.
+                    dic.Add(this.dbLevelColumn, DataAccess.CreateParameter("@" + this.dbLevelColumn, DbType.Int32, (int)LevelType.IVD));
 
                     DBOptService.Insert(handle, dic, analyzerTable);
                 }
@@ -667,7 +666,7 @@ namespace Quavito.Hematology.Repositories
             // The level filter names the Analyzer table, so the mapped parent-key column must
             // belong to that table too.
             DBFieldInfo levelField = new DBFieldInfo() { Column = this.dbLevelColumn, DataType = DbType.Int32, Table = this.analyzerTable };
-            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, levelField, 1));
+            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, levelField, (int)LevelType.ControlDevice));
 
             DataTable dt = DBOptService.Find(handle, sentence, paras.ToArray());
             // More than one control-device row for an analyzer also yields null, not the first
@@ -697,7 +696,7 @@ namespace Quavito.Hematology.Repositories
             paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, fieldInfo, analyzer.Identifier));
 
             DBFieldInfo levelField = new DBFieldInfo() { Column = this.dbLevelColumn, DataType = DbType.Int32, Table = this.analyzerTable };
-            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, levelField, 2));
+            paras.Add(sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, levelField, (int)LevelType.IVD));
 
             DataTable dt = DBOptService.Find(handle, sentence, paras.ToArray());
             if (dt != null)

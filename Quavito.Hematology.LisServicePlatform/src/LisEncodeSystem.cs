@@ -574,12 +574,12 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             // The HISTOGRAM section must exist. Each of its children becomes its own class,
             // "Hist.<child name>".
-            string class1 = EncodeClassType.Hist.ToString();
+            string classPrefix = EncodeClassType.Hist.ToString();
 
             XmlNode node = document.SelectSingleNode("/root/HISTOGRAM");
             foreach (XmlNode item in node.ChildNodes)
             {
-                AddClassValues(set, string.Format("{0}.{1}", class1, item.Name), item);
+                AddClassValues(set, string.Format("{0}.{1}", classPrefix, item.Name), item);
             }
         }
 
@@ -587,18 +587,18 @@ namespace Quavito.Hematology.LisServicePlatform
         {
             // The Scattergram section must exist. Each of its children becomes its own class,
             // "Scatter.<child name>".
-            string class1 = EncodeClassType.Scatter.ToString();
+            string classPrefix = EncodeClassType.Scatter.ToString();
 
             XmlNode node = document.SelectSingleNode("/root/Scattergram");
             foreach (XmlNode item in node.ChildNodes)
             {
-                AddClassValues(set, string.Format("{0}.{1}", class1, item.Name), item);
+                AddClassValues(set, string.Format("{0}.{1}", classPrefix, item.Name), item);
             }
         }
 
         private static void LoadHemaGraphCodeEntries(DataTable set, XmlDocument document)
         {
-            string class1 = EncodeClassType.HemaGraph.ToString();
+            string classPrefix = EncodeClassType.HemaGraph.ToString();
 
             XmlNode node = document.SelectSingleNode("/root/HemaGraph");
             if (node == null)
@@ -608,7 +608,7 @@ namespace Quavito.Hematology.LisServicePlatform
 
             foreach (XmlNode item in node.ChildNodes)
             {
-                AddClassValues(set, string.Format("{0}.{1}", class1, item.Name), item);
+                AddClassValues(set, string.Format("{0}.{1}", classPrefix, item.Name), item);
             }
         }
 

@@ -898,14 +898,14 @@ namespace Quavito.Hematology.Repositories
 
             QuerySentence sentenceTable = new QuerySentence("*", dbField.Table);
 
-            DBFieldInfo dbfield1 = new DBFieldInfo() { Column = "Type", DataType = DbType.Int32, Table = paramTable, };
-            DbParameter[] param1 = new DbParameter[]
+            DBFieldInfo typeField = new DBFieldInfo() { Column = "Type", DataType = DbType.Int32, Table = paramTable, };
+            DbParameter[] conditionParams = new DbParameter[]
             {
                 sentenceTable.AddCondition(LogicOptType.And, DBCompareOpt.Equal, dbField, id),
-                sentenceTable.AddCondition(LogicOptType.And, DBCompareOpt.Equal, dbfield1, type)
+                sentenceTable.AddCondition(LogicOptType.And, DBCompareOpt.Equal, typeField, type)
             };
 
-            DataTable result = DBOptService.Find(handle, sentenceTable, param1);
+            DataTable result = DBOptService.Find(handle, sentenceTable, conditionParams);
             if (result != null)
             {
                 double conv = 0;
@@ -1020,8 +1020,8 @@ namespace Quavito.Hematology.Repositories
 
                     if (row["Alarms"] != DBNull.Value)
                     {
-                        byte[] buffer2 = (byte[])row["Alarms"];
-                        flags.SetAlarms(buffer2);
+                        byte[] alarmBuffer = (byte[])row["Alarms"];
+                        flags.SetAlarms(alarmBuffer);
                     }
 
                     test.FlagAlarms = flags;
@@ -1118,7 +1118,7 @@ namespace Quavito.Hematology.Repositories
                 {"IsInvalid", DataAccess.CreateParameter("@IsInvalid", DbType.Boolean, consistencySample.IsInvalid) },
                 {"SampleAlertFlags", DataAccess.CreateParameter("@SampleAlertFlags", DbType.Int32, consistencySample.SampleAlertFlags) }
             };
-            Dictionary<string, DbParameter> param2 = new Dictionary<string, DbParameter>
+            Dictionary<string, DbParameter> sampleInfoParams = new Dictionary<string, DbParameter>
             {
                 { "SampleID", DataAccess.CreateParameter("@SampleID", DbType.String, consistencySample.SampleID) },
                 { "SerialNumber", DataAccess.CreateParameter("@SerialNumber", DbType.String, consistencySample.SampleInfo.SerialNumber) },
@@ -1131,7 +1131,7 @@ namespace Quavito.Hematology.Repositories
                 { "Submiter", DataAccess.CreateParameter("@Submiter", DbType.String, consistencySample.SampleInfo.Submiter) },
                 { "IsSuggestRecheck", DataAccess.CreateParameter("@IsSuggestRecheck", DbType.Boolean, consistencySample.SampleInfo.IsSuggestRecheck) }
             };
-            param = BaseRepository.UniteDic(param, param2);
+            param = BaseRepository.UniteDic(param, sampleInfoParams);
             return param;
         }
 
@@ -1144,7 +1144,7 @@ namespace Quavito.Hematology.Repositories
                 {"SampleID", DataAccess.CreateParameter("@SampleID", DbType.String, test.SampleID)}
             };
 
-            Dictionary<string, DbParameter> param2 = null;
+            Dictionary<string, DbParameter> analyseParams = null;
             // AnalyseInfo must match the test type: AnalyseInfo for CBCDC and HSCRP, and
             // CrpAnalyseInfo for DTCorpc. Otherwise the as cast yields null and reading its
             // members throws NullReferenceException. Any other test type stores only the three
@@ -1154,7 +1154,7 @@ namespace Quavito.Hematology.Repositories
             {
                 case TestType.BloodRoutine:
                     AnalyseInfo cbcdcInfo = test.AnalyseInfo as AnalyseInfo;
-                    param2 = new Dictionary<string, DbParameter>
+                    analyseParams = new Dictionary<string, DbParameter>
                     {
                         {"InstrumentType", DataAccess.CreateParameter("@InstrumentType", DbType.Int32, cbcdcInfo.InstrumentType)},
                         {"InstrumentName", DataAccess.CreateParameter("@InstrumentName", DbType.String, cbcdcInfo.InstrumentName)},
@@ -1170,11 +1170,11 @@ namespace Quavito.Hematology.Repositories
                         {"RackCode", DataAccess.CreateParameter("@RackCode", DbType.String, cbcdcInfo.RackCode)},
                         {"RackIdentifier", DataAccess.CreateParameter("@RackIdentifier", DbType.String, cbcdcInfo.RackIdentifier)},
                     };
-                    param = BaseRepository.UniteDic(param, param2);
+                    param = BaseRepository.UniteDic(param, analyseParams);
                     break;
                 case TestType.Crp:
                     CrpAnalyseInfo crpInfo = test.AnalyseInfo as CrpAnalyseInfo;
-                    param2 = new Dictionary<string, DbParameter>
+                    analyseParams = new Dictionary<string, DbParameter>
                     {
                         {"InstrumentType", DataAccess.CreateParameter("@InstrumentType", DbType.Int32, crpInfo.InstrumentType)},
                         {"InstrumentName", DataAccess.CreateParameter("@InstrumentName", DbType.String, crpInfo.InstrumentName)},
@@ -1189,11 +1189,11 @@ namespace Quavito.Hematology.Repositories
                         {"RackCode", DataAccess.CreateParameter("@RackCode", DbType.String, crpInfo.RackCode)},
                         {"RackIdentifier", DataAccess.CreateParameter("@RackIdentifier", DbType.String, crpInfo.RackIdentifier)},
                     };
-                    param = BaseRepository.UniteDic(param, param2);
+                    param = BaseRepository.UniteDic(param, analyseParams);
                     break;
                 case TestType.SAA:
                     AnalyseInfo saaInfo = test.AnalyseInfo as AnalyseInfo;
-                    param2 = new Dictionary<string, DbParameter>
+                    analyseParams = new Dictionary<string, DbParameter>
                     {
                         {"InstrumentType", DataAccess.CreateParameter("@InstrumentType", DbType.Int32, saaInfo.InstrumentType)},
                         {"InstrumentName", DataAccess.CreateParameter("@InstrumentName", DbType.String, saaInfo.InstrumentName)},
@@ -1208,7 +1208,7 @@ namespace Quavito.Hematology.Repositories
                         {"RackCode", DataAccess.CreateParameter("@RackCode", DbType.String, saaInfo.RackCode)},
                         {"RackIdentifier", DataAccess.CreateParameter("@RackIdentifier", DbType.String, saaInfo.RackIdentifier)},
                     };
-                    param = BaseRepository.UniteDic(param, param2);
+                    param = BaseRepository.UniteDic(param, analyseParams);
                     break;
             }
 

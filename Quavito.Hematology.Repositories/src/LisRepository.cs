@@ -599,10 +599,10 @@ namespace Quavito.Hematology.Repositories
                     OrmMapService.SetObjectValues(typeof(Lis), this.classFullName, lisService, table.Rows[0]);
                     // Every link loaded from the database starts in the Online state.
                     lisService.StateInternal = LisState.Idle;
-                    LisSerialNoUsageCheckPoint check0 = new LisSerialNoUsageCheckPoint();
+                    LisSerialNoUsageCheckPoint checkPoint = new LisSerialNoUsageCheckPoint();
                     // The checkpoint values are read from the same Lis row that filled the link.
-                    BaseRepository.SetObjectValues(this.tableName, table.Rows[0], check0);
-                    lisService.SerialNoCheckPoint = check0;
+                    BaseRepository.SetObjectValues(this.tableName, table.Rows[0], checkPoint);
+                    lisService.SerialNoCheckPoint = checkPoint;
                     string configName = (string)table.Rows[0][this.identifierColumn] + this.extName;
                     string configFullName = Path.Combine(this.DataPath, configName);
                     // A fresh CommunicationInfo is filled from the XML file. The read result is

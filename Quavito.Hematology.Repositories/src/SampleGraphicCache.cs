@@ -394,9 +394,9 @@ namespace Quavito.Hematology.Repositories
 
         // 保存散点图
         var dataNameToGraphDataTypes = GetAllScatterType();
-        var ctrl2 = GetScatterCtrl();
+        var scatterCtrl = GetScatterCtrl();
         // Scattergrams are 150x150 pixels.
-        ctrl2.Size = new Size(150, 150);
+        scatterCtrl.Size = new Size(150, 150);
         var hiddenFlags = gData.ScatterHiddenFlags;
         // Null hidden flags are treated as an empty array.
         hiddenFlags = null == hiddenFlags ? new byte[] { } : hiddenFlags;
@@ -442,7 +442,7 @@ namespace Quavito.Hematology.Repositories
             src = scattergram.GetBufData();
             // Scattergrams from BC_80 instruments are drawn in Box style, all others in Cross
             // style.
-            using (Image image = ctrl2.GetImage(kvp.Key, coordinateInfo, src, cellTypes, paraSeqVer, GetScatterExtraData(scattergram), scattergram.InstrumentType == InstrumentType.BC5000_VET ? GraphStyle.BC5000Vet_Style : GraphStyle.CommonStyle))
+            using (Image image = scatterCtrl.GetImage(kvp.Key, coordinateInfo, src, cellTypes, paraSeqVer, GetScatterExtraData(scattergram), scattergram.InstrumentType == InstrumentType.BC5000_VET ? GraphStyle.BC5000Vet_Style : GraphStyle.CommonStyle))
             {
               graphics[kvp.Value] = ConvertImageToByte(image);
             }

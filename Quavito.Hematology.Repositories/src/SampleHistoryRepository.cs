@@ -197,10 +197,10 @@ namespace Quavito.Hematology.Repositories
                 var paramInfo = new[] { sentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, field, sampleKey) };
                 deleteGraphRes = DBOptService.Delete(handle, sentence, graphTable, paramInfo);
 
-                var sentence1 = new QuerySentence();
-                var field1 = new DBFieldInfo { Table = actionTable, Column = identifierColumn, DataType = DbType.String };
-                var paramInfo1 = new[] { sentence1.AddCondition(LogicOptType.And, DBCompareOpt.Equal, field1, sampleKey) };
-                deleteActionsRes = DBOptService.Delete(handle, sentence1, actionTable, paramInfo1);
+                var actionSentence = new QuerySentence();
+                var actionField = new DBFieldInfo { Table = actionTable, Column = identifierColumn, DataType = DbType.String };
+                var actionParamInfo = new[] { actionSentence.AddCondition(LogicOptType.And, DBCompareOpt.Equal, actionField, sampleKey) };
+                deleteActionsRes = DBOptService.Delete(handle, actionSentence, actionTable, actionParamInfo);
 
                 DBOptService.FinishOperated(handle);
                 removeBufferRes = BufferPool.RemoveObject(sampleKey);

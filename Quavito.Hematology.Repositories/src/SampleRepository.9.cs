@@ -59,10 +59,10 @@ namespace Quavito.Hematology.Repositories
                 // are inclusive, and either one may be open.
                 if (condition.StartDateTime != null || condition.EndDateTime != null)
                 {
-                    QuerySentence stceSub2 = new QuerySentence(dbIdColumn, sampleTable);
+                    QuerySentence timeStceSub = new QuerySentence(dbIdColumn, sampleTable);
                     if (condition.StartDateTime != null)
                     {
-                        DbParameter dbPara = stceSub2.AddCondition(
+                        DbParameter dbPara = timeStceSub.AddCondition(
                             LogicOptType.And, 
                             DBCompareOpt.BiggerOrEqual, 
                             timeInfo, 
@@ -71,14 +71,14 @@ namespace Quavito.Hematology.Repositories
                     }
                     if (condition.EndDateTime != null)
                     {
-                        DbParameter dbPara = stceSub2.AddCondition(
+                        DbParameter dbPara = timeStceSub.AddCondition(
                             LogicOptType.And,
                             DBCompareOpt.LessOrEqual,
                             timeInfo, 
                             condition.EndDateTime.Value);
                         dbParas.Add(dbPara);
                     }
-                    mainStce.AddCondition(LogicOptType.And, stceSub2);
+                    mainStce.AddCondition(LogicOptType.And, timeStceSub);
                 }
 
 

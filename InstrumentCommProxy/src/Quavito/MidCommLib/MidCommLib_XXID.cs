@@ -466,23 +466,23 @@ namespace Quavito.MidCommLib
         /// </summary>
         public static string ExtractDataType(UInt16 ID)
         {
-            string Type = "";
-            int _Type = MidCommLibImporter_XXID.ExtractIntDataType(ID);
+            string dataType = "";
+            int typeCode = MidCommLibImporter_XXID.ExtractIntDataType(ID);
 
-            switch (_Type)
+            switch (typeCode)
             {
                 case 1:   //CTR
-                    Type = "CTR";
+                    dataType = "CTR";
                     break;
                 case 2:   //QCC
-                    Type = "QCC";
+                    dataType = "QCC";
                     break;
                 case 3:   //QCR
-                    Type = "QCR";
+                    dataType = "QCR";
                     break;
             }
 
-            return Type;
+            return dataType;
         }
 
         /// <summary>

@@ -62,15 +62,15 @@ namespace CustomPrintTemplate
         /// </summary>
         public bool ContainDrawObj(DrawObject o)
         {
-            bool flag = false;
+            bool contains = false;
             foreach (DrawBusinessObjs bObj in objList)
             {
                 if (((DrawCombineObjs)bObj).ObjList.Contains(o))
                 {
-                    flag = true;
+                    contains = true;
                 }
             }
-            return flag;
+            return contains;
         }
 
         /// <summary>
@@ -86,16 +86,16 @@ namespace CustomPrintTemplate
                 DrawBusinessObjs bObj = objList[i];
                 if (bObj != null && ((DrawCombineObjs)bObj).ObjList != null)
                 {
-                    bool flag = true;
+                    bool noMemberListed = true;
                     foreach (DrawObject o in ((DrawCombineObjs)bObj).ObjList)
                     {
                         if (dList.Contains(o))
                         {
-                            flag = false;
+                            noMemberListed = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (noMemberListed)
                     {
                         // Remove drops the first equal entry. If the same group appears twice,
                         // that can be an earlier index than i.

@@ -42,7 +42,7 @@ namespace PrintPlatform.PrinterManager
         /// <returns>the number of installed printers</returns>
         public int EnumInstalledPrinters()
         {
-            int num = 0;
+            int printerCount = 0;
             // Cleared first so GetPrinterName indexes only the latest enumeration. If it throws,
             // the count and list hold just the names added before the failure.
             this.printNames.Clear();
@@ -50,7 +50,7 @@ namespace PrintPlatform.PrinterManager
             {
                 for (int i = 0; i < PrinterSettings.InstalledPrinters.Count; i++)
                 {
-                    num++;
+                    printerCount++;
                     this.printNames.Add(PrinterSettings.InstalledPrinters[i]);
                 }
             }
@@ -58,7 +58,7 @@ namespace PrintPlatform.PrinterManager
             {
                 ExceptionLog.WriteToLogFile(exception);
             }
-            return num;
+            return printerCount;
         }
 
         /// <summary>
@@ -68,23 +68,23 @@ namespace PrintPlatform.PrinterManager
         /// <returns>a value of true means the method succeeds,otherwise return false.</returns>
         public bool SetDefaultPrinter(string name)
         {
-            bool flag = false;
+            bool succeeded = false;
             try
             {
-                flag = PmSetDefaultPrinter(name);
+                succeeded = PmSetDefaultPrinter(name);
             }
             catch (Exception exception)
             {
                 ExceptionLog.WriteToLogFile(exception);
-                flag = false;
+                succeeded = false;
             }
             // A null or empty name always reports true, even when the spooler call returned false
             // or threw.
             if (string.IsNullOrEmpty(name))
             {
-                flag = true;
+                succeeded = true;
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
@@ -131,18 +131,18 @@ namespace PrintPlatform.PrinterManager
             {
                 return null;
             }
-            string str = null;
+            string printerName = null;
             // Valid indices run from 0 to count-1 of the last EnumInstalledPrinters. Before any
             // enumeration every index gives null.
             if (index < this.printNames.Count)
             {
-                str = this.printNames[index].ToString();
+                printerName = this.printNames[index].ToString();
             }
             else
             {
-                str = null;
+                printerName = null;
             }
-            return str;
+            return printerName;
         }
 
         /// <summary>

@@ -51,8 +51,7 @@ namespace CustomPrintTemplate
             get
             {
                 Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
-                string str = assembly.GetName().Version.ToString();
-                return str;
+                return assembly.GetName().Version.ToString();
             }
         }
         #endregion

@@ -784,9 +784,7 @@ namespace CustomPrintTemplate
         // driSrc 为两点中的第一点
         private static int CompareHorizontalLocation(DrawObject droSrc, DrawObject droDes)
         {
-            int offset = CompareHorizontalLocation(droSrc.GetLocation(), droDes.GetLocation());
-
-            return offset;
+            return CompareHorizontalLocation(droSrc.GetLocation(), droDes.GetLocation());
         }
 
         // 把要横向调整的点，按照横坐标大小进行排序
@@ -873,9 +871,7 @@ namespace CustomPrintTemplate
         // driSrc 为两点中的第一点
         private static int CompareVerticalLocation(DrawObject droSrc,DrawObject droDes)
         {
-            int offset = CompareVerticalLocation(droSrc.GetLocation(), droDes.GetLocation());
-
-            return offset;
+            return CompareVerticalLocation(droSrc.GetLocation(), droDes.GetLocation());
         }
 
         // 把要纵向调整的点，按照纵坐标大小进行排序

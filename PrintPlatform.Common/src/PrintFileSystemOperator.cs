@@ -1112,8 +1112,7 @@ namespace PrintPlatform.Common
             string suffix = String.Join("_", suffixes);
             string filename = String.IsNullOrEmpty(suffix) ? prefix : prefix + "_" + suffix;
 
-            string tempfilename = filename + extension;
-            return tempfilename;
+            return filename + extension;
         }
 
         /// <summary>

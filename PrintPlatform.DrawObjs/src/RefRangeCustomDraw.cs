@@ -404,8 +404,7 @@ namespace PrintPlatform.DrawObjs
             // Builds a fixed-point format such as "F3". CurrentCulture sets the decimal separator,
             // so 3.5 with 2 decimals prints "3.50" or "3,50" depending on the system locale.
             string param = string.Format("F{0}", decimalCnt);
-            string ret = value.ToString(param, System.Globalization.CultureInfo.CurrentCulture);
-            return ret;
+            return value.ToString(param, System.Globalization.CultureInfo.CurrentCulture);
         }
 
         private static void DrawRefRangeText(Graphics g, Rectangle contentRect, string text, Font textFont, Alignment align)

@@ -187,9 +187,7 @@ namespace PrintPlatform.DrawObjs
             SizeF sizeUpF  = g.MeasureString(string.Format(s, this.upRangeValue), this.TextFont);
             // The wider of the two formatted limits, measured with this cell's font in the units
             // of g.
-            float fWidth   = Math.Max(sizeLowF.Width, sizeUpF.Width);
-            
-            return fWidth;
+            return Math.Max(sizeLowF.Width, sizeUpF.Width);
         }
 
         /// <summary>

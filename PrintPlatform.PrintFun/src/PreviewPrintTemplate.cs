@@ -22,8 +22,7 @@ namespace PrintPlatform.PrintFun
             // The header must be set first, because StartPrint and StartPreview read the paper
             // size and direction from headInfo.
             SetHeadInfo(ReadHeadTemplate(name));
-            bool bRet = ReadOriginalTemplate(name);
-            return bRet;
+            return ReadOriginalTemplate(name);
         }
 
         public override bool StartPrint(int num)

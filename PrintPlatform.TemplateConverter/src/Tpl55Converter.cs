@@ -595,8 +595,7 @@ namespace PrintPlatform.TemplateConverter
         {
             // This uses the same 0.0394 × dpi factor as UnitConvert but stays a double, so thin
             // borders are not rounded to whole units.
-            double tmp = UnitChange.PixToDoubleMmY(width) * 0.0394 * dpi;
-            return tmp;
+            return UnitChange.PixToDoubleMmY(width) * 0.0394 * dpi;
         }
 
         /// <summary>

@@ -105,9 +105,9 @@ namespace PrintPlatform.PrintFun
         /// <summary>
         /// 多份打印
         /// </summary>
-        /// <param name="num">打印份数</param>
+        /// <param name="copies">打印份数</param>
         /// <returns></returns>
-        bool MultiPrint(int num);
+        bool MultiPrint(int copies);
 
         /// <summary>
         /// 预览
@@ -424,10 +424,10 @@ namespace PrintPlatform.PrintFun
         /// <summary>
         /// 复用某些打印控件
         /// </summary>
-        /// <param name="num">倍数（当大于等于1时可用）</param>
+        /// <param name="copyIndex">倍数（当大于等于1时可用）</param>
         /// <param name="total">模板中原有小组个数</param>
         /// <returns></returns>
-        bool CopyPrintObjs(int num, int total);
+        bool CopyPrintObjs(int copyIndex, int total);
 
         /// <summary>
         /// 判断打印ID控件是否已经被设置值

@@ -25,12 +25,12 @@ namespace PrintPlatform.PrintFun
             return ReadOriginalTemplate(name);
         }
 
-        public override bool StartPrint(int num)
+        public override bool StartPrint(int copies)
         {          
 
             // The counters are reset on every start so that a previous job's count does not carry
             // into this one.
-            totalCopys = num;
+            totalCopys = copies;
             printCopys=0;
             bool ret = true;
             bool landScape = headInfo.Direction == Direction.Horizontal ? true:false;

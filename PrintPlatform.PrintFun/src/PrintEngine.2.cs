@@ -805,7 +805,7 @@ namespace PrintPlatform.PrintFun
         /// <summary>
         /// 没有读入模板时不能打印
         /// </summary>
-        public virtual bool StartPrint(int num)
+        public virtual bool StartPrint(int copies)
         {
             return false;
         }
@@ -816,15 +816,15 @@ namespace PrintPlatform.PrintFun
         }
 
         /// <summary>
-        /// 一页打印total份时，把当前对象复制到第num份（从0开始）的位置：下移num个份高
+        /// 一页打印total份时，把当前对象复制到第copyIndex份（从0开始）的位置：下移copyIndex个份高
         /// </summary>
-        public bool CopyPrintObjs(int num, int total)
+        public bool CopyPrintObjs(int copyIndex, int total)
         {
-            if (headInfo == null || total <= 0 || num <= 0 || num >= total)
+            if (headInfo == null || total <= 0 || copyIndex <= 0 || copyIndex >= total)
             {
                 return false;
             }
-            int deltaY = headInfo.PaperSize.Height / total * num;
+            int deltaY = headInfo.PaperSize.Height / total * copyIndex;
             foreach (DrawObject obj in al.OfType<DrawObject>().ToList())
             {
                 DrawObject copy = obj.Clone(false);

@@ -201,9 +201,9 @@ namespace PrintPlatform.PrintFun
             return printBase.StartPrint(1);
         }
 
-        public bool MultiPrint(int num)
+        public bool MultiPrint(int copies)
         {            
-            return printBase.StartPrint(num);
+            return printBase.StartPrint(copies);
         }
 
         public bool Preview()
@@ -554,9 +554,9 @@ namespace PrintPlatform.PrintFun
         #region V1.7Added
 
         //在模板集中打印单据，要复制报表内容
-        public bool CopyPrintObjs(int num, int total)
+        public bool CopyPrintObjs(int copyIndex, int total)
         {
-            return printBase.CopyPrintObjs(num, total);
+            return printBase.CopyPrintObjs(copyIndex, total);
         }
 
         #endregion

@@ -596,12 +596,12 @@ namespace PrintPlatform.PrintFun
                         TotalRowPages = 1;
                     else
                     {
-                        int temp1 = tableRows - dataPageCanPrintRow;
+                        int rowsAfterFirstPage = tableRows - dataPageCanPrintRow;
                         // Without repeated headers only the first page loses the header area, and
                         // later pages take dataFirstPageCanPrintRow rows. For 31 rows, 15 go on
                         // the first page and the other 16 fit on one page of 20, so 2 pages.
-                        int temp = temp1 % dataFirstPageCanPrintRow == 0 ? temp1 / dataFirstPageCanPrintRow : temp1 / dataFirstPageCanPrintRow + 1;
-                        TotalRowPages = 1 + temp;
+                        int laterPages = rowsAfterFirstPage % dataFirstPageCanPrintRow == 0 ? rowsAfterFirstPage / dataFirstPageCanPrintRow : rowsAfterFirstPage / dataFirstPageCanPrintRow + 1;
+                        TotalRowPages = 1 + laterPages;
                     }
                 }
             }
@@ -640,12 +640,12 @@ namespace PrintPlatform.PrintFun
         /// <summary>
         /// 开始打印
         /// </summary>
-        /// <param name="num">打印份数</param>
+        /// <param name="copies">打印份数</param>
         /// <returns>成功返回true，否则返回false</returns>
-        public override bool StartPrint(int num)
+        public override bool StartPrint(int copies)
         {
             // totalCopys and printCopys drive the copy loop in OnPrintPage.
-            totalCopys = num;
+            totalCopys = copies;
             printCopys = 0;
             bool returnVal=true;
             try
@@ -1562,15 +1562,15 @@ namespace PrintPlatform.PrintFun
                     {
                         for (int cur = 0; cur < table_lines - table_cur_headlines; cur++)
                         {
-                            DrawObject dr11 = al[al.Count - 1 - cur - table_cur_headlines] as DrawObject;
+                            DrawObject pageObj = al[al.Count - 1 - cur - table_cur_headlines] as DrawObject;
 
                             if (j > 0)
                             {
-                                if (repeatRecords.Contains(dr11) == false)
-                                    dr11.Move(-1 * moveSpace, 0);
+                                if (repeatRecords.Contains(pageObj) == false)
+                                    pageObj.Move(-1 * moveSpace, 0);
                             }
                             else
-                                dr11.Move(-1 * moveSpace, 0);
+                                pageObj.Move(-1 * moveSpace, 0);
                         }
                     }
 

@@ -501,12 +501,12 @@ namespace PrintPlatform.PrintFun
         }
 
         /// <summary>
-        /// num sets how many pages OnPrintPage emits. Any exception during table fill, paper setup,
-        /// saving or printing returns false.
+        /// copies sets how many pages OnPrintPage emits. Any exception during table fill, paper
+        /// setup, saving or printing returns false.
         /// </summary>
-        public override bool StartPrint(int num)
+        public override bool StartPrint(int copies)
         {
-            totalCopys = num;		// 设置副本的打印次数
+            totalCopys = copies;		// 设置副本的打印次数
             printCopys = 0;
             bool ret = true;
             try
@@ -836,20 +836,20 @@ namespace PrintPlatform.PrintFun
                         - Convert.ToInt32(PrinterSettings.DefaultPageSettings.PrintableArea.Height);
 
             bool isFind = false;
-            int num = PrinterSettings.PaperSizes.Count;
+            int paperSizeCount = PrinterSettings.PaperSizes.Count;
             // A printer that reports no paper sizes leaves DefaultPageSettings.PaperSize
             // unchanged.
-            if (num < 1)
+            if (paperSizeCount < 1)
             {
                 //获取不到可用纸型
                 return;
             }
 
-            PaperSize[] ps = new PaperSize[num];
+            PaperSize[] ps = new PaperSize[paperSizeCount];
             ((System.Collections.ICollection)PrinterSettings.PaperSizes).CopyTo(ps, 0);
             PaperSize tempPaper;//打印机支持的纸型
             //循环查找，看是否需要更改打印纸型
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < paperSizeCount; i++)
             {
                 tempPaper = ps[i];
                 // The first size whose height and width both pass IsEquals is used as is.

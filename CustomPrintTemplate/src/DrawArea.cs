@@ -764,20 +764,20 @@ namespace CustomPrintTemplate
         // 按照横坐标大小从小到大的顺序，比较两点
         private static int CompareHorizontalLocation(Point scr, Point des)
         {
-            int f = 0;
+            int order = 0;
             if (scr.X > des.X)
             {
-                f = 1;
+                order = 1;
             }
             else if (scr.X == des.X)
             {
-                f = 0;
+                order = 0;
             }
             else
             {
-                f = -1;
+                order = -1;
             }
-            return f;
+            return order;
         }
 
         // 按照横坐标大小从小到大的顺序，比较两点
@@ -850,21 +850,21 @@ namespace CustomPrintTemplate
         // 按照纵向坐标大小从小到大的顺序，比较两点
         private static int CompareVerticalLocation(Point scr, Point des)
         {
-            int f = 0;
+            int order = 0;
             if (scr.Y > des.Y)
             {
-                f = 1;
+                order = 1;
             }
             else if (scr.Y == des.Y)
             {
-                f = 0;
+                order = 0;
             }
             else
             {
-                f = -1;
+                order = -1;
             }
 
-            return f;
+            return order;
         }
 
         // 按照纵向坐标大小从小到大的顺序，比较两点

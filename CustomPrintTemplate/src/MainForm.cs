@@ -2603,9 +2603,9 @@ namespace CustomPrintTemplate
                     toolStripStatusLabelConfigType.Text = Status3008;
                     break;
                 case ConfigType.Tpl5500:
-                    string str = ResourceManager.GetString("IDS_PRINT_CONFIG5500");
-                    string str2 = str.Replace("5500", "5800");
-                    toolStripStatusLabelConfigType.Text = str2;
+                    string config5500Text = ResourceManager.GetString("IDS_PRINT_CONFIG5500");
+                    string config5800Text = config5500Text.Replace("5500", "5800");
+                    toolStripStatusLabelConfigType.Text = config5800Text;
                     break;
                 default:
                     toolStripStatusLabelConfigType.Text = ResourceManager.GetString("IDS_PRINT_CONFIGERROR");

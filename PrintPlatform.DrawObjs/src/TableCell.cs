@@ -181,10 +181,10 @@ namespace PrintPlatform.DrawObjs
             // previous values are measured; these start at -1.
             this.ParseRefRangeValue();
 
-            string s = this.fmtValue.ToString(@"{0:F0}");
+            string limitFormat = this.fmtValue.ToString(@"{0:F0}");
 
-            SizeF sizeLowF = g.MeasureString(string.Format(s, this.lowRangeValue), this.TextFont);
-            SizeF sizeUpF  = g.MeasureString(string.Format(s, this.upRangeValue), this.TextFont);
+            SizeF sizeLowF = g.MeasureString(string.Format(limitFormat, this.lowRangeValue), this.TextFont);
+            SizeF sizeUpF  = g.MeasureString(string.Format(limitFormat, this.upRangeValue), this.TextFont);
             // The wider of the two formatted limits, measured with this cell's font in the units
             // of g.
             return Math.Max(sizeLowF.Width, sizeUpF.Width);
@@ -411,15 +411,15 @@ namespace PrintPlatform.DrawObjs
                 return;
             }
 
-            string v1 = values[0];
-            string v2 = values[1];
-            string v3 = values[2];
-            string v4 = values[3];
+            string lowText = values[0];
+            string measureText = values[1];
+            string upText = values[2];
+            string decimalsText = values[3];
 
             try
             {
                 // A bad measure only sets the measure to -1; the limits are still parsed below.
-                this.measureValue = float.Parse(v2);
+                this.measureValue = float.Parse(measureText);
             }
             catch
             {
@@ -431,9 +431,9 @@ namespace PrintPlatform.DrawObjs
             // reached or fails. float.Parse follows the current culture.
             try
             {
-                this.lowRangeValue = float.Parse(v1);
-                this.upRangeValue  = float.Parse(v3);
-                this.fmtValue = int.Parse(v4);
+                this.lowRangeValue = float.Parse(lowText);
+                this.upRangeValue  = float.Parse(upText);
+                this.fmtValue = int.Parse(decimalsText);
             }
             catch
             {

@@ -907,14 +907,14 @@ namespace PrintPlatform.TemplateConverter
             if (1 == maxnumPage)
             {
                 HistType histType = GetHistType(idvsm);
-                string axisStr1 = HistAxisInConst(x, y, histType, picSize);
-                InsertToConst(axisStr1);
+                string axisStr = HistAxisInConst(x, y, histType, picSize);
+                InsertToConst(axisStr);
             }
             else
             {
                 HistType histType = GetHistType(idvsm);
-                string axisStr1 = HistAxisInValue(x, y, histType, picSize);
-                valuesSection.Add(axisStr1);
+                string axisStr = HistAxisInValue(x, y, histType, picSize);
+                valuesSection.Add(axisStr);
             }
         }
 
@@ -1118,14 +1118,14 @@ namespace PrintPlatform.TemplateConverter
                 size = PicSizeType.SmallOne;
             }
             int scatterWidth = scatterPicInfoArray[(int)size].ScatterWidth;
-            string tmpScale1 = scatterWidth.ToString();
+            string scatterScale = scatterWidth.ToString();
 
             string strRet = "";
             strRet = strRet + "@" + x.ToString() + "\n";
             strRet = strRet + y.ToString() + "\n";
             strRet += "moveto\n";
             strRet += "gsave\n";
-            strRet = strRet + "currentpoint translate " + tmpScale1 + " " + tmpScale1 + " scale\n";
+            strRet = strRet + "currentpoint translate " + scatterScale + " " + scatterScale + " scale\n";
             // picstr holds one row of 176 pixels at 3 bytes each, 528 bytes. The matrix maps the
             // 176 by 176 image onto the unit square with the first row at the top, and the scale
             // above stretches that square to scatterWidth. colorimage with false and 3 reads one
@@ -1178,7 +1178,7 @@ namespace PrintPlatform.TemplateConverter
             string strRet = "";
             string height = "";
             double rbcAxisScaleDis = histPicInfoArray[(int)picType].RbcAxisScaleDis;
-            string rbcAxisScaleDis1 = rbcAxisScaleDis.ToString();
+            string rbcAxisScaleDisText = rbcAxisScaleDis.ToString();
             string pltAxisScaleDis = histPicInfoArray[(int)picType].PltAxisScaleDis.ToString();
             int w = histPicInfoArray[(int)picType].Width;
             string width = w.ToString();
@@ -1207,7 +1207,7 @@ namespace PrintPlatform.TemplateConverter
                         + SetFontSize(fontSize)
                         + "/x " + x.ToString()
                         + " def /y " + y.ToString()
-                        + " def /dis " + rbcAxisScaleDis1 + " def\n"
+                        + " def /dis " + rbcAxisScaleDisText + " def\n"
                         + "x y moveto " + width + " 0 rlineto x y moveto 0 "
                         + height
                         + " rlineto\n"
@@ -1928,12 +1928,12 @@ namespace PrintPlatform.TemplateConverter
         /// <returns>描述值。</returns>
         private int UnitConvert(int mmValue)
         {
-            double f = 0.0394;
+            double inchesPerMm = 0.0394;
             double convert = 0;
             // 0.0394 is inches per millimetre, so the result is in 1/dpi inch; at the default dpi
             // of 72 that is points. Example: 100 × 0.0394 × 72 = 283.68, returned as 284.
             // Convert.ToInt32 rounds to nearest, with halves going to even.
-            double tmp = mmValue * f;
+            double tmp = mmValue * inchesPerMm;
             convert = tmp * dpi;
             return Convert.ToInt32(convert);
         }
@@ -1946,7 +1946,7 @@ namespace PrintPlatform.TemplateConverter
         /// <returns>转换结果。</returns>
         public static int GetFontSize(Font font, int dpi)
         {
-            double f = 0.0394;
+            double inchesPerMm = 0.0394;
             double result = 0;
             switch (font.Unit)
             {
@@ -1960,16 +1960,16 @@ namespace PrintPlatform.TemplateConverter
                     result = font.Size * dpi;
                     break;
                 case GraphicsUnit.Millimeter:
-                    result = font.Size * f * dpi;
+                    result = font.Size * inchesPerMm * dpi;
                     break;
                 case GraphicsUnit.Pixel:
-                    result = UnitChange.PixToDoubleMmY(Convert.ToInt32(font.Size)) * f * dpi;
+                    result = UnitChange.PixToDoubleMmY(Convert.ToInt32(font.Size)) * inchesPerMm * dpi;
                     break;
                 case GraphicsUnit.Point:
                     result = font.Size * dpi / 72;
                     break;
                 case GraphicsUnit.World:
-                    result = UnitChange.PixToDoubleMmY(Convert.ToInt32(font.Size)) * f * dpi;
+                    result = UnitChange.PixToDoubleMmY(Convert.ToInt32(font.Size)) * inchesPerMm * dpi;
                     break;
                 default:
                     break;

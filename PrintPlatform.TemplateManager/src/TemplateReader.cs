@@ -275,10 +275,10 @@ namespace PrintPlatform.TemplateManager
                 return null;
             }
             XmlElement root = xmlDoc.DocumentElement;
-            XmlNodeList x10 = null;
+            XmlNodeList businessObjsNodes = null;
             try
             {
-                x10 = root.SelectNodes("BusinessObjs");
+                businessObjsNodes = root.SelectNodes("BusinessObjs");
             }
             catch (System.Xml.XPath.XPathException e)
             {
@@ -286,18 +286,18 @@ namespace PrintPlatform.TemplateManager
                 return null;
             }
 
-            if (x10 == null)
+            if (businessObjsNodes == null)
             {
                 return null;
             }
 
             DrawBusinessObjs modelBObjs = new DrawBusinessObjs();
             bool isFind = false;
-            foreach (XmlNode x in x10)
+            foreach (XmlNode node in businessObjsNodes)
             {
-                XmlElement xe1 = x as XmlElement;
-                string modelName = xe1.GetAttribute("TypeName");
-                string mPaper = xe1.GetAttribute("PaperType");
+                XmlElement businessObjsElement = node as XmlElement;
+                string modelName = businessObjsElement.GetAttribute("TypeName");
+                string mPaper = businessObjsElement.GetAttribute("PaperType");
 
                 // Matching is exact and case-sensitive, and the paper must equal the enum's name
                 // from ToString, not its number. The first matching block wins and later
@@ -307,7 +307,7 @@ namespace PrintPlatform.TemplateManager
                     modelBObjs.Paper = DataTypeConverter.StringToPaper(mPaper);
                     modelBObjs.TypeName = modelName;
                     isFind = true;
-                    AddToObjList(modelBObjs, xe1);
+                    AddToObjList(modelBObjs, businessObjsElement);
                     break;
                 }
 

@@ -30,15 +30,15 @@ namespace LabXpertManage
                 }
                 if (timeout > 0)
                 {
-                    var t1 = Environment.TickCount;
-                    var t2 = Environment.TickCount;
+                    var startTicks = Environment.TickCount;
+                    var nowTicks = Environment.TickCount;
 
-                    while (Math.Abs(t2 - t1) < timeout)
+                    while (Math.Abs(nowTicks - startTicks) < timeout)
                     {
                         if (needClose) return;
 
                         System.Threading.Thread.Sleep(1);
-                        t2 = Environment.TickCount;
+                        nowTicks = Environment.TickCount;
                     }
                 }
                 if (!needClose&&instanse!=null)

@@ -148,27 +148,27 @@ namespace DiagToolKit
             try
             {
                 string dbConnStr;
-                DataTable dt1, dt2;
+                DataTable currentVersions, backupVersions;
                 foreach (string dbName in listDBName)
                 {
                     dbConnStr = DataAccess.CreateConnStr(Path.Combine(ServerAppEnvironment.UserDataRootDir, dbName),
                                                        Password);
                     //select database version from current database                           
-                    dt1 = DBOptService.SingleFind(dbConnStr, sqlStr);
+                    currentVersions = DBOptService.SingleFind(dbConnStr, sqlStr);
 
                     dbConnStr = DataAccess.CreateConnStr(Path.Combine(path, dbName),
                                                          Password);
                     //select database version from Backup database                           
-                    dt2 = DBOptService.SingleFind(dbConnStr, sqlStr);
+                    backupVersions = DBOptService.SingleFind(dbConnStr, sqlStr);
 
                     // Only the first row is used, which is the latest entry because the query
                     // orders by ModifyDate descending.
-                    int dbOrgVersion = (Int32)dt1.Rows[0]["DataBaseVersion"];
-                    int dbBkupVersion = (Int32)dt2.Rows[0]["DataBaseVersion"];
+                    int dbOrgVersion = (Int32)currentVersions.Rows[0]["DataBaseVersion"];
+                    int dbBkupVersion = (Int32)backupVersions.Rows[0]["DataBaseVersion"];
 
                     // The restore is refused when the backup's latest version is newer than the
                     // current one. An equal or older backup version passes.
-                    if ((dt1 == null || dt1.Rows.Count <= 0) || (dbOrgVersion < dbBkupVersion))
+                    if ((currentVersions == null || currentVersions.Rows.Count <= 0) || (dbOrgVersion < dbBkupVersion))
                     {
                         return false;
                     }
@@ -191,8 +191,8 @@ namespace DiagToolKit
 
             string tableName = string.Empty;
             bool matched;
-            DataTable dt1;
-            DataTable dt2;
+            DataTable backupColumns;
+            DataTable currentColumns;
             DataTable dtTableNames;
 
             Dictionary<string, int> dictTable = new Dictionary<string, int>();
@@ -228,11 +228,11 @@ namespace DiagToolKit
                             {
                                 tableName = dr[0].ToString();
                                 query = string.Format("Pragma Table_Info({0})", QuoteIdentifier(tableName));
-                                dt1 = DBOptService.SingleFind(bkDBConn, query);
-                                dt2 = DBOptService.SingleFind(oriDBConn, query);
+                                backupColumns = DBOptService.SingleFind(bkDBConn, query);
+                                currentColumns = DBOptService.SingleFind(oriDBConn, query);
 
                                 //check column amout
-                                if (dt2.Rows.Count != dt1.Rows.Count)
+                                if (currentColumns.Rows.Count != backupColumns.Rows.Count)
                                 {
                                     matched = false;
                                     break;

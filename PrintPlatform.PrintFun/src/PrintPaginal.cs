@@ -1937,10 +1937,10 @@ namespace PrintPlatform.PrintFun
             int moveSpace = 0;
             if (spaceColumn != 0)
             {
-                DrawObject normalDr1 = tableCtrlInfo.drawCells[startColumn + spaceColumn];
-                DrawObject normalDr2 = tableCtrlInfo.drawCells[startColumn];
+                DrawObject firstPrintedCell = tableCtrlInfo.drawCells[startColumn + spaceColumn];
+                DrawObject startCell = tableCtrlInfo.drawCells[startColumn];
 
-                moveSpace = normalDr1.LeftX() - normalDr2.LeftX();
+                moveSpace = firstPrintedCell.LeftX() - startCell.LeftX();
             }
 
             return moveSpace;
@@ -1962,10 +1962,10 @@ namespace PrintPlatform.PrintFun
             {
                 int indexInHead = tableCtrlInfo.drawHead.Count-1 - tableCtrlInfo.tailHead;
 
-                DrawObject normalDr1 = tableCtrlInfo.drawHead[indexInHead];
-                DrawObject normalDr2 = tableCtrlInfo.drawHead[indexInHead - singleSpaceSum+1];
+                DrawObject lastFreeSlot = tableCtrlInfo.drawHead[indexInHead];
+                DrawObject firstEmptySlot = tableCtrlInfo.drawHead[indexInHead - singleSpaceSum+1];
 
-                moveSpace = normalDr1.RightX() - normalDr2.LeftX();
+                moveSpace = lastFreeSlot.RightX() - firstEmptySlot.LeftX();
             }
 
             return moveSpace;
@@ -1999,14 +1999,14 @@ namespace PrintPlatform.PrintFun
                 }
             }
 
-            DrawObject drTemp = tableCtrlInfo.drawHead[lastIndex];
-            Point p0 = new Point(drTemp.RightX(), drTemp.BottomY());
+            DrawObject lastSetHead = tableCtrlInfo.drawHead[lastIndex];
+            Point lastSetCorner = new Point(lastSetHead.RightX(), lastSetHead.BottomY());
 
             int frameStartIndex = curPageNum == 0 ? 0 : tableCtrlInfo.blankHead;
-            DrawObject drTemp1 = tableCtrlInfo.drawHead[frameStartIndex];
-            Point p1 = new Point(drTemp1.LeftX(), drTemp1.BottomY());
+            DrawObject firstHead = tableCtrlInfo.drawHead[frameStartIndex];
+            Point firstCorner = new Point(firstHead.LeftX(), firstHead.BottomY());
 
-            this.al.Add(new DrawLine(p1.X, p0.Y, p0.X, p0.Y));
+            this.al.Add(new DrawLine(firstCorner.X, lastSetCorner.Y, lastSetCorner.X, lastSetCorner.Y));
 
             return 1;
         }

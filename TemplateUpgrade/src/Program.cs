@@ -347,16 +347,16 @@ namespace TemplateUpgrade
                     }
                 case "english":
                     {
-                        CultureInfo newCulture1 = new CultureInfo("en-US");
-                        Thread.CurrentThread.CurrentUICulture = newCulture1;
-                        Thread.CurrentThread.CurrentCulture = newCulture1;
+                        CultureInfo newCulture = new CultureInfo("en-US");
+                        Thread.CurrentThread.CurrentUICulture = newCulture;
+                        Thread.CurrentThread.CurrentCulture = newCulture;
                         break;
                     }
                 default:
                     {
-                        CultureInfo newCulture2 = new CultureInfo("en-US"); ;
-                        Thread.CurrentThread.CurrentUICulture = newCulture2;
-                        Thread.CurrentThread.CurrentCulture = newCulture2;
+                        CultureInfo newCulture = new CultureInfo("en-US"); ;
+                        Thread.CurrentThread.CurrentUICulture = newCulture;
+                        Thread.CurrentThread.CurrentCulture = newCulture;
                         break;
                     }
             }

@@ -778,8 +778,8 @@ namespace Quavito.Hematology.Libcommport
             // Tasks are detached under the writer lock but stopped after it is released. A
             // transmit thread blocked on the reader lock could not finish while the writer lock is
             // held.
-            CancellationThread tempTransmitTask1 = null;
-            CancellationThread tempTransmitTask2 = null;
+            CancellationThread detachedToServerTask = null;
+            CancellationThread detachedToClientTask = null;
 
             try
             {
@@ -787,13 +787,13 @@ namespace Quavito.Hematology.Libcommport
 
                 if (this.transmitToTcpServerTask != null)
                 {
-                    tempTransmitTask1 = transmitToTcpServerTask;
+                    detachedToServerTask = transmitToTcpServerTask;
                     this.transmitToTcpServerTask = null;
                 }
 
                 if (this.transmitToTcpClientTask != null)
                 {
-                    tempTransmitTask2 = this.transmitToTcpClientTask;
+                    detachedToClientTask = this.transmitToTcpClientTask;
                     this.transmitToTcpClientTask = null;
                 }
             }
@@ -802,17 +802,17 @@ namespace Quavito.Hematology.Libcommport
                 this.handleAccessLock.ReleaseWriterLock();
 
                 // Stopping runs in reverse start order: S2C first, then C2S.
-                if (tempTransmitTask2 != null)
+                if (detachedToClientTask != null)
                 {
-                    tempTransmitTask2.StopThreadAndDispose();
-                    tempTransmitTask2 = null;
+                    detachedToClientTask.StopThreadAndDispose();
+                    detachedToClientTask = null;
                     GenericLogger<TraceLogger>.RecordInfo(string.Format("StopBuildTransmit(): transmitToTcpClientTask(S2C) stop succeed. this is {0}", this));
                 }
 
-                if (tempTransmitTask1 != null)
+                if (detachedToServerTask != null)
                 {
-                    tempTransmitTask1.StopThreadAndDispose();
-                    tempTransmitTask1 = null;
+                    detachedToServerTask.StopThreadAndDispose();
+                    detachedToServerTask = null;
                     GenericLogger<TraceLogger>.RecordInfo(string.Format("StopBuildTransmit(): transmitToTcpServerTask(C2S) stop succeed. this is {0}", this));
                 }
             }

@@ -72,13 +72,13 @@ namespace LabXpertManage
                     gettingDamagedDataBase = false;
                 }
             };
-        worker.RunWorkerCompleted +=(s,ex)=>
+        worker.RunWorkerCompleted +=(s,completion)=>
             {
                 // isPrompt is set here and never cleared. The repair offer therefore appears at
                 // most once for the life of the instance.
-                if (ex.Error != null)
+                if (completion.Error != null)
                 {
-                    GenericLogger<ExceptionLogger>.RecordInfo(ex.Error);
+                    GenericLogger<ExceptionLogger>.RecordInfo(completion.Error);
                 }
                 if (damagedDatabases != null && damagedDatabases.Count > 0 && !isPrompt)
                  {
@@ -91,9 +91,9 @@ namespace LabXpertManage
                          // This is set before the repair worker starts, so ticks arriving in the
                          // meantime return early. DoWork's finally clears it whatever the outcome.
                          isFixingDataBase = true;
-                        BackgroundWorker w = new BackgroundWorker();
+                        BackgroundWorker fixWorker = new BackgroundWorker();
                         DataBaseFixStatus fixStatus = DataBaseFixStatus.FixedFail;
-                       w.DoWork +=(sendr,args)=>
+                       fixWorker.DoWork +=(sendr,args)=>
                             {
                                 try
                                 {
@@ -115,7 +115,7 @@ namespace LabXpertManage
                                     isFixingDataBase = false;
                                 }
                             };
-                        w.RunWorkerCompleted +=(sen,args)=>
+                        fixWorker.RunWorkerCompleted +=(sen,args)=>
                             {
                                 ProgressForm.CloseProgress(ctrl);
                                 // FixedSuccess shows the success text, Fixing shows the repairing
@@ -146,7 +146,7 @@ namespace LabXpertManage
                                     }));
                                 }
                             };
-                        w.RunWorkerAsync();
+                        fixWorker.RunWorkerAsync();
                     }
                     
                 }

@@ -141,7 +141,7 @@ namespace LabXpertManage
         {
             System.Runtime.Serialization.Json.DataContractJsonSerializer serializer = null;
             bool res = false;
-            bool bFlag = false;
+            bool succeeded = false;
             try
             {
                 string fileName = Path.Combine(UserConfigDir, "CultureInfo");
@@ -157,7 +157,7 @@ namespace LabXpertManage
                 {
                     res = DataContractJsonSerializerHelper.Instance.WriteObject(outFile, serializer, orgCultureInfo);
                 }
-                bFlag = res;
+                succeeded = res;
             }
             catch (Exception exp)
             {
@@ -169,7 +169,7 @@ namespace LabXpertManage
             }
             finally
             {
-                GenericLogger<TraceLogger>.RecordInfoIf(!bFlag,"Program.UpdateCurUseCultureInfoFile:fail, serializer is {0}, writeRes is {1}.", serializer, res);
+                GenericLogger<TraceLogger>.RecordInfoIf(!succeeded,"Program.UpdateCurUseCultureInfoFile:fail, serializer is {0}, writeRes is {1}.", serializer, res);
             }
         }
         //全局异常处理函数

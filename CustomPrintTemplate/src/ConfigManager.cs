@@ -48,7 +48,7 @@ namespace CustomPrintTemplate
                     XmlElement ele = node as XmlElement;
                     if (ele != null)
                     {
-                        ct = StrToXe(ele.GetAttribute("value"));
+                        ct = StrToConfigType(ele.GetAttribute("value"));
                     }
                 }
                 return this.ct;
@@ -71,7 +71,7 @@ namespace CustomPrintTemplate
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        private ConfigType StrToXe(string str)
+        private ConfigType StrToConfigType(string str)
         {
             // Unknown or empty text falls back to PrintPlatform. A missing attribute makes
             // GetAttribute return an empty string, so it falls back too.
@@ -172,8 +172,8 @@ namespace CustomPrintTemplate
             {
                 return;
             }
-            // Writes a single Type element holding ct's enum name, the same form StrToXe reads
-            // back.
+            // Writes a single Type element holding ct's enum name, the same form StrToConfigType
+            // reads back.
             XmlElement root = xmlDoc.DocumentElement;
             try
             {

@@ -478,34 +478,34 @@ namespace PrintPlatform.TemplateConverter
 		private Size GetSize()
 		{
 			Size size = new Size(0, 0);
-			double mmPerInch = 0.0394;
+			double inchesPerMm = 0.0394;
 			XmlElement desElement = (XmlElement)desRoot;
 			string paperSize = desElement.GetAttribute("papersize");
 			switch (paperSize)
 			{
 				case "A3":
-					size.Width = Convert.ToInt32(297 * mmPerInch * dpi);
-					size.Height = Convert.ToInt32(420 * mmPerInch * dpi);
+					size.Width = Convert.ToInt32(297 * inchesPerMm * dpi);
+					size.Height = Convert.ToInt32(420 * inchesPerMm * dpi);
 					break;
 				case "A4":
-					size.Width = Convert.ToInt32(210 * mmPerInch * dpi);
-					size.Height = Convert.ToInt32(297 * mmPerInch * dpi);
+					size.Width = Convert.ToInt32(210 * inchesPerMm * dpi);
+					size.Height = Convert.ToInt32(297 * inchesPerMm * dpi);
 					break;
 				case "A5":
-					size.Width = Convert.ToInt32(148 * mmPerInch * dpi);
-					size.Height = Convert.ToInt32(210 * mmPerInch * dpi);
+					size.Width = Convert.ToInt32(148 * inchesPerMm * dpi);
+					size.Height = Convert.ToInt32(210 * inchesPerMm * dpi);
 					break;
 				case "B4":
-					size.Width = Convert.ToInt32(257 * mmPerInch * dpi);
-					size.Height = Convert.ToInt32(364 * mmPerInch * dpi);
+					size.Width = Convert.ToInt32(257 * inchesPerMm * dpi);
+					size.Height = Convert.ToInt32(364 * inchesPerMm * dpi);
 					break;
 				case "B5":
-					size.Width = Convert.ToInt32(182 * mmPerInch * dpi);
-					size.Height = Convert.ToInt32(257 * mmPerInch * dpi);
+					size.Width = Convert.ToInt32(182 * inchesPerMm * dpi);
+					size.Height = Convert.ToInt32(257 * inchesPerMm * dpi);
 					break;
 				case "B6":
-					size.Width = Convert.ToInt32(128 * mmPerInch * dpi);
-					size.Height = Convert.ToInt32(182 * mmPerInch * dpi);
+					size.Width = Convert.ToInt32(128 * inchesPerMm * dpi);
+					size.Height = Convert.ToInt32(182 * inchesPerMm * dpi);
 					break;
 				case "CUSTOM":
 					size.Width = 0;
@@ -574,10 +574,10 @@ namespace PrintPlatform.TemplateConverter
 		/// </summary>
 		private int ConvertMMTo3107Val(Int32 mmValue)
 		{
-			const double InchToMillimeter = 0.03937007874015748; //1毫米＝0.03937英寸
+			const double InchesPerMillimeter = 0.03937007874015748; //1毫米＝0.03937英寸
 
 			int newVal = 0;
-			double pixelVal = mmValue * InchToMillimeter * dpi;
+			double pixelVal = mmValue * InchesPerMillimeter * dpi;
 			newVal = Convert.ToInt32(pixelVal + 0.5); //四舍五入
 			return newVal;
 		}

@@ -235,9 +235,9 @@ namespace CustomPrintTemplate
                 MakeTemplateForm mf = new MakeTemplateForm();
                 mf.MdiParent = this;
                 mf.IsNewCreate = true;
-                bool tag = mf.OpenTemplate(dialog.FileName, false);
+                bool opened = mf.OpenTemplate(dialog.FileName, false);
 
-                if(tag == false)
+                if(opened == false)
                 {
                     return;
                 }
@@ -296,9 +296,9 @@ namespace CustomPrintTemplate
                         switch(result)
                         {
                             case DialogResult.Yes:
-                                bool tag = mf.SaveTemplate();
+                                bool saved = mf.SaveTemplate();
 
-                                if(tag == false)
+                                if(saved == false)
                                 {
                                     e.Cancel = true;
                                     return;
@@ -370,9 +370,9 @@ namespace CustomPrintTemplate
             {
                 AssistantIdManager = new AssistantIdManager();
 
-                bool tag = AssistantIdManager.Init(Path.Combine(ConfigFilePath, IDVMFileName));
+                bool initialized = AssistantIdManager.Init(Path.Combine(ConfigFilePath, IDVMFileName));
 
-                if(tag == false)
+                if(initialized == false)
                 {
                     AssistantIdManager = null;
                 }
@@ -1530,7 +1530,7 @@ namespace CustomPrintTemplate
                 return;
             }
 
-            bool tag = curForm.AddNewBsObj(BsObjType.Head);
+            curForm.AddNewBsObj(BsObjType.Head);
         }
 
         private void ToolStripMenuItemBusiness_Click(object sender, EventArgs e)
@@ -1540,7 +1540,7 @@ namespace CustomPrintTemplate
                 return;
             }
 
-            bool tag = curForm.AddNewBsObj(BsObjType.Body);
+            curForm.AddNewBsObj(BsObjType.Body);
         }
 
         private void ToolStripMenuItemTemplateTail_Click(object sender, EventArgs e)
@@ -1550,7 +1550,7 @@ namespace CustomPrintTemplate
                 return;
             }
 
-            bool tag = curForm.AddNewBsObj(BsObjType.Tail);
+            curForm.AddNewBsObj(BsObjType.Tail);
         }
 
         private void OnToolStripMenuItemLogoClick(object sender, EventArgs e)
@@ -1628,9 +1628,9 @@ namespace CustomPrintTemplate
             // The form stays hidden until the business object loads, and it is disposed if loading
             // fails.
             mf.Hide();
-            bool tag = mf.OpenBsObj();
+            bool opened = mf.OpenBsObj();
 
-            if(tag)
+            if(opened)
             {
                 mf.MakeFormType = MakeFormType.BusinessObj;
                 mf.Show();
@@ -2161,9 +2161,9 @@ namespace CustomPrintTemplate
                     // selectFile is relative to the machine-type subfolder of the library,
                     // matching how FillDirectoryTree built the leaves.
                     string file = root + machineType + "\\" + selectFile;
-                    bool tag = mf.OpenTemplate(file);
+                    bool opened = mf.OpenTemplate(file);
 
-                    if(tag)
+                    if(opened)
                     {
                         mruManager.Add(file);
                         mf.Show();
@@ -2254,9 +2254,9 @@ namespace CustomPrintTemplate
         /// </summary>
         private object GetProperties(object obj)
         {
-            bool tag = !(obj is TableBase) && (!(obj is DrawColorLump));
+            bool wrapForGrid = !(obj is TableBase) && (!(obj is DrawColorLump));
 
-            return tag == false
+            return wrapForGrid == false
                 ? obj
                 : opm != null ? opm.GetObjectPropertyCollection(obj) : (object)obj;
         }
@@ -2289,9 +2289,9 @@ namespace CustomPrintTemplate
             MakeTemplateForm mf = new MakeTemplateForm();
             mf.MdiParent = this;
             mf.Hide();
-            bool tag = mf.OpenTemplate(dirInfo);
+            bool opened = mf.OpenTemplate(dirInfo);
 
-            if(tag)
+            if(opened)
             {
                 toolStripComboBoxZoom.Text = "100%";
                 mf.Text = mf.DocName;
@@ -2358,9 +2358,9 @@ namespace CustomPrintTemplate
             Text = ResourceManager.GetString("IDS_PRINT_PRINTTEMPLATE");
             MakeTemplateForm mf = new MakeTemplateForm();
             mf.MdiParent = this;
-            bool tag = mf.OpenTemplate(e.FileName);
+            bool opened = mf.OpenTemplate(e.FileName);
 
-            if(tag)
+            if(opened)
             {
                 toolStripComboBoxZoom.Text = "100%";
                 Text = mf.DocName;

@@ -756,11 +756,11 @@ namespace PrintPlatform.Common
                     using (FileStream fileout = info.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         zipoutstream.SetLevel(this.compresslevel);
-                        string temp = transname.TransformFile(info.Name);
+                        string entryName = transname.TransformFile(info.Name);
 
 
                         //写入自定义文件头
-                        ZipEntry entry = new ZipEntry(temp);
+                        ZipEntry entry = new ZipEntry(entryName);
 
                         //写入自定义文件头 					
                         entry.IsUnicodeText = true;//指定是否用Unicode文本编码 名字施加的操作的编码
@@ -930,10 +930,10 @@ namespace PrintPlatform.Common
                             // every file.
                             zipoutstream.SetLevel(this.compresslevel);
 
-                            string temp = transname.TransformFile(info.Name);
+                            string entryName = transname.TransformFile(info.Name);
 
                             //写入自定义文件头
-                            ZipEntry entry = new ZipEntry(temp);
+                            ZipEntry entry = new ZipEntry(entryName);
 
                             //写入自定义文件头 					
                             entry.IsUnicodeText = true;//指定是否用Unicode文本编码
@@ -1669,12 +1669,12 @@ namespace PrintPlatform.Common
                 // This is the path relative to the base folder, with backslashes trimmed from both
                 // ends. Example: base "D:\data" and current "D:\data\sub\x" give "sub\x". The name
                 // transform turns this into a zip-style directory name with '/' separators.
-                string temp = curfolder.Substring(basefolder.Length).Trim(new char[] { '\\' });//文件相对路径
-                temp = transname.TransformDirectory(temp);//命名转换
+                string entryName = curfolder.Substring(basefolder.Length).Trim(new char[] { '\\' });//文件相对路径
+                entryName = transname.TransformDirectory(entryName);//命名转换
                 DirectoryInfo folder = new DirectoryInfo(curfolder);
 
 
-                ZipEntry entry = new ZipEntry(temp);
+                ZipEntry entry = new ZipEntry(entryName);
 
                 //写入自定义文件头 					
                 entry.IsUnicodeText = true;//指定是否用Unicode文本编码
@@ -1738,14 +1738,14 @@ namespace PrintPlatform.Common
 
                         errorcount = i;//修改错误位置
 
-                        string temp = file.Substring(basefolder.Length).Trim(new char[] { '\\' });
-                        temp = transname.TransformFile(temp);//命名转换
+                        string entryName = file.Substring(basefolder.Length).Trim(new char[] { '\\' });
+                        entryName = transname.TransformFile(entryName);//命名转换
 
 
                         FileInfo info = new FileInfo(file);
                         using (FileStream fileout = info.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                         {
-                            ZipEntry entry = new ZipEntry(temp);
+                            ZipEntry entry = new ZipEntry(entryName);
 
                             //写入自定义文件头 					
                             entry.IsUnicodeText = true;//指定是否用Unicode文本编码

@@ -332,10 +332,10 @@ namespace PrintPlatform.DrawObjs
         private bool Match(string text, string[] conditions)
         {
             bool finded = true;
-            string temp = text.ToLower();
+            string lowerText = text.ToLower();
             foreach (string condition in conditions)
             {
-                if (!temp.Contains(condition.ToLower()))
+                if (!lowerText.Contains(condition.ToLower()))
                 {
                     finded = false;
                 }

@@ -1008,10 +1008,10 @@ namespace PrintPlatform.DrawObjs
                 {
                     if (cell.RelatedCol.ColumnType.Equals("ParamRange"))
                     {
-                        float temp = cell.CalcMaxUpLowStringLen(g);
-                        if (temp > maxUpLowLen)
+                        float upLowLen = cell.CalcMaxUpLowStringLen(g);
+                        if (upLowLen > maxUpLowLen)
                         {
-                            maxUpLowLen = temp;
+                            maxUpLowLen = upLowLen;
                         }
                     }
                 }

@@ -99,12 +99,12 @@ namespace PrintPlatform.PrintFun
         //打印
         protected override void OnPrintPage(PrintPageEventArgs e)
         {            
-            int n = al.Count;
+            int objCount = al.Count;
 
             // Object coordinates are in pixels. Objects are drawn from the end of al to the start,
             // so earlier ones end up on top.
             e.Graphics.PageUnit=GraphicsUnit.Pixel;
-            for (int m=n-1;m>=0;m--)
+            for (int m=objCount-1;m>=0;m--)
             {
                 DrawObject dOb=al[m] as DrawObject;
                 // Each object is printed as if it had data, then its own flag is restored so the

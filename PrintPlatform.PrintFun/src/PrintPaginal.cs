@@ -1042,15 +1042,15 @@ namespace PrintPlatform.PrintFun
                 }
             }
 
-            int c = headPoint.Count;
-            if (c > 0)
+            int headPointCount = headPoint.Count;
+            if (headPointCount > 0)
             {
                 //偏移两个像素，防止重影
-                Point p = headPoint[c - 1];
-                Point temp = new Point(p.X, headPoint[c - 1].Y);
-                temp.X += 2;
-                temp.Y += 2;
-                headPoint.Add(temp);
+                Point lastPoint = headPoint[headPointCount - 1];
+                Point shiftedPoint = new Point(lastPoint.X, headPoint[headPointCount - 1].Y);
+                shiftedPoint.X += 2;
+                shiftedPoint.Y += 2;
+                headPoint.Add(shiftedPoint);
 
                 // Added objects are counted so they can be removed from the end of al before the
                 // next page. Several calls on one page add up.

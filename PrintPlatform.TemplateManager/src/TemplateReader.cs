@@ -1175,8 +1175,8 @@ namespace PrintPlatform.TemplateManager
                     template.Add(bObjs);
                     break;
                 case "TableProperty":
-                    DrawTableProperty tmp = this.ReadDrawTableProperty(xe);
-                    template.Add(tmp);
+                    DrawTableProperty tableProperty = this.ReadDrawTableProperty(xe);
+                    template.Add(tableProperty);
                     break;
                 case "Strip":
                     DrawStrip drawStrip = ReadDrawStrip(xe);

@@ -378,8 +378,8 @@ namespace TemplateUpgrade
                 XmlElement firstElement = xmlDoc.DocumentElement;
 
                 //get version
-                string temp = firstElement.GetAttribute("version");
-                ver = new Version(temp);
+                string versionText = firstElement.GetAttribute("version");
+                ver = new Version(versionText);
             }
             catch (Exception e)
             {

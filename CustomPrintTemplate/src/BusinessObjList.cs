@@ -65,7 +65,7 @@ namespace CustomPrintTemplate
             bool contains = false;
             foreach (DrawBusinessObjs bObj in objList)
             {
-                if (((DrawCombineObjs)bObj).ObjList.Contains(o))
+                if (bObj.ObjList.Contains(o))
                 {
                     contains = true;
                 }
@@ -84,10 +84,10 @@ namespace CustomPrintTemplate
             for (int i = objList.Count - 1; i >= 0; --i)
             {
                 DrawBusinessObjs bObj = objList[i];
-                if (bObj != null && ((DrawCombineObjs)bObj).ObjList != null)
+                if (bObj != null && bObj.ObjList != null)
                 {
                     bool noMemberListed = true;
-                    foreach (DrawObject o in ((DrawCombineObjs)bObj).ObjList)
+                    foreach (DrawObject o in bObj.ObjList)
                     {
                         if (dList.Contains(o))
                         {
@@ -117,12 +117,12 @@ namespace CustomPrintTemplate
             }
             foreach (DrawBusinessObjs bObj in objList)
             {
-                if (bObj != null && ((DrawCombineObjs)bObj).ObjList != null)
+                if (bObj != null && bObj.ObjList != null)
                 {
                     // Members are collected first because removing from ObjList inside its own
                     // foreach throws InvalidOperationException.
                     List<DrawObject> removeList = new List<DrawObject>();
-                    foreach (DrawObject o in ((DrawCombineObjs)bObj).ObjList)
+                    foreach (DrawObject o in bObj.ObjList)
                     {
                         if (!dList.Contains(o))
                         {
@@ -131,7 +131,7 @@ namespace CustomPrintTemplate
                     }
                     foreach (DrawObject o in removeList)
                     {
-                        ((DrawCombineObjs)bObj).ObjList.Remove(o);
+                        bObj.ObjList.Remove(o);
                     }
                 }
             }

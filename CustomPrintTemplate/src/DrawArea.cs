@@ -1672,7 +1672,7 @@ namespace CustomPrintTemplate
             {
                 foreach (DrawObject drawObj in graphicsList.DrawList)
                 {
-                    DrawObject tempDrawObj = (DrawObject)tableList[i];
+                    DrawObject tempDrawObj = tableList[i];
                     if (tempDrawObj.UniqueID == drawObj.UniqueID)
                     {
                         if (!tempDrawObj.Equals(drawObj))

@@ -271,7 +271,7 @@ namespace CustomPrintTemplate
 
             count = selArray.Count;
             for (i = 0; i < count; i++)
-                graphicsList.Insert(0, (DrawObject)selArray[i]);
+                graphicsList.Insert(0, selArray[i]);
 
             return count > 0;
         }
@@ -296,7 +296,7 @@ namespace CustomPrintTemplate
             // relative order is kept.
             for (i = count - 1; i >= 0; i--)
             {
-                graphicsList.Add((DrawObject)selArray[i]);
+                graphicsList.Add(selArray[i]);
             }
 
             return count > 0;

@@ -2258,7 +2258,7 @@ namespace CustomPrintTemplate
 
             return wrapForGrid == false
                 ? obj
-                : opm != null ? opm.GetObjectPropertyCollection(obj) : (object)obj;
+                : opm != null ? opm.GetObjectPropertyCollection(obj) : obj;
         }
 
         /// <summary>

@@ -573,7 +573,7 @@ namespace PrintPlatform.PrintFun
                     // restored afterwards, and so is the print controller the preview put in.
                     this.DocumentName = curPageNum.ToString();
                     // 设置打印预览窗口的打印文档，该文档为更改后的文档类实例
-                    printPreview.Document = (PrintDocument)this;
+                    printPreview.Document = this;
                     //保存产生的打印模板页
                     SavePrintTempFile();
                     //显示预览窗口

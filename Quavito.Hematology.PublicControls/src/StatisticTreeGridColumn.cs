@@ -81,7 +81,7 @@ namespace Quavito.Hematology.PublicControls
         {
             get
             {
-                return (StatisticTreeGridCell)(object)CellTemplate;
+                return (StatisticTreeGridCell)CellTemplate;
             }
         }
 

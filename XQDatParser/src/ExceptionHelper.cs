@@ -15,9 +15,7 @@ namespace XQDatParser
         /// </summary>
         public static bool IsCritialException(Exception e)
         {
-            bool flag = e is System.SystemException;
-
-            if (!flag)
+            if (!(e is System.SystemException))
             {
                 return false;
             }

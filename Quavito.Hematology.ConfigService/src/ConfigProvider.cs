@@ -452,8 +452,7 @@ namespace Quavito.Hematology.ConfigService
             // this reports the process, not the OS.
             int intPtrSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(IntPtr));
 
-            bool AssignValue = (intPtrSize == 8);
-            return AssignValue;
+            return (intPtrSize == 8);
         }
     }
 }

@@ -1510,8 +1510,7 @@ namespace Quavito.Hematology.PublicControls
                     {
                         // The selection fill is drawn after the content, so it lies over the text.
                         // DgvSelection needs an alpha below 255 for the text to stay visible.
-                        bool tagg = this[e.ColumnIndex, e.RowIndex].Selected;
-                        if (tagg)// 防止选择被去掉，还在绘制选择背景导致单元格无法回滚。
+                        if (this[e.ColumnIndex, e.RowIndex].Selected)// 防止选择被去掉，还在绘制选择背景导致单元格无法回滚。
                         {
                             using (var brush = new SolidBrush(ThemeManager.Instance.ColorTable.DgvSelection))
                             {

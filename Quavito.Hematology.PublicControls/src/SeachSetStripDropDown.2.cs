@@ -65,8 +65,7 @@ namespace Quavito.Hematology.PublicControls
             get
             {
                 // Null when nothing is selected.
-                UserSearchSetEntry set = (UserSearchSetEntry)this.listBox.SelectedItem;
-                return set;
+                return (UserSearchSetEntry)this.listBox.SelectedItem;
             }
         }
         private void InitDropDown()

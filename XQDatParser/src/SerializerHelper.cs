@@ -161,13 +161,11 @@ namespace XQDatParser
                 // An integer outside the Int32 range makes the conversion throw. ToObjectWrapper
                 // swallows that exception, so such a value becomes null.
                 case Newtonsoft.Json.Linq.JTokenType.Integer:
-                    object temp = ToObjectWrapper<System.Int32>(value);
-                    return temp;
+                    return ToObjectWrapper<System.Int32>(value);
                 case Newtonsoft.Json.Linq.JTokenType.Null:
                     return null;
                 case Newtonsoft.Json.Linq.JTokenType.String:
-                    object intValue = ToObjectWrapper<System.String>(value);
-                    return intValue;
+                    return ToObjectWrapper<System.String>(value);
                 case Newtonsoft.Json.Linq.JTokenType.Object:
                     object objOther = ToObjectWrapper<Newtonsoft.Json.Linq.JObject>(value);
                     return ToDictionary(objOther as Newtonsoft.Json.Linq.JObject);

@@ -729,12 +729,12 @@ namespace Quavito.Hematology.PublicControls
             string tempKey = string.Empty;
             // Both sides are upper-cased and compared at index 0, so this is a case-insensitive
             // prefix test. The result is null when nothing matches.
-            string value2 = matchStr.ToUpper(CultureInfo.CurrentCulture);
+            string upperMatchStr = matchStr.ToUpper(CultureInfo.CurrentCulture);
 
             foreach (KeyValuePair<string, string> kvp in autoCompleteSourceDict)
             {
                 tempKey = kvp.Key.ToUpper(CultureInfo.CurrentCulture);
-                if (tempKey.IndexOf(value2, StringComparison.OrdinalIgnoreCase) == 0)
+                if (tempKey.IndexOf(upperMatchStr, StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     int pos = tempKey.LastIndexOf(strLink, StringComparison.OrdinalIgnoreCase);
                     temp = pos >= 0 ? kvp.Key.Substring(pos + strLink.Length) : kvp.Key;

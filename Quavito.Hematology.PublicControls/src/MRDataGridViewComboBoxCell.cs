@@ -39,29 +39,29 @@ namespace Quavito.Hematology.PublicControls
         {
             base.InitializeEditingControl(rowIndex, initialFormattedValue,
                                           dataGridViewCellStyle);
-            ComboBox box1 = this.DataGridView.EditingControl as ComboBox;
+            ComboBox comboBox = this.DataGridView.EditingControl as ComboBox;
             // Only OwnerDrawFixed is handled; any other mode leaves the editing control's own
             // drawing in place.
-            if (box1 != null && DrawMode.OwnerDrawFixed == this.DrawMode)
+            if (comboBox != null && DrawMode.OwnerDrawFixed == this.DrawMode)
             {
-                box1.DrawMode = this.DrawMode;
+                comboBox.DrawMode = this.DrawMode;
                 // Items are 6 pixels shorter than the row: a 36-pixel row gives 30-pixel items.
-                box1.ItemHeight = this.DataGridView.Rows[rowIndex].Height - 6;
+                comboBox.ItemHeight = this.DataGridView.Rows[rowIndex].Height - 6;
                 // The grid reuses one editing control across cells, so each handler added here is
                 // removed in DetachEditingControl.
-                box1.DrawItem += this.OnEditingCtrlDrawItem;
+                comboBox.DrawItem += this.OnEditingCtrlDrawItem;
             }
         }
 
         public override void DetachEditingControl()
         {
-            ComboBox box1 = this.DataGridView.EditingControl as ComboBox;
+            ComboBox comboBox = this.DataGridView.EditingControl as ComboBox;
             // Same condition as when attaching, so adds and removes pair up only while DrawMode is
             // unchanged during the edit.
-            if (box1 != null && DrawMode.OwnerDrawFixed == this.DrawMode)
+            if (comboBox != null && DrawMode.OwnerDrawFixed == this.DrawMode)
             {
-                box1.DrawItem -= this.OnEditingCtrlDrawItem;
-                box1.DrawMode = DrawMode.Normal;
+                comboBox.DrawItem -= this.OnEditingCtrlDrawItem;
+                comboBox.DrawMode = DrawMode.Normal;
             }
             base.DetachEditingControl();
         }

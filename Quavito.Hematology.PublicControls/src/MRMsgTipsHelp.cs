@@ -86,9 +86,9 @@ namespace Quavito.Hematology.PublicControls
 			{
 				Trace.TraceInformation(ex.Message + ex.StackTrace);
 			}
-			catch (InvalidOperationException ex2)	// 控件长度或高度 < 16
+			catch (InvalidOperationException ex)	// 控件长度或高度 < 16
 			{
-				Trace.TraceInformation(ex2.Message + ex2.StackTrace);
+				Trace.TraceInformation(ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -305,11 +305,11 @@ namespace Quavito.Hematology.PublicControls
 		public virtual DialogResult ShowMessage(IWin32Window owner, string text, string title, MessageBoxButtons btns)
 		{
 			string msg = Quavito.Hematology.Utility.ResManager.GetString(text);
-            string mag2 = Quavito.Hematology.Utility.ResManager.GetString(title);
+            string titleMsg = Quavito.Hematology.Utility.ResManager.GetString(title);
 			// MessageBoxButtons.OK is the only value below OKCancel, so a plain OK box gets the
 			// Information icon with the first button as default. Any box with a second choice gets
 			// Warning with the second button as default, e.g. Cancel in OKCancel.
-			return MRMessageBox.Show(owner, string.IsNullOrEmpty(msg) ? text : msg, string.IsNullOrEmpty(mag2) ? title : mag2, btns
+			return MRMessageBox.Show(owner, string.IsNullOrEmpty(msg) ? text : msg, string.IsNullOrEmpty(titleMsg) ? title : titleMsg, btns
 				, btns < MessageBoxButtons.OKCancel ? MessageBoxIcon.Information : MessageBoxIcon.Warning, btns < MessageBoxButtons.OKCancel ? MessageBoxDefaultButton.Button1 : MessageBoxDefaultButton.Button2);
 		}
 

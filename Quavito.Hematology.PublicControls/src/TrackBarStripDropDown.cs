@@ -86,9 +86,9 @@ namespace Quavito.Hematology.PublicControls
             this.combinationTrackBar.TrackBar.Maximum = (int)(this.numericUpDown.Maximum * this.MagnifyTimes);
             // A fractional minimum goes to its truncated value plus one: 0.5 with one decimal
             // place becomes 1, then 10 on the track bar.
-            int i32 = this.numericUpDown.Minimum == (int)this.numericUpDown.Minimum ?
+            int integerMinimum = this.numericUpDown.Minimum == (int)this.numericUpDown.Minimum ?
                     (int)this.numericUpDown.Minimum : (int)(this.numericUpDown.Minimum) + 1;
-            this.combinationTrackBar.TrackBar.Minimum = i32 * this.MagnifyTimes;
+            this.combinationTrackBar.TrackBar.Minimum = integerMinimum * this.MagnifyTimes;
         }
 
         #region events

@@ -119,8 +119,7 @@ namespace XQDatParser
         /// </summary>
         public static CommonPackerBase GetCommonParsePacker(int packerVer)
         {
-            int nVer = packerVer;
-            switch (nVer)
+            switch (packerVer)
             {
                 case 1:
                     return new CommonPackerV1();
@@ -177,7 +176,7 @@ namespace XQDatParser
                     return null;
                 }
 
-                byte[] jsonDataBytes = null;
+                byte[] packedBytes = null;
                 using (MemoryStream ms = new MemoryStream())
                 {
                     WritePackHeader(ms);
@@ -186,9 +185,9 @@ namespace XQDatParser
                     ms.Write(encBytes, 0, nEncBytesCount);
                     int nCheckSum = SimpleChecksumCalculator.CalcCheckSum(encBytes);
                     WritePackTail(ms, nCheckSum);
-                    jsonDataBytes = ms.ToArray();
+                    packedBytes = ms.ToArray();
                 }
-                return jsonDataBytes;
+                return packedBytes;
             }
             catch (Exception ex)
             {
@@ -214,8 +213,7 @@ namespace XQDatParser
         {
             // Must stay equal to the case in GetCommonParsePacker that returns CommonPackerV1.
             int nVer = 1;
-            int nDataLen = nVer;
-            CommonPackerBase.WriteIntData(stream, nDataLen);
+            CommonPackerBase.WriteIntData(stream, nVer);
             // 4 version bytes plus 124 zero bytes put the payload exactly at offset FileHeadLength
             // (128).
             byte[] filling = Enumerable.Repeat((byte)0, FileHeadLength - sizeof(Int32)).ToArray();

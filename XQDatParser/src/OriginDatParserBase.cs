@@ -48,15 +48,15 @@ namespace XQDatParser
             }
             //获取需要验证的字节数, 实际会收集1行数据
             int validateByteCount = index;
-            StringBuilder count = new StringBuilder();
+            StringBuilder hashDigits = new StringBuilder();
             //收集Hash验证码,虽然数据是1行，字符值是’0’～’9’
             while (++index < data.Length && data[index] >= '0' && data[index] <= '9')
             {
-                count.Append((char)data[index]);
+                hashDigits.Append((char)data[index]);
             }
             int expectHashValue = 0;
             // An empty digit run fails to parse and rejects the data.
-            if (false == int.TryParse(count.ToString(), out expectHashValue))
+            if (false == int.TryParse(hashDigits.ToString(), out expectHashValue))
             {
                 return false;
             }

@@ -782,7 +782,7 @@ namespace Quavito.Hematology.CustomControls
             {
                 // "-3SD" is measured as the widest axis label. The value is measured on DC with
                 // the current font each time it is read.
-                return (int)DC.MeasureString("-3SD", sqcFont).ToSize().Width;
+                return DC.MeasureString("-3SD", sqcFont).ToSize().Width;
             }
         }
 

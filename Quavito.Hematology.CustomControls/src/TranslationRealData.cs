@@ -241,11 +241,11 @@ namespace Quavito.Hematology.CustomControls
                     // A greyed type that is also filtered stays transparent, because HighColor
                     // returns the transparent colour when hidden; only visible greyed types take
                     // the Notype colour.
-                    pointBuf[i].Color = (!cellColors[(byte)d.Type].CanVisible ? cellColors[(byte)d.Type].HighColor : this.cellColor[CellType.Notype].ToArgb());
+                    pointBuf[i].Color = (!cellColors[d.Type].CanVisible ? cellColors[d.Type].HighColor : this.cellColor[CellType.Notype].ToArgb());
                 }
                 else
                 {
-                    pointBuf[i].Color = cellColors[(byte)d.Type].HighColor;
+                    pointBuf[i].Color = cellColors[d.Type].HighColor;
                 }
                 i++;
             }

@@ -839,7 +839,7 @@ namespace Quavito.Hematology.CustomControls
             ResetControls();
 
             textSprite = new Sprite(this.Graphic3DDevice);
-            statsFont = new Microsoft.DirectX.Direct3D.Font(Graphic3DDevice, (System.Drawing.Font)Parent.Font);
+            statsFont = new Microsoft.DirectX.Direct3D.Font(Graphic3DDevice, Parent.Font);
         }
 
         /// <summary>

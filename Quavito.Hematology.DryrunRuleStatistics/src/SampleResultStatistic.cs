@@ -768,14 +768,14 @@ namespace Quavito.Hematology.DryrunRuleStatistics
             {
                 // A missing key starts at 1, so dictionaries without pre-filled keys list only the
                 // values actually seen.
-                if (dict.ContainsKey((string)key))
+                if (dict.ContainsKey(key))
                 {
-                    int resultAmount = dict[(string)key] ;
-                    dict[(string)key] = ++resultAmount;
+                    int resultAmount = dict[key] ;
+                    dict[key] = ++resultAmount;
                 }
                 else
                 {
-                    dict.Add((string)key, 1);
+                    dict.Add(key, 1);
                 }
             }
             catch (Exception ex)

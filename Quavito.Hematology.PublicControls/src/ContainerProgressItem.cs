@@ -30,9 +30,9 @@ namespace Quavito.Hematology.PublicControls
             model = task;
             // The model must also implement IMsgReportModel, or the cast throws. The disposed
             // check and the subscription run under the model's SyncObj lock.
-            lock (((IMsgReportModel)model).SyncObj)
+            lock (model.SyncObj)
             {
-                if (!((IMsgReportModel)model).IsDisposed)
+                if (!model.IsDisposed)
                 {
                     model.ValueChanged += OnModelValueChanged;
                 }
@@ -40,7 +40,7 @@ namespace Quavito.Hematology.PublicControls
             lkblCancel.Text = ControlResManager.GetStrOrId("IDS_DEBUG_CONT_CANNEL");
             // The cancel link is clickable only if the model allows cancelling.
             lkblCancel.Enabled = model.UserCanCancel;
-            this.Text = ((IMsgReportModel)model).Caption;
+            this.Text = model.Caption;
             lblTaskName.ForeColor = NormalColor;
 
             this.SetProgressMsg();
@@ -166,12 +166,12 @@ namespace Quavito.Hematology.PublicControls
             // formatted message.
             if (!IsDisposed && tip != null)
             {
-                if (string.IsNullOrEmpty(((IMsgReportModel)model).Caption))
+                if (string.IsNullOrEmpty(model.Caption))
                 {
-                    this.Text = ((IMsgReportModel)model).FmtMsg;
+                    this.Text = model.FmtMsg;
                 }
-                tip.SetToolTip(lblTaskName, ((IMsgReportModel)model).FmtMsg);
-                tip.SetToolTip(pgbTaskCtrl, ((IMsgReportModel)model).FmtMsg);
+                tip.SetToolTip(lblTaskName, model.FmtMsg);
+                tip.SetToolTip(pgbTaskCtrl, model.FmtMsg);
             }
         }
 

@@ -204,7 +204,7 @@ namespace Quavito.Hematology.PublicControls
                     return;
                 }
 
-                (model as Quavito.Hematology.Utility.IMsgReportModel).Closed -= OnModelNoBlockClosed;
+                model.Closed -= OnModelNoBlockClosed;
                 this.DelTask(model);
                 this.UpdateRelatedCtrlDisplay();
             }
@@ -233,7 +233,7 @@ namespace Quavito.Hematology.PublicControls
                 ContainerProgressItem progBar =  this.Controls[i] as ContainerProgressItem;
                 if (progBar != null)
                 {
-                    (progBar.Model as Quavito.Hematology.Utility.IMsgReportModel).Closed -= OnModelNoBlockClosed;
+                    progBar.Model.Closed -= OnModelNoBlockClosed;
 
                     // Clears the item's error mark before the item is removed.
                     this.errortip.SetError(progBar.ErrorShowCtrl, string.Empty);

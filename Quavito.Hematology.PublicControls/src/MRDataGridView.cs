@@ -1645,7 +1645,7 @@ namespace Quavito.Hematology.PublicControls
                         // A null or database null value counts as unchecked. Any other non-bool
                         // value fails the cast.
                         bool val = checkBoxCell.Value == null || checkBoxCell.Value == DBNull.Value || !(bool)(checkBoxCell.Value);
-                        (checkBoxCell as DataGridViewCheckBoxCell).EditingCellFormattedValue = val;
+                        checkBoxCell.EditingCellFormattedValue = val;
                         checkBoxCell.Value = val;
                     }
                 }

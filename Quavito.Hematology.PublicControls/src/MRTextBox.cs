@@ -497,7 +497,7 @@ namespace Quavito.Hematology.PublicControls
                         // Delete produces no WM_CHAR, so in DigitalOnly mode it is checked on
                         // WM_KEYDOWN. Backspace does produce WM_CHAR (code 8) and is checked there
                         // instead.
-                        if (InputControl.DigitalOnly == this.AdvancedProperty.InputType && (int)DeleteCode == (Int32)m.WParam)
+                        if (InputControl.DigitalOnly == this.AdvancedProperty.InputType && DeleteCode == (Int32)m.WParam)
                         {
                             ProcessResult digitalRet = this.OnDeleteKeyDownDigitalOnlyAction(ref m);
 
@@ -523,7 +523,7 @@ namespace Quavito.Hematology.PublicControls
                         // Control characters below 32, for example the codes that Ctrl+letter
                         // shortcuts produce, skip the input filter. The one exception is
                         // Backspace.
-                        if ((Int32)m.WParam > 31 || (int)BackSpaceCode == (Int32)m.WParam)
+                        if ((Int32)m.WParam > 31 || BackSpaceCode == (Int32)m.WParam)
                         {
                             ProcessResult charRet = this.OnCharAction(ref m);
 
@@ -1074,7 +1074,7 @@ namespace Quavito.Hematology.PublicControls
                         // In this mode only 0–9 and Backspace can be typed.
                         if (value < 0x30 || value > 0x39)
                         {
-                            if ((int)BackSpaceCode != value)
+                            if (BackSpaceCode != value)
                             {
                                 msg.Result = IntPtr.Zero;
                                 return ProcessResult.Processed;
@@ -1120,7 +1120,7 @@ namespace Quavito.Hematology.PublicControls
                     {
                         int value = msg.WParam.ToInt32();
 
-                        if (!IsCharDigitAlpha(value) && (int)BackSpaceCode != value)
+                        if (!IsCharDigitAlpha(value) && BackSpaceCode != value)
                         {
                             msg.Result = IntPtr.Zero;
                             return ProcessResult.Processed;
@@ -1132,7 +1132,7 @@ namespace Quavito.Hematology.PublicControls
                     {
                         int value = msg.WParam.ToInt32();
 
-                        if (!IsCharDigitAlphaDash(value) && (int)BackSpaceCode != value)
+                        if (!IsCharDigitAlphaDash(value) && BackSpaceCode != value)
                         {
                             msg.Result = IntPtr.Zero;
                             return ProcessResult.Processed;
@@ -1144,7 +1144,7 @@ namespace Quavito.Hematology.PublicControls
                     {
                         int value = msg.WParam.ToInt32();
                         // With an empty or null AllowInputChars list, only Backspace can be typed.
-                        if (!IsspecialChar(advancedProperty.AllowInputChars, (char)value) && (int)BackSpaceCode != value)
+                        if (!IsspecialChar(advancedProperty.AllowInputChars, (char)value) && BackSpaceCode != value)
                         {
                             msg.Result = IntPtr.Zero;
                             return ProcessResult.Processed;

@@ -110,7 +110,7 @@ namespace Quavito.Hematology.PublicControls
                     // The old view is uninitialised before Init. If Init fails, instance is rolled
                     // back and no event is raised, but MsgReporter is left without a view.
                     MsgReporter.Instance.Uninit();
-                    if (!MsgReporter.Instance.Init((IMsgReportView)workView))
+                    if (!MsgReporter.Instance.Init(workView))
                     {
                         instance = oldView;
                         needRaiseEvent = false;

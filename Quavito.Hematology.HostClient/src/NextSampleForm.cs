@@ -406,7 +406,7 @@ namespace Quavito.Hematology.HostClient
         /// </summary>
         private void OnReporter_WorkBegin(object sender, BeginWorkEventArgs e)
         {
-            if ((int)e.ProgressID != 0)
+            if (e.ProgressID != ProgressIDType.ChangingNextSampleNo)
             {
                 return;
             }
@@ -425,7 +425,7 @@ namespace Quavito.Hematology.HostClient
         /// </summary>
         private void OnReporter_WorkEnd(object sender, WorkEndEventArgs e)
         {
-            if ((int)e.ProgressID != 0)
+            if (e.ProgressID != ProgressIDType.ChangingNextSampleNo)
             {
                 return;
             }

@@ -42,7 +42,7 @@ namespace Quavito.Hematology.DryrunRuleStatistics
                 using (var sr = new StreamReader(stream, Encoding.Default))
                 {
                     int rowIndex = 0;
-                    int municipalIndex = -1;
+                    int dryRunSampleIdIndex = -1;
                     // Cancellation is checked once per line. After a cancel the header below is
                     // still written, but the sample loop and final result are skipped.
                     while (!sr.EndOfStream && (!this.CancellationPending)) //检测到暂定，立刻停止
@@ -63,7 +63,7 @@ namespace Quavito.Hematology.DryrunRuleStatistics
                             {
                                 // Stays -1 if the header lacks the sample ID name, and
                                 // FilterDryRunCsvToDt then fails on the first data line.
-                                municipalIndex = Array.IndexOf(dryrunDt.Rows[1].ItemArray, ResManager.GetStrOrId("IDS_TITLE_SAMPLEID"));//将dry run csv第二行中与sampleId匹配的数据下标保存下来，一遍遍历时使用
+                                dryRunSampleIdIndex = Array.IndexOf(dryrunDt.Rows[1].ItemArray, ResManager.GetStrOrId("IDS_TITLE_SAMPLEID"));//将dry run csv第二行中与sampleId匹配的数据下标保存下来，一遍遍历时使用
                             }
                             rowIndex++;
                         }
@@ -76,7 +76,7 @@ namespace Quavito.Hematology.DryrunRuleStatistics
                                 ReportProgress(-1, ResManager.GetStrOrId("IDS_RULE_STAT_READ_DEBUG_DATA_FAILED"));
                                 return;
                             }
-                            var result = CsvFileOperateHelper.FilterDryRunCsvToDt(sr, dryrunDt, microCheckDt, municipalIndex, sampleIdIndex);
+                            var result = CsvFileOperateHelper.FilterDryRunCsvToDt(sr, dryrunDt, microCheckDt, dryRunSampleIdIndex, sampleIdIndex);
                             if (!result)
                             {
                                 ReportProgress(-1, ResManager.GetStrOrId("IDS_RULE_STAT_READ_DEBUG_DATA_FAILED"));

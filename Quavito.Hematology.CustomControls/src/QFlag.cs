@@ -258,8 +258,8 @@ namespace Quavito.Hematology.CustomControls
             RectangleF rf = new RectangleF(x - unitary, 0, 2F * unitary, this.headerHeight - this.longScaleLen - 2);
             // The shared StringFormat is restored afterwards, so later drawing sees its previous
             // alignment.
-            StringAlignment backup1 = this.sf.Alignment;
-            StringAlignment backup2 = this.sf.LineAlignment;
+            StringAlignment oldAlignment = this.sf.Alignment;
+            StringAlignment oldLineAlignment = this.sf.LineAlignment;
             this.sf.Alignment = StringAlignment.Center;
             this.sf.LineAlignment = StringAlignment.Far;
             using (Font font = new Font(this.Font.FontFamily, scaleFontSize, FontStyle.Regular))
@@ -287,8 +287,8 @@ namespace Quavito.Hematology.CustomControls
                 }
             }
 
-            this.sf.Alignment = backup1;
-            this.sf.LineAlignment = backup2;
+            this.sf.Alignment = oldAlignment;
+            this.sf.LineAlignment = oldLineAlignment;
 
             // 分割线
             int sepx = this.paramNameWidth;

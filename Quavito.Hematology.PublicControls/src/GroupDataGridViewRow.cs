@@ -444,9 +444,9 @@ namespace Quavito.Hematology.PublicControls
             int centerX = (iconrect.Left + iconrect.Right) / 2;
 
             int nextIdx = selfIdx + 1;
-            int i32rowCount = dg.Rows.Count;
+            int rowCount = dg.Rows.Count;
             GroupDataGridViewRow peekrow =
-                ((nextIdx < i32rowCount) && (dg.Rows[nextIdx] is GroupDataGridViewRow))
+                ((nextIdx < rowCount) && (dg.Rows[nextIdx] is GroupDataGridViewRow))
                                     ? (GroupDataGridViewRow)dg.Rows[nextIdx]
                                     : null;
 

@@ -20,10 +20,10 @@ namespace Quavito.Hematology.DataBaseService
             // Returns true when the error is worth retrying. Exceptions that are neither
             // SQLiteException nor SqlException also yield true.
             bool result = true;
-            SQLiteException m_exp = exp as SQLiteException;
-            if (m_exp != null)
+            SQLiteException sqliteExp = exp as SQLiteException;
+            if (sqliteExp != null)
             {
-                result = Process(m_exp);
+                result = Process(sqliteExp);
             }
             else
             {

@@ -12,7 +12,7 @@ namespace Quavito.Hematology.DataBaseService
 
         public static string EncryptW(string orgstr)
         {
-            byte[] _encrypted = System.Text.Encoding.Unicode.GetBytes(orgstr);
+            byte[] _plain = System.Text.Encoding.Unicode.GetBytes(orgstr);
 
             byte[] KEY_64 = System.Text.Encoding.ASCII.GetBytes(cryString.Substring(0, 8));
             byte[] _result = null;
@@ -24,7 +24,7 @@ namespace Quavito.Hematology.DataBaseService
                 _des = new DESCryptoServiceProvider();
                 ICryptoTransform _encryptor = _des.CreateEncryptor(KEY_64, cryptKeys);
                 CryptoStream crypstream = new CryptoStream(_memory, _encryptor, CryptoStreamMode.Write);
-                crypstream.Write(_encrypted, 0, _encrypted.Length);
+                crypstream.Write(_plain, 0, _plain.Length);
                 crypstream.FlushFinalBlock();
 
                 _result = _memory.ToArray();

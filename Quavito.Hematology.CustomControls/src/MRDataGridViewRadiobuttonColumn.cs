@@ -35,9 +35,9 @@ namespace Quavito.Hematology.CustomControls
         {
             // The base Clone does not know about Enabled, so it is copied here. Without this, new
             // rows made from the template would lose it.
-            var p = (MRDataGridViewRadiobuttonCell)base.Clone();
-            p.Enabled = Enabled;
-            return p;
+            var cell = (MRDataGridViewRadiobuttonCell)base.Clone();
+            cell.Enabled = Enabled;
+            return cell;
         }
 
         /// <summary>

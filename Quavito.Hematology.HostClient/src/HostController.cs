@@ -332,8 +332,8 @@ namespace Quavito.Hematology.HostClient
             {
                 // Delegate equality compares target and method, so a new method-group delegate
                 // matches one already stored, and a handler is never added twice.
-                CmdResultHandle l = this.NetExceptionCmdResultHandles.FirstOrDefault(t => t == handler);
-                if (l == null)
+                CmdResultHandle existing = this.NetExceptionCmdResultHandles.FirstOrDefault(t => t == handler);
+                if (existing == null)
                     this.NetExceptionCmdResultHandles.Add(handler);
             }
         }

@@ -116,8 +116,7 @@ namespace Quavito.Hematology.ConfigService
         /// </summary>
         private static VersionNumber InitEmpty()
         {
-            VersionNumber empty = new VersionNumber(string.Empty);
-            return empty;
+            return new VersionNumber(string.Empty);
 
         }
         #endregion

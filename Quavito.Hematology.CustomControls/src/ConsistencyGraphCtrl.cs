@@ -348,8 +348,7 @@ namespace Quavito.Hematology.CustomControls
             // and each column is 50 px wide. For example, X = 168 with ScrollH at 0 gives
             // (168-68)/50 = 2. C# division truncates toward zero, so X from 19 to 67 also yields
             // 0.
-            int currentColumnIndex = (clickPoint.X - 65 - LeftsideW + ScrollH.Value) / 50;
-            return currentColumnIndex;
+            return (clickPoint.X - 65 - LeftsideW + ScrollH.Value) / 50;
         }
 
         /// <summary>
@@ -365,8 +364,7 @@ namespace Quavito.Hematology.CustomControls
         {
             // 85 is the top header height and 264 the height of one row. For example, Y = 400 with
             // ScrollV at 0 gives (400-85)/264 = 1.
-            int currentRowIndex = (clickPoint.Y - 85 + ScrollV.Value) / 264;
-            return currentRowIndex;
+            return (clickPoint.Y - 85 + ScrollV.Value) / 264;
         }
 
         /// <summary>

@@ -2056,8 +2056,7 @@ namespace Quavito.Hematology.CustomControls
                 }
             }
 
-            QCResult approximateQCResult = new QCResult(result.ParamName, approximateLimitTarget, approximateValues, result.DataFormat);
-            return approximateQCResult;
+            return new QCResult(result.ParamName, approximateLimitTarget, approximateValues, result.DataFormat);
         }
 
         /// <summary>

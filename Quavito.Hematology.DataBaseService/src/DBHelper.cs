@@ -33,8 +33,7 @@ namespace Quavito.Hematology.DataBaseService
         ///<param name="data">整数值 </param>
         public static byte[] IntToByte(int data)
         {
-            byte[] number = BitConverter.GetBytes(data);
-            return number;
+            return BitConverter.GetBytes(data);
         }
 
         ///<summary>将字节数组转换为整形值
@@ -46,8 +45,7 @@ namespace Quavito.Hematology.DataBaseService
             {
                 throw new ArgumentNullException("buf");
             }
-            int number = BitConverter.ToInt32(buf, 0);
-            return number;
+            return BitConverter.ToInt32(buf, 0);
         }
     }
 }

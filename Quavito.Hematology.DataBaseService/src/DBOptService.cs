@@ -1378,8 +1378,7 @@ namespace Quavito.Hematology.DataBaseService
         {
             // Keeps only the low 8 bits, the primary SQLite result code, so extended codes fold
             // onto their base code. For example 0x10A (266) masks to 0x0A (10).
-            SQLiteErrorCode basicError = error & (SQLiteErrorCode)0xFF;
-            return basicError;
+            return error & (SQLiteErrorCode)0xFF;
         }
 
         /// <summary>

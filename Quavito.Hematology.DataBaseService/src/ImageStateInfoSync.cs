@@ -215,8 +215,7 @@ namespace Quavito.Hematology.DataBaseService
             {
                 // True only when a compaction has finished, auto compaction is on and no queued
                 // writes are pending. This is the condition for swapping the copy in.
-                bool isPerfectOk = (this.IsAutoVacuumOpen && this.IsSyncWithSrcDb && this.NeedRefreshMainDb);
-                return isPerfectOk;
+                return (this.IsAutoVacuumOpen && this.IsSyncWithSrcDb && this.NeedRefreshMainDb);
             }
         }
 

@@ -309,8 +309,7 @@ namespace Quavito.Hematology.DataBaseService
                 Where.Append(" escape '/' ");
             }
 
-            DbParameter result = DataAccess.CreateParameter("@" + info.Column + strSuffix, info.DataType, data);
-            return result;
+            return DataAccess.CreateParameter("@" + info.Column + strSuffix, info.DataType, data);
         }
 
         /// <summary>

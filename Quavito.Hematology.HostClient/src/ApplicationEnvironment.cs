@@ -33,8 +33,7 @@ namespace Quavito.Hematology.HostClient
         {
             get
             {
-                var dir = Path.Combine(UserDataRootDir, "Log");
-                return dir;
+                return Path.Combine(UserDataRootDir, "Log");
             }
         }
 

@@ -409,8 +409,7 @@ namespace Quavito.Hematology.HostClient
             try
             {
                 Int32 size = Marshal.SizeOf(srcStruct);
-                IntPtr handle = Marshal.AllocHGlobal(size);
-                return handle;
+                return Marshal.AllocHGlobal(size);
             }
             catch (Exception err)
             {

@@ -291,8 +291,7 @@ namespace Quavito.Hematology.PublicControls
         {
             int height = this.content.Height;
             int width = captionWidth + 4 + contentWidth + 4;
-            Size size = new Size(width, height);
-            return size;
+            return new Size(width, height);
         }
 
         /// <summary>

@@ -174,8 +174,7 @@ namespace Quavito.Hematology.PublicControls
                 // the full column.
                 cellRect.X = cellRect.Right - dgGrid.DropDownColumn.Width;
                 cellRect.Width = dgGrid.DropDownColumn.Width;
-                var rect = new Rectangle(cellRect.Right - dgGrid.DropDownWidth, cellRect.Top, dgGrid.DropDownWidth, cellRect.Height);
-                return rect;
+                return new Rectangle(cellRect.Right - dgGrid.DropDownWidth, cellRect.Top, dgGrid.DropDownWidth, cellRect.Height);
             }
         }
         #endregion

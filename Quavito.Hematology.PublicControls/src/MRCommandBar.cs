@@ -747,16 +747,14 @@ namespace Quavito.Hematology.PublicControls
         {
             bool fit = commandBarItemRectangle.Left >= commandBarWholeRectangle.Left
                && !(commandBarItemRectangle.Right > commandBarWholeRectangle.Right);
-            bool overflow = !fit;
-            return overflow;
+            return !fit;
         }
 
         private bool IsCommandBarItemVerticallyOverflow(Rectangle commandBarWholeRectangle, Rectangle commandBarItemRectangle)
         {
             bool fit = commandBarItemRectangle.Top >= commandBarWholeRectangle.Top
                && !(commandBarItemRectangle.Bottom > commandBarWholeRectangle.Bottom);
-            bool overflow = !fit;
-            return overflow;
+            return !fit;
         }
 
         /// <summary>
@@ -1104,8 +1102,7 @@ namespace Quavito.Hematology.PublicControls
         /// </summary>
         private bool IsShowScroller(bool currentUseScroller, bool byondStart, bool overflow)
         {
-            bool showScroller = currentUseScroller && (byondStart || overflow);
-            return showScroller;
+            return currentUseScroller && (byondStart || overflow);
         }
 
         /// <summary>

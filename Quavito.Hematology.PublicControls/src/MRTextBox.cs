@@ -1038,8 +1038,7 @@ namespace Quavito.Hematology.PublicControls
                     tailString = curString.Substring(startIndex + selectLen, curString.Length - startIndex - selectLen);
                     tempString = headString + new string(parseArr) + tailString;
                 }
-                ProcessResult digitalRet = this.OnDigitalOnlyAction(ref msg, tempString);
-                return digitalRet;
+                return this.OnDigitalOnlyAction(ref msg, tempString);
             }
             else if (isBackSpace)
             {

@@ -144,8 +144,7 @@ namespace XQDatParser
         {
             byte[] intDataBytes = new byte[4];
             stream.Read(intDataBytes, 0, 4);
-            int nData = DataConvertOperator.NetworkOrderBytesToInt(intDataBytes);
-            return nData;
+            return DataConvertOperator.NetworkOrderBytesToInt(intDataBytes);
         }
     }
 
@@ -238,15 +237,13 @@ namespace XQDatParser
         public static byte[] ToNetworkOrderBytes(int data)
         {
             int netWordOrderData = IPAddress.HostToNetworkOrder(data);
-            byte[] result = BitConverter.GetBytes(netWordOrderData);
-            return result;
+            return BitConverter.GetBytes(netWordOrderData);
         }
 
         public static int NetworkOrderBytesToInt(byte[] bytes)
         {
             int hostOrderData = BitConverter.ToInt32(bytes, 0);
-            int leReturnValue = IPAddress.NetworkToHostOrder(hostOrderData);
-            return leReturnValue;
+            return IPAddress.NetworkToHostOrder(hostOrderData);
         }
     }
 }

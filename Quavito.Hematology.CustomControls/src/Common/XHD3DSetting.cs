@@ -125,8 +125,7 @@ namespace Quavito.Hematology.CustomControls.Common
 
 		public bool CanUseHardware()
 		{
-			bool canHardWare = Microsoft.DirectX.Direct3D.Manager.CheckDeviceType((int)AdapterOrdinal, DeviceType.Hardware, AdapterFormat, AdapterFormat, true);
-			return canHardWare;
+			return Microsoft.DirectX.Direct3D.Manager.CheckDeviceType((int)AdapterOrdinal, DeviceType.Hardware, AdapterFormat, AdapterFormat, true);
 		}
 
 		public XHD3DSetting Clone()

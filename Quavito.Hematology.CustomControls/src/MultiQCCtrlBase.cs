@@ -991,15 +991,15 @@ namespace Quavito.Hematology.CustomControls
                         {
                             tempScaleValue = qcinfo.QCTime.ToShortDateString();
                             tempSize = DC.MeasureString(tempScaleValue, tempScaleFont);
-                            PointF tempRect = new PointF(0, 0);
+                            PointF textOrigin = new PointF(0, 0);
                             // A 90 degree rotation makes the text run downward from the origin,
                             // with its height extending leftward. Moving the origin right by half
                             // the height centres the text on the point. Subtracting the width
                             // makes the text end at the bottom of the navigation area.
-                            tempRect.X = tempPixel + tempSize.Height / 2f;
-                            tempRect.Y = (float)NavigationRect.Height - (int)tempSize.Width;
+                            textOrigin.X = tempPixel + tempSize.Height / 2f;
+                            textOrigin.Y = (float)NavigationRect.Height - (int)tempSize.Width;
 
-                            DC.TranslateTransform(tempRect.X, tempRect.Y);
+                            DC.TranslateTransform(textOrigin.X, textOrigin.Y);
                             DC.RotateTransform(90);
                             DC.DrawString(tempScaleValue, tempScaleFont, GeneralBrush, 0, 0, format);
                             // ResetTransform clears every transform on DC, not only the ones set
@@ -1167,7 +1167,7 @@ namespace Quavito.Hematology.CustomControls
             // This uses the same page window and cap as the printed scale marks, so dates and
             // ticks line up.
             eIndex = eIndex < endIndexPrinted + 1 + 1 ? eIndex : endIndexPrinted + 1 + 1;
-            PointF tempRect = new PointF(0, 0);
+            PointF textOrigin = new PointF(0, 0);
             string tempScaleValue = string.Empty;
             for (int i = sIndex; i < eIndex; i++)
             {
@@ -1179,10 +1179,10 @@ namespace Quavito.Hematology.CustomControls
                     SizeF tempSize = dc.MeasureString(tempScaleValue, ScaleFont, new PointF(0, 0), format);
                     // Placed like the rotated screen date: half the text height right of the
                     // point, ending at the bottom of the navigation strip.
-                    tempRect.X = LeftSideW + i * QcctrlBaseProperty.FixedDataSpace + tempSize.Height / 2f - xoffset;
-                    tempRect.Y = (float)NavigationRect.Height - (int)tempSize.Width;
+                    textOrigin.X = LeftSideW + i * QcctrlBaseProperty.FixedDataSpace + tempSize.Height / 2f - xoffset;
+                    textOrigin.Y = (float)NavigationRect.Height - (int)tempSize.Width;
 
-                    dc.TranslateTransform(tempRect.X, tempRect.Y);
+                    dc.TranslateTransform(textOrigin.X, textOrigin.Y);
                     dc.RotateTransform(90);
                     // GeneralBrush's colour is not set in this method, so the text uses the colour
                     // last assigned, such as TxtColor from PrintNavigationImage.

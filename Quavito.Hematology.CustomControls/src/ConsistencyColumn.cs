@@ -385,7 +385,7 @@ namespace Quavito.Hematology.CustomControls
             // Columns begin 68 pixels from the left, which is the row's 3-pixel margin plus its
             // 65-pixel name width. For index 3 and scroll 100 the left edge is 68 + 150 - 100 =
             // 118. The top is always 0, the date band.
-            var left = 68 + currentColumnIndex * OneDateDrawRectWidth - scrollValueH;
+            var left = ConsistencyGraphCtrl.ConsistencyGraphCtrlFixLeftWidth + currentColumnIndex * OneDateDrawRectWidth - scrollValueH;
             return new Point( left, 0 );
         }
         #endregion

@@ -141,15 +141,15 @@ namespace Quavito.Hematology.CustomControls
         {
             // Each column rectangle covers the 85 px header plus every 264 px row. For example, 3
             // rows give a height of 85 + 3*264 = 877.
-            int topMenuHeight = 85 + rowCount * 264;
+            int topMenuHeight = ConsistencyColumn.OneDateDrawRectHeight + rowCount * ConsistencyRow.OneParamDrawRectHeight;
 
             // clear the line columns before draw consistency graph.
             consistencyColumns.Clear();
             for (int i = 0; i < consistencyColumnDrawData.Count; i++)
             {
                 // Columns are 50 px wide starting at x = 68, so column 2 starts at 168.
-                int topMenuLeftPoint = ConsistencyGraphCtrlFixLeftWidth + i * 50;
-                consistencyColumns.Add(new ConsistencyColumn(this, i, false, consistencyColumnDrawData[i], new Rectangle(topMenuLeftPoint, 0, 50, topMenuHeight)));
+                int topMenuLeftPoint = ConsistencyGraphCtrlFixLeftWidth + i * ConsistencyColumn.OneDateDrawRectWidth;
+                consistencyColumns.Add(new ConsistencyColumn(this, i, false, consistencyColumnDrawData[i], new Rectangle(topMenuLeftPoint, 0, ConsistencyColumn.OneDateDrawRectWidth, topMenuHeight)));
             }
         }
 
@@ -248,7 +248,7 @@ namespace Quavito.Hematology.CustomControls
         {
             for (int i = 0; i < consistencyColumns.Count; i++)
             {
-                if (ConsistencyColumn.CheckColumnIsOutOfVisible(i, Width - 65 - LeftsideW - RightsideW, ScrollH.Value))
+                if (ConsistencyColumn.CheckColumnIsOutOfVisible(i, Width - ConsistencyRow.OneParamDrawRectWidth - LeftsideW - RightsideW, ScrollH.Value))
                 {
                     continue;
                 }
@@ -270,7 +270,7 @@ namespace Quavito.Hematology.CustomControls
             // returned for DrawLine.
             for (int i = 0; i < consistencyRows.Count; i++)
             {
-                if (ConsistencyRow.CheckRowIsOutOfVisible(i, Height - 85, ScrollV.Value))
+                if (ConsistencyRow.CheckRowIsOutOfVisible(i, Height - ConsistencyColumn.OneDateDrawRectHeight, ScrollV.Value))
                 {
                     continue;
                 }
@@ -316,7 +316,7 @@ namespace Quavito.Hematology.CustomControls
         {
             for (int i = 0; i < consistencyRows.Count; i++)
             {
-                if (ConsistencyRow.CheckRowIsOutOfVisible(i, Height - 85, ScrollV.Value))
+                if (ConsistencyRow.CheckRowIsOutOfVisible(i, Height - ConsistencyColumn.OneDateDrawRectHeight, ScrollV.Value))
                 {
                     continue;
                 }
@@ -348,7 +348,7 @@ namespace Quavito.Hematology.CustomControls
             // and each column is 50 px wide. For example, X = 168 with ScrollH at 0 gives
             // (168-68)/50 = 2. C# division truncates toward zero, so X from 19 to 67 also yields
             // 0.
-            return (clickPoint.X - 65 - LeftsideW + ScrollH.Value) / 50;
+            return (clickPoint.X - ConsistencyRow.OneParamDrawRectWidth - LeftsideW + ScrollH.Value) / ConsistencyColumn.OneDateDrawRectWidth;
         }
 
         /// <summary>
@@ -364,7 +364,7 @@ namespace Quavito.Hematology.CustomControls
         {
             // 85 is the top header height and 264 the height of one row. For example, Y = 400 with
             // ScrollV at 0 gives (400-85)/264 = 1.
-            return (clickPoint.Y - 85 + ScrollV.Value) / 264;
+            return (clickPoint.Y - ConsistencyColumn.OneDateDrawRectHeight + ScrollV.Value) / ConsistencyRow.OneParamDrawRectHeight;
         }
 
         /// <summary>
@@ -561,7 +561,7 @@ namespace Quavito.Hematology.CustomControls
             int startColumnIndex = -1;
             int endColumnIndex = -1;
 
-            ConsistencyColumn.GetVisibleColumnRange(this.Width - 65 - LeftsideW - RightsideW, this.ScrollH.Value, out startColumnIndex, out endColumnIndex);
+            ConsistencyColumn.GetVisibleColumnRange(this.Width - ConsistencyRow.OneParamDrawRectWidth - LeftsideW - RightsideW, this.ScrollH.Value, out startColumnIndex, out endColumnIndex);
 
             List<ConsistencyColumn> reqColumn = consistencyColumns.Where(c => c.ColumnIndex >= startColumnIndex && c.ColumnIndex <= endColumnIndex).ToList();
             List<Pair<int, string>> columnSampleIdentifiers = reqColumn.Select(m => new Pair<int, string>(m.ColumnIndex, m.ColumnDrawData.SampleIdentifier)).ToList();
@@ -577,7 +577,7 @@ namespace Quavito.Hematology.CustomControls
             int startRowIndex = -1;
             int endRowIndex = -1;
 
-            ConsistencyRow.GetVisibleRowRange(this.Height - 85, this.ScrollV.Value, out startRowIndex, out endRowIndex);
+            ConsistencyRow.GetVisibleRowRange(this.Height - ConsistencyColumn.OneDateDrawRectHeight, this.ScrollV.Value, out startRowIndex, out endRowIndex);
 
             List<ConsistencyRow> reqRow = consistencyRows.Where(c => c.RowIndex >= startRowIndex && c.RowIndex <= endRowIndex).ToList();
             List<Pair<int, string>> rowParamNames = reqRow.Select(m => new Pair<int, string>(m.RowIndex, m.RowDrawData.ParamNamePair.ParamInternalName)).ToList();
@@ -622,7 +622,7 @@ namespace Quavito.Hematology.CustomControls
             // columnRight is 250. If ScrollH.Value is above 175 (250-50-25), it scrolls back to
             // 175. If 275 - Value exceeds the curve width, it scrolls so the column ends 25 px
             // inside the right edge.
-            int columnRight = (columnIndex + 1) * 50;
+            int columnRight = (columnIndex + 1) * Intervalx;
             int disIntervalX = 25;
             if ((columnRight - Intervalx - disIntervalX) - ScrollH.Value < 0)
             {
@@ -668,17 +668,17 @@ namespace Quavito.Hematology.CustomControls
         protected override void SplitCanvas()
         {
             int topMenuLeftPoint = ConsistencyGraphCtrlFixLeftWidth;
-            int topMenuHeight = 85;
+            int topMenuHeight = ConsistencyColumn.OneDateDrawRectHeight;
             // The visible column width is Width minus the 65 px label area and both 3 px side
             // margins. DrawColumn and GetReqColumnSampleIdentifierPairs use the same width.
-            int topMenuWidth = Width - 65 - LeftsideW - RightsideW;
+            int topMenuWidth = Width - ConsistencyRow.OneParamDrawRectWidth - LeftsideW - RightsideW;
             topMenuRect = new Rectangle(topMenuLeftPoint, 0, topMenuWidth, topMenuHeight);
 
             int leftMenuLeftPoint = LeftsideW;
             int leftMenuy = topMenuHeight;
             // 3 + 65 = 68 puts the right edge of the left menu, and so the curve area's left edge,
             // at ConsistencyGraphCtrlFixLeftWidth.
-            int leftMenuWidth = ConsistencyGraphCtrlFixLeftWidth - 3;
+            int leftMenuWidth = ConsistencyGraphCtrlFixLeftWidth - LeftsideW;
             int leftMenuHeight = Height - leftMenuy;
             leftMenuRect = new Rectangle(leftMenuLeftPoint, leftMenuy, leftMenuWidth, leftMenuHeight);
 
@@ -702,8 +702,8 @@ namespace Quavito.Hematology.CustomControls
             const int PreExtraSpace = 500;
             const int PostExtraSpace = 25;
             const int ConsistencyRowHeight = 264;
-            int consistencyGraphWidth = consistencyColumns.Count * 50 + 65;
-            int consistencyGraphHeight = consistencyRows.Count * ConsistencyRowHeight + 85;
+            int consistencyGraphWidth = consistencyColumns.Count * ConsistencyColumn.OneDateDrawRectWidth + ConsistencyRow.OneParamDrawRectWidth;
+            int consistencyGraphHeight = consistencyRows.Count * ConsistencyRowHeight + ConsistencyColumn.OneDateDrawRectHeight;
 
             // The horizontal range gets PostExtraSpace (25 px) past the last column. The vertical
             // range gets no extra space.
@@ -720,7 +720,7 @@ namespace Quavito.Hematology.CustomControls
                 // In an 800 px control, deltaX = 1565-794+25 = 796, Maximum = 1296, and the
                 // largest value is 797.
                 ScrollH.Maximum = deltaX + PreExtraSpace;
-                ScrollH.SmallChange = 50;
+                ScrollH.SmallChange = ConsistencyColumn.OneDateDrawRectWidth;
                 ScrollH.LargeChange = PreExtraSpace;
             }
             else

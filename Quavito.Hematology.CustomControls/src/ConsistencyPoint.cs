@@ -161,7 +161,7 @@ namespace Quavito.Hematology.CustomControls
 
             // Each marker sits 25 pixels into its column.
             float pointX = curveLineColumnStartPoint.X + 25;
-            float pointY = curveLineRowStartPoint.Y + 22 + (110f - pointYOffset);
+            float pointY = curveLineRowStartPoint.Y + ConsistencyRow.Border2MaxLimitHeight + (ConsistencyRow.MaxLimit2TargetHeight - pointYOffset);
 
             return new PointF(pointX, pointY);
         }

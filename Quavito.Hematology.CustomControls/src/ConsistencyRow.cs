@@ -645,7 +645,7 @@ namespace Quavito.Hematology.CustomControls
         /// <returns>The start point of one row.</returns>
         public static Point CalculateCurrentRowStartPoint( int currentRowIndex, int scrollValueV )
         {
-            var left = 3;
+            var left = ConsistencyGraphCtrl.LeftsideW;
             // Rows start below the 85-pixel date band. For index 2 and scroll 100 the top is 85 +
             // 528 - 100 = 513; the left edge is always the 3-pixel margin.
             var top = OneDateDrawRectHeight + currentRowIndex * OneParamDrawRectHeight - scrollValueV;

@@ -141,7 +141,7 @@ namespace Quavito.Hematology.HostClient
         public int LastErrorCode
         {
             // Reads as -100000 when no code has been stored.
-            get { int errcode = -100000; return errorIdCode.TryGetObject(out errcode) ? errcode : -100000; }
+            get { int errcode = ConstEmpty.Empty; return errorIdCode.TryGetObject(out errcode) ? errcode : ConstEmpty.Empty; }
             set { errorIdCode.AddObject(value); }
         }
 

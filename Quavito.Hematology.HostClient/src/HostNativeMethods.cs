@@ -753,11 +753,11 @@ namespace Quavito.Hematology.HostClient
             /// </summary>
             [MarshalAs(UnmanagedType.I4)]
             Int32 errcode;//0 = HOST_INFO_OK;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MaxHostSerialNoLength)]
             byte[] serialno;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = Max64Length)]
             byte[] name;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = Max64Length)]
             byte[] appver;
             [MarshalAs(UnmanagedType.I4)]
             Int32 canAutoQuery;//> 0 -- can(1) ; 0 cann't(0)
@@ -771,9 +771,9 @@ namespace Quavito.Hematology.HostClient
                     HostInfo temp;
                     // Defaults before the native call: OK status and auto query allowed.
                     temp.errcode = (Int32)CommonValue.Ok;
-                    temp.serialno = new byte[64];
-                    temp.name = new byte[64];
-                    temp.appver = new byte[64];
+                    temp.serialno = new byte[MaxHostSerialNoLength];
+                    temp.name = new byte[Max64Length];
+                    temp.appver = new byte[Max64Length];
                     temp.canAutoQuery = 1;
                     temp.optsAnalyzeModel = new byte[MaxContentLen];
                     return temp;
@@ -792,7 +792,7 @@ namespace Quavito.Hematology.HostClient
             {
                 set
                 {
-                    GetBytes(value, ref serialno, 64);
+                    GetBytes(value, ref serialno, MaxHostSerialNoLength);
                 }
 
                 get
@@ -805,7 +805,7 @@ namespace Quavito.Hematology.HostClient
             {
                 set
                 {
-                    GetBytes(value, ref name, 64);
+                    GetBytes(value, ref name, Max64Length);
                 }
                 get
                 {
@@ -817,7 +817,7 @@ namespace Quavito.Hematology.HostClient
             {
                 set
                 {
-                    GetBytes(value, ref appver, 64);
+                    GetBytes(value, ref appver, Max64Length);
                 }
                 get
                 {
@@ -1074,7 +1074,7 @@ namespace Quavito.Hematology.HostClient
 
             [MarshalAs(UnmanagedType.I4)]
             Int32 versionState;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MaxHostSerialNoLength)]
             byte[] serialno;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = MaxProtocolStrLength)]
             byte[] version;
@@ -1091,7 +1091,7 @@ namespace Quavito.Hematology.HostClient
                     EvtNetState temp;
                     temp.netState = (Int32)NetStateType.Disconnect;
                     temp.versionState = 0;
-                    temp.serialno = new byte[64];
+                    temp.serialno = new byte[MaxHostSerialNoLength];
                     temp.version = new byte[MaxProtocolStrLength];
                     temp.libinfo = CommLibInfo.Empty;
                     return temp;

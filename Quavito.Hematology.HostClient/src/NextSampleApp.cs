@@ -259,7 +259,7 @@ namespace Quavito.Hematology.HostClient
             }
 
             // This placeholder is always overwritten by the out parameter of HC.ChangeNextSample.
-            int errorCode = -100000;
+            int errorCode = ConstEmpty.Empty;
 
             //启动业务进度
             Context.Reporter.PrepareWork(this, ProgressIDType.ChangingNextSampleNo, ProgressGroup.Host, CustormType.NextSampleNo, false);

@@ -16,11 +16,13 @@ namespace Quavito.Hematology.CommonTypes
         /// 构造函数。
         /// </summary>
         /// <param name="nodeid">序列 Id。</param>
-        public NodeStatResult(String nodeid)
+        /// <param name="result">运行结果。</param>
+        /// <param name="count">运行结果相同的数量。</param>
+        public NodeStatResult(String nodeid, RunResult result, long count)
         {
-            // Result and Count have private setters and nothing here writes them, so outside
-            // deserialization they keep their defaults, with Count at 0.
             NodeId = nodeid;
+            Result = result;
+            Count = count;
         }
 
         #endregion

@@ -347,5 +347,17 @@ namespace Quavito.Hematology.Tests
                 Assert.False(found);
             }
         }
+
+        [Fact]
+        public void ModifyNormalSampleID_WithTheServerNotReached_IsAFailure()
+        {
+            string clientId = ClientServiceOP.Instance.ConnectionInternal.UpdateClientID(string.Empty);
+            try
+            {
+                Assert.Equal(ModifySampleIDResult.Fail,
+                    ClientServiceOP.Instance.SampleManagerService.ModifyNormalSampleID("S1", new ModifySampleIDInfo[0], "1002"));
+            }
+            finally { ClientServiceOP.Instance.ConnectionInternal.UpdateClientID(clientId); }
+        }
     }
 }

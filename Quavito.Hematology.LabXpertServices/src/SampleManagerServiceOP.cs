@@ -871,7 +871,7 @@ namespace Quavito.Hematology.LabXpertServices
         public ModifySampleIDResult ModifyNormalSampleID(string id, ModifySampleIDInfo[] infos, string newSampleID)
         {
             return this.clientService.ConnectionInternal.Call<SampleAppManagerDispatchServiceClient, string, ModifySampleIDInfo[], string, ModifySampleIDResult>(
-                CreateClient, client => client.ModifyNormalSampleID, id, infos, newSampleID, ModifySampleIDResult.Success);
+                CreateClient, client => client.ModifyNormalSampleID, id, infos, newSampleID, ModifySampleIDResult.Fail);
         }
 
         /// <summary>

@@ -270,5 +270,13 @@ namespace Quavito.Hematology.Tests
             Assert.True(converter.TplTo5500Plus(des, src));
             Assert.Contains("@28\n772\nmoveto\n$IDS_TITLE\n", File.ReadAllText(des));
         }
+
+        [Fact]
+        public void TableColumn_DisposingACopyLeavesTheOriginalHeaderFont()
+        {
+            var column = new TableColumn(new ParamTableEx(0, 0, 100, 50), ParamTableColumnType.ParamItem);
+            new TableColumn(column).Dispose();
+            Assert.Equal(9f, column.HeaderStyle.Font.SizeInPoints);
+        }
     }
 }

@@ -90,6 +90,18 @@ namespace PrintPlatform.DrawObjs
             this.Padding = System.Windows.Forms.Padding.Empty;
         }
 
+        /// <summary>
+        /// Copies the style with its own clone of the font, so disposing one copy leaves the other usable.
+        /// </summary>
+        public HeaderStyle(HeaderStyle src)
+        {
+            this.Font = src.Font == null ? null : (Font)src.Font.Clone();
+            this.Align = src.Align;
+            this.LineAlign = src.LineAlign;
+            this.StringTrimming = src.StringTrimming;
+            this.Padding = src.Padding;
+        }
+
         #region ICustomSerialize 成员
 
         /// <summary>

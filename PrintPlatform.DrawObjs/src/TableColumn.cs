@@ -229,8 +229,8 @@ namespace PrintPlatform.DrawObjs
 
         public TableColumn(TableColumn src)
         {
-            // The copy keeps the same owning table. ContextTextFont is cloned so each column holds
-            // its own font object; a null font stays null and keeps the table fallback.
+            // The copy keeps the same owning table. HeaderStyle and ContextTextFont are copied so each
+            // column holds its own font objects; a null font stays null and keeps the table fallback.
             this.table = src.table;
             this.ColumnType = src.ColumnType;
             this.FillWeight = src.FillWeight;
@@ -238,7 +238,7 @@ namespace PrintPlatform.DrawObjs
             this.LineAlignment = src.LineAlignment;
             this.StringTrimming = src.StringTrimming;
             this.IsCharAlignment = src.IsCharAlignment;
-            this.HeaderStyle = src.HeaderStyle;
+            this.HeaderStyle = new HeaderStyle(src.HeaderStyle);
             this.HeaderText = src.HeaderText;
             this.Padding = src.Padding;
             this.ColumnDisplayStyle = src.ColumnDisplayStyle;

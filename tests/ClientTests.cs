@@ -359,5 +359,18 @@ namespace Quavito.Hematology.Tests
             }
             finally { ClientServiceOP.Instance.ConnectionInternal.UpdateClientID(clientId); }
         }
+
+        [Fact]
+        public void RemarkDialog_KeepsARemarkTypedForAReportThatHadNone_UnderThatReport()
+        {
+            using (var form = new EditRemarkForm(new List<ReportType> { ReportType.BloodRoutine }))
+            {
+                form.Show();
+                form.Controls.Find("tbRemark", true)[0].Text = "Smear sent";
+                ((System.Windows.Forms.Button)form.Controls.Find("btnOK", true)[0]).PerformClick();
+
+                Assert.Equal("Smear sent", form.RemarksData[ReportType.BloodRoutine]);
+            }
+        }
     }
 }

@@ -108,10 +108,10 @@ namespace LabXpertDmuClient
                 return;
             }
             ReportType firstType = remarkReportTypes[0];
+            tbRemark.Tag = firstType;
             if (remarksData.ContainsKey(firstType))
             {
                 tbRemark.Text = remarksData[firstType];
-                tbRemark.Tag = firstType;
             }
         }
 

@@ -356,6 +356,17 @@ namespace Quavito.Hematology.Tests
             {
                 Assert.Equal(ModifySampleIDResult.Fail,
                     ClientServiceOP.Instance.SampleManagerService.ModifyNormalSampleID("S1", new ModifySampleIDInfo[0], "1002"));
+
+                var model = new SampleViewModel(null) { ViewModel = new Quavito.Hematology.LabXpertServices.SampleModelDto { Identifier = "S1", SampleInfo = new SampleInfo { SampleID = "1001" },
+                    AnalyzeTests = new[] { new Quavito.Hematology.LabXpertServices.AnalyzeTestModel { TestID = "T1", AnalyseModeText = "CBC", AnalyseTime = DateTime.Now } } } };
+                using (var form = new ModifyNormalSampleIDForm())
+                {
+                    form.SetData(model);
+                    form.Show();
+                    form.Controls.Find("txtNewSampleID", true)[0].Text = "1002";
+                    ((System.Windows.Forms.Button)form.Controls.Find("btnModifyItems", true)[0]).PerformClick();
+                    Assert.NotEqual(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+                }
             }
             finally { ClientServiceOP.Instance.ConnectionInternal.UpdateClientID(clientId); }
         }

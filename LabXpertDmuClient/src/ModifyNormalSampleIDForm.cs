@@ -289,6 +289,11 @@ namespace LabXpertDmuClient
                         // ID filled into it.
                         MRMsgTipsHelp.Instance.ShowTips(this.btnModifyItems, string.Format(ResManager.GetStrOrId("IDS_MODIFY_ID_ERR_TARGET_STATE_LIMIT"), newSampleID));
                     }
+                    else if (ModifySampleIDResult.Fail == (result & (ModifySampleIDResult.Fail | ModifySampleIDResult.Delete)))
+                    {
+                        // A failure keeps the dialog open with its message, for another try or Cancel.
+                        MRMsgTipsHelp.Instance.ShowTips(this.btnModifyItems, "IDS_FAIL");
+                    }
                     else
                     {
                         //判断样本是否已经删除

@@ -403,5 +403,18 @@ namespace Quavito.Hematology.Tests
             Assert.Equal("DisplayBmp", doc.SelectSingleNode("//HistGraph").InnerText);
             Assert.Contains("AutoBackupCfg", File.ReadAllText(Path.Combine(config, "UserSetConfig.xml")));
         }
+
+        [Fact]
+        public void LisRepository_DeletesOnlyTheLinksOrdersOutsideTheKeepDays()
+        {
+            string basic = Path.Combine(serverData.Value, "XpertBasic.db");
+            ILis lis = LisFactory.Instance.Create(new CommunicationInfo());
+            Execute(basic, "pw", "INSERT INTO LisOrders(LisKey, Identifier, OrderTime) VALUES('" + lis.Identifier + "', 'before', '2024-01-01 12:00:00'), " +
+                "('" + lis.Identifier + "', 'kept', '2024-01-02 12:00:00'), ('" + lis.Identifier + "', 'after', '2024-01-03 12:00:00')");
+
+            var repository = (ILisRepository)RepositoryFactory.GetRepository(typeof(ILis));
+            Assert.True(repository.DeleteOutOfDateOrders(lis, new LisOrderKeepDay(new DateTime(2024, 1, 2), 1)));
+            Assert.Equal("kept", Scalar(basic, "pw", "SELECT group_concat(Identifier) FROM LisOrders WHERE LisKey = '" + lis.Identifier + "'"));
+        }
     }
 }

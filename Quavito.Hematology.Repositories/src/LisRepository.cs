@@ -391,8 +391,8 @@ namespace Quavito.Hematology.Repositories
                 // The two OrderTime conditions are grouped in condQuery and then joined to the
                 // LisKey condition with And, so the delete is limited to this link's orders. All
                 // three parameters are collected in ps, which is what SingleDelete receives.
-                ps.Add(condQuery.AddCondition(LogicOptType.Or, DBCompareOpt.BiggerOrEqual, new DBFieldInfo { Table = ordersTableName, Column = "OrderTime", DataType = System.Data.DbType.DateTime }, day.StartTime));
-                ps.Add(condQuery.AddCondition(LogicOptType.Or, DBCompareOpt.LessThan, new DBFieldInfo { Table = ordersTableName, Column = "OrderTime", DataType = System.Data.DbType.DateTime }, day.EndTime));
+                ps.Add(condQuery.AddCondition(LogicOptType.Or, DBCompareOpt.LessThan, new DBFieldInfo { Table = ordersTableName, Column = "OrderTime", DataType = System.Data.DbType.DateTime }, day.StartTime));
+                ps.Add(condQuery.AddCondition(LogicOptType.Or, DBCompareOpt.BiggerOrEqual, new DBFieldInfo { Table = ordersTableName, Column = "OrderTime", DataType = System.Data.DbType.DateTime }, day.EndTime));
                 QuerySentence optQuery = new QuerySentence();
                 ps.Add(optQuery.AddCondition(LogicOptType.And, DBCompareOpt.Equal, new DBFieldInfo { Table = ordersTableName, Column = "LisKey", DataType = System.Data.DbType.String }, lis.Identifier));
                 optQuery.AddCondition(LogicOptType.And, condQuery);

@@ -160,5 +160,21 @@ namespace Quavito.Hematology.Tests
             }
             SQLiteConnection.ClearAllPools();
         }
+
+        [Fact]
+        public void XpertUpdateDB_WritesTheQcVersionOnce()
+        {
+            string qc = Path.Combine(dir, "XpertQC.db");
+            Execute(qc, "CREATE TABLE Version(DataBaseVersion int, ModifyDate datetime, SourceDB text, Comment text); " +
+                "INSERT INTO Version VALUES(10776, '2020-01-01 00:00:00', '', ''); CREATE TABLE LJQCBatch(BatchNo int, AnalyzeMode text)");
+
+            ServerTests.RunMain("Quavito.Hematology.Xpert.UpdateDB", "Quavito.Hematology.Xpert.UpdateDB.Program", dir, "pw");
+            using (var conn = new SQLiteConnection("Data Source=" + qc))
+            {
+                conn.Open();
+                using (var cmd = new SQLiteCommand("SELECT group_concat(DataBaseVersion) FROM Version", conn))
+                    Assert.Equal("10776,13485", (string)cmd.ExecuteScalar());
+            }
+        }
     }
 }

@@ -241,7 +241,6 @@ namespace Quavito.Hematology.Xpert.UpdateDB
             opt.ExecuteCommand( command , CommandType.Text , trans );
 
             var newVersion = new DBVersionWithSource( newversionnum , upgradetime , string.Empty , string.Empty );
-            AddVersion( opt , trans , newVersion );
             return newVersion;
         }
 

@@ -603,14 +603,14 @@ namespace Quavito.Hematology.Repositories
       // One drawing control is kept per managed thread id and reused on later calls from that
       // thread.
       var threadId = Thread.CurrentThread.ManagedThreadId;
-      if (!histoCtrlMap.ContainsKey(threadId))
+      lock (syncRoot)
       {
-        lock (syncRoot)
+        if (!histoCtrlMap.ContainsKey(threadId))
         {
           histoCtrlMap.Add(threadId, new HistogramGraphCtrl2D());
         }
+        return histoCtrlMap[threadId];
       }
-      return histoCtrlMap[threadId];
     }
 
     /// <summary>
@@ -620,14 +620,14 @@ namespace Quavito.Hematology.Repositories
     private static ScatterGraphCtrl2D GetScatterCtrl()
     {
       var threadId = Thread.CurrentThread.ManagedThreadId;
-      if (!scatterCtrlMap.ContainsKey(threadId))
+      lock (syncRoot)
       {
-        lock (syncRoot)
+        if (!scatterCtrlMap.ContainsKey(threadId))
         {
           scatterCtrlMap.Add(threadId, new ScatterGraphCtrl2D());
         }
+        return scatterCtrlMap[threadId];
       }
-      return scatterCtrlMap[threadId];
     }
 
     #region private field

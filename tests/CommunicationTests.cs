@@ -10,6 +10,7 @@ using Quavito.Hematology.CommonTypes;
 using Quavito.Hematology.CoreDomains;
 using Quavito.Hematology.Libcommport;
 using Quavito.Hematology.LisServicePlatform;
+using Quavito.Hematology.Utility;
 using Xunit;
 
 namespace Quavito.Hematology.Tests
@@ -440,6 +441,29 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(new[] { TestType.Unknown, TestType.BloodRoutine, TestType.Crp, TestType.Smear, TestType.HbA1c },
                 new[] { AnalyzeModeGroup.None, AnalyzeModeGroup.BloodRoutine, AnalyzeModeGroup.Crp, AnalyzeModeGroup.Smear, AnalyzeModeGroup.A1c }
                     .Select(g => g.GetTest()).ToArray());
+        }
+
+        /// <summary>A worker that notes when it is given a job.</summary>
+        private sealed class NotingWorker : ShortConnectionTcpWorker
+        {
+            public readonly ManualResetEvent Used = new ManualResetEvent(false);
+
+            protected override void Customize(ShortConnectionTcpWorkerEntry entry)
+            {
+                Used.Set();
+                base.Customize(entry);
+            }
+        }
+
+        [Fact]
+        public void CellaVisionDmProxy_PingsThroughTheWorkerItWasGiven()
+        {
+            var worker = new NotingWorker();
+            var proxy = new CellaVisionDmProxy();
+            proxy.SetWorker(worker);
+            proxy.BeginPing("127.0.0.1", 1);
+            Assert.True(worker.Used.WaitOne(10000), "the given worker was not used");
+            worker.CancelAndWaitForExit();
         }
     }
 }

@@ -141,7 +141,7 @@ namespace Quavito.Hematology.LisServicePlatform
         /// <param name="port">端口。</param>
         public void BeginPing(string ip, int port)
         {
-            ShortConnectionTcpWorker worker = ShortConnectionTcpWorker.Default;
+            ShortConnectionTcpWorker worker = this.worker;
             // The state is null; Ping does not read it.
             worker.ExecuteAsynchronously(worker.Cancellation, ip, port, this.Ping, null);
         }
@@ -154,7 +154,7 @@ namespace Quavito.Hematology.LisServicePlatform
         /// <param name="query">查询对象。</param>
         public void BeginQuery(string ip, int port, object query)
         {
-            ShortConnectionTcpWorker worker = ShortConnectionTcpWorker.Default;
+            ShortConnectionTcpWorker worker = this.worker;
             worker.ExecuteAsynchronously(worker.Cancellation, ip, port, this.Query, query);
         }
 
@@ -166,7 +166,7 @@ namespace Quavito.Hematology.LisServicePlatform
         /// <param name="result">结果。</param>
         public void BeginSendResult(string ip, int port, object result)
         {
-            ShortConnectionTcpWorker worker = ShortConnectionTcpWorker.Default;
+            ShortConnectionTcpWorker worker = this.worker;
             worker.ExecuteAsynchronously(worker.Cancellation, ip, port, this.SendResult, result);
         }
 
@@ -179,7 +179,7 @@ namespace Quavito.Hematology.LisServicePlatform
         /// <param name="waitAck">The flag to wait for ack.</param>
         public void BeginSendTestMessage(string ip, int port, List<string> records, bool waitAck)
         {
-            ShortConnectionTcpWorker worker = ShortConnectionTcpWorker.Default;
+            ShortConnectionTcpWorker worker = this.worker;
             worker.ExecuteAsynchronously(
                 worker.Cancellation,
                 ip,

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -464,6 +466,20 @@ namespace Quavito.Hematology.Tests
             proxy.BeginPing("127.0.0.1", 1);
             Assert.True(worker.Used.WaitOne(10000), "the given worker was not used");
             worker.CancelAndWaitForExit();
+        }
+
+        [Fact]
+        public void LisStreamManager_RefusingANullEnvironment_StillFinalizes()
+        {
+            // The constructor and the finalizer are called by hand, as a throw on the finalizer
+            // thread would end the test run.
+            var manager = (LisStreamManager)FormatterServices.GetUninitializedObject(typeof(LisStreamManager));
+            GC.SuppressFinalize(manager);
+            var ctor = typeof(LisStreamManager).GetConstructor(new[] { typeof(ILisLogger), typeof(LisEnvironment) });
+            var thrown = Assert.Throws<TargetInvocationException>(() => ctor.Invoke(manager, new object[] { new LisLoggerAdapter(), null }));
+            Assert.IsType<ArgumentNullException>(thrown.InnerException);
+            typeof(LisStreamManager).GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, null);
+            Assert.True(manager.IsDisposed);
         }
     }
 }

@@ -19,15 +19,16 @@ namespace Quavito.Hematology.LisServicePlatform
         public LisStreamManager(ILisLogger srcLogger, LisEnvironment environment)
             : base(srcLogger)
         {
+            // The lock object must exist before the Environment setter or CreateStream can run,
+            // and before the check below throws, as the finalizer still locks it then.
+            SyncObject = new object();
+
             // Null is rejected only here. The Environment setter accepts null, and that disposes
             // the builder and leaves none.
             if (null == environment)
             {
                 throw new ArgumentNullException("environment");
             }
-
-            // The lock object must exist before the Environment setter or CreateStream can run.
-            SyncObject = new object();
 
             ChangeBuilder(environment);
         }

@@ -64,6 +64,7 @@ namespace Quavito.Hematology.CoreDomains
             {
                 string fieldName = fieldAttribute.Key;
                 BriefFieldAttribute attribute = fieldAttribute.Value;
+                lowerFieldMap[fieldName.ToLower()] = fieldName;
                 if (attribute.Group == BriefFieldGroup.Parameter)
                 {
                     parameterNameToFieldName.Add(attribute.ParamName, fieldName);

@@ -1799,10 +1799,10 @@ namespace Quavito.Hematology.CoreDomains
         };
 
         /// <summary>
-        /// Unlike the maps below, this one has no initializer, so it is null until assigned. Code
-        /// that reads it before then gets null, not an empty map.
+        /// Built from the BriefField attributes of the fields declared above it, keyed by each
+        /// field's value.
         /// </summary>
-        private static Dictionary<string, BriefFieldAttribute> fieldAttributes;  // field name to attribute map
+        private static Dictionary<string, BriefFieldAttribute> fieldAttributes = Quavito.Hematology.Utility.ReflectionHelper.ReadStaticAttributes<string, BriefFieldAttribute>(typeof(BriefLisObjectConvertor));  // field name to attribute map
 
         /// <summary>
         /// Keys are lower-cased names. Two field names that differ only in letter case would land

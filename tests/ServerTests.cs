@@ -416,5 +416,18 @@ namespace Quavito.Hematology.Tests
             Assert.True(repository.DeleteOutOfDateOrders(lis, new LisOrderKeepDay(new DateTime(2024, 1, 2), 1)));
             Assert.Equal("kept", Scalar(basic, "pw", "SELECT group_concat(Identifier) FROM LisOrders WHERE LisKey = '" + lis.Identifier + "'"));
         }
+
+        [Fact]
+        public void BriefLis_QcResultMessage_ReadsItsParameters()
+        {
+            StartConfig(dir);
+            var convertor = new BriefLisObjectConvertor(LisServicePlatform.LisProtocolWords.LabXpertBriefV5, CommunicationGraphData.None, CommunicationGraphData.None);
+            // A QC result as a LIS sends it: its info segment, then its parameters segment.
+            var message = new LisServicePlatform.LisBriefMessage(null);
+            Assert.True(message.Add("{\"Type\":\"QCResultInfo\",\"AnalyzeMode\":\"CBC+DIFF\"}\r{\"Type\":\"QCParameters\",\"WBC\":\"6.5\"}"));
+
+            LisQCResult read = (LisQCResult)convertor.ToObject(message);
+            Assert.Equal(6.5, Convert.ToDouble(read.ResultInfo.TestParameters.Single(p => p.Name == ParaNameWords.Wbc).Result));
+        }
     }
 }

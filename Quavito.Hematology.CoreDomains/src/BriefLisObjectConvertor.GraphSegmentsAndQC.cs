@@ -491,8 +491,9 @@ namespace Quavito.Hematology.CoreDomains
                 }
 
                 // A parameter whose result came as an empty string is removed after all fields are
-                // applied.
+                // applied. TestParameters gives a copy, so the filled one is set back.
                 parameters.RemoveAll(p => p.Result is string && (string)p.Result == string.Empty);
+                resultInfo.TestParameters = parameters;
 
                 success = true;
                 return result;

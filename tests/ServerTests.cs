@@ -429,5 +429,22 @@ namespace Quavito.Hematology.Tests
             LisQCResult read = (LisQCResult)convertor.ToObject(message);
             Assert.Equal(6.5, Convert.ToDouble(read.ResultInfo.TestParameters.Single(p => p.Name == ParaNameWords.Wbc).Result));
         }
+
+        [Fact]
+        public void BriefLis_ResponseWithAgeInYears_ReadsBackTheAge()
+        {
+            StartConfig(dir);
+            var convertor = new BriefLisObjectConvertor(LisServicePlatform.LisProtocolWords.LabXpertBriefV5, CommunicationGraphData.None, CommunicationGraphData.None);
+            var response = new AnalyzerResponse { IsOk = true };
+            response.SampleInfo.SampleID = "B1";
+            response.PatientInfo.Age = 30;
+            response.PatientInfo.AgeType = AgeType.Year;
+            var message = new LisServicePlatform.LisBriefMessage(null);
+            Assert.True(convertor.ToMessage(response, message));
+
+            PatientInfo patient = ((AnalyzerResponse)convertor.ToObject(message)).PatientInfo;
+            Assert.Equal(30.0, patient.Age);
+            Assert.Equal(AgeType.Year, patient.AgeType);
+        }
     }
 }

@@ -217,10 +217,9 @@ namespace Quavito.Hematology.CoreDomains
                 patientInfo.PatientArea = GetStringField(response, "PatientArea");
                 patientInfo.ChargeType = GetStringField(response, BriefLisObjectConvertor.FieldChargeType);
 
-                // Age and unit are copied only together, and only when a number parsed and the
-                // unit resolved to something other than Y. Otherwise both keep the values the new
-                // PatientInfo started with.
-                if (age.HasValue && ageType != AgeType.Year)
+                // Age and unit are copied only together, and only when a number parsed. Otherwise
+                // both keep the values the new PatientInfo started with.
+                if (age.HasValue)
                 {
                     patientInfo.Age = age;
                     patientInfo.AgeType = ageType;

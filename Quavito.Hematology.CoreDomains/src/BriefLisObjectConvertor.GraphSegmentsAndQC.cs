@@ -262,6 +262,7 @@ namespace Quavito.Hematology.CoreDomains
                 analyse.AnalyseTime = ToDateTime(GetStringField(sampleResultInfo, FieldAnalyzeTime));
                 analyse.InstrumentName = GetStringField(sampleResultInfo, FieldInstrumentName);
                 analyse.CountChannel = TryGetKey(countChannelConsts, GetStringField(sampleResultInfo, "CountChannel"), CountChannelType.Default);
+                expand.SAACountChannel = TryGetKey(countChannelConsts, GetStringField(sampleResultInfo, "SAACountChannel"), CountChannelType.Default);
                 analyse.AnalyseMode = ToAnalyzeMode(GetStringField(sampleResultInfo, FieldAnalyzeMode), IsNeedAdjustLisAnalyzeMode());
                 analyse.RackID = ToInt(GetStringField(sampleResultInfo, FieldRackNo));
                 analyse.TubeID = ToInt(GetStringField(sampleResultInfo, "TubeNo"));
@@ -397,7 +398,7 @@ namespace Quavito.Hematology.CoreDomains
                 CheckAddField(qcResultInfoSegment, FieldAnalyzeMode, ToMessageAnalyzeMode(qcInfo.AnalyseMode));
 
                 // CRP channels are written as CountChannel and SAA channels as SAACountChannel;
-                // any other channel is not written. ToObjectQCResult reads only CountChannel.
+                // any other channel is not written. ToObjectQCResult reads either back.
                 if (crpCountChannelTypes.Contains(qcResult.Channel))
                 {
                     CheckAddField(qcResultInfoSegment, "CountChannel", TryGetValue(countChannelConsts, qcResult.Channel, string.Empty));
@@ -477,7 +478,7 @@ namespace Quavito.Hematology.CoreDomains
                 BloodMode blood = TryGetKey(bloodModeConsts, GetStringField(info, "BloodMode"), BloodMode.WholeBlood);
                 qualityInfo.BloodMode = blood == BloodMode.WholeBlood ? (BloodMode?)null : blood;
                 qualityInfo.AnalyseMode = ToAnalyzeMode(GetStringField(info, FieldAnalyzeMode), IsNeedAdjustLisAnalyzeMode());
-                result.Channel = TryGetKey(countChannelConsts, GetStringField(info, "CountChannel"), CountChannelType.Default);
+                result.Channel = TryGetKey(countChannelConsts, GetStringField(info, "CountChannel"), TryGetKey(countChannelConsts, GetStringField(info, "SAACountChannel"), CountChannelType.Default));
 
                 IDictionary<string, object> parameter = segments.FirstOrDefault(s => GetStringField(s, FieldType) == SegmentTypeQCParameters);
                 if (parameter != null)

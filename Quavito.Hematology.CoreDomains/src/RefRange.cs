@@ -146,8 +146,8 @@ namespace Quavito.Hematology.CoreDomains
                     }
                     else
                     {
-                        if (refGrp.RefGrpInfo.GroupType.Equals(RefGroupType.Man)
-                            || refGrp.RefGrpInfo.GroupType.Equals(RefGroupType.Woman))
+                        if ((refGrp.RefGrpInfo.GroupType.Equals(RefGroupType.Man) && genderType.Equals(GenderType.Male))
+                            || (refGrp.RefGrpInfo.GroupType.Equals(RefGroupType.Woman) && genderType.Equals(GenderType.Female)))
                         {
                             matchedRefGroups.Add(refGrp);
                         }

@@ -409,12 +409,18 @@ namespace Quavito.Hematology.Tests
         {
             string basic = Path.Combine(serverData.Value, "XpertBasic.db");
             ILis lis = LisFactory.Instance.Create(new CommunicationInfo());
-            Execute(basic, "pw", "INSERT INTO LisOrders(LisKey, Identifier, OrderTime) VALUES('" + lis.Identifier + "', 'before', '2024-01-01 12:00:00'), " +
-                "('" + lis.Identifier + "', 'kept', '2024-01-02 12:00:00'), ('" + lis.Identifier + "', 'after', '2024-01-03 12:00:00')");
+            using (var conn = new SQLiteConnection("Data Source=" + basic + ";Password=pw"))
+            using (var cmd = new SQLiteCommand("INSERT INTO LisOrders(LisKey, Identifier, OrderTime) VALUES(@key, 'before', '2024-01-01 12:00:00'), " +
+                "(@key, 'kept', '2024-01-02 12:00:00'), (@key, 'after', '2024-01-03 12:00:00')", conn))
+            {
+                conn.Open();
+                cmd.Parameters.AddWithValue("@key", lis.Identifier);
+                cmd.ExecuteNonQuery();
+            }
 
             var repository = (ILisRepository)RepositoryFactory.GetRepository(typeof(ILis));
             Assert.True(repository.DeleteOutOfDateOrders(lis, new LisOrderKeepDay(new DateTime(2024, 1, 2), 1)));
-            Assert.Equal("kept", Scalar(basic, "pw", "SELECT group_concat(Identifier) FROM LisOrders WHERE LisKey = '" + lis.Identifier + "'"));
+            Assert.Equal("kept", Scalar(basic, "pw", "SELECT group_concat(Identifier) FROM LisOrders WHERE Identifier IN ('before', 'kept', 'after')"));
         }
 
         [Fact]
@@ -425,6 +431,20 @@ namespace Quavito.Hematology.Tests
             // A QC result as a LIS sends it: its info segment, then its parameters segment.
             var message = new LisServicePlatform.LisBriefMessage(null);
             Assert.True(message.Add("{\"Type\":\"QCResultInfo\",\"AnalyzeMode\":\"CBC+DIFF\"}\r{\"Type\":\"QCParameters\",\"WBC\":\"6.5\"}"));
+
+            LisQCResult read = (LisQCResult)convertor.ToObject(message);
+            Assert.Equal(6.5, Convert.ToDouble(read.ResultInfo.TestParameters.Single(p => p.Name == ParaNameWords.Wbc).Result));
+        }
+
+        [Fact]
+        public void AstmLis_QcResultMessage_ReadsItsParameters()
+        {
+            StartConfig(dir);
+            var convertor = new AstmLisObjectConvertor(LisServicePlatform.LisProtocolWords.LabXpertAstmV10, false, CommunicationGraphData.None, CommunicationGraphData.None);
+            // A QC result as a LIS sends it: the LJ service in the header, then a parameter record.
+            var message = new LisServicePlatform.LisAstmMessage(new LisLoggerAdapter());
+            foreach (string record in new[] { "H|\\^&|||||||||LJ_QCR^2\r", "O|1\r", "R|1|^WBC^^40|6.5|10^9/L\r", "L|1|N\r" })
+                Assert.True(message.Add(record));
 
             LisQCResult read = (LisQCResult)convertor.ToObject(message);
             Assert.Equal(6.5, Convert.ToDouble(read.ResultInfo.TestParameters.Single(p => p.Name == ParaNameWords.Wbc).Result));

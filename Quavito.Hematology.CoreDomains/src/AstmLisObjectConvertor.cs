@@ -3141,6 +3141,8 @@ namespace Quavito.Hematology.CoreDomains
                 
                 // Result Information Segment
                 var resultRecords = from s in segments where s.SegType == RecordTypeResult select s;
+                // TestParameters gives a copy: it is filled here and set back after the records.
+                var parameters = qr.ResultInfo.TestParameters;
 
                 foreach (var resultRecord in resultRecords)
                 {
@@ -3160,10 +3162,11 @@ namespace Quavito.Hematology.CoreDomains
                     }
 
                     // Parameter Attribute
-                    else if (ReadParametersResultRecord(this.Logger, qr.ResultInfo.TestParameters, id, value, unit, lower, upper, flags))
+                    else if (ReadParametersResultRecord(this.Logger, parameters, id, value, unit, lower, upper, flags))
                     {
                     }
                 }
+                qr.ResultInfo.TestParameters = parameters;
 
                 isSuccess = true;
                 return qr;

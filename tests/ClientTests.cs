@@ -383,5 +383,27 @@ namespace Quavito.Hematology.Tests
                 Assert.Equal("Smear sent", form.RemarksData[ReportType.BloodRoutine]);
             }
         }
+
+        [Fact]
+        public void ExtGraphs_APltOGraphIsShownInThePltOPanel_NotUnderTheRetExtTitle()
+        {
+            byte[] png;
+            using (var bitmap = new System.Drawing.Bitmap(2, 2))
+            using (var stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                png = stream.ToArray();
+            }
+            var pltO = Quavito.Hematology.LabXpertServices.GraphDataType.PltO;
+            var test = new Quavito.Hematology.LabXpertServices.TestModel { GraphDataTypes = new[] { pltO },
+                AllGraphics = new Dictionary<Quavito.Hematology.LabXpertServices.GraphDataType, byte[]> { { pltO, png } } };
+            using (var graphs = new GraphicCtrlExt())
+            {
+                graphs.UpdateGraph(test);
+
+                Assert.True(graphs.Controls.Find("tcscatterPltO", true)[0].Visible);
+                Assert.False(graphs.Controls.Find("tcscatterRetExt", true)[0].Visible);
+            }
+        }
     }
 }

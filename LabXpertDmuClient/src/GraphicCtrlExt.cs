@@ -69,13 +69,13 @@ namespace LabXpertDmuClient
                     {
                         image = Image.FromStream(s);
                     }
-                    tcscatterRetExt.Visible = true;
-                    scatterRetExt.Render(image);
+                    tcscatterPltO.Visible = true;
+                    scatterPltO.Render(image);
                 }
                 else
                 {
-                    tcscatterRetExt.Visible = false;
-                    scatterRetExt.Initialize();
+                    tcscatterPltO.Visible = false;
+                    scatterPltO.Initialize();
                 }
 
                 if (graphDataTypes.Contains(GraphDataType.RetExt) && graphs.ContainsKey(GraphDataType.RetExt))
@@ -85,13 +85,13 @@ namespace LabXpertDmuClient
                     {
                         image = Image.FromStream(s);
                     }
-                    tcscatterPltO.Visible = true;
-                    scatterPltO.Render(image);
+                    tcscatterRetExt.Visible = true;
+                    scatterRetExt.Render(image);
                 }
                 else
                 {
-                    tcscatterPltO.Visible = false;
-                    scatterPltO.Initialize();
+                    tcscatterRetExt.Visible = false;
+                    scatterRetExt.Initialize();
                 }
 
                 // Brings the table over the placeholder, even when both panels ended up hidden.

@@ -405,5 +405,16 @@ namespace Quavito.Hematology.Tests
                 Assert.False(graphs.Controls.Find("tcscatterRetExt", true)[0].Visible);
             }
         }
+
+        [Fact]
+        public void RbcGraphs_ALeftClickOnTheVhfPlotBeforeAnyGraph_OpensNothing()
+        {
+            using (var graphs = new GraphicCtrlRbc())
+            {
+                object vhf = typeof(GraphicCtrlRbc).GetField("scatterRbcVhf", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(graphs);
+                typeof(GraphicCtrlRbc).GetMethod("OnGraphicClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(graphs, new[] { vhf, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 5, 5, 0) });
+            }
+        }
     }
 }

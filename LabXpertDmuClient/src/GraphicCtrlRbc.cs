@@ -137,7 +137,10 @@ namespace LabXpertDmuClient
                 type = this.sampleModel.ViewModel.SampleInfo.ItemType;
 
             // Only the RBC-VHF plot gets this far, and its Tag is set in UpdateGraph only after an
-            // image was rendered into it.
+            // image was rendered into it. Before any update there is no sample model, and without
+            // one nothing opens.
+            if (this.sampleModel == null || this.sampleModel.ViewModel == null)
+                return;
             UIHelper.Show3DForm((DataName)(sender as ScatterGraphCtrl2D).Tag, this.sampleModel.ViewModel.Identifier, testModel, type, this);
         }
 

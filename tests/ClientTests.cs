@@ -416,5 +416,17 @@ namespace Quavito.Hematology.Tests
                     .Invoke(graphs, new[] { vhf, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 5, 5, 0) });
             }
         }
+
+        [Fact]
+        public void WbcCounter_ACellIdMissingFromTheNameMap_IsShownAsTheId()
+        {
+            var form = (WbcCounterForm)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(WbcCounterForm));
+            typeof(WbcCounterForm).GetField("microCheckIdsMap", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(form, new Dictionary<string, string> { { "NEU", "IDS_NEU" } });
+            var cell = new System.Windows.Forms.DataGridViewCellFormattingEventArgs(0, 0, "XYZ", typeof(string), new System.Windows.Forms.DataGridViewCellStyle());
+            typeof(WbcCounterForm).GetMethod("OnCellFormatting", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, cell });
+
+            Assert.Equal("XYZ", cell.Value);
+        }
     }
 }

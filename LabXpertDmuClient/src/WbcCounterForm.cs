@@ -167,7 +167,7 @@ namespace LabXpertDmuClient
 		{
             if (0 == e.ColumnIndex)
             {
-                e.Value = ResManager.GetStrOrId( microCheckIdsMap[(string)e.Value]);
+                e.Value = microCheckIdsMap.ContainsKey((string)e.Value) ? ResManager.GetStrOrId(microCheckIdsMap[(string)e.Value]) : e.Value;
                 e.FormattingApplied = true;
             }
 		}

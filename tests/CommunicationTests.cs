@@ -481,5 +481,16 @@ namespace Quavito.Hematology.Tests
             typeof(LisStreamManager).GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, null);
             Assert.True(manager.IsDisposed);
         }
+
+        [Fact]
+        public void LisEnvironment_EqualsItsClone()
+        {
+            var environment = new LisEnvironment
+            {
+                Protocol = LisProtocol.Astm, ChannelType = LisChannel.TcpClient, NetIP = "127.0.0.1", NetPort = 5100,
+                Convertor = new AstmLisObjectConvertor(LisProtocolWords.LabXpertAstmV10, false, CommunicationGraphData.None, CommunicationGraphData.None),
+            };
+            Assert.True(environment == (LisEnvironment)environment.Clone());
+        }
     }
 }

@@ -188,7 +188,7 @@ namespace Quavito.Hematology.LisServicePlatform
             }
 
             return (this.Protocol == other.Protocol)
-                    && (this.Convertor == other.Convertor)
+                    && (this.Convertor == null ? other.Convertor == null : this.Convertor.Equals(other.Convertor))
                     && (this.ChannelType == other.ChannelType)
                     && (this.CanAck == other.CanAck)
                     && (this.Timeout == other.Timeout)

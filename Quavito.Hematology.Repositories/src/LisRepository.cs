@@ -111,7 +111,7 @@ namespace Quavito.Hematology.Repositories
             sw.Start();
             string identifier = lis.Identifier;
             bool ok = false;
-            // Stays -1 in the trace log when an exception is thrown before the cache add runs.
+            // Stays -1 in the trace log when the insert fails or throws, so nothing is cached.
             long caseCount = -1;
             try
             {
@@ -132,8 +132,8 @@ namespace Quavito.Hematology.Repositories
                     // Raised only after a successful insert, once the settings file has been
                     // written.
                     DelegateHelper.RaiseEvent<LisRepositoryEventArgs>(this.LisAdded, this, new LisRepositoryEventArgs(lis));
+                    caseCount = this.BufferPool.AddObject(lis.Identifier, lis);
                 }
-                caseCount = this.BufferPool.AddObject(lis.Identifier, lis);
                 return ok;
             }
             catch (Exception ex)

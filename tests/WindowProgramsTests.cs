@@ -346,5 +346,19 @@ namespace Quavito.Hematology.Tests
             Assert.True(mode.IsEnlarged);
             Assert.False(mode.IsDefault);
         }
+
+        [Fact]
+        public void TemplateUpgrade_CopiesRootFilesIntoADestinationNotYetMade()
+        {
+            string src = Path.Combine(dir, "NewTemplate"), des = Path.Combine(dir, "PrintTemplate");
+            Directory.CreateDirectory(src);
+            File.WriteAllText(Path.Combine(src, "Version.xml"), "<Version version=\"2.1\" />");
+
+            var copy = new TemplateUpgrade.ReplaceForm { SrcDir = src, DesDir = des, ReplaceType = TemplateUpgrade.ReplaceType.All };
+            copy.ShowDialog();
+
+            Assert.True(copy.Result);
+            Assert.Equal("<Version version=\"2.1\" />", File.ReadAllText(Path.Combine(des, "Version.xml")));
+        }
     }
 }

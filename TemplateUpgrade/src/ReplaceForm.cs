@@ -159,10 +159,9 @@ namespace TemplateUpgrade
                     return true;
                 }
 
+                FileSystemOperator.CreateDir(des, true);
                 foreach (DirectoryInfo dInfo in srcDirs)
                 {
-                    FileSystemOperator.CreateDir(des, true);
-
                     // Maps a source folder to the destination by swapping the source root, e.g.
                     // src\Sub\Deep becomes des\Sub\Deep.
                     string desDirPath = dInfo.FullName.Replace(srcDir.FullName, des);

@@ -200,5 +200,12 @@ namespace Quavito.Hematology.Tests
                 Assert.Equal("WBC 5.2", System.Text.Encoding.UTF8.GetString(data));
             }
         }
+
+        [Fact]
+        public void CollectionAdditory_OrderedEqualsComparesALazySequence()
+        {
+            Assert.True(CollectionAdditory.OrderedEquals(new[] { "WBC", "RBC" }.Select(p => p), new[] { "WBC", "RBC" }));
+            Assert.False(CollectionAdditory.OrderedEquals(new[] { "WBC", "RBC" }, new[] { "RBC", "WBC" }.Select(p => p)));
+        }
     }
 }

@@ -553,8 +553,6 @@ namespace Quavito.Hematology.Utility
             }
             IEnumerator<T> iter1 = obj1.GetEnumerator();
             IEnumerator<T> iter2 = obj2.GetEnumerator();
-            iter1.Reset();
-            iter2.Reset();
             while (iter1.MoveNext() && iter2.MoveNext())
             {
                 if (!iter1.Current.Equals(iter2.Current))

@@ -466,5 +466,23 @@ namespace Quavito.Hematology.Tests
             Assert.Equal(30.0, patient.Age);
             Assert.Equal(AgeType.Year, patient.AgeType);
         }
+
+        [Fact]
+        public void AstmLis_ResultMessage_SendsThePltLevelsAsTheScannerCodesThem()
+        {
+            StartConfig(dir);
+            var convertor = new AstmLisObjectConvertor(LisServicePlatform.LisProtocolWords.LabXpertAstmV10, false, CommunicationGraphData.None, CommunicationGraphData.None);
+            // The scanner codes a significant decrease "L" and a decrease "l".
+            Func<PLTConcentrationLevelType, string> sent = level =>
+            {
+                var result = new AnalyzerResult();
+                result.SampleExpandInfo.ThirdPartyScanningCommInfo.ThirdPartyScanningPltResult.BasicInfo.ConcentrationLVL = level;
+                var message = new LisServicePlatform.LisAstmMessage(new LisLoggerAdapter());
+                Assert.True(convertor.ToMessage(result, message));
+                return message.GetSegments().Select(s => s.ToStrSegment()).Single(s => s.Contains("ConcentrationLVL")).Split('|')[3];
+            };
+            Assert.Equal("L", sent(PLTConcentrationLevelType.SignificantlyDecreased));
+            Assert.Equal("l", sent(PLTConcentrationLevelType.Decreased));
+        }
     }
 }

@@ -97,17 +97,17 @@ namespace Quavito.Hematology.CoreDomains
         }
 
         /// <summary>
-        /// Only case tells Decrease ("L") from SlightlyDecrease ("l"), so the receiving side must
-        /// compare these codes case-sensitively. Any other level gives an empty string.
+        /// Only case tells SignificantlyDecreased ("L") from Decreased ("l"), so the receiving side
+        /// must compare these codes case-sensitively. Any other level gives an empty string.
         /// </summary>
         protected static string ToProtocolScanningPLTConcentrationLVL(PLTConcentrationLevelType concentrationLVL)
         {
             switch (concentrationLVL)
             {
                 case PLTConcentrationLevelType.Decreased:
-                    return "L";
-                case PLTConcentrationLevelType.SignificantlyDecreased:
                     return "l";
+                case PLTConcentrationLevelType.SignificantlyDecreased:
+                    return "L";
                 case PLTConcentrationLevelType.Normal:
                     return "N";
                 case PLTConcentrationLevelType.Increased:

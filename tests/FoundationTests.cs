@@ -207,5 +207,12 @@ namespace Quavito.Hematology.Tests
             Assert.True(CollectionAdditory.OrderedEquals(new[] { "WBC", "RBC" }.Select(p => p), new[] { "WBC", "RBC" }));
             Assert.False(CollectionAdditory.OrderedEquals(new[] { "WBC", "RBC" }, new[] { "RBC", "WBC" }.Select(p => p)));
         }
+
+        [Fact]
+        public void HemaScanner_AtypicalLymphocytesGoToTheAbnormalLymphocyteMicroCheckParam()
+        {
+            var hema = CommonTypes.ThirdPartyScanningCellCategoryTypes.GetCellCategoryParamMap()[CommonTypes.InstrumentType.HemaSlideScanner].CellCategoryToMicroCheckParamMap;
+            Assert.Equal(CommonTypes.MicroCheckParaNameWords.ALym, hema[CommonTypes.ThirdPartyScanningCellCategoryTypes.AtypicalLymphocytes]);
+        }
     }
 }

@@ -111,7 +111,7 @@ namespace Quavito.Hematology.CommonTypes
 		/// <summary>
 		/// 非典型淋巴细胞
 		/// </summary>
-		[HemaScanningCellCategoryType(ThirdPartyScanningCellCategoryGroup.Leukocytes, "IDS_HEMA_LEUKOCYTES_ATYPICAL_LYMPHOCYTES", "ProLym")]
+		[HemaScanningCellCategoryType(ThirdPartyScanningCellCategoryGroup.Leukocytes, "IDS_HEMA_LEUKOCYTES_ATYPICAL_LYMPHOCYTES", "ALym")]
 		public const string AtypicalLymphocytes = "AtypicalLymphocytes";
 
 		/// <summary>

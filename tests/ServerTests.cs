@@ -484,5 +484,16 @@ namespace Quavito.Hematology.Tests
             Assert.Equal("L", sent(PLTConcentrationLevelType.SignificantlyDecreased));
             Assert.Equal("l", sent(PLTConcentrationLevelType.Decreased));
         }
+
+        [Fact]
+        public void DisplaySettings_UsersResearchOrder_ReadBackAfterSave()
+        {
+            StartConfig(dir);
+            // A user's research parameter order as the server saves it, read back as at its next start.
+            var config = new DisplayConfig();
+            config.UpdateUserDisplayConfig("Admin", new UserDisplayConfig { ResearchParams = new List<string> { ParaNameWords.ImgCount, ParaNameWords.WbcD } });
+            Assert.True(config.UpdateConfig(false));
+            Assert.Equal(new[] { ParaNameWords.ImgCount, ParaNameWords.WbcD }, new DisplayConfig()["Admin"].ResearchParams);
+        }
     }
 }

@@ -22,7 +22,7 @@ namespace Quavito.Hematology.Applications
         #endregion
 
         #region 字段
-        static string[] fieldmap = { "BlReportParamsOrder", "BdReportParamsOrder", "AlarmColorPosition", "MicroParamsOrder", "AnalyzerFilter" };
+        static string[] fieldmap = { "BlReportParamsOrder", "BdReportParamsOrder", "AlarmColorPosition", "MicroParamsOrder", "AnalyzerFilter", "ResearchParamsOrder" };
 
         List<string> blReportParams = new List<string>();
         List<string> bdReportParams = new List<string>();
@@ -281,6 +281,7 @@ namespace Quavito.Hematology.Applications
             this.bdReportParams.Clear();
             this.microParams.Clear();
             this.filterAnalyzers.Clear();
+            this.researchParams.Clear();
 
             foreach (ConfigNode node in storeObject[fieldmap[0]].ArrayNode)
             {
@@ -292,7 +293,7 @@ namespace Quavito.Hematology.Applications
                 bdReportParams.Add(node.ValueNode);
             }
             // If this returns false, the Bl and Bd lists hold the stored values while the
-            // microscopy and filter lists stay cleared.
+            // microscopy, filter and research lists stay cleared.
             if (!Enum.TryParse<ColorPosition>(storeObject[fieldmap[2]].ValueNode, out this.colorPosition))
             {
                 return false;
@@ -306,6 +307,11 @@ namespace Quavito.Hematology.Applications
             foreach (ConfigNode node in storeObject[fieldmap[4]].ArrayNode)
             {
                 filterAnalyzers.Add(node.ValueNode);
+            }
+
+            foreach (ConfigNode node in storeObject[fieldmap[5]].ArrayNode)
+            {
+                researchParams.Add(node.ValueNode);
             }
 
             return true;
@@ -351,6 +357,15 @@ namespace Quavito.Hematology.Applications
             foreach (string param in filterAnalyzers)
             {
                 ret[fieldmap[4]].ArrayNode.Add(new ConfigNode(param));
+            }
+
+            ret.Add(fieldmap[5], new ConfigNode(ConfigNodeStyle.ArrayStyle));
+
+            ret[fieldmap[5]].ArrayDescribeNode = new ConfigNode(string.Empty);
+
+            foreach (string param in researchParams)
+            {
+                ret[fieldmap[5]].ArrayNode.Add(new ConfigNode(param));
             }
 
             return ret;

@@ -77,6 +77,7 @@ namespace Quavito.Hematology.Applications
 			ITest crpTest = null;
 			IAnalyzer analyzer = null;
 			bool needCorrect = false;
+			CorrectSampleCrpResult correctRes = null;
 			bool isSuccess = true;
 
 			try
@@ -91,8 +92,8 @@ namespace Quavito.Hematology.Applications
 
 				object sampleLock = ((IReportPreparationService)ReportService.Instance).GetSampleLock(sampleId);
 
-				// The lock covers only the query. The match and the CRP correction below run
-				// outside it, using the sample object that was fetched.
+				// The lock covers the query, the match, the CRP correction and the update, so
+				// PrepareMatchSample never changes the sample while they run.
 				lock (sampleLock)
 				{
 					//根据样本id获取样本
@@ -102,73 +103,72 @@ namespace Quavito.Hematology.Applications
 					{
 						return;
 					}
-				}
 
-				//将样本信息刷到收到的结果上 for cbcOnly_diff_tnc
-				e.Result.SampleInfo = querySample.SampleInfo;
+					//将样本信息刷到收到的结果上 for cbcOnly_diff_tnc
+					e.Result.SampleInfo = querySample.SampleInfo;
 
-				//判断是否已经超过最大纠正次数
-				if (querySample.ReachMaxLisCorrectCount())
-				{
-					// The sample is flagged once the correction limit is reached and no further
-					// match or correction is tried. isSuccess is set false, so the summary log
-					// below is skipped.
-					bool setStateRes = querySample.SetAppStatus("ReceiveLisTest.CorrectOverflowed", true, false);
-
-					GenericLogger<TraceLogger>.RecordInfoIf(!setStateRes, "ReceiveLisTest:correct {0} reached limit count.", querySample);
-
-					isSuccess = false;
-
-					return;
-				}
-
-				CorrectSampleCrpResult correctRes = null;
-				//进行匹配
-				matchLisRes = querySample.Match(lisTestId, e.Result.TestParameters);
-
-				//如果成功匹配，需要进行CRP的纠正，否则更新结果后发送
-				if (matchLisRes == MatchLisResult.Refreshed)
-				{
-					//如果开启样本无效，则不进行crp纠正
-					if (!SampleDataHelper.IsSampleInvalid(sampleId))
+					//判断是否已经超过最大纠正次数
+					if (querySample.ReachMaxLisCorrectCount())
 					{
-						//获取样本中的CRP分析
-						crpTest = querySample.GetCurrentTest(TestType.Crp);
+						// The sample is flagged once the correction limit is reached and no further
+						// match or correction is tried. isSuccess is set false, so the summary log
+						// below is skipped.
+						bool setStateRes = querySample.SetAppStatus("ReceiveLisTest.CorrectOverflowed", true, false);
 
-						//需要判断仪器上是否有CRP分析结果，有的话更新样本，没有的话不处理
-						needCorrect = crpTest != null && crpTest.AnalyseInfo.AnalyseTime.HasValue;
+						GenericLogger<TraceLogger>.RecordInfoIf(!setStateRes, "ReceiveLisTest:correct {0} reached limit count.", querySample);
+
+						isSuccess = false;
+
+						return;
+					}
+
+					//进行匹配
+					matchLisRes = querySample.Match(lisTestId, e.Result.TestParameters);
+
+					//如果成功匹配，需要进行CRP的纠正，否则更新结果后发送
+					if (matchLisRes == MatchLisResult.Refreshed)
+					{
+						//如果开启样本无效，则不进行crp纠正
+						if (!SampleDataHelper.IsSampleInvalid(sampleId))
+						{
+							//获取样本中的CRP分析
+							crpTest = querySample.GetCurrentTest(TestType.Crp);
+
+							//需要判断仪器上是否有CRP分析结果，有的话更新样本，没有的话不处理
+							needCorrect = crpTest != null && crpTest.AnalyseInfo.AnalyseTime.HasValue;
+
+							if (needCorrect)
+							{
+								analyzer = GetLastestCountAnalyzer(querySample);
+
+								//crp纠正
+								correctRes = SampleOperateService.Instance.CorrectSampleCrp(analyzer, querySample, sampleId);
+							}
+						}
+
+						//匹配成功就更新样本信息
+						updateSampleRes = UpdateSample(querySample, OperateType.Default);
+					}
+					else if (matchLisRes == MatchLisResult.Repeated)
+					{
+						//非阴性质控和背景样本不进行NTC纠正
+						needCorrect = (!SampleDataHelper.IsSampleInvalid(sampleId)) && SampleOperateService.Instance.NeedCorrectCrp(querySample);
 
 						if (needCorrect)
 						{
 							analyzer = GetLastestCountAnalyzer(querySample);
 
-							//crp纠正
+							//先进行NTC纠正
 							correctRes = SampleOperateService.Instance.CorrectSampleCrp(analyzer, querySample, sampleId);
 						}
+
+						bool hasCorrectedCrp = correctRes != null && correctRes.HasCorrectedCrp;
+
+						// On a Waited match the sample is stored again only if a CRP value was
+						// actually corrected; otherwise nothing is written and the update counts as
+						// successful.
+						updateSampleRes = hasCorrectedCrp ? UpdateSample(querySample, OperateType.Default) : true;
 					}
-
-					//匹配成功就更新样本信息
-					updateSampleRes = UpdateSample(querySample, OperateType.Default);
-				}
-				else if (matchLisRes == MatchLisResult.Repeated)
-				{
-					//非阴性质控和背景样本不进行NTC纠正
-					needCorrect = (!SampleDataHelper.IsSampleInvalid(sampleId)) && SampleOperateService.Instance.NeedCorrectCrp(querySample);
-
-					if (needCorrect)
-					{
-						analyzer = GetLastestCountAnalyzer(querySample);
-
-						//先进行NTC纠正
-						correctRes = SampleOperateService.Instance.CorrectSampleCrp(analyzer, querySample, sampleId);
-					}
-
-					bool hasCorrectedCrp = correctRes != null && correctRes.HasCorrectedCrp;
-
-					// On a Waited match the sample is stored again only if a CRP value was
-					// actually corrected; otherwise nothing is written and the update counts as
-					// successful.
-					updateSampleRes = hasCorrectedCrp ? UpdateSample(querySample, OperateType.Default) : true;
 				}
 
 				//如果是CRP并且结果已经修改，发送结果

@@ -11,8 +11,8 @@ namespace LabXpertDmuClient.ViewModel
     /// <summary>
     /// Holds the analyzers grouped by instrument category, plus which groups are expanded and which
     /// analyzers are selected. Most public getters return clones, so callers cannot change the
-    /// model's lists. lockObj guards the changes made through Init, the submit handlers and
-    /// OnAnalyzerChanged.
+    /// model's lists. lockObj guards the changes made through Init, the submit handlers,
+    /// OnAnalyzerChanged and the net state poll.
     /// </summary>
     public class AnalyzerNavigationModel
     {
@@ -85,13 +85,16 @@ namespace LabXpertDmuClient.ViewModel
         /// </summary>
         public NetState GetNetState(AnalyzerNavigationNode node)
         {
-            if (netStates.Keys.Contains(node, AnalyzerNavigationNodeComparer.Instance))
+            lock (lockObj)
             {
-                return netStates[node];
-            }
-            else
-            {
-                return NetState.None;
+                if (netStates.Keys.Contains(node, AnalyzerNavigationNodeComparer.Instance))
+                {
+                    return netStates[node];
+                }
+                else
+                {
+                    return NetState.None;
+                }
             }
         }
 
@@ -414,8 +417,10 @@ namespace LabXpertDmuClient.ViewModel
             return null;
         }
         /// <summary>
-        /// Calls the service once per poll. Entries for analyzers that disappear are not removed
-        /// here; only Init and OnAnalyzerChanged clear netStates.
+        /// Calls the service once per poll; the states are updated under lockObj, which a timer
+        /// poll does not hold during the call.
+        /// Entries for analyzers that disappear are not removed here; only Init and
+        /// OnAnalyzerChanged clear netStates.
         /// </summary>
         private List<KeyValuePair<AnalyzerNavigationNode, NetState>> UpdateNetState()
         {
@@ -424,12 +429,15 @@ namespace LabXpertDmuClient.ViewModel
             if (analayzerInfos != null)
             {
                 KeyValuePair<AnalyzerNavigationNode, NetState>? temp;
-                foreach (AnalyzerInfo analyzer in analayzerInfos)
+                lock (lockObj)
                 {
-                    temp = UpdateNetState(analyzer);
-                    if (temp.HasValue)
+                    foreach (AnalyzerInfo analyzer in analayzerInfos)
                     {
-                        netChanges.Add(temp.Value);
+                        temp = UpdateNetState(analyzer);
+                        if (temp.HasValue)
+                        {
+                            netChanges.Add(temp.Value);
+                        }
                     }
                 }
             }

@@ -250,22 +250,29 @@ namespace LabXpertDmuClient
 
                 BackgroundWorker bw = new BackgroundWorker();
                 // The service calls run off the UI thread; anything touching controls is posted
-                // back with BeginInvoke.
+                // back with BeginInvoke. If a service call throws, the progress is still closed
+                // and the flag reset.
                 bw.DoWork += (s, e) =>
                     {
                         OperatorProgressForm.ShowProgress(this, ResManager.GetStrOrId("IDS_MODIFY_SAMPLEID"), this, 2000);
-                        dispathDto = ModifyInvalidSampleID(validModifySamples);
-                        OperatorProgressForm.CloseProgress(this);
-                        this.BeginInvoke(new MethodInvoker(() =>
+                        try
                         {
-                            this.RefreshSamples();
-                            string msg = UIHelper.GetSampleDispatchDtoShowString(dispathDto);
-                            if (!string.IsNullOrEmpty(msg))
+                            dispathDto = ModifyInvalidSampleID(validModifySamples);
+                        }
+                        finally
+                        {
+                            OperatorProgressForm.CloseProgress(this);
+                            this.BeginInvoke(new MethodInvoker(() =>
                             {
-                                MRMessageBox.Show(this, msg, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
-                            }
-                            this.busyModify = false;
-                        }));
+                                this.RefreshSamples();
+                                string msg = UIHelper.GetSampleDispatchDtoShowString(dispathDto);
+                                if (!string.IsNullOrEmpty(msg))
+                                {
+                                    MRMessageBox.Show(this, msg, ResManager.GetStrOrId("IDS_SET_TIP_CAPTION_HINT"), MessageBoxButtons.OK);
+                                }
+                                this.busyModify = false;
+                            }));
+                        }
                     };
 
                 bw.RunWorkerAsync();

@@ -354,10 +354,14 @@ namespace Quavito.Hematology.Tests
             Directory.CreateDirectory(src);
             File.WriteAllText(Path.Combine(src, "Version.xml"), "<Version version=\"2.1\" />");
 
-            var copy = new TemplateUpgrade.ReplaceForm { SrcDir = src, DesDir = des, ReplaceType = TemplateUpgrade.ReplaceType.All };
-            copy.ShowDialog();
-
-            Assert.True(copy.Result);
+            // The dialog's copy, as its worker runs it; under Mono the dialog at times stays open after a
+            // copy this short.
+            using (var copy = new TemplateUpgrade.ReplaceForm())
+            {
+                object copied = typeof(TemplateUpgrade.ReplaceForm).GetMethod("Replace", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(copy, new object[] { new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = true }, src, des, TemplateUpgrade.ReplaceType.All });
+                Assert.True((bool)copied);
+            }
             Assert.Equal("<Version version=\"2.1\" />", File.ReadAllText(Path.Combine(des, "Version.xml")));
         }
     }

@@ -172,10 +172,8 @@ namespace LabXpertDmuClient
                     if (histData.Count > i)
                     {
                         var typeAndData = histData[i];
-                        using (var ms = new MemoryStream(typeAndData.Value))
-                        {
-                            this.histCtrls[i].Render(Image.FromStream(ms));
-                        }
+                        // GDI+ reads the stream for as long as the image lives, so the stream is left open.
+                        this.histCtrls[i].Render(Image.FromStream(new MemoryStream(typeAndData.Value)));
                         // The click handler casts Tag back to HistType, so Tag must always hold
                         // the displayed type.
                         this.histCtrls[i].Tag = histData[i].Key;
@@ -236,10 +234,8 @@ namespace LabXpertDmuClient
                     if (scatterData.Count > i)
                     {
                         var typeAndData = scatterData[i];
-                        using (var ms = new MemoryStream(typeAndData.Value))
-                        {
-                            this.scatterCtrls[i].Render(Image.FromStream(ms));
-                        }
+                        // GDI+ reads the stream for as long as the image lives, so the stream is left open.
+                        this.scatterCtrls[i].Render(Image.FromStream(new MemoryStream(typeAndData.Value)));
                         this.scatterCtrls[i].Tag = scatterData[i].Key;
 
                         SetVisible(this.scatterCtrls[i], true);

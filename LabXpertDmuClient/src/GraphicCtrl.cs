@@ -126,10 +126,8 @@ namespace LabXpertDmuClient
                     {
                         var pair = histData[i];
 
-                        using (MemoryStream histStream = new MemoryStream(pair.Value))
-                        {
-                            histCtrls[i].Render(Image.FromStream(histStream));
-                        }
+                        // GDI+ reads the stream for as long as the image lives, so the stream is left open.
+                        histCtrls[i].Render(Image.FromStream(new MemoryStream(pair.Value)));
 
                         // OnGraphicClick reads the graph type from this Tag, not from the control,
                         // because the control's own slot may hold a different type.
@@ -237,10 +235,8 @@ namespace LabXpertDmuClient
                     {
                         var pair = scatterData[idx];
 
-                        using (MemoryStream scatterStream = new MemoryStream(pair.Value))
-                        {
-                            scatterCtrls[idx].Render(Image.FromStream(scatterStream));
-                        }
+                        // GDI+ reads the stream for as long as the image lives, so the stream is left open.
+                        scatterCtrls[idx].Render(Image.FromStream(new MemoryStream(pair.Value)));
 
                         scatterCtrls[idx].Tag = scatterData[idx].Key;
                         SetVisible(scatterCtrls[idx], true);

@@ -64,11 +64,8 @@ namespace LabXpertDmuClient
                 // hidden and its graph cleared, not rendered.
                 if (graphDataTypes.Contains(GraphDataType.PltO) && graphs.ContainsKey(GraphDataType.PltO))
                 {
-                    Image image = null;
-                    using (MemoryStream s = new MemoryStream(graphs[GraphDataType.PltO]))
-                    {
-                        image = Image.FromStream(s);
-                    }
+                    // GDI+ reads the stream for as long as the image lives, so the stream is left open.
+                    Image image = Image.FromStream(new MemoryStream(graphs[GraphDataType.PltO]));
                     tcscatterPltO.Visible = true;
                     scatterPltO.Render(image);
                 }
@@ -80,11 +77,8 @@ namespace LabXpertDmuClient
 
                 if (graphDataTypes.Contains(GraphDataType.RetExt) && graphs.ContainsKey(GraphDataType.RetExt))
                 {
-                    Image image = null;
-                    using (MemoryStream s = new MemoryStream(graphs[GraphDataType.RetExt]))
-                    {
-                        image = Image.FromStream(s);
-                    }
+                    // GDI+ reads the stream for as long as the image lives, so the stream is left open.
+                    Image image = Image.FromStream(new MemoryStream(graphs[GraphDataType.RetExt]));
                     tcscatterRetExt.Visible = true;
                     scatterRetExt.Render(image);
                 }

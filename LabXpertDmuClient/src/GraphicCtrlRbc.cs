@@ -60,11 +60,8 @@ namespace LabXpertDmuClient
                         if (validTypes.Contains(GraphDataType.RbcVhf) && dic.ContainsKey(GraphDataType.RbcVhf))
                         {
                             // 根据按字节传输的图形数据重建图片
-                            Image image = null;
-                            using (MemoryStream ms = new MemoryStream(dic[GraphDataType.RbcVhf]))
-                            {
-                                image = Image.FromStream(ms);
-                            }
+                            // GDI+ reads the stream for as long as the image lives, so the stream is left open.
+                            Image image = Image.FromStream(new MemoryStream(dic[GraphDataType.RbcVhf]));
 
                             scatterRbcVhf.Visible = true;
                             scatterRbcVhf.Render(image);
@@ -80,11 +77,8 @@ namespace LabXpertDmuClient
                         if (validTypes.Contains(GraphDataType.RbcSct) && dic.ContainsKey(GraphDataType.RbcSct))
                         {
                             // 根据按字节传输的图形数据重建图片
-                            Image image = null;
-                            using (MemoryStream ms = new MemoryStream(dic[GraphDataType.RbcSct]))
-                            {
-                                image = Image.FromStream(ms);
-                            }
+                            // GDI+ reads the stream for as long as the image lives, so the stream is left open.
+                            Image image = Image.FromStream(new MemoryStream(dic[GraphDataType.RbcSct]));
 
                             scatterRbcSct.Visible = true;
                             scatterRbcSct.Render(image);

@@ -357,10 +357,8 @@ namespace LabXpertDmuClient
                 if (histDataList.Count > i)
                 {
                     var histItem = histDataList[i];
-                    using (var stream = new MemoryStream(histItem.Value))
-                    {
-                        histCtrls[i].Render(Image.FromStream(stream));
-                    }
+                    // GDI+ reads the stream for as long as the image lives, so the stream is left open.
+                    histCtrls[i].Render(Image.FromStream(new MemoryStream(histItem.Value)));
                     // The data key goes into Tag, and the container title follows that key rather
                     // than the control's designer setting.
                     histCtrls[i].Tag = histDataList[i].Key;
@@ -402,10 +400,8 @@ namespace LabXpertDmuClient
                 if (scatterImages.Count > i)
                 {
                     var item = scatterImages[i];
-                    using (var stream = new MemoryStream(item.Value))
-                    {
-                        scatterCtrls[i].Render(Image.FromStream(stream));
-                    }
+                    // GDI+ reads the stream for as long as the image lives, so the stream is left open.
+                    scatterCtrls[i].Render(Image.FromStream(new MemoryStream(item.Value)));
                     scatterCtrls[i].Tag = scatterImages[i].Key;
                     this.SetVisible(scatterCtrls[i], true);
                     UIHelper.SetTitle(scatterImages[i].Key, scatterCtrls[i].Parent as TitleContainer);

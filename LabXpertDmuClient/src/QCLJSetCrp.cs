@@ -599,9 +599,10 @@ namespace LabXpertDmuClient
                             paramRefLimits.Add(refLimit);
                         }
                     }
-                    // InitParamDgv sets this Tag to false. It becomes true only after
-                    // RefreshChannel finds this channel in model.RefLimits.
-                    channelRefSet &= (bool)row.Cells[groupColumns[ParamDgvColumnType.ReferenceValue].Index].Tag;
+                    // InitParamDgv sets this Tag to false, and leaves it unset in a group with
+                    // no parameter in this row. It becomes true only after RefreshChannel finds
+                    // this channel in model.RefLimits.
+                    channelRefSet &= true.Equals(row.Cells[groupColumns[ParamDgvColumnType.ReferenceValue].Index].Tag);
                 }
                 // A channel is added when every visible group's ReferenceValue Tag is true or when
                 // at least one parameter has a value. A loaded channel whose cells were all
@@ -660,7 +661,7 @@ namespace LabXpertDmuClient
 
                     // Same rule as GetRefLimits, using the Mean cell's Tag, which RefreshChannel
                     // sets for channels found in model.ParamRanges.
-                    channelManuSet &= (bool)row.Cells[groupColumns[ParamDgvColumnType.Mean].Index].Tag;
+                    channelManuSet &= true.Equals(row.Cells[groupColumns[ParamDgvColumnType.Mean].Index].Tag);
                 }
 
                 if (channelManuSet || variableRanges.Count > 0)

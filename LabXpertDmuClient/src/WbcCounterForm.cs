@@ -477,7 +477,7 @@ namespace LabXpertDmuClient
 			this.wbcCalcControl.KeysType = (CounterKeysType)this.config.CounterKeysType;
 			// The key source and the key-to-name map are chosen as a pair, so a keyboard key is
 			// only looked up in the map of the active key type.
-			this.curCellsData = config.CounterKeysType == Quavito.Hematology.CommonTypes.CounterKeysType.NumPadKeys ? this.config.NumPadMap : this.config.FuncMap;
+			this.curCellsData = (config.CounterKeysType == Quavito.Hematology.CommonTypes.CounterKeysType.NumPadKeys ? this.config.NumPadMap : this.config.FuncMap) ?? new Dictionary<string, string>();
 			this.curKeysMap = config.CounterKeysType == Quavito.Hematology.CommonTypes.CounterKeysType.NumPadKeys ? this.numPadKeysMap : this.funcKeysMap;
 		}
 

@@ -555,7 +555,7 @@ namespace Quavito.Hematology.Utility
             IEnumerator<T> iter2 = obj2.GetEnumerator();
             while (iter1.MoveNext() && iter2.MoveNext())
             {
-                if (!iter1.Current.Equals(iter2.Current))
+                if (!object.Equals(iter1.Current, iter2.Current))
                 {
                     return false;
                 }

@@ -943,7 +943,9 @@ namespace Quavito.Hematology.PublicControls
                 msg.Result = IntPtr.Zero;
                 return ProcessResult.Processed;
             }
-            if (doubleValue > this.AdvancedProperty.Maxvalue || doubleValue < this.AdvancedProperty.Minvalue)
+            // The text may be half typed: a positive value below the minimum can still grow into
+            // range with more digits, so only a value below both the minimum and zero is refused.
+            if (doubleValue > this.AdvancedProperty.Maxvalue || doubleValue < Math.Min(this.AdvancedProperty.Minvalue, 0.0))
             {
                 msg.Result = IntPtr.Zero;
                 return ProcessResult.Processed;

@@ -116,11 +116,13 @@ namespace Quavito.Hematology.Applications
                 CsvFileWriter.WriteSingleField(writer, ResManager.GetStrOrId(header), false);
             }
 
-            // These three flag columns follow the micro-check headers, in the same WBC, RBC, PLT
-            // order used for alarm values.
+            // These five flag columns follow the micro-check headers, in the same WBC, RBC, PLT,
+            // CRP, SAA order used for alarm values.
             CsvFileWriter.WriteSingleField(writer, ResManager.GetStrOrId("IDS_TITLE_FLAG") + ResManager.GetStrOrId("IDS_COLON_MULTI_LANGUAGE") + ResManager.GetStrOrId("IDS_PARAMETER_WBC"), false);
             CsvFileWriter.WriteSingleField(writer, ResManager.GetStrOrId("IDS_TITLE_FLAG") + ResManager.GetStrOrId("IDS_COLON_MULTI_LANGUAGE") + ResManager.GetStrOrId("IDS_PARAMETER_RBC"), false);
             CsvFileWriter.WriteSingleField(writer, ResManager.GetStrOrId("IDS_TITLE_FLAG") + ResManager.GetStrOrId("IDS_COLON_MULTI_LANGUAGE") + ResManager.GetStrOrId("IDS_PARAMETER_PLT"), false);
+            CsvFileWriter.WriteSingleField(writer, ResManager.GetStrOrId("IDS_TITLE_FLAG") + ResManager.GetStrOrId("IDS_COLON_MULTI_LANGUAGE") + ResManager.GetStrOrId("IDS_PARAMETER_CRP"), false);
+            CsvFileWriter.WriteSingleField(writer, ResManager.GetStrOrId("IDS_TITLE_FLAG") + ResManager.GetStrOrId("IDS_COLON_MULTI_LANGUAGE") + ResManager.GetStrOrId("IDS_PARAMETER_SAA"), false);
 
             //导出自定义参数
             if (null != customParams)
@@ -494,11 +496,13 @@ namespace Quavito.Hematology.Applications
 
             try
             {
-                // The order WBC, RBC, PLT must match the flag headers in WriteCvsHeader and the
-                // read order in CreateRoutineBloodAlter.
+                // The order WBC, RBC, PLT, CRP, SAA must match the flag headers in WriteCvsHeader
+                // and the read order in CreateRoutineBloodAlter, CreateCrpAlter and CreateSaaAlert.
                 CsvFileWriter.WriteSingleField(writer, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(rbTest, CellSeriesType.WBC)), false);
                 CsvFileWriter.WriteSingleField(writer, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(rbTest, CellSeriesType.RBC)), false);
                 CsvFileWriter.WriteSingleField(writer, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(rbTest, CellSeriesType.PLT)), false);
+                CsvFileWriter.WriteSingleField(writer, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(crpTest, CellSeriesType.None)), false);
+                CsvFileWriter.WriteSingleField(writer, AlterHelper.GetAlertString(InstrumentService.Instance.GetAlarms(saaTest, CellSeriesType.None)), false);
             }
             catch (ArgumentNullException ex)
             {

@@ -79,15 +79,16 @@ namespace Quavito.Hematology.Tests
 
         /// <summary>
         /// An ASTM frame: STX, FN ('1'..'7', '0'), text, ETB or ETX, checksum, CR LF. The checksum is
-        /// the sum of FN and text modulo 256 as two upper-case hex digits, the rule the ASTM
-        /// controller sends and checks by.
+        /// the sum of FN, text and ETB or ETX modulo 256 as two upper-case hex digits, as ASTM
+        /// E1381 has it.
         /// </summary>
         private static byte[] Frame(int index, string text, bool last, bool badChecksum = false)
         {
             byte fn = (byte)('0' + index % 8);
             byte[] body = Encoding.ASCII.GetBytes(text);
-            int sum = (fn + body.Sum(b => b) + (badChecksum ? 1 : 0)) % 256;
-            return new[] { Stx, fn }.Concat(body).Concat(new[] { last ? Etx : Etb })
+            byte end = last ? Etx : Etb;
+            int sum = (fn + body.Sum(b => b) + end + (badChecksum ? 1 : 0)) % 256;
+            return new[] { Stx, fn }.Concat(body).Concat(new[] { end })
                 .Concat(Encoding.ASCII.GetBytes(sum.ToString("X2"))).Concat(new byte[] { 0x0D, 0x0A }).ToArray();
         }
 

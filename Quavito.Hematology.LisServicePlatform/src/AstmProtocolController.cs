@@ -364,11 +364,10 @@ namespace Quavito.Hematology.LisServicePlatform
             }
 			
             writeCache[0] = !isEndFrame ? AstmKeyWord.FrmCtrlEtb : AstmKeyWord.FrmCtrlEtx;
-            // The checksum covers FN and text only. Unlike CalcCheckSum1394_97, the ETB/ETX byte
-            // is not added. ValidFrame checks incoming frames the same way, so both must change
-            // together. The result lands in writeCache[1..2], between the terminator in [0] and CR
-            // LF in [3..4].
-            GetCheckSum(indexFlag, frame, 0, frame.Length);
+            // The checksum covers FN, text and the ETB/ETX byte, as in CalcCheckSum1394_97.
+            // ValidFrame checks incoming frames the same way. The result lands in writeCache[1..2],
+            // between the terminator in [0] and CR LF in [3..4].
+            GetCheckSum(indexFlag, frame, 0, frame.Length, writeCache[0]);
             LastErrorCode = Stream.Write(writeCache, 0, AstmKeyWord.FrameTailLength);
             internalLogger.Append(writeCache, 0, AstmKeyWord.FrameTailLength);
             internalLogger.Append(String.Format("{0}{1} Finish Send Data", Environment.NewLine, DateTimeHelper.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));
@@ -677,7 +676,7 @@ namespace Quavito.Hematology.LisServicePlatform
             
             // ValidFrame chooses between ACK and NAK. It may itself drop a repeated copy of the
             // previous frame and still return true.
-            bool isValid = ValidFrame();
+            bool isValid = ValidFrame(AstmKeyWord.FrmCtrlEtb);
             SendCtrlKey(isValid ? AstmKeyWord.CtrllAck : AstmKeyWord.CtrllNak);
             // If the reply could not be written, parsing restarts from Idle.
             if (LastErrorCode != LisErrorCode.Success)
@@ -756,7 +755,7 @@ namespace Quavito.Hematology.LisServicePlatform
 
             // The last frame ends the message only when valid; End makes OnParseCache report a
             // complete message.
-            bool isValid = ValidFrame();
+            bool isValid = ValidFrame(AstmKeyWord.FrmCtrlEtx);
             SendCtrlKey(isValid ? AstmKeyWord.CtrllAck : AstmKeyWord.CtrllNak);
             if (isValid)
                 parseState = AstmParseState.End;
@@ -858,7 +857,7 @@ namespace Quavito.Hematology.LisServicePlatform
             }
         }
 
-        private bool ValidFrame()
+        private bool ValidFrame(byte endFrameCtrlChar)
         {
             ByteCollection bytesFrame = LastMsgContent[LastMsgContent.Count - 1];
             // The smallest frame is FN + C1 + C2, so at least one text byte is required.
@@ -904,9 +903,9 @@ namespace Quavito.Hematology.LisServicePlatform
 
             int nPos = bytesFrame.Count - 2;
             // count is an end index, so the range covers only the text, without FN and the two
-            // received checksum characters. The expected value is left in writeCache[1..2], so
-            // this must not run while a frame is being written.
-            GetCheckSum(FN, bytesFrame, 1, bytesFrame.Count - 2);
+            // received checksum characters; the frame's ETB/ETX is added. The expected value is
+            // left in writeCache[1..2], so this must not run while a frame is being written.
+            GetCheckSum(FN, bytesFrame, 1, bytesFrame.Count - 2, endFrameCtrlChar);
             // With validatingCheckSum false, any checksum is accepted; FN is still checked.
             bool bRet = !this.validatingCheckSum ||
                 ((writeCache[1] == bytesFrame[nPos]) && (writeCache[2] == bytesFrame[nPos + 1]));
@@ -919,11 +918,11 @@ namespace Quavito.Hematology.LisServicePlatform
         }
         
         /// <summary>
-        /// Sums fn and frame[offset..count−1] (count is an end index) modulo 256 and writes the
-        /// result to writeCache[1..2] as two uppercase hex characters. Example: FN '1' (0x31) +
-        /// "AB" (0x41 + 0x42) = 0xB4, giving 'B' (0x42) and '4' (0x34).
+        /// Sums fn, frame[offset..count−1] (count is an end index) and the ETB/ETX byte modulo 256
+        /// and writes the result to writeCache[1..2] as two uppercase hex characters. Example: FN
+        /// '1' (0x31) + "AB" (0x41 + 0x42) + ETX (0x03) = 0xB7, giving 'B' (0x42) and '7' (0x37).
         /// </summary>
-        private void GetCheckSum(int fn, System.Collections.Generic.IList<byte> frame, int offset, int count)
+        private void GetCheckSum(int fn, System.Collections.Generic.IList<byte> frame, int offset, int count, byte endFrameCtrlChar)
         {
             int iCalVal = 0;
             iCalVal += fn;//FN
@@ -932,6 +931,7 @@ namespace Quavito.Hematology.LisServicePlatform
             {
                 iCalVal += frame[index];//Test
             }
+            iCalVal += endFrameCtrlChar;//ETB/ETX
 
             byte bCalcVal = (byte)(iCalVal % 0x100);
             string lis = string.Format("{0:X2}", bCalcVal);

@@ -674,15 +674,15 @@ namespace CustomPrintTemplate
             // objects.
             if (SelectTableForCopy())
             {
-                CheckTable();
+                CheckTable(objList);
             }
             #endregion
         }
 
-        private void CheckTable()
+        private void CheckTable(List<DrawObject> pastedObjs)
         {
             DrawTableProperty tableProDrawObj = null;
-            foreach (DrawObject drawObj in this.GraphicsList.DrawList)
+            foreach (DrawObject drawObj in pastedObjs)
             {
                 if (drawObj is DrawTableProperty)
                 {
@@ -697,9 +697,9 @@ namespace CustomPrintTemplate
             }
 
             tableProDrawObj.subObjs.Clear();
-            // Every cell on the canvas whose PrintID contains either text is attached to the first
-            // table property found, whichever table it was created for.
-            foreach (DrawObject drawObj in this.GraphicsList.DrawList)
+            // Every pasted cell whose PrintID contains either text is attached to the pasted table
+            // property; the tables already on the canvas keep their own cells.
+            foreach (DrawObject drawObj in pastedObjs)
             {
                 if (drawObj.PrintID.Contains("PRINTID_TABLE_HEAD") || drawObj.PrintID.Contains("PRINTID_STAT_STATIS"))
                 {
@@ -707,8 +707,6 @@ namespace CustomPrintTemplate
                 }
             }
 
-            // After this, tableList holds exactly one table.
-            tableList.Clear();
             tableList.Add(tableProDrawObj);
         }
 

@@ -1293,12 +1293,16 @@ namespace Quavito.Hematology.Utility
 
                     ZipEntry theEntry;
                     // Entries are handled in archive order. Directory entries only create folders,
-                    // and file entries are written by DoExtractFile.
+                    // and file entries are written by DoExtractFile. A file that can't be written
+                    // ends the extraction with false.
                     while ((theEntry = inzip.GetNextEntry()) != null)
                     {
                         if (theEntry.IsFile)
                         {
-                            DoExtractFile(inzip, theEntry, desfolderpath);
+                            if (!DoExtractFile(inzip, theEntry, desfolderpath))
+                            {
+                                return false;
+                            }
                         }
                         else if (theEntry.IsDirectory)
                         {
@@ -1590,8 +1594,8 @@ namespace Quavito.Hematology.Utility
         }
 
         /// <summary>
-        /// Writes one file entry under targetDir. Returns false for a skipped or failed entry, and
-        /// DecompressFolder goes on with the next entry either way.
+        /// Writes one file entry under targetDir. Returns false for a failed entry; an entry outside
+        /// targetDir is skipped and counts as done, so DecompressFolder goes on with the next one.
         /// </summary>
         private bool DoExtractFile(ZipInputStream inputStream, ZipEntry theEntry, string targetDir)
         {
@@ -1619,7 +1623,7 @@ namespace Quavito.Hematology.Utility
                 {
                     GenericLogger<ExceptionLogger>.RecordInfo(
                         string.Format("DoExtractFile skip entry {0}, outside of target folder!", theEntry.Name));
-                    return false;
+                    return true;
                 }
 
                 string directoryName = Path.GetDirectoryName(Path.Combine(targetDir, name));

@@ -188,7 +188,7 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
-        public void ZipCompression_ReadsAnEntryWhileAnotherReaderHasTheArchiveOpen()
+        public void ZipCompression_ReadsAnEntryWhileAnotherReaderHasTheArchiveOpen_AndFailsAnExtractionItCannotWrite()
         {
             string src = Path.Combine(dir, "result.txt"), zip = Path.Combine(dir, "result.zip");
             File.WriteAllText(src, "WBC 5.2");
@@ -199,13 +199,20 @@ namespace Quavito.Hematology.Tests
                 byte[] data = ZipCompression.ReadTopLevelFileContentFromZip(zip, "result.txt");
                 Assert.Equal("WBC 5.2", System.Text.Encoding.UTF8.GetString(data));
             }
+
+            // A folder where the file should go can't be written over: the extraction fails.
+            string target = Path.Combine(dir, "restore");
+            Directory.CreateDirectory(Path.Combine(target, "result.txt"));
+            Assert.False(new ZipCompression().DecompressFolder(zip, target));
         }
 
         [Fact]
-        public void CollectionAdditory_OrderedEqualsComparesALazySequence()
+        public void CollectionAdditory_OrderedEqualsComparesALazySequenceAndNullItems()
         {
             Assert.True(CollectionAdditory.OrderedEquals(new[] { "WBC", "RBC" }.Select(p => p), new[] { "WBC", "RBC" }));
             Assert.False(CollectionAdditory.OrderedEquals(new[] { "WBC", "RBC" }, new[] { "RBC", "WBC" }.Select(p => p)));
+            Assert.True(CollectionAdditory.OrderedEquals(new[] { null, "RBC" }, new[] { null, "RBC" }));
+            Assert.False(CollectionAdditory.OrderedEquals(new[] { null, "RBC" }, new[] { "WBC", "RBC" }));
         }
 
         [Fact]

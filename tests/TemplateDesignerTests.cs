@@ -302,6 +302,31 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void Designer_PastedTableTakesItsOwnCellsBesideTheCopiedOne()
+        {
+            List<DrawTableProperty> tables = null;
+            RunDesigner(() =>
+            {
+                using (var mf = new MakeTemplateForm())
+                {
+                    mf.Show();
+                    mf.InsterTable(new TablePara { srcX = 10, srcY = 60, width = 150, height = 12, column = 3 });
+                    // The table and its cells are selected, copied and pasted, as Ctrl+A, C, V do.
+                    Control canvas = Find(mf, "DrawArea");
+                    object drawn = canvas.GetType().GetProperty("GraphicsList").GetValue(canvas);
+                    drawn.GetType().GetMethod("SelectAll").Invoke(drawn, null);
+                    mf.Copy();
+                    mf.Paste();
+                    tables = (List<DrawTableProperty>)canvas.GetType().GetProperty("TableList").GetValue(canvas);
+                }
+            });
+            Assert.Equal(2, tables.Count);
+            Assert.Equal(6, tables[0].subObjs.Count);
+            Assert.Equal(6, tables[1].subObjs.Count);
+            Assert.Empty(tables[0].subObjs.Intersect(tables[1].subObjs));
+        }
+
+        [Fact]
         public void TypeNameIsExist_FindsANameBeforeAFileWithoutBusinessObjects()
         {
             string user = Path.Combine(dir, "User.xml"), empty = Path.Combine(dir, "Empty.xml");

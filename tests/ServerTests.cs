@@ -215,6 +215,36 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
+        public void SampleExport_CrpFlagSitsUnderItsHeaderAndReadsBack()
+        {
+            StartConfig(dir);
+            // A CRP result flagged for its HCT input, exported with the header as the sample list's export writes them.
+            AbnormalAlarm flag = AbnormalAlarm.CreateAlarm(AbnormalAlert.CrpHctInput);
+            ISample sample = SampleFactory.Instance.Create(new SampleInfo { SampleID = "E1", ItemType = ItemType.Blood, CreateTime = DateTime.Now },
+                new CrpAnalyseInfo { InstrumentType = InstrumentType.CRP, AnalyseTime = DateTime.Now },
+                new Parameters { new ParamObject(ParaNameWords.Crp, ParaNameWords.Crp, 5.0, 5.0, 5.0, "mg/L", ParamFlag.None, ParamFlag.None, ParamFlag.None, 10.0, 0.0) },
+                flag, false);
+            var stream = new MemoryStream();
+            using (var writer = new StreamWriter(stream))
+            {
+                SampleIOHelper.WriteCvsHeader(writer, null);
+                SampleIOHelper.WriteSamplesValues(writer, sample, null, new SampleExportOptions(), null);
+            }
+            // Split into fields as the import splits a line.
+            string[][] rows = new StreamReader(new MemoryStream(stream.ToArray())).ReadToEnd()
+                .Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(line => line.Split(new[] { "\"\t" }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
+            Assert.Equal(2, rows.Length);
+            Assert.Equal(rows[0].Length, rows[1].Length);
+
+            string crpFlagHeader = ResManager.GetStrOrId("IDS_TITLE_FLAG") + ResManager.GetStrOrId("IDS_COLON_MULTI_LANGUAGE") + ResManager.GetStrOrId("IDS_PARAMETER_CRP");
+            Assert.Contains(crpFlagHeader, rows[0]);
+            var read = new AbnormalAlarm();
+            read.SetAlarms(AlterHelper.GetAlertsFromStr(rows[1][Array.IndexOf(rows[0], crpFlagHeader)]));
+            Assert.Equal(flag, read);
+        }
+
+        [Fact]
         public void SampleRepository_SavesQueriesUpdatesAndDeletesSamplesInDatabase()
         {
             string data = serverData.Value;

@@ -418,15 +418,80 @@ namespace Quavito.Hematology.Tests
         }
 
         [Fact]
-        public void WbcCounter_ACellIdMissingFromTheNameMap_IsShownAsTheId()
+        public void WbcCounter_ACellIdMissingFromTheNameMap_IsShownAsTheId_AndAKeyTypeWithNoMapRecognizesNoKey()
         {
-            var form = (WbcCounterForm)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(WbcCounterForm));
-            typeof(WbcCounterForm).GetField("microCheckIdsMap", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(form, new Dictionary<string, string> { { "NEU", "IDS_NEU" } });
-            var cell = new System.Windows.Forms.DataGridViewCellFormattingEventArgs(0, 0, "XYZ", typeof(string), new System.Windows.Forms.DataGridViewCellStyle());
-            typeof(WbcCounterForm).GetMethod("OnCellFormatting", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, cell });
+            const BindingFlags hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+            // The key and cell names the client keeps from the server after login.
+            typeof(DictionaryServiceOP).GetField("keyboardKeyWords", hidden).SetValue(ClientServiceOP.Instance.DictionaryService, KeyboardKeyWordsProvider.Instance);
+            typeof(DictionaryServiceOP).GetField("microCheckParaNameWords", hidden).SetValue(ClientServiceOP.Instance.DictionaryService, MicroCheckParaNameWordsProvider.Instance);
+            using (var form = new WbcCounterForm())
+            {
+                typeof(WbcCounterForm).GetField("microCheckIdsMap", hidden).SetValue(form, new Dictionary<string, string> { { "NEU", "IDS_NEU" } });
+                var cell = new System.Windows.Forms.DataGridViewCellFormattingEventArgs(0, 0, "XYZ", typeof(string), new System.Windows.Forms.DataGridViewCellStyle());
+                typeof(WbcCounterForm).GetMethod("OnCellFormatting", hidden).Invoke(form, new object[] { null, cell });
 
-            Assert.Equal("XYZ", cell.Value);
+                Assert.Equal("XYZ", cell.Value);
+
+                // Number pad keys, with only a function key map saved.
+                typeof(WbcCounterForm).GetField("config", hidden).SetValue(form, new UserWbcCounterConfigDTO { CounterKeysType = Quavito.Hematology.CommonTypes.CounterKeysType.NumPadKeys,
+                    FuncMap = new Dictionary<string, string> { { DictionaryServiceOP.KeyboardKeyWords.Func1, "NEU" } } });
+                typeof(WbcCounterForm).GetMethod("Init", hidden).Invoke(form, null);
+                typeof(WbcCounterForm).GetMethod("ProcessKeyPress", hidden).Invoke(form, new object[] { System.Windows.Forms.Keys.NumPad1 });
+            }
+        }
+
+        [Fact]
+        public void QcCrpSetup_AChannelWithFewerParametersThanTheShownGroups_IsLeftOutUntilLoaded()
+        {
+            const BindingFlags hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+            using (var setup = new QCLJSetCrp())
+            {
+                var grid = (System.Windows.Forms.DataGridView)typeof(QCLJSetCrp).GetField("paramDgv", hidden).GetValue(setup);
+                var groups = (List<Dictionary<ParamDgvColumnType, System.Windows.Forms.DataGridViewColumn>>)typeof(QCLJSetCrp)
+                    .GetField("GroupColumns", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                var channel = (System.Windows.Forms.DataGridViewColumn)typeof(QCLJSetCrp).GetField("colChannel", hidden).GetValue(setup);
+                // As InitParamDgv leaves the rows: CRP1 with two parameters, loaded (RefreshChannel
+                // marked its groups), and CRP2 with one, not loaded, so its second group is unmarked.
+                Action<Quavito.Hematology.LabXpertServices.CountChannelType, int, bool> add = (type, paramCount, loaded) =>
+                {
+                    int row = grid.Rows.Add();
+                    grid[channel.Index, row].Tag = type;
+                    for (int i = 0; i < paramCount; i++)
+                    {
+                        grid[groups[i][ParamDgvColumnType.ParamName].Index, row].Tag = "CRP" + i;
+                        grid[groups[i][ParamDgvColumnType.ReferenceValue].Index, row].Tag = loaded;
+                        grid[groups[i][ParamDgvColumnType.Mean].Index, row].Tag = loaded;
+                    }
+                };
+                add(Quavito.Hematology.LabXpertServices.CountChannelType.Crp1, 2, true);
+                add(Quavito.Hematology.LabXpertServices.CountChannelType.Crp2, 1, false);
+                for (int i = 0; i < groups.Count; i++) groups[i][ParamDgvColumnType.ParamName].Visible = i < 2;
+
+                foreach (string read in new[] { "GetRefLimits", "GetParamRanges" })
+                {
+                    var channels = (System.Collections.IDictionary)typeof(QCLJSetCrp).GetMethod(read, hidden).Invoke(setup, null);
+                    Assert.Equal(new object[] { Quavito.Hematology.LabXpertServices.CountChannelType.Crp1 }, channels.Keys.Cast<object>());
+                    Assert.Empty((Array)channels[Quavito.Hematology.LabXpertServices.CountChannelType.Crp1]);
+                }
+            }
+        }
+
+        [Fact]
+        public void NumberBox_AHalfTypedValueBelowAPositiveMinimumIsLetThrough_AndOneOverTheMaximumIsNot()
+        {
+            using (var box = new Quavito.Hematology.PublicControls.MRTextBox())
+            {
+                box.AdvancedProperty.InputType = Quavito.Hematology.PublicControls.InputControl.DigitalOnly;
+                box.AdvancedProperty.DecimalDigits = 0;
+                box.AdvancedProperty.Maxvalue = 100;
+                box.AdvancedProperty.Minvalue = 10;
+                MethodInfo check = typeof(Quavito.Hematology.PublicControls.MRTextBox).GetMethod("OnDigitalOnlyAction", BindingFlags.Instance | BindingFlags.NonPublic);
+                Func<string, object> typed = text => check.Invoke(box, new object[] { new System.Windows.Forms.Message(), text });
+
+                Assert.Equal(Quavito.Hematology.PublicControls.ProcessResult.Default, typed("1"));
+                Assert.Equal(Quavito.Hematology.PublicControls.ProcessResult.Processed, typed("150"));
+                Assert.Equal(Quavito.Hematology.PublicControls.ProcessResult.Processed, typed("-5"));
+            }
         }
     }
 }
